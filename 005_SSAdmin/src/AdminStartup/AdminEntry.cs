@@ -1,0 +1,57 @@
+using SSAdmin;
+using PelleVio;
+using System;
+using System.Windows.Forms;
+
+
+
+namespace AdminStartup {
+    static class AdminEntry {
+        private static SSAdminMainForm mainForm;
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static private void LoadSettings() {
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static private void ProcessArguments(string[] args) {
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e) {
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static private void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e) {
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [STAThread]
+        static private void Main(string[] args) {
+            // Handlers are attached before any other startup work so failures during config
+            // checks, splash creation or form construction are still routed to them.
+            AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
+            Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(Application_ThreadException);
+            // CatchException sends UI-thread exceptions to ThreadException instead of the default
+            // dialog; it must be set before any window is created.
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+            // The config check runs before LoadSettings so settings are never read from a missing
+            // file.
+            SettingsHelper.ValidateConfigExists("SSAdmin.exe");
+            LoadSettings();
+            // Visual styles and text rendering must be configured before the splash creates its
+            // first window.
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            RenveNex.Splash.CreateSplash();
+            RenveNex.Splash.Title = "Gallevan Administration";
+            RenveNex.Splash.SplashMessage = "Starting Gallevan administration...";
+            ProcessArguments(args);
+            mainForm = new SSAdminMainForm();
+            // The splash is given the main form and its show callback, so it can hand over to the
+            // main window once startup completes.
+            RenveNex.Splash.parent = mainForm;
+            RenveNex.Splash.parentShow = new RenveNex.Splash.ShowMainWindow(mainForm.ShowMainWindow);
+            // Application.Run is skipped when the form was disposed during construction, which
+            // would otherwise throw.
+            if (!mainForm.IsDisposed) {
+                Application.Run(mainForm);
+            }
+        } /* Main */
+    } /* AdminEntry */
+} /* AdminStartup */

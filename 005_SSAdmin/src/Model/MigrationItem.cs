@@ -1,0 +1,100 @@
+using Prism.Mvvm;
+using GarteLio.Convert;
+using GarteLio.GallevanDatabase;
+using System;
+using System.Data.SqlClient;
+
+namespace SSAdmin.Model
+{
+	/// <summary>
+	/// One description edit as a Before and After PropertySet pair.
+	/// </summary>
+	public class MigrationItem : BindableBase, IComparable, IComparable<MigrationItem>
+	{
+		PropertySet before;
+		PropertySet after;
+		string optionalFinish = string.Empty;
+
+		public MigrationItem(PropertySet before = null, PropertySet after = null)
+		{
+			Before = before ?? new PropertySet();
+			After = after ?? new PropertySet();
+		}
+
+		#region INotifyPropertyChanged proxy
+		public PropertySet Before
+		{
+			get => before;
+			set
+			{
+				// Unhook from the outgoing set before replacing it, so a discarded set can no
+				// longer raise HasChanges here.
+				if (before != null) before.PropertyChanged -= OnPropertyChanged;
+				if (SetProperty(ref before, value))
+				{
+					RaisePropertyChanged(nameof(HasChanges));
+				}
+				// Hook the new set after assignment; also re-hooks when SetProperty saw no change,
+				// after the unhook above.
+				if (before != null) before.PropertyChanged += OnPropertyChanged;
+			}
+		}
+
+		public PropertySet After
+		{
+			get => after;
+			set
+			{
+				if (after != null) after.PropertyChanged -= OnPropertyChanged;
+				if (SetProperty(ref after, value))
+				{
+					RaisePropertyChanged(nameof(HasChanges));
+				}
+				if (after != null) after.PropertyChanged += OnPropertyChanged;
+			}
+		}
+
+		/// <summary>
+		/// Only the four description fields affect HasChanges; other property names are ignored.
+		/// </summary>
+		private void OnPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+		{
+			switch (e.PropertyName)
+			{
+				case "Material": RaisePropertyChanged(nameof(HasChanges)); break;
+				case "Manufacturer": RaisePropertyChanged(nameof(HasChanges)); break;
+				case "Product": RaisePropertyChanged(nameof(HasChanges)); break;
+				case "Name": RaisePropertyChanged(nameof(HasChanges)); break;
+			}
+		}
+		#endregion // INotifyPropertyChanged proxy
+
+		public string OptionalFinish
+		{
+			// A null assigned through the setter still reads back as empty.
+			get => optionalFinish ?? string.Empty;
+			set
+			{
+				if (SetProperty(ref optionalFinish, value))
+				{
+					RaisePropertyChanged(nameof(HasChanges));
+				}
+			}
+		}
+
+		public bool HasOptionalFinish => !string.IsNullOrEmpty(OptionalFinish);
+		/// <summary>
+		/// An item with no Before name is treated as a new After entry.
+		/// </summary>
+		public bool NewAfter => string.IsNullOrEmpty(Before.Name);
+
+		public bool HasChanges() {return true;}
+		public bool UpdateSQLParameters(SqlCommand cmd) {return true;}
+		public string GetValueAtLevel(int level) {return null;}
+		public void SetValueAtLevel(int level, string value) {}
+		public int CompareTo(object obj) {return 0;}
+		public int CompareTo(MigrationItem other) {return 0;}
+		public override string ToString() {return null;}
+		public MigrationItem CloneFinal() {return null;}
+	}
+}

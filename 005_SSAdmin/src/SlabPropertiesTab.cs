@@ -1,0 +1,563 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data.Entity;
+using System.Data.SqlClient;
+using System.Drawing;
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using MWControlSuite;
+using TelbeRo;
+using SSAdmin.ViewModel;
+using ServiceContracts;
+using GarteLio;
+using GarteLio.Slabtributes;
+using Gallevan;
+using GarteLio.GallevanDatabase;
+using PelleVio;
+using OfficeOpenXml;
+using TelbeRo.Session;
+
+namespace SSAdmin
+{
+	public partial class SlabPropertiesTab : UserControl
+	{
+		private List<SlabtributeDef> rememberDefSetDefinitionEntries;
+
+		private ServiceContracts.GallevanDBDataContext database;
+
+		private GarteLio.GallevanDatabase.GallevanDBDataContext efDatabase;
+
+		private SlabtributeDefinitionSet definitionSet;
+
+		private bool hasFocus;
+
+		public SlabPropertiesTab()
+		{
+			this.InitializeComponent();
+			this.FillWebColors();
+			this.SetControlsEnabled();
+		}
+
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			// Returning false without calling the base passes every command key straight to the
+			// focused control, so this control defines no shortcut keys.
+			return false;
+		}
+
+		private SlabtributeDef ActiveDefinition
+		{
+			get
+			{
+				// Only root nodes carry definitions; a selected child node yields null here.
+				if (this.treeDefinitions.SelectedNode != null && this.treeDefinitions.SelectedNode.Parent == null)
+				{
+					return (SlabtributeDef)this.treeDefinitions.SelectedNode.Tag;
+				}
+				return null;
+			}
+		}
+
+		public ServiceContracts.GallevanDBDataContext Database
+		{
+			set
+			{
+				this.database = value;
+			}
+			get
+			{
+				return this.database;
+			}
+		}
+
+		public GarteLio.GallevanDatabase.GallevanDBDataContext EFDatabase
+		{
+			get
+			{
+				return this.efDatabase;
+			}
+			set
+			{
+				this.efDatabase = value;
+			}
+		}
+
+		private void FillWebColors()
+		{
+			this.attributeDarkColor = Color.FromArgb(232, 216, 196);
+			this.attributeLightColor = Color.FromArgb(249, 245, 240);
+			this.data_DarkColor = Color.FromArgb(153, 185, 196);
+			this.data_LightColor = Color.FromArgb(193, 218, 218);
+			this.list_DarkColor = Color.FromArgb(152, 202, 156);
+			this.list_LightColor = Color.FromArgb(214, 240, 217);
+		}
+
+		private void SetControlsEnabled()
+		{
+			this.butDefinitionDuplicate.Enabled = (this.treeDefinitions.SelectedNode != null && this.treeDefinitions.SelectedNode.Parent == null);
+			this.butDefinitionEdit.Enabled = (this.treeDefinitions.SelectedNode != null && this.treeDefinitions.SelectedNode.Parent == null);
+			this.butAdd.Enabled = (this.treeDefinitions.SelectedNode != null && this.treeDefinitions.SelectedNode.Parent == null);
+			this.butRemove.Enabled = (this.treeDefinitions.SelectedNode != null && this.treeDefinitions.SelectedNode.Parent != null);
+			this.lblListItemIndex.Visible = (this.comboListItems.Visible = (this.chkListItemDefault.Visible = (this.mtbListItemIndex.Visible = false)));
+			// Filter options apply only to types 145, 104, 103 and 125; the max-length control
+			// only to type 103.
+			this.grpFilterOptions.Visible = (this.ActiveDefinition != null && (this.ActiveDefinition.Type.Equals(145) || this.ActiveDefinition.Type.Equals(104) || this.ActiveDefinition.Type.Equals(103) || this.ActiveDefinition.Type.Equals(125)));
+			this.txtHelpText.Visible = (this.ActiveDefinition != null);
+			this.udMaxLength.Visible = (this.ActiveDefinition != null && this.ActiveDefinition.Type.Equals(103));
+			// Save and Cancel start disabled and are only enabled again elsewhere once there is
+			// something to commit or discard.
+			this.butCancel.Enabled = (this.butSave.Enabled = false);
+		}
+
+		private void DefinitionSet_PropertyChanged(object sender, PropertyChangedEventArgs e)
+		{
+		}
+
+		public SlabtributeDefinitionSet DefinitionSet
+		{
+			get
+			{
+				return this.definitionSet;
+			}
+			set
+			{
+				// Unsubscribes from the previous set before replacing it so the old set no longer
+				// raises events into this control.
+				if (this.definitionSet != null)
+				{
+					this.DefinitionSet.PropertyChanged -= this.DefinitionSet_PropertyChanged;
+				}
+				this.definitionSet = value;
+				if (this.definitionSet != null)
+				{
+					// Keeps a reference to the set's own definitions list, not a copy, so later
+					// changes made through the set are visible through this field too.
+					this.rememberDefSetDefinitionEntries = this.definitionSet.definitions;
+					this.DefinitionSet.PropertyChanged += this.DefinitionSet_PropertyChanged;
+				}
+			}
+		}
+
+		private List<SlabtributeDef> DefinitionEntries
+		{
+			get
+			{
+				return DefinitionSet.definitions;
+			}
+		}
+
+		public void SaveSlabtributes()
+		{
+			NWSAInfo nwdatabaseInfo = NWDatabase.BaseInfo.NWDatabaseInfo;
+			// Pending changes are discarded through CancelChanges only when the save result is
+			// reported as successful; on failure the edits stay so the user can retry.
+			if (nwdatabaseInfo.MessageResults(NWDatabase.SaveSlabtributeDefinitions(this.definitionSet), "Save Slabtribute Definition"))
+			{
+				this.CancelChanges();
+			}
+		}
+
+		private void btnSave_Click(object sender, EventArgs e)
+		{
+			this.SaveSlabtributes();
+		}
+
+		public bool isNumeric(string val, NumberStyles NumberStyle)
+		{
+			double result;
+			return double.TryParse(val, NumberStyle, CultureInfo.CurrentCulture, out result);
+		}
+
+		private void btnCancel_Click(object sender, EventArgs e)
+		{
+			this.CancelChanges();
+		}
+
+		private void dataGridViewOrderValues_GotFocus(object sender, EventArgs e)
+		{
+			this.hasFocus = true;
+		}
+
+		private string getName(SlabtributeChoice c, bool includePath = true)
+		{
+			// Falls back from Name to Code to DefaultHeading; includePath has no effect.
+			return (c.Name != null) ? c.Name : ((c.Code != null) ? c.Code : c.DefaultHeading);
+		}
+
+		private void attributeLabelDefault_PointClick(object sender, EventArgs e)
+		{
+			if (!this.treeDefinitions.SelectedNode.Checked)
+			{
+				this.treeDefinitions.SelectedNode.Checked = true;
+			}
+		}
+
+		private bool ValidateName(string name, ref string invalidNames)
+		{
+			// Names may contain only ASCII letters, digits, underscore and hyphen. On failure the
+			// name is appended with the offending characters stripped, e.g. "red stone" is added
+			// as "redstone", followed by a comma and a space.
+			Regex regex = new Regex("[^a-zA-Z0-9_-]");
+			if (regex.IsMatch(name))
+			{
+				invalidNames = invalidNames + '"' + regex.Replace(name, string.Empty) + "\", ";
+				return false;
+			}
+			return true;
+		}
+
+		private void CancelEdit_Click(object sender, EventArgs e)
+		{
+			this.CancelChanges();
+		}
+
+		private TreeNode GetNodeAtPoint(TreeView treeView, Point point)
+		{
+			TreeNode result = null;
+			Point point2 = treeView.PointToClient(point);
+			TreeNode nodeAt = treeView.GetNodeAt(point2);
+			if (nodeAt == null)
+			{
+				// A drop point with no node under it resolves to the last root node only when it
+				// lies within the tree's horizontal span (measured from the right edge, minus a 20
+				// pixel margin), so dropping in the empty area below the nodes targets the end of
+				// the list.
+				int num = treeView.Bounds.Right - point2.X;
+				if (num >= 0 && num < treeView.Bounds.Right - 20 && treeView.Nodes.Count > 0)
+				{
+					result = treeView.Nodes[treeView.Nodes.Count - 1];
+				}
+			}
+			else
+			{
+				result = nodeAt;
+			}
+			return result;
+		}
+
+		public void Save()
+		{
+			this.btnSave_Click("Save", new EventArgs());
+		}
+
+		private void droppedTextbox_DragEnter(object sender, DragEventArgs e)
+		{
+			e.Effect = e.AllowedEffect;
+		}
+
+		private void txtCode_TextChanged(object sender, EventArgs e)
+		{
+			this.UpdateTextBox((TextBox)sender);
+		}
+
+		private void AddChildChoice(SlabtributeChoice sourceChoice, SlabtributeChoice destinationChoice)
+		{
+			if (destinationChoice.Children == null)
+			{
+				destinationChoice.Children = new GarteLio.Slabtributes.SlabtributeChoices();
+			}
+			if (sourceChoice != null)
+			{
+				destinationChoice.Children.Add(sourceChoice);
+			}
+		}
+
+		private void treeChoices_ItemDrag(object sender, ItemDragEventArgs e)
+		{
+			this.treeChoices.DoDragDrop(e.Item, DragDropEffects.Move | DragDropEffects.Copy);
+		}
+
+		private void ChoiceSelection_Changed(object sender, EventArgs e)
+		{
+			if (this.treeChoices.SelectedNode != null)
+			{
+				SlabtributeChoice slabtributeChoice = (SlabtributeChoice)this.treeChoices.SelectedNode.Tag;
+				if (slabtributeChoice.Def == null)
+				{
+					if (this.treeDefinitions.SelectedNode == null)
+					{
+						// A choice with no definition is bound to the selected definition, falling
+						// back to the first root node when nothing is selected.
+						this.treeDefinitions.SelectedNode = this.treeDefinitions.Nodes[0];
+					}
+					slabtributeChoice.Def = (SlabtributeDef)this.treeDefinitions.SelectedNode.Tag;
+				}
+				this.SelectChoice(false, null);
+				return;
+			}
+			this.SelectChoice(true, null);
+		}
+
+		private void treeChoices_MouseDown(object sender, MouseEventArgs e)
+		{
+			if (e.Button == MouseButtons.Right)
+			{
+				this.treeChoices.SelectedNode = this.GetNodeAtPoint(this.treeChoices, Cursor.Position);
+			}
+		}
+
+		private void treeChoices_NodeChanged(object sender, TreeViewEventArgs e)
+		{
+			TreeViewDrawMode drawMode = this.treeChoices.DrawMode;
+			// Briefly switching to normal drawing and back forces the tree to repaint the changed
+			// node with the current draw mode.
+			this.treeChoices.DrawMode = TreeViewDrawMode.Normal;
+			this.treeChoices.Invalidate();
+			this.treeChoices.DrawMode = drawMode;
+		}
+
+		private void SelectNewChoice_Click(object sender, EventArgs e)
+		{
+			this.SelectChoice(true, null);
+		}
+
+		private void SelectExistingChoice_Click(object sender, EventArgs e)
+		{
+			this.SelectChoice(false, null);
+		}
+
+		private void treeDefinitions_MouseDown(object sender, MouseEventArgs e)
+		{
+			if (e.Button == MouseButtons.Right)
+			{
+				this.treeDefinitions.SelectedNode = this.GetNodeAtPoint(this.treeDefinitions, Cursor.Position);
+			}
+		}
+
+		private void dataGridViewOrderValues_LostFocus(object sender, EventArgs e)
+		{
+			this.hasFocus = false;
+		}
+
+		private bool CanEditChoiceNode(TreeNode node)
+		{
+			if (node.Parent != null)
+			{
+				// Assumes a node with a parent also has a grandparent whose Tag wraps the choice
+				// collection; a second-level node would make node.Parent.Parent null and throw.
+				MWTreeNodeWrapper mwtreeNodeWrapper = (MWTreeNodeWrapper)node.Parent.Parent.Tag;
+				SlabtributeChoices slabtributeChoices = (SlabtributeChoices)mwtreeNodeWrapper.CoreObject;
+				if (slabtributeChoices.Any<SlabtributeChoice>())
+				{
+					SlabtributeChoice slabtributeChoice = (SlabtributeChoice)((MWTreeNodeWrapper)node.Parent.Tag).CoreObject;
+					List<SlabtributeChoice> source = slabtributeChoices.FindByPath(slabtributeChoice.Path);
+					if (source.Any<SlabtributeChoice>())
+					{
+						SlabtributeDef definition = source.First<SlabtributeChoice>().Def;
+						// A choice under a type 104 definition is editable only when LimitRange is
+						// set and true; every other type, and any node without a parent, is
+						// editable.
+						return (definition.Type != 104 || (definition.LimitRange != null && definition.LimitRange.Value));
+					}
+				}
+			}
+			return true;
+		}
+
+		private bool IsDefinitionExpandable(SlabtributeDef def, bool CheckChildren)
+		{
+			bool result;
+			if (def.Expandable == null)
+			{
+				result = false;
+			}
+			else
+			{
+				bool value = def.Expandable.Value;
+				if (!CheckChildren)
+				{
+					result = value;
+				}
+				else
+				{
+					switch (def.Type)
+					{
+					default:
+						result = value;
+						break;
+					case 145:
+					{
+						int num = 0;
+						if (def.ListProperties != null)
+						{
+							num = VaryingListPropertiesContainer.FromString(def.ListProperties).ItemsCount;
+						}
+						// For type 145 the design checked for children is the one at index
+						// ItemsCount from the list properties, or index 0 when there are none;
+						// Designs must hold at least that many entries or the indexer throws.
+						result = (value || (def.Designs != null && def.Designs[num].Children != null && def.Designs[num].Children.Count > 0));
+						break;
+					}
+					case 125:
+						// Type 125 only looks at the first design's children.
+						result = (value || (def.Designs != null && def.Designs[0].Children != null && def.Designs[0].Children.Count > 0));
+						break;
+					}
+				}
+			}
+			return result;
+		}
+
+		private bool IsDesignExpandable(SlabtributeDef def, int index, bool CheckChildren)
+		{
+			bool result;
+			if (def.Designs[index].Expandable == null)
+			{
+				result = false;
+			}
+			else
+			{
+				bool value = def.Designs[index].Expandable.Value;
+				if (!CheckChildren)
+				{
+					result = value;
+				}
+				else
+				{
+					switch (def.Type)
+					{
+					default:
+						result = value;
+						break;
+					case 145:
+					case 125:
+						result = (value || def.Designs[index].Children.Count > 0);
+						break;
+					}
+				}
+			}
+			return result;
+		}
+
+		private void SelectExistingChoiceMenu_Click(object sender, EventArgs e)
+		{
+			this.SelectChoice(false, null);
+		}
+
+		private void SelectNewChoiceMenu_Click(object sender, EventArgs e)
+		{
+			this.SelectChoice(true, null);
+		}
+
+		private void treeDefinitions_AfterSelect(object sender, TreeViewEventArgs e)
+		{
+			this.UpdateDefinitionEditor();
+		}
+
+		private void treeDefinitions_BeforeSelect(object sender, TreeViewCancelEventArgs e)
+		{
+			this.UpdateDefinitionEditor();
+		}
+
+		private void treeChoices_AfterSelect(object sender, TreeViewEventArgs e)
+		{
+			this.UpdateComboBoxForChoice(this.comboVarying, false);
+			this.UpdateDefinitionEditor();
+		}
+
+		private void txtHeading_TextChanged(object sender, EventArgs e)
+		{
+			if (this.treeDefinitions.SelectedNode != null)
+			{
+				this.treeDefinitions.SelectedNode.Text = this.txtHeading.Text;
+			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && this.components != null)
+			{
+				this.components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private void PopulateDefinitionTree()
+		{
+			// The tree is rebuilt only when it is empty or its first node no longer refers to the
+			// first definition, so reselecting the same set keeps the existing nodes and
+			// selection. DefinitionEntries must be non-empty or First throws.
+			if (this.treeDefinitions.Nodes.Count == 0 || this.treeDefinitions.Nodes[0].Tag != this.DefinitionEntries.First<SlabtributeDef>())
+			{
+				this.treeDefinitions.Nodes.Clear();
+				foreach (SlabtributeDef definition in this.DefinitionEntries)
+				{
+					this.treeDefinitions.Nodes.Add(new TreeNode(definition.Heading)
+					{
+						Tag = definition
+					});
+				}
+			}
+			// Keeps the current selection if any, otherwise selects the first root; this also
+			// throws if the set has no definitions.
+			this.treeDefinitions.SelectedNode = (this.treeDefinitions.SelectedNode ?? this.treeDefinitions.Nodes[0]);
+		}
+
+		private void UpdateChoiceNodeText(TreeNode node)
+		{
+			node.Text = ((SlabtributeChoice)node.Tag).Heading;
+		}
+
+		private bool IsFloatChoice(SlabtributeChoice choice)
+		{
+			return choice.Def.Type == 100;
+		}
+
+		private void MoveNodeUp(TreeNode node)
+		{
+			TreeNode parent = node.Parent;
+			TreeNodeCollection treeNodeCollection = (parent == null) ? node.TreeView.Nodes : parent.Nodes;
+			// No bounds check is made: moving the first node gives index -1, so Insert throws;
+			// callers must only pass a node that has a sibling above it.
+			int index = treeNodeCollection.IndexOf(node);
+			treeNodeCollection.RemoveAt(index);
+			treeNodeCollection.Insert(index - 1, node);
+			node.TreeView.SelectedNode = node;
+		}
+
+		private void MoveNodeUpAndReorder(TreeNode node)
+		{
+			// The tree node moves first and the model's Ordinal follows, so the tree position and
+			// the Ordinal change together by one step.
+			this.MoveNodeUp(node);
+			if (node.Tag is SlabtributeDef)
+			{
+				((SlabtributeDef)node.Tag).Ordinal -= 1;
+				return;
+			}
+			((SlabtributeChoice)node.Tag).Ordinal -= 1;
+		}
+
+		private void MoveNodeDown(TreeNode node)
+		{
+			TreeNode parent = node.Parent;
+			TreeNodeCollection treeNodeCollection = (parent == null) ? node.TreeView.Nodes : parent.Nodes;
+			// No bounds check is made: moving the last node inserts past the end of the
+			// collection, so Insert throws; callers must only pass a node that has a sibling below
+			// it.
+			int index = treeNodeCollection.IndexOf(node);
+			treeNodeCollection.RemoveAt(index);
+			treeNodeCollection.Insert(index + 1, node);
+			node.TreeView.SelectedNode = node;
+		}
+
+		private void MoveNodeDownAndReorder(TreeNode node)
+		{
+			this.MoveNodeDown(node);
+			if (node.Tag is SlabtributeDef)
+			{
+				((SlabtributeDef)node.Tag).Ordinal += 1;
+				return;
+			}
+			((SlabtributeChoice)node.Tag).Ordinal += 1;
+		}
+
+		private void UpdateDefinitionNodeText(TreeNode node)
+		{
+			node.Text = ((SlabtributeDef)node.Tag).Heading;
+		}
+	}
+}

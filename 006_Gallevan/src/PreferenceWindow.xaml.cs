@@ -1,0 +1,73 @@
+namespace Gallevan
+{
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel;
+    using System.IO;
+    using System.Windows;
+    using GarteLio.GallevanDatabase;
+    using GarteLio.Systems;
+    using System.Windows.Controls;
+    using Telerik.Windows.Controls.Wizard;
+
+    /// <summary>
+    ///     Interaction logic for PreferenceWindow.xaml
+    /// </summary>
+    public partial class PreferenceWindow: Window
+    {
+        private bool calibratedIsOK;
+
+        public PreferenceWindow()
+        {
+            this.InitializeComponent();
+
+            wiz_ConnectScanner.Completed += this.FinishedWizard;
+        }
+
+        private void FinishedWizard(object sender, WizardCompletedEventArgs e)
+        {
+            // Throws InvalidOperationException if the wizard completes without DialogResult being
+            // true; settings are saved only after a true result.
+            if (this.DialogResult != true)
+                throw new InvalidOperationException();
+
+
+            Settings.Default.SaveGlobalInstance();
+        }
+
+        private void WizardPropertyChanged(object sender, PropertyChangedEventArgs l)
+        {
+        }
+
+        /// <summary>
+        /// Finish is allowed only when the chosen path is an existing directory holding exactly one
+        /// .mach file at its top level.
+        /// </summary>
+        private void OnPropertyChange(object sender, DependencyPropertyChangedEventArgs l)
+        {
+            if (fpp.FilePath != null)
+            {
+                if (Directory.Exists(fpp.FilePath))
+                {
+                    var pickedFiles = new List<string>(Directory.GetFiles(fpp.FilePath, "*.mach", SearchOption.TopDirectoryOnly));
+
+                    // Zero files or two and more both count as no configuration file, so a folder
+                    // with two .mach files blocks Finish.
+                    var hasMachConfigureFile = !(pickedFiles.Count == 0 || pickedFiles.Count > 1);
+                    {
+                        if (hasMachConfigureFile)
+                        {
+                            bluetoothConnectPage.AllowFinish = true;
+                            return;
+                        }
+
+                        bluetoothConnectPage.AllowFinish = false;
+                        return;
+                    }
+                }
+            }
+
+            bluetoothConnectPage.AllowFinish = false;
+        }
+    }
+}

@@ -1,0 +1,129 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Bitmap = System.Drawing.Bitmap;
+using TelneVex;
+using FenreLor;
+using ObtaNor.TelneVex.Properties;
+
+namespace AlignColinearHandlers
+{
+	/// <summary>
+	/// Pick tool that aligns two edges so they are colinear; it takes the moving edge first and
+	/// then the stationary one.
+	/// </summary>
+	internal class AlignColinearPickHandler : AbstractPickHandler
+	{
+		private static readonly string[] helpStepTexts;
+
+		public override string CommandName
+		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			get
+			{
+				return null;
+			}
+		}
+
+		public override string CommandNamePublic
+		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			get
+			{
+				return null;
+			}
+		}
+
+		protected override string[] HelpSteps
+		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			get
+			{
+				return null;
+			}
+		}
+
+		public override System.Type[][] Constraints
+		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			get
+			{
+				return null;
+			}
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public AlignColinearPickHandler()
+		{
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public override bool HandlePick(FenreLor.PickList picklist)
+		{
+			// Returns true without reading the pick list.
+			return true;
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		static AlignColinearPickHandler()
+		{
+			// These prompts match the move-edge tool's prompts word for word, so changing either
+			// resource changes both tools.
+			helpStepTexts = new string[]
+			{
+				Resources.Select_the_edge_to_move,
+				Resources.Select_the_stationary_edge
+			};
+		}
+
+		/// <summary>
+		/// Menu entry for colinear alignment, with its own before and after images taken from the
+		/// MakeEdgesColinear resources.
+		/// </summary>
+		public class AlignColinearMenuItem : TelneVex.PMToolStripMenuItem
+		{
+			private static readonly string menuText;
+
+			private static readonly string menuToolTip;
+
+			private static Image beforeImage;
+
+			private static Image afterImage;
+
+			public override Image AfterImage
+			{
+				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+				get
+				{
+					return null;
+				}
+				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+				set
+				{
+				}
+			}
+
+			public override Image BeforeImage
+			{
+				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+				get
+				{
+					return null;
+				}
+				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+				set
+				{
+				}
+			}
+
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			static AlignColinearMenuItem()
+			{
+				menuText = Resources.Align_colinear;
+				menuToolTip = "";
+				beforeImage = Resources.MakeEdgesColinearBefore;
+				afterImage = Resources.MakeEdgesColinearAfter;
+			}
+		}
+	}
+}

@@ -1,0 +1,417 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Windows;
+using System.Windows.Media;
+using System.Windows.Controls;
+using Telerik.Windows.Controls;
+using ValtaVel;
+using FENDETOTypes;
+using GarteLio;
+using System.Windows.Forms.Integration;
+using Imaging;
+using FENDETOSecurity;
+using SkiaSharp.Views.Desktop;
+using FenreLor;
+using GarviZo.Unit;
+using Calibration.ViewModel;
+using static GarteLio.LanguageController;
+using Point = FenreLor.Point;
+using GarviZo;
+using GarteLio.Models;
+using System.Windows.Input;
+using System.ComponentModel;
+using GarteLio.Logging;
+using GarteLio.Utility;
+using FENDETOMotion;
+using FENDETOMotion.Stage;
+using GarteLio.Machines;
+
+namespace Calibration
+{
+    /// <summary>
+    /// Interaction logic for CalibrationPage.xaml
+    /// </summary>
+    public partial class CalibrationPage : UserControl, IDisposable
+    {
+        private HelpModel helpModel;
+        private DoubleBufferPanel imageStyle;
+        private int labelHeight;
+        private int labelLeft;
+        private int labelTop;
+        private int labelWidth;
+        private int lineHeight;
+        private ElementHost cSFMenu;
+        private GridLayer gridLayer;
+        private NumberedPointLayer pointLayer;
+        private BitmapManipulatorControl bitmapManipulatorLightOne;
+        private BitmapManipulatorControl bitmapManipulatorLightTwo;
+        private InteractiveGeometryLayer interactiveGeometryLayer;
+        private WindowsFormsHost canvas3mmHost;
+        private WindowsFormsHost canvas30mmHost;
+        /// <summary>
+        /// Pointer positions are kept as System.Drawing.PointF because the image surface is a
+        /// Windows Forms control inside WPF. They are not in WPF coordinates.
+        /// </summary>
+        private System.Drawing.PointF clickLocation;
+        private MessageLayer messageLayer;
+        private System.Drawing.PointF mouseLocation;
+        private CalibrationViewModel viewModel;
+        private BitmapLayer verificationTargetLayer;
+        private int verificationYOffset;
+
+        private bool init;
+
+        /// <summary>
+        /// Private accessor for the page's view model, which holds the calibration, correction and
+        /// verification state the handlers react to.
+        /// </summary>
+        private CalibrationViewModel Model
+        {
+            get
+            {
+                return null;
+            }
+        }
+        public ElementHost CSFMenu
+        {
+            get
+            {
+                return null;
+            }
+        }
+
+        private void UpdateMouseHome()
+        {
+        }
+
+        private void SwitchMouseCursor(System.Drawing.PointF location)
+        {
+        }
+
+        private bool UsingGrid
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        private void NavigateTo(System.Drawing.PointF location)
+        {
+        }
+
+        /// <summary>
+        /// The default "Slab Maker" machine name matches CalibrateCreator. The parameters match
+        /// MachinesModel_CurrentMachineChanged, which receives the same set when the machine
+        /// changes.
+        /// </summary>
+        public CalibrationPage(IProductCreatorManager manager, Security security, bool useLocalDB, string selectedMachine = "Slab Maker")
+        {
+        }
+
+        /// <summary>
+        /// This must be called from the context of the UI thread.
+        /// </summary>
+        private void CreateBitmapManipulators()
+        {
+        }
+
+        /// <summary>
+        /// Receives locations in the interactive geometry layer's System.Drawing coordinates, the
+        /// same space used by NavigateTo and IsLocationOnImage.
+        /// </summary>
+        private void InteractiveGeometryLayerMouseMove(System.Drawing.PointF location)
+        {
+        }
+
+        private void Model_IsEditableChanged(object sender, PropertyChangedEventArgs e)
+        {
+        }
+
+        private void CalibrationViewModel_ImageChanged(object sender, PropertyChangedEventArgs e)
+        {
+        }
+
+        private void CameraModel_ExposureTimeChanged(object sender, PropertyChangedEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Update the image style button based on the slab image object
+        /// </summary>
+        private void UpdateImageStyleMessage()
+        {
+        }
+        private void imageStyle_MouseClick(object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+        }
+        /// <summary>
+        /// Takes the same arguments as the constructor, so the page can be set up again for a newly
+        /// selected machine.
+        /// </summary>
+        private void MachinesModel_CurrentMachineChanged(IProductCreatorManager manager, Security hasp, bool useLocalDB, string selectedMachine = "Slab Maker")
+        {
+        }
+
+        private void ViewModel_CalibrationGridChanged(object sender, PropertyChangedEventArgs e)
+        {
+        }
+
+        private void VerificationModel_ErrorImageChanged(object sender, PropertyChangedEventArgs e)
+        {
+        }
+
+        private void CorrectionModel_ErrorImageChanged(object sender, PropertyChangedEventArgs e)
+        {
+        }
+
+        private void UpdateMessage()
+        {
+        }
+
+        private void CorrectionModel_GridStatusChanged(object sender, PropertyChangedEventArgs e)
+        {
+        }
+
+        private void UpdateStatus()
+        {
+        }
+
+        private void imageStyle_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
+        {
+        }
+
+        private void imageStyle_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Wired in XAML to the page's IsVisibleChanged event.
+        /// </summary>
+        private void Page_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+        }
+
+        private void VerificationModel_GridStatusChanged(object sender, PropertyChangedEventArgs e)
+        {
+        }
+
+        private void UpdateVerificationTargetLayer()
+        {
+        }
+
+        private void UpdateVerificationMessage()
+        {
+        }
+
+        private void CalibrationComplete()
+        {
+        }
+
+        private void ViewModel_CalibrationImageChanged(EditableBitmap image)
+        {
+        }
+
+        private void InitializeGridPointers()
+        {
+        }
+
+        /// <summary>
+        /// Update the correction grid arrow
+        /// </summary>
+        private void UpdateCorrectionGridPointer()
+        {
+        }
+
+        /// <summary>
+        /// Update the verification grid pointer
+        /// </summary>
+        private void UpdateVerificationGridPointer()
+        {
+        }
+
+        /// <summary>
+        /// Wired in XAML to the page's Loaded event.
+        /// </summary>
+        private void Page_Loaded(object sender, RoutedEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Handles SizeChanged on the whole UserControl.
+        /// </summary>
+        private void Page_SizeChanged(object sender, SizeChangedEventArgs e)
+        {
+        }
+
+        private FenreLor.Grid CorrectionGrid
+        {
+            get
+            {
+                return null;
+            }
+        }
+
+        private bool HasCalibrationGrid
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        private Millimeter CalibrationDotDistance
+        {
+            get
+            {
+                return null;
+            }
+        }
+
+        private bool RequiredPassesCalibrated
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        public bool ManufacturingMode
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        private void BOKRun_Click()
+        {
+        }
+
+        private bool VerificationHasErrors
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+
+        // Initialize the three buttons for focus quality
+        private void InitViewMainButton()
+        {
+        }
+
+        /// <summary>
+        /// Handles SizeChanged on mainGrid, separate from the page-level handler above. Both are
+        /// wired in XAML.
+        /// </summary>
+        private void Page_SizeChanged_1(object sender, SizeChangedEventArgs e)
+        {
+        }
+
+
+        /// <summary>
+        /// Update the layer objects for the grids
+        /// </summary>
+        private void UpdateGridLayers()
+        {
+        }
+
+        /// <summary>
+        /// Forms key code path. The barcode overload below receives scanner input as a string.
+        /// </summary>
+        public void KeyCommand(System.Windows.Forms.Keys code)
+        {
+        }
+
+        /// <summary>
+        /// Setup the busy indicator during Auto calibration
+        /// </summary>
+        private void SetupBusyAutoCalibrating()
+        {
+        }
+
+        public void KeyCommand(string barcode)
+        {
+        }
+
+        /// <summary>
+        /// Standard dispose pattern shared with the public Dispose.
+        /// </summary>
+        protected virtual void Dispose(bool disposing)
+        {
+        }
+
+        /// <summary>
+        /// Show the WB and Focus panels
+        /// </summary>
+        private void ViewMainButton_CreateToggle_Checked()
+        {
+        }
+
+        /// <summary>
+        /// Show the bitmap manipulator
+        /// </summary>
+        private void ViewMainButton_CreateToggle_Unchecked()
+        {
+        }
+
+        /// <summary>
+        /// Hide all of the main page debug elements.  Cross hairs
+        /// for the live camera view and the grid layers for the
+        /// after correction images.
+        /// </summary>
+        private void ViewDebugButton_CreateToggle_Checked()
+        {
+        }
+
+        private void ViewDebugButton_CreateToggle_Unchecked()
+        {
+        }
+
+        private void ViewRawButton_CreateToggle_Checked()
+        {
+
+        }
+
+        private void ViewRawButton_CreateToggle_Unchecked()
+        {
+        }
+
+        public void Dispose()
+        {
+
+        }
+
+        /// <summary>
+        /// Paint handler for the canvas3mm report tile, top-left of ReportGrid.
+        /// </summary>
+        private void Canvas3mm_PaintSurface(object sender, SKPaintSurfaceEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Paint handler for the canvas30mm report tile, top-right of ReportGrid.
+        /// </summary>
+        private void Canvas30mm_PaintSurface(object sender, SKPaintSurfaceEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Shared by canvasLight0 and canvasLight1. Any difference between the two tiles must come
+        /// from the sender.
+        /// </summary>
+        private void CanvasLight_PaintSurface(object sender, SKPaintSurfaceEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Takes a point in System.Drawing coordinates of the hosted image control.
+        /// </summary>
+        private bool IsLocationOnImage(System.Drawing.PointF location)
+        {
+            return true;
+        }
+    }
+}

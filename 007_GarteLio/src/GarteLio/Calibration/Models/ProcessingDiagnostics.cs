@@ -1,0 +1,9 @@
+namespace GarteLio.Calibration.Models
+{
+    /// <summary>
+    /// Holds no members, so an instance carries no data.
+    /// </summary>
+    public class ProcessingDiagnostics
+    {
+    }
+}

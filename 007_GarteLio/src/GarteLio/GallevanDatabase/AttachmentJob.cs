@@ -1,0 +1,42 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Data.Common;
+using System.Data.Entity;
+using System.Data.Linq;
+using System.Data.Sql;
+
+namespace GarteLio.GallevanDatabase
+{
+    /// <summary>
+    /// Maps to the Attachments.Jobs table; each row ties one named file or link to a job through
+    /// JobUID.
+    /// </summary>
+    [Table("Attachments.Jobs")]
+    public class AttachmentJob
+    {
+        [Key]
+        public Guid AttachmentID { get; set; }
+        public Guid JobUID { get; set; }
+        [StringLength(32)]
+        public string Name { get; set; }
+        [Required]
+        [StringLength(256)]
+        public string Value { get; set; }
+        /// <summary>
+        /// New attachments count as links unless the caller sets this to false.
+        /// </summary>
+        public bool Link { get; set; } = true;
+        /// <summary>
+        /// Stored as a date column, so any time of day is dropped on save.
+        /// </summary>
+        [Column(TypeName = "date")]
+        public DateTime CreationDate { get; set; }
+
+        public AttachmentJob()
+        {
+        }
+
+        public virtual Job Job { get; set; }
+    }
+}

@@ -1,0 +1,243 @@
+using CefSharp.DevTools.Fetch;
+using CommunityToolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging.Messages;
+using Diagnostics;
+using PelleVio;
+using Prism.Services.Dialogs;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Data.Common;
+using System.Data.Entity;
+using System.Data.Linq;
+using System.Data.Sql;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using static System.Net.Mime.MediaTypeNames;
+
+namespace GarteLio.GallevanDatabase
+{
+    /// <summary>
+    /// Calibration of a photo station camera, with pixel scale and origin held only in memory, plus
+    /// background images kept as files.
+    /// </summary>
+    public class Calibration : Prism.Mvvm.BindableBase
+    {
+        [StringLength(64)]
+        public string Name { get; set; }
+        public bool Inactive { get; set; } = false;
+        public Guid CalibrationID { get; set; }
+
+        /// <summary>
+        /// The date column keeps only the day, which is all ToString prints.
+        /// </summary>
+        [Column(TypeName = "date")]
+        public DateTime Timestamp { get; set; }
+
+        public Guid? PhotostationUID { get; set; }
+
+        /// <summary>
+        /// Assigned by the database on insert; values set in code are not saved.
+        /// </summary>
+        [DatabaseGenerated(DatabaseGeneratedOption.Identity)]
+        public int BarcodeID { get; set; }
+
+        /// <summary>
+        /// Not mapped, so these are lost on every reload from the database.
+        /// </summary>
+        [NotMapped]
+        public ValtaVel.MillimetersPerPixel PixelScale { get; set; }
+        [NotMapped]
+        public PointF LocalOrigin { get; set; }
+
+        public virtual Photostation? Photostation { get; set; }
+
+        public virtual CalibrationData CalibrationData { get; set; }
+
+
+        public Calibration()
+        {
+        }
+
+        #region Non-database Properties
+
+        private ICollection<Slab> _slabs;
+
+        public virtual ICollection<Slab> Slabs
+        {
+            get { return _slabs; }
+            set { _slabs = value; }
+        }
+        [NotMapped]
+        public string DisplayName => this.ToString();
+        #endregion
+
+        public Calibration InvalidateAndBuildReplacement(FileHelper helper,string dataDirectory)
+        {
+            return null;
+        }
+
+
+        #region Object Members
+
+        public override string ToString()
+        {
+            var date = (DateTime)this.Timestamp;
+            var photostation = this.Photostation;
+            
+
+            // A set Name always wins over the built label.
+            if (this.Name is not null)
+            {
+                return this.Name;
+            }
+            // Eight images print as "2-sided", any other count as "N images"; CalibrationData and
+            // its Images must be loaded or this throws.
+            string imgs= (CalibrationData.Images.Count()==8)?"2-sided":CalibrationData.Images.Count().ToString()+" images";
+            if (photostation != null)
+            {
+                // A calibration from the 5th of March 2024 at station A with 4 images prints
+                // "[2024.3.5] (A)4 images", with no space before the count.
+                return $"[{date.Year}.{date.Month}.{date.Day}] ({photostation.Name})"+imgs;
+            }
+            else
+            {
+                return $"[{date.Year}.{date.Month}.{date.Day}]"+imgs;
+            }
+        }
+
+        #endregion
+
+
+        #region Static Members
+
+        /// <summary>
+        /// Gives the file name suffix: "", "_Rotated", "_Mask" or "_Rotated_Mask", in that order.
+        /// </summary>
+        private string GetRotationString(bool rotated,bool mask=false)
+        {
+            string imageRotatedType = "";
+            if (rotated)
+            {
+                imageRotatedType = "_Rotated";
+            }
+            if (mask)
+            {
+                imageRotatedType += "_Mask";
+            }
+            return imageRotatedType;
+        }
+
+        /// <summary>
+        /// Returns null when no file exists, so callers can tell a missing image from an empty
+        /// path.
+        /// </summary>
+        public string GetBackgroundImagePath(string dataDirectory, bool rotated,bool mask=false)
+        {
+            string imagePath= System.IO.Path.Combine(dataDirectory, "Calibration", $@"CalibrationImage_{this.CalibrationID}{GetRotationString(rotated, mask)}.jpg");
+            if (File.Exists(imagePath))
+                return imagePath;
+            return null;
+        }
+
+        /// <summary>
+        /// Fluent builder holding the parts of one background image save; fields left null are not
+        /// set.
+        /// </summary>
+        public class Save
+        {
+            public Guid? CleaningPipelineUID { get; set; }
+            public string ImageSet { get; set; }
+            public bool? Inactive { get; set; }
+            public Imaging.EditableBitmap Image { get; set; }
+            public bool? Rotated { get; set; }
+            public bool? Mask { get; set; }
+
+            public Save()
+            {
+                Inactive = null;
+                CleaningPipelineUID = null;
+                ImageSet = null;
+                Image = null;
+                Rotated = null;
+                Mask = null;
+            }
+
+
+            public Save SetBackgroundData(Imaging.EditableBitmap data)
+            {
+                Image = data;
+
+                return this;
+            }
+        
+            public Save SetIsRotated( bool? rotated)
+            {
+                this.Rotated = rotated;
+                return this;
+            }
+        }
+
+        public bool SetBackgroundImage(System.Drawing.Bitmap image, FileHelper helper, string dataDirectory, bool rotated,bool mask)
+        {
+            
+            return SetBackgroundImage(new Imaging.EditableBitmap(image), helper, dataDirectory, rotated, mask);
+        }
+
+        public bool SetBackgroundImage(Imaging.EditableBitmap image, FileHelper helper, string dataDirectory, bool rotated, bool mask)
+        {
+           Save save = new Save()
+                .SetBackgroundData(image)
+                .SetIsRotated(rotated);
+               return SetBackgroundImage(save, helper, dataDirectory,rotated,mask);
+        }
+        private bool SetBackgroundImage(Save data, FileHelper helper, string dataDirectory, bool rotated,bool mask)
+        {
+            string path = System.IO.Path.Combine(dataDirectory, "Calibration", $@"CalibrationImage_{this.CalibrationID}{GetRotationString(rotated, mask)}.jpg");
+            // Works on a new EditableBitmap built from the caller's bitmap, so the caller's image
+            // is not changed in place.
+            Imaging.EditableBitmap image = new Imaging.EditableBitmap(data.Image.bmp());
+            Imaging.EditableBitmap newImage = null;
+            // Mask images skip the grayscale step, which would destroy the mask.
+            if (mask == true)//converting to grescale will destroy the mask
+            {
+               newImage=image;
+            }
+            else { newImage = image.ToGrayscale(); }
+
+            helper.SaveImage(newImage, path,Imaging.ImageFormat.TIFF,"tif");
+            return true;
+        }
+
+        /// <summary>
+        /// Returns null when no file exists at the built path.
+        /// </summary>
+        public Imaging.EditableBitmap? GetBackgroundImage(FileHelper helper, string dataDirectory, bool rotated, bool mask)
+        {
+            string path = GetBackgroundImagePath(dataDirectory, rotated,mask);
+
+            if (path == null) { return null; }
+
+            var bitmap=helper.LoadImage(path);
+
+            return bitmap;
+        }
+        /// <summary>
+        /// Returns false when there was no file to delete.
+        /// </summary>
+        public bool RemoveBackgroundImage(FileHelper helper, string dataDirectory, bool rotated, bool mask)
+        {
+            string path = System.IO.Path.Combine(dataDirectory, "Calibration", $@"CalibrationImage_{this.CalibrationID}{GetRotationString(rotated, mask)}.jpg");
+            if (File.Exists(path))
+            {
+                File.Delete(path);
+                return true;
+            }
+            return false;
+        }
+
+        #endregion
+    }
+}

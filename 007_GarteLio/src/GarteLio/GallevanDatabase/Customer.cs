@@ -1,0 +1,63 @@
+using GarteLio.Common;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.Linq;
+
+
+namespace GarteLio.GallevanDatabase
+{    
+    public class Customer
+    {
+        private Guid customerID;
+        private Guid contactInfoUID;
+        private string id;
+        private ContactInfo contactInfo;
+        private ICollection<Job> jobs;
+
+        public Customer()
+        {
+        }
+
+        [Key]
+        public Guid CustomerID
+        {
+            get => customerID;
+            set => customerID = value;
+        }
+
+        public Guid ContactInfoUID
+        {
+            get  => contactInfoUID;
+            set  => contactInfoUID = value;
+        }
+
+        [StringLength(32)]
+        public string ID
+        {
+            get => id;
+            set => id = value;
+        }
+
+        /// <summary>
+        /// Virtual so Entity Framework can lazy-load the related ContactInfo.
+        /// </summary>
+        public virtual ContactInfo ContactInfo
+        {
+            get => contactInfo;
+            set => contactInfo = value;
+        }
+
+        /// <summary>
+        /// A fresh array on each read, and never null. With no Jobs collection loaded it is empty,
+        /// so binding has no null case to handle.
+        /// </summary>
+        public Job[] JobListForBinding => Jobs != null ? Jobs.ToArray() : new Job[0];
+
+        public virtual ICollection<Job> Jobs
+        {
+            get => jobs;
+            set => jobs = value;
+        }
+    }
+}

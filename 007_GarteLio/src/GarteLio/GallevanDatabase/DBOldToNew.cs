@@ -1,0 +1,12 @@
+using ClassLibrary1;
+using TelbeRo;
+
+namespace GarteLio.GallevanDatabase
+{
+    /// <summary>
+    /// Static class with no members, so it cannot be instantiated.
+    /// </summary>
+    public static class DBOldToNew
+    {
+    }
+}

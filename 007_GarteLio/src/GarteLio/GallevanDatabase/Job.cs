@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace GarteLio.GallevanDatabase
+{
+    [Table("Jobs")]
+    public class Job
+    {
+        public Job()
+        {
+        }
+        [Key]
+        public Guid JobID { get; set; }
+        /// <summary>
+        /// All three links are nullable, so a job can be saved without a customer, owner or
+        /// reseller.
+        /// </summary>
+        public Guid? CustomerUID { get; set; }
+        public Guid? OwnerUID { get; set; }
+        public Guid? ResellerUID { get; set; }
+        /// <summary>
+        /// The SQL date type keeps only the calendar day, so any time of day is lost on save.
+        /// </summary>
+        [Column(TypeName = "date")]
+        public DateTime CreationDate { get; set; }
+        /// <summary>
+        /// Entity Framework validation rejects Description or ID values longer than 64 characters.
+        /// </summary>
+        [StringLength(64)]
+        public string Description { get; set; }
+        [StringLength(64)]
+        public string ID { get; set; }
+        /// <summary>
+        /// Stored as SQL money, and a null value means the job has no price.
+        /// </summary>
+        [Column(TypeName = "money")]
+        public decimal? Price { get; set; }
+        public virtual ICollection<AttachmentJob> AttachmentJob { get; set; }
+        public virtual Customer Customer { get; set; }
+        public virtual ICollection<JobItem> JobItems { get; set; }
+        public virtual User User { get; set; }
+        public virtual Reseller Reseller { get; set; }
+    }
+}

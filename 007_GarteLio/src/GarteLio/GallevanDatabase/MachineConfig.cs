@@ -1,0 +1,97 @@
+using Newtonsoft.Json;
+using Prism.Mvvm;
+using System;
+using System.Collections.ObjectModel;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Runtime.CompilerServices;
+using GarviZo.Unit;
+using GarteLio.GallevanDatabase.DXF;
+using static System.Collections.Specialized.BitVector32;
+
+namespace GarteLio.GallevanDatabase
+{
+    [Table("MachineConfig")]
+    public class MachineConfig : BindableBase
+    {
+        
+        public MachineConfig()
+        {
+        }
+
+        [Key]
+        public Guid MachineConfigID { get; set; } = Guid.NewGuid();
+
+        [Required]
+        [StringLength(32)]
+        public string ID { get; set; }
+
+        #region Settings
+        /// <summary>
+        /// Holds the JSON form of DXFSettings, which is written by DXFSettings_PropertyChanged.
+        /// </summary>
+        public string DXFConfig { get; set; }
+
+        [NotMapped]
+        public DXFOutputSettings DXFSettings
+        {
+            get => _DXFSettings;
+            set => SetProperty(ref _DXFSettings, value);
+        }
+        private DXFOutputSettings _DXFSettings;
+        /// <summary>
+        /// Writes the current settings back into DXFConfig whenever they change, then raises
+        /// DXFSettings so bindings on the whole object refresh.
+        /// </summary>
+        private void DXFSettings_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            // Serialize the settings and save these to the config
+            DXFConfig = JsonConvert.SerializeObject(DXFSettings);
+
+            // Notify changed
+            RaisePropertyChanged("DXFSettings");
+        }
+        
+        /// <summary>
+        /// Holds the XML text produced by ControlSettings.XML.
+        /// </summary>
+        public string ControlConfig { get; set; }
+
+        [NotMapped]
+        public MachineControlSettings ControlSettings
+        {
+            get => _ControlSettings;
+            set => SetProperty(ref _ControlSettings, value);
+        }
+        private MachineControlSettings _ControlSettings;
+
+        /// <summary>
+        /// Keeps ControlConfig in step with the settings object so the stored text matches what is
+        /// shown.
+        /// </summary>
+        private void ControlSettings_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            // Serialize the settings and save these to the config
+            ControlConfig = ControlSettings.XML;
+            
+            // Notify changed
+            RaisePropertyChanged("ControlSettings");
+        }
+
+        public virtual ObservableCollection<Photostation> Photostations { get; set; }
+
+        /// <summary>
+        /// Alias for ID, so setting Name changes ID and is bound by its 32-character limit.
+        /// </summary>
+        [NotMapped]
+        public string Name { get => ID; set => ID = value; }
+
+        /// <summary>
+        /// Always true, whatever ControlSettings.HasCamera holds.
+        /// </summary>
+        [NotMapped]
+        public bool HasCamera { get => true; }
+
+        #endregion
+    }
+}

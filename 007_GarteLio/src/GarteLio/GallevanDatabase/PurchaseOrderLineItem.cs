@@ -1,0 +1,79 @@
+using GarviZo.Unit;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace GarteLio.GallevanDatabase
+{
+    /// <summary>
+    /// One line of a purchase order; PurchaseOrderUID ties it to its order and LineIndex gives its
+    /// position within that order.
+    /// </summary>
+    public class PurchaseOrderLineItem
+    {
+		private Guid _PurchaseOrderLineItemID;
+		private Guid _PurchaseOrderUID;
+		private System.Guid? _ProductUID;
+		private System.Single _Length;
+		private System.Single _Width;
+		private System.Decimal _LineTotal;
+		private System.Int32 _Quantity;
+		private GarteLio.GallevanDatabase.PurchaseOrder _PurchaseOrder;
+		private System.Int32 _LineIndex;
+		/// <summary>
+		/// Stored as text, not a decimal, so it carries no money column type unlike LineTotal.
+		/// </summary>
+		private System.String _UnitCost;
+		private System.Collections.Generic.ICollection<GarteLio.GallevanDatabase.PurchaseOrderLineItemSlab> _PurchaseOrderLineItemSlabs;
+
+		public Guid PurchaseOrderLineItemID
+		{ get => this._PurchaseOrderLineItemID; set => this._PurchaseOrderLineItemID = value; }
+		public Guid PurchaseOrderUID
+		{ get => this._PurchaseOrderUID; set => this._PurchaseOrderUID = value; }
+		public System.Guid? ProductUID
+		{ get => this._ProductUID; set => this._ProductUID = value; }
+
+		/// <summary>
+		/// Kept public only so Entity Framework can map the feet-valued column; code reading it
+		/// directly would mix units with LengthMeter.
+		/// </summary>
+		[Obsolete("Length should not be directly accessed; it is only for EF serialization. Use LengthMeter instead.")]
+		public System.Single Length
+		{ get => this._Length; set => this._Length = value; }
+
+		[Obsolete("Width should not be directly accessed; it is only for EF serialization. Use WidthMeter instead.")]
+		public System.Single Width
+		{ get => this._Width; set => this._Width = value; }
+
+		/// <summary>
+		/// The column holds feet; this wraps it as a Meter so callers never handle raw feet, and
+		/// setting converts back to feet before storing.
+		/// </summary>
+		[NotMapped]
+		public Meter LengthMeter { get => Meter.Feet(this._Length); set => this._Length = Meter.Feet(value); }
+
+		/// <summary>
+		/// Same feet-backed scheme as LengthMeter, applied to the stored width.
+		/// </summary>
+		[NotMapped]
+		public Meter WidthMeter { get => Meter.Feet(this._Width); set => this._Width = Meter.Feet(value); }
+
+		[Column(TypeName = "money")]
+		public System.Decimal LineTotal
+		{ get => this._LineTotal; set => this._LineTotal = value; }
+		public System.Int32 Quantity { get => this._Quantity; set => this._Quantity = value; }
+
+		public virtual GarteLio.GallevanDatabase.PurchaseOrder PurchaseOrder
+		{ get => this._PurchaseOrder; set => this._PurchaseOrder = value; }
+
+		/// <summary>
+		/// Auto-property with no backing field, unlike the other members of this class.
+		/// </summary>
+		public virtual GarteLio.GallevanDatabase.VendorProduct VendorProduct { get; set; }
+		public System.Int32 LineIndex { get => this._LineIndex; set => this._LineIndex = value; }
+		public System.String UnitCost { get => this._UnitCost; set => this._UnitCost = value; }
+
+		public virtual System.Collections.Generic.ICollection<GarteLio.GallevanDatabase.PurchaseOrderLineItemSlab> PurchaseOrderLineItemSlabs
+		{ get => this._PurchaseOrderLineItemSlabs; set => this._PurchaseOrderLineItemSlabs = value; }
+	}
+}

@@ -1,0 +1,26 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace GarteLio.GallevanDatabase
+{
+    public class PurchaseOrderLineItemSlab
+    {
+        public Guid PurchaseOrderLineItemSlabID { get; set; }
+        /// <summary>
+        /// Both keys are nullable, so a link row may exist before either the line item or the slab
+        /// is attached.
+        /// </summary>
+        public Guid? PurchaseOrderLineItemUID { get; set; }
+
+
+        public Guid? SlabUID { get; set; }
+        /// <summary>
+        /// New links start unreceived.
+        /// </summary>
+        public bool Received { get; set; } = false;
+
+
+        public virtual PurchaseOrderLineItem PurchaseOrderLineItem { get; set; }
+        public virtual Slab Slab { get; set; }
+    }
+}

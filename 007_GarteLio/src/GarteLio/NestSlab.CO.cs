@@ -1,0 +1,1111 @@
+using PririRen;
+using GarviZo;
+using ObveRex;
+using FenreLor;
+using ValtaVel;
+using CalvoTia;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Media;
+using System.Xml.Serialization;
+using GarviZo.Unit;
+
+namespace GarteLio
+{
+    using Color = System.Drawing.Color;
+
+	[XmlInclude(typeof(Note))]
+    [XmlInclude(typeof(GartelioNote))]
+    public class NestContour : Contour, IComparable
+	{
+        /// <summary>
+        /// Raised through FireChildrenModified with this contour as the sender.
+        /// </summary>
+        public delegate void OnChildrenModified(NestContour sender);
+		public event OnChildrenModified ChildrenModified;
+		protected void FireChildrenModified()
+		{
+			// Reading the delegate and calling it are two steps, so a handler removed on another
+			// thread in between could leave a null call; copy it to a local first if events are
+			// used across threads.
+			if (ChildrenModified != null)
+				ChildrenModified(this);
+		}
+		#region TEMP SPREADSHEET
+		/// <summary>
+		/// The search starts from 0, so if all four inputs are negative or NaN the result is 0, not
+		/// the largest input.
+		/// </summary>
+		private Double FindMaxAssy(Double a, Double b, Double c, Double d)
+		{
+			Double max = 0;
+			if (a > max) max = a;
+			if (b > max) max = b;
+			if (c > max) max = c;
+			if (d > max) max = d;
+			return max;
+		}
+		[XmlIgnore]
+		public double OvertravelLength { get; private set; }
+		private static void FindIntersection(BasicVector travelDirection, BasicPoint workingCenter, double boundingLength, double boundingWidth, double travelDistance, double tolerance, out Region entry, out Region exit)
+        {
+			// Both outputs start null so a side whose test fails is returned as null, not left
+			// unset.
+			entry = null;
+			exit = null;
+			// find entry
+			if ((entry == null) && (GeometryOps.EstimateWeightedDistance(workingCenter, travelDirection * -1) - boundingLength / 2 - travelDistance - boundingWidth / 2 - tolerance <= 0))
+			{
+				// The entry region points opposite the travel direction. Its reach is half the
+				// length plus the travel distance plus half the width plus tolerance; for length
+				// 3000, travel 50, width 600 and tolerance 1 that is 1500 + 50 + 300 + 1 = 1851.
+				entry = new Region(false, null, null, travelDirection * -1, workingCenter, boundingLength / 2 + travelDistance + boundingWidth / 2 + tolerance);
+			}
+			// The exit test uses the same reach as entry but along the travel direction itself,
+			// and the region is flagged true where entry is flagged false.
+			if ((exit == null) && (GeometryOps.EstimateWeightedDistance(workingCenter, travelDirection) - boundingLength / 2 - travelDistance - boundingWidth / 2 - tolerance <= 0))
+			{
+				exit = new Region(true, null, null, travelDirection, workingCenter, boundingLength / 2 + travelDistance + boundingWidth / 2 + tolerance);
+			}
+		}
+		private void AddCheckRegions(IBasicGeometry entity, Region entry, Region exit, Region left, Region right)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		private void GetCheckDistances(out double entryLength, out double exitLength, out double leftLength, out double rightLength)
+		{
+			#region TEMP SPREADSHEET
+			entryLength = 0;
+			exitLength = 0;
+			leftLength = 0;
+			rightLength = 0;
+			return;
+			#endregion
+		}
+		#endregion
+		[XmlIgnore]
+		public List<Region> CheckGeometry
+		{
+			get
+			{
+				#region TEMP SPREADSHEET
+				return null;
+				#endregion
+			}
+		}
+		public bool CreateCheckGeometryOnCorners()
+		{
+			#region TEMP SPREADSHEET
+			return true;
+			#endregion
+		}
+		public void AddTagalongGeometry(List<IBasicGeometry> geometryList)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		[XmlIgnore]
+		public List<IBasicGeometry> TagalongGeometry
+		{
+			get
+			{
+				#region TEMP SPREADSHEET
+				return null;
+				#endregion
+			}
+			set
+			{
+				#region TEMP SPREADSHEET
+				return;
+				#endregion
+			}
+		}
+		[XmlArray("Tagalong")]
+		public Object[] XMLTagalongElements
+		{
+			get
+			{
+				#region TEMP SPREADSHEET
+				return null;
+				#endregion
+			}
+			set
+			{
+				#region TEMP SPREADSHEET
+				return;
+				#endregion
+			}
+		}
+        public virtual string SourceDigitalTemplate { get { return null; } set { } }
+		public SawParameters CurrentSaw { get; set; }
+        public virtual bool HasChild(int childID) { return true; }
+        [XmlIgnore]
+        public virtual List<NestContour> Children { get { return null; } }
+        public enum RoughSurfaceType
+        {
+            /// <summary>
+            /// The enum values are characters, so a stored value holds the character code, such as
+            /// 'F' for Finish.
+            /// </summary>
+            Nothing = ' ',
+			Finish = 'F',
+            Rough = 'R'
+
+        }
+        /// <summary>
+        /// Values not set default to 0, which matches none of the named members, since Nothing is
+        /// the space character.
+        /// </summary>
+        public RoughSurfaceType RoughSurfaces { get; set; }
+        #region Sorting Interaction Handlers
+		/// <summary>
+		/// Constructs a new Contour
+		/// </summary>
+		public NestContour() : base()
+		{
+			// Each new contour starts with its own empty children list, so code that walks the
+			// list never sees null here.
+			children = new List<NestContour>();
+		}
+        /// <summary>
+        /// Constructs a new Contour from a list of geometry
+        /// </summary>
+        /// <param name="contourElements"></param>
+        public NestContour(List<IBasicGeometry> contourElements) : base(contourElements)
+		{
+			children = new List<NestContour>();
+		}
+
+		/// <summary>
+		/// Constructs a new Contour from a Basic Contour
+		/// </summary>
+		/// <param name="cloned"></param>
+		public NestContour(NestContour cloned)
+			: base(cloned)
+		{
+			// The children list is shared by reference, not copied, so adding to or removing from
+			// it on one contour shows up on the clone too.
+			children = cloned.Children;
+		}
+
+		/// <summary>
+		/// Constructs a new Contour from a Basic Contour
+		/// </summary>
+		/// <param name="cloned"></param>
+		public NestContour(NestContour cloned, List<IBasicGeometry> contourElements)
+			: base(contourElements)
+		{
+			// The children list is shared with the source contour as in the copy constructor,
+			// while the outline comes from contourElements instead of the source.
+			children = cloned.Children;
+		}
+
+        public virtual bool AllowInteraction() {return true;}
+
+        public Millimeter CurrentCounterHeight
+        {
+            get
+			{
+				// Reading this property can write NaturalCounterHeight, so a getter call is not
+				// free of side effects and may set a value that gets saved to XML.
+				if (NaturalCounterHeight == null)
+					NaturalCounterHeight = GetBoundingWidth();
+				// A null NaturalCounterHeight is filled from GetBoundingWidth on first read and
+				// kept, so later width changes do not move it. The result always adds the fixed 25
+				// mm CounterBorderWidth; a natural height of 600 mm reads back as 625 mm.
+				return NaturalCounterHeight + CounterBorderWidth;
+			}
+        }
+		#endregion
+
+		#region Children
+		private void SetOrientationEdge(IBasicLine edge, TParameter edgeT)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		#endregion
+
+		#region Children
+		/// <summary>
+		/// These operators compare Area only and do not check for null, so a null operand throws.
+		/// </summary>
+		public static bool operator <(NestContour left, NestContour right)
+		{
+			return left.Area < right.Area;
+		}
+		public static bool operator >(NestContour left, NestContour right)
+		{
+			return left.Area > right.Area;
+		}
+		public int CompareTo(Object obj)
+		{
+			// A null or non-NestContour argument leaves contOther null, and the next line then
+			// throws instead of ordering the value.
+			NestContour contOther = obj as NestContour;
+			double th = this.Area - contOther.Area;
+			// Larger areas sort first: this returns 1 when this contour is smaller, so List.Sort
+			// gives descending area, the reverse of the < and > operators.
+			if (th < 0.0)
+				return 1;
+			if (th > 0.0)
+				return -1;
+
+			// Only exactly equal areas compare as 0; there is no tolerance, so two areas that
+			// differ by a rounding step still get a strict order.
+			return 0;
+		}
+        #endregion
+        public override void AddSubcontour(Contour subContour, bool applyCoordinateSystem = false)
+        {
+            AddSubcontour(subContour, false, applyCoordinateSystem);
+        }
+		public void AddSubcontour(Contour subContour, bool forceAdd, bool applyCoordinateSystem)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		#region Hit Testing
+		public void GetEntityLocation(BasicPoint target, double tolerance, bool excludeHoles, out IBasicGeometry entity, out TParameter entityT)
+		{
+			#region TEMP SPREADSHEET
+			entity = null;
+			entityT = null;
+			return;
+			#endregion
+		}
+
+		/// <summary>
+		/// does a pcik search through this geometric structure
+		/// </summary>
+		/// <param name="pick">the pickvector</param>
+		/// <returns>what was picked or null</returns>
+		public virtual IBasicGeometry PickEntity(BasicPickVector pick, bool excludeHoles, out double distance, bool noSplitParentPicks)
+		{
+			#region TEMP SPREADSHEET
+			distance = 0;
+			return null;
+			#endregion
+		}
+
+		public override IBasicGeometry PickEntity(PririRen.BasicPickVector pick, bool excludeHoles, out double distance)
+		{
+			#region TEMP SPREADSHEET
+			distance = 0;
+			return null;
+			#endregion
+		}
+		#endregion
+
+		#region Buildups and Backsplash
+		private void PrepareBacksplash(NestContour parent)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		private void PrepareWaterfall(NestContour parent)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		private void FindParentEdge(NestContour parent, out Double length, out IBasicLine segment, out BasicPoint intersection)
+		{
+			#region TEMP SPREADSHEET
+			length = 0;
+			segment = null;
+			intersection = default(BasicPoint);
+			return;
+			#endregion
+		}
+		public void MakeBuildup(IBasicLine sourceEdge, TParameter sourceEdgeT, NestContour parent,
+								IBasicLine parentEdge, TParameter parentEdgeT)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		public void MakeBacksplash(IBasicLine sourceEdge, TParameter sourceEdgeT, NestContour parent,
+									IBasicLine parentEdge, TParameter parentEdgeT)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		public void MakeWaterfall(IBasicLine sourceEdge, TParameter sourceEdgeT, NestContour parent,
+									IBasicLine parentEdge, TParameter parentEdgeT)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		#endregion
+
+		#region Orient
+		public void MakeOriented(IBasicLine sourceEdge, TParameter sourceEdgeT, BasicMatrix targetCoordinateSystem, double xOffset, double yOffset, double zOffset, double xRotate, double yRotate, double zRotate)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+        private static BasicMatrix Orient(IBasicLine sourceEdge, double xOffset, double yOffset, double zRotate)
+        {
+            #region TEMP SPREADSHEET
+            return null;
+            #endregion
+        }
+        #endregion
+
+        #region Flipped Translation
+        public BasicMatrix FlippedTranslationCoordinateSystem
+		{
+            get
+            {
+                #region TEMP SPREADSHEET
+                return null;
+                #endregion
+            }
+            set
+            {
+                #region TEMP SPREADSHEET
+                return;
+                #endregion
+            }
+        }
+		public Millimeter Thickness
+		{
+			#region TEMP SPREADSHEET
+			get; set;
+            #endregion
+		}
+		public Millimeter FlippedTranslationOffsetX
+		{
+            get
+            {
+                #region TEMP SPREADSHEET
+                return null;
+                #endregion
+            }
+            set
+            {
+                #region TEMP SPREADSHEET
+                return;
+                #endregion
+            }
+		}
+		public Millimeter FlippedTranslationOffsetY
+		{
+            get
+            {
+                #region TEMP SPREADSHEET
+                return null;
+                #endregion
+            }
+            set
+            {
+                #region TEMP SPREADSHEET
+                return;
+                #endregion
+            }
+		}
+        #endregion
+
+        public int UniqueID { get; set; }
+
+        /// <summary>
+        /// Holds a link to another contour; setting it does not copy that contour.
+        /// </summary>
+        public NestContour TrueContour{ get; set; }
+
+        public string Group { get; set; }
+
+        #region Backsplash
+        public Millimeter NaturalCounterHeight { get; set; }
+
+		public void MakeBacksplash(NestContour parent)
+        {
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+        }
+        #endregion
+
+        #region Waterfall
+        public void MakeWaterfallOnContour(NestContour parent)
+        {
+            #region TEMP SPREADSHEET
+            return;
+            #endregion
+        }
+        #endregion
+
+        #region Collision Detection
+        /// <summary>
+        /// The XML attribute name differs from the property name, so saved files and any code that
+        /// reads them must use IsCollisionBoundary.
+        /// </summary>
+        [XmlAttribute("IsCollisionBoundary")]
+		public bool IsSawBoundary { get; set; }
+		private bool HasParentContour
+		{
+			get
+			{
+				#region TEMP SPREADSHEET
+				return true;
+				#endregion
+			}
+		}
+		public bool IsBacksplash { get; set; }
+		public bool IsBuildup { get; set; }
+		public int ParentID { get; set; }
+        public virtual bool LineIntersects(BasicInfiniteLine l, bool useFinalOrientation) { return true; }
+		#endregion
+
+
+		/// <summary>
+		/// NonSerialized applies to binary serialization only. XmlSerializer ignores this private
+		/// field either way, so the children are not written to XML by this field.
+		/// </summary>
+		[NonSerialized]
+		private List<NestContour> children;
+
+		public BasicMatrix SetCounterHieght(Millimeter newHeight)
+		{
+			#region TEMP SPREADSHEET
+			return null;
+			#endregion
+		}
+        #region ICopyable Memebers
+        public bool LockPreviewTransform { get; set; }
+		public bool LockWorkingTransform { get; set; }
+
+		public BasicMatrix PreviewTransform { get; set; }
+
+		/// <summary>
+		/// This override turns the working transform into a plain settable property, so setting it
+		/// stores the matrix and nothing else.
+		/// </summary>
+		public override BasicMatrix WorkingTransform { get; set; }
+
+
+		public void SetPreviewTransform(BasicMatrix xform)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+		public void TransformPreview(BasicMatrix xform)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		public override void Transform(BasicMatrix xform)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+		public override void ResetBoundingBox()
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+		public void ResetPreviewParams()
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+		public void ResetWorkingParams()
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+        public void ToggleRoughness(BasicVector facingDirection)
+        {
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+        }
+
+		public BoundingBox WorkingBoundsWithCheckGeometry
+		{
+			#region TEMP SPREADSHEET
+			get { return WorkingBounds; }
+			#endregion
+		}
+
+        public BoundingBox PreviewBounds
+		{
+			#region TEMP SPREADSHEET
+			get { return WorkingBounds; }
+			#endregion
+		}
+		#endregion
+
+		#region GraphicalManipulation
+
+		#region Rendering
+		public override Color Color
+		{
+			#region TEMP SPREADSHEET
+			get { return Color.White; }
+			set { return; }
+			#endregion
+		}
+		public Color SpecialFillColor
+		{
+			#region TEMP SPREADSHEET
+			get { return Color.White; }
+			set { return; }
+			#endregion
+		}
+		/// <summary>
+		/// Alpha is forced to 255 so these shades always draw fully opaque.
+		/// </summary>
+		private static readonly Color darkGrayShade = Color.FromArgb(255, Color.DarkGray);
+		private static readonly Color lightGrayShade = Color.FromArgb(255, Color.LightGray);
+		/// <summary>
+		/// This color is public so code outside the class can use it for the top face of a part
+		/// drawn without a texture.
+		/// </summary>
+		public static readonly Color noTextureTop = Color.FromArgb(255, Color.LightCyan);
+		/// <summary>
+		/// The border is a fixed 25 mm that is added to every current counter height. It is static
+		/// readonly, so it cannot change at run time.
+		/// </summary>
+		private static readonly Millimeter CounterBorderWidth = 25.mm();
+		[XmlIgnore]
+		public NestSlab Owner
+		{
+			#region TEMP SPREADSHEET
+			get { return null; }
+			set
+			{
+				return;
+			}
+			#endregion
+		}
+		[XmlIgnore]
+		public LargeTexture SurfaceTexture
+		{
+			#region TEMP SPREADSHEET
+			get { return null; }
+			set {}
+			#endregion
+		}
+
+        #region Color
+        private void BuildShading()
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		private BasicPoint[] GetRotationPoints(BasicPoint workingCenter, double workingBoundingLength, double radius = 0)
+		{
+			#region TEMP SPREADSHEET
+			return null;
+			#endregion
+		}
+		private List<List<BasicTriangle>> GetRotationTriangles(BasicPoint workingCenter, double workingBoundingLength)
+		{
+			#region TEMP SPREADSHEET
+			return null;
+			#endregion
+		}
+		public void GetIntersections(bool inFinal, BasicPlane rotationPlane, out List<IBasicGeometry> entities, out List<TParameter> locations)
+		{
+			#region TEMP SPREADSHEET
+			entities = null;
+			locations = null;
+			return;
+			#endregion
+		}
+		public BasicPoint GetWeightedCenter()
+		{
+			#region TEMP SPREADSHEET
+			return default(BasicPoint);
+			#endregion
+		}
+		private BasicPoint CalcWeightedCenter()
+		{
+			#region TEMP SPREADSHEET
+			return default(BasicPoint);
+			#endregion
+		}
+		#endregion
+
+		#region TEMP SPREADSHEET
+		private void OnElementChanged(IBasicGeometry child)
+		{
+			return;
+		}
+		private void OnNoteAdded(GartelioNote note)
+		{
+			return;
+		}
+		private void OnCheckRegionAdded(Region region)
+		{
+			return;
+		}
+		private void OnNoteRemoved(GartelioNote note)
+		{
+			return;
+		}
+		private void OnCheckRegionRemoved(Region region)
+		{
+			return;
+		}
+		#endregion
+
+		#region Rendering
+		public override void RenderFill(IGeometryRenderer renderer, Color color)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		public virtual void RenderFill(IGeometryRenderer renderer, Color color, bool finalOrientation)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+        private void RenderOutline(IGeometryRenderer renderer, Color color)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+        private void RenderEdges(IGeometryRenderer renderer, Color color)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		protected virtual void RenderNotes(IGeometryRenderer renderer)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+		protected void RenderMarkup(IGeometryRenderer renderer)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+		public override void Render(IGeometryRenderer renderer, bool selected, bool finalPosition, bool margins)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		private void RenderOverlay(IGeometryRenderer renderer)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		private void RenderHighlight(IGeometryRenderer renderer)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		private void RenderLabels(IGeometryRenderer renderer)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		#endregion
+		public List<ColoredTriangle> GetCalibrationQualityShading()
+		{
+			#region TEMP SPREADSHEET
+			return null;
+			#endregion
+		}
+		#region Texture Mapping
+		public void SetTextureShift(BasicVector delta, bool reset = false)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+		#region Render Texture
+		public virtual void RenderTexture(IGeometryRenderer renderer, Color templateColor, bool skipTop = false)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		private void RenderTextureTop(IGeometryRenderer renderer)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		private void RenderTextureTriangles(IGeometryRenderer renderer, List<BasicTriangle> triangles, bool finalOrientation)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		private void RenderColoredTriangles(IGeometryRenderer renderer, List<BasicTriangle> triangles, bool finalOrientation, Color color)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		private List<List<TexturedTriangle>> BuildTexturedTriangles(List<BasicTriangle> triangles, bool finalOrientation)
+		{
+			#region TEMP SPREADSHEET
+			return null;
+			#endregion
+		}
+		private void RenderTriangles(IGeometryRenderer renderer, List<BasicTriangle> triangles, bool finalOrientation, bool textured, Color color)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		#endregion
+		#endregion
+		#endregion
+		#endregion
+
+		#region Lock Position
+		private void UpdateCounterHeight(Millimeter height)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		private static void AddBox(List<ColoredTriangle> triangles, double x1, double y1, double z1, double x2, double y2, double z2, Color color)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+        private void RenderLockSymbol(IGeometryRenderer renderer, BasicPoint center, double width, double height, double depth, bool finalOrientation)
+        {
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		public void RenderLock(IGeometryRenderer renderer, bool finalOrientation)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		#endregion
+
+		#region Orientation
+		public void RenderOrientation(IGeometryRenderer renderer, bool finalOrientation)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		#endregion
+
+		#region Transactions
+		public override void StartTransaction(CompositeStateChange changeList)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+		public override void EndTransaction()
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+		public override void CommitTransform()
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+		public override void UndoTransform()
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+		public virtual void UpdateNoteWorkingTransforms()
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+		public override void ApplyWorkingTransform()
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+		public void ApplyPreviewTransform()
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+		public override bool Update(AbstractStateChange change)
+		{
+			#region TEMP SPREADSHEET
+			return false;
+			#endregion
+		}
+
+		public override bool Revert(AbstractStateChange change)
+		{
+			#region TEMP SPREADSHEET
+			return false;
+			#endregion
+		}
+        #endregion
+
+        #region Geometric Process Data
+        public override UnitArea<Millimeter> GetArea(bool includeHoleArea = false)
+        {
+			#region TEMP SPREADSHEET
+			return null;
+			#endregion
+		}
+
+		public Millimeter GetBoundingLength()
+        {
+			#region TEMP SPREADSHEET
+			return null;
+			#endregion
+		}
+
+		public Millimeter GetBoundingWidth()
+        {
+			#region TEMP SPREADSHEET
+			return null;
+			#endregion
+		}
+
+        private BasicVector GetBoundingDiagonal()
+        {
+            #region TEMP SPREADSHEET
+            return default(BasicVector);
+            #endregion
+        }
+
+        public BasicPlane WorkingPlane
+		{
+			#region TEMP SPREADSHEET
+			get { return default(BasicPlane); }
+			#endregion
+
+		}
+		public BasicPlane PreviewPlane
+		{
+			#region TEMP SPREADSHEET
+			get { return default(BasicPlane); }
+			#endregion
+		}
+        #endregion
+
+        #region Annotation
+        public virtual List<GartelioNote> GetNotes()
+        {
+			#region TEMP SPREADSHEET
+			return null;
+			#endregion
+		}
+		public int NoteCount { get { return 0; } }
+
+		[XmlArray("Notes")]
+		public Object[] XMLNotes
+		{
+			get
+			{
+                #region TEMP SPREADSHEET
+                return null;
+                #endregion
+            }
+			set
+			{
+                #region TEMP SPREADSHEET
+                return;
+                #endregion
+            }
+		}
+
+		public virtual bool Contains(GartelioNote note)
+		{
+			#region TEMP SPREADSHEET
+			return false;
+			#endregion
+		}
+
+        public bool HasNote(GartelioNote note)
+        {
+			#region TEMP SPREADSHEET
+			return false;
+			#endregion
+		}
+
+		public void AddNote(GartelioNote note)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+		public void RemoveNote(GartelioNote note)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+		public void RemoveNote(int index)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+		public void RemoveAllNotes()
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+		public void ModifyNote(GartelioNote before, GartelioNote after)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		#endregion
+		#region Picking
+		protected static void PickNoteInCoordinateSystem(BasicPickVector pick, ref double distance, ref GartelioNote ret, GartelioNote note, BasicMatrix localCoordinateSystem)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+		public virtual GartelioNote PickNote(BasicPickVector pick, out double distance)
+		{
+			#region TEMP SPREADSHEET
+			distance = 0;
+			return null;
+			#endregion
+		}
+		#endregion
+		#region MetricChange
+		public void ClearNoteEditing()
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+		public virtual void ConvertInchToMM(double scaleFactor)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+        #endregion
+
+
+        #region Properties
+
+        public override void GetInfo(ref Dictionary<string, object> info)
+		{
+			#region TEMP SPREADSHEET
+			return;
+			#endregion
+		}
+
+		public override string ToString()
+		{
+			#region TEMP SPREADSHEET
+			return null;
+			#endregion
+		}
+
+		public override bool Equals(Object obj)
+		{
+			#region TEMP SPREADSHEET
+			return false;
+			#endregion
+		}
+
+		public override int GetHashCode()
+		{
+			#region TEMP SPREADSHEET
+			return 0;
+			#endregion
+		}
+
+		#endregion
+
+		#region Bounds
+
+		public void GetBounds(BasicVector axis, out BasicLine main, out BasicLine perpendicular, bool preview)
+        {
+            #region TEMP SPREADSHEET
+            main = null;
+			perpendicular = null;
+			return;
+			#endregion
+		}
+
+		protected override void CalcBounds()
+        {
+           #region TEMP SPREADSHEET
+           return;
+			#endregion
+		}
+
+		#endregion
+
+		#region ICopyable Memebers
+		public override Contour DeepCopy()
+		{
+			#region TEMP SPREADSHEET
+			return null;
+			#endregion
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,380 @@
+using GarviZo;
+using ServiceContracts;
+using GarteLio.Slabtributes;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Windows;
+
+#pragma warning disable CS1591
+#nullable enable
+namespace GarteLio;
+
+public partial class SlabtributeDefinitionSet
+{
+    /// <summary>
+    /// Filled through a ref argument while the constructor runs; these are the definitions added
+    /// after the defaults.
+    /// </summary>
+    private List<SlabtributeDef> _customDefinitions;
+
+    private readonly bool _choicesIgnored;
+
+    private List<SlabtributeDef>? _defaultDefinitions;
+
+    private bool _choicesBuilt;
+
+    /// <summary>
+    /// Maps old stored names to current ones. Keys match exactly and case-sensitively, for example
+    /// "L" becomes "Usable size". A key may be a Table$Column identifier rather than a plain name.
+    /// </summary>
+    private static readonly Dictionary<string, string> RenamedSlabtributes = new Dictionary<string, string>
+    {
+        { "InventoryID", "Inventory ID" },
+        { "SSDescription", "Description" },
+        { "SourceID", "Source ID" },
+        { "Job Type$HoldDate", "OnHold" },
+        { "L", "Usable size" },
+        { "CalibrationStatus", "Calibration status" }
+    };
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public SlabtributeDefinitionSet(GallevanDBDataContext database, bool ignoreSlabtributeChoices = false)
+    {
+        // Stored definitions are read first so the custom set can be built from them once the
+        // defaults exist.
+        List<SlabtributeDef> storedDefinitions = LoadStoredDefinitions(database);
+        SlabtributeDefinitions = BuildDefaultSlabtributesTo57();
+        // Custom definitions are appended after the defaults as one contiguous block, and
+        // ClearSlabtributeDefList depends on that layout.
+        LoadCustomDefinitions(ref _customDefinitions, storedDefinitions);
+        SlabtributeDefinitions.AddRange(_customDefinitions);
+        // Duplicates can only be seen once defaults and customs share one list, so this must
+        // follow the AddRange.
+        ClearDupes();
+        if (!ignoreSlabtributeChoices)
+        {
+            BuildSlabtributeChoices(null, null);
+        }
+        // A definition counts as inconsistent when its own Name differs from its Slabtribute's
+        // Name. string.Equals here is ordinal and case-sensitive, so "Width" and "width" differ.
+        InconsistentDefinitions = SlabtributeDefinitions.Where((SlabtributeDef s) => !s.Name!.Equals(s.Slabtribute!.Name)).ToList();
+        // The cached copy is dropped after use so the next set built from this context reads fresh
+        // definitions.
+        database?.ClearCachedSlabtributeDefs();
+    }
+
+    public List<SlabtributeDef> InconsistentDefinitions
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        get;
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private set;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private static List<SlabtributeDef> LoadStoredDefinitions(GallevanDBDataContext? database = null)
+    {
+        try
+        {
+            // With no data context, definitions are loaded straight from the configured connection
+            // string instead of the cache.
+            return database?.GetCachedSlabtributeDefs().ToList() ?? Slabtributes.SlabtributeDef.MyDB.LoadSlabtributeDefs(OIMConfiguration.ConnectionString).ToList();
+        }
+        catch (Exception ex)
+        {
+            // Only database and missing-key failures are absorbed. The user is told, and an empty
+            // list lets the set still build from defaults alone.
+            if (ex is SqlException || ex is KeyNotFoundException)
+            {
+                DoneMessageWindow.ShowMessage("There is a problem with the database; please contact Contoso Support for assistance.", "Whoa!", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return new List<SlabtributeDef>();
+            }
+
+            // Any other failure is rethrown with its original stack trace.
+            throw;
+        }
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static List<SlabtributeDef> BuildDefaultSlabtributesTo57()
+    {
+        return new List<SlabtributeDef>();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static List<SlabtributeDef> BuildDefaultSlabtributesPost57()
+    {
+        return new List<SlabtributeDef>();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private static void ConfigureDefaultDefinitions(SlabtributeDef first, SlabtributeDef second, SlabtributeDef third, SlabtributeDef fourth, SlabtributeDef fifth, SlabtributeDef sixth, SlabtributeDef seventh, SlabtributeDef eighth, SlabtributeDef ninth, SlabtributeDef tenth)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void InitializeDefaultSlabDefs()
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void LoadCustomDefinitions(ref List<SlabtributeDef> target, List<SlabtributeDef> source)
+    {
+    }
+
+    public List<SlabtributeDef> SlabtributeDefinitions
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        get;
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        set;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void ProcessDefinition(SlabtributeDef definition)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public bool ContainsUniqueChoices(SlabtributeDef currentDef)
+    {
+        return true;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public bool ContainsChoice(string choice, bool onlyCompareSyncable = false)
+    {
+        return true;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static bool CopyCustomSlabtributeDefs(string connectionstringFrom, string connectionStringTo)
+    {
+        return true;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static string UpgradeSlabtributeName(string slabtributeName)
+    {
+        // There is one lookup only. A current name, or one not listed, comes back unchanged, and
+        // renames are never chained.
+        if (RenamedSlabtributes.TryGetValue(slabtributeName, out var value))
+        {
+            return value;
+        }
+
+        return slabtributeName;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static Measurement? BuildMeasurement(SlabtributeDef def, string name, double value)
+    {
+        return null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static string BuildDisplayString(SlabtributeDef def, string name, double value, string format = "0.00")
+    {
+        // The number is formatted with the current culture. For example, name "Width" with value
+        // 3.14159 gives "Width 3.14", or "Width 3,14" under a comma-decimal culture.
+        return name + " " + value.ToString(format);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public SlabtributeDef? GetSlabtributeDef(string id)
+    {
+        // The id has the form DBTable + "$" + DBColumn and is compared case-insensitively under
+        // the current culture. The first match wins, and null is returned when nothing matches.
+        return SlabtributeDefinitions.FirstOrDefault((SlabtributeDef x) => string.Equals(x.DBTable + "$" + x.DBColumn, id, StringComparison.CurrentCultureIgnoreCase));
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public List<SlabtributeDef> GetSlabtributeList(bool isOIMInternal, Slabtribute.FieldTypes fType)
+    {
+        // The FieldType test goes through Equals, so only definitions of exactly fType are kept,
+        // in list order.
+        return SlabtributeDefinitions.Where((SlabtributeDef s) => s.Slabtribute!.FieldType!.Equals(fType)).ToList();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public List<SlabtributeDef> GetCustomSlabtributeList(Slabtribute.FieldTypes fType)
+    {
+        return SlabtributeDefinitions.Where((SlabtributeDef s) => s.Slabtribute!.FieldType!.Equals(fType)).ToList();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public List<SlabtributeDef> GetSlabtributeListNoReadOnly(bool isOIMInternal, Slabtribute.FieldTypes fType)
+    {
+        // Same as the field-type filter, but read-only slabtributes are also left out.
+        return SlabtributeDefinitions.Where((SlabtributeDef s) => s.Slabtribute!.FieldType!.Equals(fType) && !s.Slabtribute.IsReadonly).ToList();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static SlabtributeData? ConvertToData(SlabtributeDef def)
+    {
+        return null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public List<SlabtributeData> BuildSlabtributeList()
+    {
+        List<SlabtributeData> list = new List<SlabtributeData>();
+        // Definitions that convert to null are skipped, so the result can be shorter than
+        // SlabtributeDefinitions while keeping its order.
+        foreach (SlabtributeDef slabtributeDefinition in SlabtributeDefinitions)
+        {
+            SlabtributeData? slabtributeData = ConvertToData(slabtributeDefinition);
+            if (slabtributeData != null)
+            {
+                list.Add(slabtributeData);
+            }
+        }
+
+        return list;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void UpdateDefs(ref List<SlabtributeData> target, GallevanDBDataContext? database = null)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void MergeSlabtributeDefList(List<SlabtributeDef> merge)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void ClearSlabtributeDefList()
+    {
+        // With no custom definitions there is nothing to strip, and the defaults stay as they are.
+        if (_customDefinitions == null || _customDefinitions.Count == 0)
+        {
+            return;
+        }
+
+        // Removes _customDefinitions.Count entries starting where the first custom definition
+        // sits. This relies on the customs still forming one unbroken run in
+        // SlabtributeDefinitions.
+        SlabtributeDefinitions.RemoveRange(SlabtributeDefinitions.IndexOf(SlabtributeDefinitions.FirstOrDefault((SlabtributeDef x) => x.Equals(_customDefinitions.First()))), _customDefinitions.Count());
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void RefreshDefinitions()
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void UpdateDatabaseSchema(SqlConnection connection)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public bool BuildSlabtributeChoices(SlabtributeDef? target, SlabtributeChoice? addedChoice)
+    {
+        return true;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void SaveDefinitions(GallevanDBDataContext database, IQueryable<SlabtributeDefinition> storedDefinitions)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void CopyToDefinition(SlabtributeDef source, SlabtributeDefinition target)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void SaveDefinition(GallevanDBDataContext database, SlabtributeDef source, SlabtributeDefinition target)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void SaveChoices(GallevanDBDataContext database, SlabtributeDef definition, IEnumerable<SlabtributeChoice> choices)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void AddColumns(SqlConnection connection, List<string> columns)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private static void InsertDefinitions(SqlConnection connection, List<SlabtributeDef> definitions)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private static void ExecuteCommand(SqlCommand command)
+    {
+    }
+
+    /// <summary>
+    /// Defaults to true.
+    /// </summary>
+    public bool SilentRemove
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        get;
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        set;
+    } = true;
+
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void RemoveDefinitions(GallevanDBDataContext database, IQueryable<SlabtributeDefinition> storedDefinitions)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void ResetChoices()
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private static List<string> GetColumnNames(SqlConnection connection)
+    {
+        return new List<string>();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void DropColumns(SqlConnection connection, List<string> columns)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void UpdateColumns(SqlConnection connection, List<SlabtributeDef> definitions)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static string GetDatabaseType(SlabtributeDef toAdd)
+    {
+        return "";
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public List<string> GetSlabtributeDefNames()
+    {
+        // Names keep list order and may include null; the ! only silences the nullable warning.
+        return SlabtributeDefinitions.Select((SlabtributeDef x) => x.Name).ToList()!;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void SortDefinitions(List<SlabtributeDef> definitions)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private List<string>? GetDuplicateNames(List<SlabtributeDef> definitions)
+    {
+        return null;
+    }
+}
+
+#nullable restore
+#pragma warning restore CS1591

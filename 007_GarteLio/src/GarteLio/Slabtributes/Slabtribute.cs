@@ -1,0 +1,194 @@
+using System;
+using System.Xml.Serialization;
+using System.Xml;
+
+namespace GarteLio.Slabtributes
+{
+    /// <summary>
+    /// Slabtribute is the base class for slabtribute data. 
+    /// 
+    /// Subclasses express slabtribute informational content.
+    /// </summary>
+    [Serializable]
+    public class Slabtribute
+    {
+        /// <summary>
+        /// These fields are protected, so subclasses can set them directly without going through
+        /// the property setters.
+        /// </summary>
+        protected FieldTypes fieldType;
+        protected string name;
+        protected bool oimInternal;
+        protected bool readOnlyFlag;
+        protected bool customFlag;
+        protected bool computedFlag;
+
+        /// <summary>
+        /// Enumerates the types of fields that a GridView Column can have.
+        /// </summary>
+        public enum FieldTypes
+        {
+            /// <summary>
+            /// This is default constructed
+            /// </summary>
+            Unknown = 0,
+            /// <summary>
+            /// Known free text field
+            /// </summary>
+            TextBlob = 1,
+            /// <summary>
+            /// Open choice list
+            /// </summary>
+            Text32 = 2,
+            /// <summary>
+            /// Defined option list
+            /// </summary>
+            Choice = 4,
+            /// <summary>
+            /// Number with bounds
+            /// </summary>
+            Numeric = 8,
+            /// <summary>
+            /// A date, with offset components.
+            /// </summary>
+            Date = 16,
+            /// <summary>
+            /// A label containing some other slabtribute content, which is not something that can be edited.
+            /// </summary>
+            Label = 32,
+            /// <summary>
+            /// A linked slabtribute, which is composed of a group of other slabtributes (which themselves should still be loadable directly)
+            /// </summary>
+            L = 64,
+            /// <summary>
+            /// Simple on/off behavior.
+            /// </summary>
+            Boolean = 128,
+            /// <summary>
+            /// A type that cascades down a hierarchy.
+            /// </summary>
+            Hierarchy = 256,
+            /// <summary>
+            /// Currency data - the data is a decimal with fixed decimal places, based upon the choice list settings.
+            /// </summary>
+            Currency = 512,
+            /// <summary>
+            /// Special constant for all types
+            /// </summary>
+            All = int.MaxValue,
+        }
+
+        /// <summary>
+        /// The type of slabtribute.
+        /// </summary>
+        [XmlAttribute("Type")]
+        public FieldTypes FieldType
+        {
+            get
+            {
+                return fieldType;
+            }
+            set
+            {
+            }
+        }
+
+        /// <summary>
+        /// The name of this slabtribute.
+        /// </summary>
+        [XmlAttribute("ID")]
+        public string Name
+        {
+            get
+            {
+                return null;
+            }
+            set
+            {
+            }
+        }
+
+
+        /// <summary>
+        /// Whether this slabtribute is usable by the Oim.
+        /// </summary>
+        [XmlAttribute("Internal")]
+        public bool OimInternal
+        {
+            get
+            {
+                return true;
+            }
+            set
+            {
+            }
+        }
+
+
+        /// <summary>
+        /// Whether this slabtribute is readonly or not.
+        /// </summary>
+        [XmlAttribute("ReadOnly")]
+        public bool ReadOnly
+        {
+            get
+            {
+                return true;
+            }
+            set
+            {
+            }
+        }
+
+
+        /// <summary>
+        /// Whether this is a custom slabtribute or not
+        /// </summary>
+        [XmlAttribute("Custom")]
+        public bool Custom
+        {
+            get
+            {
+                return true;
+            }
+            set
+            {
+            }
+        }
+
+        /// <summary>
+        /// Whether or not this is a computed slabtribute
+        /// </summary>
+        [XmlAttribute("Computed")]
+        public bool Computed
+        {
+            get
+            {
+                return true;
+            }
+            set
+            {
+            }
+
+        }
+        /// <summary>
+        /// Constructor, default
+        /// </summary>
+        public Slabtribute()
+        {
+        }
+
+
+        /// <summary>
+        /// Constructor with init list.
+        /// </summary>
+        public Slabtribute(string fieldName, bool oimUse, bool readOnly, bool custom)
+        {
+        }
+
+        public override string ToString()
+        {
+            return null;
+        }
+    }
+}

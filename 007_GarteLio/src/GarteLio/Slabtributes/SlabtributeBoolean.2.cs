@@ -1,0 +1,107 @@
+using System;
+
+using Newtonsoft.Json;
+
+using FENDETOLib;
+using GarteLio.SlabJobs;
+using FENDETOLib.SlabDB;
+using System.Windows.Controls;
+using GarteLio.Equipment;
+using GarteLio.Setup;
+
+namespace GarteLio.Slabtributes
+{
+    /// <summary>
+    /// Marked serializable, so renaming or retyping Data changes the stored form that existing
+    /// serialized records rely on.
+    /// </summary>
+    [Serializable]
+    public class SlabtributeBoolean : SlabtributeData
+    {
+        /// <summary>
+        /// Nullable, so null (no value) stays distinct from false; code reading it must handle all
+        /// three states.
+        /// </summary>
+        public bool? Data { get; set; }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public override object GetData()
+        {
+            return null;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public override void SetData(object input)
+        {
+        }
+
+        #region Constructors
+        /// <summary>
+        /// Leaves Data null, meaning no value.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public SlabtributeBoolean()
+            : base()
+        {
+        }
+
+        /// <summary>
+        /// The value comes second here but last in the five-argument overload, so swapping the bool
+        /// flags compiles silently.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public SlabtributeBoolean(string fieldName, bool? fieldValue, bool readOnly, bool custom)
+            : base(fieldName, readOnly, custom)
+        {
+            // Stored as given; null is kept, not turned into false.
+            Data = fieldValue;
+        }
+
+        /// <summary>
+        /// Same as the four-argument form, except oimUse is passed on to the base constructor.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public SlabtributeBoolean(string fieldName, bool oimUse, bool readOnly, bool custom, bool? value)
+            : base(fieldName, oimUse, readOnly, custom)
+        {
+            Data = value;
+        }
+
+        #endregion Constructors
+
+        #region ISlabtribute
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public override SlabtributeData Clone()
+        {
+            return null;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public override string DataAsText()
+        {
+            return null;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public override void SetData(string input)
+        {
+        }
+
+        #endregion ISlabtribute
+
+        #region IComparable
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public override string ToString()
+        {
+            return null;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public override int CompareTo(SlabtributeData other)
+        {
+            return 0;
+        }
+        #endregion IComparable
+    }
+}

@@ -1,0 +1,18 @@
+namespace InventoryReceiver
+{
+    /// <summary>
+    /// Defines operating modes of InventoryReceiver
+    /// </summary>
+    public enum ReceivingMode
+    {
+        /// <summary>
+        /// Operated manually by user
+        /// </summary>
+        Manually = 0,
+
+        /// <summary>
+        /// Operated by purchase orders
+        /// </summary>
+        PONumber = 1
+    }
+}

@@ -1,0 +1,163 @@
+using GarviZo;
+using Prism.Mvvm;
+using GarteLio.GallevanDatabase;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+
+namespace InventoryReceiver.ViewModel
+{
+    /// <summary>
+    /// Wraps one database order line. Length, Width and Description read and write the slabs linked
+    /// to that line.
+    /// </summary>
+    public class PurchaseOrderLineItem : BindableBase
+    {
+        public bool IsInDatabase => DBItem != null;
+
+        public PurchaseOrderLineItem() { }
+        public PurchaseOrderLineItem(GarteLio.GallevanDatabase.PurchaseOrderLineItem dbLineItem,
+            List<string> statusChoices, List<VendorProduct> products, bool received = false)
+        {
+            lineItem = dbLineItem;
+            
+            StatusChoices = statusChoices;
+
+            Products = new ObservableCollection<VendorProduct>(products);
+
+            // A stored InventoryID with no matching product leaves SelectedProduct null, and
+            // InventoryID and Product keep their defaults.
+            if (!string.IsNullOrEmpty(lineItem.InventoryID))
+                SelectedProduct = products.FirstOrDefault(x => x.ID == lineItem.InventoryID);
+
+            else SelectedProduct = CanSelectProduct ? products.FirstOrDefault(): products[0];
+        }
+
+        public List<Slab> Slabs =>
+            lineItem.PurchaseOrderLineItemSlabs.Select(x => x.Slab).ToList();
+
+        /// <summary>
+        /// Returns a fresh list each call, so adding or removing from it does not change the line's
+        /// slabs, though edits to the slab objects do.
+        /// </summary>
+        public List<PurchaseOrderLineItemSlab> LineItemSlabs => 
+            lineItem.PurchaseOrderLineItemSlabs.ToList();
+        public ObservableCollection<VendorProduct> Products { get; private set; } = new ObservableCollection<VendorProduct>();
+        public VendorProduct SelectedProduct
+        {
+            get => _selectedProduct;
+            set
+            {
+                _selectedProduct = value;
+                // A null assignment keeps the previous InventoryID and Product.
+                if (value != null)
+                {
+                    InventoryID = _selectedProduct.ID;
+                    Product = _selectedProduct.Name;
+                }
+            }
+        }
+        public bool CanSelectProduct => Products.Count > 1;
+        public bool CannotSelectProduct => !CanSelectProduct;
+
+        public string InventoryID
+        {
+            get => _inventoryId;
+            set => SetProperty(ref _inventoryId, value);
+        }
+        public string Product
+        {
+            get => _product;
+            set => SetProperty(ref _product, value);
+        }
+
+        public GarteLio.GallevanDatabase.PurchaseOrderLineItem DBItem => lineItem;
+        public bool EditDisabled
+        {
+            get => _editDisabled;
+            set => _editDisabled = value;
+        }
+        public List<string> StatusChoices { get; private set; } = new List<string>();
+
+        public Measurement Length
+        {
+            // A line with zero or several slabs shows an empty measurement, since there is no
+            // single value to show.
+            get => lineItem.PurchaseOrderLineItemSlabs.Count == 1 ?
+                lineItem.PurchaseOrderLineItemSlabs[0].Slab.Length :
+                new Length();
+            set
+            {
+                // With exactly one product, the size is also written back to that vendor product.
+                // This throws if no product is selected.
+                if (Products.Count == 1)
+                    _selectedProduct.Product.Length = value;
+
+                if (lineItem.PurchaseOrderLineItemSlabs.Count == 1)
+                {
+                    lineItem.PurchaseOrderLineItemSlabs[0].Slab.Length = value;
+                    // The single-slab case also stores the length on the link record itself. Width
+                    // and Description update only the slab.
+                    lineItem.PurchaseOrderLineItemSlabs[0].Length = value;
+                }
+
+                
+                else foreach (Slab slab in Slabs)
+                        slab.Length = value;
+
+                // Writes every slab again whatever the count, so all slabs of the line end up with
+                // the same length.
+                foreach (PurchaseOrderLineItemSlab lineItemSlab in lineItem.PurchaseOrderLineItemSlabs)
+                    lineItemSlab.Slab.Length = value;
+
+                OnPropertyChanged();
+
+            }
+        }
+        public Measurement Width
+        {
+            get => lineItem.PurchaseOrderLineItemSlabs.Count == 1 ? 
+                lineItem.PurchaseOrderLineItemSlabs[0].Slab.Width :
+                new Length();
+            set
+            {
+                if (Products.Count == 1)
+                    _selectedProduct.Product.Width = value;
+
+                if (lineItem.PurchaseOrderLineItemSlabs.Count == 1)
+                {
+                    lineItem.PurchaseOrderLineItemSlabs[0].Slab.Width = value;
+                }
+                else foreach (Slab slab in Slabs)
+                    slab.Width = value;
+
+                OnPropertyChanged();
+            }
+        }
+        public string Description
+        {
+            get => lineItem.PurchaseOrderLineItemSlabs.Count == 1 ?
+                lineItem.PurchaseOrderLineItemSlabs[0].Slab.Description :
+                "";
+            set
+            {
+                if (Products.Count == 1)
+                    _selectedProduct.Product.Description = value;
+
+                if (lineItem.PurchaseOrderLineItemSlabs.Count == 1)
+                {
+                    lineItem.PurchaseOrderLineItemSlabs[0].Slab.Description = value;
+                }
+                else foreach (Slab slab in Slabs)
+                        slab.Description = value;
+
+                OnPropertyChanged();
+            }
+        }
+
+        GarteLio.GallevanDatabase.PurchaseOrderLineItem lineItem;
+        VendorProduct _selectedProduct;
+        string _product, _inventoryId;
+        bool _editDisabled = false;
+    }
+}

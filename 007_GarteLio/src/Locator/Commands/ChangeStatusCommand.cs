@@ -1,0 +1,33 @@
+namespace Locator.Commands {
+    public class ChangeStatusCommand : System.Windows.Input.ICommand {
+        private readonly Locator.Model.LocatorViewModel ViewModel;
+
+        /// <summary>
+        /// The view model passed in is the one whose status this command acts on; the constructor
+        /// stores nothing from it.
+        /// </summary>
+        public ChangeStatusCommand(Locator.Model.LocatorViewModel viewModel) {
+        }
+
+        public bool CanExecute(object parameter) 
+        { 
+            return true; 
+        }
+
+        /// <summary>
+        /// Handlers are not stored, so this command never raises CanExecuteChanged to refresh bound
+        /// controls.
+        /// </summary>
+        public event System.EventHandler CanExecuteChanged {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            add {
+            }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            remove {
+            }
+        }
+
+        public void Execute(object parameter) {
+        }
+    }
+}

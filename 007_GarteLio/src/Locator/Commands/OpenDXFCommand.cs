@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using System.Windows;
+using System.Windows.Input;
+using Telerik.Windows.Controls;
+using Xceed.FileSystem;
+using Path = System.IO.Path;
+using MessageBox = System.Windows.MessageBox;
+using Telerik.Windows.Controls.Docking;
+using Locator.Model;
+using Telerik.Windows.Data;
+using Telerik.Windows.Controls.GridView;
+
+namespace Locator.Commands {
+    /// <summary>
+    /// Opens a part drawing for the locator view model.
+    /// </summary>
+    public class OpenDXFCommand : ICommand {
+        private readonly LocatorViewModel ViewModel;
+    
+        public OpenDXFCommand(LocatorViewModel viewModel) {
+        }
+
+        public bool CanExecute(object parameter) {
+            return true;
+        }
+
+        /// <summary>
+        /// Subscriptions are discarded, so bound controls never re-query CanExecute.
+        /// </summary>
+        public event EventHandler CanExecuteChanged {
+            add { } remove { }
+        }
+
+        /// <summary>
+        /// The parameter defaults to null, so callers may invoke Execute without one.
+        /// </summary>
+        public void Execute(object parameter = null) {
+        }
+    }
+}

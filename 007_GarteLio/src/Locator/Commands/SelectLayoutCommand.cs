@@ -1,0 +1,28 @@
+namespace Locator.Commands {
+    using Locator.Model;
+    using Telerik.Windows.Controls;
+
+    /// <summary>
+    /// Picks a layout for the locator view model.
+    /// </summary>
+    public class SelectLayoutCommand : System.Windows.Input.ICommand {
+        private readonly LocatorViewModel ViewModel;
+
+        public SelectLayoutCommand(LocatorViewModel viewModel) {
+        }
+
+        public bool CanExecute(object parameter) {
+            return true;
+        }
+
+        /// <summary>
+        /// Subscriptions are ignored, so bound controls stay enabled.
+        /// </summary>
+        public event System.EventHandler CanExecuteChanged {
+            add { } remove { }
+        }
+
+        public void Execute(object parameter) {
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using Locator.Model;
+using FenreLor;
+using System;
+using System.Windows;
+using System.Windows.Input;
+using Telerik.Windows.Controls.Docking;
+
+namespace Locator.Commands
+{
+    public class TakePhotoCommand : ICommand
+    {
+        /// <summary>
+        /// Not readonly, unlike the other commands' view model fields.
+        /// </summary>
+        private LocatorViewModel ViewModel;
+
+        public TakePhotoCommand(LocatorViewModel viewModel) 
+        {
+        }
+
+        public bool CanExecute(object parameter)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Handlers are not kept; CanExecute always returns true.
+        /// </summary>
+        public event EventHandler CanExecuteChanged
+        {
+            add { } remove { }
+        }
+
+        public void Execute(object parameter)
+        {
+        }
+
+        /// <summary>
+        /// Private, so it is reachable only from within this class.
+        /// </summary>
+        private void TakePhoto() 
+        {
+        }
+    }
+}

@@ -1,0 +1,101 @@
+#pragma warning disable 1591
+
+using System;
+using System.Linq.Expressions;
+using Imaging;
+using ValtaVel;
+using SlimDX.Direct3D9;
+using Texture = SlimDX.Direct3D9.Texture;
+
+namespace Locator
+{
+    /// <summary>
+    /// A texture that can hold its image as several textures, one per area.
+    /// </summary>
+    public sealed class LargeTexture2 : GenericLargeTexture
+    {
+        public TextureHandle PreloadedTexture { get; set; } = null;
+
+        ///<summary>Experimental perfomance: Do not call another overriden function in the constructor!
+        ///<para/>Public properties (e.g. ImageWidth) should have valid values here, or in a descendant class.
+        ///<para/>Private members may not be initialized.
+        ///</summary>
+        public LargeTexture2(Device d3ddevice)
+        {
+        }
+
+        void UnLockAll()
+        {
+        }
+
+        /// <summary>
+        /// Unlocks every texture once the modification is done.
+        /// </summary>
+        public override void ModifyTexture(EditableBitmap target)
+        {
+
+            UnLockAll();
+
+        }
+        void BorkedInGetLockedImage()
+        {
+        }
+
+        protected override void CreateTexture(EditableBitmap target)
+        {
+
+        }
+
+        // Gets the texture which represents an area of the image based on its position.
+        // Without using positions, this returns the entire texture.
+        public Texture GetTexture(int index)
+        {
+
+            return null;
+        }
+
+        // Renders an array of textures based on their index.
+        // Without using positions, this renders the entire texture.
+        public void Render()
+        {
+
+        }
+
+        #region Object
+        public override string ToString()
+        {
+            return null;
+        }
+        #endregion Object
+
+        #region IDisposable
+        /// <summary>
+        /// Returns early once disposed, so a second call does nothing.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposed)
+                return;
+
+            // Textures are managed objects, so they are released only on an explicit dispose, not
+            // from a finalizer.
+            if (disposing)
+            {
+
+                if (!ReferenceEquals(_textures, null))
+                {
+                    // dispose all textures
+                    foreach (Texture texture in _textures)
+                    {
+                        // Entries in the texture collection may be null and are skipped.
+                        if (texture != null)
+                        {
+                            texture.Dispose();
+                        }
+                    }
+                }
+            }
+        }
+        #endregion IDisposable
+    }
+}

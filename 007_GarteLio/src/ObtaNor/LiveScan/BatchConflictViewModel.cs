@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Prism.Mvvm;
+
+namespace ObtaNor.LiveScan
+{
+    /// <summary>
+    /// ViewModel for batch conflict detection and resolution during job advance
+    /// </summary>
+    public class BatchConflictViewModel : BindableBase
+    {
+        private LiveScanModel.BatchConflictEvent _conflictEvent;
+        private List<UnsyncedScanInfo> _unsyncedScansList;
+
+        public BatchConflictViewModel(LiveScanModel.BatchConflictEvent conflictEvent)
+        {
+            // A null event is rejected here, so later property reads can rely on _conflictEvent.
+            _conflictEvent = conflictEvent ?? throw new ArgumentNullException(nameof(conflictEvent));
+
+            // Convert LiveScanJournal.JournalEntry list to UnsyncedScanInfo
+            _unsyncedScansList = conflictEvent.JournalEntriesToCommit
+                .Select(entry => new UnsyncedScanInfo
+                {
+                    PartID = entry.PartID,
+                    BatchPosition = entry.BatchPosition,
+                    Cooldown = entry.Cooldown,
+                    Quantity = entry.Quantity,
+                    OperatorID = entry.OperatorID,
+                    RecordingHost = entry.RecordingHost,
+                    CompactName = entry.CompactName,
+                    Rack = entry.Rack,
+                    RecordingHostIP = entry.RecordingHostIP,
+                    Machine = entry.Machine,
+                    Scanned1 = entry.Scanned1,
+                    Scanned2 = entry.Scanned2
+                })
+                .ToList()
+                .OrderBy(scan => scan.Scanned1)
+                .ToList();
+        }
+
+        #region Properties
+
+        public string ViewName => "Batch Advance: Conflicted Scans";
+
+        public LiveScanModel.BatchInfo LastCommittedBatch => _conflictEvent.LastCommittedBatch;
+
+        /// <summary>
+        /// Matches the number of rows shown in UnsyncedScansList.
+        /// </summary>
+        public int UnsyncedScanCount => _unsyncedScansList.Count;
+
+        public string ConflictSummary => $"{_unsyncedScansList.Count} unsynced scan(s) with changes detected";
+
+        /// <summary>
+        /// Null when there is no last committed batch.
+        /// </summary>
+        public string CommittedTimeRange => _conflictEvent.LastCommittedBatch?.BatchTimeStampString;
+
+        public List<UnsyncedScanInfo> UnsyncedScansList
+        {
+            get => _unsyncedScansList;
+            // The private setter still raises PropertyChanged through SetProperty, so bindings
+            // refresh if the list is replaced.
+            private set => SetProperty(ref _unsyncedScansList, value);
+        }
+
+        #endregion
+    }
+}

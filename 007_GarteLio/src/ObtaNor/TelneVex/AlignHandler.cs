@@ -1,0 +1,108 @@
+using System;
+using FenreLor;
+using ObtaNor.TelneVex.Properties;
+
+namespace ObtaNor.TelneVex {
+    /// <summary>
+    /// Pick handler that moves the first picked edge into line with the second; the pick order
+    /// matches the help steps.
+    /// </summary>
+    class AlignHandler : AbstractPickHandler {
+        static readonly string[] pickSteps = new string[] { Resources.Select_the_edge_to_move, Resources.Select_the_stationary_edge };
+        public override string CommandName {
+            get { return Resources.Align_colinear; }
+        }
+        public override string CommandNamePublic {
+            get { return Resources.Align_colinear; }
+        }
+        #region implement abstracts
+        protected override string[] HelpSteps {
+            get { return pickSteps; }
+        }
+        public override Type[][] Constraints { get { return new Type[][] { new[] { typeof(Edge) }, new[] { typeof(Edge) } }; } }
+
+        public override bool HandlePick(PickList pickList, bool doCopy = false) {
+            History.Log(string.Format("HandlePick {0}: {1}", this.CommandName, pickList));
+            Undoable.EmptyEvent emptyEvent = HUD.Instance.Overlay.EndUpdate;
+            switch(pickList.Count) {
+                case 2: {
+                    Edge a1 = (Edge)pickList.PickedElementList[0];
+                    Edge a2 = (Edge)pickList.PickedElementList[1];
+                    // Edges on different parents are left untouched, because the corner
+                    // replacement below only makes sense within one outline.
+                    if((a1 != null) && (a2 != null) && (a1.Parent == a2.Parent)) {
+                        Vector3D start1 = a1.GlobalStart;
+                        Vector3D start2 = a2.GlobalStart;
+                        Vector3D end1 = a1.GlobalEnd;
+                        Vector3D end2 = a2.GlobalEnd;
+                        // distStart and distEnd are never read below; the offsets are worked out
+                        // from the angles instead.
+                        double distStart = (start2 - start1).Length;
+                        double distEnd = (end2 - start1).Length;
+                        double angle, angle1, angle2;
+                        Vector3D intersectionPos;
+                        // A false result, such as for parallel edges with no intersection, skips
+                        // every change.
+                        if(GetIntersection(start2, end2, start1, end1, out angle, out angle1, out angle2, out intersectionPos)) {
+                            double radAngle1 = Utilities.Functions.DegToRad(angle1);
+                            double cosBase = Math.Cos(Utilities.Functions.DegToRad(angle));
+                            // Moves start1 toward start2 by the cosine projection scaled by
+                            // 1/cos(angle). For example, with angle 0, angle1 60 and a gap of 10,
+                            // the move is 10 × 0.5 / 1 = 5.
+                            Vector3D point1 = start1 + (Vector3D.Normalize(start2 - start1) * Math.Cos(Utilities.Functions.DegToRad(angle1)) * (Vector3D.Length(start2 - start1) / cosBase));
+                            Vector3D point2 = end1 + (Vector3D.Normalize(end2 - end1) * Math.Cos(Utilities.Functions.DegToRad(angle2)) * (Vector3D.Length(end2 - end1) / cosBase));
+
+                            // The replacement vertex copies the radius and chamfer settings of the
+                            // old first vertex, so corner finishing survives the move.
+                            a1.ReplacePart(0,  // ListIndex
+                                new Edge(point1, // ListVertex
+                                    ((Vertex)a1.Parts[0]).RadiusMode, ((Vertex)a1.Parts[0]).Radius, ((Vertex)a1.Parts[0]).RadiusSample,
+                                    ((Vertex)a1.Parts[0]).ChamferMode, ((Vertex)a1.Parts[0]).ChamferAngle, ((Vertex)a1.Parts[0]).ChamferSample),
+                                Edge.InvisibleVertexInsert(point1, start2), // ListVertexList
+                                Edge.InvisibleVertexInsert(point1, start2), // ReplaceVertexList
+                                false,  // IsCopy
+                                emptyEvent
+                                );
+
+                            a2.ReplacePart(0,  // ListIndex
+                                new Edge(point2, // ListVertex
+                                    ((Vertex)a2.Parts[0]).RadiusMode, ((Vertex)a2.Parts[0]).Radius, ((Vertex)a2.Parts[0]).RadiusSample,
+                                    ((Vertex)a2.Parts[0]).ChamferMode, ((Vertex)a2.Parts[0]).ChamferAngle, ((Vertex)a2.Parts[0]).ChamferSample),
+                                Edge.InvisibleVertexInsert(point2, end2), // ListVertexList
+                                Edge.InvisibleVertexInsert(point2, end2), // ReplaceVertexList
+                                false,  // IsCopy
+                                emptyEvent
+                                );
+
+                            // Both parts are replaced before the single overlay refresh, so the
+                            // redraw shows the finished alignment.
+                            emptyEvent.Invoke(this, null);
+                        }
+                    }
+                    break;
+                }
+            }
+            return (true);
+        }
+
+        #endregion implement abstracts
+
+        public class MakeEdgesColinearMenuItem : PMToolStripMenuItem {
+            static readonly string defaultText = Resources.Align_colinear;
+            static readonly string defaultTip = "";
+            static System.Drawing.Image beforeImage = Resources.MakeEdgesColinearBefore;
+            static System.Drawing.Image afterImage = Resources.MakeEdgesColinearAfter;
+
+            override public System.Drawing.Image BeforeImage {
+                get { return (beforeImage); }
+                set { beforeImage = value; }
+            }
+
+            override public System.Drawing.Image AfterImage {
+                get { return (afterImage); }
+                set { afterImage = value; }
+            }
+        }
+
+    }
+}

@@ -1,0 +1,148 @@
+using Prism.Mvvm;
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Windows.Input;
+using CefSharp;
+using CommunityToolkit.Mvvm.Input;
+using System.Runtime.CompilerServices;
+
+namespace ObtaNor.TelneVex2
+{
+    public class DigitalSignoffViewModel : BindableBase
+    {
+        #region Events
+
+        public event EventHandler<SignOffResponseEventArgs> SignOffCompleted;
+
+        public event EventHandler<ProgressEventArgs> ProgressChanged;
+
+        #endregion
+
+        #region Properties
+
+        public DigitalSignoffModel Model { get; }
+
+        public ICommand SubmitCommand
+        {
+            get; set;
+        }
+
+        public string Password
+        {
+            get;
+            set;
+        }
+
+        #endregion
+
+        #region Constructor
+
+        public DigitalSignoffViewModel(DigitalSignoffModel model)
+        {
+            this.Model = model;
+
+            this.SubmitCommand = new RelayCommand(Submit);
+        }
+
+        #endregion
+
+        #region Private Methods
+
+        /// <summary>
+        /// async void so it can bind to the command directly. Every exception is caught here, so a
+        /// failed build or upload never reaches the dispatcher, and SignOffCompleted is then not
+        /// raised.
+        /// </summary>
+        private async void Submit()
+        {
+            try
+            {
+                // Process selected layouts
+                var layoutsToProcess = Model.Layouts.Where(l => l.IsSelected).ToList();
+
+                // Create zip package
+                var builder = new SignOffZipBuilder(Model);
+
+                // Progress is 1-based: the last layout reports Current == Total. When nothing is
+                // selected, no progress event fires.
+                for (int i = 0; i < layoutsToProcess.Count; i++)
+                {
+                    var layout = layoutsToProcess[i];
+
+                    // Post progress
+                    OnProgressChanged(i + 1, layoutsToProcess.Count, $"{layout.LayoutName}: Slabs and Barcode");
+                }
+
+                // One zip holds all selected layouts, built once after progress reporting ends.
+                byte[] zipData = builder.Build();
+
+                // Upload
+                var client = new SignOffClient(Model.ServerUrl, Model.CompanyCode, Password);
+                // A non-success HTTP status throws inside the client and lands in the catch below.
+                var result = await client.UploadSignOffAsync(zipData);
+
+                // Raised only after a 2xx response. Response can be null if the body is the JSON
+                // literal null.
+                SignOffCompleted?.Invoke(this, new SignOffResponseEventArgs(result));
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine($"Signoff failed: {ex.Message}");
+            }
+        }
+
+        /// <summary>
+        /// Derived view models can override this to intercept progress before subscribers see it.
+        /// </summary>
+        protected virtual void OnProgressChanged(int current, int total, string description)
+        {
+            ProgressChanged?.Invoke(this, new ProgressEventArgs(current, total, description));
+        }
+
+        #endregion
+
+        #region Event Args Classes
+
+        /// <summary>
+        /// Carries the deserialized service reply to SignOffCompleted handlers.
+        /// </summary>
+        public class SignOffResponseEventArgs : EventArgs
+        {
+            private readonly SignOffResponse _response;
+
+            public SignOffResponseEventArgs(SignOffResponse response)
+            {
+                _response = response;
+            }
+
+            public SignOffResponse Response => _response;
+        }
+
+        /// <summary>
+        /// Current is 1-based out of Total. Description names the layout being processed.
+        /// </summary>
+        public class ProgressEventArgs : EventArgs
+        {
+            private readonly int _current;
+            private readonly int _total;
+            private readonly string _description;
+
+            public ProgressEventArgs(int current, int total, string description)
+            {
+                _current = current;
+                _total = total;
+                _description = description;
+            }
+
+            public int Current => _current;
+            public int Total => _total;
+            public string Description => _description;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,103 @@
+namespace ParallelTool
+{
+    using System;
+
+    using ObtaNor.TelneVex.Properties;
+
+    using GarviZo;
+    using FenreLor;
+
+    using TelneVex;
+
+    class ParallelPickHandler : TelneVex.AbstractPickHandler
+    {        
+        /// <summary>
+        /// Same two-step order as the perpendicular tool: the moving edge, then the stationary
+        /// edge.
+        /// </summary>
+        private static readonly string[] helpSteps = new string[] { 
+            Resources.Select_the_edge_to_move, 
+            Resources.Select_the_stationary_edge };
+
+        public override string CommandName
+        {
+            get
+            {
+                return Resources.Parallel;
+            }
+        }
+
+        public override string CommandNamePublic
+        {
+            get
+            {
+                // An empty public name, unlike TelneVexPickHandler, which returns its command
+                // name here.
+                return string.Empty;
+            }
+        }
+
+        protected override string[] HelpSteps
+        {
+            get
+            {
+                return helpSteps;
+            }
+        }
+
+
+        public override Type[][] Constraints
+        {
+            get
+            {
+                // Null means no type constraints are declared for either pick.
+                return null;
+            }
+        }
+
+        public ParallelPickHandler():
+            base()
+        {
+        }                
+
+        /// <summary>
+        /// Always reports the pick as handled; neither pick in the list is inspected.
+        /// </summary>
+        public override bool HandlePick(PickList _pickList, bool _isFinalPick = false)
+        {
+            return true;
+        }
+
+        public class ParallelMenuItem : PMToolStripMenuItem {           
+
+            /// <summary>
+            /// Static, so the setters below change the image shared by all ParallelMenuItem
+            /// instances.
+            /// </summary>
+            private static System.Drawing.Image beforeImage = Resources.MakeEdgesParallelBefore;
+            private static System.Drawing.Image afterImage = Resources.MakeEdgesParallelAfter;
+
+            public override System.Drawing.Image BeforeImage {
+                get {
+                    return beforeImage;
+                }
+                // Affects all instances; shown items update only when SetImage next runs.
+                set {
+                    beforeImage = value;
+                }
+            }
+
+            public override System.Drawing.Image AfterImage {
+                get {
+                    return afterImage;
+                }
+                set {
+                    afterImage = value;
+                }
+            }
+
+            private static readonly string toolName = Resources.Parallel;
+            private static readonly string toolPublicName = string.Empty;
+        }
+    }
+}

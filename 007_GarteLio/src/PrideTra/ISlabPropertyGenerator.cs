@@ -1,0 +1,22 @@
+using System.Drawing;
+
+namespace PrideTra
+{
+    /// <summary>
+    /// Implement this interface to generate new slabtributes on slab import.
+    /// </summary>
+    public interface ISlabPropertyGenerator
+    {
+        /// <summary>
+        /// Supplies the inventory ID that ImageFinished later receives.
+        /// </summary>
+        string GetInventoryID();
+
+        bool ImageFinished(Bitmap image, string inventoryID);
+
+        /// <summary>
+        /// Callers can check this before relying on the generator.
+        /// </summary>
+        bool ConfigurationAvailable { get; }
+    }
+}

@@ -1,0 +1,99 @@
+using System;
+using System.Collections.ObjectModel;
+using FenreLor;
+using PelleVio.FileHelper;
+using Prism.Mvvm;
+using GarteLio.GallevanDatabase;
+using System.IO;
+using Telerik.Reporting;
+using Telerik.Reporting.Processing;
+
+namespace Reporting.Models
+{
+    /// <summary>
+    /// Holds the report folder tree, the selected report and the report source built for it, along
+    /// with the progress values shown while the report is prepared.
+    /// </summary>
+    public class ReportingModel : BindableBase
+    {
+        string reportsFolder;
+
+        public ObservableCollection<TreeNode<DirItem>> Tree { get; private set; }
+
+        TreeNode<DirItem> selectedReport;
+        public TreeNode<DirItem> SelectedReport
+        {
+            get { return selectedReport; }
+            set
+            {
+                // The path is updated only when the selection actually changes to a non-null node.
+                // Clearing the selection keeps the last path and report source.
+                if (this.SetProperty(ref this.selectedReport, value))
+                {
+                    if (value != null)
+                    {
+                        SelectedReportPath = value.Item.Path;
+                    }
+                }
+            }
+        }
+
+        string selectedReportPath;
+        public string SelectedReportPath
+        {
+            get { return selectedReportPath; }
+            // Every assignment rebuilds ReportSource, even when the path is the same as before.
+            set
+            {
+                selectedReportPath = value;
+                ReportSource = buildReportSource(value);
+            }
+        }
+
+        private ReportSource reportSource;
+
+        public ReportSource ReportSource
+        {
+            get { return reportSource; }
+            private set { SetProperty(ref reportSource, value); }
+        }
+
+        public ReportingModel(ConnectionParameters connectionParameters)
+        {
+        }
+
+        int progress;
+        public int Progress
+        {
+            get { return progress; }
+            set
+            {
+                progress = value;
+                RaisePropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// Starts at 0 until a maximum is set.
+        /// </summary>
+        int progressMaximum = 0;
+        public int ProgressMaximum
+        {
+            get { return progressMaximum; }
+            set
+            {
+                progressMaximum = value;
+                RaisePropertyChanged();
+            }
+        }
+
+        public void BuildReportTree()
+        {
+        }
+
+        ReportSource buildReportSource(string path)
+        {
+            return null;
+        }
+    }
+}

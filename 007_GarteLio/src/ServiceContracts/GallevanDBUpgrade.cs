@@ -1,0 +1,317 @@
+using PelleVio;
+using ServiceContracts;
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Security.Principal;
+using System.Text.Json;
+using System.Text;
+using Westwind.Utilities;
+
+namespace ServiceContracts
+{
+    public static class GallevanDBUpgrade
+    {
+        /// <summary>
+        /// This column set is for a partial pixel update. The pixel-only list below holds the same
+        /// columns plus Status and the dimension and area columns.
+        /// </summary>
+        static readonly List<string> VIEWLIST_FOR_PARTIAL_PIXEL_UPDATE = new List<string>()
+        {
+            "InventoryID", "SSDescription", "Type", "AuthenticDigitalSlab", "SlabID", "ParentSlabUID", "Template", "CreationDate", "Origin", "Brand", "PixelScale", "Version", "CalibrationUID", "PartialResolutionPixelScale"
+        };
+        /// <summary>
+        /// The '$' in names such as "Length$Actual" is part of the column name as the views use it.
+        /// </summary>
+        static readonly List<string> VIEWLIST_FOR_PIXEL_ONLY_UPDATE = new List<string>()
+        {
+            "InventoryID", "SSDescription", "Type", "Status", "Length$Actual", "Width$Actual", "Thickness$Nominal", "Area$Usable", "AuthenticDigitalSlab", "SlabID", "ParentSlabUID", "Template", "CreationDate", "Origin", "Brand", "PixelScale", "Version", "CalibrationUID", "PartialResolutionPixelScale"
+        };
+        /// <summary>
+        /// These fields are static and shared by every caller of this class. Their values carry
+        /// over between upgrade runs in the same process.
+        /// </summary>
+        static MessageForm messageForm;
+        static int sqlStateT = 0;
+        static int upgradeProgress = 0;
+        static StringBuilder resultString = new StringBuilder();
+        static int msTimeout = 0;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static string CasefreeSubstitute(string input, int start, int length) => null;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static string CaseInsensitiveReplace(string source, string search) => null;
+
+        /// <summary>
+        /// The deleteQuery argument yields connectionViewDescriptor rows. The columns argument
+        /// defaults to null.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void PopulateSlabtributeView(
+        GallevanDBDataContext ctx,
+        IQueryable<GallevanDBUpgrade.connectionViewDescriptor> deleteQuery,
+        string view,
+        List<string> columns = null)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void PopulateSlabtributeViewVisibility(string connectionString)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void PopulateSlabtributeViewVisibility(string connectionString, string view)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string GetSqlStatusLog() => null;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void SetUpgradeStatus(string status)
+        {
+        }
+
+        /// <summary>
+        /// This returns false if the upgrade fails, if either version write does not return exactly
+        /// one row, or if any exception occurs.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool UpdateMinorVersion(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
+        {
+            // The upgrade runs first, so no version key is written unless UpgradeDatabase reports
+            // success.
+            if (!GallevanDBUpgrade.UpgradeDatabase(upgradeParameters))
+                return false;
+            try
+            {
+                GallevanDBDataContext gallevanDbDataContext = new GallevanDBDataContext(upgradeParameters.GetConnectionString());
+                IEnumerable<string> result1;
+                // The up-one-level flag is set to true only when a down-level version entry is
+                // already present in the app config. Otherwise the flag is left as it was.
+                if (gallevanDbDataContext.ExecuteQuery<NWAppConfigGetResult>("{0} '{1}'", (object)Constants.kNWDDBAppConfigGetName, (object)Constants.kDownLevelVersion).Any<NWAppConfigGetResult>())
+                {
+                    result1 = (IEnumerable<string>)gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", (object)Constants.kFENDETOAppConfigSetName, (object)Constants.kUpOneLevelVersion, (object)bool.TrueString);
+                    // ExecuteQuery runs lazily. Materialising the result with ToList is what
+                    // actually sends the command to the server, so removing it would skip the
+                    // write.
+                    int count1 = result1.ToList<string>().Count;
+                }
+                // The minor version is written before the upgrading flag is cleared. If a later
+                // step throws, the database is still marked as upgrading.
+                result1 = (IEnumerable<string>)gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", (object)Constants.kFENDETOAppConfigSetName, (object)Constants.kModelMinorVersion, (object)Constants.kModelMinorVersionValue);
+                int count2 = result1.ToList<string>().Count;
+                // Clearing the upgrading flag comes last. It marks the minor version update as
+                // finished.
+                IEnumerable<string> result2 = (IEnumerable<string>)gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", (object)Constants.kFENDETOAppConfigSetName, (object)Constants.kModelMinorVersionUpgrading, (object)bool.FalseString);
+                int count3 = result2.ToList<string>().Count;
+                // Success means each of the two set calls returned exactly one row. Any other
+                // count, zero or several, is reported as failure even though the writes may have
+                // gone through.
+                return count2 == 1 && count3 == 1;
+            }
+            catch (Exception ex)
+            {
+                // Every exception is swallowed here. The caller only sees false, and the message
+                // goes to the console.
+                Console.WriteLine("Minor version update DID NOT WORK:" + ex.Message);
+                return false;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void CompileListFromScripts(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void AddSynchTable(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void AddTSQLBasedUtilites(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void AddExceptionReportingABI(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void AddConnectivityABI(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void AddTransactionListing(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void AddDatabaseDescriptors(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void AddRolesAndSupport(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void ExecuteAtomicOperations(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void AddSlabtributeViewHelpers(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void AddExistentialConstraints(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void AddDataChangeEvents(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void AddDescriptorCaching(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static bool IsProductionUpgradeKit(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
+        {
+            return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static bool CanFixPixelScale(string viewName) => true;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static string GetBaseView(string viewName) => null;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void FixForLibrary(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
+        {
+        }
+
+        /// <summary>
+        /// This returns false only when the upgrade step is run and fails.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool FixPosition(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters, bool noBackup = false)
+        {
+            // With noBackup set, UpgradeDatabase is skipped entirely and the delete below always
+            // runs.
+            if (!noBackup && !GallevanDBUpgrade.UpgradeDatabase(upgradeParameters))
+                return false;
+            // This removes every NWAppConfig row whose Name starts with the slabtribute filter key
+            // base. The key is matched with LIKE, so any '%' or '_' inside the constant also acts
+            // as a wildcard.
+            new GallevanDBDataContext(upgradeParameters.GetConnectionString()).ExecuteCommand("DELETE FROM NWAppConfig WHERE Name LIKE '" + Constants.kFENDETOSlabtributeFilterKeyBase + "%'");
+            // This returns true without checking how many rows were deleted, including when there
+            // were none.
+            return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void FixSlabtributeChecksumString(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters, bool verbose)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool UpgradeDatabase(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
+        {
+            return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static bool IsScriptApplicable(string script) => true;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void ReleaseConnection(SqlConnection connection)
+        {
+        }
+
+        /// <summary>
+        /// This struct is the row type for the delete query passed to PopulateSlabtributeView. It
+        /// pairs a uid, an id and a view name.
+        /// </summary>
+        private struct connectionViewDescriptor
+        {
+            public Guid uid;
+            public int id;
+            public string viewName;
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public connectionViewDescriptor(Guid uid, int id, string viewName) : this()
+            {
+            }
+        }
+
+        /// <summary>
+        /// The properties have private setters, so values are supplied only through the
+        /// constructor.
+        /// </summary>
+        private struct connectionLoginDescriptor
+        {
+            private string user;
+            private string name;
+            private string login;
+
+            public string User
+            {
+                [MethodImpl(MethodImplOptions.NoInlining)]
+                get
+                {
+                    return null;
+                }
+                [MethodImpl(MethodImplOptions.NoInlining)]
+                private set
+                {
+                }
+            }
+
+            public string Name
+            {
+                [MethodImpl(MethodImplOptions.NoInlining)]
+                get
+                {
+                    return null;
+                }
+                [MethodImpl(MethodImplOptions.NoInlining)]
+                private set
+                {
+                }
+            }
+
+            public string Login
+            {
+                [MethodImpl(MethodImplOptions.NoInlining)]
+                get
+                {
+                    return null;
+                }
+                [MethodImpl(MethodImplOptions.NoInlining)]
+                private set
+                {
+                }
+            }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public connectionLoginDescriptor(string user, string name, string login) : this()
+            {
+            }
+        }
+    }
+}

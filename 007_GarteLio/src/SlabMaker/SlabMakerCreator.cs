@@ -1,0 +1,100 @@
+using System;
+using System.Windows.Forms;
+using GarteLio;
+
+namespace SlabMaker {
+	/// <summary>
+	/// This class creates a SlabMakerForm object.
+	/// </summary>
+	public class SlabMakerCreator : IProductCreator, IDisposable {
+		// Data members:          
+		private string buttonName;
+		private SlabMakerForm slabMakerForm;
+		private bool formInitialized;
+		private SlabMakerForm.SaveSlabsToLayout saveSlabsToLayout;
+		private bool isLite;
+		private string forcedLoad;
+		// Constructor:
+		public SlabMakerCreator(SlabMakerForm.SaveSlabsToLayout layoutSaver, bool slabMakerLite = false) { return; }
+		// MEMBER FUNCTIONS:
+		public Control GetUserInterface(IProductCreatorManager manager, FENDETOSecurity.Security hasp) {
+			return null;
+		}
+		/// <summary>
+		/// The getter always returns null and the setter ignores its value, so forcedLoad is never
+		/// read or written here.
+		/// </summary>
+		public string ForcedLoad {
+			get {
+				return null;  // Atrapa
+			}
+			set { } // Atrapa
+		}
+		/// <summary>
+		/// Shown in the products list at the top right corner; currently always null.
+		/// </summary>
+		public Control ProductMenu { // To be displayed in the products list at the top right corner.
+			get {
+				return null; 
+			}
+		}
+		public string FileExtension {
+			get {
+				return null; }
+		}
+		/// <summary>
+		/// Changing the name drops the cached form and marks it uninitialized; setting the same
+		/// name keeps the existing form.
+		/// </summary>
+		public string ButtonName {
+			get {
+				return null; }
+			set {
+				if (buttonName != value) {
+					slabMakerForm = null;
+					formInitialized = false;
+				}
+				buttonName = value; 
+			}
+		}
+		public string Title {
+			get {
+				return null; }
+		}
+		/// <summary>
+		/// The setter stores the saver, but the getter always returns null, so a stored saver
+		/// cannot be read back.
+		/// </summary>
+		public SlabMakerForm.SaveSlabsToLayout LayoutSaver {
+			get {
+				return null; }
+			set { saveSlabsToLayout = value; } }
+		public Control RestoreModelState(string filename, IProductCreatorManager manager, FENDETOSecurity.Security hasp) {
+			return null;
+		}
+		public void KeyCommand(System.Windows.Forms.Keys code) { return; }				
+		public void KeyCommand(string barcode) { return; }
+		/// <summary>
+		/// Always returns true.
+		/// </summary>
+		public bool Shutdown() {
+			return true;
+		}
+		public static string GetHelpEntry() {
+			return null;
+		}
+
+		// Dispose(bool disposing) executes in two distinct scenarios.
+		// If disposing equals true, the method has been called directly
+		// or indirectly by a user's code. Managed and unmanaged resources
+		// can be disposed.
+		// If disposing equals false, the method has been called by the
+		// runtime from inside the finalizer and you should not reference
+		// other objects. Only unmanaged resources can be disposed.
+		protected virtual void Dispose(bool disposing) { return; }
+		/// <summary>
+		/// Dispose does nothing here and never calls Dispose(bool).
+		/// </summary>
+		public void Dispose() { return; }
+	}
+}

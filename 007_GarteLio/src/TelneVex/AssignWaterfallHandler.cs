@@ -1,0 +1,98 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows;
+using System.Windows.Forms;
+using FenreLor;
+using ObtaNor.TelneVex.Properties;
+
+namespace TelneVex
+{
+    class AssignWaterfallHandler : AbstractPickHandler
+    {
+        #region Help strings
+
+        /// <summary>
+        /// Two help steps, shown in pick order: first the waterfall's top edge, then the counter
+        /// edge.
+        /// </summary>
+        private static readonly string[] InfoSteps = new string[]
+            {
+                Resources.Select_the_top_edge_waterfall,
+                Resources.Select_the_edge_of_the_counter
+            };
+        #endregion Help strings
+
+        #region Abstract Method Implementations
+        /// <summary>
+        /// Widens the pick tolerance to 48 times the base value so that edges are easier to hit.
+        /// </summary>
+        public override int PickToleranceMultiplier
+        {
+            get { return 48; }
+        }
+
+        public override string CommandName { get { return "Assign Waterfall to Counter"; } }
+        public override string CommandNamePublic { get { return "Assign Waterfall to Counter"; } }
+        protected override string[] HelpSteps { get { return InfoSteps; } }
+        #endregion // Abstract Method Implementations
+
+        public class GroupWaterfallMenuItem : PMToolStripMenuItem
+        {
+            private static readonly string toolText = Resources.Assign_waterfall_to_counter1;
+            private static readonly string tooltip = "";
+            /// <summary>
+            /// The enabled and gray images use the same resource.
+            /// </summary>
+            private static Image img = Resources.Waterfall;
+            private static Image imgGray = Resources.Waterfall;
+
+            public override Image AfterImage
+            {
+                get { return img; }
+                set
+                {
+                    // Setting AfterImage writes to the base BeforeImage.
+                    base.BeforeImage = value;
+                }
+            }
+
+            public override Image BeforeImage
+            {
+                get
+                {
+                    // The getter reloads the static img field but returns the base image, not img.
+                    img = Resources.Waterfall;
+                    return base.BeforeImage;
+                }
+                set
+                {
+                    base.BeforeImage = value;
+                }
+            }
+
+            /// <summary>
+            /// Activate is overridden with an empty body, so any base activation behaviour does not
+            /// run.
+            /// </summary>
+            public override void Activate()
+            {
+            }
+        }
+
+        public override Type[][] Constraints
+        {
+            get 
+            {
+                // Returns null, so no pick-type constraints are supplied.
+                return null;
+            }
+        }
+
+        public override bool HandlePick(PickList current, bool rightClicked = false)
+        {
+            // Always returns Continue without acting on either pick.
+            return Continue;
+        }
+    }
+}

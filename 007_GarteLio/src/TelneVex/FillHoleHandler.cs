@@ -1,0 +1,83 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using FenreLor;
+using ObtaNor.TelneVex.Properties;
+
+namespace TelneVex
+{
+    internal class FillHoleHandler : AbstractPickHandler
+    {
+        /// <summary>
+        /// One help step, because this tool takes a single pick.
+        /// </summary>
+        private static readonly string[] InfoSteps = new string[]
+        {
+            "Select a hole to convert to a part"
+        };
+
+        public override string CommandName { get { return "Convert a hole to a part"; } }
+        public override string CommandNamePublic { get { return "Convert a hole to a part"; } }
+        protected override string[] HelpSteps { get { return InfoSteps; } }
+
+        public class HoleToPartMenuItem : PMToolStripMenuItem
+        {
+            private static readonly string toolText = "Convert hole to part";
+            private static readonly string tooltip = "";
+            /// <summary>
+            /// The enabled and gray images use the same resource.
+            /// </summary>
+            private static Image img = Resources.HoleToPart;
+            private static Image imgGray = Resources.HoleToPart;
+
+            public override Image BeforeImage
+            {
+                get
+                {
+                    // The getter reloads the static img field but returns the base image, not img.
+                    img = Resources.HoleToPart;
+                    return base.BeforeImage;
+                }
+                set
+                {
+                    base.BeforeImage = value;
+                }
+            }
+
+            public override Image AfterImage
+            {
+                get { return img; }
+                set
+                {
+                    // Setting AfterImage writes to the base BeforeImage.
+                    base.BeforeImage = value;
+                }
+            }
+        }
+
+        public override Type[][] Constraints
+        {
+            get 
+            {
+                // Returns null, so no pick-type constraints are supplied.
+                return null;
+            }
+        }
+
+        public override void EnterToolMode(bool forceExitIfCurrentMode = false)
+        {
+            base.EnterToolMode(forceExitIfCurrentMode);
+        }
+
+        public override void CheckForPreselect(PickList current)
+        {
+        }
+
+        public override bool HandlePick(PickList current, bool RightClick = false)
+        {
+            // Always returns Continue without acting on the pick list.
+            return Continue;
+        }
+    }
+}

@@ -1,0 +1,139 @@
+using Imaging;
+using PririRen;
+using RenveNex;
+using ValtaVel;
+using ZENTAREN;
+using ZENTAREN.TEMPIO;
+using FENDETOLayers;
+using PelleVio;
+using NWDXPO;
+using Prism.Events;
+using GarteLio;
+using System.Diagnostics;
+using System.Diagnostics.CodeAnalysis;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+using System.Runtime.CompilerServices;
+
+namespace TelneVex
+{
+  public partial class HardCopyManager : HardcopyBase
+  {
+    private int quality;
+
+    /// <summary>
+    /// Starts true and is only changed through the private GeneratingPages setter, so outside code
+    /// sees true until that setter runs.
+    /// </summary>
+    private bool generatingPages = true;
+    
+    public D3DView Source { get; set; }
+
+    public ContourManager Contours { get; set; }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void OnSnapshotProgress(uint percent)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void OpenPrintSaveJPGForm(PMPrintForm.ExportMode eMode, ContourManager contourManager)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void Print(
+      HardCopyManager.PrintAreaTypes printAreaType,
+      int quality,
+      bool clearPrinterSettings = false)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public string SaveApprovalSheet(bool useIso)
+    {
+      return (string) null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void SaveJPG(
+      HardCopyManager.PrintAreaTypes printAreaType,
+      int screenQuality,
+      ImageOptimizer optimizer)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void EMail(
+      HardCopyManager.PrintAreaTypes printAreaType,
+      int quality,
+      ImageOptimizer optimizer)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public Bitmap GetThumbnailOfScreen()
+    {
+      return (Bitmap) null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public Bitmap GetScreenCapture(
+      HardCopyManager.PrintAreaTypes type = HardCopyManager.PrintAreaTypes.Both,
+      int quality = 1)
+    {
+      return (Bitmap) null;
+    }
+
+    public bool GeneratingPages
+    {
+      [MethodImpl(MethodImplOptions.NoInlining)] get => this.generatingPages;
+      [MethodImpl(MethodImplOptions.NoInlining)] private set => this.generatingPages = value;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void SnapshotProgress(uint percent) => Trace.WriteLine(percent.ToString());
+
+    public int Quality
+    {
+      [MethodImpl(MethodImplOptions.NoInlining)] get => this.quality;
+      // Private setter, so quality can change only inside this class; Print, SaveJPG and EMail
+      // receive their own quality argument and do not store it here.
+      [MethodImpl(MethodImplOptions.NoInlining)] private set => this.quality = value;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void PrepareCapture(bool flag, int value)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void CapturePages(bool flag, int value, bool option = false)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void StoreCapture(bool flag, Bitmap image)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void PreparePages(bool flag, int value)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void CaptureScreen(int value, bool option = false)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void CaptureArea(
+      HardCopyManager.PrintAreaTypes areaType,
+      int value,
+      bool option = false)
+    {
+    }
+  }
+}

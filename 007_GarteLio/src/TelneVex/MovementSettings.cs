@@ -1,0 +1,207 @@
+using Newtonsoft.Json;
+using GarteLio;
+using System;
+using System.Collections.Generic;
+using System.Xml.Serialization;
+using ServiceContracts;
+using NWDBenchNesting;
+using TelneVex2;
+
+namespace TelneVex
+{
+    /// <summary>
+    /// Represents machine movement and saw settings for nesting operations.
+    /// Contains saw parameters, layout offsets, and preview transforms.
+    /// </summary>
+    public class MovementSettings
+    {
+        // Backing fields required for property getters/setters
+        private List<SawParameters> _saws;
+        /// <summary>
+        /// Defaults to the first saw; Validate resets it to 0 whenever it falls outside the Saws
+        /// list.
+        /// </summary>
+        private int _selectedSawIndex = 0;
+        private List<TransformData> _layoutOffsets;
+
+        private List<TransformData> _previewTransforms;
+        private int _selectedOffsetIndex = 0;
+        /// <summary>
+        /// Holds -1 when no preview transform is selected; CreateDefault and Validate both use -1
+        /// for an empty list.
+        /// </summary>
+        private int _selectedTransformIndex;
+
+        public List<SawParameters> Saws
+        {
+            get { return _saws; }
+            set { _saws = value; }
+        }
+
+        public int SelectedSawIndex
+        {
+            get { return _selectedSawIndex; }
+            set { _selectedSawIndex = value; }
+        }
+
+        public List<TransformData> LayoutOffsets
+        {
+            get { return _layoutOffsets; }
+            set { _layoutOffsets = value; }
+        }
+
+        public List<TransformData> PreviewTransforms
+        {
+            get { return _previewTransforms; }
+            set { _previewTransforms = value; }
+        }
+
+        public int SelectedOffsetIndex
+        {
+            get { return _selectedOffsetIndex; }
+            set { _selectedOffsetIndex = value; }
+        }
+
+        /// <summary>
+        /// Excluded from XML serialization, so the selected preview transform is not kept by an XML
+        /// round trip and Validate chooses it again after loading.
+        /// </summary>
+        [XmlIgnore]
+        public int SelectedTransformIndex
+        {
+            get { return _selectedTransformIndex; }
+            set { _selectedTransformIndex = value; }
+        }
+
+        /// <summary>
+        /// Create a MovementSettings instance that matches the schema: Saws list, preview outputs, selected indexes.
+        /// </summary>
+        public static MovementSettings CreateDefault()
+        {
+            MovementSettings settings = new MovementSettings();
+
+            settings.Saws = new List<SawParameters>();
+            settings.Saws.Add(SawParameters.CreateNestSaw());
+
+            settings.SelectedSawIndex = 0;
+
+            settings.LayoutOffsets = new List<TransformData>();
+            settings.LayoutOffsets.Add(new TransformData());
+            settings.SelectedOffsetIndex = 0;
+
+            settings.PreviewTransforms = new List<TransformData>();
+            // With no preview transforms there is nothing to select, so the index is -1 rather
+            // than 0.
+            settings.SelectedTransformIndex = -1;
+
+
+            return settings;
+        }
+
+        /// <summary>
+        /// Validates settings and repairs missing or out-of-range values.
+        /// </summary>
+        public void Validate()
+        {
+            if (Saws == null || Saws.Count == 0)
+            {
+                Saws = new List<SawParameters> { SawParameters.CreateNestSaw() };
+            }
+
+            // Covers both a stored index past the end, such as 3 with only two saws, and a
+            // negative one.
+            if (SelectedSawIndex >= Saws.Count || SelectedSawIndex < 0)
+                SelectedSawIndex = 0;
+
+            if (PreviewTransforms == null)
+                PreviewTransforms = new List<TransformData>();
+
+            // PreviewTransforms cannot be null at this point because of the step above, so only
+            // the empty case applies here.
+            if (PreviewTransforms == null || PreviewTransforms.Count == 0)
+            {
+                SelectedTransformIndex = -1;
+            }
+            else if (SelectedTransformIndex < 0 || SelectedTransformIndex >= PreviewTransforms.Count)
+            {
+                // Falls back to the offset index, clamped into the transform range: offset index 5
+                // with three transforms gives 2, and -1 gives 0.
+                SelectedTransformIndex = Math.Min(Math.Max(SelectedOffsetIndex, 0), PreviewTransforms.Count - 1);
+            }
+
+            // A null list gets one default offset, matching CreateDefault, so SelectedOffset has
+            // an entry to return.
+            if (LayoutOffsets == null)
+            {
+                LayoutOffsets = new List<TransformData>();
+                LayoutOffsets.Add(new TransformData());
+                SelectedOffsetIndex = 0;
+            }
+
+            // Gives every offset a non-null label, including offsets that were loaded from
+            // storage.
+            if (LayoutOffsets != null)
+            {
+                foreach (TransformData to in LayoutOffsets)
+                {
+                    EnsureLabel(to);
+                }
+            }
+
+            // Only an index past the end is reset here; a negative SelectedOffsetIndex stays as it
+            // is, and SelectedOffset then returns null.
+            if (SelectedOffsetIndex >= LayoutOffsets.Count)
+                SelectedOffsetIndex = 0;
+        }
+
+        /// <summary>
+        /// Ensures TransformData.Label is initialized to non-null value.
+        /// </summary>
+        private void EnsureLabel(TransformData transform)
+        {
+            if (transform != null)
+            {
+                if (transform.Label == null)
+                    transform.Label = String.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Computed from the list and index, so it is not written to JSON.
+        /// </summary>
+        [JsonIgnore]
+        public TransformData SelectedOffset
+        {
+            get
+            {
+                // Returns null instead of throwing when the list is missing or the index is out of
+                // range.
+                if (LayoutOffsets != null && SelectedOffsetIndex >= 0 && SelectedOffsetIndex < LayoutOffsets.Count)
+                {
+                    TransformData selected = LayoutOffsets[SelectedOffsetIndex];
+                    return selected;
+                }
+                return null;
+            }
+        }
+
+        [JsonIgnore]
+        public TransformData SelectedTransform
+        {
+            get
+            {
+                // Returns null when the index is -1 or otherwise outside PreviewTransforms.
+                if (PreviewTransforms != null && SelectedTransformIndex >= 0 && SelectedTransformIndex < PreviewTransforms.Count)
+                {
+                    TransformData selected = PreviewTransforms[SelectedTransformIndex];
+                    return selected;
+                }
+                return null;
+            }
+        }
+
+        public void DumpState(string context)
+        {
+        }
+    }
+}

@@ -1,0 +1,100 @@
+using Emprise.Handling;
+using Exceptions;
+using GarviZo;
+using TelbeRo.Localization.Translation;
+using RenveNex;
+using Prism.Commands;
+using Prism.Mvvm;
+using GarteLio;
+namespace TelneVex;
+
+/// <summary>
+/// One editable row in the slab dimension dialog. Length and Width read and write the wrapped
+/// DatabaseSlab directly, so edits change the slab even if the dialog is cancelled.
+/// </summary>
+public class SlabViewModel : BindableBase
+{
+    private string inventoryID;
+
+    private DatabaseSlab slab;
+
+    /// <summary>
+    /// Raising Valid after every change keeps the parent's Valid and the OK button in step with
+    /// each keystroke.
+    /// </summary>
+    public Measurement Length
+    {
+        get
+        {
+            return this.Slab.Length;
+        }
+        set
+        {
+            this.Slab.Length = value;
+            this.RaisePropertyChanged(nameof(this.Length));
+            this.RaisePropertyChanged(nameof(this.Valid));
+        }
+    }
+
+    public Measurement Width
+    {
+        get
+        {
+            return this.Slab.Width;
+        }
+        set
+        {
+            this.Slab.Width = value;
+            this.RaisePropertyChanged(nameof(this.Width));
+            this.RaisePropertyChanged(nameof(this.Valid));
+        }
+    }
+
+    public string InventoryID
+    {
+        get
+        {
+            return this.inventoryID;
+        }
+        private set
+        {
+            this.inventoryID = value;
+        }
+    }
+
+    private DatabaseSlab Slab
+    {
+        get
+        {
+            return this.slab;
+        }
+        set
+        {
+            this.slab = value;
+        }
+    }
+
+    /// <summary>
+    /// InventoryID is copied once here and does not follow later changes to the slab.
+    /// </summary>
+    public SlabViewModel(DatabaseSlab slab)
+    {
+        this.Slab = slab;
+        this.InventoryID = slab.InventoryID;
+    }
+
+    /// <summary>
+    /// Both dimensions must be strictly positive. A zero length or width makes the row invalid.
+    /// </summary>
+    public bool Valid
+    {
+        get
+        {
+            return this.Length > 0.0 && this.Width > 0.0;
+        }
+    }
+
+    public void CommitChange()
+    {
+    }
+}

@@ -1,0 +1,105 @@
+using System.IO;
+using System.Windows.Forms;
+
+using GarviZo.Unit;
+using TelbeRo;
+using ValtaVel;
+using CalvoTia;
+using NWDSecurity;
+using PelleVio;
+
+using Xceed.FileSystem;
+
+using Path = System.IO.Path;
+
+using GarteLio;
+
+using WindowsFormsControl = System.Windows.Forms.Control;
+
+namespace TelneVex
+{
+	/// <summary>
+	/// Bridges the matching workspace into the host through IProductCreator: the host's manager and
+	/// hasp are passed to GetUserInterface and RestoreModelState.
+	/// </summary>
+	public class TelneVexCreator : IProductCreator
+	{
+		string productMenuBase;
+		string productTitle;
+		string productHelp;
+		string productBuy;
+		string productButton;
+		TelneVexForm telneVexInterface;
+		bool doNotOpenMatchImages;
+		readonly LayoutType layoutType;
+
+		public WindowsFormsControl GetUserInterface(IProductCreatorManager manager, Security hasp)
+		{
+			return null;
+		}
+
+		public WindowsFormsControl ProductMenu => null;
+
+		public string FileExtension => null;
+		/// <summary>
+		/// Static, so it can be read without an instance, unlike FileExtension.
+		/// </summary>
+		public static string Extension => null;
+		public string Title => null;
+
+		public string ButtonName
+		{
+			get => null;
+			set
+			{
+			}
+		}
+
+		public TelneVexCreator()
+		{
+		}
+
+		/// <summary>
+		/// layoutType defaults to None when omitted. It is readonly, so it is fixed once
+		/// construction ends.
+		/// </summary>
+		public TelneVexCreator(bool browseOnly, LayoutType layoutType = LayoutType.None)
+		{
+		}
+
+		/// <summary>
+		/// None is the first member and so the enum's default value.
+		/// </summary>
+		public enum LayoutType { None, Layout, LayoutWithPreview, GallevanLite }
+
+		public WindowsFormsControl RestoreModelState(string filename, IProductCreatorManager manager, Security hasp)
+		{
+			return null;
+		}
+
+		/// <summary>
+		/// Two overloads: one takes key presses and one takes scanned barcode text.
+		/// </summary>
+		public void KeyCommand(Keys code)
+		{
+		}
+
+		public void KeyCommand(string barcode)
+		{
+		}
+
+		public bool Shutdown()
+		{
+			return true;
+		}
+
+		public static string GetHelpEntry()
+		{
+			return null;
+		}
+
+		public static void SavePreferences()
+		{
+		}
+	}
+}

@@ -1,0 +1,40 @@
+using GarviZo;
+using PelleVio.HelpSystem;
+using GarteLio;
+using System;
+using System.Drawing.Printing;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+
+namespace TelneVex
+{
+  /// <summary>
+  /// Besides being a user control, it shows quick help and takes progress reports as unsigned
+  /// percentages.
+  /// </summary>
+  public class TelneVexForm : UserControl, IQuickHelpDisplay, IProgress<uint>
+  {
+    private struct HitItem
+    {
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      public HitItem(BasicPoint location, int index, DynamicSeamGeometry seam)
+      {
+      }
+
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      public HitItem(BasicPoint location, int index, GartelioNote note)
+      {
+      }
+
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      public HitItem(BasicPoint location, int index, NestSlab slab)
+      {
+      }
+
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      public HitItem(BasicPoint location, int index, TargetGeometry target)
+      {
+      }
+    }
+  }
+}

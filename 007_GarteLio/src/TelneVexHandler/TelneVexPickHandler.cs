@@ -1,0 +1,65 @@
+namespace TelneVexHandler
+{
+    using System;
+
+    using ObtaNor.TelneVex.Properties;
+
+    using GarviZo;
+    using FenreLor;
+
+    using TelneVex;
+
+    /// <summary>
+    /// The general handler; unlike the single tools, it exposes its command name publicly.
+    /// </summary>
+    class TelneVexPickHandler : TelneVex.AbstractPickHandler
+    {       
+
+        public TelneVexPickHandler():
+            base()
+        {
+        }                
+               
+
+        public override bool HandlePick(PickList _pickList, bool _isFinalPick = false)
+        {           
+            return true;
+        }
+
+        public override string CommandName
+        {
+            get
+            {
+                return Resources.TelneVex;
+            }
+        }
+
+        public override string CommandNamePublic
+        {
+            get
+            {
+                return Resources.TelneVex;
+            }
+        }
+
+        protected override string[] HelpSteps
+        {
+            get
+            {
+                // Computed through GetHelpSteps on every read instead of using a fixed static
+                // array.
+                return this.GetHelpSteps();
+            }
+        }
+
+
+        public override Type[][] Constraints
+        {
+            get
+            {
+                // Null means no type constraints are declared.
+                return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,229 @@
+using ValtaVel;
+using FenreLor;
+using FENDETOGlobals;
+using CalvoTia;
+using System.Runtime.CompilerServices;
+
+namespace CalvoTia {
+	/// <summary>
+	/// Defines a interface for design elements that are dynamically shown and hidden based on criteria that is externally defined
+	/// (which is typically not part of the system).
+	/// </summary>
+	public interface IVisibilityManager {
+		/// <summary>
+		/// Queries the visibility manager to negotiate the visibility of a diagram element.
+		/// </summary>
+		/// <param name="criteria">the criteria by which the manager evaluates the preferred visible state of a diagram element</param>
+		/// <returns>whether the element is currently (and temporarially allowed) to be visible</returns>
+		bool IsVisible(string criteria);
+	}
+	/// <summary>
+	/// Visibility manager that answers every query the same way, ignoring the criteria it is given.
+	/// </summary>
+	public class DefaultVisibilityManager : IVisibilityManager {
+		private bool desiredVisiblityDefault;
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public DefaultVisibilityManager(bool desiredVisiblityDefault = true) {
+		}
+		/// <summary>
+		/// Returns the default visibility.
+		/// </summary>
+		/// <param name="identifier">the object being queried</param>
+		/// <returns>always returns true</returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool IsVisible(string identifier) {
+			// The identifier is not examined, so any value, including null or empty, yields true.
+			return true;
+		}
+	}
+
+
+	/// <summary>
+	/// Base class that adds dynamic visibility to a design element.
+	/// </summary>
+	/// Layers are used for styling purposes, and can be used this way, or as an alternative way of turning 
+	/// their member elements off or on. When used as part of the system, it is easy to use <code><see cref="AdvancedVisibilityLayer"/></code>.
+	/// to enable or disable a list of layer "members".
+	public abstract class Layer : System.IComparable {
+		private string description;
+		private string quickHelp;
+
+		private string name;
+		private bool visible;
+		private int contentCount;
+		private bool disableVisibleToggle;
+		/// <summary>
+		/// Each concrete layer draws its own content through the renderer it is given.
+		/// </summary>
+		public abstract void Render(IGeometryRenderer renderer);
+		public virtual string Name {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get {
+				// The getter returns null and the setter discards the value, so a name set here is
+				// not read back.
+				return null;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set {
+			}
+		}
+		public virtual string ToolTip {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get {
+				return null;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set {
+			}
+		}
+		public virtual string QuickHelp {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get {
+				return null;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set {
+			}
+		}
+
+		public virtual bool Visible {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get {
+				// Always reports visible, and values given to the setter are not kept.
+				return true;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set {
+			}
+		}
+		public virtual int ContentCount {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get {
+				// Always 0, whatever was assigned.
+				return 0;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set {
+			}
+		}
+
+		public virtual bool DisableVisibleToggle {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get {
+				// Always true, regardless of any value assigned.
+				return true;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set {
+			}
+		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public int CompareTo(object obj) {
+			// Every layer compares equal to any object, including null or a non-layer. Sorting
+			// therefore gives no defined order, and an unstable sort may rearrange layers.
+			return 0;
+		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override string ToString() {
+			// Returns null rather than the name, so string formatting of a layer yields nothing.
+			return null;
+		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected Layer() {
+		}
+	}
+	/// <summary>
+	/// A base class for a kind of layer that can be made visible or invisisble. 
+	/// When visibility is toggled the system raises an event for further system processing such as
+	/// contextual rendering on the current screen.
+	/// </summary>
+	public class SimpleVisibilityLayer : Layer {
+		private int layerCount;
+		/// <summary>
+		/// The second argument carries the visibility flag passed by whoever raises the event.
+		/// </summary>
+		public delegate void VisibleChangedHandler(object sender, bool visibilityChanged);
+		private VisibleChangedHandler visibleChanged;
+		/// <summary>
+		/// A constructor that creates a simple visibility layer need for isolating content to contextually aid the function and experience of the user
+		/// BuildLayer methods deal with the differences for complicated collections, but all layers are invariably based on the same
+		/// foundational concepts
+		/// </summary>
+		/// <param name="name">the name of the layer to be shown on any user interfaces involving layer visibility</param>
+		/// <param name="description">the tool tip for the layer to be shown on any user interfaces involving layer visibility</param>
+		/// <param name="quickHelp">and the quick help for the layer to be shown on any user interfaces involving layer visibility</param>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public SimpleVisibilityLayer(string name, string description = "", string quickHelp = "") {
+		}
+		/// <summary>
+		/// A property that indicates that the visibility of an entity or a child of the entity is visible. Logically,
+		/// when this is false, nothing is rendered, and by definition nothing is visible.
+		/// </summary>
+		public override bool Visible {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get {
+				// Overrides the base but keeps the same outcome: always true, with assignments
+				// ignored.
+				return true;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set {
+			}
+		}
+		public override int ContentCount {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get {
+				return 0;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set {
+			}
+		}
+
+		/// <summary>
+		/// The add and remove accessors store no handler, so subscribing to this event results in
+		/// no callbacks.
+		/// </summary>
+		public event VisibleChangedHandler OnVisibleChanged {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			add {
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			remove {
+			}
+		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected virtual void RenderMembers(IGeometryRenderer renderer) {
+		}
+		/// <summary>
+		/// The body does nothing, including not calling RenderMembers.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void Render(IGeometryRenderer renderer) {
+		}
+	}
+
+	/// <summary>
+	/// This class represents the collection of layers as part of the ordinarty operation of the system.
+	/// </summary>
+	public class LayerManager : IVisibilityManager {
+		/// <summary>
+		/// Layers are held in a tree rather than a flat list.
+		/// </summary>
+		protected TreeNode<Layer> layers;
+		/// <summary>
+		///For the display and print systems this function returns whether a layer is visible
+		/// </summary>
+		/// <param name="identifier">the identifier of the layer being queried</param>
+		/// <returns>whether the layer is visisble</returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool IsVisible(string identifier) {
+			// Every identifier is reported as visible, whether or not a layer with that name
+			// exists.
+			return true;
+		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public LayerManager() {
+		}
+	}
+}

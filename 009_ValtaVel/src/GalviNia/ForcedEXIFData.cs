@@ -1,0 +1,169 @@
+namespace GalviNia
+{
+    using System;
+    using AxUserControls;
+
+    /// <summary>
+    /// Camera settings that take priority over the values recorded in an image's metadata. Each
+    /// setting has its own backing field.
+    /// </summary>
+    public class ForcedEXIFData
+    {
+        /// <summary>
+        /// Compression setting override.
+        /// </summary>
+        private string compression;
+        /// <summary>
+        /// Focal length override.
+        /// </summary>
+        private Double focalLength;
+        /// <summary>
+        /// Serial number override.
+        /// </summary>
+        private string serialNumber;
+        /// <summary>
+        /// Camera model override.
+        /// </summary>
+        private string camera;
+        /// <summary>
+        /// Unsigned, so a negative ISO cannot be stored.
+        /// </summary>
+        private UInt32 iso;
+        /// <summary>
+        /// Aperture override.
+        /// </summary>
+        private Double aperture;
+        /// <summary>
+        /// Shutter speed override.
+        /// </summary>
+        private Double shutterSpeed;
+        /// <summary>
+        /// Stored as text rather than as a numeric code.
+        /// </summary>
+        private string whiteBalance;
+        /// <summary>
+        /// Signed, because a white balance shift can go either way along the A/B axis.
+        /// </summary>
+        private Int32 whiteBalanceShiftAB;
+        /// <summary>
+        /// Signed, because a white balance shift can go either way along the G/M axis.
+        /// </summary>
+        private Int32 whiteBalanceShiftGM;
+
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        public ForcedEXIFData()
+        {
+        }
+
+        /// <summary>
+        /// Builds the overrides starting from values already read from an image.
+        /// </summary>
+        public ForcedEXIFData(SimpleEXIFData exif)
+        {
+        }
+
+
+        public string Compression
+        {
+            get { return null; }
+            set { }
+        }
+
+        public Double FocalLength
+        {
+            get { return 0; }
+            set { }
+        }
+
+        public String SerialNumber
+        {
+            get { return null; }
+            set { }
+        }
+
+        public String Camera
+        {
+            get { return null; }
+            set { }
+        }
+
+        /// <summary>
+        /// Range check shared by the validity properties below.
+        /// </summary>
+        private static Boolean IsInRange(Double a, Double b, Double c)
+        {
+            return true;
+        }
+
+        public UInt32 ISO
+        {
+            get { return 0u; }
+            set { }
+        }
+
+        public Double Aperture
+        {
+            get { return 0; }
+            set { }
+        }
+
+        /// <summary>
+        /// Lets callers ask whether the shutter speed is usable before reading it.
+        /// </summary>
+        public Boolean ShutterSpeedValid
+        {
+            get { return true; }
+        }
+
+        public Double ShutterSpeed
+        {
+            get { return 0; }
+            set { }
+        }
+
+        /// <summary>
+        /// Lets callers ask whether the white balance is usable before reading it.
+        /// </summary>
+        public Boolean WhiteBalanceValid
+        {
+            get { return true; }
+        }
+
+        public String WhiteBalance
+        {
+            get { return null; }
+            set { }
+        }
+
+        /// <summary>
+        /// Lets callers ask whether the A/B shift is usable before reading it.
+        /// </summary>
+        public Boolean WhiteBalanceShiftABValid
+        {
+            get { return true; }
+        }
+
+        public Int32 WhiteBalanceShiftAB
+        {
+            get { return 0; }
+            set { }
+        }
+
+        /// <summary>
+        /// Lets callers ask whether the G/M shift is usable before reading it.
+        /// </summary>
+        public Boolean WhiteBalanceShiftGMValid
+        {
+            get { return true; }
+        }
+
+        public Int32 WhiteBalanceShiftGM
+        {
+            get { return 0; }
+            set { }
+        }
+
+    }
+}

@@ -1,0 +1,27 @@
+namespace GarviZo
+{
+    /// <summary>
+    /// The numbers are fixed on purpose so that stored settings keep their meaning.
+    /// </summary>
+    public enum ParseStyle
+    {
+        Standard = 0,
+        Localized = 1
+    }
+
+    /// <summary>
+    /// The numbers are fixed; System is zero, which makes it the default for fields left unset.
+    /// </summary>
+    public enum UnitSelection
+    {
+        System = 0,
+        Unitless = 1,
+        Inch = 2,
+        Foot = 3,
+        Millimeter = 4,
+        Centimeter = 5,
+        Meter = 6,
+        Angle = 7,
+        Currency = 8
+    }
+}

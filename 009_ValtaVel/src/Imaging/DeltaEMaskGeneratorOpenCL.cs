@@ -1,0 +1,149 @@
+using FenreLor;
+using GarviZo;
+using OpenCL.Net;
+using SkiaSharp;
+using System;
+using System.Runtime.CompilerServices;
+using Tracing;
+
+namespace Imaging
+{
+    /// <summary>
+    /// Single shared GPU context holding one queue, one program and three kernels. The private
+    /// constructor means callers reach it only through Instance.
+    /// </summary>
+    public class DeltaEMaskGeneratorOpenCL : IDisposable
+    {
+        /// <summary>
+        /// syncRoot is a private static object meant for locking around creation of this shared
+        /// instance.
+        /// </summary>
+        private static DeltaEMaskGeneratorOpenCL instance;
+        private static readonly object syncRoot = new object();
+        private Context context;
+        private CommandQueue commandQueue;
+        private OpenCL.Net.Program program;
+        private Kernel deltaEKernel;
+        private Kernel medianKernel;
+        private Kernel blurKernel;
+        private Device device;
+        /// <summary>
+        /// isAvailable and initializationError record the outcome of OpenCL setup, so callers can
+        /// check availability instead of catching setup exceptions.
+        /// </summary>
+        private bool isAvailable;
+        private string initializationError;
+
+        public static DeltaEMaskGeneratorOpenCL Instance
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return null; }
+        }
+
+        public bool IsAvailable
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return true; }
+        }
+
+        public string InitializationError
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return null; }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private DeltaEMaskGeneratorOpenCL()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void InitializeSync()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private string GetKernelSource()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// medianRadius defaults to 12 in every public overload. The remaining defaults match
+        /// DeltaEMaskGenerator.CreateMask, so callers can switch between the two implementations
+        /// without changing arguments.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public BitImage CreateMask(SKBitmap referenceImage, float referenceImageOffset, SKBitmap targetImage, float targetImageOffset, float threshold = 5.0f, bool rejectShadows = true, float shadowSensitivity = 1.0f, bool noSmoothing = false, int medianRadius = 12)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// targetData is a flat array with no size of its own, so targetWidth and targetHeight must
+        /// describe it.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public BitImage CreateMaskFromFloatArray(SKBitmap referenceImage, float referenceImageOffset, float[] targetData, float targetImageOffset, int targetWidth, int targetHeight, float threshold = 5.0f, bool rejectShadows = true, float shadowSensitivity = 1.0f, bool noSmoothing = false, int medianRadius = 12)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Same as CreateMaskFromFloatArray but takes raw ushort samples, so the caller does not
+        /// need a float copy of the target.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public BitImage CreateMaskFromUshortArray(SKBitmap referenceImage, float referenceImageOffset, ushort[] targetData, float targetImageOffset, int targetWidth, int targetHeight, float threshold = 5.0f, bool rejectShadows = true, float shadowSensitivity = 1.0f, bool noSmoothing = false, int medianRadius = 12)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Private SKBitmap-based variant that takes the same parameters as the public CreateMask,
+        /// with every value passed explicitly.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private BitImage CreateMaskNoClFloat(SKBitmap referenceImage, float referenceImageOffset, SKBitmap targetImage, float targetImageOffset, float threshold, bool rejectShadows, float shadowSensitivity, bool noSmoothing, int medianRadius)
+        {
+            return null;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private BitImage CreateMaskOptimizedFloat(SKBitmap referenceImage, float referenceImageOffset, float[] targetData, float targetImageOffset, int targetWidth, int targetHeight, float threshold, bool rejectShadows, float shadowSensitivity, bool noSmoothing, int medianRadius)
+        {
+            return null;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private BitImage CreateMaskOptimizedUshort(SKBitmap referenceImage, float referenceImageOffset, ushort[] targetData, float targetImageOffset, int targetWidth, int targetHeight, float threshold, bool rejectShadows, float shadowSensitivity, bool noSmoothing, int medianRadius)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// By default the reference is blurred with radius 5 and the target is not blurred
+        /// (targetBlurRadius 0), so the two sides are smoothed differently unless both are set.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public BitImage CreateMaskFromImage12(Image12 reference, float referenceImageOffset, Image12 target, float targetImageOffset, float threshold = 5.0f, bool rejectShadows = true, float shadowSensitivity = 1.0f, bool noSmoothing = false, int medianRadius = 12, int refBlurRadius = 5, int targetBlurRadius = 0)
+        {
+            return null;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private BitImage CreateMaskFromImage12Internal(Image12 reference, float referenceImageOffset, Image12 target, float targetImageOffset, float threshold, bool rejectShadows, float shadowSensitivity, bool noSmoothing, int medianRadius, int refBlurRadius, int targetBlurRadius)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Releases the OpenCL context, queue, program and kernels held by this instance. Later
+        /// calls on the same instance cannot rely on them.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Dispose()
+        {
+        }
+    }
+}

@@ -1,0 +1,876 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Runtime.CompilerServices;
+using System.Collections.Generic;
+using System.ComponentModel;
+using Prism.Mvvm;
+using PririRen;
+using GarviZo;
+using GarviZo.Unit;
+using ValtaVel;
+using CalvoTia;
+
+namespace Imaging
+{
+	public class GridRecognition : BindableBase
+	{
+		#region Dynamic Properties --------------------------
+
+		public PointF[] Corners { [MethodImpl(MethodImplOptions.NoInlining)] get { return corners; } [MethodImpl(MethodImplOptions.NoInlining)] set { corners = value; } }
+		public Millimeter DotPitch { [MethodImpl(MethodImplOptions.NoInlining)] get { return dotPitch; } [MethodImpl(MethodImplOptions.NoInlining)] set { dotPitch = value; } }
+		public MillimetersPerPixel PixelScale { [MethodImpl(MethodImplOptions.NoInlining)] get { return pixelScale; } [MethodImpl(MethodImplOptions.NoInlining)] set { pixelScale = value; } }
+		public MillimetersPerPixel TopLeftPixelScale { [MethodImpl(MethodImplOptions.NoInlining)] get { return topLeftPixelScale; } [MethodImpl(MethodImplOptions.NoInlining)] private set { topLeftPixelScale = value; } }
+		public EditableBitmap WorkingImage { [MethodImpl(MethodImplOptions.NoInlining)] get { return workingImage; } [MethodImpl(MethodImplOptions.NoInlining)] set { workingImage = value; } }
+		public List<PointF> ScannerDots { [MethodImpl(MethodImplOptions.NoInlining)] get { return scannerDots; } [MethodImpl(MethodImplOptions.NoInlining)] private set { scannerDots = value; } }
+		public List<Rectangle> ScannerDotRects { [MethodImpl(MethodImplOptions.NoInlining)] get { return scannerDotRects; } [MethodImpl(MethodImplOptions.NoInlining)] set { scannerDotRects = value; } }
+
+		bool findingCorners = true;
+		public bool FindingCorners
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get { return findingCorners; }
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				if (value != findingCorners)
+				{
+					findingCorners = value;
+					RaisePropertyChanged(nameof(FindingCorners));
+				}
+			}
+		}
+
+		#endregion Dynamic Properties ----------------------------
+
+		bool _newImage;
+
+		Pixel _scopeTopLeft, _scopeBottomRight;
+
+		private Millimeter dotPitch;
+		private EditableBitmap workingImage;
+		private PointF[] corners;
+		private MillimetersPerPixel pixelScale;
+		private readonly bool isScanner;
+		private Task cornerTask;
+		private MillimetersPerPixel topLeftPixelScale;
+		private List<PointF> scannerDots;
+		private List<Rectangle> scannerDotRects;
+		private bool isSingleRow;
+		private bool cancelRequested;
+
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="GridRecognition"/> class.
+		/// </summary>
+		/// <param name="workingImage">The working image.</param>
+		/// <param name="dotPitch">The dot pitch.</param>
+		/// <param name="deferCornerDetection">The defer corner detection.</param>
+		/// <param name="scanner">if set to <c>true</c> [scanner].</param>
+		/// <param name="pixelScale">The pixel scale.</param>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public GridRecognition(EditableBitmap workingImage, Millimeter dotPitch, bool deferCornerDetection, bool scanner, MillimetersPerPixel pixelScale = null)
+		{
+			ResetCornerData();
+
+			this.workingImage = workingImage;
+			this.dotPitch = dotPitch;
+			this.pixelScale = pixelScale;
+			this.scannerDots = new List<PointF>(5000);
+			this.scannerDotRects = new List<Rectangle>(5000);
+			isScanner = scanner;
+
+			if (!deferCornerDetection)
+				FindCorners();
+			else
+				FindingCorners = false;
+		}
+
+		/// <summary>
+		/// Resets the corners.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void ResetCorners()
+		{
+			ResetCornerData();
+			RaisePropertyChanged(nameof(Corners));
+		}
+
+		/// <summary>
+		/// Best effort finding the "scan lines" around the grid
+		/// </summary>
+		/// <param name="start">The start point.</param>
+		/// <param name="corner">The found corner.</param>
+		/// <param name="count">The number of found corners.</param>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void BestEffortScanLines(Point start, out PointF corner, out int count)
+		{
+			corner = PointF.Empty;
+			count = 0;
+		}
+
+		/// <summary>
+		/// Once we have the corners, fix the coordinate system for the grid
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void FixCoordinateSystem(int scopeX, PointF start, PointF end, BasicVector direction, PointF[] points)
+		{
+		}
+
+		/// <summary>
+		/// Finds the single row corner.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void FindSingleRowCorner(int scopeX, PointF start, PointF end, BasicVector direction, PointF[] points)
+		{
+		}
+
+		/// <summary>
+		/// Starts the specified action as a task.
+		/// </summary>
+		/// <param name="action">The action.</param>
+		/// <returns></returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		Task Start(Action action)
+		{
+			return Task.Factory.StartNew(action);
+		}
+
+		/// <summary>
+		/// Gets the found corners as a PointF array
+		/// </summary>
+		/// <returns></returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private PointF[] GetCornerArray()
+		{
+			return corners;
+		}
+
+		/// <summary>
+		/// Runs the grid recognition asynchronously
+		/// </summary>
+		/// <returns></returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public async Task FindCorners()
+		{
+			FindingCorners = true;
+			cancelRequested = false;
+
+			cornerTask = Start(() =>
+			{
+				BestEffortScanLines(new Point((int)_scopeTopLeft.X, (int)_scopeTopLeft.Y), out PointF topLeft, out int countTop);
+				BestEffortScanLines(new Point((int)_scopeBottomRight.X, (int)_scopeTopLeft.Y), out PointF topRight, out int countRight);
+				BestEffortScanLines(new Point((int)_scopeTopLeft.X, (int)_scopeBottomRight.Y), out PointF bottomLeft, out int countLeft);
+				BestEffortScanLines(new Point((int)_scopeBottomRight.X, (int)_scopeBottomRight.Y), out PointF bottomRight, out int countBottom);
+
+				corners = new PointF[] { topLeft, topRight, bottomRight, bottomLeft };
+
+				if (!cancelRequested && countTop == 1 && countBottom == 1 && countLeft == 1 && countRight == 1)
+				{
+					if (IsSingleRow)
+					{
+						//if we have just one row we need to parse the sprocket search area
+						//from top to bottom, and use the corner with the first dot from top to
+						//bottom
+
+						OrganizeConers();
+
+						var scopeDir = new BasicVector(topLeft, topRight);
+						var leftDir = new BasicVector(topLeft, bottomLeft);
+						scopeDir = scopeDir.Normalized();
+						leftDir = leftDir.Normalized();
+
+						FixCoordinateSystem((int)_scopeTopLeft.X, topLeft, topRight, scopeDir, corners);
+						FindSingleRowCorner((int)_scopeTopLeft.X, topLeft, bottomLeft, leftDir, corners);
+					}
+					else
+					{
+						//REMEMBER: when aligning the grid coordinate system, we always want to use to left width (should be a calibrated value, etc)
+						var scopeDir = new BasicVector(topLeft, topRight);
+						var leftDir = new BasicVector(topLeft, bottomLeft);
+						scopeDir = scopeDir.Normalized();
+						leftDir = leftDir.Normalized();
+
+						FixCoordinateSystem((int)_scopeTopLeft.X, topLeft, topRight, scopeDir, corners);
+						FixCoordinateSystem((int)_scopeTopLeft.X, topLeft, bottomLeft, leftDir, corners);
+					}
+				}
+
+				FindingCorners = false;
+				return;
+			});
+
+			await cornerTask;
+		}
+
+		/// <summary>
+		/// Gets a value indicating whether this instance is single row.
+		/// </summary>
+		/// <value>
+		/// <c>true</c> if this instance is single row; otherwise, <c>false</c>.
+		/// </value>
+		public bool IsSingleRow { [MethodImpl(MethodImplOptions.NoInlining)] get { return isSingleRow; } [MethodImpl(MethodImplOptions.NoInlining)] set { isSingleRow = value; } }
+
+		/// <summary>
+		/// Organizes the conners.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void OrganizeConers()
+		{
+			BestEffortScanLines(new Point((int)_scopeTopLeft.X, (int)_scopeTopLeft.Y), out PointF topLeft, out int countTop);
+			BestEffortScanLines(new Point((int)_scopeBottomRight.X, (int)_scopeTopLeft.Y), out PointF topRight, out int countRight);
+			BestEffortScanLines(new Point((int)_scopeTopLeft.X, (int)_scopeBottomRight.Y), out PointF bottomLeft, out int countLeft);
+			BestEffortScanLines(new Point((int)_scopeBottomRight.X, (int)_scopeBottomRight.Y), out PointF bottomRight, out int countBottom);
+
+			corners = new PointF[] { topLeft, topRight, bottomRight, bottomLeft };
+
+			if (countTop == 1 && countBottom == 1 && countLeft == 1 && countRight == 1)
+			{
+				var scopeDir = new BasicVector(topLeft, topRight);
+				scopeDir = scopeDir.Normalized();
+
+				FixCoordinateSystem((int)_scopeTopLeft.X, topLeft, topRight, scopeDir, corners);
+			}
+
+			FindingCorners = false;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void ApproximateMissingPoint(out PointF first, out PointF second, out int count)
+		{
+			first = PointF.Empty;
+			second = PointF.Empty;
+			count = 0;
+		}
+
+		/// <summary>
+		/// Scans inward along the specified direction starting at startPoint and counting bright dots until the scope
+		/// rectangle is reached, or we hit the max # of iterations (to skip clear margins/blank spaces)
+		/// </summary>
+		/// <param name="countToGridBoundary">The count to grid boundary.</param>
+		/// <param name="dotWidth">Width of the dot.</param>
+		/// <param name="dotHeight">Height of the dot.</param>
+		/// <param name="integral">The integral.</param>
+		/// <param name="pt">The point.</param>
+		/// <param name="xOffset">The x offset.</param>
+		/// <param name="yOffset">The y offset.</param>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void ScanToGridBoundary(ref int countToGridBoundary, uint dotWidth, uint dotHeight, SumTableGrayscale integral, ref PointF pt, uint xOffset, uint yOffset)
+		{
+		}
+
+		/// <summary>
+		/// Scans for dots assuming that the grid is only 1 line tall - finds the y value that is the 
+		/// top edge of the dots assuming the region is scanned from top to bottom
+		/// </summary>
+		/// <param name="first">The first point.</param>
+		/// <param name="second">The second point.</param>
+		/// <param name="count">The count.</param>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void ApproximateSingleRowOffset(out PointF first, out PointF second, out int count)
+		{
+			ApproximateMissingPoint(out first, out second, out count);
+		}
+
+		/// <summary>
+		/// Measures the distance between points
+		/// </summary>
+		/// <param name="startLoc">The start loc.</param>
+		/// <param name="endLoc">The end loc.</param>
+		/// <returns></returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		static double MeasureScopeOffsetFromCorner(PointF startLoc, PointF endLoc)
+		{
+			return BasicPoint.GetDistanceBetween(endLoc.ToBasicPoint(), startLoc.ToBasicPoint());
+		}
+
+		/// <summary>
+		/// Gets the basic point.
+		/// </summary>
+		/// <param name="point">The point.</param>
+		/// <returns></returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		static BasicPoint GetBasicPoint(PointF point)
+		{
+			return point.ToBasicPoint();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		PointF ApproximateMissingPoint(int scopeX, PointF start, ref BasicVector direction, bool reverse = false, double tolerance = 0.4)
+		{
+			return new PointF();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		static void SortDotList(List<PointF> dots)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		int WinningTargetSize(List<Rectangle> rs)
+		{
+			return 0;
+		}
+
+		/// <summary>
+		/// Scans dots on a scan line. If the line is in the middle of the dots is has the chance to 
+		/// find the dot width and height, the width to dot pitch and xdpi, and use that to figure 
+		/// out the dot pitch and xdpi (which are both unknown at this time)
+		/// </summary>
+		/// <param name="scanLine">The scan line.</param>
+		/// <param name="foundPoints">The found points.</param>
+		/// <param name="foundRects">The found rects.</param>
+		/// <param name="addLineStartEnd">if set to <c>true</c> [add line start end].</param>
+		/// <param name="insertMissingGuesses">if set to <c>true</c> [insert missing guesses].</param>
+		/// <param name="targetSize">Size of the target.</param>
+		/// <param name="targetSizeTolerancePercent">The target size tolerance percent.</param>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void ScanDotsOnLine(BasicLine scanLine, List<PointF> foundPoints, List<Rectangle> foundRects, bool addLineStartEnd = false, bool insertMissingGuesses = false, int targetSize = -1, double targetSizeTolerancePercent = -1)
+		{
+		}
+
+		/// <summary>
+		/// Cancels this object.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void CancelCornerFinding()
+		{
+			cancelRequested = true;
+			ResetCornerData();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void ResetCornerData()
+		{
+			corners = new PointF[4];
+		}
+	}
+
+	public static partial class HomographyFilter
+	{
+		// To recapitulate:
+		// Call HomographyTransform(homography) on an EditableBitmap to transform the image in place using h.
+		// Call HomographyTransform(homography, null, editableBitmapSource) to transform the source editableBitmapSource
+		//   into a target image, using a resize origin so that all of the warped image is visible.
+		//   This allows source and target to be different sizes.
+		// Call HomographyTransform(homography, editableBitmapTarget, editableBitmapSource) to transform the source editableBitmapSource
+		//   into target editableBitmapTarget, using a resize origin so that all of the warped image is visible.
+		//   This allows source and target to be different sizes.
+
+		// resizeOriginX : virtual origin for the resulting image when source is not null.  Specify in source pixels.
+		//              Set to -1 for "automatic"
+		// resizeOriginY : virtual origin for the resulting image when source is not null.  Specify in source pixels.
+		//              Set to -1 for "automatic"
+
+		#region -------------- Public API --------------
+
+		/// <summary>
+		/// Homography transform single thread
+		/// </summary>
+		/// <param name="target">The target.</param>
+		/// <param name="h">The h.</param>
+		/// <param name="source">The source.</param>
+		/// <param name="statusFunc">The status func.</param>
+		/// <param name="resizeOriginX">The resize origin x.</param>
+		/// <param name="resizeOriginY">The resize origin y.</param>
+		/// <param name="scopes">The scopes.</param>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static void HomographyTransform(this EditableBitmap target,
+											   Homography h,
+											   EditableBitmap source = null,
+										       UpdateStatus statusFunc = null,
+											   int resizeOriginX = -1,
+											   int resizeOriginY = -1,
+											   List<Rectangle> scopes = null)
+		{
+			uint x, y, srcx, srcy, targetcol, srccol;
+			var bm = (source ?? target);
+			var bmh = h.Clone();
+
+            // If we have a source image, but no resize origin, then approximate one.
+            // The One being the upper left corner of the entire image after warp.
+            // We basically just check the results of applying the homography to the four corners
+            // of the original, and use those coordinates with the least magnitude
+            // to determine the image origin in the warped image.
+            if (source != null && (resizeOriginX < 0 || resizeOriginY < 0))
+			{
+				var hl = new List<BasicPoint>
+				{
+					h.Apply(new BasicPoint(0, 0)),
+					h.Apply(new BasicPoint(bm.Width-1, 0)),
+					h.Apply(new BasicPoint(bm.Width-1, bm.Height-1)),
+					h.Apply(new BasicPoint(0, bm.Height-1))
+				};
+
+				var hc = hl.GetCentroid();
+				var leftmost = hc.X > 0 ? (float)hl.Min(bp => bp.X) : (float)hl.Max(bp => bp.X);
+				var topmost = hc.Y > 0 ? (float)hl.Min(bp => bp.Y) : (float)hl.Max(bp => bp.Y);
+
+                // Can save time on dimensioning the image by simply checking if one of the points is 0,0
+                // But checking the centroid of the corner points also covers the case that they are
+                // all mostly on positive x and negative y.
+                if (hc.X > 0 && hc.Y > 0 && hl.Contains(new BasicPoint(0, 0)))
+                {
+                    resizeOriginX = 0;
+                    resizeOriginY = 0;
+                }
+                else
+                {
+                    resizeOriginX = (int)leftmost.RoundToInt() - 1;
+                    resizeOriginY = (int)topmost.RoundToInt() - 1;
+                }
+            }
+
+            // Then we need to add the resizeOrigin differences to 
+            // the 6 appropriate coefficients of the matrix to get
+            // it to work out.
+            bmh.Add(0, 0, -resizeOriginX);
+			bmh.Add(1, 0, -resizeOriginY);
+			bmh.Add(0, 1, -resizeOriginX);
+			bmh.Add(1, 1, -resizeOriginY);
+			bmh.Add(0, 2, -resizeOriginX);
+			bmh.Add(1, 2, -resizeOriginY);
+
+			if (bmh.Determinant <= 0.0)
+				return;
+
+
+            // Currently only allocating target if the function call
+			// has only a source specified.  Default all other cases
+			// to no warp until the image size is confirmed
+
+			bmh = h.Inverse;
+
+            // Allocate only in case where no target is already supplied
+            // with size matching source.
+            if (source != null &&
+				 (target == null ||
+				  target.Width != (uint)(source.Width - resizeOriginX + 1) ||
+				  target.Height != (uint)(source.Height - resizeOriginY + 1)))
+			{
+                if (target != null)
+                    target.Dispose();
+
+                target = new EditableBitmap((source.Width - resizeOriginX + 1), (source.Height - resizeOriginY + 1));
+			}
+
+            // Make sure that target is not larger than it needs to be to do the
+            // requested transform (given the origin).
+            if (source != null)
+            {
+                if (target.Width > resizeOriginX + source.Width)
+                    target.Crop(0, 0, (int)(resizeOriginX + source.Width), (int)target.Height);
+                if (target.Height > resizeOriginY + source.Height)
+                    target.Crop(0, 0, (int)target.Width, (int)(resizeOriginY + source.Height));
+            }
+
+            if (scopes != null && scopes.Count > 0)
+            {
+				target.Fill(Color.White);
+            }
+
+			var yro = source == null ? 0u : (uint)resizeOriginY;
+			var xro = source == null ? 0u : (uint)resizeOriginX;
+
+			unsafe 
+			{
+				// If source is null, just warp target onto itself
+				if (source == null)
+				{
+					var bd = target.GetBitmapData();
+
+					List<Rectangle> localScopes = scopes;
+					if (localScopes == null)
+						localScopes = new List<Rectangle>{ new Rectangle(0, 0, target.Width, target.Height) };
+
+					foreach (var scope in localScopes) 
+					{
+						for (y = (uint)Math.Max(0, scope.Top); y < (uint)Math.Min(target.Height, scope.Bottom); y++)
+						{
+							var b = (byte*)bd.Scan0 + (y * bd.Stride);
+							for (x = (uint)Math.Max(0, scope.Left); x < (uint)Math.Min(target.Width, scope.Right);
+							x++, b += target.BytesPerPixel)
+							{
+                                bmh.ToSrc(x, y, out uint xp, out uint yp);
+
+								if (!target.ContainsPoint((int)xp, (int)yp))
+								{
+									*(uint*)b = (uint)Color.Blue.ToArgb();
+								}
+								else
+								{
+									target.GetPixel((int)xp, (int)yp, out *(uint*)b);
+								}
+							}
+						}
+					}
+
+					target.FreeBitmapData(bd);
+                }
+				else
+				{
+					// Else warp source to target
+					srccol = (uint)source.BytesPerPixel;
+					targetcol = (uint)target.BytesPerPixel;
+
+					// Iterate across the target rectangle and calculate the source value at each point
+					for (y = 0; y < target.Height; y++)
+					{
+						for (x = 0; x < target.Width; x++)
+						{
+                            h.ToSrc(x + xro, y + yro, out srcx, out srcy);
+
+							if (source.ContainsPoint(srcx, srcy))
+							{
+                                TranBpp((uint)srcx, (uint)srcy, x, y, srccol, targetcol);
+							}
+						}
+					}
+
+					void TranBpp(uint sx, uint sy, uint tx, uint ty, uint bppsrc, uint bpptarget)
+					{
+                        source.GetPixel(sx, sy, out uint s);
+						target.SetPixel(tx, ty, s);
+                    }
+				}
+			}
+		}
+
+        #endregion -------------- Public API --------------
+    }
+
+    /// <summary>
+    /// Image Optimizer
+    /// </summary>
+    /// <seealso cref="System.ComponentModel.INotifyPropertyChanged" />
+    /// <seealso cref="System.IDisposable" />
+    public partial class ImageOptimizer : INotifyPropertyChanged, IDisposable
+	{
+		public enum OptimizeFor { Nothing, PixelDimensions, Quality }
+
+		#region INotifyPropertyChanged Implementation - Required for databound properties
+
+		public event PropertyChangedEventHandler PropertyChanged;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected virtual bool SetProperty<T>(ref T storage, T value, [CallerMemberName] string propertyName = null)
+		{
+			if (EqualityComparer<T>.Default.Equals(storage, value))
+				return false;
+
+			storage = value;
+			RaisePropertyChanged(propertyName);
+			return true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected void RaisePropertyChanged([CallerMemberName] string propertyName = "")
+		{
+			OnPropertyChanged(propertyName);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected void OnPropertyChanged(string propertyName)
+		{
+			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+		}
+
+		#endregion INotifyPropertyChanged Implementation
+
+		#region Iptional Interface Implementation
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void Dispose()
+		{
+			Dispose(true);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected void Dispose(bool disposing)
+		{
+			if (disposed)
+				return;
+
+			if (disposing)
+			{
+				encodedResult?.Dispose();
+				resizedSource?.Dispose();
+			}
+
+			disposed = true;
+		}
+
+		#endregion Iptional Interface Implementation
+
+		bool disposed;
+		public bool Disposed { get { return disposed; } }
+
+		#region Complex setters/getters
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public ImageOptimizer CloneWithImage(EditableBitmap source)
+		{
+			return new ImageOptimizer(source)
+			{
+				ImageFormat = ImageFormat,
+				JPGSizeLimited = JPGSizeLimited,
+				MaxDiskSize = MaxDiskSize
+			};
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static ImageOptimizer GetOptimizedDisk(EditableBitmap source, int quality, long diskSize)
+		{
+			ImageOptimizer io = new ImageOptimizer(source)
+			{
+				Quality = quality,
+				MaxDiskSize = diskSize
+			};
+			io.UpdateEncodedResult(false);
+			return io;
+		}
+
+		// JPGSizeLimited states whether we are using either of the max specifications above when converting to JPEG
+		bool jpgSizeLimited;
+		public bool JPGSizeLimited
+		{
+			get { return jpgSizeLimited; }
+			set
+			{
+				if (value != jpgSizeLimited)
+				{
+					jpgSizeLimited = value;
+					UpdateEncodedResult(true, false);
+				}
+			}
+		}
+
+		ImageFormat imageFormat;
+		public ImageFormat ImageFormat
+		{
+			get { return imageFormat; }
+			set
+			{
+				if (value != imageFormat)
+				{
+					imageFormat = value;
+					Optimize = OptimizeFor.Nothing;
+					UpdateEncodedResult(true, false);
+				}
+			}
+		}
+
+		int quality = -1;
+		int width;
+		int height;
+
+		// Normally limits the width/height of our encoding, but is only used when JPGSizeLimited == true
+		long maxEncodedDiskSize = 0;
+		public long MaxEncodedDiskSize
+		{
+			get { return maxEncodedDiskSize; }
+		}
+
+		// Normally stuffs the encoder quality until it goes under MaxEncodedDiskSize, but is only used when JPGSizeLimited == false
+		long maxDiskSize = 0;
+		public long MaxDiskSize
+		{
+			get { return maxDiskSize; }
+			set
+			{
+				if (value != maxDiskSize)
+				{
+					maxDiskSize = value;
+					RaisePropertyChanged(nameof(MaxDiskSize));
+				}
+			}
+		}
+
+		long diskSize = 0;
+
+		// Most recently generated encoded version of our source, with all of its options applied
+		EditableBitmap encodedResult;
+
+		// Base bitmap that is to be encoded...never touches the UI unless 
+		// they want to over-ride the image source in the view
+		EditableBitmap source;
+
+		public EditableBitmap Optimized
+		{
+			get { return encodedResult; }
+		}
+
+		OptimizeFor optimize =
+#if DEBUG
+		OptimizeFor.Quality;
+#else
+		OptimizeFor.Nothing;
+#endif
+
+		EditableBitmap resizedSource;
+
+		public OptimizeFor Optimize
+		{
+			get { return optimize; }
+			private set
+			{
+				if (value != optimize)
+				{
+					optimize = value;
+					RaisePropertyChanged(nameof(Optimize));
+				}
+			}
+		}
+
+
+		// Not really used for anything, but could be used to get the quality used once Encoded has been updated by SetupResult...
+		public int Quality
+		{
+			get { return quality; }
+			set
+			{
+				if (value != quality)
+				{
+					quality = value;
+					RaisePropertyChanged(nameof(Quality));
+					RaisePropertyChanged(nameof(DiskSize));
+					Optimize = OptimizeFor.Quality;
+					UpdateEncodedResult();
+				}
+			}
+		}
+
+		public int Width
+		{
+			get { return width; }
+			set
+			{
+				if (value != width)
+				{
+					width = value;
+					maxEncodedDiskSize = width;
+					RaisePropertyChanged(nameof(Width));
+				}
+			}
+		}
+
+		public int Height
+		{
+			get { return height; }
+			set
+			{
+				if (value != height)
+				{
+					height = value;
+					maxEncodedDiskSize = height;
+					RaisePropertyChanged(nameof(Height));
+				}
+			}
+		}
+
+		public long DiskSize
+		{
+			get { return diskSize; }
+		}
+
+		public EditableBitmap Source
+		{
+			get { return source; }
+
+			set
+			{
+				if (value != source)
+				{
+					source = value;
+					UpdateEncodedResult(JPGSizeLimited, false);
+				}
+			}
+		}
+
+		#endregion 
+
+		#region --- Constructors ---
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public ImageOptimizer(EditableBitmap source = null)
+		{
+			this.source = source;
+		}
+
+		#endregion --- Constructors ---
+
+		#region --- Setup code for changing quality/diskSize/etc to satisfy optimizer ---
+
+		// Used only if jpgSizeLimited, to control the dimension of the width/height of the image going into the encoder
+		// Uses significant thresholds to eliminate dimension updates that are smaller than what could make any difference
+		// Updates encoded result
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal void UpdateDimension(int dimension, int quality)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		long EncodeSize(int dimension, int quality, int port, bool preserve = false)
+		{
+			return 0L;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		bool SetupDimensionResult(IteratedRange iter, CancellationTokenSource cts)
+		{
+			return false;
+		}
+
+		// Sets up the encoded result both when the maxDiskSize != 0 (and byte dimension is approximated), then then quality is stuffed to match the desired disk size
+		// OR when we are using the image dimensions (maxDiskSize == 0) as specified by the optimization control fields, and just using the specified quality
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		bool SetupEncodedResult(IteratedRange iter, CancellationTokenSource cts)
+		{
+			return false;
+		}
+
+		// Stuffs the quality until the encoded size is within a threshold of the desired disk size
+		// This can cause severe performance problems depending on what disk size is required, since
+		// it will force many reencodings to get an exact output size.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		bool StuffQualityToDiskSize(long diskSize)
+		{
+			return false;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void ApplyEncodedResult()
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		float GetCompressionRatio()
+		{
+			return 0;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void ResetEncodedResult()
+		{
+		}
+
+		// Update the quality to match maxEncodedDiskSize based on binary search of encoded results and quality
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void UpdateQualityForEncodedSize()
+		{
+		}
+
+		// Update the quality to match maxDiskSize ~= diskSize, using a binary search for 
+		// the quality using soft requirements on its stopping behavior.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void UpdateQualityForDiskSize()
+		{
+		}
+
+        #endregion --- Setup code for changing quality/diskSize/etc to satisfy optimizer ---
+    }
+}

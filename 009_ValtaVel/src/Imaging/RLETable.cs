@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Threading.Tasks;
+using ValtaVel;
+
+namespace Imaging
+{
+    public class RLETable
+    {
+        public int Height { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] private set; } = 0;
+
+        public int Width { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] private set; } = 0;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void GetCartesianPosition(int index, out int row, out int column)
+        {
+            row = 0;
+            column = 0;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.AggressiveInlining)]
+        private int GetPosition(int row, int column)
+        {
+
+            return 0;
+        }
+
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Size Get(int x, int y)
+        {
+            return new Size();
+        }
+
+        private int[] positions = null;
+
+        public int this[int index]
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return 0;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+            }
+        }
+
+        public EditableBitmap ColorCoded
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return null;
+            }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void LookForLongEnoughRightEdge(int x, int y, ref Size curSize, int minTestArea)
+        {
+
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void LookForLongEnoughBottomEdge(int x, int y, ref Size curSize, int minTestArea)
+        {
+
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public RLETable(BitImage source)
+        {
+            // One slot per source pixel, indexed through source.IndexesToImg, so the table has the
+            // same layout as the bit image.
+            positions = new int[source.pixels.Length];
+            Width = source.width;
+            Height = source.rows;
+
+            // The token is registered with ThreadPoolKeepAlive for the length of the parallel pass
+            // and removed once Parallel.ForEach has returned.
+            CancellationTokenSource token = new CancellationTokenSource();
+            ThreadPoolKeepAlive.Add(token);
+
+            // Rows are split into ranges and each range runs on its own task; every (x, y) writes
+            // only its own slot of positions, so no locking is needed.
+            Parallel.ForEach(Partitioner.Create(0, source.rows), range =>
+            {
+                for (int y = range.Item1; y < range.Item2; ++y)
+                    for (int x = 0; x < source.width; ++x)
+                    {
+                        Size position = new Size();
+                        LookForLongEnoughRightEdge(x, y, ref position, source.width);
+                        // The bottom-edge search is capped by the width found on the right-edge
+                        // pass, less two, and never goes past the last row; the order of the two
+                        // calls matters because the second reads position.Width set by the first.
+                        LookForLongEnoughBottomEdge(x, y, ref position, Math.Min(position.Width - 2, source.rows - 1));
+                        // Only the width of the found size is stored per pixel; its height is
+                        // dropped.
+                        positions[source.IndexesToImg(x, y)] = position.Width;
+                    }
+            });
+
+            ThreadPoolKeepAlive.Remove(token);
+        }
+        
+    }
+}

@@ -1,0 +1,82 @@
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+
+namespace Imaging
+{
+    public class SumTable
+    {
+        public int Height { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] private set; } = 0;
+
+        public int Width { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] private set; } = 0;
+
+        private int[] sums = null;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void CartesianTableLookup(int index, out int row, out int column)
+        {
+            // Turns a flat index back into a row and column; this needs Width to be non-zero or
+            // the division throws.
+            row = index / Width;
+            column = index % Width;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.AggressiveInlining)]
+        private int GetPosition(int row, int column)
+        {
+            return 0;
+        }
+
+        public int this[int index]
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return 0;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public int Count(int x, int y, int windowWidth)
+        {
+            return 0;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public int Count(int x, int y, int w, int h)
+        {
+
+            return 0;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public SumTable(BitImage source)
+        {
+            // One extra slot past width * height is allocated beyond the pixel count.
+            int length = source.height * source.width + 1;
+            sums = new int[length];
+            Width = source.width;
+            Height = source.height;
+
+            for (int y = 0; y < Height; ++y)
+            {
+                for (int x = 0; x < Width; ++x)
+                {
+                    // Standard summed-area recurrence: this pixel plus left plus above minus the
+                    // diagonal, which is counted twice. For a 2x2 all-set block the bottom-right
+                    // value is 1 + 2 + 2 - 1 = 4.
+                    int p = sums[GetPosition(y, x)] =
+                        (source[x, y] ? 1 : 0)
+                        + (x == 0 ? 0 : sums[GetPosition(y, x - 1)])
+                        + (y == 0 ? 0 : sums[GetPosition(y - 1, x)]) - (x == 0 || y == 0 ? 0 : sums[GetPosition(y - 1, x - 1)]);
+                    // A running count over (x + 1) * (y + 1) pixels can never be negative or
+                    // exceed that area; this assertion only fires in debug builds.
+                    Debug.Assert(p >= 0 && p <= (x + 1) * (y + 1), "SumTable out of range at (" + x + ", " + y + "): " + p);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,193 @@
+using PririRen;
+using FenreLor;
+using ValtaVel;
+using Prism.Mvvm;
+using SharpDX;
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+using System.ComponentModel;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+using System.Windows.Input;
+using Brush = System.Drawing.Brush;
+using Rectangle = System.Drawing.Rectangle;
+using Color = System.Drawing.Color;
+using System.Runtime.CompilerServices;
+using MeldaRen.ViewModel;
+
+namespace MeldaRen
+{
+    /// <summary>
+    /// Owns the camera, the static and dynamic render plans, the timer and the pick handlers, and
+    /// implements IDisposable, so every owner must call Dispose once it is done with the view.
+    /// </summary>
+    public class GraphicsViewModel : BindableBase, IDisposable
+    {
+        /// <summary>
+        /// Both render plans are exposed through properties with private setters, so only this
+        /// class may replace them.
+        /// </summary>
+        private Camera11 camera;
+        private RenderPlan staticContent;
+        private RenderPlan dynamicContent;
+        private SharedUnifiedBufferInfo bufferInfo;
+        protected IGeometricModel model;
+        /// <summary>
+        /// System.Threading.Timer fires on a pool thread, not the UI thread, so its callback must
+        /// not touch Forms controls directly.
+        /// </summary>
+        private System.Threading.Timer cameraMovementTimer;
+        private bool enableSelectionBoundsMoved;
+        private int mouseX;
+        private int mouseY;
+        private TransformEntityPickHandler transformEntityPick;
+        private TransformPickHandler transformPick;
+        private ICommand _activateTransformPickHandler;
+        private ICommand _activateTransformEntityPickHandler;
+        /// <summary>
+        /// These two are static, so double-click timing is shared by every instance of the view
+        /// model.
+        /// </summary>
+        private static int timeSinceLastMouseClick;
+        private static int timeForDoubleClick;
+        /// <summary>
+        /// Starts true, so a new view opens in top view until ForceTopView is cleared.
+        /// </summary>
+        private bool forceTopView = true;
+        private int mouseDidntMoveCounter;
+        /// <summary>
+        /// Null until a pick activation has been started; treat null as "nothing pending".
+        /// </summary>
+        private Task activatePickTask = null;
+
+        /// <summary>
+        /// Labels grouped by colour so each colour can be drawn as one batch; a colour with an
+        /// empty list adds nothing.
+        /// </summary>
+        public Dictionary<Color, List<InputRequest>> DynamicLabels;
+
+        private ICommand resetPicks;
+        /// <summary>
+        /// Guards Dispose against running its release twice; Disposed reports it.
+        /// </summary>
+        private bool disposed;
+
+        /// <summary>
+        /// Width and height come from the control's client size; zero is possible while the window
+        /// is minimised.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SetViewport(int width, int height) { }
+
+        /// <summary>
+        /// Setter is private, so the command object is created inside this class and bindings only
+        /// read it.
+        /// </summary>
+        public ICommand ActivateTransformPickHandler { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+
+        public ICommand ActivateTransformEntityPickHandler { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected virtual void AddGeometryToStaticBuffer(D3DUnifiedBufferRenderedGeometry unifiedBuffer) { }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnCameraMovementTimer(object state) { }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public GraphicsViewModel(IGeometricModel model) { }
+
+        public System.Windows.Forms.Cursor CurrentCursor { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } }
+
+        /// <summary>
+        /// Only one pick handler is current at a time; entering a new one goes through its
+        /// EnterToolMode and the old one's ExitToolMode.
+        /// </summary>
+        public AbstractPickHandler CurrentPickMode { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Viewport GetViewport() { return default; }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void UpdateCamera() { }
+
+        public bool ForceTopView { [MethodImpl(MethodImplOptions.NoInlining)] get { return true; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+
+        public bool OrthogonalView { [MethodImpl(MethodImplOptions.NoInlining)] get { return true; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private bool IsCameraMoving() { return true; }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void UpdatePickHandler() { }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Model_PropertyChanged(object sender, PropertyChangedEventArgs e) { }
+
+        /// <summary>
+        /// Read-only wrapper, so callers see changes to the requests but cannot add or remove them.
+        /// </summary>
+        public ReadOnlyObservableCollection<InputRequest> InputRequests { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Interaction_PropertyChanged(object sender, PropertyChangedEventArgs e) { }
+
+        public InteractionFlags InteractionFlags { [MethodImpl(MethodImplOptions.NoInlining)] get { return default(InteractionFlags); } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+
+        public InteractionViews InteractionView { [MethodImpl(MethodImplOptions.NoInlining)] get { return default(InteractionViews); } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+
+        public BasicPickVector PickVector { [MethodImpl(MethodImplOptions.NoInlining)] get { return default(BasicPickVector); } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+
+        public string PickHelp { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void AddDynamicGeometry(D3DUnifiedBufferRenderedGeometry unifiedBuffer) { }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void RebuildDynamicContent() { }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void AddPickGeometry(D3DUnifiedBufferRenderedGeometry unifiedBuffer) { }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void AddPickSurface(D3DUnifiedBufferRenderedGeometry unifiedBuffer) { }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void AddDynamicLabels(D3DUnifiedBufferRenderedGeometry unifiedBuffer) { }
+
+        /// <summary>
+        /// This is the geometry library's BoundingBox, spelled out because SharpDX also declares a
+        /// BoundingBox.
+        /// </summary>
+        public PririRen.BoundingBox StaticBounds { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } }
+
+        public RenderPlan StaticContent { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+
+        public RenderPlan DynamicContent { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+
+        public ICommand ResetPicks { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+
+        public SharedUnifiedBufferInfo BufferInfo { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Dispose() { }
+
+        public bool Disposed { [MethodImpl(MethodImplOptions.NoInlining)] get { return true; } }
+
+        /// <summary>
+        /// Standard dispose pattern: disposing is true from Dispose() and false from a finaliser,
+        /// where managed objects must not be touched.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected virtual void Dispose(bool disposing) { }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ReleaseResources() { }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static GraphicsViewModel() { }
+    }
+}

@@ -1,0 +1,242 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Xml.Serialization;
+
+using GarviZo;
+using PririRen;
+using ValtaVel;
+using PelleVio;
+using TParameter = GarviZo.Unit.TParameter;
+
+namespace ObveRex
+{
+	/// <summary>
+	/// Concrete Implementation of an Attributed Geometry
+	/// </summary>
+	[Serializable()]
+	public class AttributedGeometry<GeometryType> : AbstractGeometryAttributeProvider, IBasicGeometry, ITestCaptureSupport
+		where GeometryType : ITestCaptureSupport, IBasicGeometry
+	{
+		protected readonly GeometryType geometry;
+		/// <summary>
+		/// XmlSerializer needs a public parameterless constructor. An instance built this way has
+		/// no geometry, because the readonly field can never be assigned afterwards.
+		/// </summary>
+		public AttributedGeometry() { }
+		public AttributedGeometry(GeometryType g) { this.geometry = g; }
+		/// <summary>
+		/// The base provider receives a fresh AttributeDictionary before the supplied entries are
+		/// assigned through Attributes. The geometry field is readonly, so it can only be set here.
+		/// </summary>
+		public AttributedGeometry(GeometryType g, Dictionary<string, object> attributes) :
+            base(new AttributeDictionary())
+		{
+            this.Attributes = attributes;
+            this.geometry = g;
+		}
+		public AttributedGeometry(GeometryType g, Tuple<string, Object> attribute) :
+            base(new AttributeDictionary())
+		{
+            this.geometry = g;
+            // The tuple becomes a single entry keyed by Item1. A null Item1 is rejected by
+            // Dictionary.Add, and so is a key already present.
+            this.Attributes.Add(attribute.Item1, attribute.Item2);
+		}
+		public AttributedGeometry(GeometryType g, Object[] attributes) :
+            base(new AttributeDictionary())
+		{
+            this.geometry = g;
+            // The whole array is stored as one value under the fixed key "attribute", not as one
+            // entry per element.
+            this.Attributes.Add("attribute", attributes);
+		}
+		public virtual IBasicGeometry BuildWithLength(double finalLength, PtToMove ptToChange, TParameter growFrom)
+		{
+			return null;
+		}
+		public virtual IBasicGeometry BuildWithLength(double finalLength, PtToMove ptToChange)
+		{
+			return null;
+		}
+		public virtual IBasicGeometry BuildWithLength(double length)
+		{
+            return null;
+		}
+		/// <summary>
+		/// This returns the wrapped geometry itself, so changes made through it also affect this
+		/// wrapper.
+		/// </summary>
+		public GeometryType Geometry
+		{
+            get { 
+                return this.geometry; 
+            }
+		}
+		/// <summary>
+		/// This lets an attributed geometry be passed wherever the bare GeometryType is expected. A
+		/// null argument throws NullReferenceException when Geometry is read.
+		/// </summary>
+		public static implicit operator GeometryType(AttributedGeometry<GeometryType> ag)
+		{
+			return ag.Geometry;
+		}
+		#region debug Mode
+		public bool Valid { get { return true; } }
+		#endregion
+
+		#region IBasicGeometry
+
+		#region Drawing Methods (not implemented all methods...)
+		public void Tessellate(BasicTesselation target)
+		{
+		}
+		#endregion
+		#region Misc. methods
+		public virtual IBasicGeometry GetOffset(double dist, BasicVector zView)
+		{
+			return null;
+		}
+		public virtual IBasicGeometry GetOffset(double dist, ref BasicVector zView)
+		{
+            return null;
+		}
+		/// <summary>
+		/// The debugger skips these members when stepping through code.
+		/// </summary>
+		[DebuggerStepThrough()]
+		public void AddToBounds(BoundingBox b) { 
+        }
+		[DebuggerStepThrough()]
+        public virtual IBasicGeometry BuildTransformed(BasicMatrix m) { return null; }
+		[DebuggerStepThrough()]
+        public virtual IBasicGeometry BuildReversed() { return null; }
+		[DebuggerStepThrough()]
+		public BasicPoint ParametricPoint(TParameter t) {
+            return null;
+		}
+		[DebuggerStepThrough()]
+		public BasicVector ParametricVector(TParameter t) {
+            return null;
+		}
+		/// <summary>
+		/// End points and vectors follow the IBasicGeometry contract, so callers can use this
+		/// wrapper in place of the shape it carries.
+		/// </summary>
+		public BasicPoint StartPoint { get { return null; } }
+		public BasicPoint EndPoint { get { return null; } }
+		public BasicVector StartVector { get { return null; } }
+		public BasicVector EndVector { get { return null; } }
+
+		#region Attributes
+		protected virtual List<IBasicGeometry> ApplyAttributes(List<IBasicGeometry> pureGeometry)
+		{
+            return null;
+		}
+		#endregion
+		#region Create new Objects
+		public virtual IBasicGeometry BuildCombined(IBasicGeometry extendWith)
+		{
+			return null;
+		}
+		public virtual List<IBasicGeometry> Break(List<TParameter> t)
+		{
+			return null;
+		}
+		public virtual List<IBasicGeometry> Break(List<BasicPoint> p)
+		{
+			return null;
+		}
+		#endregion
+		#region Properties
+		/// <summary>
+		/// Length is kept out of the XML output, so it is never restored from a saved file.
+		/// </summary>
+		[XmlIgnore]
+		public double Length {
+            get { return 0; }
+		}
+		#endregion
+		#region Data Access
+		public void GetInfo(ref Dictionary<string, Object> info)
+		{
+		}
+		#endregion
+		#endregion
+
+		#region Commands
+		public virtual IBasicGeometry Clone()
+		{
+			return null;
+		}
+		public bool Render(IGeometryRenderer renderer)
+		{
+			return true;
+		}
+		#endregion
+
+		#region Fundamental return values of implementation
+		/// <summary>
+		/// Subclasses override this to return a copy that keeps their concrete attributed type.
+		/// </summary>
+		protected virtual AttributedGeometry<GeometryType> CloneAttributed()
+		{
+			return null;
+		}
+		protected Dictionary<string, Object> GetClonedAttributes()
+		{
+			return null;
+		}
+		#endregion
+		#endregion
+
+		#region IBasicGeometry
+		public bool isEqual(AttributedGeometry<GeometryType> g)
+		{
+			return true;
+		}
+		public TParameter GetParameter(BasicPoint p, bool clamped)
+		{
+			return null;
+		}
+		public TParameter GetParameter(ref BasicPoint p, bool clamped)
+		{
+			return null;
+		}
+		public BasicPoint GetExtentPoint(BasicVector direction)
+		{
+			return null;
+		}
+		#endregion
+
+		#region Object overload
+		public override int GetHashCode()
+		{
+			return 0;
+		}
+		public override bool Equals(Object obj) { return true; }
+		public override string ToString() { return null; }
+		#endregion
+        
+        #region ITestCaptureSupport
+        /// <summary>
+        /// CreateFrom, BinarySerializeOut and AsTestConstructor make up the ITestCaptureSupport
+        /// contract that GeometryType must also meet.
+        /// </summary>
+        public ITestCaptureSupport CreateFrom(BinaryReader reader) {
+            return null;
+        }
+        public void BinarySerializeOut(BinaryWriter writer)
+        {
+        }
+		public string BinarySerializeOut() {
+			return null;
+		}
+		public string AsTestConstructor()
+		{
+			return null;
+		}
+        #endregion
+	}
+}

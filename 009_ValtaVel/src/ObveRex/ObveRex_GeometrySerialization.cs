@@ -1,0 +1,194 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using System.IO;
+using System.Xml.Serialization;
+using ObveRex;
+using FENDETOProjectiveGeometry;
+using PririRen;
+using GarviZo;
+using ValtaVel;
+using PelleVio;
+
+namespace ObveRex
+{
+    /// <summary>
+    /// Pairs of Get/GetRetrieved and Serialized/Deserialized methods convert the same shapes in
+    /// opposite directions.
+    /// </summary>
+    public static class GeometrySerialization
+    {
+        /// <summary>
+        /// Built once and shared; its declared type, a list of point lists, must match what the
+        /// stream methods write and read.
+        /// </summary>
+        public static DataContractSerializer BasicPointSerializer =
+            new DataContractSerializer(typeof(List<List<BasicPoint>>));
+
+        public static object[] GetSerializedElements(List<IBasicGeometry> elementList)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Takes the object array form that GetSerializedElements produces.
+        /// </summary>
+        public static List<IBasicGeometry> GetRetrievedElements(object[] value)
+        {
+            return null;
+        }
+
+        public static List<BasicPointSerialized> GetSerializedPointList(List<BasicPoint> list)
+        {
+            void list_Add(BasicPoint point) {}
+            return null;
+        }
+
+        /// <summary>
+        /// Overloaded by parameter type with the stream version below; the same name takes either a
+        /// list or a stream.
+        /// </summary>
+        public static List<BasicPoint> GetDeserializedPointList(List<BasicPointSerialized> list)
+        {
+            void list_Add(BasicPointSerialized point) {}
+            return null;
+        }
+
+        /// <summary>
+        /// Returns a MemoryStream the caller owns and must dispose.
+        /// </summary>
+        public static MemoryStream GetSerializedPointListStream(List<List<BasicPoint>> points)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Reads from any Stream, not only the MemoryStream produced above.
+        /// </summary>
+        public static List<List<BasicPoint>> GetDeserializedPointList(Stream traceStream)
+        {
+            return null;
+        }
+
+    }
+
+    /// <summary>
+    /// The wrapped type must itself support both interfaces, so the wrapper can forward to it.
+    /// </summary>
+    public class CoordinateSystemGeometry<GeometryType>
+        : IBasicGeometry, ITestCaptureSupport
+        where GeometryType : ITestCaptureSupport, IBasicGeometry
+    {
+        /// <summary>
+        /// The frame the geometry is expressed in; readonly, so it is set only in a constructor.
+        /// </summary>
+        readonly CoordinateSystem coordinateSystem;
+        protected readonly GeometryType geometry;
+        
+        public virtual CoordinateSystem CoordinateSystem => null;
+        
+        /// <summary>
+        /// Overloaded by frame object or by frame name; only the name overload is virtual.
+        /// </summary>
+        public CoordinateSystemGeometry<GeometryType> InFrame(CoordinateSystem target) => null;
+        public virtual CoordinateSystemGeometry<GeometryType> InFrame(string coordinateSystemName) => null;
+        public CoordinateSystemGeometry() {}
+
+        public CoordinateSystemGeometry(GeometryType g) {}
+
+        public CoordinateSystemGeometry(GeometryType g, CoordinateSystem coordinateSystem) {}
+
+        /// <summary>
+        /// Accepts a bare matrix in place of a CoordinateSystem.
+        /// </summary>
+        public CoordinateSystemGeometry(GeometryType g, BasicMatrix coordinateSystem) {}
+
+        /// <summary>
+        /// Explicit so the frame is never dropped by an implicit conversion.
+        /// </summary>
+        public static explicit operator GeometryType(CoordinateSystemGeometry<GeometryType> g) => default;
+
+        public GeometryType            Geometry => geometry;
+        public bool                    Valid => true;
+        public void                    Tessellate(BasicTesselation target) {}
+        public IBasicGeometry          GetOffset(double dist, BasicVector zView) => null;
+        /// <summary>
+        /// Same as the overload above but takes the view vector by ref.
+        /// </summary>
+        public IBasicGeometry          GetOffset(double dist, ref BasicVector zView) => null;
+        
+                /// <summary>
+                /// DebuggerStepThrough makes the debugger step over these members.
+                /// </summary>
+                [System.Diagnostics.DebuggerStepThrough]
+                public void AddToBounds(BoundingBox b) {} 
+                        [System.Diagnostics.DebuggerStepThrough]
+                        public IBasicGeometry BuildTransformed(BasicMatrix m) => null; 
+                 [System.Diagnostics.DebuggerStepThrough]
+                 public IBasicGeometry BuildReversed() => null; 
+                         [System.Diagnostics.DebuggerStepThrough]
+                         public BasicPoint ParametricPoint(Unit.TParameter t) => default; 
+                        [System.Diagnostics.DebuggerStepThrough]
+                        public BasicVector ParametricVector(Unit.TParameter t) => default; 
+                public BasicPoint StartPoint => default; 
+                 public BasicPoint EndPoint => default; 
+                public BasicVector StartVector => default; 
+                public BasicVector EndVector => default; 
+                        public IBasicGeometry BuildWithLength(double finalLength, PtToMove ptToChange, Unit.TParameter growFrom) => null; 
+                 public IBasicGeometry BuildWithLength(double finalLength, PtToMove ptToChange) => null; 
+                 public IBasicGeometry BuildWithLength(double length) => null; 
+                
+
+        /// <summary>
+        /// Virtual so subclasses can change how the frame is applied to plain geometry.
+        /// </summary>
+        protected virtual List<IBasicGeometry> ApplyCoordinateSystem(List<IBasicGeometry> pureGeometry)
+        {
+            return null;
+        }
+        
+        public IBasicGeometry BuildCombined(IBasicGeometry extendWith) => null;
+        public List<IBasicGeometry>   Break(List<Unit.TParameter> t) => null;
+        public List<IBasicGeometry>   Break(List<BasicPoint> p) => null;
+        /// <summary>
+        /// Left out of XmlSerializer output; it is a get-only value.
+        /// </summary>
+        [XmlIgnore]
+        public double Length 
+        {
+            get { return 0; }
+        }
+        public void                   GetInfo(ref Dictionary<string, object> info) {}
+        public virtual IBasicGeometry Clone() => null;
+        public BasicPoint             GetExtentPoint(BasicVector direction) => default;
+        public void                   Render(IGeometryRenderer renderer) {}
+
+        /// <summary>
+        /// Protected virtual so subclasses produce their own type when cloned.
+        /// </summary>
+        protected virtual CoordinateSystemGeometry<GeometryType> CloneWithCoordinateSystem() => null;
+        
+        /// <summary>
+        /// Separate from Equals and typed to this wrapper.
+        /// </summary>
+        public bool      isEqual(CoordinateSystemGeometry<GeometryType> g) => true;
+        
+        public Unit.TParameter GetParameter(BasicPoint p, bool clamped) => default;
+        public Unit.TParameter GetParameter(ref BasicPoint p, bool clamped) => default;
+                               
+        /// <summary>
+        /// Equals and GetHashCode are overridden together and must agree: equal objects need equal
+        /// hash codes.
+        /// </summary>
+        public override int  GetHashCode() => 0;
+        public override bool Equals(object obj) => true;
+        public override string ToString() => null;
+        
+        /// <summary>
+        /// Builds from a BinaryReader, reading what BinarySerializeOut writes.
+        /// </summary>
+        public ITestCaptureSupport                CreateFrom(BinaryReader reader) => null;
+        public void BinarySerializeOut(BinaryWriter writer) {}
+        public string BinarySerializeOut() => null;
+        public string AsTestConstructor() => null;
+    }
+}

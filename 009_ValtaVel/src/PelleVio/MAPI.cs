@@ -1,0 +1,172 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using Win32Mapi;
+
+namespace PelleVio;
+
+public class MAPI
+{
+	private Email _toSend;
+
+	private static readonly string ImageAttachmentFormat;
+
+	private static readonly string InLineImage;
+
+	private static readonly string EndPartFormat;
+
+	private Dictionary<string, string> _imageAttachments = new Dictionary<string, string>();
+
+	private static readonly string ImageSourceCloser;
+
+	private static readonly string ImageDestinationCloser;
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void AddRecipientTo(string email)
+	{
+		_ = _toSend.To;
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void AddRecipientCC(string email)
+	{
+		_ = _toSend.Cc;
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void AddRecipientBCC(string email)
+	{
+		_ = _toSend.Bcc;
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void AddAttachment(string strAttachmentFileName)
+	{
+		_ = _toSend.Files;
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public async Task<int> SendMailPopup(string strSubject, string strBody, bool ignoreErrors = false)
+	{
+		// Send runs on a pool thread so the caller is not blocked while the logon dialog is open;
+		// the task yields the int that Send returns.
+		int result = await Task.Factory.StartNew(delegate
+		{
+			// ToSend creates the Email on first use, so this never sees null.
+			Email emailObject = ToSend;
+			emailObject.Message.Subject = strSubject;
+			return new SimpleMapi().SetLogonPopup().SetRecipient(emailObject).Send(emailObject);
+		}, TaskCreationOptions.PreferFairness);
+		return result;
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public async Task<int> SendMailDirect(string strSubject, string strBody, bool ignoreErrors = false)
+	{
+		return await Task.Factory.StartNew(delegate
+		{
+			Email emailObject2 = ToSend;
+			emailObject2.Message.Subject = strSubject;
+			return new SimpleMapi().SetLogonDirect().SetRecipient(emailObject2).Send(emailObject2);
+		}, TaskCreationOptions.PreferFairness);
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public bool AddInlineImage(string sourceFile)
+	{
+		if (ToSend == null)
+		{
+			return false;
+		}
+		FileInfo fileInfo = new FileInfo(sourceFile);
+		// The GUID is both the cid in the body tag and the Content-ID header, which is how the
+		// mail client links the part to its tag.
+		string value = Guid.NewGuid().ToString();
+		byte[] array = new byte[fileInfo.Length];
+		using (FileStream fileStream = fileInfo.OpenRead())
+		{
+			fileStream.Read(array, 0, (int)fileInfo.Length);
+		}
+		_imageAttachments[value] = fileInfo.Name;
+		Email toSend = ToSend;
+		string text = toSend.Message.Text;
+		int num = text.IndexOf("</imageSource>");
+		int num2 = text.IndexOf("</imageDestination>");
+		RemoveLastInlineImage(ref text);
+		// GetLengthDifference gives 14 - 19 = -5 for these two closers, so the tag with a line
+		// break is appended to the end of the text.
+		text = ((num < 0 || num2 < 0 || GetLengthDifference("</imageSource>", "</imageDestination>") <= 0) ? (text + "<img src=\"cid:" + value + "\" ><br>\r\n") : (text.Substring(0, num + "</imageSource>".Length) + "<img src=\"cid:" + value + "\" >" + text.Substring(num2, text.Length - num2)));
+		toSend.Message.Text = text;
+		string value2 = Convert.ToBase64String(array);
+		// Same layout as ImageAttachmentFormat with "--" as the first field; the part is always
+		// labelled image/jpeg whatever the file type.
+		string item = string.Format("{0}\r\nContent-Type: image/jpeg;\r\n name=\"{1}\"\r\nContent-Transfer-Encoding: base64\r\nContent-ID: <{2}>\r\nContent-Disposition: inline;\r\n filename=\"{1}\"\r\n\r\n{3}", "--", fileInfo.Name, value, value2);
+		toSend.Attachments.Add(item);
+		ReplaceImagePlaceholders();
+		return true;
+	}
+
+	public Email ToSend
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		get
+		{
+			// Created on first read, so callers can set fields without constructing an Email
+			// themselves.
+			if (_toSend == null)
+			{
+				_toSend = new Email("You", "you@mail.example");
+			}
+			return _toSend;
+		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		set
+		{
+			_toSend = value;
+		}
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	private void RemoveLastInlineImage(ref string text)
+	{
+		string oldValue = "<img src=\"cid:" + _imageAttachments.Keys.LastItem() + "\" ><br>\r\n";
+		text = text.Replace(oldValue, "");
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	private int GetLengthDifference(string first, string second)
+	{
+		return first.Length - second.Length;
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	private void ReplaceImagePlaceholders()
+	{
+		if (ToSend.Attachments.Count <= 0)
+		{
+			return;
+		}
+		string item = "<#" + _imageAttachments.Keys.LastItem() + "#>";
+		string text = _toSend.Files.LastItem();
+		// If there is no blank line, LastIndexOf gives -1 and the cut starts at index 3.
+		string text2 = text.Substring(text.LastIndexOf("\r\n\r\n") + 4);
+		foreach (string key in _imageAttachments.Keys)
+		{
+			item = "<#" + key + "#>";
+			string newValue = text2.Substring(text2.IndexOf("\r\n\r\n") + 4);
+			_toSend.Files[_toSend.Files.IndexOf(text)] = text.Replace(item, newValue);
+		}
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	static MAPI()
+	{
+		ImageAttachmentFormat = "{0}\r\nContent-Type: image/jpeg;\r\n name=\"{1}\"\r\nContent-Transfer-Encoding: base64\r\nContent-ID: <{2}>\r\nContent-Disposition: inline;\r\n filename=\"{1}\"\r\n\r\n{3}";
+		InLineImage = "<img src=\"cid:{0}\" ><br>\r\n";
+		EndPartFormat = "--------------message-boundary\r\n";
+		ImageSourceCloser = "</imageSource>";
+		ImageDestinationCloser = "</imageDestination>";
+	}
+}

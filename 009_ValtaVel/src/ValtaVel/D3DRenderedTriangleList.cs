@@ -1,0 +1,37 @@
+using FenreLor;
+using SharpDX.Mathematics.Interop;
+using FENDETOGeneralMethods;
+using SharpDX.Direct3D11;
+using SharpDX.Multimedia;
+using SharpDX;
+using System.Runtime.CompilerServices;
+
+namespace ValtaVel
+{
+	/// <summary>
+	/// Draws triangles stored in a shared unified buffer through Direct3D 11.
+	/// </summary>
+	public class D3DRenderedTriangleList : RenderedGeometryList<UnifiedBufferTriangle>
+	{
+		private SharedUnifiedBufferInfo sharedInfo;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override bool RenderIndexed(uint index = 0, uint count = uint.MaxValue) { 
+            return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override bool Render(uint index = 0, uint count = uint.MaxValue)
+		{
+            return true;
+        }
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void PrepareBuffers() { }
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override bool Commit() {
+			return true;
+		}
+	}
+}

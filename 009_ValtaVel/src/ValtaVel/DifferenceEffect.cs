@@ -1,0 +1,49 @@
+using System.Runtime.CompilerServices;
+
+using SlimDX.Direct3D9;
+
+namespace ValtaVel
+{
+    public partial class DifferenceEffect : RenderLayerEffect
+    {
+        /// <summary>
+        /// Scale applied to the per-pixel difference.
+        /// </summary>
+        private float scale;
+        /// <summary>
+        /// The mix between the current image and the difference.
+        /// </summary>
+        private float blendAmount;
+
+        public float Scale
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return 0;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+            }
+        }
+
+        public float BlendAmount
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return 0;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+            }
+        }
+        // Sets the texture to use for the difference
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SetDifferenceTexture(Texture texture)
+        {
+        }
+    }
+}

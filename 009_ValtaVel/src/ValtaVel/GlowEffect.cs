@@ -1,0 +1,62 @@
+using System.Drawing;
+
+using SlimDX;
+using SlimDX.Direct3D9;
+using System.Runtime.CompilerServices;
+
+namespace ValtaVel
+{
+    public partial class GlowEffect : RenderLayerEffect
+    {
+        /// <summary>
+        /// The glow tint that is handed to the effect.
+        /// </summary>
+        private Color glowColor;
+
+        #region Properties
+        public Color GlowColor
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return glowColor;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+            }
+        }
+        // set the size of the texture for directional offset purposes
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SetTextureSize(int width, int height)
+        {
+        }
+
+        #endregion
+
+        #region Implementation
+
+
+        // Apply parameters, and commit them
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void ApplyParameters()
+        {
+        }
+
+        // Internal set parameter function, accessed by the parameter update methods
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void SetParameter(string parameter, object value)
+        {
+        }
+
+        /// <summary>
+        /// Converts glowColor into the effect's color parameter.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void UpdateGlowColor()
+        {
+        }
+        #endregion
+    }
+}

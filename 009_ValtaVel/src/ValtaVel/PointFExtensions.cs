@@ -1,0 +1,36 @@
+namespace ValtaVel
+{
+    using global::System;
+    using global::System.Drawing;
+    using global::System.Runtime.CompilerServices;
+
+    /// <summary>
+    /// Point-in-shape tests on System.Drawing.PointF.
+    /// </summary>
+    public static class PointFExtensions
+    {
+        /// <summary>
+        /// Corners are passed in order a, b, c, d around the shape.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool IsInQuadrilateral(this PointF p, PointF a, PointF b, PointF c, PointF d)
+        {
+			return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool IsInTriangle(this PointF p, PointF a, PointF b, PointF c)
+        {
+			return true;
+        }
+
+        /// <summary>
+        /// Returns a signed float, so its sign can report which side of a line a point lies on.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static float Orientation(PointF a, PointF b, PointF c)
+        {
+			return default(float);
+        }
+    }
+}

@@ -1,0 +1,215 @@
+using System;
+
+using SlimDX;
+using SlimDX.Direct3D9;
+using System.Runtime.CompilerServices;
+
+namespace ValtaVel
+{
+    /// <summary>
+    /// Represents a frame that renders into a render target.  Has optional side effects that can be applied
+    ///  to its rendering
+    /// </summary>
+    public class RenderLayer3D : IDisposable
+    {
+        #region Types
+        /// <summary>
+        /// The effect type sent to the argument of SetEffect
+        /// </summary>
+        public enum EffectTypes
+        {
+            /// <summary>
+            /// No effect
+            /// </summary>
+            None,
+
+            /// <summary>
+            /// Thickens the current image, useful for making lines that are harder to see pop out
+            /// </summary>
+            Thicken,
+
+            /// <summary>
+            /// Creates a glowing effect out of the image, useful to make specific annotations
+            /// </summary>
+            Glow,
+
+            /// <summary>
+            /// Calculates and renders the current image over its difference to a previous one.  Useful to
+            /// examine versions of a layout tracing, for example
+            /// </summary>
+            Difference
+        }
+        #endregion
+
+        #region Fields
+        // Used to hold the temporary image this frame contains
+        private RenderLayer3D nestedLayer3D, previousLayer3D;
+
+        // Used to know which effect to use
+        private EffectTypes effectType = EffectTypes.None;
+
+        // The render target, and its image
+        private Texture renderTexture;
+
+        /// <summary>
+        /// The surface of renderTexture, which this layer draws into.
+        /// </summary>
+        private Surface renderSurface;
+
+        // Vertex buffer desribing the rectangle on which to apply the above texture
+        private VertexBuffer textureVertexBuffer;
+
+        // The difference render target, and its image
+        private Texture differenceTexture;
+        /// <summary>
+        /// The surface of differenceTexture. It holds the image that the Difference effect compares
+        /// against.
+        /// </summary>
+        private Surface differenceSurface;
+
+        // Vertex buffer desribing the rectangle on which to apply the texture
+        private VertexBuffer differenceVertexBuffer;
+
+        // The compositeing effect our image will be processed with
+        private RenderLayerEffect compositingEffect;
+        // The D3DView which owns this rendered layer
+        private D3DView owner;
+        #endregion
+
+        #region Attributes
+        /// <summary>
+        /// Effect Type to render this frame with
+        /// </summary>
+        public EffectTypes EffectType
+        {
+            // This is the effect that Composite applies when the layer is merged.
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return effectType;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+            }
+        }
+        #endregion
+
+        #region CTOR
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Initialize()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public RenderLayer3D(D3DView owner)
+        {
+        }
+        #endregion
+        // Link this frame the last and this frame's targe image to the previous and next one
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Link(RenderLayer3D previous, RenderLayer3D next)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void DrawTexture(Texture texture, VertexBuffer vertexBuffer)
+        {
+        }
+
+        // Performs the filter and difference operations for this frame and its image
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Composite()
+        {
+        }
+
+        /// <summary>
+        /// Writes a screen-aligned rectangle at (x, y) of the given width and height into
+        /// vertexBuffer, for use when drawing a texture.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void FillQuad(VertexBuffer vertexBuffer, int x, int y, int width, int height)
+        {
+        }
+
+        // Clears the image
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Clear()
+        {
+        }
+
+        /// <summary>
+        /// Call this before a device reset, because render targets must be released before the
+        /// device can reset.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void PreResetDevice()
+        {
+        }
+
+        /// <summary>
+        /// Recreates the resources that were released in PreResetDevice. Call it once the device
+        /// reset has succeeded.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnResetDevice()
+        {
+        }
+
+        // Create tex/vertex_buffers/etc, and the rendertarget
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void CreateResources()
+        {
+        }
+
+        // Clean up any used D3D resoruces
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Dispose()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected virtual void Dispose(bool disposing)
+        {
+        }
+
+        #region Properties
+        public RenderLayerEffect CompositeEffect
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return null;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            private set
+            {
+            }
+        }
+
+        /// <summary>
+        /// The render target surface of the nested layer.
+        /// </summary>
+        public Surface NestSurface
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The render target surface of the previous layer, which is used for comparison.
+        /// </summary>
+        public Surface PreviewSurface
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return null;
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,22 @@
+namespace ValtaVel
+{
+    using global::System;
+    using global::System.Runtime.CompilerServices;
+    using global::SkiaSharp;
+
+    /// <summary>
+    /// Extension helpers that read an SKColorF by channel index.
+    /// </summary>
+    public static class SKColorFExtensions
+    {
+        /// <summary>
+        /// The channel index is a plain int, so callers must keep it within the channels the colour
+        /// exposes.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static float GetChannel(this SKColorF color, int channel)
+        {
+			return default;
+        }
+    }
+}

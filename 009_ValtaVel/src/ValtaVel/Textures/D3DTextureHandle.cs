@@ -1,0 +1,41 @@
+using SharpDX.Direct3D11;
+using System;
+using System.Runtime.CompilerServices;
+
+namespace ValtaVel.Textures
+{
+	/// <summary>
+	/// Wraps a Direct3D 11 texture and the bitmap it is built from, and frees both on dispose.
+	/// </summary>
+	internal class D3DTextureHandle : ValtaVel.TextureHandle, IDisposable
+	{
+		private Texture2D texture;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public Imaging.EditableBitmap GetBitmap() { return null; }
+
+		public Texture2D Texture
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get { return null; }
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private set { }
+		}
+
+		Imaging.EditableBitmap bitmap;
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void Dispose() {
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool IsReady() { 
+			return true;
+		}
+
+		bool disposed = false;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected void OnDispose(bool disposing) {
+		}
+	}
+}

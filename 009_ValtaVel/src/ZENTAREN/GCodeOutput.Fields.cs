@@ -1,0 +1,10 @@
+using System.Data.OleDb;
+using FENDETO;
+using PririRen;
+using NGHelper;
+
+namespace ZENTAREN {
+	public partial class GenericGCodeFile {
+
+	}
+}
