@@ -460,7 +460,7 @@ ORDER BY [InventoryID]";
                 // Update existing
                 var updateResult = await UpdateSlabAsync(slabId, request, viewContext, ct);
                 return updateResult.Success
-                    ? ServiceResult<UpsertResult>.Ok(new UpsertResult(slabId, IsNewRecord: false))
+                    ? ServiceResult<UpsertResult>.Ok(new UpsertResult(slabId, WasInsert: false))
                     : ServiceResult<UpsertResult>.Fail(updateResult.Error);
             }
             else
@@ -470,7 +470,7 @@ ORDER BY [InventoryID]";
                 // The ID comes from the insert builder, which may differ from the SlabID checked
                 // above.
                 return createResult.Success
-                    ? ServiceResult<UpsertResult>.Ok(new UpsertResult(createResult.Value, IsNewRecord: true))
+                    ? ServiceResult<UpsertResult>.Ok(new UpsertResult(createResult.Value, WasInsert: true))
                     : ServiceResult<UpsertResult>.Fail(createResult.Error);
             }
         }
