@@ -2,6 +2,8 @@ using GalleVan.SlabManager;
 using GalleVan.SlabManager.Services;
 
 var builder = WebApplication.CreateBuilder(args);
+// Framework scripts (blazor.web.js) are served from their packages when run from the build output, in any environment.
+builder.WebHost.UseStaticWebAssets();
 // The API's base address; SlabApiClient calls it and /api/* below is forwarded to it.
 var apiBaseAddress = builder.Configuration["SlabApiBaseAddress"]!;
 
