@@ -1,0 +1,154 @@
+using System.Net;
+using System.Text;
+using System.Text.Json;
+using Bunit;
+using GalleVan.SlabManager.Pages;
+using GalleVan.SlabManager.Services;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace Web.Tests;
+
+/// <summary>The slab grid page against a fake API: the query it posts, the chips it saves, the state it keeps.</summary>
+public class SlabGridTests : BunitContext
+{
+    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(5);
+    private readonly FakeSlabApi _api = new();
+
+    public SlabGridTests()
+    {
+        Services.AddSingleton(new SlabApiClient(new HttpClient(_api) { BaseAddress = new Uri("http://api.test/") }));
+        Services.AddSingleton<SchemaCache>();
+        Services.AddSingleton<PickerModeService>();
+        Services.AddSingleton<GridStateService>();
+        JSInterop.Mode = JSRuntimeMode.Loose;
+    }
+
+    [Fact]
+    public void Quick_search_terms_and_active_chips_go_into_the_query()
+    {
+        _api.Preferences["SlabGrid.FilterChips"] = """
+            [{"Label":"Granite","IsActive":true,"Filter":{"Clauses":[{"Column":"Material","Operator":"Equals","Value":"Granite"}]}},
+             {"Label":"Old","IsActive":false,"Filter":{"Clauses":[{"Column":"Year","Operator":"LessThan","Value":2000}]}}]
+            """;
+        var page = Render<SlabGrid>();
+        page.WaitForAssertion(() => Assert.Single(_api.Queries), Wait);
+        // The one active chip is sent alone, unwrapped; no search, no ranking terms.
+        Assert.Equal(["Material Equals Granite"], Clauses(_api.Queries[0].GetProperty("Filter")));
+        Assert.Equal(JsonValueKind.Null, _api.Queries[0].GetProperty("RankingTerms").ValueKind);
+
+        page.Find(".quick-search input").Input("granite, 36");
+        page.WaitForAssertion(() => Assert.Equal(2, _api.Queries.Count), Wait);
+        var query = _api.Queries[1];
+        Assert.Equal(["granite", "36"], query.GetProperty("RankingTerms").EnumerateArray().Select(t => t.GetString()));
+        var filter = query.GetProperty("Filter");
+        Assert.Equal("And", filter.GetProperty("Logic").GetString());
+        // Each term is ORed across InventoryID, Name and Material, the terms are ORed, and the chip is ANDed.
+        var search = filter.GetProperty("Children")[0];
+        Assert.Equal("Or", search.GetProperty("Logic").GetString());
+        Assert.Equal(["InventoryID Contains granite", "Name Contains granite", "Material Contains granite"], Clauses(search.GetProperty("Children")[0]));
+        Assert.Equal(["InventoryID Contains 36", "Name Contains 36", "Material Contains 36"], Clauses(search.GetProperty("Children")[1]));
+        Assert.Equal(["Material Equals Granite"], Clauses(filter.GetProperty("Children")[1]));
+
+        // A single term is its own Or group.
+        page.Find(".quick-search input").Input("quartz");
+        page.WaitForAssertion(() => Assert.Equal(3, _api.Queries.Count), Wait);
+        var single = _api.Queries[2].GetProperty("Filter").GetProperty("Children")[0];
+        Assert.Equal(["InventoryID Contains quartz", "Name Contains quartz", "Material Contains quartz"], Clauses(single));
+    }
+
+    [Fact]
+    public void Pinning_grid_filters_saves_a_chip_that_takes_over_the_filter()
+    {
+        var page = Render<SlabGrid>();
+        page.WaitForAssertion(() => Assert.Single(_api.Queries), Wait);
+        Assert.Empty(page.FindAll(".pin-chip"));
+
+        page.FindAll(".grid-filter-btn")[1].Click();
+        page.Find(".grid-filter-menu select").Change("StartsWith");
+        page.Find(".grid-filter-menu input").Change("Slab");
+        page.Find(".grid-filter-menu button").Click();
+        page.WaitForAssertion(() => Assert.Equal(2, _api.Queries.Count), Wait);
+        Assert.Equal(["Name StartsWith Slab"], Clauses(_api.Queries[1].GetProperty("Filter")));
+
+        page.Find(".pin-chip").Click();
+        var chip = JsonDocument.Parse(_api.Preferences["SlabGrid.FilterChips"]).RootElement[0];
+        Assert.Equal("Name starts Slab", chip.GetProperty("Label").GetString());
+        Assert.True(chip.GetProperty("IsActive").GetBoolean());
+        Assert.Equal(["Name StartsWith Slab"], Clauses(chip.GetProperty("Filter")));
+        // The grid filter is cleared: the last query carries the chip's filter alone.
+        page.WaitForAssertion(() =>
+        {
+            Assert.True(_api.Queries.Count >= 3);
+            Assert.Equal(["Name StartsWith Slab"], Clauses(_api.Queries[^1].GetProperty("Filter")));
+        }, Wait);
+        Assert.Empty(page.FindAll(".pin-chip"));
+    }
+
+    [Fact]
+    public async Task Grid_state_is_kept_across_navigation_for_its_own_view()
+    {
+        var state = Services.GetRequiredService<GridStateService>();
+        var page = Render<SlabGrid>();
+        page.WaitForAssertion(() => Assert.Single(_api.Queries), Wait);
+        page.Find(".telerik-grid-pager button:nth-of-type(3)").Click();
+        page.WaitForAssertion(() => Assert.Equal(50, _api.Queries[^1].GetProperty("Skip").GetInt32()), Wait);
+
+        // Leaving saves the state; coming back reads the saved page again and uses the state up.
+        await DisposeComponentsAsync();
+        Assert.Equal("dbo.Slabs", state.SavedView);
+        _api.Queries.Clear();
+        page = Render<SlabGrid>();
+        page.WaitForAssertion(() => Assert.Equal(50, _api.Queries[^1].GetProperty("Skip").GetInt32()), Wait);
+        Assert.Null(state.SavedState);
+
+        // State saved for another view is not restored.
+        await DisposeComponentsAsync();
+        state.SavedView = "dbo.Other";
+        _api.Queries.Clear();
+        page = Render<SlabGrid>();
+        page.WaitForAssertion(() => Assert.Single(_api.Queries), Wait);
+        Assert.Equal(0, _api.Queries[0].GetProperty("Skip").GetInt32());
+        Assert.NotNull(state.SavedState);
+    }
+
+    private static string[] Clauses(JsonElement group) => group.GetProperty("Clauses").EnumerateArray()
+        .Select(c => $"{c.GetProperty("Column")} {c.GetProperty("Operator")} {c.GetProperty("Value")}").ToArray();
+
+    /// <summary>
+    /// The API as the grid page uses it: one view with two text columns and 120 slabs; it keeps the preferences
+    /// written and records each query.
+    /// </summary>
+    private sealed class FakeSlabApi : HttpMessageHandler
+    {
+        public readonly Dictionary<string, string> Preferences = new();
+        public readonly List<JsonElement> Queries = new();
+
+        protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken ct)
+        {
+            var path = Uri.UnescapeDataString(request.RequestUri!.AbsolutePath);
+            var body = request.Content is null ? null : await request.Content.ReadAsStringAsync(ct);
+            if (path.StartsWith("/api/preferences/"))
+            {
+                var key = path["/api/preferences/".Length..];
+                if (request.Method == HttpMethod.Put) Preferences[key] = JsonSerializer.Deserialize<string>(body!)!;
+                else if (!Preferences.ContainsKey(key)) return new HttpResponseMessage(HttpStatusCode.NotFound);
+                return Json(JsonSerializer.Serialize(new { key, value = Preferences[key] }));
+            }
+            if (path == "/api/slabs/query")
+            {
+                Queries.Add(JsonDocument.Parse(body!).RootElement);
+                return Json("""{"data":[{"SlabID":"6f1e2a3b-0000-0000-0000-000000000001","InventoryID":"INV001","Name":"Slab 1"}],"total":120}""");
+            }
+            return path switch
+            {
+                "/api/schema/views" => Json("""["dbo.Slabs"]"""),
+                "/api/schema/views/dbo.Slabs/properties/expanded" => Json("""[{"Name":"InventoryID","Type":"Text"},{"Name":"Name","Type":"Text"}]"""),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            };
+        }
+
+        private static HttpResponseMessage Json(string json) =>
+            new(HttpStatusCode.OK) { Content = new StringContent(json, Encoding.UTF8, "application/json") };
+    }
+}
