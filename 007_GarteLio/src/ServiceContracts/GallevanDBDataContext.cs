@@ -5,13 +5,14 @@ using System;
 using System.Collections.Generic;
 using System.Data.Linq;
 using System.Xml.Linq;
-using ObtaNor.Properties;
+using ServiceContracts.Properties;
 using System.Windows.Forms;
 using System.Data.SqlClient;
-using ObtaNor.DataContexts;
 using System.Data.Linq.Mapping;
 using System.Data.Common;
-using Newtonsoft.Json;
+using GarteLio.GallevanDatabase;
+using System.IO;
+using System.Reflection;
 using System.ComponentModel;
 using System.Dynamic;
 using System.Diagnostics;
@@ -22,12 +23,23 @@ namespace ServiceContracts
 	[Database(Name = "GallevanMDF")]
 	public partial class GallevanDBDataContext : DataContext, INotifyPropertyChanged
 	{
+		private static MappingSource mappingSource;
+
+		/// <summary>
+		/// The embedded script that grants the special database permissions.
+		/// </summary>
+		private const string PermissionsUpdateScriptResourcePath = "ServiceContracts.Scripts.UpdateSpecialDatabasePermissions.sql";
+
+		public GallevanDBDataContext(string connection) : base(connection, mappingSource)
+		{
+		}
+
 		public Table<SlabtributeChoice> SlabtributeChoices
 		{
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<SlabtributeChoice>();
 			}
 		}
 
@@ -135,7 +147,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<TriggeredProcedure>();
 			}
 		}
 
@@ -144,7 +156,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<Slab>();
 			}
 		}
 
@@ -166,7 +178,7 @@ namespace ServiceContracts
 			}
 		}
 
-		public Table<AttachmentsJobItem> AttachmentsJobItems
+		public Table<AttachmentJobItem> AttachmentsJobItems
 		{
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
@@ -175,7 +187,7 @@ namespace ServiceContracts
 			}
 		}
 
-		public Table<AttachmentsJob> AttachmentsJobs
+		public Table<AttachmentJob> AttachmentsJobs
 		{
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
@@ -229,7 +241,7 @@ namespace ServiceContracts
 			}
 		}
 
-		public Table<License> Licenses
+		public Table<GarteLio.GallevanDatabase.License> Licenses
 		{
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
@@ -279,7 +291,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<MachineConfig>();
 			}
 		}
 
@@ -323,238 +335,327 @@ namespace ServiceContracts
 		[FunctionAttribute(Name = "SSAdmin.GetRoles")]
 		public ISingleResult<GetRolesResult> GetRoles()
 		{
-			return null;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())));
+			return ((ISingleResult<GetRolesResult>)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "SSAdmin.CloneRole")]
 		public int CloneRole([Parameter(DbType = "nvarchar(128)")] string cloneFrom, [Parameter(DbType = "nvarchar(128)")] string cloneTo)
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), cloneFrom, cloneTo);
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "SSAdmin.BuildMasterSlabView")]
 		public int BuildMasterSlabView()
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())));
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "dbo.RefreshViews")]
 		public int RefreshViews()
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())));
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "SSAdmin.GetRoleViewPermissions")]
 		public ISingleResult<GetRoleViewPermissionsResult> GetRoleViewPermissions([Parameter(DbType = "nvarchar(128)")] string role, [Parameter(DbType = "nvarchar(128)")] string view)
 		{
-			return null;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), role, view);
+			return ((ISingleResult<GetRoleViewPermissionsResult>)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "dbo.CreateInventoryID")]
 		public int CreateInventoryID([Parameter(DbType = "nvarchar(32)")] ref string newInventoryID)
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), newInventoryID);
+			newInventoryID = ((string)(result.GetParameterValue(0)));
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "dbo.CreateJobID")]
 		public int CreateJobID([Parameter(DbType = "nvarchar(32)")] ref string newJobID)
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), newJobID);
+			newJobID = ((string)(result.GetParameterValue(0)));
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "dbo.CreateMultipleInventoryID")]
 		public ISingleResult<CreateMultipleInventoryIDResult> CreateMultipleInventoryID([Parameter(DbType = "int")] int? idCount)
 		{
-			return null;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), idCount);
+			return ((ISingleResult<CreateMultipleInventoryIDResult>)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "SSAdmin.ColumnExists", IsComposable = true)]
 		public bool? ColumnExists([Parameter(DbType = "nvarchar(128)")] string schemaName, [Parameter(DbType = "nvarchar(128)")] string tableName, [Parameter(DbType = "nvarchar(128)")] string columnName)
 		{
-			return null;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), schemaName, tableName, columnName);
+			return ((bool?)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "dbo.BackupDatabase")]
 		public int BackupDatabase([Parameter(DbType = "varchar(400)")] string BackupDir, [Parameter(DbType = "nvarchar(128)")] string DatabaseName, [Parameter(DbType = "int")] int? BackupExpire)
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), BackupDir, DatabaseName, BackupExpire);
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "SSAdmin.GetDependentViews")]
 		public ISingleResult<GetDependentViewsResult> GetDependentViews([Parameter(DbType = "nvarchar(128)")] string parentView)
 		{
-			return null;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), parentView);
+			return ((ISingleResult<GetDependentViewsResult>)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "dbo.GetExtendedProperty")]
 		public ISingleResult<GetExtendedPropertyResult> GetExtendedProperty([Parameter(DbType = "nvarchar(50)")] string property)
 		{
-			return null;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), property);
+			return ((ISingleResult<GetExtendedPropertyResult>)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "SSAdmin.GetPermissionsForObject")]
 		public ISingleResult<GetPermissionsForObjectResult> GetPermissionsForObject([Parameter(DbType = "nvarchar(128)")] string schema, [Parameter(Name = "object", DbType = "nvarchar(128)")] string @object)
 		{
-			return null;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), schema, @object);
+			return ((ISingleResult<GetPermissionsForObjectResult>)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "SSAdmin.GetUsers")]
 		public ISingleResult<GetUsersResult> GetUsers()
 		{
-			return null;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())));
+			return ((ISingleResult<GetUsersResult>)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "Utilities.RefreshViewsInSchema")]
 		public int RefreshViewsInSchema([Parameter(DbType = "nvarchar(128)")] string schemaName)
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), schemaName);
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "Utilities.ShowSlabtributeViewVisibility")]
 		public ISingleResult<ShowSlabtributeViewVisibilityResult> ShowSlabtributeViewVisibility()
 		{
-			return null;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())));
+			return ((ISingleResult<ShowSlabtributeViewVisibilityResult>)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "dbo.GetTransactionsForSlab")]
 		public ISingleResult<GetTransactionsForSlabResult> GetTransactionsForSlab([Parameter(DbType = "uniqueidentifier")] Guid? slabID)
 		{
-			return null;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), slabID);
+			return ((ISingleResult<GetTransactionsForSlabResult>)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "Actions.Slabs_CreateRemnants")]
 		public int SlabsCreateRemnants([Parameter(DbType = "uniqueidentifier")] Guid? slab, [Parameter(DbType = "nvarchar(32)")] string field, [Parameter(DbType = "nvarchar(32)")] string stateFrom, [Parameter(DbType = "nvarchar(32)")] string stateTo)
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), slab, field, stateFrom, stateTo);
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "Actions.Slabs_DestroyRemnants")]
 		public int SlabsDestroyRemnants([Parameter(DbType = "uniqueidentifier")] Guid? slab, [Parameter(DbType = "nvarchar(32)")] string field, [Parameter(DbType = "nvarchar(32)")] string stateFrom, [Parameter(DbType = "nvarchar(32)")] string stateTo)
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), slab, field, stateFrom, stateTo);
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "API.CreateJob")]
 		public int CreateJob([Parameter(DbType = "nvarchar(64)")] string jobID)
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), jobID);
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "API.CreateLayout")]
 		public int CreateLayout([Parameter(DbType = "nvarchar(64)")] string jobID, [Parameter(DbType = "nvarchar(64)")] string layoutDescription)
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), jobID, layoutDescription);
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "API.CreateSlab")]
 		public int CreateSlab([Parameter(DbType = "nvarchar(32)")] string inventoryID)
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), inventoryID);
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "API.DeleteSlab")]
 		public int DeleteSlab([Parameter(DbType = "nvarchar(128)")] string View, [Parameter(DbType = "uniqueidentifier")] Guid? SlabID)
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), View, SlabID);
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "Actions.JobItems_JobStatusToSlab")]
 		public int JobItemsJobStatusToSlab([Parameter(DbType = "uniqueidentifier")] Guid? jobItem, [Parameter(DbType = "nvarchar(32)")] string field, [Parameter(DbType = "nvarchar(32)")] string stateFrom, [Parameter(DbType = "nvarchar(32)")] string stateTo)
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), jobItem, field, stateFrom, stateTo);
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "Actions.Slabs_UpdateSlabProperty")]
 		public int SlabsUpdateSlabProperty([Parameter(DbType = "uniqueidentifier")] Guid? slabID, [Parameter(DbType = "nvarchar(32)")] string field, [Parameter(DbType = "nvarchar(32)")] string fieldFrom, [Parameter(DbType = "nvarchar(32)")] string fieldTo, [Parameter(DbType = "nvarchar(32)")] string propertyColumn, [Parameter(DbType = "nvarchar(1)")] string propertyValue)
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), slabID, field, fieldFrom, fieldTo, propertyColumn, propertyValue);
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "Actions.General_DoNothing")]
 		public int GeneralDoNothing([Parameter(DbType = "uniqueidentifier")] Guid? id, [Parameter(DbType = "nvarchar(32)")] string field, [Parameter(DbType = "nvarchar(32)")] string stateFrom, [Parameter(DbType = "nvarchar(32)")] string stateTo)
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), id, field, stateFrom, stateTo);
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "dbo.UpdateAdminSessionID")]
 		public int UpdateAdminSessionID([Parameter(DbType = "Variant")] object newValue)
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), newValue);
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "dbo.UpdateLastAdminModification")]
 		public int UpdateLastAdminModification([Parameter(DbType = "Variant")] object newValue)
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), newValue);
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "SSAdmin.GetActionsForTable")]
 		public ISingleResult<GetActionsForTableResult> GetActionsForTable([Parameter(DbType = "nvarchar(32)")] string tableName)
 		{
-			return null;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), tableName);
+			return ((ISingleResult<GetActionsForTableResult>)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "dbo.CreateTaskForObject")]
 		public int CreateTaskForObject([Parameter(DbType = "uniqueidentifier")] Guid? objectID, [Parameter(DbType = "nvarchar(32)")] string objectType, [Parameter(DbType = "nvarchar(64)")] string action, [Parameter(DbType = "xml")] XElement parameters)
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), objectID, objectType, action, parameters);
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "Actions.AcknowledgeTask")]
 		public int AcknowledgeTask([Parameter(DbType = "uniqueidentifier")] Guid? backgroundTaskUID)
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), backgroundTaskUID);
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "Actions.Slabs_PrintRemnantLabel")]
 		public int SlabsPrintRemnantLabel([Parameter(DbType = "uniqueidentifier")] Guid? slabID, [Parameter(DbType = "nvarchar(32)")] string field, [Parameter(DbType = "nvarchar(32)")] string stateFrom, [Parameter(DbType = "nvarchar(32)")] string stateTo)
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), slabID, field, stateFrom, stateTo);
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "Actions.Slabs_PrintSlabLabel")]
 		public int SlabsPrintSlabLabel([Parameter(DbType = "uniqueidentifier")] Guid? slabID, [Parameter(DbType = "nvarchar(32)")] string field, [Parameter(DbType = "nvarchar(32)")] string stateFrom, [Parameter(DbType = "nvarchar(32)")] string stateTo)
 		{
-			return 0;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), slabID, field, stateFrom, stateTo);
+			return ((int)(result.ReturnValue));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "SSAdmin.GetRoleMemberships")]
 		public ISingleResult<GetRoleMembershipsResult> GetRoleMemberships([Parameter(DbType = "nvarchar(128)")] string name)
 		{
-			return null;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), name);
+			return ((ISingleResult<GetRoleMembershipsResult>)(result.ReturnValue));
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
+		[FunctionAttribute(Name = "API.BuildRemnants")]
+		public int BuildRemnants([Parameter(DbType = "uniqueidentifier")] Guid? jobItemID, [Parameter(DbType = "uniqueidentifier")] Guid? slabID)
+		{
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), jobItemID, slabID);
+			return ((int)(result.ReturnValue));
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
+		[FunctionAttribute(Name = "API.DestroyRemnants")]
+		public int DestroyRemnants([Parameter(DbType = "nvarchar(128)")] string view, [Parameter(DbType = "uniqueidentifier")] Guid? slabID)
+		{
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), view, slabID);
+			return ((int)(result.ReturnValue));
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
+		[FunctionAttribute(Name = "API.GenerateMissingSlabFiles")]
+		public int GenerateMissingSlabFiles([Parameter(DbType = "uniqueidentifier")] Guid? slabID)
+		{
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), slabID);
+			return ((int)(result.ReturnValue));
+		}
+
+		/// <summary>
+		/// The names of the database's tables, without their schema, in name order.
+		/// </summary>
+		public List<string> ListTables()
+		{
+			return ExecuteQuery<string>("SELECT TABLE_NAME FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_TYPE = 'BASE TABLE' ORDER BY TABLE_NAME").ToList();
+		}
+
+		/// <summary>
+		/// The procedures triggered by columns of the table; their Column reads Table.Column or
+		/// [Table].[Column].
+		/// </summary>
+		public List<TriggeredProcedure> GetTriggeredProceduresForTable(string table)
+		{
+			return TriggeredProcedures.Where(procedure => procedure.Column.StartsWith(table + ".") || procedure.Column.StartsWith("[" + table + "].")).ToList();
+		}
+
+		/// <summary>
+		/// Reads a SQL script embedded in this assembly; a missing resource throws.
+		/// </summary>
+		private static string GetScript(string resourcePath)
+		{
+			using (Stream stream = typeof(GallevanDBDataContext).Assembly.GetManifestResourceStream(resourcePath))
+			using (StreamReader reader = new StreamReader(stream))
+			{
+				return reader.ReadToEnd();
+			}
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
@@ -1789,6 +1890,43 @@ namespace ServiceContracts
 			{
 				return null;
 			}
+
+			public string ConnectionName { get; set; }
+
+			public string Server { get; set; }
+
+			public string Catalog { get; set; }
+
+			public string AttachedFile { get; set; }
+
+			public string Username { get; set; }
+
+			public string Password { get; set; }
+
+			public string SlabDataDir { get; set; }
+
+			public string DataDirUsername { get; set; }
+
+			public string DataDirPassword { get; set; }
+
+			public string LanCacheDir { get; set; }
+
+			/// <summary>
+			/// An attached file, when there is one, stands in for the server as the data source.
+			/// </summary>
+			[XmlIgnore]
+			public string ConnectionString
+			{
+				get
+				{
+					SqlConnectionStringBuilder connection = new SqlConnectionStringBuilder();
+					connection.DataSource = string.IsNullOrEmpty(AttachedFile) ? Server : AttachedFile;
+					connection.InitialCatalog = Catalog;
+					connection.UserID = Username;
+					connection.Password = Password;
+					return connection.ConnectionString;
+				}
+			}
 		}
 
 		/// <summary>
@@ -1950,6 +2088,11 @@ namespace ServiceContracts
 				set
 				{
 				}
+			}
+
+			public string GetConnectionString()
+			{
+				return ConnectionString;
 			}
 
 			public GallevanDBUpgrade.UpgradeHierarchy UpgradeHierarchy

@@ -161,6 +161,12 @@ namespace ServiceContracts
 	{
 		
 		private string _Name;
+		
+		private string _ActionName;
+		
+		private string _TableName;
+		
+		private string _ColumnName;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public GetActionsForTableResult()
@@ -181,6 +187,60 @@ namespace ServiceContracts
 				if ((this._Name != value))
 				{
 					this._Name = value;
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ActionName", DbType="nvarchar(128)")]
+		public string ActionName
+		{
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+			{
+				return this._ActionName;
+			}
+            [MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				if ((this._ActionName != value))
+				{
+					this._ActionName = value;
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TableName", DbType="nvarchar(128)")]
+		public string TableName
+		{
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+			{
+				return this._TableName;
+			}
+            [MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				if ((this._TableName != value))
+				{
+					this._TableName = value;
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ColumnName", DbType="nvarchar(128)")]
+		public string ColumnName
+		{
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+			{
+				return this._ColumnName;
+			}
+            [MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				if ((this._ColumnName != value))
+				{
+					this._ColumnName = value;
 				}
 			}
 		}
@@ -213,6 +273,87 @@ namespace ServiceContracts
 				}
 			}
 		}
+    }
+	
+	public class GetRolesResult
+	{
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public GetRolesResult()
+        {
+        }
+    }
+	
+	public class GetRoleViewPermissionsResult
+	{
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public GetRoleViewPermissionsResult()
+        {
+        }
+    }
+	
+	public class CreateMultipleInventoryIDResult
+	{
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public CreateMultipleInventoryIDResult()
+        {
+        }
+    }
+	
+	public class GetDependentViewsResult
+	{
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public GetDependentViewsResult()
+        {
+        }
+    }
+	
+	public class GetExtendedPropertyResult
+	{
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public GetExtendedPropertyResult()
+        {
+        }
+    }
+	
+	public class GetPermissionsForObjectResult
+	{
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public GetPermissionsForObjectResult()
+        {
+        }
+    }
+	
+	public class GetUsersResult
+	{
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public GetUsersResult()
+        {
+        }
+    }
+	
+	public class ShowSlabtributeViewVisibilityResult
+	{
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ShowSlabtributeViewVisibilityResult()
+        {
+        }
+    }
+	
+	public class NWAppConfigGetResult
+	{
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public NWAppConfigGetResult()
+        {
+        }
     }
 }
 #pragma warning restore 1591

@@ -6,14 +6,17 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Security.Principal;
-using System.Text.Json;
 using System.Text;
-using Westwind.Utilities;
 
 namespace ServiceContracts
 {
     public static class GallevanDBUpgrade
     {
+        /// <summary>
+        /// Moves the slab hierarchy to the current layout; false when it fails.
+        /// </summary>
+        public delegate bool UpgradeHierarchy();
+
         /// <summary>
         /// This column set is for a partial pixel update. The pixel-only list below holds the same
         /// columns plus Status and the dimension and area columns.

@@ -25,6 +25,10 @@ namespace ServiceContracts
 		
 		private string _DXFConfig;
 		
+		private string _Name;
+		
+		private int _MaxRPM;
+		
 		public MachineConfig()
 		{
 		}
@@ -76,6 +80,32 @@ namespace ServiceContracts
 			set
 			{
 				this._DXFConfig = value;
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Name", DbType="nvarchar(64)")]
+		public string Name
+		{
+			get
+			{
+				return this._Name;
+			}
+			set
+			{
+				this._Name = value;
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_MaxRPM", DbType="int NOT NULL")]
+		public int MaxRPM
+		{
+			get
+			{
+				return this._MaxRPM;
+			}
+			set
+			{
+				this._MaxRPM = value;
 			}
 		}
 		

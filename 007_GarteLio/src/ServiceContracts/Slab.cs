@@ -106,6 +106,8 @@ namespace ServiceContracts
 
 		private EntitySet<WishListSlab> _WishListSlabs;
 
+		private EntitySet<ScanSlab> _ScanSlabs;
+
 		private EntityRef<Slab> _Slab1;
 
 		private EntityRef<Calibration> _Calibration;
@@ -205,6 +207,7 @@ namespace ServiceContracts
 			this._JobSlabs = new EntitySet<JobSlab>(new Action<JobSlab>(this.attach_JobSlabs), new Action<JobSlab>(this.detach_JobSlabs));
 			this._JobItemContours = new EntitySet<JobItemContour>(new Action<JobItemContour>(this.attach_JobItemContours), new Action<JobItemContour>(this.detach_JobItemContours));
 			this._WishListSlabs = new EntitySet<WishListSlab>(new Action<WishListSlab>(this.attach_WishListSlabs), new Action<WishListSlab>(this.detach_WishListSlabs));
+			this._ScanSlabs = new EntitySet<ScanSlab>(new Action<ScanSlab>(this.attach_ScanSlabs), new Action<ScanSlab>(this.detach_ScanSlabs));
 			// References start unassigned; until one is loaded or set, the matching key property
 			// can be written directly.
 			this._Slab1 = default(EntityRef<Slab>);
@@ -1099,6 +1102,19 @@ namespace ServiceContracts
 			}
 		}
 		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Slab_ScanSlab", Storage="_ScanSlabs", ThisKey="SlabID", OtherKey="SlabUID")]
+		public EntitySet<ScanSlab> ScanSlabs
+		{
+			get
+			{
+				return this._ScanSlabs;
+			}
+			set
+			{
+				this._ScanSlabs.Assign(value);
+			}
+		}
+		
 		/// <summary>
 		/// Many-to-one link to the parent slab through ParentSlabUID; the inverse side of the Slabs
 		/// set, and both share the association name Slab_Slab.
@@ -1287,6 +1303,18 @@ namespace ServiceContracts
 		/// Runs on Remove from WishListSlabs; clears the row's Slab reference.
 		/// </summary>
 		private void detach_WishListSlabs(WishListSlab entity)
+		{
+			this.SendPropertyChanging();
+			entity.Slab = null;
+		}
+		
+		private void attach_ScanSlabs(ScanSlab entity)
+		{
+			this.SendPropertyChanging();
+			entity.Slab = this;
+		}
+		
+		private void detach_ScanSlabs(ScanSlab entity)
 		{
 			this.SendPropertyChanging();
 			entity.Slab = null;

@@ -1,6 +1,7 @@
 using TelbeRo;
 using PelleVio;
 using ServiceContracts;
+using GarteLio.GallevanDatabase;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Runtime.CompilerServices;

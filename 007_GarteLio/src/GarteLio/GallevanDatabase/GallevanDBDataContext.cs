@@ -24,7 +24,7 @@ namespace GarteLio.GallevanDatabase
     public partial class GallevanDBDataContext : DbContext
     {
         public virtual DbSet<BackgroundTask> BackgroundTasks { get; set; }
-        public virtual DbSet<TriggeredProcedure> TriggeredProcedures { get; set; }
+        public virtual DbSet<ServiceContracts.TriggeredProcedure> TriggeredProcedures { get; set; }
 
         public virtual DbSet<AttachmentJobItem> AttachmentJobItems { get; set; }
         public virtual DbSet<AttachmentJob> AttachmentJobs { get; set; }

@@ -28,5 +28,10 @@ namespace GarteLio.GallevanDatabase
 
         public virtual JobItem JobItem { get; set; }
         public virtual Slab Slab { get; set; }
+
+        /// <summary>
+        /// This returns the same navigation object as Slab, typed as object.
+        /// </summary>
+        public object DSlab => Slab;
     }
 }

@@ -23,7 +23,6 @@ using ValtaVel;
 using CalvoTia;
 using PelleVio;
 using GarteLio.Slabtributes;
-using GallevanDatabase;
 
 namespace GarteLio.GallevanDatabase
 {
@@ -437,7 +436,7 @@ namespace GarteLio.GallevanDatabase
 
         public virtual ICollection<JobItemContour> JobItemContours { get; set; }
 
-        public virtual ICollection<global::GallevanDatabase.JobSlab> JobSlabs { get; set; }
+        public virtual ICollection<JobSlab> JobSlabs { get; set; }
 
         public virtual ICollection<ScanSlab> ScanSlabs { get; set; }
 

@@ -64,5 +64,88 @@ namespace ServiceContracts.Properties {
                 this["ShouldUpdateSettings"] = value;
             }
         }
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Slabs")]
+        public string cDefaultStateSource {
+            get {
+                return ((string)(this["cDefaultStateSource"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Layouts")]
+        public string cLayoutDefaultStateSource {
+            get {
+                return ((string)(this["cLayoutDefaultStateSource"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("SlabtributeDefinitions")]
+        public string cSlabtributeDefinitionTable {
+            get {
+                return ((string)(this["cSlabtributeDefinitionTable"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("DisableManufacturerProduct")]
+        public string cDisableManufacturerProductProperty {
+            get {
+                return ((string)(this["cDisableManufacturerProductProperty"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Yes")]
+        public string cToOneYesStringy {
+            get {
+                return ((string)(this["cToOneYesStringy"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("ObtaNor")]
+        public string ApplicationName {
+            get {
+                return ((string)(this["ApplicationName"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("30")]
+        public int SSLowDBTimeout {
+            get {
+                return ((int)(this["SSLowDBTimeout"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("1000")]
+        public int cMinimumMutexMillis {
+            get {
+                return ((int)(this["cMinimumMutexMillis"]));
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("2000-01-01")]
+        public global::System.DateTime LastModification {
+            get {
+                return ((global::System.DateTime)(this["LastModification"]));
+            }
+            set {
+                this["LastModification"] = value;
+            }
+        }
     }
 }
