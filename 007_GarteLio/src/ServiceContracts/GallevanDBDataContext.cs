@@ -647,6 +647,22 @@ namespace ServiceContracts
 		}
 
 		/// <summary>
+		/// The choices of the Material slabtribute.
+		/// </summary>
+		public List<string> ValidMaterials()
+		{
+			return SlabtributeChoices.Where(choice => choice.SlabtributeDefinition.Name == "Material").Select(choice => choice.Choice).ToList();
+		}
+
+		/// <summary>
+		/// The choices of the Manufacturer slabtribute.
+		/// </summary>
+		public List<string> ValidManufacturers()
+		{
+			return SlabtributeChoices.Where(choice => choice.SlabtributeDefinition.Name == "Manufacturer").Select(choice => choice.Choice).ToList();
+		}
+
+		/// <summary>
 		/// Reads a SQL script embedded in this assembly; a missing resource throws.
 		/// </summary>
 		private static string GetScript(string resourcePath)
