@@ -17,7 +17,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Media.Imaging;
-using TelbeRoRes = TelbeRo.Properties.Resources;
 
 namespace Imaging
 {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 
@@ -23,7 +24,7 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.AggressiveInlining)]
         private int GetPosition(int row, int column)
         {
-            return 0;
+            return row * Width + column;
         }
 
         public int this[int index]
@@ -77,6 +78,49 @@ namespace Imaging
                     Debug.Assert(p >= 0 && p <= (x + 1) * (y + 1), "SumTable out of range at (" + x + ", " + y + "): " + p);
                 }
             }
+        }
+
+        /// <summary>
+        /// Summed-area table of the bit image in which each set pixel counts with its grey level
+        /// (0..255) in source, and each clear pixel counts 0.
+        /// </summary>
+        public SumTable(EditableBitmap source, BitImage bits)
+        {
+            Width = bits.width;
+            Height = bits.height;
+            sums = new int[Height * Width + 1];
+            for (int y = 0; y < Height; ++y)
+            {
+                int rowSum = 0;
+                for (int x = 0; x < Width; ++x)
+                {
+                    rowSum += bits[x, y] ? (int)(source.NPixelIntensity((uint)x, (uint)y) * 255 + 0.5) : 0;
+                    sums[GetPosition(y, x)] = rowSum + (y == 0 ? 0 : sums[GetPosition(y - 1, x)]);
+                }
+            }
+        }
+
+        public int getWidthPixel() => Width;
+
+        public int getHeightPixel() => Height;
+
+        public bool InRange(int x, int y) => x >= 0 && y >= 0 && x < Width && y < Height;
+
+        /// <summary>
+        /// The single-pixel values of column x from row top to row bottom, both included, taken
+        /// back out of the table.
+        /// </summary>
+        public List<int> getColResult(int x, int top, int bottom)
+        {
+            var result = new List<int>(bottom - top + 1);
+            for (int y = top; y <= bottom; ++y)
+            {
+                result.Add(sums[GetPosition(y, x)]
+                    - (x == 0 ? 0 : sums[GetPosition(y, x - 1)])
+                    - (y == 0 ? 0 : sums[GetPosition(y - 1, x)])
+                    + (x == 0 || y == 0 ? 0 : sums[GetPosition(y - 1, x - 1)]));
+            }
+            return result;
         }
     }
 }
