@@ -47,8 +47,10 @@ namespace Imaging
 		}
 
 		public EditableBitmap(EditableBitmap source)
-			: this(source.Bitmap)
+			: this(source.Width, source.Height, source.PixelFormat)
 		{
+			source.CopyPixels(this);
+			CopyResolution(source.bitmap);
 		}
 
 		/// <summary>
@@ -85,12 +87,26 @@ namespace Imaging
 		private void Load(Image source)
 		{
 			Allocate(source.Width, source.Height, source.PixelFormat);
-			bitmap.SetResolution(source.HorizontalResolution, source.VerticalResolution);
-			using (var g = Graphics.FromImage(bitmap))
+			CopyResolution(source);
+			Bitmap from = source as Bitmap ?? new Bitmap(source);
+			BitmapData data = from.LockBits(new Rectangle(0, 0, from.Width, from.Height), ImageLockMode.ReadOnly, bitmap.PixelFormat);
+			try
 			{
-				g.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceCopy;
-				g.DrawImage(source, new Rectangle(0, 0, source.Width, source.Height), 0, 0, source.Width, source.Height, GraphicsUnit.Pixel);
+				for (int y = 0; y < from.Height; y++)
+					Marshal.Copy(data.Scan0 + y * data.Stride, bits, y * stride, from.Width * bytesPerPixel);
 			}
+			finally
+			{
+				from.UnlockBits(data);
+				if (from != source)
+					from.Dispose();
+			}
+		}
+
+		private void CopyResolution(Image source)
+		{
+			if (source.HorizontalResolution > 0 && source.VerticalResolution > 0)
+				bitmap.SetResolution(source.HorizontalResolution, source.VerticalResolution);
 		}
 
 		#endregion
@@ -207,7 +223,7 @@ namespace Imaging
 			var result = new EditableBitmap(area.Width, area.Height, PixelFormat);
 			for (int row = 0; row < area.Height; row++)
 				Buffer.BlockCopy(bits, Offset(area.X, area.Y + row), result.bits, result.Offset(0, row), area.Width * bytesPerPixel);
-			result.bitmap.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
+			result.CopyResolution(bitmap);
 			return result;
 		}
 

@@ -1,0 +1,68 @@
+using System.Drawing;
+using Imaging;
+using Xunit;
+
+namespace Desktop.Tests
+{
+    public class ImagingTests
+    {
+        private static EditableBitmap Grey(int w, int h, int level)
+        {
+            var bmp = new EditableBitmap(w, h);
+            bmp.Fill(Color.FromArgb(level, level, level));
+            return bmp;
+        }
+
+        [Fact]
+        public void PixelsCropAndCopiesKeepTheirPlaces()
+        {
+            var bmp = new EditableBitmap(4, 3);
+            bmp.SetPixel(2, 1, Color.FromArgb(200, 10, 20, 30));
+            bmp.SetPixel(7, Color.Red);                       // linear index 7 is (3, 1)
+            Assert.Equal(Color.FromArgb(200, 10, 20, 30), bmp.GetPixel(2, 1));
+            Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(3, 1).ToArgb());
+            Assert.Equal(Color.Red.ToArgb(), bmp.Bitmap.GetPixel(3, 1).ToArgb());   // Bitmap shows the same pixels
+
+            var copy = bmp.Clone();
+            copy.SetPixel(2, 1, Color.Blue);
+            Assert.Equal(Color.FromArgb(200, 10, 20, 30), bmp.GetPixel(2, 1)); // a clone is independent
+
+            bmp.Crop(2, 1, 5, 5);                              // clipped to the image: 2 x 2 from (2, 1)
+            Assert.Equal(2, bmp.Width);
+            Assert.Equal(2, bmp.Height);
+            Assert.Equal(Color.FromArgb(200, 10, 20, 30), bmp.GetPixel(0, 0));
+            Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(1, 0).ToArgb());
+            Assert.False(bmp.ContainsPoint(2, 0));
+        }
+
+        [Fact]
+        public void FilterLeavesNeutralSettingsAloneAndAppliesTheOthers()
+        {
+            var source = Grey(5, 5, 100);
+            source.SetPixel(2, 2, Color.FromArgb(160, 160, 160));
+
+            // neutral settings: an exact copy, the source untouched
+            var same = Filter.BuildEnhanced(source, new Filter());
+            Assert.Equal(Color.FromArgb(160, 160, 160), same.GetPixel(2, 2));
+            Assert.Equal(Color.FromArgb(100, 100, 100), same.GetPixel(0, 0));
+
+            // brightness adds and caps; contrast spreads around mid-grey
+            var brighter = Filter.BuildEnhanced(source, new Filter(brightness: 200));
+            Assert.Equal(255, brighter.GetPixel(2, 2).R);
+            Assert.Equal(255, brighter.GetPixel(0, 0).R);
+            var contrast = Filter.BuildEnhanced(source, new Filter(contrast: 100));
+            Assert.Equal(192, contrast.GetPixel(2, 2).R);
+            Assert.Equal(72, contrast.GetPixel(0, 0).R);
+
+            // sharpening lifts a bright point above its flat surroundings, which stay
+            var sharp = Filter.BuildEnhanced(source, new Filter(sharpness: 4));
+            Assert.True(sharp.GetPixel(2, 2).R > 160);
+            Assert.Equal(100, sharp.GetPixel(0, 0).R);
+
+            // presence above the neutral value lightens midtones, below darkens them
+            Assert.True(Filter.BuildEnhanced(source, new Filter(presence: 16)).GetPixel(0, 0).R > 100);
+            Assert.True(Filter.BuildEnhanced(source, new Filter(presence: 6)).GetPixel(0, 0).R < 100);
+            Assert.Equal(Color.FromArgb(100, 100, 100), source.GetPixel(0, 0));
+        }
+    }
+}
