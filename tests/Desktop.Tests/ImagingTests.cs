@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.IO;
 using Imaging;
 using Xunit;
 
@@ -26,6 +27,13 @@ namespace Desktop.Tests
             var copy = bmp.Clone();
             copy.SetPixel(2, 1, Color.Blue);
             Assert.Equal(Color.FromArgb(200, 10, 20, 30), bmp.GetPixel(2, 1)); // a clone is independent
+
+            string file = Path.Combine(Path.GetTempPath(), "imaging-test.png");
+            bmp.Save(file);                                    // PNG keeps every pixel
+            var loaded = new EditableBitmap(file);
+            File.Delete(file);
+            Assert.Equal(Color.FromArgb(200, 10, 20, 30), loaded.GetPixel(2, 1));
+            Assert.Equal(Color.Red.ToArgb(), loaded.ToBitmap().GetPixel(3, 1).ToArgb());
 
             bmp.Crop(2, 1, 5, 5);                              // clipped to the image: 2 x 2 from (2, 1)
             Assert.Equal(2, bmp.Width);

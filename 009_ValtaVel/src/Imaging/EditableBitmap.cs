@@ -73,6 +73,50 @@ namespace Imaging
 				Load(image);
 		}
 
+		/// <summary>
+		/// A blank bitmap with the given resolution; the WPF pixel format picks the storage
+		/// (Bgr24, Bgr32, Pbgra32, else 32bpp ARGB).
+		/// </summary>
+		public EditableBitmap(int width, int height, double dpiX, double dpiY, System.Windows.Media.PixelFormat pixelFormat = default)
+			: this(width, height, pixelFormat == System.Windows.Media.PixelFormats.Bgr24 ? PixelFormat.Format24bppRgb
+				: pixelFormat == System.Windows.Media.PixelFormats.Bgr32 ? PixelFormat.Format32bppRgb
+				: pixelFormat == System.Windows.Media.PixelFormats.Pbgra32 ? PixelFormat.Format32bppPArgb
+				: PixelFormat.Format32bppArgb)
+		{
+			bitmap.SetResolution((float)dpiX, (float)dpiY);
+		}
+
+		/// <summary>
+		/// A bitmap filled with the colour of a solid brush.
+		/// </summary>
+		public static EditableBitmap New(int width, int height, System.Windows.Media.Brush fill)
+		{
+			var result = new EditableBitmap(width, height);
+			System.Windows.Media.Color c = ((System.Windows.Media.SolidColorBrush)fill).Color;
+			result.Fill(Color.FromArgb(c.A, c.R, c.G, c.B));
+			return result;
+		}
+
+		/// <summary>
+		/// A separate copy in 32bpp ARGB (null for null), for drawing on without touching or
+		/// degrading the source.
+		/// </summary>
+		public static EditableBitmap LosslessVersionOf(EditableBitmap source)
+		{
+			return source?.ToFormat(PixelFormat.Format32bppArgb);
+		}
+
+		/// <summary>
+		/// Replaces the image with the one in an image file.
+		/// </summary>
+		public void Load(string fileName)
+		{
+			Release();
+			using (var stream = new MemoryStream(File.ReadAllBytes(fileName)))
+			using (var image = Image.FromStream(stream))
+				Load(image);
+		}
+
 		private void Allocate(int width, int height, PixelFormat format)
 		{
 			if (format != PixelFormat.Format24bppRgb && format != PixelFormat.Format32bppRgb && format != PixelFormat.Format32bppPArgb)
@@ -109,6 +153,12 @@ namespace Imaging
 				bitmap.SetResolution(source.HorizontalResolution, source.VerticalResolution);
 		}
 
+		private void CopyResolutionTo(Bitmap target)
+		{
+			if (bitmap.HorizontalResolution > 0 && bitmap.VerticalResolution > 0)
+				target.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
+		}
+
 		#endregion
 
 		#region Size and format
@@ -126,6 +176,22 @@ namespace Imaging
 		public uint height => (uint)bitmap.Height;
 
 		public System.Drawing.Bitmap Bitmap => bitmap;
+
+		public System.Drawing.Bitmap bmp() => bitmap;
+
+		public Image AsImage() => bitmap;
+
+		public int WidthPixels => bitmap.Width;
+
+		public int HeightPixels => bitmap.Height;
+
+		public double DpiX => bitmap.HorizontalResolution;
+
+		public double DpiY => bitmap.VerticalResolution;
+
+		public double WidthInch => Width / DpiX;
+
+		public double HeightInch => Height / DpiY;
 
 		public PixelFormat PixelFormat => bitmap.PixelFormat;
 
@@ -256,6 +322,117 @@ namespace Imaging
 			cropped.bits = null;
 			cropped.bitmap = null;
 			GC.SuppressFinalize(cropped);
+		}
+
+		public void CopyTo(EditableBitmap target) => CopyPixels(target);
+
+		/// <summary>
+		/// A System.Drawing copy of the image that the caller owns.
+		/// </summary>
+		public System.Drawing.Bitmap ToBitmap()
+		{
+			var result = new Bitmap(Width, Height, PixelFormat);
+			CopyResolutionTo(result);
+			BitmapData data = result.LockBits(new Rectangle(0, 0, Width, Height), ImageLockMode.WriteOnly, PixelFormat);
+			for (int y = 0; y < Height; y++)
+				Marshal.Copy(bits, y * stride, data.Scan0 + y * data.Stride, Width * bytesPerPixel);
+			result.UnlockBits(data);
+			return result;
+		}
+
+		/// <summary>
+		/// A copy scaled to width x height, e.g. for a thumbnail.
+		/// </summary>
+		public System.Drawing.Bitmap ToBitmap(int width, int height)
+		{
+			var result = new Bitmap(width, height, PixelFormat.Format32bppArgb);
+			using (Bitmap full = ToBitmap())
+			using (var g = Graphics.FromImage(result))
+			{
+				g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
+				g.DrawImage(full, 0, 0, width, height);
+			}
+			return result;
+		}
+
+		public System.Drawing.Bitmap GetBitmap() => ToBitmap();
+
+		/// <summary>
+		/// A SkiaSharp copy of the image (BGRA, unpremultiplied).
+		/// </summary>
+		public SkiaSharp.SKBitmap SKBitmap
+		{
+			get
+			{
+				var result = new SkiaSharp.SKBitmap(Width, Height, SkiaSharp.SKColorType.Bgra8888, SkiaSharp.SKAlphaType.Unpremul);
+				using (EditableBitmap argb = ToFormat(PixelFormat.Format32bppArgb))
+				{
+					IntPtr pixels = result.GetPixels();
+					for (int y = 0; y < Height; y++)
+						Marshal.Copy(argb.bits, y * argb.stride, pixels + y * result.RowBytes, Width * 4);
+				}
+				return result;
+			}
+		}
+
+		/// <summary>
+		/// Saves the image in the format its file extension names (.jpg, .bmp, .tif, .gif, else
+		/// PNG).
+		/// </summary>
+		public void Save(string fileName)
+		{
+			string extension = Path.GetExtension(fileName).ToLowerInvariant();
+			ImageFormat format = extension == ".jpg" || extension == ".jpeg" ? ImageFormat.Jpeg
+				: extension == ".bmp" ? ImageFormat.Bmp
+				: extension == ".tif" || extension == ".tiff" ? ImageFormat.Tiff
+				: extension == ".gif" ? ImageFormat.Gif
+				: ImageFormat.Png;
+			using (Bitmap copy = ToBitmap())
+				copy.Save(fileName, format);
+		}
+
+		/// <summary>
+		/// The image encoded as PNG, e.g. for a checksum of its content.
+		/// </summary>
+		public byte[] FENDETOSave()
+		{
+			using (var stream = new MemoryStream())
+			using (Bitmap copy = ToBitmap())
+			{
+				copy.Save(stream, ImageFormat.Png);
+				return stream.ToArray();
+			}
+		}
+
+		/// <summary>
+		/// A grey copy: each pixel's R, G and B become its grey intensity; alpha is kept.
+		/// </summary>
+		public EditableBitmap ToGrayscale()
+		{
+			var result = new EditableBitmap(this);
+			result.ForEachPixel(i =>
+			{
+				Color c = result.GetPixel(i);
+				int grey = (int)(c.R * 0.299 + c.G * 0.587 + c.B * 0.114 + 0.5);
+				result.SetPixel(i, Color.FromArgb(c.A, grey, grey, grey));
+			});
+			return result;
+		}
+
+		/// <summary>
+		/// The mean of each channel over all pixels.
+		/// </summary>
+		public Color AverageColor()
+		{
+			long a = 0, r = 0, g = 0, b = 0;
+			for (int y = 0; y < Height; y++)
+				for (int x = 0; x < Width; x++)
+				{
+					Color c = GetPixel(x, y);
+					a += c.A; r += c.R; g += c.G; b += c.B;
+				}
+			long n = Math.Max(1L, (long)Width * Height);
+			return Color.FromArgb((int)(a / n), (int)(r / n), (int)(g / n), (int)(b / n));
 		}
 
 		/// <summary>
