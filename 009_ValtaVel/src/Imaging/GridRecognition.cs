@@ -13,6 +13,7 @@ using GarviZo;
 using GarviZo.Unit;
 using ValtaVel;
 using CalvoTia;
+using FenreLor;
 
 namespace Imaging
 {

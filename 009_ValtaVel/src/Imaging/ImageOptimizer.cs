@@ -1,0 +1,116 @@
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+
+namespace Imaging
+{
+	public partial class ImageOptimizer
+	{
+		/// <summary>
+		/// The setting that the user controls and that the other follows.
+		/// </summary>
+		public enum Dependency { MaxDiskSize, Quality }
+
+		/// <summary>
+		/// MaxDiskSize when the optimizer was made with a disk size limit, else Quality.
+		/// </summary>
+		public Dependency InitDependency { get; private set; } = Dependency.Quality;
+
+		/// <summary>
+		/// The setting that decides the pixel dimensions of the result.
+		/// </summary>
+		public Dependency ResolutionDependency { get; set; } = Dependency.Quality;
+
+		/// <summary>
+		/// An optimizer for the source at the given JPEG quality; a limit below int.MaxValue
+		/// bytes makes the disk size the leading setting.
+		/// </summary>
+		public static ImageOptimizer FromBitmap(EditableBitmap source, int quality, long limit)
+		{
+			var result = new ImageOptimizer(source)
+			{
+				quality = quality,
+				maxDiskSize = limit,
+				InitDependency = limit < int.MaxValue ? Dependency.MaxDiskSize : Dependency.Quality
+			};
+			result.UpdateEncodedResult(false);
+			return result;
+		}
+
+		public void SetImage(EditableBitmap image)
+		{
+			Source = image;
+		}
+
+		/// <summary>
+		/// Encodes Source (as JPEG unless ImageFormat names another format) into Optimized and
+		/// DiskSize. With fitDiskSize and a MaxDiskSize set, the JPEG quality is first lowered to
+		/// the highest that fits MaxDiskSize. With notify, PropertyChanged is raised for the
+		/// changed results.
+		/// </summary>
+		void UpdateEncodedResult(bool fitDiskSize = true, bool notify = true)
+		{
+			encodedResult?.Dispose();
+			encodedResult = null;
+			diskSize = 0;
+			if (source != null)
+			{
+				int q = quality < 0 || quality > 100 ? 100 : quality;
+				byte[] encoded = Encode(q);
+				if (fitDiskSize && maxDiskSize > 0 && encoded.Length > maxDiskSize && IsJpeg)
+				{
+					// binary search for the highest quality whose encoding fits
+					int low = 0, high = q - 1;
+					byte[] best = Encode(0);
+					q = 0;
+					while (low <= high)
+					{
+						int mid = (low + high) / 2;
+						byte[] trial = Encode(mid);
+						if (trial.Length <= maxDiskSize)
+						{
+							best = trial;
+							q = mid;
+							low = mid + 1;
+						}
+						else
+							high = mid - 1;
+					}
+					encoded = best;
+					quality = q;
+					if (notify)
+						RaisePropertyChanged(nameof(Quality));
+				}
+				encodedResult = new EditableBitmap(encoded);
+				diskSize = encoded.Length;
+			}
+			if (notify)
+			{
+				RaisePropertyChanged(nameof(Optimized));
+				RaisePropertyChanged(nameof(DiskSize));
+			}
+		}
+
+		bool IsJpeg => imageFormat == null || imageFormat.Guid == ImageFormat.Jpeg.Guid;
+
+		byte[] Encode(int jpegQuality)
+		{
+			using (var stream = new MemoryStream())
+			using (var copy = source.ToBitmap())
+			{
+				if (IsJpeg)
+				{
+					var codec = ImageCodecInfo.GetImageEncoders().First(c => c.FormatID == ImageFormat.Jpeg.Guid);
+					using (var parameters = new EncoderParameters(1))
+					{
+						parameters.Param[0] = new EncoderParameter(Encoder.Quality, (long)jpegQuality);
+						copy.Save(stream, codec, parameters);
+					}
+				}
+				else
+					copy.Save(stream, imageFormat);
+				return stream.ToArray();
+			}
+		}
+	}
+}
