@@ -72,5 +72,23 @@ namespace Desktop.Tests
             Assert.True(Filter.BuildEnhanced(source, new Filter(presence: 6)).GetPixel(0, 0).R < 100);
             Assert.Equal(Color.FromArgb(100, 100, 100), source.GetPixel(0, 0));
         }
+
+        [Fact]
+        public void BitImageAndSumTableGiveTheBarDetectionItsColumns()
+        {
+            var bmp = Grey(3, 4, 200);                         // light background
+            bmp.SetPixel(1, 1, Color.Black);                   // a dark line pixel
+            bmp.SetPixel(1, 2, Color.FromArgb(100, 100, 100));
+            var bits = new BitImage(bmp);
+            Assert.True(bits.At(0, 0));
+            Assert.False(bits.At(1, 1));                       // dark pixels are clear
+            Assert.False(bits[1, 2]);
+
+            var table = new SumTable(bmp, bits);
+            Assert.Equal(new[] { 200, 0, 0, 200 }, table.getColResult(1, 0, 3));   // light pixels keep their grey
+            Assert.Equal(new[] { 200, 200 }, table.getColResult(2, 2, 3));
+            Assert.True(table.InRange(2, 3));
+            Assert.False(table.InRange(3, 0));
+        }
     }
 }
