@@ -10,8 +10,8 @@ namespace Imaging
 	/// <summary>
 	/// A bitmap whose pixels live in a pinned managed buffer that a System.Drawing.Bitmap shares,
 	/// so pixels can be read and written directly while Bitmap always shows the current image.
-	/// Pixels are stored as 24 or 32 bits (B, G, R[, A] in memory); other formats are converted
-	/// to 32bpp ARGB when loaded.
+	/// Pixels are stored as 24bpp RGB, 32bpp RGB or 32bpp ARGB (B, G, R[, A] in memory); other
+	/// formats are converted to 32bpp ARGB.
 	/// </summary>
 	public partial class EditableBitmap : IDisposable
 	{
@@ -58,9 +58,7 @@ namespace Imaging
 		/// </summary>
 		public EditableBitmap(string fileName)
 		{
-			using (var stream = new MemoryStream(File.ReadAllBytes(fileName)))
-			using (var image = Image.FromStream(stream))
-				Load(image);
+			Load(fileName);
 		}
 
 		/// <summary>
@@ -75,12 +73,11 @@ namespace Imaging
 
 		/// <summary>
 		/// A blank bitmap with the given resolution; the WPF pixel format picks the storage
-		/// (Bgr24, Bgr32, Pbgra32, else 32bpp ARGB).
+		/// (Bgr24, Bgr32, else 32bpp ARGB).
 		/// </summary>
 		public EditableBitmap(int width, int height, double dpiX, double dpiY, System.Windows.Media.PixelFormat pixelFormat = default)
 			: this(width, height, pixelFormat == System.Windows.Media.PixelFormats.Bgr24 ? PixelFormat.Format24bppRgb
 				: pixelFormat == System.Windows.Media.PixelFormats.Bgr32 ? PixelFormat.Format32bppRgb
-				: pixelFormat == System.Windows.Media.PixelFormats.Pbgra32 ? PixelFormat.Format32bppPArgb
 				: PixelFormat.Format32bppArgb)
 		{
 			bitmap.SetResolution((float)dpiX, (float)dpiY);
@@ -119,7 +116,7 @@ namespace Imaging
 
 		private void Allocate(int width, int height, PixelFormat format)
 		{
-			if (format != PixelFormat.Format24bppRgb && format != PixelFormat.Format32bppRgb && format != PixelFormat.Format32bppPArgb)
+			if (format != PixelFormat.Format24bppRgb && format != PixelFormat.Format32bppRgb)
 				format = PixelFormat.Format32bppArgb;
 			bytesPerPixel = format == PixelFormat.Format24bppRgb ? 3 : 4;
 			stride = (width * bytesPerPixel + 3) & ~3;
@@ -436,7 +433,7 @@ namespace Imaging
 		}
 
 		/// <summary>
-		/// A copy in the given pixel format (24 or 32 bits; others give 32bpp ARGB).
+		/// A copy in the given pixel format (24bpp RGB, 32bpp RGB, else 32bpp ARGB).
 		/// </summary>
 		public EditableBitmap ToFormat(PixelFormat format)
 		{
