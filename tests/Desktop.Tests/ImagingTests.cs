@@ -90,5 +90,26 @@ namespace Desktop.Tests
             Assert.True(table.InRange(2, 3));
             Assert.False(table.InRange(3, 0));
         }
+
+        [Fact]
+        public void EdgeTraceOutlinesTheSlabAndTrimKeepsItsBounds()
+        {
+            var bmp = Grey(7, 5, 255);
+            foreach (var p in new[] { new Point(2, 1), new Point(3, 1), new Point(3, 2), new Point(2, 2), new Point(4, 3) })
+                bmp.SetPixel(p.X, p.Y, Color.FromArgb(60, 50, 40));
+            bmp.SetPixel(6, 0, Color.FromArgb(252, 252, 252));  // within the tolerance of the white background
+
+            var trace = bmp.CreateEdgeTrace(Color.White, 4);
+            Assert.Single(trace);                               // diagonal neighbours join one area
+            Assert.Equal(new[] { new Point(2, 1), new Point(3, 1), new Point(3, 2), new Point(4, 3), new Point(3, 2), new Point(2, 2) }, trace[0]); // clockwise; the spur is passed twice
+
+            bmp.TrimByBounds(trace, Color.Red, 2);             // bounds (2,1)-(4,3) grown by 2
+            Assert.Equal(new Point(0, -1), new Point(bmp.TrimmingMinx, bmp.TrimmingMiny));
+            Assert.Equal(7, bmp.Width);
+            Assert.Equal(7, bmp.Height);
+            Assert.Equal(Color.FromArgb(60, 50, 40), bmp.GetPixel(2, 2));
+            Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(0, 1).ToArgb());
+            Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(0, 0).ToArgb());  // above the old image: background
+        }
     }
 }

@@ -310,15 +310,22 @@ namespace Imaging
 		/// </summary>
 		public void Crop(int x, int y, int w, int h)
 		{
-			EditableBitmap cropped = Clone(x, y, w, h);
+			Take(Clone(x, y, w, h));
+		}
+
+		/// <summary>
+		/// Moves the pixels of other (same format) into this bitmap; other is left empty.
+		/// </summary>
+		private void Take(EditableBitmap other)
+		{
 			Release();
-			bits = cropped.bits;
-			handle = cropped.handle;
-			bitmap = cropped.bitmap;
-			stride = cropped.stride;
-			cropped.bits = null;
-			cropped.bitmap = null;
-			GC.SuppressFinalize(cropped);
+			bits = other.bits;
+			handle = other.handle;
+			bitmap = other.bitmap;
+			stride = other.stride;
+			other.bits = null;
+			other.bitmap = null;
+			GC.SuppressFinalize(other);
 		}
 
 		public void CopyTo(EditableBitmap target) => CopyPixels(target);
@@ -581,6 +588,15 @@ namespace Imaging
 		{
 			Release();
 			GC.SuppressFinalize(this);
+		}
+
+		/// <summary>
+		/// Releases the pixel memory when the image is unloaded; the bitmap holds no image
+		/// afterwards.
+		/// </summary>
+		public void Unlock()
+		{
+			Dispose();
 		}
 
 		~EditableBitmap()
