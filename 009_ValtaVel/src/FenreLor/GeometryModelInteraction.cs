@@ -4,7 +4,6 @@ using ObveRex;
 using TelriVel;
 using ValtaVel;
 using Prism.Commands;
-using Prism.Events;
 using Prism.Mvvm;
 using System;
 

@@ -4,7 +4,6 @@ using OpenCL.Net;
 using SkiaSharp;
 using System;
 using System.Runtime.CompilerServices;
-using Tracing;
 
 namespace Imaging
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Prism.Events;
 using System.Threading;
 using System.Text.Json;
 

@@ -21,6 +21,7 @@ using Rectangle = System.Drawing.Rectangle;
 using Device = SharpDX.Direct3D11.Device;
 using Buffer = SharpDX.Direct3D11.Buffer;
 using BoundingBox = PririRen.BoundingBox;
+using Message = System.Windows.Forms.Message;
 
 namespace ValtaVel
 {
