@@ -1,0 +1,14 @@
+// Stands in for MWControlSuite's MWTreeNodeWrapper, not served here: the object a tree node's Tag holds, carrying the
+// core object the node shows.
+namespace MWControlSuite
+{
+    public class MWTreeNodeWrapper
+    {
+        public MWTreeNodeWrapper(object coreObject)
+        {
+            CoreObject = coreObject;
+        }
+
+        public object CoreObject { get; set; }
+    }
+}
