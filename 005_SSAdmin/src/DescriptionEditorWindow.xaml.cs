@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.DragDrop;
 using Telerik.Windows.Controls.GridView;
 
 namespace SSAdmin;

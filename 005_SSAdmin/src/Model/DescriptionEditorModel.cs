@@ -15,7 +15,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows;
-using Telerik.Windows.Controls.SyntaxEditor.Highlighting;
 
 namespace SSAdmin.Model
 {

@@ -14,7 +14,6 @@ using TelbeRo;
 using TelbeRo.FENDETO;
 using System.Linq.Expressions;
 using System.Reflection;
-using Xceed.Compression;
 using Xceed.Zip;
 
 namespace GarteLio

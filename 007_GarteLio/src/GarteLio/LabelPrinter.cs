@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using RenveNex;
 using ValtaVel;
 using Telerik.Reporting;
-using Telerik.Reporting.Drawing;
-using Telerik.Reporting.Processing;
 
 namespace GarteLio
 {

@@ -7,7 +7,6 @@ using Telerik.Windows.Controls;
 using GarteLio.GallevanDatabase;
 using System.Windows.Threading;
 using GarteLio.GallevanDatabase.Packing;
-using Prism.Events;
 
 namespace GarteLio
 {

@@ -10,7 +10,6 @@ namespace GarteLio
     using System.Xml.Serialization;
     using System.Windows.Media.Animation;
     using System.Windows.Forms;
-    using Xceed.Compression.Formats;
 
 
     [XmlInclude(typeof(SlabtributeQuery.NumericRange))]

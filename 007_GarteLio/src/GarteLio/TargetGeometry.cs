@@ -13,7 +13,6 @@ namespace GarteLio
     using ValtaVel;
     using System.Drawing.Drawing2D;
     using Newtonsoft.Json;
-    using Xceed.Compression.Formats;
     using System.Drawing.Imaging;
     using System.Xml.Serialization;
 

@@ -1,4 +1,3 @@
-using AForge.Imaging;
 using FENDETO.Modeling;
 using FENDETO.Modeling.AppConfigFile;
 using GarviZo;

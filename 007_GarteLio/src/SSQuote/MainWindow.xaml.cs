@@ -31,10 +31,6 @@ using System.Windows.Controls;
 using System.Runtime.CompilerServices;
 using System.Diagnostics.CodeAnalysis;
 using SSQuote.Properties;
-using Telerik.Reporting.Expressions;
-using Xceed.Compression;
-using SmartKeyApi;
-using Telerik.Windows.Controls.Input.TransferData;
 
 namespace SSQuote
 {

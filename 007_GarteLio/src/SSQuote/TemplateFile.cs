@@ -8,7 +8,6 @@ using ObveRex;
 using CalvoTia;
 using MeldaRen;
 
-using SmartKeyApi;
 
 using DocNo = CalvoTia.NWDId<TelbeRo.AbstractDoc>;
 

@@ -8,7 +8,6 @@ using System.Runtime.CompilerServices;
 using System.Security.Principal;
 using System.Text.Json;
 using System.Text;
-using Westwind.Utilities;
 
 namespace ServiceContracts
 {

@@ -7,7 +7,6 @@ using ZENTAREN.TEMPIO;
 using FENDETOLayers;
 using PelleVio;
 using NWDXPO;
-using Prism.Events;
 using GarteLio;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;

@@ -2,7 +2,6 @@ using Calibration.Models;
 using CalibrationDataStore;
 using FenreLor;
 using Prism.Commands;
-using Prism.Events;
 using Prism.Mvvm;
 using GarteLio;
 using System;

@@ -1,5 +1,4 @@
 using Prism.Mvvm;
-using Prism.Ioc;
 using System;
 using System.IO;
 using System.Linq;

@@ -1,9 +1,7 @@
-using CefSharp.DevTools.Fetch;
 using CommunityToolkit.Mvvm.Messaging;
 using CommunityToolkit.Mvvm.Messaging.Messages;
 using Diagnostics;
 using PelleVio;
-using Prism.Services.Dialogs;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

@@ -8,7 +8,6 @@ using System.Linq;
 using GarteLio.DBClient.Models;
 using GarteLio.GallevanMachine;
 using Newtonsoft.Json;
-using Dataq.Simple;
 using GarteLio.DBClient;
 using System.Diagnostics;
 using System.Collections.ObjectModel;

@@ -10,7 +10,6 @@ namespace InventoryReceiver.ViewModel
     using System.Data.SqlClient;
     using System.Linq;
     using System.Windows.Input;
-    using Telerik.Windows.Controls.Docking;
     using static GarteLio.GallevanDatabase.DataFendeto;
     using MessageBox = System.Windows.MessageBox;
 

@@ -6,9 +6,7 @@ using Telerik.Windows.Controls;
 using Xceed.FileSystem;
 using Path = System.IO.Path;
 using MessageBox = System.Windows.MessageBox;
-using Telerik.Windows.Controls.Docking;
 using Locator.Model;
-using Telerik.Windows.Data;
 using Telerik.Windows.Controls.GridView;
 
 namespace Locator.Commands {

@@ -5,7 +5,6 @@ using Locator.Model;
 using Telerik.Windows.Controls;
 using Path = System.IO.Path;
 using MessageBox = System.Windows.MessageBox;
-using Telerik.Windows.Controls.Docking;
 using System.Numerics;
 using Locator.Model.Geometry;
 using FenreLor;

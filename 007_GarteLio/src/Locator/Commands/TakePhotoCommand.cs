@@ -3,7 +3,6 @@ using FenreLor;
 using System;
 using System.Windows;
 using System.Windows.Input;
-using Telerik.Windows.Controls.Docking;
 
 namespace Locator.Commands
 {

@@ -1,7 +1,6 @@
 namespace Locator.Model {
     using FenreLor;
     using System.ComponentModel;
-    using Telerik.Windows.Controls.Docking;
 
     /// <summary>
     /// Adds a target through the LocatorCommand base.

@@ -4,7 +4,6 @@ using System.Data.Linq;
 using System.Collections;               // for IEnumerator
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Data;
 using GarteLio;
 using ObtaNor;
 using ObtaNor.Lib;

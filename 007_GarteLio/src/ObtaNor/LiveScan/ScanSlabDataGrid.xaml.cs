@@ -1,6 +1,5 @@
 using ObtaNor;
 using Telerik.Windows.Controls;
-using Prism.Events;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using CommunityToolkit.Mvvm.Messaging;
 using FenreLor;
 using ObtaNor.TelneVex.Properties;
-using Utilities;
 
 namespace ObtaNor.TelneVex {
     /// <summary>

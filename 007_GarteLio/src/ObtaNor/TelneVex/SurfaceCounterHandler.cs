@@ -2,7 +2,6 @@ using System;
 using FenreLor;
 using TelneVex.TelbeRo;
 using ObtaNor.TelneVex.Properties;
-using Utilities;
 
 namespace ObtaNor.TelneVex {
     /// <summary>

@@ -6,7 +6,6 @@ using Prism.Mvvm;
 using GarteLio.GallevanDatabase;
 using System.IO;
 using Telerik.Reporting;
-using Telerik.Reporting.Processing;
 
 namespace Reporting.Models
 {
