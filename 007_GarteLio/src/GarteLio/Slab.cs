@@ -22,7 +22,6 @@ using GarteLio.Slimageometry;
 using GarteLio.Slabtributes;
 using static GarteLio.Slabtributes.Slabtribute;
 using static Imaging.Calibration;
-using Utilities;
 using GarteLio.Pipeline;
 using GarteLio.Calibration;
 using ValtaVel.MagicLight;

@@ -5,7 +5,7 @@ using GarviZo.Unit;
 using TelbeRo;
 using ValtaVel;
 using CalvoTia;
-using NWDSecurity;
+using FENDETOSecurity;
 using PelleVio;
 
 using Xceed.FileSystem;
