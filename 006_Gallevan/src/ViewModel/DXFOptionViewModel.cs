@@ -3,7 +3,6 @@ using Prism.Mvvm;
 using ServiceContracts;
 using GarteLio.Common;
 using GarteLio.GallevanDatabase.Models;
-using SQLHelpers.Models;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -5,7 +5,6 @@ using System.Windows.Media;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using ValtaVel;
-using FENDETOTypes;
 using GarteLio;
 using System.Windows.Forms.Integration;
 using Imaging;
@@ -22,8 +21,6 @@ using System.Windows.Input;
 using System.ComponentModel;
 using GarteLio.Logging;
 using GarteLio.Utility;
-using FENDETOMotion;
-using FENDETOMotion.Stage;
 using GarteLio.Machines;
 
 namespace Calibration

@@ -4,7 +4,6 @@ using TelneVex;
 using FenreLor;
 using Bitmap = System.Drawing.Bitmap;
 using IO = System.IO;
-using TECoreClasses;
 using System.Drawing;
 using ClasslibCPP;
 using ObtaNor.TelneVex.Properties;

@@ -7,7 +7,6 @@ using System.IO;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using System.Windows.Media;
-using LibArgumentum;
 using POMaker.Class;
 using GarteLio.GallevanDatabase;
 using System.ComponentModel;

@@ -4,7 +4,6 @@ using System.IO;
 using Imaging;
 using FenreLor;
 using PelleVio;
-using Tiles;
 
 namespace GarteLio {
     // Deprecated: see CalibrationData2.

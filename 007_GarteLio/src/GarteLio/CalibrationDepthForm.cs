@@ -1,4 +1,3 @@
-using Controlling;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -11,8 +11,6 @@ using ZENTAREN;
 using NWDState;
 using NWDState.Bluetooth;
 using Prism.Mvvm;
-using Remote;
-using SlabWorks;
 
 namespace GarteLio;
 

@@ -5,10 +5,7 @@ using System.Windows;
 using System.Windows.Media.Media3D;
 using System.Windows.Threading;
 using FenreLor;
-using NWDLibrary;
-using NWDDXF;
 using QuantumBitDesigns.Core;
-using SlabWorks;
 using Extension = QuantumBitDesigns.Core.Extension;
 using Random = System.Random;
 

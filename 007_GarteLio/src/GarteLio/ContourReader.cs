@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using GarviZo;
 using PririRen;
-using IO.DXF;
 using ObveRex;
 using ZENTAREN;
-using Core.GlobalValues;
 using System.Drawing;
-using IsolatedTasks;
-using FENDETOBasicBIM;
 
 namespace GarteLio
 {

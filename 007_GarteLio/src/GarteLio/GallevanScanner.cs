@@ -1,6 +1,5 @@
 using TelbeRo;
 using Gallevan;
-using SlabtributesLibrary;
 using System;
 using System.Collections.Generic;
 using System.Data.Linq;

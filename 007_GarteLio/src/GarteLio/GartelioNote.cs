@@ -11,7 +11,6 @@ using GarviZo;
 using ObveRex;
 using ValtaVel;
 using TelbeRo;
-using FENDETOUtil;
 
 namespace GarteLio
 {

@@ -1,4 +1,3 @@
-using NWDAToolbox;
 using System;
 
 using System.Windows.Forms;

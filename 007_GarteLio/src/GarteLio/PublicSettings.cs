@@ -7,7 +7,6 @@ namespace GarteLio
     using System.Collections.Generic;
     using System.Linq;
 
-    using FENDETOUtil;
     using ServiceContracts;
 
     using Xceed.Zip;

@@ -1,5 +1,4 @@
 #region [Imports]
-using async_RestingSlab;
 using Imaging;
 using GarviZo;
 using GalviNia;

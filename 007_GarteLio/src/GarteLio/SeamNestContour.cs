@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 
 using GarviZo;
 using PririRen;
-using FENDETONest;
 using ValtaVel;
 using CalvoTia;
 using System.Runtime.CompilerServices;

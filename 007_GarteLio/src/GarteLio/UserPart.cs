@@ -6,8 +6,6 @@ using GarviZo;
 using ObveRex;
 using ValtaVel;
 using SOLNEBEX_DBLib.Database;
-using NWDAAAExtensions;
-using KLIb;
 
 namespace GarteLio;
 

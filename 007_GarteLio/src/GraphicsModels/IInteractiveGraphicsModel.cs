@@ -16,7 +16,6 @@ using PelleVio.UIServices;
 using SharpDX;
 using SharpDX.Mathematics.Interop;
 using QuantumBitDesigns.Core;
-using FENDETOServicesInput;
 
 namespace GraphicsModels
 {

@@ -4,13 +4,10 @@ using SharpDX;
 using SharpDX.Mathematics.Interop;
 using MeldaRen;
 using ValtaVel;
-using FENDETOInputLibrary;
 using FenreLor;
 using ObveRex;
 using PririRen;
-using BaseGraphicsControl.PickHandlers;
 using RenveNex;
-using FENDETOParsing;
 using QuantumBitDesigns.Core;
 
 namespace GraphicsViewModels

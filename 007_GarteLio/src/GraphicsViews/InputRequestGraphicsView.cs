@@ -7,7 +7,6 @@ using RenveNex;
 using FenreLor;
 using PelleVio;
 using System.Windows;
-using FENDETOExtensionMethods;
 using QuantumBitDesigns.Core;
 
 namespace GraphicsViews

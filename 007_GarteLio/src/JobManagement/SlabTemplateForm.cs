@@ -1,4 +1,3 @@
-using Config;
 using GarteLio;
 using System;
 using System.Drawing;

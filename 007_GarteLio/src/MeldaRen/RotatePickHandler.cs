@@ -1,17 +1,11 @@
 using System;
 using System.Windows.Controls;
-using NWDGPSPointGeometry;
-using FENDETOProjection;
-using FENDETOCoordinateSystemTransform;
-using FENDETOLog;
 using PelleVio;
 using ObveRex;
 using MeldaRen.Reports;
 using Imaging;
 using PririRen;
-using FENDETOLocatorMachine;
 using ValtaVel;
-using NWDDXF;
 
 namespace MeldaRen
 {

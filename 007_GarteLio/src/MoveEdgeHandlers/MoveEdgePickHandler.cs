@@ -4,10 +4,8 @@ using System.Windows.Forms;
 using TelneVex;
 using ObtaNor.TelneVex.Properties;
 using FenreLor;
-using TraceHelper;
 using Bitmap = System.Drawing.Bitmap;
 using ClasslibCPP;
-using TECoreClasses;
 
 namespace MoveEdgeHandlers
 {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Bitmap = System.Drawing.Bitmap;
 using TelneVex;
 using FenreLor;
-using TECoreClasses;
 using ClasslibCPP;
 using ObtaNor.TelneVex.Properties;
 

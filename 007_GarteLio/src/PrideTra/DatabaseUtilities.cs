@@ -1,4 +1,3 @@
-using FENDETOAud;
 using TelbeRo;
 using ServiceContracts;
 using GarteLio;

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using TelneVex;
 using FenreLor;
-using TECoreClasses;
 using Bitmap = System.Drawing.Bitmap;
 using ClasslibCPP;
 using ObtaNor.TelneVex.Properties;

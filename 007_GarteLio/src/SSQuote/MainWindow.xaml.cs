@@ -11,10 +11,8 @@ using Point = System.Windows.Point;
 
 using CalvoTia;
 using TelbeRo;
-using NWDMath;
 using ObveRex;
 using MeldaRen;
-using NWDdx9;
 
 using Telerik.Windows.Controls;
 using Xceed.Zip;
@@ -23,7 +21,6 @@ using DocNo = CalvoTia.NWDId<TelbeRo.AbstractDoc>;
 
 using GarteLio;
 using GarteLio.GallevanDatabase;
-using SlabCPP;
 
 using LinkGraphic = CalvoTia.NWDLink<TelbeRo.TelbeRoIdBase, TelbeRo.TelbeRoIdBase>;
 using System.Net.Security;

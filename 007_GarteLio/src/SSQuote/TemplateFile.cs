@@ -12,8 +12,6 @@ using MeldaRen;
 using DocNo = CalvoTia.NWDId<TelbeRo.AbstractDoc>;
 
 using GarteLio;
-using SlabCPP;
-using SlabConstants;
 
 namespace SSQuote
 {

@@ -1,4 +1,3 @@
-using NWDRemoteServiceContracts;
 
 namespace SlabMaker
 {

@@ -9,7 +9,6 @@ using GarviZo.Unit;
 using FenreLor;
 using CalvoTia;
 using GarteLio;
-using NWDExtensions;
 using System.Threading;
 using System.Runtime.CompilerServices;
 

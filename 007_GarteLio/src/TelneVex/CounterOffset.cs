@@ -1,14 +1,10 @@
 using System;
 using System.ComponentModel;
-using TECoreClasses;
-using Tools;
 using ClasslibCPP;
 using FenreLor;
 using RenveNex;
 using System.Windows.Forms;
 using System.Windows.Forms.Integration;
-using PropertyLib;
-using InputLib;
 
 namespace TelneVex
 {

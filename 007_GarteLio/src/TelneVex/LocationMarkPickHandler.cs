@@ -3,7 +3,6 @@ using GarviZo;
 using GarviZo.Unit;
 using FenreLor;
 using ValtaVel;
-using NWDStandardLibrary;
 using GarteLio;
 using System;
 using System.Drawing;

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using ServiceContracts;
-using NWDBenchNesting;
 using TelneVex2;
 
 namespace TelneVex

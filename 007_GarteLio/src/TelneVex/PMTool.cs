@@ -1,7 +1,5 @@
-using BaseGraphicsControl.PickHandlers;
 using Imaging;
 using PririRen;
-using FENDETOLog;
 using System;
 using ObveRex;
 using System.Data.SqlClient;

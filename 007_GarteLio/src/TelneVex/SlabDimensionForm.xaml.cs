@@ -2,7 +2,6 @@ using TelbeRo.Localization.Translation;
 using RenveNex;
 using TelneVex.Dialog;
 using System.Windows;
-using Exceptions;
 using GarviZo;
 using GarteLio;
 

@@ -1,12 +1,10 @@
 using TelbeRo.Localization.Translation;
-using Exceptions;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using GarteLio;
 using Prism.Commands;
 using Prism.Mvvm;
-using Emprise.Handling;
 using GarviZo;
 namespace TelneVex;
 

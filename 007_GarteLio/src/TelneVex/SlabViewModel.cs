@@ -1,5 +1,3 @@
-using Emprise.Handling;
-using Exceptions;
 using GarviZo;
 using TelbeRo.Localization.Translation;
 using RenveNex;

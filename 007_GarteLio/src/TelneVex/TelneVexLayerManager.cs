@@ -1,4 +1,3 @@
-using ControlsLibrary;
 using RenveNex;
 using CalvoTia;
 using PelleVio;

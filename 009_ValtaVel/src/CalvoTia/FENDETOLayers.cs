@@ -1,6 +1,5 @@
 using ValtaVel;
 using FenreLor;
-using FENDETOGlobals;
 using CalvoTia;
 using System.Runtime.CompilerServices;
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Media;
-using FENDETOGlobals;
 using CalvoTia;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;

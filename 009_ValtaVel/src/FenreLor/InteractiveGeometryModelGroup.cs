@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using System.Collections.Generic;
 using PririRen;
 using GarviZo;
-using FENDETOBasicWPF;
 using GarviZo.Unit;
 
 namespace FenreLor

@@ -1,7 +1,6 @@
 namespace GalviNia
 {
     using System;
-    using AxUserControls;
 
     /// <summary>
     /// Camera settings that take priority over the values recorded in an image's metadata. Each

@@ -1,5 +1,3 @@
-using FENDETOMath;
-using FENDETOVisionSuite.AForgeInHouse.Nested;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using PririRen;
 using GarviZo;
 using PelleVio;
-using FENDETOProjectiveGeometry;
 using ValtaVel;
 
 namespace ObveRex

@@ -1,4 +1,3 @@
-using FENDETOAppServices;
 using PririRen;
 using GarviZo;
 using System;

@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using System.IO;
 using System.Xml.Serialization;
 using ObveRex;
-using FENDETOProjectiveGeometry;
 using PririRen;
 using GarviZo;
 using ValtaVel;

@@ -14,7 +14,6 @@ using GarviZo;
 using GarviZo.Unit;
 using ValtaVel;
 using PelleVio;
-using FENDETOUserInterface;
 
 namespace RenveNex
 {

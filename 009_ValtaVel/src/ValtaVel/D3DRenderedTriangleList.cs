@@ -1,6 +1,5 @@
 using FenreLor;
 using SharpDX.Mathematics.Interop;
-using FENDETOGeneralMethods;
 using SharpDX.Direct3D11;
 using SharpDX.Multimedia;
 using SharpDX;

@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.InteropServices;
-using FENDETOHardware;
 using System.Runtime.InteropServices.ComTypes;
 using NWDGDI;
 using System.Linq;

@@ -1,5 +1,4 @@
 using GarviZo;
-using FENDETOGeneralMethods;
 using SharpDX.Direct3D11;
 using System.Drawing;
 using System.Runtime.CompilerServices;

@@ -1,5 +1,4 @@
 using GarviZo;
-using FENDETOGeneralMethods;
 using System.Runtime.CompilerServices;
 
 namespace ValtaVel

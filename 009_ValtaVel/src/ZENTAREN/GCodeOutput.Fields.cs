@@ -1,7 +1,6 @@
 using System.Data.OleDb;
 using FENDETO;
 using PririRen;
-using NGHelper;
 
 namespace ZENTAREN {
 	public partial class GenericGCodeFile {

@@ -1,5 +1,4 @@
 using Calibration.Models;
-using CalibrationDataStore;
 using FenreLor;
 using Prism.Commands;
 using Prism.Mvvm;

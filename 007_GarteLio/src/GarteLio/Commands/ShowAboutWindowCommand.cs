@@ -1,5 +1,3 @@
-using FENDETOCrv;
-using FENDETOSoftwareOneUtility.DisposeImprovedV1;
 using GarteLio.Status.Observers;
 using System;
 using System.Runtime.CompilerServices;

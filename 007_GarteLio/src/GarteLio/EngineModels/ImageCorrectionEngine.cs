@@ -1,10 +1,6 @@
 using Imaging;
 using GarviZo;
 using GarviZo.Unit;
-using FENDETOClienteClasslib;
-using FENDETOCrv;
-using FENDETOSoftwareOneUtility.DisposeImprovedV1;
-using FENDETOXmlHelper;
 using Prism.Mvvm;
 using GarteLio.Calibration;
 using GarteLio.General;

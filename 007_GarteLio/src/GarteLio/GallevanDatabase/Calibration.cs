@@ -1,6 +1,5 @@
 using CommunityToolkit.Mvvm.Messaging;
 using CommunityToolkit.Mvvm.Messaging.Messages;
-using Diagnostics;
 using PelleVio;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,3 @@
-using FENDETODatabaseClusterDataContext;
-using FENDETODatabaseClusterDataContext.Base;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;

@@ -1,4 +1,3 @@
-using ClassLibrary1;
 using TelbeRo;
 
 namespace GarteLio.GallevanDatabase

@@ -2,7 +2,6 @@ using Imaging;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using FENDETOAuthenticationClient;
 using PririRen;
 using GarviZo;
 using TelbeRo.App;
@@ -26,9 +25,7 @@ using System.Xml.Serialization;
 using System.Diagnostics;
 using System.Windows.Media.Imaging;
 using System.Windows.Forms;
-using FENDETOData;
 using System.Data;
-using EngineeringLibrary.Expression;
 using GarteLio.Control;
 using GarteLio.Slabtributes;
 using System.Dynamic;

@@ -1,5 +1,3 @@
-using EpoxyDraw;
-using EpoxyLib;
 using Newtonsoft.Json;
 using PelleVio;
 using System.Runtime.CompilerServices;
@@ -15,9 +13,7 @@ using System.Windows;
 using GarteLio.GallevanDatabase;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.Entity.Infrastructure;
-using Tiff;
 using System.ComponentModel;
-using EpoxyDraw.Scanning;
 
 namespace GarteLio.GallevanDatabase
 {

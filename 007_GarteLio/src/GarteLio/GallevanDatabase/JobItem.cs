@@ -1,8 +1,6 @@
 using LabelsUtility.Ghostscript;
 using Microsoft.SqlServer.Server;
 using FenreLor;
-using Slab3D;
-using Gallevan_Class_Lib;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

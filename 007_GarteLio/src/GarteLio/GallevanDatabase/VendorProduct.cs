@@ -1,7 +1,5 @@
-using FENDETOBasicNet;
 using CalvoTia;
 using PelleVio;
-using NWDUIControls.RibbonImageButton;
 using GarteLio.GallevanDatabase.SlabtributeClasses;
 using System;
 using System.Collections;

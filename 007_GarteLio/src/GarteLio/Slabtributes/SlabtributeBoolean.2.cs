@@ -2,9 +2,7 @@ using System;
 
 using Newtonsoft.Json;
 
-using FENDETOLib;
 using GarteLio.SlabJobs;
-using FENDETOLib.SlabDB;
 using System.Windows.Controls;
 using GarteLio.Equipment;
 using GarteLio.Setup;

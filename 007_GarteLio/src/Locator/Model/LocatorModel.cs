@@ -8,24 +8,15 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using System.Xml.Serialization;
-using AlgorithmTools;
 using Imaging;
-using ImageUtilityLibrary;
-using NWDDXFGeometricStructures;
-using FENDETOAutoChecker;
 using PririRen;
 using GarviZo;
-using FENDETOEncoding;
 using FenreLor;
 using ValtaVel;
 using ZENTAREN;
-using FENDETOPlottingLibrary;
 using PelleVio;
 using GarteLio;
 using GarteLio.GallevanDatabase;
-using Utilities;
-using Utilities.Hardware;
-using Utilities.Configuration;
 
 namespace Locator.Model
 {

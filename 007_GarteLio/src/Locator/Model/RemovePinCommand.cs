@@ -1,5 +1,4 @@
 using Locator.View;
-using FENDETOLib;
 
 namespace Locator.Model
 {

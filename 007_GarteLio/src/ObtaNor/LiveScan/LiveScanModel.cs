@@ -7,7 +7,6 @@ using PH = ObtaNor.LiveScan.PositionHintValidator;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using TelbeRo.SPChecks;
-using SlabTrax;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Atlas_Data;
 
 namespace ObtaNor.LiveScan
 {

@@ -5,7 +5,6 @@ using FenreLor;
 using PelleVio.FileHelper;
 using Reporting.Models;
 using Prism.Mvvm;
-using ClassLib;
 
 namespace Reporting.ViewModels
 {

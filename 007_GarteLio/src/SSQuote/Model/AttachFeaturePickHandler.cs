@@ -1,9 +1,5 @@
 using System;
 using System.Windows.Controls;
-using NWDGPSPointGeometry;
-using FENDETOProjection;
-using FENDETOCoordinateSystemTransform;
-using FENDETOLog;
 using PelleVio;
 using PelleVio.Reports;
 using ObveRex;
@@ -12,8 +8,6 @@ using MeldaRen.Reports;
 using Imaging;
 using ValtaVel;
 using PririRen;
-using FENDETOLocatorMachine;
-using FENDETOParser;
 using SSQuote;
 
 namespace SSQuote.Model

@@ -3,8 +3,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using CoreHelperMethods;
-using ImageProcessingStaticMethods;
 using Imaging;
 using TelbeRo;
 using TelbeRo.Reporting;

@@ -24,7 +24,6 @@ using System.Drawing;
 using System.IO;
 using System.Threading.Tasks;
 using Imaging;
-using SlabMasterCommon;
 
 namespace GarteLio.Calibration.Core
 {
