@@ -14,10 +14,7 @@ namespace CefSharp
         public static void Shutdown() { }
     }
 
-    public interface IWebBrowser : IDisposable
-    {
-        event EventHandler<ConsoleMessageEventArgs> ConsoleMessage;
-    }
+    public interface IWebBrowser : IDisposable { }
 
     public class ConsoleMessageEventArgs : EventArgs
     {
@@ -51,8 +48,6 @@ namespace CefSharp.Wpf
         public ChromiumWebBrowser(string address) { Address = address; }
 
         public string Address { get; set; }
-
-        public event EventHandler<ConsoleMessageEventArgs> ConsoleMessage;
 
         public void Dispose() { }
     }

@@ -25,9 +25,6 @@ namespace DirectShowLib
     public static class MediaSubType
     {
         public static readonly Guid RGB24 = new Guid("E436EB7D-524F-11CE-9F53-0020AF0BA770");
-        public static readonly Guid RGB32 = new Guid("E436EB7E-524F-11CE-9F53-0020AF0BA770");
-        public static readonly Guid YUY2 = new Guid("32595559-0000-0010-8000-00AA00389B71");
-        public static readonly Guid MJPG = new Guid("47504A4D-0000-0010-8000-00AA00389B71");
     }
 
     public static class FormatType
@@ -154,9 +151,7 @@ namespace DirectShowLib
     {
         Border = 0x00800000,
         Child = 0x40000000,
-        Visible = 0x10000000,
-        ClipChildren = 0x02000000,
-        ClipSiblings = 0x04000000
+        Visible = 0x10000000
     }
 
     public interface IBaseFilter { }

@@ -4,11 +4,6 @@ namespace MWControlSuite
 {
     public class MWTreeNodeWrapper
     {
-        public MWTreeNodeWrapper(object coreObject)
-        {
-            CoreObject = coreObject;
-        }
-
         public object CoreObject { get; set; }
     }
 }

@@ -58,13 +58,6 @@ namespace SlimDX
         public Vector4(float x, float y, float z, float w) { X = x; Y = y; Z = z; W = w; }
     }
 
-    public struct Color3
-    {
-        public float Red, Green, Blue;
-
-        public Color3(float red, float green, float blue) { Red = red; Green = green; Blue = blue; }
-    }
-
     public struct Color4
     {
         public float Alpha, Red, Green, Blue;

@@ -148,11 +148,8 @@ namespace Telerik.Windows.Controls
     public enum DockState
     {
         DockedLeft,
-        DockedTop,
         DockedRight,
-        DockedBottom,
-        FloatingDockable,
-        FloatingOnly
+        DockedBottom
     }
 
     public class RadDocking : ItemsControl

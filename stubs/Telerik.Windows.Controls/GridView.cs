@@ -21,8 +21,7 @@ namespace Telerik.Windows.Controls
             RowEditEnding += (s, e) =>
             {
                 var row = e.Row;
-                var action = e.EditAction;
-                Dispatcher.BeginInvoke(new Action(() => RowEditEnded?.Invoke(this, new GridViewRowEditEndedEventArgs { Row = row, EditAction = action })));
+                Dispatcher.BeginInvoke(new Action(() => RowEditEnded?.Invoke(this, new GridViewRowEditEndedEventArgs { Row = row })));
             };
         }
 
@@ -54,7 +53,5 @@ namespace Telerik.Windows.Controls.GridView
     public class GridViewRowEditEndedEventArgs : EventArgs
     {
         public DataGridRow Row { get; set; }
-
-        public DataGridEditAction EditAction { get; set; }
     }
 }

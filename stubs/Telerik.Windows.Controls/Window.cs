@@ -9,8 +9,6 @@ namespace Telerik.Windows.Controls
     public class WindowClosedEventArgs : EventArgs
     {
         public bool? DialogResult { get; set; }
-
-        public string PromptResult { get; set; }
     }
 
     public class WindowPreviewClosedEventArgs : EventArgs

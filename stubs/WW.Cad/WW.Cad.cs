@@ -7,59 +7,34 @@ namespace WW.Math
     public struct Vector4D
     {
         public double X, Y, Z, W;
-
-        public Vector4D(double x, double y, double z, double w) { X = x; Y = y; Z = z; W = w; }
     }
 }
 
 namespace WW.Math.Geometry
 {
-    public class Polyline4D : List<WW.Math.Vector4D>
-    {
-        public bool Closed { get; set; }
-    }
+    public class Polyline4D : List<WW.Math.Vector4D> { }
 }
 
 namespace WW.Drawing
 {
-    public struct ArgbColor
-    {
-        public ArgbColor(int argb) { Argb = argb; }
-
-        public int Argb { get; }
-    }
+    public struct ArgbColor { }
 }
 
 namespace WW.Cad.Model
 {
-    public class DxfModel
-    {
-        public Tables.DxfLayerCollection Layers { get; } = new Tables.DxfLayerCollection();
-
-        public DxfEntityCollection Entities { get; } = new DxfEntityCollection();
-    }
+    public class DxfModel { }
 
     public class DxfEntityCollection : List<Entities.DxfEntity> { }
 }
 
 namespace WW.Cad.Model.Tables
 {
-    public class DxfLayer
-    {
-        public DxfLayer(string name) { Name = name; }
-
-        public string Name { get; set; }
-    }
-
-    public class DxfLayerCollection : List<DxfLayer> { }
+    public class DxfLayer { }
 }
 
 namespace WW.Cad.Model.Entities
 {
-    public abstract class DxfEntity
-    {
-        public Tables.DxfLayer Layer { get; set; }
-    }
+    public abstract class DxfEntity { }
 
     public interface IVertex2DCollection { }
 

@@ -38,8 +38,6 @@ namespace Win32Mapi
 
     public class SimpleMapi
     {
-        public const int MAPI_E_FAILURE = 2;
-
         public SimpleMapi SetLogonPopup() => this;
 
         public SimpleMapi SetLogonDirect() => this;
@@ -47,6 +45,6 @@ namespace Win32Mapi
         public SimpleMapi SetRecipient(Email email) => this;
 
         /// <summary>Always MAPI_E_FAILURE: no mail client here.</summary>
-        public int Send(Email email) => MAPI_E_FAILURE;
+        public int Send(Email email) => 2;
     }
 }

@@ -1,6 +1,5 @@
 using SlimDX;
 using SlimDX.Direct3D9;
-using SlimDX.Windows;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;

@@ -4,7 +4,6 @@ using SlimDX.Direct3D9;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Imaging;
-using SlimDX.Windows;
 namespace ValtaVel.Internal
 {
     /// <summary>
