@@ -8,13 +8,10 @@ using ObveRex;
 using CalvoTia;
 using MeldaRen;
 
-using SmartKeyApi;
 
 using DocNo = CalvoTia.NWDId<TelbeRo.AbstractDoc>;
 
 using GarteLio;
-using SlabCPP;
-using SlabConstants;
 
 namespace SSQuote
 {

@@ -1,0 +1,171 @@
+// Stands in for SlimDX.Direct3D9, not served here: the device, resources, state enums and shader types the renderer
+// names and calls. There is no Direct3D 9 here: nothing of it can be created (every constructor is internal and every
+// loader throws), so the members only keep the renderer's code compiling.
+using System;
+using System.Collections.Generic;
+
+namespace SlimDX.Direct3D9
+{
+    internal static class NoDirect3D
+    {
+        internal static SlimDXException Error() => new SlimDXException("Direct3D 9 is not available here.");
+    }
+
+    public class Direct3D : IDisposable
+    {
+        internal Direct3D() { }
+
+        public void Dispose() { }
+    }
+
+    public class PresentParameters
+    {
+        internal PresentParameters() { }
+    }
+
+    public struct Viewport
+    {
+        public int X { get; set; }
+        public int Y { get; set; }
+        public int Width { get; set; }
+        public int Height { get; set; }
+    }
+
+    public struct Light { }
+
+    public class Device : IDisposable
+    {
+        internal Device() { }
+
+        public VertexDeclaration VertexDeclaration { get; set; }
+
+        public Matrix GetTransform(TransformState state) => default(Matrix);
+        public void SetTransform(TransformState state, Matrix value) { }
+        public void SetRenderState(RenderState state, bool value) { }
+        public void SetRenderState(RenderState state, int value) { }
+        public void SetRenderState<T>(RenderState state, T value) where T : struct { }
+        public void SetSamplerState(int sampler, SamplerState type, TextureAddress value) { }
+        public void SetSamplerState(int sampler, SamplerState type, TextureFilter value) { }
+        public void SetTextureStageState(int stage, TextureStage type, int value) { }
+        public void SetStreamSource(int stream, VertexBuffer streamData, int offsetInBytes, int stride) { }
+        public void SetTexture(int sampler, Texture texture) { }
+        public void DrawPrimitives(PrimitiveType primitiveType, int startIndex, int primitiveCount) { }
+        public void Dispose() { }
+    }
+
+    public class Texture : IDisposable
+    {
+        internal Texture() { }
+
+        public TextureFilter AutoMipGenerationFilter { get; set; }
+        public void GenerateMipSublevels() { }
+        public Surface GetSurfaceLevel(int level) => null;
+        public void Dispose() { }
+    }
+
+    public class Surface : IDisposable
+    {
+        internal Surface() { }
+
+        public object LockRectangle(LockFlags flags) => null;
+        public void UnlockRectangle() { }
+        public IntPtr GetDC() => IntPtr.Zero;
+        public void ReleaseDC(IntPtr hdc) { }
+        public void Dispose() { }
+    }
+
+    public class VertexBuffer : IDisposable
+    {
+        internal VertexBuffer() { }
+
+        public void Dispose() { }
+    }
+
+    public class VertexDeclaration : IDisposable
+    {
+        public VertexDeclaration(Device device, VertexElement[] elements) { throw NoDirect3D.Error(); }
+
+        public void Dispose() { }
+    }
+
+    public struct VertexElement
+    {
+        public static readonly VertexElement VertexDeclarationEnd = new VertexElement(255, 0, DeclarationType.Unused, DeclarationMethod.Default, DeclarationUsage.Position, 0);
+
+        public short Stream, Offset;
+        public DeclarationType Type;
+        public DeclarationMethod Method;
+        public DeclarationUsage DeclarationUsage;
+        public byte Index;
+
+        public VertexElement(short stream, short offset, DeclarationType type, DeclarationMethod method, DeclarationUsage usage, byte usageIndex)
+        {
+            Stream = stream; Offset = offset; Type = type; Method = method; DeclarationUsage = usage; Index = usageIndex;
+        }
+    }
+
+    public class Effect : IDisposable
+    {
+        internal Effect() { }
+
+        public void Dispose() { }
+    }
+
+    public class ShaderBytecode : IDisposable
+    {
+        internal ShaderBytecode() { }
+
+        public void Dispose() { }
+    }
+
+    public class PixelShader : IDisposable
+    {
+        internal PixelShader() { }
+
+        public void Dispose() { }
+    }
+
+    public class VertexShader : IDisposable
+    {
+        internal VertexShader() { }
+
+        public void Dispose() { }
+    }
+
+    /// <summary>A device font; none can be made here.</summary>
+    public class Font : IDisposable
+    {
+        internal Font() { }
+
+        public void Dispose() { }
+    }
+
+    /// <summary>A stack of matrices; Top is the product pushed last.</summary>
+    public class MatrixStack : IDisposable
+    {
+        private readonly Stack<Matrix> stack = new Stack<Matrix>();
+
+        public MatrixStack() { stack.Push(Matrix.Identity); }
+
+        public Matrix Top => stack.Peek();
+        public void Push() => stack.Push(stack.Peek());
+        public void Pop() => stack.Pop();
+        public void Dispose() { }
+    }
+
+    [Flags] public enum VertexFormat { None = 0, Position = 0x2, PositionRhw = 0x4, Diffuse = 0x40, Texture1 = 0x100 }
+    public enum TransformState { View = 2, Projection = 3, World = 256 }
+    public enum RenderState { ZEnable = 7, ShadeMode = 9, ZWriteEnable = 14, AlphaTestEnable = 15, CullMode = 22, ZFunc = 23, AlphaBlendEnable = 27, SpecularEnable = 29, TextureFactor = 60, Lighting = 137, BlendFactor = 193, SourceBlendAlpha = 207, DestinationBlendAlpha = 208 }
+    public enum SamplerState { AddressU = 1, AddressV = 2, MagFilter = 5, MinFilter = 6, MipFilter = 7 }
+    public enum TextureStage { ColorArg1 = 2, ColorArg2 = 3, AlphaOperation = 4 }
+    public enum TextureOperation { Modulate = 4 }
+    public enum TextureArgument { Current = 1, TFactor = 3 }
+    public enum TextureAddress { Clamp = 3 }
+    public enum TextureFilter { None = 0, Linear = 2 }
+    public enum Cull { None = 1, Clockwise = 2 }
+    public enum PrimitiveType { LineList = 2, TriangleList = 4 }
+    [Flags] public enum LockFlags { None = 0 }
+    public enum DeclarationType { Float2 = 1, Float3 = 2, Color = 4, Unused = 17 }
+    public enum DeclarationMethod { Default = 0 }
+    public enum DeclarationUsage { Position = 0, Normal = 3, TextureCoordinate = 5, Color = 10 }
+}
