@@ -1,0 +1,168 @@
+using System;
+
+namespace GarviZo
+{
+    /// <summary>
+    /// A 4x4 transform. Points are columns (p' = M p), so the translation sits in column 3
+    /// ([0,3], [1,3], [2,3]) and A.Multiply(B) applies B first, then A.
+    /// </summary>
+    [Serializable]
+    public class BasicMatrix
+    {
+        private readonly double[,] m = new double[4, 4];
+
+        /// <summary>
+        /// Set on shared matrices that must not be changed.
+        /// </summary>
+        public bool isReadOnly;
+
+        /// <summary>
+        /// The identity.
+        /// </summary>
+        public BasicMatrix()
+        {
+            for (int i = 0; i < 4; i++) m[i, i] = 1;
+        }
+
+        /// <summary>
+        /// A 2D transform: x' = scaleX x + shearX y + dx, y' = shearY x + scaleY y + dy.
+        /// </summary>
+        public BasicMatrix(double scaleX, double shearY, double scaleY, double shearX, double dx, double dy) : this()
+        {
+            m[0, 0] = scaleX; m[0, 1] = shearX; m[0, 3] = dx;
+            m[1, 0] = shearY; m[1, 1] = scaleY; m[1, 3] = dy;
+        }
+
+        public BasicMatrix(BasicMatrix other)
+        {
+            Array.Copy(other.m, m, 16);
+        }
+
+        public double this[int row, int col]
+        {
+            get { return m[row, col]; }
+            set { m[row, col] = value; }
+        }
+
+        /// <summary>
+        /// One row of the matrix; W is its translation column.
+        /// </summary>
+        public struct Row
+        {
+            public double X, Y, Z, W;
+        }
+
+        private Row GetRow(int r) { return new Row { X = m[r, 0], Y = m[r, 1], Z = m[r, 2], W = m[r, 3] }; }
+
+        public Row row1 { get { return GetRow(0); } }
+        public Row row2 { get { return GetRow(1); } }
+        public Row row3 { get { return GetRow(2); } }
+        public Row row4 { get { return GetRow(3); } }
+
+        public static BasicMatrix Identity { get { return new BasicMatrix(); } }
+
+        public static BasicMatrix CreateIdentity() { return new BasicMatrix(); }
+
+        public static BasicMatrix MakeScale(double s) { return MakeScale(s, s, s); }
+
+        public static BasicMatrix MakeScale(double sx, double sy, double sz)
+        {
+            BasicMatrix r = new BasicMatrix();
+            r.m[0, 0] = sx; r.m[1, 1] = sy; r.m[2, 2] = sz;
+            return r;
+        }
+
+        public static BasicMatrix MakeTranslation(double dx, double dy, double dz)
+        {
+            BasicMatrix r = new BasicMatrix();
+            r.m[0, 3] = dx; r.m[1, 3] = dy; r.m[2, 3] = dz;
+            return r;
+        }
+
+        public static BasicMatrix MakeTranslation(BasicVector v) { return MakeTranslation(v.x, v.y, v.z); }
+
+        /// <summary>
+        /// A rotation by angle (degrees, counterclockwise looking down the axis) about the axis
+        /// (x, y, z) through the origin.
+        /// </summary>
+        public static BasicMatrix CreateAngleAxis(double angle, double x, double y, double z)
+        {
+            BasicMatrix r = new BasicMatrix();
+            double l = Math.Sqrt(x * x + y * y + z * z);
+            if (l == 0) return r;
+            x /= l; y /= l; z /= l;
+            double a = angle * Math.PI / 180, c = Math.Cos(a), s = Math.Sin(a), t = 1 - c;
+            r.m[0, 0] = t * x * x + c; r.m[0, 1] = t * x * y - s * z; r.m[0, 2] = t * x * z + s * y;
+            r.m[1, 0] = t * x * y + s * z; r.m[1, 1] = t * y * y + c; r.m[1, 2] = t * y * z - s * x;
+            r.m[2, 0] = t * x * z - s * y; r.m[2, 1] = t * y * z + s * x; r.m[2, 2] = t * z * z + c;
+            return r;
+        }
+
+        public BasicMatrix Clone() { return new BasicMatrix(this); }
+
+        /// <summary>
+        /// this x other: the result applies other first, then this.
+        /// </summary>
+        public BasicMatrix Multiply(BasicMatrix other)
+        {
+            BasicMatrix r = new BasicMatrix();
+            for (int i = 0; i < 4; i++)
+                for (int j = 0; j < 4; j++)
+                {
+                    double sum = 0;
+                    for (int k = 0; k < 4; k++) sum += m[i, k] * other.m[k, j];
+                    r.m[i, j] = sum;
+                }
+            return r;
+        }
+
+        public static BasicMatrix operator *(BasicMatrix a, BasicMatrix b) { return a.Multiply(b); }
+
+        /// <summary>
+        /// The inverse transform; throws ArithmeticException when the matrix is singular.
+        /// </summary>
+        public BasicMatrix Inverse()
+        {
+            double[,] a = (double[,])m.Clone();
+            BasicMatrix r = new BasicMatrix();
+            for (int col = 0; col < 4; col++)
+            {
+                int pivot = col;
+                for (int i = col + 1; i < 4; i++)
+                    if (Math.Abs(a[i, col]) > Math.Abs(a[pivot, col])) pivot = i;
+                if (Math.Abs(a[pivot, col]) < 1e-12) throw new ArithmeticException("Matrix is singular");
+                for (int j = 0; j < 4; j++)
+                {
+                    double t = a[col, j]; a[col, j] = a[pivot, j]; a[pivot, j] = t;
+                    t = r.m[col, j]; r.m[col, j] = r.m[pivot, j]; r.m[pivot, j] = t;
+                }
+                double d = a[col, col];
+                for (int j = 0; j < 4; j++) { a[col, j] /= d; r.m[col, j] /= d; }
+                for (int i = 0; i < 4; i++)
+                {
+                    if (i == col) continue;
+                    double f = a[i, col];
+                    if (f == 0) continue;
+                    for (int j = 0; j < 4; j++) { a[i, j] -= f * a[col, j]; r.m[i, j] -= f * r.m[col, j]; }
+                }
+            }
+            return r;
+        }
+
+        public BasicPoint Transform(BasicPoint p)
+        {
+            double x = m[0, 0] * p.x + m[0, 1] * p.y + m[0, 2] * p.z + m[0, 3];
+            double y = m[1, 0] * p.x + m[1, 1] * p.y + m[1, 2] * p.z + m[1, 3];
+            double z = m[2, 0] * p.x + m[2, 1] * p.y + m[2, 2] * p.z + m[2, 3];
+            double w = m[3, 0] * p.x + m[3, 1] * p.y + m[3, 2] * p.z + m[3, 3];
+            return (w == 1 || w == 0) ? new BasicPoint(x, y, z) : new BasicPoint(x / w, y / w, z / w);
+        }
+
+        public BasicVector Transform(BasicVector v)
+        {
+            return new BasicVector(m[0, 0] * v.x + m[0, 1] * v.y + m[0, 2] * v.z,
+                                   m[1, 0] * v.x + m[1, 1] * v.y + m[1, 2] * v.z,
+                                   m[2, 0] * v.x + m[2, 1] * v.y + m[2, 2] * v.z);
+        }
+    }
+}

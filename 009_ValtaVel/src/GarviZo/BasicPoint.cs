@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+
+namespace GarviZo
+{
+    /// <summary>
+    /// A point in space. A class, so callers can hold null and test with "as".
+    /// </summary>
+    [Serializable]
+    public class BasicPoint
+    {
+        public double x;
+        public double y;
+        public double z;
+
+        public BasicPoint() { }
+
+        public BasicPoint(double x, double y) : this(x, y, 0) { }
+
+        public BasicPoint(double x, double y, double z)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+        }
+
+        public BasicPoint(BasicPoint p) : this(p.x, p.y, p.z) { }
+
+        /// <summary>
+        /// The point the vector reaches from the origin.
+        /// </summary>
+        public BasicPoint(BasicVector v) : this(v.x, v.y, v.z) { }
+
+        public double X { get { return x; } set { x = value; } }
+        public double Y { get { return y; } set { y = value; } }
+        public double Z { get { return z; } set { z = value; } }
+
+        /// <summary>
+        /// The vector from the origin to this point.
+        /// </summary>
+        public BasicVector Vector { get { return new BasicVector(x, y, z); } }
+
+        /// <summary>
+        /// Each call gives a new point, so a caller that moves it changes no other.
+        /// </summary>
+        public static BasicPoint ORIGIN { get { return new BasicPoint(0, 0, 0); } }
+        public static BasicPoint Origin { get { return ORIGIN; } }
+        public static BasicPoint Zero { get { return ORIGIN; } }
+
+        /// <summary>
+        /// A point that stands for "no point": its coordinates are NaN.
+        /// </summary>
+        public static BasicPoint INVALID { get { return new BasicPoint(double.NaN, double.NaN, double.NaN); } }
+        public static BasicPoint InvalidPoint { get { return INVALID; } }
+
+        public bool IsValid { get { return !(double.IsNaN(x) || double.IsNaN(y) || double.IsNaN(z)); } }
+
+        public static BasicPoint CreateFrom(BinaryReader reader)
+        {
+            return new BasicPoint(reader.ReadDouble(), reader.ReadDouble(), reader.ReadDouble());
+        }
+
+        public void BinarySerializeOut(BinaryWriter writer)
+        {
+            writer.Write(x);
+            writer.Write(y);
+            writer.Write(z);
+        }
+
+        public BasicPoint Clone() { return new BasicPoint(x, y, z); }
+
+        public double DistanceFrom(BasicPoint p)
+        {
+            double dx = x - p.x, dy = y - p.y, dz = z - p.z;
+            return Math.Sqrt(dx * dx + dy * dy + dz * dz);
+        }
+
+        public static double GetDistanceBetween(BasicPoint a, BasicPoint b) { return a.DistanceFrom(b); }
+
+        /// <summary>
+        /// True when p lies within tolerance of this point.
+        /// </summary>
+        public bool SameAs(BasicPoint p, double tolerance)
+        {
+            return p != null && DistanceFrom(p) <= tolerance;
+        }
+
+        public bool SameAs(BasicPoint p) { return SameAs(p, 1e-6); }
+
+        public static BasicPoint operator +(BasicPoint p, BasicVector v) { return new BasicPoint(p.x + v.x, p.y + v.y, p.z + v.z); }
+        public static BasicPoint operator -(BasicPoint p, BasicVector v) { return new BasicPoint(p.x - v.x, p.y - v.y, p.z - v.z); }
+        public static BasicVector operator -(BasicPoint a, BasicPoint b) { return new BasicVector(a.x - b.x, a.y - b.y, a.z - b.z); }
+
+        /// <summary>
+        /// The point transformed by m.
+        /// </summary>
+        public static BasicPoint operator *(BasicPoint p, BasicMatrix m) { return m.Transform(p); }
+        public static BasicPoint operator *(BasicMatrix m, BasicPoint p) { return m.Transform(p); }
+
+        public static bool operator ==(BasicPoint a, BasicPoint b)
+        {
+            if (ReferenceEquals(a, b)) return true;
+            if (a is null || b is null) return false;
+            return a.x == b.x && a.y == b.y && a.z == b.z;
+        }
+
+        public static bool operator !=(BasicPoint a, BasicPoint b) { return !(a == b); }
+
+        public override bool Equals(object obj) { return obj is BasicPoint p && this == p; }
+
+        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() * 397) ^ (z.GetHashCode() * 7919); }
+
+        public override string ToString() { return $"({x}, {y}, {z})"; }
+    }
+}
