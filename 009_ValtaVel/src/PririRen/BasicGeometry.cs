@@ -1,10 +1,6 @@
 using System.Runtime.InteropServices;
 using System.Xml.Serialization;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Converters;
 using GarviZo;
-using GarviZo.Unit;
-using Newtonsoft.Json.Linq;
 
 namespace PririRen
 {
