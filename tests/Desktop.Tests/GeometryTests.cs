@@ -1,0 +1,140 @@
+using System;
+using GarviZo;
+using PririRen;
+using Xunit;
+
+namespace Desktop.Tests
+{
+    public class GeometryTests
+    {
+        private static void Near(double expected, double actual) { Assert.Equal(expected, actual, 9); }
+
+        private static void Near(BasicPoint expected, BasicPoint actual) { Assert.True(expected.SameAs(actual, 1e-9), $"{expected} != {actual}"); }
+
+        [Fact]
+        public void PointAndVectorArithmetic()
+        {
+            var a = new BasicPoint(1, 2, 3);
+            var b = new BasicPoint(4, 6, 3);
+            Near(5, a.DistanceFrom(b));
+            Near(new BasicPoint(4, 6, 3), a + new BasicVector(a, b));
+            Near(new BasicPoint(1, 2, 3), b - (b - a));
+            Assert.True(a == new BasicPoint(1, 2, 3) && a != b && a != null);
+            Assert.True(a.SameAs(new BasicPoint(1, 2, 3.0005), 1e-3) && !a.SameAs(new BasicPoint(1, 2, 3.01), 1e-3));
+            Assert.False(BasicPoint.INVALID.IsValid);
+
+            var x = BasicVector.UnitX;
+            var y = BasicVector.UnitY;
+            var z = x * y;
+            Assert.Equal(new[] { 0.0, 0.0, 1.0 }, new[] { z.X, z.Y, z.Z });
+            Near(0, x.Dot(y));
+            Near(Math.PI / 2, x.AngleTo(y));
+            Near(1, new BasicVector(3, 4, 12).Normalized().Length);
+            Near(0, BasicVector.Zero.Normalized().Length);
+        }
+
+        [Fact]
+        public void MatrixTransformsAndInverse()
+        {
+            var rotate = BasicMatrix.CreateAngleAxis(90, 0, 0, 1);
+            Near(new BasicPoint(0, 1, 0), new BasicPoint(1, 0, 0) * rotate);
+
+            // Rotation about a center, as the coordinate system builds it: shift, rotate, shift back.
+            var to = BasicMatrix.CreateIdentity();
+            to[0, 3] = -1; to[1, 3] = -1;
+            var back = BasicMatrix.CreateIdentity();
+            back[0, 3] = 1; back[1, 3] = 1;
+            var aboutCenter = back.Multiply(rotate).Multiply(to);
+            Near(new BasicPoint(1, 2, 0), new BasicPoint(2, 1, 0) * aboutCenter);
+
+            // A vector turns but does not move.
+            var v = aboutCenter.Transform(new BasicVector(1, 0, 0));
+            Near(new BasicPoint(0, 1, 0), new BasicPoint(v));
+
+            var m = BasicMatrix.MakeScale(2, 3, 4) * aboutCenter;
+            var p = new BasicPoint(5, -7, 2);
+            Near(p, m.Inverse().Transform(m.Transform(p)));
+            Assert.Throws<ArithmeticException>(() => BasicMatrix.MakeScale(0).Inverse());
+
+            Near(new BasicPoint(11, 22, 0), new BasicMatrix(1, 0, 1, 0, 10, 20).Transform(new BasicPoint(1, 2)));
+        }
+
+        [Fact]
+        public void LineProjectionAndIntersection()
+        {
+            var line = new BasicLine(new BasicPoint(0, 0), new BasicPoint(10, 0));
+            Near(new BasicPoint(4, 0), line.ClosestPoint(new BasicPoint(4, 5), true));
+            Near(new BasicPoint(10, 0), line.ClosestPoint(new BasicPoint(14, 5), true));
+            Near(1.4, line.ParameterOf(new BasicPoint(14, 5), false));
+            Near(5, line.DistanceTo(new BasicPoint(13, 4)));
+
+            Assert.True(line.Intersect(new BasicLine(new BasicPoint(3, -2), new BasicPoint(3, 2)), out var cross));
+            Near(new BasicPoint(3, 0), cross);
+            Assert.False(line.Intersect(new BasicLine(new BasicPoint(0, 1), new BasicPoint(10, 1)), out _));
+            Assert.False(line.Intersect(new BasicLine(new BasicPoint(12, -2), new BasicPoint(12, 2)), out _));
+            Assert.True(line.Intersect(new BasicLine(new BasicPoint(12, -2), new BasicPoint(12, 2)), out cross, false));
+            Near(new BasicPoint(12, 0), cross);
+        }
+
+        [Fact]
+        public void PlaneIntersectionAndProjection()
+        {
+            var plane = new BasicPlane(new BasicPoint(0, 0, 5), new BasicVector(0, 0, 2));
+            Near(-5, plane.DistanceTo(BasicPoint.ORIGIN));
+            Near(new BasicPoint(1, 2, 5), plane.Project(new BasicPoint(1, 2, -3)));
+
+            Assert.True(plane.Intersect(new BasicInfiniteLine(new BasicPoint(1, 1, 0), new BasicPoint(2, 2, 1)), out var hit));
+            Near(new BasicPoint(6, 6, 5), hit);
+            Assert.False(plane.Intersect(new BasicInfiniteLine(BasicPoint.ORIGIN, BasicVector.UnitX), out _));
+            Assert.False(plane.Intersect(new BasicLine(BasicPoint.ORIGIN, new BasicPoint(0, 0, 4)), out _));
+            Assert.True(plane.Intersect(new BasicLine(BasicPoint.ORIGIN, new BasicPoint(0, 0, 10)), out hit));
+            Near(new BasicPoint(0, 0, 5), hit);
+
+            var tilted = new BasicImplicitPlane(new BasicPoint(0, 0, 0), new BasicPoint(1, 0, 1), new BasicPoint(0, 1, 0));
+            Near(new BasicPoint(3, 1, 3), tilted.Project(new BasicPoint(3, 1, -2), BasicVector.UnitZ));
+            Assert.Null(tilted.Project(new BasicPoint(3, 1, -2), BasicVector.UnitY));
+        }
+
+        [Fact]
+        public void ArcSweepPointsAndBounds()
+        {
+            var ccw = new BasicArc(BasicPoint.ORIGIN, new BasicPoint(1, 0), new BasicPoint(0, 1), ArcDirection.CounterClockwise);
+            Near(Math.PI / 2, ccw.SweepRadians);
+            Near(Math.PI / 2, ccw.Length);
+            Near(new BasicPoint(Math.Sqrt(0.5), Math.Sqrt(0.5)), ccw.MidPoint);
+            Assert.False(ccw.InSweep(new BasicPoint(-1, -1)));
+
+            // The same ends clockwise go three quarters round, through the bottom and the left.
+            var cw = new BasicArc(BasicPoint.ORIGIN, new BasicPoint(1, 0), new BasicPoint(0, 1), ArcDirection.Clockwise);
+            Assert.Equal(ArcDirection.Clockwise, cw.Direction);
+            Near(3 * Math.PI / 2, cw.SweepRadians);
+            Near(new BasicPoint(0, -1), cw.PointAt(1.0 / 3));
+            var b = cw.Bounds;
+            Assert.Equal(new[] { -1.0, -1.0, 1.0, 1.0 }, new[] { b.MinX, b.MinY, b.MaxX, b.MaxY });
+            b = ccw.Bounds;
+            Assert.Equal(new[] { 0.0, 0.0, 1.0, 1.0 }, new[] { b.MinX, b.MinY, b.MaxX, b.MaxY });
+
+            var pts = ccw.TessellatePoints(0.01);
+            Assert.All(pts, p => Near(1, p.DistanceFrom(BasicPoint.ORIGIN)));
+            Assert.True(pts.Count > 2);
+            Near(new BasicPoint(0, 1), pts[pts.Count - 1]);
+        }
+
+        [Fact]
+        public void BoundingBoxGrowsAndTests()
+        {
+            var box = new BoundingBox();
+            Assert.True(box.IsEmpty);
+            Assert.False(box.Intersects(new BoundingBox(0, 0, 1, 1)));
+            box.ExpandToInclude(new BasicPoint(2, 3, 0));
+            box.ExpandToInclude(new BoundingBox(new BasicPoint(5, -1, 1), new BasicPoint(4, 0, 0)));
+            box.GetMinMax(out var min, out var max);
+            Near(new BasicPoint(2, -1, 0), min);
+            Near(new BasicPoint(5, 3, 1), max);
+            Near(new BasicPoint(3.5, 1, 0.5), box.Centroid);
+            Assert.True(box.Contains(new BasicPoint(5, 3, 1)) && !box.Contains(new BasicPoint(5.1, 3, 1)));
+            Assert.True(box.Intersects(new BoundingBox(new BasicPoint(5, 3, 1), new BasicPoint(9, 9, 9))));
+            Assert.False(box.Intersects(new BoundingBox(new BasicPoint(6, 0, 0), new BasicPoint(9, 9, 9))));
+        }
+    }
+}
