@@ -31,6 +31,8 @@ namespace Desktop.Tests
             Near(Math.PI / 2, x.AngleTo(y));
             Near(1, new BasicVector(3, 4, 12).Normalized().Length);
             Near(0, BasicVector.Zero.Normalized().Length);
+            var turned = new BasicVector(2, 0, 1).RotateZ(Math.PI / 2);
+            Assert.Equal(new[] { 0.0, 2.0, 1.0 }, new[] { Math.Round(turned.X, 9), turned.Y, turned.Z });
         }
 
         [Fact]
@@ -74,6 +76,11 @@ namespace Desktop.Tests
             Assert.False(line.Intersect(new BasicLine(new BasicPoint(12, -2), new BasicPoint(12, 2)), out _));
             Assert.True(line.Intersect(new BasicLine(new BasicPoint(12, -2), new BasicPoint(12, 2)), out cross, false));
             Near(new BasicPoint(12, 0), cross);
+
+            // A pick ray straight down passes 3 from the segment, 5 when it misses past the end.
+            Near(3, new BasicInfiniteLine(new BasicPoint(5, 3, 10), BasicVector.UnitZ).DistanceTo(line));
+            Near(5, new BasicInfiniteLine(new BasicPoint(14, 3, 10), BasicVector.UnitZ).DistanceTo(line));
+            Near(2, new BasicInfiniteLine(new BasicPoint(0, 2, 0), BasicVector.UnitX).DistanceTo(line));
         }
 
         [Fact]

@@ -75,6 +75,10 @@ namespace GarviZo
             return Math.Sqrt(dx * dx + dy * dy + dz * dz);
         }
 
+        public double DistanceTo(BasicPoint p) { return DistanceFrom(p); }
+
+        public double GetDistanceTo(BasicPoint p) { return DistanceFrom(p); }
+
         public static double GetDistanceBetween(BasicPoint a, BasicPoint b) { return a.DistanceFrom(b); }
 
         /// <summary>
@@ -86,6 +90,18 @@ namespace GarviZo
         }
 
         public bool SameAs(BasicPoint p) { return SameAs(p, 1e-6); }
+
+        public bool IsEqualTo(BasicPoint p, double tolerance) { return SameAs(p, tolerance); }
+
+        public bool IsEqual(BasicPoint p) { return SameAs(p); }
+
+        /// <summary>
+        /// The coordinates cut to whole numbers (pixel indexes).
+        /// </summary>
+        public int IntX { get { return (int)x; } }
+        public int IntY { get { return (int)y; } }
+
+        public System.Drawing.PointF ToPointF() { return new System.Drawing.PointF((float)x, (float)y); }
 
         public static BasicPoint operator +(BasicPoint p, BasicVector v) { return new BasicPoint(p.x + v.x, p.y + v.y, p.z + v.z); }
         public static BasicPoint operator -(BasicPoint p, BasicVector v) { return new BasicPoint(p.x - v.x, p.y - v.y, p.z - v.z); }

@@ -66,6 +66,17 @@ namespace GarviZo
 
         public BasicVector GetUnit() { return Normalized(); }
 
+        public BasicVector UnitVector { get { return Normalized(); } }
+
+        /// <summary>
+        /// The vector turned counterclockwise about the Z axis by angle (radians).
+        /// </summary>
+        public BasicVector RotateZ(double angle)
+        {
+            double c = Math.Cos(angle), s = Math.Sin(angle);
+            return new BasicVector(x * c - y * s, x * s + y * c, z);
+        }
+
         public void Normalize()
         {
             double l = Length;

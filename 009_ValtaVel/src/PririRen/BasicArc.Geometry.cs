@@ -200,6 +200,8 @@ namespace PririRen
 
         public Degree Sweep() { return ToDegree(SweepRadians); }
 
+        public Degree GetIncludedAngle() { return Sweep(); }
+
         public bool PointInSweep(BasicPoint p) { return InSweep(p); }
 
         /// <summary>

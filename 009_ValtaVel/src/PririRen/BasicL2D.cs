@@ -12,9 +12,9 @@ namespace PririRen
     public class BasicL2D
     {
         /// <summary>
-        /// What an interaction hit on the area: the polygon and the vertex within it (-1 for none).
+        /// What an interaction hit on the area: the polygon and the vertex within it. Null is no hit.
         /// </summary>
-        public struct L2DHit
+        public class L2DHit
         {
             public int polygon;
             public int vertex;

@@ -41,6 +41,20 @@ namespace PririRen
         /// </summary>
         public BasicVector Direction { get { return isValid ? endPoint - startingPoint : BasicVector.Zero; } }
 
+        /// <summary>
+        /// Same validity and the same two points.
+        /// </summary>
+        public static bool operator ==(BasicPickVector a, BasicPickVector b)
+        {
+            return a.isValid == b.isValid && a.startingPoint == b.startingPoint && a.endPoint == b.endPoint;
+        }
+
+        public static bool operator !=(BasicPickVector a, BasicPickVector b) { return !(a == b); }
+
+        public override bool Equals(object obj) { return obj is BasicPickVector p && this == p; }
+
+        public override int GetHashCode() { return (startingPoint?.GetHashCode() ?? 0) ^ ((endPoint?.GetHashCode() ?? 0) * 31); }
+
         public override string ToString() { return isValid ? $"Pick {startingPoint} -> {endPoint}" : "Pick (invalid)"; }
     }
 }

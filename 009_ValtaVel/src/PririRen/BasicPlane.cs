@@ -41,7 +41,7 @@ namespace PririRen
         /// </summary>
         public bool Intersect(BasicInfiniteLine line, out BasicPoint point)
         {
-            return Intersect(line.Origin, line.Direction, out point);
+            return Intersect(line.FirstPoint, line.Direction, out point);
         }
 
         /// <summary>

@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using GarviZo;
 
 namespace PririRen
@@ -7,7 +9,7 @@ namespace PririRen
     /// A triangle p0, p1, p2; its front side is the one its normal points to (counterclockwise order).
     /// </summary>
     [Serializable]
-    public class BasicTriangle
+    public class BasicTriangle : IEnumerable<BasicPoint>
     {
         public BasicPoint p0;
         public BasicPoint p1;
@@ -36,6 +38,18 @@ namespace PririRen
         public BasicPoint Centroid { get { return new BasicPoint((p0.x + p1.x + p2.x) / 3, (p0.y + p1.y + p2.y) / 3, (p0.z + p1.z + p2.z) / 3); } }
 
         public BasicTriangle Transformed(BasicMatrix m) { return new BasicTriangle(m.Transform(p0), m.Transform(p1), m.Transform(p2)); }
+
+        /// <summary>
+        /// The corners p0, p1, p2.
+        /// </summary>
+        public IEnumerator<BasicPoint> GetEnumerator()
+        {
+            yield return p0;
+            yield return p1;
+            yield return p2;
+        }
+
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 
         public void AddToBounds(BoundingBox b)
         {
