@@ -59,6 +59,10 @@ namespace Desktop.Tests
             Assert.Throws<ArithmeticException>(() => BasicMatrix.MakeScale(0).Inverse());
 
             Near(new BasicPoint(11, 22, 0), new BasicMatrix(1, 0, 1, 0, 10, 20).Transform(new BasicPoint(1, 2)));
+
+            // The frame X, Y, Z carried onto Y, -X, Z is a quarter turn about Z.
+            var space = BasicMatrix.TransformSpace(BasicVector.UnitX, BasicVector.UnitY, BasicVector.UnitZ, BasicVector.UnitY, -BasicVector.UnitX, BasicVector.UnitZ);
+            Near(new BasicPoint(-2, 1, 3), space.Transform(new BasicPoint(1, 2, 3)));
         }
 
         [Fact]

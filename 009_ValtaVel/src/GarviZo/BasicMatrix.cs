@@ -98,6 +98,28 @@ namespace GarviZo
             return r;
         }
 
+        /// <summary>
+        /// The turn that carries the frame (from1, from2, from3) onto the frame (to1, to2, to3):
+        /// each fromN maps to toN.
+        /// </summary>
+        public static BasicMatrix TransformSpace(BasicVector from1, BasicVector from2, BasicVector from3, BasicVector to1, BasicVector to2, BasicVector to3)
+        {
+            return FromColumns(to1, to2, to3).Multiply(FromColumns(from1, from2, from3).Inverse());
+        }
+
+        private static BasicMatrix FromColumns(BasicVector c1, BasicVector c2, BasicVector c3)
+        {
+            BasicMatrix r = new BasicMatrix();
+            BasicVector[] c = { c1, c2, c3 };
+            for (int j = 0; j < 3; j++)
+            {
+                r.m[0, j] = c[j].x;
+                r.m[1, j] = c[j].y;
+                r.m[2, j] = c[j].z;
+            }
+            return r;
+        }
+
         public BasicMatrix Clone() { return new BasicMatrix(this); }
 
         /// <summary>
@@ -163,6 +185,22 @@ namespace GarviZo
             return new BasicVector(m[0, 0] * v.x + m[0, 1] * v.y + m[0, 2] * v.z,
                                    m[1, 0] * v.x + m[1, 1] * v.y + m[1, 2] * v.z,
                                    m[2, 0] * v.x + m[2, 1] * v.y + m[2, 2] * v.z);
+        }
+    }
+
+    /// <summary>
+    /// Builders for the transforms a renderer sets.
+    /// </summary>
+    public static class GetBasicMatrixExtensions
+    {
+        public static void BuildTranslation(out BasicMatrix m, double x, double y, double z)
+        {
+            m = BasicMatrix.MakeTranslation(x, y, z);
+        }
+
+        public static BasicMatrix BuildScaling(double x, double y, double z)
+        {
+            return BasicMatrix.MakeScale(x, y, z);
         }
     }
 }

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Runtime.CompilerServices; // Required for CallerMemberName
 using PririRen;
 using GarviZo;
-using GarviZo.Extensions;
 using GarviZo.Unit;
 using FenreLor;
 using ValtaVel;

@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using GarviZo;
-using GarviZo.Extensions;
 using GarviZo.Unit;
 
 namespace ValtaVel;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using PririRen;
 using GarviZo;
 using GarviZo.Collections;
-using GarviZo.Extensions;
 using GarviZo.Unit;
 using CalvoTia;
 
