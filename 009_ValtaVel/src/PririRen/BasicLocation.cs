@@ -10,7 +10,7 @@ namespace PririRen
     /// (Actual).
     /// </summary>
     [Serializable]
-    public class BasicLocation
+    public partial class BasicLocation
     {
         public BasicPoint Origin { get; set; }
 
