@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using GarviZo;
 using PririRen;
 using Xunit;
@@ -146,6 +147,19 @@ namespace Desktop.Tests
             Assert.True(box.Contains(new BasicPoint(5, 3, 1)) && !box.Contains(new BasicPoint(5.1, 3, 1)));
             Assert.True(box.Intersects(new BoundingBox(new BasicPoint(5, 3, 1), new BasicPoint(9, 9, 9))));
             Assert.False(box.Intersects(new BoundingBox(new BasicPoint(6, 0, 0), new BasicPoint(9, 9, 9))));
+        }
+
+        [Fact]
+        public void UsableAreasMeasureAndContain()
+        {
+            var square = new List<BasicPoint> { new BasicPoint(0, 0), new BasicPoint(10, 0), new BasicPoint(10, 10), new BasicPoint(0, 10) };
+            var triangle = new List<BasicPoint> { new BasicPoint(20, 0), new BasicPoint(20, 4), new BasicPoint(23, 0) };
+            var areas = new BasicL2D(new List<List<BasicPoint>> { square, triangle });
+            Near(106, areas.Area);
+            Assert.True(areas.PointIsInside(0, new BasicPoint(5, 5)) && areas.PointIsInside(0, new BasicPoint(20.5, 1)));
+            Assert.False(areas.PointIsInside(0, new BasicPoint(15, 5)));
+            Assert.True(areas.PointIsInside(1, new BasicPoint(10.5, 5)) && !areas.PointIsInside(1, new BasicPoint(11.5, 5)));
+            Assert.Equal(new[] { 0.0, 0.0, 23.0, 10.0 }, new[] { areas.BoundingBox.MinX, areas.BoundingBox.MinY, areas.BoundingBox.MaxX, areas.BoundingBox.MaxY });
         }
     }
 }

@@ -5,40 +5,36 @@ using GarviZo;
 namespace PririRen
 {
     /// <summary>
-    /// A flat area in the XY plane as closed polygons: the first is the outline, any further
-    /// ones are holes. A polygon does not repeat its first point at the end.
+    /// Flat areas in the XY plane (the usable areas of a slab), each a closed polygon that does
+    /// not repeat its first point at the end.
     /// </summary>
     [Serializable]
     public class BasicL2D
     {
         /// <summary>
-        /// What an interaction hit on the area: the polygon and the vertex within it. Null is no hit.
+        /// What an interaction hit on the areas: the area and the vertex within it. Null is no hit.
         /// </summary>
         public class L2DHit
         {
-            public int polygon;
+            public int area;
             public int vertex;
         }
 
-        public List<List<BasicPoint>> Polygons { get; set; }
+        public List<List<BasicPoint>> UsableAreas { get; set; }
 
         public BasicL2D() : this(new List<List<BasicPoint>>()) { }
 
-        public BasicL2D(List<List<BasicPoint>> polygons) { Polygons = polygons; }
+        public BasicL2D(List<List<BasicPoint>> usableAreas) { UsableAreas = usableAreas; }
 
         /// <summary>
-        /// The outline's area less the holes'.
+        /// The sum of the areas.
         /// </summary>
         public double Area
         {
             get
             {
                 double area = 0;
-                for (int i = 0; i < Polygons.Count; i++)
-                {
-                    double a = Math.Abs(SignedArea(Polygons[i]));
-                    area += i == 0 ? a : -a;
-                }
+                foreach (List<BasicPoint> polygon in UsableAreas) area += Math.Abs(SignedArea(polygon));
                 return area;
             }
         }
@@ -67,22 +63,29 @@ namespace PririRen
         }
 
         /// <summary>
-        /// Inside the outline and in no hole.
+        /// True when p lies in one of the areas or within tolerance of its outline.
         /// </summary>
-        public bool Contains(BasicPoint p)
+        public bool PointIsInside(double tolerance, BasicPoint p)
         {
-            if (Polygons.Count == 0 || !InPolygon(Polygons[0], p)) return false;
-            for (int i = 1; i < Polygons.Count; i++)
-                if (InPolygon(Polygons[i], p)) return false;
-            return true;
+            foreach (List<BasicPoint> polygon in UsableAreas)
+            {
+                if (InPolygon(polygon, p)) return true;
+                for (int i = 0; i < polygon.Count; i++)
+                    if (new BasicLine(polygon[i], polygon[(i + 1) % polygon.Count]).DistanceTo(p) <= tolerance) return true;
+            }
+            return false;
         }
 
-        public BoundingBox Bounds
+        /// <summary>
+        /// A new box around all the areas.
+        /// </summary>
+        public BoundingBox BoundingBox
         {
             get
             {
                 BoundingBox b = new BoundingBox();
-                if (Polygons.Count > 0) foreach (BasicPoint p in Polygons[0]) b.ExpandToInclude(p);
+                foreach (List<BasicPoint> polygon in UsableAreas)
+                    foreach (BasicPoint p in polygon) b.ExpandToInclude(p);
                 return b;
             }
         }
