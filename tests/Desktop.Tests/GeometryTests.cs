@@ -20,6 +20,7 @@ namespace Desktop.Tests
             Near(5, a.DistanceFrom(b));
             Near(new BasicPoint(4, 6, 3), a + new BasicVector(a, b));
             Near(new BasicPoint(1, 2, 3), b - (b - a));
+            Near(new BasicPoint(2.5, 4, 3), (a + b) / 2);
             Assert.True(a == new BasicPoint(1, 2, 3) && a != b && a != null);
             Assert.True(a.SameAs(new BasicPoint(1, 2, 3.0005), 1e-3) && !a.SameAs(new BasicPoint(1, 2, 3.01), 1e-3));
             Assert.False(BasicPoint.INVALID.IsValid);
@@ -159,6 +160,10 @@ namespace Desktop.Tests
             Assert.True(areas.PointIsInside(0, new BasicPoint(5, 5)) && areas.PointIsInside(0, new BasicPoint(20.5, 1)));
             Assert.False(areas.PointIsInside(0, new BasicPoint(15, 5)));
             Assert.True(areas.PointIsInside(1, new BasicPoint(10.5, 5)) && !areas.PointIsInside(1, new BasicPoint(11.5, 5)));
+            var copy = new BasicL2D(areas);
+            copy.UsableAreas[0][0].X = 5;
+            Assert.Equal(0, square[0].X);
+            Near(200, new BasicL2D(new BasicPoint(50, 50), new BasicVector(10, 20)).Area);
             Assert.Equal(new[] { 0.0, 0.0, 23.0, 10.0 }, new[] { areas.BoundingBox.MinX, areas.BoundingBox.MinY, areas.BoundingBox.MaxX, areas.BoundingBox.MaxY });
         }
     }

@@ -26,6 +26,8 @@ namespace GarviZo
 
         public BasicPoint(BasicPoint p) : this(p.x, p.y, p.z) { }
 
+        public BasicPoint(System.Drawing.Point p) : this(p.X, p.Y) { }
+
         /// <summary>
         /// The point the vector reaches from the origin.
         /// </summary>
@@ -106,6 +108,12 @@ namespace GarviZo
         public static BasicPoint operator +(BasicPoint p, BasicVector v) { return new BasicPoint(p.x + v.x, p.y + v.y, p.z + v.z); }
         public static BasicPoint operator -(BasicPoint p, BasicVector v) { return new BasicPoint(p.x - v.x, p.y - v.y, p.z - v.z); }
         public static BasicVector operator -(BasicPoint a, BasicPoint b) { return new BasicVector(a.x - b.x, a.y - b.y, a.z - b.z); }
+
+        /// <summary>
+        /// Coordinate sums and scaling, as in (a + b) / 2 for the midpoint.
+        /// </summary>
+        public static BasicPoint operator +(BasicPoint a, BasicPoint b) { return new BasicPoint(a.x + b.x, a.y + b.y, a.z + b.z); }
+        public static BasicPoint operator /(BasicPoint p, double d) { return new BasicPoint(p.x / d, p.y / d, p.z / d); }
 
         /// <summary>
         /// The point transformed by m.

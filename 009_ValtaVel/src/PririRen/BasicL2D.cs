@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GarviZo;
 
 namespace PririRen
@@ -25,6 +26,18 @@ namespace PririRen
         public BasicL2D() : this(new List<List<BasicPoint>>()) { }
 
         public BasicL2D(List<List<BasicPoint>> usableAreas) { UsableAreas = usableAreas; }
+
+        /// <summary>
+        /// A copy that shares no list or point with other.
+        /// </summary>
+        public BasicL2D(BasicL2D other)
+            : this(other.UsableAreas.Select(a => a.Select(p => p.Clone()).ToList()).ToList()) { }
+
+        /// <summary>
+        /// One rectangular area from corner, size.x wide and size.y high.
+        /// </summary>
+        public BasicL2D(BasicPoint corner, BasicVector size)
+            : this(new List<List<BasicPoint>> { new List<BasicPoint> { corner.Clone(), new BasicPoint(corner.x + size.x, corner.y), new BasicPoint(corner.x + size.x, corner.y + size.y), new BasicPoint(corner.x, corner.y + size.y) } }) { }
 
         /// <summary>
         /// The sum of the areas.
