@@ -134,6 +134,27 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void ContourEdgesSurviveXml()
+        {
+            T RoundTrip<T>(T value)
+            {
+                var serializer = new System.Xml.Serialization.XmlSerializer(typeof(T));
+                var text = new System.IO.StringWriter();
+                serializer.Serialize(text, value);
+                return (T)serializer.Deserialize(new System.IO.StringReader(text.ToString()));
+            }
+
+            var line = RoundTrip(new BasicLine(new BasicPoint(1, 2, 3), new BasicPoint(4, 5, 6)));
+            Near(new BasicPoint(1, 2, 3), line.Start);
+            Near(new BasicPoint(4, 5, 6), line.End);
+            var arc = RoundTrip(new BasicArc(new BasicPoint(1, 1), new BasicPoint(2, 1), new BasicPoint(1, 2), ArcDirection.Clockwise));
+            Assert.Equal(ArcDirection.Clockwise, arc.Direction);
+            Near(3 * Math.PI / 2, arc.SweepRadians);
+            var polyline = RoundTrip(new BasicPolyline(new List<BasicPoint> { new BasicPoint(0, 0), new BasicPoint(3, 4) }));
+            Near(5, polyline.Length);
+        }
+
+        [Fact]
         public void BoundingBoxGrowsAndTests()
         {
             var box = new BoundingBox();

@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Serialization;
 using System.IO;
 
 namespace GarviZo
@@ -33,8 +34,11 @@ namespace GarviZo
         /// </summary>
         public BasicPoint(BasicVector v) : this(v.x, v.y, v.z) { }
 
+        [XmlIgnore]
         public double X { get { return x; } set { x = value; } }
+        [XmlIgnore]
         public double Y { get { return y; } set { y = value; } }
+        [XmlIgnore]
         public double Z { get { return z; } set { z = value; } }
 
         /// <summary>

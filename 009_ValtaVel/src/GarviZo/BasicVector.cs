@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Serialization;
 
 namespace GarviZo
 {
@@ -35,8 +36,11 @@ namespace GarviZo
         /// </summary>
         public BasicVector(BasicPoint from, BasicPoint to) : this(to.x - from.x, to.y - from.y, to.z - from.z) { }
 
+        [XmlIgnore]
         public double X { get { return x; } set { x = value; } }
+        [XmlIgnore]
         public double Y { get { return y; } set { y = value; } }
+        [XmlIgnore]
         public double Z { get { return z; } set { z = value; } }
 
         public static BasicVector Zero { get { return new BasicVector(0, 0, 0); } }
