@@ -73,7 +73,7 @@ namespace TelneVex
 
         public BasicPickVector WorkingPickVector
         {
-            get { return null; }
+            get { return default(BasicPickVector); }
             set { }
         }
 
