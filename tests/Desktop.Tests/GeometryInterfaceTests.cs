@@ -44,6 +44,8 @@ namespace Desktop.Tests
             Assert.False(line.PointIsOnGeometry(new BasicPoint(0, 0)) || line.PointIsOnGeometry(new BasicPoint(5, 1)));
             Assert.All(line.BreakAt(new BasicPoint(4, 0)), g => Assert.False(g.PointIsOnGeometry(new BasicPoint(4, 0))));
             Near(3, line.Distance(new BasicPickVector(new BasicPoint(5, 3, 10), new BasicPoint(5, 3, 0))));
+            Assert.Equal(new[] { 0.0, 2.5, 5.0, 7.5, 10.0 }, line.TessellatePoints(5).Select(q => q.X));
+            Assert.False(line.TesselationIsCircular());
         }
 
         [Fact]
@@ -79,6 +81,7 @@ namespace Desktop.Tests
             Near(new BasicPoint(3, 2), circle.StartPoint);
             Near(new BasicPoint(1, 2), circle.ParametricPoint(new TParameter(0.5)));
             Near(1, circle.Bounds.MinX);
+            Assert.True(circle.TesselationIsCircular());
 
             IBasicGeometry polyline = new BasicPolyline(new List<BasicPoint> { new BasicPoint(0, 0), new BasicPoint(10, 0), new BasicPoint(10, 10) });
             Near(new BasicPoint(10, 5), polyline.ParametricPoint(new TParameter(0.75)));

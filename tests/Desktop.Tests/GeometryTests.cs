@@ -127,7 +127,7 @@ namespace Desktop.Tests
             b = ccw.Bounds;
             Assert.Equal(new[] { 0.0, 0.0, 1.0, 1.0 }, new[] { b.MinX, b.MinY, b.MaxX, b.MaxY });
 
-            var pts = ccw.TessellatePoints(0.01);
+            var pts = ccw.TessellateWithin(0.01);
             Assert.All(pts, p => Near(1, p.DistanceFrom(BasicPoint.ORIGIN)));
             Assert.True(pts.Count > 2);
             Near(new BasicPoint(0, 1), pts[pts.Count - 1]);

@@ -17,7 +17,7 @@ namespace PririRen
     {
         public void Tessellate(BasicTesselation target)
         {
-            foreach (BasicPoint p in TessellatePoints(target.Tolerance)) target.AddPoint(p);
+            foreach (BasicPoint p in TessellateWithin(target.Tolerance)) target.AddPoint(p);
         }
 
         /// <summary>

@@ -142,7 +142,7 @@ namespace PririRen
         /// <summary>
         /// Points along the arc, no further than tolerance from it, Start and End included.
         /// </summary>
-        public List<BasicPoint> TessellatePoints(double tolerance)
+        public List<BasicPoint> TessellateWithin(double tolerance)
         {
             double r = Radius, sweep = SweepRadians;
             double step = tolerance <= 0 || tolerance >= r ? Math.PI / 2 : 2 * Math.Acos(1 - tolerance / r);

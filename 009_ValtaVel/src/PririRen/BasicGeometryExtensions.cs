@@ -23,14 +23,18 @@ namespace PririRen
         public static BasicVector VectorAtEnd(this IBasicGeometry g) { return g.EndVector; }
 
         /// <summary>
-        /// The points of the geometry's tessellation, no further than tolerance from it.
+        /// count points (at least 2) spread evenly along the geometry, its start and end included.
         /// </summary>
-        public static List<BasicPoint> TessellatePoints(this IBasicGeometry g, double tolerance)
+        public static List<BasicPoint> TessellatePoints(this IBasicGeometry g, int count)
         {
-            BasicTesselation t = new BasicTesselation(tolerance);
-            g.Tessellate(t);
-            return t.Polylines.SelectMany(p => p).ToList();
+            count = System.Math.Max(2, count);
+            return Enumerable.Range(0, count).Select(i => g.ParametricPoint(new GarviZo.Unit.TParameter((double)i / (count - 1)))).ToList();
         }
+
+        /// <summary>
+        /// True for the round geometries (arcs and circles), whose tessellation steps by angle.
+        /// </summary>
+        public static bool TesselationIsCircular(this IBasicGeometry g) { return g is IBasicArc || g is BasicCircle; }
 
         /// <summary>
         /// The same ends and the same middle, whatever type holds the shape.
