@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GarviZo;
 using PririRen;
 using Xunit;
@@ -30,7 +31,6 @@ namespace Desktop.Tests
             var z = x * y;
             Assert.Equal(new[] { 0.0, 0.0, 1.0 }, new[] { z.X, z.Y, z.Z });
             Near(0, x.Dot(y));
-            Near(Math.PI / 2, x.AngleTo(y));
             Near(1, new BasicVector(3, 4, 12).Normalized().Length);
             Near(0, BasicVector.Zero.Normalized().Length);
             var turned = new BasicVector(2, 0, 1).RotateZ(Math.PI / 2);
@@ -114,7 +114,7 @@ namespace Desktop.Tests
             var ccw = new BasicArc(BasicPoint.ORIGIN, new BasicPoint(1, 0), new BasicPoint(0, 1), ArcDirection.CounterClockwise);
             Near(Math.PI / 2, ccw.SweepRadians);
             Near(Math.PI / 2, ccw.Length);
-            Near(new BasicPoint(Math.Sqrt(0.5), Math.Sqrt(0.5)), ccw.MidPoint);
+            Near(new BasicPoint(Math.Sqrt(0.5), Math.Sqrt(0.5)), ccw.PointAt(0.5));
             Assert.False(ccw.InSweep(new BasicPoint(-1, -1)));
 
             // The same ends clockwise go three quarters round, through the bottom and the left.
@@ -155,36 +155,37 @@ namespace Desktop.Tests
         }
 
         [Fact]
-        public void BoundingBoxGrowsAndTests()
+        public void BoundingBoxGrows()
         {
             var box = new BoundingBox();
             Assert.True(box.IsEmpty);
-            Assert.False(box.Intersects(new BoundingBox(0, 0, 1, 1)));
+            Assert.Equal(0, box.Height);
+            box.ExpandToInclude(new BoundingBox(new List<BasicPoint>()));
+            Assert.True(box.IsEmpty);
             box.ExpandToInclude(new BasicPoint(2, 3, 0));
-            box.ExpandToInclude(new BoundingBox(new BasicPoint(5, -1, 1), new BasicPoint(4, 0, 0)));
+            box.ExpandToInclude(new BoundingBox(new[] { new BasicPoint(5, -1, 1), new BasicPoint(4, 0, 0) }));
             box.GetMinMax(out var min, out var max);
             Near(new BasicPoint(2, -1, 0), min);
             Near(new BasicPoint(5, 3, 1), max);
             Near(new BasicPoint(3.5, 1, 0.5), box.Centroid);
-            Assert.True(box.Contains(new BasicPoint(5, 3, 1)) && !box.Contains(new BasicPoint(5.1, 3, 1)));
-            Assert.True(box.Intersects(new BoundingBox(new BasicPoint(5, 3, 1), new BasicPoint(9, 9, 9))));
-            Assert.False(box.Intersects(new BoundingBox(new BasicPoint(6, 0, 0), new BasicPoint(9, 9, 9))));
+            Near(4, box.Height);
+            Assert.Equal(new[] { 0.0, 1.0, 4.0, 3.0 }, new[] { new BoundingBox(4, 3, 0, 1) }.SelectMany(b => new[] { b.MinX, b.MinY, b.MaxX, b.MaxY }));
         }
 
         [Fact]
-        public void UsableAreasMeasureAndContain()
+        public void UsableAreasContainAndBound()
         {
             var square = new List<BasicPoint> { new BasicPoint(0, 0), new BasicPoint(10, 0), new BasicPoint(10, 10), new BasicPoint(0, 10) };
             var triangle = new List<BasicPoint> { new BasicPoint(20, 0), new BasicPoint(20, 4), new BasicPoint(23, 0) };
             var areas = new BasicL2D(new List<List<BasicPoint>> { square, triangle });
-            Near(106, areas.Area);
             Assert.True(areas.PointIsInside(0, new BasicPoint(5, 5)) && areas.PointIsInside(0, new BasicPoint(20.5, 1)));
             Assert.False(areas.PointIsInside(0, new BasicPoint(15, 5)));
             Assert.True(areas.PointIsInside(1, new BasicPoint(10.5, 5)) && !areas.PointIsInside(1, new BasicPoint(11.5, 5)));
             var copy = new BasicL2D(areas);
             copy.UsableAreas[0][0].X = 5;
             Assert.Equal(0, square[0].X);
-            Near(200, new BasicL2D(new BasicPoint(50, 50), new BasicVector(10, 20)).Area);
+            var rectangle = new BasicL2D(new BasicPoint(50, 50), new BasicVector(10, 20)).BoundingBox;
+            Assert.Equal(new[] { 50.0, 50.0, 60.0, 70.0 }, new[] { rectangle.MinX, rectangle.MinY, rectangle.MaxX, rectangle.MaxY });
             Assert.Equal(new[] { 0.0, 0.0, 23.0, 10.0 }, new[] { areas.BoundingBox.MinX, areas.BoundingBox.MinY, areas.BoundingBox.MaxX, areas.BoundingBox.MaxY });
         }
     }

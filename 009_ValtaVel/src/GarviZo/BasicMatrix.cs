@@ -57,7 +57,6 @@ namespace GarviZo
         public Row row1 { get { return GetRow(0); } }
         public Row row2 { get { return GetRow(1); } }
         public Row row3 { get { return GetRow(2); } }
-        public Row row4 { get { return GetRow(3); } }
 
         public static BasicMatrix Identity { get { return new BasicMatrix(); } }
 

@@ -57,10 +57,6 @@ namespace GarviZo
     [Serializable]
     public class BasicDisplacement : BasicVector
     {
-        public BasicDisplacement() { }
-
-        public BasicDisplacement(double x, double y, double z) : base(x, y, z) { }
-
         /// <summary>
         /// No move.
         /// </summary>

@@ -81,28 +81,7 @@ namespace GarviZo
             return new BasicVector(x * c - y * s, x * s + y * c, z);
         }
 
-        public void Normalize()
-        {
-            double l = Length;
-            if (l == 0) return;
-            x /= l;
-            y /= l;
-            z /= l;
-        }
-
         public double Dot(BasicVector v) { return x * v.x + y * v.y + z * v.z; }
-
-        public BasicVector Cross(BasicVector v) { return this * v; }
-
-        /// <summary>
-        /// The angle to v in radians (0..pi).
-        /// </summary>
-        public double AngleTo(BasicVector v)
-        {
-            double l = Length * v.Length;
-            if (l == 0) return 0;
-            return Math.Acos(Math.Max(-1, Math.Min(1, Dot(v) / l)));
-        }
 
         public static BasicVector operator +(BasicVector a, BasicVector b) { return new BasicVector(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static BasicVector operator -(BasicVector a, BasicVector b) { return new BasicVector(a.x - b.x, a.y - b.y, a.z - b.z); }

@@ -105,8 +105,6 @@ namespace PririRen
         /// </summary>
         public BasicPoint PointAt(double t) { return PointAtAngle(t * SweepRadians); }
 
-        public BasicPoint MidPoint { get { return PointAt(0.5); } }
-
         /// <summary>
         /// True when the direction from Center to p lies within the sweep.
         /// </summary>
@@ -192,8 +190,6 @@ namespace PririRen
 
         [XmlIgnore]
         public double Length { get { return 2 * Math.PI * Radius; } }
-
-        public bool Contains(BasicPoint p) { return Center.DistanceFrom(p) <= Radius; }
     }
 
     /// <summary>

@@ -75,12 +75,10 @@ namespace PririRen
             double best = double.PositiveInfinity;
             BasicTesselation t = new BasicTesselation();
             g.Tessellate(t);
-            foreach (List<BasicPoint> run in t.Polylines)
-            {
-                if (run.Count == 1) best = System.Math.Min(best, pick.line.DistanceTo(run[0]));
-                for (int i = 1; i < run.Count; i++)
-                    best = System.Math.Min(best, pick.line.DistanceTo(new BasicLine(run[i - 1], run[i])));
-            }
+            List<BasicPoint> run = t.Points;
+            if (run.Count == 1) best = pick.line.DistanceTo(run[0]);
+            for (int i = 1; i < run.Count; i++)
+                best = System.Math.Min(best, pick.line.DistanceTo(new BasicLine(run[i - 1], run[i])));
             return best;
         }
 

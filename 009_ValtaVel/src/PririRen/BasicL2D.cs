@@ -39,30 +39,6 @@ namespace PririRen
         public BasicL2D(BasicPoint corner, BasicVector size)
             : this(new List<List<BasicPoint>> { new List<BasicPoint> { corner.Clone(), new BasicPoint(corner.x + size.x, corner.y), new BasicPoint(corner.x + size.x, corner.y + size.y), new BasicPoint(corner.x, corner.y + size.y) } }) { }
 
-        /// <summary>
-        /// The sum of the areas.
-        /// </summary>
-        public double Area
-        {
-            get
-            {
-                double area = 0;
-                foreach (List<BasicPoint> polygon in UsableAreas) area += Math.Abs(SignedArea(polygon));
-                return area;
-            }
-        }
-
-        private static double SignedArea(List<BasicPoint> polygon)
-        {
-            double a = 0;
-            for (int i = 0; i < polygon.Count; i++)
-            {
-                BasicPoint p = polygon[i], q = polygon[(i + 1) % polygon.Count];
-                a += p.x * q.y - q.x * p.y;
-            }
-            return a / 2;
-        }
-
         private static bool InPolygon(List<BasicPoint> polygon, BasicPoint p)
         {
             bool inside = false;

@@ -67,8 +67,6 @@ namespace PririRen
         [XmlIgnore]
         public double Length { get { return Start.DistanceFrom(End); } }
 
-        public BasicPoint MidPoint { get { return PointAt(0.5); } }
-
         public BasicPoint PointAt(double t) { return Start + Vector * t; }
 
         /// <summary>
@@ -111,13 +109,6 @@ namespace PririRen
         public BasicLine Reversed() { return new BasicLine(End.Clone(), Start.Clone()); }
 
         public BasicLine Transformed(BasicMatrix m) { return new BasicLine(m.Transform(Start), m.Transform(End)); }
-
-        public BoundingBox Bounds { get { return new BoundingBox(Start, End); } }
-
-        public bool SameAs(BasicLine other, double tolerance)
-        {
-            return other != null && Start.SameAs(other.Start, tolerance) && End.SameAs(other.End, tolerance);
-        }
 
         public override string ToString() { return $"Line {Start} - {End}"; }
     }

@@ -86,8 +86,6 @@ namespace PririRen
 
         public BasicImplicitPlane(BasicPoint a, BasicPoint b, BasicPoint c) : this(a, (b - a) * (c - a)) { }
 
-        public BasicVector Normal { get { return new BasicVector(A, B, C); } }
-
         public double DistanceTo(BasicPoint p) { return A * p.x + B * p.y + C * p.z + D; }
 
         /// <summary>

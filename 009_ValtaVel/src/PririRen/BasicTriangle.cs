@@ -29,17 +29,6 @@ namespace PririRen
             : this(copy ? p0.Clone() : p0, copy ? p1.Clone() : p1, copy ? p2.Clone() : p2) { }
 
         /// <summary>
-        /// The unit normal, by the right hand from p0 to p1 to p2.
-        /// </summary>
-        public BasicVector Normal { get { return ((p1 - p0) * (p2 - p0)).Normalized(); } }
-
-        public double Area { get { return ((p1 - p0) * (p2 - p0)).Length / 2; } }
-
-        public BasicPoint Centroid { get { return new BasicPoint((p0.x + p1.x + p2.x) / 3, (p0.y + p1.y + p2.y) / 3, (p0.z + p1.z + p2.z) / 3); } }
-
-        public BasicTriangle Transformed(BasicMatrix m) { return new BasicTriangle(m.Transform(p0), m.Transform(p1), m.Transform(p2)); }
-
-        /// <summary>
         /// The corners p0, p1, p2.
         /// </summary>
         public IEnumerator<BasicPoint> GetEnumerator()
@@ -50,12 +39,5 @@ namespace PririRen
         }
 
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
-
-        public void AddToBounds(BoundingBox b)
-        {
-            b.ExpandToInclude(p0);
-            b.ExpandToInclude(p1);
-            b.ExpandToInclude(p2);
-        }
     }
 }
