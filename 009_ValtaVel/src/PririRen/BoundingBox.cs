@@ -66,7 +66,5 @@ namespace PririRen
             min = this.min.Clone();
             max = this.max.Clone();
         }
-
-        public override string ToString() { return IsEmpty ? "[empty]" : $"[{min} - {max}]"; }
     }
 }
