@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GarviZo;
+
+namespace PririRen
+{
+    /// <summary>
+    /// Flat areas in the XY plane (the usable areas of a slab), each a closed polygon that does
+    /// not repeat its first point at the end.
+    /// </summary>
+    [Serializable]
+    public class BasicL2D
+    {
+        /// <summary>
+        /// What an interaction hit on the areas: the area and the vertex within it. Null is no hit.
+        /// </summary>
+        public class L2DHit
+        {
+            public int area;
+            public int vertex;
+        }
+
+        public List<List<BasicPoint>> UsableAreas { get; set; }
+
+        public BasicL2D() : this(new List<List<BasicPoint>>()) { }
+
+        public BasicL2D(List<List<BasicPoint>> usableAreas) { UsableAreas = usableAreas; }
+
+        /// <summary>
+        /// A copy that shares no list or point with other.
+        /// </summary>
+        public BasicL2D(BasicL2D other)
+            : this(other.UsableAreas.Select(a => a.Select(p => p.Clone()).ToList()).ToList()) { }
+
+        /// <summary>
+        /// One rectangular area from corner, size.x wide and size.y high.
+        /// </summary>
+        public BasicL2D(BasicPoint corner, BasicVector size)
+            : this(new List<List<BasicPoint>> { new List<BasicPoint> { corner.Clone(), new BasicPoint(corner.x + size.x, corner.y), new BasicPoint(corner.x + size.x, corner.y + size.y), new BasicPoint(corner.x, corner.y + size.y) } }) { }
+
+        private static bool InPolygon(List<BasicPoint> polygon, BasicPoint p)
+        {
+            bool inside = false;
+            for (int i = 0, j = polygon.Count - 1; i < polygon.Count; j = i++)
+            {
+                BasicPoint a = polygon[i], b = polygon[j];
+                if ((a.y > p.y) != (b.y > p.y) && p.x < (b.x - a.x) * (p.y - a.y) / (b.y - a.y) + a.x)
+                    inside = !inside;
+            }
+            return inside;
+        }
+
+        /// <summary>
+        /// True when p lies in one of the areas or within tolerance of its outline.
+        /// </summary>
+        public bool PointIsInside(double tolerance, BasicPoint p)
+        {
+            foreach (List<BasicPoint> polygon in UsableAreas)
+            {
+                if (InPolygon(polygon, p)) return true;
+                for (int i = 0; i < polygon.Count; i++)
+                    if (new BasicLine(polygon[i], polygon[(i + 1) % polygon.Count]).DistanceTo(p) <= tolerance) return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// A new box around all the areas.
+        /// </summary>
+        public BoundingBox BoundingBox
+        {
+            get
+            {
+                BoundingBox b = new BoundingBox();
+                foreach (List<BasicPoint> polygon in UsableAreas)
+                    foreach (BasicPoint p in polygon) b.ExpandToInclude(p);
+                return b;
+            }
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using GarviZo;
+
+namespace PririRen
+{
+    /// <summary>
+    /// What a geometry gives when it is approximated for drawing: the points of a polyline that
+    /// strays no further than Tolerance from it.
+    /// </summary>
+    [Serializable]
+    public class BasicTesselation
+    {
+        public double Tolerance = 0.1;
+
+        public List<BasicPoint> Points = new List<BasicPoint>();
+
+        public BasicTesselation() { }
+
+        public BasicTesselation(double tolerance) { Tolerance = tolerance; }
+
+        /// <summary>
+        /// Adds a point to the polyline; a point that ends where it already is, is dropped.
+        /// </summary>
+        public void AddPoint(BasicPoint p)
+        {
+            if (Points.Count > 0 && Points[Points.Count - 1].SameAs(p, 0)) return;
+            Points.Add(p);
+        }
+    }
+}
