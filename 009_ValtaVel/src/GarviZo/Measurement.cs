@@ -23,7 +23,7 @@ namespace GarviZo
 
         protected UnitOfMeasurement value;
 
-        public enum MeasurementType { Dimension, Area, Volume };
+        public enum MeasurementType { Dimension, Area, Volume, Unknown, Other, Generic, None };
         /// <summary>
         /// Both "Dimension" and "Linear" map to Dimension, so a reverse lookup from type to string
         /// finds the first match.
@@ -43,6 +43,7 @@ namespace GarviZo
         /// debug builds will assert.
         /// </summary>
         private static readonly List<Type> UnitOfMeasurementTypes = new List<Type> { typeof(Angle), typeof(Currency),
+            typeof(Inch),                 typeof(Foot),                  typeof(Millimeter),            typeof(Centimeter),            typeof(Meter),
             typeof(UnitDimension<Inch>),  typeof(UnitDimension<Foot>),   typeof(UnitDimension<Millimeter>), typeof(UnitDimension<Centimeter>), typeof(UnitDimension<Meter>),
             typeof(UnitArea<Inch>),       typeof(UnitArea<Foot>),        typeof(UnitArea<Millimeter>),  typeof(UnitArea<Centimeter>),  typeof(UnitArea<Meter>),
             typeof(UnitVolume<Inch>),     typeof(UnitVolume<Foot>),      typeof(UnitVolume<Millimeter>),typeof(UnitVolume<Centimeter>),typeof(UnitVolume<Meter>),

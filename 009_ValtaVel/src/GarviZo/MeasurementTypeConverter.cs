@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Data.OleDb;
 using System.Globalization;
+using GarviZo.Unit;
 
 namespace GarviZo
 {

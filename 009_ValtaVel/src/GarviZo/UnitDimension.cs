@@ -51,6 +51,24 @@ namespace GarviZo
         }
 
         /// <summary>
+        /// Takes the measurement's value in <typeparamref name="TUnit"/>.
+        /// </summary>
+        public UnitDimension(Measurement m) :
+        base((TUnit)m.Value.ConvertTo(typeof(TUnit)))
+        {
+        }
+
+        public UnitDimension(UnitOfMeasurement<TUnit> value) :
+        base((TUnit)value.ConvertTo(typeof(TUnit)))
+        {
+        }
+
+        public static explicit operator UnitDimension<TUnit>(UnitOfMeasurement m)
+        {
+            return new UnitDimension<TUnit>((TUnit)m.ConvertTo(typeof(TUnit)));
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="UnitDimension{TUnit}"/> class
         /// by parsing a string representation of the unit measurement.
         /// </summary>

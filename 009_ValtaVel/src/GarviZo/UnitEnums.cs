@@ -6,7 +6,9 @@ namespace GarviZo
     public enum ParseStyle
     {
         Standard = 0,
-        Localized = 1
+        Localized = 1,
+        EuropeanUnits = 2,
+        Invariant = 3
     }
 
     /// <summary>
@@ -22,6 +24,15 @@ namespace GarviZo
         Centimeter = 5,
         Meter = 6,
         Angle = 7,
-        Currency = 8
+        Currency = 8,
+        Unsupported = 9,
+        constant = 10,
+        SuspendUnitSelection = 11,
+        _null = 12,
+        Decibal = 13,
+        Feet = 14,
+        US_dollar = 15,
+        Culture = 16,
+        CulturalDefault = 17
     }
 }

@@ -48,6 +48,12 @@ namespace GarviZo
             // measurement; a null argument throws here.
             value = measurement.Clone() as TUnit;
         }
+
+        protected UnitMeasurement(string s, ParseStyle style)
+        {
+            // The text may name any unit of the same kind; it is converted to TUnit.
+            value = (TUnit)new Measurement(s, style).Value.ConvertTo(typeof(TUnit));
+        }
         #endregion
 
         #region Properties
@@ -74,6 +80,15 @@ namespace GarviZo
         public static UnitMeasurement<TUnit> operator+(UnitMeasurement<TUnit> m)
         {
             return m;
+        }
+
+        /// <summary>
+        /// Lets a measurement stand wherever its unit is wanted; the unit itself is handed over,
+        /// not a copy.
+        /// </summary>
+        public static implicit operator UnitOfMeasurement(UnitMeasurement<TUnit> m)
+        {
+            return m.value;
         }
         #endregion
 

@@ -161,6 +161,14 @@ namespace GarviZo
         }
         #region OPERATORS
         /// <summary>
+        /// The amount in dollars.
+        /// </summary>
+        public static implicit operator double(Currency c)
+        {
+            return c.datum;
+        }
+
+        /// <summary>
         /// Less than operator.
         /// </summary>
         /// <param name="cl">The left side of the comparison.</param>

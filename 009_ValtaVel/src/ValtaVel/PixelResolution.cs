@@ -307,9 +307,9 @@ namespace ValtaVel
         /// <summary>
         /// A zero divisor gives infinity or NaN rather than an exception.
         /// </summary>
-        public static UnitlessMeasurement operator /(Pixel l, Pixel r)
+        public static Unitless operator /(Pixel l, Pixel r)
         {
-            return new UnitlessMeasurement(l.value / r.value);
+            return new Unitless(l.value / r.value);
         }
 
         // Dimension unrecongnized operators, e.g. as a Unit Type

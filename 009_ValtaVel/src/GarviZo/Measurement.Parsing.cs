@@ -1,0 +1,199 @@
+using GarviZo.Unit;
+using PelleVio;
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text.RegularExpressions;
+
+namespace GarviZo
+{
+    /// <summary>
+    /// Parsing, printing and unit factories of a measurement.
+    /// </summary>
+    public partial class Measurement
+    {
+        public enum ParseResult { Success, mustBeMeasurementOrStringer, Empty, BadNumber, UnknownUnits, MixedUnits };
+
+        /// <summary>
+        /// The unit a per-unit value is counted against, e.g. the square foot of a price per
+        /// square foot; null when there is none.
+        /// </summary>
+        public UnitOfMeasurement Denominator { get; set; }
+
+        /// <summary>
+        /// BinarySerializeOut writes no measurement, so there is nothing to read back.
+        /// </summary>
+        public ITestCaptureSupport CreateFrom(BinaryReader reader) { return null; }
+
+        public static UnitOfMeasurement inch(double d) { return Length.inch(d); }
+        public static UnitOfMeasurement foot(double d) { return Length.foot(d); }
+        public static UnitOfMeasurement mm(double d) { return Length.mm(d); }
+        public static UnitOfMeasurement cm(double d) { return Length.cm(d); }
+        public static UnitOfMeasurement meter(double d) { return Length.meter(d); }
+        public static UnitOfMeasurement angle(double d) { return new Angle(d); }
+        public static UnitOfMeasurement currency(double d) { return new Currency(d); }
+
+        /// <summary>
+        /// Reads text such as "12.5 mm", "12 3/8 in", "5' 3 1/2\"", "1 m 20 cm", "3 sq ft", "2 m³",
+        /// "45°" or "$12.50" in the current culture.
+        /// </summary>
+        public static Measurement Parse(string s)
+        {
+            return new Measurement(s, ParseStyle.Localized);
+        }
+
+        public static implicit operator UnitOfMeasurement(Measurement m)
+        {
+            return m.Value;
+        }
+
+        public static ParseResult Parse(object measurementOrUnit, out UnitOfMeasurement value, out MeasurementType type)
+        {
+            switch (measurementOrUnit)
+            {
+                case Measurement m:
+                    value = m.Value == null ? null : m.Value.Clone();
+                    type = m.Type;
+                    return ParseResult.Success;
+                case UnitOfMeasurement u:
+                    value = u.Clone();
+                    type = TypeOf(u);
+                    return ParseResult.Success;
+                case string s:
+                    return Parse(s, ParseStyle.Localized, out value, out type, out string[] units, out UnitSelection preferredUnits);
+                default:
+                    value = null;
+                    type = MeasurementType.Dimension;
+                    return ParseResult.mustBeMeasurementOrStringer;
+            }
+        }
+
+        private static MeasurementType TypeOf(UnitOfMeasurement u)
+        {
+            return u.Dimensions == 2 ? MeasurementType.Area : u.Dimensions == 3 ? MeasurementType.Volume : MeasurementType.Dimension;
+        }
+
+        // One number (signed decimal, or whole and fraction as in "12 3/8" or "3-1/2") and its units.
+        private static readonly Regex component = new Regex(
+            @"\G\s*(?<sign>[-+])?\s*(?:(?:(?<whole>\d+)(?:\s+|-))?(?<num>\d+)/(?<den>\d+)|(?<dec>\d+(?:\.\d*)?(?:[eE][-+]?\d+)?|\.\d+(?:[eE][-+]?\d+)?))" +
+            @"\s*(?<unit>(?:(?:square|sq|cubic|cu)\.?\s*)?[A-Za-zµ°'""″′]+\.?(?:\^?[23](?!\d)|[²³])?)?\s*");
+
+        /// <summary>
+        /// Several parts add up in the units of the last one ("5' 3\"" is 63 in); a part with no
+        /// units after feet is in inches, after anything else in the units before it, and alone in
+        /// the culture's units.
+        /// </summary>
+        public static ParseResult Parse(string stringToParse, ParseStyle parseStyle, out UnitOfMeasurement value, out MeasurementType type,
+            out string[] units, out UnitSelection preferredUnits)
+        {
+            value = null;
+            type = MeasurementType.Dimension;
+            units = new string[0];
+            preferredUnits = UnitSelection.System;
+            string s = (stringToParse ?? "").Trim();
+            if (s.Length == 0) return ParseResult.Empty;
+            if (s.Contains("$"))
+            {
+                double amount;
+                if (!double.TryParse(NWNumber.TidyNumber(s, parseStyle), NumberStyles.Float, CultureInfo.CurrentCulture, out amount)) return ParseResult.BadNumber;
+                value = new Currency(amount);
+                units = new[] { "$" };
+                preferredUnits = UnitSelection.Currency;
+                return ParseResult.Success;
+            }
+            NumberFormatInfo format = NWNumber.Culture(parseStyle).NumberFormat;
+            if (!string.IsNullOrWhiteSpace(format.NumberGroupSeparator)) s = s.Replace(format.NumberGroupSeparator, "");
+            s = s.Replace(format.NumberDecimalSeparator, ".");
+
+            List<UnitOfMeasurement> parts = new List<UnitOfMeasurement>();
+            List<string> unitTexts = new List<string>();
+            bool negative = false;
+            int at = 0;
+            while (at < s.Length)
+            {
+                Match m = component.Match(s, at);
+                if (!m.Success || m.Length == 0) return ParseResult.BadNumber;
+                at += m.Length;
+                if (parts.Count == 0) negative = m.Groups["sign"].Value == "-";
+                double number = m.Groups["den"].Success
+                    ? (m.Groups["whole"].Success ? double.Parse(m.Groups["whole"].Value, CultureInfo.InvariantCulture) : 0) +
+                      double.Parse(m.Groups["num"].Value, CultureInfo.InvariantCulture) / double.Parse(m.Groups["den"].Value, CultureInfo.InvariantCulture)
+                    : double.Parse(m.Groups["dec"].Value, CultureInfo.InvariantCulture);
+                UnitOfMeasurement part;
+                if (m.Groups["unit"].Success)
+                {
+                    part = UnitFromText(m.Groups["unit"].Value);
+                    if (part == null) return ParseResult.UnknownUnits;
+                    unitTexts.Add(m.Groups["unit"].Value);
+                }
+                else if (parts.Count == 0) part = GetCreatedValue(UnitSelection.System.UnitDimension());
+                else if (parts[parts.Count - 1] is Foot) part = new Inch();
+                else part = parts[parts.Count - 1].Clone();
+                parts.Add(part.CloneWith(negative ? -number : number));
+            }
+            UnitOfMeasurement last = parts[parts.Count - 1];
+            double sum = 0;
+            try
+            {
+                foreach (UnitOfMeasurement part in parts) sum += part.ConvertTo(last.GetType()).Datum;
+            }
+            catch (InvalidCastException) { return ParseResult.MixedUnits; }
+            value = last.CloneWith(sum);
+            type = TypeOf(value);
+            units = unitTexts.ToArray();
+            preferredUnits = value.Units;
+            return ParseResult.Success;
+        }
+
+        /// <summary>
+        /// A zero unit for the text, or null when the text names no unit.
+        /// </summary>
+        private static UnitOfMeasurement UnitFromText(string text)
+        {
+            string t = text.Trim().ToLowerInvariant().TrimEnd('.');
+            int power = 1;
+            foreach (string prefix in new[] { "square", "sq", "cubic", "cu" })
+            {
+                if (t.StartsWith(prefix) && t.Length > prefix.Length)
+                {
+                    power = prefix.StartsWith("s") ? 2 : 3;
+                    t = t.Substring(prefix.Length).TrimStart('.', ' ');
+                    break;
+                }
+            }
+            if (power == 1)
+            {
+                if (t.EndsWith("²") || t.EndsWith("2")) power = 2;
+                if (t.EndsWith("³") || t.EndsWith("3")) power = 3;
+                if (power > 1) t = t.Substring(0, t.Length - 1).TrimEnd('^');
+            }
+            Type unitType;
+            switch (t)
+            {
+                case "mm": case "millimeter": case "millimeters": case "millimetre": case "millimetres": unitType = typeof(Millimeter); break;
+                case "cm": case "centimeter": case "centimeters": case "centimetre": case "centimetres": unitType = typeof(Centimeter); break;
+                case "m": case "meter": case "meters": case "metre": case "metres": unitType = typeof(Meter); break;
+                case "in": case "inch": case "inches": case "\"": case "″": case "''": unitType = typeof(Inch); break;
+                case "ft": case "foot": case "feet": case "'": case "′": unitType = typeof(Foot); break;
+                case "°": case "deg": case "degree": case "degrees": return power == 1 ? new Angle() : null;
+                default: return null;
+            }
+            if (power == 2) unitType = typeof(UnitArea<>).MakeGenericType(unitType);
+            if (power == 3) unitType = typeof(UnitVolume<>).MakeGenericType(unitType);
+            return (UnitOfMeasurement)Activator.CreateInstance(unitType);
+        }
+
+        /// <summary>
+        /// The value as text: an Area or Volume measurement prints as square or cubic units, and
+        /// Unitless keeps the units the value is held in.
+        /// </summary>
+        private string InternalToString(UnitSelection units, ParseStyle style, string format = null)
+        {
+            if (value == null) return string.Empty;
+            UnitOfMeasurement m = type == MeasurementType.Area ? value.area() : type == MeasurementType.Volume ? value.volume() : value;
+            if (units != UnitSelection.Unitless) m = m.ToUnits(units);
+            return m.ToString(format ?? DefaultFormat, style);
+        }
+    }
+}

@@ -1,0 +1,236 @@
+using System;
+using System.Globalization;
+
+namespace GarviZo.Unit
+{
+    /// <summary>
+    /// A length unit; the base of <see cref="UnitOfMeasurement{T}"/>.
+    /// </summary>
+    [Serializable()]
+    public abstract class Dimension : UnitOfMeasurement
+    {
+        protected Dimension(double d) : base(d) { }
+
+        protected Dimension() { }
+    }
+
+    [Serializable()]
+    public class Millimeter : UnitOfMeasurement<Millimeter>, IMetricMeasurement
+    {
+        public Millimeter() { }
+
+        public Millimeter(double d) : base(d) { }
+
+        public override string UnitsText { get { return "mm"; } }
+
+        public Millimeter InMillimeters() { return this; }
+    }
+
+    [Serializable()]
+    public class Centimeter : UnitOfMeasurement<Centimeter>, IMetricMeasurement
+    {
+        public Centimeter() { }
+
+        public Centimeter(double d) : base(d) { }
+
+        protected internal override double Scale { get { return 10; } }
+
+        public override string UnitsText { get { return "cm"; } }
+
+        public Millimeter InMillimeters() { return new Millimeter(Millimeters); }
+    }
+
+    [Serializable()]
+    public class Meter : UnitOfMeasurement<Meter>, IMetricMeasurement
+    {
+        public Meter() { }
+
+        public Meter(double d) : base(d) { }
+
+        protected internal override double Scale { get { return 1000; } }
+
+        public override string UnitsText { get { return "m"; } }
+
+        public Millimeter InMillimeters() { return new Millimeter(Millimeters); }
+
+        /// <summary>
+        /// A length given in feet, in metres.
+        /// </summary>
+        public static Meter Feet(double feet) { return new Meter(feet * Units.foottomm / 1000); }
+
+        /// <summary>
+        /// A length in metres, in feet.
+        /// </summary>
+        public static float Feet(Meter m) { return (float)(m.Millimeters / Units.foottomm); }
+    }
+
+    /// <summary>
+    /// Printed with a fraction to the nearest 1/64 when no number format is given, e.g. "12 3/8 in".
+    /// </summary>
+    [Serializable()]
+    public class Inch : UnitOfMeasurement<Inch>, IImperialMeasurement
+    {
+        public const int FractionDenominator = 64;
+
+        public Inch() { }
+
+        public Inch(double d) : base(d) { }
+
+        protected internal override double Scale { get { return Units.inchtomm; } }
+
+        public override string UnitsText { get { return "in"; } }
+
+        public Inch InInches() { return this; }
+
+        public override string ToString(string format, ParseStyle style = ParseStyle.Standard, bool withoutUnits = false)
+        {
+            if (!string.IsNullOrEmpty(format) || !Valid) return base.ToString(format, style, withoutUnits);
+            long sixtyFourths = (long)Math.Round(Math.Abs(datum) * FractionDenominator, MidpointRounding.AwayFromZero);
+            long whole = sixtyFourths / FractionDenominator, numerator = sixtyFourths % FractionDenominator, denominator = FractionDenominator;
+            while (numerator != 0 && numerator % 2 == 0) { numerator /= 2; denominator /= 2; }
+            string text = (datum < 0 && sixtyFourths != 0 ? "-" : "") +
+                (numerator == 0 ? whole.ToString(CultureInfo.InvariantCulture) :
+                (whole == 0 ? "" : whole.ToString(CultureInfo.InvariantCulture) + " ") + numerator + "/" + denominator);
+            return WithUnits(text, withoutUnits);
+        }
+    }
+
+    [Serializable()]
+    public class Foot : UnitOfMeasurement<Foot>, IImperialMeasurement
+    {
+        public Foot() { }
+
+        public Foot(double d) : base(d) { }
+
+        protected internal override double Scale { get { return Units.foottomm; } }
+
+        public override string UnitsText { get { return "ft"; } }
+
+        public Inch InInches() { return new Inch(datum * 12); }
+    }
+
+    /// <summary>
+    /// Conversion factors.
+    /// </summary>
+    public static class Units
+    {
+        public const double inchtomm = 25.4;
+        public const double foottomm = 12 * inchtomm;
+    }
+
+    /// <summary>
+    /// An angle in degrees.
+    /// </summary>
+    [Serializable()]
+    public class Angle : UnitOfMeasurement
+    {
+        public Angle() { }
+
+        public Angle(double degrees) : base(degrees) { }
+
+        public override string UnitsText { get { return "°"; } }
+
+        public double Radians { get { return datum * Math.PI / 180; } }
+
+        public override UnitOfMeasurement Clone() { return CloneWith(datum); }
+
+        public override UnitOfMeasurement CloneWith(double newValue)
+        {
+            Angle clone = (Angle)MemberwiseClone();
+            clone.datum = newValue;
+            return clone;
+        }
+
+        public override string ToString(string format, ParseStyle style = ParseStyle.Standard, bool withoutUnits = false)
+        {
+            return withoutUnits ? datum.ZToString(format, style) : datum.ZToString(format, style) + UnitsText;
+        }
+
+        public override string BinarySerializeOut() { return DatumAsHex(); }
+
+        public static implicit operator double(Angle a) { return a.datum; }
+    }
+
+    [Serializable()]
+    public class Degree : Angle
+    {
+        public Degree() { }
+
+        public Degree(double degrees) : base(degrees) { }
+
+        public static Degree Zero { get { return new Degree(0); } }
+
+        /// <summary>
+        /// The rotation that leaves everything where it is.
+        /// </summary>
+        public static Degree Null { get { return new Degree(0); } }
+
+        public double DoubleValue { get { return datum; } }
+
+        public static implicit operator Degree(Radians r) { return new Degree(r.Degrees); }
+    }
+
+    /// <summary>
+    /// An angle in radians.
+    /// </summary>
+    [Serializable()]
+    public class Radians : UnitOfMeasurement
+    {
+        public Radians() { }
+
+        public Radians(double radians) : base(radians) { }
+
+        public double Degrees { get { return datum * 180 / Math.PI; } }
+
+        public override UnitOfMeasurement Clone() { return new Radians(datum); }
+
+        public override string BinarySerializeOut() { return DatumAsHex(); }
+
+        public static implicit operator Radians(Angle a) { return new Radians(a.Radians); }
+    }
+
+    /// <summary>
+    /// A parameter along a curve; NaN stands for "no location".
+    /// </summary>
+    [Serializable()]
+    public class TParameter : UnitOfMeasurement
+    {
+        public TParameter() { }
+
+        public TParameter(double t) : base(t) { }
+
+        public static TParameter NaN { get { return new TParameter(double.NaN); } }
+
+        public static TParameter Zero { get { return new TParameter(0); } }
+
+        public override UnitOfMeasurement Clone() { return new TParameter(datum); }
+
+        public override string BinarySerializeOut() { return DatumAsHex(); }
+
+        public static implicit operator double(TParameter t) { return t.datum; }
+    }
+
+    /// <summary>
+    /// A plain number, such as the ratio of two lengths.
+    /// </summary>
+    [Serializable()]
+    public class Unitless : UnitOfMeasurement
+    {
+        public Unitless() { }
+
+        public Unitless(double d) : base(d) { }
+
+        public override UnitOfMeasurement Clone() { return new Unitless(datum); }
+
+        public override string BinarySerializeOut() { return DatumAsHex(); }
+
+        public static implicit operator double(Unitless u) { return u.datum; }
+    }
+
+    /// <summary>
+    /// A direction with no value of its own; a Measurement may not hold it.
+    /// </summary>
+    public sealed class Horizontal
+    {
+    }
+}
