@@ -15,12 +15,6 @@ namespace GarviZo
     [TypeConverter(typeof(MeasurementTypeConverter)), DebuggerDisplay("Measurement: {Value} ({DisplayString}) {Type}")]
     public partial class Measurement : ITestCaptureSupport, INotifyPropertyChanged
     {
-        /// <summary>
-        /// A NaN length in millimetres stands for "no value", and the parse failure paths use the
-        /// same value.
-        /// </summary>
-        static public readonly Measurement Invalid = UnitsExtensions.dimension(UnitsExtensions.mm(double.NaN));
-
         protected UnitOfMeasurement value;
 
         public enum MeasurementType { Dimension, Area, Volume, Unknown, Other, Generic, None };
@@ -48,6 +42,11 @@ namespace GarviZo
             typeof(UnitArea<Inch>),       typeof(UnitArea<Foot>),        typeof(UnitArea<Millimeter>),  typeof(UnitArea<Centimeter>),  typeof(UnitArea<Meter>),
             typeof(UnitVolume<Inch>),     typeof(UnitVolume<Foot>),      typeof(UnitVolume<Millimeter>),typeof(UnitVolume<Centimeter>),typeof(UnitVolume<Meter>),
         };
+        /// <summary>
+        /// A NaN length in millimetres stands for "no value", and the parse failure paths use the
+        /// same value. Declared after the type list, which its construction reads.
+        /// </summary>
+        static public readonly Measurement Invalid = UnitsExtensions.dimension(UnitsExtensions.mm(double.NaN));
         //-----------------------------------------------------------------------------
         private void typeAssert()
         {

@@ -349,8 +349,8 @@ namespace GarviZo
         /// <returns><c>true</c> if the unit are equal; otherwise, <c>false</c>.</returns>
         public static bool operator ==(UnitOfMeasurement ml, UnitOfMeasurement mr)
         {
-            // Compares the numbers regardless of unit type; null on either side throws instead of
-            // giving false.
+            // Compares the numbers regardless of unit type; null equals only null.
+            if (ml is null || mr is null) return ml is null && mr is null;
             return (ml.datum == mr.datum);
         }
 
@@ -363,6 +363,7 @@ namespace GarviZo
         public static bool operator !=(UnitOfMeasurement ml, UnitOfMeasurement mr)
         {
             // True whenever either side is NaN, even a NaN compared with itself.
+            if (ml is null || mr is null) return !(ml is null && mr is null);
             return (ml.datum != mr.datum);
         }
 

@@ -56,12 +56,12 @@ namespace GarviZo.Unit
         /// <summary>
         /// A length given in feet, in metres.
         /// </summary>
-        public static Meter Feet(double feet) { return new Meter(feet * Units.foottomm / 1000); }
+        public static Meter Feet(double feet) { return new Meter(feet * GarviZo.Unit.Units.foottomm / 1000); }
 
         /// <summary>
         /// A length in metres, in feet.
         /// </summary>
-        public static float Feet(Meter m) { return (float)(m.Millimeters / Units.foottomm); }
+        public static float Feet(Meter m) { return (float)(m.Millimeters / GarviZo.Unit.Units.foottomm); }
     }
 
     /// <summary>
@@ -76,7 +76,7 @@ namespace GarviZo.Unit
 
         public Inch(double d) : base(d) { }
 
-        protected internal override double Scale { get { return Units.inchtomm; } }
+        protected internal override double Scale { get { return GarviZo.Unit.Units.inchtomm; } }
 
         public override string UnitsText { get { return "in"; } }
 
@@ -102,7 +102,7 @@ namespace GarviZo.Unit
 
         public Foot(double d) : base(d) { }
 
-        protected internal override double Scale { get { return Units.foottomm; } }
+        protected internal override double Scale { get { return GarviZo.Unit.Units.foottomm; } }
 
         public override string UnitsText { get { return "ft"; } }
 
