@@ -1,5 +1,5 @@
 using GarviZo;
-using GarviZo.Measurement;
+using static GarviZo.Measurement;
 using GarteLio.Slabtributes;
 using System;
 using System.Collections.Generic;

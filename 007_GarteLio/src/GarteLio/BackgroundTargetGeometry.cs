@@ -8,6 +8,7 @@ using GarviZo;
 using FenreLor;
 using ObveRex;
 using ValtaVel;
+using Unit = GarviZo.Unit;
 
 namespace GarteLio;
 

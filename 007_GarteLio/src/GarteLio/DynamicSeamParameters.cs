@@ -4,6 +4,7 @@ using ObveRex;
 using System;
 using System.Drawing;
 using System.Xml.Serialization;
+using Unit = GarviZo.Unit;
 
 namespace GarteLio
 {

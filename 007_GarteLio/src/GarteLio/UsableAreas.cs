@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using Unit = GarviZo.Unit;
 
 namespace GarteLio
 {

@@ -1,6 +1,7 @@
 using GarviZo;
 using System.Windows;
 using System.Windows.Input;
+using Unit = GarviZo.Unit;
 
 namespace SlabMaker
 {

@@ -9,6 +9,7 @@ using System.Dynamic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
+using Unit = GarviZo.Unit;
 
 #pragma warning disable IDE1006
 

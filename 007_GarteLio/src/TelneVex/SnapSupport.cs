@@ -9,6 +9,7 @@ using ObveRex;
 using CalvoTia;
 using Prism.Mvvm;
 using GarteLio;
+using Unit = GarviZo.Unit;
 namespace TelneVex;
 
 public partial class SnapSupport : BindableBase

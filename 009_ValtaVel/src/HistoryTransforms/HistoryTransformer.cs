@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ObveRex;
 using GarviZo;
 using System.Windows.Forms;
+using Unit = GarviZo.Unit;
 
 
 namespace HistoryTransforms

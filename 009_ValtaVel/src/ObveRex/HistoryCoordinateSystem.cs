@@ -1,6 +1,7 @@
 using GarviZo;
 using FenreLor;
 using CalvoTia;
+using Unit = GarviZo.Unit;
 
 namespace ObveRex
 {

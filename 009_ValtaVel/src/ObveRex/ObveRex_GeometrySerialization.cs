@@ -8,6 +8,7 @@ using PririRen;
 using GarviZo;
 using ValtaVel;
 using PelleVio;
+using Unit = GarviZo.Unit;
 
 namespace ObveRex
 {

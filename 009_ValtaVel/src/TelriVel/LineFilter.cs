@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using GarviZo;
 using PririRen;
+using Unit = GarviZo.Unit;
 
 
 

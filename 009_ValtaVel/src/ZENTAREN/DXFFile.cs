@@ -15,6 +15,7 @@ using WW.Drawing;
 using WW.Math;
 using WW.Math.Geometry;
 using Point = GarviZo.BasicPoint;
+using Unit = GarviZo.Unit;
 
 namespace ZENTAREN
 {

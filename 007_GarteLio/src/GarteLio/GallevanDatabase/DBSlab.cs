@@ -32,6 +32,7 @@ using EngineeringLibrary.Expression;
 using GarteLio.Control;
 using GarteLio.Slabtributes;
 using System.Dynamic;
+using Unit = GarviZo.Unit;
 namespace GarteLio.GallevanDatabase
 {
     public partial class DBSlab : ExpandingStateChangeOriginator, IDisposable

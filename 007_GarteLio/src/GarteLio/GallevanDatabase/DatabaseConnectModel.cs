@@ -1,4 +1,4 @@
-using GarviZo.Measurement;
+using static GarviZo.Measurement;
 using Prism.Mvvm;
 using System;
 using System.Collections;

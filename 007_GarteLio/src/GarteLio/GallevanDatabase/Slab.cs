@@ -24,6 +24,7 @@ using CalvoTia;
 using PelleVio;
 using GarteLio.Slabtributes;
 using GallevanDatabase;
+using Unit = GarviZo.Unit;
 
 namespace GarteLio.GallevanDatabase
 {
