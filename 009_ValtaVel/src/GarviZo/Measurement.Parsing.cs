@@ -185,6 +185,36 @@ namespace GarviZo
         }
 
         /// <summary>
+        /// Converts the value to the given units in place and returns this measurement.
+        /// </summary>
+        public Measurement ConvertTo(UnitSelection units)
+        {
+            DisplayUnits = units;
+            return this;
+        }
+
+        /// <summary>
+        /// a + b in the units of a.
+        /// </summary>
+        public static Measurement Sum(Measurement a, Measurement b)
+        {
+            return new Measurement(a.Value + b.Value.ConvertTo(a.Value.GetType()), a.Type);
+        }
+
+        public double InMillimeters { get { return value.ConvertTo(typeof(Millimeter)).Datum; } }
+
+        public double InDegrees { get { return value is Radians r ? r.Degrees : value.Datum; } }
+
+        /// <summary>
+        /// A value per area or per volume is counted against an area or a volume; anything else
+        /// against a length.
+        /// </summary>
+        public static MeasurementType MeasurementTypeToDefaultDenominatorType(MeasurementType type)
+        {
+            return type == MeasurementType.Area || type == MeasurementType.Volume ? type : MeasurementType.Dimension;
+        }
+
+        /// <summary>
         /// The value as text: an Area or Volume measurement prints as square or cubic units, and
         /// Unitless keeps the units the value is held in.
         /// </summary>
