@@ -3,7 +3,6 @@ using PririRen;
 using GarviZo;
 using GarviZo.Data;
 using GarviZo.Unit;
-using GarviZo.Unit.Intensity;
 using GalviNia;
 using TelbeRo;
 using TelbeRoCPlusPlus;
