@@ -1,6 +1,8 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Threading;
+using System.Xml.Serialization;
 using GarviZo;
 using GarviZo.Unit;
 using Xunit;
@@ -83,6 +85,17 @@ namespace Desktop.Tests
             Assert.Equal("3 ft²", new Measurement(3, UnitSelection.Foot, Measurement.MeasurementType.Area).ToString(null, ParseStyle.Standard));
             Measurement side = new Measurement(2, UnitSelection.Meter);
             Assert.Equal("4 m²", (side * side).ToString(null, ParseStyle.Standard));
+        }
+
+        [Fact]
+        public void RoundTripsThroughXml()
+        {
+            XmlSerializer serializer = new XmlSerializer(typeof(Measurement));
+            StringWriter writer = new StringWriter();
+            serializer.Serialize(writer, new Measurement(12.3456, UnitSelection.Foot));
+            Measurement back = (Measurement)serializer.Deserialize(new StringReader(writer.ToString()));
+            Assert.IsType<Foot>(back.Value);
+            Assert.Equal(12.3456, back.Data);
         }
     }
 }

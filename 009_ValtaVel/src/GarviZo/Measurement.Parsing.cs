@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
+using System.Xml.Serialization;
 
 namespace GarviZo
 {
@@ -17,9 +18,10 @@ namespace GarviZo
 
         /// <summary>
         /// The unit a per-unit value is counted against, e.g. the square foot of a price per
-        /// square foot; null when there is none.
+        /// square foot; a unitless 1 when there is none.
         /// </summary>
-        public UnitOfMeasurement Denominator { get; set; }
+        [XmlIgnore]
+        public UnitOfMeasurement Denominator { get; set; } = new Unitless(1);
 
         /// <summary>
         /// BinarySerializeOut writes no measurement, so there is nothing to read back.

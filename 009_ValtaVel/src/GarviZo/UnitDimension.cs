@@ -51,10 +51,11 @@ namespace GarviZo
         }
 
         /// <summary>
-        /// Takes the measurement's value in <typeparamref name="TUnit"/>.
+        /// Takes the measurement's value in <typeparamref name="TUnit"/>; a measurement with no
+        /// value yet gives a zero, as when XML reading sets the unit before the number.
         /// </summary>
         public UnitDimension(Measurement m) :
-        base((TUnit)m.Value.ConvertTo(typeof(TUnit)))
+        base(m.Value == null ? new TUnit() : (TUnit)m.Value.ConvertTo(typeof(TUnit)))
         {
         }
 

@@ -130,6 +130,8 @@ namespace GarviZo.Unit
 
         public override string UnitsText { get { return "°"; } }
 
+        protected override Type BaseUnitType { get { return typeof(Angle); } }
+
         public double Radians { get { return datum * Math.PI / 180; } }
 
         public override UnitOfMeasurement Clone() { return CloneWith(datum); }
