@@ -135,6 +135,41 @@ namespace GarviZo
     }
 
     /// <summary>
+    /// An angle in degrees.
+    /// </summary>
+    [Serializable()]
+    public class Angle : UnitOfMeasurement
+    {
+        public Angle() { }
+
+        public Angle(double degrees) : base(degrees) { }
+
+        public override string UnitsText { get { return "°"; } }
+
+        protected override Type BaseUnitType { get { return typeof(Angle); } }
+
+        public double Radians { get { return datum * Math.PI / 180; } }
+
+        public override UnitOfMeasurement Clone() { return CloneWith(datum); }
+
+        public override UnitOfMeasurement CloneWith(double newValue)
+        {
+            Angle clone = (Angle)MemberwiseClone();
+            clone.datum = newValue;
+            return clone;
+        }
+
+        public override string ToString(string format, ParseStyle style = ParseStyle.Standard, bool withoutUnits = false)
+        {
+            return withoutUnits ? datum.ZToString(format, style) : datum.ZToString(format, style) + UnitsText;
+        }
+
+        public override string BinarySerializeOut() { return DatumAsHex(); }
+
+        public static implicit operator double(Angle a) { return a.datum; }
+    }
+
+    /// <summary>
     /// Lengths in each unit.
     /// </summary>
     public static class Length
