@@ -15,19 +15,17 @@ namespace GarviZo.Unit
     }
 
     [Serializable()]
-    public class Millimeter : UnitOfMeasurement<Millimeter>, IMetricMeasurement
+    public class Millimeter : UnitOfMeasurement<Millimeter>
     {
         public Millimeter() { }
 
         public Millimeter(double d) : base(d) { }
 
         public override string UnitsText { get { return "mm"; } }
-
-        public Millimeter InMillimeters() { return this; }
     }
 
     [Serializable()]
-    public class Centimeter : UnitOfMeasurement<Centimeter>, IMetricMeasurement
+    public class Centimeter : UnitOfMeasurement<Centimeter>
     {
         public Centimeter() { }
 
@@ -36,12 +34,10 @@ namespace GarviZo.Unit
         protected internal override double Scale { get { return 10; } }
 
         public override string UnitsText { get { return "cm"; } }
-
-        public Millimeter InMillimeters() { return new Millimeter(Millimeters); }
     }
 
     [Serializable()]
-    public class Meter : UnitOfMeasurement<Meter>, IMetricMeasurement
+    public class Meter : UnitOfMeasurement<Meter>
     {
         public Meter() { }
 
@@ -50,8 +46,6 @@ namespace GarviZo.Unit
         protected internal override double Scale { get { return 1000; } }
 
         public override string UnitsText { get { return "m"; } }
-
-        public Millimeter InMillimeters() { return new Millimeter(Millimeters); }
 
         /// <summary>
         /// A length given in feet, in metres.
@@ -68,9 +62,9 @@ namespace GarviZo.Unit
     /// Printed with a fraction to the nearest 1/64 when no number format is given, e.g. "12 3/8 in".
     /// </summary>
     [Serializable()]
-    public class Inch : UnitOfMeasurement<Inch>, IImperialMeasurement
+    public class Inch : UnitOfMeasurement<Inch>
     {
-        public const int FractionDenominator = 64;
+        private const int FractionDenominator = 64;
 
         public Inch() { }
 
@@ -79,8 +73,6 @@ namespace GarviZo.Unit
         protected internal override double Scale { get { return GarviZo.Unit.Units.inchtomm; } }
 
         public override string UnitsText { get { return "in"; } }
-
-        public Inch InInches() { return this; }
 
         public override string ToString(string format, ParseStyle style = ParseStyle.Standard, bool withoutUnits = false)
         {
@@ -96,7 +88,7 @@ namespace GarviZo.Unit
     }
 
     [Serializable()]
-    public class Foot : UnitOfMeasurement<Foot>, IImperialMeasurement
+    public class Foot : UnitOfMeasurement<Foot>
     {
         public Foot() { }
 
@@ -105,8 +97,6 @@ namespace GarviZo.Unit
         protected internal override double Scale { get { return GarviZo.Unit.Units.foottomm; } }
 
         public override string UnitsText { get { return "ft"; } }
-
-        public Inch InInches() { return new Inch(datum * 12); }
     }
 
     /// <summary>
@@ -190,8 +180,6 @@ namespace GarviZo.Unit
         public override UnitOfMeasurement Clone() { return new Unitless(datum); }
 
         public override string BinarySerializeOut() { return DatumAsHex(); }
-
-        public static implicit operator double(Unitless u) { return u.datum; }
     }
 
     /// <summary>
