@@ -6,6 +6,8 @@ namespace GarviZo.Unit
     {
         public static Millimeter mm(this double d) { return new Millimeter(d); }
 
+        public static Millimeter mm(this int d) { return new Millimeter(d); }
+
         /// <summary>
         /// A length measurement of the given unit.
         /// </summary>
