@@ -97,5 +97,25 @@ namespace Desktop.Tests
             Assert.IsType<Foot>(back.Value);
             Assert.Equal(12.3456, back.Data);
         }
+
+        [Fact]
+        public void ReadsTypedTextAndAveragesReadings()
+        {
+            Assert.Equal(12, new Measurement("12", new SizedUnit(UnitSelection.Millimeter)).Data);
+            Assert.Throws<BadUnitsException>(() => new Measurement("12 parsecs", new SizedUnit(UnitSelection.Millimeter)));
+            Assert.Throws<ArgumentNullException>(() => new Measurement("", new SizedUnit(UnitSelection.Millimeter)));
+
+            Measurement m = new Measurement(0, UnitSelection.Millimeter);
+            m.SetValue(Length.cm(1));
+            m.SetValue(Length.mm(30));
+            m.SetValue(Length.mm(50));
+            Assert.IsType<Millimeter>(m.Value);
+            m.InsertAverageIntoSample();
+            Assert.Equal(30, m.Data, 9);
+            m.SetValue(Length.mm(100));
+            m.InsertMedianIntoSample();
+            Assert.Equal(40, m.Data, 9);
+            Assert.Equal("40 mm", new Measurement(m.AsMeasuredString()).ToString(null, ParseStyle.Standard));
+        }
     }
 }

@@ -84,10 +84,10 @@ namespace GarviZo
         /// <summary>
         /// Several parts add up in the units of the last one ("5' 3\"" is 63 in); a part with no
         /// units after feet is in inches, after anything else in the units before it, and alone in
-        /// the culture's units.
+        /// the default units (System: the culture's).
         /// </summary>
         public static ParseResult Parse(string stringToParse, ParseStyle parseStyle, out UnitOfMeasurement value, out MeasurementType type,
-            out string[] units, out UnitSelection preferredUnits)
+            out string[] units, out UnitSelection preferredUnits, UnitSelection defaultUnits = UnitSelection.System)
         {
             value = null;
             type = MeasurementType.Dimension;
@@ -129,7 +129,7 @@ namespace GarviZo
                     if (part == null) return ParseResult.UnknownUnits;
                     unitTexts.Add(m.Groups["unit"].Value);
                 }
-                else if (parts.Count == 0) part = GetCreatedValue(UnitSelection.System.UnitDimension());
+                else if (parts.Count == 0) part = GetCreatedValue(defaultUnits.UnitDimension());
                 else if (parts[parts.Count - 1] is Foot) part = new Inch();
                 else part = parts[parts.Count - 1].Clone();
                 parts.Add(part.CloneWith(negative ? -number : number));

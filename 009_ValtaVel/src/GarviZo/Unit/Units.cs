@@ -183,6 +183,24 @@ namespace GarviZo.Unit
     }
 
     /// <summary>
+    /// The units a number written without units is read in.
+    /// </summary>
+    public class SizedUnit
+    {
+        public SizedUnit(UnitSelection units) { Units = units; }
+
+        public UnitSelection Units { get; }
+    }
+
+    /// <summary>
+    /// Text names units that are unknown or of different kinds.
+    /// </summary>
+    public class BadUnitsException : FormatException
+    {
+        public BadUnitsException(string message) : base(message) { }
+    }
+
+    /// <summary>
     /// A direction with no value of its own; a Measurement may not hold it.
     /// </summary>
     public sealed class Horizontal
