@@ -4,7 +4,9 @@ namespace PelleVio
     using System.Diagnostics;
     using System.IO;
     using System.Net;
+    using System.Linq;
     using System.Security;
+    using System.Threading;
     using FenreLor;
     
     /// <summary>
@@ -49,40 +51,94 @@ namespace PelleVio
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetCache(IFileCache cache)
         {
+            this.cache = cache;
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public FileHelper(string username, string password, string networkPath = null, bool immediatelyForgetConnection = false)
         {
+            this.username = username;
+            this.password = password;
+            Username = username;
+            Password = password;
+            this.immediatelyForgetConnection = immediatelyForgetConnection;
+            credential = new NetworkCredential(username, password);
+            webClient = new WebClient { Credentials = credential };
+            // A share is connected with the given credentials now, unless it is to be forgotten
+            // at once.
+            if (!immediatelyForgetConnection && networkPath != null && networkPath.StartsWith(@"\\"))
+            {
+                networkAccess = new NetworkFileAccess(networkPath, username, password);
+            }
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static bool IsRemote(string path)
         {
-            return true;
+            return path.StartsWith(@"\\") || path.StartsWith("//") || IsFTP(path);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static bool IsFTP(string directory)
         {
-            return true;
+            return directory.StartsWith("ftp://", StringComparison.OrdinalIgnoreCase);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetFiles(string directory, string matchFileOrExtension, bool ignoreErrors = false)
         {
-            return default;
+            // An extension (".slab") matches every file that ends with it; anything else is a
+            // file name or pattern.
+            string pattern = matchFileOrExtension.StartsWith(".") ? "*" + matchFileOrExtension : matchFileOrExtension;
+            try
+            {
+                if (IsFTP(directory))
+                {
+                    FtpWebRequest request = CreateFtpRequest(directory);
+                    request.Method = WebRequestMethods.Ftp.ListDirectory;
+                    using (WebResponse response = request.GetResponse())
+                    using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+                    {
+                        return reader.ReadToEnd().Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries)
+                            .Select(name => Path.GetFileName(name))
+                            .Where(name => Microsoft.VisualBasic.CompilerServices.LikeOperator.LikeString(name, pattern, Microsoft.VisualBasic.CompareMethod.Text))
+                            .Select(name => Combine(directory, name)).ToArray();
+                    }
+                }
+                return Directory.GetFiles(directory, pattern);
+            }
+            catch (Exception) when (ignoreErrors)
+            {
+                return new string[0];
+            }
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public TreeNode<DirItem> BuildDirectoryTree(string dir, string extension)
         {
-            return default;
+            TreeNode<DirItem> root = new TreeNode<DirItem>(new DirItem(dir, true));
+            if (IsFTP(dir))
+            {
+                BuildFtpTree(dir, extension, root);
+            }
+            else
+            {
+                BuildLocalTree(dir, extension, root);
+            }
+            return root;
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void BuildLocalTree(string dir, string extension, TreeNode<DirItem> node)
         {
+            foreach (string sub in Directory.GetDirectories(dir))
+            {
+                BuildLocalTree(sub, extension, node.AddChild(new DirItem(sub, true)));
+            }
+            foreach (string file in GetFiles(dir, extension, true))
+            {
+                node.AddChild(new DirItem(file));
+            }
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -93,6 +149,7 @@ namespace PelleVio
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void AppendTextToFile(string target, string content)
         {
+            File.AppendAllText(target, content);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -100,145 +157,366 @@ namespace PelleVio
             MemoryStream source,
             string target)
         {
+            // The file written before is kept as the backup that RestoreDiskFile falls back on.
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(target)));
+            if (File.Exists(target))
+            {
+                File.Copy(target, GetBackupFileName(target), true);
+            }
+            File.WriteAllBytes(target, source.ToArray());
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static bool SaveLocalDiskFile(MemoryStream source, string target)
         {
+            try
+            {
+                WriteLocalFile(source, target);
+                return true;
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                return false;
+            }
+        }
+        
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private bool SaveFtpFile(MemoryStream source, string target)
+        {
+            webClient.UploadData(target, source.ToArray());
             return true;
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private bool SaveFtpFile(MemoryStream source, string target) =>
-            true;
-        
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private bool SaveNetworkFile(MemoryStream source, string target) =>
-            true;
+        private bool SaveNetworkFile(MemoryStream source, string target)
+        {
+            WriteLocalFile(source, target);
+            return true;
+        }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool SaveFile(byte[] source, string target, bool noRetry = false) =>
-            true;
+            SaveFile(new MemoryStream(source), target, noRetry);
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public bool SaveFile(MemoryStream source, string target, bool noRetry = false) =>
-            true;
+        public bool SaveFile(MemoryStream source, string target, bool noRetry = false)
+        {
+            // A failure that may pass (a locked file, a network hiccup) is tried twice more, a
+            // second apart, unless noRetry.
+            for (int attempt = 0; ; attempt++)
+            {
+                try
+                {
+                    bool saved = IsFTP(target) ? SaveFtpFile(source, target) : IsRemote(target) ? SaveNetworkFile(source, target) : SaveLocalDiskFile(source, target);
+                    cache?.InvalidateFile(target, DateTime.Now);
+                    return saved;
+                }
+                catch (Exception ex) when (IsRetryableException(ex))
+                {
+                    if (noRetry || attempt >= 2)
+                    {
+                        return false;
+                    }
+                    Thread.Sleep(1000);
+                }
+            }
+        }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public DateTime GetDateTime(string target) =>
-            default;
+        public DateTime GetDateTime(string target)
+        {
+            if (IsFTP(target))
+            {
+                FtpWebRequest request = CreateFtpRequest(target);
+                request.Method = WebRequestMethods.Ftp.GetDateTimestamp;
+                using (FtpWebResponse response = (FtpWebResponse)request.GetResponse())
+                {
+                    return response.LastModified;
+                }
+            }
+            return File.GetLastWriteTime(target);
+        }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public long GetFileSize(string target) =>
-            0;
+        public long GetFileSize(string target)
+        {
+            if (IsFTP(target))
+            {
+                FtpWebRequest request = CreateFtpRequest(target);
+                request.Method = WebRequestMethods.Ftp.GetFileSize;
+                using (FtpWebResponse response = (FtpWebResponse)request.GetResponse())
+                {
+                    return response.ContentLength;
+                }
+            }
+            return new FileInfo(target).Length;
+        }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static bool IsRetryableException(Exception exception)
         {
-            return true;
+            return exception is IOException || exception is WebException;
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static bool IsValidPath(string path)
         {
-            return true;
+            return !string.IsNullOrWhiteSpace(path) && path.IndexOfAny(Path.GetInvalidPathChars()) < 0;
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static bool CanRestoreDiskFile(string source)
         {
-            return true;
+            return File.Exists(source) || File.Exists(GetBackupFileName(source));
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static byte[] RestoreDiskFile(string source)
         {
-            return default;
+            // The file itself, or the backup of the version before when the file is gone.
+            if (File.Exists(source))
+            {
+                return File.ReadAllBytes(source);
+            }
+            string backup = GetBackupFileName(source);
+            return File.Exists(backup) ? File.ReadAllBytes(backup) : null;
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static string GetBackupFileName(string source)
         {
-            return default;
+            return source + ".bak";
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string StripIllegalFilenameCharacters(string source, bool stripPathChars = false) =>
-            default;
+            new string(source.Where(c => Array.IndexOf(stripPathChars ? Path.GetInvalidFileNameChars() : Path.GetInvalidPathChars(), c) < 0).ToArray());
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static bool HomogenizePath(ref string source)
         {
-            return true;
+            // FTP paths take '/', every other path the system's separator; true when a separator
+            // was changed.
+            string homogenized = IsFTP(source) ? source.Replace('\\', '/') : source.Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar);
+            bool changed = homogenized != source;
+            source = homogenized;
+            return changed;
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public MemoryStream RestoreFile(string source, bool noRetry = false, int autoRetryCount = 0, bool noCache = false)
         {
-            return default;
+            if (cache != null && !noCache)
+            {
+                return cache.GetFile(source);
+            }
+            for (int attempt = 0; ; attempt++)
+            {
+                try
+                {
+                    return new MemoryStream(IsFTP(source) ? webClient.DownloadData(source) : File.ReadAllBytes(source));
+                }
+                catch (Exception ex) when (IsRetryableException(ex))
+                {
+                    if (noRetry || attempt >= autoRetryCount)
+                    {
+                        return null;
+                    }
+                    Thread.Sleep(1000);
+                }
+            }
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string Combine(params string[] paths) =>
-            default;
+            paths.Aggregate((root, path) => Combine(root, path));
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string Combine(string root, string path) =>
-            default;
+            IsFTP(root) ? root.TrimEnd('/') + "/" + path.TrimStart('/') : Path.Combine(root, path);
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static bool LocalFileExists(string file) =>
-            true;
+            File.Exists(file);
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool FileExists(string file)
         {
-            return true;
+            if (IsFTP(file))
+            {
+                try
+                {
+                    GetFileSize(file);
+                    return true;
+                }
+                catch (WebException)
+                {
+                    return false;
+                }
+            }
+            return File.Exists(file);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static bool Delete(string file) =>
-            true;
+        public static bool Delete(string file)
+        {
+            try
+            {
+                File.Delete(file);
+                return true;
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                return false;
+            }
+        }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public bool RemoveFile(string file) =>
-            true;
+        public bool RemoveFile(string file)
+        {
+            if (IsFTP(file))
+            {
+                FtpWebRequest request = CreateFtpRequest(file);
+                request.Method = WebRequestMethods.Ftp.DeleteFile;
+                request.GetResponse().Close();
+                return true;
+            }
+            return Delete(file);
+        }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool DirectoryExists(string directory)
         {
+            if (IsFTP(directory))
+            {
+                try
+                {
+                    FtpWebRequest request = CreateFtpRequest(directory);
+                    request.Method = WebRequestMethods.Ftp.ListDirectory;
+                    request.GetResponse().Close();
+                    return true;
+                }
+                catch (WebException)
+                {
+                    return false;
+                }
+            }
+            return Directory.Exists(directory);
+        }
+        
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public bool CreateDirectory(string location, bool ignoreIfExists = false)
+        {
+            // An existing directory is a failure unless ignoreIfExists.
+            if (DirectoryExists(location))
+            {
+                return ignoreIfExists;
+            }
+            if (IsFTP(location))
+            {
+                FtpWebRequest request = CreateFtpRequest(location);
+                request.Method = WebRequestMethods.Ftp.MakeDirectory;
+                request.GetResponse().Close();
+            }
+            else
+            {
+                Directory.CreateDirectory(location);
+            }
             return true;
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public bool CreateDirectory(string location, bool ignoreIfExists = false) =>
-            true;
+        public bool RemoveDirectory(string location)
+        {
+            if (IsFTP(location))
+            {
+                FtpWebRequest request = CreateFtpRequest(location);
+                request.Method = WebRequestMethods.Ftp.RemoveDirectory;
+                request.GetResponse().Close();
+            }
+            else
+            {
+                Directory.Delete(location, true);
+            }
+            return true;
+        }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public bool RemoveDirectory(string location) =>
-            true;
-        
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private FtpWebRequest CreateFtpRequest(string uri) =>
-            default;
+        private FtpWebRequest CreateFtpRequest(string uri)
+        {
+            FtpWebRequest request = (FtpWebRequest)WebRequest.Create(uri);
+            request.Credentials = credential;
+            request.KeepAlive = !immediatelyForgetConnection;
+            return request;
+        }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool StorageAvailable(string path) =>
-            true;
+            DirectoryExists(path);
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static bool LocalCopy(string source, string dest, string searchPattern = null, bool overwrite = false) =>
-            true;
+        public static bool LocalCopy(string source, string dest, string searchPattern = null, bool overwrite = false)
+        {
+            // A file is copied to dest; a directory has its files (those matching searchPattern)
+            // copied into dest.
+            try
+            {
+                if (File.Exists(source))
+                {
+                    File.Copy(source, dest, overwrite);
+                    return true;
+                }
+                Directory.CreateDirectory(dest);
+                foreach (string file in Directory.GetFiles(source, searchPattern ?? "*"))
+                {
+                    File.Copy(file, Path.Combine(dest, Path.GetFileName(file)), overwrite);
+                }
+                return true;
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                return false;
+            }
+        }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static bool LocalXCopy(string source, string dest, bool overwrite = false)
         {
+            // Like xcopy /s: the files of source and of all its subdirectories.
+            if (!LocalCopy(source, dest, null, overwrite))
+            {
+                return false;
+            }
+            foreach (string dir in Directory.GetDirectories(source))
+            {
+                if (!LocalXCopy(dir, Path.Combine(dest, Path.GetFileName(dir)), overwrite))
+                {
+                    return false;
+                }
+            }
             return true;
+        }
+
+        /// <summary>
+        /// The folder that holds this program's per-version user settings folders (the parent of
+        /// the folder of the current user.config).
+        /// </summary>
+        public static DirectoryInfo GetPublisherFolderInfo()
+        {
+            string userConfig = System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath;
+            return Directory.GetParent(Path.GetDirectoryName(userConfig));
+        }
+
+        public static void CopyDirectory(DirectoryInfo source, DirectoryInfo target)
+        {
+            LocalXCopy(source.FullName, target.FullName);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void Dispose()
         {
+            networkAccess?.Dispose();
+            webClient?.Dispose();
         }
         
         /// <summary>
@@ -267,12 +545,17 @@ namespace PelleVio
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public DirItem(string path, bool isDirectory = false) : this()
             {
+                fullPath = path;
+                name = Path.GetFileName(path.TrimEnd('\\', '/'));
+                this.isDirectory = isDirectory;
+                Name = name;
+                IsDirectory = isDirectory;
             }
             
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public static implicit operator string(DirItem di)
             {
-                return default;
+                return di.fullPath;
             }
         }
     }

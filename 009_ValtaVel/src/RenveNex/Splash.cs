@@ -1,9 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Prism.Events;
 using System.Threading;
-using System.Text.Json;
 
 namespace RenveNex
 {
