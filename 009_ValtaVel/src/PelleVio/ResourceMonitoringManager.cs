@@ -131,7 +131,7 @@ namespace PelleVio
             }
             else
             {
-                var task = monitor.StopMonitoringAsync();
+                var task = monitor.StopAsync();
                 if (task is Task t)
                     await t;
             }

@@ -30,6 +30,13 @@ namespace PelleVio
             _timer = new Timer(checkActivity, null, MONITOR_INTERVAL, MONITOR_INTERVAL);
         }
 
+        private Task _stopMonitoringTask;
+
+        /// <summary>
+        /// Stops the monitoring (once); the task ends when the timer is disposed.
+        /// </summary>
+        public Task StopMonitoringTask => _stopMonitoringTask ?? (_stopMonitoringTask = StopAsync());
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override async Task StopMonitoringAsync()
         {

@@ -1,0 +1,12 @@
+namespace PelleVio
+{
+    /// <summary>
+    /// Severity of a SimpleLogger line; a higher value is more severe.
+    /// </summary>
+    public enum LogLevel
+    {
+        None,
+        Info,
+        Error
+    }
+}
