@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using ValtaVel;
 using PelleVio;
-using FENDETOUserInterface;
 
 namespace RenveNex
 {
