@@ -35,6 +35,38 @@ namespace PelleVio
         }
 
         #endregion
+        #region Change notification
+
+        /// <summary>
+        /// Raised when an entry is added, replaced or removed through this type.
+        /// </summary>
+        public event System.ComponentModel.CollectionChangeEventHandler CollectionChanged;
+
+        public new void Add(TKey key, TValue value)
+        {
+            base.Add(key, value);
+            CollectionChanged?.Invoke(this, new System.ComponentModel.CollectionChangeEventArgs(System.ComponentModel.CollectionChangeAction.Add, key));
+        }
+
+        public new TValue this[TKey key]
+        {
+            get { return base[key]; }
+            set
+            {
+                base[key] = value;
+                CollectionChanged?.Invoke(this, new System.ComponentModel.CollectionChangeEventArgs(System.ComponentModel.CollectionChangeAction.Refresh, key));
+            }
+        }
+
+        public new bool Remove(TKey key)
+        {
+            bool removed = base.Remove(key);
+            if (removed)
+                CollectionChanged?.Invoke(this, new System.ComponentModel.CollectionChangeEventArgs(System.ComponentModel.CollectionChangeAction.Remove, key));
+            return removed;
+        }
+
+        #endregion
         #region IXmlSerializable Members
 
         public System.Xml.Schema.XmlSchema GetSchema()

@@ -134,12 +134,12 @@ namespace RenveNex
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return this.unitsSupport.DenominatorInternalUnits;
+                return this.unitsSupport.DenominatorUnits;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
-                this.unitsSupport.DenominatorInternalUnits = value;
+                this.unitsSupport.DenominatorUnits = value;
             }
         }
 

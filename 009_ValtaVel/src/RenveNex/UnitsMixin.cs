@@ -751,6 +751,23 @@ namespace RenveNex
         }
 
         /// <summary>
+        /// The back colour the user chose for this control (kept in ControlSettings), or
+        /// defaultColor when none was chosen.
+        /// </summary>
+        public Color GetUserBackColor( Color defaultColor )
+        {
+            return ControlSettings.GetControlProperty( Name + ".BackColor", out int argb ) ? Color.FromArgb( argb ) : defaultColor;
+        }
+
+        /// <summary>
+        /// The fore colour the user chose for this control, or defaultColor when none was chosen.
+        /// </summary>
+        public Color GetUserForeColor( Color defaultColor )
+        {
+            return ControlSettings.GetControlProperty( Name + ".ForeColor", out int argb ) ? Color.FromArgb( argb ) : defaultColor;
+        }
+
+        /// <summary>
         /// Gets whether or not units had been locked by the user.
         /// </summary>
         public bool UserForcedUnits

@@ -5,7 +5,7 @@ namespace ValtaVel
     using global::System.Drawing.Imaging;
     using global::System.Runtime.CompilerServices;
     using global::System.Windows.Forms;
-    using global::ValtaVel.Imaging;
+    using global::Imaging;
 
     /// <summary>
     /// A render layer backed by an editable bitmap, with an optional trimmed copy after

@@ -12,20 +12,20 @@ using System.Runtime.InteropServices.ComTypes;
 using NWDGDI;
 using System.Linq;
 
+namespace ValtaVel.Styles
+{
+    public enum PointStyle
+    {
+        Circle,
+        X,
+        Cross,
+        Square,
+        Diamond
+    } // end public enum PointStyle
+}
+
 namespace ValtaVel
 {
-    public static class Styles
-    {
-        public enum PointStyle
-        {
-            Circle,
-            X,
-            Cross,
-            Square,
-            Diamond
-        } // end public enum PointStyle
-    } // end public static class Styles
-
 
     public abstract class GenericLargeTexture : IDisposable
     {

@@ -7,7 +7,7 @@ using Mat = GarviZo;
 using FenreLor;
 using MeldaRen;
 using ValtaVel.Styles;
-using ValtaVel.Imaging;
+using Imaging;
 using CalvoTia;
 using ZENTAREN;
 

@@ -6,17 +6,14 @@ using GarviZo;
 using FenreLor;
 using CalvoTia;
 using ValtaVel.Styles;
-using ValtaVel.Imaging;
+using Imaging;
 using System.Windows.Media.Media3D;
 using System.Drawing.Imaging;
 using System.Management;
 using System.Windows;
 using System.Windows.Markup;
 using System.Security.Policy;
-using Image = ValtaVel.Imaging.Image;
 using ZENTAREN;
-using PNP_Manager = ZENTAREN.PNP_Manager;
-using DeviceChangeEvent = ZENTAREN.DeviceChangeEvent;
 
 namespace ValtaVel
 {
