@@ -549,6 +549,8 @@ namespace ValtaVel
     #region Rotation Handle Class
     public sealed class RotationHandles : IDisposable, IAbstractStateChangeOriginator
     {
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
         // isosceles triangle and part of circle vertices at 0 rotation
         // originally used for DX line drawing, but may still prove useful for collision
         // routines.

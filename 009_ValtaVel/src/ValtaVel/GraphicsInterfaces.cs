@@ -5,7 +5,6 @@ using PririRen;
 using System.Drawing.Imaging;
 using Mat = GarviZo;
 using FenreLor;
-using MeldaRen;
 using ValtaVel.Styles;
 using Imaging;
 using CalvoTia;

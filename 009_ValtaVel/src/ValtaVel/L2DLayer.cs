@@ -4,8 +4,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using PririRen;
 using GarviZo;
-using GarviZo.Collections;
-using GarviZo.Extensions;
 using GarviZo.Unit;
 using CalvoTia;
 

@@ -6,6 +6,8 @@ using PririRen;
 using GarviZo;
 using ObveRex;
 using CalvoTia;
+using Point = System.Drawing.Point;
+using Rectangle = System.Drawing.Rectangle;
 namespace ValtaVel
 {
     /// <summary>

@@ -2,8 +2,6 @@ using GarviZo;
 using FenreLor;
 using System;
 using System.Collections.Generic;
-using FENDETOGeneralMethods;
-using ValtaVel.Common.Textures;
 using SharpDX.Direct3D11;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
