@@ -220,12 +220,21 @@ namespace ValtaVel
     {
         public int texture = 0;
 
+        /// <summary>
+        /// Maps the triangle's texture space to world space when it is drawn.
+        /// </summary>
+        public BasicMatrix TextureToWorld = BasicMatrix.Identity;
+
+        public LargeTextureTriangle(TexturedPoint tp0, TexturedPoint tp1, TexturedPoint tp2) : base(tp0, tp1, tp2)
+        {
+        }
+
         public void Transform(BasicMatrix xform)
         {
             // Only the position is transformed; the u and v coordinates are kept.
-            v1 = new TexturedPoint(v1.p * xform, v1.u, v1.v);
-            v2 = new TexturedPoint(v2.p * xform, v2.u, v2.v);
-            v3 = new TexturedPoint(v3.p * xform, v3.u, v3.v);
+            p0 = new TexturedPoint(p0.p * xform, p0.u, p0.v);
+            p1 = new TexturedPoint(p1.p * xform, p1.u, p1.v);
+            p2 = new TexturedPoint(p2.p * xform, p2.u, p2.v);
         } // end Transform ()
 
         /// <summary>
@@ -739,10 +748,12 @@ namespace ValtaVel
 
     } // end RotationHandles Class
     #endregion end Rotation Handle Class
-    public struct TexturedPoint
+    public class TexturedPoint : ICloneable
     {
         public BasicPoint p;
         public double u, v;
+
+        public BasicPoint P => p;
 
         public double x { get => p.X; set => p.X = value; }
         public double y { get => p.Y; set => p.Y = value; }
@@ -762,10 +773,14 @@ namespace ValtaVel
 
         public void Transform(ref BasicMatrix m)
         {
-            // TexturedPoint is a struct, so calling this on a copy leaves the stored point
-            // unchanged.
+            // TexturedPoint is a class, so every triangle holding this point sees the change.
             p *= m;
         } // end Transform
+
+        public object Clone()
+        {
+            return new TexturedPoint(p, u, v);
+        }
 
         public void Transform(double uOffset, double vOffset)
         {
@@ -777,7 +792,7 @@ namespace ValtaVel
         {
             return p.ToString() + " [UV (" + u + ", " + v + ")]";
         } // end ToString () Overload
-    } // end TexturedPoint Struct
+    } // end TexturedPoint Class
 
     public struct ColoredPoint
     {

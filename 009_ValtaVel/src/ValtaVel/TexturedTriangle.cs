@@ -24,14 +24,14 @@ namespace ValtaVel
 		}
 
         /// <summary>
-        /// Builds an untextured copy of the geometry, with all four texture values of each corner
+        /// Builds an untextured copy of the geometry, with the texture coordinates of each corner
         /// set to zero.
         /// </summary>
         public TexturedTriangle(PririRen.BasicTriangle t)
         {
-            p0 = new TexturedPoint(t.p0, 0.0, 0.0, 0.0, 0.0);
-            p1 = new TexturedPoint(t.p1, 0.0, 0.0, 0.0, 0.0);
-            p2 = new TexturedPoint(t.p2, 0.0, 0.0, 0.0, 0.0);
+            p0 = new TexturedPoint(t.p0, 0.0, 0.0);
+            p1 = new TexturedPoint(t.p1, 0.0, 0.0);
+            p2 = new TexturedPoint(t.p2, 0.0, 0.0);
         }
 
         /// <summary>
@@ -173,8 +173,8 @@ namespace ValtaVel
 
         public BasicVector Normal()
         {
-            BasicVector v01 = new BasicVector(p0.point, p1.point);
-            BasicVector v0n = new BasicVector(p0.point, p2.point);
+            BasicVector v01 = new BasicVector(p0.p, p1.p);
+            BasicVector v0n = new BasicVector(p0.p, p2.p);
 
             return (v01 * v0n).Normalized;
         }
