@@ -12,5 +12,13 @@ namespace PelleVio
                 action(item);
             }
         }
+
+        /// <summary>
+        /// The last item, or the default value when there is none.
+        /// </summary>
+        public static T LastItem<T>(this IEnumerable<T> items)
+        {
+            return System.Linq.Enumerable.LastOrDefault(items);
+        }
     }
 }
