@@ -19,6 +19,12 @@ namespace ValtaVel
 	[Serializable]
 	public class MillimetersPerPixel : Ratio, IXmlSerializable
 	{
+		/// <summary>
+		/// Height of one pixel in millimetres; value is its width. The two differ only when the
+		/// pixel size was given per axis.
+		/// </summary>
+		private double yValue;
+
 		public MillimetersPerPixel() : base()
 		{
 		}
@@ -26,12 +32,50 @@ namespace ValtaVel
 		public MillimetersPerPixel(Millimeter mm, double pixels)
 			: base(mm.value, pixels)
 		{
+			yValue = (double)value;
 		}
 
 		public MillimetersPerPixel(Millimeter mm, Pixel pixels)
 			: base(mm.value, pixels.value)
 		{
+			yValue = (double)value;
 		}
+
+		public MillimetersPerPixel(double millimetersPerPixel)
+			: this(millimetersPerPixel, millimetersPerPixel)
+		{
+		}
+
+		/// <summary>
+		/// A pixel x millimetres wide and y millimetres high.
+		/// </summary>
+		public MillimetersPerPixel(double x, double y)
+			: base(x, 1.0)
+		{
+			yValue = y;
+		}
+
+		public MillimetersPerPixel(Millimeter x, Millimeter y)
+			: this(x.value, y.value)
+		{
+		}
+
+		public double MillimetersPerPixelX => (double)value;
+
+		public double MillimetersPerPixelY => yValue;
+
+		public double WidthMillimeters => MillimetersPerPixelX;
+
+		public double HeightMillimeters => MillimetersPerPixelY;
+
+		/// <summary>
+		/// One size for both axes: the mean of the pixel's width and height.
+		/// </summary>
+		public double MillimetersPerPixelScalar => (MillimetersPerPixelX + MillimetersPerPixelY) / 2.0;
+
+		public bool IsZero => MillimetersPerPixelX == 0.0 || MillimetersPerPixelY == 0.0;
+
+		public Millimeter OnePixel => new Millimeter(MillimetersPerPixelScalar);
 
 		/// <summary>
 		/// value is millimetres per pixel, so 0.5 mm/px with 10 pixels gives 5 mm.
@@ -83,13 +127,13 @@ namespace ValtaVel
 		/// </summary>
 		public static MillimetersPerPixel operator *(MillimetersPerPixel l, double r)
 		{
-			return new MillimetersPerPixel(new Millimeter((double)l.value * r), 1.0);
+			return new MillimetersPerPixel(l.MillimetersPerPixelX * r, l.MillimetersPerPixelY * r);
 		}
 
 		public static MillimetersPerPixel operator *(MillimetersPerPixel l, Ratio r)
 		{
 			// Canonicalize on 1 pixel X side of equations (or avoid 0 denominators)
-			return new MillimetersPerPixel(new Millimeter((double)l.value * (double)r.value), 1.0);
+			return new MillimetersPerPixel(l.MillimetersPerPixelX * (double)r.value, l.MillimetersPerPixelY * (double)r.value);
 		}
 
 		public override string ToString()
