@@ -457,13 +457,13 @@ namespace ValtaVel
             temp = temp * (1 - 1 / scale);
 
             BasicVector newCoord = GetWorldCoordinate(
-                x + temp.X, y + temp.Y, worldCoord.Z );
+                x + (float)temp.X, y + (float)temp.Y, (float)worldCoord.Z );
 
             // Adds the error of a plain project-unproject round trip so that unprojection drift
             // does not shift the camera.
-            newCoord += worldCoord - GetWorldCoordinate( worldCoord.X, worldCoord.Y, worldCoord.Z );
+            newCoord += worldCoord - GetWorldCoordinate( (float)worldCoord.X, (float)worldCoord.Y, (float)worldCoord.Z );
 
-            SetCameraPosition(newCoord.X, newCoord.Y, newCoord.Z);
+            SetCameraPosition((float)newCoord.X, (float)newCoord.Y, (float)newCoord.Z);
         }
     }
 }
