@@ -144,6 +144,12 @@ namespace PelleVio
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void BuildFtpTree(string dir, string extension, TreeNode<DirItem> node)
         {
+            // A plain FTP listing does not tell folders from files, so only the matching files
+            // of the folder are added.
+            foreach (string file in GetFiles(dir, extension, true))
+            {
+                node.AddChild(new DirItem(file));
+            }
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
