@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using Telerik.Windows.Controls;
+using CommunityToolkit.Mvvm.Input;
 using GarviZo;
 
 namespace RenveNex

@@ -1034,6 +1034,23 @@ namespace RenveNex
         }
 
         /// <summary>
+        /// Takes the displayed text as the value (the WPF text box calls this as the user types).
+        /// The flag its callers pass (false) changes nothing in this version.
+        /// </summary>
+        public void UpdateSource( bool force )
+        {
+            UpdateValueFromText();
+        }
+
+        /// <summary>
+        /// Shows the stored value in the attached control; the flag changes nothing here either.
+        /// </summary>
+        public void UpdateTarget( bool force )
+        {
+            UpdateTextFromValue();
+        }
+
+        /// <summary>
         /// Updates the displayed value from the stored measurement.
         /// </summary>
         public void UpdateTextFromValue()
