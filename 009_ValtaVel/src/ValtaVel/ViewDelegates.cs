@@ -40,4 +40,11 @@ namespace ValtaVel
     /// Reports how far a snapshot of a view has got, in percent.
     /// </summary>
     public delegate void SnapshotProgress(uint percent);
+
+    /// <summary>
+    /// Which bunch of geometry D3DView.UpdateBunch rebuilds; no caller names a kind yet.
+    /// </summary>
+    public enum RenderType
+    {
+    }
 }
