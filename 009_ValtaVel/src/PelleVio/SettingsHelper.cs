@@ -107,8 +107,8 @@ namespace PelleVio
                         for (int i = 0; i < propertyItems.Length; i++)
                         {
                             SettingsProperty item = propertyItems[i];
-                            // The value assigned afterwards is the default value, not what was
-                            // read from disk.
+                            // MemoryFromDisk puts the value stored on disk into DefaultValue,
+                            // which is what is assigned below.
                             LastUserSettingManager.MemoryFromDisk(s, item);
                             // apply translation
                             object currentValue = item.DefaultValue;
