@@ -42,6 +42,47 @@ namespace PelleVio
             }
         }
 
+        /// <summary>
+        /// The connection as its general type, for callers that open it through Open.
+        /// </summary>
+        public System.Data.Common.DbConnection Connection
+        {
+            get
+            {
+                return sqlCon;
+            }
+        }
+
+        /// <summary>
+        /// The transaction of the wrapped command; null when there is no command or no
+        /// transaction.
+        /// </summary>
+        public System.Data.Common.DbTransaction Transaction
+        {
+            get
+            {
+                return sqlCmd?.Transaction;
+            }
+        }
+
+        /// <summary>
+        /// Makes a wrapper with nothing in it yet; Open then creates and opens the connection.
+        /// </summary>
+        public SQLConnectionOpener()
+        {
+        }
+
+        /// <summary>
+        /// Creates a connection of the given type (SqlConnection) from the string and opens it;
+        /// the wrapper then closes it on dispose.
+        /// </summary>
+        public void Open(string connectionString, Type connectionType)
+        {
+            sqlCon = (SqlConnection)Activator.CreateInstance(connectionType, connectionString);
+            sqlCon.Open();
+            closeConnectionOnDispose = true;
+        }
+
         public SQLConnectionOpener(string connectionString, int commandTimeout = 30)
         {
             sqlCon = new SqlConnection(connectionString);
