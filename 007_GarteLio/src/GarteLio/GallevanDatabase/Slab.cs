@@ -23,6 +23,8 @@ using ValtaVel;
 using CalvoTia;
 using PelleVio;
 using GarteLio.Slabtributes;
+using GallevanDatabase;
+using Unit = GarviZo.Unit;
 
 namespace GarteLio.GallevanDatabase
 {
