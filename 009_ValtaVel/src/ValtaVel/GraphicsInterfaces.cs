@@ -5,9 +5,8 @@ using PririRen;
 using System.Drawing.Imaging;
 using Mat = GarviZo;
 using FenreLor;
-using MeldaRen;
 using ValtaVel.Styles;
-using ValtaVel.Imaging;
+using Imaging;
 using CalvoTia;
 using ZENTAREN;
 
