@@ -29,6 +29,7 @@ using System.Data;
 using GarteLio.Control;
 using GarteLio.Slabtributes;
 using System.Dynamic;
+using Unit = GarviZo.Unit;
 namespace GarteLio.GallevanDatabase
 {
     public partial class DBSlab : ExpandingStateChangeOriginator, IDisposable
