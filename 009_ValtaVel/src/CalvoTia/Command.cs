@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.ComponentModel;
 using System.Net.Mail;
 using System.Text;
 
@@ -15,8 +16,26 @@ namespace CalvoTia
         CompositeStateChange currentTransaction;
         HistoryState historyState;
 
+        /// <summary>
+        /// The list's commands apply again (redo) and undo through the list that made them,
+        /// without being recorded again.
+        /// </summary>
+        abstract class ListCommand : AbstractStateChange
+        {
+            public override bool Update()
+            {
+                AbstractStateChange change = this;
+                return target.Repeat(ref change);
+            }
+
+            public override bool Revert()
+            {
+                return target.Revert(this);
+            }
+        }
+
         [System.Diagnostics.DebuggerDisplay("change index:{index}, before:{before}, after:{after}")]
-        class ModifyOneSubItemCommand : AbstractStateChange
+        class ModifyOneSubItemCommand : ListCommand
         {
             public T after;
             public T before;
@@ -81,7 +100,7 @@ namespace CalvoTia
         }
 
         [System.Diagnostics.DebuggerDisplay("remove index:{index}, value{value}")]
-        class RemoveOneElementCommand : AbstractStateChange
+        class RemoveOneElementCommand : ListCommand
         {
             public T value;
             public int index;
@@ -120,7 +139,7 @@ namespace CalvoTia
 
 
         [System.Diagnostics.DebuggerDisplay("insert index:{index}, value{value}")]
-        class InsertNewElementCommand : AbstractStateChange
+        class InsertNewElementCommand : ListCommand
         {
             public T value;
             public int index;
@@ -290,33 +309,67 @@ namespace CalvoTia
 
         public bool InTransaction()
         {
-            return false;
+            return currentTransaction != null;
         }
 
+        /// <summary>
+        /// Collects the following changes into one history state, added to the command tracker by
+        /// EndTransaction.
+        /// </summary>
         public void StartTransaction()
         {
-
+            historyState = new HistoryState();
+            StartTransactionInternal(historyState.StateChanges);
         }
 
         private void StartTransactionInternal(CompositeStateChange changeList)
         {
+            currentTransaction = changeList;
         }
         public void StartTransaction(CompositeStateChange changeList)
         {
+            StartTransaction(changeList, false);
         }
 
+        /// <summary>
+        /// Collects the following changes into changeList; with startSubItemTransactions the items
+        /// that track their own changes collect into it too.
+        /// </summary>
         public void StartTransaction(CompositeStateChange changeList, bool startSubItemTransactions = false)
         {
+            StartTransactionInternal(changeList);
+            if (startSubItemTransactions)
+            {
+                foreach (IAbstractStateChangeOriginator item in internalElements.OfType<IAbstractStateChangeOriginator>())
+                {
+                    item.StartTransaction(changeList);
+                }
+            }
         }
         private void EndTransactionInternal()
         {
+            if (historyState != null && commandTracker != null && historyState.StateChangeCount > 0)
+            {
+                commandTracker.AddState(historyState);
+            }
+            historyState = null;
+            currentTransaction = null;
         }
         public void EndTransaction()
         {
+            EndTransaction(false);
         }
 
         public void EndTransaction(bool endSubItemTransactions = false)
         {
+            if (endSubItemTransactions)
+            {
+                foreach (IAbstractStateChangeOriginator item in internalElements.OfType<IAbstractStateChangeOriginator>())
+                {
+                    item.EndTransaction();
+                }
+            }
+            EndTransactionInternal();
         }
 
         /// <summary>
@@ -324,7 +377,14 @@ namespace CalvoTia
         /// </summary>
         public void CancelNullTransactions()
         {
+            if (currentTransaction != null && currentTransaction.NoChange)
+            {
+                historyState = null;
+                currentTransaction = null;
+            }
         }
+
+        public event PropertyChangedEventHandler PropertyChanged;
 
         public delegate void OnListChanged();
         public event OnListChanged ListChanged;
@@ -341,11 +401,25 @@ namespace CalvoTia
             }
         }
         /// <summary>
-        /// Update the tracker with a change ... may reduce the history but doesn't actually do anything yet
+        /// Applies a change to the list and records it: in the open transaction, else as one state
+        /// of the command tracker.
         /// </summary>
         public bool Update(AbstractStateChange change)
         {
-            return false;
+            change.target = this;
+            if (!Apply(change, false))
+            {
+                return false;
+            }
+            if (currentTransaction != null)
+            {
+                currentTransaction.Add(change);
+            }
+            else if (commandTracker != null)
+            {
+                commandTracker.AddState(new HistoryState(change));
+            }
+            return true;
         }
 
         /// <summary>
@@ -353,7 +427,7 @@ namespace CalvoTia
         /// </summary>
         public bool Revert(AbstractStateChange change)
         {
-            return false;
+            return Apply(change, true);
         }
 
         /// <summary>
@@ -361,7 +435,36 @@ namespace CalvoTia
         /// </summary>
         public bool Repeat(ref AbstractStateChange change)
         {
-            return false;
+            return Apply(change, false);
+        }
+
+        /// <summary>
+        /// Makes the list change of a command, or (revert) its inverse, and raises the change
+        /// events.
+        /// </summary>
+        private bool Apply(AbstractStateChange change, bool revert)
+        {
+            if (change is InsertNewElementCommand insert)
+            {
+                if (revert) internalElements.RemoveAt(insert.index);
+                else internalElements.Insert(insert.index, insert.value);
+            }
+            else if (change is RemoveOneElementCommand remove)
+            {
+                if (revert) internalElements.Insert(remove.index, remove.value);
+                else internalElements.RemoveAt(remove.index);
+            }
+            else if (change is ModifyOneSubItemCommand modify)
+            {
+                internalElements[modify.index] = revert ? modify.before : modify.after;
+            }
+            else
+            {
+                return false;
+            }
+            RaiseListChanged();
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Item[]"));
+            return true;
         }
 
         public override string ToString()
@@ -399,6 +502,20 @@ namespace CalvoTia
         {
             SimplePropertyStateChangeT<T> copy = new SimplePropertyStateChangeT<T>(target, beforeState, afterState);
             return copy;
+        }
+
+        /// <summary>
+        /// Sets the after state again through the target (redo), without recording it again.
+        /// </summary>
+        public override bool Update()
+        {
+            AbstractStateChange change = this;
+            return target.Repeat(ref change);
+        }
+
+        public override bool Revert()
+        {
+            return target.Revert(this);
         }
     }
     /// <summary>
@@ -447,33 +564,61 @@ namespace CalvoTia
         }
 
 
+        public event PropertyChangedEventHandler PropertyChanged;
+
         public bool InTransaction()
         {
-            return false;
+            return currentTransaction != null;
         }
 
         public void StartTransaction(CompositeStateChange changeList)
         {
-
+            currentTransaction = changeList;
         }
         public void EndTransaction()
         {
+            currentTransaction = null;
         }
         public void CancelNullTransactions()
         {
-
+            if (currentTransaction != null && currentTransaction.NoChange)
+            {
+                currentTransaction = null;
+            }
         }
+        /// <summary>
+        /// Sets the boxed value to the change's after state and records the change in the open
+        /// transaction.
+        /// </summary>
         public bool Update(AbstractStateChange change)
         {
-            return false;
+            change.target = this;
+            if (!Apply(change, false))
+            {
+                return false;
+            }
+            currentTransaction?.Add(change);
+            return true;
         }
         public bool Revert(AbstractStateChange change)
         {
-            return false;
+            return Apply(change, true);
         }
         public bool Repeat(ref AbstractStateChange change)
         {
-            return false;
+            return Apply(change, false);
+        }
+
+        private bool Apply(AbstractStateChange change, bool revert)
+        {
+            SimplePropertyStateChangeT<T> valueChange = change as SimplePropertyStateChangeT<T>;
+            if (valueChange == null)
+            {
+                return false;
+            }
+            boxedValue = revert ? valueChange.beforeState : valueChange.afterState;
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(BoxedValue)));
+            return true;
         }
 
     }

@@ -149,6 +149,31 @@ namespace CalvoTia
 			return true;
 		}
 
+		/// <summary>
+		/// Appends the change as the newest entry, without the NoChange filter of Add.
+		/// </summary>
+		public void Push(AbstractStateChange change)
+		{
+			changes.Add(change);
+		}
+
+		/// <summary>
+		/// The newest entry, or null when there is none.
+		/// </summary>
+		public AbstractStateChange Peek()
+		{
+			if (changes.Count == 0)
+			{
+				return null;
+			}
+			return changes[changes.Count - 1];
+		}
+
+		public void CancelNullOperations()
+		{
+			CancelNullChanges(this);
+		}
+
 		public bool Remove(AbstractStateChange change)
 		{
 			changes.Remove(change);

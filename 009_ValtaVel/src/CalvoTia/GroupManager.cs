@@ -1,7 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Xml;
+using System.Xml.Serialization;
 
 namespace CalvoTia
 {
@@ -283,6 +286,25 @@ namespace CalvoTia
 
 		public GroupManager()
 		{
+		}
+
+		/// <summary>
+		/// Reads the groups from the XML of a saved GroupManager and rebuilds the tree; a missing
+		/// stream leaves the groups as they are.
+		/// </summary>
+		public void Load(Stream stream)
+		{
+			if (stream == null)
+			{
+				return;
+			}
+			XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
+			using (XmlReader reader = XmlReader.Create(stream, settings))
+			{
+				GroupManager loaded = (GroupManager)new XmlSerializer(typeof(GroupManager)).Deserialize(reader);
+				groups = loaded.Groups;
+			}
+			RestoreGroups();
 		}
 
 		/// <summary>
