@@ -1,7 +1,6 @@
 using PririRen;
 using GarviZo;
 using ObveRex;
-using TelriVel;
 using ValtaVel;
 using Prism.Commands;
 using Prism.Mvvm;

@@ -17,7 +17,6 @@ using Brush = System.Drawing.Brush;
 using Rectangle = System.Drawing.Rectangle;
 using Color = System.Drawing.Color;
 using System.Runtime.CompilerServices;
-using MeldaRen.ViewModel;
 
 namespace MeldaRen
 {

@@ -1,13 +1,10 @@
-using MeldaRen.Serial;
 using System.Xml.Serialization;
 using FenreLor;
 using ObveRex;
 using GarviZo;
 using PririRen;
 using ValtaVel;
-using FenreLor.Serial;
 using System.Windows.Media.Media3D;
-using ValtaVel.Styles;
 using Microsoft.VisualBasic;
 using System.Windows;
 using System.Windows.Controls;

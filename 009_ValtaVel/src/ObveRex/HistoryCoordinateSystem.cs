@@ -12,6 +12,8 @@ namespace ObveRex
     public class HistoryCoordinateSystem : CoordinateSystem, IAbstractStateChangeOriginator
     {
         protected CompositeStateChange changeList = null;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 		
 		/// <summary>
 		/// Subscribes this node's handlers to the parent's four events. Calling it twice for the
