@@ -105,8 +105,6 @@ namespace PririRen
         /// </summary>
         public BasicPoint PointAt(double t) { return PointAtAngle(t * SweepRadians); }
 
-        public BasicPoint MidPoint { get { return PointAt(0.5); } }
-
         /// <summary>
         /// True when the direction from Center to p lies within the sweep.
         /// </summary>
@@ -142,7 +140,7 @@ namespace PririRen
         /// <summary>
         /// Points along the arc, no further than tolerance from it, Start and End included.
         /// </summary>
-        public List<BasicPoint> TessellatePoints(double tolerance)
+        public List<BasicPoint> TessellateWithin(double tolerance)
         {
             double r = Radius, sweep = SweepRadians;
             double step = tolerance <= 0 || tolerance >= r ? Math.PI / 2 : 2 * Math.Acos(1 - tolerance / r);
@@ -192,8 +190,6 @@ namespace PririRen
 
         [XmlIgnore]
         public double Length { get { return 2 * Math.PI * Radius; } }
-
-        public bool Contains(BasicPoint p) { return Center.DistanceFrom(p) <= Radius; }
     }
 
     /// <summary>
