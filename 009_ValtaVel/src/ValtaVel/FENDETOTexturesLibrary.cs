@@ -11,20 +11,20 @@ using System.Runtime.InteropServices.ComTypes;
 using NWDGDI;
 using System.Linq;
 
+namespace ValtaVel.Styles
+{
+    public enum PointStyle
+    {
+        Circle,
+        X,
+        Cross,
+        Square,
+        Diamond
+    } // end public enum PointStyle
+}
+
 namespace ValtaVel
 {
-    public static class Styles
-    {
-        public enum PointStyle
-        {
-            Circle,
-            X,
-            Cross,
-            Square,
-            Diamond
-        } // end public enum PointStyle
-    } // end public static class Styles
-
 
     public abstract class GenericLargeTexture : IDisposable
     {
@@ -548,6 +548,8 @@ namespace ValtaVel
     #region Rotation Handle Class
     public sealed class RotationHandles : IDisposable, IAbstractStateChangeOriginator
     {
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
         // isosceles triangle and part of circle vertices at 0 rotation
         // originally used for DX line drawing, but may still prove useful for collision
         // routines.
