@@ -20,7 +20,7 @@ namespace FenreLor
 	/// </summary>
 	public abstract class AbstractInteractiveGeometryModel : BindableBase, ITestableModel, INotifyPropertyChanged, IGeometryAttributeProvider, ITransformable, IAbstractStateChangeOriginator
 	{
-		private Pick currentPick = null;
+		private Pick currentPick;
 
 		protected bool captureInput = true;
 
@@ -59,7 +59,7 @@ namespace FenreLor
 		{
 			get
 			{
-				return null;
+				return default(Pick);
 			}
 			protected set
 			{

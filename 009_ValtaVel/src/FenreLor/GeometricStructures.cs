@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GarviZo;
+using GarviZo.Unit;
 using PririRen;
 using ValtaVel;
 using System.Windows.Media.Media3D;
@@ -13,7 +14,7 @@ namespace FenreLor
   /// interaction such as a drag or mouse click. We either use the native view, generally the current values
   /// for the view normals.
   /// </summary>
-  public enum InteractionViews { Native, World, Custom }
+  public enum InteractionViews { Native, World, Custom, None }
 
   /// <summary>
   /// Defined bits used to tell a level whether or not to respond
@@ -39,7 +40,11 @@ namespace FenreLor
     /// </summary>
     ControlStyle = 1 << 3,
     ShiftStyle = 1 << 4,
-    AlternateStyle = 1 << 5
+    AlternateStyle = 1 << 5,
+    /// <summary>
+    /// A selection rather than a drag, as for a whole contour picked from a list.
+    /// </summary>
+    Selection = 1 << 6
   }
 
   /// <summary>
@@ -74,6 +79,31 @@ namespace FenreLor
   public interface ITransformableGeometricContainer : IGeometricContainer
   {
     BasicMatrix WorkingTransform { get; set; }
+
+    /// <summary>
+    /// The markers of the last interaction: the previous and the mouse point, and the parameter
+    /// along the picked element; cleared (INVALID, NaN) when the picks are neutralized.
+    /// </summary>
+    BasicPoint oldMarker { get; set; }
+    BasicPoint mouseMarker { get; set; }
+    TParameter parameterMarker { get; set; }
+
+    /// <summary>
+    /// The lines the container is built from.
+    /// </summary>
+    List<IGeometry> lines { get; set; }
+
+    /// <summary>
+    /// Takes the entity out of the container's elements.
+    /// </summary>
+    void DetachEntity(IBasicGeometry entity);
+
+    /// <summary>
+    /// Marks the derived geometry as up to date or as to be rebuilt by Recompute.
+    /// </summary>
+    void SetComputed(bool computed);
+
+    void Recompute();
   }
 
   /// <summary>

@@ -47,7 +47,7 @@ namespace FenreLor
         }
         public override Pick CalculateCurrentPick()
         {
-            return null;
+            return default(Pick);
         }
         /// <summary>
         /// Useful function that avoids me passing through the specialization index

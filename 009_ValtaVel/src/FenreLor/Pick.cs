@@ -290,7 +290,7 @@ namespace FenreLor
             BasicPickVector pickVector = (BasicPickVector) new BasicPickVector(BasicPoint.CreateFrom(reader) as BasicPoint, BasicPoint.CreateFrom(reader) as BasicPoint);
             bool en = reader.ReadBoolean();
             bool wo = reader.ReadBoolean();
-            double ep = reader.ReadDouble();
+            TParameter ep = new TParameter(reader.ReadDouble());
 
             if (en)
             { 

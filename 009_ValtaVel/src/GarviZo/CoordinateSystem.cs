@@ -16,6 +16,13 @@ namespace GarviZo
         private string name = null;
         private BasicMatrix frame = null;
 
+        /// <summary>
+        /// An unnamed system on the identity frame.
+        /// </summary>
+        public CoordinateSystem() : this(BasicMatrix.CreateIdentity())
+        {
+        }
+
         public CoordinateSystem(BasicMatrix frame, string name = null)
         {
             // Assign first so the assert below checks the frame just given; a null frame fails at
@@ -28,6 +35,14 @@ namespace GarviZo
         {
             this.frame = coordinateSystem.Frame;
             this.name = name;
+        }
+
+        /// <summary>
+        /// A copy with the same name and its own copy of the frame.
+        /// </summary>
+        public object Clone()
+        {
+            return new CoordinateSystem(frame.Clone(), name);
         }
 
         public override bool Equals(object obj)

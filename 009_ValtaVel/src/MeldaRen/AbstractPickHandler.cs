@@ -32,6 +32,11 @@ namespace MeldaRen
         private Dictionary<Color, List<BasicTriangle>> dynamicPickSurface;
         private Dictionary<Color, List<InputRequest>> dynamicLabels;
 
+        /// <summary>
+        /// The pick vectors of the current tool steps, newest last.
+        /// </summary>
+        protected List<BasicPickVector> pickVectors = new List<BasicPickVector>();
+
         protected BasicPickVector lastPickVector;
         protected InteractionFlags lastFlags;
 

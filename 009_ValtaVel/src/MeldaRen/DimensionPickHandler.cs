@@ -14,6 +14,9 @@ namespace MeldaRen
     /// </summary>
     public class DimensionPickHandler : AbstractPickHandler
     {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public DimensionPickHandler(IGeometricModel model) : base(model) { }
+
         public override string CommandName
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

@@ -14,6 +14,9 @@ namespace MeldaRen
     /// </summary>
     public class FilletPickHandler : AbstractPickHandler
     {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public FilletPickHandler(IGeometricModel model) : base(model) { }
+
         private BoundingBox _pickBounds;
 
         protected override string[] HelpSteps

@@ -138,6 +138,21 @@ namespace ObveRex
         {
         }
 
+        /// <summary>
+        /// Whether the gnomon carries attributes.
+        /// </summary>
+        public bool EnableAttributes { get; set; }
+
+        /// <summary>
+        /// The frame rotations are held to; null for free rotation.
+        /// </summary>
+        public CoordinateSystem RotationConstraint { get; set; }
+
+        /// <summary>
+        /// The frame translations are held to; null for free movement.
+        /// </summary>
+        public CoordinateSystem TranslationConstraint { get; set; }
+
         public double Size
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -170,7 +185,7 @@ namespace ObveRex
             ReferenceFrame = false;
             Constraint = null;
             // The location is assigned last, after the size, flags and constraint are already set.
-            Location = coordinateSystem;
+            Location = new CoordinateSystem(coordinateSystem);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -443,7 +458,7 @@ namespace ObveRex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Pick HitTest(BasicPickVector pickVector)
         {
-            return null;
+            return default(Pick);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -47,7 +47,7 @@ namespace ObveRex
         /// The extrusion starts at zero millimeters, so a new region is flat until a value is
         /// assigned.
         /// </summary>
-        private Millimeter extrusion = 0;
+        private Millimeter extrusion = new Millimeter(0);
 
         /// <summary>
         /// A list of the elements that make up this region.
@@ -117,7 +117,7 @@ namespace ObveRex
         /// not used?  maybe as a cached value to determine lastPick going forward
         /// after a mouse move event happens for a single entity target.
         /// </summary>
-        private Pick interactionPick = null;
+        private Pick interactionPick;
 
         // these next variables are local copies that must affect the "stateChange mechanism"
         // anything that rides here must be local.
@@ -494,6 +494,35 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected virtual void CalcBounds()
         {
+        }
+
+        public BasicPoint oldMarker { get; set; }
+
+        public BasicPoint mouseMarker { get; set; }
+
+        public TParameter parameterMarker { get; set; }
+
+        public System.Collections.Generic.List<IGeometry> lines { get; set; }
+
+        private bool computed;
+
+        public void DetachEntity(IBasicGeometry entity)
+        {
+            Elements?.Remove(entity);
+        }
+
+        public void SetComputed(bool computed)
+        {
+            this.computed = computed;
+        }
+
+        /// <summary>
+        /// The region keeps no derived geometry beyond its elements, so recomputing marks it up to
+        /// date.
+        /// </summary>
+        public void Recompute()
+        {
+            SetComputed(true);
         }
 
         /// <summary>

@@ -271,6 +271,34 @@ namespace ObveRex
       get { return null; }
     }
 
+    public BasicPoint oldMarker { get; set; }
+
+    public BasicPoint mouseMarker { get; set; }
+
+    public TParameter parameterMarker { get; set; }
+
+    public List<IGeometry> lines { get; set; }
+
+    private bool computed;
+
+    public void DetachEntity(IBasicGeometry entity)
+    {
+      Elements?.Remove(entity);
+    }
+
+    public void SetComputed(bool computed)
+    {
+      this.computed = computed;
+    }
+
+    /// <summary>
+    /// The text keeps no derived geometry beyond its elements, so recomputing marks it up to date.
+    /// </summary>
+    public void Recompute()
+    {
+      SetComputed(true);
+    }
+
     protected HistoryCoordinateSystem worldTransform;
     public BasicMatrix WorkingTransform
     {
