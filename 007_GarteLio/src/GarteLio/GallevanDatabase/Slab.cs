@@ -23,6 +23,7 @@ using ValtaVel;
 using CalvoTia;
 using PelleVio;
 using GarteLio.Slabtributes;
+using Unit = GarviZo.Unit;
 
 namespace GarteLio.GallevanDatabase
 {
