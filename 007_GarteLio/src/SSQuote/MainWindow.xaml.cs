@@ -11,10 +11,8 @@ using Point = System.Windows.Point;
 
 using CalvoTia;
 using TelbeRo;
-using NWDMath;
 using ObveRex;
 using MeldaRen;
-using NWDdx9;
 
 using Telerik.Windows.Controls;
 using Xceed.Zip;
@@ -23,7 +21,6 @@ using DocNo = CalvoTia.NWDId<TelbeRo.AbstractDoc>;
 
 using GarteLio;
 using GarteLio.GallevanDatabase;
-using SlabCPP;
 
 using LinkGraphic = CalvoTia.NWDLink<TelbeRo.TelbeRoIdBase, TelbeRo.TelbeRoIdBase>;
 using System.Net.Security;
@@ -31,10 +28,6 @@ using System.Windows.Controls;
 using System.Runtime.CompilerServices;
 using System.Diagnostics.CodeAnalysis;
 using SSQuote.Properties;
-using Telerik.Reporting.Expressions;
-using Xceed.Compression;
-using SmartKeyApi;
-using Telerik.Windows.Controls.Input.TransferData;
 
 namespace SSQuote
 {
