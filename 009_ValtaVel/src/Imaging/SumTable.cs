@@ -100,6 +100,27 @@ namespace Imaging
             }
         }
 
+        /// <summary>
+        /// Summed-area table of two rows of single values: row 0 holds values, row 1 otherValues
+        /// (as long as values).
+        /// </summary>
+        public SumTable(List<int> values, List<int> otherValues)
+        {
+            Width = values.Count;
+            Height = 2;
+            sums = new int[Height * Width + 1];
+            for (int y = 0; y < Height; ++y)
+            {
+                var row = y == 0 ? values : otherValues;
+                int rowSum = 0;
+                for (int x = 0; x < Width; ++x)
+                {
+                    rowSum += row[x];
+                    sums[GetPosition(y, x)] = rowSum + (y == 0 ? 0 : sums[GetPosition(y - 1, x)]);
+                }
+            }
+        }
+
         public int getWidthPixel() => Width;
 
         public int getHeightPixel() => Height;
