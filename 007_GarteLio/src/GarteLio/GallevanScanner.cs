@@ -39,7 +39,7 @@ namespace GarteLio
         /// <summary>
         /// Whatever the arguments, calling this puts the application into the Ready_ state.
         /// </summary>
-        public static void Sync(ServiceContracts.GallevanDBDataContext database, string source, bool readHeaders, ZENTAREN.MotorolaScanner scanner = null, bool isFile = false)
+        public static void Sync(ServiceContracts.GallevanDBDataContext database, string source, bool readHeaders, ZENTAREN.BluetoothScanner scanner = null, bool isFile = false)
         {
             AppState.SetState(AppState.State.Ready_);
         }

@@ -19,7 +19,7 @@ public class MotorolaScannerTrigger : ExternalTrigger, IDisposable
 
 	private bool MotorolaScannerConnected;
 
-	private MotorolaScanner motorolaScanner;
+	private BluetoothScanner motorolaScanner;
 
 	private string RemoteDeviceIdentifier;
 
@@ -63,7 +63,7 @@ public class MotorolaScannerTrigger : ExternalTrigger, IDisposable
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-	private void OnScannersChanged(bool connected, System.Collections.Generic.List<MotorolaScanner.Scanner> scanners)
+	private void OnScannersChanged(bool connected, System.Collections.Generic.List<BluetoothScanner.Scanner> scanners)
 	{
 	}
 
@@ -74,7 +74,7 @@ public class MotorolaScannerTrigger : ExternalTrigger, IDisposable
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-	private void OnScanData(MotorolaScanner.ScanData scanData)
+	private void OnScanData(BluetoothScanner.ScanData scanData)
 	{
 	}
 }
