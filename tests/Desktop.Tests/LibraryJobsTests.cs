@@ -1,0 +1,59 @@
+using System;
+using System.Drawing;
+using Imaging;
+using TelbeRo.ValtaVel.Imaging;
+using Xunit;
+using ZENTAREN;
+
+namespace Desktop.Tests
+{
+    public class LibraryJobsTests
+    {
+        private static EditableBitmap WhiteWithDarkBlock(int size, int from, int to)
+        {
+            var bmp = new EditableBitmap(size, size);
+            bmp.Fill(Color.White);
+            for (int y = from; y < to; y++)
+                for (int x = from; x < to; x++)
+                    bmp.SetPixel(x, y, Color.Black);
+            return bmp;
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task BarScaleFindsADarkLineAndNothingOnABlankImage()
+        {
+            Assert.NotNull(D2CalibrationBarDetect.GetBarScale(WhiteWithDarkBlock(200, 80, 120)));
+            Assert.Null(D2CalibrationBarDetect.GetBarScale(WhiteWithDarkBlock(200, 0, 0)));   // no line pixel
+            Assert.Null(D2CalibrationBarDetect.GetBarScale(WhiteWithDarkBlock(200, 150, 190))); // buffer leaves the image
+            Assert.NotNull(await D2CalibrationBarDetect.GetCalibrationWithTimeout(WhiteWithDarkBlock(200, 80, 120), TimeSpan.FromMinutes(1)));
+        }
+
+        [Fact]
+        public void GCodeRegisterWritesWordAndValueInItsUnits()
+        {
+            var x = new GCodeRegister("X", modal: true);
+            Assert.Equal("X", x.ToString());                 // no value set yet: the word alone
+            x.Value = 50.8;
+            Assert.Equal("X", x.ToString());                 // modal: the value only when forced
+            Assert.Equal("X50.8", x.ToString(true));
+            x.Output = GCodeRegister.OutputTypes.Inch;
+            Assert.Equal("X2", x.ToString(true));            // millimetres written as inches
+            x.ForceOutput();
+            Assert.Equal("X2", x.ToString());
+
+            var f = new GCodeRegister("F", modal: false, format: "0.0");
+            f.Value = 1234.56;
+            Assert.Equal("F1234.6", f.ToString());
+        }
+
+        [Fact]
+        public void GCodeFileOutputStartsEmptyAndClears()
+        {
+            var file = new GenericGCodeFile("out.nc", ".");
+            Assert.Equal("", file.GetOutput());
+            Assert.Equal(0, file.OutputLength);
+            file.ClearOutput();
+            Assert.Equal("", file.GetOutput());
+        }
+    }
+}
