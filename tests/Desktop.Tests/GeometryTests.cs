@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using GarviZo;
 using PririRen;
 using Xunit;
@@ -19,6 +20,7 @@ namespace Desktop.Tests
             Near(5, a.DistanceFrom(b));
             Near(new BasicPoint(4, 6, 3), a + new BasicVector(a, b));
             Near(new BasicPoint(1, 2, 3), b - (b - a));
+            Near(new BasicPoint(2.5, 4, 3), (a + b) / 2);
             Assert.True(a == new BasicPoint(1, 2, 3) && a != b && a != null);
             Assert.True(a.SameAs(new BasicPoint(1, 2, 3.0005), 1e-3) && !a.SameAs(new BasicPoint(1, 2, 3.01), 1e-3));
             Assert.False(BasicPoint.INVALID.IsValid);
@@ -125,10 +127,31 @@ namespace Desktop.Tests
             b = ccw.Bounds;
             Assert.Equal(new[] { 0.0, 0.0, 1.0, 1.0 }, new[] { b.MinX, b.MinY, b.MaxX, b.MaxY });
 
-            var pts = ccw.TessellatePoints(0.01);
+            var pts = ccw.TessellateWithin(0.01);
             Assert.All(pts, p => Near(1, p.DistanceFrom(BasicPoint.ORIGIN)));
             Assert.True(pts.Count > 2);
             Near(new BasicPoint(0, 1), pts[pts.Count - 1]);
+        }
+
+        [Fact]
+        public void ContourEdgesSurviveXml()
+        {
+            T RoundTrip<T>(T value)
+            {
+                var serializer = new System.Xml.Serialization.XmlSerializer(typeof(T));
+                var text = new System.IO.StringWriter();
+                serializer.Serialize(text, value);
+                return (T)serializer.Deserialize(new System.IO.StringReader(text.ToString()));
+            }
+
+            var line = RoundTrip(new BasicLine(new BasicPoint(1, 2, 3), new BasicPoint(4, 5, 6)));
+            Near(new BasicPoint(1, 2, 3), line.Start);
+            Near(new BasicPoint(4, 5, 6), line.End);
+            var arc = RoundTrip(new BasicArc(new BasicPoint(1, 1), new BasicPoint(2, 1), new BasicPoint(1, 2), ArcDirection.Clockwise));
+            Assert.Equal(ArcDirection.Clockwise, arc.Direction);
+            Near(3 * Math.PI / 2, arc.SweepRadians);
+            var polyline = RoundTrip(new BasicPolyline(new List<BasicPoint> { new BasicPoint(0, 0), new BasicPoint(3, 4) }));
+            Near(5, polyline.Length);
         }
 
         [Fact]
@@ -146,6 +169,23 @@ namespace Desktop.Tests
             Assert.True(box.Contains(new BasicPoint(5, 3, 1)) && !box.Contains(new BasicPoint(5.1, 3, 1)));
             Assert.True(box.Intersects(new BoundingBox(new BasicPoint(5, 3, 1), new BasicPoint(9, 9, 9))));
             Assert.False(box.Intersects(new BoundingBox(new BasicPoint(6, 0, 0), new BasicPoint(9, 9, 9))));
+        }
+
+        [Fact]
+        public void UsableAreasMeasureAndContain()
+        {
+            var square = new List<BasicPoint> { new BasicPoint(0, 0), new BasicPoint(10, 0), new BasicPoint(10, 10), new BasicPoint(0, 10) };
+            var triangle = new List<BasicPoint> { new BasicPoint(20, 0), new BasicPoint(20, 4), new BasicPoint(23, 0) };
+            var areas = new BasicL2D(new List<List<BasicPoint>> { square, triangle });
+            Near(106, areas.Area);
+            Assert.True(areas.PointIsInside(0, new BasicPoint(5, 5)) && areas.PointIsInside(0, new BasicPoint(20.5, 1)));
+            Assert.False(areas.PointIsInside(0, new BasicPoint(15, 5)));
+            Assert.True(areas.PointIsInside(1, new BasicPoint(10.5, 5)) && !areas.PointIsInside(1, new BasicPoint(11.5, 5)));
+            var copy = new BasicL2D(areas);
+            copy.UsableAreas[0][0].X = 5;
+            Assert.Equal(0, square[0].X);
+            Near(200, new BasicL2D(new BasicPoint(50, 50), new BasicVector(10, 20)).Area);
+            Assert.Equal(new[] { 0.0, 0.0, 23.0, 10.0 }, new[] { areas.BoundingBox.MinX, areas.BoundingBox.MinY, areas.BoundingBox.MaxX, areas.BoundingBox.MaxY });
         }
     }
 }

@@ -74,7 +74,7 @@ namespace TelneVex
 
         public BasicPickVector WorkingPickVector
         {
-            get { return null; }
+            get { return default(BasicPickVector); }
             set { }
         }
 
