@@ -548,7 +548,7 @@ namespace TelneVex
             // The serializers are built once per process, because creating an XmlSerializer is
             // costly.
             notesSerializer = new XmlSerializer(typeof(Notes));
-            filterSerializer = new XmlSerializer(typeof(TelbeRo.Filter));
+            filterSerializer = new XmlSerializer(typeof(Imaging.Filter));
             sawSerializer = new XmlSerializer(typeof(CalvoTia.SawParameters));
         }
 
