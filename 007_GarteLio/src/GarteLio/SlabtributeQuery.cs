@@ -16,7 +16,7 @@ namespace GarteLio
     /// </summary>
     [XmlInclude(typeof(NumericRange))]
     [XmlInclude(typeof(DateRange))]
-    public class SlabtributeQuery
+    public partial class SlabtributeQuery
     {
         public enum FilterType { Is, Not, GreaterThan, LessThan }
 

@@ -433,6 +433,9 @@ namespace GarteLio.GallevanDatabase
 
         public int Template { get; set; }
 
+        [StringLength(32)]
+        public string InventoryID { get; set; }
+
         public virtual Calibration Calibration { get; set; }
 
         public virtual ICollection<JobItemContour> JobItemContours { get; set; }
@@ -440,6 +443,8 @@ namespace GarteLio.GallevanDatabase
         public virtual ICollection<JobSlab> JobSlabs { get; set; }
 
         public virtual ICollection<ScanSlab> ScanSlabs { get; set; }
+
+        public virtual ICollection<Scans> Scans { get; set; }
 
         public virtual ICollection<Slab> ChildrenSlabs { get; set; }
 
@@ -505,7 +510,7 @@ namespace GarteLio.GallevanDatabase
         public Angle UsableRotation { get; set; }
 
         [NotMapped]
-        public SaveStatusList SaveStatus { get; set; }
+        public GarteLio.Slab.SaveStatusList SaveStatus { get; set; }
 
         public string StoragePathExtraData
         {
@@ -658,7 +663,7 @@ namespace GarteLio.GallevanDatabase
         }
 
         [NotMapped]
-        public SlabtributeStates SlabtributeState { get; set; }
+        public VendorProduct.SlabtributeStates SlabtributeState { get; set; }
 
         [NotMapped]
         public string StorageID { get; set; }

@@ -1,12 +1,5 @@
 using System;
 
-using Newtonsoft.Json;
-
-using GarteLio.SlabJobs;
-using System.Windows.Controls;
-using GarteLio.Equipment;
-using GarteLio.Setup;
-
 namespace GarteLio.Slabtributes
 {
     /// <summary>
@@ -49,7 +42,7 @@ namespace GarteLio.Slabtributes
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SlabtributeBoolean(string fieldName, bool? fieldValue, bool readOnly, bool custom)
-            : base(fieldName, readOnly, custom)
+            : base(fieldName, false, readOnly, custom)
         {
             // Stored as given; null is kept, not turned into false.
             Data = fieldValue;
