@@ -47,6 +47,9 @@ namespace FENDETOSecurity
 
         public void Sync() { }
 
+        /// <summary>Refused: the time comes from the dongle's own clock, and there is no dongle.</summary>
+        public DateTime secDateTimeNow => throw new NoDongleException();
+
         /// <summary>Always false, whatever the default: no feature is on without the dongle.</summary>
         public bool IsFlagActive(string name, bool defaultValue) => false;
 

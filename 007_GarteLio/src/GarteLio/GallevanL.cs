@@ -9,6 +9,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using FENDETOSecurity;
+using Microsoft.VisualBasic.Devices;
 using PelleVio;
 
 namespace GarteLio
@@ -209,8 +210,8 @@ namespace GarteLio
                 };
 
 
-                db.UserData.InsertOnSubmit(user);
-                db.SubmitChanges();
+                db.UserDatas.Add(user);
+                db.SaveChanges();
             }
             catch (Exception ex)
             {

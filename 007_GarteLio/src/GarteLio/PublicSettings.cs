@@ -1,15 +1,11 @@
-using System.Collections.Generic;
-using System.Linq;
-using GarviZo;
-
 namespace GarteLio
 {
+    using System;
     using System.Collections.Generic;
-    using System.Linq;
+    using System.IO;
+    using System.Xml.Serialization;
 
     using ServiceContracts;
-
-    using Xceed.Zip;
 
     /// <summary>
     /// All members are static, so every caller in the process shares one set of connection and pick
@@ -28,6 +24,26 @@ namespace GarteLio
 
         private static double pickTolerance;
 
+        private static List<GallevanDBDataContext.ConnectionParameters> savedConnections;
+
+        private static int currentConnection = -1;
+
+        /// <summary>
+        /// Where Save writes the settings and where they are read from on first use.
+        /// </summary>
+        private static readonly string settingsPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "GarteLio", "PublicSettings.xml");
+
+        /// <summary>
+        /// The saved form of the settings.
+        /// </summary>
+        public class StoredSettings
+        {
+            public List<GallevanDBDataContext.ConnectionParameters> Connections = new List<GallevanDBDataContext.ConnectionParameters>();
+            public int CurrentConnection = -1;
+            public double PickTolerance;
+            public double PickToleranceMultiplier = 1;
+        }
+
         /// <summary>
         /// The runtime runs this once, before the first access to any member of this class. That
         /// means the Xceed Zip and FileSystem licensers get their keys before any settings code
@@ -43,6 +59,19 @@ namespace GarteLio
             string fileSystemKey = "YOUR-XCEED-FILESYSTEM-LICENSE-KEY";
             Xceed.FileSystem.Licenser.LicenseKey = fileSystemKey;
             fileSystemLicenseKey = fileSystemKey;
+
+            StoredSettings stored = new StoredSettings();
+            if (File.Exists(settingsPath))
+            {
+                using (FileStream stream = File.OpenRead(settingsPath))
+                {
+                    stored = (StoredSettings)new XmlSerializer(typeof(StoredSettings)).Deserialize(stream);
+                }
+            }
+            savedConnections = stored.Connections;
+            currentConnection = stored.CurrentConnection;
+            pickTolerance = stored.PickTolerance;
+            pickToleranceMultiplier = stored.PickToleranceMultiplier;
         }
 
         /// <summary>
@@ -51,6 +80,17 @@ namespace GarteLio
         public static void 
         Save ()
         {
+            Directory.CreateDirectory(Path.GetDirectoryName(settingsPath));
+            using (FileStream stream = File.Create(settingsPath))
+            {
+                new XmlSerializer(typeof(StoredSettings)).Serialize(stream, new StoredSettings
+                {
+                    Connections = savedConnections,
+                    CurrentConnection = currentConnection,
+                    PickTolerance = pickTolerance,
+                    PickToleranceMultiplier = pickToleranceMultiplier,
+                });
+            }
         }
 
         /// <summary>
@@ -60,11 +100,18 @@ namespace GarteLio
         {
             get
             {
-                return default(GallevanDBDataContext.ConnectionParameters);
+                return currentConnection >= 0 && currentConnection < savedConnections.Count ? savedConnections[currentConnection] : null;
             }
 
             set
             {
+                // A connection not saved yet is added to the saved ones.
+                currentConnection = value == null ? -1 : savedConnections.IndexOf(value);
+                if (value != null && currentConnection < 0)
+                {
+                    savedConnections.Add(value);
+                    currentConnection = savedConnections.Count - 1;
+                }
             }
         }
 
@@ -75,6 +122,10 @@ namespace GarteLio
         public static void 
         SetSingleConnection(string connectionXMLPath)
         {
+            using (FileStream stream = File.OpenRead(connectionXMLPath))
+            {
+                SetSingleConnection((GallevanDBDataContext.ConnectionParameters)new XmlSerializer(typeof(GallevanDBDataContext.ConnectionParameters)).Deserialize(stream));
+            }
         }
 
         /// <summary>
@@ -84,6 +135,8 @@ namespace GarteLio
         public static void 
         SetSingleConnection(GallevanDBDataContext.ConnectionParameters connection)
         {
+            savedConnections = new List<GallevanDBDataContext.ConnectionParameters> { connection };
+            currentConnection = 0;
         }
 
         /// <summary>
@@ -94,6 +147,11 @@ namespace GarteLio
         public static bool 
         SetLogin(string username, string password)
         {
+            GallevanDBDataContext.ConnectionParameters connection = CurrentConnection;
+            if (connection == null)
+                return false;
+            connection.Username = username;
+            connection.Password = password ?? string.Empty;
             return true;
         }
         
@@ -105,11 +163,14 @@ namespace GarteLio
         { 
         	get 
         	{ 
-        		return default(List<GallevanDBDataContext.ConnectionParameters>);
+        		return savedConnections;
         	}
 
             set
             {
+                savedConnections = value ?? new List<GallevanDBDataContext.ConnectionParameters>();
+                if (currentConnection >= savedConnections.Count)
+                    currentConnection = -1;
             }
         }
 
@@ -120,11 +181,12 @@ namespace GarteLio
         {
             get
             {
-                return 0;
+                return pickToleranceMultiplier;
             }
 
             set
             {
+                pickToleranceMultiplier = value;
             }
         }
 
@@ -135,7 +197,7 @@ namespace GarteLio
         { 
         	get
         	{
-        		return 0;
+        		return pickTolerance * pickToleranceMultiplier;
         	}
         }
 
