@@ -1,4 +1,3 @@
-using FENDETO.Modeling.AppConfigFile;
 using GarviZo.Unit;
 
 namespace GarteLio

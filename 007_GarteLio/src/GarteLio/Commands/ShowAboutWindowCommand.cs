@@ -1,4 +1,3 @@
-using GarteLio.Status.Observers;
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows;

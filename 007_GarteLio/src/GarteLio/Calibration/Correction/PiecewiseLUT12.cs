@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using FENDETO.Services;
 
 namespace GarteLio.Calibration.Correction;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using GarteLio.Calibration.ImageProcessing;
-using FENDETO.Services;
 
 namespace GarteLio.Calibration.Correction;
 
