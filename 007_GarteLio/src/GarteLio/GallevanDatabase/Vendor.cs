@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace GarteLio.GallevanDatabase
+{
+    /// <summary>
+    /// A supplier of slab products, with the contact it is reached at.
+    /// </summary>
+    public class Vendor
+    {
+        [Key]
+        public Guid VendorUID { get; set; }
+
+        public Guid ContactID { get; set; }
+
+        [StringLength(32)]
+        public string ID { get; set; }
+
+        [ForeignKey("ContactID")]
+        public virtual ContactInfo ContactInfo { get; set; }
+
+        public virtual ICollection<VendorProduct> VendorProducts { get; set; }
+
+        public virtual ICollection<PurchaseOrder> PurchaseOrders { get; set; }
+    }
+}
