@@ -11,6 +11,7 @@ using GarviZo;
 using ObveRex;
 using ValtaVel;
 using TelbeRo;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace GarteLio
 {

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using Imaging;
 using FenreLor.Extensions;
-using FenreLor.Grid;
+using static FenreLor.Grid;
 
 namespace GarteLio
 {

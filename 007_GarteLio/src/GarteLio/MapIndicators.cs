@@ -8,6 +8,8 @@ using PririRen;
 using ObveRex;
 using FenreLor;
 using ValtaVel;
+using Rectangle = System.Drawing.Rectangle;
+using Region = System.Drawing.Region;
 
 namespace GarteLio
 {

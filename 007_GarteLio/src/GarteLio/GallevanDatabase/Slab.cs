@@ -24,6 +24,7 @@ using CalvoTia;
 using PelleVio;
 using GarteLio.Slabtributes;
 using Unit = GarviZo.Unit;
+using UpdateStatus = Imaging.Calibration.UpdateStatus;
 
 namespace GarteLio.GallevanDatabase
 {

@@ -9,6 +9,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
+using Calibration = GarteLio.GallevanDatabase.Calibration;
 
 namespace GarteLio.ViewModels
 {

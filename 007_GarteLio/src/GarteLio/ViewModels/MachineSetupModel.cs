@@ -7,6 +7,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Xml.Linq;
+using Calibration = GarteLio.GallevanDatabase.Calibration;
 
 namespace GarteLio.ViewModels
 {
