@@ -36,6 +36,13 @@ namespace GarteLio
         public SlabtributeChoice ParentChoice { get; set; }
 
         /// <summary>
+        /// The other version's names for Choice and Owner.
+        /// </summary>
+        public string Value { get => Choice; set => Choice = value; }
+
+        public GarteLio.Slabtributes.SlabtributeDef ParentField { get => Owner; set => Owner = value; }
+
+        /// <summary>
         /// Construct a new Choice
         /// </summary>
         /// <param name="choice">The Choice name used for Slab files and Xml Los parts</param>

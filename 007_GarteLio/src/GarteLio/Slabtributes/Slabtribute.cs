@@ -72,6 +72,16 @@ namespace GarteLio.Slabtributes
             /// Currency data - the data is a decimal with fixed decimal places, based upon the choice list settings.
             /// </summary>
             Currency = 512,
+            // The names the other version of the slabtribute model uses (SlabtributeDef, the
+            // database definitions).
+            Enum = 1024,
+            Domain = 2048,
+            Text = 4096,
+            Check = 8192,
+            Hierarchical = 16384,
+            Integer = 32768,
+            Decimal = 65536,
+            Measurement = 131072,
             /// <summary>
             /// Special constant for all types
             /// </summary>
@@ -171,6 +181,18 @@ namespace GarteLio.Slabtributes
             }
 
         }
+        /// <summary>
+        /// The other version's names for Name, OimInternal and FieldType.
+        /// </summary>
+        [XmlIgnore]
+        public string FieldName { get => Name; set => Name = value; }
+
+        [XmlIgnore]
+        public bool OimUse { get => OimInternal; set => OimInternal = value; }
+
+        [XmlIgnore]
+        public FieldTypes Type { get => FieldType; set => FieldType = value; }
+
         /// <summary>
         /// Constructor, default
         /// </summary>

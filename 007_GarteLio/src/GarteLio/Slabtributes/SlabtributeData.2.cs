@@ -159,6 +159,11 @@ namespace GarteLio.Slabtributes {
     {
         private string stringData;
         public string Data { get => stringData; set { stringData = value;}}
+
+        /// <summary>
+        /// Whether the text is read wholly as one blob rather than as a set of values.
+        /// </summary>
+        public bool Blob { get; set; }
         
         public override object GetData() {
             return Data;

@@ -15,6 +15,31 @@ namespace GarteLio.Slabtributes
 
         protected SlabtributeData(string fieldName, bool oimUse, bool readOnly, bool custom) : base(fieldName, oimUse, readOnly, custom) { }
 
+        /// <summary>
+        /// The definition this value follows.
+        /// </summary>
+        protected SlabtributeDef def;
+
+        /// <summary>
+        /// Set when the value is changed through its Data property.
+        /// </summary>
+        public bool Modified { get; set; }
+
+        /// <summary>
+        /// The module installation and location the value belongs to.
+        /// </summary>
+        public string ModuleInstall { get; set; }
+
+        public string ModuleLocation { get; set; }
+
+        /// <summary>
+        /// The special marker the value holds in place of data, or SPECIAL_NONE for an ordinary value.
+        /// </summary>
+        public virtual string SpecialFilter()
+        {
+            return DataAsText() == SlabtributeStandards.SPECIAL_UNKNOWN ? SlabtributeStandards.SPECIAL_UNKNOWN : SlabtributeStandards.SPECIAL_NONE;
+        }
+
         public void SetDefinitionByFieldType(SlabtributeDef newDef)
         {
             // The check is by reference and ignores null, so assigning the same definition or null

@@ -159,6 +159,21 @@ namespace GarteLio.Slabtributes {
         }
 
         public SlabtributeDef Parent { get; set; }
+
+        /// <summary>
+        /// The property of the slab this hierarchy level stands for: its field name.
+        /// </summary>
+        public string SpecialProperty => FieldName;
+
+        /// <summary>
+        /// The choice this definition's choices hang under; hierarchy children share it.
+        /// </summary>
+        public SlabtributeChoice ParentChoice { get; set; }
+
+        /// <summary>
+        /// The value this definition starts its slabtributes with.
+        /// </summary>
+        public SlabtributeData Data { get; set; }
         public SlabtributeDef GetOwner() {
             SlabtributeDef parent = this;
             // Walks Parent links to the root; a cycle in the links would loop forever.
