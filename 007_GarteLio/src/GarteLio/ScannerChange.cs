@@ -1,5 +1,4 @@
 using TelbeRo;
-using Gallevan;
 using System;
 using System.Data.Linq;
 using System.Windows;
