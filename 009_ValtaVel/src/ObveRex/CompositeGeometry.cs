@@ -174,7 +174,7 @@ namespace ObveRex
             // TParam is measured from the start of the chosen interval and Length is its upper
             // running total. With the lengths above and a = 7 the result is index 1, TParam 2 and
             // Length 25.
-            TBreakStruct bStructRet = new TBreakStruct(toRet,a-isoLength,gLength);
+            TBreakStruct bStructRet = new TBreakStruct(toRet,new TParameter(a-isoLength),gLength);
             return bStructRet;
         }
 
@@ -241,12 +241,34 @@ namespace ObveRex
 
         public TParameter GetParameter(BasicPoint p, Boolean clamped)
         {
-            return 0.0f;
+            return new TParameter(0.0f);
         }
 
         public TParameter GetParameter(ref BasicPoint p, Boolean clamped)
         {
-            return 0.0f;
+            return new TParameter(0.0f);
+        }
+
+        /// <summary>
+        /// Whether the path is a closed run of four straight segments whose opposite sides are
+        /// parallel.
+        /// </summary>
+        private bool IsParallelepiped()
+        {
+            if (components.Count != 4 || !StartPoint.SameAs(EndPoint, 1e-6) || !components.TrueForAll(g => g is IBasicLine))
+            {
+                return false;
+            }
+            for (int i = 0; i < 2; i++)
+            {
+                BasicVector a = components[i].EndPoint - components[i].StartPoint;
+                BasicVector b = components[i + 2].EndPoint - components[i + 2].StartPoint;
+                if ((a * b).Length > 1e-6 * a.Length * b.Length)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         private void GetParametricList(TParameter a)

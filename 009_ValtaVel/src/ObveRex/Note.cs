@@ -194,7 +194,7 @@ namespace ObveRex
 			// Nothing is drawn unless Leader is on and the line has positive length.
 			if (this.Leader && 
 				(leaderLine != null) &&
-				(leaderLine.Length() > 0))
+				(leaderLine.Length > 0))
 			{
 				Pen pen = null;
 
