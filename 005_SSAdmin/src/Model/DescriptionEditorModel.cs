@@ -217,9 +217,9 @@ namespace SSAdmin.Model
 
 		private bool FindNode( TreeNode<MigratedNode> node, MigrationItem item )
 		{
-			string olditem = item.GetValueAtLevel(node.Value.Level);
+			string olditem = item.GetValueAtLevel(node.Data.Level);
 			// Matches level by level down to level 3, the name level, where the match ends.
-			return node.Value.Value.Equals(olditem) && (node.Value.Level == 3 || node.Children.Any(child=>FindNode(child, item)));
+			return node.Data.Value.Equals(olditem) && (node.Data.Level == 3 || node.Children.Any(child=>FindNode(child, item)));
 		}
 		public TreeNode<MigratedNode> FindNode( MigrationItem item, List<MigratedNode> searchList = null )
 		{
@@ -246,7 +246,7 @@ namespace SSAdmin.Model
 					for ( int level = 0; level < 4; level++ )
 					{
 						string searchText = item.GetValueAtLevel(level);
-						var node = parent.Children.FirstOrDefault(n => string.Equals(n.Value.Value, searchText, StringComparison.OrdinalIgnoreCase));
+						var node = parent.Children.FirstOrDefault(n => string.Equals(n.Data.Value, searchText, StringComparison.OrdinalIgnoreCase));
 						// Level 3 always gets its own leaf, so items with equal names stay
 						// separate entries.
 						if (node == null || level == 3)

@@ -56,6 +56,27 @@ namespace FenreLor
             return count;
         }
 
+        /// <summary>
+        /// Appends an existing node, with its subtree, as the last child.
+        /// </summary>
+        public void Add(TreeNode<T> child)
+        {
+            _children.Add(child);
+        }
+
+        /// <summary>
+        /// Copies the node and its subtree; the data values are shared, not copied.
+        /// </summary>
+        public TreeNode<T> Clone()
+        {
+            TreeNode<T> copy = new TreeNode<T>(_data);
+            foreach (TreeNode<T> child in _children)
+            {
+                copy._children.Add(child.Clone());
+            }
+            return copy;
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public TreeNode<T> AddChild(T data)
         {
