@@ -45,6 +45,14 @@ namespace ObveRex
             return null;
         }
 
+        /// <summary>
+        /// Appends a segment at the end of the path.
+        /// </summary>
+        public void AddGeometry(IBasicGeometry geometry)
+        {
+            components.Add(geometry);
+        }
+
         public List<IBasicGeometry> Decompose()
         {
             return null;
