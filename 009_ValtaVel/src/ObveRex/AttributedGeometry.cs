@@ -44,6 +44,12 @@ namespace ObveRex
             // Dictionary.Add, and so is a key already present.
             this.Attributes.Add(attribute.Item1, attribute.Item2);
 		}
+		public AttributedGeometry(GeometryType g, string attributeName, Object attributeValue) :
+            base(new AttributeDictionary())
+		{
+            this.geometry = g;
+            this.Attributes.Add(attributeName, attributeValue);
+		}
 		public AttributedGeometry(GeometryType g, Object[] attributes) :
             base(new AttributeDictionary())
 		{
@@ -130,6 +136,28 @@ namespace ObveRex
 		public BasicVector EndVector { get { return null; } }
 
 		#region Attributes
+		/// <summary>
+		/// Attributes that are set again on every geometry built from this one (transformed,
+		/// reversed), after the copied attributes.
+		/// </summary>
+		protected Dictionary<object, object> attributesPermanence = new Dictionary<object, object>();
+
+		/// <summary>
+		/// Sets the attribute under the key's text.
+		/// </summary>
+		public void SetAttribute(object key, object value)
+		{
+			this[key.ToString()] = value;
+		}
+
+		/// <summary>
+		/// The attribute under the key.
+		/// </summary>
+		public object GetAttributWithKey(string key)
+		{
+			return this[key];
+		}
+
 		protected virtual List<IBasicGeometry> ApplyAttributes(List<IBasicGeometry> pureGeometry)
 		{
             return null;

@@ -54,7 +54,7 @@ namespace ObveRex
         /// </summary>
         public override IBasicGeometry Clone()
         {
-            BasicLine l = (BasicLine)this.baseComponent.Clone();
+            BasicLine l = (BasicLine)this.geometry.Clone();
             Dictionary<String, Object> a = new Dictionary<string, object>(this.Attributes);
             
 
@@ -72,7 +72,7 @@ namespace ObveRex
         /// </summary>
         public override IBasicGeometry BuildTransformed(BasicMatrix m)
         {
-            BasicLine newBase = (BasicLine)this.baseComponent.BuildTransformed(m);
+            BasicLine newBase = (BasicLine)this.geometry.BuildTransformed(m);
             Line ret = new Line(newBase, Attributes);
             KeyValuePair<object, object>[] perm = attributesPermanence.ToArray<KeyValuePair<object, object>>();
             foreach (KeyValuePair<object, object> v in perm)
@@ -88,7 +88,7 @@ namespace ObveRex
         /// </summary>
         public override IBasicGeometry BuildReversed()
         {
-            BasicLine newBase = (BasicLine)this.baseComponent.BuildReversed();
+            BasicLine newBase = (BasicLine)this.geometry.BuildReversed();
             Line ret = new Line(newBase, Attributes);
             KeyValuePair < object, object>[] perm = attributesPermanence.ToArray<KeyValuePair<object, object>>();
             foreach (KeyValuePair<object, object> v in perm)
@@ -108,12 +108,12 @@ namespace ObveRex
             if (extendWith is Line)
             {
                 BasicPoint l1, l2, l3, l4, l5, l6;
-                l1 = baseComponent.StartPoint;
-                l2 = baseComponent.EndPoint;
-                l3 = ((Line)extendWith).baseComponent.StartPoint;
-                l4 = ((Line)extendWith).baseComponent.EndPoint;
+                l1 = geometry.StartPoint;
+                l2 = geometry.EndPoint;
+                l3 = ((Line)extendWith).geometry.StartPoint;
+                l4 = ((Line)extendWith).geometry.EndPoint;
 
-                // baseComponent.StartPoint == ((Line)extendWith).baseComponent.StartPoint
+                // geometry.StartPoint == ((Line)extendWith).geometry.StartPoint
                 if (l1.SameAs(l3,1e-6))
                 {
                     l5 = (BasicPoint)l2.Clone();
@@ -123,7 +123,7 @@ namespace ObveRex
                     return new Line(new BasicLine(l6, l5), Attributes);
                 }
 
-                // baseComponent.EndPoint == ((Line)extendWith).baseComponent.EndPoint
+                // geometry.EndPoint == ((Line)extendWith).geometry.EndPoint
                 if (l2.SameAs(l4, 1e-6))
                 {
                     l5 = (BasicPoint)l1.Clone();
@@ -133,7 +133,7 @@ namespace ObveRex
                     return new Line(new BasicLine(l5, l6), Attributes);
                 }
 
-                // baseComponent.EndPoint == ((Line)extendWith).baseComponent.StartPoint
+                // geometry.EndPoint == ((Line)extendWith).geometry.StartPoint
                 if (l2.SameAs(l3, 1e-6))
                 {
                     l5 = (BasicPoint)l1.Clone();
@@ -141,7 +141,7 @@ namespace ObveRex
                     return new Line(new BasicLine(l5, l6), Attributes);
                 }
 
-                // baseComponent.StartPoint == ((Line)extendWith).baseComponent.EndPoint
+                // geometry.StartPoint == ((Line)extendWith).geometry.EndPoint
                 if (l1.SameAs(l4, 1e-6))
                 {
                     l5 = (BasicPoint)l2.Clone();
@@ -192,13 +192,13 @@ namespace ObveRex
         [XmlElement("start")]
         public BasicPoint StartPoint
         {
-            get { return baseComponent.StartPoint; }
+            get { return geometry.StartPoint; }
         }
 
         [XmlElement("end")]
         public BasicPoint EndPoint
         {
-            get { return baseComponent.EndPoint; }
+            get { return geometry.EndPoint; }
         }
 
         /// <summary>
@@ -207,7 +207,7 @@ namespace ObveRex
         /// </summary>
         public override IBasicGeometry BuildWithLength(double finalLength, PtToMove ptToChange)
         {
-            BasicLine slen = (BasicLine)baseComponent.BuildWithLength(finalLength, ptToChange);
+            BasicLine slen = (BasicLine)geometry.BuildWithLength(finalLength, ptToChange);
             Line l = new Line(slen);
 
             return l;
@@ -216,7 +216,7 @@ namespace ObveRex
 
         public override IBasicGeometry BuildWithLength(double length)
         {
-            BasicLine blen = (BasicLine)baseComponent.BuildWithLength(length);
+            BasicLine blen = (BasicLine)geometry.BuildWithLength(length);
             Line l = new Line(blen);
             return l;
         }
