@@ -630,6 +630,10 @@ namespace FenreLor
 			ModeratelyDark = 16,
 			VeryDark = 17,
 			UnderExposed = 18,
+			/// <summary>
+			/// Left out of the exposure reading, drawn gray.
+			/// </summary>
+			GrayedOut = 19,
 		}
 
 		/// <summary>
@@ -657,6 +661,10 @@ namespace FenreLor
 			Unknown = 0,
 			InconsistentRowsAndColums = 1,
 			Perfect = 2,
+			/// <summary>
+			/// The grid has no errors.
+			/// </summary>
+			Ok = 3,
 		}
 
 		/// <summary>
