@@ -55,5 +55,16 @@ namespace Desktop.Tests
             file.ClearOutput();
             Assert.Equal("", file.GetOutput());
         }
+
+        [Fact]
+        public void AutoLevelsStretchesEachChannelToTheFullRange()
+        {
+            var bmp = new Bitmap(2, 1);
+            bmp.SetPixel(0, 0, Color.FromArgb(100, 50, 80));
+            bmp.SetPixel(1, 0, Color.FromArgb(150, 200, 80));   // blue has one value only
+            PhotoshopTweak.ImageUtility.AutoLevels(bmp);
+            Assert.Equal(Color.FromArgb(0, 0, 80).ToArgb(), bmp.GetPixel(0, 0).ToArgb());
+            Assert.Equal(Color.FromArgb(255, 255, 80).ToArgb(), bmp.GetPixel(1, 0).ToArgb());
+        }
     }
 }

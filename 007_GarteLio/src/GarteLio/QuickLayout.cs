@@ -30,7 +30,7 @@ namespace GarteLio
         private string errorMessage;
         private string shiftNotice;
         private string verificationErrors;
-        private NWDCameraServiceController camera;
+        private FENDETOCameraServiceController camera;
         private Bitmap bitmap;
         private ForcedEXIFData forcedEXIFData;
 

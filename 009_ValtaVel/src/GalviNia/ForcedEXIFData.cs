@@ -164,5 +164,15 @@ namespace GalviNia
             set { }
         }
 
+        /// <summary>
+        /// Name of the shot; the saved photo files are named after it.
+        /// </summary>
+        public String Shot { get; set; }
+
+        /// <summary>
+        /// The photo keeps its full size: it is saved only as a jumbo (.JMB) file.
+        /// </summary>
+        public Boolean KeepImageSize { get; set; }
+
     }
 }

@@ -1,0 +1,14 @@
+namespace GalviNia.CameraServiceReference {
+    
+    
+    /// <summary>
+    /// Duplex WCF client of the CameraService; callbacks go to the callback instance.
+    /// </summary>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    public partial class CameraServiceClient : System.ServiceModel.DuplexClientBase<GalviNia.CameraServiceReference.ICameraService> {
+        
+        public CameraServiceClient(System.ServiceModel.InstanceContext callbackInstance, System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
+                base(callbackInstance, binding, remoteAddress) {
+        }
+    }
+}
