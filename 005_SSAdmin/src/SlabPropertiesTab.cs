@@ -18,7 +18,6 @@ using Gallevan;
 using GarteLio.GallevanDatabase;
 using PelleVio;
 using OfficeOpenXml;
-using TelbeRo.Session;
 
 namespace SSAdmin
 {

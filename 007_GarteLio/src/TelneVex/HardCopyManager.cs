@@ -3,7 +3,6 @@ using PririRen;
 using RenveNex;
 using ValtaVel;
 using ZENTAREN;
-using ZENTAREN.TEMPIO;
 using PelleVio;
 using GarteLio;
 using System.Diagnostics;

@@ -1,6 +1,3 @@
-using TelbeRo.DatabaseManager;
-using TelbeRo.Framework.Config;
-using TelbeRo.Framework;
 using RenveNex;
 using TelneVex.Analytics;
 using TelneVex.API;

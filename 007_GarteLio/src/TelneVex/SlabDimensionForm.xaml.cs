@@ -1,4 +1,3 @@
-using TelbeRo.Localization.Translation;
 using RenveNex;
 using TelneVex.Dialog;
 using System.Windows;

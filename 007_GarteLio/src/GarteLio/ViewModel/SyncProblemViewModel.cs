@@ -1,7 +1,4 @@
 using GarviZo;
-using TelbeRo.MVVM.BaseClass;
-using TelbeRo.MVVM.Commands;
-using GarteLio.Utility;
 using System.Collections.Generic;
 using System.Windows.Input;
 using static System.Net.Mime.MediaTypeNames;
