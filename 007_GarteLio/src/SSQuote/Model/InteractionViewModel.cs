@@ -7,7 +7,6 @@ using System.Windows;
 
 using CalvoTia;
 using TelbeRo;
-using CommandHandler = TelbeRo.CommandHandler<string>;
 using MeldaRen;
 using Prism.Mvvm;
 
