@@ -1,5 +1,5 @@
 using GarviZo;
-using TelbeRo.ValtaVel.Imaging.D2CalibrationBarDetect;
+using static TelbeRo.ValtaVel.Imaging.D2CalibrationBarDetect;
 using ValtaVel;
 using Prism.Mvvm;
 using ObtaNor.GarteLio.Calibration.Models;
@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Threading.Tasks;
-using Imaging = TelbeRo.ValtaVel.Imaging;
 
 namespace Calibration.Models
 {
