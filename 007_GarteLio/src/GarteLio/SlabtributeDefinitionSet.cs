@@ -8,6 +8,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
+using SlabtributeDefinition = GarteLio.GallevanDatabase.SlabtributeDefinition;
 
 #pragma warning disable CS1591
 #nullable enable
