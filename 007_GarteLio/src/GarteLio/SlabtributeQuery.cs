@@ -588,10 +588,19 @@ namespace GarteLio
             this.notQuerys.Add(notQuery);
         }
 
+        /// <summary>
+        /// Whether a range is matched as given or negated.
+        /// </summary>
+        public enum RangeNotCheck { IS, NOT }
+
         public struct NumericRange
         {
             public double min;
             public double max;
+            public RangeNotCheck notCheck;
+
+            public double Min => min;
+            public double Max => max;
 
             public NumericRange(double min, double max)
             {
@@ -604,6 +613,10 @@ namespace GarteLio
         {
             public System.DateTime start;
             public System.DateTime end;
+            public RangeNotCheck notCheck;
+
+            public System.DateTime? DateMin => start;
+            public System.DateTime? DateMax => end;
 
             public DateRange(System.DateTime start, System.DateTime end)
             {
