@@ -1,13 +1,6 @@
 using PelleVio;
-using ServiceContracts.GallevanDBDataContext;
+using ServiceContracts;
 using GarteLio.Calibration.Models;
-using GarteLio.Logging;
-using GarteLio.SlabAPI;
-using GarteLio.SlabAPI.Models;
-using GarteLio.SlabIO;
-using GarteLio.SlabIO.File;
-using GarteLio.SlabIO.File.Format;
-using GarteLio.UTILITIES;
 using ObtaNor.GarteLio.Calibration.Models;
 using System;
 using System.ComponentModel.DataAnnotations;

@@ -1,5 +1,4 @@
 using Prism.Mvvm;
-using GarteLio.Common;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

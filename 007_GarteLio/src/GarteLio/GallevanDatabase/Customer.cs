@@ -1,4 +1,3 @@
-using GarteLio.Common;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

@@ -32,6 +32,80 @@ namespace GarteLio.GallevanDatabase
       /// </summary>
       public virtual ICollection<UserProfile> UserProfiles { get; set; }
    }
+
+   /// <summary>
+   /// Database record of a user profile (table UserProfile), keyed by UserId; roles link to it.
+   /// </summary>
+   [System.ComponentModel.DataAnnotations.Schema.Table("UserProfile")]
+   public class UserProfile
+   {
+      [System.ComponentModel.DataAnnotations.Key]
+      public int UserId { get; set; }
+
+      public virtual ICollection<webpages_Roles> webpages_Roles { get; set; }
+   }
+
+   /// <summary>
+   /// Membership record of a user profile, keyed by the profile's UserId.
+   /// </summary>
+   public class webpages_Membership
+   {
+      [System.ComponentModel.DataAnnotations.Key]
+      public int UserId { get; set; }
+   }
+
+   /// <summary>
+   /// External (OAuth) login of a user, keyed by provider and the provider's user id.
+   /// </summary>
+   public class webpages_OAuthMembership
+   {
+      [System.ComponentModel.DataAnnotations.Key, System.ComponentModel.DataAnnotations.Schema.Column(Order = 0)]
+      [System.ComponentModel.DataAnnotations.StringLength(30)]
+      public string Provider { get; set; }
+
+      [System.ComponentModel.DataAnnotations.Key, System.ComponentModel.DataAnnotations.Schema.Column(Order = 1)]
+      [System.ComponentModel.DataAnnotations.StringLength(100)]
+      public string ProviderUserId { get; set; }
+   }
+
+   /// <summary>
+   /// Application user; jobs point at the user that owns them.
+   /// </summary>
+   public class User
+   {
+      [System.ComponentModel.DataAnnotations.Key]
+      public Guid UserID { get; set; }
+
+      public virtual ICollection<Job> Jobs { get; set; }
+   }
+
+   /// <summary>
+   /// Per-user key-value preference row (table UserData).
+   /// </summary>
+   [System.ComponentModel.DataAnnotations.Schema.Table("UserData")]
+   public class UserData
+   {
+      [System.ComponentModel.DataAnnotations.Key]
+      public Guid UserDataID { get; set; }
+   }
+
+   /// <summary>
+   /// Vendor of slabs: its contact, its key code for receiving inventory, and its purchase orders.
+   /// </summary>
+   public class Vendor
+   {
+      [System.ComponentModel.DataAnnotations.Key]
+      public Guid VendorId { get; set; }
+
+      [System.ComponentModel.DataAnnotations.StringLength(32)]
+      public string ID { get; set; }
+
+      public Guid ContactID { get; set; }
+
+      public int KeyCode { get; set; }
+
+      public virtual ICollection<PurchaseOrder> PurchaseOrders { get; set; }
+   }
 }
 namespace GarteLio.GallevanDatabase.DXF
 {

@@ -5,10 +5,7 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Data;
 using System.Linq;
-using GarteLio.DBClient.Models;
-using GarteLio.GallevanMachine;
 using Newtonsoft.Json;
-using GarteLio.DBClient;
 using System.Diagnostics;
 using System.Collections.ObjectModel;
 

@@ -1,5 +1,4 @@
 using Prism.Mvvm;
-using GarteLio.GallevanMachine;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
