@@ -77,7 +77,7 @@ namespace GarteLio.Behavior
             var statusBar = GetStatusBar(element);
             if (statusBar == null) return;
 
-            var tb = statusBar as TextBlock;
+            var tb = statusBar.Items.OfType<TextBlock>().FirstOrDefault();
             if (tb is null) return;
 
             tb.Text = help;
@@ -90,7 +90,7 @@ namespace GarteLio.Behavior
             var statusBar = GetStatusBar(element);
             if (statusBar == null) return;
 
-            var tb = statusBar as TextBlock;
+            var tb = statusBar.Items.OfType<TextBlock>().FirstOrDefault();
             if (tb is null) return;
 
             tb.Text = string.Empty;

@@ -80,16 +80,6 @@ namespace GarteLio.GallevanDatabase
    }
 
    /// <summary>
-   /// Per-user key-value preference row (table UserData).
-   /// </summary>
-   [System.ComponentModel.DataAnnotations.Schema.Table("UserData")]
-   public class UserData
-   {
-      [System.ComponentModel.DataAnnotations.Key]
-      public Guid UserDataID { get; set; }
-   }
-
-   /// <summary>
    /// Vendor of slabs: its contact, its key code for receiving inventory, and its purchase orders.
    /// </summary>
    public class Vendor
