@@ -15,15 +15,9 @@ namespace GarviZo
     [TypeConverter(typeof(MeasurementTypeConverter)), DebuggerDisplay("Measurement: {Value} ({DisplayString}) {Type}")]
     public partial class Measurement : ITestCaptureSupport, INotifyPropertyChanged
     {
-        /// <summary>
-        /// A NaN length in millimetres stands for "no value", and the parse failure paths use the
-        /// same value.
-        /// </summary>
-        static public readonly Measurement Invalid = UnitsExtensions.dimension(UnitsExtensions.mm(double.NaN));
-
         protected UnitOfMeasurement value;
 
-        public enum MeasurementType { Dimension, Area, Volume };
+        public enum MeasurementType { Dimension, Area, Volume, Unknown, Other, Generic, None };
         /// <summary>
         /// Both "Dimension" and "Linear" map to Dimension, so a reverse lookup from type to string
         /// finds the first match.
@@ -43,10 +37,16 @@ namespace GarviZo
         /// debug builds will assert.
         /// </summary>
         private static readonly List<Type> UnitOfMeasurementTypes = new List<Type> { typeof(Angle), typeof(Currency),
+            typeof(Inch),                 typeof(Foot),                  typeof(Millimeter),            typeof(Centimeter),            typeof(Meter),
             typeof(UnitDimension<Inch>),  typeof(UnitDimension<Foot>),   typeof(UnitDimension<Millimeter>), typeof(UnitDimension<Centimeter>), typeof(UnitDimension<Meter>),
             typeof(UnitArea<Inch>),       typeof(UnitArea<Foot>),        typeof(UnitArea<Millimeter>),  typeof(UnitArea<Centimeter>),  typeof(UnitArea<Meter>),
             typeof(UnitVolume<Inch>),     typeof(UnitVolume<Foot>),      typeof(UnitVolume<Millimeter>),typeof(UnitVolume<Centimeter>),typeof(UnitVolume<Meter>),
         };
+        /// <summary>
+        /// A NaN length in millimetres stands for "no value", and the parse failure paths use the
+        /// same value. Declared after the type list, which its construction reads.
+        /// </summary>
+        static public readonly Measurement Invalid = UnitsExtensions.dimension(UnitsExtensions.mm(double.NaN));
         //-----------------------------------------------------------------------------
         private void typeAssert()
         {
