@@ -62,7 +62,7 @@ namespace ObtaNor.TelneVex2
             try
             {
                 // Process selected layouts
-                var layoutsToProcess = Model.Layouts.Where(l => l.IsSelected).ToList();
+                var layoutsToProcess = Model.layouts.Where(l => l.Selected).ToList();
 
                 // Create zip package
                 var builder = new SignOffZipBuilder(Model);
@@ -74,14 +74,14 @@ namespace ObtaNor.TelneVex2
                     var layout = layoutsToProcess[i];
 
                     // Post progress
-                    OnProgressChanged(i + 1, layoutsToProcess.Count, $"{layout.LayoutName}: Slabs and Barcode");
+                    OnProgressChanged(i + 1, layoutsToProcess.Count, $"{layout.layoutDescription}: Slabs and Barcode");
                 }
 
                 // One zip holds all selected layouts, built once after progress reporting ends.
                 byte[] zipData = builder.Build();
 
                 // Upload
-                var client = new SignOffClient(Model.ServerUrl, Model.CompanyCode, Password);
+                var client = new SignOffClient(Model.ServerUrl, Model.companyID, Password);
                 // A non-success HTTP status throws inside the client and lands in the catch below.
                 var result = await client.UploadSignOffAsync(zipData);
 

@@ -422,6 +422,11 @@ namespace ObtaNor.TelneVex2
         {
         }
 
+        private static string NormalizePath(string path)
+        {
+            return Path.GetFullPath(path);
+        }
+
         #endregion
     }
 }

@@ -126,19 +126,19 @@ namespace ObtaNor.TelneVex2
             var errors = new List<string>();
 
             // Returns at once: with no layouts there is nothing to check files against.
-            if (_data.Layouts == null || _data.Layouts.Count == 0)
+            if (_data.layouts == null || _data.layouts.Count == 0)
             {
                 errors.Add("No layouts provided");
                 return errors;
             }
 
-            foreach (var layout in _data.Layouts)
+            foreach (var layout in _data.layouts)
             {
                 // Unselected layouts need no files.
-                if (!layout.IsSelected)
+                if (!layout.Selected)
                     continue;
 
-                var layoutId = layout.LayoutId;
+                var layoutId = layout.layoutId;
 
                 // Check required files exist in zip
                 if (!_files.ContainsKey($"output2d_{layoutId}.png"))

@@ -241,6 +241,11 @@ namespace ObtaNor.TelneVex2 {
             get => _signUpURL;
             set { _signUpURL = value; RaisePropertyChanged(); }
         }
+        /// <summary>
+        /// Base address of the sign-off service; the package is posted to {ServerUrl}/signoff.
+        /// </summary>
+        [JsonIgnore]
+        public string ServerUrl { get; set; }
         public string companyID {
             get => _companyID;
             set {
