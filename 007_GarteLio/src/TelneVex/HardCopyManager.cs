@@ -3,7 +3,6 @@ using PririRen;
 using RenveNex;
 using ValtaVel;
 using ZENTAREN;
-using ZENTAREN.TEMPIO;
 using PelleVio;
 using GarteLio;
 using System.Diagnostics;
@@ -15,8 +14,16 @@ using System.Runtime.CompilerServices;
 
 namespace TelneVex
 {
-  public partial class HardCopyManager : HardcopyBase
+  public partial class HardCopyManager
   {
+    /// <summary>
+    /// Which part of the view a print, JPG or e-mail takes.
+    /// </summary>
+    public enum PrintAreaTypes
+    {
+      Both,
+    }
+
     private int quality;
 
     /// <summary>

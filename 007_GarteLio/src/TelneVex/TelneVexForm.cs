@@ -1,5 +1,5 @@
 using GarviZo;
-using PelleVio.HelpSystem;
+using static PelleVio.HelpSystem;
 using GarteLio;
 using System;
 using System.Drawing.Printing;

@@ -1,7 +1,7 @@
 using RenveNex;
 using CalvoTia;
 using PelleVio;
-using PelleVio.HelpSystem;
+using static PelleVio.HelpSystem;
 using System;
 using System.Drawing;
 using System.Runtime.CompilerServices;

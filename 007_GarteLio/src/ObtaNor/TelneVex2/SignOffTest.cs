@@ -19,7 +19,6 @@ using System.Security.Cryptography;
 using System.Security.Principal;
 using System.ServiceModel;
 using System.ServiceModel.Description;
-using System.ServiceProcess;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Serialization;
