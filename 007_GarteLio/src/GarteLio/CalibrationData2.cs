@@ -27,6 +27,30 @@ namespace GarteLio
         }
 
         /// <summary>
+        /// The camera image the calibration was made from; photos are checked against it.
+        /// </summary>
+        public class ReferenceSpec
+        {
+            public int Width { get; set; }
+
+            public int Height { get; set; }
+
+            public int BitDepth { get; set; }
+
+            /// <summary>
+            /// The shutter mode's name, as the photo's EXIF data gives it.
+            /// </summary>
+            public string ShutterMode { get; set; }
+
+            public double AspectRatio => (double)Width / Height;
+
+            public string DisplayAs()
+            {
+                return $"{Width} x {Height}, {BitDepth} bit, {ShutterMode}";
+            }
+        }
+
+        /// <summary>
         /// A calibration named after its file; a null file gives an unnamed calibration.
         /// </summary>
         public CalibrationData2(string calibrationFile, Stages stage)
@@ -40,6 +64,7 @@ namespace GarteLio
             Name = source.Name;
             Stage = source.Stage;
             Method = source.Method;
+            RefSpec = source.RefSpec;
         }
 
         public string Name { get; set; }
@@ -47,5 +72,7 @@ namespace GarteLio
         public Stages Stage { get; set; }
 
         public ScannerSourceEnum Method { get; set; }
+
+        public ReferenceSpec RefSpec { get; set; } = new ReferenceSpec();
     }
 }

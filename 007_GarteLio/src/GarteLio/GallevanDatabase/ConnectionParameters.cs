@@ -29,6 +29,21 @@ namespace GarteLio.GallevanDatabase
         private FileHelper fileHelper;
         private IFileCache lanCache;
 
+        /// <summary>
+        /// The server and database under the names the connect window binds to.
+        /// </summary>
+        [XmlIgnore]
+        public string ServerName { get => server; set => server = value; }
+
+        [XmlIgnore]
+        public string DatabaseName { get => catalog; set => catalog = value; }
+
+        /// <summary>
+        /// Null until a connection test has run.
+        /// </summary>
+        [XmlIgnore]
+        public bool? NotConnectable { get; set; }
+
         public void BuildDefaultConnectionName()
         {
             // Fills a name only when none is set, so a name that is already present is kept.

@@ -9,6 +9,11 @@ namespace GarteLio.Calibration.Models
         float RHighlight, GHighlight, BHighlight;
 
         /// <summary>
+        /// The number of samples counted by Add.
+        /// </summary>
+        public int Count { get; private set; }
+
+        /// <summary>
         /// AddMin and AddMax add to the sums without touching Count, so callers must count those
         /// samples themselves.
         /// </summary>
