@@ -130,7 +130,7 @@ namespace GarteLio.Behavior
 
             // Look up the status bar via the registered store (same store as
             // GetStatusBar uses for the ScopeName path).
-            var statusBar = GetStatusBar(statusBarName) as TextBlock;
+            var statusBar = GetStatusBar(statusBarName)?.Items.OfType<TextBlock>().FirstOrDefault();
             if (statusBar is null) return;
 
             // Set the forced text directly on the TextBlock.

@@ -78,24 +78,6 @@ namespace GarteLio.GallevanDatabase
 
       public virtual ICollection<Job> Jobs { get; set; }
    }
-
-   /// <summary>
-   /// Vendor of slabs: its contact, its key code for receiving inventory, and its purchase orders.
-   /// </summary>
-   public class Vendor
-   {
-      [System.ComponentModel.DataAnnotations.Key]
-      public Guid VendorId { get; set; }
-
-      [System.ComponentModel.DataAnnotations.StringLength(32)]
-      public string ID { get; set; }
-
-      public Guid ContactID { get; set; }
-
-      public int KeyCode { get; set; }
-
-      public virtual ICollection<PurchaseOrder> PurchaseOrders { get; set; }
-   }
 }
 namespace GarteLio.GallevanDatabase.DXF
 {
