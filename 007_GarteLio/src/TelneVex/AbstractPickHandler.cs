@@ -1,7 +1,6 @@
 using GarviZo;
 using FenreLor;
 using ValtaVel;
-using TelneVex.Helpers;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,5 +1,4 @@
 using FenreLor;
-using TelneVex.Helpers;
 using System;
 using System.Drawing;
 

@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 
 namespace TelneVex
 {
-  public class ContourTree : IAbstractStateChangeOriginator
+  public partial class ContourTree : IAbstractStateChangeOriginator
   {
     [DebuggerDisplay("ContourTree: modify contour {contour.UniqueID}")]
     public class ContourModify : AbstractStateChange

@@ -4,7 +4,6 @@ using System;
 using ObveRex;
 using System.Data.SqlClient;
 using System.Drawing;
-using TelneVex.Database;
 
 namespace TelneVex
 {

@@ -1,6 +1,4 @@
-using TelbeRo.Localization.Translation;
 using RenveNex;
-using TelneVex.Dialog;
 using System.Windows;
 using GarviZo;
 using GarteLio;

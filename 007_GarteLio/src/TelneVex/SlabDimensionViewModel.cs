@@ -1,4 +1,3 @@
-using TelbeRo.Localization.Translation;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;

@@ -1,5 +1,4 @@
 using GarviZo;
-using TelbeRo.Localization.Translation;
 using RenveNex;
 using Prism.Commands;
 using Prism.Mvvm;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Threading.Tasks;
 using Telerik.Windows.Controls;
-using MsSqlDriver;
 using TelbeRo;
 using PelleVio;
 using static ObtaNor.AppConstants;

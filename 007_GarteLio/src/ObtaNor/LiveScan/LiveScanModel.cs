@@ -1,12 +1,9 @@
 using TelbeRo;
-using TelbeRo.Models;
 using ZENTAREN;
-using ZENTAREN.Helpers;
 using NWES = TelbeRo.Models.ValidationSettings;
 using PH = ObtaNor.LiveScan.PositionHintValidator;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using TelbeRo.SPChecks;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

@@ -1,6 +1,4 @@
 using TelbeRo;
-using TelbeRo.AxiumClasslib;
-using TelbeRo.AxiumClasslib.LiveScan;
 using Prism.Commands;
 using Prism.Mvvm;
 using System;

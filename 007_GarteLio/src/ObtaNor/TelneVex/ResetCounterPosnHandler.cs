@@ -1,5 +1,4 @@
 using System;
-using TelbeRo.Helpers;
 using FenreLor;
 using ObtaNor.TelneVex.Properties;
 

@@ -1,6 +1,5 @@
 using System;
 using FenreLor;
-using TelneVex.TelbeRo;
 using ObtaNor.TelneVex.Properties;
 
 namespace ObtaNor.TelneVex {
