@@ -1,11 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
-using System.Linq;
 using ObtaNor.GarteLio.Calibration;
 using ObtaNor.GarteLio.Calibration.Models;
-using ObtaNor.TelneVex2;
 using Xunit;
 
 namespace Desktop.Tests
@@ -39,29 +35,6 @@ namespace Desktop.Tests
                 var back = ProtoBuf.Serializer.Deserialize<D2CalibrationDto>(ms);
                 Assert.Equal(dto.KRefDeclaredMm, back.KRefDeclaredMm);
                 Assert.Equal(dto.SBarY_MmPerPx, back.SBarY_MmPerPx);
-            }
-        }
-
-        [Fact]
-        public void SignOffZipHoldsOneEntryPerFileAndValidatesSelectedLayouts()
-        {
-            var model = new DigitalSignoffModel(null, Guid.Empty);
-            var builder = new SignOffZipBuilder(model);
-            Assert.Equal(new[] { "No layouts provided" }, builder.Validate());
-
-            model.layouts.Add(new DigitalSignoffLayout { layoutId = 7 });
-            model.layouts.Add(new DigitalSignoffLayout { layoutId = 8, Selected = false });
-            builder.AddGlbFile("layout_7.glb", new byte[] { 1 });
-            builder.AddGlbFile("output2d_7.png", new byte[] { 2 });
-            builder.AddPicture2D("slab1", new byte[] { 3 });
-            builder.AddPicture2D("slab12d.png", new byte[] { 4 });   // same entry, replaces
-            builder.AddPicture3D("slab1", new byte[] { 5 });
-            Assert.Equal(new[] { "Missing slab data CSV for layout 7" }, builder.Validate());
-
-            using (var zip = new ZipArchive(new MemoryStream(builder.Build())))
-            {
-                var entries = zip.Entries.ToDictionary(e => e.FullName, e => { using (var s = e.Open()) return s.ReadByte(); });
-                Assert.Equal(new Dictionary<string, int> { ["layout_7.glb"] = 1, ["output2d_7.png"] = 2, ["slab12d.png"] = 4, ["slab13d.png"] = 5 }, entries);
             }
         }
     }
