@@ -4,7 +4,6 @@ using System.Drawing.Drawing2D;
 using System.Windows;
 using System.Windows.Forms;
 using FenreLor;
-using ObtaNor.TelneVex.Properties;
 
 namespace TelneVex
 {
@@ -18,8 +17,8 @@ namespace TelneVex
         /// </summary>
         private static readonly string[] InfoSteps = new string[]
             {
-                Resources.Select_the_top_edge_waterfall,
-                Resources.Select_the_edge_of_the_counter
+                ObtaNor.TelneVex.Properties.Resources.Select_the_top_edge_waterfall,
+                ObtaNor.TelneVex.Properties.Resources.Select_the_edge_of_the_counter
             };
         #endregion Help strings
 
@@ -39,13 +38,13 @@ namespace TelneVex
 
         public class GroupWaterfallMenuItem : PMToolStripMenuItem
         {
-            private static readonly string toolText = Resources.Assign_waterfall_to_counter1;
+            private static readonly string toolText = ObtaNor.TelneVex.Properties.Resources.Assign_waterfall_to_counter1;
             private static readonly string tooltip = "";
             /// <summary>
             /// The enabled and gray images use the same resource.
             /// </summary>
-            private static Image img = Resources.Waterfall;
-            private static Image imgGray = Resources.Waterfall;
+            private static Image img = ObtaNor.TelneVex.Properties.Resources.Waterfall;
+            private static Image imgGray = ObtaNor.TelneVex.Properties.Resources.Waterfall;
 
             public override Image AfterImage
             {
@@ -62,7 +61,7 @@ namespace TelneVex
                 get
                 {
                     // The getter reloads the static img field but returns the base image, not img.
-                    img = Resources.Waterfall;
+                    img = ObtaNor.TelneVex.Properties.Resources.Waterfall;
                     return base.BeforeImage;
                 }
                 set

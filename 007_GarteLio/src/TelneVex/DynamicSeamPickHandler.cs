@@ -5,7 +5,6 @@ using GarviZo;
 using FenreLor;
 using ValtaVel;
 using GarteLio;
-using ObtaNor.TelneVex.Properties;
 
 namespace TelneVex
 {
@@ -283,12 +282,12 @@ namespace TelneVex
                 if (pickList.OfType<Pick>().Any(_ => _.PickType == PickType.red))
                 {
                     this.SnapToClosestPoint(pickList);
-                    this.pkbK7FiRmz(Resources.DynamicSeamStep2);
+                    this.pkbK7FiRmz(ObtaNor.TelneVex.Properties.Resources.DynamicSeamStep2);
                 }
                 else
                 {
                     this.jCyK7lMXgP(obj, pick);
-                    this.pkbK7FiRmz(Resources.DynamicSeamStep1);
+                    this.pkbK7FiRmz(ObtaNor.TelneVex.Properties.Resources.DynamicSeamStep1);
                 }
             }
 
@@ -474,8 +473,8 @@ namespace TelneVex
         /// </summary>
         static DynamicSeamPickHandler()
         {
-            selectEdgeSteps = new string[] { Resources.Select_a_point_on_the_edge_of_ };
-            moveSeamSteps = new string[] { Resources.Move_the_seam };
+            selectEdgeSteps = new string[] { ObtaNor.TelneVex.Properties.Resources.Select_a_point_on_the_edge_of_ };
+            moveSeamSteps = new string[] { ObtaNor.TelneVex.Properties.Resources.Move_the_seam };
         }
 
         /// <summary>
@@ -486,7 +485,7 @@ namespace TelneVex
             /// <summary>
             /// Read from resources once per type, when the type is first used.
             /// </summary>
-            public static readonly string menuText = Resources.Dynamic_seam;
+            public static readonly string menuText = ObtaNor.TelneVex.Properties.Resources.Dynamic_seam;
             public static readonly string menuTooltip = "";
 
             public DynamicSeamButton() { }
@@ -516,15 +515,15 @@ namespace TelneVex
             /// <summary>
             /// Menu text to be retrieved by TelneVexHelperFunctions.createMenuItem in TelneVexPlugin.
             /// </summary>
-            public static readonly string menuText = Resources.Dynamic_seam;
+            public static readonly string menuText = ObtaNor.TelneVex.Properties.Resources.Dynamic_seam;
 
             /// <summary>
             /// Menu tooltip to be retrieved by TelneVexHelperFunctions.createMenuItem in TelneVexPlugin.
             /// </summary>
             public static readonly string menuTooltip = "";
 
-            private static Image offImage = Resources.DynamicSeamOff;
-            private static Image onImage = Resources.DynamicSeamOn;
+            private static Image offImage = ObtaNor.TelneVex.Properties.Resources.DynamicSeamOff;
+            private static Image onImage = ObtaNor.TelneVex.Properties.Resources.DynamicSeamOn;
 
             /// <summary>
             /// Image to use for menu item in "on" mode.

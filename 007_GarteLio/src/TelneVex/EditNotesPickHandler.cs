@@ -3,7 +3,6 @@ using GarviZo;
 using FenreLor;
 using ValtaVel;
 using GarteLio;
-using ObtaNor.TelneVex.Properties;
 using System;
 using System.Drawing;
 
@@ -46,9 +45,9 @@ namespace TelneVex
         static EditNotesPickHandler() {
             // Three steps in order: anchor the note, anchor its label, then type the text.
             helpSteps = new string[3] {
-                Resources.Click_to_anchor_a_note,
-                Resources.Click_to_anchor_the_label,
-                Resources.Type_your_note
+                ObtaNor.TelneVex.Properties.Resources.Click_to_anchor_a_note,
+                ObtaNor.TelneVex.Properties.Resources.Click_to_anchor_the_label,
+                ObtaNor.TelneVex.Properties.Resources.Type_your_note
             };
             // A single step used for changing an existing note. This text is not read from
             // resources.
@@ -100,10 +99,10 @@ namespace TelneVex
             /// use.
             /// </summary>
             static NotesMenuItem() {
-                menuText = Resources.Add_note;
+                menuText = ObtaNor.TelneVex.Properties.Resources.Add_note;
                 menuTooltip = "";
-                beforeImage = Resources.NotesModeBefore28;
-                afterImage = Resources.NotesModeAfter28;
+                beforeImage = ObtaNor.TelneVex.Properties.Resources.NotesModeBefore28;
+                afterImage = ObtaNor.TelneVex.Properties.Resources.NotesModeAfter28;
             }
         }
     }

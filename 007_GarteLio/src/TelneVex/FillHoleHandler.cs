@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using FenreLor;
-using ObtaNor.TelneVex.Properties;
 
 namespace TelneVex
 {
@@ -28,15 +27,15 @@ namespace TelneVex
             /// <summary>
             /// The enabled and gray images use the same resource.
             /// </summary>
-            private static Image img = Resources.HoleToPart;
-            private static Image imgGray = Resources.HoleToPart;
+            private static Image img = ObtaNor.TelneVex.Properties.Resources.HoleToPart;
+            private static Image imgGray = ObtaNor.TelneVex.Properties.Resources.HoleToPart;
 
             public override Image BeforeImage
             {
                 get
                 {
                     // The getter reloads the static img field but returns the base image, not img.
-                    img = Resources.HoleToPart;
+                    img = ObtaNor.TelneVex.Properties.Resources.HoleToPart;
                     return base.BeforeImage;
                 }
                 set

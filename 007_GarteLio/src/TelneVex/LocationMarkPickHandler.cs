@@ -9,7 +9,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows;
 using TelneVex;
-using ObtaNor.TelneVex.Properties;
 
 namespace TelneVex
 {
@@ -27,8 +26,8 @@ namespace TelneVex
         private Degree currentAngle;
         private string statusText;
 
-        private static readonly string[] CreateHelpSteps = new string[] { Resources.Click_to_create_a_location_mar };
-        private static readonly string[] MoveHelpSteps = new string[] { Resources.Drag_to_move_the_location_mark };
+        private static readonly string[] CreateHelpSteps = new string[] { ObtaNor.TelneVex.Properties.Resources.Click_to_create_a_location_mar };
+        private static readonly string[] MoveHelpSteps = new string[] { ObtaNor.TelneVex.Properties.Resources.Drag_to_move_the_location_mark };
 
         public override string CommandName { get { return null; } }
         public override string CommandNamePublic { get { return null; } }
@@ -323,8 +322,8 @@ namespace TelneVex
         {
             private static readonly string menuText = "Add location mark";
             private static readonly string menuToolTip = "";
-            private static Image beforeImage = Resources.AddLocationMarkBefore28;
-            private static Image afterImage = Resources.AddLocationMarkAfter28;
+            private static Image beforeImage = ObtaNor.TelneVex.Properties.Resources.AddLocationMarkBefore28;
+            private static Image afterImage = ObtaNor.TelneVex.Properties.Resources.AddLocationMarkAfter28;
 
             public override Image BeforeImage
             {

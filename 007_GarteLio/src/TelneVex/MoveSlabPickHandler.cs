@@ -2,7 +2,6 @@ using GarviZo;
 using FenreLor;
 using ValtaVel;
 using GarteLio;
-using ObtaNor.TelneVex.Properties;
 using System;
 
 namespace TelneVex
@@ -34,7 +33,7 @@ namespace TelneVex
         static MoveSlabPickHandler() {
             // A single step: clicking to drag the slab.
             helpSteps = new string[1] {
-                Resources.Click_to_drag_the_slab
+                ObtaNor.TelneVex.Properties.Resources.Click_to_drag_the_slab
             };
         }
     }

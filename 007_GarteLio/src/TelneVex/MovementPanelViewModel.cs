@@ -303,9 +303,9 @@ namespace TelneVex
         /// <summary>
         /// Column header text for the color sample diameter
         /// </summary>
-        public string ColorSampleDiameterText { get => Properties.Resources.DialogMovementColorSampleSize; }
-        public string ColorSampleMinDiameterText { get => Properties.Resources.DialogMovementColorSampleSizeMin; }
-        public string ColorSampleMaxDiameterText { get => Properties.Resources.DialogMovementColorSampleSizeMax; }
+        public string ColorSampleDiameterText { get => ObtaNor.TelneVex.Properties.Resources.DialogMovementColorSampleSize; }
+        public string ColorSampleMinDiameterText { get => ObtaNor.TelneVex.Properties.Resources.DialogMovementColorSampleSizeMin; }
+        public string ColorSampleMaxDiameterText { get => ObtaNor.TelneVex.Properties.Resources.DialogMovementColorSampleSizeMax; }
 
         /// <summary>
         /// Gets and sets the color sample size in mm
@@ -1526,7 +1526,7 @@ namespace TelneVex
             // backing index directly from the nest's saw, so the setter's side effects do not run
             // again.
             get => new WPFFactory<IWin32Window, SawSelector, MovementPanelViewModel>()
-                .Create(Properties.Resources.DialogMovementSaw, () => parent, this, parent.logoEnvironment)
+                .Create(ObtaNor.TelneVex.Properties.Resources.DialogMovementSaw, () => parent, this, parent.logoEnvironment)
                 .AddHandlerSubmit(() => selectedSaw = parent.Nest.SawType.Index)
                 .AddHandlerCallback(
                     (parentRef, vm) =>

@@ -25,7 +25,7 @@ namespace TelneVex
 		/// <summary>
 		/// Uses the same resource prompt as the counter-clockwise handler.
 		/// </summary>
-		private static readonly string[] rotateClockWise = { Properties.Resources.Select_a_counter_to_rotate };
+		private static readonly string[] rotateClockWise = { ObtaNor.TelneVex.Properties.Resources.Select_a_counter_to_rotate };
 		protected override string[] HelpSteps
 		{ get { return null; } }
 
@@ -46,8 +46,8 @@ namespace TelneVex
 			/// </summary>
 			private static readonly string Text = "Rotate 180°";
 			private static readonly string ToolTipText = "";
-			private static Image DefaultAfterImage = Properties.Resources.Rotate180After;
-			private static Image DefaultBeforeImage = Properties.Resources.Rotate180Before;
+			private static Image DefaultAfterImage = ObtaNor.TelneVex.Properties.Resources.Rotate180After;
+			private static Image DefaultBeforeImage = ObtaNor.TelneVex.Properties.Resources.Rotate180Before;
 			/// <summary>
 			/// Overrides return null and discard assignments, so the static default images are
 			/// never shown through them.

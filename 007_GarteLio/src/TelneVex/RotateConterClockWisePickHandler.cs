@@ -26,7 +26,7 @@ namespace TelneVex
 		/// <summary>
 		/// Uses the same resource prompt as the clockwise handler.
 		/// </summary>
-		private static readonly string[] rotateConterClockWise = { Properties.Resources.Select_a_counter_to_rotate};
+		private static readonly string[] rotateConterClockWise = { ObtaNor.TelneVex.Properties.Resources.Select_a_counter_to_rotate};
 		protected override string[] HelpSteps
 		{ get { return null; } }
 
@@ -47,8 +47,8 @@ namespace TelneVex
 			/// </summary>
 			private static readonly string Text = "Rotate 90° CCW";
 			private static readonly string ToolTipText = "";
-			private static Image DefaultAfterImage = Properties.Resources.Rotate90After;
-			private static Image DefaultBeforeImage = Properties.Resources.Rotate90Before;
+			private static Image DefaultAfterImage = ObtaNor.TelneVex.Properties.Resources.Rotate90After;
+			private static Image DefaultBeforeImage = ObtaNor.TelneVex.Properties.Resources.Rotate90Before;
 			public override Image BeforeImage
 			{
 				get { return null; }

@@ -128,8 +128,8 @@ public partial class SeamProperties : UserControl
         this.txtGap.UnitType = SailConfiguration.Current?.GetGapSeamLengthUnitType() ?? UnitTypes.MilliMeter;
         this.txtbit.Value = 0.0;
         this.txtbit.UnitType = SailConfiguration.Current?.GetGapSeamLengthUnitType() ?? UnitTypes.MilliMeter;
-        this.tip.SetToolTip(this.picHoriz, Resources.SeamHorizPicToolTip);
-        this.tip.SetToolTip(this.picVert, Resources.SeamVertPicToolTip);
+        this.tip.SetToolTip(this.picHoriz, ObtaNor.TelneVex.Properties.Resources.SeamHorizPicToolTip);
+        this.tip.SetToolTip(this.picVert, ObtaNor.TelneVex.Properties.Resources.SeamVertPicToolTip);
         // Brings each text box's enabled state in line with its check box before any check box
         // events are wired.
         this.UpdateControlStates();

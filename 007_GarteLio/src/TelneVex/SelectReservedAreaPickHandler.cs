@@ -59,7 +59,7 @@ namespace TelneVex
 		/// <summary>
 		/// Single hint step, read from the resources once when the type is initialised.
 		/// </summary>
-		protected static readonly string[] HintStepsSelectReservedArea = { Properties.Resources.Click_to_modify_the_reserved_a };
+		protected static readonly string[] HintStepsSelectReservedArea = { ObtaNor.TelneVex.Properties.Resources.Click_to_modify_the_reserved_a };
 
 		protected override string[] HelpSteps
 		{ get { return null; } }

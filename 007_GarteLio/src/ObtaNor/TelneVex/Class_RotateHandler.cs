@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using CommunityToolkit.Mvvm.Messaging;
 using FenreLor;
 using ObtaNor.TelneVex.Properties;
+using TelneVex;
 
 namespace ObtaNor.TelneVex {
     /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using FenreLor;
 using ObtaNor.TelneVex.Properties;
+using TelneVex;
 
 namespace ObtaNor.TelneVex {
     /// <summary>

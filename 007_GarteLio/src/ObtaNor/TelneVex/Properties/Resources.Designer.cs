@@ -451,5 +451,31 @@ namespace ObtaNor.TelneVex.Properties {
         public static string Your_preferences_are_set_to_us => null;
 
         public static global::System.Drawing.Bitmap Zoom => null;
+
+        public static string Delete_counter => null;
+
+        public static string DialogMovementColorSampleSize => null;
+
+        public static string DialogMovementColorSampleSizeMax => null;
+
+        public static string DialogMovementColorSampleSizeMin => null;
+
+        public static string DialogMovementSaw => null;
+
+        public static string DynamicSeamStep1 => null;
+
+        public static string DynamicSeamStep2 => null;
+
+        public static string Make_vertical => null;
+
+        public static string Polish_face => null;
+
+        public static string Reset_counter_position => null;
+
+        public static string Rotate_15_ccw => null;
+
+        public static string Rotate_15_cw => null;
+
+        public static string TelneVex => null;
     }
 }
