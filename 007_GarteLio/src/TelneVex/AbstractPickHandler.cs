@@ -53,6 +53,12 @@ namespace TelneVex
         public bool Enabled
         { get { return enabled; } }
 
+        /// <summary>
+        /// True while this handler is the form's current tool; its menu item then shows the after
+        /// image.
+        /// </summary>
+        public bool IsActive { get; set; }
+
         public virtual bool AcceptShortcut(Keys key, Keys ModifierKeys)
         {
             return true;
@@ -188,12 +194,12 @@ namespace TelneVex
 
         public Pick GetRealPick(PickList pickList, int pickIndex)
         {
-            return null;
+            return default;
         }
 
         public Pick GetNextRealPick(PickList pickList, ref int pickIndex)
         {
-            return null;
+            return default;
         }
 
         public void UpdateHelp(PickList pickList)

@@ -10,7 +10,7 @@ namespace TelneVex
 
     using ObtaNor.TelneVex.Properties;
 
-    public abstract partial class PMToolStripMenuItem : ToolStripMenuItem, PMTool, IDisposable
+    public abstract partial class PMToolStripMenuItem : ToolStripMenuItem, PMTool, IDisposable, IMessageFilter
     {
         private Timer hoverTimer;
         private IContainer components;
@@ -85,9 +85,37 @@ namespace TelneVex
         {
         }
 
+        /// <summary>
+        /// Sets up the hover timer: resting the pointer on the item for LongInterval clicks it.
+        /// </summary>
+        protected PMToolStripMenuItem()
+        {
+            this.components = new Container();
+            this.hoverTimer = new Timer(this.components);
+            this.hoverTimer.Interval = LongInterval;
+            this.hoverTimer.Tick += new EventHandler(this.HoverTimer_Tick);
+        }
+
         protected PMToolStripMenuItem(AbstractPickHandler abstracPickHandler) : this()
         {
             this.PickHandler = abstracPickHandler;
+        }
+
+        /// <summary>
+        /// The item is enabled exactly when its handler is.
+        /// </summary>
+        public void ValidateMenuState()
+        {
+            this.Enabled = this.PickHandler.Enabled;
+        }
+
+        /// <summary>
+        /// Registered while in tool mode; the item only listens, every message goes on to its
+        /// control.
+        /// </summary>
+        bool IMessageFilter.PreFilterMessage(ref Message m)
+        {
+            return false;
         }
 
         public void EnterToolMode()

@@ -147,6 +147,8 @@ public partial class SnapSupport : BindableBase
 		}
 	}
 
+	public delegate void RequestDeltaTransformHandler(object sender, BasicMatrix delta);
+
 	public event RequestDeltaTransformHandler? RequestDeltaTransform;
 
 	/// <summary>
@@ -217,7 +219,7 @@ public partial class SnapSupport : BindableBase
 
 	public Pick? CurrentPick { get; set; }
 
-	public event JointChangedHandler? OnJointChanged;
+	public event JointProperties.JointChangedHandler? OnJointChanged;
 
 	public void DrawSnaps(IGeometryRenderer device, bool finalPosition)
 	{

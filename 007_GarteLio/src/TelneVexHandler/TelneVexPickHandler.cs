@@ -61,5 +61,13 @@ namespace TelneVexHandler
                 return null;
             }
         }
+
+        /// <summary>
+        /// The general handler asks for no picks, so it has no help steps.
+        /// </summary>
+        private string[] GetHelpSteps()
+        {
+            return NoHelp;
+        }
     }
 }
