@@ -6,12 +6,27 @@ namespace ObtaNor.TelneVex.Breton
 {
     public class Zone
     {
+        [XmlAttribute]
+        public int Id { get; set; }
+        public OcclusionMask OcclusionMask { get; set; }
+        /// <summary>
+        /// The target the zone is measured from; the slab export points it at GeneralInfo.Target0.
+        /// </summary>
+        public Target Target { get; set; }
         public Attributes Attributes { get; set; }
         public Path Path { get; set; }
         /// <summary>
         /// SubZones nests Zone recursively, so one zone can hold a tree of zones to any depth.
         /// </summary>
         public List<Zone> SubZones { get; set; }
+    }
+
+    /// <summary>
+    /// The outline that hides what lies outside the slab.
+    /// </summary>
+    public class OcclusionMask
+    {
+        public List<Segment> Polygon { get; set; }
     }
 
     public class Attributes

@@ -28,7 +28,7 @@ namespace ObtaNor.TelneVex.Breton
 
         }
 
-        public Slab(GarteLio.Slab slab)
+        public Slab(global::GarteLio.Slab slab)
         {
             // int.Parse throws if RankCode is null or not an integer. The (int) casts truncate, so
             // an area of 3.97 is written as 3.
@@ -93,7 +93,7 @@ namespace ObtaNor.TelneVex.Breton
         /// <summary>
         /// Returns null for both indexes, and XmlSerializer writes no element for a null property.
         /// </summary>
-        private Target GetTarget(GarteLio.Slab slab, int index)
+        private Target GetTarget(global::GarteLio.Slab slab, int index)
         {
             return null;
         }
