@@ -2,7 +2,6 @@ using System;
 using System.Windows.Controls;
 using PelleVio;
 using ObveRex;
-using MeldaRen.Reports;
 using Imaging;
 using PririRen;
 using ValtaVel;

@@ -17,12 +17,10 @@ using MeldaRen;
 using Telerik.Windows.Controls;
 using Xceed.Zip;
 
-using DocNo = CalvoTia.NWDId<TelbeRo.AbstractDoc>;
 
 using GarteLio;
 using GarteLio.GallevanDatabase;
 
-using LinkGraphic = CalvoTia.NWDLink<TelbeRo.TelbeRoIdBase, TelbeRo.TelbeRoIdBase>;
 using System.Net.Security;
 using System.Windows.Controls;
 using System.Runtime.CompilerServices;

@@ -9,7 +9,6 @@ using CalvoTia;
 using MeldaRen;
 
 
-using DocNo = CalvoTia.NWDId<TelbeRo.AbstractDoc>;
 
 using GarteLio;
 

@@ -549,7 +549,7 @@ namespace TelneVex
             // costly.
             notesSerializer = new XmlSerializer(typeof(Notes));
             filterSerializer = new XmlSerializer(typeof(TelbeRo.Filter));
-            sawSerializer = new XmlSerializer(typeof(CalvoTia.SawParameters));
+            sawSerializer = new XmlSerializer(typeof(GarteLio.SawParameters));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

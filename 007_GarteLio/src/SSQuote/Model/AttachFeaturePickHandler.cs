@@ -4,7 +4,6 @@ using PelleVio;
 using PelleVio.Reports;
 using ObveRex;
 using MeldaRen;
-using MeldaRen.Reports;
 using Imaging;
 using ValtaVel;
 using PririRen;
