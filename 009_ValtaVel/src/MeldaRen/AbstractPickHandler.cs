@@ -63,6 +63,11 @@ namespace MeldaRen
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected AbstractPickHandler(IGeometricModel model) { }
 
+        /// <summary>
+        /// For handlers built without a model: they work on the creation model.
+        /// </summary>
+        protected AbstractPickHandler() : this(creationModel) { }
+
         public Dictionary<Color, List<InputRequest>> DynamicLabels { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
         public Dictionary<Color, List<BasicLine>> DynamicPickGeometry { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
         public Dictionary<Color, List<BasicTriangle>> DynamicPickSurface { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }

@@ -14,9 +14,6 @@ namespace MeldaRen
     /// </summary>
     public class DimensionPickHandler : AbstractPickHandler
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public DimensionPickHandler(IGeometricModel model) : base(model) { }
-
         public override string CommandName
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

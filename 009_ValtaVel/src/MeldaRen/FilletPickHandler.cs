@@ -14,9 +14,6 @@ namespace MeldaRen
     /// </summary>
     public class FilletPickHandler : AbstractPickHandler
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public FilletPickHandler(IGeometricModel model) : base(model) { }
-
         private BoundingBox _pickBounds;
 
         protected override string[] HelpSteps

@@ -12,9 +12,6 @@ namespace MeldaRen
     /// </summary>
     public class MovePickHandler : AbstractPickHandler
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public MovePickHandler(IGeometricModel model) : base(model) { }
-
         private BoundingBox _boundingBox;
 
         private InputRequest _firstInputRequest;

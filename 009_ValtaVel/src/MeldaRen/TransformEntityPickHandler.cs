@@ -13,9 +13,6 @@ namespace MeldaRen
     /// </summary>
     public class TransformEntityPickHandler : AbstractPickHandler
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public TransformEntityPickHandler(IGeometricModel model) : base(model) { }
-
         private BoundingBox _boundingBox;
 
         private BasicLine _referenceLine;

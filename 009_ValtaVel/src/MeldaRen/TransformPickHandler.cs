@@ -13,9 +13,6 @@ namespace MeldaRen
     /// </summary>
     public class TransformPickHandler : AbstractPickHandler
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public TransformPickHandler(IGeometricModel model) : base(model) { }
-
         private BoundingBox _boundingBox;
 
         private BasicLine _referenceLine;
