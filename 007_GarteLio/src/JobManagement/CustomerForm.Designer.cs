@@ -120,7 +120,6 @@ namespace JobManagement
             this.Name = "CustomerForm";
             this.StartPosition = FormStartPosition.CenterParent;
             this.Text = "Customers";
-            this.FormClosing += this.JobBrowserForm_FormClosing;
             this.ResumeLayout(false);
         }
     }
