@@ -1,7 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using FenreLor;
-using PelleVio.FileHelper;
+using static PelleVio.FileHelper;
 using Prism.Mvvm;
 using GarteLio.GallevanDatabase;
 using System.IO;

@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using FenreLor;
-using PelleVio.FileHelper;
+using static PelleVio.FileHelper;
 using Prism.Mvvm;
 using Reporting.Models;
 using GarteLio.GallevanDatabase;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 using FenreLor;
-using PelleVio.FileHelper;
+using static PelleVio.FileHelper;
 using Reporting.Models;
 using Prism.Mvvm;
 
