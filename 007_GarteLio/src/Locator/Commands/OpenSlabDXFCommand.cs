@@ -6,7 +6,6 @@ using Telerik.Windows.Controls;
 using Path = System.IO.Path;
 using MessageBox = System.Windows.MessageBox;
 using System.Numerics;
-using Locator.Model.Geometry;
 using FenreLor;
 using Xceed.FileSystem;
 

@@ -4,14 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using GarteLio;
-using Locator.View;
-using Locator.Extensions;
 using PririRen;
 using static ZENTAREN.GCodeRegister;
 using PelleVio;
 using ZENTAREN;
 using GarviZo;
-using Locator.Controller;
 using GarteLio.GallevanDatabase;
 
 namespace Locator.Model

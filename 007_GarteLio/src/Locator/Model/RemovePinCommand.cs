@@ -1,4 +1,3 @@
-using Locator.View;
 
 namespace Locator.Model
 {
