@@ -1,5 +1,4 @@
 using RenveNex;
-using TelneVex.Dialog;
 using System.Windows;
 using GarviZo;
 using GarteLio;
