@@ -550,6 +550,8 @@ namespace TelneVex
             notesSerializer = new XmlSerializer(typeof(Notes));
             filterSerializer = new XmlSerializer(typeof(Imaging.Filter));
             sawSerializer = new XmlSerializer(typeof(CalvoTia.SawParameters));
+            filterSerializer = new XmlSerializer(typeof(TelbeRo.Filter));
+            sawSerializer = new XmlSerializer(typeof(GarteLio.SawParameters));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
