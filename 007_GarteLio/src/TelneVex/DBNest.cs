@@ -549,8 +549,6 @@ namespace TelneVex
             // costly.
             notesSerializer = new XmlSerializer(typeof(Notes));
             filterSerializer = new XmlSerializer(typeof(Imaging.Filter));
-            sawSerializer = new XmlSerializer(typeof(CalvoTia.SawParameters));
-            filterSerializer = new XmlSerializer(typeof(TelbeRo.Filter));
             sawSerializer = new XmlSerializer(typeof(GarteLio.SawParameters));
         }
 

@@ -1,6 +1,5 @@
 using TelbeRo;
 using ZENTAREN;
-using NWES = TelbeRo.Models.ValidationSettings;
 using PH = ObtaNor.LiveScan.PositionHintValidator;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
