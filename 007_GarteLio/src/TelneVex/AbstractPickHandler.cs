@@ -1,7 +1,6 @@
 using GarviZo;
 using FenreLor;
 using ValtaVel;
-using TelneVex.Helpers;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -53,6 +52,12 @@ namespace TelneVex
 
         public bool Enabled
         { get { return enabled; } }
+
+        /// <summary>
+        /// True while this handler is the form's current tool; its menu item then shows the after
+        /// image.
+        /// </summary>
+        public bool IsActive { get; set; }
 
         public virtual bool AcceptShortcut(Keys key, Keys ModifierKeys)
         {
@@ -189,12 +194,12 @@ namespace TelneVex
 
         public Pick GetRealPick(PickList pickList, int pickIndex)
         {
-            return null;
+            return default;
         }
 
         public Pick GetNextRealPick(PickList pickList, ref int pickIndex)
         {
-            return null;
+            return default;
         }
 
         public void UpdateHelp(PickList pickList)

@@ -1,7 +1,7 @@
 using System;
 using FenreLor;
-using TelneVex.TelbeRo;
 using ObtaNor.TelneVex.Properties;
+using TelneVex;
 
 namespace ObtaNor.TelneVex {
     /// <summary>
