@@ -6,7 +6,7 @@ using ServiceContracts;
 using SkiaSharp;
 using GarteLio.Properties;
 using GarteLio.GallevanDatabase;
-using GarteLio.GallevanDatabase.Stores;
+using GallevanDBDataContext = GarteLio.GallevanDatabase.GallevanDBDataContext;
 using System;
 using System.Data.SqlClient;
 using System.Drawing;

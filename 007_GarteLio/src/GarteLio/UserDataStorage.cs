@@ -3,6 +3,7 @@ using ServiceContracts;
 using System;
 using System.IO;
 using System.Linq;
+using UserData = GarteLio.GallevanDatabase.UserData;
 
 namespace GarteLio
 {

@@ -9,10 +9,11 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using Calibration = GarteLio.GallevanDatabase.Calibration;
 
 namespace GarteLio.ViewModels
 {
+    using Calibration = GarteLio.GallevanDatabase.Calibration;
+
     /// <summary>
     /// View model for one calibration, or for a group of calibrations that share a name, exposing
     /// its photostation setups as child items.

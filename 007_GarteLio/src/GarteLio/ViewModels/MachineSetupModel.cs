@@ -7,10 +7,11 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Xml.Linq;
-using Calibration = GarteLio.GallevanDatabase.Calibration;
 
 namespace GarteLio.ViewModels
 {
+    using Calibration = GarteLio.GallevanDatabase.Calibration;
+
     /// <summary>
     /// Holds the editable machine list on one data context. Pending inserts and deletes are written
     /// only by Save.
