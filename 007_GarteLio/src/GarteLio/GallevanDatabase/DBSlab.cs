@@ -824,8 +824,10 @@ namespace GarteLio.GallevanDatabase
             }
         }
 
+        private GarteLio.Slab.SaveStatusList saveStatus;
+
         [NotMapped]
-        public SaveStatusList SaveStatus
+        public GarteLio.Slab.SaveStatusList SaveStatus
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
@@ -838,7 +840,7 @@ namespace GarteLio.GallevanDatabase
                 saveStatus = value;
                 // The status-bar message is shown each time OrderChanged is assigned, even if the
                 // status was already OrderChanged.
-                if (value == SaveStatusList.OrderChanged) //after recutting, we cn get multiple order changed messages in the status bar. 
+                if (value == GarteLio.Slab.SaveStatusList.OrderChanged) //after recutting, we cn get multiple order changed messages in the status bar. 
                 {
                     MainWindow.SetStatusMessage("Order changed...");
                 }
@@ -1073,7 +1075,7 @@ namespace GarteLio.GallevanDatabase
             // filled in during loading do not make the slab dirty.
             if (SlabtributesLoaded) //only track changes in quantities after the parameters are loaded
             {
-                SlabtributeState = SlabtributeStates.NeedSave;
+                SlabtributeState = VendorProduct.SlabtributeStates.NeedSave;
             }
             if (!base.TrySetMember(name, value))
             {
@@ -1088,8 +1090,10 @@ namespace GarteLio.GallevanDatabase
             get { return slabtributesLoaded; }
         }
 
+        private VendorProduct.SlabtributeStates slabtributeState;
+
         [NotMapped]
-        public SlabtributeStates SlabtributeState
+        public VendorProduct.SlabtributeStates SlabtributeState
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
@@ -1970,7 +1974,7 @@ namespace GarteLio.GallevanDatabase
         {
             // Only a NeedSave state writes anything. Every other state returns success without
             // touching the file or the database.
-            if (SlabtributeState != SlabtributeStates.NeedSave)
+            if (SlabtributeState != VendorProduct.SlabtributeStates.NeedSave)
                 return true;
 
             SaveJSON();
@@ -2006,13 +2010,13 @@ namespace GarteLio.GallevanDatabase
 
             if (status)
             {
-                SlabtributeState = SlabtributeStates.Saved;
+                SlabtributeState = VendorProduct.SlabtributeStates.Saved;
             }
             else
             {
                 // On failure the state becomes NoSave, so the partly written set is not retried
                 // automatically.
-                SlabtributeState = SlabtributeStates.NoSave;//blow away half-formed mishmash
+                SlabtributeState = VendorProduct.SlabtributeStates.NoSave;//blow away half-formed mishmash
             }
 
             return status;
