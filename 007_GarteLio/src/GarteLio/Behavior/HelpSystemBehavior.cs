@@ -77,7 +77,7 @@ namespace GarteLio.Behavior
             var statusBar = GetStatusBar(element);
             if (statusBar == null) return;
 
-            var tb = statusBar.Items.OfType<TextBlock>().FirstOrDefault();
+            var tb = statusBar.Content as TextBlock;
             if (tb is null) return;
 
             tb.Text = help;
@@ -90,7 +90,7 @@ namespace GarteLio.Behavior
             var statusBar = GetStatusBar(element);
             if (statusBar == null) return;
 
-            var tb = statusBar.Items.OfType<TextBlock>().FirstOrDefault();
+            var tb = statusBar.Content as TextBlock;
             if (tb is null) return;
 
             tb.Text = string.Empty;
@@ -130,7 +130,7 @@ namespace GarteLio.Behavior
 
             // Look up the status bar via the registered store (same store as
             // GetStatusBar uses for the ScopeName path).
-            var statusBar = GetStatusBar(statusBarName)?.Items.OfType<TextBlock>().FirstOrDefault();
+            var statusBar = GetStatusBar(statusBarName)?.Content as TextBlock;
             if (statusBar is null) return;
 
             // Set the forced text directly on the TextBlock.
