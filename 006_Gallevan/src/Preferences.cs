@@ -417,7 +417,7 @@ namespace Gallevan
 
         private void btnResetWarnings_Click(object sender, EventArgs e)
         {
-            this.db.SubmitChanges();
+            this.db.SaveChanges();
         }
 
         private void btnAutoFindSlabDir_Click(object sender, EventArgs e)
