@@ -44,6 +44,29 @@ namespace GarteLio.GallevanDatabase
         [XmlIgnore]
         public bool? NotConnectable { get; set; }
 
+        /// <summary>
+        /// The parts of the setup the database context builds its SQL connection from: a server
+        /// written "server\instance" splits into Server and InstanceName, and a setup without a
+        /// user name signs in with Windows authentication.
+        /// </summary>
+        [XmlIgnore]
+        public string Server => server?.Split('\\')[0];
+
+        [XmlIgnore]
+        public string InstanceName => server != null && server.Contains("\\") ? server.Substring(server.IndexOf('\\') + 1) : null;
+
+        [XmlIgnore]
+        public string Databaze => catalog;
+
+        [XmlIgnore]
+        public bool UseIntegratedSecurity => string.IsNullOrEmpty(username);
+
+        [XmlIgnore]
+        public string UserId => username;
+
+        [XmlIgnore]
+        public string Password => password;
+
         public void BuildDefaultConnectionName()
         {
             // Fills a name only when none is set, so a name that is already present is kept.
