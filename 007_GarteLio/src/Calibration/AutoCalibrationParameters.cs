@@ -1,12 +1,9 @@
 using GarviZo;
 using GarviZo.Unit;
 using RenveNex;
-using GarteLio.Logging;
-using GarteLio.Utility;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
-using static GarteLio.LanguageController;
 
 namespace Calibration
 {

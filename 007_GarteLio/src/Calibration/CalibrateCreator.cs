@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Integration;
 using FENDETOSecurity;
 using GarteLio;
-using GarteLio.Logging;
 
 namespace Calibration
 {

@@ -19,7 +19,6 @@ using GarviZo;
 using GarteLio.Models;
 using System.Windows.Input;
 using System.ComponentModel;
-using GarteLio.Logging;
 using GarteLio.Utility;
 using GarteLio.Machines;
 
