@@ -10,7 +10,7 @@ namespace CalvoTia
     /// <summary>
     /// A class maintainging a list of state changes indicating how to convert a entity object from one state to another
     /// </summary>
-    public class StateTrackingList<T> : IAbstractStateChangeOriginator, IEnumerable<T>
+    public class StateTrackingList<T> : IAbstractStateChangeOriginator
     {
         History commandTracker;
         CompositeStateChange currentTransaction;
@@ -305,19 +305,6 @@ namespace CalvoTia
         public bool Contains(T item)
         {
             return internalElements.Contains(item);
-        }
-
-        /// <summary>
-        /// Enumerates a snapshot, like ForEach, so the list may change during the loop.
-        /// </summary>
-        public IEnumerator<T> GetEnumerator()
-        {
-            return ((IEnumerable<T>)ToArray()).GetEnumerator();
-        }
-
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
         }
 
         public bool InTransaction()
