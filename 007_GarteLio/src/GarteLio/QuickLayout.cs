@@ -6,7 +6,7 @@ using ServiceContracts;
 using SkiaSharp;
 using GarteLio.Properties;
 using GarteLio.GallevanDatabase;
-using GarteLio.GallevanDatabase.Stores;
+using GallevanDBDataContext = GarteLio.GallevanDatabase.GallevanDBDataContext;
 using System;
 using System.Data.SqlClient;
 using System.Drawing;
@@ -30,7 +30,7 @@ namespace GarteLio
         private string errorMessage;
         private string shiftNotice;
         private string verificationErrors;
-        private NWDCameraServiceController camera;
+        private FENDETOCameraServiceController camera;
         private Bitmap bitmap;
         private ForcedEXIFData forcedEXIFData;
 

@@ -12,6 +12,8 @@ using System.Windows.Input;
 
 namespace GarteLio.ViewModels
 {
+    using Calibration = GarteLio.GallevanDatabase.Calibration;
+
     /// <summary>
     /// View model for one calibration, or for a group of calibrations that share a name, exposing
     /// its photostation setups as child items.

@@ -10,6 +10,8 @@ using System.Xml.Linq;
 
 namespace GarteLio.ViewModels
 {
+    using Calibration = GarteLio.GallevanDatabase.Calibration;
+
     /// <summary>
     /// Holds the editable machine list on one data context. Pending inserts and deletes are written
     /// only by Save.
