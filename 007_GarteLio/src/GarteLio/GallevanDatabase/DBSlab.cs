@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using PririRen;
 using GarviZo;
-using TelbeRo.App;
 using FenreLor;
 using ValtaVel;
 using CalvoTia;
