@@ -1,7 +1,7 @@
 using PririRen;
 using FenreLor;
 using System;
-using Gallevan = ObtaNor.TelneVex.Properties.Resources;
+using Resources = ObtaNor.TelneVex.Properties.Resources;
 using System.Runtime.CompilerServices;
 
 namespace CounterTools
@@ -81,7 +81,7 @@ namespace CounterTools
 		static CounterPickHandler()
 		{
 		    // A one-element array, so the user sees a single instruction step.
-		    helpSteps = new string[1] { Gallevan.Select_a_counter_to_delete };
+		    helpSteps = new string[1] { Resources.Select_a_counter_to_delete };
 		}
 
 		/// <summary>
@@ -129,10 +129,10 @@ namespace CounterTools
 			{
 			    // Title and images are loaded from resources once per process. help is empty, so
 			    // the entry shows no extra help text.
-			    title = Gallevan.Delete_current_selection;
+			    title = Resources.Delete_current_selection;
 			    help = "";
-			    afterImage = Gallevan.DeleteAfter;
-			    beforeImage = Gallevan.DeleteBefore;
+			    afterImage = Resources.DeleteAfter;
+			    beforeImage = Resources.DeleteBefore;
 			}
 		}
 	}
