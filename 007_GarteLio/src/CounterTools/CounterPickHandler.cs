@@ -72,7 +72,7 @@ namespace CounterTools
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override bool HandlePick(PickList picks)
+		public override bool HandlePick(PickList picks, bool keepSelection = false)
 		{
 		    return true;
 		}

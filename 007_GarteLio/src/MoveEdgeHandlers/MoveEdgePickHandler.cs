@@ -72,7 +72,7 @@ namespace MoveEdgeHandlers
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public override bool HandlePick(FenreLor.PickList picklist)
+		public override bool HandlePick(FenreLor.PickList picklist, bool keepSelection = false)
 		{
 			// Returns true without reading the pick list.
 			return true;

@@ -91,7 +91,7 @@ namespace OrientEdgeHandlers
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public override bool HandlePick(FenreLor.PickList picklist)
+		public override bool HandlePick(FenreLor.PickList picklist, bool keepSelection = false)
 		{
 			return true;
 		}

@@ -58,7 +58,7 @@ namespace RotateCounterHandlers
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public override bool HandlePick(FenreLor.PickList picklist)
+		public override bool HandlePick(FenreLor.PickList picklist, bool keepSelection = false)
 		{
 			// Returns true without reading the pick list, so an empty or null list gives the same
 			// result.
