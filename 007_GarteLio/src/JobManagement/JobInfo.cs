@@ -8,7 +8,7 @@ namespace JobManagement
     /// </summary>
     public class JobInfo
     {
-        public ServiceContracts.JobItem job;
+        public GarteLio.GallevanDatabase.JobItem job;
         public Image jobPreview;
         public List<GarteLio.Slab> slabs;
         /// <summary>

@@ -31,7 +31,7 @@ namespace Reporting.Models
                 {
                     if (value != null)
                     {
-                        SelectedReportPath = value.Item.Path;
+                        SelectedReportPath = value.Data.fullPath;
                     }
                 }
             }
@@ -59,6 +59,35 @@ namespace Reporting.Models
 
         public ReportingModel(ConnectionParameters connectionParameters)
         {
+        }
+
+        public ReportingModel()
+        {
+        }
+
+        /// <summary>
+        /// Fills the report tree, as BuildReportTree does.
+        /// </summary>
+        public void PopulateReports()
+        {
+            BuildReportTree();
+        }
+
+        decimal itemPriceStart;
+        /// <summary>
+        /// The lower item price bound that the scheduled tasks take over.
+        /// </summary>
+        public decimal ItemPriceStart
+        {
+            get { return itemPriceStart; }
+            set { SetProperty(ref itemPriceStart, value); }
+        }
+
+        decimal itemPriceEnd;
+        public decimal ItemPriceEnd
+        {
+            get { return itemPriceEnd; }
+            set { SetProperty(ref itemPriceEnd, value); }
         }
 
         int progress;

@@ -5,6 +5,7 @@ using FenreLor;
 using static PelleVio.FileHelper;
 using Reporting.Models;
 using Prism.Mvvm;
+using GarteLio.GallevanDatabase;
 
 namespace Reporting.ViewModels
 {
@@ -25,6 +26,28 @@ namespace Reporting.ViewModels
             _dailyTask = new DailyTask();
             _weeklyTask = new WeeklyTask();
             _monthlyTask = new MonthlyTask();
+        }
+
+        public TaskSchedulingViewModel(ConnectionParameters connectionParameters)
+            : this()
+        {
+        }
+
+        decimal importStartAll;
+        /// <summary>
+        /// The lower item price bound handed on from the report model.
+        /// </summary>
+        public decimal ImportStartAll
+        {
+            get { return importStartAll; }
+            set { SetProperty(ref importStartAll, value); }
+        }
+
+        decimal importEndAll;
+        public decimal ImportEndAll
+        {
+            get { return importEndAll; }
+            set { SetProperty(ref importEndAll, value); }
         }
 
         public ReportingModel Model
