@@ -84,8 +84,8 @@ namespace InventoryReceiver.ViewModel
             // A line with zero or several slabs shows an empty measurement, since there is no
             // single value to show.
             get => lineItem.PurchaseOrderLineItemSlabs.Count == 1 ?
-                lineItem.PurchaseOrderLineItemSlabs[0].Slab.Length :
-                new Length();
+                lineItem.PurchaseOrderLineItemSlabs.First().Slab.Length :
+                new Measurement();
             set
             {
                 // With exactly one product, the size is also written back to that vendor product.
@@ -95,10 +95,10 @@ namespace InventoryReceiver.ViewModel
 
                 if (lineItem.PurchaseOrderLineItemSlabs.Count == 1)
                 {
-                    lineItem.PurchaseOrderLineItemSlabs[0].Slab.Length = value;
+                    lineItem.PurchaseOrderLineItemSlabs.First().Slab.Length = value;
                     // The single-slab case also stores the length on the link record itself. Width
                     // and Description update only the slab.
-                    lineItem.PurchaseOrderLineItemSlabs[0].Length = value;
+                    lineItem.PurchaseOrderLineItemSlabs.First().Length = value;
                 }
 
                 
@@ -117,8 +117,8 @@ namespace InventoryReceiver.ViewModel
         public Measurement Width
         {
             get => lineItem.PurchaseOrderLineItemSlabs.Count == 1 ? 
-                lineItem.PurchaseOrderLineItemSlabs[0].Slab.Width :
-                new Length();
+                lineItem.PurchaseOrderLineItemSlabs.First().Slab.Width :
+                new Measurement();
             set
             {
                 if (Products.Count == 1)
@@ -126,7 +126,7 @@ namespace InventoryReceiver.ViewModel
 
                 if (lineItem.PurchaseOrderLineItemSlabs.Count == 1)
                 {
-                    lineItem.PurchaseOrderLineItemSlabs[0].Slab.Width = value;
+                    lineItem.PurchaseOrderLineItemSlabs.First().Slab.Width = value;
                 }
                 else foreach (Slab slab in Slabs)
                     slab.Width = value;
@@ -137,7 +137,7 @@ namespace InventoryReceiver.ViewModel
         public string Description
         {
             get => lineItem.PurchaseOrderLineItemSlabs.Count == 1 ?
-                lineItem.PurchaseOrderLineItemSlabs[0].Slab.Description :
+                lineItem.PurchaseOrderLineItemSlabs.First().Slab.Description :
                 "";
             set
             {
@@ -146,7 +146,7 @@ namespace InventoryReceiver.ViewModel
 
                 if (lineItem.PurchaseOrderLineItemSlabs.Count == 1)
                 {
-                    lineItem.PurchaseOrderLineItemSlabs[0].Slab.Description = value;
+                    lineItem.PurchaseOrderLineItemSlabs.First().Slab.Description = value;
                 }
                 else foreach (Slab slab in Slabs)
                         slab.Description = value;
