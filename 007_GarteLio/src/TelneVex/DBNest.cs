@@ -548,8 +548,8 @@ namespace TelneVex
             // The serializers are built once per process, because creating an XmlSerializer is
             // costly.
             notesSerializer = new XmlSerializer(typeof(Notes));
-            filterSerializer = new XmlSerializer(typeof(TelbeRo.Filter));
-            sawSerializer = new XmlSerializer(typeof(CalvoTia.SawParameters));
+            filterSerializer = new XmlSerializer(typeof(Imaging.Filter));
+            sawSerializer = new XmlSerializer(typeof(GarteLio.SawParameters));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -32,6 +32,11 @@ namespace MeldaRen
         private Dictionary<Color, List<BasicTriangle>> dynamicPickSurface;
         private Dictionary<Color, List<InputRequest>> dynamicLabels;
 
+        /// <summary>
+        /// The pick vectors of the current tool steps, newest last.
+        /// </summary>
+        protected List<BasicPickVector> pickVectors = new List<BasicPickVector>();
+
         protected BasicPickVector lastPickVector;
         protected InteractionFlags lastFlags;
 
@@ -57,6 +62,11 @@ namespace MeldaRen
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected AbstractPickHandler(IGeometricModel model) { }
+
+        /// <summary>
+        /// For handlers built without a model: they work on the creation model.
+        /// </summary>
+        protected AbstractPickHandler() : this(creationModel) { }
 
         public Dictionary<Color, List<InputRequest>> DynamicLabels { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
         public Dictionary<Color, List<BasicLine>> DynamicPickGeometry { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
