@@ -9,7 +9,6 @@ using PelleVio;
 using GarteLio;
 using Gallevan;
 using Gallevan.Properties;
-using ObtaNor.TelneVex2;
 
 namespace Startup
 {
@@ -52,7 +51,7 @@ namespace Startup
             else
             {
                 InitializeHaspAccess();
-                GLBViewer.CleanupOldSessions();
+                CleanupOldSessions();
             }
 
             try
@@ -157,7 +156,7 @@ namespace Startup
             finally
             {
                 // Runs on every exit path, including both early returns above.
-                GLBViewer.ShutdownCef();
+                ShutdownCef();
                 instanceSignal?.Dispose();
                 backgroundTimer?.Dispose();
             }

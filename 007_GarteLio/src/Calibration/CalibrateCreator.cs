@@ -20,6 +20,8 @@ namespace Calibration
         private ElementHost elementHost;
         private CalibrationPage calibrationPage;
         private bool useQuickCalibration;
+        private readonly bool useDatabase;
+        private readonly string machineName;
 
         /// <summary>
         /// The default machine name "Slab Maker" matches the default of CalibrationPage, so both
@@ -27,11 +29,17 @@ namespace Calibration
         /// </summary>
         public CalibrateCreator(bool forceQuickCalibration = false, bool useDatabase = true, string machineName = "Slab Maker")
         {
+            useQuickCalibration = forceQuickCalibration;
+            this.useDatabase = useDatabase;
+            this.machineName = machineName;
+            title = "Calibrate";
         }
 
         public Control GetUserInterface(IProductCreatorManager manager, Security hasp)
         {
-            return null;
+            calibrationPage = new CalibrationPage(manager, hasp, !useDatabase, machineName);
+            elementHost = new ElementHost { Child = calibrationPage };
+            return elementHost;
         }
 
         public Control ProductMenu
@@ -55,13 +63,13 @@ namespace Calibration
         {
             get
             {
-                return null;
+                return title;
             }
         }
 
         public Control RestoreModelState(string filename, IProductCreatorManager manager, Security hasp)
         {
-            return null;
+            return GetUserInterface(manager, hasp);
         }
 
         /// <summary>
@@ -70,10 +78,12 @@ namespace Calibration
         /// </summary>
         public void KeyCommand(System.Windows.Forms.Keys code)
         {
+            calibrationPage?.KeyCommand(code);
         }
 
         public void KeyCommand(string barcode)
         {
+            calibrationPage?.KeyCommand(barcode);
         }
 
         public bool Shutdown()

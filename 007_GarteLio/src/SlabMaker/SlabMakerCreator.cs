@@ -15,10 +15,17 @@ namespace SlabMaker {
 		private bool isLite;
 		private string forcedLoad;
 		// Constructor:
-		public SlabMakerCreator(SlabMakerForm.SaveSlabsToLayout layoutSaver, bool slabMakerLite = false) { return; }
+		public SlabMakerCreator(SlabMakerForm.SaveSlabsToLayout layoutSaver, bool slabMakerLite = false) {
+			saveSlabsToLayout = layoutSaver;
+			isLite = slabMakerLite;
+		}
 		// MEMBER FUNCTIONS:
 		public Control GetUserInterface(IProductCreatorManager manager, FENDETOSecurity.Security hasp) {
-			return null;
+			if (!formInitialized) {
+				slabMakerForm = new SlabMakerForm();
+				formInitialized = true;
+			}
+			return slabMakerForm;
 		}
 		/// <summary>
 		/// The getter always returns null and the setter ignores its value, so forcedLoad is never
@@ -48,7 +55,7 @@ namespace SlabMaker {
 		/// </summary>
 		public string ButtonName {
 			get {
-				return null; }
+				return buttonName; }
 			set {
 				if (buttonName != value) {
 					slabMakerForm = null;
@@ -59,7 +66,7 @@ namespace SlabMaker {
 		}
 		public string Title {
 			get {
-				return null; }
+				return isLite ? "Slab Maker Lite" : "Slab Maker"; }
 		}
 		/// <summary>
 		/// The setter stores the saver, but the getter always returns null, so a stored saver
@@ -70,7 +77,7 @@ namespace SlabMaker {
 				return null; }
 			set { saveSlabsToLayout = value; } }
 		public Control RestoreModelState(string filename, IProductCreatorManager manager, FENDETOSecurity.Security hasp) {
-			return null;
+			return GetUserInterface(manager, hasp);
 		}
 		public void KeyCommand(System.Windows.Forms.Keys code) { return; }				
 		public void KeyCommand(string barcode) { return; }

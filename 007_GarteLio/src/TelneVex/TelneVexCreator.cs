@@ -35,36 +35,44 @@ namespace TelneVex
 
 		public WindowsFormsControl GetUserInterface(IProductCreatorManager manager, Security hasp)
 		{
-			return null;
+			if (telneVexInterface == null)
+			{
+				telneVexInterface = new TelneVexForm();
+			}
+			return telneVexInterface;
 		}
 
 		public WindowsFormsControl ProductMenu => null;
 
-		public string FileExtension => null;
+		public string FileExtension => Extension;
 		/// <summary>
 		/// Static, so it can be read without an instance, unlike FileExtension.
 		/// </summary>
-		public static string Extension => null;
-		public string Title => null;
+		public static string Extension => ".nest";
+		public string Title => productTitle;
 
 		public string ButtonName
 		{
-			get => null;
+			get => productButton;
 			set
 			{
+				productButton = value;
 			}
 		}
 
 		public TelneVexCreator()
 		{
+			productTitle = "TelneVex";
+			productButton = "TelneVex";
 		}
 
 		/// <summary>
 		/// layoutType defaults to None when omitted. It is readonly, so it is fixed once
 		/// construction ends.
 		/// </summary>
-		public TelneVexCreator(bool browseOnly, LayoutType layoutType = LayoutType.None)
+		public TelneVexCreator(bool browseOnly, LayoutType layoutType = LayoutType.None) : this()
 		{
+			this.layoutType = layoutType;
 		}
 
 		/// <summary>
@@ -74,7 +82,7 @@ namespace TelneVex
 
 		public WindowsFormsControl RestoreModelState(string filename, IProductCreatorManager manager, Security hasp)
 		{
-			return null;
+			return GetUserInterface(manager, hasp);
 		}
 
 		/// <summary>

@@ -1,0 +1,242 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Windows.Forms;
+using Calibration;
+using FENDETOSecurity;
+using GarteLio;
+using GarteLio.GallevanDatabase;
+using Gallevan.Properties;
+using InventoryReceiver;
+using JobManagement;
+using RenveNex;
+using SlabMaker;
+using TelneVex;
+
+namespace Gallevan
+{
+    /// <summary>
+    /// The program's main window: a button for each product module along the top, and the open
+    /// module's user interface in the client area below.
+    /// </summary>
+    public class MainForm : Form, IProductCreatorManager
+    {
+        /// <summary>
+        /// Set by the browser launches, which run without the dongle.
+        /// </summary>
+        public static bool DisableHaspAccess;
+
+        /// <summary>
+        /// The dongle object the program logged in with; the modules get it with their user interface.
+        /// </summary>
+        public static Security Hasp;
+
+        /// <summary>
+        /// A job whose layout opens once the main window shows (from /job:ID).
+        /// </summary>
+        public static Guid? StartupLayoutJob;
+
+        private readonly FlowLayoutPanel productButtons = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
+        private readonly Panel clientArea = new Panel { Dock = DockStyle.Fill };
+        private readonly Label status = new Label { Dock = DockStyle.Bottom, AutoSize = true };
+        private IProductCreator currentProduct;
+
+        public MainForm()
+        {
+            this.Text = "Gallevan";
+            this.Icon = WindowsHelper.DefaultWindowIcon;
+            this.KeyPreview = true;
+            this.Controls.Add(this.clientArea);
+            this.Controls.Add(this.productButtons);
+            this.Controls.Add(this.status);
+            this.AddProduct(new TelneVexCreator());
+            this.AddProduct(new SlabMakerCreator(SaveSlabsToLayout));
+            this.AddProduct(new CalibrateCreator());
+            this.AddProduct(new InventoryReceiverCreator());
+            // Without a licence on the dongle no module may open from its button.
+            if (Hasp == null || Hasp.Licenses.Count == 0)
+            {
+                foreach (Control button in this.productButtons.Controls)
+                {
+                    button.Enabled = false;
+                }
+                this.status.Text = Resources.No_licensed_Gallevan_modules;
+            }
+            this.Shown += (sender, e) => this.ShowMainWindow();
+            this.FormClosing += (sender, e) => e.Cancel = this.currentProduct != null && !this.currentProduct.Shutdown();
+        }
+
+        /// <summary>
+        /// The product modules the window holds, in the order of their buttons.
+        /// </summary>
+        public IProductCreator[] Products => this.productButtons.Controls.Cast<ProductButton>().Select(button => button.ProductCreator).ToArray();
+
+        /// <summary>
+        /// The control of the open module, or null.
+        /// </summary>
+        public Control ProductControl => this.clientArea.Controls.Count > 0 ? this.clientArea.Controls[0] : null;
+
+        private void AddProduct(IProductCreator creator)
+        {
+            ProductButton button = new ProductButton { ProductCreator = creator, Text = creator.ButtonName ?? creator.Title, AutoSize = true };
+            button.Click += (sender, e) => this.OpenProduct(button.ProductCreator);
+            this.productButtons.Controls.Add(button);
+        }
+
+        /// <summary>
+        /// Closes the open module (when it agrees) and shows the user interface of the given one.
+        /// </summary>
+        public void OpenProduct(IProductCreator creator)
+        {
+            if (this.currentProduct != null && !this.currentProduct.Shutdown())
+            {
+                return;
+            }
+            this.currentProduct = creator;
+            this.ShowProductControl(creator.GetUserInterface(this, Hasp));
+        }
+
+        private void ShowProductControl(Control control)
+        {
+            this.clientArea.Controls.Clear();
+            control.Dock = DockStyle.Fill;
+            this.clientArea.Controls.Add(control);
+            this.UpdateTitle();
+        }
+
+        /// <summary>
+        /// Opens each file in the module whose file extension it has.
+        /// </summary>
+        public void OpenFiles(string[] files)
+        {
+            foreach (string file in files)
+            {
+                IProductCreator creator = this.Products.FirstOrDefault(product => product.FileExtension != null && file.EndsWith(product.FileExtension, StringComparison.OrdinalIgnoreCase));
+                if (creator != null && (this.currentProduct == null || this.currentProduct.Shutdown()))
+                {
+                    this.currentProduct = creator;
+                    this.ShowProductControl(creator.RestoreModelState(file, this, Hasp));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Opens the layout module when a job's layout was asked for on the command line.
+        /// </summary>
+        public void OpenStartupLayout()
+        {
+            if (StartupLayoutJob != null)
+            {
+                StartupLayoutJob = null;
+                this.OpenProduct(this.Products.OfType<TelneVexCreator>().First());
+            }
+        }
+
+        /// <summary>
+        /// Closes the splash, which hands over to this window, and brings the window to the front.
+        /// </summary>
+        public void ShowMainWindow()
+        {
+            Splash.Shutdown();
+            this.Activate();
+            this.OpenStartupLayout();
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            this.currentProduct?.KeyCommand(e.KeyCode);
+            base.OnKeyDown(e);
+        }
+
+        /// <summary>
+        /// A scanned barcode goes to the open module.
+        /// </summary>
+        public void KeyCommand(string barcode)
+        {
+            this.currentProduct?.KeyCommand(barcode);
+        }
+
+        /// <summary>
+        /// The slab browser and Slab Maker hand their slabs to the layout of the running program:
+        /// a launch with the slab files as arguments reaches it through the single-instance start.
+        /// </summary>
+        public static void SaveSlabsToLayout(string[] slabFiles)
+        {
+            Process.Start(Application.ExecutablePath, string.Join(" ", slabFiles.Select(file => "\"" + file + "\"")));
+        }
+
+        /// <summary>
+        /// Shows the job browser over the current connection, starting at the given job.
+        /// </summary>
+        public static Form ShowJobBrowser(Guid jobId, JobBrowser.OpenLayoutHandler openLayout)
+        {
+            JobBrowser jobBrowser = new JobBrowser(PublicSettings.CurrentConnection, jobId);
+            jobBrowser.OnOpenLayout += openLayout;
+            jobBrowser.Show();
+            return jobBrowser;
+        }
+
+        /// <summary>
+        /// The slab browser opens a slab's job in the job browser, whose layouts open in the program.
+        /// </summary>
+        public static void ShowJobBrowser(Guid jobId)
+        {
+            ShowJobBrowser(jobId, id => Process.Start(Application.ExecutablePath, "/job:" + id));
+        }
+
+        public string GetConnectionString()
+        {
+            return PublicSettings.CurrentConnection?.ConnectionString;
+        }
+
+        public void CloseProduct()
+        {
+            if (this.currentProduct != null && this.currentProduct.Shutdown())
+            {
+                this.currentProduct = null;
+                this.clientArea.Controls.Clear();
+                this.UpdateTitle();
+            }
+        }
+
+        public void ReloadProduct(string filename, bool isLimited)
+        {
+            this.ShowProductControl(this.currentProduct.RestoreModelState(filename, this, Hasp));
+        }
+
+        public void OpenPreferences(SelectedTab tab = SelectedTab.General, string parameter = null)
+        {
+            using (Preferences preferences = new Preferences(tab))
+            {
+                preferences.ShowDialog(this);
+            }
+        }
+
+        public void UpdateTitle()
+        {
+            this.Text = this.currentProduct == null ? "Gallevan" : "Gallevan - " + this.currentProduct.Title;
+        }
+
+        public ConnectionParameters GetConnection()
+        {
+            ServiceContracts.GallevanDBDataContext.ConnectionParameters current = PublicSettings.CurrentConnection;
+            if (current == null)
+            {
+                return null;
+            }
+            return new ConnectionParameters
+            {
+                connectionName = current.ConnectionName,
+                server = current.Server,
+                catalog = current.Catalog,
+                attachedFile = current.AttachedFile,
+                username = current.Username,
+                password = current.Password,
+                slabDataDir = current.SlabDataDir,
+                dataDirUsername = current.DataDirUsername,
+                dataDirPassword = current.DataDirPassword,
+                lanCacheDir = current.LanCacheDir,
+            };
+        }
+    }
+}

@@ -1,0 +1,189 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using Microsoft.VisualBasic.ApplicationServices;
+using FENDETOSecurity;
+using Gallevan;
+using Gallevan.Properties;
+using GarteLio;
+using ObtaNor.TelneVex2;
+
+namespace Startup
+{
+    /// <summary>
+    /// The start-up steps Main calls, in the order it calls them.
+    /// </summary>
+    internal static partial class Program
+    {
+        private static readonly string logFile = Path.Combine(Path.GetTempPath(), "Gallevan.log");
+
+        /// <summary>
+        /// Appends a time-stamped line to Gallevan.log in the temporary folder.
+        /// </summary>
+        internal static void Log(string message)
+        {
+            File.AppendAllText(logFile, DateTime.Now.ToString("s") + " " + message + Environment.NewLine);
+        }
+
+        private static void OnUnhandledException(object sender, System.UnhandledExceptionEventArgs e)
+        {
+            Log("Unhandled exception: " + e.ExceptionObject);
+        }
+
+        private static void OnThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
+        {
+            Log("Thread exception: " + e.Exception);
+            MessageBox.Show(e.Exception.Message, Resources._Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        /// <summary>
+        /// Routes exceptions of the user interface thread to OnThreadException and makes the
+        /// program's folder the working folder, so relative paths resolve beside Gallevan.exe.
+        /// </summary>
+        private static void InitializeEnvironment()
+        {
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+        }
+
+        /// <summary>
+        /// PublicSettings reads the saved connections on first use; without a current one the
+        /// browser launches are skipped and the main window opens.
+        /// </summary>
+        private static void InitializeConnection()
+        {
+            if (PublicSettings.CurrentConnection == null)
+            {
+                Log(Resources.A_Gallevan_database_has_not_b);
+            }
+        }
+
+        /// <summary>
+        /// True when an option is given as /name or -name, in any case.
+        /// </summary>
+        private static bool HasOption(string[] args, string name)
+        {
+            return args.Any(arg => (arg.StartsWith("/") || arg.StartsWith("-")) && string.Equals(arg.Substring(1), name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        private static bool IsBrowserOnlyMode(string[] args) => HasOption(args, "browser");
+
+        private static bool IsSlabBrowserRequested(string[] args) => HasOption(args, "slabbrowser");
+
+        private static bool IsJobBrowserRequested(string[] args) => HasOption(args, "jobbrowser");
+
+        private static bool IsSplashSuppressed(string[] args) => HasOption(args, "nosplash");
+
+        private static void ProcessCommandLine(string[] args)
+        {
+            Log("Command line: " + string.Join(" ", args));
+        }
+
+        /// <summary>
+        /// Asks the dongle for the program's licences. A refused login leaves the dongle object
+        /// without licences: the main window then keeps its product buttons disabled.
+        /// </summary>
+        private static void InitializeHaspAccess()
+        {
+            MainForm.Hasp = new Security();
+            if (!MainForm.Hasp.Login(Assembly.GetEntryAssembly().GetName().Name, Settings.Default.DefaultUser, -1))
+            {
+                Log(Resources.No_Gallevan_licenses_found);
+            }
+        }
+
+        /// <summary>
+        /// Carries the user settings of an earlier version over once, after an update.
+        /// </summary>
+        private static void InitializeInstance(string[] args)
+        {
+            if (Settings.Default.ShouldUpdateSettings)
+            {
+                Settings.Default.Upgrade();
+                Settings.Default.ShouldUpdateSettings = false;
+                Settings.Default.Save();
+            }
+        }
+
+        /// <summary>
+        /// A job given as /job:ID opens its layout once the main window shows.
+        /// </summary>
+        private static void ApplyCommandLineOptions(string[] args)
+        {
+            string job = args.FirstOrDefault(arg => arg.StartsWith("/job:", StringComparison.OrdinalIgnoreCase));
+            if (job != null)
+            {
+                MainForm.StartupLayoutJob = new Guid(job.Substring(5));
+            }
+        }
+
+        /// <summary>
+        /// Puts the main window where the user left it and opens the files named on the command line.
+        /// </summary>
+        private static void ConfigureMainForm(string[] args, MainForm mainForm)
+        {
+            mainForm.StartPosition = FormStartPosition.Manual;
+            mainForm.Location = Settings.Default.MainWindowLocation;
+            mainForm.Size = Settings.Default.MainWindowSize;
+            mainForm.WindowState = Settings.Default.WindowState;
+            mainForm.OpenFiles(args.Where(File.Exists).ToArray());
+        }
+
+        /// <summary>
+        /// The job browser of a browser-only launch opens a layout in the full program, which
+        /// starts for it (or, when it runs already, gets the job through OnStartupNextInstance).
+        /// </summary>
+        private static void OnJobBrowserOpenLayout(Guid jobId)
+        {
+            Process.Start(Application.ExecutablePath, "/job:" + jobId);
+        }
+
+        /// <summary>
+        /// A second launch hands its arguments to the window already running.
+        /// </summary>
+        private static void OnStartupNextInstance(object sender, StartupNextInstanceEventArgs e)
+        {
+            string[] args = e.CommandLine.ToArray();
+            e.BringToForeground = true;
+            ApplyCommandLineOptions(args);
+            currentMainForm?.OpenFiles(args.Where(File.Exists).ToArray());
+            currentMainForm?.OpenStartupLayout();
+        }
+        /// <summary>
+        /// GLBViewer is a WPF window. Mono has no WPF and cannot compile a method that names it,
+        /// so its two calls stand in methods of their own, which run (and are compiled) only
+        /// where WPF loads.
+        /// </summary>
+        private static void CleanupOldSessions()
+        {
+            if (WindowsHelper.WpfLoads)
+            {
+                GLBViewerCleanupOldSessions();
+            }
+        }
+
+        private static void ShutdownCef()
+        {
+            if (WindowsHelper.WpfLoads)
+            {
+                GLBViewerShutdownCef();
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void GLBViewerCleanupOldSessions()
+        {
+            GLBViewer.CleanupOldSessions();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void GLBViewerShutdownCef()
+        {
+            GLBViewer.ShutdownCef();
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Drawing;
+
+namespace Gallevan
+{
+    /// <summary>
+    /// Window helpers shared by the program's forms.
+    /// </summary>
+    public static class WindowsHelper
+    {
+        /// <summary>
+        /// The icon the program's windows show, set at start-up to suit the bitness of the process.
+        /// </summary>
+        public static Icon DefaultWindowIcon { get; set; }
+
+        /// <summary>
+        /// True where WPF (PresentationFramework) loads: on Windows, not under Mono.
+        /// </summary>
+        public static readonly bool WpfLoads = Type.GetType("System.Windows.Window, PresentationFramework, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35") != null;
+    }
+}
