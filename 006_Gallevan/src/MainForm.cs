@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Calibration;
 using FENDETOSecurity;
@@ -51,8 +52,11 @@ namespace Gallevan
             this.Controls.Add(this.status);
             this.AddProduct(new TelneVexCreator());
             this.AddProduct(new SlabMakerCreator(SaveSlabsToLayout));
-            this.AddProduct(new CalibrateCreator());
-            this.AddProduct(new InventoryReceiverCreator());
+            // These two host WPF pages, which Mono cannot load; there they have no button.
+            if (WindowsHelper.WpfLoads)
+            {
+                this.AddWpfProducts();
+            }
             // Without a licence on the dongle no module may open from its button.
             if (Hasp == null || Hasp.Licenses.Count == 0)
             {
@@ -64,6 +68,16 @@ namespace Gallevan
             }
             this.Shown += (sender, e) => this.ShowMainWindow();
             this.FormClosing += (sender, e) => e.Cancel = this.currentProduct != null && !this.currentProduct.Shutdown();
+            this.FormClosed += (sender, e) =>
+            {
+                Settings.Default.WindowState = this.WindowState;
+                if (this.WindowState == FormWindowState.Normal)
+                {
+                    Settings.Default.MainWindowLocation = this.Location;
+                    Settings.Default.MainWindowSize = this.Size;
+                }
+                Settings.Default.Save();
+            };
         }
 
         /// <summary>
@@ -75,6 +89,13 @@ namespace Gallevan
         /// The control of the open module, or null.
         /// </summary>
         public Control ProductControl => this.clientArea.Controls.Count > 0 ? this.clientArea.Controls[0] : null;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void AddWpfProducts()
+        {
+            this.AddProduct(new CalibrateCreator());
+            this.AddProduct(new InventoryReceiverCreator());
+        }
 
         private void AddProduct(IProductCreator creator)
         {

@@ -97,16 +97,11 @@ namespace Startup
         }
 
         /// <summary>
-        /// Carries the user settings of an earlier version over once, after an update.
+        /// Nothing in the repository tells what the instance set up here (instanceSignal and
+        /// backgroundTimer are only disposed by Main), so it sets up nothing.
         /// </summary>
         private static void InitializeInstance(string[] args)
         {
-            if (Settings.Default.ShouldUpdateSettings)
-            {
-                Settings.Default.Upgrade();
-                Settings.Default.ShouldUpdateSettings = false;
-                Settings.Default.Save();
-            }
         }
 
         /// <summary>
