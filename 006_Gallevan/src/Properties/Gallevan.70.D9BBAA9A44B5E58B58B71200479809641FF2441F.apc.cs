@@ -11,7 +11,7 @@ using Gallevan.Properties;
 namespace Gallevan.Properties;
 
 [GeneratedCode("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "17.9.0.0")]
-internal sealed class Settings : ApplicationSettingsBase
+internal sealed partial class Settings : ApplicationSettingsBase
 {
 	private static Settings defaultInstance;
 
