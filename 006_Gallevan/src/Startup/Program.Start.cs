@@ -70,13 +70,13 @@ namespace Startup
             return args.Any(arg => (arg.StartsWith("/") || arg.StartsWith("-")) && string.Equals(arg.Substring(1), name, StringComparison.OrdinalIgnoreCase));
         }
 
-        private static bool IsBrowserOnlyMode(string[] args) => HasOption(args, "browser");
+        internal static bool IsBrowserOnlyMode(string[] args) => HasOption(args, "browser");
 
-        private static bool IsSlabBrowserRequested(string[] args) => HasOption(args, "slabbrowser");
+        internal static bool IsSlabBrowserRequested(string[] args) => HasOption(args, "slabbrowser");
 
-        private static bool IsJobBrowserRequested(string[] args) => HasOption(args, "jobbrowser");
+        internal static bool IsJobBrowserRequested(string[] args) => HasOption(args, "jobbrowser");
 
-        private static bool IsSplashSuppressed(string[] args) => HasOption(args, "nosplash");
+        internal static bool IsSplashSuppressed(string[] args) => HasOption(args, "nosplash");
 
         private static void ProcessCommandLine(string[] args)
         {

@@ -1,0 +1,57 @@
+using System.Linq;
+using System.Windows.Forms;
+using FENDETOSecurity;
+using Gallevan;
+using SlabMaker;
+using Startup;
+using TelneVex;
+using Xunit;
+
+namespace Desktop.Tests
+{
+    public class GallevanStartTests
+    {
+        [Fact]
+        public void MainWindowHoldsTheProductButtonsAndKeepsThemShutWithoutALicence()
+        {
+            MainForm.Hasp = new Security();
+            Assert.False(MainForm.Hasp.Login("Gallevan", "admin", -1));
+            using (MainForm mainForm = new MainForm())
+            {
+                Assert.IsType<TelneVexCreator>(mainForm.Products[0]);
+                Assert.IsType<SlabMakerCreator>(mainForm.Products[1]);
+                ProductButton[] buttons = mainForm.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<ProductButton>().ToArray();
+                Assert.Equal(new[] { "TelneVex", "Slab Maker" }, buttons.Select(button => button.Text).Take(2));
+                Assert.All(buttons, button => Assert.False(button.Enabled));
+                Assert.Contains(mainForm.Controls.OfType<Label>(), label => label.Text == "No licensed Gallevan modules.");
+            }
+        }
+
+        [Fact]
+        public void AModuleOpensInTheMainWindowBehindTheRefusedDongle()
+        {
+            MainForm.Hasp = new Security();
+            using (MainForm mainForm = new MainForm())
+            {
+                mainForm.OpenProduct(new SlabMakerCreator(MainForm.SaveSlabsToLayout));
+                Assert.IsType<SlabMakerForm>(mainForm.ProductControl);
+                Assert.Equal("Gallevan - Slab Maker", mainForm.Text);
+
+                mainForm.CloseProduct();
+                Assert.Null(mainForm.ProductControl);
+                Assert.Equal("Gallevan", mainForm.Text);
+            }
+        }
+
+        [Fact]
+        public void BrowserLaunchesAreAskedForAsOptions()
+        {
+            Assert.True(Program.IsBrowserOnlyMode(new[] { "/browser" }));
+            Assert.True(Program.IsSlabBrowserRequested(new[] { "file.nest", "-SlabBrowser" }));
+            Assert.True(Program.IsJobBrowserRequested(new[] { "/jobbrowser" }));
+            Assert.True(Program.IsSplashSuppressed(new[] { "/nosplash" }));
+            Assert.False(Program.IsBrowserOnlyMode(new[] { "browser", "/browserx" }));
+            Assert.False(Program.IsJobBrowserRequested(new string[0]));
+        }
+    }
+}
