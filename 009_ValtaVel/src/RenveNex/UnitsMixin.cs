@@ -751,6 +751,23 @@ namespace RenveNex
         }
 
         /// <summary>
+        /// The back colour the user chose for this control (kept in ControlSettings), or
+        /// defaultColor when none was chosen.
+        /// </summary>
+        public Color GetUserBackColor( Color defaultColor )
+        {
+            return ControlSettings.GetControlProperty( Name + ".BackColor", out int argb ) ? Color.FromArgb( argb ) : defaultColor;
+        }
+
+        /// <summary>
+        /// The fore colour the user chose for this control, or defaultColor when none was chosen.
+        /// </summary>
+        public Color GetUserForeColor( Color defaultColor )
+        {
+            return ControlSettings.GetControlProperty( Name + ".ForeColor", out int argb ) ? Color.FromArgb( argb ) : defaultColor;
+        }
+
+        /// <summary>
         /// Gets whether or not units had been locked by the user.
         /// </summary>
         public bool UserForcedUnits
@@ -1014,6 +1031,23 @@ namespace RenveNex
             // list; later values are added only through AddDefaultValue.
             if (temp != null && !dic.ContainsKey( Name ))
                 dic.Add( Name, new List<Measurement> { temp } );
+        }
+
+        /// <summary>
+        /// Takes the displayed text as the value (the WPF text box calls this as the user types).
+        /// The flag its callers pass (false) changes nothing in this version.
+        /// </summary>
+        public void UpdateSource( bool force )
+        {
+            UpdateValueFromText();
+        }
+
+        /// <summary>
+        /// Shows the stored value in the attached control; the flag changes nothing here either.
+        /// </summary>
+        public void UpdateTarget( bool force )
+        {
+            UpdateTextFromValue();
         }
 
         /// <summary>

@@ -1,13 +1,6 @@
 using PelleVio;
-using ServiceContracts.GallevanDBDataContext;
+using ServiceContracts;
 using GarteLio.Calibration.Models;
-using GarteLio.Logging;
-using GarteLio.SlabAPI;
-using GarteLio.SlabAPI.Models;
-using GarteLio.SlabIO;
-using GarteLio.SlabIO.File;
-using GarteLio.SlabIO.File.Format;
-using GarteLio.UTILITIES;
 using ObtaNor.GarteLio.Calibration.Models;
 using System;
 using System.ComponentModel.DataAnnotations;
@@ -35,6 +28,21 @@ namespace GarteLio.GallevanDatabase
 
         private FileHelper fileHelper;
         private IFileCache lanCache;
+
+        /// <summary>
+        /// The server and database under the names the connect window binds to.
+        /// </summary>
+        [XmlIgnore]
+        public string ServerName { get => server; set => server = value; }
+
+        [XmlIgnore]
+        public string DatabaseName { get => catalog; set => catalog = value; }
+
+        /// <summary>
+        /// Null until a connection test has run.
+        /// </summary>
+        [XmlIgnore]
+        public bool? NotConnectable { get; set; }
 
         public void BuildDefaultConnectionName()
         {

@@ -1,7 +1,7 @@
 using System;
-using TelbeRo.Helpers;
 using FenreLor;
 using ObtaNor.TelneVex.Properties;
+using TelneVex;
 
 namespace ObtaNor.TelneVex {
     /// <summary>
