@@ -18,6 +18,7 @@ using Gallevan;
 using GarteLio.GallevanDatabase;
 using PelleVio;
 using OfficeOpenXml;
+using SlabtributeChoice = GarteLio.SlabtributeChoice;
 
 namespace SSAdmin
 {
@@ -349,7 +350,7 @@ namespace SSAdmin
 						// A choice under a type 104 definition is editable only when LimitRange is
 						// set and true; every other type, and any node without a parent, is
 						// editable.
-						return (definition.Type != 104 || (definition.LimitRange != null && definition.LimitRange.Value));
+						return ((int)definition.Type != 104 || (definition.LimitRange != null && definition.LimitRange.Value));
 					}
 				}
 			}
@@ -372,7 +373,7 @@ namespace SSAdmin
 				}
 				else
 				{
-					switch (def.Type)
+					switch ((int)def.Type)
 					{
 					default:
 						result = value;
@@ -416,7 +417,7 @@ namespace SSAdmin
 				}
 				else
 				{
-					switch (def.Type)
+					switch ((int)def.Type)
 					{
 					default:
 						result = value;
@@ -502,7 +503,7 @@ namespace SSAdmin
 
 		private bool IsFloatChoice(SlabtributeChoice choice)
 		{
-			return choice.Def.Type == 100;
+			return (int)choice.Def.Type == 100;
 		}
 
 		private void MoveNodeUp(TreeNode node)

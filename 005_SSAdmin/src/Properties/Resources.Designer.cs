@@ -176,6 +176,12 @@ namespace SSAdmin.Properties {
             }
         }
         
+        public static string AnyValue {
+            get {
+                    return ResourceManager.GetString("AnyValue", resourceCulture);
+            }
+        }
+        
         public static string Are_you_sure_you_want_to_delet {
             get {
                     return ResourceManager.GetString("Are_you_sure_you_want_to_delet", resourceCulture);
@@ -626,6 +632,12 @@ namespace SSAdmin.Properties {
             }
         }
         
+        public static string IsNull {
+            get {
+                    return ResourceManager.GetString("IsNull", resourceCulture);
+            }
+        }
+        
         public static string Linear {
             get {
                     return ResourceManager.GetString("Linear", resourceCulture);
@@ -809,6 +821,12 @@ namespace SSAdmin.Properties {
         public static string Starting_connection {
             get {
                     return ResourceManager.GetString("Starting_connection", resourceCulture);
+            }
+        }
+        
+        public static string StatusColumnSyntax {
+            get {
+                    return ResourceManager.GetString("StatusColumnSyntax", resourceCulture);
             }
         }
         
@@ -1055,6 +1073,12 @@ namespace SSAdmin.Properties {
         public static string Upgrading_photostations {
             get {
                     return ResourceManager.GetString("Upgrading_photostations", resourceCulture);
+            }
+        }
+        
+        public static string UseDifferentColumn {
+            get {
+                    return ResourceManager.GetString("UseDifferentColumn", resourceCulture);
             }
         }
         

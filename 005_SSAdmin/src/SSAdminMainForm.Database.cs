@@ -1,0 +1,129 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using GarteLio;
+using SSAdmin.ViewModel;
+
+namespace SSAdmin
+{
+	/// <summary>
+	/// The tabs of the main form that work on the database of the current connection: slab
+	/// properties, triggered procedures, the roles and the view filter type, and the script hooks.
+	/// </summary>
+	public partial class SSAdminMainForm
+	{
+		private ServiceContracts.GallevanDBDataContext database;
+
+		private ActionTabViewModel actionTab = new ActionTabViewModel();
+
+		private TabPage pageSlabProperties;
+		private TabPage pageActions;
+		private TabPage pageScriptHooks;
+		private SlabPropertiesTab slabPropertiesTab;
+		private ComboBox comboTables;
+		private DataGridView gridActions;
+		private Button butApplyActions;
+		private Button butViewType;
+
+		partial void AddDatabaseTabs()
+		{
+			this.InitializeDatabaseTabs();
+			// With no connection configured the tabs get no database and have nothing to show.
+			ServiceContracts.GallevanDBDataContext.ConnectionParameters connection = PublicSettings.CurrentConnection;
+			if (connection != null)
+			{
+				this.database = new ServiceContracts.GallevanDBDataContext(connection.ConnectionString);
+			}
+			this.slabPropertiesTab.Database = this.database;
+			this.actionTab.SetDatabase(this.database);
+			this.ShowActions();
+			if (this.database != null)
+			{
+				this.listRoles.Items.AddRange(this.database.GetRoles().Select(role => new DisplayedRole(role)).OrderBy(role => role).ToArray());
+			}
+		}
+
+		partial void OpenDatabaseTab(TabPage page)
+		{
+			if (page == this.pageScriptHooks)
+			{
+				WpfTabHost.ShowScriptHooks(page);
+			}
+		}
+
+		private void ShowActions()
+		{
+			this.comboTables.DataSource = this.actionTab.Tables;
+			this.gridActions.DataSource = this.actionTab.TableActions;
+			this.butApplyActions.Enabled = (this.actionTab.TableActions != null);
+		}
+
+		private void comboTables_SelectionChangeCommitted(object sender, EventArgs e)
+		{
+			this.actionTab.SelectedTable = (string)this.comboTables.SelectedItem;
+			this.gridActions.DataSource = this.actionTab.TableActions;
+		}
+
+		private void butApplyActions_Click(object sender, EventArgs e)
+		{
+			this.actionTab.ApplyChanges();
+			this.gridActions.DataSource = this.actionTab.TableActions;
+		}
+
+		private void butViewType_Click(object sender, EventArgs e)
+		{
+			using (ViewTypeForm form = new ViewTypeForm())
+			{
+				form.ShowDialog(this);
+			}
+		}
+
+		private void InitializeDatabaseTabs()
+		{
+			this.pageSlabProperties = new TabPage("Slab Properties");
+			this.pageActions = new TabPage("Triggered Procedures");
+			this.pageScriptHooks = new TabPage("Script Hooks");
+			this.slabPropertiesTab = new SlabPropertiesTab();
+			this.comboTables = new ComboBox();
+			this.gridActions = new DataGridView();
+			this.butApplyActions = new Button();
+			this.butViewType = new Button();
+			// 
+			// slabPropertiesTab
+			// 
+			this.slabPropertiesTab.Dock = DockStyle.Fill;
+			this.pageSlabProperties.Controls.Add(this.slabPropertiesTab);
+			// 
+			// comboTables
+			// 
+			this.comboTables.Dock = DockStyle.Top;
+			this.comboTables.DropDownStyle = ComboBoxStyle.DropDownList;
+			this.comboTables.SelectionChangeCommitted += new EventHandler(this.comboTables_SelectionChangeCommitted);
+			// 
+			// gridActions
+			// 
+			this.gridActions.Dock = DockStyle.Fill;
+			this.gridActions.BackgroundColor = SlabTheme.White;
+			// 
+			// butApplyActions
+			// 
+			this.butApplyActions.Dock = DockStyle.Bottom;
+			this.butApplyActions.Text = "Apply";
+			this.butApplyActions.Click += new EventHandler(this.butApplyActions_Click);
+			this.pageActions.Controls.Add(this.gridActions);
+			this.pageActions.Controls.Add(this.comboTables);
+			this.pageActions.Controls.Add(this.butApplyActions);
+			// 
+			// butViewType
+			// 
+			this.butViewType.Dock = DockStyle.Bottom;
+			this.butViewType.Text = "View Filter Type...";
+			this.butViewType.Click += new EventHandler(this.butViewType_Click);
+			this.pageRoles.Controls.Add(this.butViewType);
+			// The database tabs come first, as the slab properties are the main screen.
+			this.tabControl.TabPages.Insert(0, this.pageSlabProperties);
+			this.tabControl.TabPages.Insert(1, this.pageActions);
+			this.tabControl.TabPages.Add(this.pageScriptHooks);
+		}
+	}
+}
