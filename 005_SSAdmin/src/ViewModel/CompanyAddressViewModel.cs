@@ -13,7 +13,7 @@ namespace SSAdmin.ViewModel
     /// </summary>
     public class CompanyAddressViewModel : BaseTabViewModel
     {
-        GallevanDBDataContext db;
+        ServiceContracts.GallevanDBDataContext db;
 
         /// <summary>
         /// This is the main list of all of the companies in the database.
@@ -31,7 +31,7 @@ namespace SSAdmin.ViewModel
         /// Must be called before RemoveCompany, CreateCompany or SaveChanges, which all use the
         /// context.
         /// </summary>
-        public void SetDatabase(GallevanDBDataContext database)
+        public void SetDatabase(ServiceContracts.GallevanDBDataContext database)
         {
             this.db = database;
         }

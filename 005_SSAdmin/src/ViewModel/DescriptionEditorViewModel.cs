@@ -22,7 +22,7 @@ namespace SSAdmin.ViewModel
 {
     public partial class DescriptionEditorViewModel : Prism.Mvvm.BindableBase
     {
-        private GallevanDBDataContext db => _descModel.db;
+        private ServiceContracts.GallevanDBDataContext db => _descModel.db;
 
         DescriptionEditorModel _descModel;
         public CollectionViewSource Migrations { get; private set; }

@@ -43,6 +43,53 @@ namespace GarteLio
         public GarteLio.Slabtributes.SlabtributeDef ParentField { get => Owner; set => Owner = value; }
 
         /// <summary>
+        /// The administration screens' names for Choice and Owner.
+        /// </summary>
+        public string Name { get => Choice; set => Choice = value; }
+
+        public GarteLio.Slabtributes.SlabtributeDef Def { get => Owner; set => Owner = value; }
+
+        /// <summary>
+        /// Short code of the choice, shown when it has no name.
+        /// </summary>
+        public string Code { get; set; }
+
+        /// <summary>
+        /// Heading shown when none was given.
+        /// </summary>
+        public string DefaultHeading { get; set; }
+
+        private string heading;
+
+        /// <summary>
+        /// Heading shown in the choice tree; falls back to DefaultHeading.
+        /// </summary>
+        public string Heading { get => heading ?? DefaultHeading; set => heading = value; }
+
+        /// <summary>
+        /// Choices enabled by this one; null when it has none.
+        /// </summary>
+        public GarteLio.Slabtributes.SlabtributeChoices Children { get; set; }
+
+        /// <summary>
+        /// Whether the choice opens into its children; null when not set.
+        /// </summary>
+        public bool? Expandable { get; set; }
+
+        /// <summary>
+        /// The choice names from the top-level choice down to this one, joined by '/'.
+        /// </summary>
+        public string Path => ParentChoice == null ? Choice : ParentChoice.Path + "/" + Choice;
+
+        /// <summary>
+        /// A stored choice value as shown to the user; null shows as an empty string.
+        /// </summary>
+        public static string GetDisplayString(string value)
+        {
+            return value ?? "";
+        }
+
+        /// <summary>
         /// Construct a new Choice
         /// </summary>
         /// <param name="choice">The Choice name used for Slab files and Xml Los parts</param>

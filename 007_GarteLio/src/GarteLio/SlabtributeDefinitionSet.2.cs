@@ -1,5 +1,6 @@
 using GarteLio.Slabtributes;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 
 #nullable enable
@@ -7,6 +8,13 @@ namespace GarteLio;
 
 public partial class SlabtributeDefinitionSet
 {
+    /// <summary>
+    /// The set's own list of definitions (not a copy), under the administration screens' name.
+    /// </summary>
+    public List<SlabtributeDef> definitions => SlabtributeDefinitions;
+
+    public event PropertyChangedEventHandler? PropertyChanged;
+
     /// <summary>
     /// Keeps the first definition of each name: a custom definition that repeats a default one is
     /// dropped, and the order of the rest is kept.

@@ -161,6 +161,36 @@ namespace GarteLio.Slabtributes {
         public SlabtributeDef Parent { get; set; }
 
         /// <summary>
+        /// The heading the administration screens show for this definition.
+        /// </summary>
+        public string Heading { get; set; }
+
+        /// <summary>
+        /// Position of the definition in the definition list.
+        /// </summary>
+        public int Ordinal { get; set; }
+
+        /// <summary>
+        /// Whether values are limited to the range of the choices; null when not set.
+        /// </summary>
+        public bool? LimitRange { get; set; }
+
+        /// <summary>
+        /// Whether the definition opens into its designs; null when not set.
+        /// </summary>
+        public bool? Expandable { get; set; }
+
+        /// <summary>
+        /// The stored properties of a varying list definition.
+        /// </summary>
+        public string ListProperties { get; set; }
+
+        /// <summary>
+        /// The designs (top-level choices with their children) of a list definition.
+        /// </summary>
+        public SlabtributeChoices Designs { get; set; }
+
+        /// <summary>
         /// The property of the slab this hierarchy level stands for: its field name.
         /// </summary>
         public string SpecialProperty => FieldName;
