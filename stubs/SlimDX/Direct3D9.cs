@@ -78,7 +78,14 @@ namespace SlimDX.Direct3D9
     {
         internal VertexBuffer() { }
 
+        public VertexBufferDescription Description => default(VertexBufferDescription);
+
         public void Dispose() { }
+    }
+
+    public struct VertexBufferDescription
+    {
+        public int SizeInBytes { get; set; }
     }
 
     public class VertexDeclaration : IDisposable

@@ -141,7 +141,7 @@ namespace ValtaVel
                 {
                     // The shared temporary bitmap is cleared before each tile so nothing from the
                     // previous tile can carry over into the next one.
-                    using (Graphics g = Graphics.FromImage(temp))
+                    using (Graphics g = Graphics.FromImage(temp.Bitmap))
                     {
                         g.Clear(Color.Transparent);
                     }
@@ -311,7 +311,7 @@ namespace ValtaVel
             // rebuilt.
             ClearAllTextures();
             Imaging.EditableBitmap generic_target = new Imaging.EditableBitmap(target.Width, target.Height);
-            using (Graphics g = Graphics.FromImage(generic_target))
+            using (Graphics g = Graphics.FromImage(generic_target.Bitmap))
             {
                 g.Clear(Color.Transparent);
             }
@@ -319,7 +319,7 @@ namespace ValtaVel
             {
                 for (int yy = 0; yy < yCount; ++yy)
                 {
-                    using (Graphics g = Graphics.FromImage(generic_target))
+                    using (Graphics g = Graphics.FromImage(generic_target.Bitmap))
                     {
                         g.Clear(Color.Transparent);
                     }
@@ -405,13 +405,13 @@ namespace ValtaVel
         private void TriangleTransform(LargeTextureTriangle t)
         {
             // Store the current world transform
-            BasicMatrix xform = d3d.GetTransform(TransformState.World);
+            SlimDX.Matrix xform = d3d.GetTransform(TransformState.World);
 
             // Apply our transform.
             BasicMatrix t2w = (BasicMatrix)t.TextureToWorld;
             // The triangle's texture-to-world matrix is applied before the current world
             // transform. The previous transform is not restored afterward.
-            d3d.SetTransform(TransformState.World, t2w * xform); // flipped texture space to flipped world space (relative to game world).
+            d3d.SetTransform(TransformState.World, D3DView.GetSlimDXMatrix(ref t2w) * xform); // flipped texture space to flipped world space (relative to game world).
         }
         #endregion // end Triangle Transform
 
@@ -451,7 +451,7 @@ namespace ValtaVel
             var flip = GetBasicMatrixExtensions.BuildScaling(1, -1, 1);
 
             flip = flip * xform;
-            d3d.SetTransform(TransformState.World, flip);
+            d3d.SetTransform(TransformState.World, D3DView.GetSlimDXMatrix(ref flip));
 
             // Begin rendering the large textures.
             VertexElement[] elements = new VertexElement[]
@@ -490,7 +490,7 @@ namespace ValtaVel
             d3d.SetRenderState (RenderState.SourceBlendAlpha, 2);
             d3d.SetRenderState (RenderState.DestinationBlendAlpha, 4);
 
-            d3d.SetRenderState(RenderState.BlendFactor, Color.BlanchedAlmond.Compose (4194304));
+            d3d.SetRenderState(RenderState.BlendFactor, Color.BlanchedAlmond.ToArgb());
             d3d.SetRenderState (RenderState.CullMode, Cull.Clockwise);
 
             d3d.SetRenderState(RenderState.ZEnable, true);
@@ -630,7 +630,7 @@ namespace ValtaVel
         #region Render functions (immediate mode)
         public void Render(IGeometryRenderer device)
         {
-            device.Render(new BasicTriangle(a1, b1, c1).Texture(new Pen(Color.DarkGray))); // arrow
+            device.Render(new BasicTriangle(a1, b1, c1), Color.DarkGray, Color.DarkGray, Color.DarkGray); // arrow
         } // end public void Render
 
 

@@ -55,7 +55,7 @@ public class L2DLayer : DrawnLayer
     public L2DLayer()
     {
         history = new History();
-        L2DList = [];
+        L2DList = new StateTrackingList<SimpleStateChangeOriginator<BasicL2D>>();
 
         // The cursor fields are static but are loaded again in every constructor, so the last
         // layer built replaces the shared cursors.

@@ -94,10 +94,8 @@ namespace ValtaVel
             else
             {
                 PririRen.BasicLine l01 = new PririRen.BasicLine(p0, p1);
-                PririRen.Distance d01 = l01.Length();
-                GarviZo.BasicVector n = Normal().PointNormal(l01.start);
-                PririRen.BasicLine l2n = new PririRen.BasicLine(p2, n);
-                PririRen.Distance d2n = l2n.Length();
+                double d01 = l01.Length;
+                double d2n = l01.DistanceTo(p2);
                 return d01 * d2n / 2.0;
             }
         }
@@ -111,7 +109,7 @@ namespace ValtaVel
             BasicVector v01 = new BasicVector(p0.P, p1.P);
             BasicVector v0n = new BasicVector(p0.P, p2.P);
 
-            return (v01 * v0n).Normalized;
+            return (v01 * v0n).Normalized();
         }
 
         /// <summary>
@@ -176,7 +174,7 @@ namespace ValtaVel
             BasicVector v01 = new BasicVector(p0.p, p1.p);
             BasicVector v0n = new BasicVector(p0.p, p2.p);
 
-            return (v01 * v0n).Normalized;
+            return (v01 * v0n).Normalized();
         }
 
         /// <summary>
