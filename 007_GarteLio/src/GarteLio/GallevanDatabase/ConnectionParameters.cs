@@ -251,7 +251,7 @@ namespace GarteLio.GallevanDatabase
         /// </summary>
         public FileHelper CreateFileHelper()
         {
-            return new FileHelper(slabDataDir, dataDirUsername, dataDirPassword);
+            return new FileHelper(dataDirUsername, dataDirPassword, slabDataDir);
         }
 
         public FileHelper FileHelper
@@ -262,7 +262,7 @@ namespace GarteLio.GallevanDatabase
                 // or its credentials later does not rebuild it.
                 if (fileHelper == null)
                 {
-                    fileHelper = new FileHelper(slabDataDir, dataDirUsername, dataDirPassword);
+                    fileHelper = new FileHelper(dataDirUsername, dataDirPassword, slabDataDir);
                 }
                 return fileHelper;
             }
