@@ -456,12 +456,12 @@ namespace ValtaVel
             BasicVector temp = GetScreenCoordinate( this.x, this.y, this.z ) - new BasicVector( x, y, 0 );
             temp = temp * (1 - 1 / scale);
 
-            BasicVector newCoord = GetWorldCoordinate(
+            Vector3 newCoord = GetWorldCoordinate(
                 x + (float)temp.X, y + (float)temp.Y, (float)worldCoord.Z );
 
             // Adds the error of a plain project-unproject round trip so that unprojection drift
             // does not shift the camera.
-            newCoord += worldCoord - GetWorldCoordinate( (float)worldCoord.X, (float)worldCoord.Y, (float)worldCoord.Z );
+            newCoord += new Vector3((float)worldCoord.X, (float)worldCoord.Y, (float)worldCoord.Z) - GetWorldCoordinate( (float)worldCoord.X, (float)worldCoord.Y, (float)worldCoord.Z );
 
             SetCameraPosition((float)newCoord.X, (float)newCoord.Y, (float)newCoord.Z);
         }

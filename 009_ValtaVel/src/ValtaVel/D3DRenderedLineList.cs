@@ -13,6 +13,10 @@ namespace ValtaVel
 	{
 		private SharedUnifiedBufferInfo sharedInfo;
 
+		public D3DRenderedLineList(bool indexedDrawing) : base(indexedDrawing)
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool Render(uint index = 0, uint count = uint.MaxValue) { return true; }
 

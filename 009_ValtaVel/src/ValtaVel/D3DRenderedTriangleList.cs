@@ -14,6 +14,10 @@ namespace ValtaVel
 	{
 		private SharedUnifiedBufferInfo sharedInfo;
 
+		public D3DRenderedTriangleList(bool indexedDrawing) : base(indexedDrawing)
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool RenderIndexed(uint index = 0, uint count = uint.MaxValue) { 
             return true;

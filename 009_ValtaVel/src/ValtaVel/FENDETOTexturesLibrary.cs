@@ -197,6 +197,11 @@ namespace ValtaVel
         public List<TexturedTriangle> RenderedTriangles { get; } = new List<TexturedTriangle>();
         public List<BasicTriangle> Triangles { get; } = new List<BasicTriangle>();
 
+        /// <summary>
+        /// The bitmap the texture is made from; the unified buffers key their texture caches on it.
+        /// </summary>
+        public Imaging.EditableBitmap Texture { get; protected set; }
+
         public TextureHandle(int id = -1, int width = 0, int height = 0, float texelSize = 1.0f)
         {
             ID = id;
@@ -212,6 +217,13 @@ namespace ValtaVel
             // together.
             WorldToTexture = TextureToWorld.Inverse();
         } // end Constructor
+
+        /// <summary>
+        /// Uploads pending changes of the bitmap; a handle without a GPU texture has none.
+        /// </summary>
+        public virtual void Commit()
+        {
+        }
 
     }
 

@@ -117,7 +117,7 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected RenderedGeometryList(bool indexedDrawing)
         {
-
+            geometrySource = new List<T>();
         }
         #endregion
 
@@ -133,12 +133,22 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public uint AddGeometry(T geometry)
         {
-            return 0;
+            geometrySource.Add(geometry);
+            return (uint)geometrySource.Count - 1;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public uint AddGeometry(List<T> geometry)
         {
-            return 0;
+            geometrySource.AddRange(geometry);
+            return (uint)(geometrySource.Count - geometry.Count);
+        }
+
+        /// <summary>
+        /// The list the added items are kept in, for callers that append a batch to it directly.
+        /// </summary>
+        public List<T> DirectInnerList
+        {
+            get { return geometrySource; }
         }
 
         public bool UsingIndexedGeometry

@@ -9,9 +9,9 @@ namespace ValtaVel
     /// </summary>
     public class SharedUnifiedBufferInfo
     {
-        public SubRenderRenderHandler lineRenderer;
+        public D3DRenderedLineList lineRenderer;
 
-        public SubRenderRenderHandler triangleRenderer;
+        public D3DRenderedTriangleList triangleRenderer;
 
         public Dictionary<EditableBitmap, TextureHandle> textures = new Dictionary<EditableBitmap, TextureHandle>();
     }

@@ -8,6 +8,7 @@ using SharpDX.Direct3D11;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using ValtaVel.Textures;
 using Buffer = SharpDX.Direct3D11.Buffer;
 using MapFlags = SharpDX.Direct3D11.MapFlags;
 
@@ -80,9 +81,9 @@ namespace ValtaVel
         /// </summary>
         private CircularList<uint> dirtyDataList = new CircularList<uint>(QuickDirtySize);
         protected BitArray dirtyContourData;
-        protected SubRenderRenderHandler lineRenderer;
-        public static readonly SubRenderUnifiedBuffer NoRender = new SubRenderUnifiedBuffer { instanceCount = 0 };
-        protected SubRenderRenderHandler triangleRenderer;
+        protected RenderedGeometryList<UnifiedBufferLine> lineRenderer;
+        public static readonly SubRenderUnifiedBuffer NoRender = new SubRenderUnifiedBuffer();
+        protected RenderedGeometryList<UnifiedBufferTriangle> triangleRenderer;
         protected RenderedGeometryList<UnifiedBufferLine> lines;
         protected RenderedGeometryList<UnifiedBufferTriangle> triangles;
         protected Dictionary<EditableBitmap, TextureHandle> textures;
@@ -296,7 +297,7 @@ namespace ValtaVel
             if (disposed)
                 return NoRender;
 
-            lines.Add(new UnifiedBufferLine(line, CurrentContourDataIndex));
+            lines.AddGeometry(new UnifiedBufferLine(line, CurrentContourDataIndex));
             return KLKSJDfjdfhh();
         }
 
@@ -329,7 +330,7 @@ namespace ValtaVel
                 }
             });
 
-            this.lines.AddRange(lines);
+            this.lines.AddGeometry(lines);
             return KLKSJDfjdfhh();
         }
 
@@ -341,6 +342,14 @@ namespace ValtaVel
         public uint CurrentContourDataIndex
         {
             get { return (uint)(ownCurrentContourData < 0 ? contourData.IndexOf(dirtyData) : ownCurrentContourData); }
+        }
+
+        /// <summary>
+        /// The sub-render the geometry just added is drawn with: this geometry's complete render.
+        /// </summary>
+        private SubRenderUnifiedBuffer KLKSJDfjdfhh()
+        {
+            return completeRender;
         }
 
         public SubRenderUnifiedBuffer AddGeometry(List<BasicLine> lineList)
@@ -383,7 +392,7 @@ namespace ValtaVel
             if (disposed)
                 return NoRender;
 
-            triangles.Add(new UnifiedBufferTriangle(triangle, CurrentContourDataIndex));
+            triangles.AddGeometry(new UnifiedBufferTriangle(triangle, CurrentContourDataIndex));
             return KLKSJDfjdfhh();
         }
 
@@ -408,7 +417,8 @@ namespace ValtaVel
                 }
             });
 
-            return AddGeometry(uiIndexList);
+            triangles.AddGeometry(uiIndexList);
+            return KLKSJDfjdfhh();
         }
 
         public SubRenderUnifiedBuffer AddGeometry(List<BasicTriangle> triangles)
@@ -443,8 +453,7 @@ namespace ValtaVel
         }
 
         /// <summary>
-        /// The dirty flags must be read after the line update but before the triangle update, which
-        /// may clear the triangle flag and hide that triangles were committed.
+        /// Commits the lines, then the triangles; true when either of them committed something.
         /// </summary>
         public virtual bool Commit()
         {
@@ -453,11 +462,9 @@ namespace ValtaVel
             if (disposed)
                 return false;
 
-            lineRenderer.Update();
+            committedSomething = lineRenderer.Commit();
 
-            committedSomething = lineRenderer.lineData.dirty || triangleRenderer.triangleData.dirty;
-
-            triangleRenderer.Update();
+            committedSomething = triangleRenderer.Commit() || committedSomething;
 
             return committedSomething;
         }
@@ -491,8 +498,8 @@ namespace ValtaVel
 
             contourData = new List<UnifiedBufferContourData>();
 
-            lines = new RenderedGeometryList<UnifiedBufferLine>();
-            triangles = new RenderedGeometryList<UnifiedBufferTriangle>();
+            lines = new D3DRenderedLineList(indexedDrawing);
+            triangles = new D3DRenderedTriangleList(indexedDrawing);
             subRenderList = new List<ISubRender>();
             textures = new Dictionary<EditableBitmap, TextureHandle>();
         }
@@ -519,24 +526,17 @@ namespace ValtaVel
             lineRenderer = bufferInfo.lineRenderer;
             triangleRenderer = bufferInfo.triangleRenderer;
 
-            // Nest plan: line index count halved (two indices per line) plus the triangle indices,
-            // drawn as a line list.
-            SubRenderUnifiedBuffer buffer = new SubRenderUnifiedBuffer(bufferInfo.lineRenderer.indexBuffer, 0, IntPtr.Zero, 0, (int)bufferInfo.lineRenderer.lineIndexCount / 2,
-
-                bufferInfo.triangleRenderer.triangleIndexCount,
-
-            1);
+            // Nest plan: the whole shared buffer from its start (a count of uint.MaxValue asks for
+            // everything, as in RenderedGeometryList.Render).
+            SubRenderUnifiedBuffer buffer = new SubRenderUnifiedBuffer(null, 0, uint.MaxValue, 0);
 
             renderPlanNest = buffer;
             completeRender = renderPlanNest;
-            renderPlanNest.primitiveTopology = PrimitiveTopology.LineList;
 
-            // Preview plan takes the same line buffer with a different second argument and no
-            // triangle count; only the nest plan is added to the render list.
-            buffer = new SubRenderUnifiedBuffer(bufferInfo.lineRenderer.indexBuffer, 1, IntPtr.Zero, 0, (int)bufferInfo.lineRenderer.lineIndexCount / 2);
+            // Preview plan spans the same buffer; only the nest plan is added to the render list.
+            buffer = new SubRenderUnifiedBuffer(null, 0, uint.MaxValue, 0);
 
             renderPlanPreview = buffer;
-            renderPlanPreview.primitiveTopology = PrimitiveTopology.LineList;
 
             subRenderList.Add(renderPlanNest);
         }
@@ -561,17 +561,11 @@ namespace ValtaVel
                 // other value passes explicit dimensions with that texel size.
                 if (texelSize == 0 || texelSize == 1)
                 {
-                    var tempTexture = new Texture2DNW((EditableBitmap)source);
-                    tempTexture.Commit();
-
-                    tex = new Texture2DWrapper(tempTexture);
+                    tex = new D3DTextureHandle(source);
                 }
                 else
                 {
-                    var tempTexture = new Texture2DNW((EditableBitmap)source, new TextureDimensions(source.Width, source.Height, texelSize));
-                    tempTexture.Commit();
-
-                    tex = new Texture2DWrapper(tempTexture);
+                    tex = new D3DTextureHandle(source, texelSize);
                 }
                 tex.Commit();
 

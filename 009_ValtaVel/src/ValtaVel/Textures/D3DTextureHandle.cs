@@ -11,10 +11,16 @@ namespace ValtaVel.Textures
 	{
 		private Texture2D texture;
 
+		public D3DTextureHandle(Imaging.EditableBitmap bitmap, float texelSize = 1.0f) : base(-1, bitmap.Width, bitmap.Height, texelSize)
+		{
+			this.bitmap = bitmap;
+			base.Texture = bitmap;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Imaging.EditableBitmap GetBitmap() { return null; }
 
-		public Texture2D Texture
+		public new Texture2D Texture
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get { return null; }
