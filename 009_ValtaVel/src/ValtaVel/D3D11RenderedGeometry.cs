@@ -56,7 +56,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return default(VisibilityContext);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set

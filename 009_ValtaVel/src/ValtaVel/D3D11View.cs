@@ -139,8 +139,8 @@ namespace ValtaVel
         /// </summary>
         private Stack<BasicMatrix> worldMatrixStack;
         private Stack<BasicMatrix> textureMatrixStack;
-        private List<LargeTexture11> largeTextures;
-        private LargeTexture11 currentLargeTexture;
+        private List<GenericLargeTexture> largeTextures;
+        private GenericLargeTexture currentLargeTexture;
         private D3D11RenderedGeometry buildingGeometry;
         private List<RenderedGeometry> subRenders;
         private BasicTesselation tesselation;
@@ -1484,7 +1484,7 @@ namespace ValtaVel
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void PreloadLargeTexture(LargeTexture11 texture)
+        public void PreloadLargeTexture(GenericLargeTexture texture)
         {
             return;
         }
