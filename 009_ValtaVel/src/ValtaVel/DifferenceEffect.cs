@@ -7,6 +7,13 @@ namespace ValtaVel
     public partial class DifferenceEffect : RenderLayerEffect
     {
         /// <summary>
+        /// source is the effect text, compiled for device by the base class.
+        /// </summary>
+        public DifferenceEffect(Device device, string source) : base(device, source)
+        {
+        }
+
+        /// <summary>
         /// Scale applied to the per-pixel difference.
         /// </summary>
         private float scale;

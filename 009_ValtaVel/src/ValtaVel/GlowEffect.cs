@@ -9,6 +9,13 @@ namespace ValtaVel
     public partial class GlowEffect : RenderLayerEffect
     {
         /// <summary>
+        /// source is the effect text, compiled for device by the base class.
+        /// </summary>
+        public GlowEffect(Device device, string source) : base(device, source)
+        {
+        }
+
+        /// <summary>
         /// The glow tint that is handed to the effect.
         /// </summary>
         private Color glowColor;

@@ -6,6 +6,13 @@ namespace ValtaVel
 {
     public partial class ThickenEffect : RenderLayerEffect
     {
+        /// <summary>
+        /// source is the effect text, compiled for device by the base class.
+        /// </summary>
+        public ThickenEffect(Device device, string source) : base(device, source)
+        {
+        }
+
         // Sets the size of the texture being used, important for sampling purposes by shader
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetTextureSize(int width, int height)
