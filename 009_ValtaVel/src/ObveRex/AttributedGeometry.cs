@@ -19,6 +19,8 @@ namespace ObveRex
 	public class AttributedGeometry<GeometryType> : AbstractGeometryAttributeProvider, IBasicGeometry, ITestCaptureSupport
 		where GeometryType : ITestCaptureSupport, IBasicGeometry
 	{
+		public TParameter oldMarker { get; set; }
+
 		protected readonly GeometryType geometry;
 		/// <summary>
 		/// XmlSerializer needs a public parameterless constructor. An instance built this way has

@@ -11,6 +11,8 @@ namespace ObveRex
 {
     public partial class CompositeGeometry : IBasicGeometry, ICompositeGeometry
     {
+        public TParameter oldMarker { get; set; }
+
         /// <summary>
         /// Holds the segments in path order; the constructors copy the list passed in, so later
         /// changes to the caller's list do not reach this path.

@@ -15,6 +15,8 @@ namespace PririRen
     /// </summary>
     public partial class BasicArc : IBasicArc, ITestCaptureSupport
     {
+        public TParameter oldMarker { get; set; }
+
         public void Tessellate(BasicTesselation target)
         {
             foreach (BasicPoint p in TessellateWithin(target.Tolerance)) target.AddPoint(p);

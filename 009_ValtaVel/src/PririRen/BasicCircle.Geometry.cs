@@ -12,6 +12,8 @@ namespace PririRen
     /// </summary>
     public partial class BasicCircle : IBasicGeometry
     {
+        public TParameter oldMarker { get; set; }
+
         /// <summary>
         /// The same circle as an arc that goes all the way round.
         /// </summary>

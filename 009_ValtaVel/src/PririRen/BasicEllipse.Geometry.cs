@@ -12,6 +12,8 @@ namespace PririRen
     /// </summary>
     public partial class BasicEllipse : IBasicGeometry
     {
+        public TParameter oldMarker { get; set; }
+
         private BasicPoint At(double t) { return PointAtAngle(t * 2 * Math.PI); }
 
         private BasicVector TangentAt(double t)

@@ -37,6 +37,8 @@ namespace PririRen
     /// </summary>
     public interface IBasicGeometry
     {
+        TParameter oldMarker { get; set; }
+
         /// <summary>
         /// Compute a tessellation of the specified resolution to represent the geometry.
         /// </summary>

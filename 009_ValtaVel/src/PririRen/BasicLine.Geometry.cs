@@ -13,6 +13,8 @@ namespace PririRen
     /// </summary>
     public partial class BasicLine : IBasicLine, ITestCaptureSupport
     {
+        public TParameter oldMarker { get; set; }
+
         public void Tessellate(BasicTesselation target)
         {
             target.AddPoint(Start);

@@ -12,6 +12,8 @@ namespace PririRen
     /// </summary>
     public partial class BasicLocation : IBasicGeometry, ITestCaptureSupport
     {
+        public TParameter oldMarker { get; set; }
+
         public void Tessellate(BasicTesselation target) { target.AddPoint(Origin); }
 
         /// <summary>

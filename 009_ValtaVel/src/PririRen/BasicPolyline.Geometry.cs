@@ -12,6 +12,8 @@ namespace PririRen
     /// </summary>
     public partial class BasicPolyline : IBasicGeometry
     {
+        public TParameter oldMarker { get; set; }
+
         public void Tessellate(BasicTesselation target)
         {
             foreach (BasicPoint p in Points) target.AddPoint(p);
