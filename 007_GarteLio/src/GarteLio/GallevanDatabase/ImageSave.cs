@@ -1,0 +1,11 @@
+namespace GarteLio.GallevanDatabase
+{
+    /// <summary>
+    /// The file format a slab image is saved in (.jpg or .png).
+    /// </summary>
+    public enum ImageSave
+    {
+        TJPG,
+        TPNG
+    }
+}

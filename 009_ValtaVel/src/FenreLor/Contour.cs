@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Drawing;
+
+using PririRen;
+using GarviZo;
+using GarviZo.Unit;
+using CalvoTia;
+using ValtaVel;
+
+namespace FenreLor
+{
+	/// <summary>
+	/// A closed outline made of connected geometry (lines and arcs), with the transform it is being
+	/// dragged by. Base of the nesting contours and target geometries.
+	/// </summary>
+	public class Contour
+	{
+		protected List<IBasicGeometry> geometries = new List<IBasicGeometry>();
+		protected BoundingBox bounds;
+
+		public Contour() { }
+
+		public Contour(List<IBasicGeometry> contourElements)
+		{
+			geometries = contourElements ?? new List<IBasicGeometry>();
+		}
+
+		/// <summary>
+		/// Copies the outline of another contour; the geometry elements are cloned.
+		/// </summary>
+		public Contour(Contour cloned)
+		{
+			geometries = cloned.geometries.Select(g => g.Clone()).ToList();
+			Color = cloned.Color;
+		}
+
+		public List<IBasicGeometry> Geometries { get { return geometries; } set { geometries = value; ResetBoundingBox(); } }
+
+		public virtual Color Color { get; set; }
+
+		/// <summary>
+		/// The transform applied while the contour is moved; ApplyWorkingTransform bakes it into the geometry.
+		/// </summary>
+		public virtual BasicMatrix WorkingTransform { get; set; }
+
+		/// <summary>
+		/// Bounds of the outline, computed on first use after a change.
+		/// </summary>
+		public BoundingBox WorkingBounds
+		{
+			get
+			{
+				if (bounds == null)
+					CalcBounds();
+				return bounds;
+			}
+		}
+
+		public BoundingBox Bounds { get { return WorkingBounds; } }
+
+		protected virtual void CalcBounds()
+		{
+			bounds = new BoundingBox();
+			foreach (IBasicGeometry g in geometries)
+				g.AddToBounds(bounds);
+		}
+
+		public virtual void ResetBoundingBox() { bounds = null; }
+
+		/// <summary>
+		/// Area enclosed by the outline, from the polyline of its tessellation (shoelace formula).
+		/// </summary>
+		public double Area
+		{
+			get
+			{
+				List<BasicPoint> pts = Polygon();
+				double a = 0;
+				for (int i = 0; i < pts.Count; i++)
+				{
+					BasicPoint p = pts[i], q = pts[(i + 1) % pts.Count];
+					a += p.x * q.y - q.x * p.y;
+				}
+				return Math.Abs(a) / 2;
+			}
+		}
+
+		public virtual UnitArea<Millimeter> GetArea(bool includeHoleArea = false) { return new UnitArea<Millimeter>(Area); }
+
+		public virtual void AddSubcontour(Contour subContour, bool applyCoordinateSystem = false)
+		{
+			geometries.AddRange(subContour.geometries);
+			ResetBoundingBox();
+		}
+
+		/// <summary>
+		/// The element nearest to the pick, with its distance.
+		/// </summary>
+		public virtual IBasicGeometry PickEntity(BasicPickVector pick, bool excludeHoles, out double distance)
+		{
+			distance = double.MaxValue;
+			IBasicGeometry best = null;
+			foreach (IBasicGeometry g in geometries)
+			{
+				BasicPoint p = pick.startingPoint;
+				double d = g.ParametricPoint(g.GetParameter(ref p, true)).DistanceFrom(pick.startingPoint);
+				if (d < distance) { distance = d; best = g; }
+			}
+			return best;
+		}
+
+		public virtual void Transform(BasicMatrix xform)
+		{
+			geometries = geometries.Select(g => g.BuildTransformed(xform)).ToList();
+			ResetBoundingBox();
+		}
+
+		public virtual void ApplyWorkingTransform()
+		{
+			if (WorkingTransform != null)
+				Transform(WorkingTransform);
+			WorkingTransform = null;
+		}
+
+		public virtual void CommitTransform() { ApplyWorkingTransform(); }
+
+		public virtual void UndoTransform() { WorkingTransform = null; }
+
+		public virtual void StartTransaction(CompositeStateChange changeList) { }
+
+		public virtual void EndTransaction() { }
+
+		public virtual bool Update(AbstractStateChange change) { return false; }
+
+		public virtual bool Revert(AbstractStateChange change) { return false; }
+
+		public virtual void GetInfo(ref Dictionary<string, object> info)
+		{
+			info["Area"] = Area;
+		}
+
+		public virtual Contour DeepCopy() { return new Contour(this); }
+
+		public virtual void Render(IGeometryRenderer renderer)
+		{
+			Render(renderer, false, true, false);
+		}
+
+		public virtual void Render(IGeometryRenderer renderer, bool selected, bool finalPosition, bool margins)
+		{
+			renderer.SetColor(Color);
+			foreach (IBasicGeometry g in geometries)
+				renderer.Render(g);
+		}
+
+		/// <summary>
+		/// Fills the outline polygon (its tessellation) in the given colour.
+		/// </summary>
+		public virtual void RenderFill(IGeometryRenderer renderer, Color color)
+		{
+			renderer.SetColor(color);
+			renderer.Render(Polygon());
+		}
+
+		private List<BasicPoint> Polygon()
+		{
+			List<BasicPoint> pts = new List<BasicPoint>();
+			foreach (IBasicGeometry g in geometries)
+			{
+				BasicTesselation t = new BasicTesselation();
+				g.Tessellate(t);
+				pts.AddRange(t.Points);
+			}
+			return pts;
+		}
+	}
+}
