@@ -36,6 +36,8 @@ namespace GarviZo
         /// </summary>
         public BasicVector(BasicPoint from, BasicPoint to) : this(to.x - from.x, to.y - from.y, to.z - from.z) { }
 
+        public BasicVector(System.Drawing.PointF from, System.Drawing.PointF to) : this(to.X - from.X, to.Y - from.Y, 0) { }
+
         [XmlIgnore]
         public double X { get { return x; } set { x = value; } }
         [XmlIgnore]

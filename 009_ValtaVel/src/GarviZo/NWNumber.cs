@@ -48,6 +48,14 @@ namespace GarviZo
         }
 
         /// <summary>
+        /// The nearest whole number, halves away from zero.
+        /// </summary>
+        public static int RoundToInt(this float f)
+        {
+            return (int)Math.Round(f, MidpointRounding.AwayFromZero);
+        }
+
+        /// <summary>
         /// The shortest text that reads back as the same double, with a decimal point.
         /// </summary>
         public static string ToInvariantString(this double d)

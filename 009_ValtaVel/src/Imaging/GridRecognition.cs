@@ -50,7 +50,7 @@ namespace Imaging
 
 		bool _newImage;
 
-		Pixel _scopeTopLeft, _scopeBottomRight;
+		PointF _scopeTopLeft, _scopeBottomRight;
 
 		private Millimeter dotPitch;
 		private EditableBitmap workingImage;

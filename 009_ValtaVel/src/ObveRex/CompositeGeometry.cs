@@ -228,7 +228,7 @@ namespace ObveRex
                 double scale = value / actualLength;
                 for (int i = 0; i < components.Count; i++)
                 {
-                    components[i].Length = components[i].Length * scale;
+                    components[i] = components[i].BuildWithLength(components[i].Length * scale);
                 }
             }
         }

@@ -1,3 +1,4 @@
+using FENDETOAppServices;
 using PririRen;
 using GarviZo;
 using System;

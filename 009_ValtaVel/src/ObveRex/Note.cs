@@ -132,7 +132,7 @@ namespace ObveRex
 
 			BasicVector rot_corner_vec = acad_corner_vec.RotateZ(this.Rotation.Radians);
 
-			BasicPoint ll = this.TextAnchor.AsBasicPoint();
+			BasicPoint ll = this.TextAnchor;
 			BasicPoint ur = ll + rot_corner_vec;
 
 			PririRen.BoundingBox retval = new PririRen.BoundingBox(ll, ur);
@@ -202,8 +202,8 @@ namespace ObveRex
 				{
 					// Width 0 gives a one-pixel pen whatever the scale.
 					pen = new Pen(Color.Black, 0);
-					device.SetPen(pen);
-					device.DrawGeometry(leaderLine);
+					device.SetColor(pen.Color);
+					device.Render(leaderLine);
 				}
 				finally
 				{
@@ -239,7 +239,7 @@ namespace ObveRex
 
             areEqual = areEqual && this.Leader == note.Leader;
 
-            areEqual = areEqual && this.Rotation.IsEqual(note.Rotation);
+            areEqual = areEqual && this.Rotation.Equals(note.Rotation);
 
             // Fonts compare by object.Equals so two null fonts count as equal.
             areEqual = areEqual && object.Equals(this.Font, note.Font);

@@ -78,7 +78,7 @@ namespace ObveRex
         : IBasicGeometry, ITestCaptureSupport
         where GeometryType : ITestCaptureSupport, IBasicGeometry
     {
-            public TParameter oldMarker { get; set; }
+            public Unit.TParameter oldMarker { get; set; }
 
         /// <summary>
         /// The frame the geometry is expressed in; readonly, so it is set only in a constructor.

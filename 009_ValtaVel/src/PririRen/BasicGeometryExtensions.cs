@@ -23,6 +23,14 @@ namespace PririRen
         public static BasicVector VectorAtEnd(this IBasicGeometry g) { return g.EndVector; }
 
         /// <summary>
+        /// The mean of the points.
+        /// </summary>
+        public static BasicPoint GetCentroid(this List<BasicPoint> points)
+        {
+            return new BasicPoint(points.Average(p => p.X), points.Average(p => p.Y), points.Average(p => p.Z));
+        }
+
+        /// <summary>
         /// count points (at least 2) spread evenly along the geometry, its start and end included.
         /// </summary>
         public static List<BasicPoint> TessellatePoints(this IBasicGeometry g, int count)

@@ -9,6 +9,11 @@ namespace ValtaVel
     /// </summary>
     public static class PointFExtensions
     {
+        public static GarviZo.BasicPoint ToBasicPoint(this PointF p)
+        {
+            return new GarviZo.BasicPoint(p.X, p.Y);
+        }
+
         /// <summary>
         /// Corners are passed in order a, b, c, d around the shape.
         /// </summary>

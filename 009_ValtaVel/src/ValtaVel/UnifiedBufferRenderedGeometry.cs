@@ -80,7 +80,7 @@ namespace ValtaVel
         /// those entries; past that size the bit array is the record of what changed.
         /// </summary>
         private CircularList<uint> dirtyDataList = new CircularList<uint>(QuickDirtySize);
-        protected BitArray dirtyContourData;
+        protected BitArray dirtyContourData = new BitArray(0);
         protected RenderedGeometryList<UnifiedBufferLine> lineRenderer;
         public static readonly SubRenderUnifiedBuffer NoRender = new SubRenderUnifiedBuffer();
         protected RenderedGeometryList<UnifiedBufferTriangle> triangleRenderer;
@@ -285,6 +285,7 @@ namespace ValtaVel
 
                     // The bit is set in every case, so it stays a full record even after the quick
                     // list has been outgrown.
+                    if (dirtyContourData.Length < contourData.Count) dirtyContourData.Length = contourData.Count;
                     dirtyContourData.Set((int)index, true);
                 }
             });
