@@ -90,7 +90,7 @@ public partial class BackgroundTargetGeometry : TargetGeometry
 	{
 	}
 
-	private static void DrawWindow(IGeometryRenderer renderer, Rectangle window)
+	private static void DrawWindow(IGeometryRenderer renderer, System.Drawing.Rectangle window)
 	{
 	}
 

@@ -155,11 +155,11 @@ public partial class CalibrationDistortionLegend : UserControl
     {
         get
         {
-            return minimumLabel.LabelValues.Value;
+            return minimumLabel.Value;
         }
         set
         {
-            minimumLabel.LabelValues.Value = value;
+            minimumLabel.Value = value;
         }
     }
 
@@ -168,11 +168,11 @@ public partial class CalibrationDistortionLegend : UserControl
     {
         get
         {
-            return maximumLabel.LabelValues.Value;
+            return maximumLabel.Value;
         }
         set
         {
-            maximumLabel.LabelValues.Value = value;
+            maximumLabel.Value = value;
         }
     }
 
