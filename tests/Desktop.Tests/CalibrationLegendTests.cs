@@ -1,0 +1,46 @@
+using System.Windows.Forms;
+using GarteLio;
+using GarteLio.Calibration.Models;
+using SkiaSharp;
+using Xunit;
+
+namespace Desktop.Tests
+{
+    public class CalibrationLegendTests
+    {
+        [Fact]
+        public void DistortionLegendLaysOutEachOrientation()
+        {
+            using (CalibrationDistortionLegend legend = new CalibrationDistortionLegend())
+            {
+                TableLayoutPanel layout = (TableLayoutPanel)legend.Controls.Find("layoutTable", true)[0];
+                TableLayoutPanel values = (TableLayoutPanel)legend.Controls.Find("valuesTable", true)[0];
+                Control direction = legend.Controls.Find("directionTable", true)[0];
+
+                legend.Orientation = CalibrationDistortionLegend.Orientations.Vertical;
+                Assert.Equal(120, legend.Width);
+                Assert.Equal(420, legend.Height);
+                Assert.Equal(new TableLayoutPanelCellPosition(0, 0), layout.GetCellPosition(direction));
+                Assert.Equal(new TableLayoutPanelCellPosition(0, 1), layout.GetCellPosition(values));
+                Assert.Equal(0f, values.ColumnStyles[2].Width);
+
+                legend.Orientation = CalibrationDistortionLegend.Orientations.Horizontal;
+                Assert.Equal(694, legend.Width);
+                Assert.Equal(90, legend.Height);
+                Assert.Equal(new TableLayoutPanelCellPosition(1, 0), layout.GetCellPosition(direction));
+                Assert.Equal(384f, values.ColumnStyles[2].Width);
+                Assert.Equal(CalibrationDistortionLegend.Orientations.Horizontal, legend.Orientation);
+            }
+        }
+
+        [Fact]
+        public void ScannerPointDeltaFollowsCorrection()
+        {
+            ScannerPoint point = new ScannerPoint { DistortedLocation = new SKPoint(100, 100), CorrectedLocation = new SKPoint(100, 100) };
+            ScannerPoint corrected = point.WithCorrected(new SKPoint(105, 98));
+
+            Assert.Equal(new System.Numerics.Vector2(5, -2), corrected.Delta);
+            Assert.Equal(System.Numerics.Vector2.Zero, point.Delta);
+        }
+    }
+}
