@@ -9,12 +9,6 @@ using ValtaVel;
 using MeldaRen;
 using FENDETOSecurity;
 using PelleVio;
-using PelleVio.Commands;
-using PelleVio.Logging;
-using PelleVio.ModelServices;
-using PelleVio.UIServices;
-using SharpDX;
-using SharpDX.Mathematics.Interop;
 using QuantumBitDesigns.Core;
 
 namespace GraphicsModels
