@@ -218,7 +218,7 @@ namespace GarteLio
 				// A null NaturalCounterHeight is filled from GetBoundingWidth on first read and
 				// kept, so later width changes do not move it. The result always adds the fixed 25
 				// mm CounterBorderWidth; a natural height of 600 mm reads back as 625 mm.
-				return NaturalCounterHeight + CounterBorderWidth;
+				return (Millimeter)(NaturalCounterHeight + CounterBorderWidth);
 			}
         }
 		#endregion

@@ -1,0 +1,16 @@
+namespace GarteLio
+{
+    /// <summary>
+    /// Checks on configuration values before they are taken.
+    /// </summary>
+    public static class Config
+    {
+        /// <summary>
+        /// True for a non-empty string of at most maxLength characters.
+        /// </summary>
+        public static bool NonEmptyString(string value, int maxLength)
+        {
+            return !string.IsNullOrEmpty(value) && value.Length <= maxLength;
+        }
+    }
+}
