@@ -37,5 +37,24 @@ namespace Desktop.Tests
             Assert.Single(buffer.Triangles);
             Assert.True(buffer.Triangles[0].triangle.p2 == c);
         }
+
+        [Fact]
+        public void ContourDataUpdatesAreDirtyUntilReset()
+        {
+            var buffer = new Buffer();
+            for (int i = 0; i < 3; i++)
+                buffer.ContourData.Add(new UnifiedBufferContourData(BasicMatrix.Identity, BasicMatrix.Identity, BasicMatrix.Identity, Color.Red, 0, false));
+            var after = new UnifiedBufferContourData(BasicMatrix.Identity, BasicMatrix.Identity, BasicMatrix.Identity, Color.Blue, 0, false);
+
+            Assert.False(buffer.DirtyContourData);
+            Assert.True(buffer.UpdateContourData(2, after));
+            Assert.True(buffer.UpdateContourData(2, after));
+            Assert.Same(after, buffer.ContourData[2]);
+            Assert.Equal(new List<uint> { 2 }, buffer.DirtyList);
+            Assert.True(buffer.DirtyContourData);
+
+            buffer.DirtyContourData = false;
+            Assert.False(buffer.DirtyContourData);
+        }
     }
 }
