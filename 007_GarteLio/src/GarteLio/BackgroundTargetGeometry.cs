@@ -14,6 +14,17 @@ namespace GarteLio;
 
 public partial class BackgroundTargetGeometry : TargetGeometry
 {
+	/// <summary>
+	/// What is wrong with a background target; Valid when nothing is.
+	/// </summary>
+	[System.Flags]
+	public enum Classifications
+	{
+		Valid = 0,
+		OutOfRange = 1,
+		LightVariation = 2
+	}
+
 	public BasicPoint ReferenceLocation { get; set; }
 
 	public BasicPoint DetectedLocation { get; set; }

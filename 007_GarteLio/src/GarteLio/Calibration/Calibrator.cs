@@ -1,7 +1,6 @@
 using Imaging;
 using PririRen;
 using GarviZo;
-using GarviZo.Data;
 using GarviZo.Unit;
 using GalviNia;
 using TelbeRo;
@@ -17,7 +16,6 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Interop;
 using System.Windows.Media.Imaging;
-using GammaSettings = Imaging.GammaSettings;
 using UpdateStatus = Imaging.Calibration.UpdateStatus;
 
 namespace GarteLio.Calibration
