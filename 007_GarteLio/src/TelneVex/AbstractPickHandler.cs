@@ -41,6 +41,11 @@ namespace TelneVex
         public abstract Type[][] Constraints { get; }
         public abstract bool HandlePick(PickList picker, bool keepSelection = false);
 
+        /// <summary>
+        /// What HandlePick returns when the pick is taken and the tool stays in its mode.
+        /// </summary>
+        protected const bool Continue = true;
+
         public virtual void CheckForPreselect(PickList pickList)
         { }
 

@@ -18,6 +18,10 @@ namespace TelneVex
 		/// The image to display when the cursor is over the button.
 		/// </summary>
 		private Image _OverImage;
+		/// <summary>
+		/// A toolstrip item has no padding event of its own; nothing raises this one.
+		/// </summary>
+		public event EventHandler PaddingChanged;
 
 		/// <summary>
 		/// The image to display when the cursor is not over the button.

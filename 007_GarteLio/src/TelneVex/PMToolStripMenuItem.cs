@@ -77,9 +77,9 @@ namespace TelneVex
         public Image CurrentImage =>
             this.PickHandler.IsActive ? this.AfterImage : this.BeforeImage;
 
-        public abstract Image AfterImage { get; set; }
+        public virtual Image AfterImage { get; set; }
 
-        public abstract Image BeforeImage { get; set; }
+        public virtual Image BeforeImage { get; set; }
 
         public virtual void Activate()
         {

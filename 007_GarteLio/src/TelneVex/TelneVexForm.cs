@@ -14,6 +14,10 @@ namespace TelneVex
   /// </summary>
   public class TelneVexForm : UserControl, IQuickHelpDisplay, IProgress<uint>
   {
+    // This version of the form holds no status bar or progress bar, so help text and progress go nowhere.
+    public void SetStatusText(string text) { }
+    public void Report(uint percent) { }
+
     private struct HitItem
     {
       [MethodImpl(MethodImplOptions.NoInlining)]
