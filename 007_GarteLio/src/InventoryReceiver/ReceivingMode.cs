@@ -8,11 +8,11 @@ namespace InventoryReceiver
         /// <summary>
         /// Operated manually by user
         /// </summary>
-        Manually = 0,
+        ManualEntry = 0,
 
         /// <summary>
         /// Operated by purchase orders
         /// </summary>
-        PONumber = 1
+        ByPurchaseOrder = 1
     }
 }
