@@ -270,10 +270,8 @@ namespace GarteLio
         /// <param name="writer">The <see cref="XmlWriter"/> to write to.</param>
         public void WriteXml(XmlWriter writer)
         {
-            // Writes its own root element. When used through XmlSerializer, that serializer also
-            // writes a wrapper element, so the document nests SawParameters one level deeper than
-            // ReadXml's single ReadStartElement expects unless the caller writes directly.
-            writer.WriteStartElement("SawParameters");
+            // XmlSerializer writes the SawParameters element itself; only the children go here,
+            // as ReadXml reads them.
 
             // Name
             writer.WriteStartElement("Name");
@@ -295,8 +293,6 @@ namespace GarteLio
             // FixedOvertravel
             writer.WriteStartElement("FixedOvertravel");
             writer.WriteValue(FixedOvertravel);
-            writer.WriteEndElement();
-
             writer.WriteEndElement();
         }
 
