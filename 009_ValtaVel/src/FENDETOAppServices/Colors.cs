@@ -1,6 +1,5 @@
-// Stands in for the maker's FENDETOAppServices library, not served here: the colour palette, the colour
-// table entities and the integer attribute value that ObveRex.Line.WriteDXF reads. Working: a palette colour
-// is its own RGB value; no colour table entity is known, so no name resolves to one.
+// The colour palette, the colour table entities and the integer attribute value that ObveRex.Line.WriteDXF
+// reads: a palette colour is its own RGB value; no colour table entity is known, so no name resolves to one.
 using System;
 
 namespace FENDETOAppServices
