@@ -13,15 +13,15 @@ namespace GarteLio
     /// </summary>
     public interface IProductCreator
     {
-        Control GetUserInterface(IProductCreatorManager manager, Security hasp);
+        System.Windows.Forms.Control GetUserInterface(IProductCreatorManager manager, Security hasp);
 
-        Control ProductMenu { get; }
+        System.Windows.Forms.Control ProductMenu { get; }
 
         string Title { get; }
 
         string FileExtension { get; }
 
-        Control RestoreModelState(string filename, IProductCreatorManager manager, Security hasp);
+        System.Windows.Forms.Control RestoreModelState(string filename, IProductCreatorManager manager, Security hasp);
 
         string ButtonName { get; set; }
 

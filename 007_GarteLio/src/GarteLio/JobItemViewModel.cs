@@ -2,7 +2,6 @@ using System.Windows.Media.Imaging;
 using GarteLio.GallevanDatabase;
 using System.ComponentModel;
 using System.Windows.Threading;
-using GarteLio.GallevanDatabase.Packing;
 using Prism.Commands;
 
 namespace GarteLio

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using Telerik.Windows.Controls;
 using GarteLio.GallevanDatabase;
 using System.Windows.Threading;
-using GarteLio.GallevanDatabase.Packing;
 
 namespace GarteLio
 {

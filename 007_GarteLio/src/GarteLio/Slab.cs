@@ -18,14 +18,10 @@ using GarviZo;
 using PririRen;
 using ValtaVel;
 using PelleVio;
-using GarteLio.Slimageometry;
 using GarteLio.Slabtributes;
 using static GarteLio.Slabtributes.Slabtribute;
-using static Imaging.Calibration;
-using GarteLio.Pipeline;
+using Imaging.Calibration;
 using GarteLio.Calibration;
-using ValtaVel.MagicLight;
-using GarteLio.Upgrades;
 using EditableBitmap = Imaging.EditableBitmap;
 using Meter = GarviZo.Unit.Meter;
 using Millimeter = GarviZo.Unit.Millimeter;
@@ -33,7 +29,7 @@ using Millimeter = GarviZo.Unit.Millimeter;
 namespace GarteLio
 {
     [NotMapped]
-    public abstract class Slab : RenveNex.MultiImageView.IImageInfo, IDisposable
+    public abstract class Slab : IDisposable
     {
         #region Serialized Fields
         private CalibrationData2 calibration;

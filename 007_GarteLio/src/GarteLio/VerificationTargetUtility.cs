@@ -1,12 +1,6 @@
-using FENDETO.Modeling;
-using FENDETO.Modeling.AppConfigFile;
 using GarviZo;
 using ValtaVel;
-using GarteLio.core;
-using GarteLio.devices;
 using GarteLio.EngineModels;
-using GarteLio.Geometry;
-using GarteLio.Processing.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;

@@ -1,6 +1,5 @@
 using Prism.Mvvm;
 using ServiceContracts;
-using GarteLio.Data;
 using System;
 using System.Collections.Generic;
 using System.Linq;
