@@ -70,7 +70,7 @@ namespace GarteLio {
 		    } catch (Exception e) {
 			// Save errors are traced and swallowed, so the caller is never told the image was not
 			// written.
-			Tracing.Trace("runtime exception attempting to save calibration file " + path + ", skipping it. Is the fendeto file corrupted? Exception was " + e.Message + ", call stack is " + e.StackTrace);
+			System.Diagnostics.Trace.WriteLine("runtime exception attempting to save calibration file " + path + ", skipping it. Is the fendeto file corrupted? Exception was " + e.Message + ", call stack is " + e.StackTrace);
 		    }
 		}
 

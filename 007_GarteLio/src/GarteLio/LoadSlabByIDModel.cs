@@ -20,12 +20,15 @@ namespace GarteLio
 
         public List<DBSlab> Slabs { get; set; }
 
+        private GallevanDBDataContext DataContext { get; }
+
         public LoadSlabByIDModel(GallevanDBDataContext database, Dispatcher dispatcher = null)
         {
             // The separator before the last digit must be a non-word character that is not a split
             // delimiter; a space would break the ID into two tokens before matching.
             this.regexSlabInput = new Regex(@"^\d-\d-\d{5,8}\W[0-3]$");
             this.Slabs = new List<DBSlab>();
+            this.DataContext = database;
         }
 
         public void LoadFromText(string idText)
@@ -50,7 +53,7 @@ namespace GarteLio
                     List<DBSlab> dbSlabs = this.DataContext.DBSlabs
                         .Where(slab => 
                         slab.BarcodeText == text && 
-                        this.Slabs.FirstOrDefault(slbA => slbA.GuidID == slab.GuidID) == null)
+                        this.Slabs.FirstOrDefault(slbA => slbA.SlabID == slab.SlabID) == null)
                         .ToList();
 
                     if (dbSlabs.Count > 0)
@@ -99,8 +102,8 @@ namespace GarteLio
                                 // Reuses the instance already in the list when present; otherwise
                                 // loads it through the data context.
                                 DBSlab dbSlab = 
-                                    this.Slabs.FirstOrDefault(slab => slab.GuidID == found) ??
-                                    this.DataContext.DBSlabs.FirstOrDefault(slab => slab.GuidID == found);
+                                    this.Slabs.FirstOrDefault(slab => slab.SlabID == found) ??
+                                    this.DataContext.DBSlabs.FirstOrDefault(slab => slab.SlabID == found);
 
                                 if (dbSlab != null)
                                 {

@@ -35,7 +35,7 @@ namespace GarteLio
             {
                 // Only the GuidIDs of the resolved slabs are handed back to the caller, in the
                 // order they were found.
-                return (this.model.Slabs.Select(slab => slab.GuidID).ToList());
+                return (this.model.Slabs.Select(slab => slab.SlabID).ToList());
             }
         }
 

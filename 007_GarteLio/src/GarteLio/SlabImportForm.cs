@@ -3,6 +3,7 @@ namespace GarteLio
     using GarteLio.Slabtributes;
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using System.ComponentModel;
     using System.Windows.Forms;
 
@@ -32,8 +33,8 @@ namespace GarteLio
             foreach (SlabtributeDef def in definitions)
             {
                 bool stop = false;
-                // Definitions whose UniqueID matches an implicit tribute are not offered.
-                foreach (SlabtributeDef def2 in GallevanCommands.DefinitionImpl.ImplicitTributes)
+                // Definitions whose UniqueID matches an implicit (built-in default) tribute are not offered.
+                foreach (SlabtributeDef def2 in SlabtributeDefinitionSet.BuildDefaultSlabtributesTo57().Concat(SlabtributeDefinitionSet.BuildDefaultSlabtributesPost57()))
                 {
                     if (def2.UniqueID == def.UniqueID)
                     {

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Xml.Serialization;
 
 namespace GarteLio {
@@ -14,5 +15,39 @@ namespace GarteLio {
             /// </summary>
             public override System.Text.Encoding Encoding => new System.Text.UTF8Encoding(false);
         }
+
+        /// <summary>
+        /// The number typed for a numeric query and the unit it was typed in.
+        /// </summary>
+        public class UnitSelection {
+            public string Number { get; set; } = "";
+            public GarviZo.UnitSelection Unit { get; set; }
+
+            public UnitSelection(UnitSelection source) { Number = source?.Number ?? ""; Unit = source?.Unit ?? GarviZo.UnitSelection.System; }
+
+            public (double Amount, GarviZo.UnitSelection Unit) SelectedAmount => (double.TryParse(Number, out var d) ? d : 0, Unit);
+
+            /// <summary>
+            /// True while no number is typed, so there is no amount to measure.
+            /// </summary>
+            public bool Conform() { return !double.TryParse(Number, out _); }
+
+            public void SelectAmountAccordingOn(GarviZo.Measurement m) { Number = m.Data.ToString(); Unit = m.UnitsType; }
+        }
+
+        /// <summary>
+        /// The other version's names: the slabtribute a query reads, the value it compares and how.
+        /// </summary>
+        public enum Operator { Equal, NotEqual, Less, LessOrEqual, Greater, GreaterOrEqual, Contains, EndsWith, StartsWith }
+
+        [XmlIgnore] public string SlabtributeName { get => Name; set => Name = value; }
+
+        [XmlIgnore] public string Value => Type == QueryType.Numeric ? Number : Texts?.FirstOrDefault();
+
+        /// <summary>
+        /// Text queries match by containing; Not, GreaterThan and LessThan keep their meaning.
+        /// </summary>
+        [XmlIgnore] public Operator Op => FilterMethod == FilterType.Not ? Operator.NotEqual : FilterMethod == FilterType.GreaterThan ? Operator.Greater :
+            FilterMethod == FilterType.LessThan ? Operator.Less : Type == QueryType.Text ? Operator.Contains : Operator.Equal;
     }
 }

@@ -227,5 +227,20 @@ namespace GarviZo
             if (units != UnitSelection.Unitless) m = m.ToUnits(units);
             return m.ToString(format ?? DefaultFormat, style);
         }
+
+        /// <summary>
+        /// Which measurement type and unit pairs a kind of value may take.
+        /// </summary>
+        public static class UnitData
+        {
+            /// <summary>
+            /// The pairs a currency value may take: an amount of money, counted against nothing.
+            /// </summary>
+            public static readonly List<Tuple<MeasurementType, UnitSelection>> CurrencyMeasures = new List<Tuple<MeasurementType, UnitSelection>>
+            {
+                Tuple.Create(MeasurementType.None, UnitSelection.US_dollar),
+                Tuple.Create(MeasurementType.None, UnitSelection.Currency),
+            };
+        }
     }
 }

@@ -564,5 +564,40 @@ namespace PelleVio
                 return di.fullPath;
             }
         }
+
+        /// <summary>
+        /// The path with the separators its kind of storage takes.
+        /// </summary>
+        public string CorrectPath(string path)
+        {
+            HomogenizePath(ref path);
+            return path;
+        }
+
+        /// <summary>
+        /// Saves the image as PNG unless the target already holds the same bytes; true when the
+        /// target holds the image afterwards.
+        /// </summary>
+        public bool SaveIfDifferent(System.Drawing.Image image, string target, bool createDirectory, bool noRetry)
+        {
+            target = CorrectPath(target);
+
+            using (var stream = new MemoryStream())
+            {
+                image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+
+                if (FileExists(target))
+                {
+                    using (var existing = RestoreFile(target, noRetry))
+                        if (existing != null && existing.ToArray().SequenceEqual(stream.ToArray()))
+                            return true;
+                }
+
+                if (createDirectory)
+                    CreateDirectory(Path.GetDirectoryName(target), true);
+
+                return SaveFile(stream.ToArray(), target, noRetry);
+            }
+        }
     }
 }

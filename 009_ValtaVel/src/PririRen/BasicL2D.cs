@@ -78,5 +78,22 @@ namespace PririRen
                 return b;
             }
         }
+
+        /// <summary>
+        /// The areas as text: "x,y" points joined by ';', areas joined by '|', invariant culture.
+        /// </summary>
+        public string Belongs =>
+            string.Join("|", UsableAreas.Select(a => string.Join(";", a.Select(p => p.x.ToString("R", System.Globalization.CultureInfo.InvariantCulture) + "," + p.y.ToString("R", System.Globalization.CultureInfo.InvariantCulture)))));
+
+        /// <summary>
+        /// Replaces the areas with those of a text written by Belongs.
+        /// </summary>
+        public void SetData(string text)
+        {
+            UsableAreas = (text ?? "").Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(a => a.Split(';').Select(p => p.Split(','))
+                    .Select(xy => new BasicPoint(double.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), double.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture))).ToList())
+                .ToList();
+        }
     }
 }

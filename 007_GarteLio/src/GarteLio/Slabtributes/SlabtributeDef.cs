@@ -496,5 +496,22 @@ namespace GarteLio.Slabtributes {
                 return $"{FieldName} ({Type}, {HierarchyFields?.Count ?? 0} subfields)";
             }
         }
+
+        /// <summary>
+        /// The definition as single-value filter queries: one range query for a numeric or date
+        /// field, one query for a yes/no field, and one text query per choice otherwise.
+        /// </summary>
+        public List<SlabtributeQuery> Decompose() {
+            switch (Type) {
+                case FieldTypes.Numeric:
+                    return new List<SlabtributeQuery> { new SlabtributeQuery(FieldName, Custom, new SlabtributeQuery.UnitSelection(null) { Unit = NumericUnit }, NumericType, new SlabtributeQuery.NumericRange(NumericMin, NumericMax)) };
+                case FieldTypes.Date:
+                    return new List<SlabtributeQuery> { new SlabtributeQuery(FieldName, Custom, new SlabtributeQuery.DateRange(DateMin, DateMax)) };
+                case FieldTypes.Boolean:
+                    return new List<SlabtributeQuery> { new SlabtributeQuery(FieldName, Custom, true, true) };
+                default:
+                    return GetAllChoices().Select(c => new SlabtributeQuery(FieldName, Custom, c.Choice) { Texts = new List<string> { c.Choice } }).ToList();
+            }
+        }
     }
 }
