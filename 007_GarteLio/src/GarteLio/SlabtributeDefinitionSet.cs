@@ -83,7 +83,7 @@ public partial class SlabtributeDefinitionSet
         {
             // With no data context, definitions are loaded straight from the configured connection
             // string instead of the cache.
-            return database?.GetCachedSlabtributeDefs().ToList() ?? Slabtributes.SlabtributeDef.MyDB.LoadSlabtributeDefs(OIMConfiguration.ConnectionString).ToList();
+            return database?.GetCachedSlabtributeDefs().ToList() ?? Slabtributes.SlabtributeDef.MyDB.LoadSlabtributeDefs(PublicSettings.CurrentConnection?.Connection.ConnectionString).ToList();
         }
         catch (Exception ex)
         {
@@ -91,7 +91,7 @@ public partial class SlabtributeDefinitionSet
             // list lets the set still build from defaults alone.
             if (ex is SqlException || ex is KeyNotFoundException)
             {
-                DoneMessageWindow.ShowMessage("There is a problem with the database; please contact Contoso Support for assistance.", "Whoa!", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                MessageBox.Show("There is a problem with the database; please contact Contoso Support for assistance.", "Whoa!", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 return new List<SlabtributeDef>();
             }
 

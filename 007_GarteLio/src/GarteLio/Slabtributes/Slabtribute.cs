@@ -100,6 +100,7 @@ namespace GarteLio.Slabtributes
             }
             set
             {
+                fieldType = value;
             }
         }
 
@@ -111,10 +112,11 @@ namespace GarteLio.Slabtributes
         {
             get
             {
-                return null;
+                return name;
             }
             set
             {
+                name = value;
             }
         }
 
@@ -127,10 +129,11 @@ namespace GarteLio.Slabtributes
         {
             get
             {
-                return true;
+                return oimInternal;
             }
             set
             {
+                oimInternal = value;
             }
         }
 
@@ -143,10 +146,11 @@ namespace GarteLio.Slabtributes
         {
             get
             {
-                return true;
+                return readOnlyFlag;
             }
             set
             {
+                readOnlyFlag = value;
             }
         }
 
@@ -159,10 +163,11 @@ namespace GarteLio.Slabtributes
         {
             get
             {
-                return true;
+                return customFlag;
             }
             set
             {
+                customFlag = value;
             }
         }
 
@@ -174,10 +179,11 @@ namespace GarteLio.Slabtributes
         {
             get
             {
-                return true;
+                return computedFlag;
             }
             set
             {
+                computedFlag = value;
             }
 
         }
@@ -193,6 +199,9 @@ namespace GarteLio.Slabtributes
         [XmlIgnore]
         public FieldTypes Type { get => FieldType; set => FieldType = value; }
 
+        [XmlIgnore]
+        public bool IsReadonly => ReadOnly;
+
         /// <summary>
         /// Constructor, default
         /// </summary>
@@ -206,6 +215,10 @@ namespace GarteLio.Slabtributes
         /// </summary>
         public Slabtribute(string fieldName, bool oimUse, bool readOnly, bool custom)
         {
+            name = fieldName;
+            oimInternal = oimUse;
+            readOnlyFlag = readOnly;
+            customFlag = custom;
         }
 
         public override string ToString()

@@ -513,5 +513,39 @@ namespace GarteLio.Slabtributes {
                     return GetAllChoices().Select(c => new SlabtributeQuery(FieldName, Custom, c.Choice) { Texts = new List<string> { c.Choice } }).ToList();
             }
         }
+
+        /// <summary>
+        /// The definition a database row holds.
+        /// </summary>
+        public SlabtributeDef(GallevanDatabase.SlabtributeDefinition definition) : this(definition.Name, definition.Internal, definition.ReadOnly, definition.Custom) {
+            UniqueID = definition.DefinitionID;
+            Type = definition.FieldType;
+            Ordinal = definition.Ordinal;
+            NumericUnit = definition.NumericUnit;
+            NumericType = definition.MeasurementType;
+            ComputedDef = definition.Computed;
+        }
+
+        /// <summary>
+        /// The table and column the value is stored in.
+        /// </summary>
+        public string DBTable { get; set; }
+
+        public string DBColumn { get; set; }
+
+        /// <summary>
+        /// The value that follows this definition.
+        /// </summary>
+        public SlabtributeData Slabtribute => Data;
+
+        /// <summary>
+        /// Reads definitions straight from a database.
+        /// </summary>
+        public static class MyDB {
+            public static List<SlabtributeDef> LoadSlabtributeDefs(string connectionString) {
+                using (var database = new ServiceContracts.GallevanDBDataContext(connectionString))
+                    return database.GetCachedSlabtributeDefs();
+            }
+        }
     }
 }
