@@ -560,7 +560,7 @@ namespace GarteLio
             return true;
         }
 
-        private bool ApplyImageSave(ImageSave imageSave, string imageName)
+        private bool ApplyImageSave(GallevanDatabase.ImageSave imageSave, string imageName)
         {
             return true;
         }

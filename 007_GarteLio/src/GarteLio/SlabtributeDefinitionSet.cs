@@ -62,7 +62,7 @@ public partial class SlabtributeDefinitionSet
         }
         // A definition counts as inconsistent when its own Name differs from its Slabtribute's
         // Name. string.Equals here is ordinal and case-sensitive, so "Width" and "width" differ.
-        InconsistentDefinitions = SlabtributeDefinitions.Where((SlabtributeDef s) => !s.Name!.Equals(s.Slabtribute!.Name)).ToList();
+        InconsistentDefinitions = SlabtributeDefinitions.Where((SlabtributeDef s) => !s.Name!.Equals(s.Data!.Name)).ToList();
         // The cached copy is dropped after use so the next set built from this context reads fresh
         // definitions.
         database?.ClearCachedSlabtributeDefs();
@@ -198,20 +198,20 @@ public partial class SlabtributeDefinitionSet
     {
         // The FieldType test goes through Equals, so only definitions of exactly fType are kept,
         // in list order.
-        return SlabtributeDefinitions.Where((SlabtributeDef s) => s.Slabtribute!.FieldType!.Equals(fType)).ToList();
+        return SlabtributeDefinitions.Where((SlabtributeDef s) => s.Data!.FieldType!.Equals(fType)).ToList();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public List<SlabtributeDef> GetCustomSlabtributeList(Slabtribute.FieldTypes fType)
     {
-        return SlabtributeDefinitions.Where((SlabtributeDef s) => s.Slabtribute!.FieldType!.Equals(fType)).ToList();
+        return SlabtributeDefinitions.Where((SlabtributeDef s) => s.Data!.FieldType!.Equals(fType)).ToList();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public List<SlabtributeDef> GetSlabtributeListNoReadOnly(bool isOIMInternal, Slabtribute.FieldTypes fType)
     {
         // Same as the field-type filter, but read-only slabtributes are also left out.
-        return SlabtributeDefinitions.Where((SlabtributeDef s) => s.Slabtribute!.FieldType!.Equals(fType) && !s.Slabtribute.IsReadonly).ToList();
+        return SlabtributeDefinitions.Where((SlabtributeDef s) => s.Data!.FieldType!.Equals(fType) && !s.Data.IsReadonly).ToList();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

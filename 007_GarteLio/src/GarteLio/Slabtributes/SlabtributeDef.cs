@@ -534,11 +534,6 @@ namespace GarteLio.Slabtributes {
         public string DBColumn { get; set; }
 
         /// <summary>
-        /// The value that follows this definition.
-        /// </summary>
-        public SlabtributeData Slabtribute => Data;
-
-        /// <summary>
         /// Reads definitions straight from a database.
         /// </summary>
         public static class MyDB {
