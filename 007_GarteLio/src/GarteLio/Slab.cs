@@ -2366,14 +2366,15 @@ namespace GarteLio
         [Flags]
         public enum SaveStatusList
         {
-            Thumbnail = 0,
-            Trace = 1,
-            PartialRes = 2,
-            Image = 3,
-            Slabtributes = 4,
-            UsableArea = 5,
-            DBChanges = 6,
-            Calibration = 7,
+            Thumbnail = 1,
+            Trace = 2,
+            PartialRes = 4,
+            Image = 8,
+            Slabtributes = 16,
+            UsableArea = 32,
+            DBChanges = 64,
+            Calibration = 128,
+            OrderChanged = 256,
         }
 
         private void FindUniqueID()
