@@ -159,6 +159,23 @@ namespace GarviZo
 
             return (val);
         }
+        /// <summary>
+        /// The amount in whole cents, rounded.
+        /// </summary>
+        public long Cents => (long)Math.Round(datum * 100, MidpointRounding.AwayFromZero);
+
+        /// <summary>
+        /// Parses an amount such as "$1,234.50"; false and null for text that is no amount.
+        /// </summary>
+        public static bool TryParse(string s, out Currency currency)
+        {
+            currency = null;
+            if (string.IsNullOrWhiteSpace(s) || !decimal.TryParse(s.Trim(), NumberStyles.Currency, CultureInfo.CurrentCulture, out decimal d))
+                return false;
+            currency = new Currency(d);
+            return true;
+        }
+
         #region OPERATORS
         /// <summary>
         /// The amount in dollars.

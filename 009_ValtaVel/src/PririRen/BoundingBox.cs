@@ -43,6 +43,14 @@ namespace PririRen
         public double MaxX { get { return max.x; } }
         public double MaxY { get { return max.y; } }
 
+        /// <summary>
+        /// The whole pixels the box covers: the minimum rounded down, the maximum rounded up.
+        /// </summary>
+        public int MinXInteger { get { return (int)Math.Floor(min.x); } }
+        public int MinYInteger { get { return (int)Math.Floor(min.y); } }
+        public int MaxXInteger { get { return (int)Math.Ceiling(max.x); } }
+        public int MaxYInteger { get { return (int)Math.Ceiling(max.y); } }
+
         public double Width { get { return IsEmpty ? 0 : max.x - min.x; } }
         public double Height { get { return IsEmpty ? 0 : max.y - min.y; } }
 

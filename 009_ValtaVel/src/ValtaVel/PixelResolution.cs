@@ -141,6 +141,63 @@ namespace ValtaVel
 			return value + " mm/" + Pixel.UnitsTags[0];
 		}
 
+		/// <summary>
+		/// Nanometres in one millimetre.
+		/// </summary>
+		public const double NanosPerMillimeter = 1e6;
+
+		/// <summary>
+		/// A length in millimetres over the pixel size gives pixels.
+		/// </summary>
+		public static double operator /(double millimeters, MillimetersPerPixel mpp)
+		{
+			return millimeters / mpp.MillimetersPerPixelScalar;
+		}
+
+		/// <summary>
+		/// A number of pixels times the pixel size gives millimetres.
+		/// </summary>
+		public static double operator *(double pixels, MillimetersPerPixel mpp)
+		{
+			return pixels * mpp.MillimetersPerPixelScalar;
+		}
+
+		public static explicit operator double(MillimetersPerPixel mpp)
+		{
+			return mpp.MillimetersPerPixelScalar;
+		}
+
+		public static bool operator ==(MillimetersPerPixel mpp, double d)
+		{
+			return !(mpp is null) && mpp.MillimetersPerPixelScalar == d;
+		}
+
+		public static bool operator !=(MillimetersPerPixel mpp, double d)
+		{
+			return !(mpp == d);
+		}
+
+		/// <summary>
+		/// A larger pixel size is a coarser resolution.
+		/// </summary>
+		public static bool operator >(MillimetersPerPixel l, MillimetersPerPixel r)
+		{
+			return l.MillimetersPerPixelScalar > r.MillimetersPerPixelScalar;
+		}
+
+		public static bool operator <(MillimetersPerPixel l, MillimetersPerPixel r)
+		{
+			return l.MillimetersPerPixelScalar < r.MillimetersPerPixelScalar;
+		}
+
+		/// <summary>
+		/// The coarser of two pixel sizes.
+		/// </summary>
+		public static MillimetersPerPixel Max(MillimetersPerPixel l, MillimetersPerPixel r)
+		{
+			return l > r ? l : r;
+		}
+
 		XmlSchema IXmlSerializable.GetSchema()
 		{
 			return null;
