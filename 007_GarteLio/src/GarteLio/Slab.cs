@@ -179,65 +179,65 @@ namespace GarteLio
 
         public ulong AuthenticDigitalSlab
         {
-            get { return this.authenticDigitalSlab != null && ulong.TryParse(this.authenticDigitalSlab.Value, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out var value) ? value : 0; }
+            get { return this.authenticDigitalSlab != null && ulong.TryParse(this.authenticDigitalSlab.Data, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out var value) ? value : 0; }
             set
             {
                 if(this.authenticDigitalSlab != null)
-                    this.authenticDigitalSlab.Value = value.ToString("X");
+                    this.authenticDigitalSlab.Data = value.ToString("X");
             }
         }
 
         public ValtaVel.MillimetersPerPixel PixelSize
         {
-            get { return this.pixelSize.Value; }
+            get { return new ValtaVel.MillimetersPerPixel(this.pixelSize.Data); }
             set
             {
-                this.pixelSize.Value = value;
+                this.pixelSize.Data = value.MillimetersPerPixelScalar;
             }
         }
 
         public ValtaVel.MillimetersPerPixel PartialResPixelSize
         {
-            get { return this.partialResPixelSize.Value; }
+            get { return new ValtaVel.MillimetersPerPixel(this.partialResPixelSize.Data); }
             set
             {
-                this.partialResPixelSize.Value = value;
+                this.partialResPixelSize.Data = value.MillimetersPerPixelScalar;
             }
         }
 
         public UnitArea<Meter> Area
         {
-            get { return this.areaActual != null ? (UnitArea<Meter>)this.areaActual.Value : null; }
+            get { return this.areaActual != null ? new UnitArea<Meter>(this.areaActual.Data) : null; }
             set
             {
-                this.areaActual.Value = value;
+                this.areaActual.Data = value.Datum;
             }
         }
 
         public UnitArea<Meter> AreaNominal
         {
-            get { return this.areaNominal != null ? (UnitArea<Meter>)this.areaNominal.Value : null; }
+            get { return this.areaNominal != null ? new UnitArea<Meter>(this.areaNominal.Data) : null; }
             set
             {
-                this.areaNominal.Value = value;
+                this.areaNominal.Data = value.Datum;
             }
         }
 
         public Meter Width
         {
-            get { return this.width != null ? (Meter)this.width.Value : null; }
+            get { return this.width != null ? new Meter(this.width.Data) : null; }
             set
             {
-                this.width.Value = value;
+                this.width.Data = value;
             }
         }
 
         public Meter Length
         {
-            get { return this.length != null ? (Meter)this.length.Value : null; }
+            get { return this.length != null ? new Meter(this.length.Data) : null; }
             set
             {
-                this.length.Value = value;
+                this.length.Data = value;
             }
         }
 
@@ -246,7 +246,7 @@ namespace GarteLio
             get { return this.SlabtributeList == null ? null : new Millimeter(this.GetSlabtributeAsDouble("Nominal Thickness")); }
             set
             {
-                this.SetSlabtributeAsDouble("Nominal Thickness", (value as Millimeter).GetTypeValueInBaseType(), false);
+                this.SetSlabtributeAsDouble("Nominal Thickness", (value as Millimeter).Datum, false);
             }
         }
 
@@ -254,10 +254,10 @@ namespace GarteLio
 
         public Millimeter ThicknessActual
         {
-            get { return this.thicknessActual.ValueAsMillimeter; }
+            get { return new Millimeter(this.thicknessActual.Data); }
             set
             {
-                this.thicknessActual.ValueAsMillimeter = value;
+                this.thicknessActual.Data = value;
             }
         }
 
@@ -267,7 +267,10 @@ namespace GarteLio
             {
                 BasicPoint bp;
                 if(this.origin != null)
-                    bp = (BasicPoint)this.origin.Value;
+                {
+                    var xy = this.origin.Data.Split(',');
+                    bp = new BasicPoint(double.Parse(xy[0], CultureInfo.InvariantCulture), double.Parse(xy[1], CultureInfo.InvariantCulture));
+                }
                 else
                     bp = new BasicPoint();
 
@@ -275,7 +278,7 @@ namespace GarteLio
             }
             set
             {
-                this.origin.Value = value;
+                this.origin.Data = value.x.ToString(CultureInfo.InvariantCulture) + "," + value.y.ToString(CultureInfo.InvariantCulture);
             }
         }
 
@@ -358,7 +361,7 @@ namespace GarteLio
 
         protected void FindAuthenticDigitalSlabSlabtribute()
         {
-            this.FindTextSlabtribute(ref this.authenticDigitalSlab, "Authentic Digital Slab", this.authenticDigitalSlab != null ? this.authenticDigitalSlab.Value : this.AuthenticDigitalSlab.ToString("X"), true, FieldTypes.Text);
+            this.FindTextSlabtribute(ref this.authenticDigitalSlab, "Authentic Digital Slab", this.authenticDigitalSlab != null ? this.authenticDigitalSlab.Data : this.AuthenticDigitalSlab.ToString("X"), true, FieldTypes.Text);
         }
 
         protected void FindThicknessSlabtribute()
@@ -409,7 +412,7 @@ namespace GarteLio
                     st.Text = value.ToString();
                 else if(allowCreate)
                 {
-                    st = new SlabtributeData(name, custom, Slabtribute.Types.Bool);
+                    st = new SlabtributeBoolean(name, null, false, custom);
                     st.Text = value.ToString();
                     this.slabtributeList.Add(st);
                 }
@@ -431,7 +434,7 @@ namespace GarteLio
                     st.Text = value;
                 else if(allowCreate)
                 {
-                    st = new SlabtributeText(name, custom, 0, 0, Slabtribute.Types.Text, Slabtribute.FieldTypes.Text);
+                    st = new SlabtributeText(name, false, false, custom, Slabtribute.FieldTypes.Text, null);
                     st.Text = value;
                     this.slabtributeList.Add(st);
                 }
@@ -508,7 +511,7 @@ namespace GarteLio
                     st.Text = value.ToString();
                 else if(allowCreate)
                 {
-                    st = new SlabtributeNumeric(name, custom, 0, 0, Slabtribute.Types.Decimal);
+                    st = new SlabtributeNumeric(name, false, false, custom, 0) { Type = Slabtribute.Types.Decimal };
                     st.Text = value.ToString();
                     this.slabtributeList.Add(st);
                 }
@@ -531,7 +534,7 @@ namespace GarteLio
                     st.Text = c.ToString();
                 else if(allowCreate)
                 {
-                    st = new SlabtributeText(name, custom, 0, 0, Slabtribute.Types.Text, Slabtribute.FieldTypes.Text);
+                    st = new SlabtributeText(name, false, false, custom, Slabtribute.FieldTypes.Text, null);
                     st.Text = c.ToString();
                     this.slabtributeList.Add(st);
                 }
@@ -568,7 +571,7 @@ namespace GarteLio
                     st.Text = value.ToString();
                 else if(allowCreate)
                 {
-                    st = new SlabtributeText(name, custom, 0, 0, Slabtribute.Types.Text, Slabtribute.FieldTypes.Text);
+                    st = new SlabtributeText(name, false, false, custom, Slabtribute.FieldTypes.Text, null);
                     st.Text = value.ToString();
                     this.slabtributeList.Add(st);
                 }
@@ -596,7 +599,7 @@ namespace GarteLio
 
                     if(st1 != null)
                     {
-                        var st2 = new SlabtributeData();
+                        var st2 = st1.Clone();
                         st2.Name = kvp.Value;
                         st2.Custom = false;
                         st2.Type = st1.Type;
@@ -799,7 +802,7 @@ namespace GarteLio
 
         private void SetDefaultNotes(SlabtributeDefinitionSet definitions)
         {
-            if(!definitions.ContainsKey("Therapist Notes"))
+            if(definitions.ContainsKey("Therapist Notes"))
                 definitions.Find("Therapist Notes").Value = "NA";
         }
 
@@ -811,10 +814,10 @@ namespace GarteLio
                 {
                     var def = sds.Find(kvp.Key);
 
-                    if(def != null)
+                    if(def?.Data != null)
                     {
                         def.Value = kvp.Value;
-                        this.slabtributeList.Add(def);
+                        this.slabtributeList.Add(def.Data);
                     }
                 }
             }
@@ -937,10 +940,10 @@ namespace GarteLio
             this.UpdateNominalArea();
             this.UpdateTotalUsableArea();
 
-            Meter leastX = GarviZo.Unit.MetricMaximumValue;
-            Meter mostX = GarviZo.Unit.MetricMinimumValue;
-            Meter leastY = GarviZo.Unit.MetricMaximumValue;
-            Meter mostY = GarviZo.Unit.MetricMinimumValue;
+            double leastX = double.MaxValue;
+            double mostX = double.MinValue;
+            double leastY = double.MaxValue;
+            double mostY = double.MinValue;
             var UAs = this.UsableArea.UsableAreas;
 
             for(var i = 0; i < UAs.Count; i++)
@@ -965,8 +968,8 @@ namespace GarteLio
                 }
             }
 
-            this.length.ValueAsMeter = mostY - leastY;
-            this.width.ValueAsMeter = mostX - leastX;
+            this.length.Data = mostY - leastY;
+            this.width.Data = mostX - leastX;
 
             // set slab data that relies on bitmap (i.e. average color)
             if(this.ignoreCalcsOnBitmapSet)
@@ -2285,7 +2288,7 @@ namespace GarteLio
                 return val;
             }
 
-            return this.FormatValue(format, this.Area.GetTypeValueInBaseType());
+            return this.FormatValue(format, this.Area.Datum);
         }
         #endregion
 
@@ -2392,7 +2395,7 @@ namespace GarteLio
                 {
                     if(found.Type == GarteLio.Slabtributes.Slabtribute.Types.Percentage)
                     {
-                        var actual = (double.Parse(found.Text.TrimEnd('%')) / 100) * this.Area.GetTypeValueInBaseType();
+                        var actual = (double.Parse(found.Text.TrimEnd('%')) / 100) * this.Area.Datum;
 
                         this.SetSlabtributeAsDouble(name, actual, false);
                     }
@@ -2402,7 +2405,7 @@ namespace GarteLio
                 else if(create)
                 {
                     var list = this.SlabtributeList;
-                    var created = new SlabtributeNumeric(name, false, 0, 0, Slabtribute.Types.Decimal);
+                    var created = new SlabtributeNumeric(name, false, false, false, 0) { Type = Slabtribute.Types.Decimal };
 
                     list.Add(created);
                     slabtribute = created;
@@ -2421,7 +2424,7 @@ namespace GarteLio
                 else if(create)
                 {
                     var list = this.slabtributeList;
-                    var created = new SlabtributeText(name, false, 0, 0, Slabtribute.Types.Text, fieldType);
+                    var created = new SlabtributeText(name, false, false, false, fieldType, null);
 
                     created.Text = defaultText;
                     // add new one

@@ -16,6 +16,17 @@ public partial class SlabtributeDefinitionSet
     public event PropertyChangedEventHandler? PropertyChanged;
 
     /// <summary>
+    /// The first definition of that name, or null.
+    /// </summary>
+    public SlabtributeDef? Find(string name) => SlabtributeDefinitions.FirstOrDefault(definition => definition.Name == name);
+
+    public bool ContainsKey(string name) => Find(name) != null;
+
+    public IEnumerable<string> Keys => SlabtributeDefinitions.Select(definition => definition.Name);
+
+    public SlabtributeDef? this[string name] => Find(name);
+
+    /// <summary>
     /// Keeps the first definition of each name: a custom definition that repeats a default one is
     /// dropped, and the order of the rest is kept.
     /// </summary>

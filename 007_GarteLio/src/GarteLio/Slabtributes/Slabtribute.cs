@@ -83,6 +83,14 @@ namespace GarteLio.Slabtributes
             Decimal = 65536,
             Measurement = 131072,
             /// <summary>
+            /// A value kept with the slab but not shown or looked up by name.
+            /// </summary>
+            Hidden = 262144,
+            /// <summary>
+            /// A number that is a share, in percent, of the slab's area.
+            /// </summary>
+            Percentage = 524288,
+            /// <summary>
             /// Special constant for all types
             /// </summary>
             All = int.MaxValue,
@@ -201,6 +209,19 @@ namespace GarteLio.Slabtributes
 
         [XmlIgnore]
         public bool IsReadonly => ReadOnly;
+
+        /// <summary>
+        /// The slab model's names for the field types.
+        /// </summary>
+        public static class Types
+        {
+            public const FieldTypes Hidden = FieldTypes.Hidden;
+            public const FieldTypes Bool = FieldTypes.Boolean;
+            public const FieldTypes Text = FieldTypes.Text;
+            public const FieldTypes Decimal = FieldTypes.Decimal;
+            public const FieldTypes Numeric = FieldTypes.Numeric;
+            public const FieldTypes Percentage = FieldTypes.Percentage;
+        }
 
         /// <summary>
         /// Constructor, default

@@ -65,18 +65,20 @@ namespace GarteLio.Slabtributes
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override SlabtributeData Clone()
         {
-            return null;
+            return new SlabtributeBoolean(Name, OimUse, ReadOnly, Custom, Data);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override string DataAsText()
         {
-            return null;
+            return Data?.ToString();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void SetData(string input)
         {
+            // Text that is no true or false leaves the value unset.
+            Data = bool.TryParse(input, out bool value) ? value : (bool?)null;
         }
 
         #endregion ISlabtribute

@@ -56,6 +56,23 @@ namespace GarteLio.Slabtributes
             return null;
         }
 
+        /// <summary>
+        /// The value as text; setting it parses the text the way SetData does.
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public string Text { get => DataAsText(); set => SetData(value); }
+
+        /// <summary>
+        /// Orders slabtribute names by their text, ignoring case.
+        /// </summary>
+        public class SlabtributeDefDictionaryCategoryComparer : System.Collections.Generic.IComparer<string>
+        {
+            public int Compare(string x, string y)
+            {
+                return string.Compare(x, y, StringComparison.CurrentCultureIgnoreCase);
+            }
+        }
+
         public virtual void SetData(string input)
         {
             return;

@@ -542,5 +542,13 @@ namespace GarteLio.Slabtributes {
                     return database.GetCachedSlabtributeDefs();
             }
         }
+
+        /// <summary>
+        /// The value a slab gets from this definition (null while the definition holds no value).
+        /// </summary>
+        public object Value {
+            get => Data?.GetData();
+            set => Data?.SetData(value);
+        }
     }
 }
