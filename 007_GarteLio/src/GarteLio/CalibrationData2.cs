@@ -65,9 +65,15 @@ namespace GarteLio
             Stage = source.Stage;
             Method = source.Method;
             RefSpec = source.RefSpec;
+            UID = source.UID;
         }
 
         public string Name { get; set; }
+
+        /// <summary>
+        /// Identifies the calibration; a copy keeps it.
+        /// </summary>
+        public System.Guid UID { get; set; } = System.Guid.NewGuid();
 
         public Stages Stage { get; set; }
 

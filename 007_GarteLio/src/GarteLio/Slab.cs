@@ -851,7 +851,7 @@ namespace GarteLio
 
             this.AuthenticDigitalSlab = s.AuthenticDigitalSlab;
 
-            this.SlabtributeList = SlabtributeData.Clone(s.SlabtributeList);
+            this.SlabtributeList = s.SlabtributeList.Select(d => d.Clone()).ToList();
 
             this.FindImportantSlabtributes();
 
@@ -1272,7 +1272,7 @@ namespace GarteLio
         {
             get
             {
-                return PelleVio.Scan2com.GetRGBIntensity(Color.FromArgb(PelleVio.Scan2com.AverageColor(this.trimmedBitmap)));
+                return (int)(this.trimmedBitmap.AverageColor().GetBrightness() * 255);
             }
         }
 
@@ -1379,15 +1379,14 @@ namespace GarteLio
                         for(var i = 0; i < area.Count; i++)
                         {
                             var bp = area[i];
-                            var xnew = (int)Math.Round(bp.x.ConvertedValue / partialResPixelSize, MidpointRounding.AwayFromZero);
-                            var ynew = (int)Math.Round(bp.y.ConvertedValue / partialResPixelSize, MidpointRounding.AwayFromZero);
+                            var xnew = (int)Math.Round(bp.x / partialResPixelSize, MidpointRounding.AwayFromZero);
+                            var ynew = (int)Math.Round(bp.y / partialResPixelSize, MidpointRounding.AwayFromZero);
 
                             adjustedPoints.Add(new BasicPoint(xnew - xmin, ynew - ymin));
                         }
 
                         var adjustedBounds = new BasicL2D(new List<List<BasicPoint>>() { adjustedPoints });
 
-                        adjustedBounds.CalculateBounds();
 
                         // now, for each polygon - copy the pixels from source bitmap to scratch
                         for(var minx = (int)adjustedBounds.BoundingBox.MinX; minx <= (int)adjustedBounds.BoundingBox.MaxX; minx++)
@@ -1402,10 +1401,11 @@ namespace GarteLio
 
                     this.PartialRes = new Imaging.EditableBitmap(bmp);
                     this.PartialRes.SetResolution(partialResPixelSize);
-                    var usableArea = new BasicL2D(this.UsableArea.UsableAreas[0]).SlidingExpansionRectilinear(size);
+                    var usableArea = new BasicL2D(new List<List<BasicPoint>> { this.UsableArea.UsableAreas[0] }).ExpandedOutlines(size);
 
-                    usableArea.CalculateBounds();
-                    this.PartialRes.DrawLine9(null, usableArea, new System.Drawing.Pen(Color.Black, (float)partialResPixelSize), null, true, Color.FromArgb(200, 100, 0, 100), BasicPoint.Zero, 0f, ValtaVel.MillimetersPerPixel.NanosPerMillimeter, partialResPixelSize, false, 1, null, -1);
+                    using(var outline = System.Drawing.Graphics.FromImage(this.PartialRes))
+                        foreach(var outlineArea in usableArea.UsableAreas)
+                            outline.DrawPolygon(new System.Drawing.Pen(Color.Black, (float)partialResPixelSize), outlineArea.Select(p => new PointF((float)(p.x / partialResPixelSize), (float)(p.y / partialResPixelSize))).ToArray());
                     bmp.Dispose();
                     this.PartialResPixelSize = partialResPixelSize;
                 }
@@ -1477,15 +1477,14 @@ namespace GarteLio
                         for(var i = 0; i < area.Count; i++)
                         {
                             var bp = area[i];
-                            var xnew = (int)Math.Round(bp.x.ConvertedValue / partialResPixelSize, MidpointRounding.AwayFromZero);
-                            var ynew = (int)Math.Round(bp.y.ConvertedValue / partialResPixelSize, MidpointRounding.AwayFromZero);
+                            var xnew = (int)Math.Round(bp.x / partialResPixelSize, MidpointRounding.AwayFromZero);
+                            var ynew = (int)Math.Round(bp.y / partialResPixelSize, MidpointRounding.AwayFromZero);
 
                             adjustedPoints.Add(new BasicPoint(xnew - xmin, ynew - ymin));
                         }
 
                         var adjustedBounds = new BasicL2D(new List<List<BasicPoint>>() { adjustedPoints });
 
-                        adjustedBounds.CalculateBounds();
 
                         // now, for each polygon - copy the pixels from source bitmap to scratch
                         for(var minx = (int)adjustedBounds.BoundingBox.MinX; minx <= (int)adjustedBounds.BoundingBox.MaxX; minx++)
@@ -1505,9 +1504,8 @@ namespace GarteLio
                         Slab.CombineImageAndMask(this.PartialResEnhanced, mask.ToEditableBitmap());
 
                     this.PartialResEnhanced.SetResolution(partialResPixelSize);
-                    var usableArea = new BasicL2D(this.UsableArea.UsableAreas[0]).SlidingExpansionRectilinear(size);
+                    var usableArea = new BasicL2D(new List<List<BasicPoint>> { this.UsableArea.UsableAreas[0] }).ExpandedOutlines(size);
 
-                    usableArea.CalculateBounds();
                     bmp.Dispose();
                     this.PartialResPixelSize = partialResPixelSize;
                 }
@@ -1624,7 +1622,7 @@ namespace GarteLio
 
             this.thumbnailChecksum = 0;
             this.PixelSize = calibration.Resolution;
-            this.averageColor = PelleVio.Scan2com.AverageColor(detectGeometry.Image, true, false, false);
+            this.averageColor = detectGeometry.Image.AverageColor().ToArgb();
             this.PartialRes = null;
             this.PartialResEnhanced = null;
             this.EnhancedBitmap = null;
@@ -1747,7 +1745,7 @@ namespace GarteLio
 
         public void SetBitmapAndTrace(Imaging.EditableBitmap source, Color backgroundColor, ValtaVel.MillimetersPerPixel pixelSize, List<List<Point>> bitmapTrace, PointF bitmapOrigin, bool keepTransparent = false)
         {
-            this.averageColor = Scan2com.AverageColor(source, true, false, false);
+            this.averageColor = source.AverageColor().ToArgb();
             this.PartialRes = null;
             this.PartialResEnhanced = null;
             this.EnhancedBitmap = null;
@@ -1845,10 +1843,10 @@ namespace GarteLio
                 g.CompositingQuality = CompositingQuality.AssumeLinear;
                 g.InterpolationMode = InterpolationMode.NearestNeighbor;
                 g.SmoothingMode = SmoothingMode.None;
-                g.DrawLine(new Pen(Operations.SingleSetColorDifferenceAdd(source.GetPixel(min.IntX, min.IntY), color, Color.Empty)), min.x, min.y, max.x, min.y);
-                g.DrawLine(new Pen(Operations.SingleSetColorDifferenceAdd(source.GetPixel(min.IntX, min.IntY), color, Color.Empty)), min.x, min.y, min.x, max.y);
-                g.DrawLine(new Pen(Operations.SingleSetColorDifferenceAdd(source.GetPixel(max.IntX, max.IntY), color, Color.Empty)), max.x, max.y, max.x, min.y);
-                g.DrawLine(new Pen(Operations.SingleSetColorDifferenceAdd(source.GetPixel(max.IntX, max.IntY), color, Color.Empty)), max.x, max.y, min.x, max.y);
+                g.DrawLine(new Pen(Operations.SingleSetColorDifferenceAdd(source.GetPixel(min.IntX, min.IntY), color, Color.Empty)), (float)min.x, (float)min.y, (float)max.x, (float)min.y);
+                g.DrawLine(new Pen(Operations.SingleSetColorDifferenceAdd(source.GetPixel(min.IntX, min.IntY), color, Color.Empty)), (float)min.x, (float)min.y, (float)min.x, (float)max.y);
+                g.DrawLine(new Pen(Operations.SingleSetColorDifferenceAdd(source.GetPixel(max.IntX, max.IntY), color, Color.Empty)), (float)max.x, (float)max.y, (float)max.x, (float)min.y);
+                g.DrawLine(new Pen(Operations.SingleSetColorDifferenceAdd(source.GetPixel(max.IntX, max.IntY), color, Color.Empty)), (float)max.x, (float)max.y, (float)min.x, (float)max.y);
                 g.DrawImage(source, dstRect, cropRect, GraphicsUnit.Pixel);
                 g.Flush();
             }
@@ -1921,12 +1919,12 @@ namespace GarteLio
         #endregion
 
         #region Calculators
-        protected UnitArea<Meter> CalcArea() { return garteLioModels.UsableArea.GetSlabArea(this.UsableArea); }
+        protected UnitArea<Meter> CalcArea() { return new UnitArea<Meter>(this.UsableArea.Area); }
 
         protected void CalcAverageColor()
         {
             if(this.TrimmedBitmap != null)
-                this.averageColor = this.TrimmedBitmap.AverageColor();
+                this.averageColor = this.TrimmedBitmap.AverageColor().ToArgb();
             else
                 this.averageColor = 0;
         }
@@ -2082,7 +2080,6 @@ namespace GarteLio
                 {
                     if(this.ownsCalibration && this.calibration != null)
                     {
-                        this.calibration.Dispose();
                         this.calibration = null;
                     }
 
@@ -2303,7 +2300,6 @@ namespace GarteLio
         {
             if(this.UsableArea.UsableAreas != null && this.areaActual != null)
             {
-                this.UsableArea.CalculateBounds();
 
                 this.Area = this.CalcArea();
             }
@@ -2311,9 +2307,9 @@ namespace GarteLio
 
         public void UpdateNominalArea()
         {
-            var factor = this.Thickness / this.ThicknessActual;
+            var factor = this.Thickness.Datum / this.ThicknessActual.Datum;
 
-            this.AreaNominal = new UnitArea<Meter>(garteLioModels.UsableArea.GetSlabArea(this.UsableArea) * factor);
+            this.AreaNominal = new UnitArea<Meter>(this.UsableArea.Area * factor);
         }
 
         public void ForceAuthenticationOnSave(bool on = true)

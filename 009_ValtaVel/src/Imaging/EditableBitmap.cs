@@ -178,6 +178,19 @@ namespace Imaging
 
 		public Image AsImage() => bitmap;
 
+		/// <summary>
+		/// The shared bitmap, so drawing on it with Graphics changes these pixels.
+		/// </summary>
+		public static implicit operator Image(EditableBitmap editable) => editable?.bitmap;
+
+		/// <summary>
+		/// Sets the bitmap's dots per inch to match a pixel size.
+		/// </summary>
+		public void SetResolution(ValtaVel.MillimetersPerPixel pixelSize)
+		{
+			bitmap.SetResolution((float)(25.4 / pixelSize.MillimetersPerPixelX), (float)(25.4 / pixelSize.MillimetersPerPixelY));
+		}
+
 		public int WidthPixels => bitmap.Width;
 
 		public int HeightPixels => bitmap.Height;
@@ -606,5 +619,16 @@ namespace Imaging
 		}
 
 		#endregion
+	}
+
+	public static class EditableBitmapExtensions
+	{
+		/// <summary>
+		/// An editable copy of the bitmap.
+		/// </summary>
+		public static EditableBitmap ToEditableBitmap(this Bitmap bitmap)
+		{
+			return new EditableBitmap(bitmap);
+		}
 	}
 }

@@ -54,6 +54,13 @@ namespace PelleVio
             this.cache = cache;
         }
         
+        /// <summary>
+        /// A helper for local and anonymous storage, with no network credentials.
+        /// </summary>
+        public FileHelper() : this(null, null)
+        {
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public FileHelper(string username, string password, string networkPath = null, bool immediatelyForgetConnection = false)
         {

@@ -95,5 +95,58 @@ namespace PririRen
                     .Select(xy => new BasicPoint(double.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), double.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture))).ToList())
                 .ToList();
         }
+
+        /// <summary>
+        /// A copy with every area grown outward by distance, each edge moved parallel to itself
+        /// and the corners mitred.
+        /// </summary>
+        public BasicL2D ExpandedOutlines(double distance)
+        {
+            return new BasicL2D(UsableAreas.Select(polygon => ExpandedPolygon(polygon, distance)).ToList());
+        }
+
+        private static List<BasicPoint> ExpandedPolygon(List<BasicPoint> polygon, double distance)
+        {
+            // The outward side of an edge depends on the winding: counter-clockwise areas (positive
+            // signed area) have it on the right of the edge direction.
+            double twiceArea = 0;
+            for (int i = 0; i < polygon.Count; i++)
+                twiceArea += polygon[i].x * polygon[(i + 1) % polygon.Count].y - polygon[(i + 1) % polygon.Count].x * polygon[i].y;
+            double side = twiceArea >= 0 ? 1 : -1;
+
+            var result = new List<BasicPoint>();
+            for (int i = 0; i < polygon.Count; i++)
+            {
+                BasicPoint prev = polygon[(i + polygon.Count - 1) % polygon.Count], p = polygon[i], next = polygon[(i + 1) % polygon.Count];
+                double n1x = side * (p.y - prev.y), n1y = -side * (p.x - prev.x), l1 = Math.Sqrt(n1x * n1x + n1y * n1y);
+                double n2x = side * (next.y - p.y), n2y = -side * (next.x - p.x), l2 = Math.Sqrt(n2x * n2x + n2y * n2y);
+                if (l1 > 0) { n1x /= l1; n1y /= l1; } else { n1x = n2x / l2; n1y = n2y / l2; }
+                if (l2 > 0) { n2x /= l2; n2y /= l2; } else { n2x = n1x; n2y = n1y; }
+                // The mitre point lies distance / cos(half the turn) out along the bisector.
+                double dot = 1 + n1x * n2x + n1y * n2y;
+                double scale = dot > 1e-9 ? distance / dot : distance;
+                result.Add(new BasicPoint(p.x + (n1x + n2x) * scale, p.y + (n1y + n2y) * scale, p.z));
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// The summed area of all the areas, in the square of their coordinates' unit.
+        /// </summary>
+        public double Area
+        {
+            get
+            {
+                double total = 0;
+                foreach (List<BasicPoint> polygon in UsableAreas)
+                {
+                    double twiceArea = 0;
+                    for (int i = 0; i < polygon.Count; i++)
+                        twiceArea += polygon[i].x * polygon[(i + 1) % polygon.Count].y - polygon[(i + 1) % polygon.Count].x * polygon[i].y;
+                    total += Math.Abs(twiceArea) / 2;
+                }
+                return total;
+            }
+        }
     }
 }
