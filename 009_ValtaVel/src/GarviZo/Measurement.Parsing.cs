@@ -227,5 +227,14 @@ namespace GarviZo
             if (units != UnitSelection.Unitless) m = m.ToUnits(units);
             return m.ToString(format ?? DefaultFormat, style);
         }
+
+        /// <summary>
+        /// The unit selection a stored unit name (e.g. "Inch", "millimeter") stands for; Unsupported
+        /// for a name that is none.
+        /// </summary>
+        public static UnitSelection GetUnitSelection(string unitName)
+        {
+            return Enum.TryParse(unitName, true, out UnitSelection units) ? units : UnitSelection.Unsupported;
+        }
     }
 }

@@ -12,7 +12,7 @@ namespace PelleVio
     /// <summary>
     /// Sealed and IDisposable, so an owner that creates one is responsible for calling Dispose.
     /// </summary>
-    public sealed class FileHelper : IDisposable
+    public sealed partial class FileHelper : IDisposable
     {
         private NetworkFileAccess networkAccess;
         private string username;

@@ -33,6 +33,14 @@ namespace PelleVio
         }
 
         /// <summary>
+        /// Shows the text in a message window owned by the first live form.
+        /// </summary>
+        public static void Show(string text)
+        {
+            new MessageForm(GetFirstLiveForm(), text, "", mftMessageBoxType.OK);
+        }
+
+        /// <summary>
         /// The first open form that is not disposed, to own a message; null when there is none.
         /// </summary>
         public static Form GetFirstLiveForm()
