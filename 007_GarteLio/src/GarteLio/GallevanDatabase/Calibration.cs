@@ -53,6 +53,16 @@ namespace GarteLio.GallevanDatabase
 
         public virtual CalibrationData CalibrationData { get; set; }
 
+        /// <summary>
+        /// What the calibration targets; Photostation.BackgroundCalibration picks the Background ones.
+        /// </summary>
+        public enum targetTypes
+        {
+            Background
+        }
+
+        public targetTypes TargetType { get; set; }
+
 
         public Calibration()
         {
@@ -204,7 +214,7 @@ namespace GarteLio.GallevanDatabase
             }
             else { newImage = image.ToGrayscale(); }
 
-            helper.SaveImage(newImage, path,Imaging.ImageFormat.TIFF,"tif");
+            helper.SaveImage(newImage, path,System.Drawing.Imaging.ImageFormat.Tiff,"tif");
             return true;
         }
 

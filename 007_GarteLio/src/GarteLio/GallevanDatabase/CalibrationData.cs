@@ -47,6 +47,12 @@ namespace GarteLio.GallevanDatabase
         public D2CalibrationDto DeserializedD2Scanner { get; set; }
         [NotMapped]
         public CalibrationData2 Deserialized { get; set; }
+        /// <summary>
+        /// The photos the calibration was made from; Calibration.ToString counts them (8 for a
+        /// 2-sided calibration).
+        /// </summary>
+        [NotMapped]
+        public System.Collections.Generic.List<string> Images { get; set; } = new System.Collections.Generic.List<string>();
 
         private byte[] Stuff = null;
         private void MyInit()

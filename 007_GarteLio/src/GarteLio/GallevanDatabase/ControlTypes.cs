@@ -9,6 +9,7 @@ namespace GarteLio.GallevanDatabase
     {
         Fanuc,
         Siemens,
-        Heidenhain
+        Heidenhain,
+        UserDefined
     }
 }

@@ -9,6 +9,7 @@ namespace GarteLio.GallevanDatabase
     {
         Operator,
         Auto,
-        Overwrite
+        Overwrite,
+        PhotostationChanged
     }
 }

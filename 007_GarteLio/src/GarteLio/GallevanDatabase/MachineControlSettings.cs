@@ -53,7 +53,7 @@ namespace GarteLio.GallevanDatabase
         public MachineControlSettings()
         {
             _ControlType = ControlTypes.UserDefined;
-            _Units = UnitsType.millimeters;
+            _Units = UnitsType.Metric;
             _HasCamera = true;
             _TransformGeometry = true;
             _AbsoluteArcCenter = true;

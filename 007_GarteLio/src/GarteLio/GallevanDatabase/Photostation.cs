@@ -98,7 +98,7 @@ namespace GarteLio.GallevanDatabase
                     // does not read or update the Parameters property.
                     parameters = Newtonsoft.Json.JsonConvert.DeserializeObject<PhotostationParameters>(Settings);
                     var m = new GarviZo.Measurement();
-                    m.Value = parameters.DotSpacing;
+                    m.Value = new GarviZo.Unit.Millimeter(parameters.DotSpacing);
                     return m;
                 }
                 catch (Exception e)
@@ -116,7 +116,7 @@ namespace GarteLio.GallevanDatabase
                 var obj = Newtonsoft.Json.JsonConvert.DeserializeObject<PhotostationParameters>(Settings);
                 // The explicit cast goes through the Measurement conversion and narrows to float
                 // for storage.
-                obj.DotSpacing = (float)value;
+                obj.DotSpacing = (float)(double)(GarviZo.Unit.Millimeter)value;
 
                 // Rewrites the whole Settings string from the decoded object; Parameters is left
                 // unchanged and may differ from Settings afterwards.
@@ -128,7 +128,7 @@ namespace GarteLio.GallevanDatabase
         /// Picks the oldest applied Background calibration, because OrderBy is ascending. Returns
         /// null when none match, and throws if Calibrations is null.
         /// </summary>
-        public Calibration BackgroundCalibration => Calibrations.Where(calibration => calibration.TargetType == Calibration.targetTypes.Background).OrderBy(calibration => calibration.AppliedTimestamp).FirstOrDefault();
+        public Calibration BackgroundCalibration => Calibrations.Where(calibration => calibration.TargetType == Calibration.targetTypes.Background).OrderBy(calibration => calibration.Timestamp).FirstOrDefault();
 
         public override string ToString()
         {

@@ -284,7 +284,7 @@ namespace GarteLio.GallevanDatabase
                     value = "0";
 
                 var measurement = Measurement.Parse(value);
-                return measurement.StringValue;
+                return measurement.DisplayString;
             }
 
             return data;
@@ -305,7 +305,7 @@ namespace GarteLio.GallevanDatabase
             {
                 // When NumericUnits is set, data is cast to Measurement here and to string just
                 // below, so callers must pass a value that fits both casts.
-                var unitSelection = ((Measurement)data).SelectedUnit;
+                var unitSelection = ((Measurement)data).Units;
                 if(unitSelection == UnitSelection.Decibal)
                 parsedMeasurement = ((Measurement)data).ConvertTo(unitSelection);
             }
