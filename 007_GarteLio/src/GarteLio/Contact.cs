@@ -99,10 +99,10 @@ namespace GarteLio
             if (AppConstants.contactEntries.TryGetValue(this.ContactInfoID, out GallevanDatabase.ContactInfo contactInfo))
             {
                 if (contactInfo.Billing != null)
-                    this.TrueBilling    = new ContactDetails(contactInfo.Billing, contactInfo.FirstName, contactInfo.LastName, contactInfo.Email);
+                    this.TrueBilling    = new ContactDetails(contactInfo.Billing, contactInfo.ShipToFirst, contactInfo.ShipToLast, contactInfo.ShipToEmail);
 
                 if (contactInfo.Shipping != null)
-                    this.Shipping       = new ContactDetails(contactInfo.Shipping, contactInfo.FirstName, contactInfo.LastName, contactInfo.Email);
+                    this.Shipping       = new ContactDetails(contactInfo.Shipping, contactInfo.ShipToFirst, contactInfo.ShipToLast, contactInfo.ShipToEmail);
             }
         }
 
@@ -113,15 +113,15 @@ namespace GarteLio
         public Contact(GallevanDatabase.CompanyAddress companyAddress)
         {
             this.ID                     = companyAddress.ID;
-            this.ContactInfoID          = companyAddress.ContactID;
+            this.ContactInfoID          = companyAddress.ContactInfoUID;
 
             if (AppConstants.contactEntries.TryGetValue(this.ContactInfoID, out GallevanDatabase.ContactInfo contactInfo))
             {
                 if (contactInfo.Billing != null)
-                    this.TrueBilling    = new ContactDetails(contactInfo.Billing, contactInfo.FirstName, contactInfo.LastName, contactInfo.Email);
+                    this.TrueBilling    = new ContactDetails(contactInfo.Billing, contactInfo.ShipToFirst, contactInfo.ShipToLast, contactInfo.ShipToEmail);
 
                 if (contactInfo.Shipping != null)
-                    this.Shipping       = new ContactDetails(contactInfo.Shipping, contactInfo.FirstName, contactInfo.LastName, contactInfo.Email);
+                    this.Shipping       = new ContactDetails(contactInfo.Shipping, contactInfo.ShipToFirst, contactInfo.ShipToLast, contactInfo.ShipToEmail);
             }
         }
         #endregion
@@ -161,7 +161,7 @@ namespace GarteLio
         {
             this.contactInfo     = contactInfo;
             this.ID              = "Archived ID";            
-            _BillingAddressMatches = contactInfo.BillingSameAsShipping;
+            _BillingAddressMatches = contactInfo.BillingAddressMatches;
         }
     }
 }

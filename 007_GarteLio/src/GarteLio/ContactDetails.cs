@@ -26,148 +26,51 @@ namespace GarteLio
 		{
 		}
 
-		public string Address1
+		/// <summary>
+		/// A copy of the given address details under the given contact name and e-mail.
+		/// </summary>
+		public ContactDetails(ContactDetails details, string first, string last, string email)
 		{
-			get
-			{
-				return null;
-			}
-			set
-			{
-			}
+			Address1 = details.Address1;
+			Address2 = details.Address2;
+			City = details.City;
+			Company = details.Company;
+			Country = details.Country;
+			Fax = details.Fax;
+			Phone = details.Phone;
+			PostalCode = details.PostalCode;
+			State = details.State;
+			Web = details.Web;
+			First = first;
+			Last = last;
+			Email = email;
 		}
 
-		public string Address2
-		{
-			get
-			{
-				return null;
-			}
-			set
-			{
-			}
-		}
+		public string Address1 { get; set; }
 
-		public string City
-		{
-			get
-			{
-				return null;
-			}
-			set
-			{
-			}
-		}
+		public string Address2 { get; set; }
 
-		public string Company
-		{
-			get
-			{
-				return null;
-			}
-			set
-			{
-			}
-		}
+		public string City { get; set; }
 
-		public string Country
-		{
-			get
-			{
-				return null;
-			}
-			set
-			{
-			}
-		}
+		public string Company { get; set; }
 
-		public string Email
-		{
-			get
-			{
-				return null;
-			}
-			set
-			{
-			}
-		}
+		public string Country { get; set; }
 
-		public string Fax
-		{
-			get
-			{
-				return null;
-			}
-			set
-			{
-			}
-		}
+		public string Email { get; set; }
 
-		public string First
-		{
-			get
-			{
-				return null;
-			}
-			set
-			{
-			}
-		}
+		public string Fax { get; set; }
 
-		public string Last
-		{
-			get
-			{
-				return null;
-			}
-			set
-			{
-			}
-		}
+		public string First { get; set; }
 
-		public string Phone
-		{
-			get
-			{
-				return null;
-			}
-			set
-			{
-			}
-		}
+		public string Last { get; set; }
 
-		public string PostalCode
-		{
-			get
-			{
-				return null;
-			}
-			set
-			{
-			}
-		}
+		public string Phone { get; set; }
 
-		public string State
-		{
-			get
-			{
-				return null;
-			}
-			set
-			{
-			}
-		}
+		public string PostalCode { get; set; }
 
-		public string Web
-		{
-			get
-			{
-				return null;
-			}
-			set
-			{
-			}
-		}
+		public string State { get; set; }
+
+		public string Web { get; set; }
 
 		/// <summary>
 		/// Always returns true for any argument, including null or a different type.
