@@ -30,5 +30,27 @@ namespace PelleVio
             MemoryStream stream = RestoreFile(source);
             return stream == null ? null : new Imaging.EditableBitmap(stream.ToArray());
         }
+
+        /// <summary>
+        /// The image stored at source; null when there is no name or it cannot be read.
+        /// </summary>
+        public System.Drawing.Bitmap GetFileContents(string source)
+        {
+            MemoryStream stream = string.IsNullOrEmpty(source) ? null : RestoreFile(source);
+            return stream == null ? null : new System.Drawing.Bitmap(stream);
+        }
+
+        /// <summary>
+        /// A 128 x 128 thumbnail of the image, encoded as PNG.
+        /// </summary>
+        public byte[] GetThumbnailBytes(System.Drawing.Bitmap image)
+        {
+            using (var thumbnail = new System.Drawing.Bitmap(image, 128, 128))
+            using (var stream = new MemoryStream())
+            {
+                thumbnail.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                return stream.ToArray();
+            }
+        }
     }
 }

@@ -396,5 +396,41 @@ namespace GarteLio.GallevanDatabase
         {
             public override Encoding Encoding { get { return Encoding.UTF8; } }
         }
+
+        #region Vendor product versions
+        // A vendor product's definition versions and their stored values, which VendorProduct
+        // reads through GallevanDBDataContext.VendorSlabtributes. The defs table holds none of
+        // them, so they are not mapped.
+
+        [NotMapped]
+        public string DefinitionVersionStorageGUID { get; set; }
+
+        /// <summary>
+        /// The definition this one is a variant of; null for a root definition.
+        /// </summary>
+        [NotMapped]
+        public string BaseType { get; set; }
+
+        [NotMapped]
+        public SlabtributeDefinition Root { get; set; }
+
+        [NotMapped]
+        public DateTime VersionDate { get; set; }
+
+        [NotMapped]
+        public ICollection<VendorProductSlabtribute> Versions { get; set; } = new List<VendorProductSlabtribute>();
+
+        [NotMapped]
+        public ICollection<VendorProductSlabtribute> Slabtributes { get; set; } = new List<VendorProductSlabtribute>();
+
+        /// <summary>
+        /// The default values of this version.
+        /// </summary>
+        [NotMapped]
+        public VendorProductSlabtribute Repository { get; set; }
+
+        [NotMapped]
+        public ICollection<SlabtributePropertyDefinition> SlabtributeProperyDefinitions { get; set; } = new List<SlabtributePropertyDefinition>();
+        #endregion
     }
 }

@@ -166,7 +166,7 @@ namespace GarteLio.GallevanDatabase
             try
             {
                 string[] parts = s.Split('.');
-                IEnumerable<string> tail = parts.Reverse().Take(parts.Length - 2).Reverse();
+                IEnumerable<string> tail = Enumerable.Reverse(parts).Take(parts.Length - 2).Reverse();
                 B = string.Join(".", tail);
                 A = JsonConvert.SerializeObject(tail);
             }
@@ -287,7 +287,7 @@ namespace GarteLio.GallevanDatabase
 
         public enum SlabtributeStates
         {
-            Uninitialized, Initializing, Stale, Incomplete, Current, Normalized
+            Uninitialized, Initializing, Stale, Incomplete, Current, Normalized, NeedSave, Saved, NoSave
         }
 
         [NotMapped()]
@@ -320,7 +320,7 @@ namespace GarteLio.GallevanDatabase
             {
                 // Leading and trailing slashes are trimmed from the vendor name so it can serve as
                 // a path segment. Failures are logged and yield null.
-                return CalvoTia.DynamicFile.PBDUM(Vendor?.Name.Trim(new[] { '/', '\\' }), Type);
+                return CalvoTia.DynamicFile.PBDUM(Vendor?.ID.Trim(new[] { '/', '\\' }), Type);
             }
             catch (Exception ex)
             {
