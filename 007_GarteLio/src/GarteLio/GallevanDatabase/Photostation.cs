@@ -114,8 +114,7 @@ namespace GarteLio.GallevanDatabase
                 // Throws if Settings is null or unparsable, since obj is used without a null
                 // check.
                 var obj = Newtonsoft.Json.JsonConvert.DeserializeObject<PhotostationParameters>(Settings);
-                // The explicit cast goes through the Measurement conversion and narrows to float
-                // for storage.
+                // The spacing is stored in millimetres, narrowed to float.
                 obj.DotSpacing = (float)(double)(GarviZo.Unit.Millimeter)value;
 
                 // Rewrites the whole Settings string from the decoded object; Parameters is left
