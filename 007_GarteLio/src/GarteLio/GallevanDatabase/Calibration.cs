@@ -61,6 +61,10 @@ namespace GarteLio.GallevanDatabase
             Background
         }
 
+        /// <summary>
+        /// Not a column of the Calibrations table, so a loaded calibration targets the background.
+        /// </summary>
+        [NotMapped]
         public targetTypes TargetType { get; set; }
 
 

@@ -64,6 +64,7 @@ namespace GarteLio.GallevanDatabase
             Dispose(true);
         }
 
+        [NotMapped]
         public bool Disposed { get; private set; }
 
         protected virtual void Dispose(bool disposing) { }
@@ -283,6 +284,7 @@ namespace GarteLio.GallevanDatabase
         }
 
         #region Slabtributes
+        [NotMapped]
         public bool SlabtributesLoaded { get; private set; }
 
         public enum SlabtributeStates
