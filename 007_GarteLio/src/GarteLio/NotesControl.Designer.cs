@@ -6,6 +6,7 @@ using System.Drawing;
 using TelbeRo;
 using GarviZo;
 using ValtaVel;
+using CalvoTia;
 
 namespace GarteLio
 {

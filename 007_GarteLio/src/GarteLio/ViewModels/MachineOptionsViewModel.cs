@@ -62,8 +62,8 @@ namespace GarteLio.ViewModels
         {
             // Name reads and writes the config directly, so edits are kept in the model rather
             // than copied into the view model.
-            get => machine.MachineName;
-            set => machine.MachineName = value;
+            get => machine.Name;
+            set => machine.Name = value;
         }
 
         /// <summary>
