@@ -38,5 +38,10 @@ namespace ServiceContracts
 		{
 			Trace.WriteLine(string.Concat(parts));
 		}
+
+		public static void LogErr(Exception ex)
+		{
+			Log(ex, null, LogEntryType.Error, false, null);
+		}
 	}
 }

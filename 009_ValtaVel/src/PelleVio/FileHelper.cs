@@ -25,6 +25,7 @@ namespace PelleVio
         private WebClient webClient;
         private NetworkCredential credential;
         private IFileCache cache;
+        private readonly string dataDir;
         /// <summary>
         /// Static, so one value is shared by every FileHelper in the process, not set per instance.
         /// </summary>
@@ -62,6 +63,7 @@ namespace PelleVio
             Username = username;
             Password = password;
             this.immediatelyForgetConnection = immediatelyForgetConnection;
+            dataDir = networkPath;
             credential = new NetworkCredential(username, password);
             webClient = new WebClient { Credentials = credential };
             // A share is connected with the given credentials now, unless it is to be forgotten
@@ -518,6 +520,18 @@ namespace PelleVio
             LocalXCopy(source.FullName, target.FullName);
         }
         
+        /// <summary>
+        /// The data folder the helper was made for (its network path); the slab, job, calibration,
+        /// label and location-mark folders lie under it.
+        /// </summary>
+        public string DataDir => dataDir;
+
+        public string LabelsDir => Combine(dataDir, "Labels");
+
+        public string GetCalibrationDir() => Combine(dataDir, "Calibrations");
+
+        public string LocationMarkDir(string name) => Combine(Combine(dataDir, "LocationMarks"), name);
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void Dispose()
         {

@@ -336,4 +336,14 @@ namespace GarteLio.GallevanDatabase
             }
         }
     }
+
+    /// <summary>
+    /// The job folders under a data folder: Jobs\{job} and Jobs\{job}\{item}.
+    /// </summary>
+    public static class FileHelperJobDirectories
+    {
+        public static string JobDir(this FileHelper fileHelper, Job job) => FileHelper.Combine(FileHelper.Combine(fileHelper.DataDir, "Jobs"), job.JobID.ToString());
+
+        public static string JobItemDir(this FileHelper fileHelper, JobItem jobItem) => FileHelper.Combine(fileHelper.JobDir(jobItem.Job), jobItem.JobItemID.ToString());
+    }
 }

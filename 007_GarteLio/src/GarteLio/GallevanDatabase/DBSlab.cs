@@ -159,7 +159,7 @@ namespace GarteLio.GallevanDatabase
             { 
                 // StorageID is a slash-separated path. With two or more levels the second segment
                 // is used, and the first-level entity is ignored.
-                string[] storeID = db.Setting("StorageID").Split('/');
+                string[] storeID = db.GetSetting("StorageID").Split('/');
                 if (storeID.Length > 1) //if user is more than 1 level
                 {
                     newSlab.StorageID = storeID[1];
@@ -171,7 +171,7 @@ namespace GarteLio.GallevanDatabase
                     newSlab.StorageID = newSlabLocation.StorageID;
                 }
 
-                newSlab.Supplier = db.Setting("Supplier");
+                newSlab.Supplier = db.GetSetting("Supplier");
                 //Set source ID b/c we create from template. Don't use StoreResult because it is an image transformation result. CreateSlab cannot do this.
                 newSlab.SourceID = sourceID.ToString();
 
@@ -2927,7 +2927,7 @@ namespace GarteLio.GallevanDatabase
                     , Old_SQLDateTimeAsISOString(ConvertMSSQLDataTypeBackToLocalDateTime(this.ScheduledManufacturingStartDate))
                     , ii, ii.GetHashCode().ToString()
                     , GetImageAuthentication().ToString()
-                    , Database.SP_GetInstructions(SlabID).Wait().ToString()
+                    , Database.SP_GetInstructions(SlabID).Result
                     , ConvertToCalvoTiaUnit(Thickness.ToString(), messageLogger).Value.ToString()
                     , MarkupAvailable.ToString()
                     , GetProperty<dynamic>("Steward")

@@ -288,7 +288,7 @@ namespace GarteLio.GallevanDatabase
         {
             GallevanDBDataContext sdb = new GallevanDBDataContext();
             SqlConnectionStringBuilder b = new SqlConnectionStringBuilder(sdb.Database.Connection.ConnectionString);
-            string testConnectionStr = Utils.TestConnectionStr(b, timeout);
+            string testConnectionStr = TestConnectionStr(b, timeout);
             // An empty string from TestConnectionStr means the test connected within the timeout
             // given in seconds.
             return testConnectionStr == "";
@@ -304,7 +304,7 @@ namespace GarteLio.GallevanDatabase
         {
             // This is an IQueryable, so each Contains test in the query below runs against the
             // database rather than against loaded entities.
-            IQueryable<string> ids = Slabs.Select((Slab s) => s.Inventory_ID);
+            IQueryable<string> ids = Slabs.Select((Slab s) => s.InventoryID);
             // Builds candidate IDs "S00001" to "S" plus total padded to five digits. For example,
             // total = 3 gives S00001, S00002 and S00003. Past 99999 the padding no longer applies,
             // so the IDs grow to six or more digits. When total is zero or less the result is
@@ -346,5 +346,193 @@ namespace GarteLio.GallevanDatabase
             return dBSlabMap.ContainsKey(slabId) ? dBSlabMap[slabId] : null;
         }
         #endregion Slab List Storage and Database
+
+        public virtual DbSet<Setting> Settings { get; set; }
+        public virtual DbSet<StorageLocation> StorageLocations { get; set; }
+        public virtual DbSet<Slabstate> Slabstates { get; set; }
+
+        private readonly FileHelper fileHelper;
+        private readonly Dictionary<Guid, DBSlab> dBSlabMap = new Dictionary<Guid, DBSlab>();
+
+        /// <summary>
+        /// Opens the current connection of the saved settings.
+        /// </summary>
+        public GallevanDBDataContext()
+            : this(new ConnectionParameters(PublicSettings.CurrentConnection ?? new ServiceContracts.GallevanDBDataContext.ConnectionParameters()))
+        {
+        }
+
+        public GallevanDBDataContext(ConnectionParameters connection)
+            : base(connection.Connection.ConnectionString)
+        {
+            Connection = connection;
+            fileHelper = connection.FileHelper;
+        }
+
+        public GallevanDBDataContext(string connectionString)
+            : base(connectionString)
+        {
+            Connection = new ConnectionParameters(Database.Connection);
+            fileHelper = Connection.FileHelper;
+        }
+
+        public static GallevanDBDataContext GetDataContext(string connectionString)
+        {
+            return new GallevanDBDataContext(connectionString);
+        }
+
+        /// <summary>
+        /// The value of a setting of this database, or null where none is stored; FileLocation
+        /// falls back to the slab data folder of the connection.
+        /// </summary>
+        public string GetSetting(string name)
+        {
+            string value = Settings.Find(name)?.Value;
+            if (value == null && name == "FileLocation")
+            {
+                value = Connection?.slabDataDir;
+            }
+            return value;
+        }
+
+        public void SetSetting(string name, string value)
+        {
+            Setting setting = Settings.Find(name);
+            if (setting == null)
+            {
+                Settings.Add(new Setting { Name = name, Value = value });
+            }
+            else
+            {
+                setting.Value = value;
+            }
+            SaveChanges();
+        }
+
+        public void SubmitChanges()
+        {
+            SaveChanges();
+        }
+
+        /// <summary>
+        /// Drops the unsaved changes: every tracked entity is read again from the database.
+        /// </summary>
+        public void Load()
+        {
+            foreach (DbEntityEntry entry in ChangeTracker.Entries().ToList())
+            {
+                if (entry.State == EntityState.Added)
+                {
+                    entry.State = EntityState.Detached;
+                }
+                else
+                {
+                    entry.Reload();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Marks the calibration as changed, for the next SubmitChanges.
+        /// </summary>
+        public void ApplyCalibration(Calibration calibration)
+        {
+            Entry(calibration).State = EntityState.Modified;
+        }
+
+        /// <summary>
+        /// Inserts the slab and wraps it; null when the insert fails.
+        /// </summary>
+        public DBSlab AddSlab(Slab slab, string view)
+        {
+            Slabs.Add(slab);
+            try
+            {
+                SaveChanges();
+            }
+            catch (Exception ex)
+            {
+                Slabs.Remove(slab);
+                GarteLio.Control.MainWindow.logMessage("Slab insert failed: " + ex.Message);
+                return null;
+            }
+            DBSlab dBSlab = new DBSlab(this, slab) { View = view };
+            AddDBSlabToMap(dBSlab);
+            return dBSlab;
+        }
+
+        /// <summary>
+        /// Deletes the slab's row; the number of rows removed.
+        /// </summary>
+        public int RemoveSlab(DBSlab dBSlab, string view)
+        {
+            RemoveDBSlabFromMap(dBSlab.SlabID);
+            Slab slab = Slabs.Find(dBSlab.SlabID);
+            if (slab == null)
+            {
+                return 0;
+            }
+            Slabs.Remove(slab);
+            return SaveChanges();
+        }
+
+        /// <summary>
+        /// The cutting instructions the database keeps for the slab (procedure SP_GetInstructions).
+        /// </summary>
+        public System.Threading.Tasks.Task<string> SP_GetInstructions(Guid slabID)
+        {
+            return Database.SqlQuery<string>("EXEC SP_GetInstructions @SlabID", new SqlParameter("@SlabID", slabID)).FirstOrDefaultAsync();
+        }
+
+        /// <summary>
+        /// The constant (read-only) slabtributes keep the value stored in the database in each slab
+        /// that is saved changed.
+        /// </summary>
+        private void SaveConstantSlabTributes()
+        {
+            List<string> constants = SlabtributeDefinitions.Local.Where(sd => sd.IsConstant).Select(sd => sd.Name).ToList();
+            foreach (DbEntityEntry<Slab> entry in ChangeTracker.Entries<Slab>().Where(e => e.State == EntityState.Modified))
+            {
+                foreach (string name in constants.Where(n => entry.CurrentValues.PropertyNames.Contains(n)))
+                {
+                    entry.Property(name).CurrentValue = entry.Property(name).OriginalValue;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The update error with the reason the database gave (the innermost exception) as its
+        /// message.
+        /// </summary>
+        private static Exception RreasonException(DbUpdateException e)
+        {
+            Exception reason = e;
+            while (reason.InnerException != null)
+            {
+                reason = reason.InnerException;
+            }
+            return new DbUpdateException(reason.Message, e);
+        }
+
+        /// <summary>
+        /// Opens and closes a connection with the given timeout in seconds: an empty string when it
+        /// connects, else the error.
+        /// </summary>
+        private static string TestConnectionStr(SqlConnectionStringBuilder builder, int timeout)
+        {
+            builder.ConnectTimeout = timeout;
+            try
+            {
+                using (SqlConnection connection = new SqlConnection(builder.ConnectionString))
+                {
+                    connection.Open();
+                }
+                return "";
+            }
+            catch (Exception ex)
+            {
+                return ex.Message;
+            }
+        }
     }
 }

@@ -53,6 +53,19 @@ namespace GarteLio.GallevanDatabase
 
         public bool Custom { get; set; }
 
+        /// <summary>
+        /// The definitions the program keeps for itself (internal) and those whose values are fixed
+        /// (read-only), under the names the database context asks for.
+        /// </summary>
+        [NotMapped]
+        public bool IsSystem => Internal;
+
+        [NotMapped]
+        public bool IsConstant => ReadOnly;
+
+        [NotMapped]
+        public string DisplayName => Name;
+
         public short Ordinal { get; set; }
 
         [StringLength(16)]
