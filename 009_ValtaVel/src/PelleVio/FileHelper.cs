@@ -532,6 +532,67 @@ namespace PelleVio
 
         public string LocationMarkDir(string name) => Combine(Combine(dataDir, "LocationMarks"), name);
 
+        /// <summary>
+        /// The parts joined into one path; empty parts (no extra folder) are left out.
+        /// </summary>
+        public string GetPathCombine(params string[] parts) =>
+            Combine(parts.Where(part => !string.IsNullOrEmpty(part)).ToArray());
+
+        /// <summary>
+        /// As GetPathCombine, made absolute (FTP paths stay as they are).
+        /// </summary>
+        public string GetPathCombinePreQualified(params string[] parts)
+        {
+            string path = GetPathCombine(parts);
+            return IsFTP(path) ? path : Path.GetFullPath(path);
+        }
+
+        /// <summary>
+        /// Deletes the file of the joined path where it exists; false when it cannot be deleted.
+        /// </summary>
+        public bool DeleteFile(params string[] parts)
+        {
+            string path = GetPathCombine(parts);
+            return !FileExists(path) || RemoveFile(path);
+        }
+
+        /// <summary>
+        /// Opens the file (created where missing) for reading and writing.
+        /// </summary>
+        public void GetFileWriteStream(string path, out Stream stream)
+        {
+            stream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.Read);
+        }
+
+        /// <summary>
+        /// Creates (or empties) the file of the joined path for writing.
+        /// </summary>
+        public void GetFileWriteStream(string root, string extra, string name, out Stream stream)
+        {
+            string path = GetPathCombine(root, extra, name);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            stream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
+        }
+
+        /// <summary>
+        /// Opens the file of the joined path for reading, trying again a second later up to
+        /// retries times while it is locked.
+        /// </summary>
+        public Stream GetFileStreamSafe(string root, string extra, string name, int retries)
+        {
+            for (int attempt = 0; ; attempt++)
+            {
+                try
+                {
+                    return new FileStream(GetPathCombine(root, extra, name), FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                }
+                catch (IOException) when (attempt < retries)
+                {
+                    Thread.Sleep(1000);
+                }
+            }
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void Dispose()
         {

@@ -34,5 +34,31 @@ namespace PelleVio
         {
             load = null;
         }
+
+        /// <summary>
+        /// The value, or a value given in place of the load.
+        /// </summary>
+        public T Bitmap
+        {
+            get { return Value; }
+            set { load = Task.FromResult(value); }
+        }
+
+        /// <summary>
+        /// Whether the value has been loaded.
+        /// </summary>
+        public bool IsPreloaded => load != null && load.IsCompleted;
+
+        /// <summary>
+        /// Disposes a loaded value and forgets it.
+        /// </summary>
+        public void Dispose()
+        {
+            if (IsPreloaded && load.Status == TaskStatus.RanToCompletion)
+            {
+                (load.Result as IDisposable)?.Dispose();
+            }
+            Clear();
+        }
     }
 }

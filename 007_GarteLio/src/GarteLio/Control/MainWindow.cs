@@ -16,5 +16,31 @@ namespace GarteLio.Control
         {
             Trace.WriteLine(message);
         }
+
+        public static void osLogMessage(string message)
+        {
+            Trace.WriteLine(message);
+        }
+
+        public static void osLogMessage(string[] parts, string title)
+        {
+            Trace.WriteLine(string.Join(" ", parts), title);
+        }
+
+        /// <summary>
+        /// A resource of the application (a placeholder image), or null where it has none.
+        /// </summary>
+        public static object FindResource(string key)
+        {
+            return System.Windows.Application.Current?.TryFindResource(key);
+        }
+
+        /// <summary>
+        /// A setting the application holds for all its windows (its Properties).
+        /// </summary>
+        public static dynamic GetAppGlobalSetting(string name)
+        {
+            return System.Windows.Application.Current?.Properties[name];
+        }
     }
 }

@@ -1008,7 +1008,7 @@ namespace GarteLio.GallevanDatabase
                     {
                         if (i++ > 1000)//indicator we are stuck
                         {
-                            checkJSON();
+                            ValidateSlabtributesFile();
                             // Clearing the loaded flag before RestoreSlabtributes makes it pull
                             // the data again instead of treating the earlier attempt as complete.
                             slabtributesLoaded = false; //force a pull since the background thread probably died
@@ -2583,18 +2583,18 @@ namespace GarteLio.GallevanDatabase
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void UpdateChecksum(string target, out ulong checksum)
         {
-            checksum = SHA256.ComputeHash(FileHelper.GetPathCombine(Database.GetSetting("FileLocation"), StoragePathExtraData, target) + 7);
+            checksum = SHA256.ComputeHash(FileHelper.GetPathCombine(Database.GetSetting("FileLocation"), StoragePathExtraData, target) + 7).FENDETO64();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected ulong GetChecksum(string filename)
         {
             using (var stream = File.OpenRead(filename))
-                return SHA256.ComputeHash(stream);
+                return SHA256.ComputeHash(stream).FENDETO64();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected ulong GetChecksum(Stream stream)
         {
-            return SHA256.ComputeHash(stream);
+            return SHA256.ComputeHash(stream).FENDETO64();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool Equals(object obj)
@@ -2882,7 +2882,7 @@ namespace GarteLio.GallevanDatabase
             {
                 using (Stream stream = FileHelper.GetFileStreamSafe(Database.GetSetting("FileLocation"), StoragePathExtraData, InventoryID, 0))
                 {
-                    checksum = SHA256.ComputeHash(stream);
+                    checksum = SHA256.ComputeHash(stream).FENDETO64();
                 }
             }
             return checksum;
@@ -3006,6 +3006,462 @@ namespace GarteLio.GallevanDatabase
                     break;
                 default: break;
             }
+        }
+
+        #region state
+        private Slab slabData;
+        private GallevanDBDataContext database;
+        private FileHelper fileHelper;
+        private LazyPreload<System.Drawing.Bitmap> deferredThumbnailBitmap;
+        private LazyPreload<EditableBitmap> deferredMarkupBitmap;
+        private LazyPreload<EditableBitmap> deferredTrimmedBitmap;
+        private LazyPreload<EditableBitmap> deferredSlabtributes;
+        private EditableBitmap trimmedBitmap;
+        private EditableBitmap markupBitmap;
+        private EditableBitmap localBitmap;
+        private int trimmedMinx;
+        private int trimmedMiny;
+        private Unit.Meter usableLength;
+        private Unit.Meter usableWidth;
+        private string nominalLength;
+        private string nominalWidth;
+        private Unit.Millimeter thickness;
+        private Unit.Millimeter thicknessActual;
+        private UnitArea<Unit.Meter> area;
+        private UnitArea<Unit.Meter> areaZero;
+        private MillimetersPerPixel pixelSize;
+        private MillimetersPerPixel partialResPixelSize;
+        private ulong authenticDigitalSlab;
+        private bool slabIsAuthentic = true;
+        private BasicPoint origin;
+        private BasicL2D usableAreaL;
+        private Unit.Millimeter usableA;
+        private Unit.Millimeter usableB;
+        private Unit.Millimeter usableC;
+        private Unit.Millimeter usableD;
+        private Unit.Millimeter usableX;
+        private Unit.Millimeter usableY;
+        private Angle usableRotation;
+        private List<TargetGeometry> locationMarks;
+        private List<List<BasicPoint>> trace;
+        private List<List<BasicPoint>> traceUnusableAreas;
+        private readonly List<Contour> traceContours = new List<Contour>();
+        private string view;
+        private BitmapSource thumbnail;
+        private List<string> toolTipSlabtributes;
+        private List<SlabtributeDefinition> slabtributeDefs = new List<SlabtributeDefinition>();
+        private Dictionary<string, object> defaultStorageValueList = new Dictionary<string, object>();
+        private bool slabtributesLoaded;
+        private object slabTributeState;
+        private BasicPoint[] selectionCorners;
+        private int boundaryCutSideLeft;
+        private bool bitmapRotation270;
+        private readonly Stopwatch stopwatch = new Stopwatch();
+        private const int thumbnailWidthHeight = 128;
+        private int versionStamper;
+        private Guid identityKey = Guid.NewGuid();
+        private DBSlab deferSupplierSlab;
+        private Guid background_worker_state_key;
+        private Exception v_ex;
+        private Exception v_exeption1;
+        private readonly EventHandler imageOperationStarted = (sender, e) => GarteLio.Control.MainWindow.SetStatusMessage("Loading image...");
+        private readonly Action<string> messageLogger = GarteLio.Control.MainWindow.logMessage;
+
+        /// <summary>
+        /// The expansion (loading) state the slab row carries, and the state of the slab's own
+        /// operations (a save), which reports its status through the expansion state.
+        /// </summary>
+        public SlabOperationState ExpandingState { get; set; }
+
+        private SlabOperationState internalState;
+
+        private SlabOperationState InternalState
+        {
+            get
+            {
+                if (internalState == null)
+                {
+                    internalState = new SlabOperationState();
+                }
+                internalState.ExpandingState = ExpandingState ?? internalState;
+                return internalState;
+            }
+        }
+
+        [NotMapped]
+        public EditableBitmap CombinedSlabAndMarkupBitmap { get; set; }
+
+        [NotMapped]
+        public BasicVector SlabtributeResultTrimTargetShiftPixels { get; set; }
+
+        [NotMapped]
+        public bool SlabHasChanged { get; set; }
+
+        public EditableBitmap DeferredPartialRes => PartialRes;
+        #endregion
+
+        #region slab row fields
+        public string SourceID
+        {
+            get { return GetProperty<dynamic>("SourceID") as string; }
+            set { SetProperty(value); }
+        }
+
+        public string Supplier
+        {
+            get { return GetProperty<dynamic>("Supplier") as string; }
+            set { SetProperty(value); }
+        }
+
+        /// <summary>
+        /// The order the slab is cut for: its JobID.
+        /// </summary>
+        public string ManufacturingOrderID => GetProperty<dynamic>("JobID")?.ToString();
+
+        public DateTime? EstimatedArrivalDate => GetProperty<dynamic>("EstimatedArrivalDate");
+
+        public DateTime? ScheduledManufacturingStartDate => GetProperty<dynamic>("ScheduledManufacturingStartDate");
+
+        public bool ArtificialWidth => GetProperty<dynamic>("ArtificialWidth") == true;
+
+        public bool ArtificialLength => GetProperty<dynamic>("ArtificialLength") == true;
+        #endregion
+
+        #region slabtributes and files
+        private string SlabFile(string name)
+        {
+            return FileHelper.GetPathCombinePreQualified(Database.GetSetting("FileLocation"), StoragePathExtraData, name);
+        }
+
+        /// <summary>
+        /// Loads the slab row's fields and the slabtribute values of Slabtributes.json into the
+        /// property store; releases the readers waiting in GetProperty.
+        /// </summary>
+        private bool RestoreSlabtributes()
+        {
+            try
+            {
+                if (!slabtributesLoaded)
+                {
+                    foreach (System.Reflection.PropertyInfo info in slabData.GetType().GetProperties().Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && p.DeclaringType == typeof(Slab)))
+                    {
+                        Properties[info.Name] = info.GetValue(slabData);
+                    }
+                    string filename = SlabFile("Slabtributes.json");
+                    if (File.Exists(filename))
+                    {
+                        ValidateSlabtributesFile();
+                    }
+                    if (File.Exists(filename))
+                    {
+                        JObject stored = JObject.Parse(File.ReadAllText(filename));
+                        foreach (JProperty value in ((JObject)stored["Values"])?.Properties() ?? Enumerable.Empty<JProperty>())
+                        {
+                            Properties[value.Name] = value.Value.ToObject<object>();
+                        }
+                    }
+                    slabtributesLoaded = true;
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                err("Slabtributes of " + InventoryID + " failed to load. " + ex.Message);
+                return false;
+            }
+            finally
+            {
+                updateAsBeingLoaded = false;
+            }
+        }
+
+        /// <summary>
+        /// Writes Slabtributes.json: the order and inventory IDs it belongs to, the definitions
+        /// and the slabtribute values (ValidateSlabtributesFile checks the first three).
+        /// </summary>
+        private void SaveJSON()
+        {
+            JObject stored = new JObject
+            {
+                ["ManufacturingOrderID"] = ManufacturingOrderID,
+                ["InventoryID"] = InventoryID,
+                ["Definitions"] = JArray.FromObject(slabtributeDefs),
+                ["Values"] = JObject.FromObject(slabtributeDefs.ToDictionary(d => d.Name, d => base.GetProperty<object>(d.Name))),
+            };
+            File.WriteAllText(SlabFile("Slabtributes.json"), stored.ToString(Formatting.None));
+        }
+
+        private void RemoveInvalidSlabtributesFile()
+        {
+            FileHelper.DeleteFile(Database.GetSetting("FileLocation"), StoragePathExtraData, "Slabtributes.json");
+        }
+
+        /// <summary>
+        /// The slab image is kept as InventoryImage.jpg; older .png and .bmp copies beside it are
+        /// removed.
+        /// </summary>
+        private void RemoveInvalidInventoryImageFiles()
+        {
+            if (File.Exists(SlabFile("InventoryImage.jpg")))
+            {
+                FileHelper.DeleteFile(Database.GetSetting("FileLocation"), StoragePathExtraData, "InventoryImage.png");
+                FileHelper.DeleteFile(Database.GetSetting("FileLocation"), StoragePathExtraData, "InventoryImage.bmp");
+            }
+        }
+
+        private void UpdateSlabTribute(string name, string value)
+        {
+            TrySetMember(name, value);
+        }
+
+        /// <summary>
+        /// Writes the slab's fields back to its row.
+        /// </summary>
+        private bool SaveSlab()
+        {
+            try
+            {
+                Database.Entry(slabData).CurrentValues.SetValues(PocoSlab);
+                SubmitDatabaseChanges();
+                return true;
+            }
+            catch (Exception eSaveSlab)
+            {
+                SaveErrors += eSaveSlab.ToString();
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Stores the usable L in the slab row.
+        /// </summary>
+        private void SaveL2D()
+        {
+            UsableAreaL = usableAreaL;
+            TrySetMember("UsableL", usableAreaL);
+            SaveSlab();
+        }
+
+        /// <summary>
+        /// The bitmap the thumbnail is made from; none for a slab that has no trace yet.
+        /// </summary>
+        private EditableBitmap SaveThumbnailBitmap()
+        {
+            return Trace == null || Trace.Count == 0 ? null : DeferredTrimmedBitmap;
+        }
+
+        private bool EmptyImage()
+        {
+            return trimmedBitmap == null;
+        }
+
+        private System.Drawing.Bitmap asyncLoadThumbnailBitmap()
+        {
+            string filename = SlabFile("InventoryImage_thumb.jpg");
+            return File.Exists(filename) ? new System.Drawing.Bitmap(filename) : null;
+        }
+
+        private EditableBitmap asyncLoadMarkupBitmap()
+        {
+            string filename = new[] { "SlabMarkup.jpg", "SlabMarkup.png", "SlabMarkup.bmp" }.Select(SlabFile).FirstOrDefault(File.Exists);
+            return filename == null ? null : new EditableBitmap(filename);
+        }
+
+        private EditableBitmap asyncRebuildTrimmedBitmap()
+        {
+            string filename = SlabFile("InventoryImage.jpg");
+            return File.Exists(filename) ? new EditableBitmap(filename) : trimmedBitmap;
+        }
+        #endregion
+
+        #region image files
+        /// <summary>
+        /// Writes the bitmap to the file, as PNG for a .png name and JPEG otherwise; the checksum is
+        /// that of the bytes written.
+        /// </summary>
+        protected bool SaveImageJpgPng(string target, System.Drawing.Bitmap source, out ulong checksum)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                if (!SaveImage(source, stream, Path.GetExtension(target).ToLowerInvariant() == ".png" ? ImageSave.TPNG : ImageSave.TJPG, out checksum))
+                {
+                    return false;
+                }
+                return FileHelper.SaveFile(stream, target);
+            }
+        }
+
+        protected bool SaveImage(System.Drawing.Bitmap source, Stream stream, ImageSave format, out ulong checksum)
+        {
+            checksum = 0;
+            try
+            {
+                using (MemoryStream encoded = new MemoryStream())
+                {
+                    source.Save(encoded, format == ImageSave.TPNG ? System.Drawing.Imaging.ImageFormat.Png : System.Drawing.Imaging.ImageFormat.Jpeg);
+                    encoded.Position = 0;
+                    checksum = SHA256.ComputeHash(encoded).FENDETO64();
+                    encoded.Position = 0;
+                    encoded.CopyTo(stream);
+                }
+                return true;
+            }
+            catch (Exception eSaveImage)
+            {
+                SaveErrors += eSaveImage.ToString();
+                return false;
+            }
+        }
+        #endregion
+
+        #region reporting
+        private void err(string message)
+        {
+            GarteLio.Control.MainWindow.logMessage("s!" + message);
+        }
+
+        private void success()
+        {
+            InternalState.ExpandingState.State = "Saving...";
+        }
+
+        private static void TraceLine(string message)
+        {
+            System.Diagnostics.Trace.WriteLine(message);
+        }
+
+        private static void ShowAlert(string message, System.Windows.MessageBoxImage icon, string caption)
+        {
+            System.Windows.MessageBox.Show(message, caption, System.Windows.MessageBoxButton.OK, icon);
+        }
+
+        /// <summary>
+        /// The date as yyyy-MM-ddTHH:mm:ss.fff, or an empty string for none.
+        /// </summary>
+        private static string Old_SQLDateTimeAsISOString(DateTime? value)
+        {
+            return value?.ToString("yyyy-MM-ddTHH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture) ?? "";
+        }
+
+        /// <summary>
+        /// The database keeps UTC times without a zone: the local time of a stored value.
+        /// </summary>
+        private static DateTime? ConvertMSSQLDataTypeBackToLocalDateTime(DateTime? value)
+        {
+            return value.HasValue ? DateTime.SpecifyKind(value.Value, DateTimeKind.Utc).ToLocalTime() : (DateTime?)null;
+        }
+        #endregion
+    }
+
+    /// <summary>
+    /// The operation a slab is busy with (a load or a save) and the status it reports.
+    /// </summary>
+    public class SlabOperationState
+    {
+        private Guid? key;
+
+        public bool IsBusy => key != null;
+
+        public string State { get; set; }
+
+        /// <summary>
+        /// Where the status of the operation is shown.
+        /// </summary>
+        public SlabOperationState ExpandingState { get; set; }
+
+        public Guid Enter(string operation, string target)
+        {
+            key = Guid.NewGuid();
+            State = operation + " " + target;
+            return key.Value;
+        }
+
+        public void Exit(Guid key)
+        {
+            if (this.key == key)
+            {
+                this.key = null;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The saved form of a slab's trace (SlabTracing.json), in pixels.
+    /// </summary>
+    public class JsonDataContainer
+    {
+        public string ManufacturingOrderID;
+        public string InventoryID;
+        public List<Point> storedPreCutTrace;
+        public List<List<Point>> traceUnusableAreas;
+        public List<List<Point>> traceSections;
+        public BasicVector originalWidthHeight;
+        public int[] partialResInfo;
+    }
+
+    /// <summary>
+    /// The saved form of a slab's location marks (SlabLocationMarks.json).
+    /// </summary>
+    public class JsonLocationMark
+    {
+        public List<TargetGeometry> list;
+    }
+
+    /// <summary>
+    /// SHA-256 of a stream or of a string's UTF-8 bytes.
+    /// </summary>
+    internal static class SHA256
+    {
+        public static byte[] ComputeHash(Stream stream)
+        {
+            using (System.Security.Cryptography.SHA256 sha = System.Security.Cryptography.SHA256.Create())
+            {
+                return sha.ComputeHash(stream);
+            }
+        }
+
+        public static byte[] ComputeHash(string text)
+        {
+            using (System.Security.Cryptography.SHA256 sha = System.Security.Cryptography.SHA256.Create())
+            {
+                return sha.ComputeHash(Encoding.UTF8.GetBytes(text));
+            }
+        }
+    }
+
+    /// <summary>
+    /// The 64-bit checksums slabs keep: the first eight bytes of a SHA-256.
+    /// </summary>
+    public static class GallevanDatabaseObjectExtensions
+    {
+        public static ulong FENDETO64(this byte[] hash)
+        {
+            return BitConverter.ToUInt64(hash, 0);
+        }
+
+        /// <summary>
+        /// The checksum of the bitmap's encoded bytes, hashed chunk bytes at a time.
+        /// </summary>
+        public static ulong FENDETO64(EditableBitmap bitmap, int chunk)
+        {
+            byte[] data = bitmap.FENDETOSave();
+            using (System.Security.Cryptography.SHA256 sha = System.Security.Cryptography.SHA256.Create())
+            {
+                for (int offset = 0; offset < data.Length; offset += chunk)
+                {
+                    sha.TransformBlock(data, offset, Math.Min(chunk, data.Length - offset), null, 0);
+                }
+                sha.TransformFinalBlock(new byte[0], 0, 0);
+                return sha.Hash.FENDETO64();
+            }
+        }
+
+        /// <summary>
+        /// The checksum of the string's SHA-256.
+        /// </summary>
+        public static ulong SHA256(this string text)
+        {
+            return GallevanDatabase.SHA256.ComputeHash(text).FENDETO64();
         }
     }
 }
