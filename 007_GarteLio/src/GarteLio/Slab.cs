@@ -2374,6 +2374,7 @@ namespace GarteLio
             UsableArea = 5,
             DBChanges = 6,
             Calibration = 7,
+            OrderChanged = 8,
         }
 
         private void FindUniqueID()

@@ -3314,6 +3314,17 @@ namespace GarteLio.GallevanDatabase
         }
         #endregion
 
+        private List<SlabtributeDef> slabtributeDefData;
+
+        /// <summary>
+        /// Keeps the slabtribute fields and the database definitions they come from.
+        /// </summary>
+        private void SetData(MillimetersPerPixel pixelSize, List<SlabtributeDef> defs)
+        {
+            slabtributeDefData = defs;
+            slabtributeDefs = Database.SlabtributeDefinitions.ToList();
+        }
+
         #region reporting
         private void err(string message)
         {
@@ -3463,5 +3474,80 @@ namespace GarteLio.GallevanDatabase
         {
             return GallevanDatabase.SHA256.ComputeHash(text).FENDETO64();
         }
+    }
+
+    /// <summary>
+    /// A slabtribute's value as the slab store holds it.
+    /// </summary>
+    public class SlabtributeResult
+    {
+        public object Value { get; set; }
+    }
+
+    /// <summary>
+    /// Checks a condition the code relies on; throws with the source and message when it fails.
+    /// </summary>
+    public static class ExceptionAssertion
+    {
+        public static void Assert(Func<bool> condition, string source, string message)
+        {
+            if (!condition())
+            {
+                throw new InvalidOperationException(source + ": " + message);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Comparisons with a tolerance for values computed in steps.
+    /// </summary>
+    public static class FENDETOMath
+    {
+        public static bool NearlyEquals(decimal a, decimal b, decimal tolerance = 0.000001M)
+        {
+            return Math.Abs(a - b) <= tolerance;
+        }
+    }
+
+    /// <summary>
+    /// A line of the database's event log (table EventLog).
+    /// </summary>
+    public class EventLogEntry
+    {
+        public string User { get; set; }
+
+        public string Description { get; set; }
+    }
+
+    /// <summary>
+    /// The event log of the database: each entry is written at once, apart from other pending
+    /// changes.
+    /// </summary>
+    public class GallevanEventLog
+    {
+        private readonly GallevanDBDataContext database;
+
+        public GallevanEventLog(GallevanDBDataContext database)
+        {
+            this.database = database;
+        }
+
+        public void Insert(EventLogEntry entry)
+        {
+            database.Database.ExecuteSqlCommand("INSERT INTO EventLog ([User], [Description], [Time]) VALUES (@p0, @p1, @p2)", entry.User, entry.Description, DateTime.UtcNow);
+        }
+    }
+
+    /// <summary>
+    /// Who uses the program: the user the current connection logs in as.
+    /// </summary>
+    public static class SecurityService
+    {
+        public class SignedInUser
+        {
+            public string UserName { get; set; }
+        }
+
+        public static SignedInUser CurrentAppTypeSignedInUser => new SignedInUser { UserName = new DatabaseManagement().Contact };
     }
 }

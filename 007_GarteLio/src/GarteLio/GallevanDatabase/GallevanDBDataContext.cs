@@ -352,6 +352,9 @@ namespace GarteLio.GallevanDatabase
         public virtual DbSet<Slabstate> Slabstates { get; set; }
 
         private readonly FileHelper fileHelper;
+
+        [NotMapped]
+        public GallevanEventLog GallevanEventLog => new GallevanEventLog(this);
         private readonly Dictionary<Guid, DBSlab> dBSlabMap = new Dictionary<Guid, DBSlab>();
 
         /// <summary>

@@ -287,7 +287,7 @@ namespace GarteLio.GallevanDatabase
 
         public enum SlabtributeStates
         {
-            Uninitialized, Initializing, Stale, Incomplete, Current, Normalized
+            Uninitialized, Initializing, Stale, Incomplete, Current, Normalized, NeedSave, Saved, NoSave
         }
 
         [NotMapped()]
