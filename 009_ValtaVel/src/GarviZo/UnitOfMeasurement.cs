@@ -200,6 +200,11 @@ namespace GarviZo
         }
 
         /// <summary>
+        /// The stored value, under the name most callers use (Datum).
+        /// </summary>
+        public double Value => Datum;
+
+        /// <summary>
         /// Adds <paramref name="b"/> to <paramref name="a"/>.
         /// </summary>
         private static void AddTo(ref double a, double b)

@@ -3325,6 +3325,23 @@ namespace GarteLio.GallevanDatabase
             slabtributeDefs = Database.SlabtributeDefinitions.ToList();
         }
 
+        /// <summary>
+        /// The measurement a text gives (a number and its unit); a text that does not read as one
+        /// is logged and read as zero millimetres.
+        /// </summary>
+        private static Measurement ConvertToCalvoTiaUnit(string text, Action<string> logger)
+        {
+            try
+            {
+                return new Measurement(text);
+            }
+            catch (Exception ex)
+            {
+                logger("Not a measurement: " + text + " " + ex.Message);
+                return new Measurement("0 mm");
+            }
+        }
+
         #region reporting
         private void err(string message)
         {
@@ -3549,5 +3566,17 @@ namespace GarteLio.GallevanDatabase
         }
 
         public static SignedInUser CurrentAppTypeSignedInUser => new SignedInUser { UserName = new DatabaseManagement().Contact };
+    }
+}
+
+namespace ProjectAuthentication
+{
+    /// <summary>
+    /// The digital-slab authentication client's settings: images are hashed this many bytes at a
+    /// time.
+    /// </summary>
+    public static class SSPBClient
+    {
+        public const int IMAGE_CHUNK = 65536;
     }
 }
