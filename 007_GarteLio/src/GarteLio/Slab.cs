@@ -2374,7 +2374,6 @@ namespace GarteLio
             UsableArea = 5,
             DBChanges = 6,
             Calibration = 7,
-            OrderChanged = 8,
         }
 
         private void FindUniqueID()

@@ -417,6 +417,16 @@ namespace GarteLio.GallevanDatabase
             SaveChanges();
         }
 
+        public void SetAndSave()
+        {
+            SaveChanges();
+        }
+
+        public void LogException(Exception ex)
+        {
+            ServiceContracts.Logger.LogErr(ex);
+        }
+
         /// <summary>
         /// Drops the unsaved changes: every tracked entity is read again from the database.
         /// </summary>
@@ -536,6 +546,28 @@ namespace GarteLio.GallevanDatabase
             {
                 return ex.Message;
             }
+        }
+    }
+
+    /// <summary>
+    /// The table verbs of LINQ to SQL on the sets of the EF context: changes wait for the next
+    /// SubmitChanges.
+    /// </summary>
+    public static class DbSetSubmitExtensions
+    {
+        public static void InsertOnSubmit<T>(this DbSet<T> set, T entity) where T : class
+        {
+            set.Add(entity);
+        }
+
+        public static void DeleteOnSubmit<T>(this DbSet<T> set, T entity) where T : class
+        {
+            set.Remove(entity);
+        }
+
+        public static void RemoveWhere<T>(this DbSet<T> set, System.Linq.Expressions.Expression<Func<T, bool>> predicate) where T : class
+        {
+            set.RemoveRange(set.Where(predicate));
         }
     }
 }

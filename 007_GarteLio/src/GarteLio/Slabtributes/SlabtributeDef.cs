@@ -247,13 +247,6 @@ namespace GarteLio.Slabtributes {
         /// <param name="oimUse">Use this field in OIM?</param>
         /// <param name="readOnly">Should the field be readonly in OIM?</param>
         /// <param name="custom">Is this a first-class field or something the user made?</param>
-        /// <summary>
-        /// The field a database definition describes; internal definitions are not used in OIM.
-        /// </summary>
-        public SlabtributeDef(GallevanDatabase.SlabtributeDefinition definition)
-            : this(definition.Name, !definition.Internal, definition.ReadOnly, definition.Custom) {
-        }
-
         public SlabtributeDef(string fieldName, bool oimUse, bool readOnly, bool custom) {
             base.FieldName = fieldName;
             base.OimUse = oimUse;
