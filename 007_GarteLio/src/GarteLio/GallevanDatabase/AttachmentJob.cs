@@ -38,5 +38,14 @@ namespace GarteLio.GallevanDatabase
         }
 
         public virtual Job Job { get; set; }
+
+        /// <summary>
+        /// An attachment named DefaultView names in its value the view the program opens with.
+        /// </summary>
+        [NotMapped]
+        public bool DefaultView => Name == "DefaultView";
+
+        [NotMapped]
+        public string View => Value;
     }
 }
