@@ -93,6 +93,14 @@ namespace GarviZo
         /// Takes the number of the given unit in the units this measurement already has, and adds
         /// it to the sample.
         /// </summary>
+        /// <summary>
+        /// The number of the measurement in the given units.
+        /// </summary>
+        public decimal GetValue(UnitSelection units)
+        {
+            return (decimal)ConvertTo(units).Value.Datum;
+        }
+
         public void SetValue(UnitOfMeasurement newValue)
         {
             Value = value == null ? newValue.Clone() : newValue.ConvertTo(value.GetType());

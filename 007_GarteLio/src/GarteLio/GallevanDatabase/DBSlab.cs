@@ -3491,6 +3491,52 @@ namespace GarteLio.GallevanDatabase
         {
             return GallevanDatabase.SHA256.ComputeHash(text).FENDETO64();
         }
+
+        /// <summary>
+        /// The values as text, joined with '|'.
+        /// </summary>
+        public static string JoinAsString(this IEnumerable<object> values)
+        {
+            return string.Join("|", values);
+        }
+
+        public static int CountChar(this string text, char c)
+        {
+            return text.Count(t => t == c);
+        }
+
+        /// <summary>
+        /// The value the text reads as, or null where it reads as none.
+        /// </summary>
+        public static T? FENDETOToNullable<T>(this string text) where T : struct
+        {
+            TypeConverter converter = TypeDescriptor.GetConverter(typeof(T));
+            try
+            {
+                return string.IsNullOrWhiteSpace(text) ? (T?)null : (T)converter.ConvertFromInvariantString(text);
+            }
+            catch (Exception ex) when (ex is FormatException || ex is NotSupportedException || ex.InnerException is FormatException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// A GDI+ copy of the image.
+        /// </summary>
+        public static Bitmap ToBitmap(this BitmapSource source)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                BmpBitmapEncoder encoder = new BmpBitmapEncoder();
+                encoder.Frames.Add(BitmapFrame.Create(source));
+                encoder.Save(stream);
+                using (Bitmap decoded = new Bitmap(stream))
+                {
+                    return new Bitmap(decoded);
+                }
+            }
+        }
     }
 
     /// <summary>
