@@ -31,6 +31,28 @@ namespace PririRen
         }
 
         /// <summary>
+        /// The first point with the greatest key.
+        /// </summary>
+        public static BasicPoint MaxI(this List<BasicPoint> points, System.Func<BasicPoint, double> key)
+        {
+            BasicPoint best = points[0];
+            foreach (BasicPoint p in points)
+            {
+                if (key(p) > key(best))
+                    best = p;
+            }
+            return best;
+        }
+
+        /// <summary>
+        /// The corner farthest along both axes: the point with the greatest X + Y.
+        /// </summary>
+        public static BasicPoint MaxI(this List<BasicPoint> points)
+        {
+            return points.MaxI(p => p.X + p.Y);
+        }
+
+        /// <summary>
         /// count points (at least 2) spread evenly along the geometry, its start and end included.
         /// </summary>
         public static List<BasicPoint> TessellatePoints(this IBasicGeometry g, int count)
