@@ -52,5 +52,21 @@ namespace Desktop.Tests
                 Assert.Equal("first", Encoding.UTF8.GetString(FileHelper.RestoreDiskFile(slab)));
             }
         }
+
+        [Fact]
+        public void SlabFilesLieInTheDataFolderAndAreDeletedOnlyWhereTheyExist()
+        {
+            using (FileHelper helper = new FileHelper(null, null, dir))
+            {
+                string thumbnail = helper.GetPathCombinePreQualified(helper.DataDir, "", "InventoryImage_thumb.jpg");
+                Assert.Equal(Path.Combine(dir, "InventoryImage_thumb.jpg"), thumbnail);
+                Assert.Equal(Path.Combine(dir, "Calibrations"), helper.GetCalibrationDir());
+
+                helper.SaveFile(Encoding.UTF8.GetBytes("jpg"), thumbnail);
+                Assert.True(helper.DeleteFile(helper.DataDir, "", "InventoryImage_thumb.jpg"));
+                Assert.False(File.Exists(thumbnail));
+                Assert.True(helper.DeleteFile(helper.DataDir, "", "InventoryImage_thumb.jpg"));
+            }
+        }
     }
 }
