@@ -22,6 +22,11 @@ namespace GarviZo.Unit
         public Millimeter(double d) : base(d) { }
 
         public override string UnitsText { get { return "mm"; } }
+
+        /// <summary>
+        /// A number of millimetres, written (Millimeter)d.
+        /// </summary>
+        public static explicit operator Millimeter(double d) { return new Millimeter(d); }
     }
 
     [Serializable()]
