@@ -202,6 +202,7 @@ namespace GarviZo
         /// <summary>
         /// The stored value, under the name most callers use (Datum).
         /// </summary>
+        [JsonIgnore]
         public double Value => Datum;
 
         /// <summary>
