@@ -235,6 +235,16 @@ namespace GarviZo
         public static UnitSelection GetUnitSelection(string unitName)
         {
             return Enum.TryParse(unitName, true, out UnitSelection units) ? units : UnitSelection.Unsupported;
+        /// Which measurement type and unit pairs a kind of value may take.
+        public static class UnitData
+            /// <summary>
+            /// The pairs a currency value may take: an amount of money, counted against nothing.
+            /// </summary>
+            public static readonly List<Tuple<MeasurementType, UnitSelection>> CurrencyMeasures = new List<Tuple<MeasurementType, UnitSelection>>
+            {
+                Tuple.Create(MeasurementType.None, UnitSelection.US_dollar),
+                Tuple.Create(MeasurementType.None, UnitSelection.Currency),
+            };
         }
     }
 }
