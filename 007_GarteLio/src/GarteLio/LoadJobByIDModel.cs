@@ -160,19 +160,19 @@ namespace GarteLio
             // Only items with no quote and no parent are loaded, in pages of 500 by job ID, and
             // finished items are dropped after loading.
             var jobItem = database.JobItems.OrderBy(x => x.Description).Where(x => string.IsNullOrEmpty(x.Quote) && string.IsNullOrEmpty(x.ParentID))
-                .PaginateWithReps((x) => x.JobID.Value, 500)
+                .PaginateWithReps((x) => x.JobUID, 500)
                 .Where(x => !x.Complete);
 
             // Build the job headers followed by their job items
             m_treeItems = new List<JobTreeViewModel>();
             // A header is added only when the job's details load, followed by all of its items, so
             // the list reads as a flat tree.
-            foreach (var job in jobItem.GroupBy(x => x.JobID))
+            foreach (var job in jobItem.GroupBy(x => x.JobUID))
             {
                 var first = job.First();
-                if (first.JobDetails != null)
+                if (first.Job != null)
                 {
-                    m_treeItems.Add(new JobTreeViewModel(first.JobDetails));
+                    m_treeItems.Add(new JobTreeViewModel(first.Job));
                 }
 
                 foreach (var item in job)

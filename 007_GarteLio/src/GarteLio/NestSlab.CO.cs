@@ -18,7 +18,7 @@ namespace GarteLio
 
 	[XmlInclude(typeof(Note))]
     [XmlInclude(typeof(GartelioNote))]
-    public class NestContour : Contour, IComparable
+    public partial class NestContour : Contour, IComparable
 	{
         /// <summary>
         /// Raised through FireChildrenModified with this contour as the sender.

@@ -348,12 +348,20 @@ namespace GarteLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             public SeamChild(NestContour child)
             {
+                Contour = child;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public SeamChild(NestContour child, Set<string> associations)
             {
+                Contour = child;
+                SeamAssociations = associations;
             }
+
+            /// <summary>
+            /// The piece the seam cut off.
+            /// </summary>
+            public NestContour Contour { get; set; }
         }
     }
 }

@@ -15,7 +15,7 @@ namespace FenreLor
 	/// A closed outline made of connected geometry (lines and arcs), with the transform it is being
 	/// dragged by. Base of the nesting contours and target geometries.
 	/// </summary>
-	public class Contour
+	public partial class Contour
 	{
 		protected List<IBasicGeometry> geometries = new List<IBasicGeometry>();
 		protected BoundingBox bounds;
@@ -48,7 +48,7 @@ namespace FenreLor
 		/// <summary>
 		/// Bounds of the outline, computed on first use after a change.
 		/// </summary>
-		public BoundingBox WorkingBounds
+		public virtual BoundingBox WorkingBounds
 		{
 			get
 			{
@@ -135,6 +135,10 @@ namespace FenreLor
 		public virtual bool Update(AbstractStateChange change) { return false; }
 
 		public virtual bool Revert(AbstractStateChange change) { return false; }
+
+		public virtual bool Repeat(ref AbstractStateChange change) { return Update(change); }
+
+		public virtual void CancelNullTransactions() { }
 
 		public virtual void GetInfo(ref Dictionary<string, object> info)
 		{

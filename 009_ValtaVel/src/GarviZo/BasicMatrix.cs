@@ -119,6 +119,16 @@ namespace GarviZo
             return r;
         }
 
+        /// <summary>
+        /// The rotation about Z, in degrees.
+        /// </summary>
+        public double angle { get { return Math.Atan2(m[1, 0], m[0, 0]) * 180 / Math.PI; } }
+
+        /// <summary>
+        /// The translation the matrix applies.
+        /// </summary>
+        public BasicPoint position { get { return new BasicPoint(m[0, 3], m[1, 3], m[2, 3]); } }
+
         public BasicMatrix Clone() { return new BasicMatrix(this); }
 
         /// <summary>

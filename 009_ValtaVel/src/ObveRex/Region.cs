@@ -353,6 +353,15 @@ namespace ObveRex
         {
         }
 
+        /// <summary>
+        /// Builds a check region that reaches from the origin along the direction for the given
+        /// length; isExit tells the exit side (along the travel) from the entry side.
+        /// </summary>
+        public Region(bool isExit, System.Collections.Generic.List<IBasicGeometry> externalElementList, Region parent, BasicVector direction, BasicPoint origin, double reach)
+            : this(new System.Collections.Generic.List<BasicPoint> { origin, origin + direction.Normalized() * reach }, externalElementList)
+        {
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void InitializeDefaults()
         {

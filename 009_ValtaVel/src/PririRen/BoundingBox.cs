@@ -61,6 +61,15 @@ namespace PririRen
             ExpandToInclude(b.max);
         }
 
+        /// <summary>
+        /// True when the two boxes overlap or lie no further apart than the tolerance.
+        /// </summary>
+        public bool Touches(BoundingBox other, double tolerance)
+        {
+            return min.x - tolerance <= other.max.x && other.min.x - tolerance <= max.x
+                && min.y - tolerance <= other.max.y && other.min.y - tolerance <= max.y;
+        }
+
         public void GetMinMax(out BasicPoint min, out BasicPoint max)
         {
             min = this.min.Clone();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
@@ -42,5 +43,14 @@ namespace GarteLio.GallevanDatabase
         public virtual ICollection<JobItem> JobItems { get; set; }
         public virtual User User { get; set; }
         public virtual Reseller Reseller { get; set; }
+
+        /// <summary>
+        /// The job's ID and description, as the header of its items in the job tree.
+        /// </summary>
+        [NotMapped]
+        public string DetailsString
+        {
+            get { return string.Join(" - ", new[] { ID, Description }.Where(s => !string.IsNullOrEmpty(s))); }
+        }
     }
 }

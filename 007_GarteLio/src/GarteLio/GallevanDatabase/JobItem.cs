@@ -12,6 +12,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Xml.Linq;
 using System.Xml.Serialization;
+using Point = FenreLor.ContourPoint;
 
 namespace GarteLio.GallevanDatabase
 {
@@ -65,7 +66,7 @@ namespace GarteLio.GallevanDatabase
             {
                 // Only the first attachment is used; its file is expected under jobDirectory,
                 // named by its ID with a .pdf extension.
-                string attachmentPath = System.IO.Path.Combine(jobDirectory, jobSlab.JobItem.Attachments.First().AttachmentJobItemID.ToString() + ".pdf");
+                string attachmentPath = System.IO.Path.Combine(jobDirectory, jobSlab.JobItem.Attachments.First().AttachmentID.ToString() + ".pdf");
 
                 using (System.IO.FileStream fileStream = new System.IO.FileStream(attachmentPath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
@@ -75,14 +76,14 @@ namespace GarteLio.GallevanDatabase
                     previewControl.PrepareForBitmap(xImage.Size);
                     previewControl.PaintBitmap(xImage);
 
-                    result = previewControl.BitmapElementGetXImage();
-                    System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(result);
+                    result = new Imaging.EditableBitmap(previewControl.BitmapElementGetXImage());
+                    System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(result.Bitmap);
                     System.Drawing.Pen p = new System.Drawing.Pen(System.Drawing.Color.Red, 2.0f);
 
                     // Start the box from the first contour's points, then widen it to cover every
                     // contour. The slab's offset is measured from this box's minimum corner.
                     PririRen.BoundingBox bbox = new PririRen.BoundingBox(contourList.First().points);
-                    contourList.ForEach(contour => bbox.Union(contour.GetBoundingBox()));
+                    contourList.ForEach(contour => bbox.ExpandToInclude(contour.GetBoundingBox()));
 
                     contourList.ForEach(contour => contour.points.ForEach(point =>
                     {
@@ -121,7 +122,7 @@ namespace GarteLio.GallevanDatabase
                             // around the origin. Assigning Contour writes it back into the stored
                             // Data.
                             jobItemContour.Contour *= jobSlab.Rotation();
-                            jobItemContour.Contour += new FenreLor.Point(jobSlab.X, jobSlab.Y);
+                            jobItemContour.Contour += new Point(jobSlab.X, jobSlab.Y);
                             bbox = jobItemContour.Contour.GetBoundingBox();
                             // Text is anchored at the contour's minimum X and maximum Y.
                             g.DrawString(note.Text, new System.Drawing.Font(note.FontFamilyName, (float)note.FontSize), System.Drawing.Brushes.Red, (float)bbox.min.X, (float)bbox.max.Y);
@@ -144,7 +145,7 @@ namespace GarteLio.GallevanDatabase
                 return null;
 
             var page = database.GetAttachmentService()
-                                        .AttachmentJobItemGetPage(Attachments.First().AttachmentJobItemID, 0).PrepareForBitmap();
+                                        .AttachmentJobItemGetPage(Attachments.First().AttachmentID, 0).PrepareForBitmap();
 
             var pagePreview = new PagePreview
             {
@@ -173,7 +174,7 @@ namespace GarteLio.GallevanDatabase
 
             // At the top level the first contour in the list (the slab) is the reference path for
             // PointInPath.
-            List<Point> contourPoints = parent != null ? parent.GetPath().points : contourList.First().points;
+            List<Point> contourPoints = parent != null ? parent.points : contourList.First().points;
 
             if (parentSeam != null)
             {
@@ -305,11 +306,11 @@ namespace GarteLio.GallevanDatabase
             contourList.ForEach(contour =>
             {
                 TransformContour(contour, jobItemTransform);
-                bbox.Union(contour.GetBoundingBox());
+                bbox.ExpandToInclude(contour.GetBoundingBox());
 
                 contour.holes?.ForEach(hole => {
                     TransformContour(hole, jobItemTransform);
-                    bbox.Union(hole.GetBoundingBox());
+                    bbox.ExpandToInclude(hole.GetBoundingBox());
                 }
                 );
             });
@@ -317,7 +318,7 @@ namespace GarteLio.GallevanDatabase
             // The synthetic slab contour has to be at index 0, because CollectNotes and the code
             // below treat contourList.First() as the slab.
             contourList.Insert(0, new SlabNestContour(Slab.PathArray(bbox)));
-            contourList[0].slab = new Slab3D.Slab();
+            contourList[0].slab = new FenreLor.Contour();
 
             JobItemContour.DataToContourValidation(contourList, database);
 
@@ -383,11 +384,11 @@ namespace GarteLio.GallevanDatabase
             PririRen.BoundingBox bboxAll = new PririRen.BoundingBox(contourList.First().points);
             PririRen.BoundingBox bboxSlab = new PririRen.BoundingBox(contourList.First().points);
 
-            contourList.Skip(1).ToList().ForEach(contour => bboxAll.Union(contour.GetBoundingBox()));
+            contourList.Skip(1).ToList().ForEach(contour => bboxAll.ExpandToInclude(contour.GetBoundingBox()));
 
             
-            contourList.Skip(1).Where(contour => contour.type != "text").ToList().ForEach(contour => bboxSlab.Union(contour.GetBoundingBox()));
-            contourList.Skip(1).Where(contour => contour.type == "text").ToList().ForEach(contour => bboxAll.Union(contour.GetBoundingBox()));
+            contourList.Skip(1).Where(contour => contour.type != "text").ToList().ForEach(contour => bboxSlab.ExpandToInclude(contour.GetBoundingBox()));
+            contourList.Skip(1).Where(contour => contour.type == "text").ToList().ForEach(contour => bboxAll.ExpandToInclude(contour.GetBoundingBox()));
 
             List<System.Drawing.PointF> pointList = new List<System.Drawing.PointF>();
 
@@ -395,7 +396,7 @@ namespace GarteLio.GallevanDatabase
             DBSlab slab = null;
 
             if (jobSlab.JobItem.Job.GetFacet() != null)
-                slab = database.GetMillService().SlabByUID(new System.Threading.CancellationToken(), jobSlab.JobItem.Job.GetFacet().MillUID, jobSlab.SlabUID.Value).Result;
+                slab = database.GetMillService().SlabByUID(new System.Threading.CancellationToken(), jobSlab.JobItem.Job.GetFacet().MillUID, jobSlab.SlabUID).Result;
 
             contourList.Skip(1).ToList().ForEach(contour =>
             {
@@ -490,7 +491,7 @@ namespace GarteLio.GallevanDatabase
                 if (removedItem is not null)
                 {
                     jobSlab.JobItem.Contours.Remove(removedItem);
-                    database.JobItemContours.DeleteOnSubmit(removedItem);
+                    database.JobItemContours.Remove(removedItem);
                 }
 
             });
@@ -690,6 +691,19 @@ namespace GarteLio.GallevanDatabase
         /// </summary>
         public static int? indicatorBarKerf = -1;
         public static int? indicatorBarLocation = -1;
+
+        /// <summary>
+        /// The job item's reference GUID, the ID that is typed or passed to open it.
+        /// </summary>
+        public Guid WWRef { get; set; }
+        public byte[] Thumbnail1 { get; set; }
+        /// <summary>
+        /// Set when the item belongs to a quote or is a child of another item; such items are not
+        /// offered as jobs.
+        /// </summary>
+        public string Quote { get; set; }
+        public string ParentID { get; set; }
+        public bool Complete { get; set; }
 
         public enum DecorationStyle
         {

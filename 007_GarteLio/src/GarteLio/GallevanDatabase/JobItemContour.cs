@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.IO;
@@ -111,6 +113,53 @@ namespace GarteLio.GallevanDatabase
                 Data = null;
             }
 
+        }
+
+        private static void ReadSlabContour(string xml, ref NestContour result)
+        {
+            using (StringReader reader = new StringReader(xml))
+                result = (NestContour)slabSerializer.Deserialize(reader);
+        }
+
+        private static void ReadCutoutContour(string xml, ref NestContour result)
+        {
+            using (StringReader reader = new StringReader(xml))
+                result = (NestContour)cutoutSerializer.Deserialize(reader);
+        }
+
+        private static void ReadTextContour(string xml, ref NestContour result)
+        {
+            using (StringReader reader = new StringReader(xml))
+                result = (NestContour)textSerializer.Deserialize(reader);
+        }
+
+        /// <summary>
+        /// The stored contours of a job item that can be laid out: the slab outlines first (when
+        /// includeSlab), then the cutouts and, unless cutoutsOnly, the texts. Null when there is
+        /// no job item or no such contour.
+        /// </summary>
+        public static List<NestContour> GetNestableContours(JobItem jobItem, GallevanDBDataContext database, bool cutoutsOnly, bool includeSlab)
+        {
+            if (jobItem == null)
+                return null;
+
+            List<JobItemContour> rows = database.JobItemContours.Where(row => row.JobItemUID == jobItem.JobItemID).ToList();
+            List<NestContour> result = new List<NestContour>();
+            if (includeSlab)
+                result.AddRange(rows.Where(row => row.ContourType == "Slab").Select(row => row.Contour));
+            result.AddRange(rows.Where(row => row.ContourType == "Cutout" || (!cutoutsOnly && row.ContourType == "Text")).Select(row => row.Contour));
+            result.RemoveAll(contour => contour == null);
+
+            return result.Count > 0 ? result : null;
+        }
+
+        /// <summary>
+        /// Drops the contours after the first (the slab) whose stored outline has fewer than three
+        /// points, since they can be neither drawn nor cut.
+        /// </summary>
+        public static void DataToContourValidation(List<NestContour> contours, GallevanDBDataContext database)
+        {
+            contours.RemoveAll(contour => contour != contours[0] && contour.points.Count < 3);
         }
 
         /// <summary>

@@ -1,0 +1,28 @@
+using System.IO;
+using System.Windows.Media.Imaging;
+
+namespace GarteLio
+{
+    /// <summary>
+    /// Small conversions shared by the GarteLio screens.
+    /// </summary>
+    public static class Utilities
+    {
+        /// <summary>
+        /// Decodes an image stored as bytes (a thumbnail column) into a frozen bitmap for WPF.
+        /// </summary>
+        public static BitmapSource ByteArrayToBmpSrc(byte[] data)
+        {
+            BitmapImage image = new BitmapImage();
+            using (MemoryStream stream = new MemoryStream(data))
+            {
+                image.BeginInit();
+                image.CacheOption = BitmapCacheOption.OnLoad;
+                image.StreamSource = stream;
+                image.EndInit();
+            }
+            image.Freeze();
+            return image;
+        }
+    }
+}

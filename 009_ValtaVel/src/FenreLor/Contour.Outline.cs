@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+
+using PririRen;
+
+namespace FenreLor
+{
+	/// <summary>
+	/// The cutting attributes a contour carries into a cut file.
+	/// </summary>
+	public class ContourAttributes
+	{
+		public string material = "DEFAULT";
+		public double kerf;
+		public Guid? uid;
+	}
+
+	/// <summary>
+	/// The outline of a contour as a list of vertices, with its holes, its sub-contours (written
+	/// with it) and its cut attributes.
+	/// </summary>
+	public partial class Contour
+	{
+		private List<ContourPoint> outline;
+
+		/// <summary>
+		/// The outline vertices; until set, the tessellated polygon of the geometry.
+		/// </summary>
+		public List<ContourPoint> points
+		{
+			get
+			{
+				if (outline == null)
+					outline = Polygon().Select(p => new ContourPoint(p.x, p.y)).ToList();
+				return outline;
+			}
+			set { outline = value; }
+		}
+
+		public List<Contour> holes { get; set; }
+
+		public List<Contour> subs { get; set; } = new List<Contour>();
+
+		public ContourAttributes attributes { get; set; } = new ContourAttributes();
+
+		public Color fillColour { get; set; }
+
+		/// <summary>
+		/// Bounds of the outline vertices as they stand now.
+		/// </summary>
+		public BoundingBox GetBoundingBox()
+		{
+			return new BoundingBox(points);
+		}
+	}
+}
