@@ -202,5 +202,15 @@ namespace GarteLio
 		}
 
 		#endregion
+	
+        /// <summary>
+        /// The outline of the note's text, and the holes of its letters, once it is laid out for
+        /// cutting or printing.
+        /// </summary>
+        [XmlIgnore]
+        public FenreLor.Contour textContour { get; set; }
+        [XmlIgnore]
+        public List<FenreLor.Contour> holes { get; set; }
 	}
+
 }

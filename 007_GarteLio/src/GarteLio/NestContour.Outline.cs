@@ -41,19 +41,6 @@ namespace GarteLio
         public Contour slab { get; set; }
 
         /// <summary>
-        /// A plain contour with a copy of the outline, the holes and the cut attributes.
-        /// </summary>
-        public Contour ToContour()
-        {
-            Contour result = new Contour();
-            result.points = points.Select(p => new ContourPoint(p.x, p.y)).ToList();
-            result.holes = holes?.Select(h => h is NestContour ? ((NestContour)h).ToContour() : h).ToList();
-            result.attributes = new ContourAttributes { material = attributes.material, kerf = attributes.kerf, uid = attributes.uid };
-            result.fillColour = fillColour;
-            return result;
-        }
-
-        /// <summary>
         /// Transforms the outline points in place.
         /// </summary>
         public static NestContour operator *(NestContour contour, BasicMatrix xform)

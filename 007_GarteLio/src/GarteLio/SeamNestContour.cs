@@ -331,6 +331,15 @@ namespace GarteLio
         {
         }
 
+        /// <summary>
+        /// The first piece the seams cut off; its outline stands for the seam's own.
+        /// </summary>
+        [XmlIgnore]
+        public NestContour firstTrueChildContour
+        {
+            get { return SeamChildren != null && SeamChildren.Count > 0 ? SeamChildren.ToArray()[0].Contour : null; }
+        }
+
         // define a structure to hold our seam children and the list of associations with the dynamic seam geometry object
         public class SeamChild
         {

@@ -48,6 +48,19 @@ namespace FenreLor
 		public Color fillColour { get; set; }
 
 		/// <summary>
+		/// A plain contour with a copy of the outline, the holes and the cut attributes.
+		/// </summary>
+		public Contour ToContour()
+		{
+			Contour result = new Contour();
+			result.points = points.Select(p => new ContourPoint(p.x, p.y)).ToList();
+			result.holes = holes?.Select(h => h.ToContour()).ToList();
+			result.attributes = new ContourAttributes { material = attributes.material, kerf = attributes.kerf, uid = attributes.uid };
+			result.fillColour = fillColour;
+			return result;
+		}
+
+		/// <summary>
 		/// Bounds of the outline vertices as they stand now.
 		/// </summary>
 		public BoundingBox GetBoundingBox()

@@ -106,7 +106,7 @@ namespace GarteLio.GallevanDatabase
                     foreach (JobItemContour jobItemContour in jobSlab.JobItem.Contours)
                     {
                         Slab3D.Note note = null;
-                        using (ZippedFileStream jobItemStream = new ZippedFileStream(database.GetArchiveService().GetJobItem(new System.Threading.CancellationToken(), jobSlab.JobItem.Job.Number, jobSlab.JobItem.JobItemID)))
+                        using (ZippedFileStream jobItemStream = new ZippedFileStream(database.GetArchiveService().GetJobItem(new System.Threading.CancellationToken(), jobSlab.JobItem.Job.ID, jobSlab.JobItem.JobItemID)))
                         {
                             Gallevan.JobItem jobItemData = Workspace.LoadJobItem(jobItemStream, false);
 
@@ -351,7 +351,7 @@ namespace GarteLio.GallevanDatabase
                     removed.ForEach(item => {
                         NestContour result = null;
 
-                        using (ZippedFileStream jobItemStream = new ZippedFileStream(database.GetArchiveService().GetJobItem(new System.Threading.CancellationToken(), jobSlab.JobItem.Job.Number, jobSlab.JobItem.JobItemID)))
+                        using (ZippedFileStream jobItemStream = new ZippedFileStream(database.GetArchiveService().GetJobItem(new System.Threading.CancellationToken(), jobSlab.JobItem.Job.ID, jobSlab.JobItem.JobItemID)))
                         {
                             Gallevan.JobItem jobItemData = Workspace.LoadJobItem(jobItemStream, false);
 
@@ -597,7 +597,7 @@ namespace GarteLio.GallevanDatabase
 
             // Slab rotations below 90, or exactly 360, use locations 0 to 3. Any other rotation
             // only shifts the contour for locations 4 to 6 and always returns false.
-            if (dBSlab.Rotation < 90 || dBSlab.Rotation == 360)
+            if (dBSlab.UsableRotation < 90 || dBSlab.UsableRotation == 360)
             {
                 spacerBarMinY += scaling.position.Y;
                 spacerBarMaxY += scaling.position.Y;
@@ -691,6 +691,27 @@ namespace GarteLio.GallevanDatabase
         /// </summary>
         public static int? indicatorBarKerf = -1;
         public static int? indicatorBarLocation = -1;
+
+        /// <summary>
+        /// Places the job item's layout on the slab: its rotation there, then its offset.
+        /// </summary>
+        public GarviZo.BasicMatrix JobItemTransform(JobSlab jobSlab)
+        {
+            return GarviZo.BasicMatrix.MakeTranslation(jobSlab.X, jobSlab.Y, 0) * jobSlab.Rotation();
+        }
+
+        /// <summary>
+        /// Moves the contour's outline points by the transform, in place.
+        /// </summary>
+        private static void TransformContour(FenreLor.Contour contour, GarviZo.BasicMatrix xform)
+        {
+            contour.points.ForEach(point =>
+            {
+                GarviZo.BasicPoint moved = xform.Transform(point);
+                point.X = moved.X;
+                point.Y = moved.Y;
+            });
+        }
 
         /// <summary>
         /// The job item's reference GUID, the ID that is typed or passed to open it.

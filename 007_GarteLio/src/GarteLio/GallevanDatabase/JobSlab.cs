@@ -30,6 +30,22 @@ namespace GarteLio.GallevanDatabase
         public virtual Slab Slab { get; set; }
 
         /// <summary>
+        /// Where the job item's layout starts on the slab.
+        /// </summary>
+        [NotMapped]
+        public double X { get { return OriginShift.x; } }
+        [NotMapped]
+        public double Y { get { return OriginShift.y; } }
+
+        /// <summary>
+        /// The turn of the job item's layout on the slab: the slab's usable rotation about Z.
+        /// </summary>
+        public GarviZo.BasicMatrix Rotation()
+        {
+            return GarviZo.BasicMatrix.CreateAngleAxis(Slab?.UsableRotation ?? new GarviZo.Angle(0), 0, 0, 1);
+        }
+
+        /// <summary>
         /// This returns the same navigation object as Slab, typed as object.
         /// </summary>
         public object DSlab => Slab;
