@@ -196,8 +196,8 @@ namespace GarteLio
 			Add(g);
 			// Removing and re-adding the seam makes the owner re-sort and invalidate its members;
 			// when Owner is null both calls are skipped.
-			Owner?.Remove(this);
-			Owner?.Add(this);		// InvalidateGeometry must be called on any that are around, and then they will all resort themselves.
+			Owner?.RemoveSeam(this);
+			Owner?.AddSeam(this);		// InvalidateGeometry must be called on any that are around, and then they will all resort themselves.
 		}
 
 		/// <summary>

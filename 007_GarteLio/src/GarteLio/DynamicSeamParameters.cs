@@ -88,9 +88,9 @@ namespace GarteLio
 
         public Style style = Style.Straight;
 
-        public Unit.Millimeter euroEntryLineLength = 0;
+        public Unit.Millimeter euroEntryLineLength = new Unit.Millimeter(0);
 
-        public Unit.Millimeter euroEntryArcRadius = 0;
+        public Unit.Millimeter euroEntryArcRadius = new Unit.Millimeter(0);
 
         /// <summary>
         /// The value is saved only through the Snapping property.
@@ -688,5 +688,38 @@ namespace GarteLio
         }
 
         #endregion
+    
+        #region Seam plate
+
+        /// <summary>
+        /// Tooth size, plate and stud settings the seam geometry is built from; the world's
+        /// "Seam Plate Thickness" and "Seam Tangent Lambda" take precedence over two of them.
+        /// </summary>
+        public Unit.TParameter Size { get; set; } = new Unit.TParameter(0);
+
+        public double PlateThickness { get; set; }
+
+        public double PlateWidth { get; set; }
+
+        public int StudCount { get; set; }
+
+        public double TangentialLambda { get; set; }
+
+        /// <summary>
+        /// "en-US" builds the seam in English units, any other culture in metric.
+        /// </summary>
+        public string Language { get; set; } = System.Globalization.CultureInfo.CurrentCulture.Name;
+
+        /// <summary>
+        /// Where the seam is clipped, and the direction it is extended in past that point.
+        /// </summary>
+        [XmlIgnore]
+        public Unit.TParameter EndPoint { get; set; }
+
+        [XmlIgnore]
+        public BasicVector ExtensionVector { get; set; }
+
+        #endregion
     }
+
 }

@@ -1,6 +1,4 @@
 using ServiceContracts;
-using ServiceContracts.JobSetupService;
-using GarteLio.Managers;
 using GarteLio.Slabtributes;
 using System;
 using System.Collections.Generic;
@@ -53,7 +51,7 @@ namespace GarteLio
         /// Builds the defaults list: stored definitions first, in definition order, then every
         /// other property name not starting with "&lt;", added inactive and sorted by name.
         /// </summary>
-        public static List<RemnantSlabtributeProperty> Restore(ServiceContracts.GallevanDBDataContext database, ServiceContracts.JobSetupService.SlabtributeDefinitionSet sds)
+        public static List<RemnantSlabtributeProperty> Restore(ServiceContracts.GallevanDBDataContext database, SlabtributeDefinitionSet sds)
         {
             var addList = new List<RemnantSlabtributeProperty>();
 

@@ -1,8 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Xml.Serialization;
 
 using GarviZo;
+using GarviZo.Unit;
 using PririRen;
 using ValtaVel;
 using CalvoTia;
@@ -329,6 +331,44 @@ namespace GarteLio
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateSeamChildren(DynamicSeamGeometry seam)
         {
+        }
+
+        /// <summary>
+        /// Cumulative parameters run along the whole outline: geometry i covers i to i + 1, so
+        /// the local t of a geometry is added to its index.
+        /// </summary>
+        public TParameter GetCumulativeT(IBasicGeometry geometry, TParameter t)
+        {
+            return new TParameter(Geometries.IndexOf(geometry) + t);
+        }
+
+        /// <summary>
+        /// The outline geometry a cumulative parameter falls on (the last one for the very end).
+        /// </summary>
+        public IBasicGeometry GetBasicGeometryByCumT(TParameter t)
+        {
+            return Geometries[Math.Max(0, Math.Min(Geometries.Count - 1, (int)Math.Floor((double)t)))];
+        }
+
+        /// <summary>
+        /// Cumulative parameter where an intersection meets the outline: its start, or its end
+        /// when atEnd, on the nearest outline geometry within the tolerance, stepped holeDistance
+        /// into the intersection (forward from the start, back from the end). Zero when it meets
+        /// no geometry.
+        /// </summary>
+        public TParameter GetCumulative(ObveRex.CompositeGeometry intersection, bool atEnd, double tolerance, double holeDistance)
+        {
+            BasicPoint point = atEnd ? intersection[intersection.Count - 1].EndPoint : intersection[0].StartPoint;
+            for (int i = 0; i < Geometries.Count; i++)
+            {
+                IBasicGeometry geometry = Geometries[i];
+                double t = geometry.GetParameter(point, true);
+                if (geometry.ParametricPoint(new TParameter(t)).DistanceFrom(point) > tolerance)
+                    continue;
+                double step = geometry.Length > 0 ? holeDistance / geometry.Length : 0;
+                return new TParameter(i + Math.Max(0, Math.Min(1, atEnd ? t - step : t + step)));
+            }
+            return new TParameter(0);
         }
 
         /// <summary>
