@@ -20,7 +20,15 @@ namespace LabelsUtility.Ghostscript
     {
         private Bitmap page;
 
+        public double Width { get; set; }
+
+        public double Height { get; set; }
+
         public void PrepareForBitmap(Size size) { page = new Bitmap(size.Width, size.Height); }
+
+        public void PrepareForBitmap(System.Windows.Size size) { page = new Bitmap((int)size.Width, (int)size.Height); }
+
+        public Bitmap MainBitmap { get { return page; } }
 
         public void PaintBitmap(Image image)
         {

@@ -45,6 +45,15 @@ namespace GarteLio.GallevanDatabase
         public virtual Reseller Reseller { get; set; }
 
         /// <summary>
+        /// The mill (the shop that owns the job) whose slabs the job is cut from; null for a job
+        /// without owner.
+        /// </summary>
+        public JobFacet GetFacet()
+        {
+            return OwnerUID.HasValue ? new JobFacet { MillUID = OwnerUID.Value } : null;
+        }
+
+        /// <summary>
         /// The job's ID and description, as the header of its items in the job tree.
         /// </summary>
         [NotMapped]
@@ -52,5 +61,10 @@ namespace GarteLio.GallevanDatabase
         {
             get { return string.Join(" - ", new[] { ID, Description }.Where(s => !string.IsNullOrEmpty(s))); }
         }
+    }
+
+    public class JobFacet
+    {
+        public Guid MillUID { get; set; }
     }
 }

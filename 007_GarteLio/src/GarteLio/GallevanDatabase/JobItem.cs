@@ -1,6 +1,7 @@
 using LabelsUtility.Ghostscript;
 using Microsoft.SqlServer.Server;
 using FenreLor;
+using Imaging;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
