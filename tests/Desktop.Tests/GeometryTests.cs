@@ -155,6 +155,30 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void ContourOutlineMovesAndFindsItsEdge()
+        {
+            var square = new FenreLor.Contour(new List<IBasicGeometry>
+            {
+                new BasicLine(new BasicPoint(0, 0), new BasicPoint(10, 0)), new BasicLine(new BasicPoint(10, 0), new BasicPoint(10, 10)),
+                new BasicLine(new BasicPoint(10, 10), new BasicPoint(0, 10)), new BasicLine(new BasicPoint(0, 10), new BasicPoint(0, 0))
+            });
+            var box = square.GetBoundingBox();
+            Near(new BasicPoint(0, 0), box.min);
+            Near(new BasicPoint(10, 10), box.max);
+            var moved = square.ToContour();
+            moved.points.ForEach(p => p.X += 100);
+            Near(0, square.GetBoundingBox().min.x);
+            Assert.False(moved.GetBoundingBox().Touches(box, 89));
+            Assert.True(moved.GetBoundingBox().Touches(box, 90));
+            var path = new List<FenreLor.ContourPoint> { new FenreLor.ContourPoint(0, 0), new FenreLor.ContourPoint(10, 0), new FenreLor.ContourPoint(10, 10), new FenreLor.ContourPoint(0, 10), new FenreLor.ContourPoint(0, 0) };
+            Assert.Equal(1, FenreLor.BasicGeometry.PointInPath(new BasicVector(12, 5, 0), path));
+            Assert.Equal(3, FenreLor.BasicGeometry.PointInPath(new BasicVector(-1, 4, 0), path));
+            var place = BasicMatrix.MakeTranslation(5, 7, 0) * BasicMatrix.CreateAngleAxis(90, 0, 0, 1);
+            Near(90, place.angle);
+            Near(new BasicPoint(5, 7), place.position);
+        }
+
+        [Fact]
         public void BoundingBoxGrows()
         {
             var box = new BoundingBox();
