@@ -1,10 +1,13 @@
 using System;
 using System.Data.SqlTypes;
+using System.IO;
+using System.Windows.Media.Imaging;
 
 namespace GarteLio
 {
     /// <summary>
     /// Shared helpers of the GarteLio screens.
+    /// Small conversions shared by the GarteLio screens.
     /// </summary>
     public static class Utilities
     {
@@ -14,6 +17,18 @@ namespace GarteLio
         public static DateTime GetNullDateTimeValue()
         {
             return SqlDateTime.MinValue.Value;
+        /// Decodes an image stored as bytes (a thumbnail column) into a frozen bitmap for WPF.
+        public static BitmapSource ByteArrayToBmpSrc(byte[] data)
+            BitmapImage image = new BitmapImage();
+            using (MemoryStream stream = new MemoryStream(data))
+            {
+                image.BeginInit();
+                image.CacheOption = BitmapCacheOption.OnLoad;
+                image.StreamSource = stream;
+                image.EndInit();
+            }
+            image.Freeze();
+            return image;
         }
     }
 }

@@ -1,6 +1,7 @@
 using LabelsUtility.Ghostscript;
 using Microsoft.SqlServer.Server;
 using FenreLor;
+using Imaging;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
@@ -12,6 +13,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Xml.Linq;
 using System.Xml.Serialization;
+using Point = FenreLor.ContourPoint;
 
 namespace GarteLio.GallevanDatabase
 {
@@ -65,7 +67,7 @@ namespace GarteLio.GallevanDatabase
             {
                 // Only the first attachment is used; its file is expected under jobDirectory,
                 // named by its ID with a .pdf extension.
-                string attachmentPath = System.IO.Path.Combine(jobDirectory, jobSlab.JobItem.Attachments.First().AttachmentJobItemID.ToString() + ".pdf");
+                string attachmentPath = System.IO.Path.Combine(jobDirectory, jobSlab.JobItem.Attachments.First().AttachmentID.ToString() + ".pdf");
 
                 using (System.IO.FileStream fileStream = new System.IO.FileStream(attachmentPath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
@@ -75,14 +77,14 @@ namespace GarteLio.GallevanDatabase
                     previewControl.PrepareForBitmap(xImage.Size);
                     previewControl.PaintBitmap(xImage);
 
-                    result = previewControl.BitmapElementGetXImage();
-                    System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(result);
+                    result = new Imaging.EditableBitmap(previewControl.BitmapElementGetXImage());
+                    System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(result.Bitmap);
                     System.Drawing.Pen p = new System.Drawing.Pen(System.Drawing.Color.Red, 2.0f);
 
                     // Start the box from the first contour's points, then widen it to cover every
                     // contour. The slab's offset is measured from this box's minimum corner.
                     PririRen.BoundingBox bbox = new PririRen.BoundingBox(contourList.First().points);
-                    contourList.ForEach(contour => bbox.Union(contour.GetBoundingBox()));
+                    contourList.ForEach(contour => bbox.ExpandToInclude(contour.GetBoundingBox()));
 
                     contourList.ForEach(contour => contour.points.ForEach(point =>
                     {
@@ -105,7 +107,7 @@ namespace GarteLio.GallevanDatabase
                     foreach (JobItemContour jobItemContour in jobSlab.JobItem.Contours)
                     {
                         Slab3D.Note note = null;
-                        using (ZippedFileStream jobItemStream = new ZippedFileStream(database.GetArchiveService().GetJobItem(new System.Threading.CancellationToken(), jobSlab.JobItem.Job.Number, jobSlab.JobItem.JobItemID)))
+                        using (ZippedFileStream jobItemStream = new ZippedFileStream(database.GetArchiveService().GetJobItem(new System.Threading.CancellationToken(), jobSlab.JobItem.Job.ID, jobSlab.JobItem.JobItemID)))
                         {
                             Gallevan.JobItem jobItemData = Workspace.LoadJobItem(jobItemStream, false);
 
@@ -121,7 +123,7 @@ namespace GarteLio.GallevanDatabase
                             // around the origin. Assigning Contour writes it back into the stored
                             // Data.
                             jobItemContour.Contour *= jobSlab.Rotation();
-                            jobItemContour.Contour += new FenreLor.Point(jobSlab.X, jobSlab.Y);
+                            jobItemContour.Contour += new Point(jobSlab.X, jobSlab.Y);
                             bbox = jobItemContour.Contour.GetBoundingBox();
                             // Text is anchored at the contour's minimum X and maximum Y.
                             g.DrawString(note.Text, new System.Drawing.Font(note.FontFamilyName, (float)note.FontSize), System.Drawing.Brushes.Red, (float)bbox.min.X, (float)bbox.max.Y);
@@ -144,7 +146,7 @@ namespace GarteLio.GallevanDatabase
                 return null;
 
             var page = database.GetAttachmentService()
-                                        .AttachmentJobItemGetPage(Attachments.First().AttachmentJobItemID, 0).PrepareForBitmap();
+                                        .AttachmentJobItemGetPage(Attachments.First().AttachmentID, 0).PrepareForBitmap();
 
             var pagePreview = new PagePreview
             {
@@ -173,7 +175,7 @@ namespace GarteLio.GallevanDatabase
 
             // At the top level the first contour in the list (the slab) is the reference path for
             // PointInPath.
-            List<Point> contourPoints = parent != null ? parent.GetPath().points : contourList.First().points;
+            List<Point> contourPoints = parent != null ? parent.points : contourList.First().points;
 
             if (parentSeam != null)
             {
@@ -305,11 +307,11 @@ namespace GarteLio.GallevanDatabase
             contourList.ForEach(contour =>
             {
                 TransformContour(contour, jobItemTransform);
-                bbox.Union(contour.GetBoundingBox());
+                bbox.ExpandToInclude(contour.GetBoundingBox());
 
                 contour.holes?.ForEach(hole => {
                     TransformContour(hole, jobItemTransform);
-                    bbox.Union(hole.GetBoundingBox());
+                    bbox.ExpandToInclude(hole.GetBoundingBox());
                 }
                 );
             });
@@ -317,7 +319,7 @@ namespace GarteLio.GallevanDatabase
             // The synthetic slab contour has to be at index 0, because CollectNotes and the code
             // below treat contourList.First() as the slab.
             contourList.Insert(0, new SlabNestContour(Slab.PathArray(bbox)));
-            contourList[0].slab = new Slab3D.Slab();
+            contourList[0].slab = new FenreLor.Contour();
 
             JobItemContour.DataToContourValidation(contourList, database);
 
@@ -350,7 +352,7 @@ namespace GarteLio.GallevanDatabase
                     removed.ForEach(item => {
                         NestContour result = null;
 
-                        using (ZippedFileStream jobItemStream = new ZippedFileStream(database.GetArchiveService().GetJobItem(new System.Threading.CancellationToken(), jobSlab.JobItem.Job.Number, jobSlab.JobItem.JobItemID)))
+                        using (ZippedFileStream jobItemStream = new ZippedFileStream(database.GetArchiveService().GetJobItem(new System.Threading.CancellationToken(), jobSlab.JobItem.Job.ID, jobSlab.JobItem.JobItemID)))
                         {
                             Gallevan.JobItem jobItemData = Workspace.LoadJobItem(jobItemStream, false);
 
@@ -383,11 +385,11 @@ namespace GarteLio.GallevanDatabase
             PririRen.BoundingBox bboxAll = new PririRen.BoundingBox(contourList.First().points);
             PririRen.BoundingBox bboxSlab = new PririRen.BoundingBox(contourList.First().points);
 
-            contourList.Skip(1).ToList().ForEach(contour => bboxAll.Union(contour.GetBoundingBox()));
+            contourList.Skip(1).ToList().ForEach(contour => bboxAll.ExpandToInclude(contour.GetBoundingBox()));
 
             
-            contourList.Skip(1).Where(contour => contour.type != "text").ToList().ForEach(contour => bboxSlab.Union(contour.GetBoundingBox()));
-            contourList.Skip(1).Where(contour => contour.type == "text").ToList().ForEach(contour => bboxAll.Union(contour.GetBoundingBox()));
+            contourList.Skip(1).Where(contour => contour.type != "text").ToList().ForEach(contour => bboxSlab.ExpandToInclude(contour.GetBoundingBox()));
+            contourList.Skip(1).Where(contour => contour.type == "text").ToList().ForEach(contour => bboxAll.ExpandToInclude(contour.GetBoundingBox()));
 
             List<System.Drawing.PointF> pointList = new List<System.Drawing.PointF>();
 
@@ -395,7 +397,7 @@ namespace GarteLio.GallevanDatabase
             DBSlab slab = null;
 
             if (jobSlab.JobItem.Job.GetFacet() != null)
-                slab = database.GetMillService().SlabByUID(new System.Threading.CancellationToken(), jobSlab.JobItem.Job.GetFacet().MillUID, jobSlab.SlabUID.Value).Result;
+                slab = database.GetMillService().SlabByUID(new System.Threading.CancellationToken(), jobSlab.JobItem.Job.GetFacet().MillUID, jobSlab.SlabUID).Result;
 
             contourList.Skip(1).ToList().ForEach(contour =>
             {
@@ -490,7 +492,7 @@ namespace GarteLio.GallevanDatabase
                 if (removedItem is not null)
                 {
                     jobSlab.JobItem.Contours.Remove(removedItem);
-                    database.JobItemContours.DeleteOnSubmit(removedItem);
+                    database.JobItemContours.Remove(removedItem);
                 }
 
             });
@@ -596,7 +598,7 @@ namespace GarteLio.GallevanDatabase
 
             // Slab rotations below 90, or exactly 360, use locations 0 to 3. Any other rotation
             // only shifts the contour for locations 4 to 6 and always returns false.
-            if (dBSlab.Rotation < 90 || dBSlab.Rotation == 360)
+            if (dBSlab.UsableRotation < 90 || dBSlab.UsableRotation == 360)
             {
                 spacerBarMinY += scaling.position.Y;
                 spacerBarMaxY += scaling.position.Y;
@@ -690,6 +692,40 @@ namespace GarteLio.GallevanDatabase
         /// </summary>
         public static int? indicatorBarKerf = -1;
         public static int? indicatorBarLocation = -1;
+
+        /// <summary>
+        /// Places the job item's layout on the slab: its rotation there, then its offset.
+        /// </summary>
+        public GarviZo.BasicMatrix JobItemTransform(JobSlab jobSlab)
+        {
+            return GarviZo.BasicMatrix.MakeTranslation(jobSlab.X, jobSlab.Y, 0) * jobSlab.Rotation();
+        }
+
+        /// <summary>
+        /// Moves the contour's outline points by the transform, in place.
+        /// </summary>
+        private static void TransformContour(FenreLor.Contour contour, GarviZo.BasicMatrix xform)
+        {
+            contour.points.ForEach(point =>
+            {
+                GarviZo.BasicPoint moved = xform.Transform(point);
+                point.X = moved.X;
+                point.Y = moved.Y;
+            });
+        }
+
+        /// <summary>
+        /// The job item's reference GUID, the ID that is typed or passed to open it.
+        /// </summary>
+        public Guid WWRef { get; set; }
+        public byte[] Thumbnail1 { get; set; }
+        /// <summary>
+        /// Set when the item belongs to a quote or is a child of another item; such items are not
+        /// offered as jobs.
+        /// </summary>
+        public string Quote { get; set; }
+        public string ParentID { get; set; }
+        public bool Complete { get; set; }
 
         public enum DecorationStyle
         {
