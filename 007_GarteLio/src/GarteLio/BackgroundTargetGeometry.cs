@@ -38,7 +38,7 @@ public partial class BackgroundTargetGeometry : TargetGeometry
 	/// <summary>
 	/// The length of the offset vector, so the example above gives 2 mm regardless of direction.
 	/// </summary>
-	public Unit.Millimeter DistanceError => Location.Vector.Length;
+	public Unit.Millimeter DistanceError => new Unit.Millimeter(Location.Vector.Length);
 
 	public int LightVariation { get; private set; }
 
@@ -110,7 +110,22 @@ public partial class BackgroundTargetGeometry : TargetGeometry
 	/// </summary>
 	static BackgroundTargetGeometry()
 	{
-		distanceLimit = Unit.UnitsExtensions.mm(2);
-		lightLimit = 1;
+		DistanceThreshold = Unit.UnitsExtensions.mm(2);
+		LightThreshold = 1;
 	}
+
+	/// <summary>
+	/// A known target at its expected place, not yet detected.
+	/// </summary>
+	public BackgroundTargetGeometry(BasicPoint expected)
+	{
+		ReferenceLocation = expected;
+	}
+
+	/// <summary>
+	/// Where the target was detected; where it was expected.
+	/// </summary>
+	public BasicPoint Center => DetectedLocation;
+
+	public BasicPoint ExpectedPosition => ReferenceLocation;
 }

@@ -20,7 +20,7 @@ namespace GarteLio
     /// The nq specifier shows the debugger text without surrounding quotes.
     /// </summary>
     [DebuggerDisplay("{DebuggerDisplay,nq}")]
-    public class TargetGeometry : Contour, IInteractiveGeometry, IRenderableBasicGeometry
+    public partial class TargetGeometry : Contour, IInteractiveGeometry, IRenderableBasicGeometry
     {
         private string DebuggerDisplay
         => privateZString;

@@ -29,6 +29,10 @@ namespace GarteLio
 
         private bool TargetsFound;
 
+        private List<BackgroundTargetGeometry> foundList = new List<BackgroundTargetGeometry>();
+
+        private List<BackgroundTargetGeometry> missingList = new List<BackgroundTargetGeometry>();
+
         public List<BackgroundTargetGeometry> FoundTargets => foundList;
 
         public List<BackgroundTargetGeometry> MissingTargets => missingList;
@@ -50,6 +54,14 @@ namespace GarteLio
         }
 
         /// <summary>
+        /// A utility with no image and no known targets, so it finds no errors.
+        /// </summary>
+        public VerificationTargetUtility()
+            : this(null, new List<BasicPoint>(), null, false)
+        {
+        }
+
+        /// <summary>
         /// The search runs at most once; later calls reuse its results.
         /// </summary>
         public bool LookForErrors()
@@ -68,8 +80,11 @@ namespace GarteLio
                 PixelScale = pixelScale,
                 CurrentSource = image.Clone()
             };
-            correctionEngine.SearchBackgroundTargets(SourceList.Select(point => ToTargetGeometry(new BasicPoint(point.X, point.Y))).ToList());
+            List<BackgroundTargetGeometry> targets = SourceList.Select(point => ToTargetGeometry(new BasicPoint(point.X, point.Y))).ToList();
+            correctionEngine.SearchBackgroundTargets(targets);
             correctionEngine.RefreshSourceBitmap();
+            foundList = targets.Where(target => target.DetectedLocation != null).ToList();
+            missingList = targets.Where(target => target.DetectedLocation == null).ToList();
             TargetsFound = true;
         }
 

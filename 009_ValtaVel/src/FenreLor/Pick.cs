@@ -452,5 +452,15 @@ namespace FenreLor
                             "this.PushNewPickResult(originalPick); \n origPick = origPick1 =  originalPick;]" + "\n";
         }
         
+
+        /// <summary>
+        /// Whether the pick found something (the same as Valid).
+        /// </summary>
+        public bool Hit { get { return Valid; } }
+
+        /// <summary>
+        /// The interactive shape that owns the picked element; set by the shape on a hit.
+        /// </summary>
+        public IInteractiveGeometry OurGeometry;
     }
 }

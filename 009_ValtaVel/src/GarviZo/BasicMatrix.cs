@@ -185,6 +185,14 @@ namespace GarviZo
                                    m[1, 0] * v.x + m[1, 1] * v.y + m[1, 2] * v.z,
                                    m[2, 0] * v.x + m[2, 1] * v.y + m[2, 2] * v.z);
         }
+
+        /// <summary>
+        /// The 2D part of the matrix as a GDI+ matrix (x and y rows, translation from column 3).
+        /// </summary>
+        public System.Drawing.Drawing2D.Matrix ToMatrix()
+        {
+            return new System.Drawing.Drawing2D.Matrix((float)m[0, 0], (float)m[1, 0], (float)m[0, 1], (float)m[1, 1], (float)m[0, 3], (float)m[1, 3]);
+        }
     }
 
     /// <summary>

@@ -56,5 +56,10 @@ namespace PririRen
         public override int GetHashCode() { return (startingPoint?.GetHashCode() ?? 0) ^ ((endPoint?.GetHashCode() ?? 0) * 31); }
 
         public override string ToString() { return isValid ? $"Pick {startingPoint} -> {endPoint}" : "Pick (invalid)"; }
+
+        /// <summary>
+        /// The view the pick was cast in: the direction it looks and the eye point.
+        /// </summary>
+        public (BasicVector FacingDir, BasicPoint Eye) VectorsToView { get { return (Direction, startingPoint); } }
     }
 }

@@ -27,5 +27,18 @@ namespace PririRen
             if (Points.Count > 0 && Points[Points.Count - 1].SameAs(p, 0)) return;
             Points.Add(p);
         }
+
+        /// <summary>
+        /// The direction the tessellation is viewed from.
+        /// </summary>
+        public BasicVector Facing;
+
+        public BasicTesselation(BasicVector facing) { Facing = facing; }
+
+        /// <summary>
+        /// Filled polygons: the outline pieces and the inner cells, each with its fill colour.
+        /// </summary>
+        public List<BasicPointList> Border = new List<BasicPointList>();
+        public List<BasicPointList> Cells = new List<BasicPointList>();
     }
 }

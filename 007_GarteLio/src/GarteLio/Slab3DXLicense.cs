@@ -1,0 +1,25 @@
+namespace GarteLio
+{
+    /// <summary>
+    /// The licence states that choose the colours of a target shape.
+    /// </summary>
+    public enum Slab3DXLicenseStates
+    {
+        None,
+        Licenses,
+        Production,
+        Interface,
+        FullMode,
+        EditMode,
+        VisionMode
+    }
+
+    /// <summary>
+    /// Tells the licence state of the slab view. No licence source is known to this build, so it
+    /// finds none and answers None, always.
+    /// </summary>
+    public class Slab3DXLicenseHandler
+    {
+        public Slab3DXLicenseStates GetSlab3DXLicenseState() { return Slab3DXLicenseStates.None; }
+    }
+}

@@ -1,0 +1,62 @@
+namespace GarteLio
+{
+    using System.Collections.Generic;
+    using System.Drawing;
+    using FenreLor;
+    using PririRen;
+
+    /// <summary>
+    /// The state behind a target shape: its elements (the contour's own geometry list, seen as one
+    /// path), its colours and line weight, and whether it is valid and enabled.
+    /// </summary>
+    public partial class TargetGeometry
+    {
+        /// <summary>
+        /// Radius of a drawn control point.
+        /// </summary>
+        private const double zCTRLPTSIZE = 3;
+
+        private static readonly Slab3DXLicenseHandler licenseHandler = new Slab3DXLicenseHandler();
+
+        /// <summary>
+        /// The targets known to this session.
+        /// </summary>
+        public static List<TargetGeometry> Targets { get; } = new List<TargetGeometry>();
+
+        private Color privateFillColor;
+        private Color privateLineColor = Color.Black;
+        private float privateLineWeight = 1;
+        private bool? privateIsValid;
+
+        /// <summary>
+        /// Set from the constructor's skipCCWCheck: the outline's direction is not to be checked.
+        /// </summary>
+        private bool validate;
+
+        private ObveRex.CompositeGeometry elements;
+
+        /// <summary>
+        /// The contour's geometry list as one path; built again when the contour replaced its list.
+        /// </summary>
+        private ObveRex.CompositeGeometry Elements
+        {
+            get
+            {
+                if (elements == null || elementsList != geometries)
+                {
+                    elements = ObveRex.CompositeGeometry.Over(geometries);
+                    elementsList = geometries;
+                }
+                return elements;
+            }
+        }
+
+        private List<IBasicGeometry> elementsList;
+
+        public bool IsValid { get => privateIsValid == true; set => privateIsValid = value; }
+
+        public bool Enabled { get; set; } = true;
+
+        private string privateZString => GetType().Name + " (" + geometries.Count + " elements)";
+    }
+}
