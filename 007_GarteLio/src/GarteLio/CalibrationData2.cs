@@ -1,4 +1,7 @@
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
+using GarviZo;
 
 namespace GarteLio
 {
@@ -74,5 +77,52 @@ namespace GarteLio
         public ScannerSourceEnum Method { get; set; }
 
         public ReferenceSpec RefSpec { get; set; } = new ReferenceSpec();
+
+        /// <summary>
+        /// The kind of slab file this calibration is for; preconditioning files are cropped to the
+        /// conditioning range unless IgnoreCropPhotoMask is set.
+        /// </summary>
+        public SlabFileType FileType { get; set; }
+
+        public bool IgnoreCropPhotoMask { get; set; }
+
+        /// <summary>
+        /// The targets of the calibration, at their places in the photo.
+        /// </summary>
+        public List<CalibrationTarget> Targets { get; set; } = new List<CalibrationTarget>();
+
+        public class CalibrationTarget
+        {
+            public PointF TargetLocation { get; set; }
+        }
+
+        /// <summary>
+        /// Four corners of an area, as fractions of the image size.
+        /// </summary>
+        public class TargetArea
+        {
+            public BasicPoint TopLeft { get; set; } = new BasicPoint(0, 0);
+            public BasicPoint TopRight { get; set; } = new BasicPoint(1, 0);
+            public BasicPoint BottomRight { get; set; } = new BasicPoint(1, 1);
+            public BasicPoint BottomLeft { get; set; } = new BasicPoint(0, 1);
+        }
+
+        /// <summary>
+        /// The area kept around a slab on the conditioning stage; the whole image until set.
+        /// </summary>
+        public static TargetArea RangeOutsideSlabConditioningTarget { get; set; } = new TargetArea();
+
+        /// <summary>
+        /// Extra target points that can stand for the crop corners.
+        /// </summary>
+        public static List<BasicPointSerialized> AddTargetPoints { get; set; } = new List<BasicPointSerialized>();
+
+        /// <summary>
+        /// The four targets that set the scale, at their places in the photo.
+        /// </summary>
+        public static BasicPoint TopLeftScaleAdjustTarget { get; set; } = new BasicPoint();
+        public static BasicPoint TopRightScaleAdjustTarget { get; set; } = new BasicPoint();
+        public static BasicPoint BottomRightScaleAdjustTarget { get; set; } = new BasicPoint();
+        public static BasicPoint BottomLeftScaleAdjustTarget { get; set; } = new BasicPoint();
     }
 }

@@ -193,6 +193,50 @@ namespace GarviZo
         {
             return new System.Drawing.Drawing2D.Matrix((float)m[0, 0], (float)m[1, 0], (float)m[0, 1], (float)m[1, 1], (float)m[0, 3], (float)m[1, 3]);
         }
+
+        /// <summary>
+        /// A set of points (for example the four corners of an area) carried through a transform:
+        /// Matrix lists their coordinates x0, y0, x1, y1, ...; the points stand beside the matrix,
+        /// which stays the identity until MultiplyMatrixWith records the transform applied.
+        /// </summary>
+        private BasicPoint[] points = new BasicPoint[0];
+
+        public BasicMatrix(BasicPoint[] points) : this()
+        {
+            this.points = points;
+        }
+
+        public System.Collections.Generic.List<GarviZo.Unit.Unitless> Matrix
+        {
+            get
+            {
+                System.Collections.Generic.List<GarviZo.Unit.Unitless> list = new System.Collections.Generic.List<GarviZo.Unit.Unitless>();
+                foreach (BasicPoint p in points)
+                {
+                    list.Add(new GarviZo.Unit.Unitless(p.x));
+                    list.Add(new GarviZo.Unit.Unitless(p.y));
+                }
+                return list;
+            }
+        }
+
+        /// <summary>
+        /// The points moved by the transform; the result remembers the transform for TransformPoint.
+        /// </summary>
+        public BasicMatrix MultiplyMatrixWith(BasicMatrix transform)
+        {
+            BasicPoint[] moved = new BasicPoint[points.Length];
+            for (int i = 0; i < points.Length; i++) moved[i] = transform.Transform(points[i]);
+            BasicMatrix result = new BasicMatrix(transform);
+            result.points = moved;
+            return result;
+        }
+
+        public System.Drawing.PointF TransformPoint(System.Drawing.Point p)
+        {
+            BasicPoint moved = Transform(new BasicPoint(p.X, p.Y));
+            return new System.Drawing.PointF((float)moved.x, (float)moved.y);
+        }
     }
 
     /// <summary>

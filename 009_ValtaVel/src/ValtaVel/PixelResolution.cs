@@ -60,6 +60,15 @@ namespace ValtaVel
 		{
 		}
 
+		/// <summary>
+		/// The pixel size of an image of the given pixel and inch size; 1000 pixels over 10 inches
+		/// gives 0.254 mm.
+		/// </summary>
+		public MillimetersPerPixel(int widthPixels, int heightPixels, double widthInch, double heightInch)
+			: this(widthInch * 25.4 / widthPixels, heightInch * 25.4 / heightPixels)
+		{
+		}
+
 		public double MillimetersPerPixelX => (double)value;
 
 		public double MillimetersPerPixelY => yValue;

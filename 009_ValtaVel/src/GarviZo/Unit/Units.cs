@@ -177,6 +177,8 @@ namespace GarviZo.Unit
 
         public Unitless(double d) : base(d) { }
 
+        public double Number { get { return datum; } }
+
         public override UnitOfMeasurement Clone() { return new Unitless(datum); }
 
         public override string BinarySerializeOut() { return DatumAsHex(); }
