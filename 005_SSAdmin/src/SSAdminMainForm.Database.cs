@@ -35,6 +35,7 @@ namespace SSAdmin
 				this.database = new ServiceContracts.GallevanDBDataContext(connection.ConnectionString);
 			}
 			this.slabPropertiesTab.Database = this.database;
+			NWDatabase.Database = this.database;
 			this.actionTab.SetDatabase(this.database);
 			this.ShowActions();
 			if (this.database != null)

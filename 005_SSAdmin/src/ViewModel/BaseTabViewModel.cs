@@ -56,5 +56,10 @@ namespace SSAdmin.ViewModel
 			// Without subscribers the notification is skipped rather than throwing.
 			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
 		}
+
+		protected void OnPropertyChanged(string propertyName)
+		{
+			RaisePropertyChanged(propertyName);
+		}
 	}
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Data.Linq;
 using System.Windows;
 using ServiceContracts;
+using GarteLio.GallevanDatabase;
 
 namespace SSAdmin.ViewModel
 {
@@ -27,7 +28,7 @@ namespace SSAdmin.ViewModel
         {
             this.Name = product.Name;
             this.CostUnit = "Square Inch";
-            this.Cost = product.Cost;
+            this.Cost = product.Cost.GetValueOrDefault();
         }
 
         public string Name

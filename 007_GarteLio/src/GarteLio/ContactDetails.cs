@@ -187,5 +187,14 @@ namespace GarteLio
 				return null;
 			}
 		}
+
+		// The names the company address screen uses for the contact, first address line and postal code.
+		public string Contact { get => First; set => First = value; }
+
+		public string Address { get => Address1; set => Address1 = value; }
+
+		public string ZipCode { get => PostalCode; set => PostalCode = value; }
+
+		public string Plant { get; set; }
 	}
 }

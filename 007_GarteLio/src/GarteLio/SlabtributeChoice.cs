@@ -153,6 +153,11 @@ namespace GarteLio
             return new SlabtributeChoice(UniqueID, Choice, Ordinal, Owner, ParentChoice);            
         }
 
+        /// <summary>
+        /// The level of the choice in its choice tree: 0 for a top-level choice.
+        /// </summary>
+        public int ChoiceLevel => GetDepth();
+
     }
 
 

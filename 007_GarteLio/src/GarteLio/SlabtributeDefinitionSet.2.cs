@@ -24,4 +24,14 @@ public partial class SlabtributeDefinitionSet
         HashSet<string?> names = new HashSet<string?>();
         SlabtributeDefinitions = SlabtributeDefinitions.Where(definition => names.Add(definition.Name)).ToList();
     }
+
+    /// <summary>
+    /// Writes the definitions, with their choices, to the database and submits them; false when
+    /// the submit failed.
+    /// </summary>
+    public bool Save(ServiceContracts.GallevanDBDataContext database)
+    {
+        SaveDefinitions(database, database.SlabtributeDefinitions);
+        return database.StandardizedSubmitChanges();
+    }
 }

@@ -570,5 +570,22 @@ public override ProcessResult PerformProcess(GarteLio.Device.Data.WeldResult res
         }
         #endregion Private
         #endregion Methods
+
+        /// <summary>
+        /// The script text of the selected target, as the script editor shows it. Setting it marks
+        /// that target changed, so Save writes it.
+        /// </summary>
+        public string Text
+        {
+            get => SelectedScript?.Script;
+            set
+            {
+                if (SelectedScript != null)
+                {
+                    SelectedScript.Script = value;
+                    SelectedScript.ScriptChanged = true;
+                }
+            }
+        }
     }
 }

@@ -496,5 +496,13 @@ namespace GarteLio.Slabtributes {
                 return $"{FieldName} ({Type}, {HierarchyFields?.Count ?? 0} subfields)";
             }
         }
+
+        /// <summary>
+        /// The choices of this definition, as read from the database, that stand at the given level
+        /// of the choice tree (0: the top-level choices).
+        /// </summary>
+        public List<SlabtributeChoice> GetChoicesFrom(ServiceContracts.GallevanDBDataContext database, int level) {
+            return GetAllChoices().Where(choice => choice.ChoiceLevel == level).ToList();
+        }
     }
 }
