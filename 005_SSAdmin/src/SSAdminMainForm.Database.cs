@@ -40,6 +40,7 @@ namespace SSAdmin
 			this.ShowActions();
 			if (this.database != null)
 			{
+				this.slabPropertiesTab.DefinitionSet = new SlabtributeDefinitionSet(this.database);
 				this.listRoles.Items.AddRange(this.database.GetRoles().Select(role => new DisplayedRole(role)).OrderBy(role => role).ToArray());
 			}
 		}

@@ -350,6 +350,8 @@ namespace SSAdmin
 			this.Controls.Add(this.butCancel);
 			this.Name = "SlabPropertiesTab";
 			this.Size = new Size(776, 468);
+			// The definition tree is first built from the set when the tab is shown.
+			this.Load += (sender, e) => this.CancelChanges();
 			((System.ComponentModel.ISupportInitialize)this.udMaxLength).EndInit();
 			this.panelEditor.ResumeLayout(false);
 			this.panelEditor.PerformLayout();
