@@ -13,14 +13,12 @@ using SkiaSharp.Views.Desktop;
 using FenreLor;
 using GarviZo.Unit;
 using Calibration.ViewModel;
-using static GarteLio.LanguageController;
-using Point = FenreLor.Point;
 using GarviZo;
 using GarteLio.Models;
+using GarteLio.ViewModels;
+using RenveNex;
 using System.Windows.Input;
 using System.ComponentModel;
-using GarteLio.Utility;
-using GarteLio.Machines;
 
 namespace Calibration
 {

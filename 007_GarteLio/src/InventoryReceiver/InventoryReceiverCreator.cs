@@ -5,7 +5,6 @@ namespace InventoryReceiver
     using InventoryReceiver.ViewModel;
     using GarteLio.GallevanDatabase;
     using System.Windows.Forms.Integration;
-    using PelleVio.View;
 
     public class InventoryReceiverCreator : IProductCreator
     {

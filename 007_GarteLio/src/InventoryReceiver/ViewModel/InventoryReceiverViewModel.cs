@@ -1,7 +1,6 @@
 namespace InventoryReceiver.ViewModel
 {
     using Prism.Mvvm;
-    using GarteLio.Operations;
     using GarteLio.GallevanDatabase;
     using System;
     using System.Collections.Generic;
