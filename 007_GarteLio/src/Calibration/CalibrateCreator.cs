@@ -46,7 +46,7 @@ namespace Calibration
         {
             get
             {
-                return null;
+                return calibrationPage?.CSFMenu;
             }
         }
 

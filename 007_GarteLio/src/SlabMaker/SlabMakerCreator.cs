@@ -22,7 +22,7 @@ namespace SlabMaker {
 		// MEMBER FUNCTIONS:
 		public Control GetUserInterface(IProductCreatorManager manager, FENDETOSecurity.Security hasp) {
 			if (!formInitialized) {
-				slabMakerForm = new SlabMakerForm();
+				slabMakerForm = new SlabMakerForm(saveSlabsToLayout);
 				formInitialized = true;
 			}
 			return slabMakerForm;
