@@ -12,10 +12,9 @@ namespace POMaker.ViewModel
         }
 
         /// <summary>
-        /// Gives null when no product is wrapped. The nested Product and BaseProduct are not
-        /// null-checked.
+        /// The vendor product's name; null when no product is wrapped.
         /// </summary>
-        public string Name => Product?.Product.BaseProduct.ProductName;
+        public string Name => Product?.Name;
 
         /// <summary>
         /// Display text is the product name, and is null when Name is null.
