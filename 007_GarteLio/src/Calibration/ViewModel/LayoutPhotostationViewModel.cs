@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
-using Calibration.Models;
 using GarviZo;
 using ValtaVel;
+using Prism.Commands;
 using Prism.Mvvm;
 using GarteLio;
 using GarteLio.Models;
@@ -105,7 +105,7 @@ namespace Calibration.ViewModel
 
 				// Removal happens only when the dialog returns true. Closing or cancelling returns
 				// false or null and keeps the item.
-				if(question.ShowDialog() == true)
+				if(question.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 				{
 					MachineOptions.SelectedMachine.Calibrations.Remove(SelectedCalibration);
 				}
@@ -118,7 +118,7 @@ namespace Calibration.ViewModel
 			{
 				QuestionForm question = new QuestionForm("Delete?", $"Are you sure you want to delete {SelectedPhotostation} (no undo)");
 
-				if(question.ShowDialog() == true)
+				if(question.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 				{
 					MachineOptions.SelectedMachine.Photostations.Remove(SelectedPhotostation);
 				}
