@@ -2,7 +2,6 @@ using TelbeRo;
 using ServiceContracts;
 using GarteLio;
 using GarteLio.Slabtributes;
-using GarteLio.XMLtributes;
 using Gallevan;
 using System;
 using System.Collections.Concurrent;
@@ -10,7 +9,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Data.SqlClient;
 using Telerik.Windows.Controls;
-using static GarteLio.XMLtributes.XMLtributeDefinitionSet;
 
 namespace PrideTra
 {
