@@ -1,0 +1,11 @@
+namespace JobManagement
+{
+    /// <summary>
+    /// The vendor grid's first columns, by index: the vendor's name, then its ID.
+    /// </summary>
+    public enum VendorControlColumn
+    {
+        Vendor,
+        VendorID
+    }
+}
