@@ -20,11 +20,4 @@ namespace ValtaVel
     public class MessageLayer : DrawnLayer
     {
     }
-
-    /// <summary>
-    /// Control that adjusts the calibration bitmap of one light.
-    /// </summary>
-    public class BitmapManipulatorControl : System.Windows.Forms.UserControl
-    {
-    }
 }
