@@ -259,6 +259,15 @@ namespace GarviZo
         }
 
         /// <summary>
+        /// The unit selection a stored unit name (e.g. "Inch", "millimeter") stands for; Unsupported
+        /// for a name that is none.
+        /// </summary>
+        public static UnitSelection GetUnitSelection(string unitName)
+        {
+            return Enum.TryParse(unitName, true, out UnitSelection units) ? units : UnitSelection.Unsupported;
+        }
+
+        /// <summary>
         /// Which measurement type and unit pairs a kind of value may take.
         /// </summary>
         public static class UnitData

@@ -12,7 +12,7 @@ namespace PelleVio
     /// <summary>
     /// Sealed and IDisposable, so an owner that creates one is responsible for calling Dispose.
     /// </summary>
-    public sealed class FileHelper : IDisposable
+    public sealed partial class FileHelper : IDisposable
     {
         private NetworkFileAccess networkAccess;
         private string username;
@@ -25,6 +25,7 @@ namespace PelleVio
         private WebClient webClient;
         private NetworkCredential credential;
         private IFileCache cache;
+        private readonly string dataDir;
         /// <summary>
         /// Static, so one value is shared by every FileHelper in the process, not set per instance.
         /// </summary>
@@ -69,6 +70,7 @@ namespace PelleVio
             Username = username;
             Password = password;
             this.immediatelyForgetConnection = immediatelyForgetConnection;
+            dataDir = networkPath;
             credential = new NetworkCredential(username, password);
             webClient = new WebClient { Credentials = credential };
             // A share is connected with the given credentials now, unless it is to be forgotten
@@ -525,6 +527,79 @@ namespace PelleVio
             LocalXCopy(source.FullName, target.FullName);
         }
         
+        /// <summary>
+        /// The data folder the helper was made for (its network path); the slab, job, calibration,
+        /// label and location-mark folders lie under it.
+        /// </summary>
+        public string DataDir => dataDir;
+
+        public string LabelsDir => Combine(dataDir, "Labels");
+
+        public string GetCalibrationDir() => Combine(dataDir, "Calibrations");
+
+        public string LocationMarkDir(string name) => Combine(Combine(dataDir, "LocationMarks"), name);
+
+        /// <summary>
+        /// The parts joined into one path; empty parts (no extra folder) are left out.
+        /// </summary>
+        public string GetPathCombine(params string[] parts) =>
+            Combine(parts.Where(part => !string.IsNullOrEmpty(part)).ToArray());
+
+        /// <summary>
+        /// As GetPathCombine, made absolute (FTP paths stay as they are).
+        /// </summary>
+        public string GetPathCombinePreQualified(params string[] parts)
+        {
+            string path = GetPathCombine(parts);
+            return IsFTP(path) ? path : Path.GetFullPath(path);
+        }
+
+        /// <summary>
+        /// Deletes the file of the joined path where it exists; false when it cannot be deleted.
+        /// </summary>
+        public bool DeleteFile(params string[] parts)
+        {
+            string path = GetPathCombine(parts);
+            return !FileExists(path) || RemoveFile(path);
+        }
+
+        /// <summary>
+        /// Opens the file (created where missing) for reading and writing.
+        /// </summary>
+        public void GetFileWriteStream(string path, out Stream stream)
+        {
+            stream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.Read);
+        }
+
+        /// <summary>
+        /// Creates (or empties) the file of the joined path for writing.
+        /// </summary>
+        public void GetFileWriteStream(string root, string extra, string name, out Stream stream)
+        {
+            string path = GetPathCombine(root, extra, name);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            stream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
+        }
+
+        /// <summary>
+        /// Opens the file of the joined path for reading, trying again a second later up to
+        /// retries times while it is locked.
+        /// </summary>
+        public Stream GetFileStreamSafe(string root, string extra, string name, int retries)
+        {
+            for (int attempt = 0; ; attempt++)
+            {
+                try
+                {
+                    return new FileStream(GetPathCombine(root, extra, name), FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                }
+                catch (IOException) when (attempt < retries)
+                {
+                    Thread.Sleep(1000);
+                }
+            }
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void Dispose()
         {

@@ -22,6 +22,11 @@ namespace GarviZo.Unit
         public Millimeter(double d) : base(d) { }
 
         public override string UnitsText { get { return "mm"; } }
+
+        /// <summary>
+        /// A number of millimetres, written (Millimeter)d.
+        /// </summary>
+        public static explicit operator Millimeter(double d) { return new Millimeter(d); }
     }
 
     [Serializable()]
@@ -176,6 +181,8 @@ namespace GarviZo.Unit
         public Unitless() { }
 
         public Unitless(double d) : base(d) { }
+
+        public double Number { get { return datum; } }
 
         public override UnitOfMeasurement Clone() { return new Unitless(datum); }
 
