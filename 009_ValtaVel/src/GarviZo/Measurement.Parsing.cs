@@ -229,14 +229,49 @@ namespace GarviZo
         }
 
         /// <summary>
+        /// The largest unit of the system the given units belong to: feet for inches and feet,
+        /// metres for millimetres, centimetres and metres; other units stay as they are.
+        /// </summary>
+        private static UnitSelection LargestUnit(UnitSelection units)
+        {
+            switch (units)
+            {
+                case UnitSelection.Inch: case UnitSelection.Foot: case UnitSelection.Feet: return UnitSelection.Foot;
+                case UnitSelection.Millimeter: case UnitSelection.Centimeter: case UnitSelection.Meter: return UnitSelection.Meter;
+                default: return units;
+            }
+        }
+
+        /// <summary>
+        /// The value in the largest unit of the system of units, e.g. 30 inches as 2.5 (feet).
+        /// </summary>
+        public double inLargestUnitValue(UnitSelection units)
+        {
+            return value.ToUnits(LargestUnit(units)).Datum;
+        }
+
+        /// <summary>
+        /// The unit text of the largest unit of the system of units.
+        /// </summary>
+        public string inLargestUnitString(UnitSelection units)
+        {
+            return value.ToUnits(LargestUnit(units)).UnitsText;
+        }
+
+        /// <summary>
         /// The unit selection a stored unit name (e.g. "Inch", "millimeter") stands for; Unsupported
         /// for a name that is none.
         /// </summary>
         public static UnitSelection GetUnitSelection(string unitName)
         {
             return Enum.TryParse(unitName, true, out UnitSelection units) ? units : UnitSelection.Unsupported;
+        }
+
+        /// <summary>
         /// Which measurement type and unit pairs a kind of value may take.
+        /// </summary>
         public static class UnitData
+        {
             /// <summary>
             /// The pairs a currency value may take: an amount of money, counted against nothing.
             /// </summary>

@@ -39,10 +39,5 @@ namespace GarteLio.GallevanDatabase
                 product.FileHelper.SaveFile(stream, product.StorageID);
             }
         }
-
-        public void LogException(Exception ex)
-        {
-            ServiceContracts.Logger.Log(ex, nameof(GallevanDBDataContext), ServiceContracts.LogEntryType.Error, false, null);
-        }
     }
 }
