@@ -181,7 +181,7 @@ namespace GarteLio.GallevanDatabase
                         (int)(test.X / meterResX) - resolutionAdjustment,
                         (int)(test.Y / meterResY) - resolutionAdjustment);
                     // Only the red channel is averaged, as a brightness level.
-                    colorSum += this.TrimmedBitmap.GetPixel(pixelPoint.X, pixelPoint.Y).Red;
+                    colorSum += this.TrimmedBitmap.GetPixel(pixelPoint.X, pixelPoint.Y).R;
                     ++count;
                 }
             }
@@ -241,7 +241,7 @@ namespace GarteLio.GallevanDatabase
             if (null == source || null == backgroundColor)
                 return;
 
-            this.CalibrationStatus = GallevanDBDataContext.SLAB_CALIBRATION_STATUS_CALIBRATED_TRACED;
+            this.CalibrationStatus = SM.Slab.Calibration_Status.CALIBRATED_TRACED;
 
             var y = source.VerticalResolution.Value;
             // The trace is built before PixelSize is assigned. BuildTrace takes the pixel size as
@@ -274,7 +274,7 @@ namespace GarteLio.GallevanDatabase
                 {
                     // The thumbnail and the save run as a background task. On a primary-key
                     // violation a new SlabID is assigned, but the save is not run again.
-                    LoadTaskManager.MakeTask (new Action (() =>
+                    System.Threading.Tasks.Task.Run (new Action (() =>
                     {
                         this.deferredThumbnailBitmap = new LazyPreload<Bitmap>(() => this.BuildThumbnail (false));
                         this.Thumbnail = this.DeferredThumbnailBitmap.Value.ToBitmapSource ();
@@ -650,7 +650,7 @@ namespace GarteLio.GallevanDatabase
         {
             get
             {
-                List<string> defaultSlabtributeNames = SM.Slabtribute_Definition.DefaultSlabtributeDefinitions.Select (d => d.Name).ToList ();
+                List<string> defaultSlabtributeNames = SlabtributeDefinitionSet.BuildDefaultSlabtributesTo57 ().Select (d => d.Name).ToList ();
 
                 foreach (var name in defaultSlabtributeNames)
                 {
@@ -749,7 +749,7 @@ namespace GarteLio.GallevanDatabase
 
 		Point[] GetPointsForRegion(List<BasicPoint> points, int yRes)
 		{
-			return points.Select(p=>new Point((int)p.X.Value, yRes-(int)p.Y.Value)).ToArray();
+			return points.Select(p=>new Point((int)p.X, yRes-(int)p.Y)).ToArray();
 		}
 
         public virtual void UnloadDeferredData ()
@@ -805,21 +805,21 @@ namespace GarteLio.GallevanDatabase
 				try
 				{
 					//Removes slabs from JobsItemContour
-					db.JobItemContours.RemoveWhere(c => c.SlabId == this.SlabID);
+					db.JobItemContours.RemoveWhere(c => c.SlabUID == this.SlabID);
 
-					db.Scans.RemoveWhere(s => s.MasterSlab_SlabId == this.SlabID);
+					db.Scans.RemoveWhere(s => s.SlabUID == this.SlabID);
 
 					db.SaveChanges();
 
 					foreach (var item in db.JobItems
-											.Where (c => c.SlabId == this.SlabID)
+											.Where (c => c.Slabs.Any (s => s.SlabUID == this.SlabID))
 											.ToList ())
 						db.JobItems.Remove (item);
 
 
 					//Removes slabs from Scan_Slabs
-					foreach(var a in db.Scan_Slabs.Where(c => c.SlabId == this.SlabID).ToList())
-						db.Scan_Slabs.DeleteOnSubmit(a);
+					foreach(var a in db.Scan_Slabs.Where(c => c.SlabUID == this.SlabID).ToList())
+						db.Scan_Slabs.Remove(a);
                     db.SaveChanges();
 
                     // With no view, the slab row is deleted and each remnant is destroyed
@@ -1451,7 +1451,7 @@ namespace GarteLio.GallevanDatabase
 					var pixel = source.GetPixel(col, row);
 					// Any pixel with non-zero alpha becomes white in the mask, and everything else
 					// becomes transparent.
-					if(pixel.Alpha != 0)
+					if(pixel.A != 0)
 						result.SetPixel(col, row, Color.White);		// Anything drawn into the slab becomes white...
 																	// Note:  This code really *can't* be adjusted to just set the
 																	// value to "source.BackgroundColor" since a fringe pixel could be in
@@ -1647,7 +1647,7 @@ namespace GarteLio.GallevanDatabase
 
 					foreach (var item in pointLists[i])
 					{
-						sb.Append($"{item.X.Value},{item.Y.Value};");
+						sb.Append($"{item.X},{item.Y};");
 					}
 
 					sb.Append("\"");
