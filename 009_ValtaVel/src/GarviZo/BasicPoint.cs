@@ -18,6 +18,11 @@ namespace GarviZo
 
         public BasicPoint(double x, double y) : this(x, y, 0) { }
 
+        /// <summary>
+        /// A point from the x and y text of a saved file (invariant culture).
+        /// </summary>
+        public BasicPoint(string x, string y) : this(double.Parse(x, System.Globalization.CultureInfo.InvariantCulture), double.Parse(y, System.Globalization.CultureInfo.InvariantCulture)) { }
+
         public BasicPoint(double x, double y, double z)
         {
             this.x = x;

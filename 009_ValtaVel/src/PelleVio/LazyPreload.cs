@@ -18,6 +18,18 @@ namespace PelleVio
             load = Task.Run(loader);
         }
 
+        /// <summary>
+        /// Without preload the value is loaded only when first asked for.
+        /// </summary>
+        public LazyPreload(Func<T> loader, bool preload)
+        {
+            this.loader = loader;
+            if (preload)
+            {
+                load = Task.Run(loader);
+            }
+        }
+
         public T Value
         {
             get

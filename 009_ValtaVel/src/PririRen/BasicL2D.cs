@@ -52,6 +52,14 @@ namespace PririRen
         }
 
         /// <summary>
+        /// True when p lies inside one of the areas.
+        /// </summary>
+        public bool PointInPolygon(BasicPoint p)
+        {
+            return UsableAreas.Any(polygon => InPolygon(polygon, p));
+        }
+
+        /// <summary>
         /// True when p lies in one of the areas or within tolerance of its outline.
         /// </summary>
         public bool PointIsInside(double tolerance, BasicPoint p)

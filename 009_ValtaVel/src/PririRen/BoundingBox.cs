@@ -51,6 +51,18 @@ namespace PririRen
         public int MaxXInteger { get { return (int)Math.Ceiling(max.x); } }
         public int MaxYInteger { get { return (int)Math.Ceiling(max.y); } }
 
+        /// <summary>
+        /// One axis of a box: where it starts and how long it is.
+        /// </summary>
+        public struct AxisSpan
+        {
+            public double LowerBounds;
+            public double Size;
+        }
+
+        public AxisSpan X { get { return new AxisSpan { LowerBounds = min.x, Size = Width }; } }
+        public AxisSpan Y { get { return new AxisSpan { LowerBounds = min.y, Size = Height }; } }
+
         public double Width { get { return IsEmpty ? 0 : max.x - min.x; } }
         public double Height { get { return IsEmpty ? 0 : max.y - min.y; } }
 

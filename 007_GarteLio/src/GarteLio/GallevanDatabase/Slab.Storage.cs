@@ -237,6 +237,21 @@ namespace GarteLio.GallevanDatabase
             return thumbnail;
         }
 
+        /// <summary>
+        /// The trimmed image with the markup image drawn over it at the same size.
+        /// </summary>
+        private EditableBitmap BuildCombinedSlabAndMarkup ()
+        {
+            if (null == this.TrimmedBitmap)
+                return null;
+
+            var combined = this.TrimmedBitmap.Clone ();
+            if (null != this.MarkupBitmap)
+                using (var graphics = Graphics.FromImage (combined))
+                    graphics.DrawImage (this.MarkupBitmap, 0, 0, combined.Width, combined.Height);
+            return combined;
+        }
+
         protected internal bool SaveThumbnail ()
         {
             var thumbnail = this.BuildThumbnail ();

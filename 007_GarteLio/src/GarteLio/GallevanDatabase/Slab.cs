@@ -70,11 +70,9 @@ namespace GarteLio.GallevanDatabase
         {
             // The requested dimensions are ignored: the result is always 1000x1000 pixels at 96
             // DPI, filled with grey level 178.
-            EditableBitmap result = new EditableBitmap (new GarviZo.Unit.Pixel (1000), new GarviZo.Unit.Pixel (1000), 96, 96);
+            EditableBitmap result = new EditableBitmap (1000, 1000, 96, 96);
 
-            for (GarviZo.Unit.Pixel x = 0; x < 1000; x++)
-                for (GarviZo.Unit.Pixel y = 0; y < 1000; y++)
-                    result.SetPixelByte (x, y, 178);
+            result.Fill (Color.FromArgb (178, 178, 178));
 
             return result;
         }
@@ -243,15 +241,15 @@ namespace GarteLio.GallevanDatabase
 
             this.CalibrationStatus = SM.Slab.Calibration_Status.CALIBRATED_TRACED;
 
-            var y = source.VerticalResolution.Value;
+            var y = source.Height;
             // The trace is built before PixelSize is assigned. BuildTrace takes the pixel size as
             // a parameter and also reads WorkingBounds.
             this.Boundary = this.BuildTrace (y, pixelSize, bitmapTrace, bitmapOrigin);
             this.UsableAreaL = this.Boundary.Outline;
             this.PixelSize = pixelSize;
 
-            this.bitmapHeight = (int)source.VerticalResolution;
-            this.bitmapWidth = (int)source.HorizontalResolution;
+            this.bitmapHeight = source.Height;
+            this.bitmapWidth = source.Width;
 
             Millimeter a = new Millimeter (this.TrimmedMinx * pixelSize.MillimetersPerPixelX);
             Millimeter b = new Millimeter (this.TrimmedMiny * pixelSize.MillimetersPerPixelY);
@@ -305,7 +303,8 @@ namespace GarteLio.GallevanDatabase
 
             //  First adjust the image to a origin at 0, 0
             //  This is currently done after the image has already been trimmed.
-            Vector<Unit.Pixel> offset = new Vector<Unit.Pixel> (Math.Round (bitmapOrigin.X - this.WorkingBounds.X.LowerBounds / pixelSize.MillimetersPerPixelX), Math.Round ((this.WorkingBounds.Y.Size / pixelSize.MillimetersPerPixelY) - (bitmapOrigin.Y - this.WorkingBounds.Y.LowerBounds / pixelSize.MillimetersPerPixelY)));
+            double offsetX = Math.Round (bitmapOrigin.X - this.WorkingBounds.X.LowerBounds / pixelSize.MillimetersPerPixelX);
+            double offsetY = Math.Round ((this.WorkingBounds.Y.Size / pixelSize.MillimetersPerPixelY) - (bitmapOrigin.Y - this.WorkingBounds.Y.LowerBounds / pixelSize.MillimetersPerPixelY));
 
             //  Convert from pixels to mm and shift by the offset so that the point is in relation to
             //  the origin for calibration.
@@ -313,9 +312,7 @@ namespace GarteLio.GallevanDatabase
             {
                 // Y is flipped against ysize, so image row 0 becomes the top of the slab, and then
                 // shifted by the offset. Pixels are converted to millimetres per axis afterwards.
-                List<Vector<Unit.Pixel>> locals = bitmapContour.Select (p => new Vector<Unit.Pixel> ((Unit.Pixel)p.X, ysize - p.Y)).Select (p => p - offset).ToList ();
-
-                result.Add (locals.Select (v => (BasicPoint)new Point<Millimeter> (pixelSize.MillimetersPerPixelX * v.X, pixelSize.MillimetersPerPixelY * v.Y)).ToList ());
+                result.Add (bitmapContour.Select (p => new BasicPoint (pixelSize.MillimetersPerPixelX * (p.X - offsetX), pixelSize.MillimetersPerPixelY * (ysize - p.Y - offsetY))).ToList ());
             }
 
             return result;
@@ -333,7 +330,7 @@ namespace GarteLio.GallevanDatabase
 			// The corners run counter-clockwise from (A, B). After the origin moves, A/B is the
 			// lower-left corner and C/D the upper-right, both relative to the centroid.
 			List<BasicPoint> origpts = new List<BasicPoint>(new BasicPoint[] {
-				new BasicPoint(this.A, this.B), new BasicPoint(this.A + this.X, this.B), new BasicPoint(this.A + this.X, this.B + this.Y), new BasicPoint(this.A, this.B + this.Y) });
+				new BasicPoint(this.A, this.B), new BasicPoint(this.A.Datum + this.X.Datum, this.B), new BasicPoint(this.A.Datum + this.X.Datum, this.B.Datum + this.Y.Datum), new BasicPoint(this.A, this.B.Datum + this.Y.Datum) });
 
 			// The centroid found on the trimmed image, converted to millimetres, becomes the slab
 			// origin. Every corner is moved by it.
@@ -358,8 +355,7 @@ namespace GarteLio.GallevanDatabase
 			this.UsableB = this.B;
 			this.UsableC = this.C;
 			this.UsableD = this.D;
-			this.UsableAreaL = new BasicL2D(Unit.ScaleTypes.milli, new BasicLine(newpts[0], newpts[1]), new BasicLine(newpts[1], newpts[2]),
-				new BasicLine(newpts[2], newpts[3]), new BasicLine(newpts[3], newpts[0]));
+			this.UsableAreaL = new BasicL2D(new List<List<BasicPoint>> { newpts });
 			this.UsableX = this.X;
 			this.UsableY = this.Y;
 
