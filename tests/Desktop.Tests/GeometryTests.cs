@@ -155,7 +155,7 @@ namespace Desktop.Tests
         }
 
         [Fact]
-        public void ContourOutlineMovesAndFindsItsEdge()
+        public void ContourOutlineMovesIsStoredAndFindsItsEdge()
         {
             var square = new FenreLor.Contour(new List<IBasicGeometry>
             {
@@ -170,6 +170,10 @@ namespace Desktop.Tests
             Near(0, square.GetBoundingBox().min.x);
             Assert.False(moved.GetBoundingBox().Touches(box, 89));
             Assert.True(moved.GetBoundingBox().Touches(box, 90));
+            var serializer = new System.Xml.Serialization.XmlSerializer(typeof(FenreLor.Contour));
+            var text = new System.IO.StringWriter();
+            serializer.Serialize(text, moved);
+            Near(new BasicPoint(110, 10), ((FenreLor.Contour)serializer.Deserialize(new System.IO.StringReader(text.ToString()))).GetBoundingBox().max);
             var path = new List<FenreLor.ContourPoint> { new FenreLor.ContourPoint(0, 0), new FenreLor.ContourPoint(10, 0), new FenreLor.ContourPoint(10, 10), new FenreLor.ContourPoint(0, 10), new FenreLor.ContourPoint(0, 0) };
             Assert.Equal(1, FenreLor.BasicGeometry.PointInPath(new BasicVector(12, 5, 0), path));
             Assert.Equal(3, FenreLor.BasicGeometry.PointInPath(new BasicVector(-1, 4, 0), path));

@@ -36,6 +36,11 @@ namespace FenreLor
 			Color = cloned.Color;
 		}
 
+		/// <summary>
+		/// Not written to XML (its elements are interfaces); the stored form of a contour is its
+		/// outline points.
+		/// </summary>
+		[System.Xml.Serialization.XmlIgnore]
 		public List<IBasicGeometry> Geometries { get { return geometries; } set { geometries = value; ResetBoundingBox(); } }
 
 		public virtual Color Color { get; set; }
