@@ -19,6 +19,7 @@ namespace GarteLio
         /// <summary>
         /// The ID of the JobItemContour row the contour is stored in; kept in its cut attributes.
         /// </summary>
+        [XmlIgnore]
         public Guid? uid { get { return attributes.uid; } set { attributes.uid = value; } }
 
         /// <summary>
