@@ -1,18 +1,24 @@
+using System;
+using System.Data.SqlTypes;
 using System.IO;
 using System.Windows.Media.Imaging;
 
 namespace GarteLio
 {
     /// <summary>
+    /// Shared helpers of the GarteLio screens.
     /// Small conversions shared by the GarteLio screens.
     /// </summary>
     public static class Utilities
     {
         /// <summary>
-        /// Decodes an image stored as bytes (a thumbnail column) into a frozen bitmap for WPF.
+        /// The date the database keeps in place of no date: the smallest SQL Server datetime.
         /// </summary>
-        public static BitmapSource ByteArrayToBmpSrc(byte[] data)
+        public static DateTime GetNullDateTimeValue()
         {
+            return SqlDateTime.MinValue.Value;
+        /// Decodes an image stored as bytes (a thumbnail column) into a frozen bitmap for WPF.
+        public static BitmapSource ByteArrayToBmpSrc(byte[] data)
             BitmapImage image = new BitmapImage();
             using (MemoryStream stream = new MemoryStream(data))
             {

@@ -227,5 +227,24 @@ namespace GarviZo
             if (units != UnitSelection.Unitless) m = m.ToUnits(units);
             return m.ToString(format ?? DefaultFormat, style);
         }
+
+        /// <summary>
+        /// The unit selection a stored unit name (e.g. "Inch", "millimeter") stands for; Unsupported
+        /// for a name that is none.
+        /// </summary>
+        public static UnitSelection GetUnitSelection(string unitName)
+        {
+            return Enum.TryParse(unitName, true, out UnitSelection units) ? units : UnitSelection.Unsupported;
+        /// Which measurement type and unit pairs a kind of value may take.
+        public static class UnitData
+            /// <summary>
+            /// The pairs a currency value may take: an amount of money, counted against nothing.
+            /// </summary>
+            public static readonly List<Tuple<MeasurementType, UnitSelection>> CurrencyMeasures = new List<Tuple<MeasurementType, UnitSelection>>
+            {
+                Tuple.Create(MeasurementType.None, UnitSelection.US_dollar),
+                Tuple.Create(MeasurementType.None, UnitSelection.Currency),
+            };
+        }
     }
 }

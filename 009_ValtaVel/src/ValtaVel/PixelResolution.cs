@@ -60,6 +60,15 @@ namespace ValtaVel
 		{
 		}
 
+		/// <summary>
+		/// The pixel size of an image of the given pixel and inch size; 1000 pixels over 10 inches
+		/// gives 0.254 mm.
+		/// </summary>
+		public MillimetersPerPixel(int widthPixels, int heightPixels, double widthInch, double heightInch)
+			: this(widthInch * 25.4 / widthPixels, heightInch * 25.4 / heightPixels)
+		{
+		}
+
 		public double MillimetersPerPixelX => (double)value;
 
 		public double MillimetersPerPixelY => yValue;
@@ -139,6 +148,63 @@ namespace ValtaVel
 		public override string ToString()
 		{
 			return value + " mm/" + Pixel.UnitsTags[0];
+		}
+
+		/// <summary>
+		/// Nanometres in one millimetre.
+		/// </summary>
+		public const double NanosPerMillimeter = 1e6;
+
+		/// <summary>
+		/// A length in millimetres over the pixel size gives pixels.
+		/// </summary>
+		public static double operator /(double millimeters, MillimetersPerPixel mpp)
+		{
+			return millimeters / mpp.MillimetersPerPixelScalar;
+		}
+
+		/// <summary>
+		/// A number of pixels times the pixel size gives millimetres.
+		/// </summary>
+		public static double operator *(double pixels, MillimetersPerPixel mpp)
+		{
+			return pixels * mpp.MillimetersPerPixelScalar;
+		}
+
+		public static explicit operator double(MillimetersPerPixel mpp)
+		{
+			return mpp.MillimetersPerPixelScalar;
+		}
+
+		public static bool operator ==(MillimetersPerPixel mpp, double d)
+		{
+			return !(mpp is null) && mpp.MillimetersPerPixelScalar == d;
+		}
+
+		public static bool operator !=(MillimetersPerPixel mpp, double d)
+		{
+			return !(mpp == d);
+		}
+
+		/// <summary>
+		/// A larger pixel size is a coarser resolution.
+		/// </summary>
+		public static bool operator >(MillimetersPerPixel l, MillimetersPerPixel r)
+		{
+			return l.MillimetersPerPixelScalar > r.MillimetersPerPixelScalar;
+		}
+
+		public static bool operator <(MillimetersPerPixel l, MillimetersPerPixel r)
+		{
+			return l.MillimetersPerPixelScalar < r.MillimetersPerPixelScalar;
+		}
+
+		/// <summary>
+		/// The coarser of two pixel sizes.
+		/// </summary>
+		public static MillimetersPerPixel Max(MillimetersPerPixel l, MillimetersPerPixel r)
+		{
+			return l > r ? l : r;
 		}
 
 		XmlSchema IXmlSerializable.GetSchema()

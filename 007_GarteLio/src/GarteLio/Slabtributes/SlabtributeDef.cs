@@ -496,5 +496,63 @@ namespace GarteLio.Slabtributes {
                 return $"{FieldName} ({Type}, {HierarchyFields?.Count ?? 0} subfields)";
             }
         }
+
+        /// <summary>
+        /// The definition as single-value filter queries: one range query for a numeric or date
+        /// field, one query for a yes/no field, and one text query per choice otherwise.
+        /// </summary>
+        public List<SlabtributeQuery> Decompose() {
+            switch (Type) {
+                case FieldTypes.Numeric:
+                    return new List<SlabtributeQuery> { new SlabtributeQuery(FieldName, Custom, new SlabtributeQuery.UnitSelection(null) { Unit = NumericUnit }, NumericType, new SlabtributeQuery.NumericRange(NumericMin, NumericMax)) };
+                case FieldTypes.Date:
+                    return new List<SlabtributeQuery> { new SlabtributeQuery(FieldName, Custom, new SlabtributeQuery.DateRange(DateMin, DateMax)) };
+                case FieldTypes.Boolean:
+                    return new List<SlabtributeQuery> { new SlabtributeQuery(FieldName, Custom, true, true) };
+                default:
+                    return GetAllChoices().Select(c => new SlabtributeQuery(FieldName, Custom, c.Choice) { Texts = new List<string> { c.Choice } }).ToList();
+            }
+        }
+
+        /// <summary>
+        /// The definition a database row holds.
+        /// </summary>
+        public SlabtributeDef(GallevanDatabase.SlabtributeDefinition definition) : this(definition.Name, definition.Internal, definition.ReadOnly, definition.Custom) {
+            UniqueID = definition.DefinitionID;
+            Type = definition.FieldType;
+            Ordinal = definition.Ordinal;
+            NumericUnit = definition.NumericUnit;
+            NumericType = definition.MeasurementType;
+            ComputedDef = definition.Computed;
+        }
+
+        /// <summary>
+        /// The table and column the value is stored in.
+        /// </summary>
+        public string DBTable { get; set; }
+
+        public string DBColumn { get; set; }
+
+        /// <summary>
+        /// Reads definitions straight from a database.
+        /// </summary>
+        public static class MyDB {
+            public static List<SlabtributeDef> LoadSlabtributeDefs(string connectionString) {
+                using (var database = new ServiceContracts.GallevanDBDataContext(connectionString))
+                    return database.GetCachedSlabtributeDefs();
+            }
+        }
+
+        /// <summary>
+        /// The value a slab gets from this definition (null while the definition holds no value).
+        /// </summary>
+        public object Value {
+            get => Data?.GetData();
+            set => Data?.SetData(value);
+        /// The choices of this definition, as read from the database, that stand at the given level
+        /// of the choice tree (0: the top-level choices).
+        public List<SlabtributeChoice> GetChoicesFrom(ServiceContracts.GallevanDBDataContext database, int level) {
+            return GetAllChoices().Where(choice => choice.ChoiceLevel == level).ToList();
+        }
     }
 }
