@@ -7,7 +7,6 @@ namespace GarteLio
 {
     /// <summary>
     /// Shared helpers of the GarteLio screens.
-    /// Small conversions shared by the GarteLio screens.
     /// </summary>
     public static class Utilities
     {
@@ -17,8 +16,13 @@ namespace GarteLio
         public static DateTime GetNullDateTimeValue()
         {
             return SqlDateTime.MinValue.Value;
+        }
+
+        /// <summary>
         /// Decodes an image stored as bytes (a thumbnail column) into a frozen bitmap for WPF.
+        /// </summary>
         public static BitmapSource ByteArrayToBmpSrc(byte[] data)
+        {
             BitmapImage image = new BitmapImage();
             using (MemoryStream stream = new MemoryStream(data))
             {

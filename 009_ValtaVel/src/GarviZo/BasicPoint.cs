@@ -114,11 +114,6 @@ namespace GarviZo
 
         public System.Drawing.PointF ToPointF() { return new System.Drawing.PointF((float)x, (float)y); }
 
-        /// <summary>
-        /// The nearest whole-pixel point.
-        /// </summary>
-        public System.Drawing.Point ToPoint() { return new System.Drawing.Point((int)Math.Round(x), (int)Math.Round(y)); }
-
         public static BasicPoint operator +(BasicPoint p, BasicVector v) { return new BasicPoint(p.x + v.x, p.y + v.y, p.z + v.z); }
         public static BasicPoint operator -(BasicPoint p, BasicVector v) { return new BasicPoint(p.x - v.x, p.y - v.y, p.z - v.z); }
         public static BasicVector operator -(BasicPoint a, BasicPoint b) { return new BasicVector(a.x - b.x, a.y - b.y, a.z - b.z); }

@@ -235,8 +235,13 @@ namespace GarviZo
         public static UnitSelection GetUnitSelection(string unitName)
         {
             return Enum.TryParse(unitName, true, out UnitSelection units) ? units : UnitSelection.Unsupported;
+        }
+
+        /// <summary>
         /// Which measurement type and unit pairs a kind of value may take.
+        /// </summary>
         public static class UnitData
+        {
             /// <summary>
             /// The pairs a currency value may take: an amount of money, counted against nothing.
             /// </summary>
