@@ -549,8 +549,12 @@ namespace GarteLio.Slabtributes {
         public object Value {
             get => Data?.GetData();
             set => Data?.SetData(value);
+        }
+
+        /// <summary>
         /// The choices of this definition, as read from the database, that stand at the given level
         /// of the choice tree (0: the top-level choices).
+        /// </summary>
         public List<SlabtributeChoice> GetChoicesFrom(ServiceContracts.GallevanDBDataContext database, int level) {
             return GetAllChoices().Where(choice => choice.ChoiceLevel == level).ToList();
         }
