@@ -275,7 +275,7 @@ namespace GarteLio.GallevanDatabase
         /// <summary>
         /// Builds the cut geometry for one slab. Result layout is slab outline first, then for each
         /// contour its outline followed by a contour holding its holes as subs. The method also
-        /// draws to scratch bitmaps, may delete off-slab contours through DeleteOnSubmit, and can
+        /// draws to scratch bitmaps, may remove off-slab contours from the database set, and can
         /// move indicator-bar holes.
         /// </summary>
         public List<FenreLor.Contour> GetSlabAndCounterGeometry(GallevanDBDataContext database, JobSlab jobSlab, DecorationStyle decoration)

@@ -52,7 +52,8 @@ namespace GarteLio.GallevanDatabase
         public MillService(GallevanDBDataContext database) { this.database = database; }
 
         /// <summary>
-        /// The slab with this ID, or null when the database has none.
+        /// The slab with this ID, or null when the database has none. The database holds the
+        /// slabs of one mill, so the slab ID alone finds it.
         /// </summary>
         public Task<DBSlab> SlabByUID(CancellationToken cancellationToken, Guid millUID, Guid slabUID)
         {
