@@ -74,7 +74,7 @@ namespace GarteLio.GallevanDatabase
             slabData = slab;
 
             ExpandingState = slab.ExpandingState;
-            FileHelper = new FileHelper(dataContext.GetSetting("FileLocation"), Slab.SHA256);
+            FileHelper = dataContext.FileHelper;
             deferredThumbnailBitmap = new LazyPreload<System.Drawing.Bitmap>(asyncLoadThumbnailBitmap);
             SaveErrors = null;
 

@@ -1696,5 +1696,62 @@ namespace GarteLio.GallevanDatabase
         }
 
 		#endregion
+
+        #region Slab row as a new slab is made from a template
+        [StringLength(32)]
+        public string SourceID { get; set; }
+
+        /// <summary>
+        /// The slab table of this database has no columns for the fields below; they hold what
+        /// DBSlab gives a new slab while the slab is in memory.
+        /// </summary>
+        [NotMapped]
+        public string Supplier { get; set; }
+
+        [NotMapped]
+        public string SSDescription { get; set; }
+
+        [NotMapped]
+        public DateTime? HoldUntil { get; set; }
+
+        [NotMapped]
+        public DateTime? OriginalInventoryDate { get; set; }
+
+        [NotMapped]
+        public DateTime? LastInventoryDate { get; set; }
+
+        [NotMapped]
+        public DateTime? LastModified { get; set; }
+
+        /// <summary>
+        /// In points, not a real size.
+        /// </summary>
+        [NotMapped]
+        public int DefectSize { get; set; }
+
+        [NotMapped]
+        public int DefectRadius { get; set; }
+
+        [NotMapped]
+        public double FractionRequired { get; set; }
+
+        [NotMapped]
+        public bool? ArtificialLength { get; set; }
+
+        [NotMapped]
+        public bool? ArtificialWidth { get; set; }
+
+        [NotMapped]
+        public bool? ArtificialThickness { get; set; }
+
+        [NotMapped]
+        public BasicL2D UsableL { get; set; }
+
+        /// <summary>
+        /// The load or save the slab is busy with, which its DBSlab shares.
+        /// </summary>
+        [NotMapped]
+        public SlabOperationState ExpandingState { get; set; }
+        #endregion
     }
 }
