@@ -3143,10 +3143,13 @@ namespace GarteLio.GallevanDatabase
             {
                 if (!slabtributesLoaded)
                 {
-                    foreach (System.Reflection.PropertyInfo info in slabData.GetType().GetProperties().Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && p.DeclaringType == typeof(Slab)))
+                    foreach (System.Reflection.PropertyInfo info in slabData.GetType().GetProperties().Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && p.DeclaringType == typeof(Slab) && !p.GetGetMethod().IsVirtual))
                     {
                         Properties[info.Name] = info.GetValue(slabData);
                     }
+                    // Loaded from here on, so the file check below reads the row's fields
+                    // instead of loading again.
+                    slabtributesLoaded = true;
                     string filename = SlabFile("Slabtributes.json");
                     if (File.Exists(filename))
                     {
@@ -3160,13 +3163,12 @@ namespace GarteLio.GallevanDatabase
                             Properties[value.Name] = value.Value.ToObject<object>();
                         }
                     }
-                    slabtributesLoaded = true;
                 }
                 return true;
             }
             catch (Exception ex)
             {
-                err("Slabtributes of " + InventoryID + " failed to load. " + ex.Message);
+                err("Slabtributes of " + slabData.InventoryID + " failed to load. " + ex.Message);
                 return false;
             }
             finally
@@ -3185,7 +3187,7 @@ namespace GarteLio.GallevanDatabase
             {
                 ["ManufacturingOrderID"] = ManufacturingOrderID,
                 ["InventoryID"] = InventoryID,
-                ["Definitions"] = JArray.FromObject(slabtributeDefs),
+                ["Definitions"] = new JArray(slabtributeDefs.Select(d => new JObject { ["Name"] = d.Name, ["Type"] = d.Type })),
                 ["Values"] = JObject.FromObject(slabtributeDefs.ToDictionary(d => d.Name, d => base.GetProperty<object>(d.Name))),
             };
             File.WriteAllText(SlabFile("Slabtributes.json"), stored.ToString(Formatting.None));
