@@ -12,7 +12,7 @@ namespace PelleVio
     /// <summary>
     /// Sealed and IDisposable, so an owner that creates one is responsible for calling Dispose.
     /// </summary>
-    public sealed class FileHelper : IDisposable
+    public sealed partial class FileHelper : IDisposable
     {
         private NetworkFileAccess networkAccess;
         private string username;
@@ -637,6 +637,41 @@ namespace PelleVio
             public static implicit operator string(DirItem di)
             {
                 return di.fullPath;
+            }
+        }
+
+        /// <summary>
+        /// The path with the separators its kind of storage takes.
+        /// </summary>
+        public string CorrectPath(string path)
+        {
+            HomogenizePath(ref path);
+            return path;
+        }
+
+        /// <summary>
+        /// Saves the image as PNG unless the target already holds the same bytes; true when the
+        /// target holds the image afterwards.
+        /// </summary>
+        public bool SaveIfDifferent(System.Drawing.Image image, string target, bool createDirectory, bool noRetry)
+        {
+            target = CorrectPath(target);
+
+            using (var stream = new MemoryStream())
+            {
+                image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+
+                if (FileExists(target))
+                {
+                    using (var existing = RestoreFile(target, noRetry))
+                        if (existing != null && existing.ToArray().SequenceEqual(stream.ToArray()))
+                            return true;
+                }
+
+                if (createDirectory)
+                    CreateDirectory(Path.GetDirectoryName(target), true);
+
+                return SaveFile(stream.ToArray(), target, noRetry);
             }
         }
     }

@@ -64,6 +64,7 @@ namespace GarteLio.GallevanDatabase
             Dispose(true);
         }
 
+        [NotMapped]
         public bool Disposed { get; private set; }
 
         protected virtual void Dispose(bool disposing) { }
@@ -166,7 +167,7 @@ namespace GarteLio.GallevanDatabase
             try
             {
                 string[] parts = s.Split('.');
-                IEnumerable<string> tail = parts.Reverse().Take(parts.Length - 2).Reverse();
+                IEnumerable<string> tail = Enumerable.Reverse(parts).Take(parts.Length - 2).Reverse();
                 B = string.Join(".", tail);
                 A = JsonConvert.SerializeObject(tail);
             }
@@ -283,6 +284,7 @@ namespace GarteLio.GallevanDatabase
         }
 
         #region Slabtributes
+        [NotMapped]
         public bool SlabtributesLoaded { get; private set; }
 
         public enum SlabtributeStates
@@ -320,7 +322,7 @@ namespace GarteLio.GallevanDatabase
             {
                 // Leading and trailing slashes are trimmed from the vendor name so it can serve as
                 // a path segment. Failures are logged and yield null.
-                return CalvoTia.DynamicFile.PBDUM(Vendor?.Name.Trim(new[] { '/', '\\' }), Type);
+                return CalvoTia.DynamicFile.PBDUM(Vendor?.ID.Trim(new[] { '/', '\\' }), Type);
             }
             catch (Exception ex)
             {
