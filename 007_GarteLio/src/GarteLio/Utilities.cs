@@ -6,7 +6,7 @@ using System.Windows.Media.Imaging;
 namespace GarteLio
 {
     /// <summary>
-    /// Small conversions shared by the GarteLio screens.
+    /// Shared helpers of the GarteLio screens.
     /// </summary>
     public static class Utilities
     {

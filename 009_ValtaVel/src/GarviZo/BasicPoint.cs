@@ -75,6 +75,11 @@ namespace GarviZo
 
         public BasicPoint Clone() { return new BasicPoint(x, y, z); }
 
+        /// <summary>
+        /// The nearest whole-number point in the plane.
+        /// </summary>
+        public System.Drawing.Point ToPoint() { return new System.Drawing.Point((int)Math.Round(x), (int)Math.Round(y)); }
+
         public double DistanceFrom(BasicPoint p)
         {
             double dx = x - p.x, dy = y - p.y, dz = z - p.z;
