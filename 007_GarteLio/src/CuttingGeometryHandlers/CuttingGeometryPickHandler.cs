@@ -74,7 +74,7 @@ namespace CuttingGeometryHandlers
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public override bool HandlePick(FenreLor.PickList picklist, bool keepSelection = false)
+		public override bool HandlePick(FenreLor.PickList picklist)
 		{
 			// Returns true for every pick list, including an empty or null one, because the list
 			// is never read.
