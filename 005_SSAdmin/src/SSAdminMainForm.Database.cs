@@ -35,10 +35,12 @@ namespace SSAdmin
 				this.database = new ServiceContracts.GallevanDBDataContext(connection.ConnectionString);
 			}
 			this.slabPropertiesTab.Database = this.database;
+			NWDatabase.Database = this.database;
 			this.actionTab.SetDatabase(this.database);
 			this.ShowActions();
 			if (this.database != null)
 			{
+				this.slabPropertiesTab.DefinitionSet = new SlabtributeDefinitionSet(this.database);
 				this.listRoles.Items.AddRange(this.database.GetRoles().Select(role => new DisplayedRole(role)).OrderBy(role => role).ToArray());
 			}
 		}

@@ -75,6 +75,11 @@ namespace GarviZo
 
         public BasicPoint Clone() { return new BasicPoint(x, y, z); }
 
+        /// <summary>
+        /// The nearest whole-number point in the plane.
+        /// </summary>
+        public System.Drawing.Point ToPoint() { return new System.Drawing.Point((int)Math.Round(x), (int)Math.Round(y)); }
+
         public double DistanceFrom(BasicPoint p)
         {
             double dx = x - p.x, dy = y - p.y, dz = z - p.z;
@@ -108,11 +113,6 @@ namespace GarviZo
         public int IntY { get { return (int)y; } }
 
         public System.Drawing.PointF ToPointF() { return new System.Drawing.PointF((float)x, (float)y); }
-
-        /// <summary>
-        /// The nearest whole-pixel point.
-        /// </summary>
-        public System.Drawing.Point ToPoint() { return new System.Drawing.Point((int)Math.Round(x), (int)Math.Round(y)); }
 
         public static BasicPoint operator +(BasicPoint p, BasicVector v) { return new BasicPoint(p.x + v.x, p.y + v.y, p.z + v.z); }
         public static BasicPoint operator -(BasicPoint p, BasicVector v) { return new BasicPoint(p.x - v.x, p.y - v.y, p.z - v.z); }
