@@ -10,6 +10,7 @@ using System.Xml.Serialization;
 using System.Runtime.CompilerServices;
 using ValtaVel;
 using GarteLio;
+using GarteLio.GallevanDatabase;
 using CalvoTia;
 using TelbeRo;
 using ServiceContracts;

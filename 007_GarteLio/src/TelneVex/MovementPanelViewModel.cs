@@ -9,10 +9,9 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Input;
 using ObveRex;
-using ObveRex.Gnomon;
+using static ObveRex.Gnomon;
 using GarteLio;
 using static TelneVex2.Constants;
-using CollisionLevel = ObveRex.Gnomon.CollisionLevel;
 using Orientation = System.Windows.Controls.Orientation;
 
 namespace TelneVex

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using GarteLio;
 using GarviZo;
-using GarviZo.Conversion;
 using System.Windows.Forms;
 using FENDETO;
 using System.Windows;

@@ -6,8 +6,6 @@ using GarteLio;
 using GarviZo;
 using System.Windows.Forms;
 using FENDETO;
-using FENDETOVisualMath;
-using GarviZo.Conversion;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.Drawing.Imaging;
@@ -16,20 +14,22 @@ using RenveNex;
 using System.Data.Linq;
 using Telerik.ReportViewer.Wpf;
 using Telerik;
-using static GarteLio.SlabExcept;
 using ServiceContracts;
 using System.Windows;
 using ObtaNor;
 using System.ServiceModel;
-using FENDETOLicence;
 using System.Windows.Threading;
 using System.IO.Packaging;
-using FENDETOAdminReducedLib;
-using GarteLio.Plan;
 using System.Security.Policy;
 
 namespace TelneVex
 {
+    public delegate void DeleteLastPointHandler();
+    public delegate void DeletePolylineHandler();
+    public delegate void ExitRemnantHandler();
+    public delegate void GridEnableChangedHandler(bool enabled);
+    public delegate void GridSizeChangedHandler(GarviZo.Unit.Inch gridSize);
+
     public partial class Remnant : UserControl
     {
         public event DeleteLastPointHandler DeleteLastPoint;

@@ -1,8 +1,6 @@
 using FENDETO;
 using GarviZo;
-using GarviZo.Conversion;
 using GarteLio;
-using GarteLio.Util;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using GarteLio;
+using GarteLio.GallevanDatabase;
 using Prism.Commands;
 using Prism.Mvvm;
 using GarviZo;
@@ -15,12 +16,12 @@ public class SlabDimensionViewModel : BindableBase
 {
     private List<SlabViewModel> slabList;
 
-    public SlabDimensionViewModel(List<DatabaseSlab> slabs)
+    public SlabDimensionViewModel(List<DBSlab> slabs)
     {
         this.Slabs = new List<SlabViewModel>();
         // One row per slab, in input order. Each row's Valid changes are forwarded so the OK
         // button binding is refreshed.
-        foreach (DatabaseSlab slab in slabs)
+        foreach (DBSlab slab in slabs)
         {
             SlabViewModel slabViewModel = new SlabViewModel(slab);
             slabViewModel.PropertyChanged += new PropertyChangedEventHandler(this.Slab_PropertyChanged);

@@ -3,17 +3,18 @@ using RenveNex;
 using Prism.Commands;
 using Prism.Mvvm;
 using GarteLio;
+using GarteLio.GallevanDatabase;
 namespace TelneVex;
 
 /// <summary>
 /// One editable row in the slab dimension dialog. Length and Width read and write the wrapped
-/// DatabaseSlab directly, so edits change the slab even if the dialog is cancelled.
+/// DBSlab directly, so edits change the slab even if the dialog is cancelled.
 /// </summary>
 public class SlabViewModel : BindableBase
 {
     private string inventoryID;
 
-    private DatabaseSlab slab;
+    private DBSlab slab;
 
     /// <summary>
     /// Raising Valid after every change keeps the parent's Valid and the OK button in step with
@@ -59,7 +60,7 @@ public class SlabViewModel : BindableBase
         }
     }
 
-    private DatabaseSlab Slab
+    private DBSlab Slab
     {
         get
         {
@@ -74,7 +75,7 @@ public class SlabViewModel : BindableBase
     /// <summary>
     /// InventoryID is copied once here and does not follow later changes to the slab.
     /// </summary>
-    public SlabViewModel(DatabaseSlab slab)
+    public SlabViewModel(DBSlab slab)
     {
         this.Slab = slab;
         this.InventoryID = slab.InventoryID;

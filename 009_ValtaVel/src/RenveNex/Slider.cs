@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace RenveNex
+{
+    /// <summary>
+    /// Slider control that the print form declares for its crop margin and stone quantity.
+    /// </summary>
+    public class Slider : UserControl
+    {
+    }
+}
