@@ -18,6 +18,15 @@ namespace GarteLio
     {
         #region Static construction
 
+        /// <summary>
+        /// The saw a new nesting layout starts with: a 14 inch blade with a 1/8 inch kerf and no
+        /// fixed overtravel.
+        /// </summary>
+        public static SawParameters CreateNestSaw()
+        {
+            return new SawParameters("Nest saw", 14.0, 0.125, 0.0);
+        }
+
         #endregion Static construction
 
         #region Private members

@@ -2139,5 +2139,13 @@ namespace ServiceContracts
 			{
 			}
 		}
+
+		public Table<CTD_LayoutJobItem> CTD_LayoutJobItems
+		{
+			get
+			{
+				return this.GetTable<CTD_LayoutJobItem>();
+			}
+		}
 	}
 }

@@ -148,7 +148,7 @@ namespace TelneVex
         }
         public Unit.TParameter WorkingEntityLocation
         {
-            get { return workingEntityLocation; }
+            get { return new Unit.TParameter(workingEntityLocation); }
             set
             {
                 // A null parameter is stored as -1, so -1 is the marker for "no location" on the
@@ -172,7 +172,7 @@ namespace TelneVex
         }
         public Unit.TParameter BaseEntityLocation
         {
-            get { return baseEntityLocation; }
+            get { return new Unit.TParameter(baseEntityLocation); }
             set
             {
                 // Same rule as the working side: null becomes -1, and anything else is stored as

@@ -154,14 +154,14 @@ namespace TelneVex
         }
 
         /// <summary>
-        /// Ensures TransformData.Label is initialized to non-null value.
+        /// Ensures TransformData.TransformName is initialized to non-null value.
         /// </summary>
         private void EnsureLabel(TransformData transform)
         {
             if (transform != null)
             {
-                if (transform.Label == null)
-                    transform.Label = String.Empty;
+                if (transform.TransformName == null)
+                    transform.TransformName = String.Empty;
             }
         }
 

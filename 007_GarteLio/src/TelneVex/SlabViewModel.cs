@@ -24,11 +24,11 @@ public class SlabViewModel : BindableBase
     {
         get
         {
-            return this.Slab.Length;
+            return new Measurement(this.Slab.Length);
         }
         set
         {
-            this.Slab.Length = value;
+            this.Slab.Length = (GarviZo.Unit.Meter)value.Value.ConvertTo(typeof(GarviZo.Unit.Meter));
             this.RaisePropertyChanged(nameof(this.Length));
             this.RaisePropertyChanged(nameof(this.Valid));
         }
@@ -38,11 +38,11 @@ public class SlabViewModel : BindableBase
     {
         get
         {
-            return this.Slab.Width;
+            return new Measurement(this.Slab.Width);
         }
         set
         {
-            this.Slab.Width = value;
+            this.Slab.Width = (GarviZo.Unit.Meter)value.Value.ConvertTo(typeof(GarviZo.Unit.Meter));
             this.RaisePropertyChanged(nameof(this.Width));
             this.RaisePropertyChanged(nameof(this.Valid));
         }
@@ -88,7 +88,7 @@ public class SlabViewModel : BindableBase
     {
         get
         {
-            return this.Length > 0.0 && this.Width > 0.0;
+            return (double)this.Length.Value > 0.0 && (double)this.Width.Value > 0.0;
         }
     }
 
