@@ -155,5 +155,25 @@ namespace GarteLio
             return true;
         }
 
+        /// <summary>
+        /// Reads a custom setting stored as a string; a setting never stored reads as the default.
+        /// </summary>
+        /// <param name="property">The name the setting is stored under</param>
+        /// <param name="defaultValue">The value of a setting that was never stored</param>
+        public String GetCustomData(String property, String defaultValue)
+        {
+            return GetUserDataString(property) ?? defaultValue;
+        }
+
+        /// <summary>
+        /// Stores a custom setting as a string.
+        /// </summary>
+        /// <param name="property">The name the setting is stored under</param>
+        /// <param name="value">The string to store</param>
+        public Boolean SetCustomData(String property, String value)
+        {
+            return SetUserDataString(property, value);
+        }
+
     }
 }

@@ -97,7 +97,31 @@ namespace TelneVex
         {
             serializer_1 = new XmlSerializer(typeof(List<BasicRectangle2D>));
             serializer_2 = new XmlSerializer(typeof(List<Millimeter>));
-            LoadClassAttributes(database);
+            LoadClassAttributes(new UserDataStorage(database));
+        }
+
+        /// <summary>
+        /// The stored form of an empty rectangle list, read when no rectangles were ever stored.
+        /// </summary>
+        private string Default_RectanglesXML()
+        {
+            using (StringWriter writer = new StringWriter())
+            {
+                serializer_1.Serialize(writer, new List<BasicRectangle2D>());
+                return writer.ToString();
+            }
+        }
+
+        /// <summary>
+        /// The stored form of an empty length list, read when no lengths were ever stored.
+        /// </summary>
+        private string Default_LengthsXML()
+        {
+            using (StringWriter writer = new StringWriter())
+            {
+                serializer_2.Serialize(writer, new List<Millimeter>());
+                return writer.ToString();
+            }
         }
 
         public CreationStyle DefaultCreationStyle { get; set; }

@@ -154,6 +154,14 @@ namespace CalvoTia {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public SimpleVisibilityLayer(string name, string description = "", string quickHelp = "") {
 		}
+		private IVision vision;
+		/// <summary>
+		/// A layer drawn the way the given vision describes.
+		/// </summary>
+		/// <param name="vision">how the layer's content is seen</param>
+		public SimpleVisibilityLayer(IVision vision) {
+			this.vision = vision;
+		}
 		/// <summary>
 		/// A property that indicates that the visibility of an entity or a child of the entity is visible. Logically,
 		/// when this is false, nothing is rendered, and by definition nothing is visible.
@@ -224,5 +232,25 @@ namespace CalvoTia {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public LayerManager() {
 		}
+	}
+
+	/// <summary>
+	/// How the content of a layer is seen: its colour, and whether it is highlighted and visible.
+	/// </summary>
+	public interface IVision {
+		bool Highlighted { get; }
+		System.Drawing.Color Color { get; }
+		bool Visible { get; }
+	}
+
+	public class LayerVision : IVision {
+		public LayerVision(bool highlighted, System.Drawing.Color color, bool visible) {
+			Highlighted = highlighted;
+			Color = color;
+			Visible = visible;
+		}
+		public bool Highlighted { get; }
+		public System.Drawing.Color Color { get; }
+		public bool Visible { get; }
 	}
 }
