@@ -83,6 +83,14 @@ namespace GarteLio.Slabtributes
             Decimal = 65536,
             Measurement = 131072,
             /// <summary>
+            /// A value kept with the slab but not shown or looked up by name.
+            /// </summary>
+            Hidden = 262144,
+            /// <summary>
+            /// A number that is a share, in percent, of the slab's area.
+            /// </summary>
+            Percentage = 524288,
+            /// <summary>
             /// Special constant for all types
             /// </summary>
             All = int.MaxValue,
@@ -100,6 +108,7 @@ namespace GarteLio.Slabtributes
             }
             set
             {
+                fieldType = value;
             }
         }
 
@@ -111,10 +120,11 @@ namespace GarteLio.Slabtributes
         {
             get
             {
-                return null;
+                return name;
             }
             set
             {
+                name = value;
             }
         }
 
@@ -127,10 +137,11 @@ namespace GarteLio.Slabtributes
         {
             get
             {
-                return true;
+                return oimInternal;
             }
             set
             {
+                oimInternal = value;
             }
         }
 
@@ -143,10 +154,11 @@ namespace GarteLio.Slabtributes
         {
             get
             {
-                return true;
+                return readOnlyFlag;
             }
             set
             {
+                readOnlyFlag = value;
             }
         }
 
@@ -159,10 +171,11 @@ namespace GarteLio.Slabtributes
         {
             get
             {
-                return true;
+                return customFlag;
             }
             set
             {
+                customFlag = value;
             }
         }
 
@@ -174,10 +187,11 @@ namespace GarteLio.Slabtributes
         {
             get
             {
-                return true;
+                return computedFlag;
             }
             set
             {
+                computedFlag = value;
             }
 
         }
@@ -193,6 +207,22 @@ namespace GarteLio.Slabtributes
         [XmlIgnore]
         public FieldTypes Type { get => FieldType; set => FieldType = value; }
 
+        [XmlIgnore]
+        public bool IsReadonly => ReadOnly;
+
+        /// <summary>
+        /// The slab model's names for the field types.
+        /// </summary>
+        public static class Types
+        {
+            public const FieldTypes Hidden = FieldTypes.Hidden;
+            public const FieldTypes Bool = FieldTypes.Boolean;
+            public const FieldTypes Text = FieldTypes.Text;
+            public const FieldTypes Decimal = FieldTypes.Decimal;
+            public const FieldTypes Numeric = FieldTypes.Numeric;
+            public const FieldTypes Percentage = FieldTypes.Percentage;
+        }
+
         /// <summary>
         /// Constructor, default
         /// </summary>
@@ -206,6 +236,10 @@ namespace GarteLio.Slabtributes
         /// </summary>
         public Slabtribute(string fieldName, bool oimUse, bool readOnly, bool custom)
         {
+            name = fieldName;
+            oimInternal = oimUse;
+            readOnlyFlag = readOnly;
+            customFlag = custom;
         }
 
         public override string ToString()

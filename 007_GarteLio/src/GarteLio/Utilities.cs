@@ -1,0 +1,38 @@
+using System;
+using System.Data.SqlTypes;
+using System.IO;
+using System.Windows.Media.Imaging;
+
+namespace GarteLio
+{
+    /// <summary>
+    /// Shared helpers of the GarteLio screens.
+    /// </summary>
+    public static class Utilities
+    {
+        /// <summary>
+        /// The date the database keeps in place of no date: the smallest SQL Server datetime.
+        /// </summary>
+        public static DateTime GetNullDateTimeValue()
+        {
+            return SqlDateTime.MinValue.Value;
+        }
+
+        /// <summary>
+        /// Decodes an image stored as bytes (a thumbnail column) into a frozen bitmap for WPF.
+        /// </summary>
+        public static BitmapSource ByteArrayToBmpSrc(byte[] data)
+        {
+            BitmapImage image = new BitmapImage();
+            using (MemoryStream stream = new MemoryStream(data))
+            {
+                image.BeginInit();
+                image.CacheOption = BitmapCacheOption.OnLoad;
+                image.StreamSource = stream;
+                image.EndInit();
+            }
+            image.Freeze();
+            return image;
+        }
+    }
+}
