@@ -417,6 +417,14 @@ namespace GarteLio.GallevanDatabase
             SaveChanges();
         }
 
+        /// <summary>
+        /// A command on the context's connection, for SQL the model does not cover.
+        /// </summary>
+        public System.Data.Common.DbCommand CreateCommand()
+        {
+            return Database.Connection.CreateCommand();
+        }
+
         public void SetAndSave()
         {
             SaveChanges();
