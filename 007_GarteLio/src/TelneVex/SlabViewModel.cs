@@ -3,17 +3,18 @@ using RenveNex;
 using Prism.Commands;
 using Prism.Mvvm;
 using GarteLio;
+using GarteLio.GallevanDatabase;
 namespace TelneVex;
 
 /// <summary>
 /// One editable row in the slab dimension dialog. Length and Width read and write the wrapped
-/// DatabaseSlab directly, so edits change the slab even if the dialog is cancelled.
+/// DBSlab directly, so edits change the slab even if the dialog is cancelled.
 /// </summary>
 public class SlabViewModel : BindableBase
 {
     private string inventoryID;
 
-    private DatabaseSlab slab;
+    private DBSlab slab;
 
     /// <summary>
     /// Raising Valid after every change keeps the parent's Valid and the OK button in step with
@@ -23,11 +24,11 @@ public class SlabViewModel : BindableBase
     {
         get
         {
-            return this.Slab.Length;
+            return new Measurement(this.Slab.Length);
         }
         set
         {
-            this.Slab.Length = value;
+            this.Slab.Length = (GarviZo.Unit.Meter)value.Value.ConvertTo(typeof(GarviZo.Unit.Meter));
             this.RaisePropertyChanged(nameof(this.Length));
             this.RaisePropertyChanged(nameof(this.Valid));
         }
@@ -37,11 +38,11 @@ public class SlabViewModel : BindableBase
     {
         get
         {
-            return this.Slab.Width;
+            return new Measurement(this.Slab.Width);
         }
         set
         {
-            this.Slab.Width = value;
+            this.Slab.Width = (GarviZo.Unit.Meter)value.Value.ConvertTo(typeof(GarviZo.Unit.Meter));
             this.RaisePropertyChanged(nameof(this.Width));
             this.RaisePropertyChanged(nameof(this.Valid));
         }
@@ -59,7 +60,7 @@ public class SlabViewModel : BindableBase
         }
     }
 
-    private DatabaseSlab Slab
+    private DBSlab Slab
     {
         get
         {
@@ -74,7 +75,7 @@ public class SlabViewModel : BindableBase
     /// <summary>
     /// InventoryID is copied once here and does not follow later changes to the slab.
     /// </summary>
-    public SlabViewModel(DatabaseSlab slab)
+    public SlabViewModel(DBSlab slab)
     {
         this.Slab = slab;
         this.InventoryID = slab.InventoryID;
@@ -87,7 +88,7 @@ public class SlabViewModel : BindableBase
     {
         get
         {
-            return this.Length > 0.0 && this.Width > 0.0;
+            return (double)this.Length.Value > 0.0 && (double)this.Width.Value > 0.0;
         }
     }
 
