@@ -50,10 +50,11 @@ namespace GarteLio
                     Guid found = Guid.Empty;
                     // The first lookup needs an exact BarcodeText match and skips slabs already
                     // collected.
-                    List<DBSlab> dbSlabs = this.DataContext.DBSlabs
-                        .Where(slab => 
-                        slab.BarcodeText == text && 
-                        this.Slabs.FirstOrDefault(slbA => slbA.SlabID == slab.SlabID) == null)
+                    List<DBSlab> dbSlabs = this.DataContext.Slabs
+                        .Where(slab => slab.BarcodeText == text)
+                        .AsEnumerable()
+                        .Where(slab => this.Slabs.FirstOrDefault(slbA => slbA.SlabID == slab.SlabID) == null)
+                        .Select(slab => new DBSlab(this.DataContext, slab))
                         .ToList();
 
                     if (dbSlabs.Count > 0)
@@ -103,7 +104,7 @@ namespace GarteLio
                                 // loads it through the data context.
                                 DBSlab dbSlab = 
                                     this.Slabs.FirstOrDefault(slab => slab.SlabID == found) ??
-                                    this.DataContext.DBSlabs.FirstOrDefault(slab => slab.SlabID == found);
+                                    this.DataContext.Slabs.Where(slab => slab.SlabID == found).AsEnumerable().Select(slab => new DBSlab(this.DataContext, slab)).FirstOrDefault();
 
                                 if (dbSlab != null)
                                 {

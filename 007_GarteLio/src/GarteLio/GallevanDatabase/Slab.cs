@@ -433,6 +433,11 @@ namespace GarteLio.GallevanDatabase
         [StringLength(32)]
         public string InventoryID { get; set; }
 
+        /// <summary>
+        /// The text of the slab's barcode label.
+        /// </summary>
+        public string BarcodeText { get; set; }
+
         public virtual Calibration Calibration { get; set; }
 
         public virtual ICollection<JobItemContour> JobItemContours { get; set; }
