@@ -76,10 +76,18 @@ namespace GarteLio.GallevanDatabase
         public EditableBitmap DeferredTrimmedBitmap => this.TrimmedBitmap;
 
         /// <summary>
-        /// The folder of the slab's files.
+        /// The folder of the slab's files, ending in a separator so that file names can be
+        /// appended to it.
         /// </summary>
         [NotMapped]
-        public string StoragePath => StorageProvider.GetResourcePath (string.Empty);
+        public string StoragePath
+        {
+            get
+            {
+                var folder = StorageProvider.GetResourcePath (string.Empty);
+                return folder.Length == 0 || folder.EndsWith (Path.DirectorySeparatorChar.ToString ()) ? folder : folder + Path.DirectorySeparatorChar;
+            }
+        }
 
         /// <summary>
         /// The file of the slab's markup image, beside its image.
