@@ -28,7 +28,7 @@ public partial class SimpleSlabFromImageForm : Form
     /// Controls the camera connection. ReleaseCamera lets it go when the form closes or is
     /// disposed.
     /// </summary>
-    private NWDCameraServiceController cameraController;
+    private FENDETOCameraServiceController cameraController;
     private IContainer components;
     private ValtaVel.BitmapManipulatorControl bitmapManipulatorControl;
     private Label cameraStatusLabel;
