@@ -10,7 +10,6 @@ using System.Xml.Serialization;
 using System.Runtime.CompilerServices;
 using ValtaVel;
 using GarteLio;
-using GarteLio.GallevanDatabase;
 using CalvoTia;
 using TelbeRo;
 using ServiceContracts;
