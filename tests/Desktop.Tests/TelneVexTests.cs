@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Text;
 using GarteLio;
 using TelneVex;
+using TelneVex2;
 using Xunit;
 
 namespace Desktop.Tests
@@ -26,6 +28,31 @@ namespace Desktop.Tests
             copy.RestoreSaw("<SawParameters><broken");
             copy.RestoreSaw("");
             Assert.Equal(saw, copy.Saw);
+        }
+
+        [Fact]
+        public void MovementSettingsValidateRepairsStoredValues()
+        {
+            var settings = new MovementSettings
+            {
+                SelectedSawIndex = 3,
+                LayoutOffsets = new List<TransformData> { new TransformData() },
+                SelectedOffsetIndex = 5,
+                PreviewTransforms = new List<TransformData> { new TransformData(), new TransformData() },
+                SelectedTransformIndex = 7,
+            };
+            settings.Validate();
+            Assert.Equal(SawParameters.CreateNestSaw(), Assert.Single(settings.Saws));
+            Assert.Equal(0, settings.SelectedSawIndex);
+            // the offset index, clamped into the two transforms, picks the transform
+            Assert.Equal(1, settings.SelectedTransformIndex);
+            Assert.Equal(0, settings.SelectedOffsetIndex);
+            Assert.Equal("", settings.SelectedOffset.TransformName);
+
+            settings.PreviewTransforms.Clear();
+            settings.Validate();
+            Assert.Equal(-1, settings.SelectedTransformIndex);
+            Assert.Null(settings.SelectedTransform);
         }
     }
 }
