@@ -1,7 +1,6 @@
 using System;
 using FENDETO;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
 using PririRen;
@@ -15,10 +14,6 @@ using System.Runtime.CompilerServices;
 
 namespace TelneVex
 {
-    internal delegate bool NodePredicate(ref ContourNode node);
-
-    internal delegate void NodeAction(ref ContourNode node);
-
     /// <summary>
     /// ContourTree encapsulates the data structure and methods to define a tree of nested contours on a slab.
     /// </summary>
@@ -47,15 +42,6 @@ namespace TelneVex
         private string anotherExclusionReason;
 
         protected CompositeStateChange currentStateChanges;
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        /// <summary>
-        /// A contour of the tree that a snap selection refers to.
-        /// </summary>
-        internal class Entry
-        {
-        }
 
         /// <summary>
         /// Constructor for a ContourTree object
@@ -1031,22 +1017,6 @@ namespace TelneVex
             UnlockTreeRead();
 
             return retVal;
-        }
-    }
-
-    /// <summary>
-    /// A contour that collision checks leave out, with the reason it was left out.
-    /// </summary>
-    internal class CollisionExcludedNestContour
-    {
-        public NestContour Contour { get; }
-
-        public string Reason { get; }
-
-        public CollisionExcludedNestContour(NestContour contour, string reason)
-        {
-            Contour = contour;
-            Reason = reason;
         }
     }
 }
