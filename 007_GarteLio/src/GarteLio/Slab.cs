@@ -1633,7 +1633,7 @@ namespace GarteLio
             if(new MillimetersPerPixel(0.04) > resolution)
                 resolution = new MillimetersPerPixel(0.04);
 
-            VisualOp.AutoLevel(this.trimmedBitmap);
+            PhotoshopTweak.ImageUtility.AutoLevels(this.trimmedBitmap.Bitmap);
 
             this.Trace = this.DetectTrace(this.trimmedBitmap);
 
@@ -1703,12 +1703,11 @@ namespace GarteLio
 
         private List<List<BasicPoint>> DetectTrace(EditableBitmap texture)
         {
-            Bitmap bitmap = texture.ToBitmap();
             List<List<System.Drawing.Point>> originalMarkupTrace = null;
 
             try
             {
-                originalMarkupTrace = garteLioDetect.FindMarkupTrace.FindMarkup(bitmap, true);
+                originalMarkupTrace = texture.CreateEdgeTrace(texture.DefaultBackgroundColor, 4);
             }
             catch(Exception e)
             {
@@ -1718,10 +1717,6 @@ namespace GarteLio
                     ExceptionMessage = e.Message,
                     StackTrace = e.StackTrace
                 }.Write();
-            }
-            finally
-            {
-                bitmap.Dispose();
             }
 
             return originalMarkupTrace != null ? this.BuildTrace(texture.PixelHeight, this.PixelSize, originalMarkupTrace) : new List<List<BasicPoint>>();
