@@ -51,9 +51,10 @@ namespace GarteLio
                     // The first lookup needs an exact BarcodeText match and skips slabs already
                     // collected.
                     List<DBSlab> dbSlabs = this.DataContext.Slabs
-                        .Where(slab => slab.BarcodeText == text)
                         .AsEnumerable()
-                        .Where(slab => this.Slabs.FirstOrDefault(slbA => slbA.SlabID == slab.SlabID) == null)
+                        .Where(slab => 
+                        slab.BarcodeText == text && 
+                        this.Slabs.FirstOrDefault(slbA => slbA.SlabID == slab.SlabID) == null)
                         .Select(slab => new DBSlab(this.DataContext, slab))
                         .ToList();
 

@@ -39,7 +39,22 @@ namespace GarteLio.GallevanDatabase
         [NotMapped]
         public BoundingBox WorkingBounds => null == this.Boundary ? new BoundingBox () : new BoundingBox (this.Boundary.Polygons.SelectMany (p => p));
 
-        public SM.Slab.Calibration_Status CalibrationStatus { get; set; }
+        /// <summary>
+        /// The slab table's CalibrationStatus text (such as "Uncalibrated").
+        /// </summary>
+        [Column ("CalibrationStatus")]
+        public string CalibrationStatusText { get; set; }
+
+        /// <summary>
+        /// The calibration status the CalibrationStatus text names; text that names none counts as
+        /// uncalibrated.
+        /// </summary>
+        [NotMapped]
+        public SM.Slab.Calibration_Status CalibrationStatus
+        {
+            get { return Enum.TryParse (this.CalibrationStatusText, true, out SM.Slab.Calibration_Status status) ? status : SM.Slab.Calibration_Status.UNCALIBRATED; }
+            set { this.CalibrationStatusText = value.ToString (); }
+        }
 
         /// <summary>
         /// The slab's rectangle: (A, B) its lower-left corner, (C, D) its upper-right corner and

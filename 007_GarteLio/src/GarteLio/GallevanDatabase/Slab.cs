@@ -434,8 +434,9 @@ namespace GarteLio.GallevanDatabase
         public string InventoryID { get; set; }
 
         /// <summary>
-        /// The text of the slab's barcode label.
+        /// The text of the slab's barcode label; no column of the slab table holds it.
         /// </summary>
+        [NotMapped]
         public string BarcodeText { get; set; }
 
         public virtual Calibration Calibration { get; set; }
