@@ -177,6 +177,11 @@ namespace GarteLio
             } 
         }
 
+        /// <summary>
+        /// The database's name for UniqueID.
+        /// </summary>
+        public Guid SlabID { get => this.UniqueID; set => this.UniqueID = value; }
+
         public ulong AuthenticDigitalSlab
         {
             get { return this.authenticDigitalSlab != null && ulong.TryParse(this.authenticDigitalSlab.Data, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out var value) ? value : 0; }
