@@ -35,4 +35,33 @@ namespace GarviZo
         Culture = 16,
         CulturalDefault = 17
     }
+
+    public static class UnitSelectionExtensions
+    {
+        extension(UnitSelection units)
+        {
+            /// <summary>
+            /// The power of length a selection measures: 1 for the length units, 0 for the others
+            /// (no selection names an area).
+            /// </summary>
+            public int AreaExponent
+            {
+                get
+                {
+                    switch (units)
+                    {
+                        case UnitSelection.Inch:
+                        case UnitSelection.Foot:
+                        case UnitSelection.Feet:
+                        case UnitSelection.Millimeter:
+                        case UnitSelection.Centimeter:
+                        case UnitSelection.Meter:
+                            return 1;
+                        default:
+                            return 0;
+                    }
+                }
+            }
+        }
+    }
 }

@@ -108,10 +108,12 @@ namespace Imaging
 		/// </summary>
 		public void Load(string fileName)
 		{
+			OperationStarted?.Invoke(this, EventArgs.Empty);
 			Release();
 			using (var stream = new MemoryStream(File.ReadAllBytes(fileName)))
 			using (var image = Image.FromStream(stream))
 				Load(image);
+			ImageLoadDataAvailable?.Invoke(this, new ImageLoadDataEventArgs { DataIsAvailable = true });
 		}
 
 		private void Allocate(int width, int height, PixelFormat format)

@@ -148,5 +148,43 @@ namespace PririRen
                 return total;
             }
         }
+    
+        /// <summary>
+        /// The usable area fitted to a slab trace (in millimetres): the rectangle bounding its
+        /// outer ring, drawn in by inset on each side. The pixel size and the slab area are not
+        /// needed for the fit.
+        /// </summary>
+        public BasicL2D(List<List<BasicPoint>> trace, ValtaVel.MillimetersPerPixel pixelSize, double inset, double area)
+            : this(Fit(new BoundingBox(trace[0]), inset)) { }
+
+        private static List<List<BasicPoint>> Fit(BoundingBox b, double inset)
+        {
+            return new BasicL2D(new BasicPoint(b.MinX + inset, b.MinY + inset), new BasicVector(b.Width - 2 * inset, b.Height - 2 * inset, 0)).UsableAreas;
+        }
+
+        /// <summary>
+        /// A copy of fitted moved so that its first corner lies at corner.
+        /// </summary>
+        public BasicL2D(BasicPoint corner, BasicL2D fitted)
+            : this(fitted.UsableAreas.Select(a => a.Select(p => new BasicPoint(p.x - fitted.X1 + corner.x, p.y - fitted.VCorner[0].y + corner.y, p.z)).ToList()).ToList()) { }
+
+        /// <summary>
+        /// The corners of the (first) area; setting them replaces the areas with that one.
+        /// </summary>
+        public BasicPoint[] VCorner
+        {
+            get { return UsableAreas[0].ToArray(); }
+            set { UsableAreas = new List<List<BasicPoint>> { value.ToList() }; }
+        }
+
+        /// <summary>
+        /// X of the first corner.
+        /// </summary>
+        public double X1 => VCorner[0].x;
+
+        /// <summary>
+        /// The area of the box around all the areas, their coordinates taken as millimetres.
+        /// </summary>
+        public GarviZo.UnitArea<GarviZo.Unit.Meter> AreaOfBounds => new GarviZo.UnitArea<GarviZo.Unit.Meter>(BoundingBox.Width * BoundingBox.Height / 1e6);
     }
 }

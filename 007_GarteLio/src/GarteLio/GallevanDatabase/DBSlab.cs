@@ -194,7 +194,7 @@ namespace GarteLio.GallevanDatabase
 
             //costAmount is nullable
             newSlab.DefectSize = 0; //THIS IS IN POINTS, NOT REAL SIZE!
-            newSlab.Thickness = 30; //NOMINAL thickness
+            newSlab.Thickness = new Unit.Millimeter(30); //NOMINAL thickness
             newSlab.DefectRadius = 0; //THIS IS IN POINTS, NOT REAL SIZE!
             // The usable L starts at (50,50) with the given width and length as its vector.
             // CreateBlankBitmap then sizes the blank bitmap from the first corner of this L.
@@ -221,9 +221,9 @@ namespace GarteLio.GallevanDatabase
             {//work around NotMapped attribute because it makes insert fail
                 // ThicknessActual is not mapped, so it is set only after the insert and is never
                 // part of the inserted row. It is also used as the pixel scale just below.
-                slab.ThicknessActual = 0;
+                slab.ThicknessActual = new Unit.Millimeter(0);
 
-                slab.SetBitmapAndTrace(CreateBlankBitmap(newSlab.UsableL.VCorner[0].X, newSlab.UsableL.VCorner[0].Y),
+                slab.SetBitmapAndTrace(CreateBlankBitmap(new Unit.Millimeter(newSlab.UsableL.VCorner[0].X), new Unit.Millimeter(newSlab.UsableL.VCorner[0].Y)),
                     new MillimetersPerPixel(slab.ThicknessActual, slab.ThicknessActual), new System.Drawing.PointF((float)newSlab.UsableL.X1, (float)newSlab.UsableL.X1));
             }
 
@@ -370,8 +370,8 @@ namespace GarteLio.GallevanDatabase
                 return;
             }
             InventoryID = bitmap.InventoryID;
-            Width = width;
-            Length = length;
+            Width = new Unit.Meter(width.Millimeters / 1000);
+            Length = new Unit.Meter(length.Millimeters / 1000);
             PixelSize = bitmap.DeterminePixelSize();
 
             // While expansion is busy, properties are not loaded yet. Usable area is not computed
@@ -1437,7 +1437,7 @@ namespace GarteLio.GallevanDatabase
                 // Points are converted to pixels relative to the first trace point, so the first
                 // contour's origin is Trace[0][0]. The unusable areas below use that same origin.
                 mainTrace.AddRange(
-                    Trace.ConvertToPixel(PixelSize, Trace[0][0]).ConvertTo()
+                    Trace[0].ConvertToPixel(PixelSize, Trace[0][0]).ConvertTo()
                     );
                 mainTrace.Compress();
 
@@ -1472,17 +1472,25 @@ namespace GarteLio.GallevanDatabase
         protected UnitArea<Unit.Meter> CalcArea()
         {
             // Can't add an area by making it too small
-            if (AddArea(areaZero, new Unit.Millimeter(PixelSize.WidthMillimeters).Power(2)).Value == 0)
+            if (AddArea(areaZero, new UnitArea<Unit.Millimeter>(Math.Pow(PixelSize.WidthMillimeters, 2))).Value == 0)
             {
                 area = areaZero;
             }
             // Width and Length lose twice the trim offset on each call unless they are marked
             // artificial. For example, 1000 mm minus 10 px × 0.5 mm × 2 gives 990 mm.
             if (!ArtificialWidth)
-                Width = new Unit.Meter(Width.Millimeters - TrimmedMinx * PixelSize.WidthMillimeters * 2);
+                Width = new Unit.Meter((Width.Millimeters - TrimmedMinx * PixelSize.WidthMillimeters * 2) / 1000);
             if (!ArtificialLength)
-                Length = new Unit.Meter(Length.Millimeters - TrimmedMiny * PixelSize.HeightMillimeters * 2);
+                Length = new Unit.Meter((Length.Millimeters - TrimmedMiny * PixelSize.HeightMillimeters * 2) / 1000);
             return area;
+        }
+
+        /// <summary>
+        /// The sum of an area in square metres and one in square millimetres, in square metres.
+        /// </summary>
+        private static UnitArea<Unit.Meter> AddArea(UnitArea<Unit.Meter> a, UnitArea<Unit.Millimeter> b)
+        {
+            return new UnitArea<Unit.Meter>(a.Value + b.Value / 1e6);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1527,9 +1535,9 @@ namespace GarteLio.GallevanDatabase
         }
         #region "slab support"
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public GarteLio.Slab Clone(Guid clonedID)
+        public DBSlab Clone(Guid clonedID)
         {
-            GarteLio.Slab s = (GarteLio.Slab)MemberwiseClone();
+            DBSlab s = (DBSlab)MemberwiseClone();
             s.SlabID = clonedID;
             return s;
         }
@@ -1593,9 +1601,9 @@ namespace GarteLio.GallevanDatabase
         /// <param name="remnantIndex"></param>
         /// <returns>Does not connect the new remnant to the table, or assign it to its contractor. </returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public GarteLio.Slab CreateRemnantBase(int remnantIndex)
+        public DBSlab CreateRemnantBase(int remnantIndex)
         {
-            GarteLio.Slab s = new GarteLio.Slab();
+            DBSlab s = new DBSlab(Database, new Slab());
             return s;
         }
 
@@ -1866,7 +1874,7 @@ namespace GarteLio.GallevanDatabase
                     {
                         // Trace points are stored as truncated pixel coordinates. For example,
                         // 10.7 mm at 0.5 mm/px is saved as 21 px and reloads as 10.5 mm.
-                        container.storedPreCutTrace.Add(new Point((int)(point.X.Millimeters / PixelSize.WidthMillimeters), (int)(point.Y.Millimeters / PixelSize.HeightMillimeters)));
+                        container.storedPreCutTrace.Add(new Point((int)(point.X / PixelSize.WidthMillimeters), (int)(point.Y / PixelSize.HeightMillimeters)));
                     }
                     container.traceUnusableAreas = new List<List<Point>>();
                     if (TraceUnusableAreas != null)
@@ -1989,7 +1997,7 @@ namespace GarteLio.GallevanDatabase
                 Database.SlabtributeJoinStateDeleteAll();
                 foreach (SlabtributeDefinition definition in slabtributeDefs)
                 {
-                    definition.AssemblyName = Slabtributes.SlabtributeAssemblies.GetDll(definition.TypeName).Factory?.GetType().Assembly.GetName().Name;
+                    definition.AssemblyName = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetType(definition.TypeName ?? "") != null)?.GetName().Name;
                     slabTributeState = definition.DefinitionJoin;
                     // DO NOT STORE SLABTRIBUTE DEFINITIONS IN SLAB TABLE
                     sb.Append(definition.AssemblyName);
@@ -2031,7 +2039,7 @@ namespace GarteLio.GallevanDatabase
                 Dictionary<String, SlabtributeDefinition> dictionary = JsonConvert.DeserializeObject<Dictionary<string, SlabtributeDefinition>>(jsonString);
 
                 //Inventory path strips off the one element. It might be better to use a magically rooted path, but would be hard or impossible to test
-                FileHelper.GetFileWriteStreamToDir(Path.Combine(Database.GetSetting("FileLocation"), StoragePathExtraData), out Stream stream);
+                FileHelper.GetFileWriteStream(Database.GetSetting("FileLocation"), StoragePathExtraData, "Slabtributes.json", out Stream stream);
 
                 using (stream)
                 using (StreamWriter sw = new StreamWriter(stream))
@@ -2175,7 +2183,7 @@ namespace GarteLio.GallevanDatabase
                 EditableBitmap retval = new EditableBitmap(bitmapFileName);
                 initializeBitmap(retval);
                 MainWindow.osLogMessage("image time ms " + DateTime.Now.Subtract(owTriggerTime).TotalMilliseconds.ToString());
-                retval.ImageLoadDataAvailable += (sender, e) => { if (e.DataIsAvailable == false) { deferSupplierSlab = TrimmedBitmap.SupplierSlab; }; };//thumbnail is unavailable via this mechanism, it doesn't get deserialized via xml and we've already got one.
+                retval.ImageLoadDataAvailable += (sender, e) => { if (e.DataIsAvailable == false) { deferSupplierSlab = TrimmedBitmap.SupplierSlab as DBSlab; }; };//thumbnail is unavailable via this mechanism, it doesn't get deserialized via xml and we've already got one.
                 retval.StateHasChanged += (object sender, PropertyChangedEventArgs e) =>
                 {
                     string propertyName = e.PropertyName;
@@ -2835,12 +2843,12 @@ namespace GarteLio.GallevanDatabase
                     // "SlabtributeResult" from the label.
                     return
                         definitions.Where(d => d.Name == name)?.First().Definition != "N/A"
-                        ? "Calculated " + name.Replace("Usable", "").Replace("SlabtributeResult", "") + " " + MakeDisplayString(new Unit.Millimeter(value), MainWindow.GetAppGlobalSetting("ModifyUnits"), MainWindow.GetAppGlobalSetting("ModifyFormatting"))
+                        ? "Calculated " + name.Replace("Usable", "").Replace("SlabtributeResult", "") + " " + MakeDisplayString(new Measurement(new Unit.Millimeter(value)), MainWindow.GetAppGlobalSetting("ModifyUnits"), MainWindow.GetAppGlobalSetting("ModifyFormatting"))
                         : "";
             }
             return
             definitions.Where(d => d.Name == name)?.First().Definition != "N/A"
-            ? name + " " + MakeDisplayString(new Unit.Millimeter(value), MainWindow.GetAppGlobalSetting("ModifyUnits"), MainWindow.GetAppGlobalSetting("ModifyFormatting"))
+            ? name + " " + MakeDisplayString(new Measurement(new Unit.Millimeter(value)), MainWindow.GetAppGlobalSetting("ModifyUnits"), MainWindow.GetAppGlobalSetting("ModifyFormatting"))
             : "";
         }
 
@@ -3028,7 +3036,8 @@ namespace GarteLio.GallevanDatabase
         private Unit.Millimeter thickness;
         private Unit.Millimeter thicknessActual;
         private UnitArea<Unit.Meter> area;
-        private UnitArea<Unit.Meter> areaZero;
+        private readonly SharedSlabObjects SSO = new SharedSlabObjects();
+        private UnitArea<Unit.Meter> areaZero = new UnitArea<Unit.Meter>(0);
         private MillimetersPerPixel pixelSize;
         private MillimetersPerPixel partialResPixelSize;
         private ulong authenticDigitalSlab;

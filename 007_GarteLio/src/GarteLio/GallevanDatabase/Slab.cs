@@ -1753,5 +1753,7 @@ namespace GarteLio.GallevanDatabase
         [NotMapped]
         public SlabOperationState ExpandingState { get; set; }
         #endregion
+
+        public string CalibrationStatus { get; set; }
     }
 }

@@ -445,5 +445,46 @@ namespace GarteLio.GallevanDatabase
         [NotMapped]
         public ICollection<SlabtributePropertyDefinition> SlabtributeProperyDefinitions { get; set; } = new List<SlabtributePropertyDefinition>();
         #endregion
+
+        // The plug-in that defines the slabtribute, as Slabtributes.json records it; not columns.
+        [NotMapped]
+        public string Author { get; set; }
+
+        [NotMapped]
+        public string Mode { get; set; }
+
+        [NotMapped]
+        public string MinVersion { get; set; }
+
+        [NotMapped]
+        public string SDK { get; set; }
+
+        [NotMapped]
+        public string TypeName { get; set; }
+
+        [NotMapped]
+        public string AssemblyName { get; set; }
+
+        [NotMapped]
+        public string View { get; set; }
+
+        [NotMapped]
+        public string Definition { get; set; }
+
+        [NotMapped]
+        public object DefinitionJoin { get; set; }
+
+        /// <summary>
+        /// The default values and the definitions (name and plug-in fields) as Slabtributes.json
+        /// text.
+        /// </summary>
+        public static string ToJson(Dictionary<string, object> defaults, List<SlabtributeDefinition> definitions)
+        {
+            return Newtonsoft.Json.JsonConvert.SerializeObject(new
+            {
+                Defaults = defaults,
+                Definitions = definitions.Select(d => new { d.Name, d.Author, d.Mode, d.MinVersion, d.SDK, d.TypeName })
+            });
+        }
     }
 }
