@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using Imaging;
 using Xunit;
 
@@ -110,6 +112,28 @@ namespace Desktop.Tests
             Assert.Equal(Color.FromArgb(60, 50, 40), bmp.GetPixel(2, 2));
             Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(0, 1).ToArgb());
             Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(0, 0).ToArgb());  // above the old image: background
+        }
+
+        [Fact]
+        public void TracedSlabContourKeepsItsCornersAndTheUsableAreaFitsItsBounds()
+        {
+            var bmp = Grey(10, 8, 255);
+            for (int x = 2; x <= 6; x++)
+                for (int y = 1; y <= 4; y++)
+                    bmp.SetPixel(x, y, Color.FromArgb(60, 50, 40));
+
+            var contours = FenreLor.Contour.BuildFromBitmap(10, 20, bmp, FenreLor.Contour.AlignToPixelCenters.Centers, Color.White, 4);
+            Assert.Single(contours);
+            contours[0].Compress();                            // the straight runs keep only their ends
+            Assert.Equal(new[] { "12.5,21.5", "16.5,21.5", "16.5,24.5", "12.5,24.5" }, contours[0].points.Select(p => p.x + "," + p.y));
+            Assert.True(contours[0].PointInContourHit(new ValtaVel.Pixel<double>(14, 23)));
+            Assert.False(contours[0].PointInContourHit(new ValtaVel.Pixel<double>(5, 23)));
+
+            var ring = new List<GarviZo.BasicPoint> { new GarviZo.BasicPoint(0, 0), new GarviZo.BasicPoint(100, 0), new GarviZo.BasicPoint(100, 50), new GarviZo.BasicPoint(0, 50) };
+            var usable = new PririRen.BasicL2D(new List<List<GarviZo.BasicPoint>> { ring }, new ValtaVel.MillimetersPerPixel(0.5), 1, 0);
+            Assert.Equal(new GarviZo.BasicPoint(1, 1), usable.VCorner[0]);   // the bounds drawn in by 1 mm
+            Assert.Equal(98 * 48 / 1e6, usable.AreaOfBounds.Value, 9);
+            Assert.Equal(5, new PririRen.BasicL2D(new GarviZo.BasicPoint(5, 5), usable).X1);
         }
     }
 }
