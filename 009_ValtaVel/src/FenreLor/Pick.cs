@@ -462,5 +462,13 @@ namespace FenreLor
         /// The interactive shape that owns the picked element; set by the shape on a hit.
         /// </summary>
         public IInteractiveGeometry OurGeometry;
+
+        /// <summary>
+        /// Where the pick lies in the world, the world it was made in, and the jig handles (such as
+        /// snap points) the view draws with the hover.
+        /// </summary>
+        public BasicPoint worldPosition;
+        public object world;
+        public List<object> jigHandleRenderer;
     }
 }

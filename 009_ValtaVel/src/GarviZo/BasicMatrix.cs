@@ -38,6 +38,25 @@ namespace GarviZo
             Array.Copy(other.m, m, 16);
         }
 
+        /// <summary>
+        /// A WPF matrix (row vectors, translation in the offset row) as a BasicMatrix (column vectors).
+        /// </summary>
+        public BasicMatrix(System.Windows.Media.Media3D.Matrix3D w) : this()
+        {
+            m[0, 0] = w.M11; m[1, 0] = w.M12; m[2, 0] = w.M13; m[3, 0] = w.M14;
+            m[0, 1] = w.M21; m[1, 1] = w.M22; m[2, 1] = w.M23; m[3, 1] = w.M24;
+            m[0, 2] = w.M31; m[1, 2] = w.M32; m[2, 2] = w.M33; m[3, 2] = w.M34;
+            m[0, 3] = w.OffsetX; m[1, 3] = w.OffsetY; m[2, 3] = w.OffsetZ; m[3, 3] = w.M44;
+        }
+
+        /// <summary>
+        /// The matrix that moves points by the translation.
+        /// </summary>
+        public BasicMatrix(Translation t) : this()
+        {
+            m[0, 3] = t.Vector.x; m[1, 3] = t.Vector.y; m[2, 3] = t.Vector.z;
+        }
+
         public double this[int row, int col]
         {
             get { return m[row, col]; }

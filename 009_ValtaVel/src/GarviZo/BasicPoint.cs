@@ -112,6 +112,11 @@ namespace GarviZo
         public int IntX { get { return (int)x; } }
         public int IntY { get { return (int)y; } }
 
+        /// <summary>
+        /// The point with x and y swapped.
+        /// </summary>
+        public BasicPoint Yx { get { return new BasicPoint(y, x, z); } }
+
         public System.Drawing.PointF ToPointF() { return new System.Drawing.PointF((float)x, (float)y); }
 
         public static BasicPoint operator +(BasicPoint p, BasicVector v) { return new BasicPoint(p.x + v.x, p.y + v.y, p.z + v.z); }

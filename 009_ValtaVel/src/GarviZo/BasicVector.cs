@@ -57,6 +57,8 @@ namespace GarviZo
 
         public double Length { get { return Math.Sqrt(x * x + y * y + z * z); } }
 
+        public double magnitude { get { return Length; } }
+
         public double LengthSquared { get { return x * x + y * y + z * z; } }
 
         public BasicVector Clone() { return new BasicVector(x, y, z); }

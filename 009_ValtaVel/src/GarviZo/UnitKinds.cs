@@ -150,6 +150,11 @@ namespace GarviZo
 
         public double Radians { get { return datum * Math.PI / 180; } }
 
+        /// <summary>
+        /// The heading of +Y, 90 degrees from +X.
+        /// </summary>
+        public static Angle North { get { return new Angle(90); } }
+
         public override UnitOfMeasurement Clone() { return CloneWith(datum); }
 
         public override UnitOfMeasurement CloneWith(double newValue)

@@ -28,6 +28,11 @@ namespace GarviZo
         protected double datum;
 
         /// <summary>
+        /// The value read as a length along a curve.
+        /// </summary>
+        public double arc { get { return datum; } }
+
+        /// <summary>
         /// Creates a new instance with a given value.
         /// </summary>
         /// <param name="d">The value to store.</param>

@@ -156,5 +156,28 @@ namespace ObveRex
             double d = p.DistanceFrom(lastPickPoint);
             return inclusive ? d <= tolerance : d < tolerance;
         }
+
+        /// <summary>
+        /// The container the path belongs to.
+        /// </summary>
+        public object Owner { get; set; }
+
+        public int Capacity { get { return components.Capacity; } set { components.Capacity = value; } }
+
+        public void Transform(BasicMatrix m) { Transform(ref m); }
+
+        /// <summary>
+        /// Runs the path the other way: the segments in reverse order, each reversed.
+        /// </summary>
+        public void Reverse()
+        {
+            components.Reverse();
+            for (int i = 0; i < components.Count; i++)
+                components[i] = components[i].BuildReversed();
+        }
+
+        public void Add(IBasicGeometry geometry, int index) { components.Insert(index, geometry); }
+
+        public void Clear() { components.Clear(); }
     }
 }

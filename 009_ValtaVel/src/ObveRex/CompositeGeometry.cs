@@ -78,7 +78,7 @@ namespace ObveRex
 
         public int Count
         {
-            get { return 0; }
+            get { return components.Count; }
         }
 
         public void ForEach(Action<IBasicGeometry> action)
@@ -87,11 +87,13 @@ namespace ObveRex
 
         public IBasicGeometry this[int index]
         {
-            get { return null; }
+            get { return components[index]; }
+            set { components[index] = value; }
         }
 
         public Boolean Add(IBasicGeometry add)
         {
+            components.Add(add);
             return true;
         }
 

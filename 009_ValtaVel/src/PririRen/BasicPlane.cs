@@ -30,6 +30,16 @@ namespace PririRen
         public BasicPlane(BasicPoint a, BasicPoint b, BasicPoint c) : this(a, (b - a) * (c - a)) { }
 
         /// <summary>
+        /// The plane through the point whose normal points along the heading in the XY plane.
+        /// </summary>
+        public BasicPlane(BasicPoint origin, Angle heading) : this(origin, new BasicVector(Math.Cos(heading.Radians), Math.Sin(heading.Radians), 0)) { }
+
+        /// <summary>
+        /// The plane through the origin with the normal (nx, ny) in the XY plane.
+        /// </summary>
+        public BasicPlane(double nx, double ny) : this(new BasicPoint(), new BasicVector(nx, ny, 0)) { }
+
+        /// <summary>
         /// Signed distance, positive on the side the normal points to.
         /// </summary>
         public double DistanceTo(BasicPoint p) { return (p - Origin).Dot(Normal); }

@@ -446,5 +446,37 @@ namespace ValtaVel
         private float workY;
         private float workZ;
         #endregion
+
+        /// <summary>
+        /// The viewport as two corners.
+        /// </summary>
+        public Viewport2D pViewport2D
+        {
+            get
+            {
+                Viewport v = Viewport;
+                return new Viewport2D { TopLeft = new BasicPoint(v.X, v.Y), BottomRight = new BasicPoint(v.X + v.Width, v.Y + v.Height) };
+            }
+        }
+
+        /// <summary>
+        /// A world point in the camera's eye space (through the view matrix), and back.
+        /// </summary>
+        public BasicPoint WorldToEye(BasicPoint p) { return ViewTransform().Transform(p); }
+
+        public BasicPoint EyeToWorld(BasicPoint p) { return ViewTransform().Inverse().Transform(p); }
+
+        /// <summary>
+        /// The view matrix (row vectors, translation in the fourth row) as a BasicMatrix (column vectors).
+        /// </summary>
+        private BasicMatrix ViewTransform()
+        {
+            Matrix v = GetViewMatrix();
+            BasicMatrix m = new BasicMatrix();
+            for (int r = 0; r < 4; r++)
+                for (int c = 0; c < 4; c++)
+                    m[r, c] = v[c, r];
+            return m;
+        }
     }
 }

@@ -170,6 +170,29 @@ namespace GarviZo.Unit
         public override string BinarySerializeOut() { return DatumAsHex(); }
 
         public static implicit operator double(TParameter t) { return t.datum; }
+
+        /// <summary>
+        /// A parameter read as a fraction of the geometry's range (Relative) or as a position on it.
+        /// </summary>
+        public TParameter(double t, TType type) : base(t) { Type = type; }
+
+        public TType Type { get; set; }
+
+        /// <summary>
+        /// A chord read as a parameter span: its length.
+        /// </summary>
+        public static explicit operator TParameter(BasicVector v) { return new TParameter(v.Length); }
+
+        /// <summary>
+        /// One over the parameter, of the same kind.
+        /// </summary>
+        public TParameter Reciprocal() { return new TParameter(1 / datum, Type); }
+    }
+
+    public enum TType
+    {
+        Absolute,
+        Relative
     }
 
     /// <summary>
