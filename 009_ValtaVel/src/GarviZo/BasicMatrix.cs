@@ -39,14 +39,24 @@ namespace GarviZo
         }
 
         /// <summary>
-        /// A WPF matrix (row vectors, translation in the offset row) as a BasicMatrix (column vectors).
+        /// A WPF Matrix3D as a BasicMatrix: WPF writes points as rows (translation in the offset
+        /// row), so it is transposed into this class's columns. The matrix is taken as a plain value
+        /// so that no signature of this class names a WPF type (XML serialization and Mono read them
+        /// all, and Mono has no WPF).
         /// </summary>
-        public BasicMatrix(System.Windows.Media.Media3D.Matrix3D w) : this()
+        public BasicMatrix(ValueType wpfMatrix) : this()
         {
-            m[0, 0] = w.M11; m[1, 0] = w.M12; m[2, 0] = w.M13; m[3, 0] = w.M14;
-            m[0, 1] = w.M21; m[1, 1] = w.M22; m[2, 1] = w.M23; m[3, 1] = w.M24;
-            m[0, 2] = w.M31; m[1, 2] = w.M32; m[2, 2] = w.M33; m[3, 2] = w.M34;
-            m[0, 3] = w.OffsetX; m[1, 3] = w.OffsetY; m[2, 3] = w.OffsetZ; m[3, 3] = w.M44;
+            System.Windows.Media.Media3D.Matrix3D w = (System.Windows.Media.Media3D.Matrix3D)wpfMatrix;
+            double[,] rows =
+            {
+                { w.M11, w.M12, w.M13, w.M14 },
+                { w.M21, w.M22, w.M23, w.M24 },
+                { w.M31, w.M32, w.M33, w.M34 },
+                { w.OffsetX, w.OffsetY, w.OffsetZ, w.M44 }
+            };
+            for (int r = 0; r < 4; r++)
+                for (int c = 0; c < 4; c++)
+                    m[r, c] = rows[c, r];
         }
 
         /// <summary>
