@@ -57,6 +57,13 @@ namespace GarteLio
 
         public bool Enabled { get; set; } = true;
 
+        /// <summary>
+        /// Where the mark is on the slab, in millimetres, and what kind of target it is ("Tile", ...).
+        /// </summary>
+        public GarviZo.BasicPoint M3StelPoint { get; set; }
+
+        public string Target { get; set; }
+
         private string privateZString => GetType().Name + " (" + geometries.Count + " elements)";
     }
 }
