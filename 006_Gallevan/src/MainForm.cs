@@ -227,7 +227,10 @@ namespace Gallevan
 
         public void OpenPreferences(SelectedTab tab = SelectedTab.General, string parameter = null)
         {
-            using (Preferences preferences = new Preferences(tab))
+            // The form names its tabs itself: a tab it lacks opens on its first page, and Layout is its layout options page.
+            Preferences.SelectedTab start;
+            Enum.TryParse(tab.ToString(), out start);
+            using (Preferences preferences = new Preferences(start, tab == SelectedTab.Layout))
             {
                 preferences.ShowDialog(this);
             }
