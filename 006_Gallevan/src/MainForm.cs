@@ -225,15 +225,13 @@ namespace Gallevan
             this.ShowProductControl(this.currentProduct.RestoreModelState(filename, this, Hasp));
         }
 
+        /// <summary>
+        /// Nothing calls this. The Preferences form is of another version (its machine types, manner
+        /// plug-ins and machine-motion settings exist nowhere here) and stays out of the build, so
+        /// there is no preferences screen to open.
+        /// </summary>
         public void OpenPreferences(SelectedTab tab = SelectedTab.General, string parameter = null)
         {
-            // The form names its tabs itself: a tab it lacks opens on its first page, and Layout is its layout options page.
-            Preferences.SelectedTab start;
-            Enum.TryParse(tab.ToString(), out start);
-            using (Preferences preferences = new Preferences(start, tab == SelectedTab.Layout))
-            {
-                preferences.ShowDialog(this);
-            }
         }
 
         public void UpdateTitle()

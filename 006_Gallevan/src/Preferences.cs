@@ -8,13 +8,16 @@ namespace Gallevan
     using System.Linq;
     using System.Windows.Forms;
     using RenveNex;
+    using RenveNex.Gallevan;
     using GarteLio;
+    using GarteLio.Exceptions;
     using GarteLio.GallevanDatabase;
+    using GarteLio.Systems;
+    using GarteLio.Systems.Machine;
     using GarteLio.ViewModels;
-    using Gallevan.Properties;
     using PrideTra;
     using PrideTra.Exceptions;
-    using Program = Startup.Program;
+    using PrideTra.Manners;
     using Font = System.Drawing.Font;
 
 

@@ -1,6 +1,8 @@
 using Prism.Commands;
 using Prism.Mvvm;
 using ServiceContracts;
+using GarteLio.Common;
+using GarteLio.GallevanDatabase.Models;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,7 +1,14 @@
+using GarteLio.ConfigureScannerModels;
 using GarteLio.GallevanDatabase;
 using GarteLio;
+using GarteLio.SlabMaker.Controls;
 using GarteLio.ViewModels;
+using TelbeRo.RenveNex;
 using Prism.Mvvm;
+using Gallevan.Controls;
+using Gallevan.Options;
+using Gallevan.Utilities;
+using Gallevan.Views;
 using PrideTra;
 using Telerik.Windows.Controls;
 using System;
