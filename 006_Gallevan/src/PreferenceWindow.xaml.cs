@@ -6,7 +6,7 @@ namespace Gallevan
     using System.IO;
     using System.Windows;
     using GarteLio.GallevanDatabase;
-    using GarteLio.Systems;
+    using Gallevan.Properties;
     using System.Windows.Controls;
     using Telerik.Windows.Controls.Wizard;
 
