@@ -57,6 +57,23 @@ namespace GarteLio
 
         public bool Enabled { get; set; } = true;
 
+        /// <summary>
+        /// Where the mark is on the slab, in millimetres, and what kind of target it is ("Tile", ...).
+        /// </summary>
+        public GarviZo.BasicPoint M3StelPoint { get; set; }
+
+        public string Target { get; set; }
+
         private string privateZString => GetType().Name + " (" + geometries.Count + " elements)";
+
+        /// <summary>
+        /// Where the mark lies on the slab, in millimetres.
+        /// </summary>
+        public GarviZo.BasicPoint M3StelPoint { get; set; }
+
+        /// <summary>
+        /// What kind of mark this is ("Tile" marks are kept only inside the traced slab).
+        /// </summary>
+        public string Target { get; set; }
     }
 }

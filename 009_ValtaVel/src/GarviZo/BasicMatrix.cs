@@ -38,6 +38,35 @@ namespace GarviZo
             Array.Copy(other.m, m, 16);
         }
 
+        /// <summary>
+        /// A WPF Matrix3D as a BasicMatrix: WPF writes points as rows (translation in the offset
+        /// row), so it is transposed into this class's columns. The matrix is taken as a plain value
+        /// so that no signature of this class names a WPF type (XML serialization and Mono read them
+        /// all, and Mono has no WPF).
+        /// </summary>
+        public BasicMatrix(ValueType wpfMatrix) : this()
+        {
+            System.Windows.Media.Media3D.Matrix3D w = (System.Windows.Media.Media3D.Matrix3D)wpfMatrix;
+            double[,] rows =
+            {
+                { w.M11, w.M12, w.M13, w.M14 },
+                { w.M21, w.M22, w.M23, w.M24 },
+                { w.M31, w.M32, w.M33, w.M34 },
+                { w.OffsetX, w.OffsetY, w.OffsetZ, w.M44 }
+            };
+            for (int r = 0; r < 4; r++)
+                for (int c = 0; c < 4; c++)
+                    m[r, c] = rows[c, r];
+        }
+
+        /// <summary>
+        /// The matrix that moves points by the translation.
+        /// </summary>
+        public BasicMatrix(Translation t) : this()
+        {
+            m[0, 3] = t.Vector.x; m[1, 3] = t.Vector.y; m[2, 3] = t.Vector.z;
+        }
+
         public double this[int row, int col]
         {
             get { return m[row, col]; }
