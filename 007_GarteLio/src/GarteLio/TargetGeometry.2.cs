@@ -65,15 +65,5 @@ namespace GarteLio
         public string Target { get; set; }
 
         private string privateZString => GetType().Name + " (" + geometries.Count + " elements)";
-
-        /// <summary>
-        /// Where the mark lies on the slab, in millimetres.
-        /// </summary>
-        public GarviZo.BasicPoint M3StelPoint { get; set; }
-
-        /// <summary>
-        /// What kind of mark this is ("Tile" marks are kept only inside the traced slab).
-        /// </summary>
-        public string Target { get; set; }
     }
 }
