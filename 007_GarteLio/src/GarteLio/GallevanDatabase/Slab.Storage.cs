@@ -420,6 +420,21 @@ namespace GarteLio.GallevanDatabase
     }
 
     /// <summary>
+    /// Number conversions of stored slabtribute values.
+    /// </summary>
+    public static class SlabtributeMath
+    {
+        /// <summary>
+        /// A whole-number slabtribute as a double. No slabtribute type stores its numbers scaled,
+        /// so the value is kept as it is.
+        /// </summary>
+        public static double ConvertToDouble (long value, string enumType)
+        {
+            return value;
+        }
+    }
+
+    /// <summary>
     /// Names and values the slab data uses.
     /// </summary>
     public static class SM

@@ -574,16 +574,15 @@ namespace GarteLio.GallevanDatabase
 		{
 			var inherited = base.TryGetMember (binder, out result);
 
-			// An inherited member is returned first. Only unknown names are looked up in the
-			// Attributes table for the Slabtributes process.
+			// An inherited member is returned first. Only unknown names are looked up among the
+			// slabtribute definitions.
 			if (null != result) // StateChangeOriginator or ExpandingBase already found a value to return.
 				return inherited;
 
 			var db = new GallevanDBDataContext ();
 
-			result = db.Attributes
-							.Where (c => c.ProcessId == (int)SM.Attribute.Process_Enumeration.Process.Gallevan)
-							.Where (t => t.CommonName == binder.Name)
+			result = db.SlabtributeDefinitions
+							.Where (t => t.Name == binder.Name)
 							.FirstOrDefault ();
 
 			if (null != result) // The named member is a slabtribute / attribute.
