@@ -1570,69 +1570,32 @@ namespace GarteLio
 
         public void SetBitmapAndTrace(System.Drawing.Bitmap source, CalibrationData2 calibration, Imaging.Calibration.UpdateStatus statusFunction, bool rotatedCamera, bool precalibrated, out GarteLio.Calibration.Calibrator calibrator, bool trimToValidArea = false, bool ignoreDistortion = false, bool ignoreLighting = false, bool IgnoreAreaAndUsable = false)
         {
-            var resolution = calibration.Resolution;
-            var areaTargetData = calibration.AreaTargetData.Clone();
-            var backgroundData = calibration.BackgroundData.Clone();
-            var lightingData = calibration.LightingData.Clone();
-            var distortionData = calibration.DistortionData.Clone();
-            var presetColor = Color.LightGray;
-            var targets = this.GetTargets();
-            var detectGeometry = TargetRecognition.ImageCreationFromQRGeometryAndCameraIntrinsics(source, presetColor, targets, calibration.IntrinsicMatrix, calibration.DistortionCoefficients);
-
-            if((areaTargetData.PtlXPixels2 > 0) && (areaTargetData.PtlYPixels2 > 0))
-                calibrator = new GarteLio.Calibration.Calibrator(calibration.IntrinsicMatrix, calibration.DistortionCoefficients, null, backgroundData, lightingData, areaTargetData, null, null, null, false, true, false, "en-US", rotatedCamera, false);
-            else
-            {
-                calibrator = new GarteLio.Calibration.Calibrator(calibration.IntrinsicMatrix, calibration.DistortionCoefficients, null, backgroundData, lightingData, null, null, null, null, false, true, false, "en-US", rotatedCamera, false);
-
-                if((calibration.IntrinsicMatrix != null) && (calibration.DistortionCoefficients != null))
-                    calibrator.CameraMatrix = calibration.IntrinsicMatrix;
-                else
-                    calibrator.CameraMatrix = CalibrationData.defaultIntrinsics();
-            }
+            calibrator = new GarteLio.Calibration.Calibrator(calibration, ignoreDistortion, ignoreLighting);
 
             if(precalibrated)
             {
                 this.TrimmedBitmap = source.ToEditableBitmap();
                 this.Calibration = calibration;
-                this.PixelSize = resolution;
+                this.PixelSize = this.TrimmedBitmap.DeterminePixelSize();
                 statusFunction?.Invoke(1);
                 statusFunction?.Invoke(7);
                 return;
             }
 
-            calibrator.PtlPresent = true;
+            var calibrated = calibrator.GetCompleteCalibratedImage(source, statusFunction, rotatedCamera, false, out var successful, trimToValidArea);
+            if(!successful || calibrated == null)
+                return;
 
-            var color1 = Color.Black;
-            var color2 = Color.Black;
-            var color3 = Color.Black;
-
-            calibrator.PtlCalibrate(detectGeometry, statusFunction, false, false, false, ref resolution, out color1, out color2, out color3, out var rectangle);
-            calibrator.SlabCalibrate(detectGeometry, false, ref resolution, out _, out _, out _, out _, out _, out _, statusFunction);
-            calibrator.BackgroundCalibrate(detectGeometry, statusFunction);
-            calibrator.LightingCalibrate(statusFunction, false);
-
-            if(distortionData.Break || (distortionData.Distortion == 0f))
-                calibrator.CheckDistortion(null, statusFunction);
-            else
-                calibrator.CorrectDistortion(detectGeometry, statusFunction, distortionData.Distortion);
-
-            if(!ignoreDistortion)
-                detectGeometry = TargetRecognition.DetectPerspectiveCorrected(calibrator, detectGeometry);
-
-            if((!ignoreLighting) && ((lightingData.Flat == false) || (lightingData.Variance > 0f)))
-                detectGeometry = TargetRecognition.DetectLightNormalized(calibrator, detectGeometry);
-
-            var principalPoint = calibrator.CameraMatrix.PrincipalPoint;
-
+            this.Calibration = calibration;
+            var resolution = calibrated.DeterminePixelSize();
             this.thumbnailChecksum = 0;
-            this.PixelSize = calibration.Resolution;
-            this.averageColor = detectGeometry.Image.AverageColor().ToArgb();
+            this.PixelSize = resolution;
+            this.averageColor = calibrated.AverageColor().ToArgb();
             this.PartialRes = null;
             this.PartialResEnhanced = null;
             this.EnhancedBitmap = null;
             this.MarkupBitmap = null;
-            this.trimmedBitmap = detectGeometry.Image;
+            this.trimmedBitmap = calibrated;
 
             // set minimum resolution
             if(new MillimetersPerPixel(0.04) > resolution)
@@ -1642,66 +1605,14 @@ namespace GarteLio
 
             this.Trace = this.DetectTrace(this.trimmedBitmap);
 
-            var trim = false;
-
-            if(trimToValidArea)
-            {
-                var mccSource = detectGeometry.Image.ToBitmap();
-
-                trim = AutoTrim.ProcessMLC(mccSource, this.Trace);
-
-                if(trim)
-                    detectGeometry.Image = mccSource.ToEditableBitmap();
-
-                mccSource.Dispose();
-            }
-
-            this.trimmedBitmap = detectGeometry.Image.Clone() as Imaging.EditableBitmap;
+            this.trimmedBitmap = calibrated.Clone() as Imaging.EditableBitmap;
 
             this.PixelSize = resolution;
 
+            // The usable areas of a photographed slab come from a detector that this version lacks:
+            // the slab starts with none, as when the detector finds none.
             if(!IgnoreAreaAndUsable)
-            {
-                Bitmap bitmap;
-
-                if(this.EnhancedAvailable && this.EnhancedBitmap != null) //Use enhanced bitmap if it's available rather than the regular one
-                    bitmap = this.EnhancedBitmap.ToBitmap();
-                else
-                    bitmap = this.trimmedBitmap.ToBitmap();
-
-                this.TraceUnusableAreas = garteLioDetect.FindUsableAreas.FindMUAs(bitmap, Slab.BadUniqueID, out var color, out var percent, out var compliment);
-
-                System.Drawing.Point micrometerOrigin;
-
-                if((detectGeometry.Microns?.Length >= 2) && (detectGeometry.Microns[0] != null) && (detectGeometry.Microns[0].Length >= 2) && (detectGeometry.Microns[1] != null) && (detectGeometry.Microns[1].Length >= 2))
-                {
-                    var first = new BasicPoint(detectGeometry.Microns[0][0].X, detectGeometry.Microns[0][0].Y);
-                    var last = new BasicPoint(detectGeometry.Microns[0][detectGeometry.Microns[0].Length - 1].X, detectGeometry.Microns[0][detectGeometry.Microns[0].Length - 1].Y);
-                    var firstCenter = (first + last) / 2f;
-                    var second = new BasicPoint(detectGeometry.Microns[1][0].X, detectGeometry.Microns[1][0].Y);
-                    var third = new BasicPoint(detectGeometry.Microns[1][detectGeometry.Microns[1].Length - 1].X, detectGeometry.Microns[1][detectGeometry.Microns[1].Length - 1].Y);
-                    var thirdCenter = (second + third) / 2f;
-                    var center = (firstCenter + thirdCenter) / 2f;
-
-                    micrometerOrigin = new System.Drawing.Point((int)Math.Round(center.x, MidpointRounding.AwayFromZero), (int)Math.Round(center.y, MidpointRounding.AwayFromZero));
-                }
-                else
-                    micrometerOrigin = new System.Drawing.Point((int)principalPoint.X, (int)(bitmap.Height - principalPoint.Y));
-
-                var L2Ds = garteLioModels.UsableArea.MakeUsables(detectGeometry.Microns, bitmap, micrometerOrigin, Slab.BadUniqueID, out _, out color);
-
-                if(L2Ds != null)
-                {
-                    foreach(var L2D in L2Ds)
-                        L2D.SimpleL2D();
-
-                    this.SetUsableAreasInPixels(new BasicL2D(L2Ds));
-                }
-                else
-                    this.UsableArea = new BasicL2D();
-
-                bitmap.Dispose();
-            }
+                this.UsableArea = new BasicL2D();
         }
 
         private List<TargetGeometry> GetTargets() { return TargetGeometry.Targets; }
