@@ -197,28 +197,20 @@ namespace GarteLio.GallevanDatabase
             if (null == source || null == calibration)
                 return;
 
-            // An image in Rec2020 is converted to sRGB before it is calibrated and traced.
-            Rec2020Converter converter = source.GetFormatConverter (typeof (Rec2020Converter)) as Rec2020Converter;
-            if (null != converter)
-                source = source.ConvertTo (typeof (SRgbConverter));
-
-            ImageTraceBuilder traceBuilder;
             bool valid = false;
 
             List<System.Collections.Generic.List<Point>> bitmapTrace;
 
             try
             {
-                traceBuilder = new ImageTraceBuilder((byte)0, calibration, statusFunction);
-                valid = calibration.CalibrateScanImage(source, traceBuilder.Converter, rotatedCamera, precalibrated, false);
+                // The image is calibrated through the Calibrator unless it already is, then traced.
+                if (!precalibrated)
+                    source = new GarteLio.Calibration.Calibrator (calibration, false, ignoreLighting).GetCompleteCalibratedImage (source.ToBitmap (), statusFunction, rotatedCamera, false, out valid, trimToValidArea);
+                else
+                    valid = true;
 
-                if (valid)
-                {
-                    // A TopCamera scan has no finger gap. For other scanners the first top-finger
-                    // bottom is subtracted from the 255 limit passed to Build.
-                    uint gap = calibration.Method == CalibrationData2.ScannerSourceEnum.TopCamera ? 0u : (uint)traceBuilder.Thresholder.TopFingerListBottoms[0].Value;
-                    bitmapTrace = traceBuilder.Build(source, 255 - gap, this.Template, ignoreLighting);
-                }
+                if (valid && null != source)
+                    bitmapTrace = source.CreateEdgeTrace (source.DefaultBackgroundColor, 4);
                 else
                 {
                     System.Diagnostics.Trace.WriteLine("SetBitmapandTrace:  No calibration for image");
@@ -231,7 +223,7 @@ namespace GarteLio.GallevanDatabase
                 return;
             }
 
-            this.SetBitmapAndTrace (source, traceBuilder.Thresholder.BackgroundColor, calibration.ScannedMillimetersPerPixel, bitmapTrace, new PointF (0, 0));
+            this.SetBitmapAndTrace (source, source.DefaultBackgroundColor, source.DeterminePixelSize (), bitmapTrace, new PointF (0, 0));
         }
 
         public void SetBitmapAndTrace (EditableBitmap source, Color backgroundColor, MillimetersPerPixel pixelSize, List<List<Point>> bitmapTrace, PointF bitmapOrigin)
