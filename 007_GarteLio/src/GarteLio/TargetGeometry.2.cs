@@ -64,6 +64,29 @@ namespace GarteLio
 
         public string Target { get; set; }
 
+        /// <summary>
+        /// A location mark at the point: a square of twice the control point size in the plane, on
+        /// the contour it was placed on (null when placed on a plane alone).
+        /// </summary>
+        public TargetGeometry(GarviZo.BasicPoint origin, BasicPlane plane, NestContour contour = null)
+        {
+            GarviZo.BasicVector u = (plane.Normal * GarviZo.BasicVector.UnitZ).Length > 1e-9 ? (plane.Normal * GarviZo.BasicVector.UnitZ).Normalized() : GarviZo.BasicVector.UnitX;
+            GarviZo.BasicVector v = plane.Normal * u;
+            GarviZo.BasicPoint[] c = { origin + (u + v) * zCTRLPTSIZE, origin + (v - u) * zCTRLPTSIZE, origin - (u + v) * zCTRLPTSIZE, origin + (u - v) * zCTRLPTSIZE };
+            for (int i = 0; i < 4; i++) geometries.Add(new BasicLine(c[i], c[(i + 1) % 4]));
+            M3StelPoint = origin;
+            this.contour = contour;
+        }
+
+        public NestContour contour;
+
+        /// <summary>
+        /// The area the mark covers, and whether it is shown.
+        /// </summary>
+        public BoundingBox Area { get { return WorkingBounds; } }
+
+        public bool Visible { get; set; } = true;
+
         private string privateZString => GetType().Name + " (" + geometries.Count + " elements)";
     }
 }

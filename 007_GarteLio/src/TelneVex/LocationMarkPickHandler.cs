@@ -16,7 +16,7 @@ namespace TelneVex
     /// Pick handler for placing and dragging location marks; it also implements IContourTarget so
     /// contours and notes added elsewhere are drawn into its view.
     /// </summary>
-    internal class LocationMarkPickHandler : AbstractPickHandler, GarteLio.IContourTarget
+    internal partial class LocationMarkPickHandler : AbstractPickHandler, GarteLio.IContourTarget
     {
         private bool hoverMode = false;
         private bool naterialHoles = false;
@@ -50,11 +50,11 @@ namespace TelneVex
                 }
                 else
                 {
-                    // While flat picking is on, only planes can be picked, which matches the Plane
+                    // While flat picking is on, only planes can be picked, which matches the BasicPlane
                     // branch of WhatIsOnDraw.
                     if (Helper.IsPickingFlat)
                     {
-                        return new Type[][] { new Type[] { typeof(Plane) } };
+                        return new Type[][] { new Type[] { typeof(BasicPlane) } };
                     }
                     return new Type[][] { new Type[] { typeof(SlabGridArea), typeof(NestContour), typeof(SlabHole) } };
                 }
@@ -76,7 +76,7 @@ namespace TelneVex
                 return;
             }
 
-            Pick pick = pickA.First;
+            Pick pick = pickA.FirstPick;
             if (null == pick)
             {
                 return;
@@ -197,7 +197,7 @@ namespace TelneVex
 
             // This also stores the first pick in the pick parameter, so the base hover drawing
             // below gets that pick and not the one passed in.
-            if (pickA != null && (null != (pick = pickA.First)))
+            if (pickA != null && (null != (pick = pickA.FirstPick)))
             {
                 if (pick.IsForm<SlabInfo>() || pick.IsForm<SlabGridArea>() || pick.IsForm<SlabWaterJetCuttingArea>() || pick.IsForm<NestContour>() || pick.IsForm<SlabHole>())
                 {
@@ -229,10 +229,10 @@ namespace TelneVex
         {
             TargetGeometry geometry = null;
 
-            if (pick.IsForm<Plane>())
+            if (pick.IsForm<BasicPlane>())
             {
                 NWDGeometricObject geometricObject = pick.Geometry ;
-                Plane plane = (Plane)geometricObject;
+                BasicPlane plane = (BasicPlane)geometricObject;
                 BasicPoint origin = plane.ClosestPointTo(pick.WhereInWorld);
 
                 geometry = new TargetGeometry(origin, plane);
@@ -244,7 +244,7 @@ namespace TelneVex
                 // The normal is taken at the projected point and not at the raw world point, so
                 // the plane's origin lies on the contour.
                 BasicSegment2D normal = contour.NormalAtPoint(origin, 0.1);
-                Plane plane = new Plane(origin, normal.AxisX, normal.AxisY);
+                BasicPlane plane = new BasicPlane(origin, normal.AxisX, normal.AxisY);
 
                 geometry = new TargetGeometry(origin, plane, contour);
             }

@@ -18,6 +18,11 @@ namespace TelneVex
     public void SetStatusText(string text) { }
     public void Report(uint percent) { }
 
+    /// <summary>
+    /// The control that hosts the editor's 3D view.
+    /// </summary>
+    public Context3DControl Context3DControl { get; set; }
+
     private struct HitItem
     {
       [MethodImpl(MethodImplOptions.NoInlining)]

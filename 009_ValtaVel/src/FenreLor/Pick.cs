@@ -470,5 +470,30 @@ namespace FenreLor
         public BasicPoint worldPosition;
         public object world;
         public List<object> jigHandleRenderer;
+
+        /// <summary>
+        /// Set on a pick the tool has taken as its selection.
+        /// </summary>
+        public bool IsSelected;
+
+        /// <summary>
+        /// Whether the picked object (entity, other object or owner) is a T.
+        /// </summary>
+        public bool IsForm<T>() { return entity is T || unknownObject is T || contour is T; }
+
+        /// <summary>
+        /// The picked object as a geometric object of the drawing: the other object, else the owner.
+        /// </summary>
+        public NWDGeometricObject Geometry { get { return (unknownObject as NWDGeometricObject) ?? (contour as NWDGeometricObject); } }
+
+        /// <summary>
+        /// Where the pick is in the world: its world position when known, else the start of its ray.
+        /// </summary>
+        public BasicPoint WhereInWorld { get { return worldPosition ?? pickVector.startingPoint; } }
+
+        /// <summary>
+        /// The picked point on the entity itself, or where the pick is when it has no entity.
+        /// </summary>
+        public BasicPoint SpecificPick { get { return entity != null && entityT != null ? entity.ParametricPoint(entityT) : WhereInWorld; } }
     }
 }

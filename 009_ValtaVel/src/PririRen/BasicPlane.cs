@@ -7,7 +7,7 @@ namespace PririRen
     /// A plane through Origin with unit Normal.
     /// </summary>
     [Serializable]
-    public class BasicPlane
+    public class BasicPlane : FenreLor.NWDGeometricObject
     {
         public BasicPoint Origin { get; set; }
 
@@ -38,6 +38,13 @@ namespace PririRen
         /// The plane through the origin with the normal (nx, ny) in the XY plane.
         /// </summary>
         public BasicPlane(double nx, double ny) : this(new BasicPoint(), new BasicVector(nx, ny, 0)) { }
+
+        /// <summary>
+        /// The plane through the point spanned by two axes.
+        /// </summary>
+        public BasicPlane(BasicPoint origin, BasicVector axisX, BasicVector axisY) : this(origin, axisX * axisY) { }
+
+        public BasicPoint ClosestPointTo(BasicPoint p) { return Project(p); }
 
         /// <summary>
         /// Signed distance, positive on the side the normal points to.

@@ -68,6 +68,11 @@ namespace PririRen
 
         public BasicPoint Centroid { get { return new BasicPoint((min.x + max.x) / 2, (min.y + max.y) / 2, (min.z + max.z) / 2); } }
 
+        /// <summary>
+        /// Whether the point lies within the box in x and y (on its edge counts).
+        /// </summary>
+        public bool ContainsPoint(BasicPoint p) { return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y; }
+
         public void ExpandToInclude(BasicPoint p)
         {
             min = new BasicPoint(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
