@@ -433,6 +433,12 @@ namespace GarteLio.GallevanDatabase
         [StringLength(32)]
         public string InventoryID { get; set; }
 
+        /// <summary>
+        /// The text of the slab's barcode label; no column of the slab table holds it.
+        /// </summary>
+        [NotMapped]
+        public string BarcodeText { get; set; }
+
         public virtual Calibration Calibration { get; set; }
 
         public virtual ICollection<JobItemContour> JobItemContours { get; set; }
