@@ -2,6 +2,7 @@ using PririRen;
 using GarviZo;
 using ObveRex;
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Xml.Serialization;
 using Unit = GarviZo.Unit;
@@ -276,7 +277,7 @@ namespace GarteLio
                 TerminatorType terminator = TerminatorType.Natural;
                 if (_targetSourceGeometry != null)
                 {
-                    if (_seamSourceGeometry.ParentContour.Id == _targetSourceGeometry.ParentContour.Id)
+                    if (_seamSourceGeometry.ParentContour == _targetSourceGeometry.ParentContour)
                     {
                         if (_seamSourceGeometry.ContourIndex == _targetSourceGeometry.ContourIndex)
                         {
@@ -319,17 +320,18 @@ namespace GarteLio
 
                     if (Terminator == TerminatorType.Target)
                     {
-                        terminationTarget = _targetSourceGeometry.GetP(TargetLocationT);
+                        terminationTarget = _targetSourceGeometry.ParametricPoint(TargetLocationT);
                     }
                     else
                     {
                         CompositeGeometry edges = new CompositeGeometry();
-                        for (int i = 0; i < _targetSourceGeometry.NumberOfBasicGeometries; i++)
+                        CompositeGeometry pieces = _targetSourceGeometry as CompositeGeometry ?? new CompositeGeometry(new List<IBasicGeometry> { _targetSourceGeometry });
+                        for (int i = 0; i < pieces.Count; i++)
                         {
-                            edges.AddGeometry(_targetSourceGeometry.GetBasicGeometry(i));
+                            edges.AddGeometry(pieces[i]);
                         }
 
-                        terminationTarget=BasicGeometryOperation.UnionAlong(edges).GetP(TargetLocationT);
+                        terminationTarget=BasicGeometryOperation.UnionAlong(edges).ParametricPoint(TargetLocationT);
                     }
                 }
                 
@@ -527,7 +529,7 @@ namespace GarteLio
 
             pathGeometry = OwnerContour.Geometries[0];
             pathT = OwnerContour.GetCumulativeT(pointsGeometry, pointsT);
-            p = pathGeometry.GetPFirstPoint();
+            p = pathGeometry.StartPoint;
 
             t = SeamParameterMath.GetStartMarginT(OwnerContour, snapPointDistance, p);
         }
@@ -551,7 +553,7 @@ namespace GarteLio
             }
 
             path = OwnerContour.Geometries[0];
-            p = path.GetPLastPoint();
+            p = path.EndPoint;
             t = SeamParameterMath.GetEndMarginT(OwnerContour, snapPointDistance, p);
         }
 
@@ -579,7 +581,7 @@ namespace GarteLio
         public double GetSeamHoleDist(double t, bool useSeamEndpoint)
         {
             IBasicGeometry sourceGeometry = OwnerContour.GetBasicGeometryByCumT(new Unit.TParameter(t));
-            SeamParameter seamParam = new SeamParameter();
+            DynamicSeamParameters seamParam = new DynamicSeamParameters();
             seamParam.SetSeamLocation(sourceGeometry, SeamParameterMath.GetContourLocalT(OwnerContour, sourceGeometry, t));
             return seamParam.GetSeamHoleDist(useSeamEndpoint);
         }
@@ -599,7 +601,7 @@ namespace GarteLio
                 if (enableSnapHole)
                 {
                     IBasicGeometry sourceGeometry = GetSourceGeometry(!useSeam);
-                    SeamParameter seamParamEnd = new SeamParameter();
+                    DynamicSeamParameters seamParamEnd = new DynamicSeamParameters();
                     if (useSeam)
                     {
                         seamParamEnd.SetSeamLocation(OwnerContour.Geometries[SeamSourceGeometryIndex], SeamLocationT);
@@ -620,7 +622,7 @@ namespace GarteLio
                         GetEndMargin(out tempT, out targetEndP, true);
                         if(sourceGeometry.IntersectsWithPoint(targetStartP, out intersectionGeometry, out tempT, snapTolerance))
                         {
-                            if (!(Tool.selectedContour is OuterContour))
+                            if (OwnerContour.parent != null)
                             {
                                 if (intersectionGeometry.GetPLocationT(snapTolerance)[0] == 0)
                                 {
@@ -630,7 +632,7 @@ namespace GarteLio
                         }
                         else if (sourceGeometry.IntersectsWithPoint(targetEndP, out intersectionGeometry, out tempT, snapTolerance))
                         {
-                            if (!(Tool.selectedContour is OuterContour))
+                            if (OwnerContour.parent != null)
                             {
                                 if (intersectionGeometry.GetPLocationT(snapTolerance)[0] == 0)
                                 {
@@ -649,21 +651,21 @@ namespace GarteLio
                             double tolerance = 0.001;
                             if (intersectionGeometry.GetPLocationT(tolerance).Length == 1)
                             {
-                                if (intersectionGeometry.GetP(new Unit.TParameter(0)).DistanceFrom(targetStartP) > tolerance)
+                                if (intersectionGeometry.ParametricPoint(new Unit.TParameter(0)).DistanceFrom(targetStartP) > tolerance)
                                 {
-                                    if (snapHoleDistance > intersectionGeometry.GetP(new Unit.TParameter(0)).DistanceFrom(targetStartP))
+                                    if (snapHoleDistance > intersectionGeometry.ParametricPoint(new Unit.TParameter(0)).DistanceFrom(targetStartP))
                                     {
-                                        holeDistance = intersectionGeometry.GetP(new Unit.TParameter(0)).DistanceFrom(targetStartP);
+                                        holeDistance = intersectionGeometry.ParametricPoint(new Unit.TParameter(0)).DistanceFrom(targetStartP);
                                     }
                                 }
                             }
                             else if (intersectionGeometry.GetPLocationT(tolerance).Length > 1)
                             {
-                                if (snapHoleDistance > intersectionGeometry.GetP(new Unit.TParameter(0)).DistanceFrom(targetStartP))
+                                if (snapHoleDistance > intersectionGeometry.ParametricPoint(new Unit.TParameter(0)).DistanceFrom(targetStartP))
                                 {
-                                    if (intersectionGeometry.GetP(new Unit.TParameter(0)).DistanceFrom(targetStartP) > intersectionGeometry.GetP(new Unit.TParameter(0)).DistanceFrom(targetEndP))
+                                    if (intersectionGeometry.ParametricPoint(new Unit.TParameter(0)).DistanceFrom(targetStartP) > intersectionGeometry.ParametricPoint(new Unit.TParameter(0)).DistanceFrom(targetEndP))
                                     {
-                                        holeDistance = intersectionGeometry.GetP(new Unit.TParameter(0)).DistanceFrom(targetStartP);
+                                        holeDistance = intersectionGeometry.ParametricPoint(new Unit.TParameter(0)).DistanceFrom(targetStartP);
                                     }
                                 }
                             }
@@ -685,6 +687,16 @@ namespace GarteLio
         public DynamicSeamParameters Clone()
         {
             return (DynamicSeamParameters)MemberwiseClone();
+        }
+
+        /// <summary>
+        /// Distance along the seam's source geometry from the picked location to the geometry's
+        /// end, or to its start when useSeamEndpoint is false.
+        /// </summary>
+        public double GetSeamHoleDist(bool useSeamEndpoint)
+        {
+            double t = PickedSeamLocationT;
+            return SeamSourceGeometry.Length * (useSeamEndpoint ? 1 - t : t);
         }
 
         #endregion

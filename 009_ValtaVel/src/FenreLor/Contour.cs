@@ -25,6 +25,7 @@ namespace FenreLor
 		public Contour(List<IBasicGeometry> contourElements)
 		{
 			geometries = contourElements ?? new List<IBasicGeometry>();
+			AdoptElements();
 		}
 
 		/// <summary>
@@ -34,6 +35,19 @@ namespace FenreLor
 		{
 			geometries = cloned.geometries.Select(g => g.Clone()).ToList();
 			Color = cloned.Color;
+			AdoptElements();
+		}
+
+		/// <summary>
+		/// Tells each element which contour it belongs to and its index there.
+		/// </summary>
+		protected void AdoptElements()
+		{
+			for (int i = 0; i < geometries.Count; i++)
+			{
+				geometries[i].ParentContour = this;
+				geometries[i].ContourIndex = i;
+			}
 		}
 
 		/// <summary>
@@ -41,7 +55,7 @@ namespace FenreLor
 		/// outline points.
 		/// </summary>
 		[System.Xml.Serialization.XmlIgnore]
-		public List<IBasicGeometry> Geometries { get { return geometries; } set { geometries = value; ResetBoundingBox(); } }
+		public List<IBasicGeometry> Geometries { get { return geometries; } set { geometries = value; AdoptElements(); ResetBoundingBox(); } }
 
 		public virtual Color Color { get; set; }
 
@@ -97,6 +111,7 @@ namespace FenreLor
 		public virtual void AddSubcontour(Contour subContour, bool applyCoordinateSystem = false)
 		{
 			geometries.AddRange(subContour.geometries);
+			AdoptElements();
 			ResetBoundingBox();
 		}
 
@@ -119,6 +134,7 @@ namespace FenreLor
 		public virtual void Transform(BasicMatrix xform)
 		{
 			geometries = geometries.Select(g => g.BuildTransformed(xform)).ToList();
+			AdoptElements();
 			ResetBoundingBox();
 		}
 

@@ -21,6 +21,12 @@ namespace ObveRex
 	{
 		public TParameter oldMarker { get; set; }
 
+		[System.Xml.Serialization.XmlIgnore]
+		public FenreLor.Contour ParentContour { get; set; }
+
+		[System.Xml.Serialization.XmlIgnore]
+		public int ContourIndex { get; set; }
+
 		protected readonly GeometryType geometry;
 		/// <summary>
 		/// XmlSerializer needs a public parameterless constructor. An instance built this way has

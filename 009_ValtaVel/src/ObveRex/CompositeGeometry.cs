@@ -13,6 +13,12 @@ namespace ObveRex
     {
         public TParameter oldMarker { get; set; }
 
+        [System.Xml.Serialization.XmlIgnore]
+        public FenreLor.Contour ParentContour { get; set; }
+
+        [System.Xml.Serialization.XmlIgnore]
+        public int ContourIndex { get; set; }
+
         /// <summary>
         /// Holds the segments in path order; the constructors copy the list passed in, so later
         /// changes to the caller's list do not reach this path.
@@ -123,8 +129,19 @@ namespace ObveRex
             return null;
         }
 
+        /// <summary>
+        /// The point at the normalised parameter t along the whole path, measured by length.
+        /// </summary>
         public BasicPoint ParametricPoint(TParameter t)
         {
+            double run = t * Length;
+            for (int i = 0; i < components.Count; i++)
+            {
+                double length = components[i].Length;
+                if (run <= length || i == components.Count - 1)
+                    return components[i].ParametricPoint(new TParameter(length > 0 ? Math.Max(0, Math.Min(1, run / length)) : 0));
+                run -= length;
+            }
             return null;
         }
 
@@ -310,6 +327,28 @@ namespace ObveRex
 
         private void VisitComponent(IBasicGeometry geometry)
         {
+        }
+
+        /// <summary>
+        /// The normalised parameters of the path's distinct points: where each element starts, and
+        /// the path's end; points within tolerance of the one before count once. A single point
+        /// gives one parameter, a stretch at least two.
+        /// </summary>
+        public TParameter[] GetPLocationT(double tolerance)
+        {
+            List<TParameter> locations = new List<TParameter>();
+            double length = Length, run = 0;
+            BasicPoint last = null;
+            for (int i = 0; components.Count > 0 && i <= components.Count; i++)
+            {
+                BasicPoint p = i < components.Count ? components[i].StartPoint : components[i - 1].EndPoint;
+                if (last == null || p.DistanceFrom(last) > tolerance)
+                    locations.Add(new TParameter(length > 0 ? run / length : 0));
+                last = p;
+                if (i < components.Count)
+                    run += components[i].Length;
+            }
+            return locations.ToArray();
         }
     }
 }

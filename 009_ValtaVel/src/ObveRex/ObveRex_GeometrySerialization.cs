@@ -80,6 +80,12 @@ namespace ObveRex
     {
             public Unit.TParameter oldMarker { get; set; }
 
+            [System.Xml.Serialization.XmlIgnore]
+            public FenreLor.Contour ParentContour { get; set; }
+
+            [System.Xml.Serialization.XmlIgnore]
+            public int ContourIndex { get; set; }
+
         /// <summary>
         /// The frame the geometry is expressed in; readonly, so it is set only in a constructor.
         /// </summary>

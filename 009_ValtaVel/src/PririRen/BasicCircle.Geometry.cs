@@ -14,6 +14,12 @@ namespace PririRen
     {
         public TParameter oldMarker { get; set; }
 
+        [System.Xml.Serialization.XmlIgnore]
+        public FenreLor.Contour ParentContour { get; set; }
+
+        [System.Xml.Serialization.XmlIgnore]
+        public int ContourIndex { get; set; }
+
         /// <summary>
         /// The same circle as an arc that goes all the way round.
         /// </summary>

@@ -14,6 +14,12 @@ namespace PririRen
     {
         public TParameter oldMarker { get; set; }
 
+        [System.Xml.Serialization.XmlIgnore]
+        public FenreLor.Contour ParentContour { get; set; }
+
+        [System.Xml.Serialization.XmlIgnore]
+        public int ContourIndex { get; set; }
+
         private BasicPoint At(double t) { return PointAtAngle(t * 2 * Math.PI); }
 
         private BasicVector TangentAt(double t)

@@ -40,6 +40,14 @@ namespace PririRen
         TParameter oldMarker { get; set; }
 
         /// <summary>
+        /// The contour whose element this geometry is, and its index among that contour's
+        /// elements; set when the contour's elements are built.
+        /// </summary>
+        FenreLor.Contour ParentContour { get; set; }
+
+        int ContourIndex { get; set; }
+
+        /// <summary>
         /// Compute a tessellation of the specified resolution to represent the geometry.
         /// </summary>
         /// <param name="target">Structure to receive the tessellation</param>

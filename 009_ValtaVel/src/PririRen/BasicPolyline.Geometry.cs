@@ -14,6 +14,12 @@ namespace PririRen
     {
         public TParameter oldMarker { get; set; }
 
+        [System.Xml.Serialization.XmlIgnore]
+        public FenreLor.Contour ParentContour { get; set; }
+
+        [System.Xml.Serialization.XmlIgnore]
+        public int ContourIndex { get; set; }
+
         public void Tessellate(BasicTesselation target)
         {
             foreach (BasicPoint p in Points) target.AddPoint(p);

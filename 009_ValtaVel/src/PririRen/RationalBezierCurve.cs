@@ -45,6 +45,12 @@ namespace PririRen
 
         public TParameter oldMarker { get; set; }
 
+        [System.Xml.Serialization.XmlIgnore]
+        public FenreLor.Contour ParentContour { get; set; }
+
+        [System.Xml.Serialization.XmlIgnore]
+        public int ContourIndex { get; set; }
+
         /// <summary>
         /// The point at t, by de Casteljau's construction on the weighted (homogeneous) points.
         /// </summary>
