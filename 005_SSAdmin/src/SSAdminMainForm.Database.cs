@@ -8,7 +8,7 @@ namespace SSAdmin
 {
 	/// <summary>
 	/// The tabs of the main form that work on the database of the current connection: slab
-	/// properties, triggered procedures, the roles and the view filter type, and the script hooks.
+	/// properties, triggered procedures, the roles, and the script hooks.
 	/// </summary>
 	public partial class SSAdminMainForm
 	{
@@ -23,7 +23,6 @@ namespace SSAdmin
 		private ComboBox comboTables;
 		private DataGridView gridActions;
 		private Button butApplyActions;
-		private Button butViewType;
 
 		partial void AddDatabaseTabs()
 		{
@@ -72,14 +71,6 @@ namespace SSAdmin
 			this.gridActions.DataSource = this.actionTab.TableActions;
 		}
 
-		private void butViewType_Click(object sender, EventArgs e)
-		{
-			using (ViewTypeForm form = new ViewTypeForm())
-			{
-				form.ShowDialog(this);
-			}
-		}
-
 		private void InitializeDatabaseTabs()
 		{
 			this.pageSlabProperties = new TabPage("Slab Properties");
@@ -89,7 +80,6 @@ namespace SSAdmin
 			this.comboTables = new ComboBox();
 			this.gridActions = new DataGridView();
 			this.butApplyActions = new Button();
-			this.butViewType = new Button();
 			// 
 			// slabPropertiesTab
 			// 
@@ -115,13 +105,6 @@ namespace SSAdmin
 			this.pageActions.Controls.Add(this.gridActions);
 			this.pageActions.Controls.Add(this.comboTables);
 			this.pageActions.Controls.Add(this.butApplyActions);
-			// 
-			// butViewType
-			// 
-			this.butViewType.Dock = DockStyle.Bottom;
-			this.butViewType.Text = "View Filter Type...";
-			this.butViewType.Click += new EventHandler(this.butViewType_Click);
-			this.pageRoles.Controls.Add(this.butViewType);
 			// The database tabs come first, as the slab properties are the main screen.
 			this.tabControl.TabPages.Insert(0, this.pageSlabProperties);
 			this.tabControl.TabPages.Insert(1, this.pageActions);
