@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using GarteLio;
 using ServiceContracts;
 using ClasslibCPP;
+using Vendor = GarteLio.GallevanDatabase.Vendor;
 
 namespace JobManagement
 {

@@ -24,5 +24,11 @@ namespace GarteLio.GallevanDatabase
         public virtual ICollection<VendorProduct> VendorProducts { get; set; }
 
         public virtual ICollection<PurchaseOrder> PurchaseOrders { get; set; }
+
+        /// <summary>
+        /// The vendor's contacts: the one contact it is reached at.
+        /// </summary>
+        [NotMapped]
+        public List<Contact> ListOfContacts => new List<Contact> { new Contact(this) };
     }
 }
