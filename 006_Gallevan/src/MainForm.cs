@@ -226,9 +226,9 @@ namespace Gallevan
         }
 
         /// <summary>
-        /// Nothing calls this. The Preferences form is of another version (its machine types, manner
-        /// plug-ins and machine-motion settings exist nowhere here) and stays out of the build, so
-        /// there is no preferences screen to open.
+        /// The Preferences form is of another version (its machine types, manner plug-ins and
+        /// machine-motion settings exist nowhere here) and stays out of the build, so there is no
+        /// preferences screen to open.
         /// </summary>
         public void OpenPreferences(SelectedTab tab = SelectedTab.General, string parameter = null)
         {
