@@ -7,7 +7,7 @@ namespace PririRen
     /// A plane through Origin with unit Normal.
     /// </summary>
     [Serializable]
-    public class BasicPlane
+    public class BasicPlane : FenreLor.NWDGeometricObject
     {
         public BasicPoint Origin { get; set; }
 
@@ -28,6 +28,23 @@ namespace PririRen
         /// The plane through three points; the normal follows the right hand from a to b to c.
         /// </summary>
         public BasicPlane(BasicPoint a, BasicPoint b, BasicPoint c) : this(a, (b - a) * (c - a)) { }
+
+        /// <summary>
+        /// The plane through the point whose normal points along the heading in the XY plane.
+        /// </summary>
+        public BasicPlane(BasicPoint origin, Angle heading) : this(origin, new BasicVector(Math.Cos(heading.Radians), Math.Sin(heading.Radians), 0)) { }
+
+        /// <summary>
+        /// The plane through the origin with the normal (nx, ny) in the XY plane.
+        /// </summary>
+        public BasicPlane(double nx, double ny) : this(new BasicPoint(), new BasicVector(nx, ny, 0)) { }
+
+        /// <summary>
+        /// The plane through the point spanned by two axes.
+        /// </summary>
+        public BasicPlane(BasicPoint origin, BasicVector axisX, BasicVector axisY) : this(origin, axisX * axisY) { }
+
+        public BasicPoint ClosestPointTo(BasicPoint p) { return Project(p); }
 
         /// <summary>
         /// Signed distance, positive on the side the normal points to.

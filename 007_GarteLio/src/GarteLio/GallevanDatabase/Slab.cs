@@ -197,28 +197,20 @@ namespace GarteLio.GallevanDatabase
             if (null == source || null == calibration)
                 return;
 
-            // An image in Rec2020 is converted to sRGB before it is calibrated and traced.
-            Rec2020Converter converter = source.GetFormatConverter (typeof (Rec2020Converter)) as Rec2020Converter;
-            if (null != converter)
-                source = source.ConvertTo (typeof (SRgbConverter));
-
-            ImageTraceBuilder traceBuilder;
             bool valid = false;
 
             List<System.Collections.Generic.List<Point>> bitmapTrace;
 
             try
             {
-                traceBuilder = new ImageTraceBuilder((byte)0, calibration, statusFunction);
-                valid = calibration.CalibrateScanImage(source, traceBuilder.Converter, rotatedCamera, precalibrated, false);
+                // The image is calibrated through the Calibrator unless it already is, then traced.
+                if (!precalibrated)
+                    source = new GarteLio.Calibration.Calibrator (calibration, false, ignoreLighting).GetCompleteCalibratedImage (source.ToBitmap (), statusFunction, rotatedCamera, false, out valid, trimToValidArea);
+                else
+                    valid = true;
 
-                if (valid)
-                {
-                    // A TopCamera scan has no finger gap. For other scanners the first top-finger
-                    // bottom is subtracted from the 255 limit passed to Build.
-                    uint gap = calibration.Method == CalibrationData2.ScannerSourceEnum.TopCamera ? 0u : (uint)traceBuilder.Thresholder.TopFingerListBottoms[0].Value;
-                    bitmapTrace = traceBuilder.Build(source, 255 - gap, this.Template, ignoreLighting);
-                }
+                if (valid && null != source)
+                    bitmapTrace = source.CreateEdgeTrace (source.DefaultBackgroundColor, 4);
                 else
                 {
                     System.Diagnostics.Trace.WriteLine("SetBitmapandTrace:  No calibration for image");
@@ -231,7 +223,7 @@ namespace GarteLio.GallevanDatabase
                 return;
             }
 
-            this.SetBitmapAndTrace (source, traceBuilder.Thresholder.BackgroundColor, calibration.ScannedMillimetersPerPixel, bitmapTrace, new PointF (0, 0));
+            this.SetBitmapAndTrace (source, source.DefaultBackgroundColor, source.DeterminePixelSize (), bitmapTrace, new PointF (0, 0));
         }
 
         public void SetBitmapAndTrace (EditableBitmap source, Color backgroundColor, MillimetersPerPixel pixelSize, List<List<Point>> bitmapTrace, PointF bitmapOrigin)
@@ -433,6 +425,12 @@ namespace GarteLio.GallevanDatabase
         [StringLength(32)]
         public string InventoryID { get; set; }
 
+        /// <summary>
+        /// The text of the slab's barcode label; no column of the slab table holds it.
+        /// </summary>
+        [NotMapped]
+        public string BarcodeText { get; set; }
+
         public virtual Calibration Calibration { get; set; }
 
         public virtual ICollection<JobItemContour> JobItemContours { get; set; }
@@ -568,16 +566,15 @@ namespace GarteLio.GallevanDatabase
 		{
 			var inherited = base.TryGetMember (binder, out result);
 
-			// An inherited member is returned first. Only unknown names are looked up in the
-			// Attributes table for the Slabtributes process.
+			// An inherited member is returned first. Only unknown names are looked up among the
+			// slabtribute definitions.
 			if (null != result) // StateChangeOriginator or ExpandingBase already found a value to return.
 				return inherited;
 
 			var db = new GallevanDBDataContext ();
 
-			result = db.Attributes
-							.Where (c => c.ProcessId == (int)SM.Attribute.Process_Enumeration.Process.Gallevan)
-							.Where (t => t.CommonName == binder.Name)
+			result = db.SlabtributeDefinitions
+							.Where (t => t.Name == binder.Name)
 							.FirstOrDefault ();
 
 			if (null != result) // The named member is a slabtribute / attribute.
