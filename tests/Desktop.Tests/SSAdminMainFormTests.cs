@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using SSAdmin;
@@ -23,6 +24,9 @@ namespace Desktop.Tests
                     tabs.SelectedTab = page;
                     Application.DoEvents();
                     Assert.True(page.Visible, page.Text);
+                    // With no database nothing can be applied or saved.
+                    foreach (Button button in Descendants(page).OfType<Button>().Where(button => button.Text == "Apply" || button.Text == "Save"))
+                        Assert.False(button.Enabled, page.Text + ": " + button.Text);
                 }
 
                 // With no database the roles list stays empty; the permission choices come from the resources.
@@ -31,6 +35,11 @@ namespace Desktop.Tests
                 DataGridViewComboBoxColumn create = roles.Controls.OfType<DataGridView>().Single().Columns.OfType<DataGridViewComboBoxColumn>().First();
                 Assert.Equal(new object[] { "Grant", "Deny", "(Default)" }, create.Items.Cast<object>().ToArray());
             }
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
         }
     }
 }
