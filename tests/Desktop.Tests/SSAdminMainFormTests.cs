@@ -18,7 +18,7 @@ namespace Desktop.Tests
                 TabControl tabs = form.Controls.OfType<TabControl>().Single();
                 // The WPF tabs are empty until opened; the WinForms tabs hold their screens.
                 TabPage[] winFormsPages = tabs.TabPages.Cast<TabPage>().Where(page => page.Controls.Count > 0).ToArray();
-                Assert.Contains(winFormsPages, page => page.Text == "Roles and Permissions");
+                Assert.Equal(new[] { "Slab Properties", "Triggered Procedures", "Roles and Permissions" }, winFormsPages.Select(page => page.Text).ToArray());
                 foreach (TabPage page in winFormsPages)
                 {
                     tabs.SelectedTab = page;
