@@ -9,20 +9,12 @@ using System.Runtime.CompilerServices;
 
 namespace GarteLio
 {
-    public sealed class SlabFilterView : IDisposable
+    public sealed partial class SlabFilterView : IDisposable
     {
         SqlConnection _SqlConnection;
         readonly List<SlabtributeDef> _SlabtributeDefSet;
         List<SlabtributeDef> _enabledSlabtributes;
         string _Name;
-
-        public enum FilterType
-        {
-            SlabManagement,
-            Inventory,
-            Internal,
-            StockManagement,
-        }
 
         FilterType _type;
         List<SlabtributeDef> displayGroupItems;
