@@ -1,9 +1,9 @@
 namespace System.Windows.Media.Imaging
 {
     /// <summary>
-    /// The type of POMaker's item thumbnail field, so that the item loads under Mono.
+    /// Test-only: the WPF bitmap type that POMaker's order item holds a field of.
     /// </summary>
-    public abstract class BitmapSource
+    public class BitmapSource
     {
     }
 }
