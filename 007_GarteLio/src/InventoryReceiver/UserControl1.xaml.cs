@@ -56,7 +56,7 @@ namespace InventoryReceiver
                 var poNumber = dlg.Length;
                 // The lookup matches the exact text entered against the list loaded at
                 // construction; an unknown number does nothing, with no message.
-                var toLoad = ((InventoryReceiverViewModel)DataContext).ExistingPOs.FirstOrDefault(x => x.PurchaseOrderNumber == poNumber);
+                var toLoad = ((InventoryReceiverViewModel)DataContext).ExistingPOs.FirstOrDefault(x => x.Number == poNumber);
                 if (toLoad != null)
                     ((InventoryReceiverViewModel)DataContext).SelectedVendor = toLoad.Vendor;      
             }
@@ -68,7 +68,7 @@ namespace InventoryReceiver
             if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 var poNumber = dlg.Length;
-                var toLoad = ((InventoryReceiverViewModel)DataContext).ExistingPOs.FirstOrDefault(x => x.PurchaseOrderNumber == poNumber);
+                var toLoad = ((InventoryReceiverViewModel)DataContext).ExistingPOs.FirstOrDefault(x => x.Number == poNumber);
                 if (toLoad != null)
                 {
                     ((InventoryReceiverViewModel)DataContext).ExportPOItemListForLabelling(toLoad);
@@ -82,7 +82,7 @@ namespace InventoryReceiver
             if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 var poNumber = dlg.Length;
-                var toLoad = ((InventoryReceiverViewModel)DataContext).ExistingPOs.FirstOrDefault(x => x.PurchaseOrderNumber == poNumber);
+                var toLoad = ((InventoryReceiverViewModel)DataContext).ExistingPOs.FirstOrDefault(x => x.Number == poNumber);
                 if (toLoad != null)
                 {
                     ((InventoryReceiverViewModel)DataContext).ExportPOItemListForLabelling(toLoad);

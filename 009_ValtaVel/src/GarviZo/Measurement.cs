@@ -519,6 +519,7 @@ namespace GarviZo
         /// Millimeter.
         /// </summary>
         public static explicit operator Millimeter(Measurement m) { return (GarviZo.Unit.Millimeter)m.Value.ConvertTo(typeof(Millimeter)); }
+        public static explicit operator Meter(Measurement m) { return (GarviZo.Unit.Meter)m.Value.ConvertTo(typeof(Meter)); }
 
         public event PropertyChangedEventHandler PropertyChanged;
 

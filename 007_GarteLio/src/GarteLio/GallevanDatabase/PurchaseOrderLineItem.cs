@@ -75,5 +75,19 @@ namespace GarteLio.GallevanDatabase
 
 		public virtual System.Collections.Generic.ICollection<GarteLio.GallevanDatabase.PurchaseOrderLineItemSlab> PurchaseOrderLineItemSlabs
 		{ get => this._PurchaseOrderLineItemSlabs; set => this._PurchaseOrderLineItemSlabs = value; }
+
+		/// <summary>
+		/// The inventory receiver's grouping and cutting review state of the line; the order tables
+		/// have no columns for them, so they hold only in memory. renderings holds the IsComplete
+		/// state of each of the line's renderings.
+		/// </summary>
+		[NotMapped]
+		public System.String ItemGroup { get; set; }
+		[NotMapped]
+		public System.Int32 ItemGroupId { get; set; }
+		[NotMapped]
+		public System.String CuttingReviewSerialNumber { get; set; }
+		[NotMapped]
+		public List<System.Boolean?> renderings { get; set; } = new List<System.Boolean?>();
 	}
 }

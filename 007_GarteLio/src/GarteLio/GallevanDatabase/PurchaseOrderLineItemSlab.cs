@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using GarviZo.Unit;
 
 namespace GarteLio.GallevanDatabase
 {
@@ -22,5 +24,15 @@ namespace GarteLio.GallevanDatabase
 
         public virtual PurchaseOrderLineItem PurchaseOrderLineItem { get; set; }
         public virtual Slab Slab { get; set; }
+
+        /// <summary>
+        /// The receiving status ("Received", "Not Opened", "Canceled"...) and length the inventory
+        /// receiver gives the link; the table has no columns for them, so they hold only in memory.
+        /// </summary>
+        [NotMapped]
+        public string Status { get; set; }
+
+        [NotMapped]
+        public Meter Length { get; set; }
     }
 }

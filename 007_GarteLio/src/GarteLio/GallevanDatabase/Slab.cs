@@ -1746,5 +1746,18 @@ namespace GarteLio.GallevanDatabase
         [NotMapped]
         public SlabOperationState ExpandingState { get; set; }
         #endregion
+
+        /// <summary>
+        /// What the inventory receiver gives a slab as it is scanned into a line item group; the slab
+        /// table has no columns for them, so they hold only while the slab is in memory.
+        /// </summary>
+        [NotMapped]
+        public string CurrentSerialNumber { get; set; }
+
+        [NotMapped]
+        public int? LeathRecipeRecordId { get; set; }
+
+        [NotMapped]
+        public string LeathSerialFormat { get; set; }
     }
 }

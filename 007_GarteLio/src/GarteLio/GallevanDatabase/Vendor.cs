@@ -30,5 +30,12 @@ namespace GarteLio.GallevanDatabase
         /// </summary>
         [NotMapped]
         public List<Contact> ListOfContacts => new List<Contact> { new Contact(this) };
+
+        /// <summary>
+        /// The vendor's key code that inventory receiving passes to ReceiveInventoryByPurchaseOrder;
+        /// the vendor table has no column for it, so it holds only in memory.
+        /// </summary>
+        [NotMapped]
+        public int KeyCode { get; set; }
     }
 }

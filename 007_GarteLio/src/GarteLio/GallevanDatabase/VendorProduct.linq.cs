@@ -341,5 +341,12 @@ namespace GarteLio.GallevanDatabase
             else Database.SaveThumbnail(this, LoadThumbnail(e.PropertyName.ToLower() == "slabtributes" ? Type : "invalid", true));
         }
         #endregion
+
+        /// <summary>
+        /// The description the inventory receiver writes for the product; the product table has no
+        /// column for it, so it holds only in memory.
+        /// </summary>
+        [NotMapped]
+        public string Description { get; set; }
     }
 }

@@ -16,7 +16,7 @@ namespace InventoryReceiver.ViewModel
     public class InventoryReceiverViewModel : BindableBase
     {
         private List<string> poNumberList;
-        private List<PurchaseOrderLineItem> groupPOList;
+        private List<GarteLio.GallevanDatabase.PurchaseOrderLineItem> groupPOList;
         private ICommand loadPOCommand;
         private ICommand showAboutWindowCommand;
         private string _po = string.Empty;
@@ -48,7 +48,7 @@ namespace InventoryReceiver.ViewModel
             vendors = new ObservableCollection<Vendor>();
             // Vendors are taken only from existing purchase orders, one per VendorId, so a vendor
             // with no orders never appears.
-            foreach (var vendor in ExistingPOs.Select(x=>x.Vendor).GroupBy(x=>x.VendorId))
+            foreach (var vendor in ExistingPOs.Select(x=>x.Vendor).GroupBy(x=>x.VendorUID))
             {
                 Vendors.Add(vendor.FirstOrDefault());
             }
@@ -67,13 +67,13 @@ namespace InventoryReceiver.ViewModel
             groupPOList = SelectedVendor.PurchaseOrders.Select(x => x.PurchaseOrderLineItems).Where(item => !item.Any(line =>
             (!string.IsNullOrEmpty(line.CuttingReviewSerialNumber) &&
             line.renderings.Count == 0)) &&
-            item.GroupBy(k => k.ItemGroup).Count() > 0).SelectMany(poli => poli).OrderBy(l => l.LineItemNumber).ToList();
+            item.GroupBy(k => k.ItemGroup).Count() > 0).SelectMany(poli => poli).OrderBy(l => l.LineIndex).ToList();
             var group = groupPOList.GroupBy(line => line.ItemGroup).OrderBy(g => g.Key).ToList();
 
 
             // Groups are ordered by ItemGroup, and each takes its description from its last line
             // in line-number order.
-            group.ForEach(x => poItems.Add(new PurchaseOrderLineItemGroup(x.Key, x.LastOrDefault().ItemDescription, x.ToList())));
+            group.ForEach(x => poItems.Add(new PurchaseOrderLineItemGroup(x.Key, x.LastOrDefault().VendorProduct?.Name, x.ToList())));
         }
 
 
@@ -209,7 +209,7 @@ namespace InventoryReceiver.ViewModel
                         // The order number comes from the group's first line; a group spanning
                         // several orders is received under that one number only. First() throws if
                         // the group is empty.
-                        cmd.Parameters.Add("@purchaseOrderNumber", System.Data.SqlDbType.VarChar, 100).Value = selectedPOGroup.PurchaseOrderLineItem.First().PurchaseOrder.PurchaseOrderNumber;
+                        cmd.Parameters.Add("@purchaseOrderNumber", System.Data.SqlDbType.VarChar, 100).Value = selectedPOGroup.PurchaseOrderLineItem.First().PurchaseOrder.Number;
                         // Tenant and user name are fixed values; the facility comes from the
                         // FacilityId app setting, passed as text.
                         cmd.Parameters.Add("@tenantId", System.Data.SqlDbType.Int).Value = 1;
@@ -263,15 +263,15 @@ namespace InventoryReceiver.ViewModel
             if (selectedPOGroup != null)
             {
                 // Only line items with no rendering marked incomplete (IsComplete false) are
-                // searched; null counts as complete. The first slab whose block number equals the
+                // searched; null counts as complete. The first slab whose barcode text equals the
                 // barcode is taken.
-                var poLineItem = selectedPOGroup.PurchaseOrderLineItem.Where(poli=>poli.renderings.All(r => r.IsComplete != false)).Select(poli => poli.Slabs.Where(a => a.SlabBlockNumber == barcode)).Where(x => x.Count() > 0).FirstOrDefault()?.FirstOrDefault();
+                var poLineItem = selectedPOGroup.PurchaseOrderLineItem.Where(poli=>poli.renderings.All(isComplete => isComplete != false)).Select(poli => poli.PurchaseOrderLineItemSlabs.Select(s => s.Slab).Where(a => a.BarcodeText == barcode)).Where(x => x.Count() > 0).FirstOrDefault()?.FirstOrDefault();
                 if (poLineItem != null)
                 {
                     AddSlabToGroup(poLineItem);
                     // After a matching slab is added, its id is removed from the group's pending
                     // Slabids; a repeat scan of the same slab still runs AddSlabToGroup again.
-                    var index = selectedPOGroup.Slabids.IndexOf(poLineItem.SlabBlockId);
+                    var index = selectedPOGroup.Slabids.IndexOf(poLineItem.SlabID);
                     if (index > -1)
                         selectedPOGroup.Slabids.RemoveAt(index);
                 }
@@ -279,6 +279,20 @@ namespace InventoryReceiver.ViewModel
         }
 
         public bool AlreadyCompleted => false;
+
+        /// <summary>
+        /// Writes one row per slab of the order (order number, line, product, inventory id and
+        /// barcode) to a CSV file the user picks, for printing the slabs' labels.
+        /// </summary>
+        public void ExportPOItemListForLabelling(PurchaseOrder purchaseOrder)
+        {
+            var dlg = new Microsoft.Win32.SaveFileDialog { FileName = purchaseOrder.Number + ".csv", Filter = "CSV files (*.csv)|*.csv" };
+            if (dlg.ShowDialog() != true)
+                return;
+            var rows = purchaseOrder.PurchaseOrderLineItems.OrderBy(l => l.LineIndex).SelectMany(l => l.PurchaseOrderLineItemSlabs
+                .Select(s => string.Join(",", purchaseOrder.Number, l.LineIndex, l.VendorProduct?.Name, s.Slab?.InventoryID, s.Slab?.BarcodeText)));
+            System.IO.File.WriteAllLines(dlg.FileName, new[] { "PurchaseOrder,Line,Product,InventoryID,Barcode" }.Concat(rows));
+        }
 
         public bool ManualMode => this.Mode == ReceivingMode.ManualEntry;
 
@@ -288,7 +302,7 @@ namespace InventoryReceiver.ViewModel
         {
             try
             {
-                var lookupLineItem = selectedPOGroup.PurchaseOrderLineItem.Where(poli => poli.PurchaseOrderLineItemId == block.ReferencePOLineItemId).FirstOrDefault();
+                var lookupLineItem = selectedPOGroup.PurchaseOrderLineItem.Where(poli => block.PurchaseOrderLineItemSlabs.Any(s => s.PurchaseOrderLineItemUID == poli.PurchaseOrderLineItemID)).FirstOrDefault();
                 bool found = false;
                 foreach (var list in selectedPOGroup.part.Values)
                 {
@@ -298,8 +312,8 @@ namespace InventoryReceiver.ViewModel
                 // The "**" prefix marks the first entry added while every list in part is empty;
                 // later keys lack it, so the same item can end up under two different keys.
                 string source = (!found) ?
-                    string.Format("**{0} - {1}", lookupLineItem.ItemGroup, lookupLineItem.ItemDescription) :
-                    string.Format("{0} - {1}", lookupLineItem.ItemGroup, lookupLineItem.ItemDescription);
+                    string.Format("**{0} - {1}", lookupLineItem.ItemGroup, lookupLineItem.VendorProduct?.Name) :
+                    string.Format("{0} - {1}", lookupLineItem.ItemGroup, lookupLineItem.VendorProduct?.Name);
                 block.CurrentSerialNumber = null;
                 bool isInList = false;
                 foreach (var series in selectedPOGroup.part.Keys)

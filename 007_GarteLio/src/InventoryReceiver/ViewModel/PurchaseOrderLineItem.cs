@@ -1,4 +1,5 @@
 using GarviZo;
+using GarviZo.Unit;
 using Prism.Mvvm;
 using GarteLio.GallevanDatabase;
 using System.Collections.Generic;
@@ -25,10 +26,10 @@ namespace InventoryReceiver.ViewModel
 
             Products = new ObservableCollection<VendorProduct>(products);
 
-            // A stored InventoryID with no matching product leaves SelectedProduct null, and
+            // A stored product id with no matching product leaves SelectedProduct null, and
             // InventoryID and Product keep their defaults.
-            if (!string.IsNullOrEmpty(lineItem.InventoryID))
-                SelectedProduct = products.FirstOrDefault(x => x.ID == lineItem.InventoryID);
+            if (lineItem.ProductUID != null)
+                SelectedProduct = products.FirstOrDefault(x => x.ProductID == lineItem.ProductUID);
 
             else SelectedProduct = CanSelectProduct ? products.FirstOrDefault(): products[0];
         }
@@ -52,7 +53,7 @@ namespace InventoryReceiver.ViewModel
                 // A null assignment keeps the previous InventoryID and Product.
                 if (value != null)
                 {
-                    InventoryID = _selectedProduct.ID;
+                    InventoryID = _selectedProduct.ProductID.ToString();
                     Product = _selectedProduct.Name;
                 }
             }
@@ -84,31 +85,31 @@ namespace InventoryReceiver.ViewModel
             // A line with zero or several slabs shows an empty measurement, since there is no
             // single value to show.
             get => lineItem.PurchaseOrderLineItemSlabs.Count == 1 ?
-                lineItem.PurchaseOrderLineItemSlabs.First().Slab.Length :
+                new Measurement(lineItem.PurchaseOrderLineItemSlabs.First().Slab.Length) :
                 new Measurement();
             set
             {
                 // With exactly one product, the size is also written back to that vendor product.
                 // This throws if no product is selected.
                 if (Products.Count == 1)
-                    _selectedProduct.Product.Length = value;
+                    _selectedProduct.Length = Meter.Feet((Meter)value);
 
                 if (lineItem.PurchaseOrderLineItemSlabs.Count == 1)
                 {
-                    lineItem.PurchaseOrderLineItemSlabs.First().Slab.Length = value;
+                    lineItem.PurchaseOrderLineItemSlabs.First().Slab.Length = (Meter)value;
                     // The single-slab case also stores the length on the link record itself. Width
                     // and Description update only the slab.
-                    lineItem.PurchaseOrderLineItemSlabs.First().Length = value;
+                    lineItem.PurchaseOrderLineItemSlabs.First().Length = (Meter)value;
                 }
 
                 
                 else foreach (Slab slab in Slabs)
-                        slab.Length = value;
+                        slab.Length = (Meter)value;
 
                 // Writes every slab again whatever the count, so all slabs of the line end up with
                 // the same length.
                 foreach (PurchaseOrderLineItemSlab lineItemSlab in lineItem.PurchaseOrderLineItemSlabs)
-                    lineItemSlab.Slab.Length = value;
+                    lineItemSlab.Slab.Length = (Meter)value;
 
                 OnPropertyChanged();
 
@@ -117,19 +118,19 @@ namespace InventoryReceiver.ViewModel
         public Measurement Width
         {
             get => lineItem.PurchaseOrderLineItemSlabs.Count == 1 ? 
-                lineItem.PurchaseOrderLineItemSlabs.First().Slab.Width :
+                new Measurement(lineItem.PurchaseOrderLineItemSlabs.First().Slab.Width) :
                 new Measurement();
             set
             {
                 if (Products.Count == 1)
-                    _selectedProduct.Product.Width = value;
+                    _selectedProduct.Width = Meter.Feet((Meter)value);
 
                 if (lineItem.PurchaseOrderLineItemSlabs.Count == 1)
                 {
-                    lineItem.PurchaseOrderLineItemSlabs.First().Slab.Width = value;
+                    lineItem.PurchaseOrderLineItemSlabs.First().Slab.Width = (Meter)value;
                 }
                 else foreach (Slab slab in Slabs)
-                    slab.Width = value;
+                    slab.Width = (Meter)value;
 
                 OnPropertyChanged();
             }
@@ -137,19 +138,19 @@ namespace InventoryReceiver.ViewModel
         public string Description
         {
             get => lineItem.PurchaseOrderLineItemSlabs.Count == 1 ?
-                lineItem.PurchaseOrderLineItemSlabs.First().Slab.Description :
+                lineItem.PurchaseOrderLineItemSlabs.First().Slab.SSDescription :
                 "";
             set
             {
                 if (Products.Count == 1)
-                    _selectedProduct.Product.Description = value;
+                    _selectedProduct.Description = value;
 
                 if (lineItem.PurchaseOrderLineItemSlabs.Count == 1)
                 {
-                    lineItem.PurchaseOrderLineItemSlabs.First().Slab.Description = value;
+                    lineItem.PurchaseOrderLineItemSlabs.First().Slab.SSDescription = value;
                 }
                 else foreach (Slab slab in Slabs)
-                        slab.Description = value;
+                        slab.SSDescription = value;
 
                 OnPropertyChanged();
             }

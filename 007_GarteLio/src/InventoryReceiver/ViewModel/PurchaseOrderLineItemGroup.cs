@@ -1,4 +1,5 @@
 using GarviZo;
+using GarviZo.Unit;
 using Prism.Mvvm;
 using GarteLio.GallevanDatabase;
 using System;
@@ -149,7 +150,7 @@ namespace InventoryReceiver.ViewModel
                 foreach (PurchaseOrderLineItemSlab lineItemSlab in Items.SelectMany(item => item.DBItem.PurchaseOrderLineItemSlabs
                     .Where(x => x.Status != "Canceled")))
                 {
-                    lineItemSlab.Slab.Length = value;
+                    lineItemSlab.Slab.Length = (Meter)value;
                 }
 
                 foreach (PurchaseOrderLineItem item in Items)
@@ -164,7 +165,7 @@ namespace InventoryReceiver.ViewModel
                 foreach (PurchaseOrderLineItemSlab lineItemSlab in Items.SelectMany(item => item.DBItem.PurchaseOrderLineItemSlabs
                     .Where(x => x.Status != "Canceled")))
                 {
-                    lineItemSlab.Slab.Width = value;
+                    lineItemSlab.Slab.Width = (Meter)value;
                 }
 
                 foreach (PurchaseOrderLineItem item in Items)
@@ -179,7 +180,7 @@ namespace InventoryReceiver.ViewModel
                 foreach (PurchaseOrderLineItemSlab lineItemSlab in Items.SelectMany(item => item.DBItem.PurchaseOrderLineItemSlabs
                     .Where(x => x.Status != "Canceled")))
                 {
-                    lineItemSlab.Slab.Description = value;
+                    lineItemSlab.Slab.SSDescription = value;
                 }
 
                 foreach (PurchaseOrderLineItem item in Items)
@@ -216,5 +217,23 @@ namespace InventoryReceiver.ViewModel
         bool _editDisabled = false;
         bool _showIndividualRows = false;
         int _quantity = 1;
+
+        /// <summary>
+        /// A group of order lines sharing one item group, as the receiver scans slabs into it; every
+        /// slab of the lines starts in Slabids, waiting to be scanned.
+        /// </summary>
+        public PurchaseOrderLineItemGroup(string itemGroup, string itemDescription, List<GarteLio.GallevanDatabase.PurchaseOrderLineItem> lines)
+        {
+            ItemGroup = itemGroup;
+            ItemDescription = itemDescription;
+            PurchaseOrderLineItem = lines;
+            Slabids = lines.SelectMany(x => x.PurchaseOrderLineItemSlabs).Where(x => x.SlabUID != null).Select(x => x.SlabUID.Value).ToList();
+        }
+        public string ItemGroup { get; set; }
+        public string ItemDescription { get; set; }
+        public List<GarteLio.GallevanDatabase.PurchaseOrderLineItem> PurchaseOrderLineItem { get; private set; } = new List<GarteLio.GallevanDatabase.PurchaseOrderLineItem>();
+        public List<Guid> Slabids { get; private set; } = new List<Guid>();
+        public List<PurchaseOrderLineItemGroup> data = new List<PurchaseOrderLineItemGroup>();
+        public Dictionary<string, List<Slab>> part = new Dictionary<string, List<Slab>>();
     }
 }
