@@ -12,7 +12,7 @@ namespace TelneVex
   /// Besides being a user control, it shows quick help and takes progress reports as unsigned
   /// percentages.
   /// </summary>
-  public class TelneVexForm : UserControl, IQuickHelpDisplay, IProgress<uint>
+  public partial class TelneVexForm : UserControl, IQuickHelpDisplay, IProgress<uint>
   {
     // This version of the form holds no status bar or progress bar, so help text and progress go nowhere.
     public void SetStatusText(string text) { }
