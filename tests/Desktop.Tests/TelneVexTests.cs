@@ -31,6 +31,26 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void ReservedAreasGenerateFromPatternsAndSelectedPatternGoes()
+        {
+            var form = new TelneVexForm();
+            form.resAreaPatterns.Add(new GarviZo.BasicPoint(300, 200));
+            form.resAreaPatterns.Add(new GarviZo.BasicPoint(500, 400));
+
+            form.ExecuteGenerateReservedAreas();
+            Assert.Equal(2, form.generatedReservedAreas.Count);
+            form.CancelGenerateReservedAreas();
+            Assert.Empty(form.generatedReservedAreas);
+
+            // nothing selected removes nothing; the selected pattern goes
+            form.RemovePatternSelected();
+            Assert.Equal(2, form.resAreaPatterns.Count);
+            form.selectedPatternIndex = 0;
+            form.RemovePatternSelected();
+            Assert.Equal(500, Assert.Single(form.resAreaPatterns).X);
+        }
+
+        [Fact]
         public void MovementSettingsValidateRepairsStoredValues()
         {
             var settings = new MovementSettings
