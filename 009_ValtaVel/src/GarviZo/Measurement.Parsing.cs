@@ -203,6 +203,8 @@ namespace GarviZo
             return new Measurement(a.Value + b.Value.ConvertTo(a.Value.GetType()), a.Type);
         }
 
+        public static Measurement operator +(Measurement a, Measurement b) { return Sum(a, b); }
+
         public double InMillimeters { get { return value.ConvertTo(typeof(Millimeter)).Datum; } }
 
         public double InDegrees { get { return value is Radians r ? r.Degrees : value.Datum; } }
@@ -280,6 +282,17 @@ namespace GarviZo
                 Tuple.Create(MeasurementType.None, UnitSelection.US_dollar),
                 Tuple.Create(MeasurementType.None, UnitSelection.Currency),
             };
+        }
+    }
+
+    public static class MeasurementExtensions
+    {
+        /// <summary>
+        /// A length given in micrometres, as a measurement in millimetres.
+        /// </summary>
+        public static Measurement MicronMeasurement(this float microns)
+        {
+            return new Measurement(new Millimeter(microns / 1000.0));
         }
     }
 }

@@ -250,5 +250,11 @@ namespace GarteLio.GallevanDatabase
         }
 
         #endregion
+
+        /// <summary>
+        /// The shift of the origin being previewed, in micrometres; not stored.
+        /// </summary>
+        [NotMapped]
+        public PointF Offset { get; set; }
     }
 }

@@ -32,5 +32,16 @@ namespace GarteLio.GallevanDatabase
             Entry(entity).State = EntityState.Modified;
             return SaveChanges();
         }
+
+        /// <summary>
+        /// A new calibration, stored at once so that it can be looked up by its ID.
+        /// </summary>
+        public Calibration CreateCalibration()
+        {
+            var calibration = new Calibration { CalibrationID = Guid.NewGuid(), Timestamp = DateTime.Now };
+            Calibrations.Add(calibration);
+            SaveChanges();
+            return calibration;
+        }
     }
 }

@@ -28,6 +28,7 @@ namespace GarteLio.ViewModels
         ICommand _shiftOriginCommand;
 
         INamedCollection _selectedCalibration;
+        readonly GarteLio.GallevanDatabase.GallevanDBDataContext _database;
         #endregion
 
         #region Properties
@@ -74,8 +75,8 @@ namespace GarteLio.ViewModels
         /// Reads through Calibration, so this throws while Calibration is null, as it is after the
         /// list constructor.
         /// </summary>
-        public Measurement OriginX => Calibration.Origin.X.MicronMeasurement();
-        public Measurement OriginY => Calibration.Origin.Y.MicronMeasurement();
+        public Measurement OriginX => Calibration.LocalOrigin.X.MicronMeasurement();
+        public Measurement OriginY => Calibration.LocalOrigin.Y.MicronMeasurement();
 
         public Measurement OffsetX
         {
@@ -114,27 +115,27 @@ namespace GarteLio.ViewModels
                 }
                 else
                 {
-                    this.Calibration = App.GallevanDBContext.CreateCalibration();
+                    this.Calibration = _database.CreateCalibration();
                     // Single throws unless exactly one stored calibration has the new
                     // calibration's ID.
-                    var parentCalibration = App.GallevanDBContext.Calibration.Single(x => x.CalibrationID == this.Calibration.CalibrationID);
-                    var parentDateUpdated = new List<DateTime?>() { parentCalibration.DateUpdated }.Max();
+                    var parentCalibration = _database.Calibrations.Single(x => x.CalibrationID == this.Calibration.CalibrationID);
+                    var parentDateUpdated = new List<DateTime?>() { (DateTime?)parentCalibration.Timestamp }.Max();
 
                     // Only calibrations whose stored row is marked Active are kept; each lookup is
                     // a Single query, so a missing ID throws here.
-                    foreach (var calibration in ((List<GallevanDatabase.Calibration>)value).Where(X => App.GallevanDBContext.Calibration.Single(Y => Y.CalibrationID == X.CalibrationID).Active).ToList())
+                    foreach (var calibration in ((List<GallevanDatabase.Calibration>)value).Where(X => _database.Calibrations.Single(Y => Y.CalibrationID == X.CalibrationID).Inactive == false).ToList())
                     {
                         if (calibration != null)
                         {
                             // Max over nullable dates ignores nulls, so a calibration with a null
                             // DateUpdated is only picked when the parent date is also null.
-                            if (new DateTime?[] { calibration.DateUpdated, parentDateUpdated }.Max() == calibration.DateUpdated)
+                            if (new DateTime?[] { (DateTime?)calibration.Timestamp, parentDateUpdated }.Max() == (DateTime?)calibration.Timestamp)
                             {
                                 this.Calibration = calibration;
                             }
                             // Items added in this loop are removed again by ClearItems below, so
                             // Items is always empty once the setter returns.
-                            _items.Add(new CalibrationViewModel(calibration, App.GallevanDBContext));
+                            _items.Add(new CalibrationViewModel(calibration, _database));
 
                         }
                     }
@@ -152,6 +153,7 @@ namespace GarteLio.ViewModels
         public CalibrationViewModel(GarteLio.GallevanDatabase.Calibration calibration, GarteLio.GallevanDatabase.GallevanDBDataContext database)
         {
             _calibration = calibration;
+            _database = database;
         }
 
         /// <summary>
@@ -159,7 +161,8 @@ namespace GarteLio.ViewModels
         /// Calibrations cannot be used until SelectedCalibration is set.
         /// </summary>
         public CalibrationViewModel(List<GarteLio.GallevanDatabase.Calibration> calibrations, GarteLio.GallevanDatabase.GallevanDBDataContext database)
-        {            
+        {
+            _database = database;
         }
         #endregion
 
