@@ -1,0 +1,95 @@
+using System;
+using System.Linq;
+using GarteLio;
+using GarteLio.Calibration.Analysis;
+using GarteLio.Calibration.Models;
+using GarteLio.GallevanDatabase;
+using GarviZo;
+using GarviZo.Unit;
+using ObveRex;
+using PririRen;
+using SkiaSharp;
+using Xunit;
+using Contract = ServiceContracts.GallevanDBDataContext.ConnectionParameters;
+
+namespace Desktop.Tests
+{
+    public class GarteLioCoreTests
+    {
+        private static void Near(BasicPoint expected, BasicPoint actual) { Assert.True(expected.SameAs(actual, 1e-9), $"{expected} != {actual}"); }
+
+        [Fact]
+        public void ConnectionParametersRoundTripThroughTheServiceContract()
+        {
+            var setup = new ConnectionParameters { connectionName = "Shop", server = @"db\SQLEXPRESS", catalog = "Slabs", attachedFile = "slabs.mdf", username = "user", password = "secret", slabDataDir = "data", dataDirUsername = "dataUser", dataDirPassword = "dataSecret", lanCacheDir = "cache" };
+
+            Contract contract = setup;
+            Assert.Equal(new[] { "Shop", @"db\SQLEXPRESS", "Slabs", "slabs.mdf", "user", "secret", "data", "dataUser", "dataSecret", "cache" },
+                new[] { contract.ConnectionName, contract.Server, contract.Catalog, contract.AttachedFile, contract.Username, contract.Password, contract.SlabDataDir, contract.DataDirUsername, contract.DataDirPassword, contract.LanCacheDir });
+            Assert.Equal(setup.Connection.ConnectionString, contract.ConnectionString);
+
+            var back = new ConnectionParameters(contract);
+            Assert.Equal(setup, back);
+            Assert.Equal(setup.GetHashCode(), back.GetHashCode());
+            Assert.Null((Contract)(ConnectionParameters)null);
+        }
+
+        [Fact]
+        public void SeamBuiltAcrossARectangle()
+        {
+            // A 50 x 30 rectangle; the seam is picked 40% along its bottom edge.
+            var corners = new[] { new BasicPoint(0, 0), new BasicPoint(50, 0), new BasicPoint(50, 30), new BasicPoint(0, 30) };
+            var contour = new SeamNestContour { Geometries = Enumerable.Range(0, 4).Select(i => (IBasicGeometry)new BasicLine(corners[i], corners[(i + 1) % 4])).ToList() };
+            var parameters = new DynamicSeamParameters { PlateWidth = 60, PlateThickness = 4, StudCount = 2, Size = new TParameter(5), Language = "de-DE" };
+            parameters.SetSeamLocation(contour.Geometries[0], new TParameter(0.4));
+            Assert.Same(contour, parameters.OwnerContour);
+            Assert.Equal(0, parameters.SeamSourceGeometryIndex);
+            Assert.Equal(20, parameters.GetSeamHoleDist(false), 9);
+            Assert.Equal(30, parameters.GetSeamHoleDist(true), 9);
+
+            // Half the plate width (30) turned upright at the picked point: the centre line crosses
+            // the rectangle to its top edge, the two studs stand beside it at thirds.
+            BasicPoint at = contour.Geometries[0].ParametricPoint(parameters.PickedSeamLocationT);
+            var seam = new DynamicSeamGeometry(parameters);
+            seam.WorkingTransform = BasicMatrix.MakeTranslation(at.x, at.y, 0) * BasicMatrix.CreateAngleAxis(90, 0, 0, 1);
+            seam.Rebuild();
+            Assert.Equal(1, seam.Count);
+            var built = (CompositeGeometry)seam[0];
+            Assert.Equal(3, built.Count);
+            Near(new BasicPoint(20, 0), built[0].StartPoint);
+            Near(new BasicPoint(20, 30), built[0].EndPoint);
+            Near(new BasicPoint(18, 10), built[1].StartPoint);
+            Near(new BasicPoint(13, 10), built[1].EndPoint);
+            Near(new BasicPoint(18, 20), built[2].StartPoint);
+            Near(new BasicPoint(30, 0), built[0].DisplacementPath.EndPoint);
+        }
+
+        [Fact]
+        public void LightingReportListsThePoorLines()
+        {
+            var analyzer = new LightingQualityAnalyzer();
+            var bars = new ColorBarRun2[39];
+            var grey = new SKColorF(0.5f, 0.5f, 0.5f);
+            Assert.Throws<ArgumentException>(() => analyzer.AnalyzePlane(bars, bars, bars, grey, grey, grey));
+
+            var analysis = new LightingQualityAnalyzer.PlaneAnalysis
+            {
+                Lines = new[]
+                {
+                    new LightingQualityAnalyzer.LineAnalysis { Y = 0, IsLightingGood = true, StatusDescription = "fine" },
+                    new LightingQualityAnalyzer.LineAnalysis { Y = 1, IsLightingGood = false, StatusDescription = "too dark" }
+                },
+                GoodLightingCount = 1,
+                PoorLightingCount = 1,
+                ProblemRegions = new[] { 1 }
+            };
+            string report = analyzer.GenerateReport(analysis, "Top plane", 2);
+            Assert.Contains("CHASSIS 2 LIGHTING QUALITY REPORT", report);
+            Assert.Contains("Good: 1/20 lines", report);
+            Assert.Contains("Poor: 1/20 lines", report);
+            Assert.Contains("Line 2: too dark", report);
+            Assert.DoesNotContain("Line 1:", report);
+            Assert.Contains("POOR", report.Split('\n').Last(l => l.TrimStart().StartsWith("2 ")));
+        }
+    }
+}
