@@ -21,7 +21,7 @@ namespace GarteLio
         public enum FilterType { Is, Not, GreaterThan, LessThan }
 
         List<FilterType> queryFilterTypes;
-        public List<FilterType> QueryFilterTypes { get { return queryFilterTypes; } private set { queryFilterTypes = value; } }
+        public List<FilterType> QueryFilterTypes { get { return queryFilterTypes; } set { queryFilterTypes = value; } }
 
         string name;
         public string Name { get { return name; } set { name = value; } }
