@@ -1,0 +1,143 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using FENDETOSecurity;
+using GarteLio;
+using GarteLio.Slabtributes;
+using ServiceContracts;
+using Xunit;
+using FilterType = GarteLio.SlabtributeQuery.FilterType;
+using Slab = GarteLio.Slab;
+
+namespace Desktop.Tests
+{
+    public class SlabCoreTests
+    {
+        /// <summary>
+        /// The slab base with its storage left out: DiskSlab, its only subclass, is not in the build.
+        /// </summary>
+        private sealed class StorelessSlab : Slab
+        {
+            public override string StorageID { get; set; }
+            public override Slab Clone(Guid clonedID) => null;
+            public override bool SelfDestruct(bool dispose) => false;
+            public override Slab CreateRemnantBase(string remnantID) => null;
+            public override void DeleteRemnants() { }
+            public override bool Save(bool justSlabtributes, IProgress<uint> iProgressHandler) => false;
+            protected internal override bool SaveImage() => false;
+            protected internal override bool SaveMarkupImage() => false;
+            protected internal override bool SaveEnhancedImage() => false;
+            protected internal override bool SavePartialRes() => false;
+            protected internal override bool SavePartialResEnhanced() => false;
+            protected internal override bool SaveTrace() => false;
+            protected internal override bool SaveSlabtributes() => false;
+            protected internal override bool SaveThumbnail() => false;
+            protected internal override bool SaveLocationMarks() => false;
+            public override bool SaveUsableArea() => false;
+            protected internal override bool SaveCalibration() => false;
+            public override void RemoveInvalidDataFiles() { }
+            protected override bool RestoreLocationMarks() => false;
+            protected override bool RestoreImage() => false;
+            protected override bool RestoreMarkupImage() => false;
+            protected override bool RestoreEnhancedImage() => false;
+            protected override bool RestorePartialRes() => false;
+            protected override bool RestorePartialResEnhanced() => false;
+            protected override bool RestoreSlabtributes() => true;
+            protected override bool RestoreTrace() => false;
+            protected override bool RestoreTraceUnusableArea() => false;
+            protected override bool RestoreThumbnail() => false;
+            protected override bool RestoreUsableArea() => false;
+            protected override bool RestoreCalibration() => false;
+            public override bool EnhancedAvailable => false;
+            public override bool MarkupAvailable => false;
+            public override bool StorageAvailable() => false;
+            public override string Title => null;
+            protected override void UpdateChecksum(string target, out ulong checksum) { checksum = 0; }
+        }
+
+        private static SlabtributeQuery Filter(string slabtribute, string text, FilterType type)
+        {
+            return new SlabtributeQuery(slabtribute, true, text) { Texts = new List<string> { text }, FilterMethod = type };
+        }
+
+        [Fact]
+        public void SlabtributeQueryGoesToXmlAndBack()
+        {
+            var query = new SlabtributeQuery("Stone", false, (string)null) { Texts = new List<string> { "Granite", "Marble" }, Name = "Kind", FilterMethod = FilterType.Not };
+
+            SlabtributeQuery read = (SlabtributeQuery)new XmlSerializer(typeof(SlabtributeQuery)).Deserialize(new StringReader(query.ToXML()));
+
+            Assert.Equal("Kind", read.Name);
+            Assert.Equal(SlabtributeQuery.QueryType.Exact, read.Type);
+            Assert.Equal(new[] { "Granite", "Marble" }, read.Texts);
+            Assert.Equal(FilterType.Not, read.FilterMethod);
+            Assert.Equal(query.DateRanges, read.DateRanges);
+        }
+
+        [Fact]
+        public void DecomposeSplitsADefaultQueryPerTextAndCombineFoldsPartsBack()
+        {
+            var custom = Filter("Color", "Blue", FilterType.Is);
+            Assert.Same(custom, Assert.Single(custom.Decompose()));
+
+            List<SlabtributeQuery> parts = new SlabtributeQuery("Stone", false, (string)null) { Texts = new List<string> { "Granite", "Marble" } }.Decompose();
+            Assert.Equal(new[] { "Granite", "Marble" }, parts.Select(part => Assert.Single(part.Texts)));
+
+            SlabtributeQuery whole = parts[0];
+            Assert.True(whole.Combine(new SlabtributeQuery { Texts = new List<string> { "Quartz" } }));
+            Assert.Equal(new[] { "Granite", "Quartz" }, whole.Texts);
+            Assert.True(whole.Combine(new SlabtributeQuery { Name = "Kind" }));
+            Assert.Equal("Kind", whole.Name);
+            Assert.True(whole.Combine(new SlabtributeQuery { Texts = new List<string> { "QRY1" }, ExplicitQuery = "Color = @color" }));
+            Assert.Equal("Color = @color", whole.Text);
+            Assert.Equal(-1, whole.NumberRange.min);
+        }
+
+        [Fact]
+        public void SlabMatchesOnlyWhenEveryFilterHolds()
+        {
+            var slab = new StorelessSlab();
+            slab.SlabtributeList = new List<SlabtributeData> { new SlabtributeText("Color", "Blue Pearl", false, false), new SlabtributeText("Thickness", "30", false, false) };
+
+            Assert.True(slab.Match(new List<SlabtributeQuery> { Filter("Color", "pearl", FilterType.Is), Filter("Thickness", "20", FilterType.GreaterThan), Filter("Color", "Red", FilterType.Not) }));
+            Assert.False(slab.Match(new List<SlabtributeQuery> { Filter("Color", "pearl", FilterType.Is), Filter("Thickness", "20", FilterType.LessThan) }));
+            Assert.False(slab.Match(new List<SlabtributeQuery> { Filter("Finish", "Polished", FilterType.Is) }));
+            Assert.False(slab.Match(new List<SlabtributeQuery>()));
+        }
+
+        [Fact]
+        public void LicenceManagerGrantsNoFeatureWhenTheDongleRefuses()
+        {
+            var licence = new GallevanL(new Security(), null);
+
+            Assert.False(new[] { licence.PM, licence.SM, licence.U, licence.SML, licence.SSL, licence.S, licence.SP, licence.E, licence.I, licence.J, licence.L, licence.LP, licence.LO, licence.Q, licence.IQ, licence.R, licence.Beta }.Any(granted => granted));
+            Assert.False(licence.VerifyHardware());
+        }
+
+        [Fact]
+        public void PublicSettingsSavesTheCurrentConnectionAndReadsItBack()
+        {
+            // TestSettings points the settings folder at a temporary one for the whole test run.
+            Assert.StartsWith(Path.GetTempPath(), Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
+            try
+            {
+                PublicSettings.SavedConnections = new List<GallevanDBDataContext.ConnectionParameters>();
+                PublicSettings.CurrentConnection = new GallevanDBDataContext.ConnectionParameters { Server = "127.0.0.1", Catalog = "Slabs", Username = "scanner" };
+                PublicSettings.Save();
+
+                PublicSettings.SavedConnections = null;
+                typeof(PublicSettings).TypeInitializer.Invoke(null, null);
+
+                Assert.Equal(new[] { "127.0.0.1", "Slabs", "scanner" }, new[] { PublicSettings.CurrentConnection.Server, PublicSettings.CurrentConnection.Catalog, PublicSettings.CurrentConnection.Username });
+            }
+            finally
+            {
+                PublicSettings.SavedConnections = null;
+                PublicSettings.CurrentConnection = null;
+                Directory.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "GarteLio"), true);
+            }
+        }
+    }
+}
