@@ -124,6 +124,8 @@ namespace Desktop.Tests
             try
             {
                 PublicSettings.SavedConnections = new List<GallevanDBDataContext.ConnectionParameters>();
+                PublicSettings.CurrentConnection = new GallevanDBDataContext.ConnectionParameters { Server = "127.0.0.1", Catalog = "Old", Username = "scanner" };
+                // A second connection becomes the current one; the first stays saved beside it.
                 PublicSettings.CurrentConnection = new GallevanDBDataContext.ConnectionParameters { Server = "127.0.0.1", Catalog = "Slabs", Username = "scanner" };
                 PublicSettings.Save();
 

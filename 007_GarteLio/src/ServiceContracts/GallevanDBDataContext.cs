@@ -1871,7 +1871,8 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			public override bool Equals(Object obj)
 			{
-				return true;
+				// The same connection: same name, server, database, attached file and login.
+				return obj is ConnectionParameters other && ConnectionName == other.ConnectionName && Server == other.Server && Catalog == other.Catalog && AttachedFile == other.AttachedFile && Username == other.Username;
 			}
 
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
