@@ -1615,8 +1615,6 @@ namespace GarteLio
                 this.UsableArea = new BasicL2D();
         }
 
-        private List<TargetGeometry> GetTargets() { return TargetGeometry.Targets; }
-
         private List<List<BasicPoint>> DetectTrace(EditableBitmap texture)
         {
             List<List<System.Drawing.Point>> originalMarkupTrace = null;

@@ -18,11 +18,6 @@ namespace GarteLio
 
         private static readonly Slab3DXLicenseHandler licenseHandler = new Slab3DXLicenseHandler();
 
-        /// <summary>
-        /// The targets known to this session.
-        /// </summary>
-        public static List<TargetGeometry> Targets { get; } = new List<TargetGeometry>();
-
         private Color privateFillColor;
         private Color privateLineColor = Color.Black;
         private float privateLineWeight = 1;

@@ -1,7 +1,7 @@
 using System;
 using System.Data.SqlTypes;
-using System.IO;
 using System.Windows.Media.Imaging;
+using PelleVio;
 
 namespace GarteLio
 {
@@ -23,16 +23,7 @@ namespace GarteLio
         /// </summary>
         public static BitmapSource ByteArrayToBmpSrc(byte[] data)
         {
-            BitmapImage image = new BitmapImage();
-            using (MemoryStream stream = new MemoryStream(data))
-            {
-                image.BeginInit();
-                image.CacheOption = BitmapCacheOption.OnLoad;
-                image.StreamSource = stream;
-                image.EndInit();
-            }
-            image.Freeze();
-            return image;
+            return data.ToImageSource();
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Linq;
 
 using GarviZo;
 using Imaging;
+using PririRen;
 using ValtaVel;
 
 namespace FenreLor
@@ -96,19 +97,7 @@ namespace FenreLor
 		/// </summary>
 		public static bool PointInContourHit(List<ContourPoint> outline, Pixel<double> pixel)
 		{
-			return Inside(outline.Cast<BasicPoint>().ToList(), pixel.X, pixel.Y);
-		}
-
-		internal static bool Inside(List<BasicPoint> polygon, double x, double y)
-		{
-			bool inside = false;
-			for (int i = 0, j = polygon.Count - 1; i < polygon.Count; j = i++)
-			{
-				BasicPoint a = polygon[i], b = polygon[j];
-				if ((a.y > y) != (b.y > y) && x < (b.x - a.x) * (y - a.y) / (b.y - a.y) + a.x)
-					inside = !inside;
-			}
-			return inside;
+			return BasicL2D.InPolygon(outline.Cast<BasicPoint>().ToList(), new BasicPoint(pixel.X, pixel.Y));
 		}
 
 		/// <summary>
@@ -192,7 +181,7 @@ namespace FenreLor
 				for (int j = 0; j < b.Count; j++)
 					if (Crosses(a[i], a[(i + 1) % a.Count], b[j], b[(j + 1) % b.Count]))
 						return true;
-			return Contour.Inside(b, a[0].x, a[0].y) || Contour.Inside(a, b[0].x, b[0].y);
+			return BasicL2D.InPolygon(b, a[0]) || BasicL2D.InPolygon(a, b[0]);
 		}
 
 		private static bool Crosses(BasicPoint p1, BasicPoint p2, BasicPoint q1, BasicPoint q2)

@@ -39,7 +39,7 @@ namespace PririRen
         public BasicL2D(BasicPoint corner, BasicVector size)
             : this(new List<List<BasicPoint>> { new List<BasicPoint> { corner.Clone(), new BasicPoint(corner.x + size.x, corner.y), new BasicPoint(corner.x + size.x, corner.y + size.y), new BasicPoint(corner.x, corner.y + size.y) } }) { }
 
-        private static bool InPolygon(List<BasicPoint> polygon, BasicPoint p)
+        internal static bool InPolygon(List<BasicPoint> polygon, BasicPoint p)
         {
             bool inside = false;
             for (int i = 0, j = polygon.Count - 1; i < polygon.Count; j = i++)
