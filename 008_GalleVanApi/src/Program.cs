@@ -9,9 +9,14 @@ using GalleVan.Data.UserPreferences;
 var builder = WebApplication.CreateBuilder(args);
 
 // Enums travel as their names both ways: the Slab Manager sends filter logic and operators as
-// strings and reads property types as strings.
+// strings and reads property types as strings. Untyped body values (slab properties, filter
+// values) are read as Guid, number, string or list, the types the SQL builder tests for.
 builder.Services.AddControllers()
-    .AddJsonOptions(o => o.JsonSerializerOptions.Converters.Add(new JsonStringEnumConverter()));
+    .AddJsonOptions(o =>
+    {
+        o.JsonSerializerOptions.Converters.Add(new JsonStringEnumConverter());
+        o.JsonSerializerOptions.Converters.Add(new JsonBodyValueConverter());
+    });
 
 // Database and image storage come from the current profile of the connections.json that all
 // GalleVan apps share; the ConnectionsFile setting points at another file (development/testing).

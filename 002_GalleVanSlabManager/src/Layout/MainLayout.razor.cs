@@ -9,6 +9,10 @@ using GalleVan.SlabManager.Services;
 public class MainLayout : LayoutComponentBase
 {
     [Inject] private PickerModeService PickerMode { get; set; } = default!;
+    [Inject] private NavigationManager Nav { get; set; } = default!;
+
+    // The layout renders before the page's init, so it learns picker mode from the address itself.
+    protected override void OnInitialized() => PickerMode.ReadQuery(Nav.Uri);
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {

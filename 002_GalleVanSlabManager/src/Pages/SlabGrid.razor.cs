@@ -350,18 +350,8 @@ public class SlabGrid : ComponentBase, IDisposable
     {
         try
         {
-            // Check for picker mode via query string
-            var uri = new Uri(Nav.Uri);
-            // Picker mode is read only once, at init, from the query string. A "view" value is
-            // unescaped before use.
-            if (uri.Query.Contains("mode=picker", StringComparison.OrdinalIgnoreCase))
-            {
-                PickerMode.IsPickerMode = true;
-                var viewMatch = System.Text.RegularExpressions.Regex.Match(
-                    uri.Query, @"[?&]view=([^&]+)");
-                if (viewMatch.Success)
-                    PickerMode.ForcedView = Uri.UnescapeDataString(viewMatch.Groups[1].Value);
-            }
+            // Check for picker mode via query string (the layout has read it already)
+            PickerMode.ReadQuery(Nav.Uri);
 
             // A view forced by picker mode wins over the user's saved preference.
             var savedView = PickerMode.ForcedView

@@ -16,4 +16,21 @@ public class PickerModeService
     }
 
     public bool IsSelected(Guid id) => SelectedIds.Contains(id);
+
+    /// <summary>
+    /// Picker mode is read at init from the query string (by the layout before it renders, and by
+    /// the grid). A "view" value is unescaped before use.
+    /// </summary>
+    public void ReadQuery(string pageUri)
+    {
+        var uri = new Uri(pageUri);
+        if (uri.Query.Contains("mode=picker", StringComparison.OrdinalIgnoreCase))
+        {
+            IsPickerMode = true;
+            var viewMatch = System.Text.RegularExpressions.Regex.Match(
+                uri.Query, @"[?&]view=([^&]+)");
+            if (viewMatch.Success)
+                ForcedView = Uri.UnescapeDataString(viewMatch.Groups[1].Value);
+        }
+    }
 }

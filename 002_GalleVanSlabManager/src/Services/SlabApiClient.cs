@@ -200,4 +200,4 @@ public class SlabApiClient
 
 public record PreferenceDto(string Key, string Value);
 
-public record ConnectionStatusDto(bool Connected, string? Server, string? Database, bool StorageConfigured);
+public record ConnectionStatusDto(bool IsConfigured, string? Server, string? Database, bool StorageConfigured);

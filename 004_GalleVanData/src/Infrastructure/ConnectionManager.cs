@@ -312,7 +312,8 @@ public class ConnectionProfileManager
     private static string GetDefaultPath()
     {
         var folder = Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
+            // DoNotVerify: ~/.config is used even before it exists (else the path is relative).
+            Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify),
             "GalleVan");
         Directory.CreateDirectory(folder);
         return Path.Combine(folder, "connections.json");

@@ -782,8 +782,9 @@ internal class SlabSqlBuilder
 
     /// <summary>
     /// Unwraps JsonElement to its underlying CLR type for SQL parameter creation.
+    /// The API reads its JSON body values through this too, so an array arrives as a list.
     /// </summary>
-    private static object? UnwrapJsonElement(object? value)
+    internal static object? UnwrapJsonElement(object? value)
     {
         if (value is not JsonElement element)
         {
@@ -799,6 +800,7 @@ internal class SlabSqlBuilder
                 : (element.TryGetInt64(out var l) ? l : element.GetDouble()),
             JsonValueKind.True => true,
             JsonValueKind.False => false,
+            JsonValueKind.Array => element.EnumerateArray().Select(e => UnwrapJsonElement(e)).ToList(),
             _ => element.GetRawText(),
         };
     }

@@ -26,15 +26,18 @@ public class ConnectionController : ControllerBase
     {
         // Parsing the stored connection string exposes only server and database names, so
         // credentials held in it never reach the response.
-        var builder = new SqlConnectionStringBuilder(_connectionManager.ConnectionString);
+        // Unconfigured, there is no connection string to parse: server and database stay empty.
+        var builder = _connectionManager.IsConfigured
+            ? new SqlConnectionStringBuilder(_connectionManager.ConnectionString)
+            : null;
         
         // Database and storage setup are reported separately, so a caller can see one configured
         // without the other.
         return Ok(new
         {
             isConfigured = _connectionManager.IsConfigured,
-            server = builder.DataSource,
-            database = builder.InitialCatalog,
+            server = builder?.DataSource,
+            database = builder?.InitialCatalog,
             storageConfigured = _connectionManager.IsStorageConfigured
         });
     }
