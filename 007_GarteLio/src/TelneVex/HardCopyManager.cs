@@ -5,6 +5,7 @@ using ValtaVel;
 using ZENTAREN;
 using PelleVio;
 using GarteLio;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
@@ -44,6 +45,11 @@ namespace TelneVex
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OpenPrintSaveJPGForm(PMPrintForm.ExportMode eMode, ContourManager contourManager)
     {
+      // The contours go along with the print or export. No paper size cap and no slab list is
+      // known here (ContourManager names no slabs): the form gets none.
+      Contours = contourManager;
+      using (var form = new PMPrintForm(this, eMode, int.MaxValue, int.MaxValue, new List<string>()))
+        form.ShowDialog();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -66,6 +72,19 @@ namespace TelneVex
       int screenQuality,
       ImageOptimizer optimizer)
     {
+      // The capture of the asked area is optimised in the JPG saver (quality, maximum size) and
+      // saved where the user says.
+      Bitmap capture = GetScreenCapture(printAreaType, screenQuality);
+      if (capture == null)
+        return;
+      using (var dialog = new JPGSaverDialog(optimizer))
+      {
+        dialog.SourceImage = new EditableBitmap(capture);
+        optimizer.Source = dialog.SourceImage;
+        if (dialog.ShowDialog() != System.Windows.Forms.DialogResult.OK || optimizer.Optimized == null)
+          return;
+        optimizer.Optimized.Save(dialog.FileDlgFileName);
+      }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -21,7 +21,8 @@ namespace RenveNex
         public ComboBoxUnits()
         {
             // Set up event handlers
-            this.unitsSupport = new UnitsMixin(this, new EventHandler(this.OnUnitsValueChanged));
+            this.unitsSupport = new UnitsMixin(this);
+            this.unitsSupport.ValueChanged += this.OnUnitsValueChanged;
         }
 
         /// <summary>
@@ -55,9 +56,9 @@ namespace RenveNex
         [Description("Units used for the internal value"), Category("Units definition")]
         public UnitSelection InternalUnits
         {
-            // Every units property passes through to unitsSupport; reading without it gives null,
-            // Unknown or an empty string, and writing without it does nothing.
-            get { return unitsSupport != null ? unitsSupport.InternalUnits : null; }
+            // Every units property passes through to unitsSupport; reading without it gives
+            // Unsupported, Unknown or an empty string, and writing without it does nothing.
+            get { return unitsSupport != null ? unitsSupport.InternalUnits : UnitSelection.Unsupported; }
             set { if (unitsSupport != null) unitsSupport.InternalUnits = value; }
         }
 
@@ -78,19 +79,19 @@ namespace RenveNex
         [Description("Units used for the displayed value and for interpreting input values that don't specify units"), Category("Units definition")]
         public UnitSelection DisplayUnits
         {
-            get { return unitsSupport != null ? unitsSupport.DisplayUnits : null; }
+            get { return unitsSupport != null ? unitsSupport.DisplayUnits : UnitSelection.Unsupported; }
             set { if (unitsSupport != null) unitsSupport.DisplayUnits = value; }
         }
 
         public UnitSelection DenominatorDisplayUnits
         {
-            get { return unitsSupport != null ? unitsSupport.DenominatorDisplayUnits : null; }
+            get { return unitsSupport != null ? unitsSupport.DenominatorDisplayUnits : UnitSelection.Unsupported; }
             set { if (unitsSupport != null) unitsSupport.DenominatorDisplayUnits = value; }
         }
 
         public UnitSelection DenominatorUnits
         {
-            get { return unitsSupport != null ? unitsSupport.DenominatorUnits : null; }
+            get { return unitsSupport != null ? unitsSupport.DenominatorUnits : UnitSelection.Unsupported; }
             set { if (unitsSupport != null) unitsSupport.DenominatorUnits = value; }
         }
 
@@ -106,14 +107,16 @@ namespace RenveNex
         public Measurement Value
         {
             // A clone is returned, so callers cannot change the stored measurement through it.
-            get { return unitsSupport != null && unitsSupport.Value != null ? unitsSupport.Value.Clone() : null; }
+            get { return unitsSupport != null && unitsSupport.Value != null ? (Measurement)unitsSupport.Value.Clone() : null; }
             set
             {
-                // The mixin is recreated if missing, and attachControl is called before the value
-                // is assigned.
+                // The mixin is recreated if missing (it attaches itself to the control) before the
+                // value is assigned.
                 if (unitsSupport == null)
-                    unitsSupport = new UnitsMixin(this, new EventHandler(this.OnUnitsValueChanged));
-                unitsSupport.attachControl();
+                {
+                    unitsSupport = new UnitsMixin(this);
+                    unitsSupport.ValueChanged += this.OnUnitsValueChanged;
+                }
                 unitsSupport.Value = value;
             }
         }

@@ -63,7 +63,8 @@ namespace RenveNex
             this.InitializeComponent();
 
             // Set up event handlers
-            unitsSupport = new UnitsMixin(this, new EventHandler(this.OnUnitsValueChanged));
+            unitsSupport = new UnitsMixin(this);
+            unitsSupport.ValueChanged += this.OnUnitsValueChanged;
         }
 
         /// <summary>
@@ -103,12 +104,15 @@ namespace RenveNex
             {
                 if (unitsSupport == null || unitsSupport.Value == null)
                     return null;
-                return unitsSupport.Value.Clone();
+                return (Measurement)unitsSupport.Value.Clone();
             }
             set
             {
                 if (unitsSupport == null)
-                    unitsSupport = new UnitsMixin(this, new EventHandler(this.OnUnitsValueChanged));
+                {
+                    unitsSupport = new UnitsMixin(this);
+                    unitsSupport.ValueChanged += this.OnUnitsValueChanged;
+                }
                 unitsSupport.Value = value;
             }
         }
@@ -134,7 +138,7 @@ namespace RenveNex
         [Description("Units used for the internal value"), Category("Units definition")]
         public UnitSelection InternalUnits
         {
-            get { return unitsSupport != null ? unitsSupport.InternalUnits : null; }
+            get { return unitsSupport != null ? unitsSupport.InternalUnits : UnitSelection.Unsupported; }
             set { if (unitsSupport != null) unitsSupport.InternalUnits = value; }
         }
 
@@ -155,19 +159,19 @@ namespace RenveNex
         [Description("Units used for the displayed value and for interpreting input values that don't specify units"), Category("Units definition")]
         public UnitSelection DisplayUnits
         {
-            get { return unitsSupport != null ? unitsSupport.DisplayUnits : null; }
+            get { return unitsSupport != null ? unitsSupport.DisplayUnits : UnitSelection.Unsupported; }
             set { if (unitsSupport != null) unitsSupport.DisplayUnits = value; }
         }
 
         public UnitSelection DenominatorDisplayUnits
         {
-            get { return unitsSupport != null ? unitsSupport.DenominatorDisplayUnits : null; }
+            get { return unitsSupport != null ? unitsSupport.DenominatorDisplayUnits : UnitSelection.Unsupported; }
             set { if (unitsSupport != null) unitsSupport.DenominatorDisplayUnits = value; }
         }
 
         public UnitSelection DenominatorUnits
         {
-            get { return unitsSupport != null ? unitsSupport.DenominatorUnits : null; }
+            get { return unitsSupport != null ? unitsSupport.DenominatorUnits : UnitSelection.Unsupported; }
             set { if (unitsSupport != null) unitsSupport.DenominatorUnits = value; }
         }
 

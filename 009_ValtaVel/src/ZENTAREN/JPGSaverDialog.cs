@@ -23,7 +23,7 @@ namespace ZENTAREN
         public EditableBitmap SourceImage
         {
             get { return mvarSourceImage; }
-            set { mvarSourceImage = value; }
+            set { mvarSourceImage = value; imageSizeOptimizationControl.SourceImage = value; }
         }
 
         /// <summary>
@@ -45,6 +45,7 @@ namespace ZENTAREN
 
             Optimizer = optimizer;
             Optimizer.PropertyChanged += OptimizerPropertyChanged;
+            imageSizeOptimizationControl.Optimizer = optimizer;
         }
 
         private void OptimizerPropertyChanged(object sender, PropertyChangedEventArgs e)
