@@ -120,8 +120,13 @@ namespace Gallevan
         private void ShowProductControl(Control control)
         {
             this.clientArea.Controls.Clear();
-            control.Dock = DockStyle.Fill;
-            this.clientArea.Controls.Add(control);
+            // A product with no control of its own (the machine configuration opens the
+            // preferences) leaves the client area empty.
+            if (control != null)
+            {
+                control.Dock = DockStyle.Fill;
+                this.clientArea.Controls.Add(control);
+            }
             this.UpdateTitle();
         }
 
@@ -226,12 +231,33 @@ namespace Gallevan
         }
 
         /// <summary>
-        /// The Preferences form is of another version (its machine types, manner plug-ins and
-        /// machine-motion settings exist nowhere here) and stays out of the build, so there is no
-        /// preferences screen to open.
+        /// Opens the preferences on the asked tab. They host a WPF page (an ElementHost), so they
+        /// open only where WPF loads.
         /// </summary>
         public void OpenPreferences(SelectedTab tab = SelectedTab.General, string parameter = null)
         {
+            if (WindowsHelper.WpfLoads)
+            {
+                this.ShowPreferences(tab, parameter);
+            }
+        }
+
+        /// <summary>
+        /// Layout is the layout options page of the machine tabs; a tab the preferences lack opens
+        /// General. The parameter is the connection string of a local database.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ShowPreferences(SelectedTab tab, string parameter)
+        {
+            Preferences.SelectedTab startTab;
+            if (!Enum.TryParse(tab.ToString(), out startTab))
+            {
+                startTab = Preferences.SelectedTab.General;
+            }
+            using (Preferences preferences = new Preferences(startTab, tab == SelectedTab.Layout, parameter))
+            {
+                preferences.ShowDialog(this);
+            }
         }
 
         public void UpdateTitle()

@@ -18,7 +18,9 @@ namespace Gallevan
     using PrideTra;
     using PrideTra.Exceptions;
     using PrideTra.Manners;
+    using Gallevan.Properties;
     using Font = System.Drawing.Font;
+    using Program = Startup.Program;
 
 
     public partial class Preferences : Form
@@ -271,15 +273,15 @@ namespace Gallevan
         {
             // Each query runs at once through ToList, so three separate database reads take place
             // at construction time.
-            var machines = (from machineConfig in this.db.MachineConfigs
+            var machines = (from machineConfig in this.db.MachineConfigs.AsEnumerable()
                             where machineConfig.RecordType == (byte)MachineType.Cutter
                             select new AbstractMachineConfig(machineConfig)).ToList();
 
-            var ss = (from machineConfig in this.db.MachineConfigs
+            var ss = (from machineConfig in this.db.MachineConfigs.AsEnumerable()
                       where machineConfig.RecordType == (byte)MachineType.SideScanner
                       select new AbstractMachineConfig(machineConfig)).ToList();
 
-            var os = (from machineConfig in this.db.MachineConfigs
+            var os = (from machineConfig in this.db.MachineConfigs.AsEnumerable()
                       where machineConfig.RecordType == (byte)MachineType.OutlineScanner
                       select new AbstractMachineConfig(machineConfig)).ToList();
 
@@ -295,6 +297,23 @@ namespace Gallevan
                 if (menuButton != null)
                     menuButton.Tag = machine;
             }
+        }
+
+        /// <summary>
+        /// The name of the machine chooser's button for a machine: its kind and product name, for
+        /// example "Cutter_Breton".
+        /// </summary>
+        private static string MachineChooserNameString(MachineType machineType, string productName)
+        {
+            return $"{machineType}_{productName}";
+        }
+
+        /// <summary>
+        /// The ID of the machine chosen in the machine-to-use box; null when none is chosen.
+        /// </summary>
+        private Guid? GetMachineToUse()
+        {
+            return (this.cmbMachToUse.SelectedItem as MachineConfigEntry)?.GetConfig().MachineConfigID;
         }
 
         /// <summary>
@@ -650,7 +669,7 @@ namespace Gallevan
 
             // First throws if no MachineConfig row has the linked ID, and that happens before
             // SaveGlobalInstance, so settings are not persisted.
-            var g = (from mach in this.db.MachineConfigs
+            var g = (from mach in this.db.MachineConfigs.AsEnumerable()
                      where mach.MachineConfigID == f
                      select new AbstractMachineConfig(mach)).First();
 

@@ -74,6 +74,14 @@ namespace Gallevan.Properties
             set { this["TryToRestoreOldState"] = value; }
         }
 
+        [UserScopedSetting]
+        [DefaultSettingValue("Keep")]
+        public GarteLio.Systems.InvalidShapeContentsPolicy InvalidShapeContentsPolicy
+        {
+            get { return (GarteLio.Systems.InvalidShapeContentsPolicy)this["InvalidShapeContentsPolicy"]; }
+            set { this["InvalidShapeContentsPolicy"] = value; }
+        }
+
         /// <summary>
         /// Saves the settings for the next start of the program.
         /// </summary>

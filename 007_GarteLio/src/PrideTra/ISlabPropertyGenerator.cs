@@ -18,5 +18,10 @@ namespace PrideTra
         /// Callers can check this before relying on the generator.
         /// </summary>
         bool ConfigurationAvailable { get; }
+
+        /// <summary>
+        /// Puts the origin of the slabs the machine makes back at their centre.
+        /// </summary>
+        void RecenterOrigin(GarteLio.GallevanDatabase.MachineConfig machine);
     }
 }

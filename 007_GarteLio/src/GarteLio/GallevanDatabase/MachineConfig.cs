@@ -92,6 +92,19 @@ namespace GarteLio.GallevanDatabase
         [NotMapped]
         public bool HasCamera { get => true; }
 
+        /// <summary>
+        /// The product the machine is, as the preferences show it: another alias for ID.
+        /// </summary>
+        [NotMapped]
+        public string ProductName { get => ID; set => ID = value; }
+
+        /// <summary>
+        /// The kind of machine (GarteLio.Systems.Machine.MachineType) the preferences sort the
+        /// records by. The table has no column for it: it lives in memory only, a cutter until set.
+        /// </summary>
+        [NotMapped]
+        public byte RecordType { get; set; }
+
         #endregion
     }
 }
