@@ -186,6 +186,7 @@ namespace SSAdmin
 			this.butDefinitionEdit.Size = new Size(106, 23);
 			this.butDefinitionEdit.TabIndex = 3;
 			this.butDefinitionEdit.Text = "Edit";
+			this.butDefinitionEdit.Click += new System.EventHandler(this.butDefinitionEdit_Click);
 			// 
 			// butAdd
 			// 

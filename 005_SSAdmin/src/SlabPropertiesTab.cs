@@ -442,6 +442,21 @@ namespace SSAdmin
 			this.SelectChoice(true, null);
 		}
 
+		/// <summary>
+		/// Edits the selected definition in the creation form, which can pass its restrictions on
+		/// to the definition's children.
+		/// </summary>
+		private void butDefinitionEdit_Click(object sender, EventArgs e)
+		{
+			using (SlabtributeCreationForm form = new SlabtributeCreationForm(this.DefinitionEntries, this.ActiveDefinition))
+			{
+				if (form.ShowDialog(this) == DialogResult.OK)
+				{
+					this.UpdateDefinitionEditor();
+				}
+			}
+		}
+
 		private void treeDefinitions_AfterSelect(object sender, TreeViewEventArgs e)
 		{
 			this.UpdateDefinitionEditor();

@@ -54,9 +54,9 @@ namespace SSAdmin
             {
                 var Level = defList[i];
 
-                if (Level.Level < 2)
+                if (Level.GetDepth() < 2)
                 {
-                    cbCategorySelect.Items.Add(Level.Label);
+                    cbCategorySelect.Items.Add(Level.Heading);
                 }
             }
 
@@ -68,22 +68,22 @@ namespace SSAdmin
 
             if (modify != null )
             {
-                var parent = defList.FirstOrDefault(q => q.StoredValueID == modify.Parent);
+                var parent = modify.Parent;
                 propagationDefList = new List<SlabtributeDef>();
 
-                // Children are matched by Parent equal to this def's StoredValueID, not by label.
-                propagationDefList.AddRange(defList.Where(q => q.Parent == modify.StoredValueID));
+                // Children are matched by Parent being this def, not by label.
+                propagationDefList.AddRange(defList.Where(q => q.Parent == modify));
 
                 // Compared with true so a null Hidden reads as unchecked.
                 cbHidden.Checked = modify.Hidden == true;
 
-                tbLabel.Text = modify.Label;
+                tbLabel.Text = modify.Heading;
 
-                cbCategorySelect.SelectedItem = parent != null ? parent.Label : "Leaf";
+                cbCategorySelect.SelectedItem = parent != null ? parent.Heading : "Leaf";
 
                 switch (modify.Type)
                 {
-                    case SlabtributeType.Numeric:
+                    case Slabtribute.FieldTypes.Numeric:
                         {
                             cbUnit.SelectedItem = Enum.GetName(typeof(UnitSelection), modify.NumericUnit);
 
@@ -94,11 +94,11 @@ namespace SSAdmin
                         }
                         break;
 
-                    case SlabtributeType.Metrics:
+                    case Slabtribute.FieldTypes.Measurement:
                         {
-                            cbMetricsType.SelectedItem = Enum.GetName(typeof(MeasurementType), modify.MetricsUnit);
+                            cbMetricsType.SelectedItem = Enum.GetName(typeof(MeasurementType), modify.NumericType);
 
-                            if (modify.MetricsUnit == MeasurementType.Unknown)
+                            if (modify.NumericType == MeasurementType.Unknown)
                             {
                                 tbUnit.Text = modify.MetricsUnitString;
                             }
@@ -109,7 +109,7 @@ namespace SSAdmin
                         break;
                 }
 
-                Text = "Slabtribute Mod: " + modify.Label;
+                Text = "Slabtribute Mod: " + modify.Heading;
             }
             else
             {
@@ -138,7 +138,7 @@ namespace SSAdmin
 
             // Looked up by label; "Leaf" or an unknown text gives null, and the Parent is then
             // left as it was.
-            var parent = defList.FirstOrDefault(q => q.Label == cbCategorySelect.Text);
+            var parent = defList.FirstOrDefault(q => q.Heading == cbCategorySelect.Text);
 
             // In edit mode only the propagation choice is applied here; the label, unit and hidden
             // edits are not copied back onto the def.
@@ -174,7 +174,7 @@ namespace SSAdmin
             {
                 slabtribute = new SlabtributeDef
                 {
-                    Label = tbLabel.Text,
+                    Heading = tbLabel.Text,
                     IndependentUnit = cbCategorySelect.Text != "Leaf"
                 };
 
@@ -183,13 +183,13 @@ namespace SSAdmin
                 slabtribute.NumericUnit = cbUnit.SelectedItem == null ? UnitSelection.Unsupported : ParseUnit(cbUnit.SelectedItem.ToString());
                 slabtribute.NumericUnitString = tbUnit.Text;
 
-                slabtribute.MetricsUnit = cbMetricsType.SelectedItem == null ? MeasurementType.Unknown : ParseMeasurementType(cbMetricsType.SelectedItem.ToString());
+                slabtribute.NumericType = cbMetricsType.SelectedItem == null ? MeasurementType.Unknown : ParseMeasurementType(cbMetricsType.SelectedItem.ToString());
                 slabtribute.MetricsUnitString = tbUnit.Text;
             }
 
             if (parent != null)
             {
-                slabtribute.Parent = parent.StoredValueID;
+                slabtribute.Parent = parent;
             }
 
             DialogResult = DialogResult.OK;
@@ -285,7 +285,7 @@ namespace SSAdmin
         {
             // Case-insensitive, and the def being edited is skipped so keeping its own label is
             // allowed.
-            return defList.Any(q => q != slabtribute && string.Equals(q.Label, label, StringComparison.OrdinalIgnoreCase));
+            return defList.Any(q => q != slabtribute && string.Equals(q.Heading, label, StringComparison.OrdinalIgnoreCase));
         }
 
         protected override void Dispose(bool disposing)

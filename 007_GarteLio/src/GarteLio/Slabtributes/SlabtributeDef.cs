@@ -166,6 +166,32 @@ namespace GarteLio.Slabtributes {
         public string Heading { get; set; }
 
         /// <summary>
+        /// Whether the definition is hidden from the slab screens; null when not set.
+        /// </summary>
+        public bool? Hidden { get; set; }
+
+        /// <summary>
+        /// Whether users may rename (CanRename) or hide (CanHide) the definition; null when not
+        /// set. The creation form passes a false one on to the definition's children.
+        /// </summary>
+        public bool? CanRename { get; set; }
+
+        public bool? CanHide { get; set; }
+
+        /// <summary>
+        /// The unit's text where NumericUnit is Unsupported, and the measurement's where
+        /// NumericType is Unknown.
+        /// </summary>
+        public string NumericUnitString { get; set; }
+
+        public string MetricsUnitString { get; set; }
+
+        /// <summary>
+        /// Whether the definition's unit is its own rather than its parent category's.
+        /// </summary>
+        public bool IndependentUnit { get; set; }
+
+        /// <summary>
         /// Position of the definition in the definition list.
         /// </summary>
         public int Ordinal { get; set; }
