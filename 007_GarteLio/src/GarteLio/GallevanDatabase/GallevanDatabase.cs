@@ -218,6 +218,17 @@ namespace GarteLio.GallevanDatabase.DXF
          set { SetProperty(ref name, value); }
       }
 
+      /// <summary>
+      /// The machine's top spindle speed (the MaxRPM of its machine configuration record).
+      /// </summary>
+      public int MaximumRPM
+      {
+         get { return maximumRPM; }
+         set { SetProperty(ref maximumRPM, value); }
+      }
+
+      private int maximumRPM;
+
       public bool PreserveOriginalLayerNames
       {
          get { return preserveOriginalLayerNames; }
