@@ -76,10 +76,17 @@ public class ApiBodyAndConfigurationTests : IDisposable
     [Fact]
     public async Task The_slab_manager_reads_the_configured_flag_under_the_apis_name()
     {
-        var handler = new StatusApi("""{"isConfigured":true,"server":"127.0.0.1","database":"GalleVan","storageConfigured":true}""");
-        var client = new SlabApiClient(new HttpClient(handler) { BaseAddress = new Uri("http://api.test/") });
+        var connections = Path.Combine(Path.GetTempPath(), $"{Guid.NewGuid()}.json");
+        var profile = new ConnectionProfile { Name = "Local", Server = "127.0.0.1", Instance = "", Database = "GalleVan" };
+        var store = new ConnectionProfileManager(connections);
+        store.SaveProfile(profile);
+        store.SetCurrentProfile(profile.Id);
+        using var api = new WebApplicationFactory<ConnectionController>().WithWebHostBuilder(b => b.UseSetting("ConnectionsFile", connections));
 
-        Assert.True((await client.GetConnectionStatusAsync())!.IsConfigured);
+        var status = await new SlabApiClient(api.CreateClient()).GetConnectionStatusAsync();
+
+        Assert.Equal((true, "127.0.0.1", "GalleVan"), (status!.IsConfigured, status.Server, status.Database));
+        File.Delete(connections);
     }
 
     [Fact]
@@ -113,11 +120,5 @@ public class ApiBodyAndConfigurationTests : IDisposable
 
         Assert.Empty(layout.FindAll(".top-bar"));
         Assert.Equal("dbo.Slabs", bunit.Services.GetRequiredService<PickerModeService>().ForcedView);
-    }
-
-    private sealed class StatusApi(string json) : HttpMessageHandler
-    {
-        protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken ct) =>
-            Task.FromResult(new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent(json, System.Text.Encoding.UTF8, "application/json") });
     }
 }
