@@ -13,14 +13,18 @@ namespace SlimDX.Direct3D9
 
     public class Direct3D : IDisposable
     {
-        internal Direct3D() { }
+        public Direct3D() { throw NoDirect3D.Error(); }
 
         public void Dispose() { }
     }
 
     public class PresentParameters
     {
-        internal PresentParameters() { }
+        public bool Windowed { get; set; }
+        public int BackBufferWidth { get; set; }
+        public int BackBufferHeight { get; set; }
+        public bool EnableAutoDepthStencil { get; set; }
+        public MultisampleType Multisample { get; set; }
     }
 
     public struct Viewport
@@ -29,6 +33,8 @@ namespace SlimDX.Direct3D9
         public int Y { get; set; }
         public int Width { get; set; }
         public int Height { get; set; }
+        public float MinZ { get; set; }
+        public float MaxZ { get; set; }
     }
 
     public struct Light { }
@@ -36,6 +42,8 @@ namespace SlimDX.Direct3D9
     public class Device : IDisposable
     {
         internal Device() { }
+
+        public Device(Direct3D direct3D, int adapter, DeviceType deviceType, IntPtr controlHandle, CreateFlags createFlags, PresentParameters presentParameters) { throw NoDirect3D.Error(); }
 
         public VertexDeclaration VertexDeclaration { get; set; }
 
@@ -157,9 +165,14 @@ namespace SlimDX.Direct3D9
         public Matrix Top => stack.Peek();
         public void Push() => stack.Push(stack.Peek());
         public void Pop() => stack.Pop();
+        public void LoadMatrix(Matrix matrix) { stack.Pop(); stack.Push(matrix); }
+        public void MultiplyMatrixLocal(Matrix matrix) { Matrix top = stack.Pop(); stack.Push(matrix * top); }
         public void Dispose() { }
     }
 
+    public enum DeviceType { Hardware = 1 }
+    [Flags] public enum CreateFlags { HardwareVertexProcessing = 0x40 }
+    public enum MultisampleType { None = 0 }
     [Flags] public enum VertexFormat { None = 0, Position = 0x2, PositionRhw = 0x4, Diffuse = 0x40, Texture1 = 0x100 }
     public enum TransformState { View = 2, Projection = 3, World = 256 }
     public enum RenderState { ZEnable = 7, ShadeMode = 9, ZWriteEnable = 14, AlphaTestEnable = 15, CullMode = 22, ZFunc = 23, AlphaBlendEnable = 27, SpecularEnable = 29, TextureFactor = 60, Lighting = 137, BlendFactor = 193, SourceBlendAlpha = 207, DestinationBlendAlpha = 208 }

@@ -49,6 +49,20 @@ namespace SlimDX
             float w = v.X * m.M14 + v.Y * m.M24 + v.Z * m.M34 + m.M44;
             return new Vector3(x / w, y / w, z / w);
         }
+
+        /// <summary>Object space to the viewport (x, y in pixels, z between minZ and maxZ).</summary>
+        public static Vector3 Project(Vector3 vector, float x, float y, float width, float height, float minZ, float maxZ, Matrix worldViewProjection)
+        {
+            Vector3 v = TransformCoordinate(vector, worldViewProjection);
+            return new Vector3((1 + v.X) * 0.5f * width + x, (1 - v.Y) * 0.5f * height + y, v.Z * (maxZ - minZ) + minZ);
+        }
+
+        /// <summary>The viewport back to object space: the inverse of Project.</summary>
+        public static Vector3 Unproject(Vector3 vector, float x, float y, float width, float height, float minZ, float maxZ, Matrix worldViewProjection)
+        {
+            Vector3 v = new Vector3((vector.X - x) / width * 2 - 1, -((vector.Y - y) / height * 2 - 1), (vector.Z - minZ) / (maxZ - minZ));
+            return TransformCoordinate(v, Matrix.Invert(worldViewProjection));
+        }
     }
 
     public struct Vector4
@@ -125,5 +139,66 @@ namespace SlimDX
         }
 
         public static Matrix Scaling(float x, float y, float z) => new Matrix { M11 = x, M22 = y, M33 = z, M44 = 1 };
+
+        /// <summary>A left-handed view matrix looking from eye at target.</summary>
+        public static Matrix LookAtLH(Vector3 eye, Vector3 target, Vector3 up)
+        {
+            Vector3 zAxis = Vector3.Normalize(target - eye);
+            Vector3 xAxis = Vector3.Normalize(Vector3.Cross(up, zAxis));
+            Vector3 yAxis = Vector3.Cross(zAxis, xAxis);
+            return new Matrix
+            {
+                M11 = xAxis.X, M12 = yAxis.X, M13 = zAxis.X,
+                M21 = xAxis.Y, M22 = yAxis.Y, M23 = zAxis.Y,
+                M31 = xAxis.Z, M32 = yAxis.Z, M33 = zAxis.Z,
+                M41 = -Vector3.Dot(xAxis, eye), M42 = -Vector3.Dot(yAxis, eye), M43 = -Vector3.Dot(zAxis, eye), M44 = 1
+            };
+        }
+
+        public static Matrix OrthoLH(float width, float height, float znear, float zfar)
+        {
+            return new Matrix { M11 = 2 / width, M22 = 2 / height, M33 = 1 / (zfar - znear), M43 = znear / (znear - zfar), M44 = 1 };
+        }
+
+        public static Matrix PerspectiveLH(float width, float height, float znear, float zfar)
+        {
+            return new Matrix { M11 = 2 * znear / width, M22 = 2 * znear / height, M33 = zfar / (zfar - znear), M34 = 1, M43 = znear * zfar / (znear - zfar) };
+        }
+
+        public static Matrix PerspectiveFovLH(float fov, float aspect, float znear, float zfar)
+        {
+            float yScale = (float)(1 / Math.Tan(fov / 2));
+            return new Matrix { M11 = yScale / aspect, M22 = yScale, M33 = zfar / (zfar - znear), M34 = 1, M43 = znear * zfar / (znear - zfar) };
+        }
+
+        /// <summary>The inverse (by Gauss-Jordan elimination); a singular matrix gives zeros.</summary>
+        public static Matrix Invert(Matrix m)
+        {
+            double[,] a = new double[4, 8];
+            for (int i = 0; i < 4; i++)
+            {
+                for (int j = 0; j < 4; j++) a[i, j] = m[i, j];
+                a[i, 4 + i] = 1;
+            }
+            for (int c = 0; c < 4; c++)
+            {
+                int p = c;
+                for (int r = c + 1; r < 4; r++) if (Math.Abs(a[r, c]) > Math.Abs(a[p, c])) p = r;
+                if (Math.Abs(a[p, c]) < 1e-12) return new Matrix();
+                for (int j = 0; j < 8; j++) { double t = a[c, j]; a[c, j] = a[p, j]; a[p, j] = t; }
+                double d = a[c, c];
+                for (int j = 0; j < 8; j++) a[c, j] /= d;
+                for (int r = 0; r < 4; r++)
+                {
+                    if (r == c) continue;
+                    double f = a[r, c];
+                    for (int j = 0; j < 8; j++) a[r, j] -= f * a[c, j];
+                }
+            }
+            var result = new Matrix();
+            for (int i = 0; i < 4; i++)
+                for (int j = 0; j < 4; j++) result[i, j] = (float)a[i, 4 + j];
+            return result;
+        }
     }
 }

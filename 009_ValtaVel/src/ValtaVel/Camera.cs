@@ -43,22 +43,29 @@ namespace ValtaVel
         /// Holds the Direct3D9 viewport. The file's using alias fixes Viewport to that type.
         /// </summary>
         private Viewport viewport;
+        private float x;
+        private float y;
+        private float z;
+        private float targetX;
+        private float targetY;
+        private float targetZ;
+        private Vector3 upVector = new Vector3(0, 1, 0);
+        private float fieldOfView = (float)(System.Math.PI / 4);
+        private Matrix? customProjection;
         #endregion
         #region Public - background fields
 
-        /// <summary>
-        /// The getter returns true whatever was assigned, and the setter discards its value.
-        /// </summary>
         public bool AllowOverRotate
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return allowOverRotate;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                allowOverRotate = value;
             }
         }
 
@@ -68,37 +75,33 @@ namespace ValtaVel
             [DebuggerStepThrough]
             get
             {
-                return true;
+                return forceTopView;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                forceTopView = value;
             }
         }
         #endregion
         #region Public - viewport fields
-        /// <summary>
-        /// The getter returns a zero-initialised Viewport, and assignments are not kept.
-        /// </summary>
         public Viewport Viewport
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(Viewport);
+                return viewport;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                viewport = value;
             }
         }
-        /// <summary>
-        /// The answer does not depend on the coordinates passed in.
-        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool MouseInViewport(int x, int y)
         {
-            return true;
+            return x >= viewport.X && x < viewport.X + viewport.Width && y >= viewport.Y && y < viewport.Y + viewport.Height;
         }
         #endregion
         #region Basic
@@ -107,11 +110,13 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return (Position - Target).Length();
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                Vector3 direction = Vector3.Normalize(Position - Target);
+                Position = Target + direction * value;
             }
         }
         #endregion
@@ -119,83 +124,170 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public float GetPixelSize()
         {
-            return 0;
+            if (viewport.Width == 0 || viewport.Height == 0)
+                return 0;
+            if (orthogonal)
+                return width / viewport.Width;
+            if (useFieldOfView)
+                return (float)(2 * Distance * System.Math.Tan(fieldOfView / 2)) / viewport.Height;
+            return width * Distance / nearPlane / viewport.Width;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private Matrix BuildProjectionMatrix()
         {
-            return default(Matrix);
+            if (orthogonal)
+                return Matrix.OrthoLH(width, height, nearPlane, farPlane);
+            if (useFieldOfView)
+                return Matrix.PerspectiveFovLH(fieldOfView, width / height, nearPlane, farPlane);
+            return Matrix.PerspectiveLH(width, height, nearPlane, farPlane);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Vector3 GetWorldCoordinate(float x, float y, float z)
         {
-            return default(Vector3);
+            return Vector3.Unproject(new Vector3(x, y, z), viewport.X, viewport.Y, viewport.Width, viewport.Height, viewport.MinZ, viewport.MaxZ, GetViewMatrix() * GetProjectionMatrix());
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Vector3 GetScreenCoordinate(float x, float y, float z, Matrix worldMatrix)
         {
-            return default(Vector3);
+            return Vector3.Project(new Vector3(x, y, z), viewport.X, viewport.Y, viewport.Width, viewport.Height, viewport.MinZ, viewport.MaxZ, worldMatrix * GetViewMatrix() * GetProjectionMatrix());
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Matrix GetViewMatrix()
         {
-            return default(Matrix);
+            return Matrix.LookAtLH(Position, Target, upVector);
         }
         /// <summary>
-        /// The result is null for every x, y and splits, so callers must handle a null tile.
+        /// A copy of this camera that shows only tile (x, y) of a splits-by-splits grid over the view
+        /// (x from the left, y from the top), stretched over the whole viewport.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Camera GetTile(int x, int y, int splits)
         {
-            return null;
+            Camera tile = new Camera();
+            CopySettingsTo(tile);
+            float centerX = -1 + (2 * x + 1) / (float)splits;
+            float centerY = 1 - (2 * y + 1) / (float)splits;
+            tile.SetCustomProjection(GetProjectionMatrix() * Matrix.Scaling(splits, splits, 1) * Matrix.Translation(-centerX * splits, -centerY * splits, 0));
+            return tile;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CopySettingsTo(Camera target)
         {
+            target.nearPlane = nearPlane;
+            target.farPlane = farPlane;
+            target.horizontalAngle = horizontalAngle;
+            target.verticalAngle = verticalAngle;
+            target.active = active;
+            target.orthogonal = orthogonal;
+            target.allowOverRotate = allowOverRotate;
+            target.width = width;
+            target.height = height;
+            target.forceTopView = forceTopView;
+            target.useFieldOfView = useFieldOfView;
+            target.viewport = viewport;
+            target.Position = Position;
+            target.Target = Target;
+            target.upVector = upVector;
+            target.fieldOfView = fieldOfView;
+            target.customProjection = customProjection;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Matrix GetProjectionMatrix()
         {
-            return default(Matrix);
+            return GetCustomProjection() ?? BuildProjectionMatrix();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static float DegreeToRadian(float degree)
         {
-            return 0;
+            return (float)(degree / 180 * System.Math.PI);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetTargetPosition(float x, float y, float z)
         {
+            targetX = x;
+            targetY = y;
+            targetZ = z;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetCameraPosition(float x, float y, float z)
         {
+            this.x = x;
+            this.y = y;
+            this.z = z;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void MoveCameraAndTarget(float x, float y, float z)
         {
+            this.x += x;
+            this.y += y;
+            this.z += z;
+            targetX += x;
+            targetY += y;
+            targetZ += z;
         }
+        /// <summary>
+        /// Adds the deltas to the camera's horizontal and vertical angles around the target, keeping
+        /// its distance.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetCameraAtAngleFromTargetDelta(float hAngleDelta, float vAngleDelta)
         {
+            Vector3 direction = Position - Target;
+            horizontalAngle = (float)System.Math.Atan2(direction.Z, direction.X);
+            verticalAngle = (float)System.Math.Atan2(direction.Y, System.Math.Sqrt(direction.X * direction.X + direction.Z * direction.Z));
+            ApplyAngleDelta(hAngleDelta, vAngleDelta);
+            SetCameraAtAngleFromTarget(horizontalAngle, verticalAngle, direction.Length());
         }
+        /// <summary>
+        /// The vertical angle stops short of straight up or down unless over-rotation is allowed.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApplyAngleDelta(float hAngleDelta, float vAngleDelta)
         {
+            horizontalAngle += hAngleDelta;
+            verticalAngle += vAngleDelta;
+            float limit = (float)(System.Math.PI / 2) - 0.001f;
+            if (!allowOverRotate)
+                verticalAngle = System.Math.Max(-limit, System.Math.Min(limit, verticalAngle));
         }
+        /// <summary>
+        /// Turns camera and target about the point: horizontally about the up axis, vertically about
+        /// the camera's right axis.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RotateAroundPoint(float hAngleDelta, float vAngleDelta, BasicPoint rotationCenter)
         {
+            Vector3 center = new Vector3((float)rotationCenter.X, (float)rotationCenter.Y, (float)rotationCenter.Z);
+            Vector3 up = Vector3.Normalize(upVector);
+            Vector3 right = Vector3.Normalize(Vector3.Cross(up, Target - Position));
+            Position = center + Rotate(Rotate(Position - center, up, hAngleDelta), right, vAngleDelta);
+            Target = center + Rotate(Rotate(Target - center, up, hAngleDelta), right, vAngleDelta);
+            upVector = Rotate(upVector, right, vAngleDelta);
+        }
+
+        /// <summary>
+        /// Turns v by angle (radians) about the unit axis (Rodrigues' formula).
+        /// </summary>
+        private static Vector3 Rotate(Vector3 v, Vector3 axis, float angle)
+        {
+            float cos = (float)System.Math.Cos(angle), sin = (float)System.Math.Sin(angle);
+            return v * cos + Vector3.Cross(axis, v) * sin + axis * (Vector3.Dot(axis, v) * (1 - cos));
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetCameraAtAngleFromTarget(float horizontal, float vertical, float distance)
         {
+            horizontalAngle = horizontal;
+            verticalAngle = vertical;
+            x = (float)(System.Math.Cos(vertical) * System.Math.Cos(horizontal) * distance) + targetX;
+            y = (float)(System.Math.Sin(vertical) * distance) + targetY;
+            z = (float)(System.Math.Cos(vertical) * System.Math.Sin(horizontal) * distance) + targetZ;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetCameraUpAxis(Vector3 upAxis)
         {
+            upVector = upAxis;
         }
         #endregion
         #region Camera fields
@@ -205,11 +297,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return x;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                this.x = value;
             }
         }
 
@@ -218,11 +311,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return y;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                this.y = value;
             }
         }
 
@@ -231,11 +325,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return z;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                this.z = value;
             }
         }
 
@@ -244,11 +339,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return targetX;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                targetX = value;
             }
         }
 
@@ -257,11 +353,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return targetY;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                targetY = value;
             }
         }
         public float TargetZ
@@ -269,11 +366,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return targetZ;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                targetZ = value;
             }
         }
 
@@ -282,11 +380,14 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return new Vector3();
+                return new Vector3(x, y, z);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                x = value.X;
+                y = value.Y;
+                z = value.Z;
             }
         }
 
@@ -295,11 +396,14 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return new Vector3();
+                return new Vector3(targetX, targetY, targetZ);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                targetX = value.X;
+                targetY = value.Y;
+                targetZ = value.Z;
             }
         }
         #endregion
@@ -310,11 +414,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return nearPlane;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                nearPlane = value;
             }
         }
 
@@ -323,11 +428,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return farPlane;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                farPlane = value;
             }
         }
 
@@ -336,11 +442,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return active;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                active = value;
             }
         }
         #endregion
@@ -351,11 +458,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return orthogonal;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                orthogonal = value;
             }
         }
         #endregion
@@ -366,11 +474,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return useFieldOfView;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                useFieldOfView = value;
             }
         }
         #endregion
@@ -381,11 +490,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return width;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                width = value;
             }
         }
 
@@ -394,11 +504,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return height;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                height = value;
             }
         }
         public bool IsTopView
@@ -406,7 +517,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return forceTopView || (x == targetX && y == targetY);
             }
         }
 
@@ -418,24 +529,51 @@ namespace ValtaVel
         [SpecialName]
         private Matrix? GetCustomProjection()
         {
-            return null;
+            return customProjection;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         [SpecialName]
         private void SetCustomProjection(Matrix? value)
         {
+            customProjection = value;
         }
         #endregion
         #region Zoom
 
+        /// <summary>
+        /// Scales the camera's distance to its target (and an orthogonal view's extent) by scale: below
+        /// 1 zooms in.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Zoom(float scale)
         {
+            Position = Target + (Position - Target) * scale;
+            if (orthogonal)
+            {
+                width *= scale;
+                height *= scale;
+            }
         }
+        /// <summary>
+        /// Zooms by scale about the world point under screen point (x, y) at the target's depth, so
+        /// that point stays under the cursor.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ZoomOnScreenPoint(float scale, float x, float y)
         {
+            Vector3 targetOnScreen = GetScreenCoordinate(targetX, targetY, targetZ, Matrix.Identity);
+            Vector3 center = GetWorldCoordinate(x, y, targetOnScreen.Z);
+            workX = center.X;
+            workY = center.Y;
+            workZ = center.Z;
+            Position = center + (Position - center) * scale;
+            Target = center + (Target - center) * scale;
+            if (orthogonal)
+            {
+                width *= scale;
+                height *= scale;
+            }
         }
         #endregion
         #region Private job fields

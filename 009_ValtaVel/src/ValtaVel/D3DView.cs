@@ -146,38 +146,59 @@ namespace ValtaVel
 
         public List<RenderedGeometry> AutoDraw
         {
-            get => default(List<RenderedGeometry>);
-            set { }
+            get
+            {
+                return autoDraw;
+            }
+            set {
+                autoDraw = value;
+            }
         }
 
         public Color ColorGradientFrom
         {
-            get => default(Color);
-            set { }
+            get
+            {
+                return colorGradientFrom;
+            }
+            set {
+                colorGradientFrom = value;
+            }
         }
 
         public Color ColorGradientTo
         {
-            get => default(Color);
-            set { }
+            get
+            {
+                return colorGradientTo;
+            }
+            set {
+                colorGradientTo = value;
+            }
         }
 
         public bool IsBasicGraphics
         {
             get
             {
-                return true;
+                return isBasicGraphics;
             }
             set
             {
+                isBasicGraphics = value;
             }
         }
 
         public float MaxTexelSize
         {
-            get => default(float);
+            get
+            {
+                return maxTexelSize;
+            }
             set
-            { }
+            {
+                maxTexelSize = value;
+            }
         }
 
 
@@ -189,7 +210,7 @@ namespace ValtaVel
             return default(int);
         }
 
-        public double nestWindowWidth { get; }
+        public double nestWindowWidth => GetNestViewport().Width;
 
         float lastCameraFOV;
 
@@ -197,17 +218,22 @@ namespace ValtaVel
         {
             get
             {
-                return true;
+                return showCursorHelp;
             }
             set
             {
+                showCursorHelp = value;
             }
         }
 
         public string CursorHelpText
         {
             set
-            { }
+            {
+                cursorHelpText = value;
+                if (showCursorHelp && toolTip != null)
+                    toolTip.SetToolTip(this, value);
+            }
         }
 
         int mouseWheelDelta;
@@ -218,15 +244,19 @@ namespace ValtaVel
 
         public bool MouseZoomPlusForward
         {
-            set { }
+            set {
+                reverseWheelDelta = value;
+            }
         }
 
         public bool MouseReverseRotation
         {
-            set { }
+            set {
+                reverseRotation = value;
+            }
         }
 
-        public float GetPixelSize() { return default(float); }
+        public float GetPixelSize() { return CalculatePixelSize(); }
 
         Color previewBackColor;
 
@@ -242,37 +272,67 @@ namespace ValtaVel
 
         public Color PreviewViewBackColor
         {
-            get => default(Color);
-            set { }
+            get
+            {
+                return previewBackColor;
+            }
+            set {
+                previewBackColor = value;
+            }
         }
 
         public Color NestViewBackColor
         {
-            set { }
+            set {
+                focusBackColor = value;
+                UpdateBackColor();
+            }
         }
 
         public Color FocusBackColor
         {
-            get => default(Color);
-            set { }
+            get
+            {
+                return focusBackColor;
+            }
+            set {
+                focusBackColor = value;
+                UpdateBackColor();
+            }
         }
 
         public Color NoFocusBackColor
         {
-            get => default(Color);
-            set { }
+            get
+            {
+                return noFocusBackColor;
+            }
+            set {
+                noFocusBackColor = value;
+                UpdateBackColor();
+            }
         }
 
         public Color ErrorBackgroundColor
         {
-            get => default(Color);
-            set { }
+            get
+            {
+                return errorBackColor;
+            }
+            set {
+                errorBackColor = value;
+            }
         }
 
         public Color WarningBackgroundColor
         {
-            get => default(Color);
-            set { }
+            get
+            {
+                return warningBackColor;
+            }
+            set {
+                warningBackColor = value;
+            }
         }
 
         bool lightingEnabled;
@@ -282,15 +342,16 @@ namespace ValtaVel
 
         public void TempDisableLighting(bool disable)
         {
+            lightingTempDisabled = disable;
         }
 
         #endregion
 
-        public Device Device { get; }
+        public Device Device { get; private set; }
 
-        public bool IsCameraPreview() { return default(bool); }
+        public bool IsCameraPreview() { return activeCamera == previewCam; }
 
-        public bool IsPreviewTop { get; }
+        public bool IsPreviewTop => previewCam.IsTopView;
 
         #region "Events"
         OnMouseUpHandler mouseButtonUp;
@@ -302,38 +363,62 @@ namespace ValtaVel
 
         public event OnMouseUpHandler MouseButtonUp
         {
-            add { }
-            remove { }
+            add {
+                mouseButtonUp += value;
+            }
+            remove {
+                mouseButtonUp -= value;
+            }
         }
 
         public event OnMouseDownHandler MouseButtonDown
         {
-            add { }
-            remove { }
+            add {
+                mouseButtonDown += value;
+            }
+            remove {
+                mouseButtonDown -= value;
+            }
         }
 
         public event OnMouseDoubleClickedHandler MouseDoubleClicked
         {
-            add { }
-            remove { }
+            add {
+                mouseDoubleClicked += value;
+            }
+            remove {
+                mouseDoubleClicked -= value;
+            }
         }
 
         public event OnMouseEnterD3DHandler MouseEnterD3D
         {
-            add { }
-            remove { }
+            add {
+                mouseEnterD3D += value;
+            }
+            remove {
+                mouseEnterD3D -= value;
+            }
         }
 
         public event OnMouseLeaveD3DHandler MouseLeaveD3D
         {
-            add { }
-            remove { }
+            add {
+                mouseLeaveD3D += value;
+            }
+            remove {
+                mouseLeaveD3D -= value;
+            }
         }
 
         public event OnWindowSelectHandler WindowSelect
         {
-            add { }
-            remove { }
+            add {
+                windowSelect += value;
+            }
+            remove {
+                windowSelect -= value;
+            }
         }
 
         MouseMessageMode mouseMessages;
@@ -350,7 +435,42 @@ namespace ValtaVel
         DefaultVisibilityManager defaultVisibilityManager;
 
         #region "Constructor"
-        public D3DView() { }
+        /// <summary>
+        /// The view starts with a nest camera looking straight down on the layout plane and a
+        /// preview camera; InitializeEngine makes the device.
+        /// </summary>
+        public D3DView()
+        {
+            InitializeComponent();
+            nestCam = new Camera { NearPlane = 1, FarPlane = 100000 };
+            nestCam.SetTargetPosition(0, 0, 0);
+            nestCam.SetCameraPosition(0, 0, -1000);
+            previewCam = new Camera { NearPlane = 1, FarPlane = 100000, AllowOverRotate = true };
+            previewCam.SetTargetPosition(0, 0, 0);
+            previewCam.SetCameraPosition(0, 0, -1000);
+            activeCamera = nestCam;
+            ViewTargetPercent = 1;
+            worldStack = new MatrixStack();
+            autoDraw = new List<RenderedGeometry>();
+            renderLayers = new List<RenderLayer3D>();
+            showCursorHelp = true;
+            focusBackColor = Color.FromArgb(64, 64, 64);
+            noFocusBackColor = Color.FromArgb(48, 48, 48);
+            previewBackColor = Color.FromArgb(80, 80, 80);
+            currentBackColor = focusBackColor;
+            Paint += D3DView_Paint;
+            Resize += D3DView_Resize;
+            MouseMove += D3DView_MouseMove;
+            MouseDown += D3DView_MouseDown;
+            MouseUp += D3DView_MouseUp;
+            MouseWheel += D3DView_MouseWheel;
+            MouseEnter += D3DView_MouseEnter;
+            MouseLeave += D3DView_MouseLeave;
+            MouseDoubleClick += D3DView_MouseDoubleClick;
+            KeyPress += D3DView_KeyPress;
+            KeyDown += D3DView_KeyDown;
+            KeyUp += D3DView_KeyUp;
+        }
 
         bool contextMenuTimeUp;
 
@@ -360,14 +480,20 @@ namespace ValtaVel
 
         private void MouseOverTimer_Tick(object sender, EventArgs e)
         {
+            MousOverTimer.Stop();
+            ContextMenuTimeUp = true;
         }
 
         OnRenderHandler onRender;
 
         public event OnRenderHandler OnRender
         {
-            add { }
-            remove { }
+            add {
+                onRender += value;
+            }
+            remove {
+                onRender -= value;
+            }
         }
 
         public float ViewTargetPercent { get; set; }
@@ -376,13 +502,41 @@ namespace ValtaVel
         #region "Inits"
         int msaaSamples;
 
-        public PresentParameters GetPresentParams() { return default(PresentParameters); }
+        public PresentParameters GetPresentParams()
+        {
+            return new PresentParameters
+            {
+                Windowed = true,
+                BackBufferWidth = Math.Max(1, ClientSize.Width),
+                BackBufferHeight = Math.Max(1, ClientSize.Height),
+                EnableAutoDepthStencil = true,
+                Multisample = (MultisampleType)msaaSamples
+            };
+        }
 
-        public bool InitializeEngine() { return default(bool); }
+        /// <summary>
+        /// Makes the Direct3D device. Where there is none (no Direct3D here), the answer is false and the
+        /// view stays a plain control whose cameras, picking and layers still work.
+        /// </summary>
+        public bool InitializeEngine()
+        {
+            try
+            {
+                initialized = _InitializeEngine();
+            }
+            catch (SlimDXException)
+            {
+                initialized = false;
+            }
+            return initialized;
+        }
 
         bool _InitializeEngine()
         {
-            return default(bool);
+            direct3D = new Direct3D();
+            Device = new Device(direct3D, 0, DeviceType.Hardware, Handle, CreateFlags.HardwareVertexProcessing, GetPresentParams());
+            OnResetDevice();
+            return true;
         }
         #endregion
 
@@ -399,21 +553,50 @@ namespace ValtaVel
 
         public void SetActiveView(CamView cv)
         {
+            activeCamera = cv == CamView.NestView ? nestCam : previewCam;
         }
+        /// <summary>
+        /// Puts the preview camera at one of the fixed positions around the bounding sphere.
+        /// </summary>
         public void SetPreviewCamera(PreviewViewCam pvCam)
         {
+            BasicPoint c = boundingSphereCenter ?? new BasicPoint();
+            float distance = (float)(boundingSphereRadius > 0 ? boundingSphereRadius * 3 : previewCam.Distance);
+            BasicVector direction;
+            switch (pvCam)
+            {
+                case PreviewViewCam.Iso: direction = new BasicVector(1, -1, -1); break;
+                case PreviewViewCam.Side: direction = new BasicVector(0, -1, 0); break;
+                case PreviewViewCam.Front: direction = new BasicVector(0, -1, -0.0001); break;
+                case PreviewViewCam.Back: direction = new BasicVector(0, 1, -0.0001); break;
+                case PreviewViewCam.Left: direction = new BasicVector(-1, 0, -0.0001); break;
+                case PreviewViewCam.Right: direction = new BasicVector(1, 0, -0.0001); break;
+                default: direction = new BasicVector(0, 0, -1); break;
+            }
+            direction = direction.Normalized() * distance;
+            previewCam.SetTargetPosition((float)c.x, (float)c.y, (float)c.z);
+            previewCam.SetCameraPosition((float)(c.x + direction.x), (float)(c.y + direction.y), (float)(c.z + direction.z));
+            previewCam.SetCameraUpAxis(pvCam == PreviewViewCam.Top || pvCam == PreviewViewCam.Iso ? new Vector3(0, 1, 0) : new Vector3(0, 0, -1));
+            RaiseCameraModified();
         }
 
         public void GetBoundingSphere(BasicPoint pMax, BasicPoint pMin)
         {
+            boundingSphereCenter = new BasicPoint((pMax.x + pMin.x) / 2, (pMax.y + pMin.y) / 2, (pMax.z + pMin.z) / 2);
+            boundingSphereRadius = pMax.DistanceFrom(pMin) / 2;
         }
 
         public void FitView(BoundingBox allBBox)
         {
+            FitView(allBBox, IsCameraPreview() ? CamView.PreviewView : CamView.NestView);
         }
 
         public void FitView(BoundingBox allBBox, CamView cv)
         {
+            if (cv == CamView.NestView)
+                FitNestView(allBBox);
+            else
+                FitPreviewView(allBBox);
         }
 
         /// <summary>
@@ -421,22 +604,58 @@ namespace ValtaVel
         /// </summary>
         public void FitViews(BoundingBox nestBBox, BoundingBox previewBBox, float padPercent = 0.1f)
         {
+            FitNestView(nestBBox, padPercent);
+            FitPreviewView(previewBBox);
         }
 
+        /// <summary>
+        /// Looks straight down on the box's centre from the distance at which the box, padded by
+        /// padPercent, fills the nest viewport.
+        /// </summary>
         public void FitNestView(BoundingBox allBBox, float padPercent = 0.1f)
         {
+            if (allBBox == null || allBBox.IsEmpty)
+                return;
+            SlimDX.Direct3D9.Viewport viewport = GetNestViewport();
+            nestCam.Viewport = viewport;
+            nestCam.Width = Math.Max(1, viewport.Width);
+            nestCam.Height = Math.Max(1, viewport.Height);
+            BasicPoint center = allBBox.Centroid;
+            double aspect = nestCam.Width / nestCam.Height;
+            double halfHeight = Math.Max(allBBox.Height, allBBox.Width / aspect) * (1 + padPercent) / 2;
+            float distance = (float)(halfHeight / Math.Tan(Math.PI / 8));
+            nestCam.SetCameraUpAxis(new Vector3(0, 1, 0));
+            nestCam.SetTargetPosition((float)center.x, (float)center.y, (float)center.z);
+            nestCam.SetCameraPosition((float)center.x, (float)center.y, (float)center.z - distance);
+            SetZplane(false, allBBox);
+            RaiseCameraModified();
         }
 
         public void SetZplane(bool fromPreviewView, BoundingBox bbox)
         {
+            Camera c = fromPreviewView ? previewCam : nestCam;
+            double depth = bbox.max.DistanceFrom(bbox.min) + (bbox.max.z - bbox.min.z);
+            c.NearPlane = (float)Math.Max(c.Distance / 100, c.Distance - depth);
+            c.FarPlane = (float)(c.Distance + depth + c.Distance);
         }
 
         public void SetPreviewRotatePosition(BasicPoint center)
         {
+            previewRotatePosition = center;
         }
 
         public void FitPreviewView(BoundingBox allBBox)
         {
+            if (allBBox == null || allBBox.IsEmpty)
+                return;
+            SlimDX.Direct3D9.Viewport viewport = GetPreviewViewport();
+            previewCam.Viewport = viewport;
+            previewCam.Width = Math.Max(1, viewport.Width);
+            previewCam.Height = Math.Max(1, viewport.Height);
+            GetBoundingSphere(allBBox.max, allBBox.min);
+            SetPreviewRotatePosition(boundingSphereCenter);
+            SetPreviewCamera(PreviewViewCam.Iso);
+            SetZplane(true, allBBox);
         }
 
         #endregion
@@ -447,10 +666,13 @@ namespace ValtaVel
         /// </summary>
         int splitPos;
 
-        public int GetSplitPos() { return default(int); }
+        public int GetSplitPos() { return splitPos; }
 
-        public SlimDX.Direct3D9.Viewport GetNestViewport() { return default(SlimDX.Direct3D9.Viewport); }
-        public SlimDX.Direct3D9.Viewport GetPreviewViewport() { return default(SlimDX.Direct3D9.Viewport); }
+        /// <summary>
+        /// The nest view lies left of the splitter, the preview right of it.
+        /// </summary>
+        public SlimDX.Direct3D9.Viewport GetNestViewport() { return new SlimDX.Direct3D9.Viewport { X = 0, Y = 0, Width = splitPos, Height = ClientSize.Height, MinZ = 0, MaxZ = 1 }; }
+        public SlimDX.Direct3D9.Viewport GetPreviewViewport() { return new SlimDX.Direct3D9.Viewport { X = splitPos, Y = 0, Width = ClientSize.Width - splitPos, Height = ClientSize.Height, MinZ = 0, MaxZ = 1 }; }
         #endregion
 
         #region "DX Init and Resources"
@@ -520,16 +742,26 @@ namespace ValtaVel
 
         public BoundingBox StencilDrawMask
         {
-            get => default(BoundingBox);
-            set { }
+            get
+            {
+                return stencilDrawMask;
+            }
+            set {
+                stencilDrawMask = value;
+            }
         }
 
         BoundingBox trimMask;
 
         public BoundingBox TrimMask
         {
-            get => default(BoundingBox);
-            set { }
+            get
+            {
+                return trimMask;
+            }
+            set {
+                trimMask = value;
+            }
         }
         #endregion
 
@@ -537,8 +769,13 @@ namespace ValtaVel
 
         public bool Culling
         {
-            get => default(bool);
-            set { }
+            get
+            {
+                return culling;
+            }
+            set {
+                culling = value;
+            }
         }
 
         #region "Renders"
@@ -574,11 +811,13 @@ namespace ValtaVel
 
         public Color CurrentBackgroundColor
         {
-            get => default(Color);
+            get => currentBackColor;
         }
 
         void UpdateBackColor()
         {
+            currentBackColor = Focused ? focusBackColor : noFocusBackColor;
+            Invalidate();
         }
 
         Light RotateLight(Light light, double yaw, double pitch)
@@ -604,8 +843,13 @@ namespace ValtaVel
 
         public bool DisableGradientBackground
         {
-            get => default(bool);
-            set { }
+            get
+            {
+                return disableGradientBackground;
+            }
+            set {
+                disableGradientBackground = value;
+            }
         }
 
         void DrawGradientBackground(SlimDX.Direct3D9.Viewport viewport, int width, int height)
@@ -636,10 +880,16 @@ namespace ValtaVel
 
         public void CreateRenderLayers(int count)
         {
+            DestroyRenderLayers();
+            for (int i = 0; i < count; i++)
+                renderLayers.Add(new RenderLayer3D(this));
         }
 
         public void DestroyRenderLayers()
         {
+            foreach (RenderLayer3D layer in renderLayers)
+                layer.Dispose();
+            renderLayers.Clear();
         }
 
         public void SetRenderLayer(int index)
@@ -673,47 +923,67 @@ namespace ValtaVel
 
         public Vector3 GetMouseCoordinate()
         {
-            return default(Vector3);
+            BasicPoint p = GetWorldCoordinate(new BasicPoint(lastMouseLocation));
+            return new Vector3((float)p.x, (float)p.y, (float)p.z);
         }
 
         public Vector3 GetWorldCoordinate(float x, float y, float z)
         {
-            return default(Vector3);
+            return activeCamera.GetWorldCoordinate(x, y, z);
         }
 
+        /// <summary>
+        /// The point of the layout plane (z = 0) under the screen point.
+        /// </summary>
         public BasicPoint GetWorldCoordinate(BasicPoint screenCoordinate)
         {
-            return default(BasicPoint);
+            BasicPoint world;
+            new BasicPlane().Intersect(GetPickLine((float)screenCoordinate.x, (float)screenCoordinate.y), out world);
+            return world;
         }
 
         public PointF GetScreenCoordinate(BasicPoint location)
         {
-            return default(PointF);
+            Vector3 screen = activeCamera.GetScreenCoordinate((float)location.x, (float)location.y, (float)location.z, worldStack.Top);
+            return new PointF(screen.X, screen.Y);
         }
 
+        /// <summary>
+        /// The line from the eye through the mouse's last position, into the scene.
+        /// </summary>
         public BasicInfiniteLine GetPickLine()
         {
-            return default(BasicInfiniteLine);
+            return GetPickLine(lastMouseLocation.X, lastMouseLocation.Y);
+        }
+
+        BasicInfiniteLine GetPickLine(float x, float y)
+        {
+            Vector3 near = activeCamera.GetWorldCoordinate(x, y, activeCamera.Viewport.MinZ);
+            Vector3 far = activeCamera.GetWorldCoordinate(x, y, activeCamera.Viewport.MaxZ);
+            return new BasicInfiniteLine(new BasicPoint(near.X, near.Y, near.Z), new BasicPoint(far.X, far.Y, far.Z));
         }
 
         public float CalculatePixelSize()
         {
-            return default(float);
+            return activeCamera.GetPixelSize();
         }
         #endregion
 
         #region "Utils"
         public Vector3 GetScreenXAxis()
         {
-            return default(Vector3);
+            Matrix view = activeCamera.GetViewMatrix();
+            return new Vector3(view.M11, view.M21, view.M31);
         }
         public Vector3 GetScreenYAxis()
         {
-            return default(Vector3);
+            Matrix view = activeCamera.GetViewMatrix();
+            return new Vector3(view.M12, view.M22, view.M32);
         }
         public BasicVector GetScreenZAxis()
         {
-            return default(BasicVector);
+            Matrix view = activeCamera.GetViewMatrix();
+            return new BasicVector(view.M13, view.M23, view.M33);
         }
 
         #endregion
@@ -729,14 +999,38 @@ namespace ValtaVel
 
         void D3DView_Paint(object sender, PaintEventArgs e)
         {
+            if (initialized)
+                Render();
+            else
+                e.Graphics.Clear(CurrentBackgroundColor);
         }
 
+        /// <summary>
+        /// Keeps the splitter at ViewTargetPercent of the width and each camera's shape that of its
+        /// viewport.
+        /// </summary>
         void D3DView_Resize(object sender, EventArgs e)
         {
+            splitPos = (int)(ClientSize.Width * ViewTargetPercent);
+            foreach (Camera c in new[] { nestCam, previewCam })
+            {
+                c.Viewport = c == nestCam ? GetNestViewport() : GetPreviewViewport();
+                c.Width = Math.Max(1, c.Viewport.Width);
+                c.Height = Math.Max(1, c.Viewport.Height);
+            }
+            Invalidate();
         }
 
         void UpdateCursor()
         {
+            switch (currentMouseMessage)
+            {
+                case MouseMessageMode.DoPan: Cursor = CorsPan ?? Cursors.SizeAll; break;
+                case MouseMessageMode.DoRotate: Cursor = CorsRot ?? Cursors.Hand; break;
+                case MouseMessageMode.DoZoom: Cursor = CorsZoomin ?? Cursors.SizeNS; break;
+                case MouseMessageMode.DoMoveSplitter: Cursor = Cursors.VSplit; break;
+                default: Cursor = Cursors.Default; break;
+            }
         }
 
         bool mouseLeftDown;
@@ -744,21 +1038,21 @@ namespace ValtaVel
         bool mouseMiddleDown;
         bool inDrag;
 
-        public bool MouseLeftDown { get; }
+        public bool MouseLeftDown => mouseLeftDown;
 
-        public bool MouseRightDown { get; }
+        public bool MouseRightDown => mouseRightDown;
 
-        public bool MouseMiddleDown { get; }
+        public bool MouseMiddleDown => mouseMiddleDown;
 
-        public bool InPanning { get; }
+        public bool InPanning => currentMouseMessage == MouseMessageMode.DoPan;
 
-        public bool InRotating { get; }
+        public bool InRotating => currentMouseMessage == MouseMessageMode.DoRotate;
 
-        public bool InMode { get; }
+        public bool InMode => currentMouseMessage != MouseMessageMode.Null;
 
-        public bool InDrag { get; }
+        public bool InDrag => inDrag;
 
-        public bool AnyMouseDown { get; }
+        public bool AnyMouseDown => mouseLeftDown || mouseRightDown || mouseMiddleDown;
 
         #endregion
 
@@ -777,37 +1071,82 @@ namespace ValtaVel
         */
         public event OnMouseMovedHandler OnMouseMoved
         {
-            add { }
-            remove { }
+            add {
+                onMouseMoved += value;
+            }
+            remove {
+                onMouseMoved -= value;
+            }
         }
+
+        OnMousePickHandler onMousePick;
 
         public event OnMousePickHandler OnMousePick
         {
-            add { }
-            remove { }
+            add { onMousePick += value; }
+            remove { onMousePick -= value; }
         }
 
         void D3DView_MouseMove(object sender, MouseEventArgs e)
         {
+            if (mouseDownInSplitter)
+            {
+                splitPos = Math.Max(0, Math.Min(ClientSize.Width, e.X));
+                ViewTargetPercent = ClientSize.Width > 0 ? splitPos / (float)ClientSize.Width : 1;
+                D3DView_Resize(this, EventArgs.Empty);
+                return;
+            }
+            if (AnyMouseDown && !MouseDownDelta().IsEmpty)
+                inDrag = true;
+            if (currentMouseMessage != MouseMessageMode.Null && currentMouseMessage != MouseMessageMode.PassToParent)
+            {
+                HandleMouseMessage(e);
+                return;
+            }
+            lastMouseLocation = e.Location;
+            onMouseMoved?.Invoke(this, e);
+            RaisePickVectorChanged();
         }
 
-        static HitZone GetHitZone(Point location)
+        /// <summary>
+        /// Which side of the splitter (a few pixels either way) the point is on; None away from it.
+        /// </summary>
+        HitZone GetHitZone(Point location)
         {
-            return default(HitZone);
+            if (splitPos <= 0 || splitPos >= ClientSize.Width || Math.Abs(location.X - splitPos) > 3)
+                return HitZone.None;
+            return location.X < splitPos ? HitZone.Left : HitZone.Right;
         }
 
+        /// <summary>
+        /// A screen vector (pixels, y down) as the world vector it stands for in the preview view.
+        /// </summary>
         public BasicVector GetPreviewOffsetVector(BasicVector vector)
         {
-            return default(BasicVector);
+            Matrix view = previewCam.GetViewMatrix();
+            float size = previewCam.GetPixelSize();
+            BasicVector x = new BasicVector(view.M11, view.M21, view.M31);
+            BasicVector y = new BasicVector(view.M12, view.M22, view.M32);
+            return (x * vector.x - y * vector.y) * size;
         }
 
+        /// <summary>
+        /// The direction of the pick line through the point.
+        /// </summary>
         BasicVector GetPickVector(Point location)
         {
-            return default(BasicVector);
+            return GetPickLine(location.X, location.Y).Direction;
         }
 
+        /// <summary>
+        /// Each wheel notch zooms by a tenth about the point under the cursor; forward zooms in
+        /// unless MouseZoomPlusForward turns it round.
+        /// </summary>
         void D3DView_MouseWheel(object sender, MouseEventArgs e)
         {
+            mouseWheelDelta = reverseWheelDelta ? -e.Delta : e.Delta;
+            activeCamera.ZoomOnScreenPoint((float)Math.Pow(0.9, mouseWheelDelta / 120.0), e.X, e.Y);
+            RaiseCameraModified();
         }
 
         PickVectorChangedHandler pickVectorChanged;
@@ -818,59 +1157,154 @@ namespace ValtaVel
         */
         public event PickVectorChangedHandler OnPickVectorChanged
         {
-            add { }
-            remove { }
+            add {
+                pickVectorChanged += value;
+            }
+            remove {
+                pickVectorChanged -= value;
+            }
         }
 
         void RaisePickVectorChanged()
         {
+            pickVectorChanged?.Invoke(this, EventArgs.Empty);
         }
 
         PropertyChangedHandler propertyChanged;
 
         public event PropertyChangedHandler OnPropertyChanged
         {
-            add { }
-            remove { }
+            add {
+                propertyChanged += value;
+            }
+            remove {
+                propertyChanged -= value;
+            }
         }
 
         void RaisePropertyChanged(string propertyName)
         {
+            propertyChanged?.Invoke(this, propertyName);
         }
 
+        /// <summary>
+        /// Moves camera and target so that the layout point under the last mouse position follows the
+        /// mouse.
+        /// </summary>
         bool HandlePan(ref Point location, MouseEventArgs e)
         {
-            return default(bool);
+            BasicPoint from = GetWorldCoordinate(new BasicPoint(location));
+            BasicPoint to = GetWorldCoordinate(new BasicPoint(e.Location));
+            if (from == null || to == null)
+                return false;
+            activeCamera.MoveCameraAndTarget((float)(from.x - to.x), (float)(from.y - to.y), (float)(from.z - to.z));
+            location = e.Location;
+            return true;
         }
 
+        /// <summary>
+        /// Turns the camera about the rotation point by the mouse's move from location, half a degree a
+        /// pixel.
+        /// </summary>
         bool HandleRotate(ref BasicVector pickVector, ref Point location)
         {
-            return default(bool);
+            float sign = reverseRotation ? -1 : 1;
+            float h = Camera.DegreeToRadian((lastMouseLocation.X - location.X) * 0.5f) * sign;
+            float v = Camera.DegreeToRadian((lastMouseLocation.Y - location.Y) * 0.5f) * sign;
+            activeCamera.RotateAroundPoint(h, v, previewRotatePosition ?? boundingSphereCenter ?? new BasicPoint(activeCamera.TargetX, activeCamera.TargetY, activeCamera.TargetZ));
+            location = lastMouseLocation;
+            pickVector = GetPickVector(location);
+            return true;
         }
 
         CameraModifiedHandler cameraModified;
 
         public event CameraModifiedHandler OnCameraModified
         {
-            add { }
-            remove { }
+            add {
+                cameraModified += value;
+            }
+            remove {
+                cameraModified -= value;
+            }
         }
 
         void RaiseCameraModified()
         {
+            cameraModified?.Invoke(this, EventArgs.Empty);
+            Invalidate();
         }
 
+        /// <summary>
+        /// Dragging up zooms in about the point where the drag began, one percent a pixel.
+        /// </summary>
         bool HandleZoom(MouseEventArgs e, ref BasicVector pickVector, ref Point location)
         {
-            return default(bool);
+            activeCamera.ZoomOnScreenPoint((float)Math.Pow(1.01, e.Y - location.Y), mouseDownLocation.X, mouseDownLocation.Y);
+            location = e.Location;
+            pickVector = GetPickVector(mouseDownLocation);
+            return true;
         }
 
         void HandleMouseMessage(MouseEventArgs e)
         {
+            if (inMouseMessage)
+                return;
+            inMouseMessage = true;
+            BasicVector pickVector = null;
+            Point location = lastMouseLocation;
+            bool changed = false;
+            switch (currentMouseMessage)
+            {
+                case MouseMessageMode.DoPan:
+                    changed = HandlePan(ref location, e);
+                    break;
+                case MouseMessageMode.DoRotate:
+                    lastMouseLocation = e.Location;
+                    changed = HandleRotate(ref pickVector, ref location);
+                    break;
+                case MouseMessageMode.DoZoom:
+                    changed = HandleZoom(e, ref pickVector, ref location);
+                    break;
+            }
+            lastMouseLocation = location;
+            if (changed)
+                RaiseCameraModified();
+            inMouseMessage = false;
         }
 
+        /// <summary>
+        /// A press on the splitter moves it; otherwise the press makes its half of the view the active
+        /// one, and the middle button pans (rotates with Ctrl), the right one rotates the preview,
+        /// or the mode set in MouseMessages applies to the left button.
+        /// </summary>
         void D3DView_MouseDown(object sender, MouseEventArgs e)
         {
+            Focus();
+            mouseDownLocation = e.Location;
+            lastMouseLocation = e.Location;
+            LastButtonDown = e.Button;
+            inDrag = false;
+            mouseLeftDown |= e.Button == MouseButtons.Left;
+            mouseRightDown |= e.Button == MouseButtons.Right;
+            mouseMiddleDown |= e.Button == MouseButtons.Middle;
+            if (GetHitZone(e.Location) != HitZone.None)
+            {
+                mouseDownInSplitter = true;
+                currentMouseMessage = MouseMessageMode.DoMoveSplitter;
+                UpdateCursor();
+                return;
+            }
+            SetActiveView(e.X < splitPos ? CamView.NestView : CamView.PreviewView);
+            controlLeftPressed = (ModifierKeys & Keys.Control) != 0;
+            if (e.Button == MouseButtons.Middle)
+                currentMouseMessage = controlLeftPressed ? MouseMessageMode.DoRotate : MouseMessageMode.DoPan;
+            else if (e.Button == MouseButtons.Right && IsCameraPreview())
+                currentMouseMessage = MouseMessageMode.DoRotate;
+            else if (e.Button == MouseButtons.Left)
+                currentMouseMessage = MouseMessages;
+            UpdateCursor();
+            mouseButtonDown?.Invoke(this, e);
         }
 
         #endregion
@@ -881,25 +1315,49 @@ namespace ValtaVel
 
         public Size MouseDownDelta()
         {
-            return default(Size);
+            return new Size(lastMouseLocation.X - mouseDownLocation.X, lastMouseLocation.Y - mouseDownLocation.Y);
         }
 
         public MouseButtons LastButtonDown { get; private set; }
 
+        /// <summary>
+        /// Ends the drag; a left click that did not drag and was in no mode is a pick, a left drag
+        /// in no mode selects with a window.
+        /// </summary>
         void D3DView_MouseUp(object sender, MouseEventArgs e)
         {
+            MouseMessageMode mode = currentMouseMessage;
+            mouseLeftDown &= e.Button != MouseButtons.Left;
+            mouseRightDown &= e.Button != MouseButtons.Right;
+            mouseMiddleDown &= e.Button != MouseButtons.Middle;
+            mouseDownInSplitter = false;
+            currentMouseMessage = MouseMessageMode.Null;
+            UpdateCursor();
+            lastMouseLocation = e.Location;
+            if (e.Button == MouseButtons.Left && (mode == MouseMessageMode.Null || mode == MouseMessageMode.PassToParent))
+            {
+                if (!inDrag)
+                    onMousePick?.Invoke(this, e);
+                else
+                    windowSelect?.Invoke(this, Rectangle.FromLTRB(Math.Min(mouseDownLocation.X, e.X), Math.Min(mouseDownLocation.Y, e.Y), Math.Max(mouseDownLocation.X, e.X), Math.Max(mouseDownLocation.Y, e.Y)));
+            }
+            inDrag = false;
+            mouseButtonUp?.Invoke(this, e);
         }
 
         void D3DView_MouseEnter(object sender, EventArgs e)
         {
+            mouseEnterD3D?.Invoke(this, e);
         }
 
         void D3DView_MouseLeave(object sender, EventArgs e)
         {
+            mouseLeaveD3D?.Invoke(this, e);
         }
 
         void D3DView_MouseDoubleClick(object sender, MouseEventArgs e)
         {
+            mouseDoubleClicked?.Invoke(this, e);
         }
 
         void D3DView_KeyPress(object sender, KeyPressEventArgs e)
@@ -908,6 +1366,7 @@ namespace ValtaVel
 
         void D3DView_KeyDown(object sender, KeyEventArgs e)
         {
+            KeyCommand(e.KeyCode);
         }
 
         void D3DView_KeyUp(object sender, KeyEventArgs e)
@@ -917,12 +1376,40 @@ namespace ValtaVel
         /*
         KEY COMMAND !!!
         */
+        /// <summary>
+        /// The arrow keys pan by a tenth of the view, plus and minus zoom about the centre.
+        /// </summary>
         public void KeyCommand(Keys code)
         {
+            SlimDX.Direct3D9.Viewport v = activeCamera.Viewport;
+            switch (code)
+            {
+                case Keys.Left: ForcePan(new Point(-v.Width / 10, 0)); break;
+                case Keys.Right: ForcePan(new Point(v.Width / 10, 0)); break;
+                case Keys.Up: ForcePan(new Point(0, -v.Height / 10)); break;
+                case Keys.Down: ForcePan(new Point(0, v.Height / 10)); break;
+                case Keys.Add:
+                case Keys.Oemplus:
+                    activeCamera.Zoom(0.9f);
+                    RaiseCameraModified();
+                    break;
+                case Keys.Subtract:
+                case Keys.OemMinus:
+                    activeCamera.Zoom(1 / 0.9f);
+                    RaiseCameraModified();
+                    break;
+            }
         }
 
+        /// <summary>
+        /// Moves the view over the layout by p pixels.
+        /// </summary>
         public void ForcePan(Point p)
         {
+            SlimDX.Direct3D9.Viewport v = activeCamera.Viewport;
+            Point center = new Point(v.X + v.Width / 2, v.Y + v.Height / 2);
+            HandlePan(ref center, new MouseEventArgs(MouseButtons.None, 0, center.X - p.X, center.Y - p.Y, 0));
+            RaiseCameraModified();
         }
 
         /*
@@ -941,13 +1428,16 @@ namespace ValtaVel
 
         RECT GetValidateRect()
         {
-            return default(RECT);
+            return new RECT { left = 0, top = 0, right = ClientSize.Width, bottom = ClientSize.Height };
         }
 
         /// <summary>
         /// Overridden to see raw window messages before the normal Control handling.
         /// </summary>
-        protected override void WndProc(ref System.Windows.Forms.Message m) { }
+        protected override void WndProc(ref System.Windows.Forms.Message m)
+        {
+            base.WndProc(ref m);
+        }
 
         void OnPaintMessage()
         {
@@ -957,8 +1447,12 @@ namespace ValtaVel
 
         public bool In3DExport
         {
-            get { return default(bool); }
-            set { }
+            get {
+                return In3DExportVariable;
+            }
+            set {
+                In3DExportVariable = value;
+            }
         }
 
         public string Export3DTextureLocation { get; private set; }
@@ -970,8 +1464,12 @@ namespace ValtaVel
 
         public bool PreservceBackgroundColorForSnapshot
         {
-            get { return default(bool); }
-            set { }
+            get {
+                return preserveBackgroundColorInSnapshot;
+            }
+            set {
+                preserveBackgroundColorInSnapshot = value;
+            }
         }
 
         int snapshotQuality;
@@ -1002,6 +1500,7 @@ namespace ValtaVel
 
         public void SetColor(Color c)
         {
+            solidColor = c;
         }
 
         void SetSampleNumber(int msaaSamples)
@@ -1032,6 +1531,7 @@ namespace ValtaVel
 
         public void ForceInvalidate()
         {
+            Invalidate();
         }
 
         public bool Render(BasicPoint location, BasicVector v)
@@ -1061,8 +1561,13 @@ namespace ValtaVel
 
         public float DrawThickness
         {
-            get => default(float);
-            set { }
+            get
+            {
+                return drawThickness;
+            }
+            set {
+                drawThickness = value;
+            }
         }
 
         bool RenderGeometry(IBasicGeometry geometry)
@@ -1136,40 +1641,69 @@ namespace ValtaVel
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public BasicMatrix WorldMatrix
         {
-            get => default(BasicMatrix);
-            set { }
+            get
+            {
+                return GetCurrentWorldMatrix();
+            }
+            set {
+                worldStack.LoadMatrix(GetSlimDXMatrix(ref value));
+                UpdateDeviceWorldMatrix(worldStack.Top);
+            }
         }
 
-        public void PushWorldMatrix() { }
+        public void PushWorldMatrix() { worldStack.Push(); }
 
-        public void PopWorldMatrix() { }
+        public void PopWorldMatrix()
+        {
+            worldStack.Pop();
+            UpdateDeviceWorldMatrix(worldStack.Top);
+        }
 
         BasicMatrix GetCurrentWorldMatrix()
         {
-            return default(BasicMatrix);
+            Matrix top = worldStack.Top;
+            BasicMatrix m = new BasicMatrix();
+            for (int r = 0; r < 4; r++)
+                for (int c = 0; c < 4; c++)
+                    m[r, c] = top[c, r];
+            return m;
         }
 
+        /// <summary>
+        /// A BasicMatrix (column vectors) as a SlimDX matrix (row vectors): its transpose.
+        /// </summary>
         public static SlimDX.Matrix GetSlimDXMatrix(ref BasicMatrix m)
         {
-            return default(SlimDX.Matrix);
+            SlimDX.Matrix result = new SlimDX.Matrix();
+            for (int r = 0; r < 4; r++)
+                for (int c = 0; c < 4; c++)
+                    result[r, c] = (float)m[c, r];
+            return result;
         }
+
+        WorldMatrixChangedHandler worldMatrixChanged;
 
         public event WorldMatrixChangedHandler OnWorldMatrixChanged
         {
-            add { }
-            remove { }
+            add { worldMatrixChanged += value; }
+            remove { worldMatrixChanged -= value; }
         }
 
         void UpdateDeviceWorldMatrix(Matrix m)
         {
+            Device?.SetTransform(TransformState.World, m);
+            worldMatrixChanged?.Invoke(this, EventArgs.Empty);
         }
 
         public void MultWorldMatrix(BasicMatrix m)
         {
+            MultWorldMatrix(ref m);
         }
 
         public void MultWorldMatrix(ref BasicMatrix m)
         {
+            worldStack.MultiplyMatrixLocal(GetSlimDXMatrix(ref m));
+            UpdateDeviceWorldMatrix(worldStack.Top);
         }
 
         public void LoadTexture(TextureHandle handle)
@@ -1309,14 +1843,32 @@ namespace ValtaVel
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                components?.Dispose();
+                toolTip?.Dispose();
+            }
+            ReleaseResources();
+            base.Dispose(disposing);
         }
 
         void InitializeComponent()
         {
+            components = new Container();
+            toolTip = new ToolTip(components);
+            MousOverTimer = new System.Windows.Forms.Timer(components) { Interval = 500 };
+            MousOverTimer.Tick += MouseOverTimer_Tick;
+            SetStyle(ControlStyles.Selectable | ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint, true);
         }
 
         void ReleaseResources()
         {
+            DestroyRenderLayers();
+            Device?.Dispose();
+            Device = null;
+            direct3D?.Dispose();
+            direct3D = null;
+            initialized = false;
         }
 
         #endregion
