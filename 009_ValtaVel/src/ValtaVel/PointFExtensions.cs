@@ -20,13 +20,14 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IsInQuadrilateral(this PointF p, PointF a, PointF b, PointF c, PointF d)
         {
-			return true;
+            return p.IsInTriangle(a, b, c) || p.IsInTriangle(a, c, d);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IsInTriangle(this PointF p, PointF a, PointF b, PointF c)
         {
-			return true;
+            float ab = Orientation(a, b, p), bc = Orientation(b, c, p), ca = Orientation(c, a, p);
+            return (ab >= 0 && bc >= 0 && ca >= 0) || (ab <= 0 && bc <= 0 && ca <= 0);
         }
 
         /// <summary>
@@ -35,7 +36,7 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static float Orientation(PointF a, PointF b, PointF c)
         {
-			return default(float);
+            return (b.X - a.X) * (c.Y - a.Y) - (b.Y - a.Y) * (c.X - a.X);
         }
     }
 }

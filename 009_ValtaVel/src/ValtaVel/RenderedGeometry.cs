@@ -63,6 +63,9 @@ namespace ValtaVel
 
         #endregion
         #region Accessors
+        /// <summary>
+        /// Drawn through its own resources, this geometry has no range in a shared buffer.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ISubRender GetSubRender()
         {
@@ -84,6 +87,8 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
         {
+            Dispose(true);
+            GC.SuppressFinalize(this);
         }
 
         public bool Disposed
@@ -91,14 +96,18 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return disposedValue;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void Dispose(bool disposing)
         {
-
+            if (disposedValue)
+                return;
+            if (disposing)
+                Reset();
+            disposedValue = true;
         }
 
 
@@ -115,6 +124,15 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual bool Reset()
         {
+            lines?.Clear();
+            triangles?.Clear();
+            texturedTriangles?.Clear();
+            renderedLines?.Dispose();
+            renderedLines = null;
+            renderedTriangles?.Dispose();
+            renderedTriangles = null;
+            renderedTexturedTriangles?.Dispose();
+            renderedTexturedTriangles = null;
             return true;
         }
 
@@ -126,6 +144,8 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void AddLines(List<BasicLine> ll, Color c)
         {
+            foreach (BasicLine l in ll)
+                AddLine(l, c);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -137,6 +157,7 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void AddTexturedTriangle(TexturedTriangle t)
         {
+            (texturedTriangles ??= new List<TexturedTriangle>()).Add(t);
         }
 
         /// <summary>
@@ -145,6 +166,8 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void AddTriangles(List<BasicTriangle> tl, Color c)
         {
+            foreach (BasicTriangle t in tl)
+                AddTriangle(t, c);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

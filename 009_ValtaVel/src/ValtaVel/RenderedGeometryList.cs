@@ -73,6 +73,9 @@ namespace ValtaVel
         #endregion
         #region Accessors
 
+        /// <summary>
+        /// The base list has no sub-render of its own; a list drawn out of a shared buffer gives one.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual ISubRender GetSubRender()
         {
@@ -88,6 +91,8 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
         {
+            Dispose(true);
+            GC.SuppressFinalize(this);
         }
 
         public bool Disposed
@@ -95,19 +100,26 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return disposed;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void DisposeBuffers()
         {
+            renderedGeometry?.Dispose();
+            renderedGeometry = null;
+            indexBuffer?.Dispose();
+            indexBuffer = null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void Dispose(bool disposing)
         {
-
+            if (disposed)
+                return;
+            DisposeBuffers();
+            disposed = true;
         }
 
         /// <summary>
@@ -118,6 +130,11 @@ namespace ValtaVel
         protected RenderedGeometryList(bool indexedDrawing)
         {
             geometrySource = new List<T>();
+            if (indexedDrawing)
+            {
+                indices = new List<uint>();
+                vertexGeometry = new List<UnifiedBufferPoint>();
+            }
         }
         #endregion
 
@@ -125,6 +142,11 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual bool Reset()
         {
+            geometrySource.Clear();
+            indices?.Clear();
+            vertexGeometry?.Clear();
+            lastSubRenderIndex = 0;
+            DisposeBuffers();
             return true;
         }
         #endregion
@@ -156,7 +178,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return indices != null;
             }
         }
 
@@ -167,7 +189,12 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public uint AddIndexedGeometry(List<UnifiedBufferPoint> vertexList, List<uint> indexList)
         {
-            return 0;
+            uint first = (uint)indices.Count;
+            uint offset = (uint)vertexGeometry.Count;
+            vertexGeometry.AddRange(vertexList);
+            foreach (uint index in indexList)
+                indices.Add(index + offset);
+            return first;
         }
         #endregion
 

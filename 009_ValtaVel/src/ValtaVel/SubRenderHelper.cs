@@ -1,10 +1,17 @@
+using System.Collections.Generic;
+
 namespace ValtaVel
 {
     /// <summary>
-    /// State a SubRenderUnifiedBuffer keeps beside its offset and count; the members that would
-    /// use it are hollow in this version, so it holds nothing yet.
+    /// State a SubRenderUnifiedBuffer keeps: its renderer, offset and count, or the chain it
+    /// was made of and that chain's contiguous batches.
     /// </summary>
     internal sealed class SubRenderHelper
     {
+        public SubRenderRenderHandler Renderer;
+        public uint Offset;
+        public uint Count;
+        public List<ISubRender> Chain;
+        public List<SubRenderUnifiedBuffer> Batches;
     }
 }

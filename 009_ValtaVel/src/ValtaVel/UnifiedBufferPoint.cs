@@ -11,11 +11,13 @@ namespace ValtaVel
 		public readonly BasicPoint point;
 		public readonly uint contourDataIndex;
 
-		public BasicPoint Item1 { [MethodImpl(MethodImplOptions.NoInlining)] get { return default; } }
-		public uint Item2 { [MethodImpl(MethodImplOptions.NoInlining)] get { return 0; } }
+		public BasicPoint Item1 { [MethodImpl(MethodImplOptions.NoInlining)] get { return point; } }
+		public uint Item2 { [MethodImpl(MethodImplOptions.NoInlining)] get { return contourDataIndex; } }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public UnifiedBufferPoint(BasicPoint point, uint contourDataIndex) : this() {
+			this.point = point;
+			this.contourDataIndex = contourDataIndex;
         }
 	}
 }
