@@ -28,10 +28,12 @@ namespace RenveNex
 		{
 			get
 			{
-				return default(Color);
+			    return comboBoxBackColor;
 			}
 			set
 			{
+			    comboBoxBackColor = value;
+			    comboBox.BackColor = value;
 			}
 		}
 
@@ -39,10 +41,12 @@ namespace RenveNex
 		{
 			get
 			{
-				return null;
+			    return label.Text;
 			}
 			set
 			{
+			    label.Text = value;
+			    comboBox.AccessibleDescription = value;
 			}
 		}
 
@@ -53,6 +57,7 @@ namespace RenveNex
 
 		void comboBox_SelectedIndexChanged(object sender, EventArgs e)
 		{
+			OnSelectedIndexChanged();
 		}
 
 		/// <summary>
@@ -61,16 +66,18 @@ namespace RenveNex
 		/// </summary>
 		void OnSelectedIndexChanged()
 		{
+			SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
 		}
 
 		public int SelectedIndex
 		{
 			get
 			{
-				return 0;
+			    return comboBox.SelectedIndex;
 			}
 			set
 			{
+			    comboBox.SelectedIndex = value;
 			}
 		}
 
@@ -78,10 +85,11 @@ namespace RenveNex
 		{
 			get
 			{
-				return null;
+			    return comboBox.SelectedItem;
 			}
 			set
 			{
+			    comboBox.SelectedItem = value;
 			}
 		}
 
@@ -89,27 +97,49 @@ namespace RenveNex
 		{
 			get
 			{
-				return null;
+			    return items;
 			}
 			set
 			{
+			    ClearItems();
+			    foreach (object item in value)
+			    	AddItem(item);
 			}
 		}
 
 		void AddItem(object item)
 		{
+			items.Add(item);
+			comboBox.Items.Add(item);
 		}
 
 		void ClearItems()
 		{
+			items.Clear();
+			comboBox.Items.Clear();
 		}
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+				components?.Dispose();
+			base.Dispose(disposing);
 		}
 
 		void InitializeComponent()
 		{
+			components = new Container();
+			items = new List<object>();
+			label = new Label { Name = "label", Dock = DockStyle.Left, AutoSize = true, TextAlign = ContentAlignment.MiddleLeft };
+			comboBox = new ComboBox { Name = "comboBox", Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList };
+			comboBox.SelectedIndexChanged += comboBox_SelectedIndexChanged;
+			SuspendLayout();
+			Controls.Add(comboBox);
+			Controls.Add(label);
+			Name = "LabelComboBox";
+			Size = new Size(200, 23);
+			ResumeLayout(false);
+			PerformLayout();
 		}
 	}
 }

@@ -14,16 +14,23 @@ namespace RenveNex
 	public class LabelUnits : Label, IUnitsMixinOwnerTemplate
 	{
 		private UnitsMixin unitsMixin;
+		private List<Measurement> listItems = new List<Measurement>();
+		private int selectedIndex = -1;
 
 		/// <summary>
 		/// Label that keeps a measured value with separate internal and display units.
 		/// </summary>
 		public LabelUnits()
 		{
+			unitsMixin = new UnitsMixin(this);
+			unitsMixin.Initialize();
 		}
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+				unitsMixin?.Dispose();
+			base.Dispose(disposing);
 		}
 
 		#region IUnitsMixinOwnerTemplate implementation
@@ -37,16 +44,16 @@ namespace RenveNex
 		[Description("Units used for the internal value")]
 		public UnitSelection InternalUnits
 		{
-		    get { return default(UnitSelection); }
-		    set { }
+		    get { return unitsMixin.InternalUnits; }
+		    set { unitsMixin.InternalUnits = value; }
 		}
 
 		[Category("Units definition")]
 		[Description("Dimension/Area/Volume specification. not usually changed at runtime")]
 		public Measurement.MeasurementType MeasurementType
 		{
-		    get { return default(Measurement.MeasurementType); }
-		    set { }
+		    get { return unitsMixin.MeasurementType; }
+		    set { unitsMixin.MeasurementType = value; }
 		}
 
 		[Category("Units definition")]
@@ -54,16 +61,16 @@ namespace RenveNex
 		[Localizable(true)]
 		public string Format
 		{
-		    get { return null; }
-		    set { }
+		    get { return unitsMixin.Format; }
+		    set { unitsMixin.Format = value; }
 		}
 
 		[Category("Units definition")]
 		[Description("Units used for the displayed value and for interpreting input values that don't specify units")]
 		public UnitSelection DisplayUnits
 		{
-		    get { return default(UnitSelection); }
-		    set { }
+		    get { return unitsMixin.DisplayUnits; }
+		    set { unitsMixin.DisplayUnits = value; }
 		}
 
 		/// <summary>
@@ -72,20 +79,20 @@ namespace RenveNex
 		/// </summary>
 		public UnitSelection DenominatorDisplayUnits
 		{
-		    get { return default(UnitSelection); }
-		    set { }
+		    get { return unitsMixin.DenominatorDisplayUnits; }
+		    set { unitsMixin.DenominatorDisplayUnits = value; }
 		}
 
 		public UnitSelection DenominatorUnits
 		{
-		    get { return default(UnitSelection); }
-		    set { }
+		    get { return unitsMixin.DenominatorUnits; }
+		    set { unitsMixin.DenominatorUnits = value; }
 		}
 
 		public GarviZo.Measurement.MeasurementType DenominatorMeasurementType
 		{
-		    get { return default(GarviZo.Measurement.MeasurementType); }
-		    set { }
+		    get { return unitsMixin.DenominatorMeasurementType; }
+		    set { unitsMixin.DenominatorMeasurementType = value; }
 		}
 
 		/// <summary>
@@ -98,10 +105,11 @@ namespace RenveNex
 		{
 			get
 			{
-				return null;
+				return base.Text;
 			}
 			set
 			{
+				base.Text = value;
 			}
 		}
 
@@ -114,8 +122,8 @@ namespace RenveNex
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Measurement Value
 		{
-		    get { return null; }
-		    set { }
+		    get { return unitsMixin.Value; }
+		    set { unitsMixin.Value = value; }
 		}
 
 		/// <summary>
@@ -126,8 +134,8 @@ namespace RenveNex
 		[Description("Normal control name, also used to define storage location for forced units")]
 		public new string Name
 		{
-		    get { return null; }
-		    set { }
+		    get { return base.Name; }
+		    set { base.Name = value; }
 		}
 
 		/// <summary>
@@ -136,15 +144,16 @@ namespace RenveNex
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public List<Measurement> ListItems
 		{
-		    get { return null; }
-		    set { }
+		    get { return listItems; }
+		    set { listItems = value; }
 		}
 
         public int SelectedIndex
 		{
-		    get { return 0; }
+		    get { return selectedIndex; }
 			set
 			{
+				selectedIndex = value;
 			}
 		}
 		#endregion

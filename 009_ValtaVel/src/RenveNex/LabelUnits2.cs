@@ -15,6 +15,10 @@ namespace RenveNex
     {
         private UnitsMixin unitsMixin;
 
+        private List<Measurement> listItems = new List<Measurement>();
+
+        private int selectedIndex = -1;
+
         /// <summary>
         /// Registered as a dependency property so Value can take part in WPF binding; no change
         /// callback is attached, so a bound update does not by itself refresh the label.
@@ -31,20 +35,26 @@ namespace RenveNex
         {
             get
             {
-                return null;
+                return unitsMixin;
             }
             set
             {
+                unitsMixin = value;
             }
         }
 
         public LabelUnits2()
         {
             InitializeComponent();
+            _unitsMixin = new UnitsMixin(this);
+            // The value the mixin shows is the label's text.
+            _unitsMixin.PropertyChanged += (sender, e) => Text = _unitsMixin.Value == null ? string.Empty : _unitsMixin.Value.DisplayString;
+            _unitsMixin.Initialize();
         }
 
         private void NotifyChanged(string propertyName)
         {
+            OnPropertyChanged(propertyName);
         }
 
         #region IUnitsMixinOwnerTemplate implementation
@@ -53,10 +63,13 @@ namespace RenveNex
         {
             get
             {
-                return null;
+                return _unitsMixin.Value;
             }
             set
             {
+                _unitsMixin.Value = value;
+                SetValue(ValueProperty, value);
+                NotifyChanged(nameof(Value));
             }
         }
 
@@ -81,10 +94,11 @@ namespace RenveNex
         {
             get
             {
-                return null;
+                return _unitsMixin.Name;
             }
             set
             {
+                _unitsMixin.Name = value;
             }
         }
 
@@ -94,10 +108,11 @@ namespace RenveNex
         {
             get
             {
-                return default(UnitSelection);
+                return _unitsMixin.InternalUnits;
             }
             set
             {
+                _unitsMixin.InternalUnits = value;
             }
         }
 
@@ -107,10 +122,11 @@ namespace RenveNex
         {
             get
             {
-                return default(Measurement.MeasurementType);
+                return _unitsMixin.MeasurementType;
             }
             set
             {
+                _unitsMixin.MeasurementType = value;
             }
         }
 
@@ -121,10 +137,11 @@ namespace RenveNex
         {
             get
             {
-                return null;
+                return _unitsMixin.Format;
             }
             set
             {
+                _unitsMixin.Format = value;
             }
         }
 
@@ -134,10 +151,11 @@ namespace RenveNex
         {
             get
             {
-                return default(UnitSelection);
+                return _unitsMixin.DisplayUnits;
             }
             set
             {
+                _unitsMixin.DisplayUnits = value;
             }
         }
 
@@ -145,10 +163,11 @@ namespace RenveNex
         {
             get
             {
-                return default(UnitSelection);
+                return _unitsMixin.DenominatorDisplayUnits;
             }
             set
             {
+                _unitsMixin.DenominatorDisplayUnits = value;
             }
         }
 
@@ -156,10 +175,11 @@ namespace RenveNex
         {
             get
             {
-                return default(UnitSelection);
+                return _unitsMixin.DenominatorUnits;
             }
             set
             {
+                _unitsMixin.DenominatorUnits = value;
             }
         }
 
@@ -167,10 +187,11 @@ namespace RenveNex
         {
             get
             {
-                return default(GarviZo.Measurement.MeasurementType);
+                return _unitsMixin.DenominatorMeasurementType;
             }
             set
             {
+                _unitsMixin.DenominatorMeasurementType = value;
             }
         }
 
@@ -182,10 +203,11 @@ namespace RenveNex
         {
             get
             {
-                return null;
+                return label.Content as string;
             }
             set
             {
+                label.Content = value;
             }
         }
 
@@ -197,10 +219,13 @@ namespace RenveNex
         {
             get
             {
-                return default(System.Drawing.Color);
+                System.Windows.Media.SolidColorBrush brush = Background as System.Windows.Media.SolidColorBrush;
+                return brush == null ? System.Drawing.Color.Empty : System.Drawing.Color.FromArgb(brush.Color.A, brush.Color.R, brush.Color.G, brush.Color.B);
             }
             set
             {
+                Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(value.A, value.R, value.G, value.B));
+                _unitsMixin.OnBackColorChanged(value);
             }
         }
 
@@ -212,10 +237,11 @@ namespace RenveNex
         {
             get
             {
-                return null;
+                return listItems;
             }
             set
             {
+                listItems = value;
             }
         }
 
@@ -223,10 +249,11 @@ namespace RenveNex
         {
             get
             {
-                return 0;
+                return selectedIndex;
             }
             set
             {
+                selectedIndex = value;
             }
         }
         #endregion
@@ -241,6 +268,7 @@ namespace RenveNex
         /// </summary>
         protected void OnPropertyChanged([CallerMemberName] string propertyName = "")
         {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
          /// <summary>
@@ -249,16 +277,21 @@ namespace RenveNex
          /// </summary>
          protected virtual bool SetProperty<T>(ref T storage, T value, [CallerMemberName] String propertyName = null)
         {
+            if (Equals(storage, value))
+                return false;
+            storage = value;
+            OnPropertyChanged(propertyName);
             return true;
         }
 
         #endregion
 
 		/// <summary>
-		/// Handler for clicks on the inner Telerik label.
+		/// Handler for clicks on the inner Telerik label: the value goes to the clipboard.
 		/// </summary>
 		void label_Click(object sender, System.Windows.RoutedEventArgs e)
 		{
+			_unitsMixin.CopyValueToClipboard();
 		}
     }
 }

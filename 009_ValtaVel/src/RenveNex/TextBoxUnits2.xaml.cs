@@ -33,8 +33,13 @@ namespace RenveNex
         {
             BindsTwoWayByDefault = true,
             DefaultUpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,
-            DefaultValue = UnitsExtensions.dimension(UnitsExtensions.mm(0))
+            DefaultValue = UnitsExtensions.dimension(UnitsExtensions.mm(0)),
+            PropertyChangedCallback = ValuePropertyChanged
         });
+
+        private List<Measurement> listItems = new List<Measurement>();
+
+        private int selectedIndex = -1;
 
         internal TextBox textbox;
 
@@ -45,26 +50,53 @@ namespace RenveNex
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
+                ValueChangedEvent += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
+                ValueChangedEvent -= value;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public TextBoxUnits2()
         {
+            InitializeComponent();
+            unitsMixin = new UnitsMixin(this);
+            // A value the mixin takes becomes this control's Value; the value it shows goes into the box.
+            unitsMixin.ValueChanged += (sender, e) =>
+            {
+                SetValue(ValueProperty, unitsMixin.Value);
+                ValueChangedEvent?.Invoke(this, EventArgs.Empty);
+            };
+            unitsMixin.PropertyChanged += (sender, e) => textbox.Text = unitsMixin.UnformattedDisplayValue;
+            unitsMixin.Initialize();
+            GotFocus += (sender, e) => TextBoxUnits_GotFocus();
         }
 
+        /// <summary>
+        /// On entry the box shows the value with its units, to be edited.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void TextBoxUnits_GotFocus()
         {
+            textbox.Text = unitsMixin.UnformattedDisplayValue;
+            textbox.SelectAll();
         }
 
+        /// <summary>
+        /// A value set through the property (or a binding) goes to the mixin, which shows it.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ValuePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
+            TextBoxUnits2 box = (TextBoxUnits2)d;
+            if (box.unitsMixin == null || ReferenceEquals(box.unitsMixin.Value, e.NewValue))
+                return;
+            box.unitsMixin.Value = (Measurement)e.NewValue;
+            box.OnPropertyChanged(nameof(Value));
+            box.ValueChangedEvent?.Invoke(box, EventArgs.Empty);
         }
 
         public event PropertyChangedEventHandler PropertyChanged
@@ -72,16 +104,19 @@ namespace RenveNex
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
+                PropertyChangedEvent += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
+                PropertyChangedEvent -= value;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnPropertyChanged(string propertyName)
         {
+            PropertyChangedEvent?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
         public string NewValue
@@ -89,11 +124,13 @@ namespace RenveNex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return unitsMixin.UnformattedDisplayValue;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                unitsMixin.Value = unitsMixin.GetDisplayedCalculatedValue(value);
+                OnPropertyChanged(nameof(NewValue));
             }
         }
 
@@ -105,11 +142,13 @@ namespace RenveNex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(CornerRadius);
+                return _CornerRadius;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                _CornerRadius = value;
+                OnPropertyChanged(nameof(CornerRadius));
             }
         }
 
@@ -118,11 +157,13 @@ namespace RenveNex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return false;
+                return (bool)GetValue(IsReadOnlyProperty);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                SetValue(IsReadOnlyProperty, value);
+                textbox.IsReadOnly = value;
             }
         }
 
@@ -131,11 +172,12 @@ namespace RenveNex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return (Measurement)GetValue(ValueProperty);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                SetValue(ValueProperty, value);
             }
         }
 
@@ -152,11 +194,12 @@ namespace RenveNex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return textbox.Text;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                textbox.Text = value;
             }
         }
 
@@ -173,11 +216,12 @@ namespace RenveNex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(UnitSelection);
+                return unitsMixin.DisplayUnits;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                unitsMixin.DisplayUnits = value;
             }
         }
 
@@ -186,11 +230,12 @@ namespace RenveNex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(UnitSelection);
+                return unitsMixin.DenominatorDisplayUnits;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                unitsMixin.DenominatorDisplayUnits = value;
             }
         }
 
@@ -199,11 +244,12 @@ namespace RenveNex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(UnitSelection);
+                return unitsMixin.DenominatorUnits;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                unitsMixin.DenominatorUnits = value;
             }
         }
 
@@ -212,11 +258,12 @@ namespace RenveNex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(Measurement.MeasurementType);
+                return unitsMixin.DenominatorMeasurementType;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                unitsMixin.DenominatorMeasurementType = value;
             }
         }
 
@@ -225,7 +272,7 @@ namespace RenveNex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return false;
+                return unitsMixin.UserForcedUnits;
             }
         }
 
@@ -236,11 +283,12 @@ namespace RenveNex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(UnitSelection);
+                return unitsMixin.InternalUnits;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                unitsMixin.InternalUnits = value;
             }
         }
 
@@ -251,11 +299,12 @@ namespace RenveNex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(Measurement.MeasurementType);
+                return unitsMixin.MeasurementType;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                unitsMixin.MeasurementType = value;
             }
         }
 
@@ -267,11 +316,12 @@ namespace RenveNex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return unitsMixin.Format;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                unitsMixin.Format = value;
             }
         }
 
@@ -280,11 +330,14 @@ namespace RenveNex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(Color);
+                System.Windows.Media.SolidColorBrush brush = Background as System.Windows.Media.SolidColorBrush;
+                return brush == null ? Color.Empty : Color.FromArgb(brush.Color.A, brush.Color.R, brush.Color.G, brush.Color.B);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(value.A, value.R, value.G, value.B));
+                unitsMixin.OnBackColorChanged(value);
             }
         }
 
@@ -294,11 +347,12 @@ namespace RenveNex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return listItems;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                listItems = value;
             }
         }
 
@@ -310,11 +364,12 @@ namespace RenveNex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return selectedIndex;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                selectedIndex = value;
             }
         }
 
@@ -345,6 +400,11 @@ namespace RenveNex
         [DebuggerNonUserCode]
         public void InitializeComponent()
         {
+            // There is no markup for this control: its one text box is made here.
+            if (_contentLoaded)
+                return;
+            ((IComponentConnector)this).Connect(1, new TextBox());
+            Content = textbox;
         }
 
         [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
@@ -353,6 +413,25 @@ namespace RenveNex
         [MethodImpl(MethodImplOptions.NoInlining)]
         void IComponentConnector.Connect(int connectionId, object target)
         {
+            if (connectionId == 1)
+            {
+                textbox = (TextBox)target;
+                textbox.TextChanged += textBox_TextChanged;
+                // What was typed is kept when the box is left; text that does not parse shows the
+                // kept value again.
+                textbox.LostFocus += (sender, e) =>
+                {
+                    try
+                    {
+                        NewValue = textbox.Text;
+                    }
+                    catch (Exception)
+                    {
+                        unitsMixin.UpdateTarget(false);
+                    }
+                };
+            }
+            _contentLoaded = true;
         }
     }
 }

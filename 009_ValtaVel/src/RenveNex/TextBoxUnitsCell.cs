@@ -77,8 +77,14 @@ namespace RenveNex
             }
         }
 
+        /// <summary>
+        /// Takes the display units forced for that name, when there are any.
+        /// </summary>
         public void SetUnitsConfigName(string name)
         {
+            _ConfigName = name;
+            if (name != null && UnitsMixin.ForcedUnitsConfig.ContainsKey(name))
+                _DisplayUnits = UnitsMixin.ForcedUnitsConfig[name];
         }
 
         /// <summary>
@@ -87,6 +93,14 @@ namespace RenveNex
         /// </summary>
         public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
         {
+            base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+            TextBoxUnitsEditingControl editor = (TextBoxUnitsEditingControl)DataGridView.EditingControl;
+            if (_ConfigName != null)
+                editor.Name = _ConfigName;
+            editor.MeasurementType = _MeasurementType;
+            editor.InternalUnits = _InternalUnits;
+            editor.DisplayUnits = _DisplayUnits;
+            editor.Value = (GetValue(rowIndex) as Measurement) ?? (Measurement)DefaultNewRowValue;
         }
 
         /// <summary>
@@ -94,7 +108,8 @@ namespace RenveNex
         /// </summary>
         protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle, TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
         {
-            return null;
+            Measurement measurement = value as Measurement;
+            return measurement == null ? string.Empty : new Measurement(measurement).ConvertTo(_DisplayUnits).DisplayString;
         }
 
         /// <summary>
@@ -104,7 +119,7 @@ namespace RenveNex
         {
             get
             {
-                return null;
+                return typeof(TextBoxUnitsEditingControl);
             }
         }
 
@@ -112,7 +127,7 @@ namespace RenveNex
         {
             get
             {
-                return null;
+                return typeof(Measurement);
             }
         }
 
@@ -123,7 +138,7 @@ namespace RenveNex
         {
             get
             {
-                return null;
+                return new Measurement(0, _InternalUnits, _MeasurementType);
             }
         }
     }

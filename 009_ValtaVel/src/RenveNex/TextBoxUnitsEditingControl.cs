@@ -25,34 +25,44 @@ namespace RenveNex
         {
         }
 
+        /// <summary>
+        /// The typed value with its units, so the cell parses it back in the units the user chose.
+        /// </summary>
         public object EditingControlFormattedValue
         {
             get
             {
-                return null;
+                unitsSupport.UpdateValueFromText();
+                return Value == null ? string.Empty : Value.AsMeasuredString();
             }
             set
             {
+                Text = value as string;
+                unitsSupport.UpdateValueFromText();
             }
         }
 
         public object GetEditingControlFormattedValue(DataGridViewDataErrorContexts context)
         {
-            return null;
+            return EditingControlFormattedValue;
         }
 
         public void ApplyCellStyleToEditingControl(DataGridViewCellStyle dataGridViewCellStyle)
         {
+            Font = dataGridViewCellStyle.Font;
+            ForeColor = dataGridViewCellStyle.ForeColor;
+            BackColor = dataGridViewCellStyle.BackColor;
         }
 
         public int EditingControlRowIndex
         {
             get
             {
-                return 0;
+                return rowIndex;
             }
             set
             {
+                rowIndex = value;
             }
         }
 
@@ -67,6 +77,10 @@ namespace RenveNex
 
         public void PrepareEditingControlForEdit(bool selectAll)
         {
+            if (selectAll)
+                SelectAll();
+            else
+                SelectionStart = Text.Length;
         }
 
         /// <summary>
@@ -83,10 +97,11 @@ namespace RenveNex
         {
             get
             {
-                return null;
+                return dataGridView;
             }
             set
             {
+                dataGridView = value;
             }
         }
 
@@ -94,10 +109,11 @@ namespace RenveNex
         {
             get
             {
-                return true;
+                return valueChanged;
             }
             set
             {
+                valueChanged = value;
             }
         }
 
@@ -105,12 +121,15 @@ namespace RenveNex
         {
             get
             {
-                return null;
+                return base.Cursor;
             }
         }
 
         protected override void OnTextChanged(EventArgs e)
         {
+            valueChanged = true;
+            dataGridView?.NotifyCurrentCellDirty(true);
+            base.OnTextChanged(e);
         }
     }
 }

@@ -16,6 +16,7 @@ namespace RenveNex
 
         public ToggleButton()
         {
+            InitializeComponent();
         }
 
         /// <summary>
@@ -25,25 +26,32 @@ namespace RenveNex
         {
             get
             {
-                return null;
+                return (string)GetValue(StatusProperty);
             }
             set
             {
+                SetValue(StatusProperty, value);
             }
         }
 
 
         private void ButtonRoot_MouseEnter(object sender, MouseEventArgs e)
         {
+            Cursor = Cursors.Hand;
         }
 
         private void ButtonRoot_MouseLeave(object sender, MouseEventArgs e)
         {
+            Cursor = null;
         }
         [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
         [DebuggerNonUserCode]
         public void InitializeComponent()
         {
+            // There is no markup for this button: the root is the button itself.
+            if (_contentLoaded)
+                return;
+            ((IComponentConnector)this).Connect(1, this);
         }
 
         [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
@@ -52,6 +60,12 @@ namespace RenveNex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         void IComponentConnector.Connect(int connectionId, object target)
         {
+            if (connectionId == 1)
+            {
+                ((UIElement)target).MouseEnter += ButtonRoot_MouseEnter;
+                ((UIElement)target).MouseLeave += ButtonRoot_MouseLeave;
+            }
+            _contentLoaded = true;
         }
     }
 }

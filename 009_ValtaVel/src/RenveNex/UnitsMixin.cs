@@ -284,6 +284,24 @@ namespace RenveNex
                 EmptyIsValid                               = false;
             }
             else if (attachedControlWPF != null) {
+                InitializeWpf();
+            }
+            else {
+                // One of the constructors must have supplied a control; the WPF constructor
+                // already rejects null.
+                throw new Exception( "Must specify a Control or a UserControl in constructor." );
+            }
+
+            UpdateTextFromValue();
+        }
+
+        /// <summary>
+        /// The WPF half of Initialize, in a method of its own so that a Windows Forms control's mixin
+        /// never loads WPF.
+        /// </summary>
+        private void InitializeWpf()
+        {
+            {
                 // Add WPF event handlers
                 attachedControlWPF.Unloaded            += OnDisposed;
                 attachedControlWPF.Loaded              += OnLoaded;
@@ -299,13 +317,6 @@ namespace RenveNex
                 attachedControlWPF.DataContext         = this;
                 EmptyIsValid                           = false;
             }
-            else {
-                // One of the constructors must have supplied a control; the WPF constructor
-                // already rejects null.
-                throw new Exception( "Must specify a Control or a UserControl in constructor." );
-            }
-
-            UpdateTextFromValue();
         }
 
         #endregion
@@ -339,7 +350,9 @@ namespace RenveNex
                 return;
             if (disposing) {
                 RemoveWinFormsHandlers();
-                RemoveWpfHandlers();
+                // Called only for a WPF control, so a Windows Forms control's mixin never loads WPF.
+                if (attachedControlWPF != null)
+                    RemoveWpfHandlers();
                 if (components != null)
                     components.Dispose();
             }
@@ -384,6 +397,7 @@ namespace RenveNex
         /// <param name="e">The event arguments.</param>
         private void OnSourceUpdated( object sender, DataTransferEventArgs e )
         {
+            UpdateTextFromValue();
         }
 
         /// <summary>
@@ -748,6 +762,7 @@ namespace RenveNex
         /// <param name="backColor"></param>
         public void OnBackColorChanged( Color backColor )
         {
+            previousBackground = backColor;
         }
 
         /// <summary>
@@ -1274,6 +1289,7 @@ namespace RenveNex
         /// </summary>
         public void UnitsChanged()
         {
+            UpdateTextFromValue();
         }
 
         /// <summary>
