@@ -2,6 +2,7 @@ using System.Linq;
 using System.Windows.Forms;
 using GarteLio;
 using GarviZo;
+using PelleVio;
 using RenveNex;
 using Xunit;
 
@@ -37,6 +38,55 @@ namespace Desktop.Tests
                 Assert.Equal(1.5, legend.MinimumDistortion.InMillimeters, 6);
                 Assert.Contains("1.5", legend.Controls.Find("minimumLabel", true).Single().Text);
             }
+        }
+    
+        static System.Exception Thrown()
+        {
+            try
+            {
+                throw new System.InvalidOperationException("The slab is locked", new System.IO.IOException("Share violation"));
+            }
+            catch (System.Exception ex)
+            {
+                return ex;
+            }
+        }
+
+        [Fact]
+        public void ErrorDialogShowsTheExceptionKeepsTheDescriptionAndCannotMailHere()
+        {
+            System.Exception ex = Thrown();
+            ExceptionForm.SoftwareVersion = "9.1";
+            using (ExceptionForm dialog = new ExceptionForm(ex, "Layout 12"))
+            {
+                dialog.Show();
+                Assert.Contains("Version: 9.1", dialog.Details);
+                Assert.Contains(FENDETOExceptionHelper.ExtraInfoTag + ": Layout 12", dialog.Details);
+                Assert.Contains("System.InvalidOperationException: The slab is locked", dialog.Details);
+                Assert.Contains("System.IO.IOException: Share violation", dialog.Details);
+                Assert.Contains("Thrown", dialog.Details);
+
+                TextBox details = (TextBox)dialog.Controls.Find("textBoxTechnicalDetail", true).Single();
+                Button toggle = (Button)dialog.Controls.Find("buttonDimension", true).Single();
+                Assert.False(details.Parent.Visible);
+                toggle.PerformClick();
+                Assert.True(details.Parent.Visible);
+                Assert.Equal(dialog.Details, details.Text);
+
+                TextBox description = (TextBox)dialog.Controls.Find("textBoxCustomerDescription", true).Single();
+                description.Text = "Saving the layout";
+                Assert.Equal("Saving the layout", description.Text);
+
+                // No mail program here: the report is not sent and can be tried again.
+                Assert.False(dialog.emailErrorReport(true));
+                Assert.True(dialog.Controls.Find("buttonWriteToEmail", true).Single().Enabled);
+
+                dialog.processKeyPress(new KeyPressEventArgs((char)Keys.Escape));
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            }
+            ExceptionForm.UnitTestForcedResult = DialogResult.Abort;
+            Assert.Equal(DialogResult.Abort, ExceptionForm.Show(ex));
+            ExceptionForm.UnitTestForcedResult = DialogResult.None;
         }
     }
 }

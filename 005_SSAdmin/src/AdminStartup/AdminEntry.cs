@@ -16,9 +16,11 @@ namespace AdminStartup {
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e) {
+            FENDETOExceptionHelper.DumpToConsole(e.ExceptionObject as Exception);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static private void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e) {
+            ExceptionForm.Show(e.Exception);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [STAThread]

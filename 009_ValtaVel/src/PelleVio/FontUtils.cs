@@ -19,14 +19,34 @@ namespace PelleVio
             uint flags,
             [Out] StringBuilder path);
         
+        /// <summary>
+        /// The Windows fonts folder (CSIDL_FONTS), or null when the shell does not give it.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetFontsDirectory()
         {
-            return default;
+            StringBuilder path = new StringBuilder(260);
+            return SHGetFolderPath(IntPtr.Zero, 0x14, IntPtr.Zero, 0, path) == 0 ? path.ToString() : null;
         }
         
+        /// <summary>
+        /// The file of the installed font whose registered name begins with fontName, e.g. "Arial"
+        /// gives the fonts folder's arial.ttf; null when none is registered.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string GetFontFile(string fontName) =>
-            default;
+        public static string GetFontFile(string fontName)
+        {
+            using (Microsoft.Win32.RegistryKey fonts = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Fonts"))
+            {
+                if (fonts == null)
+                    return null;
+                foreach (string name in fonts.GetValueNames())
+                {
+                    if (name.StartsWith(fontName, StringComparison.OrdinalIgnoreCase))
+                        return System.IO.Path.Combine(GetFontsDirectory() ?? string.Empty, (string)fonts.GetValue(name));
+                }
+            }
+            return null;
+        }
     }
 }

@@ -91,6 +91,7 @@ namespace PelleVio
 			string sFullPath = Path.Combine(m_sAppDir, "Help", target);
 			if (System.IO.File.Exists(sFullPath))
 			{
+				m_hDocProcess = Process.Start(sFullPath);
 			}
 		}
 		//
@@ -222,9 +223,18 @@ namespace PelleVio
 		//
 		//--------------------------------------------------------------------------------------------------------------
 		//
+		/// <summary>
+		/// Every control inside the display (a control itself) shows its quick help there; false
+		/// when the display is no control.
+		/// </summary>
 		public static bool HookUpQuickHelp(HelpSystem.IQuickHelpDisplay parent)
 		{
-			return false;
+			Control control = parent as Control;
+			if (control == null)
+				return false;
+			foreach (Control child in GetAllChildControls(control))
+				AddChildParent(child, parent);
+			return true;
 		}
 		//
 		//--------------------------------------------------------------------------------------------------------------
@@ -257,7 +267,13 @@ namespace PelleVio
 		//
 		private static List<Control> GetAllChildControls(Control helpControl)
 		{
-			return null;
+			List<Control> controls = new List<Control>();
+			foreach (Control child in helpControl.Controls)
+			{
+				controls.Add(child);
+				controls.AddRange(GetAllChildControls(child));
+			}
+			return controls;
 		}
 		//
 		//--------------------------------------------------------------------------------------------------------------
@@ -289,14 +305,27 @@ namespace PelleVio
 		//
 		//--------------------------------------------------------------------------------------------------------------
 		//
+		/// <summary>
+		/// Shows the control's quick help (its accessible description, a toolbar item's tool tip) in
+		/// the display it was registered with.
+		/// </summary>
 		private static void OnEnterCtrl(object sender, EventArgs e)
 		{
+			IQuickHelpDisplay display;
+			if (!mg_oQuickHelpDisplayControls.TryGetValue(sender, out display))
+				return;
+			string help = sender is ToolStripItem item ? item.ToolTipText : ((Control)sender).AccessibleDescription;
+			if (!string.IsNullOrEmpty(help))
+				display.SetStatusText(help);
 		}
 		//
 		//--------------------------------------------------------------------------------------------------------------
 		//
 		private static void OnLeaveCtrl(object sender, EventArgs e)
 		{
+			IQuickHelpDisplay display;
+			if (mg_oQuickHelpDisplayControls.TryGetValue(sender, out display))
+				ClearStatus(display, null);
 		}
 		//
 		//--------------------------------------------------------------------------------------------------------------
@@ -355,12 +384,19 @@ namespace PelleVio
 		//
 		private static void OnMouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
 		{
+			DependencyObject element = (DependencyObject)sender;
+			string help = GetQuickHelp(element);
+			if (!string.IsNullOrEmpty(help))
+				GetQuickHelpDisplay(element)?.SetStatusText(help);
 		}
 		//
 		//--------------------------------------------------------------------------------------------------------------
 		//
 		private static void OnMouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
 		{
+			IQuickHelpDisplay display = GetQuickHelpDisplay((DependencyObject)sender);
+			if (display != null)
+				ClearStatus(display, null);
 		}
 		//
 		//--------------------------------------------------------------------------------------------------------------
