@@ -1,6 +1,8 @@
 using System.Linq;
 using System.Windows.Forms;
 using GarteLio;
+using GarteLio.Slabtributes;
+using System.Collections.Generic;
 using GarviZo;
 using PelleVio;
 using RenveNex;
@@ -87,6 +89,40 @@ namespace Desktop.Tests
             ExceptionForm.UnitTestForcedResult = DialogResult.Abort;
             Assert.Equal(DialogResult.Abort, ExceptionForm.Show(ex));
             ExceptionForm.UnitTestForcedResult = DialogResult.None;
+        }
+    
+        [Fact]
+        public void SlabtributeQueryEditorKeepsTheTypedSearchesAndReportsTheUnknownOnes()
+        {
+            var color = new SlabtributeDef("Color", false, false, true) { FieldType = Slabtribute.FieldTypes.Text32 };
+            var thickness = new SlabtributeDef("Thickness", false, false, true) { FieldType = Slabtribute.FieldTypes.Numeric, NumericUnit = UnitSelection.Millimeter };
+            using (Form form = new Form())
+            using (var editor = new SlabtributeQueryControlManager(new List<SlabtributeDef> { color, thickness }, false, false))
+            {
+                form.Controls.Add(editor);
+                form.Show();
+                int changes = 0;
+                editor.OnSlabtributeChanged += (sender, e) => changes++;
+                TextBox[] values = editor.Controls.Find("valueBox", true).Cast<TextBox>().ToArray();
+                Assert.Equal(2, values.Length);
+                values[0].Text = "Blue";
+                values[1].Text = "30";
+                Assert.Equal(2, changes);
+
+                List<SlabtributeQuery> queries = editor.GetQuery();
+                Assert.Equal(new[] { "Color", "Thickness" }, queries.Select(q => q.Name));
+                Assert.Equal("Blue", queries[0].Value);
+                Assert.Equal(SlabtributeQuery.QueryType.Numeric, queries[1].Type);
+                Assert.Equal("30", queries[1].Value);
+                Assert.Equal(1, editor.GetSlabtributeQueryCounts()["Thickness"]);
+
+                List<SlabtributeQuery> bad;
+                editor.SetQueries(new List<SlabtributeQuery> { queries[0], new SlabtributeQuery("Finish", true, "Honed") }, out bad);
+                Assert.Equal("Finish", bad.Single().Name);
+                Assert.Equal("Blue", values[0].Text);
+                Assert.Equal("", values[1].Text);
+                Assert.Equal(2, changes);
+            }
         }
     }
 }

@@ -52,15 +52,19 @@ namespace GarteLio.Slabtributes
         {
             add
             {
+                slabtributeChanged += value;
             }
 
             remove
             {
+                slabtributeChanged -= value;
             }
         }
 
         void RefreshFlowPanel()
         {
+            flowPanel.PerformLayout();
+            flowPanel.Invalidate();
         }
 
         /// <summary>
@@ -78,6 +82,10 @@ namespace GarteLio.Slabtributes
         /// </summary>
         public SlabtributeQueryControlManager(List<SlabtributeDef> defs, bool visibilityCheck, bool disableManufacturerProduct)
         {
+            InitializeComponent();
+            queryControls = new List<SlabtributeQueryControl>();
+            if (defs != null)
+                SetQueryControls(defs, visibilityCheck, disableManufacturerProduct);
         }
 
         /// <summary>
@@ -88,23 +96,60 @@ namespace GarteLio.Slabtributes
         {
             // An out parameter must be assigned on every path before return. It receives the
             // queries that matched no control here.
-            badQueries = null;
+            badQueries = new List<SlabtributeQuery>();
+            suppressEvents = true;
+            try
+            {
+                Reset();
+                foreach (SlabtributeQuery query in queries)
+                {
+                    SlabtributeQueryControl control = queryControls.FirstOrDefault(c => c.Definition.Name == query.Name);
+                    if (control == null)
+                        badQueries.Add(query);
+                    else
+                        control.Query = query;
+                }
+            }
+            finally
+            {
+                suppressEvents = false;
+            }
         }
 
         void FlowPanelOnPaint(object sender, PaintEventArgs e)
         {
+            e.Graphics.DrawRectangle(SystemPens.ControlDark, 0, 0, flowPanel.Width - 1, flowPanel.Height - 1);
         }
 
+        /// <summary>
+        /// While a query's name is dragged (location on the screen), the cursor tells whether it can
+        /// be dropped there: on another query.
+        /// </summary>
         void DragOverControl(SlabtributeQueryControl control, Point location)
         {
+            System.Windows.Forms.Control target = flowPanel.GetChildAtPoint(flowPanel.PointToClient(location));
+            control.Cursor = target is SlabtributeQueryControl && target != control ? Cursors.Hand : Cursors.No;
         }
 
+        /// <summary>
+        /// Puts the dragged query where the query under the drop point was.
+        /// </summary>
         void DropControl(SlabtributeQueryControl control, Point location)
         {
+            SlabtributeQueryControl target = flowPanel.GetChildAtPoint(flowPanel.PointToClient(location)) as SlabtributeQueryControl;
+            if (target == null || target == control)
+                return;
+            flowPanel.Controls.SetChildIndex(control, flowPanel.Controls.GetChildIndex(target));
+            queryControls.Remove(control);
+            queryControls.Insert(queryControls.IndexOf(target) + (flowPanel.Controls.GetChildIndex(control) > flowPanel.Controls.GetChildIndex(target) ? 1 : 0), control);
         }
 
         void FinishDrag(SlabtributeQueryControl control, Point location)
         {
+            DropControl(control, location);
+            control.Cursor = Cursors.Default;
+            RefreshFlowPanel();
+            OnQueryFilterChanged(control, EventArgs.Empty);
         }
 
         /// <summary>
@@ -113,26 +158,55 @@ namespace GarteLio.Slabtributes
         /// </summary>
         SlabtributeQueryControl CreateQueryControl(bool visible, ref int index, SlabtributeDef def, bool enabled)
         {
-            return null;
+            SlabtributeQueryControl control = new SlabtributeQueryControl(def, visibilityCheck) { Visible = visible, Enabled = enabled, Width = flowPanel.ClientSize.Width - 6 };
+            flowPanel.Controls.Add(control);
+            flowPanel.Controls.SetChildIndex(control, index++);
+            queryControls.Add(control);
+            SubscribeControl(control);
+            string name = def.Name.Replace(" ", string.Empty);
+            if (name.Equals("CrossSerial", StringComparison.OrdinalIgnoreCase))
+                crossSerialControl = control;
+            else if (name.Equals("Manufacturer", StringComparison.OrdinalIgnoreCase))
+                manufacturerControl = control;
+            return control;
         }
 
         public event EventHandler OnResized
         {
             add
             {
+                onResized += value;
             }
 
             remove
             {
+                onResized -= value;
             }
         }
 
+        /// <summary>
+        /// The queries follow the manager's width; a resize made by that is not followed again.
+        /// </summary>
         void OnManagerResize(object sender, EventArgs e)
         {
+            if (recalculating)
+                return;
+            recalculating = true;
+            SetControlWidth(ClientSize.Width, maxLabelWidth, false);
+            recalculating = false;
+            onResized?.Invoke(this, e);
         }
 
+        /// <summary>
+        /// One query control for each definition, in order.
+        /// </summary>
         void InitializeManager(List<SlabtributeDef> definitions)
         {
+            ClearControls();
+            int index = 0;
+            foreach (SlabtributeDef def in definitions)
+                CreateQueryControl(true, ref index, def, true);
+            SetIdealWidth();
         }
 
         /// <summary>
@@ -140,7 +214,7 @@ namespace GarteLio.Slabtributes
         /// </summary>
         List<string> CheckDefinitions(List<SlabtributeDef> definitions)
         {
-            return null;
+            return definitions.Select(def => def.Name).ToList();
         }
 
         /// <summary>
@@ -148,6 +222,11 @@ namespace GarteLio.Slabtributes
         /// </summary>
         public void SetQueryControls(List<SlabtributeDef> defs, bool visibilityCheck, bool disableManufacturerProduct)
         {
+            this.visibilityCheck = visibilityCheck;
+            InitializeManager(defs);
+            if (disableManufacturerProduct && manufacturerControl != null)
+                manufacturerControl.Enabled = false;
+            UpdateRuntimeFlags(queryControls);
         }
 
         /// <summary>
@@ -157,10 +236,12 @@ namespace GarteLio.Slabtributes
         {
             get
             {
-                return 0;
+                return maxLabelWidth;
             }
             set
             {
+                maxLabelWidth = value;
+                SetControlLabelWidth(value);
             }
         }
 
@@ -172,12 +253,17 @@ namespace GarteLio.Slabtributes
         {
             get
             {
-                return 0;
+                return flowPanel.DisplayRectangle.Width;
             }
         }
 
+        /// <summary>
+        /// With the visibility check, a manufacturer that is not shown cannot be searched for.
+        /// </summary>
         void UpdateRuntimeFlags(List<SlabtributeQueryControl> controls)
         {
+            if (visibilityCheck && manufacturerControl != null && controls.Contains(manufacturerControl))
+                manufacturerControl.Enabled = manufacturerControl.QueryVisible;
         }
 
         /// <summary>
@@ -185,6 +271,8 @@ namespace GarteLio.Slabtributes
         /// </summary>
         public void SetIdealWidth()
         {
+            maxLabelWidth = queryControls.Count == 0 ? 0 : queryControls.Max(c => c.PreferredLabelWidth);
+            SetControlWidth(ClientSize.Width, maxLabelWidth, false);
         }
 
         /// <summary>
@@ -192,6 +280,8 @@ namespace GarteLio.Slabtributes
         /// </summary>
         public void SetControlLabelWidth(int labelWidth)
         {
+            foreach (SlabtributeQueryControl control in queryControls)
+                control.LabelWidth = labelWidth;
         }
 
         /// <summary>
@@ -199,6 +289,14 @@ namespace GarteLio.Slabtributes
         /// </summary>
         public void SetControlWidth(int totalWidth, int labelWidth, bool checkVisible)
         {
+            foreach (SlabtributeQueryControl control in queryControls)
+            {
+                if (checkVisible && !control.Visible)
+                    continue;
+                control.Width = Math.Max(labelWidth + 40, totalWidth - flowPanel.Padding.Horizontal - control.Margin.Horizontal - SystemInformation.VerticalScrollBarWidth);
+                control.LabelWidth = labelWidth;
+            }
+            RefreshFlowPanel();
         }
 
         /// <summary>
@@ -206,7 +304,7 @@ namespace GarteLio.Slabtributes
         /// </summary>
         public Dictionary<string, int> GetSlabtributeQueryCounts()
         {
-            return null;
+            return queryControls.ToDictionary(c => c.Definition.Name, c => c.Query == null ? 0 : 1);
         }
 
         /// <summary>
@@ -214,19 +312,30 @@ namespace GarteLio.Slabtributes
         /// </summary>
         public List<SlabtributeQuery> GetQuery()
         {
-            return null;
+            return queryControls.Where(c => c.Enabled).Select(c => c.Query).Where(q => q != null).ToList();
         }
 
         public List<SlabtributeDef> GetEnabledQueries()
         {
-            return null;
+            return queryControls.Where(c => c.Visible).Select(c => c.Definition).ToList();
         }
 
         /// <summary>
         /// Sets the various control orders to uniformly represent the list of slabtributeDefs
         /// </summary>
         public void SetQueryOrder(List<SlabtributeDef> queryList, List<SlabtributeDef> disabledList)
-        {           
+        {
+            int index = 0;
+            foreach (SlabtributeDef def in queryList.Concat(disabledList))
+            {
+                SlabtributeQueryControl control = queryControls.FirstOrDefault(c => c.Definition.Name == def.Name);
+                if (control == null)
+                    continue;
+                flowPanel.Controls.SetChildIndex(control, index++);
+                control.Visible = !disabledList.Contains(def);
+            }
+            queryControls = flowPanel.Controls.OfType<SlabtributeQueryControl>().ToList();
+            RefreshFlowPanel();
         }
 
         /// <summary>
@@ -234,6 +343,9 @@ namespace GarteLio.Slabtributes
         /// </summary>
         public void SetEnabledQueries(List<SlabtributeDef> enableList)
         {
+            foreach (SlabtributeQueryControl control in queryControls)
+                control.Visible = enableList.Any(def => def.Name == control.Definition.Name);
+            RefreshFlowPanel();
         }
 
         /// <summary>
@@ -241,6 +353,11 @@ namespace GarteLio.Slabtributes
         /// </summary>
         public void Reset()
         {
+            bool wasSuppressed = suppressEvents;
+            suppressEvents = true;
+            foreach (SlabtributeQueryControl control in queryControls)
+                control.ResetQuery();
+            suppressEvents = wasSuppressed;
         }
 
         /// <summary>
@@ -248,6 +365,8 @@ namespace GarteLio.Slabtributes
         /// </summary>
         public void Clear()
         {
+            foreach (SlabtributeQueryControl control in queryControls)
+                control.Visible = false;
         }
 
         /// <summary>
@@ -255,14 +374,32 @@ namespace GarteLio.Slabtributes
         /// </summary>
         public void ClearControls()
         {
+            foreach (SlabtributeQueryControl control in queryControls)
+            {
+                UnsubscribeControl(control);
+                flowPanel.Controls.Remove(control);
+                control.Dispose();
+            }
+            queryControls.Clear();
+            crossSerialControl = null;
+            manufacturerControl = null;
+            maxLabelWidth = 0;
         }
 
         void OnQueryFilterChanged(object sender, System.EventArgs e)
         {
+            if (sender == manufacturerControl)
+                OnManufacturerLinked();
+            if (!suppressEvents)
+                slabtributeChanged?.Invoke(this, e);
         }
 
+        /// <summary>
+        /// The manufacturer's visibility decides whether it can be searched for.
+        /// </summary>
         void OnManufacturerLinked()
         {
+            UpdateRuntimeFlags(queryControls);
         }
 
         /// <summary>
@@ -270,18 +407,34 @@ namespace GarteLio.Slabtributes
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                components?.Dispose();
+            base.Dispose(disposing);
         }
 
         void InitializeComponent()
         {
+            components = new Container();
+            flowPanel = new FlowLayoutPanel { Name = "flowPanel", Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoScroll = true };
+            flowPanel.Paint += FlowPanelOnPaint;
+            Controls.Add(flowPanel);
+            Name = "SlabtributeQueryControlManager";
+            Size = new Size(300, 200);
+            Resize += OnManagerResize;
         }
 
         void SubscribeControl(SlabtributeQueryControl control)
         {
+            control.QueryChanged += OnQueryFilterChanged;
+            control.DragMoved += DragOverControl;
+            control.DragFinished += FinishDrag;
         }
 
         void UnsubscribeControl(SlabtributeQueryControl control)
         {
+            control.QueryChanged -= OnQueryFilterChanged;
+            control.DragMoved -= DragOverControl;
+            control.DragFinished -= FinishDrag;
         }
     }
 }
