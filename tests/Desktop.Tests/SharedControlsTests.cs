@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using GarteLio;
@@ -35,6 +36,23 @@ namespace Desktop.Tests
 
                 grid.Rows.Add(new Measurement(1, UnitSelection.Inch));
                 Assert.Equal("25.4 mm", grid.Rows[0].Cells[0].FormattedValue);
+
+                // The note editor's font size is such a box: a size typed in millimetres is the
+                // note's font height in inches.
+                NotesControl notes = new NotesControl();
+                form.Controls.Add(notes);
+                GartelioNote note = new GartelioNote { Text = "Seam here" };
+                int changes = 0;
+                notes.Change += (sender, e) => changes++;
+                notes.Note = note;
+                notes.EditNote();
+                TextBoxUnits size = (TextBoxUnits)notes.Controls.Find("txtSize", true).Single();
+                size.Focus();
+                size.Text = "25.4 mm";
+                grid.Focus();
+                Assert.Equal(1f, note.Font.Size, 3);
+                Assert.Equal(GraphicsUnit.Inch, note.Font.Unit);
+                Assert.True(changes > 0);
 
                 legend.MinimumDistortion = new Measurement(1.5, UnitSelection.Millimeter);
                 Assert.Equal(1.5, legend.MinimumDistortion.InMillimeters, 6);

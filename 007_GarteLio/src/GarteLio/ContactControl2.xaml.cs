@@ -10,8 +10,8 @@ namespace GarteLio
 	public partial class ContactControl2 : UserControl
 	{
 		/// <summary>
-		/// Registered defaults are false, null, null and false, but the wrappers below never read
-		/// these properties, so bindings and GetValue see values that the CLR getters do not.
+		/// Registered defaults are false, null, null and false; the wrappers below read and write
+		/// these properties.
 		/// </summary>
 		public static readonly DependencyProperty IsReadOnlyProperty = DependencyProperty.Register("IsReadOnly", typeof(bool), typeof(ContactControl2), new PropertyMetadata(false));
 		public static readonly DependencyProperty ContactProperty = DependencyProperty.Register("Contact", typeof(ContactDetails), typeof(ContactControl2), new PropertyMetadata(null));
@@ -20,34 +20,30 @@ namespace GarteLio
 
 		public ContactControl2()
 		{
+			InitializeComponent();
 		}
 
-		/// <summary>
-		/// The getter always returns true, and a value passed to the setter is not kept.
-		/// </summary>
 		public bool IsReadOnly
 		{
 			get
 			{
-				return true;
+			    return (bool)GetValue(IsReadOnlyProperty);
 			}
 			set
 			{
+			    SetValue(IsReadOnlyProperty, value);
 			}
 		}
 
-		/// <summary>
-		/// The getter always returns null, so callers of this wrapper must handle a missing
-		/// contact.
-		/// </summary>
 		public ContactDetails Contact
 		{
 			get
 			{
-				return null;
+			    return (ContactDetails)GetValue(ContactProperty);
 			}
 			set
 			{
+			    SetValue(ContactProperty, value);
 			}
 		}
 
@@ -55,29 +51,32 @@ namespace GarteLio
 		{
 			get
 			{
-				return null;
+			    return (SolidColorBrush)GetValue(TextBoxBackgroundProperty);
 			}
 			set
 			{
+			    SetValue(TextBoxBackgroundProperty, value);
 			}
 		}
 
 		/// <summary>
-		/// The getter always reports edit mode.
+		/// Set once the user types into a field of the contact.
 		/// </summary>
 		public bool InEdit
 		{
 			get
 			{
-				return true;
+			    return (bool)GetValue(InEditProperty);
 			}
 			set
 			{
+			    SetValue(InEditProperty, value);
 			}
 		}
 
 		private void TextBoxNew_TextChanged(object sender, TextChangedEventArgs e)
 		{
+			InEdit = true;
 		}
 	}
 }

@@ -29,18 +29,22 @@ namespace GarteLio
         {
             get
             {
-                return true;
+                return (bool)GetValue(IsReadOnlyProperty);
             }
-            set { }
+            set {
+                SetValue(IsReadOnlyProperty, value);
+            }
         }
 
         public bool NameEditable
         {
             get
             {
-                return true;
+                return (bool)GetValue(NameEditableProperty);
             }
-            set { }
+            set {
+                SetValue(NameEditableProperty, value);
+            }
         }
     }
 }

@@ -1,3 +1,4 @@
+using GarviZo;
 using PririRen;
 using FenreLor;
 using ValtaVel;
@@ -14,50 +15,80 @@ namespace Interactive
         /// Holds what Render draws; DestroyRenderedGeometry is the matching release.
         /// </summary>
         private RenderedGeometry renderedGeometry;
-        public Cross(BasicLine line) { }
-        BoundingBox IInteractiveGeometry.Bounds { get { return null; } }
+        /// <summary>
+        /// The line the marker stands on; the cross is it and its perpendicular through its middle.
+        /// </summary>
+        private readonly BasicLine line;
+        public Cross(BasicLine line) { this.line = line; }
+        BoundingBox IInteractiveGeometry.Bounds { get { return new BoundingBox(line.Start, line.End); } }
 
         /// <summary>
-        /// Begin and End bracket each interaction, and Interact runs between them.
+        /// Begin and End bracket each interaction, and Interact runs between them. A marker is not
+        /// moved, so they have nothing to do.
         /// </summary>
         void IInteractiveGeometry.Begin(BasicPickVector pick, InteractionFlags flags) { }
 
         RenderedGeometry IRenderableBasicGeometry.BuildHoverGeometry(BasicPickVector pick, IGeometryRenderer renderer)
         {
-            return null;
+            return Build(renderer, System.Drawing.Color.Yellow);
         }
 
         RenderedGeometry IRenderableBasicGeometry.BuildNormalGeometry(BasicPickVector pick, IGeometryRenderer renderer)
         {
-            return null;
+            return Build(renderer, System.Drawing.Color.White);
         }
 
         RenderedGeometry IRenderableBasicGeometry.BuildSelectedGeometry(BasicPickVector pick, IGeometryRenderer renderer)
         {
-            return null;
+            return Build(renderer, System.Drawing.Color.Red);
         }
 
-        void IRenderableBasicGeometry.DestroyRenderedGeometry() { }
+        private RenderedGeometry Build(IGeometryRenderer renderer, System.Drawing.Color color)
+        {
+            ((IRenderableBasicGeometry)this).DestroyRenderedGeometry();
+            renderer.BeginBuildRenderedGeometry();
+            renderer.SetColor(color);
+            ((IRenderableBasicGeometry)this).Render(renderer);
+            renderedGeometry = renderer.EndBuildRenderedGeometry();
+            return renderedGeometry;
+        }
+
+        void IRenderableBasicGeometry.DestroyRenderedGeometry()
+        {
+            renderedGeometry?.Dispose();
+            renderedGeometry = null;
+        }
+
         void IInteractiveGeometry.End(BasicPickVector pick, InteractionFlags flags) { }
 
         string IInteractiveGeometry.GetHelp(BasicPickVector pick, InteractionFlags flags)
         {
-            return null;
+            return "Marker";
         }
 
         /// <summary>
-        /// Returns default(Pick), so no member of Pick is set.
+        /// A pick whose line passes within the pick tolerance of the marker's line picks the marker;
+        /// any other gives the bad pick.
         /// </summary>
         Pick IInteractiveGeometry.HitTest(BasicPickVector pick)
         {
-            return default(Pick);
+            Pick hit = new Pick(this, 0, pick, 0);
+            return pick.line != null && pick.line.DistanceTo(line) <= hit.Tolerance ? hit : Pick.BadPick;
         }
 
         /// <summary>
-        /// Tolerance is the pick distance allowed during the drag from start to current.
+        /// Tolerance is the pick distance allowed during the drag from start to current. The marker
+        /// does not move, so nothing changes.
         /// </summary>
-        bool IInteractiveGeometry.Interact(BasicPickVector start, BasicPickVector current, InteractionFlags flags, double tolerance) { return true; }
-        void IRenderableBasicGeometry.Render(IGeometryRenderer renderer) { }
+        bool IInteractiveGeometry.Interact(BasicPickVector start, BasicPickVector current, InteractionFlags flags, double tolerance) { return false; }
+
+        void IRenderableBasicGeometry.Render(IGeometryRenderer renderer)
+        {
+            BasicPoint middle = line.Start + line.Vector * 0.5;
+            BasicVector half = new BasicVector(-line.Vector.y, line.Vector.x, 0) * 0.5;
+            renderer.Render(line);
+            renderer.Render(new BasicLine(middle - half, middle + half));
+        }
 
         void IInteractiveGeometry.SetCollisionTest(HasCollision collisionTest) { }
     }

@@ -52,6 +52,8 @@ namespace RenveNex
         {
             // Must come before InitializeComponent, which reads unitsSupport.
             this.unitsSupport = new UnitsMixin(this);
+            // A value the mixin takes is this box's new value.
+            this.unitsSupport.ValueChanged += (sender, e) => ValueChanged?.Invoke(this, e);
             this.AcceptsReturn = false;
             this.AcceptsTab = false;
             this.InitializeComponent();

@@ -18,12 +18,17 @@ namespace GarteLio.Slabtributes
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override object GetData()
         {
-            return null;
+            return Data;
         }
 
+        /// <summary>
+        /// Input that is no bool is ignored.
+        /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void SetData(object input)
         {
+            if (input is bool)
+                Data = (bool)input;
         }
 
         #region Constructors
@@ -87,13 +92,22 @@ namespace GarteLio.Slabtributes
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override string ToString()
         {
-            return null;
+            if (SpecialFilter() != SlabtributeStandards.SPECIAL_NONE)
+                return null;
+            return DataAsText();
         }
 
+        /// <summary>
+        /// No value sorts before false, false before true; special values and values of other
+        /// slabtributes compare equal, as dates do.
+        /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override int CompareTo(SlabtributeData other)
         {
-            return 0;
+            SlabtributeBoolean boolean = other as SlabtributeBoolean;
+            if (boolean == null || boolean.Name != Name || SpecialFilter() != SlabtributeStandards.SPECIAL_NONE || other.SpecialFilter() != SlabtributeStandards.SPECIAL_NONE)
+                return 0;
+            return Nullable.Compare(Data, boolean.Data);
         }
         #endregion IComparable
     }

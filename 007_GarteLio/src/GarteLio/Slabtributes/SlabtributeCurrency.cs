@@ -26,6 +26,8 @@ namespace GarteLio.Slabtributes
             }
             set
             {
+                number = value;
+                Modified = true;
             }
         }
 
@@ -36,14 +38,16 @@ namespace GarteLio.Slabtributes
         {
             // Object form of Data, for callers that handle every slabtribute type only through
             // SlabtributeData.
-            return null;
+            return number;
         }
 
         /// <summary>
-        /// Sets the value of this currency, as an object.
+        /// Sets the value of this currency, as an object. Input that is no number is ignored.
         /// </summary>
         public override void SetData(object input)
         {
+            if (input is decimal || input is double || input is float || input is int || input is long)
+                number = Convert.ToDecimal(input);
         }
 
         /// <summary>
@@ -59,6 +63,7 @@ namespace GarteLio.Slabtributes
         public SlabtributeCurrency(string fieldName, bool oimUse, bool readOnly, bool custom, decimal number)
             : base(fieldName, oimUse, readOnly, custom)
         {
+            this.number = number;
         }
 
         /// <summary>
@@ -68,27 +73,33 @@ namespace GarteLio.Slabtributes
         {
             // Returns a new SlabtributeData. Callers that keep the result should not assume it
             // shares state with this instance.
-            return null;
+            return new SlabtributeCurrency(Name, OimUse, ReadOnly, Custom, number);
         }
 
         /// <summary>
-        /// Get the value of this object as formatted text.
+        /// Get the value of this object as formatted text (the current culture's currency format).
         /// </summary>
         public override string DataAsText()
         {
-            return null;
+            return number.ToString("C");
         }
 
         /// <summary>
-        /// Set the value of this object as formatted text.
+        /// Set the value of this object as formatted text. Text that is no amount keeps the
+        /// previous value.
         /// </summary>
         public override void SetData(string input)
         {
+            decimal test;
+            if (decimal.TryParse(input, System.Globalization.NumberStyles.Currency, System.Globalization.CultureInfo.CurrentCulture, out test))
+                number = test;
         }
 
         public override string ToString()
         {
-            return null;
+            if (SpecialFilter() != SlabtributeStandards.SPECIAL_NONE)
+                return null;
+            return DataAsText();
         }
 
         /// <summary>
@@ -97,7 +108,11 @@ namespace GarteLio.Slabtributes
         /// </summary>
         public override int CompareTo(SlabtributeData other)
         {
-            return 0;
+            // Special values and amounts of other slabtributes compare equal, as dates do.
+            SlabtributeCurrency currency = other as SlabtributeCurrency;
+            if (currency == null || currency.Name != Name || SpecialFilter() != SlabtributeStandards.SPECIAL_NONE || other.SpecialFilter() != SlabtributeStandards.SPECIAL_NONE)
+                return 0;
+            return number.CompareTo(currency.number);
         }
 
     }
