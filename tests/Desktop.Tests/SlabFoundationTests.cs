@@ -103,12 +103,13 @@ namespace Desktop.Tests
         }
 
         [Fact]
-        public void CentroidIsTheMeanOfTheOpaquePixels()
+        public void CentroidIsTheMeanOfTheOpaquePixelsOffTheBackground()
         {
             var image = new EditableBitmap(4, 4, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             image.Fill(Color.Transparent);
-            image.SetPixel(1, 1, Color.White);
-            image.SetPixel(3, 1, Color.White);
+            image.SetPixel(1, 1, Color.Gray);
+            image.SetPixel(3, 1, Color.Gray);
+            image.SetPixel(0, 3, image.DefaultBackgroundColor);
             var stats = new Centroider(image).ComputeStatistics();
             Assert.Equal(2.0, stats.CentroidX, 6);
             Assert.Equal(1.0, stats.CentroidY, 6);

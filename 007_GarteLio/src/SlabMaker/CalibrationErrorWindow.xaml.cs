@@ -12,10 +12,21 @@ namespace SlabMaker
         public CalibrationErrorWindow(string message, int centerX, int centerY)
         {
             InitializeComponent(); //std for creating layout
+            ErrorText.Text = message;
+            WindowStartupLocation = WindowStartupLocation.Manual;
+            Loaded += (sender, e) =>
+            {
+                Left = centerX - ActualWidth / 2;
+                Top = centerY - ActualHeight / 2;
+            };
         }
 
+        /// <summary>
+        /// OK goes on with the photo; closing the window any other way leaves DialogResult unset.
+        /// </summary>
         private void OK_Click(object sender, RoutedEventArgs e)
         {
+            DialogResult = true;
         }
     }
 }

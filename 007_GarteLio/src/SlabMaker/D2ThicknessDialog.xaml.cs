@@ -18,21 +18,39 @@ namespace SlabMaker
         public D2ThicknessDialog(Unit.Millimeter current = null)
         {
             InitializeComponent();
+            if (null != current)
+                txtSlabThickness.Text = current.ToString();
+            txtSlabThickness.Focus();
         }
 
+        /// <summary>
+        /// Text that reads as no measurement keeps the dialog open.
+        /// </summary>
         private void OKButton_Click(object sender, RoutedEventArgs e)
         {
+            Measurement thickness = new Measurement(txtSlabThickness.Text);
+            if (double.IsNaN(thickness.Value.Datum))
+                return;
+            SlabThickness = thickness;
+            DialogResult = true;
         }
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
+            DialogResult = false;
         }
 
         /// <summary>
-        /// Wired to PreviewKeyDown, so it sees each key before the text box does.
+        /// Wired to PreviewKeyDown, so it sees each key before the text box does: Enter accepts the
+        /// thickness typed.
         /// </summary>
         private void TextBox_PreviewKeyDown(object sender, KeyEventArgs e)
         {
+            if (e.Key == Key.Enter)
+            {
+                e.Handled = true;
+                OKButton_Click(sender, e);
+            }
         }
     }
 }

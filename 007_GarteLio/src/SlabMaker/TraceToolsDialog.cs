@@ -52,6 +52,8 @@ namespace SlabMaker
 
         private ToolStripSeparator toolStripSeparator2;
 
+        private ToolStripButton btnTraceConfig;
+
         public bool IsVisible
         {
             get { return IsFormVisible; }
@@ -223,12 +225,20 @@ namespace SlabMaker
             }
         }
 
+        /// <summary>
+        /// Remembers where the palette was dropped, so that it shows there again.
+        /// </summary>
         private void PnlDragBar_MouseUp(object sender, MouseEventArgs e)
         {
+            _lastFormLocation = base.Location;
         }
 
         private void FrmTraceToolBox_Shown(object sender, EventArgs e)
         {
+            if (_lastFormLocation != Point.Empty)
+            {
+                base.Location = _lastFormLocation;
+            }
         }
 
         private void btnClose_Click(object sender, EventArgs e)
@@ -264,21 +274,23 @@ namespace SlabMaker
             this.btnEraser = new ToolStripButton();
             this.btnTrace = new ToolStripButton();
             this.toolStripSeparator2 = new ToolStripSeparator();
+            this.btnTraceConfig = new ToolStripButton();
             this.pnlDragBar = new Panel();
             this.tlsTdOptions.SuspendLayout();
             base.SuspendLayout();
             this.tlsTdOptions.Dock = DockStyle.None;
-            this.tlsTdOptions.Items.AddRange(new ToolStripItem[5]
+            this.tlsTdOptions.Items.AddRange(new ToolStripItem[6]
             {
                 this.btnReload,
                 this.btnPencil,
                 this.btnEraser,
                 this.btnTrace,
-                this.toolStripSeparator2
+                this.toolStripSeparator2,
+                this.btnTraceConfig
             });
             this.tlsTdOptions.Location = new Point(0, 0);
             this.tlsTdOptions.Name = "tlsTdOptions";
-            this.tlsTdOptions.Size = new Size(110, 25);
+            this.tlsTdOptions.Size = new Size(170, 25);
             this.tlsTdOptions.TabIndex = 3;
             this.btnReload.DisplayStyle = ToolStripItemDisplayStyle.Image;
             this.btnReload.Image = Resources.bucket_icon;
@@ -308,8 +320,13 @@ namespace SlabMaker
             this.btnTrace.Click += new EventHandler(btnTrace_Click);
             this.toolStripSeparator2.Name = "toolStripSeparator2";
             this.toolStripSeparator2.Size = new Size(6, 25);
+            this.btnTraceConfig.DisplayStyle = ToolStripItemDisplayStyle.Text;
+            this.btnTraceConfig.Name = "btnTraceConfig";
+            this.btnTraceConfig.Size = new Size(53, 22);
+            this.btnTraceConfig.Text = "Settings";
+            this.btnTraceConfig.Click += new EventHandler(btnTraceConfig_Click);
             this.pnlDragBar.Cursor = Cursors.SizeAll;
-            this.pnlDragBar.Location = new Point(110, 0);
+            this.pnlDragBar.Location = new Point(170, 0);
             this.pnlDragBar.Name = "pnlDragBar";
             this.pnlDragBar.Size = new Size(110, 25);
             this.pnlDragBar.MouseDown += new MouseEventHandler(PnlDragBar_MouseDown);
@@ -317,7 +334,7 @@ namespace SlabMaker
             this.pnlDragBar.MouseUp += new MouseEventHandler(PnlDragBar_MouseUp);
             base.AutoScaleDimensions = new SizeF(6f, 13f);
             base.AutoScaleMode = AutoScaleMode.Font;
-            base.ClientSize = new Size(220, 25);
+            base.ClientSize = new Size(280, 25);
             base.ControlBox = false;
             base.Controls.Add(this.pnlDragBar);
             base.Controls.Add(this.tlsTdOptions);

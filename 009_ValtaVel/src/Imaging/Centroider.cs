@@ -1,7 +1,8 @@
 namespace Imaging
 {
     /// <summary>
-    /// The centroid of the pixels of an image that are not fully transparent.
+    /// The centroid of the pixels of an image that are neither fully transparent nor of its
+    /// background colour.
     /// </summary>
     public class Centroider
     {
@@ -21,7 +22,7 @@ namespace Imaging
             long count = 0;
             for (int y = 0; y < image.Height; y++)
                 for (int x = 0; x < image.Width; x++)
-                    if (image.GetPixel(x, y).A != 0)
+                    if (image.GetPixel(x, y).A != 0 && image.GetPixel(x, y).ToArgb() != image.DefaultBackgroundColor.ToArgb())
                     {
                         sumX += x;
                         sumY += y;

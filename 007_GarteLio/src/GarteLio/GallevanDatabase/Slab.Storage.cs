@@ -34,10 +34,11 @@ namespace GarteLio.GallevanDatabase
         public SlabBoundary Boundary { get; set; }
 
         /// <summary>
-        /// The box around the traced outline; an empty box while there is none.
+        /// The box around the traced outline; while there is none, a box of no size at the origin,
+        /// so that a first trace is not shifted.
         /// </summary>
         [NotMapped]
-        public BoundingBox WorkingBounds => null == this.Boundary ? new BoundingBox () : new BoundingBox (this.Boundary.Polygons.SelectMany (p => p));
+        public BoundingBox WorkingBounds => null == this.Boundary ? new BoundingBox (0, 0, 0, 0) : new BoundingBox (this.Boundary.Polygons.SelectMany (p => p));
 
         /// <summary>
         /// The slab table's CalibrationStatus text (such as "Uncalibrated").
@@ -313,6 +314,7 @@ namespace GarteLio.GallevanDatabase
         protected EditableBitmap GetTrimmedBitmap (EditableBitmap source, Color backgroundColor, List<List<Point>> bitmapTrace, out Point trimmedOrigin)
         {
             var trimmed = source.Clone ();
+            trimmed.DefaultBackgroundColor = backgroundColor;
             trimmed.TrimByBounds (bitmapTrace, backgroundColor, 0);
             trimmedOrigin = new Point (trimmed.TrimmingMinx, trimmed.TrimmingMiny);
             return trimmed;

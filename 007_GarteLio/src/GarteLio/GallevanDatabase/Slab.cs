@@ -177,8 +177,9 @@ namespace GarteLio.GallevanDatabase
 
                     Point pixelPoint = new Point(
                         (int)(test.X / meterResX) - resolutionAdjustment,
-                        (int)(test.Y / meterResY) - resolutionAdjustment);
-                    // Only the red channel is averaged, as a brightness level.
+                        this.TrimmedBitmap.Height - (int)(test.Y / meterResY) - resolutionAdjustment);
+                    // The trace runs upwards from the image's bottom row. Only the red channel is
+                    // averaged, as a brightness level.
                     colorSum += this.TrimmedBitmap.GetPixel(pixelPoint.X, pixelPoint.Y).R;
                     ++count;
                 }
@@ -233,27 +234,27 @@ namespace GarteLio.GallevanDatabase
 
             this.CalibrationStatus = SM.Slab.Calibration_Status.CALIBRATED_TRACED;
 
-            var y = source.Height;
+            Millimeter a = new Millimeter (this.TrimmedMinx * pixelSize.MillimetersPerPixelX);
+            Millimeter b = new Millimeter (this.TrimmedMiny * pixelSize.MillimetersPerPixelY);
+
+            // The trimmed bitmap must exist before the origin is moved to its centroid. The area
+            // and average colour are then computed on that bitmap, so the trace is built in it:
+            // shifted by where the trimmed bitmap starts and flipped against its height.
+            this.TrimmedBitmap = GetTrimmedBitmap (source, backgroundColor, bitmapTrace, out Point trimmedOrigin);
+
+            var y = this.TrimmedBitmap.Height;
             // The trace is built before PixelSize is assigned. BuildTrace takes the pixel size as
             // a parameter and also reads WorkingBounds.
-            this.Boundary = this.BuildTrace (y, pixelSize, bitmapTrace, bitmapOrigin);
+            this.Boundary = this.BuildTrace (y, pixelSize, bitmapTrace, new PointF (bitmapOrigin.X + trimmedOrigin.X, bitmapOrigin.Y + trimmedOrigin.Y));
             this.UsableAreaL = this.Boundary.Outline;
             this.PixelSize = pixelSize;
 
             this.bitmapHeight = source.Height;
             this.bitmapWidth = source.Width;
 
-            Millimeter a = new Millimeter (this.TrimmedMinx * pixelSize.MillimetersPerPixelX);
-            Millimeter b = new Millimeter (this.TrimmedMiny * pixelSize.MillimetersPerPixelY);
-
-            // The trimmed bitmap must exist before the origin is moved to its centroid. The area
-            // and average colour are then computed on that bitmap.
-            this.TrimmedBitmap = GetTrimmedBitmap (source, backgroundColor, bitmapTrace, out Point trimmedOrigin);
-
             SetSlabOriginAtCentroid (this.TrimmedBitmap, a, b);
 
-            // The area CalcArea returns is discarded here.
-            this.CalcArea ();
+            this.Area = this.CalcArea ();
             this.CalcAverageColor ();
 
             if (this.TrimmedBitmap != null)
@@ -312,12 +313,18 @@ namespace GarteLio.GallevanDatabase
 
 		private void SetSlabOriginAtCentroid (EditableBitmap processedImage, Millimeter trimmedMinX, Millimeter trimmedMinY)
 		{
+			// The slab's rectangle is the trimmed image, from its lower-left corner.
+			this.A = trimmedMinX;
+			this.B = trimmedMinY;
+			this.X = new Millimeter(processedImage.Width * this.PixelSize.MillimetersPerPixelX);
+			this.Y = new Millimeter(processedImage.Height * this.PixelSize.MillimetersPerPixelY);
+
 			Centroider centroider = new Centroider(processedImage);
 			CentroidStatistics stats = centroider.ComputeStatistics();
 			PointF pointF = new PointF((float)stats.CentroidX, (float)stats.CentroidY);
 
 			Millimeter mmx = new Millimeter(pointF.X * this.PixelSize.MillimetersPerPixelX);
-			Millimeter mmy = new Millimeter(pointF.Y * this.PixelSize.MillimetersPerPixelY);
+			Millimeter mmy = new Millimeter((processedImage.Height - pointF.Y) * this.PixelSize.MillimetersPerPixelY);
 
 			// The corners run counter-clockwise from (A, B). After the origin moves, A/B is the
 			// lower-left corner and C/D the upper-right, both relative to the centroid.
@@ -350,11 +357,6 @@ namespace GarteLio.GallevanDatabase
 			this.UsableAreaL = new BasicL2D(new List<List<BasicPoint>> { newpts });
 			this.UsableX = this.X;
 			this.UsableY = this.Y;
-
-			// Boundary is cleared after the origin moves. Callers that read Boundary afterwards,
-			// such as CalcAverageColor, then see null.
-			if(null != this.Boundary)
-				this.Boundary = null;
 		}
 
 		private void ReschannelCallback (object sender, PropertyChangedEventArgs subscribed)
