@@ -66,26 +66,26 @@ namespace GalviNia
 
         public string Compression
         {
-            get { return null; }
-            set { }
+            get { return compression; }
+            set { compression = value; }
         }
 
         public Double FocalLength
         {
-            get { return 0; }
-            set { }
+            get { return focalLength; }
+            set { focalLength = value; }
         }
 
         public String SerialNumber
         {
-            get { return null; }
-            set { }
+            get { return serialNumber; }
+            set { serialNumber = value; }
         }
 
         public String Camera
         {
-            get { return null; }
-            set { }
+            get { return camera; }
+            set { camera = value; }
         }
 
         /// <summary>
@@ -93,19 +93,20 @@ namespace GalviNia
         /// </summary>
         private static Boolean IsInRange(Double a, Double b, Double c)
         {
-            return true;
+            // a lies between b and c, both included
+            return a >= b && a <= c;
         }
 
         public UInt32 ISO
         {
-            get { return 0u; }
-            set { }
+            get { return iso; }
+            set { iso = value; }
         }
 
         public Double Aperture
         {
-            get { return 0; }
-            set { }
+            get { return aperture; }
+            set { aperture = value; }
         }
 
         /// <summary>
@@ -113,13 +114,14 @@ namespace GalviNia
         /// </summary>
         public Boolean ShutterSpeedValid
         {
-            get { return true; }
+            // from 1/8000 s to 30 s
+            get { return IsInRange(shutterSpeed, 1.0 / 8000, 30); }
         }
 
         public Double ShutterSpeed
         {
-            get { return 0; }
-            set { }
+            get { return shutterSpeed; }
+            set { shutterSpeed = value; }
         }
 
         /// <summary>
@@ -127,13 +129,13 @@ namespace GalviNia
         /// </summary>
         public Boolean WhiteBalanceValid
         {
-            get { return true; }
+            get { return !String.IsNullOrEmpty(whiteBalance); }
         }
 
         public String WhiteBalance
         {
-            get { return null; }
-            set { }
+            get { return whiteBalance; }
+            set { whiteBalance = value; }
         }
 
         /// <summary>
@@ -141,13 +143,14 @@ namespace GalviNia
         /// </summary>
         public Boolean WhiteBalanceShiftABValid
         {
-            get { return true; }
+            // the camera shifts white balance by up to nine steps either way
+            get { return IsInRange(whiteBalanceShiftAB, -9, 9); }
         }
 
         public Int32 WhiteBalanceShiftAB
         {
-            get { return 0; }
-            set { }
+            get { return whiteBalanceShiftAB; }
+            set { whiteBalanceShiftAB = value; }
         }
 
         /// <summary>
@@ -155,13 +158,13 @@ namespace GalviNia
         /// </summary>
         public Boolean WhiteBalanceShiftGMValid
         {
-            get { return true; }
+            get { return IsInRange(whiteBalanceShiftGM, -9, 9); }
         }
 
         public Int32 WhiteBalanceShiftGM
         {
-            get { return 0; }
-            set { }
+            get { return whiteBalanceShiftGM; }
+            set { whiteBalanceShiftGM = value; }
         }
 
         /// <summary>

@@ -14,13 +14,22 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static byte[] Precompute12BitSRGBLUT()
         {
-            return null;
+            var table = new byte[4096];
+            for (int i = 0; i < table.Length; i++)
+                table[i] = LinearToSRGB8(i / 4095f);
+            return table;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.AggressiveInlining)]
         public static byte LinearToSRGB8(float linear)
         {
-            return 0;
+            // The sRGB transfer curve: linear near black, a 1/2.4 power above 0.0031308.
+            if (linear <= 0)
+                return 0;
+            if (linear >= 1)
+                return 255;
+            double srgb = linear <= 0.0031308 ? 12.92 * linear : 1.055 * System.Math.Pow(linear, 1 / 2.4) - 0.055;
+            return (byte)System.Math.Round(srgb * 255);
         }
 
         /// <summary>
@@ -29,7 +38,7 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.AggressiveInlining)]
         public static byte Linear12ToSRGB8Value(ushort linear12)
         {
-            return 0;
+            return Linear12ToSRGB8[linear12 > 4095 ? 4095 : linear12];
         }
     }
 }

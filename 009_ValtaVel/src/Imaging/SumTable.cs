@@ -32,25 +32,36 @@ namespace Imaging
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return sums[index];
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                sums[index] = value;
             }
         }
 
+        /// <summary>
+        /// The count in the square window of that width whose top-left pixel is (x, y).
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int Count(int x, int y, int windowWidth)
         {
-            return 0;
+            return Count(x, y, windowWidth, windowWidth);
         }
 
+        /// <summary>
+        /// The count in the w by h rectangle whose top-left pixel is (x, y), from the four corners
+        /// of the table.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int Count(int x, int y, int w, int h)
         {
-
-            return 0;
+            int right = x + w - 1, bottom = y + h - 1;
+            return sums[GetPosition(bottom, right)]
+                - (x == 0 ? 0 : sums[GetPosition(bottom, x - 1)])
+                - (y == 0 ? 0 : sums[GetPosition(y - 1, right)])
+                + (x == 0 || y == 0 ? 0 : sums[GetPosition(y - 1, x - 1)]);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

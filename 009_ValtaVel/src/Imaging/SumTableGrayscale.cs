@@ -13,7 +13,7 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.AggressiveInlining)]
         private uint GetPosition(uint row, uint column)
         {
-            return 0;
+            return row * Width + column;
         }
 
         /// <summary>
@@ -29,6 +29,9 @@ namespace Imaging
             [MethodImpl(MethodImplOptions.NoInlining)]
             public PrecalculatedRectParams(uint width, uint height)
             {
+                this.width = width;
+                this.height = height;
+                inverseArea = 1.0 / ((double)width * height);
             }
         }
 
@@ -37,31 +40,42 @@ namespace Imaging
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return sums[index];
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                sums[index] = value;
             }
         }
-        
+
+        /// <summary>
+        /// The mean grey level (0..255) of the rectangle whose top-left pixel is (x, y).
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int HistogramRect(uint x, uint y, in PrecalculatedRectParams precalculatedRectParams1)
         {
-            return 0;
+            uint right = x + precalculatedRectParams1.width - 1, bottom = y + precalculatedRectParams1.height - 1;
+            double sum = sums[GetPosition(bottom, right)]
+                - (x == 0 ? 0 : sums[GetPosition(bottom, x - 1)])
+                - (y == 0 ? 0 : sums[GetPosition(y - 1, right)])
+                + (x == 0 || y == 0 ? 0 : sums[GetPosition(y - 1, x - 1)]);
+            return (int)(sum * precalculatedRectParams1.inverseArea * 255 + 0.5);
         }
-
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int HistogramRect(uint x, uint y, uint w, uint h)
         {
-            return 0;
+            return HistogramRect(x, y, new PrecalculatedRectParams(w, h));
         }
-        
+
+        /// <summary>
+        /// The mean grey level of the window; with no height given the window is square.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int Histogram(uint x, uint y, uint windowWidth, uint windowHeight = uint.MaxValue)
         {
-            return 0;
+            return HistogramRect(x, y, windowWidth, windowHeight == uint.MaxValue ? windowWidth : windowHeight);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,0 +1,87 @@
+using System.Drawing;
+using System.Linq;
+using GarviZo.Unit;
+using Imaging;
+using Xunit;
+
+namespace Desktop.Tests
+{
+    public class SlabMakerImagingTests
+    {
+        private static EditableBitmap Row(params int[] greys)
+        {
+            var image = new EditableBitmap(greys.Length, 1);
+            for (int x = 0; x < greys.Length; x++)
+                image.SetPixel(x, 0, Color.FromArgb(greys[x], greys[x], greys[x]));
+            return image;
+        }
+
+        [Fact]
+        public void BlurAndMedianAverageAndRankTheNeighbourhood()
+        {
+            var blurred = Row(0, 0, 90, 0, 0);
+            blurred.BoxBlurHorizontal(1);
+            Assert.Equal(new[] { 0, 30, 30, 30, 0 }, new[] { 0, 1, 2, 3, 4 }.Select(x => (int)blurred.GetPixel(x, 0).R));
+
+            var edge = Row(60, 0, 0);       // at the edge only the pixels there are averaged
+            edge.BoxBlurHorizontal(1);
+            Assert.Equal(30, edge.GetPixel(0, 0).R);
+
+            var salted = Row(10, 10, 250, 10, 10);
+            salted.Median(1);
+            Assert.Equal(10, salted.GetPixel(2, 0).R);
+        }
+
+        [Fact]
+        public void DesaturateMovesTowardsGreyByThePercentage()
+        {
+            var image = new EditableBitmap(1, 1);
+            image.SetPixel(0, 0, Color.FromArgb(200, 100, 50));
+            var half = image.Clone();
+            half.Desaturate(50);
+            image.Desaturate(100);
+            int grey = 124;                 // its luma: 0.299 R + 0.587 G + 0.114 B
+            Assert.Equal(Color.FromArgb(grey, grey, grey), image.GetPixel(0, 0));
+            Assert.InRange(half.GetPixel(0, 0).R, (200 + grey) / 2 - 1, (200 + grey) / 2 + 1);
+        }
+
+        [Fact]
+        public void TheGammaTableFollowsTheSRGBCurve()
+        {
+            Assert.Equal(0, GammaLUT.Linear12ToSRGB8Value(0));
+            Assert.Equal(255, GammaLUT.Linear12ToSRGB8Value(4095));
+            Assert.Equal(255, GammaLUT.Linear12ToSRGB8Value(5000));
+            Assert.Equal(188, GammaLUT.LinearToSRGB8(0.5f));
+            Assert.Equal(3, GammaLUT.LinearToSRGB8(0.001f));      // the straight part near black: 12.92 x
+        }
+
+        [Fact]
+        public void UnsharpMaskSteepensAnEdgeAndLeavesFlatAreas()
+        {
+            var kernel = UnsharpMask.BuildKernel(5, 1);
+            Assert.Equal(1, System.Linq.Enumerable.Sum(kernel), 9);
+            Assert.True(kernel[2] > kernel[1] && kernel[1] == kernel[3]);
+
+            var sharpened = UnsharpMask.ProcessImage(Row(50, 50, 50, 50, 150, 150, 150, 150), 1, new TParameter(100));
+            Assert.Equal(50, sharpened.GetPixel(0, 0).R);
+            Assert.True(sharpened.GetPixel(3, 0).R < 50);
+            Assert.True(sharpened.GetPixel(4, 0).R > 150);
+        }
+
+        [Fact]
+        public void SumTablesCountRectangles()
+        {
+            var image = new EditableBitmap(4, 3);
+            image.Fill(Color.Black);
+            image.SetPixel(1, 1, Color.White);
+            image.SetPixel(2, 1, Color.White);
+            image.SetPixel(2, 2, Color.White);
+            var bits = new SumTable(new BitImage(image));
+            Assert.Equal(3, bits.Count(1, 1, 2));
+            Assert.Equal(1, bits.Count(2, 2, 2, 1));
+            var grey = new SumTableGrayscale(image);
+            Assert.Equal(191, grey.HistogramRect(1, 1, 2, 2));      // the mean, rounded: 3/4 of 255
+            Assert.Equal(64, grey.Histogram(0, 0, 2));
+        }
+    }
+}
