@@ -21,6 +21,7 @@ using System.Xml.Serialization;
 namespace ServiceContracts
 {
 	[Database(Name = "GallevanMDF")]
+	[Provider(typeof(System.Data.Linq.SqlClient.Sql2008Provider))]
 	public partial class GallevanDBDataContext : DataContext, INotifyPropertyChanged
 	{
 		private static MappingSource mappingSource;
@@ -33,6 +34,12 @@ namespace ServiceContracts
 		public GallevanDBDataContext(string connection) : base(connection, mappingSource)
 		{
 		}
+
+		private FileHelper fileHelper;
+
+		private bool suppressInterface;
+
+		private string sqlResults;
 
 		public Table<SlabtributeChoice> SlabtributeChoices
 		{
@@ -48,7 +55,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<JobItem>();
 			}
 		}
 
@@ -57,7 +64,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<User>();
 			}
 		}
 
@@ -66,7 +73,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<Customer>();
 			}
 		}
 
@@ -75,7 +82,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<SlabtributeViewVisibility>();
 			}
 		}
 
@@ -84,7 +91,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<ContactInfo>();
 			}
 		}
 
@@ -93,7 +100,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<CompanyAddress>();
 			}
 		}
 
@@ -102,7 +109,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<PurchaseOrderLineItem>();
 			}
 		}
 
@@ -111,7 +118,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<PurchaseOrder>();
 			}
 		}
 
@@ -120,7 +127,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<VendorProduct>();
 			}
 		}
 
@@ -129,7 +136,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<Vendor>();
 			}
 		}
 
@@ -138,7 +145,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<UserData>();
 			}
 		}
 
@@ -165,7 +172,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<LayoutStatusChange>();
 			}
 		}
 
@@ -174,7 +181,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<State>();
 			}
 		}
 
@@ -183,7 +190,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<AttachmentJobItem>();
 			}
 		}
 
@@ -192,7 +199,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<AttachmentJob>();
 			}
 		}
 
@@ -201,7 +208,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<Reseller>();
 			}
 		}
 
@@ -210,7 +217,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<Job>();
 			}
 		}
 
@@ -219,7 +226,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<JobSlab>();
 			}
 		}
 
@@ -228,7 +235,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<SlabtributeDefinition>();
 			}
 		}
 
@@ -237,7 +244,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<Calibration>();
 			}
 		}
 
@@ -246,7 +253,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<GarteLio.GallevanDatabase.License>();
 			}
 		}
 
@@ -255,7 +262,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<BackgroundTask>();
 			}
 		}
 
@@ -264,7 +271,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<JobItemContour>();
 			}
 		}
 
@@ -273,7 +280,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<ScanSlab>();
 			}
 		}
 
@@ -282,7 +289,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<Template>();
 			}
 		}
 
@@ -300,7 +307,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<WishListSlab>();
 			}
 		}
 
@@ -309,7 +316,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<Company>();
 			}
 		}
 
@@ -318,7 +325,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<PropertyConversion>();
 			}
 		}
 
@@ -327,7 +334,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return this.GetTable<JobSlabContour>();
 			}
 		}
 
@@ -677,7 +684,7 @@ namespace ServiceContracts
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public ConnectionParameters GetConnectionParameters()
 		{
-			return null;
+			return new ConnectionParameters(Connection);
 		}
 
 		public FileHelper FileHelper
@@ -685,7 +692,14 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				// Made once, from the saved connection this context was opened on when there is one:
+				// only that one knows the data folder.
+				if (fileHelper == null)
+				{
+					ConnectionParameters current = GarteLio.PublicSettings.CurrentConnection;
+					fileHelper = (current != null && new SqlConnectionStringBuilder(current.ConnectionString).DataSource == new SqlConnectionStringBuilder(Connection.ConnectionString).DataSource ? current : GetConnectionParameters()).CreateFileHelper();
+				}
+				return fileHelper;
 			}
 		}
 
@@ -694,11 +708,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return suppressInterface;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				suppressInterface = value;
 			}
 		}
 
@@ -707,91 +722,94 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return 0;
+				return GetExtendedNumber("DBVersion", 50);
 			}
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetDataDirectory()
 		{
-			return null;
+			return FileHelper.DataDir;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetGCodeDirectory()
 		{
-			return null;
+			return FileHelper.Combine(GetDataDirectory(), "GCode");
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetJobsDirectory()
 		{
-			return null;
+			return FileHelper.Combine(GetDataDirectory(), "Jobs");
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetFormsDirectory()
 		{
-			return null;
+			return FileHelper.Combine(GetDataDirectory(), "Forms");
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetJobDirectory(Job job)
 		{
-			return null;
+			return FileHelper.JobDir(job);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetJobSheetDirectory()
 		{
-			return null;
+			return FileHelper.Combine(GetDataDirectory(), "JobSheets");
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetJobItemDirectory(JobItem jobItem)
 		{
-			return null;
+			return FileHelper.JobItemDir(jobItem);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetCalibrationDirectory()
 		{
-			return null;
+			return FileHelper.GetCalibrationDir();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetLabelDirectory()
 		{
-			return null;
+			return FileHelper.LabelsDir;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetLocationMarkDirectory()
 		{
-			return null;
+			// An empty name gives the base location-mark folder.
+			return FileHelper.LocationMarkDir("");
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public List<Guid> JobsForSlab(Guid slabID)
 		{
-			return null;
+			return ExecuteQuery<Guid>("SELECT DISTINCT [JobItems].[JobUID] FROM [JobSlabs] JOIN [JobItems] ON [JobItems].[JobItemID] = [JobSlabs].[JobItemUID] WHERE [JobSlabs].[SlabUID] = {0}", slabID).ToList();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		private string GetDefaultState(string source)
 		{
-			return null;
+			// The default state is a property of the source's table (Slabs or Layouts).
+			return GetTableProperty(source, "DefaultState");
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		private void SetDefaultState(string source, string defaultState)
 		{
+			SetTableProperty(source, "DefaultState", defaultState);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public IOrderedQueryable<State> GetJobLayoutStates()
 		{
-			return null;
+			return States.Where(state => state.Target == Settings.Default.cLayoutDefaultStateSource).OrderBy(state => state.Ordinal);
 		}
 
 		public string DefaultSlabState
@@ -799,7 +817,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return GetDefaultState(Settings.Default.cDefaultStateSource);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
@@ -815,7 +833,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return GetDefaultState(Settings.Default.cLayoutDefaultStateSource);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
@@ -830,11 +848,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return GetExtendedFlag("SystemUnitsMetric");
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("SystemUnitsMetric", value.ToString());
 			}
 		}
 
@@ -843,7 +862,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return AllowLiveEdit;
 			}
 		}
 
@@ -852,11 +871,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return GetExtendedFlag("AllowLiveEdit");
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("AllowLiveEdit", value.ToString());
 			}
 		}
 
@@ -865,11 +885,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return CompatibleGetExtendedProperty("ZeroTolerance") as string;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("ZeroTolerance", value);
 			}
 		}
 
@@ -878,11 +899,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return CompatibleGetExtendedProperty("ServerSlabQueueDirectory") as string;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("ServerSlabQueueDirectory", value);
 			}
 		}
 
@@ -891,11 +913,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return GetExtendedFlag("QueueIDExistsUpdate");
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("QueueIDExistsUpdate", value.ToString());
 			}
 		}
 
@@ -904,11 +927,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return GetExtendedFlag("QueueIDDoesntExistUseSlabID");
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("QueueIDDoesntExistUseSlabID", value.ToString());
 			}
 		}
 
@@ -917,7 +941,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return GetExtendedFlag("UseOldHoldLogic");
 			}
 		}
 
@@ -926,11 +950,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return GetExtendedFlag("LocatorAutomationMode");
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("LocatorAutomationMode", value.ToString());
 			}
 		}
 
@@ -939,7 +964,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return GetExtendedFlag("CanEditUsableSize");
 			}
 		}
 
@@ -948,11 +973,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return GetExtendedFlag("PreventRemoteDXFOutputUpdate");
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("PreventRemoteDXFOutputUpdate", value.ToString());
 			}
 		}
 
@@ -961,7 +987,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return GetTableProperty(Settings.Default.cSlabtributeDefinitionTable, Settings.Default.cDisableManufacturerProductProperty) == Settings.Default.cToOneYesStringy;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
@@ -977,11 +1003,14 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				// Stored in millimetres; none stored gives null.
+				string value = CompatibleGetExtendedProperty("CalibrationDotDistance") as string;
+				return value == null ? null : new GarviZo.Unit.Millimeter(double.Parse(value, System.Globalization.CultureInfo.InvariantCulture));
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("CalibrationDotDistance", value?.Value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			}
 		}
 
@@ -990,11 +1019,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return GetExtendedFlag("CloudDBEnabled");
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("CloudDBEnabled", value.ToString());
 			}
 		}
 
@@ -1003,11 +1033,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return GetExtendedFlag("IncrementInventoryIDDisabled");
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("IncrementInventoryIDDisabled", value.ToString());
 			}
 		}
 
@@ -1016,11 +1047,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return GetExtendedFlag("IncrementJobIDDisabled");
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("IncrementJobIDDisabled", value.ToString());
 			}
 		}
 
@@ -1029,11 +1061,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return 0;
+				return GetExtendedNumber("DisplayDecimalPlaces", 0);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("DisplayDecimalPlaces", value.ToString());
 			}
 		}
 
@@ -1042,11 +1075,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return 0;
+				return GetExtendedNumber("LocationPositionLimit", 0);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("LocationPositionLimit", value.ToString());
 			}
 		}
 
@@ -1055,11 +1089,14 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				// Stored as one comma-separated list.
+				string value = CompatibleGetExtendedProperty("AFrames") as string;
+				return string.IsNullOrEmpty(value) ? new List<string>() : value.Split(',').ToList();
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("AFrames", value == null ? null : string.Join(",", value));
 			}
 		}
 
@@ -1068,11 +1105,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return 0;
+				return GetExtendedNumber("ZeroPadPlaces", 0);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("ZeroPadPlaces", value.ToString());
 			}
 		}
 
@@ -1081,11 +1119,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return CompatibleGetExtendedProperty("RemnantClearProperties") as string;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("RemnantClearProperties", value);
 			}
 		}
 
@@ -1094,11 +1133,14 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				// Stored as one comma-separated list.
+				string value = CompatibleGetExtendedProperty("IgnoreHierarchy") as string;
+				return string.IsNullOrEmpty(value) ? new List<string>() : value.Split(',').ToList();
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("IgnoreHierarchy", value == null ? null : string.Join(",", value));
 			}
 		}
 
@@ -1107,11 +1149,16 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				// Stored as XML.
+				string value = CompatibleGetExtendedProperty("BackgroundPrinterSettings") as string;
+				return string.IsNullOrEmpty(value) ? new BackgroundPrinterSettings() : (BackgroundPrinterSettings)new XmlSerializer(typeof(BackgroundPrinterSettings)).Deserialize(new StringReader(value));
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				StringWriter writer = new StringWriter();
+				new XmlSerializer(typeof(BackgroundPrinterSettings)).Serialize(writer, value);
+				SetExtendedProperty("BackgroundPrinterSettings", writer.ToString());
 			}
 		}
 
@@ -1120,11 +1167,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return GetExtendedFlag("UpdateTimeStampEnabled");
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("UpdateTimeStampEnabled", value.ToString());
 			}
 		}
 
@@ -1133,11 +1181,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return CompatibleGetExtendedProperty("LastInventoryID") as string;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("LastInventoryID", value);
 			}
 		}
 
@@ -1146,24 +1195,43 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return CompatibleGetExtendedProperty("LastJobID") as string;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("LastJobID", value);
 			}
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetTableProperty(string table, string property)
 		{
-			return null;
+			// A property of the table in SQL Server's own extended properties; none gives null.
+			return ExecuteQuery<string>("SELECT CAST([value] AS nvarchar(max)) FROM fn_listextendedproperty({0}, 'SCHEMA', 'dbo', 'TABLE', {1}, NULL, NULL)", property, table).FirstOrDefault();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public bool SetTableProperty(string table, string property, string value)
 		{
-			return true;
+			try
+			{
+				// The property is dropped and added again; a null value leaves it dropped.
+				if (GetTableProperty(table, property) != null)
+				{
+					ExecuteCommand("EXEC sp_dropextendedproperty @name = {0}, @level0type = 'SCHEMA', @level0name = 'dbo', @level1type = 'TABLE', @level1name = {1}", property, table);
+				}
+				if (value != null)
+				{
+					ExecuteCommand("EXEC sp_addextendedproperty @name = {0}, @value = {2}, @level0type = 'SCHEMA', @level0name = 'dbo', @level1type = 'TABLE', @level1name = {1}", property, table, value);
+				}
+				return true;
+			}
+			catch (Exception ex)
+			{
+				Logger.Log(ex, "SetTableProperty", LogEntryType.Error, false, null);
+				return false;
+			}
 		}
 
 		public Dictionary<string, Object> LastSlabtributes
@@ -1171,11 +1239,14 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				// Stored as JSON.
+				string value = CompatibleGetExtendedProperty("LastSlabtributes") as string;
+				return string.IsNullOrEmpty(value) ? new Dictionary<string, object>() : Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, object>>(value);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("LastSlabtributes", Newtonsoft.Json.JsonConvert.SerializeObject(value));
 			}
 		}
 
@@ -1184,11 +1255,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return CompatibleGetExtendedProperty("PresentationOptions") as string;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("PresentationOptions", value);
 			}
 		}
 
@@ -1197,11 +1269,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return CompatibleGetExtendedProperty("WebPresentationOptions") as string;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("WebPresentationOptions", value);
 			}
 		}
 
@@ -1210,11 +1283,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return CompatibleGetExtendedProperty("BackupProperty") as string;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("BackupProperty", value);
 			}
 		}
 
@@ -1223,11 +1297,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return GetExtendedFlag("DisableAutomaticPhoto");
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("DisableAutomaticPhoto", value.ToString());
 			}
 		}
 
@@ -1236,11 +1311,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return GetExtendedFlag("BackupFailure");
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("BackupFailure", value.ToString());
 			}
 		}
 
@@ -1249,11 +1325,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return 0;
+				return GetExtendedNumber("AdminSessionID", 0);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				UpdateAdminSessionID(value);
 			}
 		}
 
@@ -1262,11 +1339,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return CompatibleGetExtendedProperty("LastAdminModification") as string;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				UpdateLastAdminModification(value);
 			}
 		}
 
@@ -1275,11 +1353,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return GetExtendedFlag("WarnDuplicateInventoryID");
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("WarnDuplicateInventoryID", value.ToString());
 			}
 		}
 
@@ -1288,18 +1367,21 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return default(DateTime);
+				string value = CompatibleGetExtendedProperty("BackupTime") as string;
+				return string.IsNullOrEmpty(value) ? default(DateTime) : DateTime.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("BackupTime", value.ToString("o", System.Globalization.CultureInfo.InvariantCulture));
 			}
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public List<string> GetLabelFileNames()
 		{
-			return null;
+			string labelDirectory = GetLabelDirectory();
+			return Directory.Exists(labelDirectory) ? Directory.GetFiles(labelDirectory).Select(Path.GetFileName).ToList() : new List<string>();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
@@ -1320,12 +1402,13 @@ namespace ServiceContracts
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public void RemoveJobItemData(JobItem jobItem)
 		{
+			FileHelper.RemoveDirectory(GetJobItemDirectory(jobItem));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetUser()
 		{
-			return null;
+			return ExecuteQuery<string>("SELECT SUSER_SNAME()").FirstOrDefault();
 		}
 
 		public bool Locked
@@ -1333,7 +1416,7 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return true;
+				return GetExtendedFlag("Locked");
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
@@ -1350,6 +1433,7 @@ namespace ServiceContracts
 				catch
 				{
 				}
+				SetExtendedProperty("Locked", value.ToString());
 			}
 		}
 
@@ -1584,7 +1668,33 @@ namespace ServiceContracts
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public object CompatibleGetExtendedProperty(string property)
 		{
-			return null;
+			// The same read as the static form, on this context's connection; none stored gives null.
+			return ExecuteQuery<string>("Select TOP 1 [Value] from [ExtendedProperties] where [Name] = {0}", property).FirstOrDefault();
+		}
+
+		/// <summary>
+		/// A flag among the extended properties: "True" or "False"; none stored is false.
+		/// </summary>
+		private bool GetExtendedFlag(string property)
+		{
+			return bool.TryParse(CompatibleGetExtendedProperty(property) as string, out bool flag) && flag;
+		}
+
+		/// <summary>
+		/// A whole number among the extended properties; none stored gives missing.
+		/// </summary>
+		private int GetExtendedNumber(string property, int missing)
+		{
+			string value = CompatibleGetExtendedProperty(property) as string;
+			return value == null ? missing : Convert.ToInt32(value);
+		}
+
+		/// <summary>
+		/// Writes an extended property through dbo.SetExtendedProperty, as SetDBVersion does.
+		/// </summary>
+		private void SetExtendedProperty(string property, string value)
+		{
+			ExecuteCommand("exec dbo.SetExtendedProperty {0}, {1}", property, value);
 		}
 
 		/// <summary>
@@ -1691,7 +1801,19 @@ namespace ServiceContracts
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public bool StandardizedSubmitChanges()
 		{
-			return true;
+			try
+			{
+				SubmitChanges();
+				SQLResults = null;
+				return true;
+			}
+			catch (Exception ex)
+			{
+				// The failure is kept for the caller to show.
+				SQLResults = ex.Message;
+				Logger.Log(ex, "StandardizedSubmitChanges", LogEntryType.Error, false, null);
+				return false;
+			}
 		}
 
 		public string SQLResults
@@ -1699,11 +1821,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return sqlResults;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			private set
 			{
+				sqlResults = value;
 			}
 		}
 
@@ -1801,11 +1924,12 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return CompatibleGetExtendedProperty("RemnantSeparator") as string;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("RemnantSeparator", value);
 			}
 		}
 
@@ -1814,18 +1938,20 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return default(RemnantNameStyle);
+				return (RemnantNameStyle)GetExtendedNumber("RemnantNaming", 0);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
+				SetExtendedProperty("RemnantNaming", ((int)value).ToString());
 			}
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetRemnantID(int remnantIndex)
 		{
-			return null;
+			// The remnant's number follows the separator, e.g. "-2".
+			return RemnantSeparator + remnantIndex;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
@@ -1845,6 +1971,11 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			public void BuildDefaultConnectionName()
 			{
+				// Fills a name only when none is set, e.g. "SHOP1 - SQL01".
+				if (string.IsNullOrWhiteSpace(ConnectionName))
+				{
+					ConnectionName = Environment.MachineName + " - " + Server;
+				}
 			}
 
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
@@ -1855,17 +1986,32 @@ namespace ServiceContracts
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			public ConnectionParameters(ConnectionParameters cloneFrom, string name = null)
 			{
+				// An explicit name overrides the copied one.
+				ConnectionName = name ?? cloneFrom.ConnectionName;
+				Server = cloneFrom.Server;
+				Catalog = cloneFrom.Catalog;
+				AttachedFile = cloneFrom.AttachedFile;
+				Username = cloneFrom.Username;
+				Password = cloneFrom.Password;
+				SlabDataDir = cloneFrom.SlabDataDir;
+				DataDirUsername = cloneFrom.DataDirUsername;
+				DataDirPassword = cloneFrom.DataDirPassword;
+				LanCacheDir = cloneFrom.LanCacheDir;
 			}
 
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			public ConnectionParameters(DbConnection connection)
 			{
+				// Only the connection string is known: the data folders stay empty.
+				Connection = new SqlConnectionStringBuilder(connection.ConnectionString);
+				BuildDefaultConnectionName();
 			}
 
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			public override string ToString()
 			{
-				return null;
+				// The attached file, when there is one, else the server.
+				return string.IsNullOrEmpty(AttachedFile) ? Server : AttachedFile;
 			}
 
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
@@ -1894,18 +2040,22 @@ namespace ServiceContracts
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return new SqlConnectionStringBuilder(ConnectionString);
 				}
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				set
 				{
+					Server = value.DataSource;
+					Catalog = value.InitialCatalog;
+					Username = value.UserID;
+					Password = value.Password;
 				}
 			}
 
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			public FileHelper CreateFileHelper()
 			{
-				return null;
+				return new FileHelper(DataDirUsername, DataDirPassword, SlabDataDir);
 			}
 
 			public string ConnectionName { get; set; }
@@ -1953,9 +2103,28 @@ namespace ServiceContracts
 		/// </summary>
 		public class DBSetupAndUpgradeParameters : IDisposable
 		{
+			private readonly string connectionString;
+			private readonly GallevanDBUpgrade.UpgradeHierarchy upgradeHierarchy;
+			private readonly FileHelper databaseFileHelper;
+			private readonly string dataDirectory;
+			private bool bContinue;
+			private SqlConnection sqlConInstance;
+			private bool disposed;
+			private Action<MessageForm> upgradeQuickSlabToTemplates;
+			private Action<MessageForm> upgradeLayoutsToDatabase;
+			private Action<MessageForm> upgradeToCompressed;
+			private Action<MessageForm, SqlConnection> upgradeSlabNominalArea;
+			private Action<MessageForm> upgradeDatabaseCalibrations;
+			private Action<MessageForm> fix57SlabtributeDefinitions;
+
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			public DBSetupAndUpgradeParameters(string connectionString, GallevanDBUpgrade.UpgradeHierarchy upgradeHierarchy, FileHelper databaseFileHelper, string dataDirectory)
 			{
+				this.connectionString = connectionString;
+				this.upgradeHierarchy = upgradeHierarchy;
+				this.databaseFileHelper = databaseFileHelper;
+				this.dataDirectory = dataDirectory;
+				bContinue = true;
 			}
 
 			public string ConnectionString
@@ -1963,7 +2132,7 @@ namespace ServiceContracts
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return connectionString;
 				}
 			}
 
@@ -1972,11 +2141,12 @@ namespace ServiceContracts
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return true;
+					return bContinue;
 				}
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				set
 				{
+					bContinue = value;
 				}
 			}
 
@@ -1985,7 +2155,8 @@ namespace ServiceContracts
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					// The same server and login, without a database: for creating or dropping it.
+					return new SqlConnectionStringBuilder(connectionString) { InitialCatalog = "" }.ConnectionString;
 				}
 			}
 
@@ -1994,7 +2165,7 @@ namespace ServiceContracts
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return databaseFileHelper;
 				}
 			}
 
@@ -2003,7 +2174,7 @@ namespace ServiceContracts
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return dataDirectory;
 				}
 			}
 
@@ -2012,7 +2183,13 @@ namespace ServiceContracts
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					// One connection, opened on first use, for every step of the upgrade; Dispose closes it.
+					if (sqlConInstance == null)
+					{
+						sqlConInstance = new SqlConnection(connectionString);
+						sqlConInstance.Open();
+					}
+					return sqlConInstance;
 				}
 			}
 
@@ -2021,7 +2198,7 @@ namespace ServiceContracts
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return new SqlConnectionStringBuilder(connectionString).InitialCatalog;
 				}
 			}
 
@@ -2030,11 +2207,12 @@ namespace ServiceContracts
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return upgradeQuickSlabToTemplates;
 				}
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				set
 				{
+					upgradeQuickSlabToTemplates = value;
 				}
 			}
 
@@ -2043,11 +2221,12 @@ namespace ServiceContracts
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return upgradeLayoutsToDatabase;
 				}
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				set
 				{
+					upgradeLayoutsToDatabase = value;
 				}
 			}
 
@@ -2056,11 +2235,12 @@ namespace ServiceContracts
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return upgradeToCompressed;
 				}
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				set
 				{
+					upgradeToCompressed = value;
 				}
 			}
 
@@ -2073,11 +2253,12 @@ namespace ServiceContracts
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return upgradeSlabNominalArea;
 				}
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				set
 				{
+					upgradeSlabNominalArea = value;
 				}
 			}
 
@@ -2086,11 +2267,12 @@ namespace ServiceContracts
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return upgradeDatabaseCalibrations;
 				}
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				set
 				{
+					upgradeDatabaseCalibrations = value;
 				}
 			}
 
@@ -2099,11 +2281,12 @@ namespace ServiceContracts
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return fix57SlabtributeDefinitions;
 				}
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				set
 				{
+					fix57SlabtributeDefinitions = value;
 				}
 			}
 
@@ -2117,13 +2300,15 @@ namespace ServiceContracts
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return upgradeHierarchy;
 				}
 			}
 
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			public void Dispose()
 			{
+				Dispose(true);
+				GC.SuppressFinalize(this);
 			}
 
 			public bool Disposed
@@ -2131,13 +2316,19 @@ namespace ServiceContracts
 				[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return true;
+					return disposed;
 				}
 			}
 
 			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 			protected void Dispose(bool disposing)
 			{
+				if (!disposed && disposing && sqlConInstance != null)
+				{
+					sqlConInstance.Dispose();
+					sqlConInstance = null;
+				}
+				disposed = true;
 			}
 		}
 

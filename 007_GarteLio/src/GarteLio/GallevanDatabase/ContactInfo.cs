@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
+using Linq = System.Data.Linq.Mapping;
+
 namespace GarteLio.GallevanDatabase
 {
     /// <summary>
@@ -11,6 +13,7 @@ namespace GarteLio.GallevanDatabase
     /// state only and are never stored by Entity Framework.
     /// </summary>
     [Table("ContactInfo")]
+    [Linq.Table(Name = "dbo.ContactInfo")]
     public class ContactInfo : BindableBase
     {
         private ContactDetails tempBilling;
@@ -107,6 +110,8 @@ namespace GarteLio.GallevanDatabase
         {
         }
 
+        [Linq.Column(IsPrimaryKey = true)]
+
         public Guid ContactInfoID { get; set; }
 
         /// <summary>
@@ -114,57 +119,83 @@ namespace GarteLio.GallevanDatabase
         /// when saved.
         /// </summary>
         [StringLength(64)]
+        [Linq.Column]
         public string ShipToCompany { get; set; }
         [StringLength(32)]
+        [Linq.Column]
         public string ShipToFirst { get; set; }
         [StringLength(32)]
+        [Linq.Column]
         public string ShipToLast { get; set; }
         [StringLength(64)]
+        [Linq.Column]
         public string ShipToAddress1 { get; set; }
         [StringLength(64)]
+        [Linq.Column]
         public string ShipToAddress2 { get; set; }
         [StringLength(32)]
+        [Linq.Column]
         public string ShipToCity { get; set; }
         [StringLength(32)]
+        [Linq.Column]
         public string ShipToState { get; set; }
         [StringLength(16)]
+        [Linq.Column]
         public string ShipToPostalCode { get; set; }
         [StringLength(32)]
+        [Linq.Column]
         public string ShipToCountry { get; set; }
         [StringLength(32)]
+        [Linq.Column]
         public string ShipToPhone { get; set; }
         [StringLength(32)]
+        [Linq.Column]
         public string ShipToFax { get; set; }
         [StringLength(64)]
+        [Linq.Column]
         public string ShipToEmail { get; set; }
         [StringLength(256)]
+        [Linq.Column]
         public string ShipToWeb { get; set; }
 
         [StringLength(64)]
+        [Linq.Column]
         public string BillToCompany { get; set; }
         [StringLength(32)]
+        [Linq.Column]
         public string BillToFirst { get; set; }
         [StringLength(32)]
+        [Linq.Column]
         public string BillToLast { get; set; }
         [StringLength(64)]
+        [Linq.Column]
         public string BillToAddress1 { get; set; }
         [StringLength(64)]
+        [Linq.Column]
         public string BillToAddress2 { get; set; }
         [StringLength(32)]
+        [Linq.Column]
         public string BillToCity { get; set; }
         [StringLength(32)]
+        [Linq.Column]
         public string BillToState { get; set; }
         [StringLength(16)]
+        [Linq.Column]
         public string BillToPostalCode { get; set; }
         [StringLength(32)]
+        [Linq.Column]
         public string BillToCountry { get; set; }
         [StringLength(32)]
+        [Linq.Column]
         public string BillToPhone { get; set; }
         [StringLength(32)]
+        [Linq.Column]
         public string BillToFax { get; set; }
         [StringLength(64)]
+        [Linq.Column]
         public string BillToEmail { get; set; }
         [StringLength(256)]
+        [Linq.Column]
         public string BillToWeb { get; set; }
 
         /// <summary>

@@ -4,8 +4,11 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq;
 
 
+using Linq = System.Data.Linq.Mapping;
+
 namespace GarteLio.GallevanDatabase
 {    
+    [Linq.Table(Name = "dbo.Customers")]
     public class Customer
     {
         private Guid customerID;
@@ -19,11 +22,14 @@ namespace GarteLio.GallevanDatabase
         }
 
         [Key]
+        [Linq.Column(IsPrimaryKey = true)]
         public Guid CustomerID
         {
             get => customerID;
             set => customerID = value;
         }
+
+        [Linq.Column]
 
         public Guid ContactInfoUID
         {
@@ -32,6 +38,7 @@ namespace GarteLio.GallevanDatabase
         }
 
         [StringLength(32)]
+        [Linq.Column]
         public string ID
         {
             get => id;
@@ -41,6 +48,7 @@ namespace GarteLio.GallevanDatabase
         /// <summary>
         /// Virtual so Entity Framework can lazy-load the related ContactInfo.
         /// </summary>
+        [Linq.Association(ThisKey = "ContactInfoUID", OtherKey = "ContactInfoID", IsForeignKey = true)]
         public virtual ContactInfo ContactInfo
         {
             get => contactInfo;

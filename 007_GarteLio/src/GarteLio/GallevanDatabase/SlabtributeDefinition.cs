@@ -14,6 +14,8 @@ using System.ComponentModel;
 using GarviZo;
 using static GarviZo.Measurement;
 
+using Linq = System.Data.Linq.Mapping;
+
 namespace GarteLio.GallevanDatabase
 {
     /// <summary>
@@ -21,6 +23,7 @@ namespace GarteLio.GallevanDatabase
     /// GetSQLDef.
     /// </summary>
     [DebuggerDisplay("{Name} I:{Internal} R:{ReadOnly} C:{Custom} T:{Type} N:{NumericUnits},{NumericType} H:{Hierarchy} CC:{Computed}")]
+    [Linq.Table(Name = "dbo.SlabtributeDefinitions")]
     public class SlabtributeDefinition
     {
         /// <summary>
@@ -35,13 +38,18 @@ namespace GarteLio.GallevanDatabase
 
         #region Columns
         [Key()]
+        [Linq.Column(IsPrimaryKey = true)]
         public Guid DefinitionID { get; set; }
 
         [StringLength(64)]
+        [Linq.Column]
         public string Name { get; set; }
 
         [StringLength(20), Required]
+        [Linq.Column]
         public string Type { get; set; }
+
+        [Linq.Column]
 
         public bool Internal { get; set; }
 
@@ -49,7 +57,10 @@ namespace GarteLio.GallevanDatabase
         public bool IsSlabClass => DefinitionID == SlabClass;
 
         public bool IsStockClass => DefinitionID == SlabClass;
+        [Linq.Column]
         public bool ReadOnly { get; set; }
+
+        [Linq.Column]
 
         public bool Custom { get; set; }
 
@@ -66,15 +77,23 @@ namespace GarteLio.GallevanDatabase
         [NotMapped]
         public string DisplayName => Name;
 
+        [Linq.Column]
+
         public short Ordinal { get; set; }
 
         [StringLength(16)]
+        [Linq.Column]
         public string NumericUnits { get; set; }
 
         [StringLength(16)]
+        [Linq.Column]
         public string NumericType { get; set; }
 
+        [Linq.Column]
+
         public bool Barcode { get; set; }
+
+        [Linq.Column]
 
         public string Hierarchy { get; set; }
 
@@ -126,6 +145,8 @@ namespace GarteLio.GallevanDatabase
             }
             set { }
         }
+
+        [Linq.Column]
 
         public string Computed { get; set; }
 

@@ -3,19 +3,26 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
+using Linq = System.Data.Linq.Mapping;
+
 namespace GarteLio.GallevanDatabase
 {
     /// <summary>
     /// A supplier of slab products, with the contact it is reached at.
     /// </summary>
+    [Linq.Table(Name = "dbo.Vendors")]
     public class Vendor
     {
         [Key]
+        [Linq.Column(IsPrimaryKey = true)]
         public Guid VendorUID { get; set; }
+
+        [Linq.Column]
 
         public Guid ContactID { get; set; }
 
         [StringLength(32)]
+        [Linq.Column]
         public string ID { get; set; }
 
         [ForeignKey("ContactID")]
