@@ -3,6 +3,8 @@ using PelleVio;
 using GarteLio.GallevanDatabase;
 using System;
 using System.Collections.Generic;
+using System.Data.Linq;
+using System.Linq;
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -31,6 +33,7 @@ namespace JobManagement
             // reads Close.
             this.btnCancel.Text = calledFrom == CustomerForm.FromWhere.HomeScreen ? ClassLib.Properties.Close : ClassLib.Properties.Cancel;
             this.ctlCustomerInfo.SetDatabase(connParameters);
+            this.connection = connParameters;
             this.JobGUIDsToOpen = new List<Guid>();
             this.StayOpenOnAdd = stayOpenOnAdd;
 
@@ -95,6 +98,13 @@ namespace JobManagement
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void EditButton_Click(object sender, EventArgs e)
         {
+            // Opens the customer picked in the list for editing in the details.
+            if (this.CustomerListBox.SelectedItem is QueriedCustomer queried)
+            {
+                this.CurrentCustomer = queried.Customer;
+                this.CustomerSelected = true;
+            }
+            this.ctlCustomerInfo.ReadOnly = false;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -206,6 +216,7 @@ namespace JobManagement
         {
             this.myCurrentMode = CurrentMode.ShowAllCustomers;
             this.SetWorkingMode(this.myCurrentMode);
+            this.ShowAllCustomersButton_CheckedChanged(sender, e);
             this.CustomerForm_Refreshed();
         }
 
@@ -288,16 +299,53 @@ namespace JobManagement
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void Job_JobAdding(object sender, AddingNewEventArgs e) => base.Enabled = false;
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void JobAdded(object sender, EventArgs e)
-        { }
+        private void JobAdded(object sender, EventArgs e) => this.Job_JobAdded(sender, e);
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void Job_JobAdding(AddingNewEventArgs e) { }
+        private void Job_JobAdding(AddingNewEventArgs e) => this.Job_JobAdding(this, e);
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void SearchCustomersbutton_CheckedChanged(object sender, EventArgs e) { }
+        private void SearchCustomersbutton_CheckedChanged(object sender, EventArgs e)
+        {
+            // Lists the customers read last whose ID starts with the ID typed for the current
+            // customer.
+            this.SetWorkingMode(CurrentMode.Search);
+            string id = this.CurrentCustomer?.ID ?? "";
+            this.ShowCustomers(this.cmdListOfCustomers.Where(customer => customer.ID != null && customer.ID.StartsWith(id, StringComparison.OrdinalIgnoreCase)));
+        }
+
+        /// <summary>
+        /// Lists the customers as "Last, First" of their contacts.
+        /// </summary>
+        private void ShowCustomers(IEnumerable<Customer> customers)
+        {
+            this.CustomerListBox.Items.Clear();
+            foreach (Customer customer in customers)
+            {
+                this.CustomerListBox.Items.Add(new QueriedCustomer { Customer = customer, First = customer.ContactInfo?.ShipToFirst, Last = customer.ContactInfo?.ShipToLast });
+            }
+        }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void ShowAllCustomersButton_CheckedChanged(object sender, EventArgs e) { }
+        private void ShowAllCustomersButton_CheckedChanged(object sender, EventArgs e)
+        {
+            // Reads every customer, with its contact, from the database.
+            using (ServiceContracts.GallevanDBDataContext db = new ServiceContracts.GallevanDBDataContext(this.connection.Connection.ConnectionString))
+            {
+                DataLoadOptions options = new DataLoadOptions();
+                options.LoadWith<Customer>(customer => customer.ContactInfo);
+                db.LoadOptions = options;
+                this.cmdListOfCustomers = db.Customers.ToList();
+            }
+            this.ShowCustomers(this.cmdListOfCustomers);
+        }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void AddButton_CheckedChanged(object sender, EventArgs e) { }
+        private void AddButton_CheckedChanged(object sender, EventArgs e)
+        {
+            // A new, blank customer to fill in.
+            this.isAdd = true;
+            this.NewCustomer = true;
+            this.SetWorkingMode(CurrentMode.NewCustomer);
+            this.CurrentCustomer = new Customer { CustomerID = Guid.NewGuid() };
+            this.ctlCustomerInfo.StartAdd();
+        }
 
         /// <summary>
         /// List entry for a customer query result; shows as "Last, First", e.g. Smith and Ann give
@@ -354,7 +402,8 @@ namespace JobManagement
         private string EditButtonEText;
         private string AddButtonRText;
         private string AddButtonEText;
-        private List<GarteLio.GallevanDatabase.Customer> cmdListOfCustomers;
+        private List<GarteLio.GallevanDatabase.Customer> cmdListOfCustomers = new List<GarteLio.GallevanDatabase.Customer>();
+        private ConnectionParameters connection;
         private bool NewCustomer;
         private PelleVio.SQLUtils.Permissions cmdPermissions;
         private CustomerForm.CurrentMode myCurrentMode;

@@ -61,6 +61,11 @@ namespace JobManagement
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnOK_Click(object sender, System.EventArgs e)
         {
+            // The caller reads JobID and Description once the dialog closes with OK.
+            this.jobIDText = this.JobID;
+            this.descriptionText = this.Description;
+            this.DialogResult = DialogResult.OK;
+            this.Close();
         }
 
         protected override void Dispose(bool disposing)

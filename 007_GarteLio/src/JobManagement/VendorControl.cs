@@ -79,6 +79,8 @@ namespace JobManagement
 
         public void SetDatabase(GallevanDBDataContext database)
         {
+            // The grid lists the database's vendors.
+            SetVendorSource(new BindingSource { DataSource = database.Vendors.ToList() });
         }
 
         public void StartAdd()

@@ -27,6 +27,7 @@ namespace JobManagement
             {
                 throw new GallevanException("The database in VendorStup is null: ", Logger.Level.FATAL);
             }
+            vendorControl.SetDatabase(database);
         }
 
         protected override void Dispose(bool disposing)

@@ -106,8 +106,8 @@ namespace InventoryReceiver.ViewModel
         }
 
         /// <summary>
-        /// The method is async void, so exceptions other than SqlException are not caught here, and
-        /// calls from fast typing can overlap and add suggestions to the same list.
+        /// The method is async void, so every exception is caught here; calls from fast typing can
+        /// overlap and add suggestions to the same list.
         /// </summary>
         private async void GetSuggestions(string poNumber)
         {
@@ -117,9 +117,9 @@ namespace InventoryReceiver.ViewModel
 
             if (!string.IsNullOrEmpty(poNumber))
             {
-                using (var connection = new SqlConnection(DatabaseConnection.GetConnectionString()))
+                try
                 {
-                    try
+                    using (var connection = new SqlConnection(DatabaseConnection.GetConnectionString()))
                     {
                         connection.Open();
 
@@ -143,11 +143,11 @@ namespace InventoryReceiver.ViewModel
                             }
                         }
                     }
-                    catch (SqlException ex)
-                    {
-                        MessageBox.Show("An error occurred while retrieving purchase order suggestions: " + ex.Message);
-                    }
-
+                }
+                catch (Exception ex)
+                {
+                    // A missing or malformed connection string is reported as a failed query is.
+                    MessageBox.Show("An error occurred while retrieving purchase order suggestions: " + ex.Message);
                 }
             }
 
@@ -189,7 +189,12 @@ namespace InventoryReceiver.ViewModel
 
         public void RemoveRow()
         {
-
+            // Takes the selected row off the grid; with none selected nothing changes.
+            if (selectedPOGroup != null)
+            {
+                poItems.Remove(selectedPOGroup);
+                SelectedPOGroup = null;
+            }
         }
 
 
