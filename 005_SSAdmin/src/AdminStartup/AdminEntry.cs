@@ -1,6 +1,7 @@
 using SSAdmin;
 using PelleVio;
 using System;
+using System.IO;
 using System.Windows.Forms;
 
 
@@ -10,15 +11,34 @@ namespace AdminStartup {
         private static SSAdminMainForm mainForm;
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static private void LoadSettings() {
+            // PublicSettings reads the saved connections on first use; with none current the tabs
+            // have nothing to edit.
+            if (GarteLio.PublicSettings.CurrentConnection == null) {
+                ServiceContracts.Logger.LogVerboseEvent("SSAdmin: no database connection is set.");
+            }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static private void ProcessArguments(string[] args) {
+            // A saved connection file given on the command line becomes the only connection.
+            foreach (string arg in args) {
+                if (File.Exists(arg)) {
+                    GarteLio.PublicSettings.SetSingleConnection(arg);
+                }
+            }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e) {
+            // The process ends after this, so the failure is logged and shown, over the splash.
+            Exception ex = e.ExceptionObject as Exception;
+            ServiceContracts.Logger.Log(ex, "SSAdmin", ServiceContracts.LogEntryType.Error, false, null);
+            RenveNex.Splash.Shutdown();
+            MessageBox.Show(ex != null ? ex.Message : e.ExceptionObject.ToString(), "Gallevan Administration", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static private void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e) {
+            // A failure in a window's handler is logged and shown; the program keeps running.
+            ServiceContracts.Logger.Log(e.Exception, "SSAdmin", ServiceContracts.LogEntryType.Error, false, null);
+            MessageBox.Show(e.Exception.Message, "Gallevan Administration", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [STAThread]
