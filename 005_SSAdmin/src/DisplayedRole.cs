@@ -74,7 +74,8 @@ namespace SSAdmin
         //
         public DisplayedRole(GetRolesResult dbrole)
         {
-
+            this.Name = dbrole.Name;
+            this.Description = dbrole.Description ?? "";
         }
 
         //
@@ -82,8 +83,8 @@ namespace SSAdmin
         //
         public int CompareTo(Object obj)
         {
-            // Every pair compares as equal, so sorting keeps no defined order.
-            return 0;
+            // Roles sort by name, ignoring case.
+            return string.Compare(this.Name, (obj as DisplayedRole)?.Name, StringComparison.OrdinalIgnoreCase);
         }
     }
 }

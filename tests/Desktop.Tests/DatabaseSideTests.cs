@@ -110,5 +110,12 @@ namespace Desktop.Tests
             Assert.Equal(new[] { a }, model.POItems);
             Assert.Null(model.SelectedPOGroup);
         }
+
+        [Fact]
+        public void RolesListByTheirNamesInNameOrder()
+        {
+            var roles = new[] { "Sales", "admin", "Cutter" }.Select(name => new SSAdmin.DisplayedRole(new GetRolesResult { Name = name })).OrderBy(role => role);
+            Assert.Equal(new[] { "admin", "Cutter", "Sales" }, roles.Select(role => role.ToString()));
+        }
     }
 }

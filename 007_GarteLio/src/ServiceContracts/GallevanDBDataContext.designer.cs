@@ -277,11 +277,51 @@ namespace ServiceContracts
 	
 	public class GetRolesResult
 	{
+		
+		private string _Name;
+		
+		private string _Description;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public GetRolesResult()
         {
         }
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Name", DbType="nvarchar(128)")]
+		public string Name
+		{
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+			{
+				return this._Name;
+			}
+            [MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				if ((this._Name != value))
+				{
+					this._Name = value;
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="nvarchar(128)")]
+		public string Description
+		{
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+			{
+				return this._Description;
+			}
+            [MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				if ((this._Description != value))
+				{
+					this._Description = value;
+				}
+			}
+		}
     }
 	
 	public class GetRoleViewPermissionsResult
