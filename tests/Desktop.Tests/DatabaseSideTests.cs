@@ -112,6 +112,15 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void TheChoiceScanReadsTheChoiceDefinitionsFromTheServer()
+        {
+            using (Context db = new Context(Made.ConnectionString + ";Connect Timeout=2"))
+            {
+                Assert.ThrowsAny<SqlException>(() => new SlabtributeChoiceManagement(db).ScanForUnknownSlabtributeChoices());
+            }
+        }
+
+        [Fact]
         public void RolesListByTheirNamesInNameOrder()
         {
             var roles = new[] { "Sales", "admin", "Cutter" }.Select(name => new SSAdmin.DisplayedRole(new GetRolesResult { Name = name })).OrderBy(role => role);

@@ -1645,7 +1645,9 @@ namespace ServiceContracts
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool OperatingOnLocalMachine(DBSetupAndUpgradeParameters dbUpgradeParams)
 		{
-			return true;
+			// The server part of the data source, before any instance name, names this machine.
+			string server = new SqlConnectionStringBuilder(dbUpgradeParams.ConnectionString).DataSource.Split('\\')[0].Trim();
+			return server == "." || server == "(local)" || string.Equals(server, "localhost", StringComparison.OrdinalIgnoreCase) || server == "127.0.0.1" || string.Equals(server, Environment.MachineName, StringComparison.OrdinalIgnoreCase);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
@@ -1862,7 +1864,8 @@ namespace ServiceContracts
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public bool CreateMutex()
 		{
-			return true;
+			// Taking the guard is passing its time gap check.
+			return ValidateMutex();
 		}
 
 		/// <summary>
