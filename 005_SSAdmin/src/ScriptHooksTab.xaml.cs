@@ -17,8 +17,8 @@ public partial class ScriptHooksTab : UserControl
     {
         InitializeComponent();
 
-        // Model has not been assigned at this point, so DataContext is null and the handler below
-        // is not attached.
+        // The scripts of the main form's database; the editor follows the model's changes.
+        Model = new ScriptingModel(NWDatabase.Database);
         DataContext = Model;
 
         if (DataContext != null)

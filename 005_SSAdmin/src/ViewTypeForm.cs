@@ -15,16 +15,25 @@ namespace SSAdmin {
             InitializeComponent();
         }
         /// <summary>
-        /// Always returns the default FilterType value, whichever radio button is checked.
+        /// The checked radio button's type: Gallevan views manage slabs, public views show the
+        /// inventory, system views are internal.
         /// </summary>
         public SlabFilterView.FilterType FilterType {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return default;
+                if (publicRadioButton.Checked) {
+                    return SlabFilterView.FilterType.Inventory;
+                }
+                if (systemRadioButton.Checked) {
+                    return SlabFilterView.FilterType.Internal;
+                }
+                return SlabFilterView.FilterType.SlabManagement;
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OKButton_Click(object sender, EventArgs e) {
+            DialogResult = DialogResult.OK;
+            Close();
         }
     }
 }

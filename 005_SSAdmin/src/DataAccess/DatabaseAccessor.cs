@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 
@@ -32,11 +33,15 @@ namespace DataAccess
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static public List<string> LoadTableNames() {
-            return null;
+            using (GallevanDBDataContext database = new GallevanDBDataContext(PublicSettings.CurrentConnection.ConnectionString)) {
+                return database.ListTables();
+            }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public DatabaseAccessor(GallevanDBDataContext slabtributeEntities, System.Data.SqlClient.SqlConnection slabtributeConnection) {
+            this.slabtributeEntities = slabtributeEntities;
+            this.slabtributeConnection = slabtributeConnection;
         }
 
         /// <summary>
@@ -45,26 +50,33 @@ namespace DataAccess
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private string GetAckProcedureName(string procedureName) {
-            return null;
+            // In the procedure's own schema: Actions.Slabs_CreateRemnants gives
+            // Actions.Ack_Slabs_CreateRemnants.
+            int dot = procedureName.LastIndexOf('.');
+            return procedureName.Substring(0, dot + 1) + "Ack_" + procedureName.Substring(dot + 1);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private string BuildAckProcedure(string ackProcedureName, TriggeredProcedure procedure) {
-            return null;
+            // The acknowledgement runs the procedure for one row with the column and states it is
+            // triggered by; a procedure body takes no parameters, so the texts are quoted.
+            string Quote(string text) => text == null ? "NULL" : "N'" + text.Replace("'", "''") + "'";
+            return "CREATE PROCEDURE " + ackProcedureName + " @id uniqueidentifier AS EXEC " + procedure.ProcedureName + " @id, " + Quote(procedure.Column) + ", " + Quote(procedure.ComparisonFrom) + ", " + Quote(procedure.ComparisonTo);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void Refresh()
         {
-
+            // The next read of the definitions goes to the database again.
+            slabtributeEntities.ClearCachedSlabtributeDefs();
         }
 
         /// <summary>
-        /// Returns true for every table name, including unknown ones.
+        /// Whether the database has a table of that name, in any case.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool TableExists(string tableName)
         {
-            return true;
+            return slabtributeEntities.ListTables().Contains(tableName, System.StringComparer.OrdinalIgnoreCase);
         }
     }
 }

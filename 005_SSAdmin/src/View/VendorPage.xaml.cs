@@ -21,6 +21,10 @@ namespace SSAdmin.View
 		/// </summary>
 		private void AddressID_Click(object sender, RoutedEventArgs e)
 		{
+			// Unlocks the company selector with the companies of the main form's database.
+			cmboxCompanyID.DisplayMemberPath = "ID";
+			cmboxCompanyID.ItemsSource = System.Linq.Enumerable.ToList(NWDatabase.Database.CompanyAddresses);
+			cmboxCompanyID.IsEnabled = true;
 		}
 	}
 }

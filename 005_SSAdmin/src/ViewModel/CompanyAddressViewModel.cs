@@ -34,6 +34,12 @@ namespace SSAdmin.ViewModel
         public void SetDatabase(ServiceContracts.GallevanDBDataContext database)
         {
             this.db = database;
+            // The companies are read with their contact info, which holds their addresses.
+            DataLoadOptions options = new DataLoadOptions();
+            options.LoadWith<CompanyAddress>(company => company.ContactInfo);
+            database.LoadOptions = options;
+            _companies = System.Linq.Enumerable.ToList(database.CompanyAddresses);
+            OnPropertyChanged("CompaniesAddresses");
         }
 
         public List<CompanyAddress> CompaniesAddresses

@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 namespace GarteLio
 {
 	/// <summary>
-	/// Raises PropertyChanged for bound views, although no shown setter calls OnPropertyChanged.
+	/// Raises PropertyChanged for bound views from every setter.
 	/// </summary>
 	public class ContactDetails : INotifyPropertyChanged
 	{
@@ -12,6 +12,20 @@ namespace GarteLio
 
 		private void OnPropertyChanged([CallerMemberName] string propertyName = "")
 		{
+			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+		}
+
+		/// <summary>
+		/// The details by property name.
+		/// </summary>
+		private readonly System.Collections.Generic.Dictionary<string, string> values = new System.Collections.Generic.Dictionary<string, string>();
+
+		private string Get([CallerMemberName] string propertyName = "") => values.TryGetValue(propertyName, out string value) ? value : null;
+
+		private void Set(string value, [CallerMemberName] string propertyName = "")
+		{
+			values[propertyName] = value;
+			OnPropertyChanged(propertyName);
 		}
 
 		public ContactDetails()
@@ -19,11 +33,23 @@ namespace GarteLio
 		}
 
 		/// <summary>
-		/// The flag selects billing or shipping details from the stored record. Nothing is copied
-		/// yet, so every field stays null.
+		/// The flag selects billing or shipping details from the stored record.
 		/// </summary>
 		public ContactDetails(GallevanDatabase.ContactInfo contactInfo, bool useBilling)
 		{
+			Address1 = useBilling ? contactInfo.BillToAddress1 : contactInfo.ShipToAddress1;
+			Address2 = useBilling ? contactInfo.BillToAddress2 : contactInfo.ShipToAddress2;
+			City = useBilling ? contactInfo.BillToCity : contactInfo.ShipToCity;
+			Company = useBilling ? contactInfo.BillToCompany : contactInfo.ShipToCompany;
+			Country = useBilling ? contactInfo.BillToCountry : contactInfo.ShipToCountry;
+			Email = useBilling ? contactInfo.BillToEmail : contactInfo.ShipToEmail;
+			Fax = useBilling ? contactInfo.BillToFax : contactInfo.ShipToFax;
+			First = useBilling ? contactInfo.BillToFirst : contactInfo.ShipToFirst;
+			Last = useBilling ? contactInfo.BillToLast : contactInfo.ShipToLast;
+			Phone = useBilling ? contactInfo.BillToPhone : contactInfo.ShipToPhone;
+			PostalCode = useBilling ? contactInfo.BillToPostalCode : contactInfo.ShipToPostalCode;
+			State = useBilling ? contactInfo.BillToState : contactInfo.ShipToState;
+			Web = useBilling ? contactInfo.BillToWeb : contactInfo.ShipToWeb;
 		}
 
 		/// <summary>
@@ -46,48 +72,48 @@ namespace GarteLio
 			Email = email;
 		}
 
-		public string Address1 { get; set; }
+		public string Address1 { get => Get(); set => Set(value); }
 
-		public string Address2 { get; set; }
+		public string Address2 { get => Get(); set => Set(value); }
 
-		public string City { get; set; }
+		public string City { get => Get(); set => Set(value); }
 
-		public string Company { get; set; }
+		public string Company { get => Get(); set => Set(value); }
 
-		public string Country { get; set; }
+		public string Country { get => Get(); set => Set(value); }
 
-		public string Email { get; set; }
+		public string Email { get => Get(); set => Set(value); }
 
-		public string Fax { get; set; }
+		public string Fax { get => Get(); set => Set(value); }
 
-		public string First { get; set; }
+		public string First { get => Get(); set => Set(value); }
 
-		public string Last { get; set; }
+		public string Last { get => Get(); set => Set(value); }
 
-		public string Phone { get; set; }
+		public string Phone { get => Get(); set => Set(value); }
 
-		public string PostalCode { get; set; }
+		public string PostalCode { get => Get(); set => Set(value); }
 
-		public string State { get; set; }
+		public string State { get => Get(); set => Set(value); }
 
-		public string Web { get; set; }
+		public string Web { get => Get(); set => Set(value); }
 
 		/// <summary>
-		/// Always returns true for any argument, including null or a different type.
+		/// The same details, field by field.
 		/// </summary>
 		public bool IsEqual(object obj)
 		{
-			return true;
+			return obj is ContactDetails other && System.Linq.Enumerable.All(System.Linq.Enumerable.Union(values.Keys, other.values.Keys), name => Get(name) == other.Get(name));
 		}
 
 		/// <summary>
-		/// Has no setter and always returns null.
+		/// First and last name, e.g. "Ann Smith".
 		/// </summary>
 		public string FullName
 		{
 			get
 			{
-				return null;
+				return (First + " " + Last).Trim();
 			}
 		}
 
@@ -98,6 +124,6 @@ namespace GarteLio
 
 		public string ZipCode { get => PostalCode; set => PostalCode = value; }
 
-		public string Plant { get; set; }
+		public string Plant { get => Get(); set => Set(value); }
 	}
 }

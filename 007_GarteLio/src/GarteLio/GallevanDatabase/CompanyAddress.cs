@@ -2,23 +2,30 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
+using Linq = System.Data.Linq.Mapping;
+
 namespace GarteLio.GallevanDatabase
 {
+    [Linq.Table(Name = "dbo.CompanyAddresses")]
     public class CompanyAddress
     {
         [Key]
+        [Linq.Column(IsPrimaryKey = true)]
         public System.Guid CompanyAddressID { get; set; }
+        [Linq.Column]
         public System.Guid ContactInfoUID { get; set; }
         /// <summary>
         /// At most 32 characters when validated.
         /// </summary>
         [StringLength(32)]
+        [Linq.Column]
         public string ID { get; set; }
 
         /// <summary>
         /// Virtual navigation properties let Entity Framework lazy-load related rows through
         /// proxies.
         /// </summary>
+        [Linq.Association(ThisKey = "ContactInfoUID", OtherKey = "ContactInfoID", IsForeignKey = true)]
         public virtual ContactInfo ContactInfo { get; set; }
         public virtual ICollection<PurchaseOrder> PurchaseOrders { get; set; }
         /// <summary>
