@@ -43,9 +43,8 @@ namespace SSAdmin
 
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
-			// Returning false without calling the base passes every command key straight to the
-			// focused control, so this control defines no shortcut keys.
-			return false;
+			// This control defines no shortcut keys of its own: the keys go on to the form.
+			return base.ProcessCmdKey(ref msg, keyData);
 		}
 
 		private SlabtributeDef ActiveDefinition
@@ -104,9 +103,9 @@ namespace SSAdmin
 			this.lblListItemIndex.Visible = (this.comboListItems.Visible = (this.chkListItemDefault.Visible = (this.mtbListItemIndex.Visible = false)));
 			// Filter options apply only to types 145, 104, 103 and 125; the max-length control
 			// only to type 103.
-			this.grpFilterOptions.Visible = (this.ActiveDefinition != null && (this.ActiveDefinition.Type.Equals(145) || this.ActiveDefinition.Type.Equals(104) || this.ActiveDefinition.Type.Equals(103) || this.ActiveDefinition.Type.Equals(125)));
+			this.grpFilterOptions.Visible = (this.ActiveDefinition != null && ((int)this.ActiveDefinition.Type == 145 || (int)this.ActiveDefinition.Type == 104 || (int)this.ActiveDefinition.Type == 103 || (int)this.ActiveDefinition.Type == 125));
 			this.txtHelpText.Visible = (this.ActiveDefinition != null);
-			this.udMaxLength.Visible = (this.ActiveDefinition != null && this.ActiveDefinition.Type.Equals(103));
+			this.udMaxLength.Visible = (this.ActiveDefinition != null && (int)this.ActiveDefinition.Type == 103);
 			// Save and Cancel start disabled and are only enabled again elsewhere once there is
 			// something to commit or discard.
 			this.butCancel.Enabled = (this.butSave.Enabled = false);
@@ -114,6 +113,8 @@ namespace SSAdmin
 
 		private void DefinitionSet_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
+			// The tree is built again from the changed set.
+			this.CancelChanges();
 		}
 
 		public SlabtributeDefinitionSet DefinitionSet
@@ -311,6 +312,15 @@ namespace SSAdmin
 
 		private void SelectNewChoice_Click(object sender, EventArgs e)
 		{
+			// A choice typed for the active definition is added to it (not when it already has
+			// one of that value) and shown in its tree; the editor is then cleared for the next.
+			string typed = this.txtCode.Text.Trim();
+			if (this.ActiveDefinition != null && typed.Length > 0 && this.DefinitionSet.BuildSlabtributeChoices(this.ActiveDefinition, new SlabtributeChoice(Guid.NewGuid(), typed, this.ActiveDefinition.Designs?.Count ?? 0, this.ActiveDefinition) { DefaultHeading = typed }))
+			{
+				this.treeChoices.Tag = null;
+				this.UpdateDefinitionEditor();
+				this.butCancel.Enabled = (this.butSave.Enabled = true);
+			}
 			this.SelectChoice(true, null);
 		}
 
@@ -463,6 +473,12 @@ namespace SSAdmin
 			if (this.treeDefinitions.SelectedNode != null)
 			{
 				this.treeDefinitions.SelectedNode.Text = this.txtHeading.Text;
+				// The definition takes the heading too, so the edit is saved with it.
+				if (this.ActiveDefinition != null && this.ActiveDefinition.Heading != this.txtHeading.Text)
+				{
+					this.ActiveDefinition.Heading = this.txtHeading.Text;
+					this.UpdateTextBox(this.txtHeading);
+				}
 			}
 		}
 

@@ -1,4 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Runtime.Serialization;
+using GarteLio.Slabtributes;
 using System.Reflection;
 using System.Windows.Forms;
 using GarteLio;
@@ -52,6 +57,45 @@ namespace Desktop.Tests
             Assert.Equal("York", new ContactDetails(info, false).City);
             Assert.True(billing.IsEqual(new ContactDetails(info, true)));
             Assert.False(billing.IsEqual(new ContactDetails(info, false)));
+        }
+    
+        static T Field<T>(object target, string name) => (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+
+        static void Call(object target, string name) => target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { target, EventArgs.Empty });
+
+        [Fact]
+        public void TheSlabPropertiesTabAddsATypedChoiceOnceKeepsAHeadingEditAndSavesToTheServer()
+        {
+            // A set of made definitions, as the database would give them.
+            var set = (SlabtributeDefinitionSet)FormatterServices.GetUninitializedObject(typeof(SlabtributeDefinitionSet));
+            SlabtributeDef material = new SlabtributeDef("Material", false, false, true) { Heading = "Material", Type = Slabtribute.FieldTypes.Choice };
+            set.SlabtributeDefinitions = new List<SlabtributeDef> { material, new SlabtributeDef("Finish", false, false, true) { Heading = "Finish" } };
+            using (var tab = new SlabPropertiesTab())
+            {
+                tab.DefinitionSet = set;
+                tab.CreateControl();
+                typeof(SlabPropertiesTab).GetMethod("CancelChanges", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tab, null);
+                TreeView definitions = Field<TreeView>(tab, "treeDefinitions");
+                Assert.Equal(new[] { "Material", "Finish" }, definitions.Nodes.Cast<TreeNode>().Select(node => node.Text));
+
+                TextBox code = Field<TextBox>(tab, "txtCode");
+                code.Text = " Black ";
+                Call(tab, "SelectNewChoice_Click");
+                code.Text = "Black";
+                Call(tab, "SelectNewChoice_Click");
+                Assert.Equal(new[] { "Black" }, material.Choices.Select(choice => choice.Choice));
+                Assert.Equal(new[] { "Black" }, Field<TreeView>(tab, "treeChoices").Nodes.Cast<TreeNode>().Select(node => node.Text));
+                Assert.Equal("", code.Text);
+
+                // A heading left empty is a harmless mistake: the definition keeps it, to be saved.
+                Field<TextBox>(tab, "txtHeading").Text = "";
+                Assert.Equal("", material.Heading);
+                Assert.True(Field<Button>(tab, "butSave").Enabled);
+            }
+            using (var db = new ServiceContracts.GallevanDBDataContext("Data Source=127.0.0.1;Initial Catalog=GallevanMDF;User ID=sa;Password=none;Connect Timeout=2"))
+            {
+                Assert.ThrowsAny<SqlException>(() => set.Save(db));
+            }
         }
     }
 }

@@ -125,6 +125,9 @@ public partial class SlabtributeDefinitionSet
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void LoadCustomDefinitions(ref List<SlabtributeDef> target, List<SlabtributeDef> source)
     {
+        // The stored definitions the defaults do not already hold, in their stored order.
+        target = source.Where(stored => !SlabtributeDefinitions.Any(definition => definition.Name == stored.Name)).ToList();
+        target.ForEach(ProcessDefinition);
     }
 
     public List<SlabtributeDef> SlabtributeDefinitions
@@ -138,6 +141,8 @@ public partial class SlabtributeDefinitionSet
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void ProcessDefinition(SlabtributeDef definition)
     {
+        // A definition starts its slabtributes with an empty value of its type.
+        definition.Data ??= ConvertToData(definition);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -217,7 +222,17 @@ public partial class SlabtributeDefinitionSet
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static SlabtributeData? ConvertToData(SlabtributeDef def)
     {
-        return null;
+        switch (def.Type)
+        {
+            case Slabtribute.FieldTypes.Numeric:
+                return new SlabtributeNumeric(def.Name, def.OimUse, def.ReadOnly, def.Custom, 0);
+            case Slabtribute.FieldTypes.Date:
+                return new SlabtributeDate(def.Name, def.OimUse, def.ReadOnly, def.Custom, DateTime.MinValue);
+            case Slabtribute.FieldTypes.Boolean:
+                return new SlabtributeBoolean(def.Name, def.OimUse, def.ReadOnly, def.Custom, (bool?)null);
+            default:
+                return new SlabtributeText(def.Name, def.OimUse, def.ReadOnly, def.Custom, def.Type, null);
+        }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -276,27 +291,80 @@ public partial class SlabtributeDefinitionSet
     [MethodImpl(MethodImplOptions.NoInlining)]
     public bool BuildSlabtributeChoices(SlabtributeDef? target, SlabtributeChoice? addedChoice)
     {
+        // The target alone, or every definition: an added choice joins the target's choices
+        // (false when it has one of that value), and the top-level choices, in order, become the
+        // designs the administration tree shows.
+        foreach (SlabtributeDef definition in target == null ? SlabtributeDefinitions : new List<SlabtributeDef> { target })
+        {
+            definition.Choices ??= new List<SlabtributeChoice>();
+            if (addedChoice != null && !definition.AddChoice(addedChoice))
+            {
+                return false;
+            }
+            definition.Designs = new SlabtributeChoices();
+            definition.Designs.AddRange(definition.Choices.Where(choice => choice.ParentChoice == null).OrderBy(choice => choice.Ordinal));
+        }
+        _choicesBuilt = true;
         return true;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void SaveDefinitions(GallevanDBDataContext database, IQueryable<SlabtributeDefinition> storedDefinitions)
     {
+        // One read of the stored rows; a definition with no row gets a new one.
+        List<SlabtributeDefinition> stored = storedDefinitions.ToList();
+        foreach (SlabtributeDef source in SlabtributeDefinitions)
+        {
+            SlabtributeDefinition? target = stored.FirstOrDefault(definition => definition.DefinitionID == source.UniqueID);
+            if (target == null)
+            {
+                if (source.UniqueID == Guid.Empty)
+                {
+                    source.UniqueID = Guid.NewGuid();
+                }
+                target = new SlabtributeDefinition { DefinitionID = source.UniqueID };
+                database.SlabtributeDefinitions.InsertOnSubmit(target);
+            }
+            SaveDefinition(database, source, target);
+        }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void CopyToDefinition(SlabtributeDef source, SlabtributeDefinition target)
     {
+        target.Name = source.Name;
+        target.Type = source.Type.ToString();
+        target.FieldType = source.Type;
+        target.Internal = source.OimUse;
+        target.ReadOnly = source.ReadOnly;
+        target.Custom = source.Custom;
+        target.Ordinal = (short)source.Ordinal;
+        target.Computed = source.ComputedDef;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void SaveDefinition(GallevanDBDataContext database, SlabtributeDef source, SlabtributeDefinition target)
     {
+        CopyToDefinition(source, target);
+        SaveChoices(database, source, source.Choices ?? new List<SlabtributeChoice>());
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void SaveChoices(GallevanDBDataContext database, SlabtributeDef definition, IEnumerable<SlabtributeChoice> choices)
     {
+        List<GallevanDatabase.SlabtributeChoice> stored = database.SlabtributeChoices.Where(row => row.SlabtributeDefinitionUID == definition.UniqueID).ToList();
+        foreach (SlabtributeChoice choice in choices)
+        {
+            GallevanDatabase.SlabtributeChoice? row = stored.FirstOrDefault(candidate => candidate.SlabtributeChoiceID == choice.UniqueID);
+            if (row == null)
+            {
+                row = new GallevanDatabase.SlabtributeChoice { SlabtributeChoiceID = choice.UniqueID, SlabtributeDefinitionUID = definition.UniqueID };
+                database.SlabtributeChoices.InsertOnSubmit(row);
+            }
+            row.Choice = choice.Choice;
+            row.Ordinal = choice.Ordinal;
+            row.ParentChoiceUID = choice.ParentChoice?.UniqueID;
+        }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
