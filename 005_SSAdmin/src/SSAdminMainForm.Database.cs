@@ -33,6 +33,8 @@ namespace SSAdmin
 			{
 				this.database = new ServiceContracts.GallevanDBDataContext(connection.ConnectionString);
 			}
+			this.listRoles.SelectedIndexChanged += new EventHandler(this.listRoles_SelectedIndexChanged);
+			this.gridPermissions.CellValueChanged += new DataGridViewCellEventHandler(this.gridPermissions_CellValueChanged);
 			this.slabPropertiesTab.Database = this.database;
 			NWDatabase.Database = this.database;
 			this.actionTab.SetDatabase(this.database);
@@ -42,6 +44,52 @@ namespace SSAdmin
 				this.slabPropertiesTab.DefinitionSet = new SlabtributeDefinitionSet(this.database);
 				this.listRoles.Items.AddRange(this.database.GetRoles().Select(role => new DisplayedRole(role)).OrderBy(role => role).ToArray());
 			}
+		}
+
+		/// <summary>
+		/// The permissions the chosen role has on each view: a view's operation the role was
+		/// neither granted nor denied shows as the default.
+		/// </summary>
+		private void listRoles_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			DisplayedRole role = this.listRoles.SelectedItem as DisplayedRole;
+			System.ComponentModel.BindingList<ViewPermissionRow> rows = new System.ComponentModel.BindingList<ViewPermissionRow>();
+			if (role != null && this.database != null)
+			{
+				foreach (ServiceContracts.GetRoleViewPermissionsResult permission in this.database.GetRoleViewPermissions(role.Name, null))
+				{
+					ViewPermissionRow row = new ViewPermissionRow { Name = permission.Name, Description = permission.Description };
+					string[] states = { permission.Create, permission.Read, permission.Update, permission.Delete };
+					for (int index = 0; index < states.Length; index++)
+					{
+						row[index] = string.Equals(states[index], "GRANT", StringComparison.OrdinalIgnoreCase) ? ViewPermissionRow.GrantText : string.Equals(states[index], "DENY", StringComparison.OrdinalIgnoreCase) ? ViewPermissionRow.DenyText : ViewPermissionRow.RevokeText;
+						row.SetDefault(index, row[index] == ViewPermissionRow.RevokeText);
+					}
+					rows.Add(row);
+				}
+			}
+			this.gridPermissions.DataSource = rows;
+		}
+
+		/// <summary>
+		/// A permission changed in the grid is granted, denied or revoked on the database at once.
+		/// </summary>
+		private void gridPermissions_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+		{
+			DisplayedRole role = this.listRoles.SelectedItem as DisplayedRole;
+			// The first two columns are the view's name and description.
+			if (role == null || e.RowIndex < 0 || e.ColumnIndex < 2)
+			{
+				return;
+			}
+			ViewPermissionRow row = (ViewPermissionRow)this.gridPermissions.Rows[e.RowIndex].DataBoundItem;
+			int index = e.ColumnIndex - 2;
+			string[] operations = { "INSERT", "SELECT", "UPDATE", "DELETE" };
+			string action = row[index] == ViewPermissionRow.GrantText ? "GRANT" : row[index] == ViewPermissionRow.DenyText ? "DENY" : "REVOKE";
+			// Names of views and roles cannot be parameters: they are quoted as identifiers.
+			string Quote(string name) => string.Join(".", name.Split('.').Select(part => "[" + part.Replace("]", "]]") + "]"));
+			this.database.ExecuteCommand(action + " " + operations[index] + " ON " + Quote(row.Name) + (action == "REVOKE" ? " FROM " : " TO ") + Quote(role.Name));
+			row.SetDefault(index, action == "REVOKE");
 		}
 
 		partial void OpenDatabaseTab(TabPage page)

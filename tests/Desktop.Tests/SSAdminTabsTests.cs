@@ -97,5 +97,27 @@ namespace Desktop.Tests
                 Assert.ThrowsAny<SqlException>(() => set.Save(db));
             }
         }
+    
+        [Fact]
+        public void ChoosingARoleReadsItsViewPermissionsAndAChangedPermissionGoesToTheServer()
+        {
+            using (var form = new SSAdminMainForm())
+            using (var db = new ServiceContracts.GallevanDBDataContext("Data Source=127.0.0.1;Initial Catalog=GallevanMDF;User ID=sa;Password=none;Connect Timeout=2"))
+            {
+                ListBox roles = Field<ListBox>(form, "listRoles");
+                DataGridView grid = Field<DataGridView>(form, "gridPermissions");
+                form.Show();
+                roles.Items.Add(new DisplayedRole(new ServiceContracts.GetRolesResult { Name = "Cutters" }));
+                // With no database the role has nothing to show.
+                roles.SelectedIndex = 0;
+                Assert.Empty((IEnumerable<ViewPermissionRow>)grid.DataSource);
+                typeof(SSAdminMainForm).GetField("database", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, db);
+                roles.SelectedIndex = -1;
+                Assert.ThrowsAny<SqlException>(() => roles.SelectedIndex = 0);
+                grid.DataSource = new System.ComponentModel.BindingList<ViewPermissionRow> { new ViewPermissionRow { Name = "Inventory.Slabs", Read = ViewPermissionRow.RevokeText } };
+                Application.DoEvents();
+                Assert.ThrowsAny<SqlException>(() => grid.Rows[0].Cells[3].Value = ViewPermissionRow.GrantText);
+            }
+        }
     }
 }

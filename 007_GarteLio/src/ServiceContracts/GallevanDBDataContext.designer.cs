@@ -326,11 +326,131 @@ namespace ServiceContracts
 	
 	public class GetRoleViewPermissionsResult
 	{
+		
+		private string _Name;
+		
+		private string _Description;
+		
+		private string _Create;
+		
+		private string _Read;
+		
+		private string _Update;
+		
+		private string _Delete;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public GetRoleViewPermissionsResult()
         {
         }
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Name", DbType="nvarchar(128)")]
+		public string Name
+		{
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+			{
+				return this._Name;
+			}
+            [MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				if ((this._Name != value))
+				{
+					this._Name = value;
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="nvarchar(128)")]
+		public string Description
+		{
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+			{
+				return this._Description;
+			}
+            [MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				if ((this._Description != value))
+				{
+					this._Description = value;
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Create", DbType="nvarchar(128)")]
+		public string Create
+		{
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+			{
+				return this._Create;
+			}
+            [MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				if ((this._Create != value))
+				{
+					this._Create = value;
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Read", DbType="nvarchar(128)")]
+		public string Read
+		{
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+			{
+				return this._Read;
+			}
+            [MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				if ((this._Read != value))
+				{
+					this._Read = value;
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Update", DbType="nvarchar(128)")]
+		public string Update
+		{
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+			{
+				return this._Update;
+			}
+            [MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				if ((this._Update != value))
+				{
+					this._Update = value;
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Delete", DbType="nvarchar(128)")]
+		public string Delete
+		{
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+			{
+				return this._Delete;
+			}
+            [MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				if ((this._Delete != value))
+				{
+					this._Delete = value;
+				}
+			}
+		}
     }
 	
 	public class CreateMultipleInventoryIDResult
