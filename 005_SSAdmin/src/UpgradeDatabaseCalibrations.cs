@@ -53,16 +53,16 @@ namespace SSAdmin
         /// </summary>
         public string Name {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return _name; }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            private set { }
+            private set { _name = value; }
         }
 
         public Guid MachineID {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            get { return new Guid(); }
+            get { return _machineID; }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            private set { }
+            private set { _machineID = value; }
         }
 
         /// <summary>
@@ -71,12 +71,14 @@ namespace SSAdmin
         /// </summary>
         public List<string> Photostations {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return _photostations; }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            private set { }
+            private set { _photostations = value; }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public MachinePhotostationMatch(Guid machineID, string machineName) {
+            MachineID = machineID;
+            Name = machineName;
         }
     }
 
@@ -98,12 +100,12 @@ namespace SSAdmin
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static private int GetJobItemCount(System.Data.SqlClient.SqlConnection conn) {
-            return 0;
+            return (int)new System.Data.SqlClient.SqlCommand("SELECT COUNT(*) FROM [JobItems]", conn).ExecuteScalar();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static private int GetJobCount(System.Data.SqlClient.SqlConnection conn) {
-            return 0;
+            return (int)new System.Data.SqlClient.SqlCommand("SELECT COUNT(*) FROM [Jobs]", conn).ExecuteScalar();
         }
 
         /// <summary>

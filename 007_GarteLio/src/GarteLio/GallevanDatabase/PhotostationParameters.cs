@@ -43,10 +43,9 @@ namespace GarteLio.GallevanDatabase
         /// </summary>
         public Measurement ForcedPixelScale { get; set; } = null;
         /// <summary>
-        /// Always reports true; assigned values are discarded, so old JSON still loads while the
-        /// behaviour stays fixed.
+        /// The pixel scale is measured at two points.
         /// </summary>
-        public bool UsingTwoPointPixelScale { get => true; set { } }
+        public bool UsingTwoPointPixelScale { get; set; }
         /// <summary>
         /// Has no setter, so Json.NET skips this value when deserializing and writes it out as
         /// true.
@@ -64,9 +63,9 @@ namespace GarteLio.GallevanDatabase
         public bool LightingCorrectionAvailable => true;
 
         /// <summary>
-        /// Always true, and setting it does nothing, as with the other fixed flags.
+        /// The photostation measures against a grid.
         /// </summary>
-        public bool UsingGrid { get => true; set { } }
+        public bool UsingGrid { get; set; }
 
         /// <summary>
         /// Deprecated, do not use. Kept for backwards deserialization compatibility. 
@@ -78,15 +77,15 @@ namespace GarteLio.GallevanDatabase
         /// </summary>
         public bool ScanBarcodeFirst { get => true; set { } }
 
-        public bool HardwareTriggerPhoto { get => true; set { } }
-        public bool HideProperties { get => true; set { } }
-        public bool AllowPropertyEditing { get => true; set { } }
+        public bool HardwareTriggerPhoto { get; set; }
+        public bool HideProperties { get; set; }
+        public bool AllowPropertyEditing { get; set; }
         /// <summary>
         /// Not clamped here; any int read from JSON is kept.
         /// </summary>
         public int HardwareTriggerPhotoDelay { get; set; }
         public int HardwareTriggerResetDelay { get; set; }
-        public bool ExtractViaCrop { get => true; set { } }
+        public bool ExtractViaCrop { get; set; }
         /// <summary>
         /// Read and written directly by Photostation.DotSpacingMeasurement through the raw Settings
         /// JSON.
@@ -97,19 +96,19 @@ namespace GarteLio.GallevanDatabase
         /// <summary>
         /// If true, use the Kinect sensor instead of the webcam.
         /// </summary>
-        public bool UseKinect { get => true; set { } }
+        public bool UseKinect { get; set; }
 
         /// <summary>
         /// If true, rotate the photostation. False for a fixed stage.
         /// </summary>
-        public bool RotatingPhotostation { get => true; set { } }
+        public bool RotatingPhotostation { get; set; }
 
         /// <summary>
         /// If true, the slabs will not be rotated.
         /// If false, the slab will be rotated prior to sending to the controller.
         /// </summary>
-        public bool AxisAlignSlabs { get => true; set { } }
-        public bool RotatedCamera { get => true; set { } }
+        public bool AxisAlignSlabs { get; set; }
+        public bool RotatedCamera { get; set; }
         public string Camera { get; set; }
        
         public int Threshold { get; set; }
@@ -127,8 +126,8 @@ namespace GarteLio.GallevanDatabase
         public Point UpperLeft { get; set; }
         public Point UpperRight { get; set; }
 
-        public bool IgnoreBackgroundTargetShift { get=>true; set { } }
-        public bool IgnoreBackgroundTargetLighting { get=>true; set { } }
+        public bool IgnoreBackgroundTargetShift { get; set; }
+        public bool IgnoreBackgroundTargetLighting { get; set; }
 
         /// <summary>
         /// Defaults to an empty Measurement when the value is missing from stored JSON.

@@ -67,7 +67,16 @@ namespace GarteLio.GallevanDatabase
         [NotMapped]
         public bool Disposed { get; private set; }
 
-        protected virtual void Dispose(bool disposing) { }
+        protected virtual void Dispose(bool disposing)
+        {
+            // The thumbnails are the only resources a product holds.
+            if (!Disposed && disposing)
+            {
+                thumbnail?.Dispose();
+                DeferredThumbnailBitmap?.Dispose();
+            }
+            Disposed = true;
+        }
 
         protected virtual string GetStoragePathExtraData() => null;
 
