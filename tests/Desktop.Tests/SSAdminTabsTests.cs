@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Runtime.Serialization;
+using GarteLio.Slabtributes;
+using System.Reflection;
+using System.Windows.Forms;
+using GarteLio;
+using GarteLio.GallevanDatabase;
+using SSAdmin;
+using SSAdmin.ViewModel;
+using Xunit;
+
+namespace Desktop.Tests
+{
+    /// <summary>
+    /// SSAdmin's screens on made data: the view filter type dialog and the company addresses.
+    /// </summary>
+    public class SSAdminTabsTests
+    {
+        [Fact]
+        public void TheViewTypeDialogGivesTheCheckedTypeAndClosesOnOk()
+        {
+            using (var form = new ViewTypeForm())
+            {
+                Assert.Equal(SlabFilterView.FilterType.SlabManagement, form.FilterType);
+                ((RadioButton)typeof(ViewTypeForm).GetField("publicRadioButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).Checked = true;
+                Assert.Equal(SlabFilterView.FilterType.Inventory, form.FilterType);
+                ((RadioButton)typeof(ViewTypeForm).GetField("systemRadioButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).Checked = true;
+                Assert.Equal(SlabFilterView.FilterType.Internal, form.FilterType);
+                typeof(ViewTypeForm).GetMethod("OKButton_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
+        }
+
+        [Fact]
+        public void AnAddressEditedInItsPanelReachesTheSelectedCompany()
+        {
+            var model = new CompanyAddressViewModel();
+            var company = new CompanyAddress { ContactInfo = new ContactInfo { BillToCity = "Leeds", ShipToCity = "York" } };
+            model.SelectedCompany = company;
+            Assert.Equal("Leeds", model.BillTo.City);
+            model.BillTo.City = "Hull";
+            model.ShipTo.Plant = "North";
+            Assert.Equal("Hull", company.ContactInfo.BillToCity);
+            Assert.Equal("York", company.ContactInfo.ShipToCity);
+            Assert.Equal("North", company.ShipToPlant);
+        }
+
+        [Fact]
+        public void ContactDetailsCopyTheChosenSideAndCompareFieldByField()
+        {
+            var info = new ContactInfo { BillToFirst = "Ann", BillToLast = "Smith", ShipToFirst = "Bob", ShipToCity = "York" };
+            var billing = new ContactDetails(info, true);
+            Assert.Equal("Ann Smith", billing.FullName);
+            Assert.Equal("York", new ContactDetails(info, false).City);
+            Assert.True(billing.IsEqual(new ContactDetails(info, true)));
+            Assert.False(billing.IsEqual(new ContactDetails(info, false)));
+        }
+    
+        static T Field<T>(object target, string name) => (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+
+        static void Call(object target, string name) => target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { target, EventArgs.Empty });
+
+        [Fact]
+        public void TheSlabPropertiesTabAddsATypedChoiceOnceKeepsAHeadingEditAndSavesToTheServer()
+        {
+            // A set of made definitions, as the database would give them.
+            var set = (SlabtributeDefinitionSet)FormatterServices.GetUninitializedObject(typeof(SlabtributeDefinitionSet));
+            SlabtributeDef material = new SlabtributeDef("Material", false, false, true) { Heading = "Material", Type = Slabtribute.FieldTypes.Choice };
+            set.SlabtributeDefinitions = new List<SlabtributeDef> { material, new SlabtributeDef("Finish", false, false, true) { Heading = "Finish" } };
+            using (var tab = new SlabPropertiesTab())
+            {
+                tab.DefinitionSet = set;
+                tab.CreateControl();
+                typeof(SlabPropertiesTab).GetMethod("CancelChanges", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tab, null);
+                TreeView definitions = Field<TreeView>(tab, "treeDefinitions");
+                Assert.Equal(new[] { "Material", "Finish" }, definitions.Nodes.Cast<TreeNode>().Select(node => node.Text));
+
+                TextBox code = Field<TextBox>(tab, "txtCode");
+                code.Text = " Black ";
+                Call(tab, "SelectNewChoice_Click");
+                code.Text = "Black";
+                Call(tab, "SelectNewChoice_Click");
+                Assert.Equal(new[] { "Black" }, material.Choices.Select(choice => choice.Choice));
+                Assert.Equal(new[] { "Black" }, Field<TreeView>(tab, "treeChoices").Nodes.Cast<TreeNode>().Select(node => node.Text));
+                Assert.Equal("", code.Text);
+
+                // A heading left empty is a harmless mistake: the definition keeps it, to be saved.
+                Field<TextBox>(tab, "txtHeading").Text = "";
+                Assert.Equal("", material.Heading);
+                Assert.True(Field<Button>(tab, "butSave").Enabled);
+            }
+            using (var db = new ServiceContracts.GallevanDBDataContext("Data Source=127.0.0.1;Initial Catalog=GallevanMDF;User ID=sa;Password=none;Connect Timeout=2"))
+            {
+                Assert.ThrowsAny<SqlException>(() => set.Save(db));
+            }
+        }
+    
+        [Fact]
+        public void ChoosingARoleReadsItsViewPermissionsAndAChangedPermissionGoesToTheServer()
+        {
+            using (var form = new SSAdminMainForm())
+            using (var db = new ServiceContracts.GallevanDBDataContext("Data Source=127.0.0.1;Initial Catalog=GallevanMDF;User ID=sa;Password=none;Connect Timeout=2"))
+            {
+                ListBox roles = Field<ListBox>(form, "listRoles");
+                DataGridView grid = Field<DataGridView>(form, "gridPermissions");
+                form.Show();
+                roles.Items.Add(new DisplayedRole(new ServiceContracts.GetRolesResult { Name = "Cutters" }));
+                // With no database the role has nothing to show.
+                roles.SelectedIndex = 0;
+                Assert.Empty((IEnumerable<ViewPermissionRow>)grid.DataSource);
+                typeof(SSAdminMainForm).GetField("database", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, db);
+                roles.SelectedIndex = -1;
+                Assert.ThrowsAny<SqlException>(() => roles.SelectedIndex = 0);
+                grid.DataSource = new System.ComponentModel.BindingList<ViewPermissionRow> { new ViewPermissionRow { Name = "Inventory.Slabs", Read = ViewPermissionRow.RevokeText } };
+                Application.DoEvents();
+                Assert.ThrowsAny<SqlException>(() => grid.Rows[0].Cells[3].Value = ViewPermissionRow.GrantText);
+            }
+        }
+    }
+}
