@@ -13,17 +13,26 @@ namespace POMaker.Model
         string inventoryId;
         string sourceId;
         /// <summary>
-        /// Both IDs stay Guid.Empty until assigned through their setters.
+        /// Both IDs stay Guid.Empty for a slab known only by its inventory ID.
         /// </summary>
         Guid slabId;
         Guid lineItemSlabId;
 
         public ProductOrderSlabModel(string inventoryID)
         {
+            inventoryId = inventoryID;
         }
 
+        /// <summary>
+        /// A slab line of a stored order: its link row, the slab and the slab's IDs.
+        /// </summary>
         public ProductOrderSlabModel(PurchaseOrderLineItemSlab item)
         {
+            slab = item;
+            lineItemSlabId = item.PurchaseOrderLineItemSlabID;
+            slabId = item.SlabUID ?? Guid.Empty;
+            inventoryId = item.Slab?.InventoryID;
+            sourceId = item.Slab?.SourceID;
         }
 
         #region Visibility

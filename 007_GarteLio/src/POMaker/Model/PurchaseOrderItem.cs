@@ -31,13 +31,24 @@ namespace POMaker.Model
             visibleProducts = new ObservableCollection<ProductOrderSlabModel>(visibleSlabsModels);
         }
 
+        /// <summary>
+        /// An item is hidden when it has slab lines and every one of them is hidden; hiding or
+        /// showing the item hides or shows all its slab lines.
+        /// </summary>
         public bool IsHidden
         {
             get
             {
-                return false;
+                return visibleSlabsModels.Count > 0 && visibleSlabsModels.TrueForAll(p => p.IsHidden);
             }
-            set { }
+            set
+            {
+                if (value == IsHidden)
+                    return;
+                visibleSlabsModels.ForEach(p => p.IsHidden = value);
+                UpdateProducts();
+                RaisePropertyChanged();
+            }
         }
 
         public BitmapSource Thumbnail
@@ -49,6 +60,7 @@ namespace POMaker.Model
 
         void UpdateThumb()
         {
+            Thumbnail = SelectedProduct?.Product?.Thumbnail;
         }
 
         string GetBase64Thumbnail(string inventoryId)
@@ -66,6 +78,8 @@ namespace POMaker.Model
 
         public void SetProperties(List<Property> properties)
         {
+            IProperties.Clear();
+            properties?.ForEach(IProperties.Add);
         }
 
         public int Quantity
@@ -77,29 +91,44 @@ namespace POMaker.Model
             set
             {
                 // SetProperty raises PropertyChanged only when the value differs. The order view
-                // model does not listen for Quantity, so only a Total or UnitPrice change moves
-                // the order totals.
-                SetProperty(ref _quantity, value);
+                // model does not listen for Quantity; the new total it gives moves the order
+                // totals.
+                if (SetProperty(ref _quantity, value))
+                    UpdateTotal();
             }
         }
 
+        /// <summary>
+        /// The item total is its quantity at the unit price: 3 at 120.00 give 360.00.
+        /// </summary>
         void UpdateTotal()
         {
+            Total = Quantity * UnitPrice;
         }
 
-        public ReadOnlyCollection<ProductOrderSlabModel> Products { get { return null; } }
+        public ReadOnlyCollection<ProductOrderSlabModel> Products { get { return visibleSlabsModels.AsReadOnly(); } }
 
         public ObservableCollection<ProductOrderSlabModel> VisibleProducts => visibleProducts;
 
+        /// <summary>
+        /// Refills VisibleProducts, in place, with the slab lines that are not hidden.
+        /// </summary>
         void UpdateProducts()
         {
-
+            visibleProducts.Clear();
+            foreach (ProductOrderSlabModel product in visibleSlabsModels)
+                if (!product.IsHidden)
+                    visibleProducts.Add(product);
         }
 
         public VendorProductViewModel SelectedProduct
         {
             get { return _Product; }
-            set { SetProperty(ref _Product, value); }
+            set
+            {
+                if (SetProperty(ref _Product, value))
+                    UpdateDefaults();
+            }
         }
 
         public string Description
@@ -114,9 +143,22 @@ namespace POMaker.Model
             set { SetProperty(ref _OurName, value); }
         }
 
+        /// <summary>
+        /// A newly chosen vendor product fills the item's description, name, price and
+        /// thumbnail from the product.
+        /// </summary>
         void UpdateDefaults()
         {
+            VendorProduct product = SelectedProduct?.Product;
+            if (product == null || IsUpdating)
+                return;
 
+            IsUpdating = true;
+            Description = product.Description;
+            OurName = product.CommonName;
+            UnitPrice = product.Cost ?? 0;
+            UpdateThumb();
+            IsUpdating = false;
         }
 
         string GetThumbnailBase64(VendorProduct product)
@@ -140,7 +182,11 @@ namespace POMaker.Model
             get { return _UnitPrice; }
             // Raising "UnitPrice" makes the owning order view model refresh its subtotal and
             // total.
-            set { SetProperty(ref _UnitPrice, value); }
+            set
+            {
+                if (SetProperty(ref _UnitPrice, value))
+                    UpdateTotal();
+            }
         }
         public decimal Total
         {
@@ -168,7 +214,7 @@ namespace POMaker.Model
         {
             get
             {
-                return null;
+                return SelectableProducts;
             }
         }
 

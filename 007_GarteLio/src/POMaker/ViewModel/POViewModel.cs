@@ -30,14 +30,32 @@ namespace POMaker.ViewModel
             }
         }
 
+        /// <summary>
+        /// Null while the order is valid.
+        /// </summary>
         public string Error
         {
-            get { return null; }
+            get { return Valid ? null : "The purchase order is not valid."; }
         }
 
+        /// <summary>
+        /// Empties the order for a new one: no items, number, contacts, terms, tax or note.
+        /// </summary>
         public void Clear()
         {
-
+            foreach (PurchaseOrderItem product in internalProductList.ToList())
+                RemoveProduct(product);
+            UniqueID = Guid.Empty;
+            PONumber = null;
+            BillTo = null;
+            Vendor = null;
+            ShipTo = null;
+            ShippingMethod = null;
+            Terms = null;
+            Tax = 0;
+            TaxDisplay = null;
+            Note = null;
+            DeliveryDate = DateTime.Now;
         }
 
         #endregion
@@ -48,7 +66,10 @@ namespace POMaker.ViewModel
             RaisePropertyChanged("");
         }
 
-        public bool ExistsInDB { get { return true; } }
+        /// <summary>
+        /// An order read from the database has its ID; a new one has none yet.
+        /// </summary>
+        public bool ExistsInDB { get { return UniqueID != Guid.Empty; } }
 
         public Guid UniqueID
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using FenreLor;
+using PelleVio;
 using static PelleVio.FileHelper;
 using Prism.Mvvm;
 using GarteLio.GallevanDatabase;
@@ -58,11 +59,16 @@ namespace Reporting.Models
         }
 
         public ReportingModel(ConnectionParameters connectionParameters)
+            : this()
         {
         }
 
+        /// <summary>
+        /// The reports are the report files under the program's Reports folder.
+        /// </summary>
         public ReportingModel()
         {
+            reportsFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Reports");
         }
 
         /// <summary>
@@ -115,13 +121,28 @@ namespace Reporting.Models
             }
         }
 
+        /// <summary>
+        /// One node per sub-folder and report file (.trdp, .trdx) of the reports folder; no
+        /// folder gives no reports.
+        /// </summary>
         public void BuildReportTree()
         {
+            Tree = new ObservableCollection<TreeNode<DirItem>>();
+            if (Directory.Exists(reportsFolder))
+            {
+                using (var fileHelper = new FileHelper())
+                    foreach (TreeNode<DirItem> node in fileHelper.BuildDirectoryTree(reportsFolder, "*.trd?").Children)
+                        Tree.Add(node);
+            }
+            RaisePropertyChanged(nameof(Tree));
         }
 
+        /// <summary>
+        /// A report file is handed to the viewer by its path; a folder has no report.
+        /// </summary>
         ReportSource buildReportSource(string path)
         {
-            return null;
+            return File.Exists(path) ? new UriReportSource { Uri = path } : null;
         }
     }
 }

@@ -54,8 +54,8 @@ namespace Reporting.Models
 
         /// <summary>
         /// Returns false and does nothing when the value is equal. Otherwise it stores the value,
-        /// raises PropertyChanged and then validates. The plain property setters below do not go
-        /// through this method, so they are not validated.
+        /// raises PropertyChanged and then validates. Of the setters below only StartTime goes
+        /// through this method; the others are not validated.
         /// </summary>
         protected bool SetProperty<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
         {
@@ -108,11 +108,7 @@ namespace Reporting.Models
         public DateTime StartTime
         {
             get { return startTime; }
-            set
-            {
-                startTime = value;
-                RaisePropertyChanged();
-            }
+            set { SetProperty(ref startTime, value); }
         }
 
         string name;
@@ -190,9 +186,9 @@ namespace Reporting.Models
 
         public Task()
         {
-            // The container calls RevalidateProperty when its errors change, which feeds back into
-            // ValidateProperty.
-            errorsContainer = new ErrorsContainer<string>(RevalidateProperty);
+            // The container raises ErrorsChanged when its errors change. (Revalidating there fed
+            // back into ValidateProperty, which set the same errors again without end.)
+            errorsContainer = new ErrorsContainer<string>(RaiseErrorsChanged);
         }
 
         /// <summary>
