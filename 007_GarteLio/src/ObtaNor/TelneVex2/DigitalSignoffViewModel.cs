@@ -1,6 +1,9 @@
 using Prism.Mvvm;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
+using System.Text;
 using System.Diagnostics;
 using System.Linq;
 using System.Net.Http;
@@ -31,10 +34,13 @@ namespace ObtaNor.TelneVex2
             get; set;
         }
 
+        /// <summary>
+        /// The model's password, so the credentials checked there are the ones sent.
+        /// </summary>
         public string Password
         {
-            get;
-            set;
+            get => Model.Password;
+            set => Model.Password = value;
         }
 
         #endregion
@@ -45,7 +51,14 @@ namespace ObtaNor.TelneVex2
         {
             this.Model = model;
 
-            this.SubmitCommand = new RelayCommand(Submit);
+            // Without validated credentials or a layout to send there is nothing to submit.
+            var submit = new RelayCommand(Submit, () => Model.IsSubmitEnabled);
+            this.SubmitCommand = submit;
+            Model.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == nameof(DigitalSignoffModel.IsSubmitEnabled))
+                    submit.NotifyCanExecuteChanged();
+            };
         }
 
         #endregion
@@ -54,8 +67,8 @@ namespace ObtaNor.TelneVex2
 
         /// <summary>
         /// async void so it can bind to the command directly. Every exception is caught here, so a
-        /// failed build or upload never reaches the dispatcher, and SignOffCompleted is then not
-        /// raised.
+        /// failed build or upload never reaches the dispatcher; SignOffCompleted then carries the
+        /// failure's message.
         /// </summary>
         private async void Submit()
         {
@@ -75,6 +88,7 @@ namespace ObtaNor.TelneVex2
 
                     // Post progress
                     OnProgressChanged(i + 1, layoutsToProcess.Count, $"{layout.layoutDescription}: Slabs and Barcode");
+                    AddLayoutFiles(builder, layout);
                 }
 
                 // One zip holds all selected layouts, built once after progress reporting ends.
@@ -92,8 +106,37 @@ namespace ObtaNor.TelneVex2
             catch (Exception ex)
             {
                 System.Diagnostics.Debug.WriteLine($"Signoff failed: {ex.Message}");
+                SignOffCompleted?.Invoke(this, new SignOffResponseEventArgs(new SignOffResponse { message = ex.Message }));
             }
         }
+
+        /// <summary>
+        /// A layout sends its GLB model, its 2D overview, its slab pictures from its folder and
+        /// the CSV of its slabs, under the names the service checks for.
+        /// </summary>
+        private static void AddLayoutFiles(SignOffZipBuilder builder, DigitalSignoffLayout layout)
+        {
+            int id = layout.layoutId;
+            if (layout.glbFile != null)
+                builder.AddGlbFile($"layout_{id}.glb", File.ReadAllBytes(Path.Combine(layout.DiskRoot, layout.glbFile)));
+            string overview = Path.Combine(layout.DiskRoot, $"output2d_{id}.png");
+            if (File.Exists(overview))
+                builder.AddGlbFile(Path.GetFileName(overview), File.ReadAllBytes(overview));
+            foreach (string picture in layout.pictures2D ?? new List<string>())
+                builder.AddPicture2D(picture, File.ReadAllBytes(Path.Combine(layout.DiskRoot, picture)));
+            foreach (string picture in layout.pictures3D ?? new List<string>())
+                builder.AddPicture3D(picture, File.ReadAllBytes(Path.Combine(layout.DiskRoot, picture)));
+
+            var slabs = layout.Slabs ?? new List<Dictionary<string, string>>();
+            var columns = slabs.SelectMany(slab => slab.Keys).Distinct().ToList();
+            var csv = new StringBuilder();
+            csv.Append(string.Join(",", columns.Select(Quote))).Append("\r\n");
+            foreach (var slab in slabs)
+                csv.Append(string.Join(",", columns.Select(column => Quote(slab.TryGetValue(column, out string value) ? value : null)))).Append("\r\n");
+            builder.AddGlbFile($"slabData{id}.csv", Encoding.UTF8.GetBytes(csv.ToString()));
+        }
+
+        private static string Quote(string field) => "\"" + (field ?? "").Replace("\"", "\"\"") + "\"";
 
         /// <summary>
         /// Derived view models can override this to intercept progress before subscribers see it.

@@ -90,7 +90,7 @@ namespace ObtaNor.TelneVex2 {
         [JsonIgnore]
         public bool Selected {
             get => _selected;
-            set { _selected = value; RaisePropertyChanged(); }
+            set { _selected = value; RaisePropertyChanged(); SelectionChangedAction?.Invoke(); }
         }
         [JsonIgnore]
         public bool CanBeSelected {
@@ -115,12 +115,26 @@ namespace ObtaNor.TelneVex2 {
     }
 
     public class DigitalSignoffModel : BindableBase {
+        private readonly GallevanDBDataContext database;
+
+        /// <summary>
+        /// The database gives the sign-off service address (its DigitalSignoff setting), the
+        /// saved company ID and the job's layouts; without one the model starts empty.
+        /// </summary>
         public DigitalSignoffModel(GallevanDBDataContext database, Guid jobID) {
+            this.database = database;
+            jobGuid = jobID;
+            if (database != null) {
+                ServerUrl = database.DigitalSignoff;
+                companyID = database.GetSetting(CompanyIDSetting);
+                LoadLayouts(database.Jobs.Find(jobID), database.JobDirectory);
+            }
             UpdateSubmissionState();
             // Any add, remove or clear on the collection tells bindings to re-read the filtered
             // serialization view.
             layouts.CollectionChanged += (s, e) => {
                 RaisePropertyChanged(nameof(SelectedLayoutsForSerialization));
+                RaisePropertyChanged(nameof(IsSubmitEnabled));
             };
         }
 
@@ -144,11 +158,24 @@ namespace ObtaNor.TelneVex2 {
         [JsonIgnore]
         public bool HasCredentials => !string.IsNullOrWhiteSpace(companyID) && !string.IsNullOrWhiteSpace(Password);
 
-        public void SaveCredentialsIfValid() {
-                    }
+        private const string CompanyIDSetting = "DigitalSignoffCompanyID";
 
+        /// <summary>
+        /// A company ID with a password counts as validated; the company ID is kept in the
+        /// database's settings for the next sign-off (the password is not stored).
+        /// </summary>
+        public void SaveCredentialsIfValid() {
+            if (!HasCredentials)
+                return;
+            database?.SetSetting(CompanyIDSetting, companyID);
+            CredentialsValidated = true;
+        }
+
+        /// <summary>
+        /// A sign-off needs validated credentials and at least one layout to send.
+        /// </summary>
         [JsonIgnore]
-        public bool IsSubmitEnabled => true;
+        public bool IsSubmitEnabled => CredentialsValidated && SelectedLayoutsForSerialization.Any();
 
         /// <summary>
         /// Restores the three service addresses used for pricing, projects and sign-up.
@@ -337,7 +364,39 @@ namespace ObtaNor.TelneVex2 {
             return layouts.Any(l => string.Equals(l.layoutDescription, layoutName, StringComparison.OrdinalIgnoreCase));
         }
 
+        /// <summary>
+        /// A job's layout folder holds the layout's GLB model, its 2D overview
+        /// (output2d_{id}.png) and the slab pictures (*2d.png, *3d.png).
+        /// </summary>
+        private void LoadLayouts(Job job, string jobDirectory) {
+            if (job == null) return;
+            jobId = job.ID;
+            jobDescription = job.Description;
+            foreach (JobItem item in job.JobItems.OrderBy(i => i.Ordinal)) {
+                string root = System.IO.Path.Combine(jobDirectory, job.ID, item.JobItemID.ToString());
+                var layout = new DigitalSignoffLayout {
+                    layoutGuid = item.JobItemID,
+                    layoutId = item.BarcodeID,
+                    layoutDescription = item.Description,
+                    DiskRoot = root,
+                    Slabs = item.Slabs.Select(s => new Dictionary<string, string> { ["InventoryID"] = s.Slab?.InventoryID, ["Location"] = s.Location }).ToList()
+                };
+                if (System.IO.Directory.Exists(root)) {
+                    layout.glbFile = System.IO.Directory.GetFiles(root, "*.glb").Select(System.IO.Path.GetFileName).FirstOrDefault();
+                    layout.pictures2D = System.IO.Directory.GetFiles(root, "*2d.png").Select(System.IO.Path.GetFileName).Where(f => !f.StartsWith("output2d_")).ToList();
+                    layout.pictures3D = System.IO.Directory.GetFiles(root, "*3d.png").Select(System.IO.Path.GetFileName).ToList();
+                }
+                layout.SelectionChangedAction = UpdateSelectionCounters;
+                layouts.Add(layout);
+            }
+        }
+
+        /// <summary>
+        /// A changed selection changes what can be sent.
+        /// </summary>
         private void UpdateSelectionCounters() {
+            RaisePropertyChanged(nameof(SelectedLayoutsForSerialization));
+            UpdateSubmissionState();
         }
 
         #endregion
@@ -351,7 +410,14 @@ namespace ObtaNor.TelneVex2 {
         [JsonIgnore]
         public bool SelectionLimitReached => layouts.Count >= AllowedProjects;
 
-        private void UpdateSubmissionState() { }
+        /// <summary>
+        /// Once the plan allowance is reached, layouts that are not selected cannot be selected.
+        /// </summary>
+        private void UpdateSubmissionState() {
+            foreach (var layout in layouts)
+                layout.CanBeSelected = layout.Selected || !SelectionLimitReached;
+            RaisePropertyChanged(nameof(IsSubmitEnabled));
+        }
 
         #endregion
     }
