@@ -13,8 +13,13 @@ namespace GarteLio
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Escape closes the dialog.
+        /// </summary>
         private void FeedbackDialog_PreviewKeyDown(object sender, KeyEventArgs e)
         {
+            if (e.Key == Key.Escape)
+                Close();
         }
     }
 }

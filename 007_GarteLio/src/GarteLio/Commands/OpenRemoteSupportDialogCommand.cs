@@ -5,7 +5,8 @@ using System.Runtime.CompilerServices;
 namespace GarteLio.Commands
 {
     /// <summary>
-    /// Command bound from the UI; it is always executable, and Execute currently does nothing.
+    /// Command bound from the UI; it is always executable, and Execute opens the remote support
+    /// dialog.
     /// </summary>
     public class OpenRemoteSupportDialogCommand : ICommand
     {
@@ -24,7 +25,7 @@ namespace GarteLio.Commands
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Execute(object parameter = null)
         {
-            
+            new RemoteSupportDialog().ShowDialog();
         }
 
         /// <summary>

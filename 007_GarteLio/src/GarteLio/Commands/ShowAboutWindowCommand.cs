@@ -6,7 +6,7 @@ using System.Windows.Input;
 namespace GarteLio.Commands
 {
     /// <summary>
-    /// Always executable; Execute has no body, so invoking it has no effect.
+    /// Always executable; Execute shows the About box.
     /// </summary>
     public class ShowAboutWindowCommand : ICommand
     {
@@ -19,7 +19,8 @@ namespace GarteLio.Commands
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Execute(object parameter)
         {
-           
+            using (About about = new About())
+                about.ShowDialog();
         }
 
         public event EventHandler CanExecuteChanged;

@@ -43,6 +43,7 @@ namespace InventoryReceiver.ViewModel
 
         public InventoryReceiverViewModel(GallevanDBDataContext database)
         {
+            ShowAboutWindowCommand = new GarteLio.Commands.ShowAboutWindowCommand();
             ExistingPOs = database.PurchaseOrders.ToList();
            
             vendors = new ObservableCollection<Vendor>();

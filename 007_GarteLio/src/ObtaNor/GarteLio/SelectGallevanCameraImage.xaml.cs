@@ -31,8 +31,13 @@ namespace ObtaNor.GarteLio
             gallevanCameraVM.PropertyChanged += GallevanCameraVM_PropertyChanged;
         }
 
+        /// <summary>
+        /// The chosen image is the one the window answers with.
+        /// </summary>
         private void GallevanCameraVM_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            if (e.PropertyName == nameof(GallevanCameraViewModel.SelectedImage))
+                SelectedImageId = gallevanCameraVM.SelectedImage?.Id;
         }
 
         /// <summary>

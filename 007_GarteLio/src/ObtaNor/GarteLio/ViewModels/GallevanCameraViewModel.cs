@@ -48,8 +48,12 @@ namespace ObtaNor.GarteLio.ViewModels
 
 
 
+        private HttpClient _httpClient;
+
         public GallevanCameraViewModel(string cameraAddress)
         {
+            _cameraAddress = cameraAddress;
+            _images = new ObservableCollection<ImageInfo>();
         }
         /// <summary>
         /// Get or set the camera type.
@@ -58,7 +62,11 @@ namespace ObtaNor.GarteLio.ViewModels
         /// <value>
         /// The type of the camera.
         /// </value>
-        public string CameraType { get; set; }
+        public string CameraType
+        {
+            get => _cameraType;
+            set => SetProperty(ref _cameraType, value);
+        }
 
         /// <summary>
         /// Gets the images from the camera
@@ -67,7 +75,7 @@ namespace ObtaNor.GarteLio.ViewModels
         /// <value>
         /// The images.
         /// </value>
-        public ObservableCollection<ImageInfo> Images => default;
+        public ObservableCollection<ImageInfo> Images => _images;
 
         /// <summary>
         /// Get or set the selected image.
@@ -76,7 +84,11 @@ namespace ObtaNor.GarteLio.ViewModels
         /// <value>
         /// The selected image.
         /// </value>
-        public ImageInfo SelectedImage { get; set; }
+        public ImageInfo SelectedImage
+        {
+            get => _selectedImage;
+            set => SetProperty(ref _selectedImage, value);
+        }
 
         /// <summary>
         /// Get or set the amount of images to retrieve from the camera.
@@ -85,7 +97,16 @@ namespace ObtaNor.GarteLio.ViewModels
         /// <value>
         /// The images to retrieve.
         /// </value>
-        public int ImagesToRetrieve { get; set; }
+        public int ImagesToRetrieve
+        {
+            get => _imagesToRetrieve;
+            set
+            {
+                // A new count lists the camera's images again.
+                if (SetProperty(ref _imagesToRetrieve, value))
+                    _ = LoadImagesAsync();
+            }
+        }
 
         /// <summary>
         /// Gets the last images asynchronous.
@@ -98,19 +119,33 @@ namespace ObtaNor.GarteLio.ViewModels
         /// </returns>
         public async Task<ICollection<ImageInfo>> GetLastImagesAsync(int? count)
         {
-            return default;
+            return await WithClient(client => client.GetLastImagesAsync(count));
         }
 
+        /// <summary>
+        /// Refills Images in place with the newest ImagesToRetrieve images.
+        /// </summary>
         private async Task LoadImagesAsync()
         {
+            ICollection<ImageInfo> images = await GetLastImagesAsync(ImagesToRetrieve);
+            _images.Clear();
+            foreach (ImageInfo image in images)
+                _images.Add(image);
         }
 
+        /// <summary>
+        /// One HttpClient serves every call to the camera.
+        /// </summary>
         private void ConfigureHttpClient()
         {
+            if (_httpClient == null)
+                _httpClient = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         }
 
         private void WithClient(System.Action<ScClient> a)
         {
+            ConfigureHttpClient();
+            a(new ScClient(_cameraAddress, _httpClient));
         }
 
         /// <summary>
@@ -119,7 +154,8 @@ namespace ObtaNor.GarteLio.ViewModels
         /// </summary>
         private async Task<T> WithClient<T>(Func<ScClient, Task<T>> operation)
         {
-            return default;
+            ConfigureHttpClient();
+            return await operation(new ScClient(_cameraAddress, _httpClient));
         }
     }
 }
