@@ -1,3 +1,4 @@
+using System;
 using ServiceContracts;
 
 
@@ -10,6 +11,7 @@ namespace PrideTra
     public abstract class AbstractCustomTask : ICustomTask
     {
         private TaskInfo task;
+        private bool errorRecorded;
 
         public abstract bool Execute();
 
@@ -30,18 +32,25 @@ namespace PrideTra
         }
 
         /// <summary>
-        /// Always returns true; nothing is recorded.
+        /// Marks the task completed now, with the status "Complete" unless an error was recorded,
+        /// and writes it back; true once that is done (in memory only without a connection).
         /// </summary>
         protected bool SetTaskComplete()
         {
-            return true;
+            task.Completed = DateTime.Now;
+            if (!errorRecorded)
+                task.Status = "Complete";
+            return task.Save() || task.Connection == null;
         }
 
         /// <summary>
-        /// The message is discarded.
+        /// Records the message as the task's status, after any earlier error.
         /// </summary>
         protected void AddError(string newVariable)
         {
+            task.Status = errorRecorded ? task.Status + Environment.NewLine + newVariable : newVariable;
+            errorRecorded = true;
+            task.Save();
         }
     }
 }
