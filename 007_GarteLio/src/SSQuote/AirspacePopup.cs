@@ -1,6 +1,8 @@
 using System;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using System.Windows;
+using System.Windows.Interop;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 
@@ -85,6 +87,19 @@ namespace SSQuote
             }
         }
 
+        const uint TopmostFlags = 0x0001 | 0x0002 | 0x0008 | 0x0010 | 0x0200 | 0x0400; // no size, move, redraw, activation, owner order or change notice
+
+        [DllImport("user32.dll")]
+        static extern bool SetWindowPos(IntPtr hWnd, IntPtr hWndInsertAfter, int x, int y, int cx, int cy, uint flags);
+
+        bool alreadyLoaded;
+
+        public AirspacePopup()
+        {
+            Loaded += OnLoaded;
+            Unloaded += OnUnloaded;
+        }
+
         static AirspacePopup()
         {
             HWND_TOPMOST = new IntPtr(-1);
@@ -138,31 +153,68 @@ namespace SSQuote
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ParentWindow_LocationChanged(object sender, EventArgs e)
         {
+            UpdatePosition();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ParentWindow_SizeChanged(object sender, SizeChangedEventArgs e)
         {
+            UpdatePosition();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Popup_SizeChanged(object sender, SizeChangedEventArgs e)
         {
+            UpdatePosition();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdatePosition()
         {
+            if (!FollowPlacementTarget)
+            {
+                return;
+            }
+
+            // Inside the screen unless placing outside it is allowed: the offset moves the popup
+            // back by what sticks out.
+            if (!AllowOutsideScreenPlacement && IsOpen && Child is FrameworkElement child && PresentationSource.FromVisual(child) != null)
+            {
+                double screenRight = SystemParameters.VirtualScreenLeft + SystemParameters.VirtualScreenWidth;
+                double screenBottom = SystemParameters.VirtualScreenTop + SystemParameters.VirtualScreenHeight;
+                if (GetScreenRight(child) > screenRight)
+                    HorizontalOffset -= GetScreenRight(child) - screenRight;
+                else if (GetScreenLeft(child) < SystemParameters.VirtualScreenLeft)
+                    HorizontalOffset += SystemParameters.VirtualScreenLeft - GetScreenLeft(child);
+                if (GetScreenBottom(child) > screenBottom)
+                    VerticalOffset -= GetScreenBottom(child) - screenBottom;
+                else if (GetScreenTop(child) < SystemParameters.VirtualScreenTop)
+                    VerticalOffset += SystemParameters.VirtualScreenTop - GetScreenTop(child);
+            }
+
+            // The same nudge as a new parent window: WPF places the popup again.
+            HorizontalOffset++;
+            HorizontalOffset--;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PlacementTarget_LayoutUpdated(object sender, EventArgs e)
         {
+            UpdatePosition();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateParentWindow()
         {
+            if (ParentWindow == null)
+            {
+                ParentWindow = Window.GetWindow(PlacementTarget ?? this);
+            }
+            if (ParentWindow != null)
+            {
+                ParentWindow.Activated += ParentWindow_Activated;
+                ParentWindow.Deactivated += ParentWindow_Deactivated;
+            }
         }
 
         /// <summary>
@@ -172,50 +224,96 @@ namespace SSQuote
         [MethodImpl(MethodImplOptions.NoInlining)]
         private double GetScreenLeft(FrameworkElement element)
         {
-            return 0;
+            return element.PointToScreen(new Point(0, 0)).X;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private double GetScreenTop(FrameworkElement element)
         {
-            return 0;
+            return element.PointToScreen(new Point(0, 0)).Y;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private double GetScreenRight(FrameworkElement element)
         {
-            return 0;
+            return element.PointToScreen(new Point(element.ActualWidth, 0)).X;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private double GetScreenBottom(FrameworkElement element)
         {
-            return 0;
+            return element.PointToScreen(new Point(0, element.ActualHeight)).Y;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
+            if (alreadyLoaded)
+            {
+                return;
+            }
+            alreadyLoaded = true;
+
+            UpdateParentWindow();
+            if (PlacementTarget is FrameworkElement target)
+            {
+                target.LayoutUpdated += PlacementTarget_LayoutUpdated;
+            }
+            if (Child is FrameworkElement child)
+            {
+                child.SizeChanged += Popup_SizeChanged;
+                child.AddHandler(PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(PlacementTarget_MouseDown), true);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
+            if (!alreadyLoaded)
+            {
+                return;
+            }
+            alreadyLoaded = false;
+
+            if (ParentWindow != null)
+            {
+                ParentWindow.Activated -= ParentWindow_Activated;
+                ParentWindow.Deactivated -= ParentWindow_Deactivated;
+            }
+            if (PlacementTarget is FrameworkElement target)
+            {
+                target.LayoutUpdated -= PlacementTarget_LayoutUpdated;
+            }
+            if (Child is FrameworkElement child)
+            {
+                child.SizeChanged -= Popup_SizeChanged;
+                child.RemoveHandler(PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(PlacementTarget_MouseDown));
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ParentWindow_Activated(object sender, EventArgs e)
         {
+            // Over the active window the popup stays on top.
+            SetTopmost(true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ParentWindow_Deactivated(object sender, EventArgs e)
         {
+            // Another window came forward: the popup keeps the top only when asked to.
+            SetTopmost(IsTopmost);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PlacementTarget_MouseDown(object sender, MouseButtonEventArgs e)
         {
+            // A click in the popup brings it and its window forward.
+            SetTopmost(true);
+            if (ParentWindow != null && !ParentWindow.IsActive && !IsTopmost)
+            {
+                ParentWindow.Activate();
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -232,6 +330,24 @@ namespace SSQuote
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SetTopmost(bool topmost)
         {
+            if (Child == null || !(PresentationSource.FromVisual(Child) is HwndSource source))
+            {
+                return;
+            }
+
+            IntPtr handle = source.Handle;
+            if (topmost)
+            {
+                SetWindowPos(handle, HWND_TOPMOST, 0, 0, 0, 0, TopmostFlags);
+            }
+            else
+            {
+                // Leaving topmost: down and back up takes the popup out of the topmost band
+                // without leaving it behind its window.
+                SetWindowPos(handle, HWND_BOTTOM, 0, 0, 0, 0, TopmostFlags);
+                SetWindowPos(handle, HWND_TOP, 0, 0, 0, 0, TopmostFlags);
+                SetWindowPos(handle, HWND_NOTOPMOST, 0, 0, 0, 0, TopmostFlags);
+            }
         }
     }
 }

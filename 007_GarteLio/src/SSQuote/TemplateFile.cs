@@ -33,37 +33,67 @@ namespace SSQuote
 		/// </summary>
 		public bool AddCounter (Body child)
 		{
+			if (Contains (child))
+				return false;
+			Counters.Add (child);
 			return true;
 		}
 
 		public bool Contains (Body counter)
 		{
-
-			return true;
+			return Counters.Contains (counter);
 		}
 
+		/// <summary>
+		/// Returns true when the counter was there and is removed.
+		/// </summary>
 		public bool RemoveCounter (Body child)
 		{
+			if (!Contains (child))
+				return false;
+			Counters.Remove (child);
 			return true;
 		}
 
+		readonly List<Body> knownCounters = new List<Body> ();
+		readonly List<NestContour> contours = new List<NestContour> ();
+		readonly List<GartelioNote> notes = new List<GartelioNote> ();
+
         /// <summary>
-        /// Loads the template from the source file, with the history passed in.
+        /// Names the template after its source file; its counter changes are recorded in the
+        /// history passed in.
         /// </summary>
         public TemplateFile (string sourceFile, History history)
         {
+			FileName = sourceFile;
+			Name = System.IO.Path.GetFileNameWithoutExtension (sourceFile);
+			Counters = new StateTrackingList<Body> (history);
+			Counters.ListChanged += OnCountersChanged;
         }
 
+		/// <summary>
+		/// Every change of the list, undo and redo included, raises CounterRemoved for each counter
+		/// that left it and CounterAdded for each that joined it.
+		/// </summary>
 		void OnCountersChanged ()
 		{
+			List<Body> now = new List<Body> (Counters.ToArray ());
+			foreach (Body gone in knownCounters.FindAll (c => !now.Contains (c)))
+				OnCounterRemoved (gone);
+			foreach (Body added in now.FindAll (c => !knownCounters.Contains (c)))
+				OnCounterAdded (added);
+			knownCounters.Clear ();
+			knownCounters.AddRange (now);
 		}
 
 		void OnCounterAdded (Body a)
 		{
+			CounterAdded?.Invoke (this, a);
 		}
 
 		void OnCounterRemoved (Body a)
 		{
+			CounterRemoved?.Invoke (this, a);
 		}
 
 		/// <summary>
@@ -71,25 +101,31 @@ namespace SSQuote
 		/// </summary>
 		public bool ReplaceCounter (Body oldCounter, Body newCounter)
 		{
-            return true;
+			return Counters.ModifyItem (oldCounter, newCounter);
 		}
 
 		#region IContourTarget
         
         /// <summary>
-        /// The optional flag asks for margin and overtravel to be updated with the contour.
+        /// The optional flag asks for margin and overtravel to be updated with the contour; it is
+        /// not read here, as a template keeps its contours as read.
         /// </summary>
         public void AddContour (NestContour contour, bool updateMarginAndOvertravel = false)
 		{
+			contours.Add (contour);
 		}
 
         public void AddNote(GartelioNote note)
         {
+			notes.Add (note);
         }
 
+        /// <summary>
+        /// A copy, so the caller's changes to the list leave the template's alone.
+        /// </summary>
         public List<NestContour> GetAllContours ()
 		{
-            return null;
+            return new List<NestContour> (contours);
 		}
 		#endregion
 	}
