@@ -35,8 +35,8 @@ namespace GarteLio
 		private void btnOK_Click(object sender, RoutedEventArgs e)
 		{
 			// Names compare with exact, case-sensitive equality, so "Saw" and "saw" are treated as
-			// different machines.
-			if (GarteLio.core.MachineDatabase.GetInstance().Machines.Where(x => x.Name == tboxName.Text).Count() > 0)
+			// different machines. The machines are those of the current database (a machine's name is its ID).
+			if (MachineExists(tboxName.Text))
 			{
 				MessageBox.Show("This machine already exists. Please choose another name.", "Machine exists", MessageBoxButton.OK, MessageBoxImage.Error);
 				return;
@@ -48,6 +48,12 @@ namespace GarteLio
 				this.OK = true;
 				Close();
 			}
+		}
+
+		static bool MachineExists(string name)
+		{
+			using (var database = new GallevanDatabase.GallevanDBDataContext())
+				return database.MachineConfigs.Any(x => x.ID == name);
 		}
 	}
 }

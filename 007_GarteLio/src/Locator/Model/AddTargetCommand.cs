@@ -6,6 +6,9 @@ namespace Locator.Model {
     /// Adds a target through the LocatorCommand base.
     /// </summary>
     public class AddTargetCommand : LocatorCommand {
+        public AddTargetCommand(LocatorViewModel model) : base(model) {
+        }
+
         /// <summary>
         /// Runs when the model raises PropertyChanged; the override takes no action.
         /// </summary>

@@ -7,6 +7,10 @@ namespace Locator.Model
     /// </summary>
     public class RemovePinCommand : LocatorCommand
     {
+        public RemovePinCommand(LocatorViewModel model) : base(model)
+        {
+        }
+
         #region Properties
         public string CurrentHelp => null;
         #endregion
