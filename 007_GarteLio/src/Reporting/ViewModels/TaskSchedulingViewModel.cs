@@ -26,6 +26,29 @@ namespace Reporting.ViewModels
             _dailyTask = new DailyTask();
             _weeklyTask = new WeeklyTask();
             _monthlyTask = new MonthlyTask();
+            _saveReportTaskSchedule = new Prism.Commands.DelegateCommand(SaveReportTaskSchedule);
+        }
+
+        /// <summary>
+        /// An incomplete task tells the user what is missing, as switching to it does; a complete
+        /// one is handed to the task scheduler.
+        /// </summary>
+        private void SaveReportTaskSchedule()
+        {
+            string error = CurrentTask.GetError();
+            if (error != null)
+            {
+                MessageBoxPlus.Show(error, "Missing Information", ButtonNames.OK);
+                return;
+            }
+
+            var scheduler = new TaskScheduler();
+            if (CurrentTask is DailyTask daily)
+                scheduler.CreateTask(daily);
+            else if (CurrentTask is MonthlyTask monthly)
+                scheduler.CreateTask(monthly);
+            else
+                scheduler.CreateTask((WeeklyTask)CurrentTask);
         }
 
         public TaskSchedulingViewModel(ConnectionParameters connectionParameters)
