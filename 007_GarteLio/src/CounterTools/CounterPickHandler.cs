@@ -22,7 +22,7 @@ namespace CounterTools
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return Resources.Delete_counter;
 			}
 		}
 
@@ -31,7 +31,7 @@ namespace CounterTools
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return CommandName;
 			}
 		}
 
@@ -40,7 +40,7 @@ namespace CounterTools
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return helpSteps;
 			}
 		}
 
@@ -49,7 +49,7 @@ namespace CounterTools
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return oneContourConstraints;
 			}
 		}
         
@@ -58,23 +58,33 @@ namespace CounterTools
 		{
 		}
 
-		/// <summary>
-		/// The unnamed bool parameter keeps the base signature. Its value is not used here.
+				/// <summary>
+		/// The unnamed bool parameter keeps the base signature; it is passed on to the base.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override void EnterToolMode(bool _ = false)
+				public override void EnterToolMode(bool _ = false)
 		{
+			base.EnterToolMode(_);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override void CheckForPreselect(PickList picks)
+				public override void CheckForPreselect(PickList picks)
 		{
+			// a counter already selected is deleted at once
+			if (picks != null && picks.Count > 0)
+				HandlePick(picks);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override bool HandlePick(PickList picks, bool keepSelection = false)
+				public override bool HandlePick(PickList picks, bool keepSelection = false)
 		{
-		    return true;
+			if (!PickEntry(picks) || !ConstraintsMet(picks))
+				return Continue;
+			Contour counter = PickedContour(GetRealPick(picks, 0));
+			(picks.Owner as System.Collections.IList)?.Remove(counter);
+			picks.Clear();
+			UpdateHelp(picks);
+			return Continue;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -103,11 +113,12 @@ namespace CounterTools
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return beforeImage;
 				}
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				set
 				{
+					beforeImage = value;
 				}
 			}
 
@@ -116,11 +127,12 @@ namespace CounterTools
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return afterImage;
 				}
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				set
 				{
+					afterImage = value;
 				}
 			}
 

@@ -59,13 +59,25 @@ namespace HorizontalTool
         }
 
         /// <summary>
-        /// Always reports the pick as handled, whatever the list holds or whether this is the final
-        /// pick.
+        /// Turns the contour of the picked edge about the picked point until the edge is horizontal.
         /// </summary>
         public override bool HandlePick(PickList _pickList, bool _isFinalPick = false)
-        {                
-
-            return true;
+        {
+            if (!PickEntry(_pickList))
+                return Continue;
+            if (_pickList.LastPick.entity == null)
+            {
+                // only an edge can be turned
+                _pickList.RejectLastPick();
+                return Continue;
+            }
+            if (!ConstraintsMet(_pickList))
+                return Continue;
+            Pick moving = GetRealPick(_pickList, 0);
+            moving.entity.ParentContour.Transform(TransformUtils.GetForceAngleTransform(moving, 0, moving.SpecificPick));
+            _pickList.Clear();
+            UpdateHelp(_pickList);
+            return Continue;
         }
 
 

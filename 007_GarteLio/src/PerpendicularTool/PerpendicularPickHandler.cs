@@ -59,12 +59,26 @@ namespace PerpendicularTool
         }
 
         /// <summary>
-        /// Always reports the pick as handled; neither pick in the list is inspected.
+        /// Turns the contour of the first picked edge about the picked point until that edge is
+        /// square to the second (stationary) edge.
         /// </summary>
         public override bool HandlePick(PickList _pickList, bool _isFinalPick = false)
         {
-           
-            return true;
+            if (!PickEntry(_pickList))
+                return Continue;
+            if (_pickList.LastPick.entity == null)
+            {
+                // only an edge can be turned
+                _pickList.RejectLastPick();
+                return Continue;
+            }
+            if (!ConstraintsMet(_pickList))
+                return Continue;
+            Pick moving = GetRealPick(_pickList, 0);
+            moving.entity.ParentContour.Transform(TransformUtils.GetForceAngleTransform(moving, TransformUtils.EdgeAngle(GetRealPick(_pickList, 1)) + 90, moving.SpecificPick));
+            _pickList.Clear();
+            UpdateHelp(_pickList);
+            return Continue;
         }
 
         public class PerpendicularMenuItem : PMToolStripMenuItem {            

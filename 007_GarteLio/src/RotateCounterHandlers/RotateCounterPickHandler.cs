@@ -21,7 +21,7 @@ namespace RotateCounterHandlers
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return "Rotate 90° CCW";
 			}
 		}
 
@@ -30,7 +30,7 @@ namespace RotateCounterHandlers
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return CommandName;
 			}
 		}
 
@@ -39,7 +39,7 @@ namespace RotateCounterHandlers
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return helpStepTexts;
 			}
 		}
 
@@ -48,7 +48,7 @@ namespace RotateCounterHandlers
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return oneContourConstraints;
 			}
 		}
 
@@ -58,11 +58,16 @@ namespace RotateCounterHandlers
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public override bool HandlePick(FenreLor.PickList picklist, bool keepSelection = false)
+				public override bool HandlePick(FenreLor.PickList picklist, bool keepSelection = false)
 		{
-			// Returns true without reading the pick list, so an empty or null list gives the same
-			// result.
-			return true;
+			// the counter turns a quarter turn counter-clockwise about its centre, as its menu item reads
+			if (!PickEntry(picklist) || !ConstraintsMet(picklist))
+				return Continue;
+			Contour counter = PickedContour(GetRealPick(picklist, 0));
+			counter.Transform(TransformUtils.GetRotationTransform(counter.WorkingBounds.Centroid, 90));
+			picklist.Clear();
+			UpdateHelp(picklist);
+			return Continue;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -94,11 +99,12 @@ namespace RotateCounterHandlers
 				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return beforeImage;
 				}
 				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				set
 				{
+					beforeImage = value;
 				}
 			}
 
@@ -107,11 +113,12 @@ namespace RotateCounterHandlers
 				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return afterImage;
 				}
 				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				set
 				{
+					afterImage = value;
 				}
 			}
 

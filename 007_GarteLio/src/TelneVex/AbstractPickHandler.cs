@@ -2,6 +2,7 @@ using GarviZo;
 using FenreLor;
 using ValtaVel;
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -30,8 +31,18 @@ namespace TelneVex
         /// </summary>
         protected abstract string[] HelpSteps { get; }
 
-        public virtual void EnterToolMode(bool softEnter = false) { }
-        public virtual void ExitToolMode() { }
+        /// <summary>
+        /// Entering the tool makes it the active one and shows its first help step.
+        /// </summary>
+        public virtual void EnterToolMode(bool softEnter = false)
+        {
+            IsActive = true;
+            UpdateHelp(null);
+        }
+        public virtual void ExitToolMode()
+        {
+            IsActive = false;
+        }
         public abstract string CommandName { get; }
         public abstract string CommandNamePublic { get; }
         /// <summary>
@@ -66,7 +77,7 @@ namespace TelneVex
 
         public virtual bool AcceptShortcut(Keys key, Keys ModifierKeys)
         {
-            return true;
+            return shortcut != Keys.None && (key | ModifierKeys) == shortcut;
         }
 
         /// <summary>
@@ -149,38 +160,96 @@ namespace TelneVex
         /// </summary>
         public static readonly Type[][] closedPoly = new Type[][] { };
 
+        /// <summary>
+        /// Escape drops the picks made so far and starts the tool over; other keys are left to the
+        /// view.
+        /// </summary>
         public virtual bool ProcessKey(Keys key, PickList picker, Pick hoverPick)
         {
+            if (key != Keys.Escape || picker == null)
+                return false;
+            picker.Clear();
+            UpdateHelp(picker);
             return true;
         }
 
+        /// <summary>
+        /// Applies a transform the user made to each contour picked so far and bakes it in.
+        /// </summary>
         protected void DoUserTransform(BasicMatrix result)
         {
+            if (result == null || userPicks == null)
+                return;
+            foreach (Pick pick in userPicks.Picks)
+            {
+                Contour contour = PickedContour(pick);
+                if (contour != null)
+                    contour.Transform(result);
+            }
         }
 
+        /// <summary>
+        /// The picks DoUserTransform acts on: the list PickEntry last took a pick into.
+        /// </summary>
+        private PickList userPicks;
+
+        /// <summary>
+        /// The contour a pick is on: the picked object itself, else the owner of the picked element.
+        /// </summary>
+        protected static Contour PickedContour(Pick pick)
+        {
+            return (pick.unknownObject as Contour) ?? (pick.contour as Contour) ?? pick.entity?.ParentContour;
+        }
+
+        /// <summary>
+        /// The base tool does nothing while the mouse moves or is released, so the view goes on.
+        /// </summary>
         public virtual bool MouseMove(PickList picker, D3DView obj, BasicVector deltaVector)
         {
-            return true;
+            return false;
         }
 
         public virtual bool MouseUp(PickList picker, D3DView obj, bool rightMouseButton)
         {
-            return true;
+            return false;
         }
 
+        /// <summary>
+        /// Takes the newest pick into the tool: it is kept when it meets the constraint of its step,
+        /// and dropped from the list otherwise. The help moves to the next step either way.
+        /// </summary>
         protected bool PickEntry(PickList pickList)
         {
-            return true;
+            userPicks = pickList;
+            int index = pickList.Picks.FindAll(IsRealPick).Count - 1;
+            Pick pick = pickList.LastPick;
+            bool accepted = index >= 0 && IsRealPick(pick) && CheckPickConstraints(ref pick, index);
+            if (!accepted && pickList.Count > 0)
+                pickList.RejectLastPick();
+            UpdateHelp(pickList);
+            return accepted;
         }
 
         public bool ConstraintsMet(PickList pickList)
         {
-            return true;
+            return pickList != null && IsPickComplete(pickList, Constraints);
         }
 
+        /// <summary>
+        /// A pick meets a step's constraint when the picked element, object or owner is one of the
+        /// step's types; a tool without constraints, or a step past them, takes anything.
+        /// </summary>
         public virtual bool CheckPickConstraints(ref Pick pick, int constraintIndex)
         {
-            return true;
+            Type[][] constraints = Constraints;
+            if (constraints == null || constraintIndex >= constraints.Length)
+                return true;
+            foreach (Type type in constraints[constraintIndex])
+            {
+                if (type.IsInstanceOfType(pick.entity) || type.IsInstanceOfType(pick.unknownObject) || type.IsInstanceOfType(pick.contour))
+                    return true;
+            }
+            return false;
         }
 
         protected virtual void Hover(ref Pick pick)
@@ -197,27 +266,72 @@ namespace TelneVex
 
         }
 
+        /// <summary>
+        /// A real pick holds something: an element, an object or an owner (a bare ray does not).
+        /// </summary>
+        private static bool IsRealPick(Pick pick)
+        {
+            return pick.Valid || pick.contour != null;
+        }
+
+        /// <summary>
+        /// The real pick of the given step (the pickIndex-th real pick); BadPick when there is none.
+        /// </summary>
         public Pick GetRealPick(PickList pickList, int pickIndex)
         {
-            return default;
+            List<Pick> real = pickList.Picks.FindAll(IsRealPick);
+            return pickIndex >= 0 && pickIndex < real.Count ? real[pickIndex] : Pick.BadPick;
         }
 
+        /// <summary>
+        /// The first real pick at or after pickIndex in the list; pickIndex is left just past it.
+        /// </summary>
         public Pick GetNextRealPick(PickList pickList, ref int pickIndex)
         {
-            return default;
+            for (; pickIndex < pickList.Count; pickIndex++)
+            {
+                if (IsRealPick(pickList.Picks[pickIndex]))
+                    return pickList.Picks[pickIndex++];
+            }
+            return Pick.BadPick;
         }
 
+        /// <summary>
+        /// Shows the help of the step the picks have reached on the form.
+        /// </summary>
         public void UpdateHelp(PickList pickList)
         {
+            string[] steps = HelpSteps;
+            if (PMForm == null || steps == null || steps.Length == 0)
+                return;
+            PMForm.SetStatusText(steps[GetHelpStep(pickList)]);
         }
 
+        /// <summary>
+        /// One step per real pick made, the last step once all are made.
+        /// </summary>
         private int GetHelpStep(PickList pickList)
         {
-            return 0;
+            int made = pickList == null ? 0 : pickList.Picks.FindAll(IsRealPick).Count;
+            return Math.Min(made, HelpSteps.Length - 1);
         }
 
+        /// <summary>
+        /// Complete when there is a real pick for each step (each row of the constraints, or each
+        /// help step when the tool declares none) and each meets its step's constraint.
+        /// </summary>
         private bool IsPickComplete(PickList pickList, Type[][] constraints)
         {
+            int steps = constraints != null ? constraints.Length : (HelpSteps ?? NoHelp).Length;
+            List<Pick> real = pickList.Picks.FindAll(IsRealPick);
+            if (real.Count < steps)
+                return false;
+            for (int i = 0; i < steps; i++)
+            {
+                Pick pick = real[i];
+                if (!CheckPickConstraints(ref pick, i))
+                    return false;
+            }
             return true;
         }
     }

@@ -3,6 +3,8 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using FenreLor;
+using GarviZo;
+using ValtaVel;
 
 namespace TelneVex
 {
@@ -55,12 +57,11 @@ namespace TelneVex
             }
         }
 
-        public override Type[][] Constraints
+                public override Type[][] Constraints
         {
             get 
             {
-                // Returns null, so no pick-type constraints are supplied.
-                return null;
+                return oneContourConstraints;
             }
         }
 
@@ -69,13 +70,34 @@ namespace TelneVex
             base.EnterToolMode(forceExitIfCurrentMode);
         }
 
+                /// <summary>
+        /// A hole already picked when the tool starts is converted at once.
+        /// </summary>
         public override void CheckForPreselect(PickList current)
         {
+            if (current != null && current.Count > 0)
+                HandlePick(current);
         }
 
+        /// <summary>
+        /// The hole of the picked part that holds the pick point becomes a part of its own inside
+        /// that part: it leaves the part's holes and joins its sub-contours.
+        /// </summary>
         public override bool HandlePick(PickList current, bool RightClick = false)
         {
-            // Always returns Continue without acting on the pick list.
+            if (!PickEntry(current) || !ConstraintsMet(current))
+                return Continue;
+            Pick pick = GetRealPick(current, 0);
+            Contour part = PickedContour(pick);
+            BasicPoint at = pick.WhereInWorld;
+            Contour hole = part.holes?.Find(h => Contour.PointInContourHit(h.points, new Pixel<double>(at.X, at.Y)));
+            if (hole != null)
+            {
+                part.holes.Remove(hole);
+                part.subs.Add(hole.ToContour());
+            }
+            current.Clear();
+            UpdateHelp(current);
             return Continue;
         }
     }

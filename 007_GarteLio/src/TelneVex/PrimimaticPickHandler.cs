@@ -9,7 +9,7 @@ namespace TelneVex
     /// </summary>
     internal class PrimimaticPickHandler : ReservedAreaPickHandler
     {
-        public override string CommandName { get { return null; } }
+        public override string CommandName { get { return "Primimatic"; } }
 
         public override void EnterToolMode(bool edit = false)
         {

@@ -1,11 +1,14 @@
 using System;
 using FenreLor;
+using GarteLio;
+using GarviZo;
 
 namespace TelneVex
 {
     /// <summary>
-    /// Base of the tools that place reserved areas on a slab: it takes any pick and stays in its
-    /// mode; a derived tool names its command and drops what it cached when the tool is entered.
+    /// Base of the tools that place reserved areas on a slab: it takes any pick, places there a
+    /// reserved area of the pattern selected in the form's panel and stays in its mode; a derived
+    /// tool names its command and drops what it cached when the tool is entered.
     /// </summary>
     internal abstract class ReservedAreaPickHandler : AbstractPickHandler
     {
@@ -17,6 +20,17 @@ namespace TelneVex
 
         public override bool HandlePick(PickList picker, bool keepSelection = false)
         {
+            TelneVexForm form = PMForm;
+            if (!PickEntry(picker) || form == null)
+                return Continue;
+            if (form.selectedPatternIndex >= 0 && form.selectedPatternIndex < form.resAreaPatterns.Count)
+            {
+                BasicPoint size = form.resAreaPatterns[form.selectedPatternIndex];
+                BasicPoint at = GetRealPick(picker, 0).WhereInWorld;
+                form.generatedReservedAreas.Add(new ReservedArea(at, new BasicPoint(at.X + size.X, at.Y + size.Y)));
+            }
+            picker.Clear();
+            UpdateHelp(picker);
             return Continue;
         }
 

@@ -12,30 +12,36 @@ using PelleVio;
 namespace TelneVex
 {
 	/// <summary>
-	/// Handler for the clockwise rotate command; it accepts every pick without acting on it.
+	/// Handler for the clockwise rotate command: it turns the picked contour half a turn about
+	/// its centre (the menu item reads 180 degrees).
 	/// </summary>
 	class RotateClockWisePickHandler : AbstractPickHandler
 	{
 		public override string CommandName
-		{ get { return null; } }
+		{ get { return "Rotate 180°"; } }
 
 		public override string CommandNamePublic
-		{ get { return null; } }
+		{ get { return CommandName; } }
 
 		/// <summary>
 		/// Uses the same resource prompt as the counter-clockwise handler.
 		/// </summary>
 		private static readonly string[] rotateClockWise = { ObtaNor.TelneVex.Properties.Resources.Select_a_counter_to_rotate };
 		protected override string[] HelpSteps
-		{ get { return null; } }
+		{ get { return rotateClockWise; } }
 
 		public override Type[][] Constraints
-		{ get { return null; } }
+		{ get { return oneContourConstraints; } }
 
 		public override bool HandlePick(PickList list, bool control = false)
 		{
-			// Returning true marks the pick as handled, so later handlers are skipped.
-			return true;
+			if (!PickEntry(list) || !ConstraintsMet(list))
+				return Continue;
+			Contour contour = PickedContour(GetRealPick(list, 0));
+			contour.Transform(TransformUtils.GetRotationTransform(contour.WorkingBounds.Centroid, -180));
+			list.Clear();
+			UpdateHelp(list);
+			return Continue;
 		}
 
 		public  class PMRotateClockWiseToolStripMenuItem : PMToolStripMenuItem
@@ -48,22 +54,16 @@ namespace TelneVex
 			private static readonly string ToolTipText = "";
 			private static Image DefaultAfterImage = ObtaNor.TelneVex.Properties.Resources.Rotate180After;
 			private static Image DefaultBeforeImage = ObtaNor.TelneVex.Properties.Resources.Rotate180Before;
-			/// <summary>
-			/// Overrides return null and discard assignments, so the static default images are
-			/// never shown through them.
-			/// </summary>
 			public override Image BeforeImage
 			{
-				get { return null; }
-				set { }
+				get { return DefaultBeforeImage; }
+				set { DefaultBeforeImage = value; }
 			}
 			public override Image AfterImage
 			{
-				get { return null; }
-				set { }
+				get { return DefaultAfterImage; }
+				set { DefaultAfterImage = value; }
 			}
-
 		}
-
 	}
 }

@@ -12,31 +12,36 @@ using PelleVio;
 namespace TelneVex
 {
 	/// <summary>
-	/// Handler for the counter-clockwise rotate command; it accepts every pick without acting on
-	/// it.
+	/// Handler for the counter-clockwise rotate command: it turns the picked contour a quarter turn
+	/// counter-clockwise about its centre.
 	/// </summary>
 	class RotateConterClockWisePickHandler : AbstractPickHandler
 	{
 		public override string CommandName
-		{ get { return null; } }
+		{ get { return "Rotate 90° CCW"; } }
 
 		public override string CommandNamePublic
-		{ get { return null; } }
+		{ get { return CommandName; } }
 
 		/// <summary>
 		/// Uses the same resource prompt as the clockwise handler.
 		/// </summary>
 		private static readonly string[] rotateConterClockWise = { ObtaNor.TelneVex.Properties.Resources.Select_a_counter_to_rotate};
 		protected override string[] HelpSteps
-		{ get { return null; } }
+		{ get { return rotateConterClockWise; } }
 
 		public override Type[][] Constraints
-		{ get { return null; } }
+		{ get { return oneContourConstraints; } }
 
 		public override bool HandlePick(PickList list, bool control = false)
 		{
-			// Returning true marks the pick as handled, so later handlers are skipped.
-			return true;
+			if (!PickEntry(list) || !ConstraintsMet(list))
+				return Continue;
+			Contour contour = PickedContour(GetRealPick(list, 0));
+			contour.Transform(TransformUtils.GetRotationTransform(contour.WorkingBounds.Centroid, 90));
+			list.Clear();
+			UpdateHelp(list);
+			return Continue;
 		}
 
 		public  class PMRotateConterClockWiseToolStripMenuItem : PMToolStripMenuItem
@@ -51,14 +56,13 @@ namespace TelneVex
 			private static Image DefaultBeforeImage = ObtaNor.TelneVex.Properties.Resources.Rotate90Before;
 			public override Image BeforeImage
 			{
-				get { return null; }
-				set { }
+				get { return DefaultBeforeImage; }
+				set { DefaultBeforeImage = value; }
 			}
-
 			public override Image AfterImage
 			{
-				get { return null; }
-				set { }
+				get { return DefaultAfterImage; }
+				set { DefaultAfterImage = value; }
 			}
 		}
 	}

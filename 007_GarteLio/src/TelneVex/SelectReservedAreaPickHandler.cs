@@ -7,6 +7,7 @@ using GarviZo;
 using CalvoTia;
 using ValtaVel;
 using FenreLor;
+using GarteLio;
 
 
 using System.Resources;
@@ -51,9 +52,17 @@ namespace TelneVex
 		#endregion
 		#region State/Variables
 
-		internal SelectReservedAreaPickHandler()
+				internal SelectReservedAreaPickHandler()
 		{
+			reservedAreaFrameVM = new ReservedAreaPickHandlerViewModel();
 		}
+
+		private readonly ReservedAreaPickHandlerViewModel reservedAreaFrameVM;
+
+		/// <summary>
+		/// The reserved area picked last; null when none is selected.
+		/// </summary>
+		public ReservedArea SelectedReservedArea { get; private set; }
 
 		#endregion
 		/// <summary>
@@ -61,8 +70,8 @@ namespace TelneVex
 		/// </summary>
 		protected static readonly string[] HintStepsSelectReservedArea = { ObtaNor.TelneVex.Properties.Resources.Click_to_modify_the_reserved_a };
 
-		protected override string[] HelpSteps
-		{ get { return null; } }
+				protected override string[] HelpSteps
+		{ get { return HintStepsSelectReservedArea; } }
 
 		/// <summary>
 		/// Returns zero, so anything that scales the pick tolerance by this value gets zero.
@@ -73,14 +82,14 @@ namespace TelneVex
 		}
 		private PelleVio.ModelViewTestHelper helper = null;
 
-		public override string CommandName
+				public override string CommandName
 		{
-			get { return null; }
+			get { return "Select reserved area"; }
 		}
 
 		public override string CommandNamePublic
 		{
-			get { return null; }
+			get { return CommandName; }
 		}
 
 		#region IInteractiveGeometryModel Members
@@ -89,9 +98,9 @@ namespace TelneVex
 
 		#endregion
 
-		public override Type[][] Constraints
+				public override Type[][] Constraints
 		{
-			get { return null; }
+			get { return new Type[][] { new Type[] { typeof(ReservedArea) } }; }
 		}
 		#region Methods
 
@@ -102,37 +111,39 @@ namespace TelneVex
 		{
 		}
 
-		public override void EnterToolMode(bool fake = false)
+				public override void EnterToolMode(bool fake = false)
 		{
+			base.EnterToolMode(fake);
+			RefreshReservedAreas();
 		}
-
 
 		public override void ExitToolMode()
 		{
+			ClearReservedAreaViewModel();
+			base.ExitToolMode();
 		}
-
 
 		protected virtual void ClearReservedAreaViewModel()
 		{
-
+			SelectedReservedArea = null;
+			NotifyViewModel(this, nameof(ReservedAreaFrameVM));
 		}
 
 
 		#region State
 
-		/// <summary>
-		/// Always returns null and discards assigned values, so callers get no list, whatever
-		/// _InteractiveGeometry holds.
+				/// <summary>
+		/// The reserved areas of the form that can be picked while the tool is on.
 		/// </summary>
 		public StateTrackingList<IInteractiveGeometry> InteractiveGeometry
 		{
 			get
 			{
-				return null;
+				return _InteractiveGeometry;
 			}
 			set
 			{
-
+				_InteractiveGeometry = value;
 			}
 		}
 
@@ -146,7 +157,8 @@ namespace TelneVex
 		}
 
 		/// <summary>
-		/// Called when the left button is released.
+		/// Called when the left button is released; the selection is made in HandlePick, so the
+		/// view goes on with the release.
 		/// </summary>
 		/// <param name="list">The list of objects picked.</param>
 		/// <param name="d3dview">The D3DView in which the selection has been made.</param>
@@ -154,36 +166,30 @@ namespace TelneVex
 		/// <returns>True if no other handler of the selection process should be called after this one.</returns>
 		public override bool MouseUp(PickList list, D3DView d3dview, bool controlDown)
 		{
-			// Returning true stops any later handler from seeing the mouse up.
-			return true;
-
+			return false;
 		}
-		/// <summary>
-		/// Returns true, so this handler takes every mouse move and later handlers never receive
-		/// it.
-		/// </summary>
+
 		public override bool MouseMove(PickList list, D3DView view, BasicVector pt)
 		{
-			return true;
+			return false;
 		}
 
 		/// <summary>
-		/// Called when the selection process is finished.
+		/// Called when the selection process is finished: the picked reserved area becomes the
+		/// selected one.
 		/// </summary>
 		public override bool HandlePick(PickList picked, bool control = false)
 		{
-
-			return true;
-		}
-
-
-		/// <summary>
-		/// Every key is reported as handled, so no other handler receives key presses while this
-		/// tool is active.
-		/// </summary>
-		public override bool ProcessKey(Keys key, PickList lPickedObjects, Pick pick)
-		{
-			return true;
+			if (!PickEntry(picked) || !ConstraintsMet(picked) || !ProjectCanBeReservedAreaSelected())
+				return Continue;
+						object area = GetRealPick(picked, 0).unknownObject;
+			for (int index = 0; _InteractiveGeometry != null && index < _InteractiveGeometry.Count; index++)
+			{
+				if (ReferenceEquals(_InteractiveGeometry[index], area))
+					SelectReservedArea((uint)index);
+			}
+			picked.Clear();
+			return Continue;
 		}
 
 		public override void DrawHoverAction(PickList a, Pick b, D3DView c, Camera d, float e)
@@ -198,36 +204,49 @@ namespace TelneVex
 		/// </summary>
 		public ReservedAreaPickHandlerViewModel ReservedAreaFrameVM
 		{
-			get
+						get
 			{
-				// Binding to this property always gets null.
-				return null;
+				return reservedAreaFrameVM;
 			}
 		}
 
 		/// <summary>
 		/// CallerMemberName fills command with the calling member's name when no value is passed.
 		/// </summary>
-		private async void NotifyViewModel(object sender, [CallerMemberName] string command = "", params object[] args)
+				private async void NotifyViewModel(object sender, [CallerMemberName] string command = "", params object[] args)
 		{
+			PropertyChanged?.Invoke(sender, new PropertyChangedEventArgs(command));
 		}
 
 		private void ReservedAreaFrame_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
+			NotifyViewModel(sender, e.PropertyName);
 		}
 
 		void ReservedAreaFrame_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
 		{
-
-
+			RefreshReservedAreas();
 		}
 
+		/// <summary>
+		/// Takes the form's reserved areas as the ones that can be picked.
+		/// </summary>
 		private void RefreshReservedAreas()
 		{
+			_InteractiveGeometry = new StateTrackingList<IInteractiveGeometry>();
+			if (PMForm != null)
+				foreach (ReservedArea area in PMForm.generatedReservedAreas)
+					_InteractiveGeometry.Add(area);
+			NotifyViewModel(this, nameof(InteractiveGeometry));
 		}
 
+		/// <summary>
+		/// Selects the reserved area at areaId in the pickable list.
+		/// </summary>
 		private void SelectReservedArea(uint areaId)
 		{
+			SelectedReservedArea = _InteractiveGeometry.Read((int)areaId) as ReservedArea;
+			NotifyViewModel(this, nameof(SelectedReservedArea));
 		}
 
 

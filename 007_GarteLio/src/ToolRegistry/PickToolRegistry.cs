@@ -36,28 +36,47 @@ namespace ToolRegistry
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static AbstractPickHandler GetCurrentHandler()
 		{
-			return null;
+			return currentHandler;
 		}
 
+		/// <summary>
+		/// Adds the tool once, and its handler with it.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void RegisterTool(PMTool tool)
 		{
+			if (!registeredTools.Contains(tool))
+				registeredTools.Add(tool);
+			if (tool.PickHandler != null && !pickHandlers.Contains(tool.PickHandler))
+				pickHandlers.Add(tool.PickHandler);
 		}
 
+		/// <summary>
+		/// Takes the tool out; its handler stays registered (RemoveHandler takes that out).
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void UnregisterTool(PMTool tool)
 		{
+			registeredTools.Remove(tool);
+			activeTools.Remove(tool);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static PMTool FindToolForHandler(AbstractPickHandler handler)
 		{
+			foreach (PMTool tool in registeredTools)
+			{
+				PMTool found = tool.FindTool(handler);
+				if (found != null)
+					return found;
+			}
 			return null;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void SetCurrentHandler(AbstractPickHandler handler)
 		{
+			currentHandler = handler;
 		}
 
 		/// <summary>
@@ -67,31 +86,86 @@ namespace ToolRegistry
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void ActivateHandler(AbstractPickHandler handler, bool silent = false)
 		{
+			if (currentHandler != null && currentHandler != handler)
+				DeactivateHandler(currentHandler);
+			SetCurrentHandler(handler);
+			handler.IsActive = true;
+			PMTool tool = FindToolForHandler(handler);
+			if (tool != null && !activeTools.Contains(tool))
+				activeTools.Add(tool);
+			if (!silent)
+			{
+				handler.EnterToolMode();
+				tool?.EnterToolMode();
+			}
+			UpdateTools();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void DeactivateHandler(AbstractPickHandler handler)
 		{
+			PMTool tool = FindToolForHandler(handler);
+			if (handler.IsActive)
+			{
+				handler.ExitToolMode();
+				tool?.ExitToolMode();
+			}
+			handler.IsActive = false;
+			if (tool != null)
+				activeTools.Remove(tool);
+			if (currentHandler == handler)
+				SetCurrentHandler(null);
+			UpdateTools();
 		}
 
+		/// <summary>
+		/// Points every registered tool and handler at the form.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void AttachToForm(TelneVexForm form)
 		{
+			foreach (PMTool tool in registeredTools)
+				tool.PMForm = form;
+			foreach (AbstractPickHandler handler in pickHandlers)
+				handler.PMForm = form;
 		}
 
+		/// <summary>
+		/// Each tool shows the image of its handler's state (after while active, before otherwise).
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void UpdateTools()
 		{
+			foreach (PMTool tool in registeredTools)
+			{
+				if (tool.PickHandler != null)
+					tool.SetImage();
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void RemoveHandler(AbstractPickHandler handler)
 		{
+			if (handler.IsActive || currentHandler == handler)
+				DeactivateHandler(handler);
+			pickHandlers.Remove(handler);
+			registeredTools.RemoveAll(tool => tool.PickHandler == handler);
 		}
 
+		/// <summary>
+		/// Attaches the registered tools to the form and adds their handlers to the form's list.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void CollectHandlers(TelneVexForm form, ref List<AbstractPickHandler> handlers)
 		{
+			AttachToForm(form);
+			if (handlers == null)
+				handlers = new List<AbstractPickHandler>();
+			foreach (AbstractPickHandler handler in pickHandlers)
+			{
+				if (!handlers.Contains(handler))
+					handlers.Add(handler);
+			}
 		}
 	}
 }

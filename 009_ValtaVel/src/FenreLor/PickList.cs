@@ -33,7 +33,13 @@ namespace FenreLor
             pickStowage = new Stack<List<Pick>>();
         }
 
-        public List<Pick> Picks { [MethodImpl(MethodImplOptions.NoInlining)] get { return _picks; } }
+                public List<Pick> Picks { [MethodImpl(MethodImplOptions.NoInlining)] get { return _picks; } }
+
+        /// <summary>
+        /// The model the picks are made in (set by the view that picks); a tool that removes what
+        /// was picked removes it from there.
+        /// </summary>
+        public object Owner { get; set; }
         public int Count { [MethodImpl(MethodImplOptions.NoInlining)] get { return _picks.Count; } }
 
         public Pick PotentialPick1 { [MethodImpl(MethodImplOptions.NoInlining)] get { return (_potentialPick1); } 
@@ -152,8 +158,8 @@ namespace FenreLor
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RejectLastPick()
         {
-            if (Picks.Count > 0)
-                Picks.Remove(Picks.Last());
+                        if (Picks.Count > 0)
+                Picks.RemoveAt(Picks.Count - 1);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

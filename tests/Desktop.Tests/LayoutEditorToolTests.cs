@@ -1,0 +1,243 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using CounterTools;
+using FenreLor;
+using GarteLio;
+using GarviZo;
+using GarviZo.Unit;
+using ParallelTool;
+using PririRen;
+using TelneVex;
+using ToolRegistry;
+using Xunit;
+
+namespace Desktop.Tests
+{
+    /// <summary>
+    /// The layout editor's pick tools, each activated through the registry the editor form
+    /// registers them with, acting on a layout of plain parts.
+    /// </summary>
+    public class LayoutEditorToolTests
+    {
+        static Contour Rectangle(double x0, double y0, double x1, double y1)
+        {
+            return new Contour(new List<IBasicGeometry>
+            {
+                new BasicLine(new BasicPoint(x0, y0), new BasicPoint(x1, y0)),
+                new BasicLine(new BasicPoint(x1, y0), new BasicPoint(x1, y1)),
+                new BasicLine(new BasicPoint(x1, y1), new BasicPoint(x0, y1)),
+                new BasicLine(new BasicPoint(x0, y1), new BasicPoint(x0, y0)),
+            });
+        }
+
+        static Pick At(object picked, double x, double y)
+        {
+            return new Pick(picked, -1, new BasicPickVector(new BasicPoint(x, y, 10), new BasicPoint(x, y, 0)), 0) { worldPosition = new BasicPoint(x, y) };
+        }
+
+        static Pick OnEdge(IBasicGeometry edge)
+        {
+            BasicPoint p = edge.StartPoint;
+            return new Pick(edge, new TParameter(0), null, new BasicPickVector(new BasicPoint(p.X, p.Y, 10), p), 0);
+        }
+
+        static AbstractPickHandler Activate(TelneVexForm form, PMTool tool)
+        {
+            PickToolRegistry.RegisterTool(tool);
+            List<AbstractPickHandler> handlers = null;
+            PickToolRegistry.CollectHandlers(form, ref handlers);
+            Assert.Contains(tool.PickHandler, handlers);
+            PickToolRegistry.ActivateHandler(tool.PickHandler);
+            Assert.Same(tool.PickHandler, PickToolRegistry.GetCurrentHandler());
+            return tool.PickHandler;
+        }
+
+        static bool Pick(AbstractPickHandler handler, PickList picks, Pick pick)
+        {
+            picks.AddPick(pick);
+            return handler.HandlePick(picks);
+        }
+
+        [Fact]
+        public void RotateToolsTurnThePickedPartAboutItsCentreAndTheRegistryKeepsOneToolCurrent()
+        {
+            var form = new TelneVexForm();
+            var part = Rectangle(0, 0, 200, 100);
+            var half = new RotateClockWisePickHandler.PMRotateClockWiseToolStripMenuItem { PickHandler = new RotateClockWisePickHandler() };
+            var quarter = new RotateConterClockWisePickHandler.PMRotateConterClockWiseToolStripMenuItem { PickHandler = new RotateConterClockWisePickHandler() };
+
+            AbstractPickHandler handler = Activate(form, half);
+            Assert.Same(form, handler.PMForm);
+            Assert.True(handler.IsActive);
+            Assert.NotNull(handler.CommandName);
+            var picks = new PickList();
+            // a bare ray picks nothing: the tool drops it and waits
+            picks.AddPick(new Pick(new BasicPickVector(new BasicPoint(0, 0, 1), BasicPoint.ORIGIN)));
+            handler.HandlePick(picks);
+            Assert.Equal(0, picks.Count);
+            Pick(handler, picks, At(part, 10, 10));
+            Assert.Equal(0, picks.Count);
+            Assert.Equal(200, part.Geometries[0].StartPoint.X, 6);
+            Assert.Equal(100, part.Geometries[0].StartPoint.Y, 6);
+
+            handler = Activate(form, quarter);
+            Assert.False(half.PickHandler.IsActive);
+            Assert.True(quarter.Checked);
+            Assert.False(half.Checked);
+            Pick(handler, picks, At(part, 10, 10));
+            BoundingBox box = part.WorkingBounds;
+            Assert.Equal(50, box.MinX, 6);
+            Assert.Equal(150, box.MaxX, 6);
+            Assert.Equal(-50, box.MinY, 6);
+            Assert.Equal(150, box.MaxY, 6);
+
+            PickToolRegistry.DeactivateHandler(handler);
+            Assert.Null(PickToolRegistry.GetCurrentHandler());
+            PickToolRegistry.RemoveHandler(handler);
+            PickToolRegistry.RemoveHandler(half.PickHandler);
+            Assert.Null(PickToolRegistry.FindToolForHandler(handler));
+        }
+
+        [Fact]
+        public void MoveSlabDragsThePickedSlabUntilTheMouseIsReleased()
+        {
+            var form = new TelneVexForm();
+            var slab = Rectangle(0, 0, 3000, 1800);
+            var handler = new MoveSlabPickHandler { PMForm = form };
+            PickToolRegistry.ActivateHandler(handler);
+            var picks = new PickList();
+
+            Assert.False(handler.MouseMove(picks, null, new BasicVector(5, 5)));
+            Pick(handler, picks, At(slab, 100, 100));
+            Assert.True(handler.IsDragging());
+            Assert.True(handler.MouseMove(picks, null, new BasicVector(10, 20)));
+            Assert.True(handler.MouseMove(picks, null, new BasicVector(5, 0)));
+            Assert.True(handler.MouseUp(picks, null, false));
+            Assert.False(handler.MouseMove(picks, null, new BasicVector(99, 99)));
+            Assert.Equal(15, slab.WorkingBounds.MinX, 6);
+            Assert.Equal(20, slab.WorkingBounds.MinY, 6);
+            PickToolRegistry.RemoveHandler(handler);
+        }
+
+        [Fact]
+        public void ANoteIsAnchoredLabelledTypedAndLaterEdited()
+        {
+            var form = new TelneVexForm();
+            var part = Rectangle(0, 0, 200, 100);
+            var handler = new EditNotesPickHandler();
+            Activate(form, new EditNotesPickHandler.NotesMenuItem { PickHandler = handler });
+            var picks = new PickList();
+
+            Pick(handler, picks, At(part, 50, 50));
+            GartelioNote note = handler.Note;
+            Assert.Equal(50, note.LeaderAnchor.X);
+            Pick(handler, picks, At(null, 80, 90));
+            Assert.Equal(90, note.TextAnchor.Y);
+            foreach (Keys key in new[] { Keys.H, Keys.I, Keys.Space, Keys.D2 })
+                Assert.True(handler.ProcessKey(key, picks, default(Pick)));
+            Assert.Equal("hi 2", note.Text);
+            Assert.True(handler.ProcessKey(Keys.Enter, picks, default(Pick)));
+            Assert.Null(handler.Note);
+            Assert.False(handler.IsEditing());
+
+            // picking the note again opens it for a change
+            Pick(handler, picks, At(note, 80, 90));
+            Assert.Same(note, handler.Note);
+            Assert.True(handler.IsEditing());
+            handler.ProcessKey(Keys.Back, picks, default(Pick));
+            handler.ProcessKey(Keys.Back, picks, default(Pick));
+            handler.ProcessKey(Keys.Enter, picks, default(Pick));
+            Assert.Equal("hi", note.Text);
+            PickToolRegistry.RemoveHandler(handler);
+        }
+
+        [Fact]
+        public void FillHoleTurnsThePickedHoleIntoAPartAndCounterDeleteRemovesTheCounter()
+        {
+            var form = new TelneVexForm();
+            var part = Rectangle(0, 0, 1000, 600);
+            var sink = Rectangle(300, 200, 700, 400).ToContour();
+            var cooktop = Rectangle(800, 100, 900, 500).ToContour();
+            part.holes = new List<Contour> { sink, cooktop };
+            var fill = new FillHoleHandler();
+            Activate(form, new FillHoleHandler.HoleToPartMenuItem { PickHandler = fill });
+            var picks = new PickList();
+
+            Pick(fill, picks, At(part, 10, 10)); // not in a hole
+            Assert.Equal(2, part.holes.Count);
+            Pick(fill, picks, At(part, 500, 300));
+            Assert.Same(cooktop, Assert.Single(part.holes));
+            Assert.Equal(400, Assert.Single(part.subs).GetBoundingBox().Width, 6);
+
+            var other = Rectangle(2000, 0, 2500, 600);
+            var layout = new List<Contour> { part, other };
+            var delete = new CounterPickHandler();
+            Activate(form, new CounterPickHandler.DeleteCounterMenuItem { PickHandler = delete });
+            Assert.False(fill.IsActive);
+            picks.Owner = layout;
+            Pick(delete, picks, At(other, 2100, 100));
+            Assert.Same(part, Assert.Single(layout));
+            PickToolRegistry.RemoveHandler(fill);
+            PickToolRegistry.RemoveHandler(delete);
+        }
+
+        [Fact]
+        public void EdgeToolsTurnTheMovingPartUntilItsEdgeLinesUpWithTheStationaryOne()
+        {
+            var form = new TelneVexForm();
+            var stationary = Rectangle(0, 0, 1000, 600);
+            var moving = new Contour(new List<IBasicGeometry>
+            {
+                new BasicLine(new BasicPoint(0, 1000), new BasicPoint(100, 1100)),
+                new BasicLine(new BasicPoint(100, 1100), new BasicPoint(0, 1200)),
+                new BasicLine(new BasicPoint(0, 1200), new BasicPoint(0, 1000)),
+            });
+            var handler = new ParallelPickHandler();
+            Activate(form, new ParallelPickHandler.ParallelMenuItem { PickHandler = handler });
+            var picks = new PickList();
+
+            Pick(handler, picks, At(moving, 0, 1000)); // not an edge: dropped
+            Assert.Equal(0, picks.Count);
+            Pick(handler, picks, OnEdge(moving.Geometries[0]));
+            Assert.Equal(1, picks.Count);
+            Pick(handler, picks, OnEdge(stationary.Geometries[1]));
+            Assert.Equal(0, picks.Count);
+            IBasicGeometry edge = moving.Geometries[0];
+            // the smallest turn: the 45 degree edge stands upright, square to the x axis
+            Assert.Equal(edge.StartPoint.X, edge.EndPoint.X, 6);
+            Assert.Equal(0, edge.StartPoint.X, 6);
+            Assert.Equal(1000, edge.StartPoint.Y, 6);
+            PickToolRegistry.RemoveHandler(handler);
+        }
+
+        [Fact]
+        public void AReservedAreaIsPlacedFromTheSelectedPatternAndThenSelected()
+        {
+            var form = new TelneVexForm();
+            var slab = Rectangle(0, 0, 3000, 1800);
+            var place = new PrimimaticPickHandler { PMForm = form };
+            var select = new SelectReservedAreaPickHandler { PMForm = form };
+            var picks = new PickList();
+
+            PickToolRegistry.ActivateHandler(place);
+            Pick(place, picks, At(slab, 100, 100)); // no pattern selected: nothing placed
+            Assert.Empty(form.generatedReservedAreas);
+            form.resAreaPatterns.Add(new BasicPoint(300, 200));
+            form.selectedPatternIndex = 0;
+            Pick(place, picks, At(slab, 100, 100));
+            ReservedArea area = Assert.Single(form.generatedReservedAreas);
+
+            PickToolRegistry.ActivateHandler(select);
+            Assert.False(place.IsActive);
+            Assert.Equal(1, select.InteractiveGeometry.Count);
+            Pick(select, picks, At(slab, 50, 50)); // the slab is not a reserved area
+            Assert.Null(select.SelectedReservedArea);
+            Pick(select, picks, At(area, 150, 150));
+            Assert.Same(area, select.SelectedReservedArea);
+            PickToolRegistry.DeactivateHandler(select);
+            Assert.Null(select.SelectedReservedArea);
+        }
+    }
+}
