@@ -208,8 +208,19 @@ namespace Desktop.Tests
             // the smallest turn: the 45 degree edge stands upright, square to the x axis
             Assert.Equal(edge.StartPoint.X, edge.EndPoint.X, 6);
             Assert.Equal(0, edge.StartPoint.X, 6);
-            Assert.Equal(1000, edge.StartPoint.Y, 6);
+                        Assert.Equal(1000, edge.StartPoint.Y, 6);
             PickToolRegistry.RemoveHandler(handler);
+
+            // colinear: the part moves on until the edge lies on the stationary edge's line
+            var colinear = new AlignColinearHandlers.AlignColinearPickHandler();
+            Activate(form, new AlignColinearHandlers.AlignColinearPickHandler.AlignColinearMenuItem { PickHandler = colinear });
+            Pick(colinear, picks, OnEdge(moving.Geometries[0]));
+            Pick(colinear, picks, OnEdge(stationary.Geometries[1]));
+            edge = moving.Geometries[0];
+            Assert.Equal(1000, edge.StartPoint.X, 6);
+            Assert.Equal(1000, edge.EndPoint.X, 6);
+            Assert.Equal(1000, edge.StartPoint.Y, 6);
+            PickToolRegistry.RemoveHandler(colinear);
         }
 
         [Fact]

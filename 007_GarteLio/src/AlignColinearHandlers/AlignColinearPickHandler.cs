@@ -21,7 +21,7 @@ namespace AlignColinearHandlers
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return Resources.Align_colinear;
 			}
 		}
 
@@ -30,7 +30,7 @@ namespace AlignColinearHandlers
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return CommandName;
 			}
 		}
 
@@ -39,7 +39,7 @@ namespace AlignColinearHandlers
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return helpStepTexts;
 			}
 		}
 
@@ -60,8 +60,21 @@ namespace AlignColinearHandlers
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public override bool HandlePick(FenreLor.PickList picklist, bool keepSelection = false)
 		{
-			// Returns true without reading the pick list.
-			return true;
+			// the part of the first edge turns and moves until that edge lies on the line of the second
+			if (!PickEntry(picklist))
+				return Continue;
+			if (picklist.LastPick.entity == null)
+			{
+				picklist.RejectLastPick();
+				return Continue;
+			}
+			if (!ConstraintsMet(picklist))
+				return Continue;
+			Pick moving = GetRealPick(picklist, 0);
+			moving.entity.ParentContour.Transform(TransformUtils.GetColinearTransform(moving, GetRealPick(picklist, 1)));
+			picklist.Clear();
+			UpdateHelp(picklist);
+			return Continue;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -95,11 +108,12 @@ namespace AlignColinearHandlers
 				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return afterImage;
 				}
 				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				set
 				{
+					afterImage = value;
 				}
 			}
 
@@ -108,11 +122,12 @@ namespace AlignColinearHandlers
 				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return beforeImage;
 				}
 				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				set
 				{
+					beforeImage = value;
 				}
 			}
 

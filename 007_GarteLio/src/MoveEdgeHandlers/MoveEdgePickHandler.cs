@@ -35,7 +35,7 @@ namespace MoveEdgeHandlers
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return Resources.Common_line;
 			}
 		}
 
@@ -44,7 +44,7 @@ namespace MoveEdgeHandlers
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return CommandName;
 			}
 		}
 
@@ -53,7 +53,7 @@ namespace MoveEdgeHandlers
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return helpStepTexts;
 			}
 		}
 
@@ -74,8 +74,21 @@ namespace MoveEdgeHandlers
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public override bool HandlePick(FenreLor.PickList picklist, bool keepSelection = false)
 		{
-			// Returns true without reading the pick list.
-			return true;
+			// the part of the first edge turns and moves until that edge lies on the line of the second
+			if (!PickEntry(picklist))
+				return Continue;
+			if (picklist.LastPick.entity == null)
+			{
+				picklist.RejectLastPick();
+				return Continue;
+			}
+			if (!ConstraintsMet(picklist))
+				return Continue;
+			Pick moving = GetRealPick(picklist, 0);
+			moving.entity.ParentContour.Transform(TransformUtils.GetColinearTransform(moving, GetRealPick(picklist, 1)));
+			picklist.Clear();
+			UpdateHelp(picklist);
+			return Continue;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -107,11 +120,12 @@ namespace MoveEdgeHandlers
 				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return beforeImage;
 				}
 				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				set
 				{
+					beforeImage = value;
 				}
 			}
 
@@ -120,11 +134,12 @@ namespace MoveEdgeHandlers
 				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return afterImage;
 				}
 				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				set
 				{
+					afterImage = value;
 				}
 			}
 

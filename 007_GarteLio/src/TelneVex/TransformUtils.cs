@@ -29,6 +29,19 @@ namespace TelneVex
             return GetForceAngleTransform(from, EdgeAngle(to), pivot);
         }
 
+                /// <summary>
+        /// The turn that lays the edge picked by from parallel to the edge picked by to, then the
+        /// move square to that line that puts it on the line of to.
+        /// </summary>
+        public static BasicMatrix GetColinearTransform(Pick from, Pick to)
+        {
+            BasicMatrix turn = GetForceParallelTransform(from, to, from.SpecificPick);
+            BasicPoint moved = turn.Transform(from.SpecificPick);
+            BasicVector along = new BasicVector(to.entity.StartPoint, to.entity.EndPoint).UnitVector;
+            BasicVector offset = new BasicVector(to.entity.StartPoint, moved);
+            return BasicMatrix.MakeTranslation(along * offset.Dot(along) - offset) * turn;
+        }
+
         /// <summary>
         /// The smallest turn about pivot that lays the picked edge along the direction angle
         /// (degrees; either way along it).
