@@ -223,6 +223,26 @@ namespace Desktop.Tests
             PickToolRegistry.RemoveHandler(colinear);
         }
 
+                [Fact]
+        public void CuttingGeometryPickedFirstBecomesTheSawBoundaryOfTheCounterPickedSecond()
+        {
+            var form = new TelneVexForm();
+            var counter = new NestContour { UniqueID = 7 };
+            var geometry = new NestContour { UniqueID = 9 };
+            var handler = new CuttingGeometryHandlers.CuttingGeometryPickHandler();
+            Activate(form, new CuttingGeometryHandlers.CuttingGeometryPickHandler.SawBoundaryMenuItem { PickHandler = handler });
+            var picks = new PickList();
+
+            Pick(handler, picks, At(geometry, 0, 0));
+            Pick(handler, picks, At(Rectangle(0, 0, 1, 1), 0, 0)); // not a layout part: dropped
+            Assert.False(geometry.IsSawBoundary);
+            Pick(handler, picks, At(counter, 0, 0));
+            Assert.True(geometry.IsSawBoundary);
+            Assert.Equal(7, geometry.ParentID);
+            Assert.False(counter.IsSawBoundary);
+            PickToolRegistry.RemoveHandler(handler);
+        }
+
         [Fact]
         public void AReservedAreaIsPlacedFromTheSelectedPatternAndThenSelected()
         {

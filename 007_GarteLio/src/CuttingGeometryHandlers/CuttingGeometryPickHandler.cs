@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using TelneVex;
 using FenreLor;
+using GarteLio;
 using Bitmap = System.Drawing.Bitmap;
 using IO = System.IO;
 using System.Drawing;
@@ -37,7 +38,7 @@ namespace CuttingGeometryHandlers
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return Resources.Assign_cutting_geometry_to_cou;
 			}
 		}
 
@@ -46,7 +47,7 @@ namespace CuttingGeometryHandlers
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return CommandName;
 			}
 		}
 
@@ -55,7 +56,7 @@ namespace CuttingGeometryHandlers
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return helpStepTexts;
 			}
 		}
 
@@ -64,7 +65,7 @@ namespace CuttingGeometryHandlers
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return new System.Type[][] { new System.Type[] { typeof(NestContour) }, new System.Type[] { typeof(NestContour) } };
 			}
 		}
 
@@ -74,11 +75,18 @@ namespace CuttingGeometryHandlers
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public override bool HandlePick(FenreLor.PickList picklist)
+		public override bool HandlePick(FenreLor.PickList picklist, bool keepSelection = false)
 		{
-			// Returns true for every pick list, including an empty or null one, because the list
-			// is never read.
-			return true;
+			// the first pick becomes the saw boundary (cutting geometry) of the counter picked second
+			if (!PickEntry(picklist) || !ConstraintsMet(picklist))
+				return Continue;
+			NestContour geometry = (NestContour)PickedContour(GetRealPick(picklist, 0));
+			NestContour counter = (NestContour)PickedContour(GetRealPick(picklist, 1));
+			geometry.IsSawBoundary = true;
+			geometry.ParentID = counter.UniqueID;
+			picklist.Clear();
+			UpdateHelp(picklist);
+			return Continue;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -113,11 +121,12 @@ namespace CuttingGeometryHandlers
 				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return afterImage;
 				}
 				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				set
 				{
+					afterImage = value;
 				}
 			}
 
@@ -126,11 +135,12 @@ namespace CuttingGeometryHandlers
 				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return beforeImage;
 				}
 				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				set
 				{
+					beforeImage = value;
 				}
 			}
 

@@ -9,25 +9,28 @@ namespace TelneVex
         public int UniqueID
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get
+                        get
             {
-            	// Every node reports 0, so this value cannot tell nodes apart.
-            	return 0;
+            	// the id of the node's contour; a node without a contour (the root) reports 0
+            	return nestContour == null ? 0 : nestContour.UniqueID;
             }
         }
 
         public string OriginalGroup
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get
+                        get
             {
-            	return null;
+            	return originalGroup;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+            	originalGroup = value;
             }
         }
+
+        private string originalGroup;
 
         public string name;
 
@@ -38,9 +41,7 @@ namespace TelneVex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-            	// The getter always returns true, whatever the setter stored in templateNode, so
-            	// callers cannot tell template nodes apart through this property.
-            	return true;            	
+            	            	return templateNode;            	
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { templateNode = value; }
@@ -49,34 +50,37 @@ namespace TelneVex
         public NestContour Contour
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get
+                        get
             {
-            	// Always returns null and the setter keeps nothing, so any assigned shape reads
-            	// back as null.
-            	return null;            	
+            	return nestContour;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { nestContour = value; }
         }
 
+        /// <summary>
+        /// The contour the node holds; the tree reads it directly.
+        /// </summary>
+        public NestContour nestContour;
+
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool Valid()
+                public bool Valid()
         {
-            return true;
+            return nestContour != null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
         {
-            // Returns null rather than text, so callers that format nodes must handle null.
-            return null;
+                        return name ?? (nestContour == null ? string.Empty : nestContour.ToString());
         }
 
         private bool templateNode;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public ContourNode()
+                public ContourNode()
         {
+            children = new List<ContourNode>();
         }
     }
 }
