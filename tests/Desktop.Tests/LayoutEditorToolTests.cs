@@ -219,8 +219,20 @@ namespace Desktop.Tests
             edge = moving.Geometries[0];
             Assert.Equal(1000, edge.StartPoint.X, 6);
             Assert.Equal(1000, edge.EndPoint.X, 6);
-            Assert.Equal(1000, edge.StartPoint.Y, 6);
+                        Assert.Equal(1000, edge.StartPoint.Y, 6);
             PickToolRegistry.RemoveHandler(colinear);
+
+            // common line: the picked points meet and the edges share the line
+            var common = new CommonLine();
+            Activate(form, new CommonLine.CLMI { PickHandler = common });
+            Pick(common, picks, At(moving, 0, 0)); // not an edge: dropped
+            Pick(common, picks, OnEdge(moving.Geometries[0]));
+            Pick(common, picks, OnEdge(stationary.Geometries[0]));
+            edge = moving.Geometries[0];
+            Assert.Equal(0, edge.StartPoint.X, 6);
+            Assert.Equal(0, edge.StartPoint.Y, 6);
+            Assert.Equal(0, edge.EndPoint.Y, 6);
+            PickToolRegistry.RemoveHandler(common);
         }
 
                 [Fact]

@@ -1,4 +1,5 @@
 using GarviZo;
+using PririRen;
 using FenreLor;
 using ValtaVel;
 using System;
@@ -117,20 +118,20 @@ namespace TelneVex
 
         public static readonly Type[][] oneLineConstraint = new Type[][]
         {
-            new Type[] { typeof(Line3) }
+            new Type[] { typeof(BasicLine) }
         };
 
         public static readonly Type[][] twoLinesConstraints = new Type[][]
         {
-            new Type[] { typeof(Line3) },
-            new Type[] { typeof(Line3) }
+            new Type[] { typeof(BasicLine) },
+            new Type[] { typeof(BasicLine) }
         };
 
         public static readonly Type[][] threeLinesConstraints = new Type[][]
         {
-            new Type[] { typeof(Line3) },
-            new Type[] { typeof(Line3) },
-            new Type[] { typeof(Line3) }
+            new Type[] { typeof(BasicLine) },
+            new Type[] { typeof(BasicLine) },
+            new Type[] { typeof(BasicLine) }
         };
 
         public static readonly Type[][] oneEntityConstraints = new Type[][]

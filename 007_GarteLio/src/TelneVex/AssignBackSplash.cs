@@ -1,4 +1,6 @@
 using FenreLor;
+using GarteLio;
+using PririRen;
 using System;
 using System.Drawing;
 
@@ -31,7 +33,7 @@ namespace TelneVex
 
         /// <summary>
         /// The first prompt asks for the backsplash's bottom edge and the second for the counter
-        /// edge, matching the two Line3 picks.
+        /// edge, matching the two line picks.
         /// </summary>
         static readonly string[] helpStep = new string[] { ObtaNor.TelneVex.Properties.Resources.Select_the_bottom_edge_of_the_, ObtaNor.TelneVex.Properties.Resources.Select_the_edge_of_the_counter };
 
@@ -46,6 +48,20 @@ namespace TelneVex
 
         public override Type[][] Constraints => twoLinesConstraints;
 
-        public override bool HandlePick(PickList picker, bool keepSelection = false) => true;
+        /// <summary>
+        /// Once both edges are picked, the part of the first edge is made a backsplash of the
+        /// counter of the second, along that edge.
+        /// </summary>
+        public override bool HandlePick(PickList picker, bool keepSelection = false)
+        {
+            if (!PickEntry(picker) || !ConstraintsMet(picker))
+                return Continue;
+            Pick source = GetRealPick(picker, 0), counter = GetRealPick(picker, 1);
+            NestContour part = source.entity.ParentContour as NestContour;
+            part?.MakeBacksplash((IBasicLine)source.entity, source.entityT, counter.entity.ParentContour as NestContour, (IBasicLine)counter.entity, counter.entityT);
+            picker.Clear();
+            UpdateHelp(picker);
+            return Continue;
+        }
     }
 }

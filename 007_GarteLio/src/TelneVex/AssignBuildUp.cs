@@ -1,4 +1,6 @@
 using FenreLor;
+using GarteLio;
+using PririRen;
 using System;
 using System.Drawing;
 
@@ -23,7 +25,7 @@ namespace TelneVex
 
         /// <summary>
         /// The outside edge of the build-up comes first and the counter edge second; this order
-        /// follows the two Line3 rows of Constraints.
+        /// follows the two line rows of Constraints.
         /// </summary>
         static readonly string[] helpStep = new string[] { ObtaNor.TelneVex.Properties.Resources.Select_the_outside_edge_of_the, ObtaNor.TelneVex.Properties.Resources.Select_the_edge_of_the_counter };
 
@@ -40,6 +42,20 @@ namespace TelneVex
 
         public override Type[][] Constraints => twoLinesConstraints;
 
-        public override bool HandlePick(PickList picker, bool keepSelection = false) => true;
+        /// <summary>
+        /// Once both edges are picked, the part of the first edge is made a build-up of the
+        /// counter of the second, along that edge.
+        /// </summary>
+        public override bool HandlePick(PickList picker, bool keepSelection = false)
+        {
+            if (!PickEntry(picker) || !ConstraintsMet(picker))
+                return Continue;
+            Pick source = GetRealPick(picker, 0), counter = GetRealPick(picker, 1);
+            NestContour part = source.entity.ParentContour as NestContour;
+            part?.MakeBuildup((IBasicLine)source.entity, source.entityT, counter.entity.ParentContour as NestContour, (IBasicLine)counter.entity, counter.entityT);
+            picker.Clear();
+            UpdateHelp(picker);
+            return Continue;
+        }
     }
 }

@@ -4,6 +4,8 @@ using System.Drawing.Drawing2D;
 using System.Windows;
 using System.Windows.Forms;
 using FenreLor;
+using GarteLio;
+using PririRen;
 
 namespace TelneVex
 {
@@ -81,16 +83,25 @@ namespace TelneVex
 
         public override Type[][] Constraints
         {
-            get 
+                        get 
             {
-                // Returns null, so no pick-type constraints are supplied.
-                return null;
+                return twoLinesConstraints;
             }
         }
 
+                /// <summary>
+        /// Once both edges are picked, the part of the first (top) edge is made a waterfall of the
+        /// counter of the second, along that edge.
+        /// </summary>
         public override bool HandlePick(PickList current, bool rightClicked = false)
         {
-            // Always returns Continue without acting on either pick.
+            if (!PickEntry(current) || !ConstraintsMet(current))
+                return Continue;
+            Pick source = GetRealPick(current, 0), counter = GetRealPick(current, 1);
+            NestContour part = source.entity.ParentContour as NestContour;
+            part?.MakeWaterfall((IBasicLine)source.entity, source.entityT, counter.entity.ParentContour as NestContour, (IBasicLine)counter.entity, counter.entityT);
+            current.Clear();
+            UpdateHelp(current);
             return Continue;
         }
     }

@@ -1,4 +1,5 @@
 using FenreLor;
+using GarviZo;
 using System;
 using System.Drawing;
 
@@ -36,10 +37,26 @@ namespace TelneVex
         protected override string[] HelpSteps => helpStep;
 
         /// <summary>
-        /// Both picks must be Line3 edges.
+        /// Both picks must be edges (lines).
         /// </summary>
         public override Type[][] Constraints => twoLinesConstraints;
 
-        public override bool HandlePick(PickList picker, bool keepSelection = false) => true;
+        /// <summary>
+        /// The part of the moving edge turns about the picked point of that edge until the edge is
+        /// parallel to the stationary one, then moves so the two picked points meet: the edges
+        /// share a line from there.
+        /// </summary>
+        public override bool HandlePick(PickList picker, bool keepSelection = false)
+        {
+            if (!PickEntry(picker) || !ConstraintsMet(picker))
+                return Continue;
+            Pick moving = GetRealPick(picker, 0), stationary = GetRealPick(picker, 1);
+            BasicMatrix turn = TransformUtils.GetForceParallelTransform(moving, stationary, moving.SpecificPick);
+            BasicMatrix meet = TransformUtils.GetPointTranslationTransform(moving, stationary);
+            moving.entity.ParentContour.Transform(meet * turn);
+            picker.Clear();
+            UpdateHelp(picker);
+            return Continue;
+        }
     }
 }

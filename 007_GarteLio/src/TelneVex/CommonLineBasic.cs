@@ -22,7 +22,7 @@ namespace TelneVex
         }
 
         /// <summary>
-        /// The moving edge comes first and the stationary edge second, matching the two Line3 rows
+        /// The moving edge comes first and the stationary edge second, matching the two line rows
         /// of Constraints.
         /// </summary>
         static readonly string[] helpStep = new string[] { ObtaNor.TelneVex.Properties.Resources.Select_the_edge_to_move, ObtaNor.TelneVex.Properties.Resources.Select_the_stationary_edge };
@@ -39,6 +39,19 @@ namespace TelneVex
 
         public override Type[][] Constraints => twoLinesConstraints;
 
-        public override bool HandlePick(PickList picker, bool keepSelection = false) => true;
+        /// <summary>
+        /// The part of the moving edge turns and moves until that edge lies on the line of the
+        /// stationary edge.
+        /// </summary>
+        public override bool HandlePick(PickList picker, bool keepSelection = false)
+        {
+            if (!PickEntry(picker) || !ConstraintsMet(picker))
+                return Continue;
+            Pick moving = GetRealPick(picker, 0);
+            moving.entity.ParentContour.Transform(TransformUtils.GetColinearTransform(moving, GetRealPick(picker, 1)));
+            picker.Clear();
+            UpdateHelp(picker);
+            return Continue;
+        }
     }
 }
