@@ -208,7 +208,7 @@ namespace Desktop.Tests
             // the smallest turn: the 45 degree edge stands upright, square to the x axis
             Assert.Equal(edge.StartPoint.X, edge.EndPoint.X, 6);
             Assert.Equal(0, edge.StartPoint.X, 6);
-                        Assert.Equal(1000, edge.StartPoint.Y, 6);
+            Assert.Equal(1000, edge.StartPoint.Y, 6);
             PickToolRegistry.RemoveHandler(handler);
 
             // colinear: the part moves on until the edge lies on the stationary edge's line
@@ -219,7 +219,7 @@ namespace Desktop.Tests
             edge = moving.Geometries[0];
             Assert.Equal(1000, edge.StartPoint.X, 6);
             Assert.Equal(1000, edge.EndPoint.X, 6);
-                        Assert.Equal(1000, edge.StartPoint.Y, 6);
+            Assert.Equal(1000, edge.StartPoint.Y, 6);
             PickToolRegistry.RemoveHandler(colinear);
 
             // common line: the picked points meet and the edges share the line
@@ -235,7 +235,64 @@ namespace Desktop.Tests
             PickToolRegistry.RemoveHandler(common);
         }
 
-                [Fact]
+        [Fact]
+        public void OrientLaysThePartAlongTheFirstEdgeThenTheSecondAndOTurnsItOver()
+        {
+            var form = new TelneVexForm();
+            var part = new Contour(new List<IBasicGeometry>
+            {
+                new BasicLine(new BasicPoint(0, 0), new BasicPoint(300, 400)),
+                new BasicLine(new BasicPoint(300, 400), new BasicPoint(0, 400)),
+                new BasicLine(new BasicPoint(0, 400), new BasicPoint(0, 0)),
+            });
+            var guide = Rectangle(1000, 0, 2000, 500);
+            var handler = new OrientEdgeHandlers.OrientEdgePickHandler();
+            Activate(form, new OrientEdgeHandlers.OrientEdgePickHandler.OrientPartMenuItem { PickHandler = handler });
+            var picks = new PickList();
+
+            Pick(handler, picks, OnEdge(part.Geometries[0]));
+            IBasicGeometry edge = part.Geometries[0];
+            Assert.Equal(500, edge.EndPoint.X, 6); // the 500 long edge now runs along x
+            Assert.Equal(0, edge.EndPoint.Y, 6);
+            Pick(handler, picks, OnEdge(guide.Geometries[1]));
+            edge = part.Geometries[0];
+            Assert.Equal(edge.StartPoint.X, edge.EndPoint.X, 6);
+            Assert.Equal(0, picks.Count);
+
+            BasicPoint end = part.Geometries[0].EndPoint;
+            BasicPoint centre = part.WorkingBounds.Centroid;
+            Assert.True(handler.ProcessKey(Keys.O, picks, default(Pick)));
+            Assert.Equal(2 * centre.Y - end.Y, part.Geometries[0].EndPoint.Y, 6);
+            Assert.False(handler.ProcessKey(Keys.P, picks, default(Pick)));
+            PickToolRegistry.RemoveHandler(handler);
+        }
+
+        [Fact]
+        public void ALocationMarkIsPlacedOnThePickedPartAndDraggedInEditMode()
+        {
+            var form = new TelneVexForm();
+            var part = new NestContour(Rectangle(0, 0, 1000, 600).Geometries);
+            var handler = new LocationMarkPickHandler();
+            Activate(form, new LocationMarkPickHandler.PickHandlerMenuItem { PickHandler = handler });
+            var picks = new PickList();
+
+            Pick(handler, picks, At(part, 500, 10));
+            TargetGeometry mark = handler.drawingOn;
+            Assert.Same(part, mark.contour);
+            Assert.Equal(500, mark.WorkingBounds.Centroid.X, 6);
+            Assert.Equal(0, mark.WorkingBounds.Centroid.Y, 6); // on the outline, nearest the pick
+
+            handler.EnterToolMode(true);
+            Pick(handler, picks, At(part, 500, 0));
+            Assert.Same(mark, handler.drawingOn);
+            Assert.True(handler.MouseMove(picks, null, new BasicVector(0, 50)));
+            handler.MouseUp(picks, null, false);
+            Assert.False(handler.MouseMove(picks, null, new BasicVector(0, 50)));
+            Assert.Equal(50, mark.WorkingBounds.Centroid.Y, 6);
+            PickToolRegistry.RemoveHandler(handler);
+        }
+
+        [Fact]
         public void CuttingGeometryPickedFirstBecomesTheSawBoundaryOfTheCounterPickedSecond()
         {
             var form = new TelneVexForm();

@@ -58,17 +58,17 @@ namespace CounterTools
 		{
 		}
 
-				/// <summary>
+		/// <summary>
 		/// The unnamed bool parameter keeps the base signature; it is passed on to the base.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-				public override void EnterToolMode(bool _ = false)
+		public override void EnterToolMode(bool _ = false)
 		{
 			base.EnterToolMode(_);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-				public override void CheckForPreselect(PickList picks)
+		public override void CheckForPreselect(PickList picks)
 		{
 			// a counter already selected is deleted at once
 			if (picks != null && picks.Count > 0)
@@ -76,7 +76,7 @@ namespace CounterTools
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-				public override bool HandlePick(PickList picks, bool keepSelection = false)
+		public override bool HandlePick(PickList picks, bool keepSelection = false)
 		{
 			if (!PickEntry(picks) || !ConstraintsMet(picks))
 				return Continue;

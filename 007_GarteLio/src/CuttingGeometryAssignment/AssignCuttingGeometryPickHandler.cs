@@ -45,7 +45,8 @@ namespace CuttingGeometryAssignment
         public override Type[][] Constraints
           => new[]
           {
-            new[] {typeof (ObtaNor.NWDAnalysis.SawBoundary),typeof(ObtaNor.NWDAnalysis.Counter) }
+                        new[] {typeof (ObtaNor.NWDAnalysis.SawBoundary),typeof(ObtaNor.NWDAnalysis.Counter), typeof(GarteLio.NestContour) },
+            new[] {typeof (ObtaNor.NWDAnalysis.Counter), typeof(GarteLio.NestContour) }
           };
         #endregion
 
@@ -54,8 +55,14 @@ namespace CuttingGeometryAssignment
         /// <inheritdoc />
         public override bool HandlePick(PickList pickList, bool option = false)
         {
-            // Every pick is reported as handled, and no assignment is made here.
-            return true;
+            // the cutting geometry picked first goes to the counter picked second
+            if (!PickEntry(pickList) || !ConstraintsMet(pickList))
+                return Continue;
+            if (PickedContour(GetRealPick(pickList, 0)) is GarteLio.NestContour geometry && PickedContour(GetRealPick(pickList, 1)) is GarteLio.NestContour counter)
+                CuttingGeometryHandlers.CuttingGeometryPickHandler.AssignCuttingGeometry(geometry, counter);
+            pickList.Clear();
+            UpdateHelp(pickList);
+            return Continue;
         }
         #endregion
 

@@ -80,13 +80,19 @@ namespace CuttingGeometryHandlers
 			// the first pick becomes the saw boundary (cutting geometry) of the counter picked second
 			if (!PickEntry(picklist) || !ConstraintsMet(picklist))
 				return Continue;
-			NestContour geometry = (NestContour)PickedContour(GetRealPick(picklist, 0));
-			NestContour counter = (NestContour)PickedContour(GetRealPick(picklist, 1));
-			geometry.IsSawBoundary = true;
-			geometry.ParentID = counter.UniqueID;
+						AssignCuttingGeometry((NestContour)PickedContour(GetRealPick(picklist, 0)), (NestContour)PickedContour(GetRealPick(picklist, 1)));
 			picklist.Clear();
 			UpdateHelp(picklist);
 			return Continue;
+		}
+
+		/// <summary>
+		/// The geometry becomes a saw boundary (cutting geometry) belonging to the counter.
+		/// </summary>
+		internal static void AssignCuttingGeometry(NestContour geometry, NestContour counter)
+		{
+			geometry.IsSawBoundary = true;
+			geometry.ParentID = counter.UniqueID;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

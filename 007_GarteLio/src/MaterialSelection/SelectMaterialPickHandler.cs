@@ -103,26 +103,35 @@ namespace MaterialSelection
           D3DView view,
           BasicVector location)
         {
-            // Every mouse move is reported as handled, with no hover or selection change.
-            return true;
+            // the tool changes nothing while the mouse moves; the view goes on
+            return false;
         }
 
         /// <inheritdoc />
         public override bool MouseUp(PickList pickList, D3DView view, bool option)
         {
-            return true;
+            return false;
         }
 
         /// <inheritdoc />
         public override void ExitToolMode()
         {
+            _isActive = false;
+            base.ExitToolMode();
         }
 
-        /// <inheritdoc />
+        /// <summary>
+        /// The picked material becomes the geometry the tool holds.
+        /// </summary>
         public override bool HandlePick(PickList pickList, bool option = false)
         {
-            // Every pick is reported as handled. Nothing is stored in Geometry.
-            return true;
+            _isActive = true;
+            if (!PickEntry(pickList) || !ConstraintsMet(pickList))
+                return Continue;
+            Pick pick = GetRealPick(pickList, 0);
+            Geometry = pick.OurGeometry ?? (pick.unknownObject as IInteractiveGeometry) ?? Geometry;
+            pickList.Clear();
+            return Continue;
         }
         #endregion
     }

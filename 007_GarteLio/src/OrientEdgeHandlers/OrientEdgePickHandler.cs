@@ -15,22 +15,26 @@ namespace OrientEdgeHandlers
 	/// </summary>
 	internal class OrientEdgePickHandler : AbstractPickHandler
 	{
-		/// <summary>
-		/// Always returns true, so any pick list counts as valid, whatever its count or content.
+				/// <summary>
+		/// Valid while there are at most two picks and each is on an edge.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private bool ValidatePicks(FenreLor.PickList picklist)
 		{
-			return true;
+			return picklist.Count <= 2 && picklist.Picks.TrueForAll(pick => pick.entity is PririRen.BasicLine);
 		}
 
 		private static readonly string[] helpStepTexts;
 
 		/// <summary>
-		/// The current prompt step, so 0 or 1 when used as an index into helpStepTexts; nothing in
-		/// these files sets or reads it.
+		/// The current prompt step, so 0 or 1 when used as an index into helpStepTexts.
 		/// </summary>
 		private int stepIndex;
+
+		/// <summary>
+		/// The part oriented last; the 'O' key turns it over again.
+		/// </summary>
+		private Contour previousPart;
 
 		public override int PickToleranceMultiplier
 		{
@@ -46,7 +50,7 @@ namespace OrientEdgeHandlers
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return "Orient part";
 			}
 		}
 
@@ -55,7 +59,7 @@ namespace OrientEdgeHandlers
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return CommandName;
 			}
 		}
 
@@ -64,7 +68,7 @@ namespace OrientEdgeHandlers
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return helpStepTexts;
 			}
 		}
 
@@ -85,15 +89,43 @@ namespace OrientEdgeHandlers
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public override bool ProcessKey(System.Windows.Forms.Keys key, FenreLor.PickList picklist, FenreLor.Pick hilightPick)
 		{
-			// Returns true for every key, including keys other than 'O', and the pick list and
-			// highlighted pick are never read.
+			// 'O' turns the part oriented last half a turn about its centre
+			if (key != Keys.O || previousPart == null)
+				return base.ProcessKey(key, picklist, hilightPick);
+			previousPart.Transform(TransformUtils.GetRotationTransform(previousPart.WorkingBounds.Centroid, 180));
 			return true;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		/// <summary>
+		/// The first edge lays its part along the x axis; a second edge then turns that part so the
+		/// first edge runs parallel to the second.
+		/// </summary>
 		public override bool HandlePick(FenreLor.PickList picklist, bool keepSelection = false)
 		{
-			return true;
+			if (!PickEntry(picklist))
+				return Continue;
+			if (!ValidatePicks(picklist))
+			{
+				picklist.RejectLastPick();
+				return Continue;
+			}
+			Pick last = picklist.LastPick;
+			if (stepIndex == 0)
+			{
+				previousPart = last.entity.ParentContour;
+				previousPart.Transform(TransformUtils.GetForceAngleTransform(last, 0, last.SpecificPick));
+				stepIndex = 1;
+				return Continue;
+			}
+			// the first edge as it lies now, after the part was laid along the x axis
+			Pick first = GetRealPick(picklist, 0);
+			first.entity = previousPart.Geometries[first.entity.ContourIndex];
+			previousPart.Transform(TransformUtils.GetForceParallelTransform(first, last, first.SpecificPick));
+			stepIndex = 0;
+			picklist.Clear();
+			UpdateHelp(picklist);
+			return Continue;
 		}
 
 		/// <summary>
@@ -105,11 +137,13 @@ namespace OrientEdgeHandlers
 		}
 
 		/// <summary>
-		/// The body is empty, so leaving the tool does not reset stepIndex.
+		/// Leaving the tool starts the next use at the first step.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public override void ExitToolMode()
 		{
+			stepIndex = 0;
+			base.ExitToolMode();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -143,11 +177,12 @@ namespace OrientEdgeHandlers
 				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return afterImage;
 				}
 				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				set
 				{
+					afterImage = value;
 				}
 			}
 
@@ -156,11 +191,12 @@ namespace OrientEdgeHandlers
 				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				get
 				{
-					return null;
+					return beforeImage;
 				}
 				[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				set
 				{
+					beforeImage = value;
 				}
 			}
 

@@ -58,7 +58,7 @@ namespace RotateCounterHandlers
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-				public override bool HandlePick(FenreLor.PickList picklist, bool keepSelection = false)
+		public override bool HandlePick(FenreLor.PickList picklist, bool keepSelection = false)
 		{
 			// the counter turns a quarter turn counter-clockwise about its centre, as its menu item reads
 			if (!PickEntry(picklist) || !ConstraintsMet(picklist))

@@ -89,7 +89,7 @@ namespace TelneVex
             }
         }
 
-                /// <summary>
+        /// <summary>
         /// Once both edges are picked, the part of the first (top) edge is made a waterfall of the
         /// counter of the second, along that edge.
         /// </summary>

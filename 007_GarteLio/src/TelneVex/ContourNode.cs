@@ -9,7 +9,7 @@ namespace TelneVex
         public int UniqueID
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-                        get
+            get
             {
             	// the id of the node's contour; a node without a contour (the root) reports 0
             	return nestContour == null ? 0 : nestContour.UniqueID;
@@ -19,7 +19,7 @@ namespace TelneVex
         public string OriginalGroup
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-                        get
+            get
             {
             	return originalGroup;
             }
@@ -50,7 +50,7 @@ namespace TelneVex
         public NestContour Contour
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-                        get
+            get
             {
             	return nestContour;
             }
@@ -64,7 +64,7 @@ namespace TelneVex
         public NestContour nestContour;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-                public bool Valid()
+        public bool Valid()
         {
             return nestContour != null;
         }
@@ -78,7 +78,7 @@ namespace TelneVex
         private bool templateNode;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-                public ContourNode()
+        public ContourNode()
         {
             children = new List<ContourNode>();
         }

@@ -57,7 +57,7 @@ namespace TelneVex
             }
         }
 
-                public override Type[][] Constraints
+        public override Type[][] Constraints
         {
             get 
             {
@@ -70,7 +70,7 @@ namespace TelneVex
             base.EnterToolMode(forceExitIfCurrentMode);
         }
 
-                /// <summary>
+        /// <summary>
         /// A hole already picked when the tool starts is converted at once.
         /// </summary>
         public override void CheckForPreselect(PickList current)

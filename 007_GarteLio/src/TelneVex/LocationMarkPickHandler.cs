@@ -29,8 +29,8 @@ namespace TelneVex
         private static readonly string[] CreateHelpSteps = new string[] { ObtaNor.TelneVex.Properties.Resources.Click_to_create_a_location_mar };
         private static readonly string[] MoveHelpSteps = new string[] { ObtaNor.TelneVex.Properties.Resources.Drag_to_move_the_location_mark };
 
-        public override string CommandName { get { return null; } }
-        public override string CommandNamePublic { get { return null; } }
+        public override string CommandName { get { return "Add location mark"; } }
+        public override string CommandNamePublic { get { return CommandName; } }
         /// <summary>
         /// The help text follows the mode chosen at EnterToolMode: edit mode shows the move step,
         /// otherwise the create step.
@@ -90,8 +90,13 @@ namespace TelneVex
 
         }
 
+        /// <summary>
+        /// Shows the step of the mode the tool is in (create or move) as the status text.
+        /// </summary>
         private void UpdateHelpState()
         {
+            statusText = HelpSteps[0];
+            current?.SetStatusText(statusText);
         }
 
         /// <summary>
@@ -115,6 +120,9 @@ namespace TelneVex
 
         public void ClearHoverState()
         {
+            hoverMode = false;
+            isDragging = false;
+            lastPlane = null;
         }
 
         private bool inEditMode = false;
@@ -138,6 +146,7 @@ namespace TelneVex
         public override bool MouseUp(PickList pickA, D3DView view, bool doubleClick)
         {
             mouseDown = false;
+            isDragging = false;
             return true;
         }
 
@@ -150,6 +159,13 @@ namespace TelneVex
             {
                 return false;
             }
+            hoverMode = true;
+            if (!isDragging || drawingOn == null)
+            {
+                return false;
+            }
+            // a mark being dragged follows the mouse
+            drawingOn.Transform(BasicMatrix.MakeTranslation(mouseScreenCoordinates));
             return true;
         }
 
@@ -180,8 +196,34 @@ namespace TelneVex
                 return true;
             }
 
+            Pick first = pick.FirstPick;
+            if (inEditMode)
+            {
+                // a mark under the pick is taken up for dragging
+                drawingOn = FindHoverTarget(pick, first);
+                isDragging = drawingOn != null;
+                mouseDown = isDragging;
+                return true;
+            }
+
+            TargetGeometry mark = WhatIsOnDraw(pick, first);
+            if (mark != null)
+            {
+                SlabGridArea area = first.unknownObject as SlabGridArea ?? wholeSlab;
+                if (!gridGlyphs.ContainsKey(area))
+                    gridGlyphs[area] = new System.Collections.Generic.List<TargetGeometry>();
+                gridGlyphs[area].Add(mark);
+                drawingOn = mark;
+            }
+            pick.Clear();
+            UpdateHelpState();
             return true;
         }
+
+        /// <summary>
+        /// The area the marks placed outside any grid area belong to.
+        /// </summary>
+        private readonly SlabGridArea wholeSlab = new SlabGridArea();
 
         public bool mouseDown { get; set; }
 

@@ -52,7 +52,7 @@ namespace TelneVex
 		#endregion
 		#region State/Variables
 
-				internal SelectReservedAreaPickHandler()
+		internal SelectReservedAreaPickHandler()
 		{
 			reservedAreaFrameVM = new ReservedAreaPickHandlerViewModel();
 		}
@@ -70,7 +70,7 @@ namespace TelneVex
 		/// </summary>
 		protected static readonly string[] HintStepsSelectReservedArea = { ObtaNor.TelneVex.Properties.Resources.Click_to_modify_the_reserved_a };
 
-				protected override string[] HelpSteps
+		protected override string[] HelpSteps
 		{ get { return HintStepsSelectReservedArea; } }
 
 		/// <summary>
@@ -82,7 +82,7 @@ namespace TelneVex
 		}
 		private PelleVio.ModelViewTestHelper helper = null;
 
-				public override string CommandName
+		public override string CommandName
 		{
 			get { return "Select reserved area"; }
 		}
@@ -98,7 +98,7 @@ namespace TelneVex
 
 		#endregion
 
-				public override Type[][] Constraints
+		public override Type[][] Constraints
 		{
 			get { return new Type[][] { new Type[] { typeof(ReservedArea) } }; }
 		}
@@ -111,7 +111,7 @@ namespace TelneVex
 		{
 		}
 
-				public override void EnterToolMode(bool fake = false)
+		public override void EnterToolMode(bool fake = false)
 		{
 			base.EnterToolMode(fake);
 			RefreshReservedAreas();
@@ -132,7 +132,7 @@ namespace TelneVex
 
 		#region State
 
-				/// <summary>
+		/// <summary>
 		/// The reserved areas of the form that can be picked while the tool is on.
 		/// </summary>
 		public StateTrackingList<IInteractiveGeometry> InteractiveGeometry
@@ -213,7 +213,7 @@ namespace TelneVex
 		/// <summary>
 		/// CallerMemberName fills command with the calling member's name when no value is passed.
 		/// </summary>
-				private async void NotifyViewModel(object sender, [CallerMemberName] string command = "", params object[] args)
+		private async void NotifyViewModel(object sender, [CallerMemberName] string command = "", params object[] args)
 		{
 			PropertyChanged?.Invoke(sender, new PropertyChangedEventArgs(command));
 		}

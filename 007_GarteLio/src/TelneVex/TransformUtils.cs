@@ -24,12 +24,12 @@ namespace TelneVex
         /// The smallest turn about pivot that lays the edge picked by from parallel to the edge
         /// picked by to (the edges' directions do not matter, so the turn is at most 90 degrees).
         /// </summary>
-                public static BasicMatrix GetForceParallelTransform(Pick from, Pick to, BasicPoint pivot)
+        public static BasicMatrix GetForceParallelTransform(Pick from, Pick to, BasicPoint pivot)
         {
             return GetForceAngleTransform(from, EdgeAngle(to), pivot);
         }
 
-                /// <summary>
+        /// <summary>
         /// The turn that lays the edge picked by from parallel to the edge picked by to, then the
         /// move square to that line that puts it on the line of to.
         /// </summary>
@@ -80,7 +80,7 @@ namespace TelneVex
         /// <summary>
         /// Direction of the picked edge in degrees.
         /// </summary>
-                public static double EdgeAngle(Pick pick)
+        public static double EdgeAngle(Pick pick)
         {
             BasicVector along = new BasicVector(pick.entity.StartPoint, pick.entity.EndPoint);
             return Math.Atan2(along.y, along.x) * 180 / Math.PI;

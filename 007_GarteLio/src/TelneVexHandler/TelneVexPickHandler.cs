@@ -21,9 +21,15 @@ namespace TelneVexHandler
         }                
                
 
+        /// <summary>
+        /// The general handler keeps what is picked as the selection; a pick on nothing clears it.
+        /// </summary>
         public override bool HandlePick(PickList _pickList, bool _isFinalPick = false)
         {           
-            return true;
+            Pick pick = _pickList.LastPick;
+            if (!pick.Valid && pick.contour == null)
+                _pickList.Clear();
+            return Continue;
         }
 
         public override string CommandName

@@ -19,7 +19,7 @@ namespace FenreLor
 
 	/// <summary>
 	/// The outline of a contour as a list of vertices, with its holes, its sub-contours (written
-		/// with it) and its cut attributes. A contour is displayed in the views, so a tool that takes
+	/// with it) and its cut attributes. A contour is displayed in the views, so a tool that takes
 	/// anything displayable takes it.
 	/// </summary>
 	public partial class Contour : IDisplayable

@@ -33,7 +33,7 @@ namespace FenreLor
             pickStowage = new Stack<List<Pick>>();
         }
 
-                public List<Pick> Picks { [MethodImpl(MethodImplOptions.NoInlining)] get { return _picks; } }
+        public List<Pick> Picks { [MethodImpl(MethodImplOptions.NoInlining)] get { return _picks; } }
 
         /// <summary>
         /// The model the picks are made in (set by the view that picks); a tool that removes what
