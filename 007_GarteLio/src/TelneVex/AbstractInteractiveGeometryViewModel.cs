@@ -15,7 +15,6 @@ using PelleVio;
 using Prism.Commands;
 using Prism.Mvvm;
 using QuantumBitDesigns.Core;
-using WWRRegistration;
 using IInteractiveGeometry = FenreLor.IInteractiveGeometry;
 using RenderedGeometry = ValtaVel.RenderedGeometry;
 
@@ -118,6 +117,9 @@ namespace TelneVex
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void ExecuteUnpick()
         {
+            // takes back the last pick
+            if (Picks.Count > 0)
+                Picks.RemoveAt(Picks.Count - 1);
         }
 
         #region Implementation of IPropertyTrackableBase
@@ -191,9 +193,11 @@ namespace TelneVex
 
 
         /// <summary>
-        /// This always returns true, whether or not Dispose has run.
+        /// True once Dispose has run.
         /// </summary>
-        public bool Disposed { [MethodImpl(MethodImplOptions.NoInlining)] get { return true; } }
+        public bool Disposed { [MethodImpl(MethodImplOptions.NoInlining)] get { return disposed; } }
+
+        private bool disposed;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void Dispose(bool disposing)
@@ -204,6 +208,8 @@ namespace TelneVex
             {
                 return;
             }
+            disposed = true;
+
 
             if (source != null)
             {
@@ -253,17 +259,12 @@ namespace TelneVex
 
         #region Implementation of ITestableModel
 
-        /// <summary>
-        /// The getter always returns true. The value passed to the setter is stored but never read
-        /// back.
-        /// </summary>
-        public bool EnableTracking { [MethodImpl(MethodImplOptions.NoInlining)] get { return true; } [MethodImpl(MethodImplOptions.NoInlining)] set { _enableTracking = value; } }
+        public bool EnableTracking { [MethodImpl(MethodImplOptions.NoInlining)] get { return _enableTracking; } [MethodImpl(MethodImplOptions.NoInlining)] set { _enableTracking = value; } }
 
         /// <summary>
-        /// The getter always returns true, regardless of the stored flag.
         /// ActionWithUntrackedProperties works on the field directly.
         /// </summary>
-        public bool SuppressPropertyChangeTracking { [MethodImpl(MethodImplOptions.NoInlining)] get { return true; } [MethodImpl(MethodImplOptions.NoInlining)] set { _suppressPropertyChangeTracking = value; } }
+        public bool SuppressPropertyChangeTracking { [MethodImpl(MethodImplOptions.NoInlining)] get { return _suppressPropertyChangeTracking; } [MethodImpl(MethodImplOptions.NoInlining)] set { _suppressPropertyChangeTracking = value; } }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ActionWithUntrackedProperties(Action action)

@@ -243,6 +243,15 @@ namespace TelneVex
 		/// <summary>
 		/// Selects the reserved area at areaId in the pickable list.
 		/// </summary>
+		/// <summary>
+		/// Drops the pickable reserved areas and the selection.
+		/// </summary>
+		public void Dispose()
+		{
+			_InteractiveGeometry = null;
+			SelectedReservedArea = null;
+		}
+
 		private void SelectReservedArea(uint areaId)
 		{
 			SelectedReservedArea = _InteractiveGeometry.Read((int)areaId) as ReservedArea;

@@ -40,6 +40,11 @@ namespace FenreLor
         /// was picked removes it from there.
         /// </summary>
         public object Owner { get; set; }
+
+        /// <summary>
+        /// The picked elements in pick order: each pick's object, else its element.
+        /// </summary>
+        public List<object> PickedElementList { [MethodImpl(MethodImplOptions.NoInlining)] get { return _picks.Select(pick => pick.unknownObject ?? pick.entity).ToList(); } }
         public int Count { [MethodImpl(MethodImplOptions.NoInlining)] get { return _picks.Count; } }
 
         public Pick PotentialPick1 { [MethodImpl(MethodImplOptions.NoInlining)] get { return (_potentialPick1); } 

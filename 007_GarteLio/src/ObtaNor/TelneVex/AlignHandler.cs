@@ -1,5 +1,7 @@
 using System;
 using FenreLor;
+using NWDSolid;
+using static NWDSolid.Utilities;
 using ObtaNor.TelneVex.Properties;
 using TelneVex;
 
@@ -38,8 +40,8 @@ namespace ObtaNor.TelneVex {
                         Vector3D end2 = a2.GlobalEnd;
                         // distStart and distEnd are never read below; the offsets are worked out
                         // from the angles instead.
-                        double distStart = (start2 - start1).Length;
-                        double distEnd = (end2 - start1).Length;
+                        double distStart = Vector3D.Length(start2 - start1);
+                        double distEnd = Vector3D.Length(end2 - start1);
                         double angle, angle1, angle2;
                         Vector3D intersectionPos;
                         // A false result, such as for parallel edges with no intersection, skips
@@ -86,6 +88,33 @@ namespace ObtaNor.TelneVex {
             return (true);
         }
 
+        /// <summary>
+        /// Where the lines through (a1, a2) and (b1, b2) cross (the midpoint of their closest
+        /// points), the angle between them, and the angles at b1 and b2 between the way to a1 and
+        /// a2 and the way to the crossing (degrees). False for parallel lines, which never cross.
+        /// </summary>
+        private static bool GetIntersection(Vector3D a1, Vector3D a2, Vector3D b1, Vector3D b2, out double angle, out double angle1, out double angle2, out Vector3D intersectionPos)
+        {
+            Vector3D u = Vector3D.Normalize(a2 - a1), v = Vector3D.Normalize(b2 - b1), w = a1 - b1;
+            double uv = Vector3D.Dot(u, v), denominator = 1 - uv * uv;
+            angle = angle1 = angle2 = 0;
+            intersectionPos = a1;
+            if (denominator < 1e-12)
+                return false;
+            double s = (uv * Vector3D.Dot(v, w) - Vector3D.Dot(u, w)) / denominator;
+            double t = (Vector3D.Dot(v, w) - uv * Vector3D.Dot(u, w)) / denominator;
+            intersectionPos = ((a1 + u * s) + (b1 + v * t)) * 0.5;
+            angle = Degrees(u, v);
+            angle1 = Degrees(a1 - b1, intersectionPos - b1);
+            angle2 = Degrees(a2 - b2, intersectionPos - b2);
+            return true;
+        }
+
+        private static double Degrees(Vector3D a, Vector3D b)
+        {
+            double cos = Vector3D.Dot(Vector3D.Normalize(a), Vector3D.Normalize(b));
+            return Math.Acos(Math.Max(-1, Math.Min(1, cos))) * 180 / Math.PI;
+        }
         #endregion implement abstracts
 
         public class MakeEdgesColinearMenuItem : PMToolStripMenuItem {

@@ -2,6 +2,8 @@ using System;
 using System.Windows.Forms;
 using CommunityToolkit.Mvvm.Messaging;
 using FenreLor;
+using NWDSolid;
+using static NWDSolid.Utilities;
 using ObtaNor.TelneVex.Properties;
 using TelneVex;
 

@@ -1,5 +1,7 @@
 using System;
 using FenreLor;
+using NWDSolid;
+using static NWDSolid.Utilities;
 using ObtaNor.TelneVex.Properties;
 using TelneVex;
 

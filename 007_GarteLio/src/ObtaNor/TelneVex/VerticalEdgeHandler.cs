@@ -1,5 +1,7 @@
 using System;
 using FenreLor;
+using NWDSolid;
+using static NWDSolid.Utilities;
 using ObtaNor.TelneVex.Properties;
 using TelneVex;
 
@@ -54,6 +56,23 @@ namespace ObtaNor.TelneVex {
                     break;
             }
             return (true);
+        }
+        /// <summary>
+        /// Makes the edge run along the vertical: its start stays and its end goes to the point of
+        /// the vertical line through the start (startLow, startHigh) level with the old end (endLow;
+        /// endHigh is the vertical through the end).
+        /// </summary>
+        private void ModifyEdges(Edge edge, Vector3D startLow, Vector3D startHigh, Vector3D endLow, Vector3D endHigh)
+        {
+            Vector3D up = Vector3D.Normalize(startHigh - startLow);
+            Vector3D end = startLow + up * Vector3D.Dot(endLow - startLow, up);
+            Vertex old = (Vertex)edge.Parts[edge.Parts.Count - 1];
+            edge.ReplacePart(edge.Parts.Count - 1,
+                new Edge(end, old.RadiusMode, old.Radius, old.RadiusSample, old.ChamferMode, old.ChamferAngle, old.ChamferSample),
+                Edge.InvisibleVertexInsert(end, endLow),
+                Edge.InvisibleVertexInsert(end, endLow),
+                false,
+                HUD.Instance.Overlay.EndUpdate);
         }
         #endregion implement abstracts
 
