@@ -247,7 +247,7 @@ namespace TelneVex
                 return true;
             foreach (Type type in constraints[constraintIndex])
             {
-                if (type.IsInstanceOfType(pick.entity) || type.IsInstanceOfType(pick.unknownObject) || type.IsInstanceOfType(pick.contour))
+                if (pick.IsForm(type))
                     return true;
             }
             return false;

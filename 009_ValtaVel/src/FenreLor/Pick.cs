@@ -479,7 +479,12 @@ namespace FenreLor
         /// <summary>
         /// Whether the picked object (entity, other object or owner) is a T.
         /// </summary>
-        public bool IsForm<T>() { return entity is T || unknownObject is T || contour is T; }
+        public bool IsForm<T>() { return IsForm(typeof(T)); }
+
+        /// <summary>
+        /// Whether the picked object (entity, other object or owner) is of the given type.
+        /// </summary>
+        public bool IsForm(Type type) { return type.IsInstanceOfType(entity) || type.IsInstanceOfType(unknownObject) || type.IsInstanceOfType(contour); }
 
         /// <summary>
         /// The picked object as a geometric object of the drawing: the other object, else the owner.

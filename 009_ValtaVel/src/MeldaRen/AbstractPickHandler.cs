@@ -1,4 +1,5 @@
 using PririRen;
+using GarviZo;
 using FenreLor;
 using ValtaVel;
 using System;
@@ -61,54 +62,130 @@ namespace MeldaRen
         public static readonly Color modeSelectedColor = Color.FromArgb(255, 209, 99);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected AbstractPickHandler(IGeometricModel model) { }
+        protected AbstractPickHandler(IGeometricModel model)
+        {
+            this.model = model;
+            dynamicPickGeometry = new Dictionary<Color, List<BasicLine>>();
+            dynamicPickSurface = new Dictionary<Color, List<BasicTriangle>>();
+            dynamicLabels = new Dictionary<Color, List<InputRequest>>();
+        }
 
         /// <summary>
         /// For handlers built without a model: they work on the creation model.
         /// </summary>
         protected AbstractPickHandler() : this(creationModel) { }
 
-        public Dictionary<Color, List<InputRequest>> DynamicLabels { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
-        public Dictionary<Color, List<BasicLine>> DynamicPickGeometry { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
-        public Dictionary<Color, List<BasicTriangle>> DynamicPickSurface { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
-        public Dictionary<string, object> Parameters { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } }
+        public Dictionary<Color, List<InputRequest>> DynamicLabels { [MethodImpl(MethodImplOptions.NoInlining)] get { return dynamicLabels; } [MethodImpl(MethodImplOptions.NoInlining)] set { dynamicLabels = value; } }
+        public Dictionary<Color, List<BasicLine>> DynamicPickGeometry { [MethodImpl(MethodImplOptions.NoInlining)] get { return dynamicPickGeometry; } [MethodImpl(MethodImplOptions.NoInlining)] set { dynamicPickGeometry = value; } }
+        public Dictionary<Color, List<BasicTriangle>> DynamicPickSurface { [MethodImpl(MethodImplOptions.NoInlining)] get { return dynamicPickSurface; } [MethodImpl(MethodImplOptions.NoInlining)] set { dynamicPickSurface = value; } }
+        public Dictionary<string, object> Parameters { [MethodImpl(MethodImplOptions.NoInlining)] get { return parameters; } }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual void SetParameter(string name, object value) { }
+        public virtual void SetParameter(string name, object value) { parameters[name] = value; }
+
+        /// <summary>
+        /// Drops the steps picked so far and what the tool draws for them.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual void HandlePicksCleared()
+        {
+            pickVectors.Clear();
+            picker?.Clear();
+            dynamicPickGeometry.Clear();
+            dynamicPickSurface.Clear();
+            dynamicLabels.Clear();
+        }
+
+        /// <summary>
+        /// The tool starts following the model's interaction; a soft enter keeps the steps made.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual void EnterToolMode(bool softEnter = false)
+        {
+            if (!softEnter)
+                HandlePicksCleared();
+            if (Interaction != null)
+            {
+                Interaction.PropertyChanged -= interaction_PropertyChanged;
+                Interaction.PropertyChanged += interaction_PropertyChanged;
+            }
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual void HandlePicksCleared() { }
+        public virtual void ExitToolMode()
+        {
+            if (Interaction != null)
+                Interaction.PropertyChanged -= interaction_PropertyChanged;
+            HandlePicksCleared();
+        }
 
+        /// <summary>
+        /// A new pick ray from the view is passed on as a pick-vector change; the flags are kept.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual void EnterToolMode(bool softEnter = false) { }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual void ExitToolMode() { }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        protected virtual void interaction_PropertyChanged(object sender, PropertyChangedEventArgs e) { }
+        protected virtual void interaction_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(GeometryModelInteraction.Flags))
+            {
+                // a click (a selection) on the view enters the pick ray as the next step
+                lastFlags = Interaction.Flags;
+                if ((lastFlags & InteractionFlags.Selection) != 0)
+                    PickEntry();
+            }
+            if (e.PropertyName != nameof(GeometryModelInteraction.PickVector))
+                return;
+            BasicPickVector old = lastPickVector;
+            lastPickVector = Interaction.PickVector;
+            PickVectorChange(old, lastPickVector);
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void PickVectorChange(BasicPickVector oldPickVector, BasicPickVector newPickVector) { }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected virtual void RightClick() { }
+        protected virtual void RightClick() { HandlePicksCleared(); }
+
+        /// <summary>
+        /// Whether the picks already made meet every step of the tool.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual bool CheckForPreselect() { return picker != null && picker.Count > 0 && MatchesConstraints(Constraints); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual bool CheckForPreselect() { return true; }
+        public virtual bool AcceptShortcut(Keys key, Keys ModifierKeys) { return Shortcut != Keys.None && (key | ModifierKeys) == Shortcut; }
 
+        /// <summary>
+        /// Takes the last pick ray as the next step (BASE, then PICK0, PICK1, ...) and lets the tool
+        /// act on it.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual bool AcceptShortcut(Keys key, Keys ModifierKeys) { return true; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        protected bool PickEntry() { return true; }
+        protected bool PickEntry()
+        {
+            if (!lastPickVector.isValid)
+                return false;
+            BasicPickVector step = new BasicPickVector(lastPickVector.startingPoint, lastPickVector.endPoint);
+            step.StepName = pickVectors.Count == 0 ? "BASE" : "PICK" + (pickVectors.Count - 1);
+            pickVectors.Add(step);
+            return HandlePick();
+        }
 
         /// <summary>
         /// Pick is passed by ref, so a handler may adjust the pick while checking it against
         /// constraint number constraintIndex.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual bool CheckPickConstraints(ref Pick pick, int constraintIndex) { return true; }
+        public virtual bool CheckPickConstraints(ref Pick pick, int constraintIndex)
+        {
+            Type[][] constraints = Constraints;
+            if (constraints == null || constraintIndex >= constraints.Length)
+                return true;
+            foreach (Type type in constraints[constraintIndex])
+            {
+                if (pick.IsForm(type))
+                    return true;
+            }
+            return false;
+        }
 
         /// <summary>
         /// Takes the pick by ref for the same reason as CheckPickConstraints.
@@ -123,31 +200,58 @@ namespace MeldaRen
         public virtual void DrawDragAction(Pick pick, D3DView obj, Camera camera, float renderTolerance) { }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public Pick GetRealPick(int pickIndex) { return default(Pick); }
+        public Pick GetRealPick(int pickIndex)
+        {
+            List<Pick> real = picker == null ? new List<Pick>() : picker.Picks.FindAll(pick => pick.Valid);
+            return pickIndex >= 0 && pickIndex < real.Count ? real[pickIndex] : Pick.BadPick;
+        }
 
         /// <summary>
         /// pickIndex is by ref so repeated calls can walk forward through the picks.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public Pick GetNextRealPick(ref int pickIndex) { return default(Pick); }
+        public Pick GetNextRealPick(ref int pickIndex)
+        {
+            for (; picker != null && pickIndex < picker.Count; pickIndex++)
+            {
+                if (picker.Picks[pickIndex].Valid)
+                    return picker.Picks[pickIndex++];
+            }
+            return Pick.BadPick;
+        }
+
+        /// <summary>
+        /// Where a step's pick ray meets the drawing plane (z = 0); the ray's start when it runs
+        /// along the plane.
+        /// </summary>
+        protected static BasicPoint StepPoint(BasicPickVector step)
+        {
+            BasicVector direction = step.Direction;
+            if (Math.Abs(direction.z) < 1e-12)
+                return step.startingPoint;
+            return step.startingPoint + direction * (-step.startingPoint.z / direction.z);
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public string GetHelp() { return null; }
+        public string GetHelp() { return (HelpSteps ?? NoHelp)[GetHelpStepIndex()]; }
 
+        /// <summary>
+        /// One step per pick made, the last step once all are made.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private int GetHelpStepIndex() { return 0; }
+        private int GetHelpStepIndex() { return Math.Max(0, Math.Min(pickVectors.Count, (HelpSteps ?? NoHelp).Length - 1)); }
 
-        protected PickModel pickModel { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } }
+        protected PickModel pickModel { [MethodImpl(MethodImplOptions.NoInlining)] get { return model?.PickModel; } }
 
-        protected GeometryModelInteraction Interaction { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } }
+        protected GeometryModelInteraction Interaction { [MethodImpl(MethodImplOptions.NoInlining)] get { return pickModel?.Interaction; } }
 
         /// <summary>
         /// Scales the base pick tolerance per tool; a tool that needs a wider hit area returns a
         /// larger value.
         /// </summary>
-        public virtual int PickToleranceMultiplier { [MethodImpl(MethodImplOptions.NoInlining)] get { return 0; } }
+        public virtual int PickToleranceMultiplier { [MethodImpl(MethodImplOptions.NoInlining)] get { return 1; } }
 
-        protected PickList picker { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } }
+        protected PickList picker { [MethodImpl(MethodImplOptions.NoInlining)] get { return pickModel?.Picks; } }
 
         public bool Enabled { [MethodImpl(MethodImplOptions.NoInlining)] get { return true; } }
 
@@ -156,10 +260,17 @@ namespace MeldaRen
         /// the other.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual bool ProcessKey(Keys key) { return true; }
+        public virtual bool ProcessKey(Keys key)
+        {
+            // Escape drops the steps made; other keys are left to the view
+            if (key != Keys.Escape)
+                return false;
+            HandlePicksCleared();
+            return true;
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual bool ProcessKey(System.Windows.Input.KeyEventArgs e) { return true; }
+        public virtual bool ProcessKey(System.Windows.Input.KeyEventArgs e) { return e.Key == Key.Escape && ProcessKey(Keys.Escape); }
 
         public abstract bool HandlePick();
         public abstract string CommandName { get; }
@@ -167,7 +278,21 @@ namespace MeldaRen
         public Keys Shortcut { [MethodImpl(MethodImplOptions.NoInlining)] get { return default(Keys); } }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool MatchesConstraints(Type[][] constraints) { return true; }
+        private bool MatchesConstraints(Type[][] constraints)
+        {
+            if (constraints == null)
+                return true;
+            List<Pick> real = picker.Picks.FindAll(pick => pick.Valid);
+            if (real.Count < constraints.Length)
+                return false;
+            for (int i = 0; i < constraints.Length; i++)
+            {
+                Pick pick = real[i];
+                if (!CheckPickConstraints(ref pick, i))
+                    return false;
+            }
+            return true;
+        }
 
         /// <summary>
         /// Jagged array of allowed types; MatchesConstraints compares the current picks against it.
@@ -175,7 +300,18 @@ namespace MeldaRen
         public abstract Type[][] Constraints { get; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static AbstractPickHandler() { }
+        static AbstractPickHandler()
+        {
+            anything = new Type[][] { new Type[] { typeof(IDisplayable) } };
+            twoAnything = new Type[][] { new Type[] { typeof(IDisplayable) }, new Type[] { typeof(IDisplayable) } };
+            oneLineConstraint = new Type[][] { new Type[] { typeof(BasicLine) } };
+            twoLinesConstraints = new Type[][] { new Type[] { typeof(BasicLine) }, new Type[] { typeof(BasicLine) } };
+            threeLinesConstraints = new Type[][] { new Type[] { typeof(BasicLine) }, new Type[] { typeof(BasicLine) }, new Type[] { typeof(BasicLine) } };
+            oneEntityConstraints = new Type[][] { new Type[] { typeof(IEntity) } };
+            twoEntitiesConstraints = new Type[][] { new Type[] { typeof(IEntity) }, new Type[] { typeof(IEntity) } };
+            oneContourConstraints = new Type[][] { new Type[] { typeof(Contour) } };
+            oneEntityOneContourConstraints = new Type[][] { new Type[] { typeof(IEntity) }, new Type[] { typeof(Contour) } };
+        }
 
         /// <summary>
         /// Filled in the static constructor; the fields given initialisers below are already set

@@ -22,33 +22,33 @@ namespace MeldaRen
         public Pick Start
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return _start; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set;
+            set { SetProperty(ref _start, value); }
         }
 
         public Pick End
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return _end; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set;
+            set { SetProperty(ref _end, value); }
         }
 
         public Measurement Value
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return _value; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set;
+            set { SetProperty(ref _value, value); }
         }
 
         public Pick Location
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return _location; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set;
+            set { SetProperty(ref _location, value); }
         }
 
         /// <summary>
@@ -57,6 +57,9 @@ namespace MeldaRen
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Dimension(Pick location)
         {
+            _location = location;
+            _start = Pick.BadPick;
+            _end = Pick.BadPick;
         }
 
         /// <summary>
@@ -65,6 +68,11 @@ namespace MeldaRen
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Dimension(Pick location, Pick start, Pick end)
         {
+            _location = location;
+            _start = start;
+            _end = end;
+            // the measured value is the distance between the two picked points (millimetres)
+            _value = new Measurement(start.WhereInWorld.DistanceFrom(end.WhereInWorld), UnitSelection.Millimeter);
         }
     }
 }

@@ -86,9 +86,9 @@ namespace MeldaRen
         /// Setter is private, so the command object is created inside this class and bindings only
         /// read it.
         /// </summary>
-        public ICommand ActivateTransformPickHandler { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        public ICommand ActivateTransformPickHandler { [MethodImpl(MethodImplOptions.NoInlining)] get { return _activateTransformPickHandler; } [MethodImpl(MethodImplOptions.NoInlining)] private set { _activateTransformPickHandler = value; } }
 
-        public ICommand ActivateTransformEntityPickHandler { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        public ICommand ActivateTransformEntityPickHandler { [MethodImpl(MethodImplOptions.NoInlining)] get { return _activateTransformEntityPickHandler; } [MethodImpl(MethodImplOptions.NoInlining)] private set { _activateTransformEntityPickHandler = value; } }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void AddGeometryToStaticBuffer(D3DUnifiedBufferRenderedGeometry unifiedBuffer) { }
@@ -97,7 +97,34 @@ namespace MeldaRen
         private void OnCameraMovementTimer(object state) { }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public GraphicsViewModel(IGeometricModel model) { }
+        public GraphicsViewModel(IGeometricModel model)
+        {
+            this.model = model;
+            model.PropertyChanged += Model_PropertyChanged;
+            if (model.PickModel != null)
+                model.PickModel.Interaction.PropertyChanged += Interaction_PropertyChanged;
+            transformPick = new TransformPickHandler(model);
+            transformEntityPick = new TransformEntityPickHandler(model);
+            ActivateTransformPickHandler = new Prism.Commands.DelegateCommand(() => SetPickMode(transformPick));
+            ActivateTransformEntityPickHandler = new Prism.Commands.DelegateCommand(() => SetPickMode(transformEntityPick));
+            ResetPicks = new Prism.Commands.DelegateCommand(() => currentPickMode?.HandlePicksCleared());
+        }
+
+        private AbstractPickHandler currentPickMode;
+
+        /// <summary>
+        /// Makes the handler the current one: the old one leaves its mode, the new one enters it.
+        /// </summary>
+        private void SetPickMode(AbstractPickHandler handler)
+        {
+            if (currentPickMode == handler)
+                return;
+            currentPickMode?.ExitToolMode();
+            currentPickMode = handler;
+            currentPickMode?.EnterToolMode();
+            RaisePropertyChanged(nameof(CurrentPickMode));
+            RaisePropertyChanged(nameof(PickHelp));
+        }
 
         public System.Windows.Forms.Cursor CurrentCursor { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } }
 
@@ -105,7 +132,7 @@ namespace MeldaRen
         /// Only one pick handler is current at a time; entering a new one goes through its
         /// EnterToolMode and the old one's ExitToolMode.
         /// </summary>
-        public AbstractPickHandler CurrentPickMode { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } }
+        public AbstractPickHandler CurrentPickMode { [MethodImpl(MethodImplOptions.NoInlining)] get { return currentPickMode; } }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Viewport GetViewport() { return default; }
@@ -113,7 +140,7 @@ namespace MeldaRen
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateCamera() { }
 
-        public bool ForceTopView { [MethodImpl(MethodImplOptions.NoInlining)] get { return true; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public bool ForceTopView { [MethodImpl(MethodImplOptions.NoInlining)] get { return forceTopView; } [MethodImpl(MethodImplOptions.NoInlining)] set { SetProperty(ref forceTopView, value); } }
 
         public bool OrthogonalView { [MethodImpl(MethodImplOptions.NoInlining)] get { return true; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
 
@@ -124,23 +151,37 @@ namespace MeldaRen
         private void UpdatePickHandler() { }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void Model_PropertyChanged(object sender, PropertyChangedEventArgs e) { }
+        private void Model_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(IGeometricModel.InputRequests))
+                RaisePropertyChanged(nameof(InputRequests));
+        }
 
         /// <summary>
         /// Read-only wrapper, so callers see changes to the requests but cannot add or remove them.
         /// </summary>
-        public ReadOnlyObservableCollection<InputRequest> InputRequests { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } }
+        public ReadOnlyObservableCollection<InputRequest> InputRequests { [MethodImpl(MethodImplOptions.NoInlining)] get { return model.InputRequests; } }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void Interaction_PropertyChanged(object sender, PropertyChangedEventArgs e) { }
+        private void Interaction_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            // each step taken changes the help shown
+            RaisePropertyChanged(nameof(PickHelp));
+        }
 
-        public InteractionFlags InteractionFlags { [MethodImpl(MethodImplOptions.NoInlining)] get { return default(InteractionFlags); } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        /// <summary>
+        /// The interaction of the model's picks: the view sets the pick ray, flags and view here
+        /// and the current pick handler follows them.
+        /// </summary>
+        private GeometryModelInteraction Interaction { get { return model.PickModel.Interaction; } }
 
-        public InteractionViews InteractionView { [MethodImpl(MethodImplOptions.NoInlining)] get { return default(InteractionViews); } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public InteractionFlags InteractionFlags { [MethodImpl(MethodImplOptions.NoInlining)] get { return Interaction.Flags; } [MethodImpl(MethodImplOptions.NoInlining)] set { Interaction.Flags = value; } }
 
-        public BasicPickVector PickVector { [MethodImpl(MethodImplOptions.NoInlining)] get { return default(BasicPickVector); } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public InteractionViews InteractionView { [MethodImpl(MethodImplOptions.NoInlining)] get { return Interaction.View; } [MethodImpl(MethodImplOptions.NoInlining)] set { Interaction.View = value; } }
 
-        public string PickHelp { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } }
+        public BasicPickVector PickVector { [MethodImpl(MethodImplOptions.NoInlining)] get { return Interaction.PickVector; } [MethodImpl(MethodImplOptions.NoInlining)] set { Interaction.PickVector = value; } }
+
+        public string PickHelp { [MethodImpl(MethodImplOptions.NoInlining)] get { return currentPickMode?.GetHelp(); } }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddDynamicGeometry(D3DUnifiedBufferRenderedGeometry unifiedBuffer) { }
@@ -167,24 +208,46 @@ namespace MeldaRen
 
         public RenderPlan DynamicContent { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
 
-        public ICommand ResetPicks { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public ICommand ResetPicks { [MethodImpl(MethodImplOptions.NoInlining)] get { return resetPicks; } [MethodImpl(MethodImplOptions.NoInlining)] set { resetPicks = value; } }
 
         public SharedUnifiedBufferInfo BufferInfo { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Dispose() { }
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
 
-        public bool Disposed { [MethodImpl(MethodImplOptions.NoInlining)] get { return true; } }
+        public bool Disposed { [MethodImpl(MethodImplOptions.NoInlining)] get { return disposed; } }
 
         /// <summary>
         /// Standard dispose pattern: disposing is true from Dispose() and false from a finaliser,
         /// where managed objects must not be touched.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected virtual void Dispose(bool disposing) { }
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposed)
+                return;
+            disposed = true;
+            if (disposing)
+                ReleaseResources();
+        }
 
+        /// <summary>
+        /// Leaves the current tool and stops following the model.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ReleaseResources() { }
+        private void ReleaseResources()
+        {
+            SetPickMode(null);
+            model.PropertyChanged -= Model_PropertyChanged;
+            if (model.PickModel != null)
+                model.PickModel.Interaction.PropertyChanged -= Interaction_PropertyChanged;
+            cameraMovementTimer?.Dispose();
+            cameraMovementTimer = null;
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static GraphicsViewModel() { }

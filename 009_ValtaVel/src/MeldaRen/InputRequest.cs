@@ -28,33 +28,33 @@ namespace MeldaRen
         public List<string> RequestChoices
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return _requestChoices; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set;
+            set { SetProperty(ref _requestChoices, value); }
         }
 
         public Dimension RequestDimension
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return _requestDimension; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set;
+            set { SetProperty(ref _requestDimension, value); }
         }
 
         public string ResponseChoice
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return _responseChoice; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set;
+            set { SetProperty(ref _responseChoice, value); }
         }
 
         public Measurement ResponseDimension
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return _responseDimension; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set;
+            set { SetProperty(ref _responseDimension, value); }
         }
 
         /// <summary>
@@ -64,25 +64,25 @@ namespace MeldaRen
         public object Parent
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return _parent; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            private set;
+            private set { SetProperty(ref _parent, value); }
         }
 
         public bool ReadOnly
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return _readOnly; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            private set;
+            private set { SetProperty(ref _readOnly, value); }
         }
 
         public GarviZo.Unit.Degree Rotation
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return _rotation; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set;
+            set { SetProperty(ref _rotation, value); }
         }
 
         /// <summary>
@@ -91,6 +91,9 @@ namespace MeldaRen
         [MethodImpl(MethodImplOptions.NoInlining)]
         public InputRequest(Dimension requestDimension, object parent, bool readOnly = false)
         {
+            _requestDimension = requestDimension;
+            _parent = parent;
+            _readOnly = readOnly;
         }
     }
 }

@@ -1,4 +1,5 @@
 using PririRen;
+using GarviZo;
 using FenreLor;
 using ValtaVel;
 using System;
@@ -21,29 +22,33 @@ namespace MeldaRen
         public override string CommandName
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return "Move"; }
         }
 
         public override Type[][] Constraints
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return unconstrained; }
         }
 
         protected override string[] HelpSteps
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return new string[] { "Pick the base point", "Pick the point to move to" }; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void HandlePicksCleared()
         {
+            RemoveRequests();
+            base.HandlePicksCleared();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void ExitToolMode()
         {
+            CancelMove();
+            base.ExitToolMode();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -57,6 +62,21 @@ namespace MeldaRen
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeRequests()
         {
+            // the move along x, then along y, each shown as a dimension from the base point
+            Pick basePick = new Pick(pickVectors[0]) { worldPosition = StepPoint(pickVectors[0]) };
+            _firstInputRequest = new InputRequest(new Dimension(basePick, basePick, basePick), this, true);
+            _secondInputRequest = new InputRequest(new Dimension(basePick, basePick, basePick), this, true);
+            model?.AddInputRequest(_firstInputRequest);
+            model?.AddInputRequest(_secondInputRequest);
+        }
+
+        private void RemoveRequests()
+        {
+            if (_firstInputRequest != null)
+                model?.RemoveInputRequest(_firstInputRequest);
+            if (_secondInputRequest != null)
+                model?.RemoveInputRequest(_secondInputRequest);
+            _firstInputRequest = _secondInputRequest = null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -73,11 +93,16 @@ namespace MeldaRen
                 // returns true.
                 if (stepName == "BASE")
                 {
+                    _boundingBox = new BoundingBox();
+                    if (model?.Elements != null)
+                        foreach (AbstractInteractiveGeometryModel element in model.Elements)
+                            element.AddToBounds(_boundingBox);
+                    InitializeRequests();
                     return true;
                 }
-
                 if (stepName == "PICK0")
                 {
+                    CompleteMove();
                     return true;
                 }
             }
@@ -88,21 +113,41 @@ namespace MeldaRen
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void PickVectorChange(BasicPickVector oldPickVector, BasicPickVector newPickVector)
         {
+            if (_firstInputRequest == null)
+                return;
+            // the x and y legs of the move from the base point to the pointer
+            BasicPoint from = StepPoint(pickVectors[0]), to = StepPoint(newPickVector);
+            Pick start = new Pick(pickVectors[0]) { worldPosition = from };
+            Pick corner = new Pick(newPickVector) { worldPosition = new BasicPoint(to.x, from.y, from.z) };
+            Pick end = new Pick(newPickVector) { worldPosition = to };
+            _firstInputRequest.RequestDimension = new Dimension(corner, start, corner);
+            _secondInputRequest.RequestDimension = new Dimension(end, corner, end);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void RightClick()
         {
+            CancelMove();
         }
 
+        /// <summary>
+        /// Moves every element of the model from the base point to the picked point.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CompleteMove()
         {
+            GarviZo.BasicVector move = StepPoint(pickVectors[1]) - StepPoint(pickVectors[0]);
+            if (model?.Elements != null)
+                foreach (AbstractInteractiveGeometryModel element in model.Elements)
+                    element.Translate(move);
+            CancelMove();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CancelMove()
         {
+            HandlePicksCleared();
+            _boundingBox = null;
         }
     }
 }
