@@ -19,7 +19,7 @@ namespace MeldaRen
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return "Rotate";
             }
         }
 
@@ -28,7 +28,7 @@ namespace MeldaRen
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return unconstrained;
             }
         }
 
@@ -37,7 +37,7 @@ namespace MeldaRen
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return new string[] { "Pick the centre of the turn", "Pick where the turn ends" };
             }
         }
 
@@ -48,16 +48,31 @@ namespace MeldaRen
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void HandlePicksCleared()
         {
+            ResetRotation();
+            base.HandlePicksCleared();
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ResetRotation()
         {
+            centre = null;
+            angle = 0;
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override bool HandlePick()
         {
+            global::PririRen.BasicPickVector pickVector = pickVectors[pickVectors.Count - 1];
+            if (pickVector.StepName == "BASE")
+            {
+                // the centre of the turn
+                centre = StepPoint(pickVector);
+                return true;
+            }
+            // the end of the turn: the parts turn by the angle from the x axis to the picked point
+            angle = AngleTo(StepPoint(pickVector));
+            ApplyRotation();
+            HandlePicksCleared();
             return true;
         }
 
@@ -68,6 +83,8 @@ namespace MeldaRen
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void PickVectorChange(global::PririRen.BasicPickVector oldPickVector, global::PririRen.BasicPickVector newPickVector)
         {
+            if (centre != null)
+                angle = AngleTo(StepPoint(newPickVector));
         }
 
         /// <summary>
@@ -76,6 +93,21 @@ namespace MeldaRen
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ApplyRotation()
         {
+            if (model?.Elements == null || centre == null)
+                return;
+            foreach (global::FenreLor.AbstractInteractiveGeometryModel element in model.Elements)
+                element.Rotate(centre, global::GarviZo.BasicVector.UnitZ, new global::GarviZo.Unit.Degree(angle));
+        }
+
+        /// <summary>
+        /// The centre of the turn once picked, and the turn so far (degrees).
+        /// </summary>
+        private global::GarviZo.BasicPoint centre;
+        private double angle;
+
+        private double AngleTo(global::GarviZo.BasicPoint point)
+        {
+            return global::System.Math.Atan2(point.y - centre.y, point.x - centre.x) * 180 / global::System.Math.PI;
         }
     }
 }

@@ -142,7 +142,9 @@ namespace MeldaRen
 
         public bool ForceTopView { [MethodImpl(MethodImplOptions.NoInlining)] get { return forceTopView; } [MethodImpl(MethodImplOptions.NoInlining)] set { SetProperty(ref forceTopView, value); } }
 
-        public bool OrthogonalView { [MethodImpl(MethodImplOptions.NoInlining)] get { return true; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public bool OrthogonalView { [MethodImpl(MethodImplOptions.NoInlining)] get { return orthogonalView; } [MethodImpl(MethodImplOptions.NoInlining)] set { SetProperty(ref orthogonalView, value); } }
+
+        private bool orthogonalView = true;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsCameraMoving() { return true; }
@@ -204,13 +206,13 @@ namespace MeldaRen
         /// </summary>
         public PririRen.BoundingBox StaticBounds { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } }
 
-        public RenderPlan StaticContent { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        public RenderPlan StaticContent { [MethodImpl(MethodImplOptions.NoInlining)] get { return staticContent; } [MethodImpl(MethodImplOptions.NoInlining)] private set { SetProperty(ref staticContent, value); } }
 
-        public RenderPlan DynamicContent { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        public RenderPlan DynamicContent { [MethodImpl(MethodImplOptions.NoInlining)] get { return dynamicContent; } [MethodImpl(MethodImplOptions.NoInlining)] private set { SetProperty(ref dynamicContent, value); } }
 
         public ICommand ResetPicks { [MethodImpl(MethodImplOptions.NoInlining)] get { return resetPicks; } [MethodImpl(MethodImplOptions.NoInlining)] set { resetPicks = value; } }
 
-        public SharedUnifiedBufferInfo BufferInfo { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public SharedUnifiedBufferInfo BufferInfo { [MethodImpl(MethodImplOptions.NoInlining)] get { return bufferInfo; } [MethodImpl(MethodImplOptions.NoInlining)] set { SetProperty(ref bufferInfo, value); } }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
