@@ -11,8 +11,8 @@ namespace TelneVex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-            	// Every node reports 0, so this value cannot tell nodes apart.
-            	return 0;
+            	// the id of the node's contour; a node without a contour (the root) reports 0
+            	return nestContour == null ? 0 : nestContour.UniqueID;
             }
         }
 
@@ -21,13 +21,16 @@ namespace TelneVex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-            	return null;
+            	return originalGroup;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+            	originalGroup = value;
             }
         }
+
+        private string originalGroup;
 
         public string name;
 
@@ -38,9 +41,7 @@ namespace TelneVex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-            	// The getter always returns true, whatever the setter stored in templateNode, so
-            	// callers cannot tell template nodes apart through this property.
-            	return true;            	
+            	            	return templateNode;            	
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { templateNode = value; }
@@ -51,25 +52,27 @@ namespace TelneVex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-            	// Always returns null and the setter keeps nothing, so any assigned shape reads
-            	// back as null.
-            	return null;            	
+            	return nestContour;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { nestContour = value; }
         }
+
+        /// <summary>
+        /// The contour the node holds; the tree reads it directly.
+        /// </summary>
+        public NestContour nestContour;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Valid()
         {
-            return true;
+            return nestContour != null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
         {
-            // Returns null rather than text, so callers that format nodes must handle null.
-            return null;
+                        return name ?? (nestContour == null ? string.Empty : nestContour.ToString());
         }
 
         private bool templateNode;
@@ -77,6 +80,7 @@ namespace TelneVex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ContourNode()
         {
+            children = new List<ContourNode>();
         }
     }
 }
