@@ -36,18 +36,28 @@ namespace GarteLio
 		private bool _editing;
 		private LastPickedType _lastPicked;
 
+		[NonSerialized]
+		private BasicMatrix workingTransform;
+
+		/// <summary>
+		/// The size of an editing anchor's marker, and how near a pick must come to an anchor.
+		/// </summary>
+		private const float EditingAnchorSize = 6;
+		private const double PickReach = 10;
+
         /// <summary>
         /// The transform depends on the viewport the note is drawn in, not on the note itself, so
         /// it is kept out of the saved XML.
         /// </summary>
         [XmlIgnore]
-        public BasicMatrix WorkingTransform { 
+        public BasicMatrix WorkingTransform {
             get
             {
-                return default(BasicMatrix);
+                return workingTransform;
             }
             set 
             {
+                workingTransform = value;
             }
         }
 
@@ -60,10 +70,11 @@ namespace GarteLio
         {
             get
             {
-                return true;
+                return _editing;
             }
             set
             {
+                _editing = value;
             }
         }
 
@@ -75,10 +86,11 @@ namespace GarteLio
         {
             get
             {
-                return default(LastPickedType);
+                return _lastPicked;
             }
             set
             {
+                _lastPicked = value;
             }
         }
 	
@@ -93,6 +105,7 @@ namespace GarteLio
 		/// Construct a note from a note
 		/// </summary>
 		public GartelioNote (Note note)
+			: base(note)
 		{
 		}
 
@@ -100,22 +113,24 @@ namespace GarteLio
 		/// Copy constructor.  
 		/// </summary>
         public GartelioNote(GartelioNote note)
+			: base(note)
 		{
+			_editing = note._editing;
+			_lastPicked = note._lastPicked;
+			workingTransform = note.workingTransform;
 		}
 
 		/// <summary>
 		/// Set the working viewport.
 		/// </summary>
 		public void SetWorkingTransform (BasicMatrix transform) 
-		{
-		}
+		{ WorkingTransform = transform; }
 
 		/// <summary>
 		/// Draws the marker of an anchor that is being edited.
 		/// </summary>
 		public static void DrawEditingAnchor(IGeometryRenderer device, BasicPoint anchor)
-		{
-		}
+		{ device.Render(anchor, EditingAnchorSize, ValtaVel.Styles.PointStyle.Square); }
 
         #region IGeometry Members
 
@@ -126,17 +141,33 @@ namespace GarteLio
         /// <param name="device">Output device</param>
         public override void Render (IGeometryRenderer device)
 		{
+			// A note being edited draws its anchors; an empty note draws nothing else.
+			if (Editing)
+				RenderEditing(device);
+			if (string.IsNullOrEmpty(Text) || TextAnchor == null)
+				return;
+			if (Leader && LeaderAnchor != null && Font != null)
+				base.Render(device);
+			device.Render(TextAnchor, Text, Font, Color, GetTextAnchor());
 		}
 
 		private void 
 		RenderEditing (IGeometryRenderer device)
 		{
+			if (TextAnchor != null)
+				DrawEditingAnchor(device, TextAnchor);
+			if (LeaderAnchor != null)
+				DrawEditingAnchor(device, LeaderAnchor);
 		}
 
 		private List<BasicPoint> 
 		GetTextBoundaryPoints (IGeometryRenderer device, Rectangle bounds)
 		{
-            return default(List<BasicPoint>);
+            // The corners of the text's box, from its anchor, turned with the note.
+            BasicVector along = new BasicVector(bounds.Width, 0, 0).RotateZ(Rotation == null ? 0 : Rotation.Radians);
+            BasicVector up = new BasicVector(0, bounds.Height, 0).RotateZ(Rotation == null ? 0 : Rotation.Radians);
+            BasicPoint corner = new BasicPoint(TextAnchor.X + bounds.X, TextAnchor.Y + bounds.Y, TextAnchor.Z);
+            return new List<BasicPoint> { corner, corner + along, corner + along + up, corner + up };
 		}
 
 		/// <summary>
@@ -157,9 +188,7 @@ namespace GarteLio
         /// </summary>
         private TextAnchor
         GetTextAnchor()
-        {
-            return default(TextAnchor);
-        }
+        { return Alignment; }
 
 		/// <summary>
 		/// Set size or the dimension lines and the height depending on the viewport scale
@@ -179,8 +208,19 @@ namespace GarteLio
 		{
             // An out parameter must be assigned on every path before the method returns, including
             // when nothing is picked.
-            distance = default(Double);
-            return true;
+            distance = double.MaxValue;
+            BasicPoint p = pick.startingPoint;
+            if (TextAnchor != null)
+            {
+                distance = new BasicPoint(p.X, p.Y, TextAnchor.Z).DistanceFrom(TextAnchor);
+                LastPicked = LastPickedType.Text;
+            }
+            if (Leader && LeaderAnchor != null && new BasicPoint(p.X, p.Y, LeaderAnchor.Z).DistanceFrom(LeaderAnchor) < distance)
+            {
+                distance = new BasicPoint(p.X, p.Y, LeaderAnchor.Z).DistanceFrom(LeaderAnchor);
+                LastPicked = LastPickedType.Leader;
+            }
+            return distance <= PickReach;
 		}
 
 		/// <summary>
@@ -190,6 +230,11 @@ namespace GarteLio
 		public void 
 		MovePickedAnchor (BasicVector deltaVector)
 		{
+            // The anchor picked last moves; with none picked the whole note moves.
+            if (LastPicked != LastPickedType.Leader && TextAnchor != null)
+                TextAnchor = TextAnchor + deltaVector;
+            if (LastPicked != LastPickedType.Text && LeaderAnchor != null)
+                LeaderAnchor = LeaderAnchor + deltaVector;
         }
 
 		/// <summary>
@@ -197,9 +242,7 @@ namespace GarteLio
 		/// </summary>
 		public override string 
 		ToString ()
-		{
-            return default(string);
-		}
+		{ return Text; }
 
 		#endregion
 	

@@ -143,9 +143,9 @@ namespace GarteLio
 		}
         public virtual string SourceDigitalTemplate { get { return null; } set { } }
 		public SawParameters CurrentSaw { get; set; }
-        public virtual bool HasChild(int childID) { return true; }
+        public virtual bool HasChild(int childID) { return children.Any(child => child.UniqueID == childID); }
         [XmlIgnore]
-        public virtual List<NestContour> Children { get { return null; } }
+        public virtual List<NestContour> Children { get { return children; } }
         public enum RoughSurfaceType
         {
             /// <summary>
@@ -477,6 +477,13 @@ namespace GarteLio
 		[NonSerialized]
 		private List<NestContour> children;
 
+		/// <summary>
+		/// The notes on the contour; their adds, removals and changes are undoable.
+		/// </summary>
+		private StateTrackingList<GartelioNote> notes = new StateTrackingList<GartelioNote>();
+
+		private NestSlab owner;
+
 		public BasicMatrix SetCounterHieght(Millimeter newHeight)
 		{
 			#region TEMP SPREADSHEET
@@ -497,31 +504,23 @@ namespace GarteLio
 
 
 		public void SetPreviewTransform(BasicMatrix xform)
-		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
-		}
+		{ PreviewTransform = xform; }
 
 		public void TransformPreview(BasicMatrix xform)
-		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
-		}
+		{ PreviewTransform = PreviewTransform == null ? xform : xform * PreviewTransform; }
 		public override void Transform(BasicMatrix xform)
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			// The outline moves, and the notes on it with it.
+			base.Transform(xform);
+			foreach (GartelioNote note in notes.XMLElements)
+			{
+				if (note.TextAnchor != null) note.TextAnchor = xform.Transform(note.TextAnchor);
+				if (note.LeaderAnchor != null) note.LeaderAnchor = xform.Transform(note.LeaderAnchor);
+			}
 		}
 
 		public override void ResetBoundingBox()
-		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
-		}
+		{ base.ResetBoundingBox(); }
 
 		public void ResetPreviewParams()
 		{
@@ -594,13 +593,11 @@ namespace GarteLio
 		[XmlIgnore]
 		public NestSlab Owner
 		{
-			#region TEMP SPREADSHEET
-			get { return null; }
+			get { return owner; }
 			set
 			{
-				return;
+				owner = value;
 			}
-			#endregion
 		}
 		[XmlIgnore]
 		public LargeTexture SurfaceTexture
@@ -677,17 +674,9 @@ namespace GarteLio
 
 		#region Rendering
 		public override void RenderFill(IGeometryRenderer renderer, Color color)
-		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
-		}
+		{ base.RenderFill(renderer, color); }
 		public virtual void RenderFill(IGeometryRenderer renderer, Color color, bool finalOrientation)
-		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
-		}
+		{ RenderFill(renderer, color); }
         private void RenderOutline(IGeometryRenderer renderer, Color color)
 		{
 			#region TEMP SPREADSHEET
@@ -702,9 +691,8 @@ namespace GarteLio
 		}
 		protected virtual void RenderNotes(IGeometryRenderer renderer)
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			foreach (GartelioNote note in notes.XMLElements)
+				note.Render(renderer);
 		}
 
 		protected void RenderMarkup(IGeometryRenderer renderer)
@@ -716,9 +704,8 @@ namespace GarteLio
 
 		public override void Render(IGeometryRenderer renderer, bool selected, bool finalPosition, bool margins)
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			base.Render(renderer, selected, finalPosition, margins);
+			RenderNotes(renderer);
 		}
 		private void RenderOverlay(IGeometryRenderer renderer)
 		{
@@ -833,45 +820,27 @@ namespace GarteLio
 
 		#region Transactions
 		public override void StartTransaction(CompositeStateChange changeList)
-		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
-		}
+		{ notes.StartTransaction(changeList); }
 
 		public override void EndTransaction()
-		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
-		}
+		{ notes.EndTransaction(); }
 
 		public override void CommitTransform()
-		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
-		}
+		{ ApplyWorkingTransform(); }
 
 		public override void UndoTransform()
-		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
-		}
+		{ WorkingTransform = null; }
 
 		public virtual void UpdateNoteWorkingTransforms()
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			foreach (GartelioNote note in notes.XMLElements)
+				note.SetWorkingTransform(WorkingTransform);
 		}
 
 		public override void ApplyWorkingTransform()
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			base.ApplyWorkingTransform();
+			UpdateNoteWorkingTransforms();
 		}
 
 		public void ApplyPreviewTransform()
@@ -898,11 +867,7 @@ namespace GarteLio
 
         #region Geometric Process Data
         public override UnitArea<Millimeter> GetArea(bool includeHoleArea = false)
-        {
-			#region TEMP SPREADSHEET
-			return null;
-			#endregion
-		}
+        { return base.GetArea(includeHoleArea); }
 
 		public Millimeter GetBoundingLength()
         {
@@ -942,100 +907,80 @@ namespace GarteLio
 
         #region Annotation
         public virtual List<GartelioNote> GetNotes()
-        {
-			#region TEMP SPREADSHEET
-			return null;
-			#endregion
-		}
-		public int NoteCount { get { return 0; } }
+        { return notes.ToArray().ToList(); }
+		public int NoteCount { get { return notes.Count; } }
 
 		[XmlArray("Notes")]
 		public Object[] XMLNotes
 		{
 			get
 			{
-                #region TEMP SPREADSHEET
-                return null;
-                #endregion
+                return notes.ToArray();
             }
 			set
 			{
-                #region TEMP SPREADSHEET
-                return;
-                #endregion
+                notes.XMLElements = value == null ? new List<GartelioNote>() : value.OfType<GartelioNote>().ToList();
             }
 		}
 
 		public virtual bool Contains(GartelioNote note)
-		{
-			#region TEMP SPREADSHEET
-			return false;
-			#endregion
-		}
+		{ return notes.Contains(note); }
 
         public bool HasNote(GartelioNote note)
-        {
-			#region TEMP SPREADSHEET
-			return false;
-			#endregion
-		}
+        { return Contains(note); }
 
 		public void AddNote(GartelioNote note)
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			notes.Add(note);
+			OnNoteAdded(note);
 		}
 
 		public void RemoveNote(GartelioNote note)
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			notes.Remove(note);
+			OnNoteRemoved(note);
 		}
 
 		public void RemoveNote(int index)
-		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
-		}
+		{ RemoveNote(notes[index]); }
 
 		public void RemoveAllNotes()
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			while (notes.Count > 0)
+				RemoveNote(notes.Count - 1);
 		}
 
 		public void ModifyNote(GartelioNote before, GartelioNote after)
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			// The change goes into the open transaction, so undo brings the earlier note back.
+			notes.ModifyItem(before, after);
 		}
 		#endregion
 		#region Picking
 		protected static void PickNoteInCoordinateSystem(BasicPickVector pick, ref double distance, ref GartelioNote ret, GartelioNote note, BasicMatrix localCoordinateSystem)
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			// The pick is taken into the note's coordinate system; the nearest note picked wins.
+			BasicPickVector local = localCoordinateSystem == null ? pick : new BasicPickVector(localCoordinateSystem.Inverse().Transform(pick.startingPoint), localCoordinateSystem.Inverse().Transform(pick.endPoint));
+			if (note.Pick(out double d, local) && d < distance)
+			{
+				distance = d;
+				ret = note;
+			}
 		}
 		public virtual GartelioNote PickNote(BasicPickVector pick, out double distance)
 		{
-			#region TEMP SPREADSHEET
-			distance = 0;
-			return null;
-			#endregion
+			distance = double.MaxValue;
+			GartelioNote ret = null;
+			foreach (GartelioNote note in notes.XMLElements)
+				PickNoteInCoordinateSystem(pick, ref distance, ref ret, note, null);
+			return ret;
 		}
 		#endregion
 		#region MetricChange
 		public void ClearNoteEditing()
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			foreach (GartelioNote note in notes.XMLElements)
+				note.Editing = false;
 		}
 
 		public virtual void ConvertInchToMM(double scaleFactor)
@@ -1057,25 +1002,13 @@ namespace GarteLio
 		}
 
 		public override string ToString()
-		{
-			#region TEMP SPREADSHEET
-			return null;
-			#endregion
-		}
+		{ return "NestContour " + UniqueID + (Group == null ? "" : " (" + Group + ")"); }
 
 		public override bool Equals(Object obj)
-		{
-			#region TEMP SPREADSHEET
-			return false;
-			#endregion
-		}
+		{ return ReferenceEquals(this, obj); }
 
 		public override int GetHashCode()
-		{
-			#region TEMP SPREADSHEET
-			return 0;
-			#endregion
-		}
+		{ return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
 		#endregion
 
@@ -1091,21 +1024,13 @@ namespace GarteLio
 		}
 
 		protected override void CalcBounds()
-        {
-           #region TEMP SPREADSHEET
-           return;
-			#endregion
-		}
+        { base.CalcBounds(); }
 
 		#endregion
 
 		#region ICopyable Memebers
 		public override Contour DeepCopy()
-		{
-			#region TEMP SPREADSHEET
-			return null;
-			#endregion
-		}
+		{ return new NestContour(this); }
 		#endregion
 	}
 }

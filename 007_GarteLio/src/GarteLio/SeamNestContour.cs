@@ -38,6 +38,78 @@ namespace GarteLio
         {
         }
 
+        private StateTrackingList<DynamicSeamGeometry> seams = new StateTrackingList<DynamicSeamGeometry>();
+        private StateTrackingList<SeamChild> seamChildren = new StateTrackingList<SeamChild>();
+
+        /// <summary>
+        /// The line a seam cuts along: the first piece of its geometry, from its start to its end.
+        /// </summary>
+        private static BasicLine SeamLine(DynamicSeamGeometry seam)
+        {
+            IBasicGeometry centre = seam.Decompose()[0];
+            return new BasicLine(centre.StartPoint, centre.EndPoint);
+        }
+
+        /// <summary>
+        /// Where the cut's line crosses the edge (its tessellation), or null.
+        /// </summary>
+        private static BasicPoint Crossing(IBasicGeometry edge, BasicLine cut)
+        {
+            BasicTesselation t = new BasicTesselation();
+            edge.Tessellate(t);
+            for (int i = 0; i + 1 < t.Points.Count; i++)
+            {
+                BasicLine piece = new BasicLine(t.Points[i], t.Points[i + 1]);
+                if (piece.Intersect(cut, out BasicPoint p, false) && piece.DistanceTo(p) < 1e-9)
+                    return p;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The edges the seam's line crosses, the two nearest the seam's middle on either side of
+        /// it, in order round the outline.
+        /// </summary>
+        private static List<int> CrossedEdges(NestContour contour, DynamicSeamGeometry seam)
+        {
+            BasicLine cut = SeamLine(seam);
+            BasicPoint middle = cut.PointAt(0.5);
+            BasicVector along = cut.Vector;
+            int before = -1, after = -1;
+            double nearestBefore = double.MaxValue, nearestAfter = double.MaxValue;
+            for (int i = 0; i < contour.Geometries.Count; i++)
+            {
+                BasicPoint p = Crossing(contour.Geometries[i], cut);
+                if (p == null || (p.DistanceFrom(contour.Geometries[i].EndPoint) < 1e-9 && i + 1 < contour.Geometries.Count))
+                    continue;
+                double side = (p - middle).Dot(along);
+                if (side < 0 && -side < nearestBefore) { nearestBefore = -side; before = i; }
+                if (side >= 0 && side < nearestAfter) { nearestAfter = side; after = i; }
+            }
+            List<int> crossed = new List<int>();
+            if (before >= 0 && after >= 0 && before != after)
+            {
+                crossed.Add(Math.Min(before, after));
+                crossed.Add(Math.Max(before, after));
+            }
+            return crossed;
+        }
+
+        /// <summary>
+        /// The parts of an edge before and after a point on it; null for a part of no length.
+        /// </summary>
+        private static void SplitEdge(IBasicGeometry edge, BasicPoint at, out IBasicGeometry before, out IBasicGeometry after)
+        {
+            before = at.DistanceFrom(edge.StartPoint) < 1e-9 ? null : edge.Clone();
+            after = at.DistanceFrom(edge.EndPoint) < 1e-9 ? null : edge.Clone();
+            if (before != null && after != null)
+            {
+                List<IBasicGeometry> parts = edge.Break(new List<BasicPoint> { at });
+                before = parts[0];
+                after = parts[parts.Count - 1];
+            }
+        }
+
         // Used to track which child contours have been removed by a seam for proper undo/redo
         public StateTrackingList<int> DeletedChildren { get; set; } = null;
 
@@ -50,14 +122,35 @@ namespace GarteLio
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static double PickSeamDistance(BasicPickVector pick, bool finalOrientation, DynamicSeamGeometry seam, NestContour contour)
         {
-            return 0;
+            // The distance from the pick to the nearest piece of the seam, in the contour's final
+            // place when asked.
+            BasicMatrix m = finalOrientation ? contour.WorkingTransform : null;
+            double distance = double.MaxValue;
+            foreach (IBasicGeometry piece in seam.Decompose())
+            {
+                IBasicGeometry placed = m == null ? piece : piece.BuildTransformed(m);
+                BasicPoint p = new BasicPoint(pick.startingPoint);
+                placed.GetParameter(ref p, true);
+                distance = Math.Min(distance, p.DistanceFrom(pick.startingPoint));
+            }
+            return distance;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IBasicGeometry PickSeam(BasicPickVector pick, bool finalOrientation, out double distance)
         {
-            distance = 0;
-            return null;
+            distance = double.MaxValue;
+            IBasicGeometry ret = null;
+            foreach (DynamicSeamGeometry seam in seams.XMLElements)
+            {
+                double d = PickSeamDistance(pick, finalOrientation, seam, this);
+                if (d < distance)
+                {
+                    distance = d;
+                    ret = seam;
+                }
+            }
+            return ret;
         }
 
         public override BasicMatrix WorkingTransform
@@ -65,24 +158,29 @@ namespace GarteLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return base.WorkingTransform;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                // The pieces move with the contour they were cut from.
+                base.WorkingTransform = value;
+                foreach (SeamChild child in seamChildren.XMLElements)
+                    child.Contour.WorkingTransform = value;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void UpdateNoteWorkingTransforms()
         {
+            base.UpdateNoteWorkingTransforms();
+            foreach (SeamChild child in seamChildren.XMLElements)
+                child.Contour.UpdateNoteWorkingTransforms();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool HasChild(int childID)
-        {
-            return true;
-        }
+        { return seamChildren.XMLElements.Exists(child => child.Contour.UniqueID == childID); }
 
         /// <summary>
         /// Kept out of the XML so that derived children are not written alongside the seams they
@@ -94,7 +192,7 @@ namespace GarteLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return seamChildren.XMLElements.ConvertAll(child => child.Contour);
             }
         }
 
@@ -107,11 +205,12 @@ namespace GarteLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return seamChildren;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                seamChildren = value;
             }
         }
 
@@ -124,11 +223,12 @@ namespace GarteLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return seams;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                seams = value;
             }
         }
 
@@ -142,7 +242,7 @@ namespace GarteLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return seams.XMLElements.ConvertAll(seam => seam.SeamID);
             }
         }
 
@@ -157,11 +257,14 @@ namespace GarteLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return seams.ToArray();
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                seams.XMLElements = value == null ? new List<DynamicSeamGeometry>() : new List<DynamicSeamGeometry>(System.Linq.Enumerable.OfType<DynamicSeamGeometry>(value));
+                seams.XMLElements.ForEach(seam => ((ObveRex.CompositeGeometry)seam).Owner = this);
+                RebuildSeamChildren();
             }
         }
 
@@ -173,37 +276,75 @@ namespace GarteLio
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SplitEntities(int startIndex, int endIndex, int childIndex, List<IBasicGeometry> entities)
         {
+            // The edges of the child from startIndex up to endIndex, going round past the end.
+            List<IBasicGeometry> edges = seamChildren[childIndex].Contour.Geometries;
+            for (int i = startIndex; i != endIndex; i = (i + 1) % edges.Count)
+                entities.Add(edges[i].Clone());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void AddSeam(DynamicSeamGeometry seam)
         {
+            ((ObveRex.CompositeGeometry)seam).Owner = this;
+            seams.Add(seam);
+            ApplySeam(seam);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ModifySeam(DynamicSeamGeometry before, DynamicSeamGeometry after)
         {
+            ((ObveRex.CompositeGeometry)after).Owner = this;
+            seams.ModifyItem(before, after);
+            UpdateSeamChildren(after);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RemoveSeam(DynamicSeamGeometry seam)
         {
+            seams.Remove(seam);
+            RebuildSeamChildren(true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private int NextChildID()
         {
-            return 0;
+            int id = UniqueID;
+            foreach (SeamChild child in seamChildren.XMLElements)
+                id = Math.Max(id, child.Contour.UniqueID);
+            return id + 1;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ClearSeamChildren()
-        {
-        }
+        { seamChildren.Clear(); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApplySeam(DynamicSeamGeometry seam)
         {
+            // The seam cuts the piece it crosses in two; the whole contour is the first piece.
+            if (seamChildren.Count == 0)
+            {
+                NestContour whole = new NestContour(Geometries.ConvertAll(g => g.Clone())) { UniqueID = NextChildID() };
+                seamChildren.XMLElements.Add(new SeamChild(whole, new Set<string>()));
+            }
+            for (int i = 0; i < seamChildren.Count; i++)
+            {
+                NestContour contour = seamChildren[i].Contour;
+                List<int> crossed = CrossedEdges(contour, seam);
+                if (crossed.Count < 2)
+                    continue;
+                SplitChild(contour, seam, crossed[0], crossed[1], out SeamChild first, out SeamChild second);
+                foreach (string association in seamChildren[i].SeamAssociations ?? new Set<string>())
+                {
+                    first.SeamAssociations.Add(association);
+                    second.SeamAssociations.Add(association);
+                }
+                first.Contour.UniqueID = contour.UniqueID;
+                second.Contour.UniqueID = NextChildID();
+                seamChildren.XMLElements[i] = first;
+                seamChildren.XMLElements.Insert(i + 1, second);
+                return;
+            }
         }
 
         /// <summary>
@@ -213,27 +354,71 @@ namespace GarteLio
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RebuildSeamChildren(bool saveDeletedChildren = false)
         {
+            // The pieces are cut again from the whole contour, one seam after the other.
+            if (saveDeletedChildren)
+            {
+                DeletedChildren = DeletedChildren ?? new StateTrackingList<int>();
+                foreach (SeamChild child in seamChildren.XMLElements)
+                    DeletedChildren.Add(child.Contour.UniqueID);
+            }
+            ClearSeamChildren();
+            foreach (DynamicSeamGeometry seam in seams.XMLElements)
+                ApplySeam(seam);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static private void SplitChild(NestContour contour, DynamicSeamGeometry seam, int startIndex, int endIndex, out SeamChild first, out SeamChild second)
         {
-            first = null;
-            second = null;
+            // The seam enters the outline on edge startIndex and leaves it on edge endIndex: the
+            // first piece runs from the entry round to the exit, the second from the exit round to
+            // the entry, each closed along the seam.
+            List<IBasicGeometry> edges = contour.Geometries;
+            BasicLine cut = SeamLine(seam);
+            BasicPoint entry = Crossing(edges[startIndex], cut), exit = Crossing(edges[endIndex], cut);
+            SplitEdge(edges[startIndex], entry, out IBasicGeometry entryBefore, out IBasicGeometry entryAfter);
+            SplitEdge(edges[endIndex], exit, out IBasicGeometry exitBefore, out IBasicGeometry exitAfter);
+
+            List<IBasicGeometry> firstEdges = new List<IBasicGeometry>();
+            if (entryAfter != null) firstEdges.Add(entryAfter);
+            for (int i = (startIndex + 1) % edges.Count; i != endIndex; i = (i + 1) % edges.Count)
+                firstEdges.Add(edges[i].Clone());
+            if (exitBefore != null) firstEdges.Add(exitBefore);
+            firstEdges.Add(new BasicLine(exit.Clone(), entry.Clone()));
+
+            List<IBasicGeometry> secondEdges = new List<IBasicGeometry>();
+            if (exitAfter != null) secondEdges.Add(exitAfter);
+            for (int i = (endIndex + 1) % edges.Count; i != startIndex; i = (i + 1) % edges.Count)
+                secondEdges.Add(edges[i].Clone());
+            if (entryBefore != null) secondEdges.Add(entryBefore);
+            secondEdges.Add(new BasicLine(entry.Clone(), exit.Clone()));
+
+            Set<string> associations = new Set<string>();
+            if (seam.SeamID != null)
+                associations.Add(seam.SeamID);
+            first = new SeamChild(new NestContour(firstEdges), associations);
+            second = new SeamChild(new NestContour(secondEdges), new Set<string>(new[] { associations }));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RenderSeam(IGeometryRenderer renderer, DynamicSeamGeometry seam, bool finalOrientation)
         {
+            if (finalOrientation && WorkingTransform != null)
+                renderer.Render(seam.BuildTransformed(WorkingTransform));
+            else
+                seam.Render(renderer);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RenderSeams(IGeometryRenderer renderer, bool finalOrientation)
         {
+            foreach (DynamicSeamGeometry seam in seams.XMLElements)
+                RenderSeam(renderer, seam, finalOrientation);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void RenderTexture(IGeometryRenderer renderer, System.Drawing.Color templateColor, bool skipTop = false)
         {
+            foreach (SeamChild child in seamChildren.XMLElements)
+                child.Contour.RenderTexture(renderer, templateColor, skipTop);
         }
 
         /// <summary>
@@ -257,23 +442,34 @@ namespace GarteLio
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RenderGhost(IGeometryRenderer renderer)
-        {
-        }
+        { base.Render(renderer, false, false, false); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Render(IGeometryRenderer renderer, bool selected, bool finalPosition, bool margins)
         {
+            // The pieces are drawn where there are any, then the seams that cut them.
+            if (seamChildren.Count == 0)
+                base.Render(renderer, selected, finalPosition, margins);
+            foreach (SeamChild child in seamChildren.XMLElements)
+                child.Contour.Render(renderer, selected, finalPosition, margins);
+            RenderSeams(renderer, finalPosition);
+            RenderNotes(renderer);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override List<GartelioNote> GetNotes()
         {
-            return null;
+            List<GartelioNote> notes = base.GetNotes();
+            foreach (SeamChild child in seamChildren.XMLElements)
+                notes.AddRange(child.Contour.GetNotes());
+            return notes;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void RenderNotes(IGeometryRenderer renderer)
         {
+            foreach (GartelioNote note in GetNotes())
+                note.Render(renderer);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -285,27 +481,46 @@ namespace GarteLio
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void RenderFill(IGeometryRenderer renderer, Color color, bool finalOrientation)
         {
+            if (seamChildren.Count == 0)
+                base.RenderFill(renderer, color, finalOrientation);
+            foreach (SeamChild child in seamChildren.XMLElements)
+                child.Contour.RenderFill(renderer, color, finalOrientation);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override IBasicGeometry PickEntity(BasicPickVector pick, bool excludeHoles, out double distance, bool noSplitParentPicks)
         {
-            distance = 0;
-            return null;
+            // The pieces are picked first; the whole outline only when the parent may be picked.
+            distance = double.MaxValue;
+            IBasicGeometry ret = null;
+            foreach (SeamChild child in seamChildren.XMLElements)
+            {
+                IBasicGeometry picked = child.Contour.PickEntity(pick, excludeHoles, out double d);
+                if (picked != null && d < distance) { distance = d; ret = picked; }
+            }
+            if (!noSplitParentPicks || seamChildren.Count == 0)
+            {
+                IBasicGeometry picked = base.PickEntity(pick, excludeHoles, out double d);
+                if (picked != null && d < distance) { distance = d; ret = picked; }
+            }
+            return ret;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override GartelioNote PickNote(BasicPickVector pick, out double distance)
         {
-            distance = 0;
-            return null;
+            GartelioNote ret = base.PickNote(pick, out distance);
+            foreach (SeamChild child in seamChildren.XMLElements)
+            {
+                GartelioNote picked = child.Contour.PickNote(pick, out double d);
+                if (picked != null && d < distance) { distance = d; ret = picked; }
+            }
+            return ret;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool Contains(GartelioNote note)
-        {
-            return true;
-        }
+        { return base.Contains(note) || seamChildren.XMLElements.Exists(child => child.Contour.Contains(note)); }
 
         /// <summary>
         /// The scale factor goes to the base unchanged. Geometry held only by this class, such as
@@ -319,19 +534,15 @@ namespace GarteLio
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
-        {
-            return null;
-        }
+        { return "Seamed contour " + UniqueID + ": " + seams.Count + " seams, " + seamChildren.Count + " pieces"; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PlaceClonedSeamChild(DynamicSeamGeometry seam)
-        {
-        }
+        { ApplySeam(seam); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateSeamChildren(DynamicSeamGeometry seam)
-        {
-        }
+        { RebuildSeamChildren(true); }
 
         /// <summary>
         /// Cumulative parameters run along the whole outline: geometry i covers i to i + 1, so

@@ -66,16 +66,35 @@ namespace TelneVex
         /// </summary>
         private CompositeStateChange currentChange;
 
+        /// <summary>
+        /// The part that moves to the joint and the part it joins, and the pick that chose the
+        /// working part.
+        /// </summary>
+        private NestContour workingContour;
+        private NestContour baseContour;
+        private BasicPickVector workingPickVector;
+
+        /// <summary>
+        /// Writes the old (revert) or new value of a property change to this joint.
+        /// </summary>
+        private bool Apply(AbstractStateChange change, bool revert)
+        {
+            PropertyStateChange propertyChange = change as PropertyStateChange;
+            System.Reflection.PropertyInfo property = propertyChange == null ? null : GetType().GetProperty(propertyChange.PropertyName);
+            if (property == null || !property.CanWrite)
+                return false;
+            property.SetValue(this, revert ? propertyChange.before : propertyChange.after);
+            return true;
+        }
+
         public override string ToString()
 
-        {
-            return null;
-        }
+        { return Style + " joint: contour " + WorkingContourID + " entity " + workingEntityIndex + " to contour " + BaseContourID + " entity " + baseEntityIndex; }
 
         public BasicPickVector WorkingPickVector
         {
-            get { return default(BasicPickVector); }
-            set { }
+            get { return workingPickVector; }
+            set { SetProperty(ref workingPickVector, value); }
         }
 
 
@@ -86,13 +105,33 @@ namespace TelneVex
 
         public Joint(Joint from)
         {
-            
-
+            workingContour = from.workingContour;
+            baseContour = from.baseContour;
+            workingEntityIndex = from.workingEntityIndex;
+            baseEntityIndex = from.baseEntityIndex;
+            workingEntityLocation = from.workingEntityLocation;
+            baseEntityLocation = from.baseEntityLocation;
+            previewSpace = from.previewSpace;
+            snapOffset = from.snapOffset;
+            style = from.style;
+            moveX = from.moveX;
+            moveY = from.moveY;
+            moveZ = from.moveZ;
+            rotateX = from.rotateX;
+            rotateY = from.rotateY;
+            rotateZ = from.rotateZ;
+            holeSnap = from.holeSnap;
+            snapValid = from.snapValid;
         }
 
 
         public void Reset()
         {
+            ResetSnap();
+            workingContour = null;
+            baseContour = null;
+            workingEntityIndex = baseEntityIndex = 0;
+            workingEntityLocation = baseEntityLocation = -1;
         }
 
 
@@ -121,30 +160,28 @@ namespace TelneVex
 
         public bool PreviewSpace
         {
-            get { return true; }
-            set { }
+            get { return previewSpace; }
+            set { SetProperty(ref previewSpace, value); }
         }
 
         private BasicVector GetTranslationVector()
-        {
-            return null;
-        }
+        { return new BasicVector(MoveX, MoveY, MoveZ); }
 
         public JointType Style
         {
-            get { return default(JointType); }
-            set { }
+            get { return style; }
+            set { SetProperty(ref style, value); }
         }
 
         public int WorkingContourID
         {
-            get { return 0; }
-            set {}
+            get { return workingContour == null ? -1 : workingContour.UniqueID; }
+            set { }
         }
         public int WorkingEntityIndex
         {
-            get { return 0; }
-            set { }
+            get { return workingEntityIndex; }
+            set { SetProperty(ref workingEntityIndex, value); }
         }
         public Unit.TParameter WorkingEntityLocation
         {
@@ -162,13 +199,13 @@ namespace TelneVex
 
         public int BaseContourID
         {
-            get { return 0; }
+            get { return baseContour == null ? -1 : baseContour.UniqueID; }
             set { }
         }
         public int BaseEntityIndex
         {
-            get { return 0; }
-            set { }
+            get { return baseEntityIndex; }
+            set { SetProperty(ref baseEntityIndex, value); }
         }
         public Unit.TParameter BaseEntityLocation
         {
@@ -186,43 +223,43 @@ namespace TelneVex
 
         public bool HoleSnap
         {
-            get { return true; }
-            set { }
+            get { return holeSnap; }
+            set { SetProperty(ref holeSnap, value); }
         }
 
         private Unit.TParameter NormalizeParameter(Unit.TParameter p)
-        { return p; }
+        { return p < 0 ? new Unit.TParameter(0) : p > 1 ? new Unit.TParameter(1) : p; }
 
         public Unit.Millimeter MoveX
         {
-            get { return null; }
-            set {}
+            get { return moveX ?? new Unit.Millimeter(0); }
+            set { SetProperty(ref moveX, value); }
         }
         public Unit.Millimeter MoveY
         {
-            get { return null; }
-            set { }
+            get { return moveY ?? new Unit.Millimeter(0); }
+            set { SetProperty(ref moveY, value); }
         }
         public Unit.Millimeter MoveZ
         {
-            get { return null;}
-            set { }
+            get { return moveZ ?? new Unit.Millimeter(0); }
+            set { SetProperty(ref moveZ, value); }
         }
 
         public Unit.Degree RotateX
         {
-            get { return null; }
-            set{}
+            get { return rotateX ?? new Unit.Degree(0); }
+            set { SetProperty(ref rotateX, value); }
         }
         public Unit.Degree RotateY
         {
-            get { return null; }
-            set { }
+            get { return rotateY ?? new Unit.Degree(0); }
+            set { SetProperty(ref rotateY, value); }
         }
         public Unit.Degree RotateZ
         {
-            get { return null; }
-            set { }
+            get { return rotateZ ?? new Unit.Degree(0); }
+            set { SetProperty(ref rotateZ, value); }
         }
 
 
@@ -230,7 +267,8 @@ namespace TelneVex
             double num3,
             bool SnapValue)
         {
-            return 0.0;
+            // Snapping takes the value to the nearest whole step.
+            return SnapValue ? System.Math.Round(num3) : num3;
         }
 
         public void ForceAbsoluteTransform(
@@ -241,7 +279,13 @@ namespace TelneVex
             Unit.Degree rotY,
             Unit.Degree rotZ)
         {
-            
+            MoveX = x;
+            MoveY = y;
+            MoveZ = z;
+            RotateX = rotX;
+            RotateY = rotY;
+            RotateZ = rotZ;
+            CalculateWorkingContourTransform();
         }
 
 
@@ -258,56 +302,90 @@ namespace TelneVex
             Unit.Degree rotY,
             Unit.Degree rotZ,
             bool unconstrained = false)
-        { return null;}
+        {
+            // The move is added to the user's offsets, in the base frame or, in working space,
+            // turned into it from the working frame.
+            BasicVector move = new BasicVector(x, y, z);
+            if (translateInWorkingSpace)
+            {
+                BasicMatrix turn = GetBaseFrame().Inverse() * CalculateSnapMatrix() * GetWorkingFrame();
+                move = turn.Transform(new BasicPoint(move)) - turn.Transform(BasicPoint.Origin);
+            }
+            MoveX = new Unit.Millimeter(MoveX + move.x);
+            MoveY = new Unit.Millimeter(MoveY + move.y);
+            MoveZ = unconstrained ? new Unit.Millimeter(MoveZ + move.z) : MoveZ;
+            RotateX = unconstrained ? new Unit.Degree(RotateX.DoubleValue + rotX.DoubleValue) : RotateX;
+            RotateY = unconstrained ? new Unit.Degree(RotateY.DoubleValue + rotY.DoubleValue) : RotateY;
+            RotateZ = new Unit.Degree(RotateZ.DoubleValue + rotZ.DoubleValue);
+            CalculateWorkingContourTransform();
+            return UserTransform;
+}
 
         public NestContour WorkingContour
         {
-            get { return null; }
-            set {}
+            get { return workingContour; }
+            set { SetProperty(ref workingContour, value); }
         }
 
         public NestContour BaseContour
         {
-            get { return null; }
-            set {}
+            get { return baseContour; }
+            set { SetProperty(ref baseContour, value); }
         }
 
         public BasicPoint GetWorkingPointPreview()
-        { return null; }
+        { return GetWorkingPoint(true); }
 
         public BasicPoint GetWorkingPoint(
             bool forcePreviewSpace = false)
-        { return null; }
+        { return GetWorkingEntityWorking(forcePreviewSpace).ParametricPoint(NormalizeParameter(WorkingEntityLocation)); }
 
         public BasicPoint GetBasePoint()
-        { return null; }
+        { return GetBaseEntityWorking().ParametricPoint(NormalizeParameter(BaseEntityLocation)); }
 
         public IBasicGeometry GetWorkingEntityWorking(
             bool forcePreviewSpace = false)
         {
-            return null;
+            // In preview space the entity is taken where the preview transform puts it.
+            IBasicGeometry entity = workingContour.Geometries[workingEntityIndex];
+            if ((forcePreviewSpace || previewSpace) && workingContour.PreviewTransform != null)
+                return entity.BuildTransformed(workingContour.PreviewTransform);
+            return entity;
         }
 
         public IBasicGeometry GetBaseEntityWorking()
-        {
-            return null;
-        }
+        { return baseContour.Geometries[baseEntityIndex]; }
 
         public bool SnapValid
-        {
-            get { return true; }
-        }
+        { get { return snapValid; } }
 
         public void Switch()
         {
+            // The base becomes the part that moves.
+            NestContour contour = workingContour;
+            workingContour = baseContour;
+            baseContour = contour;
+            int index = workingEntityIndex;
+            workingEntityIndex = baseEntityIndex;
+            baseEntityIndex = index;
+            int location = workingEntityLocation;
+            workingEntityLocation = baseEntityLocation;
+            baseEntityLocation = location;
+            ResetSnap();
         }
 
         public void Flip()
         {
+            // The working part joins at the other end of its edge.
+            WorkingEntityLocation = new Unit.TParameter(1 - NormalizeParameter(WorkingEntityLocation));
+            ResetSnap();
         }
 
         public void ResetSnap()
         {
+            snapValid = false;
+            moveX = moveY = moveZ = null;
+            rotateX = rotateY = rotateZ = null;
         }
 
 
@@ -318,43 +396,37 @@ namespace TelneVex
         public BasicMatrix ApplySnap(
             List<NestContour> optionalGroup = null)
         {
-            return null;
+            CalculateWorkingContourTransform(optionalGroup);
+            snapValid = true;
+            BasicMatrix snap = CalculateUserMatrix() * CalculateSnapMatrix();
+            RaiseDeltaTransform(this, snap);
+            return snap;
         }
 
         public BasicVector XAxisBase
-        {
-            get { return null; }
-        }
+        { get { return GetBaseEntityWorking().ParametricVector(NormalizeParameter(BaseEntityLocation)).Normalized(); } }
         public BasicVector ZAxisBase
-        {
-            get { return null; }
-        }
+        { get { return BasicVector.UnitZ; } }
         public BasicVector YAxisBase
-        {
-            get { return null; }
-        }
+        { get { return ZAxisBase * XAxisBase; } }
 
 
         public BasicVector XAxisWorking
         {
             get {
-                
-                return null;
+                return GetWorkingEntityWorking().ParametricVector(NormalizeParameter(WorkingEntityLocation)).Normalized();
             }
         }
 
 
         public BasicVector XAxisPreviewSpace
-        {
-            get { return null; }
-        }
+        { get { return GetWorkingEntityWorking(true).ParametricVector(NormalizeParameter(WorkingEntityLocation)).Normalized(); } }
 
 
         public BasicVector ZAxisWorking
         {
             get { 
-                
-                return null;
+                return BasicVector.UnitZ;
             }
         }
 
@@ -362,27 +434,22 @@ namespace TelneVex
         public BasicVector YAxisWorking
         {
             get { 
-                
-                return null;
+                return ZAxisWorking * XAxisWorking;
             }
         }
 
 
         public BasicLine SnapAxisBase1
-        {
-            get { return null; }
-        }
+        { get { return new BasicLine(GetBasePoint(), GetBasePoint() + XAxisBase); } }
 
 
         public BasicLine SnapAxisBase2
-        {
-            get { return null; }
-        }
+        { get { return new BasicLine(GetBasePoint(), GetBasePoint() + YAxisBase); } }
 
         public BasicLine SnapAxisWorking1
         {
             get {
-                return null;
+                return new BasicLine(GetWorkingPoint(), GetWorkingPoint() + XAxisWorking);
             }
         }
 
@@ -390,51 +457,47 @@ namespace TelneVex
         public BasicLine SnapAxisWorking2
         {
             get { 
-               
-                return null;
+                return new BasicLine(GetWorkingPoint(), GetWorkingPoint() + YAxisWorking);
             }
         }
 
 
         public double SnapOffset
         {
-            get { return 0.0; }
-            set { }
+            get { return snapOffset; }
+            set { SetProperty(ref snapOffset, value); }
         }
 
         private BasicVector GetMainAxisDirection()
-        {
-            return null;
-        }
+        { return XAxisBase; }
 
         private BasicVector GetPerpendicularAxisDirection()
-        {
-            return null;
-        }
+        { return YAxisBase; }
 
         public bool Snap180
         {
-            get { return true; }
-            set { }
+            // Snapping the edges head to tail is the flipped joint.
+            get { return NormalizeParameter(WorkingEntityLocation) != NormalizeParameter(BaseEntityLocation); }
+            set { if (value != Snap180) Flip(); }
         }
 
         public BasicMatrix UserTransform
-        {
-            get { return null; }
-        }
+        { get { return CalculateUserMatrix(); } }
 
 
         public BasicLine MainAxisMoved
         {
             get {
-                return null;
+                BasicMatrix m = CalculateUserMatrix();
+                return new BasicLine(m.Transform(GetBasePoint()), m.Transform(GetBasePoint() + GetMainAxisDirection()));
             }
         }
 
         public BasicLine PerpendicularAxisMoved
         {
             get {
-                return null;
+                BasicMatrix m = CalculateUserMatrix();
+                return new BasicLine(m.Transform(GetBasePoint()), m.Transform(GetBasePoint() + GetPerpendicularAxisDirection()));
             }
         }
 
@@ -444,11 +507,27 @@ namespace TelneVex
         public void CalculateWorkingContourTransform(
             List<NestContour> optionalGroupBounds = null)
         {
+            // The snap, the group's own offset and the user's moves give the working part's
+            // transform; the group moves with it.
+            BasicMatrix snap = CalculateSnapMatrix();
+            BasicMatrix m = BasicMatrix.MakeTranslation(CalculateGroupOffset(snap, optionalGroupBounds)) * CalculateUserMatrix() * snap;
+            foreach (NestContour contour in optionalGroupBounds ?? new List<NestContour> { workingContour })
+            {
+                if (previewSpace)
+                    contour.SetPreviewTransform(m);
+                else
+                    contour.WorkingTransform = m;
+            }
+            RaiseDeltaTransform(this, m);
         }
 
         private BasicMatrix CalculateSnapMatrix()
         {
-            return null;
+            // The working edge is laid on the base edge, running the other way, so that the parts
+            // lie on either side of it; the snap offset keeps them that far apart.
+            BasicMatrix faceToFace = BasicMatrix.CreateAngleAxis(180, 0, 0, 1);
+            BasicMatrix offset = BasicMatrix.MakeTranslation(0, -snapOffset, 0);
+            return GetBaseFrame() * offset * faceToFace * GetWorkingFrame().Inverse();
         }
 
 
@@ -456,7 +535,22 @@ namespace TelneVex
             BasicMatrix localSnap,
             List<NestContour> optionalGroupBounds = null)
         {
-            return null;
+            // A group is kept clear of the base part along the joint's normal.
+            if (optionalGroupBounds == null || baseContour == null)
+                return BasicVector.Zero;
+            double push = 0;
+            BasicPoint basePoint = GetBasePoint();
+            foreach (NestContour contour in optionalGroupBounds)
+            {
+                BoundingBox bounds = contour.WorkingBounds;
+                BasicPoint moved = localSnap.Transform(bounds.Centroid);
+                double side = (moved - basePoint).Dot(YAxisBase);
+                if (side < 0)
+                    push = System.Math.Max(push, -side);
+            }
+            BasicVector ret = YAxisBase * push;
+            ClipVector(ref ret, basePoint, basePoint + ret);
+            return ret;
         }
 
 
@@ -464,22 +558,31 @@ namespace TelneVex
             ref BasicVector vector,
             BasicPoint p0,
             BasicPoint p1)
-        { return true; }
+        {
+            // A vector shorter than the distance from p0 to p1 is left; a longer one is cut to it.
+            double reach = p0.DistanceFrom(p1);
+            if (vector.Length <= reach)
+                return false;
+            vector = vector.Normalized() * reach;
+            return true;
+}
 
         private BasicMatrix CalculateUserMatrix()
         {
-            return null;
+            // The user's moves and turns are made in the base frame, about the base point.
+            BasicMatrix frame = GetBaseFrame();
+            BasicMatrix local = BasicMatrix.MakeTranslation(GetTranslationVector())
+                * BasicMatrix.CreateAngleAxis(RotateZ.DoubleValue, 0, 0, 1)
+                * BasicMatrix.CreateAngleAxis(RotateY.DoubleValue, 0, 1, 0)
+                * BasicMatrix.CreateAngleAxis(RotateX.DoubleValue, 1, 0, 0);
+            return frame * local * frame.Inverse();
         }
 
         public BasicMatrix GetWorkingFrame()
-        {
-            return null;
-        }
+        { return BasicMatrix.MakeTranslation(new BasicVector(GetWorkingPoint())) * BasicMatrix.TransformSpace(BasicVector.UnitX, BasicVector.UnitY, BasicVector.UnitZ, XAxisWorking, YAxisWorking, ZAxisWorking); }
 
         public BasicMatrix GetBaseFrame()
-        {
-            return null;
-        }
+        { return BasicMatrix.MakeTranslation(new BasicVector(GetBasePoint())) * BasicMatrix.TransformSpace(BasicVector.UnitX, BasicVector.UnitY, BasicVector.UnitZ, XAxisBase, YAxisBase, ZAxisBase); }
 
 
 
@@ -491,6 +594,10 @@ namespace TelneVex
             BasicVector src,
             ref BasicVector dst)
         {
+            // The target is turned to point the same way as the source when it points against it.
+            if (src.Dot(dst) >= 0)
+                return false;
+            dst = -dst;
             return true;
         }
 
@@ -503,30 +610,33 @@ namespace TelneVex
              T value,
              [CallerMemberName] string propertyName = null)
         {
+            if (Equals(storage, value))
+                return false;
+            T before = storage;
+            storage = value;
+            currentChange?.Add(new PropertyStateChange(this, propertyName, before, value));
+            RaisePropertyChanged(propertyName);
             return true;
         }
 
         public bool InTransaction()
-        {
-            return true;
-        }
+        { return currentChange != null; }
 
         /// <summary>
         /// Begins collecting edits into the given composite change. Close it with EndTransaction,
         /// and use InTransaction to query whether one is open.
         /// </summary>
         public void StartTransaction(CompositeStateChange changeList)
-        {
-        }
+        { currentChange = changeList; }
 
         public void EndTransaction()
-        {
-        }
+        { currentChange = null; }
         
 
         public virtual void CancelNullTransactions()
         {
-            ;
+            if (currentChange != null && currentChange.NoChange)
+                EndTransaction();
         }
 
 
@@ -536,20 +646,20 @@ namespace TelneVex
         /// </summary>
         public virtual bool Update(AbstractStateChange change)
         {
+            change.target = this;
+            if (!Apply(change, false))
+                return false;
+            currentChange?.Add(change);
             return true;
         }
 
         public virtual bool Revert(AbstractStateChange change)
-        {
-            return true;
-        }
+        { return Apply(change, true); }
         /// <summary>
         /// The change is passed by ref, so a repeat may hand back a different change object for the
         /// caller to record.
         /// </summary>
         public virtual bool Repeat(ref AbstractStateChange change)
-        {
-            return true;
-        }
+        { return Apply(change, false); }
     }
 }

@@ -5,6 +5,7 @@ using System.Xml;
 using System.Dynamic;
 using System.ComponentModel;
 using System.Collections;
+using System.Linq;
 using System.Reflection;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
@@ -24,12 +25,12 @@ namespace ObveRex
     {
 
         public dynamic d {
-            get { return null; }
+            get { return this; }
         }
 
         private PropertyChangedEventHandler PropertyChangedEventHandlerField;
 
-        public event PropertyChangedEventHandler PropertyChanged { add { } remove { } }
+        public event PropertyChangedEventHandler PropertyChanged { add { PropertyChangedEventHandlerField += value; } remove { PropertyChangedEventHandlerField -= value; } }
 
         /// <summary>
         /// The reflected target and its cached PropertyInfo array are runtime state. Binary
@@ -51,7 +52,9 @@ namespace ObveRex
 
         #region INotifyPropertyChanging support
 
-        protected virtual void OnPropertyChanged<T>(Expression<Func<T>> propertyExpression) { }
+        protected virtual void OnPropertyChanged<T>(Expression<Func<T>> propertyExpression) {
+            OnPropertyChanged(((MemberExpression)propertyExpression.Body).Member.Name);
+        }
 
         /// <summary>
         /// Through CallerMemberName, a property setter that passes no argument reports its own
@@ -60,9 +63,10 @@ namespace ObveRex
         protected virtual void OnPropertyChanged(
             [CallerMemberName]
             string propertyName = null) {
+            PropertyChangedEventHandlerField?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
-        protected void RaisePropertyChanged([CallerMemberName] string propertyName = "") { }
+        protected void RaisePropertyChanged([CallerMemberName] string propertyName = "") { OnPropertyChanged(propertyName); }
 
         /// <summary>
         /// The bool result tells the caller whether a change was recorded, so follow-up work can be
@@ -71,9 +75,16 @@ namespace ObveRex
         protected virtual bool SetProperty<T>(ref T storage, T value,
             [CallerMemberName]
             string propertyName = null) {
+            if (Equals(storage, value)) {
+                return false;
+            }
+            storage = value;
+            OnPropertyChanged(propertyName);
             return true;
         }
         protected virtual void SetProperty<T>(Action changeCode, string propertyName, T previousValue, T newValue) {
+            changeCode();
+            OnPropertyChanged(propertyName);
         }
         #endregion
 
@@ -83,22 +94,30 @@ namespace ObveRex
         [SpecialName]
         private PropertyInfo[] __InstanceProperties {
             get {
-                return null;
+                if (__instanceProperties == null) {
+                    __instanceProperties = instanceType.GetProperties(BindingFlags.Instance | BindingFlags.Public);
+                }
+                return __instanceProperties;
             }
         }
 
-        public AbstractGeometryAttributeProvider() { }
+        public AbstractGeometryAttributeProvider() { Initialize(this); }
 
-        public AbstractGeometryAttributeProvider(Object instance) { }
+        public AbstractGeometryAttributeProvider(Object instance) { Initialize(instance); }
 
-        protected virtual void Initialize(object instance) { }
+        protected virtual void Initialize(object instance) {
+            // An attribute dictionary handed in becomes the attribute store of this provider.
+            attributesField = instance as AttributeDictionary ?? new AttributeDictionary();
+            this.instance = instance is AttributeDictionary ? this : instance;
+            instanceType = this.instance.GetType();
+        }
 
         public override IEnumerable<string> GetDynamicMemberNames() {
-            return null;
+            return Attributes.Keys;
         }
 
         public override bool TryGetMember(GetMemberBinder binder, out object result) {
-            result = null;
+            result = GetProperty<object>(binder.Name);
             return true;
         }
 
@@ -107,37 +126,58 @@ namespace ObveRex
         /// binder overload below takes the name from the binder instead.
         /// </summary>
         public virtual bool TrySetMember(string name, object value) {
+            MemberInfo memberInfo;
+            if (instance != this && HasNativeProperty(name, out memberInfo)) {
+                return SetProperty(instance, name, value);
+            }
+            CreateOrUpdateProperty(name, value);
             return true;
         }
 
         public override bool TrySetMember(SetMemberBinder binder, object value) {
-            return true;
+            return TrySetMember(binder.Name, value);
         }
 
         public override bool TryInvokeMember(InvokeMemberBinder binder, object[] args, out object result) {
-            result = null;
-            return true;
+            return InvokeMethod(instance, binder.Name, args, out result);
         }
 
         protected bool GetProperty(object instance, string name, out object result) {
-            result = null;
+            PropertyInfo property = instance.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public);
+            if (property == null || !property.CanRead) {
+                result = null;
+                return false;
+            }
+            result = property.GetValue(instance, null);
             return true;
         }
 
         protected bool SetProperty(object instance, string name, object value) {
+            PropertyInfo property = instance.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public);
+            if (property == null || !property.CanWrite) {
+                return false;
+            }
+            property.SetValue(instance, value, null);
+            OnPropertyChanged(name);
             return true;
         }
 
         protected bool InvokeMethod(object instance, string name, object[] args, out object result) {
-            result = null;
+            MethodInfo method = instance.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public, null, args.Select(a => a == null ? typeof(object) : a.GetType()).ToArray(), null);
+            if (method == null) {
+                result = null;
+                return false;
+            }
+            result = method.Invoke(instance, args);
             return true;
         }
 
         public object this[string key] {
             get {
-                return null;
+                return GetProperty<object>(key);
             }
             set {
+                TrySetMember(key, value);
             }
         }
         /// <summary>
@@ -145,8 +185,8 @@ namespace ObveRex
         /// property be told apart from a dynamic attribute.
         /// </summary>
         protected bool HasNativeProperty(string propertyName, out MemberInfo memberInfo) {
-            memberInfo = null;
-            return true;
+            memberInfo = __InstanceProperties.FirstOrDefault(p => p.Name == propertyName);
+            return memberInfo != null;
         }
 
         /// <summary>
@@ -155,17 +195,28 @@ namespace ObveRex
         protected T GetProperty<T>(
             [CallerMemberName]
             string name = null) {
+            object value;
+            MemberInfo memberInfo;
+            if (Attributes.TryGetValue(name, out value)) {
+                return value == null ? default(T) : (T)value;
+            }
+            if (instance != this && HasNativeProperty(name, out memberInfo) && GetProperty(instance, name, out value) && value != null) {
+                return (T)value;
+            }
             return default(T);
         }
 
 
         protected void CreateOrUpdateProperty(string key, object value) {
+            Attributes[key] = value;
+            OnPropertyChanged(key);
         }
 
         protected void CreateOrUpdateProperty(
             object value,
             [CallerMemberName]
             string key = null) {
+            CreateOrUpdateProperty(key, value);
         }
 
         /// <summary>
@@ -173,11 +224,17 @@ namespace ObveRex
         /// result.
         /// </summary>
         public IEnumerable<KeyValuePair<string, object>> GetProperties(bool includeInstanceProperties = false) {
-            return null;
+            List<KeyValuePair<string, object>> properties = Attributes.ToList();
+            if (includeInstanceProperties && instance != this) {
+                foreach (PropertyInfo property in __InstanceProperties.Where(p => p.CanRead && p.GetIndexParameters().Length == 0)) {
+                    properties.Add(new KeyValuePair<string, object>(property.Name, property.GetValue(instance, null)));
+                }
+            }
+            return properties;
         }
 
         public bool Contains(KeyValuePair<string, object> item, bool includeInstanceProperties = false) {
-            return true;
+            return GetProperties(includeInstanceProperties).Any(p => p.Key == item.Key && Equals(p.Value, item.Value));
         }
 
         /// <summary>
@@ -188,9 +245,10 @@ namespace ObveRex
         [XmlElement("Attributes")]
         public AttributeDictionary SerializedAttributes {
             get {
-                return null;
+                return attributesField ?? (attributesField = new AttributeDictionary());
             }
             set {
+                attributesField = value ?? new AttributeDictionary();
             }
         }
 
@@ -201,12 +259,22 @@ namespace ObveRex
         [XmlIgnore]
         public Dictionary<string, Object> Attributes {
             get {
-                return null;
+                return SerializedAttributes;
             }
             set {
+                List<KeyValuePair<string, object>> entries = value == null ? new List<KeyValuePair<string, object>>() : value.ToList();
+                SerializedAttributes.Clear();
+                foreach (KeyValuePair<string, object> attribute in entries) {
+                    attributesField[attribute.Key] = attribute.Value;
+                }
             }
         }
         public bool TryGetValue<T>(string key, ref T value) {
+            object found;
+            if (!Attributes.TryGetValue(key, out found) || !(found is T)) {
+                return false;
+            }
+            value = (T)found;
             return true;
         }
         /// <summary>
@@ -214,7 +282,9 @@ namespace ObveRex
         /// leaves the caller's value unchanged and returns a bool.
         /// </summary>
         public T TryGetValue<T>(string key, T defaultValue) {
-            return default(T);
+            T value = defaultValue;
+            TryGetValue(key, ref value);
+            return value;
         }
     }
 }

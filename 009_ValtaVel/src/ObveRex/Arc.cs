@@ -40,134 +40,153 @@ namespace ObveRex
 
     public override IBasicGeometry Clone()
     {
-      return null;
+      return new Arc((BasicArc)geometry.Clone(), GetClonedAttributes());
     }
 
     protected override AttributedGeometry<BasicArc> CloneAttributed()
     {
-      return null;
+      return (Arc)Clone();
+    }
+
+    /// <summary>
+    /// The built arc keeps this arc's attributes, with the permanent ones set over them.
+    /// </summary>
+    private Arc WithAttributes(IBasicGeometry built)
+    {
+      if (built == null)
+        return null;
+      Arc ret = new Arc((BasicArc)built, new Dictionary<string, object>(Attributes));
+      foreach (KeyValuePair<object, object> v in attributesPermanence)
+        ret.SetAttribute(v.Key, v.Value);
+      return ret;
     }
 
     public override IBasicGeometry BuildTransformed(BasicMatrix m)
     {
-      return null;
+      return WithAttributes(geometry.BuildTransformed(m));
     }
 
     public override IBasicGeometry BuildReversed()
     {
-      return null;
+      return WithAttributes(geometry.BuildReversed());
     }
 
     public override IBasicGeometry BuildCombined(IBasicGeometry extendWith)
     {
-      return null;
+      return WithAttributes(geometry.BuildCombined(extendWith is Arc a ? a.Geometry : extendWith));
     }
 
     public override IBasicGeometry GetOffset(double dist, ref BasicVector zView)
     {
-      return null;
+      return WithAttributes(geometry.GetOffset(dist, ref zView));
     }
 
     protected override List<IBasicGeometry> ApplyAttributes(List<IBasicGeometry> pureGeometry)
     {
-      return null;
+      return pureGeometry.ConvertAll(g => (IBasicGeometry)WithAttributes(g));
     }
 
     public IBasicArc BuildWithStart(BasicPoint newStart)
     {
-      return null;
+      return WithAttributes(geometry.BuildWithStart(newStart));
     }
 
     public IBasicArc BuildWithEnd(BasicPoint newEnd)
     {
-      return null;
+      return WithAttributes(geometry.BuildWithEnd(newEnd));
     }
 
     public IBasicArc BuildWithStartEnd(BasicPoint newStart, BasicPoint newEnd)
     {
-      return null;
+      return WithAttributes(geometry.BuildWithStartEnd(newStart, newEnd));
     }
 
     public IBasicArc BuildWithCenter(double radius)
     {
-      return null;
+      return WithAttributes(geometry.BuildWithCenter(radius));
     }
 
     public IBasicArc BuildWithCenter(BasicPoint center)
     {
-      return null;
+      return WithAttributes(geometry.BuildWithCenter(center));
     }
 
     public override IBasicGeometry BuildWithLength(double finalLength, PtToMove ptToChange)
     {
-      return null;
+      return WithAttributes(geometry.BuildWithLength(finalLength, ptToChange));
     }
 
     public override IBasicGeometry BuildWithLength(double finalLength, PtToMove ptToChange, Unit.TParameter growFrom)
     {
-      return null;
+      return WithAttributes(geometry.BuildWithLength(finalLength, ptToChange, growFrom));
     }
 
     public override IBasicGeometry BuildWithLength(double length)
     {
-      return null;
+      return WithAttributes(geometry.BuildWithLength(length));
     }
 
+    /// <summary>
+    /// The arc's DXF group codes: centre (10, 20, 30), radius (40) and the start and end angles
+    /// (50, 51) in degrees, six decimals each.
+    /// </summary>
     public string WriteDXF()
     {
-      return null;
+      return "\n10\n" + Center.X.ToString("F6") + "\n20\n" + Center.Y.ToString("F6") + "\n30\n" + Center.Z.ToString("F6")
+        + "\n40\n" + Radius.ToString("F6")
+        + "\n50\n" + ((double)StartAngle()).ToString("F6") + "\n51\n" + ((double)EndAngle()).ToString("F6");
     }
 
     [XmlElement("start")]
-    public BasicPoint Start { get { return default(BasicPoint); } }
+    public BasicPoint Start { get { return geometry.Start; } }
 
     [XmlElement("end")]
-    public BasicPoint End { get { return default(BasicPoint); } }
+    public BasicPoint End { get { return geometry.End; } }
 
     [XmlElement("center")]
-    public BasicPoint Center { get { return default(BasicPoint); } }
+    public BasicPoint Center { get { return geometry.Center; } }
 
     [XmlElement("normal")]
-    public BasicVector Normal { get { return default(BasicVector); } }
+    public BasicVector Normal { get { return geometry.Normal; } }
     
     /// <summary>
     /// Kept out of the XML form. ArcSerialized has no radius field and stores start, end, center
     /// and normal only.
     /// </summary>
     [XmlIgnore]
-    public double Radius { get { return 0; } }
+    public double Radius { get { return geometry.Radius; } }
 
     public Unit.Degree Sweep()
     {
-      return default(Unit.Degree);
+      return geometry.Sweep();
     }
 
     public bool PointInSweep(BasicPoint p)
     {
-      return true;
+      return geometry.PointInSweep(p);
     }
 
     public BasicPoint GetPoint(Unit.Degree angle, bool restrict)
     {
-      return default(BasicPoint);
+      return geometry.GetPoint(angle, restrict);
     }
 
     public Unit.Degree GetAngle(BasicPoint target)
     {
-      return default(Unit.Degree);
+      return geometry.GetAngle(target);
     }
 
     public Unit.Degree StartAngle()
     {
-      return default(Unit.Degree);
+      return geometry.StartAngle();
     }
 
     public Unit.Degree EndAngle()
     {
-      return default(Unit.Degree);
+      return geometry.EndAngle();
     }
 
-    public bool IsCircle { get { return true; } }
+    public bool IsCircle { get { return geometry.IsCircle; } }
   }
 
   /// <summary>
@@ -188,6 +207,11 @@ namespace ObveRex
     /// </summary>
     public ArcSerialized(Arc ba) : this()
     {
+      start = new BasicPointSerialized(ba.Start);
+      end = new BasicPointSerialized(ba.End);
+      center = new BasicPointSerialized(ba.Center);
+      normal = new BasicVectorSerialized(ba.Normal);
+      Attributes = ba.SerializedAttributes;
     }
 
     /// <summary>
@@ -196,7 +220,7 @@ namespace ObveRex
     /// </summary>
     public static implicit operator Arc(ArcSerialized bas)
     {
-      return null;
+      return new Arc(new BasicArc(bas.center, bas.start, bas.end, bas.normal), (Dictionary<string, object>)bas.Attributes ?? new Dictionary<string, object>());
     }
   }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Xml.Serialization;
 
 using GarviZo;
@@ -68,15 +69,15 @@ namespace ObveRex
 		}
 		public virtual IBasicGeometry BuildWithLength(double finalLength, PtToMove ptToChange, TParameter growFrom)
 		{
-			return null;
+			return geometry.BuildWithLength(finalLength, ptToChange, growFrom);
 		}
 		public virtual IBasicGeometry BuildWithLength(double finalLength, PtToMove ptToChange)
 		{
-			return null;
+			return geometry.BuildWithLength(finalLength, ptToChange);
 		}
 		public virtual IBasicGeometry BuildWithLength(double length)
 		{
-            return null;
+            return geometry.BuildWithLength(length);
 		}
 		/// <summary>
 		/// This returns the wrapped geometry itself, so changes made through it also affect this
@@ -97,7 +98,7 @@ namespace ObveRex
 			return ag.Geometry;
 		}
 		#region debug Mode
-		public bool Valid { get { return true; } }
+		public bool Valid { get { return geometry != null && geometry.Valid; } }
 		#endregion
 
 		#region IBasicGeometry
@@ -105,43 +106,45 @@ namespace ObveRex
 		#region Drawing Methods (not implemented all methods...)
 		public void Tessellate(BasicTesselation target)
 		{
+			geometry.Tessellate(target);
 		}
 		#endregion
 		#region Misc. methods
 		public virtual IBasicGeometry GetOffset(double dist, BasicVector zView)
 		{
-			return null;
+			return GetOffset(dist, ref zView);
 		}
 		public virtual IBasicGeometry GetOffset(double dist, ref BasicVector zView)
 		{
-            return null;
+            return geometry.GetOffset(dist, ref zView);
 		}
 		/// <summary>
 		/// The debugger skips these members when stepping through code.
 		/// </summary>
 		[DebuggerStepThrough()]
 		public void AddToBounds(BoundingBox b) { 
+			geometry.AddToBounds(b);
         }
 		[DebuggerStepThrough()]
-        public virtual IBasicGeometry BuildTransformed(BasicMatrix m) { return null; }
+        public virtual IBasicGeometry BuildTransformed(BasicMatrix m) { return geometry.BuildTransformed(m); }
 		[DebuggerStepThrough()]
-        public virtual IBasicGeometry BuildReversed() { return null; }
+        public virtual IBasicGeometry BuildReversed() { return geometry.BuildReversed(); }
 		[DebuggerStepThrough()]
 		public BasicPoint ParametricPoint(TParameter t) {
-            return null;
+            return geometry.ParametricPoint(t);
 		}
 		[DebuggerStepThrough()]
 		public BasicVector ParametricVector(TParameter t) {
-            return null;
+            return geometry.ParametricVector(t);
 		}
 		/// <summary>
 		/// End points and vectors follow the IBasicGeometry contract, so callers can use this
 		/// wrapper in place of the shape it carries.
 		/// </summary>
-		public BasicPoint StartPoint { get { return null; } }
-		public BasicPoint EndPoint { get { return null; } }
-		public BasicVector StartVector { get { return null; } }
-		public BasicVector EndVector { get { return null; } }
+		public BasicPoint StartPoint { get { return geometry.StartPoint; } }
+		public BasicPoint EndPoint { get { return geometry.EndPoint; } }
+		public BasicVector StartVector { get { return geometry.StartVector; } }
+		public BasicVector EndVector { get { return geometry.EndVector; } }
 
 		#region Attributes
 		/// <summary>
@@ -168,21 +171,21 @@ namespace ObveRex
 
 		protected virtual List<IBasicGeometry> ApplyAttributes(List<IBasicGeometry> pureGeometry)
 		{
-            return null;
+            return pureGeometry;
 		}
 		#endregion
 		#region Create new Objects
 		public virtual IBasicGeometry BuildCombined(IBasicGeometry extendWith)
 		{
-			return null;
+			return geometry.BuildCombined(extendWith is AttributedGeometry<GeometryType> attributed ? attributed.Geometry : extendWith);
 		}
 		public virtual List<IBasicGeometry> Break(List<TParameter> t)
 		{
-			return null;
+			return ApplyAttributes(geometry.Break(t));
 		}
 		public virtual List<IBasicGeometry> Break(List<BasicPoint> p)
 		{
-			return null;
+			return ApplyAttributes(geometry.Break(p));
 		}
 		#endregion
 		#region Properties
@@ -191,12 +194,15 @@ namespace ObveRex
 		/// </summary>
 		[XmlIgnore]
 		public double Length {
-            get { return 0; }
+            get { return geometry.Length; }
 		}
 		#endregion
 		#region Data Access
 		public void GetInfo(ref Dictionary<string, Object> info)
 		{
+			geometry.GetInfo(ref info);
+			foreach (KeyValuePair<string, object> attribute in Attributes)
+				info[attribute.Key] = attribute.Value;
 		}
 		#endregion
 		#endregion
@@ -204,10 +210,11 @@ namespace ObveRex
 		#region Commands
 		public virtual IBasicGeometry Clone()
 		{
-			return null;
+			return CloneAttributed();
 		}
 		public bool Render(IGeometryRenderer renderer)
 		{
+			renderer.Render(geometry);
 			return true;
 		}
 		#endregion
@@ -218,11 +225,11 @@ namespace ObveRex
 		/// </summary>
 		protected virtual AttributedGeometry<GeometryType> CloneAttributed()
 		{
-			return null;
+			return new AttributedGeometry<GeometryType>((GeometryType)geometry.Clone(), GetClonedAttributes());
 		}
 		protected Dictionary<string, Object> GetClonedAttributes()
 		{
-			return null;
+			return new Dictionary<string, object>(Attributes);
 		}
 		#endregion
 		#endregion
@@ -230,29 +237,29 @@ namespace ObveRex
 		#region IBasicGeometry
 		public bool isEqual(AttributedGeometry<GeometryType> g)
 		{
-			return true;
+			return g != null && Equals(geometry, g.geometry) && Attributes.Count == g.Attributes.Count && !Attributes.Except(g.Attributes).Any();
 		}
 		public TParameter GetParameter(BasicPoint p, bool clamped)
 		{
-			return null;
+			return geometry.GetParameter(p, clamped);
 		}
 		public TParameter GetParameter(ref BasicPoint p, bool clamped)
 		{
-			return null;
+			return geometry.GetParameter(ref p, clamped);
 		}
 		public BasicPoint GetExtentPoint(BasicVector direction)
 		{
-			return null;
+			return geometry.GetExtentPoint(direction);
 		}
 		#endregion
 
 		#region Object overload
 		public override int GetHashCode()
 		{
-			return 0;
+			return geometry == null ? 0 : geometry.GetHashCode();
 		}
-		public override bool Equals(Object obj) { return true; }
-		public override string ToString() { return null; }
+		public override bool Equals(Object obj) { return isEqual(obj as AttributedGeometry<GeometryType>); }
+		public override string ToString() { return geometry == null ? "" : geometry.ToString(); }
 		#endregion
         
         #region ITestCaptureSupport
@@ -261,17 +268,18 @@ namespace ObveRex
         /// contract that GeometryType must also meet.
         /// </summary>
         public ITestCaptureSupport CreateFrom(BinaryReader reader) {
-            return null;
+            return new AttributedGeometry<GeometryType>((GeometryType)geometry.CreateFrom(reader));
         }
         public void BinarySerializeOut(BinaryWriter writer)
         {
+            geometry.BinarySerializeOut(writer);
         }
 		public string BinarySerializeOut() {
-			return null;
+			return geometry.BinarySerializeOut();
 		}
 		public string AsTestConstructor()
 		{
-			return null;
+			return geometry.AsTestConstructor();
 		}
         #endregion
 	}

@@ -40,18 +40,21 @@ namespace ObveRex
 
         public IBasicGeometry BuildWithLength(double finalLength, PtToMove ptToChange, TParameter growFrom)
         {
-            return null;
+            // The last piece (or the first, when the start moves) takes up the change in length.
+            CompositeGeometry ret = (CompositeGeometry)Clone();
+            int i = ptToChange == PtToMove.StartPt ? 0 : Count - 1;
+            IBasicGeometry grown = ret[i].BuildWithLength(ret[i].Length + finalLength - Length, ptToChange, growFrom);
+            if (grown == null)
+                return null;
+            ret[i] = grown;
+            return ret;
         }
 
         public IBasicGeometry BuildWithLength(double finalLength, PtToMove ptToChange)
-        {
-            return null;
-        }
+        { return BuildWithLength(finalLength, ptToChange, new TParameter(0.5)); }
 
         public IBasicGeometry BuildWithLength(double length)
-        {
-            return null;
-        }
+        { return BuildWithLength(length, PtToMove.EndPt); }
 
         /// <summary>
         /// Appends a segment at the end of the path.
@@ -63,7 +66,16 @@ namespace ObveRex
 
         public List<IBasicGeometry> Decompose()
         {
-            return null;
+            // Nested composites are opened up, so the list holds only simple pieces.
+            List<IBasicGeometry> pieces = new List<IBasicGeometry>();
+            foreach (IBasicGeometry g in components)
+            {
+                if (g is CompositeGeometry composite)
+                    pieces.AddRange(composite.Decompose());
+                else
+                    pieces.Add(g);
+            }
+            return pieces;
         }
 
         [XmlArray("Elements")]
@@ -78,9 +90,7 @@ namespace ObveRex
         }
 
         public Boolean Valid
-        {
-            get { return true;  }
-        }
+        { get { return components.TrueForAll(g => g.Valid); } }
 
         public int Count
         {
@@ -88,8 +98,7 @@ namespace ObveRex
         }
 
         public void ForEach(Action<IBasicGeometry> action)
-        {
-        }
+        { components.ForEach(action); }
 
         public IBasicGeometry this[int index]
         {
@@ -104,30 +113,34 @@ namespace ObveRex
         }
 
         public void Tessellate(BasicTesselation target)
-        {}
+        { components.ForEach(g => g.Tessellate(target)); }
 
         public IBasicGeometry GetOffset(Double dist, ref BasicVector zView)
         {
-            return null;
+            List<IBasicGeometry> offsets = new List<IBasicGeometry>();
+            foreach (IBasicGeometry g in components)
+            {
+                BasicVector z = zView;
+                offsets.Add(g.GetOffset(dist, ref z));
+            }
+            return new CompositeGeometry(offsets);
         }
 
         public void AddToBounds(BoundingBox b)
-        {}
+        { components.ForEach(g => g.AddToBounds(b)); }
 
         public virtual IBasicGeometry BuildTransformed(BasicMatrix m)
-        {
-            return null;
-        }
+        { return new CompositeGeometry(components.ConvertAll(g => g.BuildTransformed(m))); }
 
         public virtual IBasicGeometry BuildReversed()
         {
-            return null;
+            CompositeGeometry ret = (CompositeGeometry)Clone();
+            ret.Reverse();
+            return ret;
         }
 
         public virtual IBasicGeometry Clone()
-        {
-            return null;
-        }
+        { return new CompositeGeometry(components.ConvertAll(g => g.Clone())); }
 
         /// <summary>
         /// The point at the normalised parameter t along the whole path, measured by length.
@@ -147,6 +160,14 @@ namespace ObveRex
 
         public BasicVector ParametricVector(TParameter t)
         {
+            double run = t * Length;
+            for (int i = 0; i < components.Count; i++)
+            {
+                double length = components[i].Length;
+                if (run <= length || i == components.Count - 1)
+                    return components[i].ParametricVector(new TParameter(length > 0 ? Math.Max(0, Math.Min(1, run / length)) : 0));
+                run -= length;
+            }
             return null;
         }
 
@@ -208,24 +229,16 @@ namespace ObveRex
         }
 
         public BasicPoint StartPoint
-        {
-            get { return null; }
-        }
+        { get { return components.Count == 0 ? null : components[0].StartPoint; } }
 
         public BasicPoint EndPoint
-        {
-            get { return null; }
-        }
+        { get { return components.Count == 0 ? null : components[components.Count - 1].EndPoint; } }
 
         public BasicVector StartVector
-        {
-            get { return null; }
-        }
+        { get { return components.Count == 0 ? null : components[0].StartVector; } }
 
         public BasicVector EndVector
-        {
-            get { return null; }
-        }
+        { get { return components.Count == 0 ? null : components[components.Count - 1].EndVector; } }
 
         public Double Length
         {
@@ -269,13 +282,29 @@ namespace ObveRex
         }
 
         public TParameter GetParameter(BasicPoint p, Boolean clamped)
-        {
-            return new TParameter(0.0f);
-        }
+        { return GetParameter(ref p, clamped); }
 
         public TParameter GetParameter(ref BasicPoint p, Boolean clamped)
         {
-            return new TParameter(0.0f);
+            // The parameter runs along the whole length: the nearest piece's point, measured from
+            // the start.
+            double best = double.MaxValue, run = 0, at = 0, length = Length;
+            BasicPoint nearest = p;
+            foreach (IBasicGeometry g in components)
+            {
+                BasicPoint q = new BasicPoint(p);
+                TParameter t = g.GetParameter(ref q, clamped);
+                double d = q.DistanceFrom(p);
+                if (d < best)
+                {
+                    best = d;
+                    nearest = q;
+                    at = run + t * g.Length;
+                }
+                run += g.Length;
+            }
+            p = nearest;
+            return new TParameter(length > 0 ? at / length : 0);
         }
 
         /// <summary>
@@ -307,22 +336,35 @@ namespace ObveRex
 
         public IBasicGeometry BuildCombined(IBasicGeometry extendWith)
         {
-            return null;
+            CompositeGeometry ret = (CompositeGeometry)Clone();
+            return ret.Combine(extendWith.Clone()) ? ret : null;
         }
 
         public List<IBasicGeometry> Break(List<TParameter> t)
-        {
-            return null;
-        }
+        { return Break(t.ConvertAll(ParametricPoint)); }
 
         public List<IBasicGeometry> Break(List<BasicPoint> p)
         {
-            return null;
+            // Each piece is broken at the points that lie on it; the parts run on in order.
+            List<IBasicGeometry> parts = new List<IBasicGeometry>();
+            foreach (IBasicGeometry g in components)
+            {
+                List<BasicPoint> on = p.FindAll(point => g.ParametricPoint(g.GetParameter(point, true)).DistanceFrom(point) < 1e-6);
+                parts.AddRange(on.Count == 0 ? new List<IBasicGeometry> { g } : g.Break(on));
+            }
+            return parts;
         }
 
         public BasicPoint GetExtentPoint(BasicVector direction )
         {
-            return null;
+            BasicPoint best = null;
+            foreach (IBasicGeometry g in components)
+            {
+                BasicPoint p = g.GetExtentPoint(direction);
+                if (best == null || (p - best).Dot(direction) > 0)
+                    best = p;
+            }
+            return best;
         }
 
         private void VisitComponent(IBasicGeometry geometry)

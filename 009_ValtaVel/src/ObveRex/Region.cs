@@ -169,13 +169,16 @@ namespace ObveRex
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return default(BasicL2D);
+                return l2d;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                l2d = value;
+                polygon = new SerializedPoints(l2d.UsableAreas.Count > 0 ? l2d.UsableAreas[0] : new System.Collections.Generic.List<BasicPoint>());
+                ResetCachedData();
+                RaisePropertyChanged();
             }
-
         }
         [XmlIgnore]
         public System.Drawing.Color BorderColor
@@ -183,13 +186,13 @@ namespace ObveRex
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return default(System.Drawing.Color);
+                return itemcolor;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                itemcolor = value;
             }
-
         }
         [XmlIgnore]
         public System.Drawing.Color InteriorColor
@@ -197,11 +200,12 @@ namespace ObveRex
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return default(System.Drawing.Color);
+                return interior;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             private set
             {
+                interior = value;
             }
         }
 
@@ -210,11 +214,12 @@ namespace ObveRex
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return polygon;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                Area = BuildL2DFromPolygon(value.ToPoints());
             }
         }
 
@@ -258,17 +263,29 @@ namespace ObveRex
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return default(int);
+                // The origin is kept as the polygon's first vertex.
+                return 0;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                // The polygon is turned so that the chosen vertex comes first.
+                System.Collections.Generic.List<BasicPoint> points = polygon.ToPoints();
+                if (value <= 0 || value >= points.Count)
+                    return;
+                Polygon = new SerializedPoints(points.Skip(value).Concat(points.Take(value)));
             }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetOriginAtMinXYPoint()
         {
+            System.Collections.Generic.List<BasicPoint> points = polygon.ToPoints();
+            int best = 0;
+            for (int i = 1; i < points.Count; i++)
+                if (points[i].x + points[i].y < points[best].x + points[best].y)
+                    best = i;
+            OriginIndex = best;
         }
 
         [XmlIgnore]
@@ -277,13 +294,14 @@ namespace ObveRex
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return editing;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                editing = value;
+                RaisePropertyChanged();
             }
-
         }
 
         [XmlIgnore]
@@ -292,10 +310,10 @@ namespace ObveRex
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return default(System.Drawing.Color);
+                return backgroundColor;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set { }
+            set { backgroundColor = value; }
         }
 
         // --------------------------------------------------------------------------
@@ -305,16 +323,21 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Region()
         {
+            InitializeDefaults();
+            SetExternalElementList(null);
+            Area = new BasicL2D();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-        }
+        { RaisePropertyChanged(nameof(Elements)); }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Region(System.Collections.Generic.List<IBasicGeometry> externalElementList)
         {
+            InitializeDefaults();
+            SetExternalElementList(externalElementList);
+            Area = new BasicL2D();
         }
 
         /// <summary>
@@ -324,16 +347,30 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Region(Region ra, System.Collections.Generic.List<IBasicGeometry> externalElementList = null)
         {
+            InitializeDefaults();
+            itemcolor = ra.itemcolor;
+            interior = ra.interior;
+            backgroundColor = ra.backgroundColor;
+            extrusion = ra.extrusion;
+            Attributes = ra.Attributes;
+            SetExternalElementList(externalElementList);
+            Area = new BasicL2D(ra.l2d);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Region(BasicL2D l2d, System.Collections.Generic.List<IBasicGeometry> externalElementList = null)
         {
+            InitializeDefaults();
+            SetExternalElementList(externalElementList);
+            Area = new BasicL2D(l2d);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Region(BasicRectangle2D rect, System.Collections.Generic.List<IBasicGeometry> externalElementList = null)
         {
+            InitializeDefaults();
+            SetExternalElementList(externalElementList);
+            Area = new BasicL2D(new BasicPoint(rect.X, rect.Y), new BasicVector(rect.Width, rect.Height, 0));
         }
 
         /// <summary>
@@ -343,6 +380,9 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Region(System.Collections.Generic.List<BasicPoint> polygon, System.Collections.Generic.List<IBasicGeometry> externalElementList = null)
         {
+            InitializeDefaults();
+            SetExternalElementList(externalElementList);
+            Area = BuildL2DFromPolygon(polygon);
         }
 
         /// <summary>
@@ -351,6 +391,9 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Region(BasicPoint min, BasicPoint max, System.Collections.Generic.List<IBasicGeometry> externalElementList = null)
         {
+            InitializeDefaults();
+            SetExternalElementList(externalElementList);
+            Area = new BasicL2D(min, new BasicVector(max.x - min.x, max.y - min.y, 0));
         }
 
         /// <summary>
@@ -365,26 +408,38 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void InitializeDefaults()
         {
+            itemcolor = Color.Black;
+            interior = Color.FromArgb(64, Color.Gray);
+            backgroundColor = Color.Transparent;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ResetCachedData()
         {
+            workingBounds = null;
+            triangleList = null;
+            UpdateElements();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void ConsistencyCheck()
-        {
-        }
+        { System.Diagnostics.Debug.Assert(l2d.UsableAreas.Count == 0 || polygon.Points.Count == l2d.UsableAreas[0].Count, "The region's polygon and outline differ"); }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetExternalElementList(System.Collections.Generic.List<IBasicGeometry> externalElementList)
         {
+            naturalElements?.RemoveAll(IsNaturalElement);
+            naturalElements = externalElementList ?? new System.Collections.Generic.List<IBasicGeometry>();
+            if (l2d != null)
+                UpdateElements();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ForEachLine(System.Action<BasicLine> action, bool includeAll)
         {
+            foreach (System.Collections.Generic.List<BasicPoint> area in includeAll ? l2d.UsableAreas : l2d.UsableAreas.Take(1))
+                for (int i = 0; i < area.Count; i++)
+                    action(new BasicLine(area[i], area[(i + 1) % area.Count]));
         }
 
         // --------------------------------------------------------------------------
@@ -396,7 +451,7 @@ namespace ObveRex
         {
             // This static helper builds an outline from a list of points without needing a Region
             // instance.
-            return default(BasicL2D);
+            return new BasicL2D(new List<List<BasicPoint>> { polygon.Select(p => p.Clone()).ToList() });
         }
 
         // --------------------------------------------------------------------------
@@ -406,6 +461,9 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RenderFill(ValtaVel.IGeometryRenderer renderer)
         {
+            renderer.SetColor(InteriorColor);
+            foreach (System.Collections.Generic.List<BasicPoint> area in l2d.UsableAreas)
+                renderer.Render(area);
         }
 
         /// <summary>
@@ -415,12 +473,21 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void Render(ValtaVel.IGeometryRenderer renderer, bool renderFill = false, bool extraStroke = false)
         {
+            if (renderFill)
+                RenderFill(renderer);
+            renderer.SetColor(BorderColor);
+            float thickness = renderer.DrawThickness;
+            if (extraStroke)
+                renderer.DrawThickness = thickness * 2;
+            ForEachLine(line => RenderLine(renderer, line), true);
+            renderer.DrawThickness = thickness;
+            if (editing)
+                RenderAnchors(renderer);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void RenderAnchors(ValtaVel.IGeometryRenderer renderer)
-        {
-        }
+        { ForEachLine(line => RenderAnchor(renderer, line.Start, line.Vector), true); }
 
         // --------------------------------------------------------------------------
         //  Interact's
@@ -433,12 +500,18 @@ namespace ObveRex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void MovePickedAnchor(BasicVector deltaVector)
         {
+            // With no vertex picked the whole area moves.
+            foreach (System.Collections.Generic.List<BasicPoint> area in l2d.UsableAreas)
+                for (int i = 0; i < area.Count; i++)
+                    if (topHit == null || (l2d.UsableAreas[topHit.area] == area && topHit.vertex == i))
+                        area[i] = area[i] + deltaVector;
+            dirty = true;
+            Area = l2d;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void RebuildTriangles()
-        {
-        }
+        { triangleList = BuildTriangles(); }
 
         /// <summary>
         /// Have to put this burden onto the collection here.  We can't expect the element to change itself...
@@ -446,6 +519,8 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void UpdateElements()
         {
+            naturalElements.RemoveAll(IsNaturalElement);
+            naturalElements.AddRange(Decompose());
         }
 
         /// <summary>
@@ -456,7 +531,11 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private System.Collections.Generic.List<BasicTriangle> BuildTriangles()
         {
-            return default(System.Collections.Generic.List<BasicTriangle>);
+            System.Collections.Generic.List<BasicTriangle> triangles = new System.Collections.Generic.List<BasicTriangle>();
+            foreach (System.Collections.Generic.List<BasicPoint> area in l2d.UsableAreas)
+                for (int i = 1; i + 1 < area.Count; i++)
+                    triangles.Add(new BasicTriangle(area[0], area[i], area[i + 1]));
+            return triangles;
         }
 
         /// <summary>
@@ -470,15 +549,19 @@ namespace ObveRex
         {
             // An out parameter must be assigned on every path, so distance is set before the
             // return.
-            distance = 0;
-            return default(IBasicGeometry);
+            distance = double.MaxValue;
+            IBasicGeometry best = null;
+            foreach (IBasicGeometry line in Decompose())
+            {
+                double d = ((BasicLine)line).DistanceTo(pick.startingPoint);
+                if (d < distance) { distance = d; best = line; }
+            }
+            return best;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Pick GetPick(BasicPickVector pickVector)
-        {
-            return default(Pick);
-        }
+        { return HitTest(pickVector); }
 
         /// <summary>
         /// the composite curve is the aggregation of all natural elements bounds: the Working bounds is a unit space
@@ -489,21 +572,21 @@ namespace ObveRex
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                if (workingBounds == null)
+                    CalcBounds();
+                return workingBounds;
             }
         }
 
         public BoundingBox Bounds
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            get { return null; }
-
+            get { return WorkingBounds; }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected virtual void CalcBounds()
-        {
-        }
+        { workingBounds = l2d.BoundingBox; }
 
         public BasicPoint oldMarker { get; set; }
 
@@ -544,11 +627,12 @@ namespace ObveRex
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return workingTransform;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                workingTransform = value;
             }
         }
 
@@ -559,6 +643,11 @@ namespace ObveRex
             // origin with the X unit vector as the axis.
             origin = BasicPoint.Origin;
             xAxis = BasicVector.UnitX;
+            System.Collections.Generic.List<BasicPoint> points = polygon.ToPoints();
+            if (points.Count < 2)
+                return;
+            origin = points[0];
+            xAxis = (points[1] - points[0]).Normalized();
         }
 
         // --------------------------------------------------------------------------
@@ -571,15 +660,21 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual bool LineIntersects(BasicInfiniteLine il)
         {
-            return true;
+            // The line crosses the region when the vertices do not all lie on one side of it.
+            bool left = false, right = false;
+            foreach (BasicPoint p in l2d.UsableAreas.SelectMany(a => a))
+            {
+                BasicVector d = p - il.FirstPoint;
+                double side = il.Direction.x * d.y - il.Direction.y * d.x;
+                left |= side >= 0;
+                right |= side <= 0;
+            }
+            return left && right;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool Contains(BasicPoint p)
-        {
-            return true;
-
-        }
+        { return l2d.PointInPolygon(p); }
 
         /// <summary>
         /// IWDException: This routine should be expanded to look for subcases, notably
@@ -589,39 +684,30 @@ namespace ObveRex
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool Contains(IGeometricContainer item)
-        {
-            return true;
-        }
+        { return ContainerPoints(item).All(p => l2d.PointIsInside(1e-9, p)) && !ContainerLines(item).Any(other => Decompose().Cast<BasicLine>().Any(line => Crosses(line, other))); }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool Intersects(IGeometricContainer item)
         {
-            return true;
+            return ContainerPoints(item).Any(Contains) || (item is Region r && polygon.ToPoints().Any(r.Contains))
+                || ContainerLines(item).Any(other => Decompose().Cast<BasicLine>().Any(line => line.Intersect(other, out BasicPoint _)));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public double Distance2D(IGeometricContainer test, System.Collections.Generic.List<BasicPoint> intersections)
-        {
-            return 0;
-        }
+        { return Distance(test, true, intersections); }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public double Distance(IGeometricContainer test, System.Collections.Generic.List<BasicPoint> intersections)
-        {
-            return 0;
-        }
+        { return Distance(test, false, intersections); }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public double Distance2D(IGeometricContainer test)
-        {
-            return 0;
-        }
+        { return Distance(test, true, null); }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public double Distance(IGeometricContainer test)
-        {
-            return 0;
-        }
+        { return Distance(test, false, null); }
 
         /// <summary>
         /// The flat argument chooses between planar and full distance. The other overloads cover
@@ -630,7 +716,24 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public double Distance(IGeometricContainer test, bool flat, System.Collections.Generic.List<BasicPoint> intersections)
         {
-            return 0;
+            // Overlapping areas are no distance apart; the crossings of their outlines are handed
+            // back.
+            System.Collections.Generic.List<BasicLine> mine = Decompose().Cast<BasicLine>().ToList(), others = ContainerLines(test);
+            foreach (BasicLine line in mine)
+                foreach (BasicLine other in others)
+                    if (line.Intersect(other, out BasicPoint crossing))
+                        intersections?.Add(crossing);
+            if (Intersects(test))
+                return 0;
+            System.Func<BasicPoint, BasicPoint> flatten = p => flat ? new BasicPoint(p.x, p.y) : p;
+            double distance = double.MaxValue;
+            foreach (BasicLine line in mine.Select(l => new BasicLine(flatten(l.Start), flatten(l.End))))
+                foreach (BasicPoint p in ContainerPoints(test))
+                    distance = Math.Min(distance, line.DistanceTo(flatten(p)));
+            foreach (BasicLine other in others.Select(l => new BasicLine(flatten(l.Start), flatten(l.End))))
+                foreach (BasicPoint p in polygon.ToPoints())
+                    distance = Math.Min(distance, other.DistanceTo(flatten(p)));
+            return distance;
         }
 
         // --------------------------------------------------------------------------
@@ -643,13 +746,17 @@ namespace ObveRex
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return default(System.Collections.Generic.List<IBasicGeometry>);
+                return naturalElements;
             }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void GetInfo(ref System.Collections.Generic.Dictionary<string, object> info)
         {
+            info["Area"] = l2d.Area;
+            info["Vertices"] = polygon.Points.Count;
+            foreach (KeyValuePair<string, object> attribute in Attributes)
+                info[attribute.Key] = attribute.Value;
         }
 
         // --------------------------------------------------------------------------
@@ -658,9 +765,7 @@ namespace ObveRex
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object Clone()
-        {
-            return null;
-        }
+        { return new Region(this); }
 
         // --------------------------------------------------------------------------
         //  IInteractiveGeometry interface
@@ -679,13 +784,26 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Pick HitTest(BasicPickVector pickVector)
         {
-            return default(Pick);
+            // A vertex within an anchor's reach is picked; else a pick inside the area takes the
+            // whole area.
+            BasicPoint p = pickVector.startingPoint;
+            topHit = null;
+            for (int a = 0; a < l2d.UsableAreas.Count && topHit == null; a++)
+                for (int i = 0; i < l2d.UsableAreas[a].Count; i++)
+                    if (l2d.UsableAreas[a][i].DistanceFrom(new BasicPoint(p.x, p.y, l2d.UsableAreas[a][i].z)) <= AnchorReach)
+                    {
+                        topHit = new BasicL2D.L2DHit { area = a, vertex = i };
+                        break;
+                    }
+            if (topHit == null && !Contains(p))
+                return Pick.BadPick;
+            return new Pick(this, topHit == null ? -1 : topHit.vertex, pickVector, 0);
         }
 
         public BasicL2D.L2DHit InteractionHandle
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            get { return default(BasicL2D.L2DHit); }
+            get { return topHit; }
         }
 
         /// <summary>
@@ -695,6 +813,10 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void Begin(BasicPickVector pickVector, InteractionFlags flags)
         {
+            interactionPick = HitTest(pickVector);
+            initialL2d = new BasicL2D(l2d);
+            oldTM = workingTransform;
+            inBeginEnd = true;
         }
 
         /// <summary>
@@ -704,12 +826,18 @@ namespace ObveRex
         [MethodImpl(MethodImplOptions.NoInlining)]
         private int FindSecondHitIndex(BasicPoint point, BasicL2D.L2DHit hit)
         {
-            return default(int);
+            // The neighbour of the hit vertex nearer to the point: the ends of the picked edge.
+            System.Collections.Generic.List<BasicPoint> area = l2d.UsableAreas[hit.area];
+            int next = (hit.vertex + 1) % area.Count, previous = (hit.vertex + area.Count - 1) % area.Count;
+            return area[next].DistanceFrom(point) <= area[previous].DistanceFrom(point) ? next : previous;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void UndoInteraction()
         {
+            if (initialL2d != null)
+                Area = new BasicL2D(initialL2d);
+            workingTransform = oldTM;
         }
 
         /// <summary>
@@ -719,18 +847,30 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool Interact(BasicPickVector pickVectorFrom, BasicPickVector pickVectorTo, InteractionFlags flags, double interactionScale)
         {
+            BasicVector delta = (pickVectorTo.startingPoint - pickVectorFrom.startingPoint) * interactionScale;
+            MovePickedAnchor(new BasicVector(delta.x, delta.y, 0));
+            // A move into a place the collision test refuses is taken back.
+            if (tester != null && tester(this))
+            {
+                MovePickedAnchor(new BasicVector(-delta.x, -delta.y, 0));
+                return false;
+            }
             return true;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void End(BasicPickVector pickVector, InteractionFlags flags)
         {
+            inBeginEnd = false;
+            if (initialL2d != null && initialL2d.Belongs != l2d.Belongs)
+                Update(new PropertyStateChange(this, nameof(Area), initialL2d, new BasicL2D(l2d)));
+            initialL2d = null;
+            topHit = null;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetCollisionTest(HasCollision tester)
-        {
-        }
+        { this.tester = tester; }
 
         /// <summary>
         /// Helper function -- we have to change the middle of an entity if the user has clicked on its midpoint.
@@ -750,20 +890,20 @@ namespace ObveRex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Update(AbstractStateChange change)
         {
+            change.target = this;
+            if (!Apply(change, false))
+                return false;
+            changeList?.Add(change);
             return true;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool Revert(AbstractStateChange change)
-        {
-            return true;
-        }
+        { return Apply(change, true); }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool Repeat(ref AbstractStateChange change)
-        {
-            return true;
-        }
+        { return Apply(change, false); }
 
         // --------------------------------------------------------------------------
         //  IRenderableGeometry interface
@@ -771,8 +911,7 @@ namespace ObveRex
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         void ValtaVel.IRenderableBasicGeometry.Render(ValtaVel.IGeometryRenderer renderer)
-        {
-        }
+        { Render(renderer, true); }
 
         /// <summary>
         /// For framework destructor
@@ -789,34 +928,38 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public RenderedGeometry BuildNormalGeometry(BasicPickVector pickVector, ValtaVel.IGeometryRenderer renderer)
         {
-            return default(RenderedGeometry);
+            renderer.BeginBuildRenderedGeometry();
+            Render(renderer, true);
+            return renderer.EndBuildRenderedGeometry();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void RenderArrow(ValtaVel.IGeometryRenderer renderer, BasicPoint point, BasicVector direction)
-        {
-        }
+        { renderer.Render(point, direction); }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void RenderLine(ValtaVel.IGeometryRenderer renderer, BasicLine line)
-        {
-        }
+        { renderer.Render(line); }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void RenderAnchor(ValtaVel.IGeometryRenderer renderer, BasicPoint point, BasicVector direction)
-        {
-        }
+        { renderer.Render(point, (float)AnchorReach, ValtaVel.Styles.PointStyle.Square); }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public RenderedGeometry BuildHoverGeometry(BasicPickVector pickVector, ValtaVel.IGeometryRenderer renderer)
         {
-            return default(RenderedGeometry);
+            renderer.BeginBuildRenderedGeometry();
+            Render(renderer, true, true);
+            return renderer.EndBuildRenderedGeometry();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public RenderedGeometry BuildSelectedGeometry(BasicPickVector pickVector, ValtaVel.IGeometryRenderer renderer)
         {
-            return default(RenderedGeometry);
+            renderer.BeginBuildRenderedGeometry();
+            Render(renderer, true, true);
+            RenderAnchors(renderer);
+            return renderer.EndBuildRenderedGeometry();
         }
 
         /// <summary>
@@ -827,9 +970,7 @@ namespace ObveRex
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Region BuildTransformed(BasicMatrix m)
-        {
-            return default(Region);
-        }
+        { return new Region(new BasicL2D(l2d.UsableAreas.Select(a => a.Select(p => m.Transform(p)).ToList()).ToList())); }
 
         /// <summary>
         /// Simple aggregated start point - simpleClosedPoligon -- just return the StartPoint of first line.
@@ -839,7 +980,7 @@ namespace ObveRex
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return default(BasicPoint);
+                return l2d.UsableAreas[0][0];
             }
         }
 
@@ -858,23 +999,27 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual void StartTransaction(CompositeStateChange changeList)
         {
+            this.changeList = changeList;
+            inTransaction = !inBeginEnd;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void CancelNullTransactions()
         {
+            if (changeList != null && changeList.NoChange)
+                EndTransaction();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual void EndTransaction()
         {
+            changeList = null;
+            inTransaction = false;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual bool InTransaction()
-        {
-            return true;
-        }
+        { return changeList != null; }
 
         /// <summary>
         /// Telerik wants their own list to manage this stuff - so we just return a list of the IBasicGeometries
@@ -883,7 +1028,9 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Collections.Generic.List<IBasicGeometry> Decompose()
         {
-            return default(System.Collections.Generic.List<IBasicGeometry>);
+            System.Collections.Generic.List<IBasicGeometry> lines = new System.Collections.Generic.List<IBasicGeometry>();
+            ForEachLine(line => lines.Add(line), true);
+            return lines;
         }
 
         public bool EnableTracking
@@ -891,11 +1038,13 @@ namespace ObveRex
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return enableTracking;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                enableTracking = value;
+                RaisePropertyChanged(PROP_EnableTracking);
             }
         }
 
@@ -904,13 +1053,14 @@ namespace ObveRex
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return !enableTracking;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                enableTracking = !value;
+                RaisePropertyChanged(PROP_SuppressPropertyChangeTracking);
             }
-
         }
 
         // --------------------------------------------------------------------------
@@ -922,28 +1072,36 @@ namespace ObveRex
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             add
             {
+                commandExecutedDelegate += value;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             remove
             {
+                commandExecutedDelegate -= value;
             }
-
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual void FireCommandExecuted([CallerMemberName] string command = "", params object[] args)
-        {
-        }
+        { commandExecutedDelegate?.Invoke(this, new CommandExecutedArgs { Command = command, Args = args }); }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void ActionWithUntrackedProperties(Action action)
-        {
-        }
+        { ActionWithUntrackedProperties(() => { action(); return true; }); }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public T ActionWithUntrackedProperties<T>(Func<T> func)
         {
-            return default(T);
+            bool tracking = enableTracking;
+            enableTracking = false;
+            try
+            {
+                return func();
+            }
+            finally
+            {
+                enableTracking = tracking;
+            }
         }
 
         // --------------------------------------------------------------------------
@@ -953,25 +1111,36 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public PelleVio.ITestCaptureSupport CreateFrom(System.IO.BinaryReader reader)
         {
-            return default(ITestCaptureSupport);
+            int count = reader.ReadInt32();
+            System.Collections.Generic.List<BasicPoint> points = new System.Collections.Generic.List<BasicPoint>();
+            for (int i = 0; i < count; i++)
+                points.Add(BasicPoint.CreateFrom(reader));
+            return new Region(points);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void BinarySerializeOut(System.IO.BinaryWriter writer)
         {
+            System.Collections.Generic.List<BasicPoint> points = polygon.ToPoints();
+            writer.Write(points.Count);
+            foreach (BasicPoint p in points)
+                p.BinarySerializeOut(writer);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string BinarySerializeOut()
         {
-            return default(string);
+            using (MemoryStream stream = new MemoryStream())
+            {
+                using (BinaryWriter writer = new BinaryWriter(stream))
+                    BinarySerializeOut(writer);
+                return Convert.ToBase64String(stream.ToArray());
+            }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string AsTestConstructor()
-        {
-            return default(string);
-        }
+        { return "new Region(new List<BasicPoint> { " + string.Join(", ", polygon.ToPoints().Select(p => $"new BasicPoint({p.X}, {p.Y}, {p.Z})")) + " })"; }
 
         /// <summary>
         /// Pre: The entity in wc is in units space
@@ -980,13 +1149,62 @@ namespace ObveRex
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void AddToBounds(BoundingBox b)
+        { b.ExpandToInclude(Bounds); }
+
+        /// <summary>
+        /// How near a pick must come to a vertex to take it: a fiftieth of the area's larger side.
+        /// </summary>
+        private double AnchorReach
         {
+            get { return Math.Max(Bounds.Width, Bounds.Height) / 50; }
+        }
+
+        /// <summary>
+        /// Writes the old (revert) or new value of a property change to this region.
+        /// </summary>
+        private bool Apply(AbstractStateChange change, bool revert)
+        {
+            PropertyStateChange propertyChange = change as PropertyStateChange;
+            System.Reflection.PropertyInfo property = propertyChange == null ? null : GetType().GetProperty(propertyChange.PropertyName);
+            if (property == null || !property.CanWrite)
+                return false;
+            object value = revert ? propertyChange.before : propertyChange.after;
+            property.SetValue(this, value is BasicL2D outline ? new BasicL2D(outline) : value);
+            return true;
+        }
+
+        /// <summary>
+        /// The vertices of a container: a region's polygon, else the corners of its bounds.
+        /// </summary>
+        private static System.Collections.Generic.List<BasicPoint> ContainerPoints(IGeometricContainer item)
+        {
+            if (item is Region r)
+                return r.l2d.UsableAreas.SelectMany(a => a).ToList();
+            BoundingBox b = item.Bounds;
+            return new System.Collections.Generic.List<BasicPoint> { new BasicPoint(b.MinX, b.MinY), new BasicPoint(b.MaxX, b.MinY), new BasicPoint(b.MaxX, b.MaxY), new BasicPoint(b.MinX, b.MaxY) };
+        }
+
+        private static System.Collections.Generic.List<BasicLine> ContainerLines(IGeometricContainer item)
+        {
+            System.Collections.Generic.List<BasicPoint> points = ContainerPoints(item);
+            if (item is Region r)
+                return r.Decompose().Cast<BasicLine>().ToList();
+            return Enumerable.Range(0, points.Count).Select(i => new BasicLine(points[i], points[(i + 1) % points.Count])).ToList();
+        }
+
+        /// <summary>
+        /// True when two segments cross inside both, not only touching at an end.
+        /// </summary>
+        private static bool Crosses(BasicLine a, BasicLine b)
+        {
+            return a.Intersect(b, out BasicPoint p) && new[] { a.Start, a.End, b.Start, b.End }.All(end => end.DistanceFrom(p) > 1e-9);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private bool IsNaturalElement(IBasicGeometry element)
         {
-            return true;
+            // The region's own elements are the lines of its outline.
+            return element is BasicLine;
         }
     }
 

@@ -1,0 +1,141 @@
+using System.Collections.Generic;
+using System.Linq;
+using CalvoTia;
+using FENDETOSecurity;
+using GarteLio;
+using GarviZo;
+using GarviZo.Unit;
+using Gallevan;
+using ObveRex;
+using PririRen;
+using TelneVex;
+using Xunit;
+
+namespace Desktop.Tests
+{
+    /// <summary>
+    /// The layout model: reserved areas, seams, joints and notes on a layout made in the layout
+    /// editor, opened behind the licence check.
+    /// </summary>
+    public class LayoutModelTests
+    {
+        private static void Near(double x, double y, BasicPoint actual) { Assert.True(new BasicPoint(x, y).SameAs(new BasicPoint(actual.x, actual.y), 1e-6), $"({x}, {y}) != {actual}"); }
+
+        private static List<IBasicGeometry> Rectangle(double x0, double y0, double x1, double y1)
+        {
+            var c = new[] { new BasicPoint(x0, y0), new BasicPoint(x1, y0), new BasicPoint(x1, y1), new BasicPoint(x0, y1) };
+            return Enumerable.Range(0, 4).Select(i => (IBasicGeometry)new BasicLine(c[i], c[(i + 1) % 4])).ToList();
+        }
+
+        [Fact]
+        public void ReservedAreasAreGeneratedMovedByTheirAnchorAndClonedWithTheirPolygon()
+        {
+            MainForm.Hasp = new Security();
+            using (MainForm mainForm = new MainForm())
+            {
+                mainForm.OpenProduct(new TelneVexCreator());
+                var form = Assert.IsType<TelneVexForm>(mainForm.ProductControl);
+                form.resAreaPatterns.Add(new BasicPoint(300, 200));
+                form.resAreaPatterns.Add(new BasicPoint(500, 400));
+                form.ExecuteGenerateReservedAreas();
+
+                ReservedArea second = form.generatedReservedAreas[1];
+                Assert.Equal(500 * 400, second.Area.Area, 6);
+                Assert.Equal(4, second.Polygon.Points.Count);
+                Assert.Equal(500 * 400, ((FenreLor.Contour)second).Area, 6);
+
+                // A pick on the corner (800, 400) takes that anchor; dragging it 100 right pulls the
+                // corner out and leaves the others.
+                var corner = new BasicPickVector(new BasicPoint(800, 400, 10), new BasicPoint(800, 400, -10));
+                second.Begin(corner, FenreLor.InteractionFlags.NormalDrag);
+                var to = new BasicPickVector(new BasicPoint(900, 400, 10), new BasicPoint(900, 400, -10));
+                Assert.True(second.Interact(corner, to, FenreLor.InteractionFlags.NormalDrag, 1));
+                second.End(to, FenreLor.InteractionFlags.NormalDrag);
+                Near(900, 400, second.Polygon.ToPoints()[2]);
+                Near(300, 0, second.Polygon.ToPoints()[0]);
+                Assert.Equal(500 * 400 + 100 * 400 / 2, second.Area.Area, 6);
+                Assert.True(second.WorkingBounds.ContainsPoint(new BasicPoint(899, 399)));
+
+                var clone = (ReservedArea)second.Clone();
+                Assert.Equal(second.Polygon.ToPoints().Select(p => p.x), clone.Polygon.ToPoints().Select(p => p.x));
+                clone.MovePickedAnchor(new BasicVector(0, 50, 0));
+                Near(900, 400, second.Polygon.ToPoints()[2]);
+                Near(900, 450, clone.Polygon.ToPoints()[2]);
+            }
+        }
+
+        [Fact]
+        public void ASeamSplitsAPartInTwo()
+        {
+            // A 50 x 30 part; the seam crosses it upright 20 along its bottom edge.
+            var contour = new SeamNestContour { Geometries = Rectangle(0, 0, 50, 30), UniqueID = 7 };
+            var parameters = new DynamicSeamParameters { PlateWidth = 60, PlateThickness = 4, StudCount = 2, Size = new TParameter(5), Language = "de-DE" };
+            parameters.SetSeamLocation(contour.Geometries[0], new TParameter(0.4));
+            var seam = new DynamicSeamGeometry(parameters) { SeamID = "S1" };
+            seam.WorkingTransform = BasicMatrix.MakeTranslation(20, 0, 0) * BasicMatrix.CreateAngleAxis(90, 0, 0, 1);
+            seam.Rebuild();
+
+            contour.AddSeam(seam);
+            List<NestContour> pieces = contour.Children;
+            Assert.Equal(2, pieces.Count);
+            Assert.Equal(new[] { 20.0 * 30, 30.0 * 30 }, pieces.Select(p => ((FenreLor.Contour)p).Area).OrderBy(a => a).Select(a => System.Math.Round(a, 6)));
+            Assert.True(contour.HasChild(8) && contour.HasChild(9) && !contour.HasChild(7));
+            Assert.All(contour.SeamChildren.ToArray(), child => Assert.True(child.SeamAssociations.Contains("S1")));
+
+            // Taking the seam away leaves the part whole.
+            contour.RemoveSeam(seam);
+            Assert.Empty(contour.Children);
+        }
+
+        [Fact]
+        public void AJointJoinsTwoParts()
+        {
+            // The working part's top edge is laid on the base part's right edge, head to tail.
+            var basePart = new NestContour(Rectangle(0, 0, 100, 50)) { UniqueID = 1 };
+            var workingPart = new NestContour(Rectangle(300, 200, 340, 260)) { UniqueID = 2 };
+            var joint = new Joint { BaseContour = basePart, BaseEntityIndex = 1, BaseEntityLocation = new TParameter(0), WorkingContour = workingPart, WorkingEntityIndex = 2, WorkingEntityLocation = new TParameter(1) };
+
+            BasicMatrix snap = joint.ApplySnap();
+            Assert.True(joint.SnapValid);
+            workingPart.ApplyWorkingTransform();
+            // The working part lies beside the base part, its edge on (100, 0) - (100, 40).
+            Near(100, 0, workingPart.Geometries[2].EndPoint);
+            Near(100, 40, workingPart.Geometries[2].StartPoint);
+            Assert.Equal(100, workingPart.WorkingBounds.MinX, 6);
+            Assert.Equal(160, workingPart.WorkingBounds.MaxX, 6);
+            Assert.Equal(0, workingPart.WorkingBounds.MinY, 6);
+
+            // The user's move along the joint is undone with the transaction.
+            var change = new CompositeStateChange();
+            joint.StartTransaction(change);
+            joint.MoveY = new Millimeter(5);
+            joint.EndTransaction();
+            Assert.Equal(5, (double)joint.MoveY, 9);
+            change.Revert();
+            Assert.Equal(0, (double)joint.MoveY, 9);
+        }
+
+        [Fact]
+        public void ANoteKeepsItsTextThroughUndo()
+        {
+            var part = new NestContour(Rectangle(0, 0, 100, 50));
+            var note = new GartelioNote { Text = "Polish edge", TextAnchor = new BasicPoint(10, 10), Editing = true };
+            var change = new CompositeStateChange();
+            part.StartTransaction(change);
+            part.AddNote(note);
+            var edited = new GartelioNote(note) { Text = "Polish both edges" };
+            Assert.True(edited.Editing);
+            part.ModifyNote(note, edited);
+            part.EndTransaction();
+            Assert.Equal("Polish both edges", Assert.Single(part.GetNotes()).Text);
+
+            change.Revert();
+            Assert.Empty(part.GetNotes());
+            change.Update();
+            Assert.Equal("Polish both edges", Assert.Single(part.GetNotes()).Text);
+            // Undoing only the edit brings the first text back.
+            change[1].Revert();
+            Assert.Equal("Polish edge", Assert.Single(part.GetNotes()).Text);
+        }
+    }
+}
