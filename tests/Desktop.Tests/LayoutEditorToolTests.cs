@@ -101,6 +101,31 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void PicksAreReadStepByStepAndEscapeStartsTheToolOver()
+        {
+            var part = Rectangle(0, 0, 200, 100);
+            var handler = new ParallelPickHandler();
+            var picks = new PickList();
+            picks.AddPick(new Pick(new BasicPickVector(new BasicPoint(0, 0, 1), BasicPoint.ORIGIN)));
+            picks.AddPick(OnEdge(part.Geometries[0]));
+            picks.AddPick(OnEdge(part.Geometries[1]));
+
+            // the bare ray is no step: the first step is the first edge
+            Assert.Same(part.Geometries[0], handler.GetRealPick(picks, 0).entity);
+            Assert.False(handler.GetRealPick(picks, 2).Valid);
+            int index = 0;
+            Assert.Same(part.Geometries[0], handler.GetNextRealPick(picks, ref index).entity);
+            Assert.Same(part.Geometries[1], handler.GetNextRealPick(picks, ref index).entity);
+            Assert.False(handler.GetNextRealPick(picks, ref index).Valid);
+            Assert.True(handler.ConstraintsMet(picks));
+
+            Assert.False(handler.ProcessKey(Keys.A, picks, default(Pick)));
+            Assert.True(handler.ProcessKey(Keys.Escape, picks, default(Pick)));
+            Assert.Equal(0, picks.Count);
+            Assert.False(handler.ConstraintsMet(picks));
+        }
+
+        [Fact]
         public void MoveSlabDragsThePickedSlabUntilTheMouseIsReleased()
         {
             var form = new TelneVexForm();
