@@ -1,4 +1,6 @@
 using System;
+using FENDETOSecurity;
+using Gallevan;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
@@ -19,8 +21,27 @@ namespace Desktop.Tests
     /// The layout editor's pick tools, each activated through the registry the editor form
     /// registers them with, acting on a layout of plain parts.
     /// </summary>
-    public class LayoutEditorToolTests
+    public class LayoutEditorToolTests : IDisposable
     {
+        readonly MainForm mainForm;
+        readonly TelneVexForm form;
+
+        /// <summary>
+        /// The editor opens in the main window behind the refused dongle, as a user opens it.
+        /// </summary>
+        public LayoutEditorToolTests()
+        {
+            MainForm.Hasp = new Security();
+            mainForm = new MainForm();
+            mainForm.OpenProduct(new TelneVexCreator());
+            form = Assert.IsType<TelneVexForm>(mainForm.ProductControl);
+        }
+
+        public void Dispose()
+        {
+            mainForm.Dispose();
+        }
+
         static Contour Rectangle(double x0, double y0, double x1, double y1)
         {
             return new Contour(new List<IBasicGeometry>
@@ -63,7 +84,6 @@ namespace Desktop.Tests
         [Fact]
         public void RotateToolsTurnThePickedPartAboutItsCentreAndTheRegistryKeepsOneToolCurrent()
         {
-            var form = new TelneVexForm();
             var part = Rectangle(0, 0, 200, 100);
             var half = new RotateClockWisePickHandler.PMRotateClockWiseToolStripMenuItem { PickHandler = new RotateClockWisePickHandler() };
             var quarter = new RotateConterClockWisePickHandler.PMRotateConterClockWiseToolStripMenuItem { PickHandler = new RotateConterClockWisePickHandler() };
@@ -128,7 +148,6 @@ namespace Desktop.Tests
         [Fact]
         public void MoveSlabDragsThePickedSlabUntilTheMouseIsReleased()
         {
-            var form = new TelneVexForm();
             var slab = Rectangle(0, 0, 3000, 1800);
             var handler = new MoveSlabPickHandler { PMForm = form };
             PickToolRegistry.ActivateHandler(handler);
@@ -149,7 +168,6 @@ namespace Desktop.Tests
         [Fact]
         public void ANoteIsAnchoredLabelledTypedAndLaterEdited()
         {
-            var form = new TelneVexForm();
             var part = Rectangle(0, 0, 200, 100);
             var handler = new EditNotesPickHandler();
             Activate(form, new EditNotesPickHandler.NotesMenuItem { PickHandler = handler });
@@ -181,7 +199,6 @@ namespace Desktop.Tests
         [Fact]
         public void FillHoleTurnsThePickedHoleIntoAPartAndCounterDeleteRemovesTheCounter()
         {
-            var form = new TelneVexForm();
             var part = Rectangle(0, 0, 1000, 600);
             var sink = Rectangle(300, 200, 700, 400).ToContour();
             var cooktop = Rectangle(800, 100, 900, 500).ToContour();
@@ -211,7 +228,6 @@ namespace Desktop.Tests
         [Fact]
         public void EdgeToolsTurnTheMovingPartUntilItsEdgeLinesUpWithTheStationaryOne()
         {
-            var form = new TelneVexForm();
             var stationary = Rectangle(0, 0, 1000, 600);
             var moving = new Contour(new List<IBasicGeometry>
             {
@@ -263,7 +279,6 @@ namespace Desktop.Tests
         [Fact]
         public void OrientLaysThePartAlongTheFirstEdgeThenTheSecondAndOTurnsItOver()
         {
-            var form = new TelneVexForm();
             var part = new Contour(new List<IBasicGeometry>
             {
                 new BasicLine(new BasicPoint(0, 0), new BasicPoint(300, 400)),
@@ -295,7 +310,6 @@ namespace Desktop.Tests
         [Fact]
         public void ALocationMarkIsPlacedOnThePickedPartAndDraggedInEditMode()
         {
-            var form = new TelneVexForm();
             var part = new NestContour(Rectangle(0, 0, 1000, 600).Geometries);
             var handler = new LocationMarkPickHandler();
             Activate(form, new LocationMarkPickHandler.PickHandlerMenuItem { PickHandler = handler });
@@ -320,7 +334,6 @@ namespace Desktop.Tests
         [Fact]
         public void CuttingGeometryPickedFirstBecomesTheSawBoundaryOfTheCounterPickedSecond()
         {
-            var form = new TelneVexForm();
             var counter = new NestContour { UniqueID = 7 };
             var geometry = new NestContour { UniqueID = 9 };
             var handler = new CuttingGeometryHandlers.CuttingGeometryPickHandler();
@@ -340,7 +353,6 @@ namespace Desktop.Tests
         [Fact]
         public void AReservedAreaIsPlacedFromTheSelectedPatternAndThenSelected()
         {
-            var form = new TelneVexForm();
             var slab = Rectangle(0, 0, 3000, 1800);
             var place = new PrimimaticPickHandler { PMForm = form };
             var select = new SelectReservedAreaPickHandler { PMForm = form };
