@@ -61,6 +61,7 @@ namespace Desktop.Tests
             var drawing = new Drawing { Elements = new ReadOnlyCollection<AbstractInteractiveGeometryModel>(new AbstractInteractiveGeometryModel[] { part }) };
             using (var view = new GraphicsViewModel(drawing))
             {
+                Assert.Equal(100, view.StaticBounds.Width);
                 view.ActivateTransformPickHandler.Execute(null);
                 Assert.IsType<TransformPickHandler>(view.CurrentPickMode);
                 Assert.Equal("Pick the start of the reference line", view.PickHelp);

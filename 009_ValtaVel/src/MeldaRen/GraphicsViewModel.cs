@@ -126,7 +126,10 @@ namespace MeldaRen
             RaisePropertyChanged(nameof(PickHelp));
         }
 
-        public System.Windows.Forms.Cursor CurrentCursor { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } }
+        /// <summary>
+        /// A cross while a tool is picking, the arrow otherwise.
+        /// </summary>
+        public System.Windows.Forms.Cursor CurrentCursor { [MethodImpl(MethodImplOptions.NoInlining)] get { return currentPickMode != null ? System.Windows.Forms.Cursors.Cross : System.Windows.Forms.Cursors.Default; } }
 
         /// <summary>
         /// Only one pick handler is current at a time; entering a new one goes through its
@@ -204,7 +207,19 @@ namespace MeldaRen
         /// This is the geometry library's BoundingBox, spelled out because SharpDX also declares a
         /// BoundingBox.
         /// </summary>
-        public PririRen.BoundingBox StaticBounds { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } }
+        public PririRen.BoundingBox StaticBounds
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                // the bounds of every element of the model
+                PririRen.BoundingBox bounds = new PririRen.BoundingBox();
+                if (model.Elements != null)
+                    foreach (AbstractInteractiveGeometryModel element in model.Elements)
+                        element.AddToBounds(bounds);
+                return bounds;
+            }
+        }
 
         public RenderPlan StaticContent { [MethodImpl(MethodImplOptions.NoInlining)] get { return staticContent; } [MethodImpl(MethodImplOptions.NoInlining)] private set { SetProperty(ref staticContent, value); } }
 
