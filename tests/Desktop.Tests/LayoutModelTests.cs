@@ -137,5 +137,78 @@ namespace Desktop.Tests
             change[1].Revert();
             Assert.Equal("Polish edge", Assert.Single(part.GetNotes()).Text);
         }
+        [Fact]
+        public void LayersShowAndHide()
+        {
+            using (var layers = new TelneVexLayerManager())
+            {
+                bool? told = null;
+                layers.NotesLayer.OnVisibleChanged += (sender, visible) => told = visible;
+                Assert.True(layers.NotesVisible);
+
+                layers.NotesVisible = false;
+                Assert.False(layers.NotesVisible);
+                Assert.False(layers.NotesLayer.Visible);
+                Assert.False(told);
+                Assert.True(layers.MarkupVisible);
+
+                layers.NotesVisible = true;
+                Assert.True(layers.NotesVisible);
+                Assert.True(told);
+            }
+        }
+
+        [Fact]
+        public void ADxfWrittenFromALayoutReadsBack()
+        {
+            // A part with a rounded corner and a note, written on a layer of its own.
+            var outline = Rectangle(0, 0, 100, 50);
+            outline[1] = new BasicLine(new BasicPoint(100, 0), new BasicPoint(100, 40));
+            outline.Insert(2, new BasicArc(new BasicPoint(90, 40), new BasicPoint(100, 40), new BasicPoint(90, 50), BasicVector.UnitZ));
+            outline[3] = new BasicLine(new BasicPoint(90, 50), new BasicPoint(0, 50));
+            var part = new NestContour(outline);
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "layout-" + System.Guid.NewGuid() + ".dxf");
+            try
+            {
+                var writer = new ZENTAREN.DXFFile(path) { WriteLayer = "Parts" };
+                Assert.True(writer.InitWrite());
+                Assert.True(writer.WriteGeometry(part.Geometries));
+                Assert.True(writer.WriteNote(new Note { Text = "Polish %%c 10", TextAnchor = new BasicPoint(20, 20) }));
+                Assert.True(writer.WriteComment("written by a test", new BasicPoint(0, 0)));
+                Assert.True(writer.FinishWrite());
+
+                var read = new List<IBasicGeometry>();
+                var notes = new List<Note>();
+                var reader = new ZENTAREN.DXFFile(path);
+                reader.GeometryHandler += read.Add;
+                reader.DataHandler += data => notes.AddRange(data.OfType<Note>());
+                Assert.True(reader.Read());
+
+                Assert.Equal(5, read.Count);
+                for (int i = 0; i < 5; i++)
+                {
+                    Near(part.Geometries[i].StartPoint.x, part.Geometries[i].StartPoint.y, read[i].StartPoint);
+                    Near(part.Geometries[i].EndPoint.x, part.Geometries[i].EndPoint.y, read[i].EndPoint);
+                    Assert.Equal("Parts", ((AbstractGeometryAttributeProvider)read[i])[ZENTAREN.DXFFile.DXFLayerID]);
+                }
+                Assert.Equal(10, Assert.IsType<Arc>(read[2]).Radius, 9);
+                Assert.Equal(new FenreLor.Contour(part.Geometries).Area, new FenreLor.Contour(read).Area, 6);
+                // The comment's layer is passed over; the note's diameter code is decoded.
+                Assert.Equal("Polish \u2300 10", Assert.Single(notes).Text);
+
+                // An inch file is scaled back to millimetres on reading.
+                ZENTAREN.DXFFile.WriteGeometry(path, new BasicLine(new BasicPoint(0, 0), new BasicPoint(254, 0)), true);
+                read.Clear();
+                var inches = new ZENTAREN.DXFFile(path) { UnitStyle = ZENTAREN.DXFFile.UnitOptions.UnitlessInch };
+                inches.GeometryHandler += read.Add;
+                Assert.True(inches.Read());
+                Assert.Equal(254, Assert.Single(read).Length, 9);
+                Assert.False(new ZENTAREN.DXFFile(path + ".missing").Read());
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+            }
+        }
     }
 }

@@ -49,41 +49,39 @@ namespace TelneVex
 
     public bool NotesVisible
     {
-      // The getter reports only whether the manager has not been disposed; it does not read the
-      // notes layer's own visibility, so it stays true after hiding the layer until disposal.
-      [MethodImpl(MethodImplOptions.NoInlining)] get => !this.disposedValue;
-      // The setter forwards to SetLayerVisible, which has an empty body, so assigning false leaves
-      // the layer unchanged.
+      // A layer shows while the manager is not disposed and the layer itself is visible.
+      [MethodImpl(MethodImplOptions.NoInlining)] get => !this.disposedValue && this.NotesLayer.Visible;
       [MethodImpl(MethodImplOptions.NoInlining)] set => this.SetLayerVisible((Layer) this.NotesLayer, value);
     }
 
     public bool LockedPartsVisible
     {
-      [MethodImpl(MethodImplOptions.NoInlining)] get => !this.disposedValue;
+      [MethodImpl(MethodImplOptions.NoInlining)] get => !this.disposedValue && this.LockedPartsLayer.Visible;
       [MethodImpl(MethodImplOptions.NoInlining)] set => this.SetLayerVisible((Layer) this.LockedPartsLayer, value);
     }
 
     public bool MarkupVisible
     {
-      [MethodImpl(MethodImplOptions.NoInlining)] get => !this.disposedValue;
+      [MethodImpl(MethodImplOptions.NoInlining)] get => !this.disposedValue && this.MarkupLayer.Visible;
       [MethodImpl(MethodImplOptions.NoInlining)] set => this.SetLayerVisible((Layer) this.MarkupLayer, value);
     }
 
     public bool UnusableAreasVisible
     {
-      [MethodImpl(MethodImplOptions.NoInlining)] get => !this.disposedValue;
+      [MethodImpl(MethodImplOptions.NoInlining)] get => !this.disposedValue && this.UnusableAreasLayer.Visible;
       [MethodImpl(MethodImplOptions.NoInlining)] set => this.SetLayerVisible((Layer) this.UnusableAreasLayer, value);
     }
 
     public bool EnhancementVisible
     {
-      [MethodImpl(MethodImplOptions.NoInlining)] get => !this.disposedValue;
+      [MethodImpl(MethodImplOptions.NoInlining)] get => !this.disposedValue && this.EnhancementLayer.Visible;
       [MethodImpl(MethodImplOptions.NoInlining)] set => this.SetLayerVisible((Layer) this.EnhancementLayer, value);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void SetLayerVisible(Layer layer, bool visible)
     {
+      layer.Visible = visible;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -132,18 +130,19 @@ namespace TelneVex
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Dispose()
     {
+      this.ReleaseResources(true);
     }
 
     public bool Disposed
     {
-      // The only read of disposedValue that is not negated; Dispose does not set the field, so
-      // this stays false.
+      // The only read of disposedValue that is not negated; Dispose sets it.
       [MethodImpl(MethodImplOptions.NoInlining)] get => this.disposedValue;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void ReleaseResources(bool disposing)
     {
+      this.disposedValue = true;
     }
   }
 }

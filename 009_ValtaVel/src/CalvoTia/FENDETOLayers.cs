@@ -23,16 +23,18 @@ namespace CalvoTia {
 		private bool desiredVisiblityDefault;
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DefaultVisibilityManager(bool desiredVisiblityDefault = true) {
+			this.desiredVisiblityDefault = desiredVisiblityDefault;
 		}
 		/// <summary>
 		/// Returns the default visibility.
 		/// </summary>
 		/// <param name="identifier">the object being queried</param>
-		/// <returns>always returns true</returns>
+		/// <returns>the default visibility the manager was made with</returns>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool IsVisible(string identifier) {
-			// The identifier is not examined, so any value, including null or empty, yields true.
-			return true;
+			// The identifier is not examined, so any value, including null or empty, yields the
+			// default.
+			return desiredVisiblityDefault;
 		}
 	}
 
@@ -58,77 +60,82 @@ namespace CalvoTia {
 		public virtual string Name {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-				// The getter returns null and the setter discards the value, so a name set here is
-				// not read back.
-				return null;
+				return name;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set {
+				name = value;
 			}
 		}
 		public virtual string ToolTip {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-				return null;
+				return description;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set {
+				description = value;
 			}
 		}
 		public virtual string QuickHelp {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-				return null;
+				return quickHelp;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set {
+				quickHelp = value;
 			}
 		}
 
 		public virtual bool Visible {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-				// Always reports visible, and values given to the setter are not kept.
-				return true;
+				return visible;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set {
+				visible = value;
 			}
 		}
 		public virtual int ContentCount {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-				// Always 0, whatever was assigned.
-				return 0;
+				return contentCount;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set {
+				contentCount = value;
 			}
 		}
 
 		public virtual bool DisableVisibleToggle {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-				// Always true, regardless of any value assigned.
-				return true;
+				return disableVisibleToggle;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set {
+				disableVisibleToggle = value;
 			}
 		}
+		/// <summary>
+		/// Layers sort by name.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int CompareTo(object obj) {
-			// Every layer compares equal to any object, including null or a non-layer. Sorting
-			// therefore gives no defined order, and an unstable sort may rearrange layers.
-			return 0;
+			return string.Compare(Name, (obj as Layer)?.Name, System.StringComparison.CurrentCulture);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override string ToString() {
-			// Returns null rather than the name, so string formatting of a layer yields nothing.
-			return null;
+			return Name;
 		}
+		/// <summary>
+		/// A new layer is shown.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected Layer() {
+			visible = true;
 		}
 	}
 	/// <summary>
@@ -153,6 +160,9 @@ namespace CalvoTia {
 		/// <param name="quickHelp">and the quick help for the layer to be shown on any user interfaces involving layer visibility</param>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public SimpleVisibilityLayer(string name, string description = "", string quickHelp = "") {
+			Name = name;
+			ToolTip = description;
+			QuickHelp = quickHelp;
 		}
 		private IVision vision;
 		/// <summary>
@@ -161,6 +171,7 @@ namespace CalvoTia {
 		/// <param name="vision">how the layer's content is seen</param>
 		public SimpleVisibilityLayer(IVision vision) {
 			this.vision = vision;
+			base.Visible = vision.Visible;
 		}
 		/// <summary>
 		/// A property that indicates that the visibility of an entity or a child of the entity is visible. Logically,
@@ -169,44 +180,57 @@ namespace CalvoTia {
 		public override bool Visible {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-				// Overrides the base but keeps the same outcome: always true, with assignments
-				// ignored.
-				return true;
+				return base.Visible;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set {
+				// Showing or hiding the layer is told to the system, so the screen can follow.
+				if (base.Visible == value) {
+					return;
+				}
+				base.Visible = value;
+				visibleChanged?.Invoke(this, value);
 			}
 		}
 		public override int ContentCount {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-				return 0;
+				return layerCount;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set {
+				layerCount = value;
 			}
 		}
 
-		/// <summary>
-		/// The add and remove accessors store no handler, so subscribing to this event results in
-		/// no callbacks.
-		/// </summary>
 		public event VisibleChangedHandler OnVisibleChanged {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			add {
+				visibleChanged += value;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			remove {
+				visibleChanged -= value;
 			}
 		}
+		/// <summary>
+		/// A simple layer holds no members of its own; layers that do draw them here.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected virtual void RenderMembers(IGeometryRenderer renderer) {
 		}
 		/// <summary>
-		/// The body does nothing, including not calling RenderMembers.
+		/// A hidden layer draws nothing; a shown one draws its members in its vision's colour.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Render(IGeometryRenderer renderer) {
+			if (!Visible) {
+				return;
+			}
+			if (vision != null) {
+				renderer.SetColor(vision.Color);
+			}
+			RenderMembers(renderer);
 		}
 	}
 
@@ -225,12 +249,13 @@ namespace CalvoTia {
 		/// <returns>whether the layer is visisble</returns>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool IsVisible(string identifier) {
-			// Every identifier is reported as visible, whether or not a layer with that name
-			// exists.
-			return true;
+			// An identifier no layer is named by is visible.
+			TreeNode<Layer> node = layers.FindNode(layer => layer != null && layer.Name == identifier);
+			return node == null || node.Data.Visible;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public LayerManager() {
+			layers = new TreeNode<Layer>();
 		}
 	}
 

@@ -102,20 +102,72 @@ namespace ZENTAREN
 
 		private DataDelegate _dataHandler;
 
+		/// <summary>
+		/// The model's layer of that name, made when it is not there yet.
+		/// </summary>
+		private DxfLayer WriteLayerNamed(string name)
+		{
+			DxfLayer layer = _model.Layers.Find(l => l.Name == name);
+			if (layer == null)
+				_model.Layers.Add(layer = new DxfLayer(name));
+			return layer;
+		}
+
+		private static WW.Math.Point3D ToPoint3D(Point p)
+		{
+			return new WW.Math.Point3D(p.x, p.y, p.z);
+		}
+
+		private static Point ToPoint(WW.Math.Point3D p, BasicMatrix matrixCS2WCS)
+		{
+			Point point = new Point(p.X, p.Y, p.Z);
+			return matrixCS2WCS == null ? point : matrixCS2WCS.Transform(point);
+		}
+
+		private static WW.Math.Point3D OnCircle(Point center, double radius, double degrees)
+		{
+			double a = degrees * Math.PI / 180;
+			return new WW.Math.Point3D(center.x + radius * Math.Cos(a), center.y + radius * Math.Sin(a), center.z);
+		}
+
+		/// <summary>
+		/// The layer and colour an entity was read with, kept on the geometry made from it.
+		/// </summary>
+		private Dictionary<string, object> Attributes(DxfEntity entity)
+		{
+			Dictionary<string, object> attributes = new Dictionary<string, object>();
+			if (entity.Layer != null)
+				attributes[DXFLayerID] = entity.Layer.Name;
+			if (entity.Color.HasValue)
+				attributes[DXFColorID] = GetEntityColor(entity);
+			return attributes;
+		}
+
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private bool CheckModel()
-		{
-			return true;
-		}
+		{ return _model != null; }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void RunSafe(Action callback)
 		{
+			// A broken file stops the read or write and is told to the trace, not to the caller.
+			try
+			{
+				callback();
+			}
+			catch (Exception ex) when (ex is System.IO.IOException || ex is FormatException || ex is InvalidOperationException || ex is UnauthorizedAccessException)
+			{
+				System.Diagnostics.Trace.WriteLine("DXF " + _filePath + ": " + ex.Message);
+			}
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public DXFFile(string filePath)
 		{
+			_filePath = filePath;
+			Name = System.IO.Path.GetFileNameWithoutExtension(filePath);
+			_controlCharacters = new List<char>();
+			_layerNames = new List<string>();
 		}
 
 		/// <summary>
@@ -125,16 +177,22 @@ namespace ZENTAREN
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static void WriteGeometry(string filename, List<IBasicGeometry> geometry, bool isInch, int version = 21)
 		{
+			DXFFile file = new DXFFile(filename) { IsMetric = !isInch, VersionDXF = version };
+			file.InitWrite();
+			file.WriteGeometry(geometry);
+			file.FinishWrite();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static void WriteGeometry(string filename, IBasicGeometry geometry, bool isInch, int version = 21)
-		{
-		}
+		{ WriteGeometry(filename, new List<IBasicGeometry> { geometry }, isInch, version); }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public bool InitWrite()
 		{
+			CreateModel();
+			ApplyWriteSettings();
+			_initialized = true;
 			return true;
 		}
 
@@ -152,12 +210,19 @@ namespace ZENTAREN
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void CreateModel()
 		{
+			_model = new DxfModel();
+			_layer = null;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public bool FinishWrite()
 		{
-			return true;
+			if (!_initialized || !CheckModel())
+				return false;
+			bool written = false;
+			RunSafe(() => { WW.Cad.IO.DxfWriter.Write(_filePath, _model); written = true; });
+			_initialized = false;
+			return written;
 		}
 
 		public bool FlattenOnWrite
@@ -187,6 +252,21 @@ namespace ZENTAREN
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void ApplyWriteSettings()
 		{
+			// The layout is in millimetres; an inch file is scaled down on the way out.
+			_metric = IsMetric;
+			_unitStyle = UnitStyle;
+			_version = VersionDXF;
+			_writeTransform = WriteTransform;
+			if (!_metric)
+				_writeTransform = _writeTransform == null ? InchToMM.Inverse() : InchToMM.Inverse() * _writeTransform;
+			_flattenOnWrite = FlattenOnWrite;
+			_explodeGeometry = ExplodeGeometry;
+			_markClosedPolylines = MarkClosedPolylines;
+			_minimumSegmentLength = MinimumSegmentLength;
+			_preserveOriginalLayers = PreserveOriginalLayers;
+			_clipBounds = ClipBounds;
+			_writeLayer = string.IsNullOrEmpty(WriteLayer) ? "0" : WriteLayer;
+			_layer = WriteLayerNamed(_writeLayer);
 		}
 
 		public string WriteLayer
@@ -222,6 +302,75 @@ namespace ZENTAREN
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void WriteSingle(IBasicGeometry geometry)
 		{
+			if (_writeTransform != null)
+				geometry = geometry.BuildTransformed(_writeTransform);
+			if (_clipBounds != null)
+			{
+				BoundingBox bounds = new BoundingBox();
+				geometry.AddToBounds(bounds);
+				if (!bounds.Touches(_clipBounds, 0))
+					return;
+			}
+			DxfLayer layer = _layer;
+			if (_preserveOriginalLayers && geometry is AbstractGeometryAttributeProvider attributed && attributed[DXFLayerID] is string original)
+				layer = WriteLayerNamed(original);
+
+			DxfEntity entity = null;
+			if (geometry is ICompositeGeometry || geometry is CompositeGeometry)
+			{
+				// A composite is written piece by piece, or as one polyline when exploding is off.
+				List<IBasicGeometry> pieces = ((CompositeGeometry)geometry).Decompose();
+				if (_explodeGeometry || _flattenOnWrite == false && pieces.Exists(p => p is IBasicArc))
+				{
+					BasicMatrix keep = _writeTransform;
+					_writeTransform = null;
+					pieces.ForEach(WriteSingle);
+					_writeTransform = keep;
+					return;
+				}
+				DxfLwPolyline polyline = CreatePolyline(pieces[0].StartPoint);
+				foreach (IBasicGeometry piece in pieces)
+					polyline.Vertices.Add(new DxfLwPolyline.Vertex(new WW.Math.Point2D(piece.EndPoint.x, piece.EndPoint.y)));
+				polyline.Closed = _markClosedPolylines && pieces[0].StartPoint.SameAs(pieces[pieces.Count - 1].EndPoint, 1e-6);
+				if (polyline.Closed)
+					polyline.Vertices.RemoveAt(polyline.Vertices.Count - 1);
+				polyline.Layer = layer;
+				AddPolyline(polyline);
+				return;
+			}
+			if (geometry is IBasicArc arc && !_flattenOnWrite)
+			{
+				// DXF arcs run counterclockwise from their start angle; a clockwise arc is written
+				// from its end.
+				bool ccw = arc.Normal.z >= 0;
+				double start = (ccw ? arc.StartAngle() : arc.EndAngle()).DoubleValue, end = (ccw ? arc.EndAngle() : arc.StartAngle()).DoubleValue;
+				entity = arc.IsCircle ? (DxfEntity)new DxfCircle(new WW.Math.Point3D(arc.Center.x, arc.Center.y, arc.Center.z), arc.Radius)
+					: new DxfArc(new WW.Math.Point3D(arc.Center.x, arc.Center.y, arc.Center.z), arc.Radius, start, end);
+			}
+			else if (geometry is IBasicLine || geometry is BasicLine)
+			{
+				if (geometry.Length < _minimumSegmentLength)
+					return;
+				entity = new DxfLine(new WW.Math.Point3D(geometry.StartPoint.x, geometry.StartPoint.y, geometry.StartPoint.z), new WW.Math.Point3D(geometry.EndPoint.x, geometry.EndPoint.y, geometry.EndPoint.z));
+			}
+			else
+			{
+				// Any other geometry goes out as the polyline of its tessellation.
+				BasicTesselation t = new BasicTesselation();
+				geometry.Tessellate(t);
+				if (t.Points.Count < 2)
+					return;
+				DxfLwPolyline polyline = CreatePolyline(t.Points[0]);
+				for (int i = 1; i < t.Points.Count; i++)
+					polyline.Vertices.Add(new DxfLwPolyline.Vertex(new WW.Math.Point2D(t.Points[i].x, t.Points[i].y)));
+				polyline.Layer = layer;
+				AddPolyline(polyline);
+				return;
+			}
+			entity.Layer = layer;
+			if (_writeColor != Color.Empty)
+				entity.Color = _writeColor.ToArgb() & 0xffffff;
+			_model.Entities.Add(entity);
 		}
 
 		public BoundingBox ClipBounds
@@ -233,113 +382,178 @@ namespace ZENTAREN
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public bool WriteGeometry(List<IBasicGeometry> contour, bool filter = false)
 		{
+			if (!CheckModel())
+				return false;
+			(filter ? FilterGeometry(contour) : contour).ForEach(WriteSingle);
 			return true;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static List<IBasicGeometry> FilterGeometry(List<IBasicGeometry> contour)
 		{
-			return null;
+			// Pieces of no length are left out.
+			return contour.FindAll(g => g != null && g.Length > 0);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private bool AddPolyline(DxfLwPolyline polyline)
 		{
+			if (polyline.Vertices.Count < 2)
+				return false;
+			_model.Entities.Add(polyline);
 			return true;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private DxfLwPolyline CreatePolyline(Point zeroPoint)
 		{
-			return null;
+			DxfLwPolyline polyline = new DxfLwPolyline { Layer = _layer };
+			polyline.Vertices.Add(new DxfLwPolyline.Vertex(new WW.Math.Point2D(zeroPoint.x, zeroPoint.y)));
+			return polyline;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public bool WriteAttribute(string text, Point p)
 		{
+			if (!CheckModel())
+				return false;
+			_model.Entities.Add(new DxfText(text, ToPoint3D(p), 2.5) { Layer = _layer });
 			return true;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public bool WritePoint(Point p)
 		{
+			if (!CheckModel())
+				return false;
+			_model.Entities.Add(new DxfPoint(ToPoint3D(p)) { Layer = _layer });
 			return true;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public bool WriteGeometry(IBasicGeometry g)
 		{
+			if (!CheckModel())
+				return false;
+			WriteSingle(g);
 			return true;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public bool WriteComment(string comment, Point location)
 		{
+			// Comments go on the layer readers pass over.
+			if (!CheckModel())
+				return false;
+			_model.Entities.Add(new DxfText(comment, ToPoint3D(location), 2.5) { Layer = WriteLayerNamed(SuppressLayer) });
 			return true;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public bool WriteNote(Note note)
 		{
+			if (!CheckModel() || note.TextAnchor == null)
+				return false;
+			DxfText text = new DxfText(note.Text, ToPoint3D(note.TextAnchor), note.Font == null ? 2.5 : note.Font.Size) { Layer = _layer };
+			text.Rotation = note.Rotation == null ? 0 : note.Rotation.DoubleValue;
+			_model.Entities.Add(text);
 			return true;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private object[] GetEntityData(DxfEntity entity)
-		{
-			return null;
-		}
+		{ return new object[] { entity.Layer?.Name, GetEntityColor(entity), entity }; }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void ReadLine(DxfLine line, BasicMatrix matrixCS2WCS)
 		{
+			IBasicGeometry g = new Line(new BasicLine(ToPoint(line.Start, matrixCS2WCS), ToPoint(line.End, matrixCS2WCS)), Attributes(line));
+			_geometryHandler?.Invoke(ApplyReadTransform(g));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void ReadArc(DxfArc arc, BasicMatrix matrixCS2WCS)
 		{
+			Point center = new Point(arc.Center.X, arc.Center.Y, arc.Center.Z);
+			BasicArc a = new BasicArc(ToPoint(arc.Center, matrixCS2WCS), ToPoint(OnCircle(center, arc.Radius, arc.StartAngle), matrixCS2WCS), ToPoint(OnCircle(center, arc.Radius, arc.EndAngle), matrixCS2WCS), BasicVector.UnitZ);
+			_geometryHandler?.Invoke(ApplyReadTransform((IBasicGeometry)new Arc(a, Attributes(arc))));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void ReadCircle(DxfCircle circle, BasicMatrix matrixCS2WCS)
 		{
+			Point center = new Point(circle.Center.X, circle.Center.Y, circle.Center.Z);
+			Point start = ToPoint(OnCircle(center, circle.Radius, 0), matrixCS2WCS);
+			BasicArc a = new BasicArc(ToPoint(circle.Center, matrixCS2WCS), start, start.Clone(), BasicVector.UnitZ);
+			_geometryHandler?.Invoke(ApplyReadTransform((IBasicGeometry)new Arc(a, Attributes(circle))));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void ReadPolyline(DxfEntity poly, IVertex2DCollection coll, BasicMatrix matrixCS2WCS)
 		{
+			// Each vertex runs to the next (and the last back to the first when closed): straight,
+			// or along an arc whose bulge is the tangent of a quarter of its turn.
+			List<DxfLwPolyline.Vertex> vertices = (DxfLwPolyline.VertexCollection)coll;
+			bool closed = poly is DxfLwPolyline lw && lw.Closed;
+			for (int i = 0; i + 1 < vertices.Count || (closed && i < vertices.Count && vertices.Count > 1); i++)
+			{
+				DxfLwPolyline.Vertex from = vertices[i], to = vertices[(i + 1) % vertices.Count];
+				Point a = ToPoint(new WW.Math.Point3D(from.Position.X, from.Position.Y, 0), matrixCS2WCS), b = ToPoint(new WW.Math.Point3D(to.Position.X, to.Position.Y, 0), matrixCS2WCS);
+				IBasicGeometry g;
+				if (from.Bulge == 0)
+					g = new Line(new BasicLine(a, b), Attributes(poly));
+				else
+				{
+					double turn = 4 * Math.Atan(from.Bulge), chord = a.DistanceFrom(b), radius = chord / (2 * Math.Sin(Math.Abs(turn) / 2));
+					BasicVector along = (b - a).Normalized(), left = BasicVector.UnitZ * along;
+					double sagittaToCenter = radius * Math.Cos(Math.Abs(turn) / 2) * Math.Sign(from.Bulge);
+					Point center = new Point((a.x + b.x) / 2, (a.y + b.y) / 2, a.z) + left * sagittaToCenter;
+					g = new Arc(new BasicArc(center, a, b, from.Bulge > 0 ? BasicVector.UnitZ : -BasicVector.UnitZ), Attributes(poly));
+				}
+				_geometryHandler?.Invoke(ApplyReadTransform(g));
+			}
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void CopyTextStyle(DxfText text, Note note)
 		{
+			note.Font = new Font(FontFamily.GenericSansSerif, (float)Math.Max(text.Height, 1));
+			note.Rotation = new Unit.Degree(text.Rotation);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static string RemoveControlCharacters(string inString)
-		{
-			return null;
-		}
+		{ return inString == null ? null : new string(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(inString, c => !char.IsControl(c)))); }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void ReadText(DxfText text, BasicMatrix matrixCS2WCS)
 		{
+			Note note = new Note { Text = CleanText(text.Text), TextAnchor = ToPoint(text.AlignmentPoint1, matrixCS2WCS) };
+			CopyTextStyle(text, note);
+			RaiseNote(note);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private Color GetEntityColor(DxfEntity entity)
-		{
-			return default(Color);
-		}
+		{ return entity.Color.HasValue ? Color.FromArgb(255, Color.FromArgb(entity.Color.Value)) : Color.Empty; }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void ReadMText(DxfMText mtext, DxfLeader leader, BasicMatrix matrixCS2WCS)
 		{
+			// A multi-line text's line breaks are written \P.
+			Note note = new Note { Text = CleanText((mtext.Text ?? "").Replace("\\P", "\n")), TextAnchor = ToPoint(mtext.InsertionPoint, matrixCS2WCS), Leader = leader != null };
+			note.Font = new Font(FontFamily.GenericSansSerif, (float)Math.Max(mtext.Height, 1));
+			RaiseNote(note);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void ReadPoint(DxfPoint text, BasicMatrix matrixCS2WCS)
 		{
+			// A point marks the drawing's origin.
+			FoundOrigin = ToPoint(text.Position, matrixCS2WCS);
+			if (!_metric)
+				FoundOrigin = InchToMM.Transform(FoundOrigin);
+			_foundOrigin = FoundOrigin;
 		}
 
 		/// <summary>
@@ -348,29 +562,66 @@ namespace ZENTAREN
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void ReadEntities(DxfEntityCollection entities, BasicMatrix matrixCS2WCS = null)
 		{
+			foreach (DxfEntity entity in entities)
+			{
+				if (entity.Layer != null && entity.Layer.Name == SuppressLayer)
+					continue;
+				switch (entity)
+				{
+					case DxfLine line: ReadLine(line, matrixCS2WCS); break;
+					case DxfArc arc: ReadArc(arc, matrixCS2WCS); break;
+					case DxfCircle circle: ReadCircle(circle, matrixCS2WCS); break;
+					case DxfLwPolyline polyline: ReadPolyline(polyline, polyline.Vertices, matrixCS2WCS); break;
+					case DxfText text: ReadText(text, matrixCS2WCS); break;
+					case DxfMText mtext: ReadMText(mtext, null, matrixCS2WCS); break;
+					case DxfPoint point: ReadPoint(point, matrixCS2WCS); break;
+				}
+				_dataHandler?.Invoke(GetEntityData(entity));
+			}
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void ReadLayers()
-		{
-		}
+		{ _layerNames = _model.Layers.ConvertAll(layer => layer.Name); }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public bool Read()
 		{
-			return true;
+			// A unitized file is in millimetres unless the caller says it is not metric.
+			_metric = UnitStyle == UnitOptions.UnitlessInch ? false : UnitStyle == UnitOptions.UnitlessMM ? true : IsMetric;
+			bool read = false;
+			RunSafe(() =>
+			{
+				_model = WW.Cad.IO.DxfReader.Read(_filePath);
+				ReadLayers();
+				ReadEntities(_model.Entities);
+				read = true;
+			});
+			return read;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private string DecodeControlCode(string codeString)
 		{
-			return null;
+			// %%d degree, %%p plus-minus, %%c diameter, %%% percent; the over- and underline
+			// switches (%%o, %%u) draw nothing.
+			switch (codeString.ToLowerInvariant())
+			{
+				case "%%d": return "\u00b0";
+				case "%%p": return "\u00b1";
+				case "%%c": return "\u2300";
+				case "%%%": return "%";
+				default: return "";
+			}
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private string CleanText(string strRaw)
 		{
-			return null;
+			if (strRaw == null)
+				return "";
+			string decoded = System.Text.RegularExpressions.Regex.Replace(strRaw, "%%[0-9A-Za-z%]", m => DecodeControlCode(m.Value));
+			return new string(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(decoded, c => c == '\n' || !_controlCharacters.Contains(c) && !char.IsControl(c))));
 		}
 
 		/// <summary>
@@ -380,12 +631,18 @@ namespace ZENTAREN
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private TGeometry ApplyReadTransform<TGeometry>(TGeometry geometry) where TGeometry : IBasicGeometry
 		{
-			return default(TGeometry);
+			// Geometry of an inch file is brought to millimetres.
+			if (_metric)
+				return geometry;
+			return (TGeometry)geometry.BuildTransformed(InchToMM);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void RaiseNote(Note text)
 		{
+			if (!_metric && text.TextAnchor != null)
+				text.TextAnchor = InchToMM.Transform(text.TextAnchor);
+			_dataHandler?.Invoke(new object[] { text });
 		}
 
 		public Point FoundOrigin
@@ -399,10 +656,12 @@ namespace ZENTAREN
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			add
 			{
+				_geometryHandler += value;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			remove
 			{
+				_geometryHandler -= value;
 			}
 		}
 
@@ -411,10 +670,12 @@ namespace ZENTAREN
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			add
 			{
+				_dataHandler += value;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			remove
 			{
+				_dataHandler -= value;
 			}
 		}
 
