@@ -67,13 +67,27 @@ public partial class BackgroundTargetGeometry : TargetGeometry
 
 	public static bool IgnoreBackgroundTargetLighting { get; set; }
 
+	/// <summary>
+	/// A shift beyond DistanceThreshold is out of range, a light variation beyond LightThreshold a
+	/// lighting fault, each unless it is set to be ignored.
+	/// </summary>
 	private void UpdateClassification()
 	{
+		Classification = Classifications.Valid;
+		if (!IgnoreBackgroundTargetShift && DistanceError.Datum > DistanceThreshold.Datum)
+			Classification |= Classifications.OutOfRange;
+		if (!IgnoreBackgroundTargetLighting && System.Math.Abs(LightVariation) > LightThreshold)
+			Classification |= Classifications.LightVariation;
 	}
 
 	public override string GetHelp(BasicPickVector pickVector, InteractionFlags flags)
 	{
-		return null;
+		string help = string.Format("Background target: shifted {0:0.00} mm, light variation {1}", DistanceError.Datum, LightVariation);
+		if (BadLocation)
+			help += "; out of range";
+		if (BadLighting)
+			help += "; lighting differs";
+		return help;
 	}
 
 	public BackgroundTargetGeometry()
@@ -81,6 +95,7 @@ public partial class BackgroundTargetGeometry : TargetGeometry
 	}
 
 	public BackgroundTargetGeometry(Contour contour)
+		: base(contour)
 	{
 	}
 
@@ -89,20 +104,60 @@ public partial class BackgroundTargetGeometry : TargetGeometry
 	{
 	}
 
+	/// <summary>
+	/// Finds the target (a dark mark on the white background) in a square window of the given size
+	/// around analyzeLocation: its centre is the darkness-weighted centre of the window's pixels. The
+	/// window's brightest pixel against referenceWhite gives the light variation, in tenths of the
+	/// reference white. Locations are pixels, kept in millimetres through PixelScale when it is set.
+	/// </summary>
 	public void Analyze(int referenceWhite, EditableBitmap analyze, PointF referenceLocation, PointF analyzeLocation, int window, bool ignoreLighting)
 	{
+		double scaleX = PixelScale?.MillimetersPerPixelX ?? 1, scaleY = PixelScale?.MillimetersPerPixelY ?? 1;
+		ReferenceLocation = new BasicPoint(referenceLocation.X * scaleX, referenceLocation.Y * scaleY);
+		int left = System.Math.Max(0, (int)analyzeLocation.X - window / 2), top = System.Math.Max(0, (int)analyzeLocation.Y - window / 2);
+		int right = System.Math.Min(analyze.Width, left + window), bottom = System.Math.Min(analyze.Height, top + window);
+		double sumX = 0, sumY = 0, sumWeight = 0, white = 0;
+		for (int y = top; y < bottom; y++)
+		{
+			for (int x = left; x < right; x++)
+			{
+				double brightness = analyze.GetPixel(x, y).GetBrightness() * 255;
+				white = System.Math.Max(white, brightness);
+				double weight = System.Math.Max(0, referenceWhite - brightness);
+				sumX += x * weight;
+				sumY += y * weight;
+				sumWeight += weight;
+			}
+		}
+		PointF found = sumWeight > 0 ? new PointF((float)(sumX / sumWeight), (float)(sumY / sumWeight)) : analyzeLocation;
+		DetectedLocation = new BasicPoint(found.X * scaleX, found.Y * scaleY);
+		LightVariation = ignoreLighting || referenceWhite == 0 ? 0 : (int)System.Math.Round((referenceWhite - white) * 10 / referenceWhite);
+		UpdateClassification();
 	}
 
+	/// <summary>
+	/// A cross where the target belongs, an X where it was found, and the shift between them drawn
+	/// scale times longer so that it shows.
+	/// </summary>
 	private void DrawTargetMarker(IGeometryRenderer renderer, BasicPoint reference, BasicPoint detected, float size, float lineWidth, float scale)
 	{
+		renderer.Render(reference, size, ValtaVel.Styles.PointStyle.Cross);
+		renderer.Render(detected, size, ValtaVel.Styles.PointStyle.X);
+		renderer.Render(new BasicLine(reference, reference + (detected - reference) * scale));
 	}
 
+	/// <summary>
+	/// Green for a good target, red for one in error.
+	/// </summary>
 	public override void Render(IGeometryRenderer renderer)
 	{
+		renderer.SetColor(ErrorFound ? Color.Red : Color.Green);
+		DrawTargetMarker(renderer, ReferenceLocation, DetectedLocation ?? ReferenceLocation, 10, 1, 10);
 	}
 
 	private static void DrawWindow(IGeometryRenderer renderer, System.Drawing.Rectangle window)
 	{
+		renderer.Render(new BoundingBox(window.Left, window.Top, window.Right, window.Bottom));
 	}
 
 	/// <summary>

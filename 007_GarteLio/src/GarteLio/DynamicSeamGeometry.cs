@@ -34,7 +34,7 @@ namespace GarteLio
 		/// than the parameters - it is the geometry in the SeamLayout that is in global units.
 		/// </summary>
 		DynamicSeamParameters			parameters;
-		public DynamicSeamParameters	CreationParameters { get => parameters; set { } }
+		public DynamicSeamParameters	CreationParameters { get => parameters; set { parameters = value; } }
 		public new SeamNestContour		Owner	     { get { return (SeamNestContour)base.Owner; } }	// No Set needed due to base
 
 		#region constructors
@@ -77,8 +77,13 @@ namespace GarteLio
 		}
 		#endregion
 
+		/// <summary>
+		/// The built geometries belong to their callers and the seam keeps none, so only the cached
+		/// snap points go.
+		/// </summary>
 		public void DestroyRenderedGeometry()
 		{
+			SnapPoints = null;
 		}
 
 		/// <summary>
@@ -250,9 +255,15 @@ namespace GarteLio
 
 		public void Render(IGeometryRenderer renderer) => renderer.RenderMe(this);
 
+		/// <summary>
+		/// A square handle at each end of the seam.
+		/// </summary>
 		public void RenderHandle(IGeometryRenderer obj, int dynamicHandleSize)
 		{
-
+			if (Count == 0)
+				return;
+			obj.Render(this[0].StartPoint, dynamicHandleSize, ValtaVel.Styles.PointStyle.Square);
+			obj.Render(this[Count - 1].EndPoint, dynamicHandleSize, ValtaVel.Styles.PointStyle.Square);
 		}
 
 		/// <summary>

@@ -16,15 +16,21 @@ namespace GarteLio
         {
             InitializeComponent();
         }
+        /// <summary>
+        /// The measurement the prompt edits (its data context), once the user has answered with OK;
+        /// null before.
+        /// </summary>
         public GarviZo.Measurement Answer
         {
             get
             {
-                return default(GarviZo.Measurement);
+                return hasResponded ? DataContext as GarviZo.Measurement : null;
             }
         }
         private void OK_Button_Click(object sender, RoutedEventArgs e)
         {
+            hasResponded = true;
+            DialogResult = true;
         }
     }
     /// <summary>
@@ -35,14 +41,14 @@ namespace GarteLio
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return default(object);
+            return new GarviZo.Measurement(System.Convert.ToDouble(value), GarviZo.UnitSelection.Meter);
         }
         /// <summary>
         /// Receives the value as the target shows it, so it must return the source's unit.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return default(object);
+            return value is GarviZo.Measurement m ? m.InMillimeters / 1000 : Binding.DoNothing;
         }
     }
     /// <summary>
@@ -52,11 +58,11 @@ namespace GarteLio
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return default(object);
+            return new GarviZo.Measurement(System.Convert.ToDouble(value), GarviZo.UnitSelection.Millimeter);
         }
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return default(object);
+            return value is GarviZo.Measurement m ? m.InMillimeters : Binding.DoNothing;
         }
     }
 }

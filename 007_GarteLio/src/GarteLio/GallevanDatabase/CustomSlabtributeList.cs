@@ -24,11 +24,18 @@ namespace GarteLio.GallevanDatabase
 
         public CustomSlabtributeList(List<SlabtributeDefinition> fieldList)
         {
+            fields = new Dictionary<string, KeyValuePair<Type, object>>();
+            foreach (SlabtributeDefinition definition in fieldList)
+                AddField(definition);
         }
 
+        /// <summary>
+        /// The value type of a column of the given SQL type, numeric type, units and name, by the
+        /// definitions' own rule.
+        /// </summary>
         private Type ResolveType(string v, string s, string sn, string n)
         {
-            return null;
+            return new SlabtributeDefinition { Type = v, NumericType = s, NumericUnits = sn, Name = n }.GetDataType();
         }
 
         /// <summary>
@@ -37,12 +44,19 @@ namespace GarteLio.GallevanDatabase
         /// </summary>
         public override bool TrySetMember(SetMemberBinder binder, object value)
         {
+            KeyValuePair<Type, object> field;
+            Type type = fields.TryGetValue(binder.Name, out field) ? field.Key : value?.GetType() ?? typeof(object);
+            fields[binder.Name] = new KeyValuePair<Type, object>(type, value);
             return true;
         }
 
+        /// <summary>
+        /// An attribute that is not there reads as null.
+        /// </summary>
         public override bool TryGetMember(GetMemberBinder binder, out object result)
         {
-            result = null;
+            KeyValuePair<Type, object> field;
+            result = fields.TryGetValue(binder.Name, out field) ? field.Value : null;
             return true;
         }
 
@@ -59,14 +73,22 @@ namespace GarteLio.GallevanDatabase
         /// </summary>
         public void SetProperty<T>(string name, T value) where T : struct
         {
+            fields[name] = new KeyValuePair<Type, object>(typeof(T?), value);
         }
 
+        /// <summary>
+        /// Leaves value as it is when the attribute is not there or holds no T.
+        /// </summary>
         public void GetProperty<T>(string name, ref T value) where T : struct
         {
+            KeyValuePair<Type, object> field;
+            if (fields.TryGetValue(name, out field) && field.Value is T)
+                value = (T)field.Value;
         }
 
         private void AddField(SlabtributeDefinition slabtributeDefinition)
         {
+            fields[slabtributeDefinition.Name] = new KeyValuePair<Type, object>(ResolveType(slabtributeDefinition.Type, slabtributeDefinition.NumericType, slabtributeDefinition.NumericUnits, slabtributeDefinition.Name), null);
         }
     }
 }

@@ -24,8 +24,18 @@ namespace GarteLio.GallevanDatabase
         private string connectionError;
         public event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;
 
+        /// <summary>
+        /// Starts with this machine's usual SQL Server instances (the default one and SQLEXPRESS) as
+        /// the servers offered.
+        /// </summary>
         public DatabaseConnectModel()
         {
+            instanceNames = new[] { "", "SQLEXPRESS" };
+            machineName = Environment.MachineName;
+            connectionInfo = new ConnectionParameters();
+            servers = new List<string>();
+            databases = new List<string>();
+            EnsureModelHasServerInstancesListNoClear();
         }
 
         public ConnectionParameters ConnectionInfo
@@ -85,10 +95,13 @@ namespace GarteLio.GallevanDatabase
         }
 
         /// <summary>
-        /// Returns null for every property, so binding gets no per-property error list; HasErrors
-        /// alone signals a problem.
+        /// The connection error is the one error, reported for ConnectionError (and for the whole
+        /// model, when no property is named).
         /// </summary>
-        public System.Collections.IEnumerable GetErrors(string propertyName) { return null; }
+        public System.Collections.IEnumerable GetErrors(string propertyName)
+        {
+            return HasErrors && (string.IsNullOrEmpty(propertyName) || propertyName == nameof(ConnectionError)) ? new[] { ConnectionError } : null;
+        }
 
         /// <summary>
         /// True whenever ConnectionError holds non-whitespace text. Null, empty or blank counts as
@@ -96,24 +109,96 @@ namespace GarteLio.GallevanDatabase
         /// </summary>
         public bool HasErrors => !String.IsNullOrWhiteSpace(ConnectionError);
 
+        /// <summary>
+        /// Lists the servers afresh: this machine's instances and those the network announces.
+        /// </summary>
         public void BuildInstanceList()
         {
+            servers.Clear();
+            EnsureModelHasServerInstancesListNoClear();
+            try
+            {
+                System.Data.DataTable sources = System.Data.Sql.SqlDataSourceEnumerator.Instance.GetDataSources();
+                foreach (System.Data.DataRow row in sources.Rows)
+                {
+                    string instance = row["InstanceName"] as string;
+                    string server = row["ServerName"] + (string.IsNullOrEmpty(instance) ? "" : "\\" + instance);
+                    if (!servers.Contains(server))
+                        servers.Add(server);
+                }
+            }
+            catch (Exception ex) when (ex is NotImplementedException || ex is NotSupportedException || ex is InvalidOperationException)
+            {
+                // No server browsing here: the machine's own instances stay the list.
+            }
+            RaisePropertyChanged(nameof(Servers));
         }
 
         private void EnsureModelHasServerInstancesListNoClear()
         {
+            foreach (string instance in instanceNames)
+            {
+                string server = string.IsNullOrEmpty(instance) ? machineName : machineName + "\\" + instance;
+                if (!servers.Contains(server))
+                    servers.Add(server);
+            }
         }
 
+        /// <summary>
+        /// Tries the current server; a server that answers lists its databases, one that does not
+        /// gives the connection error.
+        /// </summary>
         public void TestForServer()
         {
+            if (isTesting)
+                return;
+            isTesting = true;
+            lastTestedServer = CurrentServer;
+            try
+            {
+                RefreshDatabaseList();
+                ConnectionInfo.NotConnectable = false;
+                ConnectionError = null;
+            }
+            catch (Exception ex) when (ex is SqlException || ex is InvalidOperationException || ex is ArgumentException)
+            {
+                ConnectionInfo.NotConnectable = true;
+                ConnectionError = ex.Message;
+                databases.Clear();
+                RaisePropertyChanged(nameof(Databases));
+            }
+            finally
+            {
+                isTesting = false;
+            }
+            UpdateConnectionStatus();
         }
 
         private void RefreshDatabaseList()
         {
+            SqlConnectionStringBuilder builder = ConnectionInfo.Connection;
+            builder.InitialCatalog = "master";
+            builder.IntegratedSecurity = ConnectionInfo.UseIntegratedSecurity;
+            builder.ConnectTimeout = 5;
+            databases.Clear();
+            using (SqlConnection connection = new SqlConnection(builder.ConnectionString))
+            using (SqlCommand command = new SqlCommand("SELECT name FROM sys.databases WHERE database_id > 4 ORDER BY name", connection))
+            {
+                connection.Open();
+                using (SqlDataReader reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                        databases.Add(reader.GetString(0));
+                }
+            }
+            RaisePropertyChanged(nameof(Databases));
         }
 
         private void UpdateConnectionStatus()
         {
+            Status = ServerConnected ? "Connected to " + lastTestedServer : "Cannot connect to " + lastTestedServer;
+            RaisePropertyChanged(nameof(ServerConnected));
+            ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(nameof(ConnectionError)));
         }
     }
 }
