@@ -1440,7 +1440,8 @@ namespace ServiceContracts
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		private static string GetWipeScript(string connectionDatabase)
 		{
-			return null;
+			// Other sessions are put out first, so the database can be dropped.
+			return "ALTER DATABASE " + QuoteName(connectionDatabase) + " SET SINGLE_USER WITH ROLLBACK IMMEDIATE; DROP DATABASE " + QuoteName(connectionDatabase);
 		}
 
 		/// <summary>
@@ -1595,13 +1596,19 @@ namespace ServiceContracts
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		private static string GetCreateScript(string connectionDatabase)
 		{
-			return null;
+			// A database name cannot be a parameter: it is quoted as an identifier.
+			return "CREATE DATABASE " + QuoteName(connectionDatabase);
+		}
+
+		private static string QuoteName(string name)
+		{
+			return "[" + name.Replace("]", "]]") + "]";
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		private static string GetUseScript(string connectionDatabase)
 		{
-			return null;
+			return "USE " + QuoteName(connectionDatabase);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
@@ -1665,6 +1672,10 @@ namespace ServiceContracts
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		private static void SetSystemUnits(DBSetupAndUpgradeParameters dbSetupAndUpgradeParameters, bool inchUnits)
 		{
+			using (GallevanDBDataContext database = new GallevanDBDataContext(dbSetupAndUpgradeParameters.ConnectionString))
+			{
+				database.SystemUnitsMetric = !inchUnits;
+			}
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]

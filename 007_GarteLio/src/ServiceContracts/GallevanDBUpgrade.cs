@@ -72,11 +72,17 @@ namespace ServiceContracts
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string GetSqlStatusLog() => null;
+        public static string GetSqlStatusLog() => resultString.ToString();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SetUpgradeStatus(string status)
         {
+            // Kept for the status log and shown on the upgrade's message form, when there is one.
+            resultString.AppendLine(status);
+            if (messageForm != null)
+            {
+                messageForm.Text = status;
+            }
         }
 
         /// <summary>
@@ -244,6 +250,8 @@ namespace ServiceContracts
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ReleaseConnection(SqlConnection connection)
         {
+            connection?.Close();
+            connection?.Dispose();
         }
 
         /// <summary>
@@ -259,6 +267,9 @@ namespace ServiceContracts
             [MethodImpl(MethodImplOptions.NoInlining)]
             public connectionViewDescriptor(Guid uid, int id, string viewName) : this()
             {
+                this.uid = uid;
+                this.id = id;
+                this.viewName = viewName;
             }
         }
 
@@ -277,11 +288,12 @@ namespace ServiceContracts
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-                    return null;
+                    return user;
                 }
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 private set
                 {
+                    user = value;
                 }
             }
 
@@ -290,11 +302,12 @@ namespace ServiceContracts
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-                    return null;
+                    return name;
                 }
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 private set
                 {
+                    name = value;
                 }
             }
 
@@ -303,17 +316,21 @@ namespace ServiceContracts
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-                    return null;
+                    return login;
                 }
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 private set
                 {
+                    login = value;
                 }
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public connectionLoginDescriptor(string user, string name, string login) : this()
             {
+                User = user;
+                Name = name;
+                Login = login;
             }
         }
     }
