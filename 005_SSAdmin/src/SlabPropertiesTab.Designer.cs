@@ -38,6 +38,8 @@ namespace SSAdmin
 		private GroupBox grpFilterOptions;
 		private NumericUpDown udMaxLength;
 		private Panel panelEditor;
+		private ContextMenuStrip menuChoices;
+		private ContextMenuStrip menuDefinitions;
 
 		/// <summary>
 		/// Drops the edits not yet saved: the definition tree is built again from the set and
@@ -170,6 +172,24 @@ namespace SSAdmin
 			this.treeChoices.AfterSelect += new TreeViewEventHandler(this.treeChoices_AfterSelect);
 			this.treeChoices.ItemDrag += new ItemDragEventHandler(this.treeChoices_ItemDrag);
 			this.treeChoices.MouseDown += new MouseEventHandler(this.treeChoices_MouseDown);
+			this.treeChoices.DragEnter += new DragEventHandler(this.droppedTextbox_DragEnter);
+			this.treeChoices.DragDrop += new DragEventHandler(this.treeChoices_DragDrop);
+			// 
+			// menuChoices: a new or the existing choice in the editor, and the choice's place
+			// 
+			this.menuChoices = new ContextMenuStrip(this.components);
+			this.menuChoices.Items.Add("New choice", null, new System.EventHandler(this.SelectNewChoiceMenu_Click));
+			this.menuChoices.Items.Add("Edit choice", null, new System.EventHandler(this.SelectExistingChoiceMenu_Click));
+			this.menuChoices.Items.Add("Move up", null, (sender, e) => this.MoveSelectedNode(this.treeChoices, -1));
+			this.menuChoices.Items.Add("Move down", null, (sender, e) => this.MoveSelectedNode(this.treeChoices, 1));
+			this.treeChoices.ContextMenuStrip = this.menuChoices;
+			// 
+			// menuDefinitions: the definition's place
+			// 
+			this.menuDefinitions = new ContextMenuStrip(this.components);
+			this.menuDefinitions.Items.Add("Move up", null, (sender, e) => this.MoveSelectedNode(this.treeDefinitions, -1));
+			this.menuDefinitions.Items.Add("Move down", null, (sender, e) => this.MoveSelectedNode(this.treeDefinitions, 1));
+			this.treeDefinitions.ContextMenuStrip = this.menuDefinitions;
 			// 
 			// butDefinitionDuplicate
 			// 

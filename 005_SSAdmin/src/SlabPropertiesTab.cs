@@ -571,6 +571,55 @@ namespace SSAdmin
 			((SlabtributeChoice)node.Tag).Ordinal += 1;
 		}
 
+		/// <summary>
+		/// Moves the selected node one place up (-1) or down (1) among its siblings, with its
+		/// ordinal; at the end of its list it stays.
+		/// </summary>
+		private void MoveSelectedNode(TreeView tree, int step)
+		{
+			TreeNode node = tree.SelectedNode;
+			if (node == null)
+			{
+				return;
+			}
+			int siblings = (node.Parent == null) ? tree.Nodes.Count : node.Parent.Nodes.Count;
+			if (step < 0 && node.Index > 0)
+			{
+				this.MoveNodeUpAndReorder(node);
+			}
+			else if (step > 0 && node.Index < siblings - 1)
+			{
+				this.MoveNodeDownAndReorder(node);
+			}
+			else
+			{
+				return;
+			}
+			this.butCancel.Enabled = (this.butSave.Enabled = true);
+		}
+
+		/// <summary>
+		/// A choice dropped on another choice becomes its child.
+		/// </summary>
+		private void treeChoices_DragDrop(object sender, DragEventArgs e)
+		{
+			TreeNode dragged = (TreeNode)e.Data.GetData(typeof(TreeNode));
+			TreeNode target = this.GetNodeAtPoint(this.treeChoices, new Point(e.X, e.Y));
+			if (dragged == null || target == null || target == dragged)
+			{
+				return;
+			}
+			SlabtributeChoice choice = (SlabtributeChoice)dragged.Tag;
+			SlabtributeChoice parent = (SlabtributeChoice)target.Tag;
+			this.ActiveDefinition?.Designs?.Remove(choice);
+			choice.ParentChoice?.Children?.Remove(choice);
+			this.AddChildChoice(choice, parent);
+			choice.ParentChoice = parent;
+			dragged.Remove();
+			target.Nodes.Add(dragged);
+			this.butCancel.Enabled = (this.butSave.Enabled = true);
+		}
+
 		private void UpdateDefinitionNodeText(TreeNode node)
 		{
 			node.Text = ((SlabtributeDef)node.Tag).Heading;

@@ -119,5 +119,44 @@ namespace Desktop.Tests
                 Assert.ThrowsAny<SqlException>(() => grid.Rows[0].Cells[3].Value = ViewPermissionRow.GrantText);
             }
         }
+    
+        [Fact]
+        public void AChoiceMovesUpByItsMenuAndADroppedChoiceBecomesAChild()
+        {
+            var set = (SlabtributeDefinitionSet)FormatterServices.GetUninitializedObject(typeof(SlabtributeDefinitionSet));
+            SlabtributeDef material = new SlabtributeDef("Material", false, false, true) { Heading = "Material" };
+            set.SlabtributeDefinitions = new List<SlabtributeDef> { material };
+            using (var form = new Form())
+            using (var tab = new SlabPropertiesTab { DefinitionSet = set, Dock = DockStyle.Fill })
+            {
+                form.Controls.Add(tab);
+                form.Show();
+                Application.DoEvents();
+                TextBox code = Field<TextBox>(tab, "txtCode");
+                foreach (string typed in new[] { "Granite", "Marble", "Honed" })
+                {
+                    code.Text = typed;
+                    Call(tab, "SelectNewChoice_Click");
+                }
+                TreeView choices = Field<TreeView>(tab, "treeChoices");
+                choices.SelectedNode = choices.Nodes[1];
+                ToolStripItem[] menu = choices.ContextMenuStrip.Items.Cast<ToolStripItem>().ToArray();
+                menu.Single(item => item.Text == "Move up").PerformClick();
+                Assert.Equal(new[] { "Marble", "Granite", "Honed" }, choices.Nodes.Cast<TreeNode>().Select(node => node.Text));
+                Assert.Equal(0, material.Choices.Single(choice => choice.Choice == "Marble").Ordinal);
+                // The first choice stays first.
+                choices.SelectedNode = choices.Nodes[0];
+                menu.Single(item => item.Text == "Move up").PerformClick();
+                Assert.Equal("Marble", choices.Nodes[0].Text);
+
+                TreeNode honed = choices.Nodes[2], granite = choices.Nodes[1];
+                var drop = choices.PointToScreen(new System.Drawing.Point(granite.Bounds.X + 2, granite.Bounds.Y + 2));
+                typeof(SlabPropertiesTab).GetMethod("treeChoices_DragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tab, new object[] { choices, new DragEventArgs(new DataObject(honed), 0, drop.X, drop.Y, DragDropEffects.Move, DragDropEffects.Move) });
+                GarteLio.SlabtributeChoice honedChoice = material.Choices.Single(choice => choice.Choice == "Honed");
+                Assert.Equal("Granite", honedChoice.ParentChoice.Choice);
+                Assert.Equal(new[] { "Granite", "Marble" }, material.Designs.Select(choice => choice.Choice).OrderBy(name => name));
+                Assert.Same(granite, honed.Parent);
+            }
+        }
     }
 }
