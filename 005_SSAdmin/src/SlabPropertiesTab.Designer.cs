@@ -198,6 +198,7 @@ namespace SSAdmin
 			this.butDefinitionDuplicate.Size = new Size(106, 23);
 			this.butDefinitionDuplicate.TabIndex = 2;
 			this.butDefinitionDuplicate.Text = "Duplicate";
+			this.butDefinitionDuplicate.Click += new System.EventHandler(this.butDefinitionDuplicate_Click);
 			// 
 			// butDefinitionEdit
 			// 
@@ -206,6 +207,7 @@ namespace SSAdmin
 			this.butDefinitionEdit.Size = new Size(106, 23);
 			this.butDefinitionEdit.TabIndex = 3;
 			this.butDefinitionEdit.Text = "Edit";
+			this.butDefinitionEdit.Click += new System.EventHandler(this.butDefinitionEdit_Click);
 			// 
 			// butAdd
 			// 
@@ -223,6 +225,7 @@ namespace SSAdmin
 			this.butRemove.Size = new Size(106, 23);
 			this.butRemove.TabIndex = 5;
 			this.butRemove.Text = "Remove";
+			this.butRemove.Click += new System.EventHandler(this.butRemove_Click);
 			// 
 			// lblHeading
 			// 

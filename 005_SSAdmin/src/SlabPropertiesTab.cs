@@ -99,7 +99,8 @@ namespace SSAdmin
 			this.butDefinitionDuplicate.Enabled = (this.treeDefinitions.SelectedNode != null && this.treeDefinitions.SelectedNode.Parent == null);
 			this.butDefinitionEdit.Enabled = (this.treeDefinitions.SelectedNode != null && this.treeDefinitions.SelectedNode.Parent == null);
 			this.butAdd.Enabled = (this.treeDefinitions.SelectedNode != null && this.treeDefinitions.SelectedNode.Parent == null);
-			this.butRemove.Enabled = (this.treeDefinitions.SelectedNode != null && this.treeDefinitions.SelectedNode.Parent != null);
+			// Remove takes the selected choice off the active definition.
+			this.butRemove.Enabled = (this.ActiveDefinition != null && this.treeChoices.SelectedNode != null);
 			this.lblListItemIndex.Visible = (this.comboListItems.Visible = (this.chkListItemDefault.Visible = (this.mtbListItemIndex.Visible = false)));
 			// Filter options apply only to types 145, 104, 103 and 125; the max-length control
 			// only to type 103.
@@ -617,6 +618,57 @@ namespace SSAdmin
 			choice.ParentChoice = parent;
 			dragged.Remove();
 			target.Nodes.Add(dragged);
+			this.butCancel.Enabled = (this.butSave.Enabled = true);
+		}
+
+		/// <summary>
+		/// A copy of the active definition, with its choices, follows it as a custom definition.
+		/// </summary>
+		private void butDefinitionDuplicate_Click(object sender, EventArgs e)
+		{
+			SlabtributeDef source = this.ActiveDefinition;
+			if (source == null)
+			{
+				return;
+			}
+			SlabtributeDef copy = new SlabtributeDef(source.Name + "_copy", source.OimUse, source.ReadOnly, true) { Heading = source.Heading + " copy", Type = source.Type, Ordinal = source.Ordinal + 1, NumericUnit = source.NumericUnit, NumericType = source.NumericType, ComputedDef = source.ComputedDef };
+			copy.Data = SlabtributeDefinitionSet.ConvertToData(copy);
+			copy.Choices = (source.Choices ?? new List<SlabtributeChoice>()).Select(choice => new SlabtributeChoice(Guid.NewGuid(), choice.Choice, choice.Ordinal, copy) { DefaultHeading = choice.Heading }).ToList();
+			this.DefinitionSet.BuildSlabtributeChoices(copy, null);
+			int index = this.DefinitionEntries.IndexOf(source) + 1;
+			this.DefinitionEntries.Insert(index, copy);
+			TreeNode node = new TreeNode(copy.Heading) { Tag = copy };
+			this.treeDefinitions.Nodes.Insert(this.treeDefinitions.SelectedNode.Index + 1, node);
+			this.treeDefinitions.SelectedNode = node;
+			this.butCancel.Enabled = (this.butSave.Enabled = true);
+		}
+
+		/// <summary>
+		/// The active definition's heading is opened for typing.
+		/// </summary>
+		private void butDefinitionEdit_Click(object sender, EventArgs e)
+		{
+			this.txtHeading.Focus();
+			this.txtHeading.SelectAll();
+		}
+
+		/// <summary>
+		/// Takes the selected choice, with the choices under it, off the active definition.
+		/// </summary>
+		private void butRemove_Click(object sender, EventArgs e)
+		{
+			TreeNode node = this.treeChoices.SelectedNode;
+			SlabtributeDef definition = this.ActiveDefinition;
+			if (node == null || definition == null)
+			{
+				return;
+			}
+			SlabtributeChoice choice = (SlabtributeChoice)node.Tag;
+			definition.RemoveChoice(choice);
+			definition.Designs?.Remove(choice);
+			choice.ParentChoice?.Children?.Remove(choice);
+			node.Remove();
+			this.SetControlsEnabled();
 			this.butCancel.Enabled = (this.butSave.Enabled = true);
 		}
 

@@ -158,5 +158,38 @@ namespace Desktop.Tests
                 Assert.Same(granite, honed.Parent);
             }
         }
+    
+        [Fact]
+        public void DuplicateCopiesTheDefinitionWithItsChoicesAndRemoveTakesTheSelectedChoice()
+        {
+            var set = (SlabtributeDefinitionSet)FormatterServices.GetUninitializedObject(typeof(SlabtributeDefinitionSet));
+            SlabtributeDef material = new SlabtributeDef("Material", false, false, true) { Heading = "Material" };
+            set.SlabtributeDefinitions = new List<SlabtributeDef> { material, new SlabtributeDef("Finish", false, false, true) { Heading = "Finish" } };
+            using (var form = new Form())
+            using (var tab = new SlabPropertiesTab { DefinitionSet = set, Dock = DockStyle.Fill })
+            {
+                form.Controls.Add(tab);
+                form.Show();
+                Application.DoEvents();
+                TextBox code = Field<TextBox>(tab, "txtCode");
+                foreach (string typed in new[] { "Granite", "Marble" })
+                {
+                    code.Text = typed;
+                    Call(tab, "SelectNewChoice_Click");
+                }
+                Field<Button>(tab, "butDefinitionDuplicate").PerformClick();
+                Assert.Equal(new[] { "Material", "Material_copy", "Finish" }, set.SlabtributeDefinitions.Select(definition => definition.Name));
+                Assert.Equal(new[] { "Material", "Material copy", "Finish" }, Field<TreeView>(tab, "treeDefinitions").Nodes.Cast<TreeNode>().Select(node => node.Text));
+                SlabtributeDef copy = set.SlabtributeDefinitions[1];
+                Assert.Equal(new[] { "Granite", "Marble" }, copy.Choices.Select(choice => choice.Choice));
+                Assert.True(copy.Custom);
+
+                TreeView choices = Field<TreeView>(tab, "treeChoices");
+                choices.SelectedNode = choices.Nodes[0];
+                Field<Button>(tab, "butRemove").PerformClick();
+                Assert.Equal(new[] { "Marble" }, copy.Choices.Select(choice => choice.Choice));
+                Assert.Equal(new[] { "Granite", "Marble" }, material.Choices.Select(choice => choice.Choice));
+            }
+        }
     }
 }
