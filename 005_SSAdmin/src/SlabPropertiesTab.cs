@@ -659,15 +659,6 @@ namespace SSAdmin
 		}
 
 		/// <summary>
-		/// The active definition's heading is opened for typing.
-		/// </summary>
-		private void butDefinitionEdit_Click(object sender, EventArgs e)
-		{
-			this.txtHeading.Focus();
-			this.txtHeading.SelectAll();
-		}
-
-		/// <summary>
 		/// Takes the selected choice, with the choices under it, off the active definition.
 		/// </summary>
 		private void butRemove_Click(object sender, EventArgs e)
