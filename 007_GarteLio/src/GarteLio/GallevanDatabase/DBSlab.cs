@@ -2586,7 +2586,9 @@ namespace GarteLio.GallevanDatabase
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool StorageAvailable()
         {
-            return true;
+            // The slab's files live under the database's file location.
+            string location = Database?.GetSetting("FileLocation");
+            return !string.IsNullOrEmpty(location) && System.IO.Directory.Exists(location);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void UpdateChecksum(string target, out ulong checksum)
@@ -2736,7 +2738,8 @@ namespace GarteLio.GallevanDatabase
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                // The slab's bounds in millimetres, with its markings.
+                return ImageBounds;
             }
         }
         public BoundingBox WorkingBounds
