@@ -50,8 +50,9 @@ namespace ServiceContracts
         /// <returns></returns>
         public static AdminModification GetLastModification(GallevanDBDataContext db)
         {
-            // Always returns null as written, so callers must handle a missing modification.
-            return null;
+            // Kept in the database as its Serialize text; none stored gives null.
+            string stored = db.LastAdminModification;
+            return string.IsNullOrEmpty(stored) ? null : (AdminModification)new XmlSerializer(typeof(AdminModification)).Deserialize(new System.IO.StringReader(stored));
         }
 
         /// <summary>
@@ -60,8 +61,9 @@ namespace ServiceContracts
         /// <returns></returns>
         public String Serialize()
         {
-            // Always returns null as written.
-            return null;
+            System.IO.StringWriter writer = new System.IO.StringWriter();
+            new XmlSerializer(typeof(AdminModification)).Serialize(writer, this);
+            return writer.ToString();
         }
     }
 }

@@ -491,11 +491,31 @@ namespace ServiceContracts
 	
 	public class GetUsersResult
 	{
+		
+		private string _Name;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public GetUsersResult()
         {
         }
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Name", DbType="nvarchar(128)")]
+		public string Name
+		{
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+			{
+				return this._Name;
+			}
+            [MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				if ((this._Name != value))
+				{
+					this._Name = value;
+				}
+			}
+		}
     }
 	
 	public class ShowSlabtributeViewVisibilityResult

@@ -115,10 +115,18 @@ namespace ServiceContracts
 		
 		protected virtual void SendPropertyChanging()
 		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
 		}
 
 		protected virtual void SendPropertyChanged(String propertyName)
 		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
 		}
 	}
 }
