@@ -112,6 +112,13 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void TheJobAndSlabBrowsersReadTheirListsFromTheServer()
+        {
+            Assert.ThrowsAny<SqlException>(() => new JobBrowser(Made, Guid.Empty));
+            Assert.ThrowsAny<SqlException>(() => new Gallevan.SlabBrowser(Made, false, null, files => { }, null, false, null, ""));
+        }
+
+        [Fact]
         public void TheChoiceScanReadsTheChoiceDefinitionsFromTheServer()
         {
             using (Context db = new Context(Made.ConnectionString + ";Connect Timeout=2"))
