@@ -91,13 +91,23 @@ public partial class SlabtributeDefinitionSet
             // list lets the set still build from defaults alone.
             if (ex is SqlException || ex is KeyNotFoundException)
             {
-                MessageBox.Show("There is a problem with the database; please contact Contoso Support for assistance.", "Whoa!", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                ShowDatabaseProblem();
                 return new List<SlabtributeDef>();
             }
 
             // Any other failure is rethrown with its original stack trace.
             throw;
         }
+    }
+
+    /// <summary>
+    /// A WPF message box, in a method of its own so that the WinForms programs JIT the load
+    /// without WPF.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private static void ShowDatabaseProblem()
+    {
+        MessageBox.Show("There is a problem with the database; please contact Contoso Support for assistance.", "Whoa!", MessageBoxButton.OK, MessageBoxImage.Exclamation);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
