@@ -74,12 +74,17 @@ namespace Desktop.Tests
         {
             using (var form = new CustomerForm(CustomerForm.FromWhere.HomeScreen, new GarteLio.GallevanDatabase.ConnectionParameters(Made)))
             {
-                Customer smith = new Customer { ID = "AB-1", ContactInfo = new ContactInfo { ShipToFirst = "Ann", ShipToLast = "Smith" } };
+                Customer smith = new Customer { ID = "AB-1", ContactInfo = new ContactInfo { ShipToFirst = "Ann", ShipToLast = "Smith" }, Jobs = new List<Job> { new Job { ID = "J-1", Description = "Kitchen" } } };
                 typeof(CustomerForm).GetField("cmdListOfCustomers", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, new List<Customer> { smith, new Customer { ID = "CD-2" }, new Customer() });
                 form.CurrentCustomer = new Customer { ID = "ab" };
                 Invoke(form, "SearchCustomersbutton_CheckedChanged", form, EventArgs.Empty);
                 ListBox list = (ListBox)typeof(CustomerForm).GetField("CustomerListBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
                 Assert.Equal(new[] { "Smith, Ann" }, list.Items.Cast<object>().Select(item => item.ToString()));
+                // Picking the customer makes it current and lists its jobs.
+                list.SelectedIndex = 0;
+                Assert.Same(smith, form.CurrentCustomer);
+                BindingSource jobs = (BindingSource)typeof(CustomerForm).GetField("jobBindingSource", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                Assert.Equal("J-1", ((Job)jobs[0]).ID);
                 // Show All reads the customers from the server.
                 Assert.ThrowsAny<Exception>(() => Invoke(form, "ShowAllCustomersButton_CheckedChanged", form, EventArgs.Empty));
             }

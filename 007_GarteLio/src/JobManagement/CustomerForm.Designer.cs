@@ -42,6 +42,7 @@ namespace JobManagement
 
             this.CustomerListBox.Dock = DockStyle.Fill;
             this.CustomerListBox.Name = "CustomerListBox";
+            this.CustomerListBox.SelectedIndexChanged += this.CustomerListBox_SelectedIndexChanged;
             this.CustomersGroupBox.Controls.Add(this.CustomerListBox);
             this.CustomersGroupBox.Dock = DockStyle.Fill;
             this.CustomersGroupBox.Text = "Customers";
@@ -59,6 +60,7 @@ namespace JobManagement
             this.InfoTable.Controls.Add(this.SearchingGroupBox, 1, 0);
 
             this.JobListBox.DataSource = this.jobBindingSource;
+            this.JobListBox.DisplayMember = "DetailsString";
             this.JobListBox.Dock = DockStyle.Fill;
             this.JobListBox.Name = "JobListBox";
             this.JobPanel.Controls.Add(this.JobListBox);
@@ -73,6 +75,7 @@ namespace JobManagement
             this.ShowAllCustomersButton.Click += this.ShowAllCustomersButton_Click;
             this.NewCustomerButton.Text = "New";
             this.NewCustomerButton.Click += this.NewCustomerButton_CheckedChanged;
+            this.NewCustomerButton.Click += this.AddButton_CheckedChanged;
             this.LeftSideButtonsTable.ColumnCount = 3;
             this.LeftSideButtonsTable.Dock = DockStyle.Fill;
             this.LeftSideButtonsTable.Controls.Add(this.SearchCustomersbutton, 0, 0);

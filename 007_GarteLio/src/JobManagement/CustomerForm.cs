@@ -313,6 +313,22 @@ namespace JobManagement
         }
 
         /// <summary>
+        /// The customer picked in the list becomes the current one, with its jobs listed.
+        /// </summary>
+        private void CustomerListBox_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (this.CustomerListBox.SelectedItem is QueriedCustomer queried)
+            {
+                this.CurrentCustomer = queried.Customer;
+                this.CustomerSelected = true;
+                this.jobBindingSource.DataSource = queried.Customer.JobListForBinding;
+                this.HaveJobs = queried.Customer.JobListForBinding.Length > 0;
+                this.SetWorkingMode(CurrentMode.CustomerSelected);
+                this.CustomerForm_Refreshed();
+            }
+        }
+
+        /// <summary>
         /// Lists the customers as "Last, First" of their contacts.
         /// </summary>
         private void ShowCustomers(IEnumerable<Customer> customers)
