@@ -27,7 +27,7 @@ namespace SSQuote
 			{
 				get
 				{
-					return null;
+					return defaultInstance;
 				}
 			}
 
@@ -38,10 +38,11 @@ namespace SSQuote
 			{
                 get
                 {
-                    return null;
+                    return ((string)(this["QuoteWindowPlacement"]));
                 }
                 set
                 {
+                    this["QuoteWindowPlacement"] = value;
                 }
 			}
 		}
