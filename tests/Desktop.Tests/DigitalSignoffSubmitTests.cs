@@ -16,6 +16,31 @@ namespace Desktop.Tests
     public class DigitalSignoffSubmitTests
     {
         [Fact]
+        public void AJobsLayoutsComeWithTheFilesOfTheirFolders()
+        {
+            string jobs = Path.Combine(Path.GetTempPath(), "signoff-jobs-" + Guid.NewGuid());
+            var item = new GarteLio.GallevanDatabase.JobItem { JobItemID = Guid.NewGuid(), BarcodeID = 7, Description = "Kitchen", Slabs = new List<GarteLio.GallevanDatabase.JobSlab>() };
+            var job = new GarteLio.GallevanDatabase.Job { ID = "J100", JobItems = new List<GarteLio.GallevanDatabase.JobItem> { item } };
+            string root = Path.Combine(jobs, "J100", item.JobItemID.ToString());
+            Directory.CreateDirectory(root);
+            foreach (string file in new[] { "kitchen.glb", "output2d_7.png", "A12d.png", "A13d.png" })
+                File.WriteAllBytes(Path.Combine(root, file), new byte[] { 1 });
+            try
+            {
+                var model = new DigitalSignoffModel(null, Guid.Empty);
+                model.LoadLayouts(job, jobs);
+                DigitalSignoffLayout layout = model.layouts.Single();
+                Assert.Equal(("J100", 7, "Kitchen", "kitchen.glb"), (model.jobId, layout.layoutId, layout.layoutDescription, layout.glbFile));
+                Assert.Equal(new[] { "A12d.png" }, layout.pictures2D);
+                Assert.Equal(new[] { "A13d.png" }, layout.pictures3D);
+            }
+            finally
+            {
+                Directory.Delete(jobs, true);
+            }
+        }
+
+        [Fact]
         public void SubmitPostsTheSelectedLayoutsFilesToTheService()
         {
             string root = Path.Combine(Path.GetTempPath(), "signoff-" + Guid.NewGuid());

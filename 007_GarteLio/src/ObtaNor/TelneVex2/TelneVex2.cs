@@ -368,7 +368,7 @@ namespace ObtaNor.TelneVex2 {
         /// A job's layout folder holds the layout's GLB model, its 2D overview
         /// (output2d_{id}.png) and the slab pictures (*2d.png, *3d.png).
         /// </summary>
-        private void LoadLayouts(Job job, string jobDirectory) {
+        internal void LoadLayouts(Job job, string jobDirectory) {
             if (job == null) return;
             jobId = job.ID;
             jobDescription = job.Description;
