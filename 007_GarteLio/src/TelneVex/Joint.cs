@@ -79,12 +79,7 @@ namespace TelneVex
         /// </summary>
         private bool Apply(AbstractStateChange change, bool revert)
         {
-            PropertyStateChange propertyChange = change as PropertyStateChange;
-            System.Reflection.PropertyInfo property = propertyChange == null ? null : GetType().GetProperty(propertyChange.PropertyName);
-            if (property == null || !property.CanWrite)
-                return false;
-            property.SetValue(this, revert ? propertyChange.before : propertyChange.after);
-            return true;
+            return change is PropertyStateChange propertyChange && propertyChange.ApplyTo(this, revert);
         }
 
         public override string ToString()

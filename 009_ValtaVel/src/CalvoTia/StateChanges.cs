@@ -109,6 +109,21 @@ namespace CalvoTia
 			before = ((PropertyStateChange)previous).before;
 		}
 
+		/// <summary>
+		/// Writes the old (revert) or new value to the named public property of the owner; false
+		/// when the owner has no such writable property.
+		/// </summary>
+		public bool ApplyTo(object owner, bool revert)
+		{
+			PropertyInfo property = owner.GetType().GetProperty(PropertyName);
+			if (property == null || !property.CanWrite)
+			{
+				return false;
+			}
+			property.SetValue(owner, revert ? before : after);
+			return true;
+		}
+
 		public override string ToString()
 		{
 			return string.Format("{0}: {1} -> {2}", PropertyName, before, after);

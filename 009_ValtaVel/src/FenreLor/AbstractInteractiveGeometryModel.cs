@@ -59,10 +59,11 @@ namespace FenreLor
 		{
 			get
 			{
-				return default(Pick);
+				return currentPick;
 			}
 			protected set
 			{
+				SetProperty(ref currentPick, value);
 			}
 		}
 
@@ -70,10 +71,11 @@ namespace FenreLor
 		{
 			get
 			{
-				return true;
+				return captureInput;
 			}
 			protected set
 			{
+				SetProperty(ref captureInput, value);
 			}
 		}
 
@@ -81,35 +83,56 @@ namespace FenreLor
 		{
 			get
 			{
-				return null;
+				return interaction;
 			}
 			set
 			{
+				// The model follows the changes of the interaction it is given.
+				if (interaction != null)
+					interaction.PropertyChanged -= CapturedInteraction_PropertyChanged;
+				interaction = value;
+				if (interaction != null)
+					interaction.PropertyChanged += CapturedInteraction_PropertyChanged;
+				RaisePropertyChanged();
 			}
 		}
 
 		public virtual bool CaptureInteraction()
 		{
+			// A drag starts from the interaction as it stands now.
+			if (!captureInput || interaction == null)
+				return false;
+			interactionStart = new GeometryModelInteraction { Flags = interaction.Flags, View = interaction.View, PickVector = interaction.PickVector };
+			inDrag = true;
 			return true;
 		}
 
 		public virtual bool ReleaseInteraction()
 		{
+			if (!inDrag)
+				return false;
+			inDrag = false;
+			interactionStart = null;
+			NormalDragDone();
 			return true;
 		}
 
 		protected virtual void CapturedInteraction_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
+			if (e.PropertyName == nameof(GeometryModelInteraction.PickVector))
+				HandlePickVectorChange();
 		}
 
 		protected virtual BasicPickVector PickVector
 		{
 			get
 			{
-				return default(BasicPickVector);
+				return interaction == null ? default(BasicPickVector) : interaction.PickVector;
 			}
 			set
 			{
+				if (interaction != null)
+					interaction.PickVector = value;
 			}
 		}
 
@@ -117,18 +140,19 @@ namespace FenreLor
 		{
 			get
 			{
-				return default(InteractionViews);
+				return interaction == null ? InteractionViews.Native : interaction.View;
 			}
 			set
 			{
+				if (interaction != null)
+					interaction.View = value;
 			}
 		}
 
 		protected virtual void HandlePickVectorChange()
-		{
-		}
+		{ CurrentPick = CalculateCurrentPick(); }
 
-		protected bool InDrag => true;
+		protected bool InDrag => inDrag;
 
 		protected virtual void NormalDragDone()
 		{
@@ -138,10 +162,12 @@ namespace FenreLor
 		{
 			get
 			{
-				return default(InteractionFlags);
+				return interaction == null ? InteractionFlags.None : interaction.Flags;
 			}
 			set
 			{
+				if (interaction != null)
+					interaction.Flags = value;
 			}
 		}
 
@@ -154,10 +180,11 @@ namespace FenreLor
 		{
 			get
 			{
-				return true;
+				return enableTracking;
 			}
 			set
 			{
+				SetProperty(ref enableTracking, value);
 			}
 		}
 
@@ -165,10 +192,11 @@ namespace FenreLor
 		{
 			get
 			{
-				return true;
+				return !enableTracking;
 			}
 			set
 			{
+				EnableTracking = !value;
 			}
 		}
 
@@ -176,9 +204,11 @@ namespace FenreLor
 		{
 			add
 			{
+				commandExecuted += value;
 			}
 			remove
 			{
+				commandExecuted -= value;
 			}
 		}
 
@@ -187,8 +217,7 @@ namespace FenreLor
 		/// so callers usually pass only args.
 		/// </summary>
 		public virtual void FireCommandExecuted([CallerMemberName] string command = "", params object[] args)
-		{
-		}
+		{ commandExecuted?.Invoke(this, new CommandExecutedArgs { Command = command, Args = args }); }
 
 		/// <summary>
 		/// The attributes are written under an element named Attributes; the dictionary view below
@@ -199,10 +228,11 @@ namespace FenreLor
 		{
 			get
 			{
-				return null;
+				return attributes ?? (attributes = new AttributeDictionary());
 			}
 			set
 			{
+				attributes = value;
 			}
 		}
 
@@ -211,10 +241,15 @@ namespace FenreLor
 		{
 			get
 			{
-				return null;
+				return SerializedAttributes;
 			}
 			set
 			{
+				List<KeyValuePair<string, object>> entries = value == null ? new List<KeyValuePair<string, object>>() : new List<KeyValuePair<string, object>>(value);
+				SerializedAttributes.Clear();
+				foreach (KeyValuePair<string, object> entry in entries)
+					attributes[entry.Key] = entry.Value;
+				NotifyAttributesChanged(null);
 			}
 		}
 
@@ -225,10 +260,13 @@ namespace FenreLor
 		{
 			get
 			{
-				return null;
+				object value;
+				return SerializedAttributes.TryGetValue(key, out value) ? value : null;
 			}
 			set
 			{
+				SerializedAttributes[key] = value;
+				NotifyAttributesChanged(key);
 			}
 		}
 
@@ -236,15 +274,16 @@ namespace FenreLor
 		{
 			add
 			{
+				onAttributesChanged += value;
 			}
 			remove
 			{
+				onAttributesChanged -= value;
 			}
 		}
 
 		private void NotifyAttributesChanged(string key)
-		{
-		}
+		{ onAttributesChanged?.Invoke(this, key); }
 
 		/// <summary>
 		/// value is passed by ref and the bool result reports success; the other overload takes a
@@ -252,61 +291,64 @@ namespace FenreLor
 		/// </summary>
 		public bool TryGetValue<T>(string key, ref T value)
 		{
+			object found;
+			if (!SerializedAttributes.TryGetValue(key, out found) || !(found is T))
+				return false;
+			value = (T)found;
 			return true;
 		}
 
 		public T TryGetValue<T>(string key, T defaultValue)
 		{
-			return default(T);
+			T value = defaultValue;
+			TryGetValue(key, ref value);
+			return value;
 		}
 
 		public virtual bool InTransaction()
-		{
-			return true;
-		}
+		{ return changeList != null; }
 
 		/// <summary>
 		/// The supplied CompositeStateChange is the collection the protected changeList field
 		/// exposes to subclasses.
 		/// </summary>
 		public virtual void StartTransaction(CompositeStateChange changeList)
-		{
-		}
+		{ this.changeList = changeList; }
 
 		public virtual void EndTransaction()
-		{
-		}
+		{ changeList = null; }
 
 		public virtual void CancelNullTransactions()
 		{
+			if (changeList != null && changeList.NoChange)
+				EndTransaction();
 		}
 
 		public virtual bool Update(AbstractStateChange change)
 		{
+			change.target = this;
+			if (!(change is PropertyStateChange propertyChange) || !propertyChange.ApplyTo(this, false))
+				return false;
+			changeList?.Add(change);
 			return true;
 		}
 
 		public virtual bool Revert(AbstractStateChange change)
-		{
-			return true;
-		}
+		{ return change is PropertyStateChange propertyChange && propertyChange.ApplyTo(this, true); }
 
 		/// <summary>
 		/// change is passed by ref, so a repeat may hand a different change object back to the
 		/// caller.
 		/// </summary>
 		public virtual bool Repeat(ref AbstractStateChange change)
-		{
-			return true;
-		}
+		{ return change is PropertyStateChange propertyChange && propertyChange.ApplyTo(this, false); }
 
 		public virtual void Transform(BasicMatrix xform)
 		{
 		}
 
 		public virtual void Translate(BasicVector vector)
-		{
-		}
+		{ Transform(BasicMatrix.MakeTranslation(vector)); }
 
 		/// <summary>
 		/// The angle is a Degree value, not radians; rotateOn gives the axis through
@@ -314,6 +356,8 @@ namespace FenreLor
 		/// </summary>
 		public virtual void Rotate(BasicPoint rotationCenter, BasicVector rotateOn, Degree angle)
 		{
+			// About the centre: there to the origin, turned, and back.
+			Transform(BasicMatrix.MakeTranslation(new BasicVector(rotationCenter)) * BasicMatrix.CreateAngleAxis(angle.DoubleValue, rotateOn.x, rotateOn.y, rotateOn.z) * BasicMatrix.MakeTranslation(-new BasicVector(rotationCenter)));
 		}
 
 		public virtual void Reset()

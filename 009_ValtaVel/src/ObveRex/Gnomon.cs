@@ -69,74 +69,95 @@ namespace ObveRex
         private InteractWith interactWith;
         private string currentDelta;
         private ClickedHandler onClickedDelegate;
+        private bool referenceFrame;
+        private bool disableRotation;
+        private bool disableTranslation;
+
+        /// <summary>
+        /// The gnomon's axis i (0 X, 1 Y, 2 Z) as a line of its size from its origin.
+        /// </summary>
+        private BasicLine Axis(int i)
+        {
+            BasicMatrix frame = currentCoordinateSystem.Frame;
+            BasicVector direction = i == 0 ? BasicVector.UnitX : i == 1 ? BasicVector.UnitY : BasicVector.UnitZ;
+            return new BasicLine(frame.position, frame.position + frame.Transform(direction).Normalized() * size);
+        }
         #endregion
         #region Public Properties
         public bool ReferenceFrame
         {
-            // NoInlining keeps each accessor a separate call that the JIT will not fold into its
-            // caller. The same attribute is used on every member of this class.
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => true;
+            get => referenceFrame;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                referenceFrame = value;
             }
         }
 
         public bool DisableRotation
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => true;
+            get => disableRotation;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                disableRotation = value;
             }
         }
 
         public bool DisableTranslation
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => true;
+            get => disableTranslation;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                disableTranslation = value;
             }
         }
 
         public bool FixedFrame
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => true;
+            get => DisableRotation && DisableTranslation;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                // A fixed frame can neither turn nor move.
+                DisableRotation = DisableTranslation = value;
             }
         }
 
         public CoordinateSystem Location
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => null;
+            get => currentCoordinateSystem;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                // The location given is the value the gnomon's moves are measured from.
+                valueCoordinateSystem = value;
+                currentCoordinateSystem = value == null ? null : new CoordinateSystem(value);
+                ResetInteraction();
+                RaisePropertyChanged();
             }
         }
 
         public CoordinateSystem Constraint
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => null;
+            get => TranslationConstraint;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                RotationConstraint = TranslationConstraint = value;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetFrame(BasicMatrix newFrame)
-        {
-        }
+        { Location = new CoordinateSystem(newFrame); }
 
         /// <summary>
         /// Whether the gnomon carries attributes.
@@ -156,10 +177,12 @@ namespace ObveRex
         public double Size
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => 0;
+            get => size;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                size = value;
+                RaisePropertyChanged();
             }
         }
 
@@ -241,16 +264,24 @@ namespace ObveRex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateCoordinateSystem(BasicPlane p, BasicVector xAxis)
         {
+            // Z is the plane's normal, X the given axis laid into the plane, Y completes the
+            // right-handed frame at the plane's origin.
+            BasicVector z = p.Normal.Normalized();
+            BasicVector x = (xAxis - z * xAxis.Dot(z)).Normalized();
+            BasicVector y = z * x;
+            Location = new CoordinateSystem(BasicMatrix.MakeTranslation(new BasicVector(p.Origin)) * BasicMatrix.TransformSpace(BasicVector.UnitX, BasicVector.UnitY, BasicVector.UnitZ, x, y, z));
         }
         #endregion
         #region Private Properties
         public BasicMatrix WorkingTransform
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => null;
+            get => currentCoordinateSystem.Frame.Multiply(valueCoordinateSystem.Frame.Inverse());
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                // The working transform carries the value frame to where the gnomon stands.
+                currentCoordinateSystem = new CoordinateSystem(value.Multiply(valueCoordinateSystem.Frame));
             }
         }
         #endregion
@@ -266,10 +297,12 @@ namespace ObveRex
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
+                onTransformingDelegate += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
+                onTransformingDelegate -= value;
             }
         }
         #endregion
@@ -289,12 +322,23 @@ namespace ObveRex
             ref Degree psi,
             bool local = false)
         {
+            // A disabled kind of move is dropped; the rest moves the frame.
+            if (DisableTranslation)
+                dx = dy = dz = 0;
+            if (DisableRotation)
+                theta = phi = psi = new Degree(0);
+            Translate(ref dx, ref dy, ref dz, local);
+            Rotate(currentCoordinateSystem.Frame.position, ref theta, ref phi, ref psi, local);
         }
 
         public BoundingBox Bounds
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => null;
+            get
+            {
+                BasicPoint o = currentCoordinateSystem.Frame.position;
+                return new BoundingBox(new BasicPoint(o.x - size, o.y - size, o.z - size), new BasicPoint(o.x + size, o.y + size, o.z + size));
+            }
         }
         #endregion
         #region IAttributed
@@ -304,7 +348,7 @@ namespace ObveRex
         public bool Valid
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => true;
+            get => currentCoordinateSystem != null && size >= 0;
         }
         /// <summary>
         /// Whether property tracking is enabled.
@@ -312,20 +356,22 @@ namespace ObveRex
         public bool EnableTracking
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => true;
+            get => trackingEnabled;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                trackingEnabled = value;
             }
         }
 
         public bool SuppressPropertyChangeTracking
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => true;
+            get => trackingSuppressed;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                trackingSuppressed = value;
             }
         }
 
@@ -334,18 +380,19 @@ namespace ObveRex
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
+                commandExecutedDelegate += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
+                commandExecutedDelegate -= value;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void FireCommandExecuted(
             [CallerMemberName] string command = "", params object[] args)
-        {
-        }
+        { commandExecutedDelegate?.Invoke(this, new CommandExecutedArgs { Command = command, Args = args }); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ActionWithUntrackedProperties(Action action)
@@ -397,14 +444,19 @@ namespace ObveRex
         #region ICloneable
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object Clone()
-        {
-            return null;
-        }
+        { return new Gnomon(this); }
         #endregion
         #region IRenderableBasicGeometry
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Render(IGeometryRenderer renderer)
         {
+            // The three axes, red, green and blue, from the origin.
+            renderer.SetColor(Color.Red);
+            renderer.Render(Axis(0));
+            renderer.SetColor(Color.Green);
+            renderer.Render(Axis(1));
+            renderer.SetColor(Color.Blue);
+            renderer.Render(Axis(2));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -417,32 +469,40 @@ namespace ObveRex
         public ValtaVel.RenderedGeometry BuildNormalGeometry(
             BasicPickVector pickVector, IGeometryRenderer renderer)
         {
-            return null;
+            renderer.BeginBuildRenderedGeometry();
+            Render(renderer);
+            return renderer.EndBuildRenderedGeometry();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ValtaVel.RenderedGeometry BuildHoverGeometry(
             BasicPickVector pickVector, IGeometryRenderer renderer)
         {
-            return null;
+            hovered = true;
+            return BuildNormalGeometry(pickVector, renderer);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ValtaVel.RenderedGeometry BuildSelectedGeometry(
             BasicPickVector pickVector, IGeometryRenderer renderer)
         {
-            return null;
+            selected = true;
+            return BuildNormalGeometry(pickVector, renderer);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Tessellate(BasicTesselation target)
         {
+            for (int i = 0; i < 3; i++)
+            {
+                target.AddPoint(Axis(i).Start);
+                target.AddPoint(Axis(i).End);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void AddToBounds(BoundingBox b)
-        {
-        }
+        { b.ExpandToInclude(Bounds); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetHelp(BasicPickVector pickVector, InteractionFlags flags)
@@ -452,33 +512,51 @@ namespace ObveRex
         private BasicMatrix WorldTransform
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => null;
+            get => currentCoordinateSystem.Frame;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Pick HitTest(BasicPickVector pickVector)
         {
-            return default(Pick);
+            // The axis passing nearest the pick, within a tenth of the gnomon's size.
+            interactWith = InteractWith.None;
+            double best = size / 10;
+            for (int i = 0; i < 3; i++)
+            {
+                double d = Axis(i).DistanceTo(pickVector.startingPoint);
+                if (d <= best)
+                {
+                    best = d;
+                    interactWith = (InteractWith)i;
+                }
+            }
+            hit = interactWith == InteractWith.None ? Pick.BadPick : new Pick(this, (int)interactWith, pickVector, 0);
+            return hit;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Begin(BasicPickVector pickVector, InteractionFlags flags)
         {
+            HitTest(pickVector);
+            startCoordinateSystem = new CoordinateSystem(currentCoordinateSystem);
+            interacting = dragging = interactWith != InteractWith.None;
         }
 
         public BasicMatrix DeltaInteraction
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => null;
+            get => startCoordinateSystem == null ? BasicMatrix.Identity : currentCoordinateSystem.Frame.Multiply(startCoordinateSystem.Frame.Inverse());
         }
 
         public string CurrentDelta
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => null;
+            get => currentDelta;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                currentDelta = value;
+                RaisePropertyChanged();
             }
         }
 
@@ -505,6 +583,19 @@ namespace ObveRex
         public bool Interact(BasicPickVector pickVectorFrom, BasicPickVector pickVectorTo,
             InteractionFlags flags, double interactionScale = 1)
         {
+            // Along the picked axis the gnomon moves; with the control style it turns about it.
+            if (!dragging || interactWith > InteractWith.ZAxis)
+                return false;
+            BasicVector axis = Axis((int)interactWith).Vector.Normalized();
+            bool turn = (flags & InteractionFlags.ControlStyle) != 0;
+            double amount = GetInteractionDistance(turn, pickVectorFrom, pickVectorTo, axis, flags) * (turn ? 1 : interactionScale);
+            double[] d = new double[3];
+            double[] a = new double[3];
+            (turn ? a : d)[(int)interactWith] = amount;
+            Degree theta = new Degree(a[0]), phi = new Degree(a[1]), psi = new Degree(a[2]);
+            ApplyTransformDelta(ref d[0], ref d[1], ref d[2], ref theta, ref phi, ref psi, true);
+            BasicPoint moved = DeltaInteraction.position;
+            CurrentDelta = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.###}, {1:0.###}, {2:0.###}", moved.x, moved.y, moved.z);
             return true;
         }
 
@@ -530,12 +621,25 @@ namespace ObveRex
         private double GetInteractionDistance(bool circular, BasicPickVector from,
             BasicPickVector to, BasicVector axis, InteractionFlags flags)
         {
-            return 0;
+            // Straight: the pointer's move along the axis. Circular: its turn about the axis
+            // through the origin, in degrees.
+            BasicVector move = to.startingPoint - from.startingPoint;
+            if (!circular)
+                return move.Dot(axis);
+            BasicPoint o = currentCoordinateSystem.Frame.position;
+            BasicVector a = from.startingPoint - o, b = to.startingPoint - o;
+            a = a - axis * a.Dot(axis);
+            b = b - axis * b.Dot(axis);
+            return Math.Atan2((a * b).Dot(axis), a.Dot(b)) * 180 / Math.PI;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ResetInteraction()
         {
+            interacting = dragging = false;
+            interactWith = InteractWith.None;
+            startCoordinateSystem = null;
+            currentDelta = null;
         }
 
         /// <summary>
@@ -544,6 +648,17 @@ namespace ObveRex
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Rotate(BasicPoint center, ref Degree theta, ref Degree phi, ref Degree psi, bool local)
         {
+            // Turns about X (theta), Y (phi) and Z (psi) through the centre: the gnomon's own axes
+            // when local, else the world's.
+            BasicMatrix frame = currentCoordinateSystem.Frame;
+            BasicVector x = local ? frame.Transform(BasicVector.UnitX) : BasicVector.UnitX;
+            BasicVector y = local ? frame.Transform(BasicVector.UnitY) : BasicVector.UnitY;
+            BasicVector z = local ? frame.Transform(BasicVector.UnitZ) : BasicVector.UnitZ;
+            BasicMatrix turn = BasicMatrix.CreateAngleAxis(psi.DoubleValue, z.x, z.y, z.z)
+                * BasicMatrix.CreateAngleAxis(phi.DoubleValue, y.x, y.y, y.z)
+                * BasicMatrix.CreateAngleAxis(theta.DoubleValue, x.x, x.y, x.z);
+            BasicMatrix about = BasicMatrix.MakeTranslation(new BasicVector(center)) * turn * BasicMatrix.MakeTranslation(-new BasicVector(center));
+            currentCoordinateSystem = new CoordinateSystem(about.Multiply(frame));
         }
 
         /// <summary>
@@ -552,6 +667,11 @@ namespace ObveRex
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Translate(ref double dx, ref double dy, ref double dz, bool local)
         {
+            // A local move runs along the gnomon's own axes.
+            BasicVector move = new BasicVector(dx, dy, dz);
+            if (local)
+                move = currentCoordinateSystem.Frame.Transform(move);
+            currentCoordinateSystem = new CoordinateSystem(BasicMatrix.MakeTranslation(move).Multiply(currentCoordinateSystem.Frame));
         }
         #region Events
 
@@ -564,21 +684,26 @@ namespace ObveRex
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
+                onClickedDelegate += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
+                onClickedDelegate -= value;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         void FireClicked(object sender, InteractWith coord)
-        {
-        }
+        { onClickedDelegate?.Invoke(sender, coord); }
         #endregion
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void End(BasicPickVector pickVector, InteractionFlags flags)
         {
+            // A press and release that moved nothing is a click on the picked handle.
+            if (interactWith != InteractWith.None && DeltaInteraction.position.DistanceFrom(BasicPoint.Origin) == 0 && Math.Abs(DeltaInteraction.angle) < 1e-12)
+                FireClicked(this, interactWith);
+            ResetInteraction();
         }
         #endregion
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -593,12 +718,12 @@ namespace ObveRex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void GetInfo(ref Dictionary<string, object> info)
         {
+            info["Origin"] = currentCoordinateSystem.Frame.position;
+            info["Size"] = size;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public List<IBasicGeometry> Decompose()
-        {
-            return null;
-        }
+        { return new List<IBasicGeometry> { Axis(0), Axis(1), Axis(2) }; }
     }
 }

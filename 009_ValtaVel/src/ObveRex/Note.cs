@@ -107,7 +107,7 @@ namespace ObveRex
 		/// Box spans from the text anchor to the measured text size rotated by Rotation, so its
 		/// corners follow the text direction rather than the axes.
 		/// </summary>
-		protected PririRen.BoundingBox GetTextBox()
+		protected internal PririRen.BoundingBox GetTextBox()
 		{
 			Graphics graph = null;
 			StringFormat sf = new StringFormat(StringFormatFlags.MeasureTrailingSpaces);

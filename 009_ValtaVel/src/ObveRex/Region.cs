@@ -1164,13 +1164,15 @@ namespace ObveRex
         /// </summary>
         private bool Apply(AbstractStateChange change, bool revert)
         {
+            // The outline is handed over as a copy, so later anchor moves leave the change as
+            // it was.
             PropertyStateChange propertyChange = change as PropertyStateChange;
-            System.Reflection.PropertyInfo property = propertyChange == null ? null : GetType().GetProperty(propertyChange.PropertyName);
-            if (property == null || !property.CanWrite)
+            if (propertyChange == null)
                 return false;
-            object value = revert ? propertyChange.before : propertyChange.after;
-            property.SetValue(this, value is BasicL2D outline ? new BasicL2D(outline) : value);
-            return true;
+            PropertyStateChange copy = new PropertyStateChange(this, propertyChange.PropertyName,
+                propertyChange.before is BasicL2D before ? new BasicL2D(before) : propertyChange.before,
+                propertyChange.after is BasicL2D after ? new BasicL2D(after) : propertyChange.after);
+            return copy.ApplyTo(this, revert);
         }
 
         /// <summary>
