@@ -138,6 +138,21 @@ namespace Desktop.Tests
             Assert.Equal("Polish edge", Assert.Single(part.GetNotes()).Text);
         }
         [Fact]
+        public void ASlabChangeIsUndone()
+        {
+            var slab = new NestSlab { Identifier = 12 };
+            var change = new CompositeStateChange();
+            slab.StartTransaction(change);
+            Assert.True(slab.Update(new PropertyStateChange(slab, nameof(NestSlab.BackgroundSlab), false, true)));
+            Assert.False(slab.Update(new PropertyStateChange(slab, "NoSuchProperty", 1, 2)));
+            slab.EndTransaction();
+            Assert.True(slab.BackgroundSlab);
+            change.Revert();
+            Assert.False(slab.BackgroundSlab);
+            Assert.Equal(12, slab.Identifier);
+        }
+
+        [Fact]
         public void LayersShowAndHide()
         {
             using (var layers = new TelneVexLayerManager())

@@ -124,13 +124,17 @@ namespace GarteLio
 		/// Set the working viewport.
 		/// </summary>
 		public void SetWorkingTransform (BasicMatrix transform) 
-		{ WorkingTransform = transform; }
+		{
+			WorkingTransform = transform;
+		}
 
 		/// <summary>
 		/// Draws the marker of an anchor that is being edited.
 		/// </summary>
 		public static void DrawEditingAnchor(IGeometryRenderer device, BasicPoint anchor)
-		{ device.Render(anchor, EditingAnchorSize, ValtaVel.Styles.PointStyle.Square); }
+		{
+			device.Render(anchor, EditingAnchorSize, ValtaVel.Styles.PointStyle.Square);
+		}
 
         #region IGeometry Members
 
@@ -188,7 +192,9 @@ namespace GarteLio
         /// </summary>
         private TextAnchor
         GetTextAnchor()
-        { return Alignment; }
+        {
+            return Alignment;
+        }
 
 		/// <summary>
 		/// Set size or the dimension lines and the height depending on the viewport scale
@@ -242,7 +248,9 @@ namespace GarteLio
 		/// </summary>
 		public override string 
 		ToString ()
-		{ return Text; }
+		{
+			return Text;
+		}
 
 		#endregion
 	

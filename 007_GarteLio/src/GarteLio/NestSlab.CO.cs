@@ -466,7 +466,7 @@ namespace GarteLio
 		public bool IsBacksplash { get; set; }
 		public bool IsBuildup { get; set; }
 		public int ParentID { get; set; }
-        public virtual bool LineIntersects(BasicInfiniteLine l, bool useFinalOrientation) { return true; }
+        public virtual bool LineIntersects(BasicInfiniteLine l, bool useFinalOrientation) { return ObveRex.Region.Straddles(OutlinePoints(useFinalOrientation), l); }
 		#endregion
 
 
@@ -483,6 +483,18 @@ namespace GarteLio
 		private StateTrackingList<GartelioNote> notes = new StateTrackingList<GartelioNote>();
 
 		private NestSlab owner;
+
+		/// <summary>
+		/// The points of the outline's tessellation, where the working transform puts them when
+		/// asked.
+		/// </summary>
+		private List<BasicPoint> OutlinePoints(bool useFinalOrientation)
+		{
+			BasicTesselation t = new BasicTesselation();
+			foreach (IBasicGeometry g in Geometries)
+				g.Tessellate(t);
+			return useFinalOrientation && WorkingTransform != null ? t.Points.ConvertAll(WorkingTransform.Transform) : t.Points;
+		}
 
 		public BasicMatrix SetCounterHieght(Millimeter newHeight)
 		{
@@ -504,10 +516,14 @@ namespace GarteLio
 
 
 		public void SetPreviewTransform(BasicMatrix xform)
-		{ PreviewTransform = xform; }
+		{
+			PreviewTransform = xform;
+		}
 
 		public void TransformPreview(BasicMatrix xform)
-		{ PreviewTransform = PreviewTransform == null ? xform : xform * PreviewTransform; }
+		{
+			PreviewTransform = PreviewTransform == null ? xform : xform * PreviewTransform;
+		}
 		public override void Transform(BasicMatrix xform)
 		{
 			// The outline moves, and the notes on it with it.
@@ -520,7 +536,9 @@ namespace GarteLio
 		}
 
 		public override void ResetBoundingBox()
-		{ base.ResetBoundingBox(); }
+		{
+			base.ResetBoundingBox();
+		}
 
 		public void ResetPreviewParams()
 		{
@@ -674,9 +692,13 @@ namespace GarteLio
 
 		#region Rendering
 		public override void RenderFill(IGeometryRenderer renderer, Color color)
-		{ base.RenderFill(renderer, color); }
+		{
+			base.RenderFill(renderer, color);
+		}
 		public virtual void RenderFill(IGeometryRenderer renderer, Color color, bool finalOrientation)
-		{ RenderFill(renderer, color); }
+		{
+			RenderFill(renderer, color);
+		}
         private void RenderOutline(IGeometryRenderer renderer, Color color)
 		{
 			#region TEMP SPREADSHEET
@@ -820,16 +842,24 @@ namespace GarteLio
 
 		#region Transactions
 		public override void StartTransaction(CompositeStateChange changeList)
-		{ notes.StartTransaction(changeList); }
+		{
+			notes.StartTransaction(changeList);
+		}
 
 		public override void EndTransaction()
-		{ notes.EndTransaction(); }
+		{
+			notes.EndTransaction();
+		}
 
 		public override void CommitTransform()
-		{ ApplyWorkingTransform(); }
+		{
+			ApplyWorkingTransform();
+		}
 
 		public override void UndoTransform()
-		{ WorkingTransform = null; }
+		{
+			WorkingTransform = null;
+		}
 
 		public virtual void UpdateNoteWorkingTransforms()
 		{
@@ -867,7 +897,9 @@ namespace GarteLio
 
         #region Geometric Process Data
         public override UnitArea<Millimeter> GetArea(bool includeHoleArea = false)
-        { return base.GetArea(includeHoleArea); }
+        {
+            return base.GetArea(includeHoleArea);
+        }
 
 		public Millimeter GetBoundingLength()
         {
@@ -893,14 +925,13 @@ namespace GarteLio
         public BasicPlane WorkingPlane
 		{
 			#region TEMP SPREADSHEET
-			get { return default(BasicPlane); }
+			get { return new BasicPlane(WorkingTransform == null ? BasicPoint.Origin : WorkingTransform.position, WorkingTransform == null ? BasicVector.UnitZ : WorkingTransform.Transform(BasicVector.UnitZ)); }
 			#endregion
-
 		}
 		public BasicPlane PreviewPlane
 		{
 			#region TEMP SPREADSHEET
-			get { return default(BasicPlane); }
+			get { return new BasicPlane(PreviewTransform == null ? BasicPoint.Origin : PreviewTransform.position, PreviewTransform == null ? BasicVector.UnitZ : PreviewTransform.Transform(BasicVector.UnitZ)); }
 			#endregion
 		}
         #endregion
@@ -924,10 +955,14 @@ namespace GarteLio
 		}
 
 		public virtual bool Contains(GartelioNote note)
-		{ return notes.Contains(note); }
+		{
+			return notes.Contains(note);
+		}
 
         public bool HasNote(GartelioNote note)
-        { return Contains(note); }
+        {
+            return Contains(note);
+        }
 
 		public void AddNote(GartelioNote note)
 		{
@@ -942,7 +977,9 @@ namespace GarteLio
 		}
 
 		public void RemoveNote(int index)
-		{ RemoveNote(notes[index]); }
+		{
+			RemoveNote(notes[index]);
+		}
 
 		public void RemoveAllNotes()
 		{
@@ -1002,13 +1039,19 @@ namespace GarteLio
 		}
 
 		public override string ToString()
-		{ return "NestContour " + UniqueID + (Group == null ? "" : " (" + Group + ")"); }
+		{
+			return "NestContour " + UniqueID + (Group == null ? "" : " (" + Group + ")");
+		}
 
 		public override bool Equals(Object obj)
-		{ return ReferenceEquals(this, obj); }
+		{
+			return ReferenceEquals(this, obj);
+		}
 
 		public override int GetHashCode()
-		{ return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
+		{
+			return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
+		}
 
 		#endregion
 
@@ -1024,13 +1067,17 @@ namespace GarteLio
 		}
 
 		protected override void CalcBounds()
-        { base.CalcBounds(); }
+        {
+            base.CalcBounds();
+        }
 
 		#endregion
 
 		#region ICopyable Memebers
 		public override Contour DeepCopy()
-		{ return new NestContour(this); }
+		{
+			return new NestContour(this);
+		}
 		#endregion
 	}
 }

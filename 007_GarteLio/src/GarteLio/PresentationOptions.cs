@@ -40,6 +40,10 @@ namespace GarteLio
         private int brightness;
         private int presence;
         private EditableBitmap overlayImage = null;
+        private Measurement backgroundImageLength;
+        private Measurement imageOffsetPercentX;
+        private Measurement imageOffsetPercentY;
+        private Measurement margin;
 
         #region [public interface]
 
@@ -54,9 +58,16 @@ namespace GarteLio
         /// </summary>
         public BackgroundStyles BackgroundStyle
         {
-            get => default(BackgroundStyles);
+            get => backgroundStyle;
             set
             {
+                if (SetProperty(ref backgroundStyle, value))
+                {
+                    RaisePropertyChanged(nameof(BackgroundIsColor));
+                    RaisePropertyChanged(nameof(BackgroundIsTransparent));
+                    RaisePropertyChanged(nameof(BackgroundIsImage));
+                    RaisePropertyChanged(nameof(CurrentColor));
+                }
             }
         }
 
@@ -66,9 +77,11 @@ namespace GarteLio
         [XmlIgnore]
         public bool BackgroundIsColor
         {
-            get => true;
+            get => backgroundStyle == BackgroundStyles.Color;
             set
             {
+                if (value)
+                    BackgroundStyle = BackgroundStyles.Color;
             }
         }
 
@@ -78,9 +91,11 @@ namespace GarteLio
         [XmlIgnore]
         public bool BackgroundIsTransparent
         {
-            get => true;
+            get => backgroundStyle == BackgroundStyles.Transparent;
             set
             {
+                if (value)
+                    BackgroundStyle = BackgroundStyles.Transparent;
             }
         }
 
@@ -90,89 +105,107 @@ namespace GarteLio
         [XmlIgnore]
         public bool BackgroundIsImage
         {
-            get => true;
+            get => backgroundStyle == BackgroundStyles.Image;
             set
             {
+                if (value)
+                    BackgroundStyle = BackgroundStyles.Image;
             }
         }
 
         public string Name
         {
-            get => default(string);
+            get => name;
             set
             {
+                SetProperty(ref name, value);
             }
         }
 
         public int Width
         {
-            get => default(int);
+            get => width;
             set
             {
+                SetProperty(ref width, value);
+                RaisePropertyChanged(nameof(ImageWidth));
             }
         }
 
         public int Height
         {
-            get => default(int);
+            get => height;
             set
             {
+                SetProperty(ref height, value);
+                RaisePropertyChanged(nameof(ImageHeight));
             }
         }
 
         public int MarginLeft
         {
-            get => default(int);
+            get => marginLeft;
             set
             {
+                SetProperty(ref marginLeft, value);
+                RaisePropertyChanged(nameof(ImageWidth));
             }
         }
 
         public int MarginRight
         {
-            get => default(int);
+            get => marginRight;
             set
             {
+                SetProperty(ref marginRight, value);
+                RaisePropertyChanged(nameof(ImageWidth));
             }
         }
 
         public int MarginTop
         {
-            get => default(int);
+            get => marginTop;
             set
             {
+                SetProperty(ref marginTop, value);
+                RaisePropertyChanged(nameof(ImageHeight));
             }
         }
 
         public int MarginBottom
         {
-            get => default(int);
+            get => marginBottom;
             set
             {
+                SetProperty(ref marginBottom, value);
+                RaisePropertyChanged(nameof(ImageHeight));
             }
         }
 
         public Measurement BackgroundImageLength
         {
-            get => default(Measurement);
+            get => backgroundImageLength;
             set
             {
+                SetProperty(ref backgroundImageLength, value);
             }
         }
 
         public Measurement ImageOffsetPercentX
         {
-            get => default(Measurement);
+            get => imageOffsetPercentX;
             set
             {
+                SetProperty(ref imageOffsetPercentX, value);
             }
         }
 
         public Measurement ImageOffsetPercentY
         {
-            get => default(Measurement);
+            get => imageOffsetPercentY;
             set
             {
+                SetProperty(ref imageOffsetPercentY, value);
             }
         }
 
@@ -183,49 +216,56 @@ namespace GarteLio
         [XmlIgnore]
         public Color BackgroundColor
         {
-            get => default(Color);
+            get => backgroundColor;
             set
             {
+                SetProperty(ref backgroundColor, value);
+                RaisePropertyChanged(nameof(CurrentColor));
             }
         }
 
         public string BackgroundImage
         {
-            get => default(string);
+            get => backgroundImage;
             set
             {
+                SetProperty(ref backgroundImage, value);
             }
         }
 
         public string Overlay
         {
-            get => default(string);
+            get => overlay;
             set
             {
+                SetProperty(ref overlay, value);
             }
         }
 
         public bool OverlayEnabled
         {
-            get => true;
+            get => overlayEnabled;
             set
             {
+                SetProperty(ref overlayEnabled, value);
             }
         }
 
         public string Tag
         {
-            get => default(string);
+            get => tag;
             set
             {
+                SetProperty(ref tag, value);
             }
         }
 
         public bool DropShadow
         {
-            get => true;
+            get => dropShadow;
             set
             {
+                SetProperty(ref dropShadow, value);
             }
         }
 
@@ -234,7 +274,8 @@ namespace GarteLio
         /// </summary>
         public int ImageWidth
         {
-            get => default(int);
+            // The width left for the slab image inside the margins.
+            get => width - marginLeft - marginRight;
         }
 
         /// <summary>
@@ -242,96 +283,107 @@ namespace GarteLio
         /// </summary>
         public int ImageHeight
         {
-            get => default(int);
+            get => height - marginTop - marginBottom;
         }
 
 
         public Measurement Margin
         {
-            get => default(Measurement);
+            get => margin;
             set
             {
+                SetProperty(ref margin, value);
             }
         }
 
         public bool OutputSlabtributes
         {
-            get => true;
+            get => outputSlabtributes;
             set
             {
+                SetProperty(ref outputSlabtributes, value);
             }
         }
 
         public bool CropRectangular
         {
-            get => true;
+            get => cropRectangular;
             set
             {
+                SetProperty(ref cropRectangular, value);
             }
         }
 
         public int Offset
         {
-            get => default(int);
+            get => offset;
             set
             {
+                SetProperty(ref offset, value);
             }
         }
 
         public int Blur
         {
-            get => default(int);
+            get => blur;
             set
             {
+                SetProperty(ref blur, value);
             }
         }
 
         public int Opacity
         {
-            get => default(int);
+            get => opacity;
             set
             {
+                SetProperty(ref opacity, value);
             }
         }
 
         // Enhancement Parameters
         public bool EnhanceEnabled
         {
-            get => true;
+            get => enhanceEnabled;
             set
             {
+                SetProperty(ref enhanceEnabled, value);
             }
         }
 
         public int Contrast
         {
-            get => default(int);
+            get => contrast;
             set
             {
+                SetProperty(ref contrast, value);
             }
         }
 
         public int Sharpness
         {
-            get => default(int);
+            get => sharpness;
             set
             {
+                SetProperty(ref sharpness, value);
             }
         }
 
         public int Brightness
         {
-            get => default(int);
+            get => brightness;
             set
             {
+                SetProperty(ref brightness, value);
             }
         }
 
         public int Presence
         {
-            get => default(int);
+            get => presence;
             set
             {
+                SetProperty(ref presence, value);
             }
         }
 
@@ -341,7 +393,8 @@ namespace GarteLio
         /// </summary>
         public Color CurrentColor
         {
-            get => default(Color);
+            // A transparent background shows no colour.
+            get => backgroundStyle == BackgroundStyles.Transparent ? Color.Transparent : backgroundColor;
         }
 
         /// <summary>
@@ -351,9 +404,10 @@ namespace GarteLio
         [XmlElement("BackgroundColor")]
         public string XMLColor
         {
-            get => default(string);
+            get => ColorTranslator.ToHtml(BackgroundColor);
             set
             {
+                BackgroundColor = ColorTranslator.FromHtml(value);
             }
         }
 
@@ -363,9 +417,10 @@ namespace GarteLio
         [XmlIgnore]
         public EditableBitmap OverlayImage
         {
-            get => default(EditableBitmap);
+            get => overlayImage;
             set
             {
+                SetProperty(ref overlayImage, value);
             }
         }
         #endregion [public interface]
@@ -376,17 +431,26 @@ namespace GarteLio
         /// </summary>
         public override int GetHashCode()
         {
-            return 0;
+            return (name ?? "").GetHashCode() ^ width ^ (height << 16);
         }
 
+        /// <summary>
+        /// Two sets of options are equal when every saved setting is.
+        /// </summary>
         public override bool Equals(object obj)
         {
-            return true;
+            return obj is PresentationOptions o && o.name == name && o.width == width && o.height == height
+                && o.marginLeft == marginLeft && o.marginRight == marginRight && o.marginTop == marginTop && o.marginBottom == marginBottom
+                && o.backgroundStyle == backgroundStyle && o.backgroundColor.ToArgb() == backgroundColor.ToArgb() && o.backgroundImage == backgroundImage
+                && Equals(o.backgroundImageLength, backgroundImageLength) && Equals(o.imageOffsetPercentX, imageOffsetPercentX) && Equals(o.imageOffsetPercentY, imageOffsetPercentY) && Equals(o.margin, margin)
+                && o.overlay == overlay && o.overlayEnabled == overlayEnabled && o.tag == tag && o.dropShadow == dropShadow
+                && o.outputSlabtributes == outputSlabtributes && o.cropRectangular == cropRectangular && o.offset == offset && o.blur == blur && o.opacity == opacity
+                && o.enhanceEnabled == enhanceEnabled && o.contrast == contrast && o.sharpness == sharpness && o.brightness == brightness && o.presence == presence;
         }
 
         public override string ToString()
         {
-            return null;
+            return name;
         }
         #endregion [Overrides]
 

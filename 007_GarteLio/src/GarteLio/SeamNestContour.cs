@@ -180,7 +180,9 @@ namespace GarteLio
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool HasChild(int childID)
-        { return seamChildren.XMLElements.Exists(child => child.Contour.UniqueID == childID); }
+        {
+            return seamChildren.XMLElements.Exists(child => child.Contour.UniqueID == childID);
+        }
 
         /// <summary>
         /// Kept out of the XML so that derived children are not written alongside the seams they
@@ -316,7 +318,9 @@ namespace GarteLio
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ClearSeamChildren()
-        { seamChildren.Clear(); }
+        {
+            seamChildren.Clear();
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApplySeam(DynamicSeamGeometry seam)
@@ -442,7 +446,9 @@ namespace GarteLio
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RenderGhost(IGeometryRenderer renderer)
-        { base.Render(renderer, false, false, false); }
+        {
+            base.Render(renderer, false, false, false);
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Render(IGeometryRenderer renderer, bool selected, bool finalPosition, bool margins)
@@ -475,7 +481,10 @@ namespace GarteLio
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool LineIntersects(BasicInfiniteLine l, bool useFinalOrientation)
         {
-            return true;
+            // A seamed part is crossed where one of its pieces is.
+            if (seamChildren.Count == 0)
+                return base.LineIntersects(l, useFinalOrientation);
+            return seamChildren.XMLElements.Exists(child => child.Contour.LineIntersects(l, useFinalOrientation));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -520,7 +529,9 @@ namespace GarteLio
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool Contains(GartelioNote note)
-        { return base.Contains(note) || seamChildren.XMLElements.Exists(child => child.Contour.Contains(note)); }
+        {
+            return base.Contains(note) || seamChildren.XMLElements.Exists(child => child.Contour.Contains(note));
+        }
 
         /// <summary>
         /// The scale factor goes to the base unchanged. Geometry held only by this class, such as
@@ -534,11 +545,15 @@ namespace GarteLio
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
-        { return "Seamed contour " + UniqueID + ": " + seams.Count + " seams, " + seamChildren.Count + " pieces"; }
+        {
+            return "Seamed contour " + UniqueID + ": " + seams.Count + " seams, " + seamChildren.Count + " pieces";
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PlaceClonedSeamChild(DynamicSeamGeometry seam)
-        { ApplySeam(seam); }
+        {
+            ApplySeam(seam);
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateSeamChildren(DynamicSeamGeometry seam)

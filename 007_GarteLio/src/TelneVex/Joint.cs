@@ -84,7 +84,9 @@ namespace TelneVex
 
         public override string ToString()
 
-        { return Style + " joint: contour " + WorkingContourID + " entity " + workingEntityIndex + " to contour " + BaseContourID + " entity " + baseEntityIndex; }
+        {
+            return Style + " joint: contour " + WorkingContourID + " entity " + workingEntityIndex + " to contour " + BaseContourID + " entity " + baseEntityIndex;
+        }
 
         public BasicPickVector WorkingPickVector
         {
@@ -160,7 +162,9 @@ namespace TelneVex
         }
 
         private BasicVector GetTranslationVector()
-        { return new BasicVector(MoveX, MoveY, MoveZ); }
+        {
+            return new BasicVector(MoveX, MoveY, MoveZ);
+        }
 
         public JointType Style
         {
@@ -349,10 +353,14 @@ namespace TelneVex
         }
 
         public IBasicGeometry GetBaseEntityWorking()
-        { return baseContour.Geometries[baseEntityIndex]; }
+        {
+            return baseContour.Geometries[baseEntityIndex];
+        }
 
         public bool SnapValid
-        { get { return snapValid; } }
+        {
+            get { return snapValid; }
+        }
 
         public void Switch()
         {
@@ -399,11 +407,17 @@ namespace TelneVex
         }
 
         public BasicVector XAxisBase
-        { get { return GetBaseEntityWorking().ParametricVector(NormalizeParameter(BaseEntityLocation)).Normalized(); } }
+        {
+            get { return GetBaseEntityWorking().ParametricVector(NormalizeParameter(BaseEntityLocation)).Normalized(); }
+        }
         public BasicVector ZAxisBase
-        { get { return BasicVector.UnitZ; } }
+        {
+            get { return BasicVector.UnitZ; }
+        }
         public BasicVector YAxisBase
-        { get { return ZAxisBase * XAxisBase; } }
+        {
+            get { return ZAxisBase * XAxisBase; }
+        }
 
 
         public BasicVector XAxisWorking
@@ -415,7 +429,9 @@ namespace TelneVex
 
 
         public BasicVector XAxisPreviewSpace
-        { get { return GetWorkingEntityWorking(true).ParametricVector(NormalizeParameter(WorkingEntityLocation)).Normalized(); } }
+        {
+            get { return GetWorkingEntityWorking(true).ParametricVector(NormalizeParameter(WorkingEntityLocation)).Normalized(); }
+        }
 
 
         public BasicVector ZAxisWorking
@@ -435,11 +451,15 @@ namespace TelneVex
 
 
         public BasicLine SnapAxisBase1
-        { get { return new BasicLine(GetBasePoint(), GetBasePoint() + XAxisBase); } }
+        {
+            get { return new BasicLine(GetBasePoint(), GetBasePoint() + XAxisBase); }
+        }
 
 
         public BasicLine SnapAxisBase2
-        { get { return new BasicLine(GetBasePoint(), GetBasePoint() + YAxisBase); } }
+        {
+            get { return new BasicLine(GetBasePoint(), GetBasePoint() + YAxisBase); }
+        }
 
         public BasicLine SnapAxisWorking1
         {
@@ -464,10 +484,14 @@ namespace TelneVex
         }
 
         private BasicVector GetMainAxisDirection()
-        { return XAxisBase; }
+        {
+            return XAxisBase;
+        }
 
         private BasicVector GetPerpendicularAxisDirection()
-        { return YAxisBase; }
+        {
+            return YAxisBase;
+        }
 
         public bool Snap180
         {
@@ -477,7 +501,9 @@ namespace TelneVex
         }
 
         public BasicMatrix UserTransform
-        { get { return CalculateUserMatrix(); } }
+        {
+            get { return CalculateUserMatrix(); }
+        }
 
 
         public BasicLine MainAxisMoved
@@ -574,10 +600,14 @@ namespace TelneVex
         }
 
         public BasicMatrix GetWorkingFrame()
-        { return BasicMatrix.MakeTranslation(new BasicVector(GetWorkingPoint())) * BasicMatrix.TransformSpace(BasicVector.UnitX, BasicVector.UnitY, BasicVector.UnitZ, XAxisWorking, YAxisWorking, ZAxisWorking); }
+        {
+            return BasicMatrix.MakeTranslation(new BasicVector(GetWorkingPoint())) * BasicMatrix.TransformSpace(BasicVector.UnitX, BasicVector.UnitY, BasicVector.UnitZ, XAxisWorking, YAxisWorking, ZAxisWorking);
+        }
 
         public BasicMatrix GetBaseFrame()
-        { return BasicMatrix.MakeTranslation(new BasicVector(GetBasePoint())) * BasicMatrix.TransformSpace(BasicVector.UnitX, BasicVector.UnitY, BasicVector.UnitZ, XAxisBase, YAxisBase, ZAxisBase); }
+        {
+            return BasicMatrix.MakeTranslation(new BasicVector(GetBasePoint())) * BasicMatrix.TransformSpace(BasicVector.UnitX, BasicVector.UnitY, BasicVector.UnitZ, XAxisBase, YAxisBase, ZAxisBase);
+        }
 
 
 
@@ -615,17 +645,23 @@ namespace TelneVex
         }
 
         public bool InTransaction()
-        { return currentChange != null; }
+        {
+            return currentChange != null;
+        }
 
         /// <summary>
         /// Begins collecting edits into the given composite change. Close it with EndTransaction,
         /// and use InTransaction to query whether one is open.
         /// </summary>
         public void StartTransaction(CompositeStateChange changeList)
-        { currentChange = changeList; }
+        {
+            currentChange = changeList;
+        }
 
         public void EndTransaction()
-        { currentChange = null; }
+        {
+            currentChange = null;
+        }
         
 
         public virtual void CancelNullTransactions()
@@ -649,12 +685,16 @@ namespace TelneVex
         }
 
         public virtual bool Revert(AbstractStateChange change)
-        { return Apply(change, true); }
+        {
+            return Apply(change, true);
+        }
         /// <summary>
         /// The change is passed by ref, so a repeat may hand back a different change object for the
         /// caller to record.
         /// </summary>
         public virtual bool Repeat(ref AbstractStateChange change)
-        { return Apply(change, false); }
+        {
+            return Apply(change, false);
+        }
     }
 }

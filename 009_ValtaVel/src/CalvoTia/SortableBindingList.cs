@@ -37,51 +37,57 @@ namespace CalvoTia {
 		protected override bool IsSortedCore {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-				// The list reports itself as sorted at all times, including before any sort has
-				// been requested.
-				return true;
+				return sorted;
 			}
 		}
 		protected override ListSortDirection SortDirectionCore {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-				// The default of ListSortDirection is Ascending, so that is the direction always
-				// reported.
-				return default(ListSortDirection);
-
+				return oSortDirection;
 			}
 		}
 		protected override PropertyDescriptor SortPropertyCore {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-				// No sort property is reported, even though IsSortedCore claims the list is
-				// sorted.
-				return null;
+				return oPropertyDescriptor;
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void RemoveSortCore() {
+			sorted = false;
+			oPropertyDescriptor = null;
 		}
 
 		/// <summary>
-		/// Item order is left exactly as it is, whatever property and direction are requested.
+		/// Sorts the items by the property's values in the direction asked, and tells the bound
+		/// controls the list was reset.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void ApplySortCore(PropertyDescriptor prop, ListSortDirection direction) {
+			oPropertyDescriptor = prop;
+			oSortDirection = direction;
+			List<T> items = (List<T>)Items;
+			if (direction == ListSortDirection.Ascending)
+				items.Sort(CompareAscending);
+			else
+				items.Sort(CompareDescending);
+			sorted = true;
+			OnListChanged(new ListChangedEventArgs(ListChangedType.Reset, -1));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private int CompareAscending(T first, T second) {
-			// Every pair compares as equal. For example, comparing any first and second gives 0.
-			return 0;
+			// Values that are not comparable are compared by their text; nulls come first.
+			object a = oPropertyDescriptor.GetValue(first), b = oPropertyDescriptor.GetValue(second);
+			if (a == null || b == null)
+				return a == null ? (b == null ? 0 : -1) : 1;
+			return a is System.IComparable comparable && a.GetType() == b.GetType() ? comparable.CompareTo(b) : string.Compare(a.ToString(), b.ToString(), System.StringComparison.CurrentCulture);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private int CompareDescending(T first, T second) {
-			// Same as the ascending comparison, so the direction makes no difference to the
-			// result.
-			return 0;
+			return -CompareAscending(first, second);
 		}
 	}
 }

@@ -150,7 +150,9 @@ namespace FenreLor
 		}
 
 		protected virtual void HandlePickVectorChange()
-		{ CurrentPick = CalculateCurrentPick(); }
+		{
+			CurrentPick = CalculateCurrentPick();
+		}
 
 		protected bool InDrag => inDrag;
 
@@ -217,7 +219,9 @@ namespace FenreLor
 		/// so callers usually pass only args.
 		/// </summary>
 		public virtual void FireCommandExecuted([CallerMemberName] string command = "", params object[] args)
-		{ commandExecuted?.Invoke(this, new CommandExecutedArgs { Command = command, Args = args }); }
+		{
+			commandExecuted?.Invoke(this, new CommandExecutedArgs { Command = command, Args = args });
+		}
 
 		/// <summary>
 		/// The attributes are written under an element named Attributes; the dictionary view below
@@ -283,7 +287,9 @@ namespace FenreLor
 		}
 
 		private void NotifyAttributesChanged(string key)
-		{ onAttributesChanged?.Invoke(this, key); }
+		{
+			onAttributesChanged?.Invoke(this, key);
+		}
 
 		/// <summary>
 		/// value is passed by ref and the bool result reports success; the other overload takes a
@@ -306,17 +312,23 @@ namespace FenreLor
 		}
 
 		public virtual bool InTransaction()
-		{ return changeList != null; }
+		{
+			return changeList != null;
+		}
 
 		/// <summary>
 		/// The supplied CompositeStateChange is the collection the protected changeList field
 		/// exposes to subclasses.
 		/// </summary>
 		public virtual void StartTransaction(CompositeStateChange changeList)
-		{ this.changeList = changeList; }
+		{
+			this.changeList = changeList;
+		}
 
 		public virtual void EndTransaction()
-		{ changeList = null; }
+		{
+			changeList = null;
+		}
 
 		public virtual void CancelNullTransactions()
 		{
@@ -334,21 +346,27 @@ namespace FenreLor
 		}
 
 		public virtual bool Revert(AbstractStateChange change)
-		{ return change is PropertyStateChange propertyChange && propertyChange.ApplyTo(this, true); }
+		{
+			return change is PropertyStateChange propertyChange && propertyChange.ApplyTo(this, true);
+		}
 
 		/// <summary>
 		/// change is passed by ref, so a repeat may hand a different change object back to the
 		/// caller.
 		/// </summary>
 		public virtual bool Repeat(ref AbstractStateChange change)
-		{ return change is PropertyStateChange propertyChange && propertyChange.ApplyTo(this, false); }
+		{
+			return change is PropertyStateChange propertyChange && propertyChange.ApplyTo(this, false);
+		}
 
 		public virtual void Transform(BasicMatrix xform)
 		{
 		}
 
 		public virtual void Translate(BasicVector vector)
-		{ Transform(BasicMatrix.MakeTranslation(vector)); }
+		{
+			Transform(BasicMatrix.MakeTranslation(vector));
+		}
 
 		/// <summary>
 		/// The angle is a Degree value, not radians; rotateOn gives the axis through

@@ -23,20 +23,24 @@ namespace FenreLor
 
             public GeometricContainerTreeNode()
             {
+                children = new List<GeometricContainerTreeNode<S>>();
             }
 
             public GeometricContainerTreeNode(S element)
             {
+                container = element;
+                children = new List<GeometricContainerTreeNode<S>>();
             }
 
             public bool CanContain(S element)
             {
-                return true;
+                // The root, which holds no container, takes everything.
+                return container == null || container.Contains(element);
             }
 
             bool HasChildren(GeometricContainerTreeNode<S> a)
             {
-                return true;
+                return a.children != null && a.children.Count > 0;
             }
 
             public IEnumerator<S> GetEnumerator()
@@ -62,7 +66,8 @@ namespace FenreLor
 
             static bool LessThan(GeometricContainerTreeNode<S> a, GeometricContainerTreeNode<S> b)
             {
-                return true;
+                // a lies inside b.
+                return b.container == null || (a.container != null && b.container.Contains(a.container));
             }
 
             IEnumerator IEnumerable.GetEnumerator()
@@ -72,6 +77,20 @@ namespace FenreLor
 
             public void Add(S item)
             {
+                // The item goes into the child that contains it, else here; the children it
+                // contains move under it.
+                GeometricContainerTreeNode<S> node = new GeometricContainerTreeNode<S>(item);
+                foreach (GeometricContainerTreeNode<S> child in children)
+                {
+                    if (child.CanContain(item))
+                    {
+                        child.Add(item);
+                        return;
+                    }
+                }
+                node.children.AddRange(children.Where(child => LessThan(child, node)));
+                children.RemoveAll(child => node.children.Contains(child));
+                children.Add(node);
             }
 
             public void Clear()
@@ -83,11 +102,13 @@ namespace FenreLor
 
             public bool Contains(S item)
             {
-                return true;
+                return children.Any(child => child.container == item || (HasChildren(child) && child.Contains(item)));
             }
 
             public void CopyTo(S[] array, int arrayIndex)
             {
+                foreach (S element in this)
+                    array[arrayIndex++] = element;
             }
 
             public int Count
@@ -95,19 +116,28 @@ namespace FenreLor
                 get
                 {
                     int res = 1;
-
+                    foreach (GeometricContainerTreeNode<S> child in children)
+                        res += child.Count;
                     return res;
                 }
             }
 
             public bool IsReadOnly
             {
-                get { return true; }
+                get { return false; }
             }
 
             public bool Remove(S item)
             {
-                return true;
+                // The removed node's children take its place.
+                GeometricContainerTreeNode<S> found = children.FirstOrDefault(child => child.container == item);
+                if (found != null)
+                {
+                    children.Remove(found);
+                    children.AddRange(found.children);
+                    return true;
+                }
+                return children.Any(child => child.Remove(item));
             }
         }
 
@@ -119,6 +149,7 @@ namespace FenreLor
         /// </summary>
         public GeometricContainerTree()
         {
+            root = new GeometricContainerTreeNode<T>();
         }
 
         public IEnumerator<T> GetEnumerator()
@@ -138,6 +169,7 @@ namespace FenreLor
 
         public void Add(T item)
         {
+            root.Add(item);
         }
 
         public void Clear()
@@ -151,50 +183,68 @@ namespace FenreLor
 
         public bool Contains(T item)
         {
-            return true;
+            return root.Contains(item);
         }
 
         public void CopyTo(T[] array, int arrayIndex)
         {
+            root.CopyTo(array, arrayIndex);
         }
 
         public int Count
         {
-            get { return 0; }
+            // The root holds no container of its own.
+            get { return root.Count - 1; }
         }
 
         public bool IsReadOnly
         {
-            get { return true; }
+            get { return false; }
         }
 
         public bool Remove(T item)
         {
-            return true;
+            return root.Remove(item);
         }
 
         public void CopyTo(Array array, int index)
         {
+            foreach (T element in this)
+                array.SetValue(element, index++);
         }
 
         public bool IsSynchronized
         {
-            get { return true; }
+            get { return false; }
         }
 
         public object SyncRoot
         {
-            get { return null; }
+            get { return root; }
         }
 
         public GeometricContainerTree<T> StripLevels(int levelCount)
         {
-            return null;
+            // The nodes levelCount levels down become the top of the new tree.
+            List<GeometricContainerTreeNode<T>> level = root.children;
+            for (int i = 0; i < levelCount; i++)
+                level = level.SelectMany(node => node.children).ToList();
+            GeometricContainerTree<T> stripped = new GeometricContainerTree<T>();
+            stripped.root.children.AddRange(level);
+            return stripped;
         }
 
         public List<GeometricContainerTree<T>> Propagate()
         {
-            return null;
+            // One tree for each top container and what lies in it.
+            List<GeometricContainerTree<T>> trees = new List<GeometricContainerTree<T>>();
+            foreach (GeometricContainerTreeNode<T> node in root.children)
+            {
+                GeometricContainerTree<T> tree = new GeometricContainerTree<T>();
+                tree.root.children.Add(node);
+                trees.Add(tree);
+            }
+            return trees;
         }
     }
 }

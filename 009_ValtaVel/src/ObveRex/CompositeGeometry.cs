@@ -51,7 +51,9 @@ namespace ObveRex
         }
 
         public IBasicGeometry BuildWithLength(double finalLength, PtToMove ptToChange)
-        { return BuildWithLength(finalLength, ptToChange, new TParameter(0.5)); }
+        {
+            return BuildWithLength(finalLength, ptToChange, new TParameter(0.5));
+        }
 
         public IBasicGeometry BuildWithLength(double length)
         { return BuildWithLength(length, PtToMove.EndPt); }
@@ -90,7 +92,9 @@ namespace ObveRex
         }
 
         public Boolean Valid
-        { get { return components.TrueForAll(g => g.Valid); } }
+        {
+            get { return components.TrueForAll(g => g.Valid); }
+        }
 
         public int Count
         {
@@ -98,7 +102,9 @@ namespace ObveRex
         }
 
         public void ForEach(Action<IBasicGeometry> action)
-        { components.ForEach(action); }
+        {
+            components.ForEach(action);
+        }
 
         public IBasicGeometry this[int index]
         {
@@ -130,7 +136,9 @@ namespace ObveRex
         { components.ForEach(g => g.AddToBounds(b)); }
 
         public virtual IBasicGeometry BuildTransformed(BasicMatrix m)
-        { return new CompositeGeometry(components.ConvertAll(g => g.BuildTransformed(m))); }
+        {
+            return new CompositeGeometry(components.ConvertAll(g => g.BuildTransformed(m)));
+        }
 
         public virtual IBasicGeometry BuildReversed()
         {
@@ -140,7 +148,9 @@ namespace ObveRex
         }
 
         public virtual IBasicGeometry Clone()
-        { return new CompositeGeometry(components.ConvertAll(g => g.Clone())); }
+        {
+            return new CompositeGeometry(components.ConvertAll(g => g.Clone()));
+        }
 
         /// <summary>
         /// The point at the normalised parameter t along the whole path, measured by length.
@@ -229,16 +239,24 @@ namespace ObveRex
         }
 
         public BasicPoint StartPoint
-        { get { return components.Count == 0 ? null : components[0].StartPoint; } }
+        {
+            get { return components.Count == 0 ? null : components[0].StartPoint; }
+        }
 
         public BasicPoint EndPoint
-        { get { return components.Count == 0 ? null : components[components.Count - 1].EndPoint; } }
+        {
+            get { return components.Count == 0 ? null : components[components.Count - 1].EndPoint; }
+        }
 
         public BasicVector StartVector
-        { get { return components.Count == 0 ? null : components[0].StartVector; } }
+        {
+            get { return components.Count == 0 ? null : components[0].StartVector; }
+        }
 
         public BasicVector EndVector
-        { get { return components.Count == 0 ? null : components[components.Count - 1].EndVector; } }
+        {
+            get { return components.Count == 0 ? null : components[components.Count - 1].EndVector; }
+        }
 
         public Double Length
         {
@@ -282,7 +300,9 @@ namespace ObveRex
         }
 
         public TParameter GetParameter(BasicPoint p, Boolean clamped)
-        { return GetParameter(ref p, clamped); }
+        {
+            return GetParameter(ref p, clamped);
+        }
 
         public TParameter GetParameter(ref BasicPoint p, Boolean clamped)
         {
@@ -341,7 +361,9 @@ namespace ObveRex
         }
 
         public List<IBasicGeometry> Break(List<TParameter> t)
-        { return Break(t.ConvertAll(ParametricPoint)); }
+        {
+            return Break(t.ConvertAll(ParametricPoint));
+        }
 
         public List<IBasicGeometry> Break(List<BasicPoint> p)
         {

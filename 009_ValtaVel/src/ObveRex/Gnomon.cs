@@ -392,7 +392,9 @@ namespace ObveRex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void FireCommandExecuted(
             [CallerMemberName] string command = "", params object[] args)
-        { commandExecutedDelegate?.Invoke(this, new CommandExecutedArgs { Command = command, Args = args }); }
+        {
+            commandExecutedDelegate?.Invoke(this, new CommandExecutedArgs { Command = command, Args = args });
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ActionWithUntrackedProperties(Action action)
@@ -444,7 +446,9 @@ namespace ObveRex
         #region ICloneable
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object Clone()
-        { return new Gnomon(this); }
+        {
+            return new Gnomon(this);
+        }
         #endregion
         #region IRenderableBasicGeometry
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -502,7 +506,9 @@ namespace ObveRex
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void AddToBounds(BoundingBox b)
-        { b.ExpandToInclude(Bounds); }
+        {
+            b.ExpandToInclude(Bounds);
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetHelp(BasicPickVector pickVector, InteractionFlags flags)
@@ -695,7 +701,9 @@ namespace ObveRex
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         void FireClicked(object sender, InteractWith coord)
-        { onClickedDelegate?.Invoke(sender, coord); }
+        {
+            onClickedDelegate?.Invoke(sender, coord);
+        }
         #endregion
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void End(BasicPickVector pickVector, InteractionFlags flags)
@@ -724,6 +732,8 @@ namespace ObveRex
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public List<IBasicGeometry> Decompose()
-        { return new List<IBasicGeometry> { Axis(0), Axis(1), Axis(2) }; }
+        {
+            return new List<IBasicGeometry> { Axis(0), Axis(1), Axis(2) };
+        }
     }
 }

@@ -160,6 +160,11 @@ namespace ObveRex
         private bool dirty = false;
 
         /// <summary>
+        /// Set, the region keeps the origin it has.
+        /// </summary>
+        private bool disableSetOrigin = false;
+
+        /// <summary>
         /// This is the backing delegate for the CommandExecuted event accessors.
         /// </summary>
         private CommandExecutedHandler commandExecutedDelegate;
@@ -237,11 +242,12 @@ namespace ObveRex
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return disableSetOrigin;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                disableSetOrigin = value;
             }
         }
 
@@ -280,6 +286,8 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetOriginAtMinXYPoint()
         {
+            if (disableSetOrigin)
+                return;
             System.Collections.Generic.List<BasicPoint> points = polygon.ToPoints();
             int best = 0;
             for (int i = 1; i < points.Count; i++)
@@ -330,7 +338,9 @@ namespace ObveRex
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
-        { RaisePropertyChanged(nameof(Elements)); }
+        {
+            RaisePropertyChanged(nameof(Elements));
+        }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Region(System.Collections.Generic.List<IBasicGeometry> externalElementList)
@@ -423,7 +433,9 @@ namespace ObveRex
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void ConsistencyCheck()
-        { System.Diagnostics.Debug.Assert(l2d.UsableAreas.Count == 0 || polygon.Points.Count == l2d.UsableAreas[0].Count, "The region's polygon and outline differ"); }
+        {
+            System.Diagnostics.Debug.Assert(l2d.UsableAreas.Count == 0 || polygon.Points.Count == l2d.UsableAreas[0].Count, "The region's polygon and outline differ");
+        }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetExternalElementList(System.Collections.Generic.List<IBasicGeometry> externalElementList)
@@ -487,7 +499,9 @@ namespace ObveRex
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void RenderAnchors(ValtaVel.IGeometryRenderer renderer)
-        { ForEachLine(line => RenderAnchor(renderer, line.Start, line.Vector), true); }
+        {
+            ForEachLine(line => RenderAnchor(renderer, line.Start, line.Vector), true);
+        }
 
         // --------------------------------------------------------------------------
         //  Interact's
@@ -511,7 +525,9 @@ namespace ObveRex
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void RebuildTriangles()
-        { triangleList = BuildTriangles(); }
+        {
+            triangleList = BuildTriangles();
+        }
 
         /// <summary>
         /// Have to put this burden onto the collection here.  We can't expect the element to change itself...
@@ -561,7 +577,9 @@ namespace ObveRex
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Pick GetPick(BasicPickVector pickVector)
-        { return HitTest(pickVector); }
+        {
+            return HitTest(pickVector);
+        }
 
         /// <summary>
         /// the composite curve is the aggregation of all natural elements bounds: the Working bounds is a unit space
@@ -660,21 +678,14 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual bool LineIntersects(BasicInfiniteLine il)
         {
-            // The line crosses the region when the vertices do not all lie on one side of it.
-            bool left = false, right = false;
-            foreach (BasicPoint p in l2d.UsableAreas.SelectMany(a => a))
-            {
-                BasicVector d = p - il.FirstPoint;
-                double side = il.Direction.x * d.y - il.Direction.y * d.x;
-                left |= side >= 0;
-                right |= side <= 0;
-            }
-            return left && right;
+            return Straddles(l2d.UsableAreas.SelectMany(a => a), il);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool Contains(BasicPoint p)
-        { return l2d.PointInPolygon(p); }
+        {
+            return l2d.PointInPolygon(p);
+        }
 
         /// <summary>
         /// IWDException: This routine should be expanded to look for subcases, notably
@@ -684,7 +695,9 @@ namespace ObveRex
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool Contains(IGeometricContainer item)
-        { return ContainerPoints(item).All(p => l2d.PointIsInside(1e-9, p)) && !ContainerLines(item).Any(other => Decompose().Cast<BasicLine>().Any(line => Crosses(line, other))); }
+        {
+            return ContainerPoints(item).All(p => l2d.PointIsInside(1e-9, p)) && !ContainerLines(item).Any(other => Decompose().Cast<BasicLine>().Any(line => Crosses(line, other)));
+        }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool Intersects(IGeometricContainer item)
@@ -695,19 +708,27 @@ namespace ObveRex
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public double Distance2D(IGeometricContainer test, System.Collections.Generic.List<BasicPoint> intersections)
-        { return Distance(test, true, intersections); }
+        {
+            return Distance(test, true, intersections);
+        }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public double Distance(IGeometricContainer test, System.Collections.Generic.List<BasicPoint> intersections)
-        { return Distance(test, false, intersections); }
+        {
+            return Distance(test, false, intersections);
+        }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public double Distance2D(IGeometricContainer test)
-        { return Distance(test, true, null); }
+        {
+            return Distance(test, true, null);
+        }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public double Distance(IGeometricContainer test)
-        { return Distance(test, false, null); }
+        {
+            return Distance(test, false, null);
+        }
 
         /// <summary>
         /// The flat argument chooses between planar and full distance. The other overloads cover
@@ -765,7 +786,9 @@ namespace ObveRex
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object Clone()
-        { return new Region(this); }
+        {
+            return new Region(this);
+        }
 
         // --------------------------------------------------------------------------
         //  IInteractiveGeometry interface
@@ -778,7 +801,9 @@ namespace ObveRex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string GetHelp(BasicPickVector pickVector, InteractionFlags flags)
         {
-            return default(string);
+            if (HitTest(pickVector).pickVector.isValid == false)
+                return null;
+            return topHit != null ? "Drag the corner to reshape the area." : "Drag to move the area.";
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -870,7 +895,9 @@ namespace ObveRex
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetCollisionTest(HasCollision tester)
-        { this.tester = tester; }
+        {
+            this.tester = tester;
+        }
 
         /// <summary>
         /// Helper function -- we have to change the middle of an entity if the user has clicked on its midpoint.
@@ -899,11 +926,15 @@ namespace ObveRex
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool Revert(AbstractStateChange change)
-        { return Apply(change, true); }
+        {
+            return Apply(change, true);
+        }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool Repeat(ref AbstractStateChange change)
-        { return Apply(change, false); }
+        {
+            return Apply(change, false);
+        }
 
         // --------------------------------------------------------------------------
         //  IRenderableGeometry interface
@@ -911,7 +942,9 @@ namespace ObveRex
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         void ValtaVel.IRenderableBasicGeometry.Render(ValtaVel.IGeometryRenderer renderer)
-        { Render(renderer, true); }
+        {
+            Render(renderer, true);
+        }
 
         /// <summary>
         /// For framework destructor
@@ -935,15 +968,21 @@ namespace ObveRex
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void RenderArrow(ValtaVel.IGeometryRenderer renderer, BasicPoint point, BasicVector direction)
-        { renderer.Render(point, direction); }
+        {
+            renderer.Render(point, direction);
+        }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void RenderLine(ValtaVel.IGeometryRenderer renderer, BasicLine line)
-        { renderer.Render(line); }
+        {
+            renderer.Render(line);
+        }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void RenderAnchor(ValtaVel.IGeometryRenderer renderer, BasicPoint point, BasicVector direction)
-        { renderer.Render(point, (float)AnchorReach, ValtaVel.Styles.PointStyle.Square); }
+        {
+            renderer.Render(point, (float)AnchorReach, ValtaVel.Styles.PointStyle.Square);
+        }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public RenderedGeometry BuildHoverGeometry(BasicPickVector pickVector, ValtaVel.IGeometryRenderer renderer)
@@ -970,7 +1009,9 @@ namespace ObveRex
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Region BuildTransformed(BasicMatrix m)
-        { return new Region(new BasicL2D(l2d.UsableAreas.Select(a => a.Select(p => m.Transform(p)).ToList()).ToList())); }
+        {
+            return new Region(new BasicL2D(l2d.UsableAreas.Select(a => a.Select(p => m.Transform(p)).ToList()).ToList()));
+        }
 
         /// <summary>
         /// Simple aggregated start point - simpleClosedPoligon -- just return the StartPoint of first line.
@@ -1019,7 +1060,9 @@ namespace ObveRex
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual bool InTransaction()
-        { return changeList != null; }
+        {
+            return changeList != null;
+        }
 
         /// <summary>
         /// Telerik wants their own list to manage this stuff - so we just return a list of the IBasicGeometries
@@ -1083,11 +1126,15 @@ namespace ObveRex
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual void FireCommandExecuted([CallerMemberName] string command = "", params object[] args)
-        { commandExecutedDelegate?.Invoke(this, new CommandExecutedArgs { Command = command, Args = args }); }
+        {
+            commandExecutedDelegate?.Invoke(this, new CommandExecutedArgs { Command = command, Args = args });
+        }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void ActionWithUntrackedProperties(Action action)
-        { ActionWithUntrackedProperties(() => { action(); return true; }); }
+        {
+            ActionWithUntrackedProperties(() => { action(); return true; });
+        }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public T ActionWithUntrackedProperties<T>(Func<T> func)
@@ -1140,7 +1187,9 @@ namespace ObveRex
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string AsTestConstructor()
-        { return "new Region(new List<BasicPoint> { " + string.Join(", ", polygon.ToPoints().Select(p => $"new BasicPoint({p.X}, {p.Y}, {p.Z})")) + " })"; }
+        {
+            return "new Region(new List<BasicPoint> { " + string.Join(", ", polygon.ToPoints().Select(p => $"new BasicPoint({p.X}, {p.Y}, {p.Z})")) + " })";
+        }
 
         /// <summary>
         /// Pre: The entity in wc is in units space
@@ -1150,6 +1199,23 @@ namespace ObveRex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void AddToBounds(BoundingBox b)
         { b.ExpandToInclude(Bounds); }
+
+        /// <summary>
+        /// True when the points do not all lie on one side of the line (in the XY plane): an
+        /// outline through them is crossed by it.
+        /// </summary>
+        public static bool Straddles(IEnumerable<BasicPoint> points, BasicInfiniteLine il)
+        {
+            bool left = false, right = false;
+            foreach (BasicPoint p in points)
+            {
+                BasicVector d = p - il.FirstPoint;
+                double side = il.Direction.x * d.y - il.Direction.y * d.x;
+                left |= side >= 0;
+                right |= side <= 0;
+            }
+            return left && right;
+        }
 
         /// <summary>
         /// How near a pick must come to a vertex to take it: a fiftieth of the area's larger side.

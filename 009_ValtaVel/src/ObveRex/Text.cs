@@ -33,7 +33,9 @@ namespace ObveRex
     }
 
     private string DebuggerDisplay
-    { get { return "Text \"" + value + "\" at " + location; } }
+    {
+        get { return "Text \"" + value + "\" at " + location; }
+    }
 
     public bool Disposed { get { return disposed; } }
 
@@ -183,7 +185,9 @@ namespace ObveRex
     }
 
     private void SetWorldTransformForFontTestCaseSilently(BasicMatrix value)
-    { worldTransform = new HistoryCoordinateSystem { Frame = value }; }
+    {
+        worldTransform = new HistoryCoordinateSystem { Frame = value };
+    }
 
     private void CreateDefaultTransform()
     {
@@ -195,7 +199,9 @@ namespace ObveRex
     }
 
     protected UnifiedBufferContourData GraphicsDataInterior
-    { get { return fontData; } }
+    {
+        get { return fontData; }
+    }
 
     private bool invisible;
 
@@ -243,10 +249,14 @@ namespace ObveRex
     }
 
     public override void AddToBounds(BoundingBox b)
-    { b.ExpandToInclude(Bounds); }
+    {
+        b.ExpandToInclude(Bounds);
+    }
 
     public override Pick CalculateCurrentPick()
-    { return Contains(PickVector) ? new Pick(this, 0, PickVector, 0, CurrentInteractionFlags) : Pick.BadPick; }
+    {
+        return Contains(PickVector) ? new Pick(this, 0, PickVector, 0, CurrentInteractionFlags) : Pick.BadPick;
+    }
 
     public override void ProcessPotentialInteractionChanges(String change)
     {
@@ -259,7 +269,9 @@ namespace ObveRex
     /// callers only once they are recompiled.
     /// </summary>
     public override bool Contains(BasicPickVector pick, bool ignoreCoordinateSystem = false)
-    { return pick.isValid && Contains(pick.startingPoint); }
+    {
+        return pick.isValid && Contains(pick.startingPoint);
+    }
 
     private void Invalidate()
     {
@@ -343,10 +355,14 @@ namespace ObveRex
     }
 
     public bool Contains(BasicPoint point)
-    { return Bounds.ContainsPoint(point); }
+    {
+        return Bounds.ContainsPoint(point);
+    }
 
     public bool Intersects(IGeometricContainer item)
-    { return Bounds.Touches(item.Bounds, 0); }
+    {
+        return Bounds.Touches(item.Bounds, 0);
+    }
 
     public BoundingBox Bounds
     {
@@ -393,7 +409,9 @@ namespace ObveRex
     /// ICloneable returns object, so callers have to cast the result back to Text.
     /// </summary>
     public object Clone()
-    { return new Text(value, location == null ? null : location.Clone(), rotation, font) { color = color, alignment = alignment, arrow = arrow, leader = leader, navigateLeaderAnchor = navigateLeaderAnchor?.Clone(), invisible = invisible, importedNote = importedNote }; }
+    {
+        return new Text(value, location == null ? null : location.Clone(), rotation, font) { color = color, alignment = alignment, arrow = arrow, leader = leader, navigateLeaderAnchor = navigateLeaderAnchor?.Clone(), invisible = invisible, importedNote = importedNote };
+    }
 
     /// <summary>
     /// Part of ITestCaptureSupport: builds an object from a binary stream rather than filling in
@@ -428,6 +446,8 @@ namespace ObveRex
     }
 
     public string AsTestConstructor()
-    { return $"new Text(\"{value}\", new BasicPoint({location.X}, {location.Y}, {location.Z}), new Degree({(rotation == null ? 0 : rotation.DoubleValue)}), null)"; }
+    {
+        return $"new Text(\"{value}\", new BasicPoint({location.X}, {location.Y}, {location.Z}), new Degree({(rotation == null ? 0 : rotation.DoubleValue)}), null)";
+    }
   }
 }

@@ -145,7 +145,9 @@ namespace ZENTAREN
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private bool CheckModel()
-		{ return _model != null; }
+		{
+			return _model != null;
+		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void RunSafe(Action callback)
@@ -185,7 +187,9 @@ namespace ZENTAREN
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static void WriteGeometry(string filename, IBasicGeometry geometry, bool isInch, int version = 21)
-		{ WriteGeometry(filename, new List<IBasicGeometry> { geometry }, isInch, version); }
+		{
+			WriteGeometry(filename, new List<IBasicGeometry> { geometry }, isInch, version);
+		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public bool InitWrite()
@@ -462,7 +466,9 @@ namespace ZENTAREN
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private object[] GetEntityData(DxfEntity entity)
-		{ return new object[] { entity.Layer?.Name, GetEntityColor(entity), entity }; }
+		{
+			return new object[] { entity.Layer?.Name, GetEntityColor(entity), entity };
+		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void ReadLine(DxfLine line, BasicMatrix matrixCS2WCS)
@@ -523,7 +529,9 @@ namespace ZENTAREN
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static string RemoveControlCharacters(string inString)
-		{ return inString == null ? null : new string(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(inString, c => !char.IsControl(c)))); }
+		{
+			return inString == null ? null : new string(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(inString, c => !char.IsControl(c))));
+		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void ReadText(DxfText text, BasicMatrix matrixCS2WCS)
@@ -535,7 +543,9 @@ namespace ZENTAREN
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private Color GetEntityColor(DxfEntity entity)
-		{ return entity.Color.HasValue ? Color.FromArgb(255, Color.FromArgb(entity.Color.Value)) : Color.Empty; }
+		{
+			return entity.Color.HasValue ? Color.FromArgb(255, Color.FromArgb(entity.Color.Value)) : Color.Empty;
+		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void ReadMText(DxfMText mtext, DxfLeader leader, BasicMatrix matrixCS2WCS)
@@ -582,7 +592,9 @@ namespace ZENTAREN
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void ReadLayers()
-		{ _layerNames = _model.Layers.ConvertAll(layer => layer.Name); }
+		{
+			_layerNames = _model.Layers.ConvertAll(layer => layer.Name);
+		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public bool Read()
