@@ -176,7 +176,18 @@ namespace Desktop.Tests
         [Fact]
         public void ADxfWrittenFromALayoutReadsBack()
         {
-            // A part with a rounded corner and a note, written on a layer of its own.
+            // A layout made in the editor: its generated reserved areas, and a part with a rounded
+            // corner and a note, written on a layer of its own.
+            MainForm.Hasp = new Security();
+            var layout = new List<IBasicGeometry>();
+            using (MainForm mainForm = new MainForm())
+            {
+                mainForm.OpenProduct(new TelneVexCreator());
+                var form = (TelneVexForm)mainForm.ProductControl;
+                form.resAreaPatterns.Add(new BasicPoint(300, 200));
+                form.ExecuteGenerateReservedAreas();
+                layout.AddRange(form.generatedReservedAreas[0].Geometries);
+            }
             var outline = Rectangle(0, 0, 100, 50);
             outline[1] = new BasicLine(new BasicPoint(100, 0), new BasicPoint(100, 40));
             outline.Insert(2, new BasicArc(new BasicPoint(90, 40), new BasicPoint(100, 40), new BasicPoint(90, 50), BasicVector.UnitZ));
@@ -188,6 +199,7 @@ namespace Desktop.Tests
                 var writer = new ZENTAREN.DXFFile(path) { WriteLayer = "Parts" };
                 Assert.True(writer.InitWrite());
                 Assert.True(writer.WriteGeometry(part.Geometries));
+                Assert.True(writer.WriteGeometry(layout));
                 Assert.True(writer.WriteNote(new Note { Text = "Polish %%c 10", TextAnchor = new BasicPoint(20, 20) }));
                 Assert.True(writer.WriteComment("written by a test", new BasicPoint(0, 0)));
                 Assert.True(writer.FinishWrite());
@@ -199,15 +211,17 @@ namespace Desktop.Tests
                 reader.DataHandler += data => notes.AddRange(data.OfType<Note>());
                 Assert.True(reader.Read());
 
-                Assert.Equal(5, read.Count);
-                for (int i = 0; i < 5; i++)
+                Assert.Equal(9, read.Count);
+                var written = part.Geometries.Concat(layout).ToList();
+                for (int i = 0; i < 9; i++)
                 {
-                    Near(part.Geometries[i].StartPoint.x, part.Geometries[i].StartPoint.y, read[i].StartPoint);
-                    Near(part.Geometries[i].EndPoint.x, part.Geometries[i].EndPoint.y, read[i].EndPoint);
+                    Near(written[i].StartPoint.x, written[i].StartPoint.y, read[i].StartPoint);
+                    Near(written[i].EndPoint.x, written[i].EndPoint.y, read[i].EndPoint);
                     Assert.Equal("Parts", ((AbstractGeometryAttributeProvider)read[i])[ZENTAREN.DXFFile.DXFLayerID]);
                 }
                 Assert.Equal(10, Assert.IsType<Arc>(read[2]).Radius, 9);
-                Assert.Equal(new FenreLor.Contour(part.Geometries).Area, new FenreLor.Contour(read).Area, 6);
+                Assert.Equal(new FenreLor.Contour(part.Geometries).Area, new FenreLor.Contour(read.Take(5).ToList()).Area, 6);
+                Assert.Equal(300 * 200, new FenreLor.Contour(read.Skip(5).ToList()).Area, 6);
                 // The comment's layer is passed over; the note's diameter code is decoded.
                 Assert.Equal("Polish \u2300 10", Assert.Single(notes).Text);
 

@@ -23,7 +23,8 @@ namespace ObveRex {
         /// Binary deserialization of a Dictionary subclass calls this protected constructor with
         /// the stored SerializationInfo.
         /// </summary>
-        protected AttributeDictionary(SerializationInfo serializationInfo, StreamingContext streamingContext) {
+        protected AttributeDictionary(SerializationInfo serializationInfo, StreamingContext streamingContext)
+            : base(serializationInfo, streamingContext) {
         }
         #endregion
 
@@ -39,47 +40,119 @@ namespace ObveRex {
         /// passed as "type".
         /// </summary>
         private void ReadItem(XmlReader reader, string type) {
+            switch (type) {
+                case "Color": ReadColor(reader, type); break;
+                case "Single": ReadSingle(reader, type); break;
+                case "Int32": ReadInt32(reader, type); break;
+                default: ReadString(reader); break;
+            }
         }
 
         private void ReadColor(XmlReader reader, string type) {
+            string key = reader.GetAttribute("key");
+            this[key] = ColorTranslator.FromHtml(reader.ReadElementContentAsString());
         }
 
         private void ReadSingle(XmlReader reader, string type) {
+            string key = reader.GetAttribute("key");
+            this[key] = reader.ReadElementContentAsDouble();
         }
 
         private void ReadInt32(XmlReader reader, string type) {
+            string key = reader.GetAttribute("key");
+            this[key] = reader.ReadElementContentAsInt();
         }
 
         private bool ReadString(XmlReader reader) {
+            string key = reader.GetAttribute("key");
+            if (key == null) {
+                reader.Skip();
+                return false;
+            }
+            this[key] = reader.ReadElementContentAsString();
             return true;
         }
 
-        public void ReadXml(XmlReader reader) { }
+        /// <summary>
+        /// Reads the item elements written by WriteXml: one per attribute, its key and value type
+        /// as attributes, its value as text.
+        /// </summary>
+        public void ReadXml(XmlReader reader) {
+            bool empty = reader.IsEmptyElement;
+            reader.ReadStartElement();
+            if (empty) {
+                return;
+            }
+            reader.MoveToContent();
+            while (reader.NodeType == XmlNodeType.Element) {
+                ReadItem(reader, reader.GetAttribute("type"));
+                reader.MoveToContent();
+            }
+            reader.ReadEndElement();
+        }
 
         private static void WriteColor(XmlWriter writer, string key, Color value) {
+            writer.WriteStartElement("item");
+            writer.WriteAttributeString("key", key);
+            writer.WriteAttributeString("type", "Color");
+            writer.WriteString(ColorTranslator.ToHtml(value));
+            writer.WriteEndElement();
         }
 
         private static void WriteSingle(XmlWriter writer, string key, double value) {
+            writer.WriteStartElement("item");
+            writer.WriteAttributeString("key", key);
+            writer.WriteAttributeString("type", "Single");
+            writer.WriteValue(value);
+            writer.WriteEndElement();
         }
 
         private static void WriteInt32(XmlWriter writer, string key, int value) {
+            writer.WriteStartElement("item");
+            writer.WriteAttributeString("key", key);
+            writer.WriteAttributeString("type", "Int32");
+            writer.WriteValue(value);
+            writer.WriteEndElement();
         }
 
         private static void WriteString(XmlWriter writer, string key, string value) {
+            writer.WriteStartElement("item");
+            writer.WriteAttributeString("key", key);
+            writer.WriteAttributeString("type", "String");
+            writer.WriteString(value);
+            writer.WriteEndElement();
         }
 
         /// <summary>
         /// The bool result reports whether the value's runtime type was one that WriteItem handled.
         /// </summary>
         private static bool WriteItem(XmlWriter writer, string key, Object value) {
-            return true;
+            switch (value) {
+                case Color color: WriteColor(writer, key, color); return true;
+                case double number: WriteSingle(writer, key, number); return true;
+                case float number: WriteSingle(writer, key, number); return true;
+                case int number: WriteInt32(writer, key, number); return true;
+                case string text: WriteString(writer, key, text); return true;
+                default: return false;
+            }
         }
 
-        public void WriteXml(XmlWriter writer) { }
+        /// <summary>
+        /// Attributes of other value types are not written.
+        /// </summary>
+        public void WriteXml(XmlWriter writer) {
+            foreach (KeyValuePair<string, object> item in this) {
+                WriteItem(writer, item.Key, item.Value);
+            }
+        }
         #endregion
 
         public override string ToString() {
-            return null;
+            List<string> items = new List<string>();
+            foreach (KeyValuePair<string, object> item in this) {
+                items.Add(item.Key + "=" + item.Value);
+            }
+            return string.Join("; ", items);
         }
     }
 }
