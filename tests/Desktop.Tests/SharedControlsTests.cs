@@ -156,5 +156,29 @@ namespace Desktop.Tests
             Assert.Equal(model.ConnectionError, model.GetErrors(nameof(DatabaseConnectModel.ConnectionError)).Cast<string>().Single());
             Assert.Empty(model.Databases);
         }
+    
+        [Fact]
+        public void DeviceTriggersFindNoDeviceHereAndFireNothing()
+        {
+            int fired = 0;
+            using (var scanner = new ZENTAREN.BluetoothScanner())
+            {
+                Assert.False(ZENTAREN.BluetoothScanner.Valid);
+                Assert.Empty(scanner.GetConnectedScanners());
+                Assert.False(scanner.EnableHIDKBPump(true));
+            }
+            using (var motorola = new ZENTAREN.MotorolaScannerTrigger())
+            using (var dataq = new ZENTAREN.DataqTrigger(null))
+            {
+                motorola.OnTrigger += device => fired++;
+                dataq.OnTrigger += device => fired++;
+                motorola.EnableTrigger();
+                dataq.EnableTrigger();
+                Assert.False(dataq.TriggeredState);
+                dataq.Dispose();
+                Assert.True(dataq.Disposed);
+            }
+            Assert.Equal(0, fired);
+        }
     }
 }

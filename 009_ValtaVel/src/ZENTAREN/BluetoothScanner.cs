@@ -47,29 +47,77 @@ namespace ZENTAREN
         private bool serverConnected = true;
         public static bool Valid
         {
-            get => true;
+            get => m_Valid;
             private set => m_Valid = value;
         }
+        /// <summary>
+        /// CoreScanner's command codes and answer status used here.
+        /// </summary>
+        private const int STATUS_SUCCESS = 0;
+        private const int GET_PAIRING_BARCODE = 1005;
+        private const int DEVICE_SWITCH_HOST_MODE = 6200;
         private bool isSelectionChangeBusy()
         {
-            return true;
+            lock (barcodeTriggerLock)
+                return FENDETOSendBarcodeParsingInProgress;
         }
         private void setSelectionChangeBusy(bool busy)
         {
+            lock (barcodeTriggerLock)
+                FENDETOSendBarcodeParsingInProgress = busy;
         }
+        /// <summary>
+        /// Opens a session with the CoreScanner service; where there is none, the scanner is not
+        /// Valid and lists no scanners.
+        /// </summary>
         public BluetoothScanner()
         {
+            GetAppName(out CoreScannerAppType);
+            m_connScanners = new List<Scanner>();
+            coreScanner = new CCoreScanner();
+            StartNewSession();
         }
+        /// <summary>
+        /// The scanners the service lists, read from its XML answer.
+        /// </summary>
         public List<ScannerDevice> GetConnectedScanners()
         {
-            return null;
+            List<ScannerDevice> devices = new List<ScannerDevice>();
+            if (!m_bOpened)
+                return devices;
+            short count;
+            string outXml;
+            int status;
+            coreScanner.GetScanners(out count, new int[255], out outXml, out status);
+            if (status != STATUS_SUCCESS || string.IsNullOrEmpty(outXml))
+                return devices;
+            System.Xml.XmlDocument document = new System.Xml.XmlDocument();
+            document.LoadXml(outXml);
+            foreach (System.Xml.XmlNode node in document.GetElementsByTagName(Scanner.TAG_SCANNER))
+            {
+                int id;
+                int.TryParse(node[Scanner.TAG_SCANNER_ID]?.InnerText, out id);
+                devices.Add(new ScannerDevice(id, node[Scanner.TAG_SCANNER_MODELNUMBER]?.InnerText?.Trim(), node[Scanner.TAG_SCANNER_SERIALNUMBER]?.InnerText?.Trim(), node[Scanner.TAG_SCANNER_FW]?.InnerText?.Trim(), node.Attributes?[Scanner.TAG_SCANNER_TYPE]?.Value));
+            }
+            return devices;
         }
+        /// <summary>
+        /// Switches the bound scanner between keyboard emulation (HID) and the service's own mode;
+        /// true when the scanner took it.
+        /// </summary>
         public bool EnableHIDKBPump(bool enable)
         {
-            return true;
+            if (!m_bOpened)
+                return false;
+            string inXml = "<inArgs><scannerID>" + m_boundScannerId + "</scannerID><cmdArgs><arg-string>" + (enable ? Scanner.TAG_SCANNER_HIDKB : Scanner.TAG_SCANNER_SNAPI) + "</arg-string><arg-bool>TRUE</arg-bool><arg-bool>TRUE</arg-bool></cmdArgs></inArgs>";
+            string outXml;
+            int status;
+            coreScanner.ExecCommand(DEVICE_SWITCH_HOST_MODE, ref inXml, out outXml, out status);
+            return status == STATUS_SUCCESS;
         }
         public void EnableHIDKeyboardPump(bool enable)
         {
+            EnableHIDKBPump(enable);
         }
         /// <summary>
         /// These custom add and remove accessors replace the compiler-generated backing field, so
@@ -79,41 +127,74 @@ namespace ZENTAREN
         {
             add
             {
+                m_dataReceivedHandler += value;
             }
             remove
             {
+                m_dataReceivedHandler -= value;
             }
         }
+        /// <summary>
+        /// A barcode read: its text goes to DataReceived with the scanner that read it.
+        /// </summary>
         private void _onDataReceivedEvent(short eventType, ref string scanData)
         {
+            string scannerTypeName;
+            int scannerId;
+            _onBarcodeEventSingle(eventType, ref scanData, out scannerTypeName, out scannerId);
+            Scanner scanner = m_connScanners.Find(s => s.ScannerID == scannerId.ToString()) ?? new Scanner { ScannerID = scannerId.ToString() };
+            m_dataReceivedHandler?.Invoke(new ScanData(scanner, scanData));
         }
         public event ParameterBarcodeEventHandler OnParameterBarcodeEvent
         {
             add
             {
+                m_parameterBarcodeEventHandler += value;
             }
             remove
             {
+                m_parameterBarcodeEventHandler -= value;
             }
         }
         private void raiseOnParameterBarcodeEvent(Imaging.EditableBitmap bitmap)
         {
+            m_parameterBarcodeEventHandler?.Invoke(bitmap);
         }
+        /// <summary>
+        /// A scanner was attached (event 0) or detached: the connected list is read again and
+        /// reported.
+        /// </summary>
         private void _onPNPEvent(short eventType, int scannerCount, short scannerType, ref object scannerIds, ref string pnpData)
         {
+            m_connScanners = GetConnectedScanners().ConvertAll(device => new Scanner { ScannerID = device.ScannerID.ToString(), ModelNumber = device.ModelNumber, SerialNumber = device.SerialNumber });
+            if (m_connScanners.Count > 0)
+                m_boundScannerId = short.Parse(m_connScanners[0].ScannerID);
+            m_pnpDelegate?.Invoke(eventType == 0, m_connScanners);
         }
         public event PNPEventDelegate PNPEvent
         {
             add
             {
+                m_pnpDelegate += value;
             }
             remove
             {
+                m_pnpDelegate -= value;
             }
         }
+        /// <summary>
+        /// An image the scanner sent (the pairing barcode), as base-64 image bytes.
+        /// </summary>
         private void _onImageEvent(short eventType, ref string imageData)
         {
+            if (string.IsNullOrEmpty(imageData))
+                return;
+            raiseOnParameterBarcodeEvent(new Imaging.EditableBitmap(Convert.FromBase64String(imageData)));
         }
+        /// <summary>
+        /// The session's barcode and video events are not subscribed (barcodes come one by one
+        /// through _onScanEvent), so these have nothing to do.
+        /// </summary>
         private void _onBarcodeEvent()
         {
         }
@@ -125,40 +206,108 @@ namespace ZENTAREN
         /// </summary>
         private static string GetAppName(out int appType)
         {
-            appType = 0;
-            return null;
+            // 1 asks the service for scanners of every type.
+            appType = 1;
+            return AppDomain.CurrentDomain.FriendlyName;
         }
         private void StartNewSession()
         {
-            return;
+            int status;
+            coreScanner.Open(0, new short[] { (short)CoreScannerAppType }, 1, out status);
+            m_bOpened = status == STATUS_SUCCESS;
+            Valid = m_bOpened;
+            serverConnected = m_bOpened;
+            if (!m_bOpened)
+            {
+                m_exceptionErrorStateDetected = "The scanner service is not available (" + status + ").";
+                return;
+            }
+            sessionID++;
+            coreScanner.BarcodeEvent += _onScanEvent;
+            coreScanner.PNPEvent += _onPNPEvent;
+            coreScanner.ImageEvent += _onImageEvent;
+            object ids = null;
+            string pnpData = null;
+            _onPNPEvent(0, 0, 0, ref ids, ref pnpData);
         }
         private void EndSession()
         {
+            if (!m_bOpened)
+                return;
+            coreScanner.BarcodeEvent -= _onScanEvent;
+            coreScanner.PNPEvent -= _onPNPEvent;
+            coreScanner.ImageEvent -= _onImageEvent;
+            int status;
+            coreScanner.Close(0, out status);
+            m_bOpened = false;
         }
+        /// <summary>
+        /// One barcode at a time: a barcode arriving while the last is being handed on waits.
+        /// </summary>
         private void _onScanEvent(short eventType, ref string scanData)
         {
+            lock (barcodeTriggerLock)
+            {
+                FENDETOSendBarcodeParsingInProgress = true;
+                try
+                {
+                    _onDataReceivedEvent(eventType, ref scanData);
+                }
+                finally
+                {
+                    FENDETOSendBarcodeParsingInProgress = false;
+                }
+            }
         }
+        /// <summary>
+        /// Asks the service for the barcode that pairs a scanner with this computer; it comes back
+        /// through the image event.
+        /// </summary>
         public void GetPairingBarcode()
         {
+            if (!m_bOpened)
+                return;
+            string inXml = "<inArgs><cmdArgs><arg-int>0</arg-int></cmdArgs></inArgs>";
+            string outXml;
+            int status;
+            coreScanner.ExecCommand(GET_PAIRING_BARCODE, ref inXml, out outXml, out status);
         }
         /// <summary>
         /// Both out parameters must be assigned on every path, including early returns.
+        /// </summary>
+        /// <summary>
+        /// Reads the service's barcode XML: the scanner's id and model, and the label, whose bytes
+        /// come as hex numbers ("0x31 0x32"), as text. scanData becomes that text.
         /// </summary>
         private void _onBarcodeEventSingle(int eventType, ref string scanData, out string scannerTypeName, out int scannerId)
         {
             scannerTypeName = null;
             scannerId = 0;
+            System.Xml.XmlDocument document = new System.Xml.XmlDocument();
+            document.LoadXml(scanData);
+            int.TryParse(document.GetElementsByTagName(Scanner.TAG_SCANNER_ID).Item(0)?.InnerText, out scannerId);
+            scannerTypeName = document.GetElementsByTagName(Scanner.TAG_SCANNER_MODELNUMBER).Item(0)?.InnerText?.Trim();
+            string label = document.GetElementsByTagName("datalabel").Item(0)?.InnerText ?? string.Empty;
+            System.Text.StringBuilder text = new System.Text.StringBuilder();
+            foreach (string hex in label.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                text.Append((char)Convert.ToInt32(hex, 16));
+            scanData = text.ToString();
         }
         public void Dispose()
         {
+            Dispose(true);
+            GC.SuppressFinalize(this);
         }
         public bool Disposed
         { 
-            get => true;
+            get => coreScanner == null;
         }
         protected void Dispose(bool disposing)
         {
-            return;
+            if (coreScanner == null)
+                return;
+            EndSession();
+            coreScanner = null;
         }
         /// <summary>
         /// Immutable value type: both fields are readonly and can be set only in the constructor.
@@ -169,16 +318,16 @@ namespace ZENTAREN
             private readonly string m_barcodeData;
             public Scanner Scanner
             { 
-                get => null;
+                get => m_scanner;
             }
             public string BarcodeData
             { 
-                get => null;
+                get => m_barcodeData;
             }
             public ScanData(Scanner scannerUsed, string barcodeBarcodeData)
             {
-                m_scanner = null;
-                m_barcodeData = null;
+                m_scanner = scannerUsed;
+                m_barcodeData = barcodeBarcodeData;
             }
         }
         /// <summary>
@@ -199,9 +348,11 @@ namespace ZENTAREN
             { 
                 remove
                 {
+                    propertyChanged -= value;
                 }
                 add
                 {
+                    propertyChanged += value;
                 }
             }
             /// <summary>
@@ -228,41 +379,49 @@ namespace ZENTAREN
             public const string TAG_SCALE_IBM = "USBIBMSCALE";
             public string ScannerID
             {
-                get => null;
-                set => m_ScannerID = value;
+                get => m_ScannerID;
+                set => SetField(ref m_ScannerID, value, nameof(ScannerID));
             }
             public Guid UniqueID
             {
-                get => default(Guid);
-                set => m_UniqueID = value;
+                get => m_UniqueID;
+                set => SetField(ref m_UniqueID, value, nameof(UniqueID));
             }
             public string ModelNumber
             {
-                get => null;
-                set => m_ModelNumber = value;
+                get => m_ModelNumber;
+                set => SetField(ref m_ModelNumber, value, nameof(ModelNumber));
             }
             public string SerialNumber
             {
-                get => null;
-                set => m_SerialNumber = value;
+                get => m_SerialNumber;
+                set => SetField(ref m_SerialNumber, value, nameof(SerialNumber));
             }
             public bool Disabled
             {
-                get => true;
-                set => m_Disabled = value;
+                get => m_Disabled;
+                set => SetField(ref m_Disabled, value, nameof(Disabled));
             }
             public bool AimOn
             {
-                get => true;
-                set => m_AimOn = value;
+                get => m_AimOn;
+                set => SetField(ref m_AimOn, value, nameof(AimOn));
             }
             public bool TriggerPulled
             {
-                get => true;
-                set => m_TriggerPulled = value;
+                get => m_TriggerPulled;
+                set => SetField(ref m_TriggerPulled, value, nameof(TriggerPulled));
             }
             private void NotifyPropertyChanged(string propertyName)
             {
+                propertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            }
+            private void SetField<T>(ref T field, T value, string propertyName)
+            {
+                if (EqualityComparer<T>.Default.Equals(field, value))
+                    return;
+                field = value;
+                NotifyPropertyChanged(propertyName);
             }
             public Scanner()
             {

@@ -39,11 +39,12 @@ public sealed class DataqTrigger : ExternalTrigger, IDisposable
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		get
 		{
-			return true;
+		    return disabled;
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		set
 		{
+		    disabled = value;
 		}
 	}
 
@@ -52,11 +53,12 @@ public sealed class DataqTrigger : ExternalTrigger, IDisposable
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		get
 		{
-			return true;
+		    return triggeredState;
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		set
 		{
+		    triggeredState = value;
 		}
 	}
 
@@ -65,37 +67,85 @@ public sealed class DataqTrigger : ExternalTrigger, IDisposable
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		get
 		{
-			return true;
+		    return DataqDevices == null;
 		}
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public DataqTrigger(string gallevanConnection)
 	{
+		DataqDevices = new DataqDevice[0];
+		DigitalChannelData = new short[1];
+		ResultCode = ConnectResultCode.Failed;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void Dispose()
 	{
+		Dispose(true);
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	private void Dispose(bool disposing)
 	{
+		if (!disposing || DataqDevices == null)
+			return;
+		DataqConnectTimer?.Dispose();
+		DataqConnectTimer = null;
+		MyDevice?.Disconnect();
+		MyDevice = null;
+		TriggerConnected = false;
+		DataqDevices = null;
 	}
 
+	/// <summary>
+	/// Looks for the device now and then every two seconds until one connects; after that the same
+	/// timer polls its inputs.
+	/// </summary>
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public override void EnableTrigger()
 	{
+		trigFlag = true;
+		if (DataqConnectTimer == null)
+		{
+			DataqConnectTimer = new Timer { Interval = 2000 };
+			DataqConnectTimer.Tick += DataqConnectTimer_Tick;
+		}
+		DataqConnectTimer_Tick(this, EventArgs.Empty);
+		DataqConnectTimer.Start();
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	private void DataqConnectTimer_Tick(object sender, EventArgs e)
 	{
+		if (TriggerConnected)
+		{
+			PollDigitalInputs(null);
+			return;
+		}
+		DataqDevices = Discovery.AllDevices();
+		dataqDetectionTime = DateTime.Now;
+		if (DataqDevices.Length == 0)
+			return;
+		MyDevice = DataqDevices[0];
+		ResultCode = MyDevice.Connect();
+		TriggerConnected = ResultCode == ConnectResultCode.Success;
+		if (TriggerConnected)
+			DataqConnectTimer.Interval = 50;
 	}
 
+	/// <summary>
+	/// The trigger fires once as the first input goes high (5 V), not again until it has gone low.
+	/// </summary>
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	private void PollDigitalInputs(object state)
 	{
+		if (disabled || MyDevice == null)
+			return;
+		DigitalChannelData = MyDevice.ReadDigitalInputs();
+		bool high = (DigitalChannelData[0] & 1) != 0;
+		if (high && !triggeredState && trigFlag)
+			FireTrigger("Dataq");
+		triggeredState = high;
 	}
 }

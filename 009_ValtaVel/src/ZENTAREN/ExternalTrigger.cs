@@ -22,9 +22,11 @@ namespace ZENTAREN
         { 
             remove
             {
+                m_triggerHandler -= value;
             }
             add
             {
+                m_triggerHandler += value;
             }
         }
         /// <summary>
@@ -32,7 +34,7 @@ namespace ZENTAREN
         /// </summary>
         protected void FireTrigger(string triggerData)
         {
-            return;
+            m_triggerHandler?.Invoke(triggerData);
         }
     }
 }

@@ -14,23 +14,23 @@ namespace ZENTAREN
 
         public string FirmwareName
         { 
-            get => null;
+            get => m_FirmwareName;
         }
         public string HostMode
         { 
-            get => null;
+            get => m_HostMode;
         }
         public string ModelNumber
         { 
-            get => null;
+            get => m_ModelNumber;
         }
         public int ScannerID
         { 
-            get => 0;
+            get => m_ScannerID;
         }
         public string SerialNumber
         { 
-            get => null;
+            get => m_SerialNumber;
         }
         /// <summary>
         /// Internal, so only this assembly can create instances; this overload leaves the firmware
