@@ -513,11 +513,11 @@ namespace GarviZo
         }
         public virtual void BinarySerializeOut(BinaryWriter writer)
         {
-
+            writer.Write(datum);
         }
         public virtual string AsTestConstructor()
         {
-            return null;
+            return "new " + GetType().Name + "(" + datum.ToString("R", System.Globalization.CultureInfo.InvariantCulture) + ")";
         }
         #endregion
     }

@@ -13,11 +13,21 @@ namespace HistoryTransforms
         /// Starts null, so code reading it must allocate or check first.
         /// </summary>
         List<HistoryCoordinateSystem> historyCoordinateSystems = null; 
-        public void Transform(BasicMatrix xform) {}
-        public void Translate(BasicVector offset) {}
+        /// <summary>
+        /// Applies the transform to every coordinate system kept.
+        /// </summary>
+        public void Transform(BasicMatrix xform)
+        {
+            foreach (HistoryCoordinateSystem system in historyCoordinateSystems ?? new List<HistoryCoordinateSystem>())
+                system.Frame = xform * system.Frame;
+        }
+        public void Translate(BasicVector offset) { Transform(BasicMatrix.MakeTranslation(offset)); }
         /// <summary>
         /// The angle is typed Unit.Degree, so it is in degrees.
         /// </summary>
-        public void Rotate(BasicPoint origin, BasicVector axis, Unit.Degree angle) {}
+        public void Rotate(BasicPoint origin, BasicVector axis, Unit.Degree angle)
+        {
+            Transform(BasicMatrix.MakeTranslation(origin.x, origin.y, origin.z) * BasicMatrix.CreateAngleAxis(angle.Datum, axis.x, axis.y, axis.z) * BasicMatrix.MakeTranslation(-origin.x, -origin.y, -origin.z));
+        }
     }
 }

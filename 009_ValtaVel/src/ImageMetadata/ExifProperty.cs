@@ -27,6 +27,7 @@ namespace ImageMetadata
         /// </summary>
         public ExifProperty(PropertyItem a)
         {
+            propertyItem = a;
         }
 
         /// <summary>
@@ -34,7 +35,10 @@ namespace ImageMetadata
         /// </summary>
         public override string ToString()
         {
-            return null;
+            string name;
+            if (!tagNames.TryGetValue(Id, out name))
+                name = "0x" + Id.ToString("X4");
+            return name + ": " + ValueToString();
         }
 
         /// <summary>
@@ -45,10 +49,11 @@ namespace ImageMetadata
         {
             get
             {
-                return null;
+                return propertyItem.Value;
             }
             set
             {
+                propertyItem.Value = value;
             }
         }
 
@@ -60,10 +65,11 @@ namespace ImageMetadata
         {
             get
             {
-                return 0;
+                return propertyItem.Len;
             }
             set
             {
+                propertyItem.Len = value;
             }
         }
 
@@ -74,10 +80,11 @@ namespace ImageMetadata
         {
             get
             {
-                return 0;
+                return propertyItem.Id;
             }
             set
             {
+                propertyItem.Id = value;
             }
         }
 
@@ -89,10 +96,11 @@ namespace ImageMetadata
         {
             get
             {
-                return 0;
+                return propertyItem.Type;
             }
             set
             {
+                propertyItem.Type = value;
             }
         }
 
@@ -102,7 +110,7 @@ namespace ImageMetadata
         /// </summary>
         public static implicit operator PropertyItem(ExifProperty a)
         {
-            return null;
+            return a.propertyItem;
         }
 
         /// <summary>
@@ -110,7 +118,8 @@ namespace ImageMetadata
         /// </summary>
         public string ValueToString()
         {
-            return null;
+            // Type 2 is ASCII text; the others are numbers or raw bytes.
+            return Type == 2 ? AsciiValue() : DescribeValue();
         }
 
         /// <summary>
@@ -119,7 +128,19 @@ namespace ImageMetadata
         /// </summary>
         public double ValueAsDouble()
         {
-            return 0;
+            // The first value of the entry, by its GDI+ type: 1 byte, 3 short, 4 long, 5 rational,
+            // 9 signed long, 10 signed rational; any other type reads as 0.
+            byte[] v = Value;
+            switch (Type)
+            {
+                case 1: return v[0];
+                case 3: return System.BitConverter.ToUInt16(v, 0);
+                case 4: return System.BitConverter.ToUInt32(v, 0);
+                case 5: return System.BitConverter.ToUInt32(v, 0) / (double)System.BitConverter.ToUInt32(v, 4);
+                case 9: return System.BitConverter.ToInt32(v, 0);
+                case 10: return System.BitConverter.ToInt32(v, 0) / (double)System.BitConverter.ToInt32(v, 4);
+                default: return 0;
+            }
         }
 
         /// <summary>
@@ -127,7 +148,7 @@ namespace ImageMetadata
         /// </summary>
         public uint ValueAsUInt32()
         {
-            return 0u;
+            return (uint)ValueAsDouble();
         }
 
         /// <summary>
@@ -135,7 +156,7 @@ namespace ImageMetadata
         /// </summary>
         private string DescribeValue()
         {
-            return null;
+            return NumericText ?? System.BitConverter.ToString(Value ?? new byte[0]);
         }
 
         /// <summary>
@@ -143,7 +164,7 @@ namespace ImageMetadata
         /// </summary>
         private string AsciiValue()
         {
-            return null;
+            return System.Text.Encoding.ASCII.GetString(Value ?? new byte[0]).TrimEnd('\0');
         }
 
         /// <summary>
@@ -153,7 +174,18 @@ namespace ImageMetadata
         {
             get
             {
-                return null;
+                switch (Type)
+                {
+                    case 1:
+                    case 3:
+                    case 4:
+                    case 5:
+                    case 9:
+                    case 10:
+                        return ValueAsDouble().ToString(System.Globalization.CultureInfo.InvariantCulture);
+                    default:
+                        return null;
+                }
             }
         }
 

@@ -1,4 +1,5 @@
 using PririRen;
+using GarviZo;
 using System.Collections.Generic;
 
 namespace ZENTAREN {
@@ -122,6 +123,18 @@ namespace ZENTAREN {
 		/// <param name="cannedTextDirectory">Directory containing the custom GCode Header and Footer text files.</param>
 		public GenericGCodeFile(string target, string cannedTextDirectory) {
 			cannedTextFolder = cannedTextDirectory;
+			cannedText = new Dictionary<string, string>();
+			pubVars = new Dictionary<string, string>();
+			G = new GCodeRegister("G", true, false, "0");
+			X = new GCodeRegister("X", true);
+			Y = new GCodeRegister("Y", true);
+			Z = new GCodeRegister("Z", true);
+			N = new GCodeRegister("N", false, false, "0");
+			F = new GCodeRegister("F", true, false, "0");
+			I = new GCodeRegister("I", false);
+			J = new GCodeRegister("J", false);
+			R = new GCodeRegister("R", false);
+			Dwell = new GCodeRegister("P", false);
 
 			// Header and footer are loaded before decimals is set, so the canned text cannot rely
 			// on that default.
@@ -130,15 +143,31 @@ namespace ZENTAREN {
 			decimals = 4;
 		}
 
+		/// <summary>
+		/// Reads the canned text of that name (a .txt file in the canned text folder), or takes the
+		/// default when there is none.
+		/// </summary>
 		public void RestoreCannedText(string sourceName, string defaultIfMissing = "") {
-
+			string path = System.IO.Path.Combine(cannedTextFolder ?? "", sourceName + ".txt");
+			cannedText[sourceName] = System.IO.File.Exists(path) ? System.IO.File.ReadAllText(path) : defaultIfMissing;
 		}
 
+		/// <summary>
+		/// Writes the canned text out, each {name} replaced by the public variable of that name.
+		/// </summary>
 		public void ExecuteCannedText(string sourceName) {
-
+			string text;
+			if (!cannedText.TryGetValue(sourceName, out text) || string.IsNullOrEmpty(text))
+				return;
+			foreach (KeyValuePair<string, string> variable in pubVars)
+				text = text.Replace("{" + variable.Key + "}", variable.Value);
+			Output.Append(text);
+			if (!text.EndsWith("\n"))
+				Output.AppendLine();
 		}
 
 		public void SetAttribute<T>(string name, T value) {
+			pubVars[name] = System.Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		public bool AbsoluteIJ {
@@ -171,14 +200,51 @@ namespace ZENTAREN {
 		/// </summary>
 		/// <returns>True for success, false for failure</returns>
 		public bool Write(IBasicGeometry item) {
-			return true;
+			if (item is IBasicLine line)
+				return Write(line);
+			if (item is IBasicArc arc)
+				return Write(arc);
+			return false;
 		}
 
+		/// <summary>
+		/// The registers that hold a value, each with its value, on one line.
+		/// </summary>
 		string RetrieveForced(GCodeRegister[] r) {
-			return "";
+			List<string> words = new List<string>();
+			foreach (GCodeRegister register in r)
+			{
+				if (register.Output != GCodeRegister.OutputTypes.Raw)
+					words.Add(register.ToString(true));
+			}
+			return string.Join(" ", words);
 		}
 
+		/// <summary>
+		/// Writes the modal state (motion, position, feed) out again in full.
+		/// </summary>
 		void WriteRegisters() {
+			string line = RetrieveForced(new[] { G, X, Y, Z, F });
+			if (line.Length > 0)
+				Output.AppendLine(line);
+		}
+
+		/// <summary>
+		/// One motion line: the motion code, then the end point and the other registers given.
+		/// </summary>
+		void WriteMove(int code, BasicPoint end, params GCodeRegister[] more) {
+			GCodeRegister.OutputTypes units = outputInch ? GCodeRegister.OutputTypes.Inch : GCodeRegister.OutputTypes.Metric;
+			G.Value = code;
+			X.Value = end.x;
+			Y.Value = end.y;
+			Z.Value = end.z;
+			List<GCodeRegister> registers = new List<GCodeRegister> { X, Y, Z };
+			registers.AddRange(more);
+			foreach (GCodeRegister register in registers)
+				register.Output = units;
+			G.Output = GCodeRegister.OutputTypes.Metric;
+			registers.Insert(0, G);
+			Output.AppendLine(RetrieveForced(registers.ToArray()));
 		}
 
 		/// <summary>
@@ -187,6 +253,7 @@ namespace ZENTAREN {
 		/// <param name="l">The line to write</param>
 		/// <returns>True for success, false for failure</returns>
 		public bool Write(IBasicLine l) {
+			WriteMove(1, l.EndPoint);
 			return true;
 		}
 
@@ -196,6 +263,18 @@ namespace ZENTAREN {
 		/// <param name="a">The arc to write</param>
 		/// <returns>True for success, false for failure</returns>
 		public bool Write(IBasicArc a) {
+			// G2 turns clockwise seen from above (normal down), G3 counterclockwise; the centre is
+			// given relative to the start unless AbsoluteIJ, or the radius when RadiusArcs.
+			int code = a.Normal.z < 0 ? 2 : 3;
+			if (useRadiusArcs) {
+				R.Value = a.Radius;
+				WriteMove(code, a.EndPoint, R);
+			}
+			else {
+				I.Value = absoluteIJ ? a.Center.x : a.Center.x - a.StartPoint.x;
+				J.Value = absoluteIJ ? a.Center.y : a.Center.y - a.StartPoint.y;
+				WriteMove(code, a.EndPoint, I, J);
+			}
 			return true;
 		}
 
