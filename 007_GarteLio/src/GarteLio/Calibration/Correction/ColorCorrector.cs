@@ -70,6 +70,12 @@ namespace GarteLio.Calibration.Correction
 		[MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.AggressiveInlining)]
 		public void TransformPixel(float[] sourceRGBA, float[] destRGBA)
 		{
+			// The 3x3 transform mixes red, green and blue; alpha passes through.
+			float r = sourceRGBA[0], g = sourceRGBA[1], b = sourceRGBA[2];
+			destRGBA[0] = M00 * r + M01 * g + M02 * b;
+			destRGBA[1] = M10 * r + M11 * g + M12 * b;
+			destRGBA[2] = M20 * r + M21 * g + M22 * b;
+			destRGBA[3] = sourceRGBA[3];
 		}
 
 		/// <summary>

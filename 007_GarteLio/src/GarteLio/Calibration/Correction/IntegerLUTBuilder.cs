@@ -25,25 +25,48 @@ public static class IntegerLUTBuilder
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static PiecewiseLUT12 Build(ushort[] denseLUT, int initialSegmentCount = 64, int maxDnError = 1)
     {
-        return null;
+        return BuildWithMetrics(denseLUT, initialSegmentCount, maxDnError).LUT;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static PiecewiseLUT12 BuildFromSamples(float[] inputSamples, float[] outputSamples, int initialSegmentCount = 64, int maxDnError = 1)
     {
-        return null;
+        // The samples (linear, 0..1) are joined by straight lines into a dense 12-bit table first.
+        float[] curve = EVCurveGenerator.GenerateSimpleLinearCurve(inputSamples, outputSamples, 4096);
+        var dense = new ushort[4096];
+        for (int i = 0; i < dense.Length; i++)
+            dense[i] = (ushort)System.Math.Round(System.Math.Min(1f, System.Math.Max(0f, curve[i])) * 4095);
+        return Build(dense, initialSegmentCount, maxDnError);
     }
 
+    /// <summary>
+    /// Starts at the initial segment count and doubles it while the table misses the error
+    /// limit, up to MaxSegmentCount.
+    /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static BuildResult BuildWithMetrics(ushort[] denseLUT, int initialSegmentCount = 64, int maxDnError = 1)
     {
-        return null;
+        int segments = initialSegmentCount;
+        while (true)
+        {
+            var lut = PiecewiseLUT12.FromDenseLUT(denseLUT, segments);
+            int error = lut.MeasureMaxError(denseLUT);
+            if (error <= maxDnError || segments >= MaxSegmentCount)
+                return new BuildResult { LUT = lut, SegmentCount = segments, MaxDnError = error, MeanDnError = lut.MeasureMeanError(denseLUT), ThresholdMet = error <= maxDnError };
+            segments = System.Math.Min(MaxSegmentCount, segments * 2);
+        }
     }
 
+    /// <summary>
+    /// The segment count that meets the error limit for every table, so that they can share it.
+    /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static int DetermineOptimalSegmentCount(ushort[][] denseLUTs, int initialSegmentCount = 64, int maxDnError = 1)
     {
-        return 0;
+        int segments = initialSegmentCount;
+        foreach (var denseLUT in denseLUTs)
+            segments = System.Math.Max(segments, BuildWithMetrics(denseLUT, initialSegmentCount, maxDnError).SegmentCount);
+        return segments;
     }
 
     /// <summary>
@@ -67,11 +90,12 @@ public static class IntegerLUTBuilder
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return _lut;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                _lut = value;
             }
         }
 
@@ -80,11 +104,12 @@ public static class IntegerLUTBuilder
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return _segmentCount;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                _segmentCount = value;
             }
         }
 
@@ -93,11 +118,12 @@ public static class IntegerLUTBuilder
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return _maxDnError;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                _maxDnError = value;
             }
         }
 
@@ -106,11 +132,12 @@ public static class IntegerLUTBuilder
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0f;
+                return _meanDnError;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                _meanDnError = value;
             }
         }
 
@@ -119,11 +146,12 @@ public static class IntegerLUTBuilder
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return _thresholdMet;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                _thresholdMet = value;
             }
         }
 

@@ -28,7 +28,7 @@ public sealed class PlaneLightingLUTs12
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0f;
+            return _planeZ;
         }
     }
 
@@ -37,7 +37,7 @@ public sealed class PlaneLightingLUTs12
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _height;
         }
     }
 
@@ -46,7 +46,7 @@ public sealed class PlaneLightingLUTs12
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _segmentCount;
         }
     }
 
@@ -55,7 +55,7 @@ public sealed class PlaneLightingLUTs12
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _knotCount;
         }
     }
 
@@ -64,7 +64,7 @@ public sealed class PlaneLightingLUTs12
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _segmentWidth;
         }
     }
 
@@ -73,24 +73,41 @@ public sealed class PlaneLightingLUTs12
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return null;
+            return _knotData;
         }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public PlaneLightingLUTs12(int height, int segmentCount, float planeZ)
     {
+        _planeZ = planeZ;
+        _height = height;
+        _segmentCount = segmentCount;
+        _knotCount = segmentCount + 1;
+        _segmentWidth = 4096 / segmentCount;
+        _lastKnotIndex = _knotCount - 1;
+        _channelStride = _knotCount;
+        _rowStride = 3 * _knotCount;
+        _knotData = new ushort[height * _rowStride];
+        Allocate();
     }
 
+    /// <summary>
+    /// Every row and channel starts as the identity: no lighting correction.
+    /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void Allocate()
     {
+        var identity = PiecewiseLUT12.CreateIdentity(_segmentCount);
+        for (int row = 0; row < _height; row++)
+            for (int channel = 0; channel < 3; channel++)
+                SetRowChannelLUT(row, channel, identity);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.AggressiveInlining)]
     private int GetKnotOffset(int row, int channel)
     {
-        return 0;
+        return row * _rowStride + channel * _channelStride;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -107,11 +124,13 @@ public sealed class PlaneLightingLUTs12
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void SetRowChannelKnots(int row, int channel, ReadOnlySpan<ushort> knots)
     {
+        knots.CopyTo(_knotData.AsSpan(GetKnotOffset(row, channel), _knotCount));
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void SetRowChannelLUT(int row, int channel, PiecewiseLUT12 lut)
     {
+        SetRowChannelKnots(row, channel, lut.Knots);
     }
 
     /// <summary>
@@ -121,7 +140,7 @@ public sealed class PlaneLightingLUTs12
     [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.AggressiveInlining)]
     public int Evaluate(int row, int channel, int input)
     {
-        return 0;
+        return PiecewiseLUT12.Interpolate(_knotData, GetKnotOffset(row, channel), _segmentWidth, _lastKnotIndex, input);
     }
 
     public long MemoryUsageBytes
@@ -129,7 +148,7 @@ public sealed class PlaneLightingLUTs12
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0L;
+            return _knotData.LongLength * sizeof(ushort);
         }
     }
 
@@ -138,7 +157,7 @@ public sealed class PlaneLightingLUTs12
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _rowStride;
         }
     }
 
@@ -147,24 +166,32 @@ public sealed class PlaneLightingLUTs12
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _channelStride;
         }
     }
 
+    /// <summary>
+    /// The knot data from the channel's knots in the first row on; the channel's knots of later
+    /// rows follow every RowStride entries.
+    /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public ReadOnlySpan<ushort> GetChannelData(int channel)
     {
-        return ReadOnlySpan<ushort>.Empty;
+        return _knotData.AsSpan(GetKnotOffset(0, channel));
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public int GetChannelByteOffset(int channel)
     {
-        return 0;
+        return GetKnotOffset(0, channel) * sizeof(ushort);
     }
 
+    /// <summary>
+    /// Sets every knot of every row and channel to the value.
+    /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void Prepare(int value)
     {
+        _knotData.AsSpan().Fill((ushort)value);
     }
 }

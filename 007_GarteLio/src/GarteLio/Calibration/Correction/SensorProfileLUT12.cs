@@ -15,7 +15,7 @@ namespace GarteLio.Calibration.Correction
 		/// <summary>
 		/// Channel LUTs - accessible as RGB LUTs
 		/// </summary>
-		public ushort[][] ChannelLUTs => null;
+		public ushort[][] ChannelLUTs => _channelLUTs;
 
 		/// <summary>
 		/// What is the sensors sample location (for +/- threshold modifier)
@@ -32,12 +32,10 @@ namespace GarteLio.Calibration.Correction
 		/// </summary>
 		public int SensorSampleLocation 
 		{
-			// The getter always returns 0 and the setter ignores its value, so the field
-			// initialised to 1024 is never read or written through this property.
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get => 0; 
+			get => sensorSampleLocation; 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set { }
+			set { sensorSampleLocation = value; }
 		}
 
 		/// <summary>
@@ -45,7 +43,13 @@ namespace GarteLio.Calibration.Correction
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SensorProfileLUT12() 
+            : this(IdentityTable(), IdentityTable(), IdentityTable())
         {
+        }
+
+        private static ushort[] IdentityTable()
+        {
+            return Enumerable.Range(0, 4096).Select(i => (ushort)i).ToArray();
         }
 
         /// <summary>
@@ -54,6 +58,7 @@ namespace GarteLio.Calibration.Correction
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SensorProfileLUT12(ushort[] redLUT, ushort[] greenLUT, ushort[] blueLUT)
         {
+            _channelLUTs = new[] { redLUT, greenLUT, blueLUT };
         }
 
 		/// <summary>
@@ -62,7 +67,7 @@ namespace GarteLio.Calibration.Correction
 		[MethodImpl(MethodImplOptions.AggressiveInlining | MethodImplOptions.NoInlining)]
 		public ushort Evaluate(int channel, ushort input)
 		{
-			return 0;
+			return _channelLUTs[channel][input > 4095 ? 4095 : input];
 		}
 
 		/// <summary>
@@ -71,14 +76,15 @@ namespace GarteLio.Calibration.Correction
 		[MethodImpl(MethodImplOptions.AggressiveInlining | MethodImplOptions.NoInlining)]
 		public void Evaluate(ushort r, ushort g, ushort b, out ushort outR, out ushort outG, out ushort outB)
 		{
-			outR = 0;
-			outG = 0;
-			outB = 0;
+			outR = Evaluate(0, r);
+			outG = Evaluate(1, g);
+			outB = Evaluate(2, b);
 		}
 
 		[MethodImpl(MethodImplOptions.AggressiveInlining | MethodImplOptions.NoInlining)]
         public void EvaluateInPlace(ref ushort r, ref ushort g, ref ushort b)
         {
+			Evaluate(r, g, b, out r, out g, out b);
 		}
 
 		/// <summary>
@@ -90,13 +96,20 @@ namespace GarteLio.Calibration.Correction
 			float[][] outputSamples,
 			int sensorSampleLocation)
 		{
-			return null;
+			// Each channel's samples (linear, 0..1) make a monotonic spline table of its own.
+			return new SensorProfileLUT12(
+				EVCurveGenerator.GenerateCubicSplineCorrectionCurve12(inputSamples[0], outputSamples[0]),
+				EVCurveGenerator.GenerateCubicSplineCorrectionCurve12(inputSamples[1], outputSamples[1]),
+				EVCurveGenerator.GenerateCubicSplineCorrectionCurve12(inputSamples[2], outputSamples[2]))
+			{
+				SensorSampleLocation = sensorSampleLocation
+			};
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static SensorProfileLUT12 CreateIdentity()
         {
-            return null;
+            return new SensorProfileLUT12();
         }
 	}
 }

@@ -23,6 +23,8 @@ namespace GarteLio.Calibration.Correction
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void Apply4000KToD50Correction(float[] input, float[] output)
 		{
+			for (int r = 0; r < 3; r++)
+				output[r] = RAW_4000_TO_D50_LINEAR[r * 3] * input[0] + RAW_4000_TO_D50_LINEAR[r * 3 + 1] * input[1] + RAW_4000_TO_D50_LINEAR[r * 3 + 2] * input[2];
 		}
 	}
 }
