@@ -29,11 +29,11 @@ namespace ObtaNor.LiveScan
             InitializeComponent();
             
             // Populate grid with unsynced scans
-            unsyncedScansGrid.ItemsSource = conflictEvent.ConflictingScans.Select(scan => new
+            unsyncedScansGrid.ItemsSource = conflictEvent.UnsyncedEntries.Select(scan => new
             {
-                Barcode = scan.UnsyncedBarcode,
-                Location = scan.UnsyncedLocation,
-                ScanType = scan.UnsyncedScanType,
+                Barcode = scan.Barcode,
+                Location = scan.Location,
+                ScanType = scan.ScanType,
                 Timestamp = scan.Timestamp.ToString("yyyy-MM-dd HH:mm:ss")
             }).ToList();
         }

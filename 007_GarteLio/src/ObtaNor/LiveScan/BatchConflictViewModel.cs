@@ -19,24 +19,16 @@ namespace ObtaNor.LiveScan
             _conflictEvent = conflictEvent ?? throw new ArgumentNullException(nameof(conflictEvent));
 
             // Convert LiveScanJournal.JournalEntry list to UnsyncedScanInfo
-            _unsyncedScansList = conflictEvent.JournalEntriesToCommit
+            _unsyncedScansList = conflictEvent.UnsyncedEntries
                 .Select(entry => new UnsyncedScanInfo
                 {
-                    PartID = entry.PartID,
-                    BatchPosition = entry.BatchPosition,
-                    Cooldown = entry.Cooldown,
-                    Quantity = entry.Quantity,
-                    OperatorID = entry.OperatorID,
-                    RecordingHost = entry.RecordingHost,
-                    CompactName = entry.CompactName,
-                    Rack = entry.Rack,
-                    RecordingHostIP = entry.RecordingHostIP,
-                    Machine = entry.Machine,
-                    Scanned1 = entry.Scanned1,
-                    Scanned2 = entry.Scanned2
+                    Timestamp = entry.Timestamp,
+                    Barcode = entry.Barcode,
+                    Location = entry.Location,
+                    ScanType = entry.ScanType
                 })
                 .ToList()
-                .OrderBy(scan => scan.Scanned1)
+                .OrderBy(scan => scan.Timestamp)
                 .ToList();
         }
 

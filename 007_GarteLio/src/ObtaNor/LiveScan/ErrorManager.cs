@@ -41,10 +41,11 @@ namespace ObtaNor.LiveScan
             {
                 // forcedMessage replaces only the shown text. The original exception is still
                 // stored.
-                _executionErrors.Add(new ErrorInfo(forcedMessage ?? ex.Message, DateTime.Now, ex));
+                var error = new ErrorInfo(forcedMessage ?? ex.Message, DateTime.Now, ex);
+                _executionErrors.Add(error);
                 // The callback runs while the lock is held, so it must not wait on another thread
                 // that calls into this manager.
-                _errorCallback(new ErrorCollectionChangedEvent(this));
+                _errorCallback(new ErrorCollectionChangedEvent { AddedErrors = new List<ErrorInfo> { error }, Timestamp = DateTime.Now, NewCount = _executionErrors.Count });
             }
             return false;
         }
@@ -61,9 +62,10 @@ namespace ObtaNor.LiveScan
         {
             lock (_errorLock)
             {
+                var removed = new List<ErrorInfo>(_executionErrors);
                 _executionErrors.Clear();
                 // Raised even when the list was already empty, so listeners always get a refresh.
-                _errorCallback(new ErrorCollectionChangedEvent(this)); // Update UI
+                _errorCallback(new ErrorCollectionChangedEvent { RemovedErrors = removed, Timestamp = DateTime.Now, NewCount = 0 }); // Update UI
             }
         }
     }

@@ -1,10 +1,10 @@
 using TelbeRo;
 using ZENTAREN;
-using PH = ObtaNor.LiveScan.PositionHintValidator;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Data.SqlClient;
 using System.Runtime.CompilerServices;
 using System.Windows;
@@ -158,7 +158,13 @@ namespace ObtaNor.LiveScan
         /// </summary>
         private void RaiseJournalChanged(List<SlabChangeViewModel> added, List<SlabChangeViewModel> removed, string reason, bool isRebuild = false, int addedCount = 0, int removedCount = 0)
         {
-            var eventArgs = new JournalChangedEvent(added, removed, reason, isRebuild, addedCount, removedCount);
+            var eventArgs = new JournalChangedEvent
+            {
+                NewestEntry = _journal?.Newest,
+                AppliedChange = added?.LastOrDefault(),
+                WasCleared = reason == "Clear",
+                Timestamp = DateTime.Now
+            };
             // With no subscribers the field is null and nothing is raised. The event args are
             // still built first.
             _journalChangedHandler?.Invoke(eventArgs);
@@ -172,7 +178,11 @@ namespace ObtaNor.LiveScan
         {
             // oldValue and newValue are boxed objects, so subscribers must cast them to the
             // property's own type.
-            var eventArgs = new ModelPropertyChangedEvent(propertyName, oldValue, newValue);
+            var eventArgs = new ModelPropertyChangedEvent
+            {
+                ChangedProperties = new Dictionary<string, object> { [propertyName] = newValue },
+                Timestamp = DateTime.Now
+            };
             _modelPropertyChangedHandler?.Invoke(eventArgs);
         }
         #endregion
@@ -211,7 +221,7 @@ namespace ObtaNor.LiveScan
         /// Instance field initializers, including _instanceId, run before this body. So the id is
         /// already set when the subscriptions below are made.
         /// </summary>
-        public LiveScanModel()
+        public LiveScanModel() : this(new LiveScanJournalConfig())
         {
             
             // Subscribe to AllChanges collection changes for view change management
@@ -243,7 +253,8 @@ namespace ObtaNor.LiveScan
         /// <param name="config">Journal configuration to use</param>
         public LiveScanModel(LiveScanJournalConfig config)
         {
-            
+            _stateManager = new StateManager(OnChangePropertyChanged, OnStateChanged);
+            _journal = new LiveScanJournal(config, () => AllChanges);
         }
 
         #endregion
@@ -376,6 +387,11 @@ namespace ObtaNor.LiveScan
             /// View the batch belongs to
             /// </summary>
             public string ViewName { get; set; }
+
+            /// <summary>
+            /// The batch's time range; null for an empty batch (none committed yet).
+            /// </summary>
+            public string BatchTimeStampString => StartTime == default ? null : $"{StartTime:yyyy-MM-dd HH:mm:ss} - {EndTime:yyyy-MM-dd HH:mm:ss}";
         }
 
         /// <summary>

@@ -21,14 +21,51 @@ namespace ObtaNor.LiveScan
     public partial class ScanBrowser : Page
     {
         /// <summary>
-        /// Holds only the layout from InitializeComponent; the view model is not created or
-        /// initialized here.
+        /// The live-scan model of the page: the scans and the changes they make.
+        /// </summary>
+        public LiveScanModel Model { get; }
+
+        /// <summary>
+        /// The scan list the page's grid shows: the model's changes that move a slab.
+        /// </summary>
+        public SlabSyncList ScanList { get; }
+
+        /// <summary>
+        /// Builds the layout, creates the live-scan model and its scan list, and shows the list in
+        /// a scan grid beside the slab information.
         /// </summary>
         public ScanBrowser()
         {
             LogMan.Log("ScanBrowser", "ScanBrowser constructor called");
 
             InitializeComponent();
+
+            Model = new LiveScanModel { Username = System.Environment.UserName };
+            ScanList = new SlabSyncList(ObtaNor.LiveScan.ChangeType.LocationChanged, Model.AllChanges, new List<string>(), Dispatcher) { Title = "Scans" };
+            grid_FavList.Children.Add(new ScanSlabDataGrid { DataContext = ScanList });
+            ScanList.GoLive(true);
+
+            Model.BatchConflictDetected += OnBatchConflictDetected;
+            Model.ModelPropertyChanged += OnModelPropertyChanged;
+        }
+
+        /// <summary>
+        /// Asks how to go on when a new batch meets unsynced scans, and applies the answer.
+        /// </summary>
+        private void OnBatchConflictDetected(LiveScanModel.BatchConflictEvent conflict)
+        {
+            var resolution = BatchConflictDialog.ShowConflictDialog(conflict);
+            if (resolution == BatchConflictDialog.ConflictResolution.StartFreshBatch || resolution == BatchConflictDialog.ConflictResolution.ClearAll)
+                Model.ResolveBatchConflict(conflict, resolution == BatchConflictDialog.ConflictResolution.ClearAll);
+        }
+
+        /// <summary>
+        /// Shows the status validation dialog when the model reports refused status changes.
+        /// </summary>
+        private void OnModelPropertyChanged(ModelPropertyChangedEvent e)
+        {
+            if (e.ChangedProperties.TryGetValue(nameof(ValidationSummary), out var value) && value is ValidationSummary summary && summary.TotalErrors > 0)
+                Dispatcher.BeginInvoke(new System.Action(() => Model.ResolveStatusValidation(StatusValidationDialog.ShowStatusValidationDialog(summary))));
         }
     }
 }

@@ -36,7 +36,9 @@ namespace ObtaNor.LiveScan
         bool hasStatusValidationError;
         string statusValidationError;
         bool statusValidationChecked;
+        string validationErrorType;
         bool selected;
+        bool isDeleted;
         #endregion
 
 
@@ -55,6 +57,28 @@ namespace ObtaNor.LiveScan
         public string StatusValidationError { get => statusValidationError; set { SetProperty(ref statusValidationError, value); } }
         public bool IsStatusValidationChecked { get => statusValidationChecked; set { SetProperty(ref statusValidationChecked, value); } }
         public string NewStatus { get => newStatus; set { SetProperty(ref newStatus, value); } }
+        /// <summary>
+        /// The kind of validation error the status validation service reported (its ErrorType).
+        /// </summary>
+        public string ValidationErrorType { get => validationErrorType; set { SetProperty(ref validationErrorType, value); } }
+        /// <summary>
+        /// Set on a change that is to leave the list; the state manager removes queued changes that
+        /// carry it and places the others.
+        /// </summary>
+        public bool IsDeleted { get => isDeleted; set { SetProperty(ref isDeleted, value); } }
+
+        /// <summary>
+        /// A change that has no scan id yet (a barcode just scanned, not yet stored) is new.
+        /// </summary>
+        public bool IsNew() => ScanID == Guid.Empty;
+
+        /// <summary>
+        /// A modified change has to be synchronized again.
+        /// </summary>
+        public void MarkModified()
+        {
+            IsSynchronized = false;
+        }
 
         /// <summary>
         /// Sets the flag first, so a listener on HasStatusValidationError may still read the
@@ -87,7 +111,7 @@ namespace ObtaNor.LiveScan
             NewLocation = incoming.NewLocation ?? NewLocation;
             // While the change is classified as LOCATION, the incoming status is ignored and the
             // current NewStatus kept; a null incoming status never overwrites either.
-            if (incoming.NewStatus != null && Classification != ChangeType.LOCATION) NewStatus = incoming.NewStatus;
+            if (incoming.NewStatus != null && Classification != ChangeType.Location) NewStatus = incoming.NewStatus;
             if (incoming.OldStatus != null) OldStatus = incoming.OldStatus;
             // Runs after the fields are merged so that reclassification sees the updated location
             // and statuses.
@@ -97,6 +121,21 @@ namespace ObtaNor.LiveScan
         public void ForceReclassification()
         {
             UpdateClassificationFromSignals();
+        }
+
+        /// <summary>
+        /// Classifies a scan from its location against the working view: outside the view it is
+        /// unexpected, inside it a move or no change. Changes that are no scan (not scanned,
+        /// unknown, unexpected), location scans and final classifications keep theirs; a change
+        /// read back from the database becomes final.
+        /// </summary>
+        private void UpdateClassificationFromSignals(bool fromDatabase = false)
+        {
+            if (IsClassificationFinal || !IsAKindOfScan || Classification == ChangeType.Location) return;
+            Classification = IsUnexpected ? ChangeType.Unexpected
+                : IsLocation ? ChangeType.LocationChanged
+                : ChangeType.NoChange;
+            if (fromDatabase) IsClassificationFinal = true;
         }
 
 
@@ -206,7 +245,7 @@ namespace ObtaNor.LiveScan
         /// Treats anything other than UNEXPECTED, NOT_SCANNED or UNKNOWN as an actual scan. The
         /// flags below combine this with the view check.
         /// </summary>
-        public bool IsAKindOfScan { get => Classification != ChangeType.UNEXPECTED && Classification != ChangeType.NOT_SCANNED && Classification != ChangeType.UNKNOWN; }
+        public bool IsAKindOfScan { get => Classification != ChangeType.Unexpected && Classification != ChangeType.NotScanned && Classification != ChangeType.Unknown; }
         /// <summary>
         /// Case-insensitive, and two nulls compare equal, so a change with no location and no
         /// working view counts as in view.
@@ -250,6 +289,22 @@ namespace ObtaNor.LiveScan
         }
 
         public bool Selected { get => selected; set { SetProperty(ref selected, value); } }
+
+        /// <summary>
+        /// Two changes are the same scan when their scan ids match, as the state manager removes
+        /// them.
+        /// </summary>
+        public bool Equals(SlabChangeViewModel x, SlabChangeViewModel y)
+        {
+            if (ReferenceEquals(x, y)) return true;
+            if (x == null || y == null) return false;
+            return x.ScanID == y.ScanID;
+        }
+
+        public int GetHashCode(SlabChangeViewModel obj)
+        {
+            return obj.ScanID.GetHashCode();
+        }
 
         private string GetDebuggerDisplay()
         {

@@ -53,6 +53,16 @@ namespace ObtaNor.LiveScan
         public int TotalSlabsBeingChanged { get; set; }
         public DateTime ValidationTimestamp { get; set; }
         public List<ValidationErrorInfo> Errors { get; set; }
+
+        /// <summary>
+        /// One line for the validation dialog: how many of the changed slabs were refused, and of
+        /// what kind.
+        /// </summary>
+        public string GetErrorSummaryText()
+        {
+            return $"{AffectedSlabs} of {TotalSlabsBeingChanged} slabs cannot take their new status: " +
+                   $"{RemnantCreationErrors} remnant conflict(s), {SlabLockErrors} locked slab(s).";
+        }
     }
 
     /// <summary>
@@ -109,7 +119,7 @@ namespace ObtaNor.LiveScan
             {
                 // A view of "All" keeps every change. CreateSlabChangesDataTable applies the same
                 // filter again.
-                var allChanges = slabChanges.Where(c => c.Location == selectedView || selectedView == "All").ToList();
+                var allChanges = slabChanges.Where(c => c.NewLocation == selectedView || selectedView == "All").ToList();
                 OnTraceGenerated($"Starting validation of {allChanges.Count} slab changes");
 
                 // Process in batches to prevent timeouts with large datasets
@@ -151,7 +161,7 @@ namespace ObtaNor.LiveScan
         /// </summary>
         public async Task<ValidationResult> ValidateSingleSlabAsync(SlabChangeViewModel slabChange, string selectedView)
         {
-            OnTraceGenerated($"Validating single slab change: InventoryID={slabChange.InventoryID}, New Status={slabChange.NewStatus}");
+            OnTraceGenerated($"Validating single slab change: InventoryID={slabChange.Barcode}, New Status={slabChange.NewStatus}");
             try
             {
                 // A single slab goes through the same batch path, including the view filter. If
@@ -161,7 +171,7 @@ namespace ObtaNor.LiveScan
                 
                 if (result.HasErrors)
                 {
-                    OnTraceGenerated($"⚠️ VALIDATION FOUND {result.Errors.Count} ISSUES for slab {slabChange.InventoryID}");
+                    OnTraceGenerated($"⚠️ VALIDATION FOUND {result.Errors.Count} ISSUES for slab {slabChange.Barcode}");
                     foreach (var error in result.Errors)
                     {
                         OnTraceGenerated($"  - Issue: {error.ErrorType} - {error.ErrorMessage}");
@@ -169,7 +179,7 @@ namespace ObtaNor.LiveScan
                 }
                 else
                 {
-                    OnTraceGenerated($"✅ Validation passed for slab {slabChange.InventoryID}");
+                    OnTraceGenerated($"✅ Validation passed for slab {slabChange.Barcode}");
                 }
                 
                 return result;
@@ -179,7 +189,7 @@ namespace ObtaNor.LiveScan
                 OnTraceGenerated($"❌ EXCEPTION during slab validation: {ex.Message}");
                 // This raises ErrorOccurred a second time; the batch method has already raised it
                 // with its own context.
-                OnErrorOccurred(ex, $"ValidateSingleSlabAsync for {slabChange.InventoryID}");
+                OnErrorOccurred(ex, $"ValidateSingleSlabAsync for {slabChange.Barcode}");
                 throw;
             }
         }
@@ -261,7 +271,7 @@ namespace ObtaNor.LiveScan
                                     string inventoryId = reader["InventoryID"].ToString();
                                     
                                     // Find the corresponding slab in our batch
-                                    var matchingSlab = batch.FirstOrDefault(s => s.InventoryID == inventoryId);
+                                    var matchingSlab = batch.FirstOrDefault(s => s.Barcode == inventoryId);
                                     if (matchingSlab != null)
                                     {
                                         string matchingStatus = matchingSlab.NewStatus ?? "";
@@ -331,38 +341,38 @@ namespace ObtaNor.LiveScan
             foreach (var change in slabChanges)
             {
                 // DIAGNOSTIC: Log each change being processed
-                OnTraceGenerated($"Processing change - Slab {change.InventoryID}: OldStatus='{change.OldStatus}', NewStatus='{change.NewStatus}', Location={change.Location}");
+                OnTraceGenerated($"Processing change - Slab {change.Barcode}: OldStatus='{change.OldStatus}', NewStatus='{change.NewStatus}', Location={change.NewLocation}");
                 
-                if (selectedView != "All" && change.Location != selectedView)
+                if (selectedView != "All" && change.NewLocation != selectedView)
                 {
                     skippedRows++;
-                    OnTraceGenerated($"  SKIPPED: Location '{change.Location}' doesn't match selectedView '{selectedView}'");
+                    OnTraceGenerated($"  SKIPPED: Location '{change.NewLocation}' doesn't match selectedView '{selectedView}'");
                     continue;
                 }
                 
                 // Generate GUID if empty - prevents duplicate GUID (empty) rows in validation
                 // Slabs without SlabUID would all get the same empty GUID, causing
                 // false "dual remnant" errors when multiple slabs had empty GUIDs
-                if (change.SlabUID == Guid.Empty)
+                if ((change.SlabUID ?? Guid.Empty) == Guid.Empty)
                 {
                     // This writes to the caller's view model, so later validations and the save
                     // see the same generated GUID.
                     change.SlabUID = Guid.NewGuid();
-                    OnTraceGenerated($"Generated new GUID for slab {change.InventoryID}");
+                    OnTraceGenerated($"Generated new GUID for slab {change.Barcode}");
                 }
                 
                 // Ensure LMBY is always set to prevent validation issues with missing operator
-                if (string.IsNullOrEmpty(change.LMBY) && !string.IsNullOrEmpty(change.SlabUID.ToString()))
+                if (string.IsNullOrEmpty(change.Username) && !string.IsNullOrEmpty(change.SlabUID.ToString()))
                 {
-                    change.LMBY = RepCommandParameters.workingRep ?? "SYSTEM";
-                    OnTraceGenerated($"Setting default LMBY value for slab {change.InventoryID}");
+                    change.Username = RepCommandParameters.workingRep ?? "SYSTEM";
+                    OnTraceGenerated($"Setting default LMBY value for slab {change.Barcode}");
                 }
                 
                 // Create separate rows for each relevant table
                 // 1. Row for the new table
                 var newTableRow = table.NewRow();
                 newTableRow["SlabUID"] = change.SlabUID;
-                newTableRow["InventoryID"] = change.InventoryID;
+                newTableRow["InventoryID"] = change.Barcode;
                 newTableRow["NewStatus"] = change.NewStatus;
                 newTableRow["OldStatus"] = change.OldStatus;
                 // Every kept change gets this row whatever its own Location is.
@@ -373,22 +383,22 @@ namespace ObtaNor.LiveScan
                 // 2. If the original location is a legacy table, add a row for that too
                 // This ensures the validation will properly handle the case where a slab is in both
                 // the new consolidated table AND its original legacy table
-                if (change.Location != "CombinedSlabProduction" && !string.IsNullOrEmpty(change.Location))
+                if (change.NewLocation != "CombinedSlabProduction" && !string.IsNullOrEmpty(change.NewLocation))
                 {
                     var legacyRow = table.NewRow();
                     legacyRow["SlabUID"] = change.SlabUID;
-                    legacyRow["InventoryID"] = change.InventoryID;
+                    legacyRow["InventoryID"] = change.Barcode;
                     legacyRow["NewStatus"] = change.NewStatus;
                     legacyRow["OldStatus"] = change.OldStatus;
-                    legacyRow["Location"] = change.Location; // Use the original location
+                    legacyRow["Location"] = change.NewLocation; // Use the original location
                     table.Rows.Add(legacyRow);
                     addedRows++;
                     
-                    OnTraceGenerated($"Added duplicate validation row for {change.InventoryID} - one for new table and one for legacy table {change.Location}");
+                    OnTraceGenerated($"Added duplicate validation row for {change.Barcode} - one for new table and one for legacy table {change.NewLocation}");
                 }
                 
                 // DIAGNOSTIC: Confirm successful addition
-                OnTraceGenerated($"  SUCCESS: Added validation row for {change.InventoryID} with NewStatus='{change.NewStatus}'");
+                OnTraceGenerated($"  SUCCESS: Added validation row for {change.Barcode} with NewStatus='{change.NewStatus}'");
             }
             
             // DIAGNOSTIC: Summary of rows processed
@@ -420,9 +430,9 @@ namespace ObtaNor.LiveScan
                 if (matchingSlab != null)
                 {
                     // Mark the slab change as problematic and store error details
-                    matchingSlab.HasValidationError = true;
+                    matchingSlab.HasStatusValidationError = true;
                     matchingSlab.ValidationErrorType = error.ErrorType;
-                    matchingSlab.ValidationErrorMessage = error.ErrorMessage;
+                    matchingSlab.StatusValidationError = error.ErrorMessage;
                     // NewStatus is overwritten with the error's ProblematicStatus, which may be
                     // null. CreateValidationSummary later reads it back as the problematic status.
                     matchingSlab.NewStatus = error.ProblematicStatus; // Store the problematic status
@@ -442,20 +452,20 @@ namespace ObtaNor.LiveScan
             // List all slabs with their validation state
             foreach (var slab in slabChanges)
             {
-                OnTraceGenerated($"Slab {slab.InventoryID}: HasValidationError={slab.HasValidationError}, " +
+                OnTraceGenerated($"Slab {slab.Barcode}: HasValidationError={slab.HasStatusValidationError}, " +
                                $"ValidationErrorType={slab.ValidationErrorType}, " +
-                               $"ValidationErrorMessage={slab.ValidationErrorMessage}");
+                               $"ValidationErrorMessage={slab.StatusValidationError}");
             }
             
             // The summary is rebuilt from the HasValidationError flags on the view models, not
             // from a ValidationResult. It reflects only what ApplyValidationResults or other code
             // marked.
-            var errors = slabChanges.Where(s => s.HasValidationError)
+            var errors = slabChanges.Where(s => s.HasStatusValidationError)
                                    .Select(s => new ValidationErrorInfo 
                                    {
-                                       SlabUID = s.SlabUID,
-                                       InventoryID = s.InventoryID,
-                                       ErrorMessage = s.ValidationErrorMessage,
+                                       SlabUID = s.SlabUID ?? Guid.Empty,
+                                       InventoryID = s.Barcode,
+                                       ErrorMessage = s.StatusValidationError,
                                        ErrorType = s.ValidationErrorType,
                                        ProblematicStatus = s.NewStatus // This now contains the problematic status
                                    })
@@ -524,17 +534,17 @@ namespace ObtaNor.LiveScan
         public bool HasUnresolvedValidationErrors(IEnumerable<SlabChangeViewModel> slabChanges)
         {
             // Check if any slab has validation errors
-            bool hasErrors = slabChanges.Any(s => s.HasValidationError);
+            bool hasErrors = slabChanges.Any(s => s.HasStatusValidationError);
             
             // DIAGNOSTIC: Log validation errors for debugging
             OnTraceGenerated($"Checking validation errors for {slabChanges.Count()} slabs");
             int errorCount = 0;
             
             // This second pass exists only for tracing. hasErrors above already holds the result.
-            foreach (var slab in slabChanges.Where(s => s.HasValidationError))
+            foreach (var slab in slabChanges.Where(s => s.HasStatusValidationError))
             {
                 errorCount++;
-                OnTraceGenerated($"Found validation error for slab {slab.InventoryID}: Type={slab.ValidationErrorType}, Message={slab.ValidationErrorMessage}");
+                OnTraceGenerated($"Found validation error for slab {slab.Barcode}: Type={slab.ValidationErrorType}, Message={slab.StatusValidationError}");
             }
             
             OnTraceGenerated($"Found {errorCount} validation errors total (HasUnresolvedValidationErrors returning {hasErrors})");

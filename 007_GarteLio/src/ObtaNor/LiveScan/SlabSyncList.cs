@@ -97,7 +97,7 @@ namespace ObtaNor.LiveScan
             // classifications sharing the same Source keep their status.
             foreach (var slab in collectionView.OfType<SlabChangeViewModel>())
             {
-                slab.Status = SelectedStatus;
+                slab.NewStatus = SelectedStatus;
             }
 
             // Refresh the view so the grid reflects new values:
@@ -107,10 +107,10 @@ namespace ObtaNor.LiveScan
         /// <summary>
         /// All on an empty view returns true, so AllSelected is true when no rows are visible.
         /// </summary>
-        public bool AllSelected => collectionView?.Cast<SlabChangeViewModel>().All(i => i.IsSelected) ?? false;
-        public bool AnySelected => collectionView?.Cast<SlabChangeViewModel>().Any(i => i.IsSelected) ?? false;
+        public bool AllSelected => collectionView?.Cast<SlabChangeViewModel>().All(i => i.Selected) ?? false;
+        public bool AnySelected => collectionView?.Cast<SlabChangeViewModel>().Any(i => i.Selected) ?? false;
         public bool NoneSelected => !AnySelected;
-        public bool AnyChanged => collectionView?.Cast<SlabChangeViewModel>().Any(i => i.HasChanged) ?? false;
+        public bool AnyChanged => collectionView?.Cast<SlabChangeViewModel>().Any(i => i.IsStatusChanged) ?? false;
 
         public ObservableCollection<SlabChangeViewModel> Source { get; }
         public ChangeType Classification { get; }
@@ -142,7 +142,7 @@ namespace ObtaNor.LiveScan
             {
                 if (Slabs == null) return;
                 foreach (SlabChangeViewModel slab in Slabs)
-                    slab.IsSelected = true;
+                    slab.Selected = true;
                 // The selection summaries are computed properties, so they must be raised by hand
                 // after the loop or bound controls keep stale values.
                 RaisePropertyChanged(nameof(AllSelected)); RaisePropertyChanged(nameof(AnySelected)); RaisePropertyChanged(nameof(NoneSelected));
@@ -152,7 +152,7 @@ namespace ObtaNor.LiveScan
             {
                 if (Slabs == null) return;
                 foreach (SlabChangeViewModel slab in Slabs)
-                    slab.IsSelected = false;
+                    slab.Selected = false;
                 RaisePropertyChanged(nameof(AllSelected)); RaisePropertyChanged(nameof(AnySelected)); RaisePropertyChanged(nameof(NoneSelected));
             });
 
@@ -160,7 +160,7 @@ namespace ObtaNor.LiveScan
             {
                 if (Slabs == null) return;
                 foreach (SlabChangeViewModel slab in Slabs)
-                    slab.Revert();
+                    slab.UndoStatusChange();
             });
 
             ApplyStatusCmd = new DelegateCommand(ApplyStatus);
@@ -285,7 +285,7 @@ namespace ObtaNor.LiveScan
 
         public bool SelectEnabled
         {
-            get => Slabs?.Cast<SlabChangeViewModel>().Any(j => j.IsSelected == false) ?? false;
+            get => Slabs?.Cast<SlabChangeViewModel>().Any(j => j.Selected == false) ?? false;
             // The empty setter lets two-way bindings attach; the value is always recomputed from
             // the rows.
             set { } // dummy so binding updates re-run the getter
@@ -293,50 +293,50 @@ namespace ObtaNor.LiveScan
 
         public bool StatusEnabled
         {
-            get => Slabs?.Cast<SlabChangeViewModel>().Any(j => j.IsSelected == true) ?? false;
+            get => Slabs?.Cast<SlabChangeViewModel>().Any(j => j.Selected == true) ?? false;
             set { }
         }
 
         #region Individual Square Selection Enable
         public bool IDEnabled
         {
-            get => Slabs?.Cast<SlabChangeViewModel>().Any(j => j.IsNewSlab == false && j.IsOpenSlab == false &&
-                                                              j.IsSelected == false) ?? false;
+            get => Slabs?.Cast<SlabChangeViewModel>().Any(j => !j.IsNew() && j.IsAKindOfScan &&
+                                                              j.Selected == false) ?? false;
             set { }
         }
 
         public bool FromEnabled
         {
-            get => Slabs?.Cast<SlabChangeViewModel>().Any(j => j.IsNewSlab == true && j.IsOpenSlab == false &&
-                                                              j.IsSelected == false && j.CanChange == true) ?? false;
+            get => Slabs?.Cast<SlabChangeViewModel>().Any(j => j.IsNew() && j.IsAKindOfScan &&
+                                                              j.Selected == false && !j.IsClassificationFinal) ?? false;
             set { }
         }
 
         public bool ToEnabled
         {
-            get => Slabs?.Cast<SlabChangeViewModel>().Any(j => j.IsNewSlab == false && j.IsOpenSlab == true &&
-                                                              j.IsSelected == false) ?? false;
+            get => Slabs?.Cast<SlabChangeViewModel>().Any(j => !j.IsNew() && !j.IsAKindOfScan &&
+                                                              j.Selected == false) ?? false;
             set { }
         }
 
         public bool MaterialEnabled
         {
-            get => Slabs?.Cast<SlabChangeViewModel>().Any(j => j.IsNewSlab == false && j.IsOpenSlab == false && j.Classification == ChangeType.Conflict &&
-                                                              j.IsSelected == false) ?? false;
+            get => Slabs?.Cast<SlabChangeViewModel>().Any(j => !j.IsNew() && j.IsAKindOfScan && j.Classification == ChangeType.LocationChanged &&
+                                                              j.Selected == false) ?? false;
             set { }
         }
 
         public bool NameEnabled
         {
-            get => Slabs?.Cast<SlabChangeViewModel>().Any(j => j.IsNewSlab == false && j.IsOpenSlab == false && 
-                                                              j.IsSelected == false) ?? false;
+            get => Slabs?.Cast<SlabChangeViewModel>().Any(j => !j.IsNew() && j.IsAKindOfScan && 
+                                                              j.Selected == false) ?? false;
             set { }
         }
 
         public bool TimeEnabled
         {
-            get => Slabs?.Cast<SlabChangeViewModel>().Any(j => j.IsNewSlab == false && j.IsOpenSlab == false &&
-                                                              j.IsSelected == false) ?? false;
+            get => Slabs?.Cast<SlabChangeViewModel>().Any(j => !j.IsNew() && j.IsAKindOfScan &&
+                                                              j.Selected == false) ?? false;
             set { }
         }
         #endregion
@@ -403,39 +403,35 @@ namespace ObtaNor.LiveScan
                 var items = list.Slabs.Cast<SlabChangeViewModel>().ToList();
                 var idIdx = 3; // C column
 
-                if (items.Any(j => j.Key is string))
+                if (items.Any(j => j.NewLocation is string))
                     sheet.Cells[1, 3].Value = "key"; // done above.  Just a placeholder here
-                else if (items.Any(j => j.Id != 0))
+                else if (items.Any(j => j.SlabUID.HasValue))
                     sheet.Cells[1, 3].Value = "kId"; // alt key well as number for missing
-                else if (items.Any( j => j.Score != 0))
-                    sheet.Cells[1, 3].Value = "Score"; // item was identified     
 
                 // row - 1 is the header row on the first pass, so the user name and the first key
                 // overwrite header cells B1 and C1.
                 sheet.Cells[row - 1, 2].Value = Environment.UserName;
-                if (items.Any(j => j.Key is string))
-                    sheet.Cells[row - 1, 3].Value = items.First(j => j.Key is string).Key;
-                else if (items.Any(j => j.Id != 0))
-                    sheet.Cells[row - 1, 3].Value = items.First(j => j.Id != 0).Id;
-                else if (items.Any(j => j.Score != 0))
-                    sheet.Cells[row - 1, 3].Value = items.First(j => j.Score != 0).Score;
-                // Rows are ordered by Key and then by Id, both descending, so rows with equal keys
+                if (items.Any(j => j.NewLocation is string))
+                    sheet.Cells[row - 1, 3].Value = items.First(j => j.NewLocation is string).NewLocation;
+                else if (items.Any(j => j.SlabUID.HasValue))
+                    sheet.Cells[row - 1, 3].Value = items.First(j => j.SlabUID.HasValue).SlabUID;
+                // Rows are ordered by location and then by slab id, both descending, so rows with equal locations
                 // end up together.
-                foreach (var item in items.OrderByDescending(k => k.Key).ThenByDescending(l => l.Id))
+                foreach (var item in items.OrderByDescending(k => k.NewLocation).ThenByDescending(l => l.SlabUID))
                 {
                     // When the row above holds the same key or Id, a blank row is inserted before
                     // it, which moves that row down.
-                    if (item.Key != null && item.Key.Equals(sheet.Cells[row - 1, idIdx].Value) ||
-                        (item.Key == null && Convert.ToInt32(sheet.Cells[row - 1, idIdx].Value) == item.Id) ||
-                        (item.Key == null && sheet.Cells[row - 1, idIdx].Value == null))
+                    if (item.NewLocation != null && item.NewLocation.Equals(sheet.Cells[row - 1, idIdx].Value) ||
+                        (item.NewLocation == null && Equals(sheet.Cells[row - 1, idIdx].Value, item.SlabUID)) ||
+                        (item.NewLocation == null && sheet.Cells[row - 1, idIdx].Value == null))
                         sheet.InsertRow(row - 1, 1); // insert a row before row-1 to avoid two headers
 
-                    sheet.Cells[row, 1].Value = item.ID;
-                    sheet.Cells[row, 2].Value = item.Status;
-                    if (string.IsNullOrEmpty(item.Key))
-                        sheet.Cells[row, 3].Value = item.Id;
+                    sheet.Cells[row, 1].Value = item.Barcode;
+                    sheet.Cells[row, 2].Value = item.NewStatus;
+                    if (string.IsNullOrEmpty(item.NewLocation))
+                        sheet.Cells[row, 3].Value = item.SlabUID;
                     else
-                        sheet.Cells[row, 3].Value = item.Key;
+                        sheet.Cells[row, 3].Value = item.NewLocation;
                     row += 1;
                 }
             }
@@ -459,12 +455,12 @@ namespace ObtaNor.LiveScan
                 // columns that follow.
                 sw.WriteLine(string.Join(",", new[]
                 {
-                    slab.ID.ToString(),
-                    slab.Status,
+                    slab.Barcode,
+                    slab.NewStatus,
                     SelectedStatus,  // datagrid combobox status
-                    slab.Key,
-                    slab.IsSelected ? "1" : "0",
-                    slab.HasChanged ? "1" : "0"
+                    slab.NewLocation,
+                    slab.Selected ? "1" : "0",
+                    slab.IsStatusChanged ? "1" : "0"
                 }));
             }
         }
@@ -496,38 +492,38 @@ namespace ObtaNor.LiveScan
 
         private bool AllowIdChange()
         {
-            return Slabs?.Cast<SlabChangeViewModel>().Where(j => j.IsNewSlab == false && j.IsOpenSlab == false && j.IsSelected == false)
-                .Any(j => j.CanChange == true && j.Classification == ChangeType.Missing) ?? false;
+            return Slabs?.Cast<SlabChangeViewModel>().Where(j => !j.IsNew() && j.IsAKindOfScan && j.Selected == false)
+                .Any(j => !j.IsClassificationFinal && j.Classification == ChangeType.NotScanned) ?? false;
         }
 
         private bool AllowFromChange()
         {
-            return Slabs?.Cast<SlabChangeViewModel>().Where(j => j.IsNewSlab == true && j.IsOpenSlab == false && j.IsSelected == false)
-                        .Any(j => j.CanChange == true && j.Classification == ChangeType.Added) ?? false;
+            return Slabs?.Cast<SlabChangeViewModel>().Where(j => j.IsNew() && j.IsAKindOfScan && j.Selected == false)
+                        .Any(j => !j.IsClassificationFinal && j.Classification == ChangeType.Unexpected) ?? false;
         }
 
         private bool AllowToChange()
         {
-            return Slabs?.Cast<SlabChangeViewModel>().Where(j => j.IsNewSlab == false && j.IsOpenSlab == true && j.IsSelected == false)
-                        .Any(j => j.CanChange == true && j.Classification == ChangeType.Missing) ?? false;
+            return Slabs?.Cast<SlabChangeViewModel>().Where(j => !j.IsNew() && !j.IsAKindOfScan && j.Selected == false)
+                        .Any(j => !j.IsClassificationFinal && j.Classification == ChangeType.NotScanned) ?? false;
         }
 
         private bool AllowMaterialChange()
         {
-            return Slabs?.Cast<SlabChangeViewModel>().Where(j => j.IsNewSlab == false && j.IsOpenSlab == false && j.IsSelected == false)
-                        .Any(j => j.CanChange == true && j.Classification == ChangeType.Conflict) ?? false;
+            return Slabs?.Cast<SlabChangeViewModel>().Where(j => !j.IsNew() && j.IsAKindOfScan && j.Selected == false)
+                        .Any(j => !j.IsClassificationFinal && j.Classification == ChangeType.LocationChanged) ?? false;
         }
 
         private bool AllowNameChange()
         {
-            return Slabs?.Cast<SlabChangeViewModel>().Where(j => j.IsNewSlab == false && j.IsOpenSlab == false && j.IsSelected == false)
-                        .Any(j => j.CanChange == true && j.Classification == ChangeType.Conflict) ?? false;
+            return Slabs?.Cast<SlabChangeViewModel>().Where(j => !j.IsNew() && j.IsAKindOfScan && j.Selected == false)
+                        .Any(j => !j.IsClassificationFinal && j.Classification == ChangeType.LocationChanged) ?? false;
         }
 
         private bool AllowTimeChange()
         {
-            return Slabs?.Cast<SlabChangeViewModel>().Where(j => j.IsNewSlab == false && j.IsOpenSlab == false && j.IsSelected == false)
-                        .Any(j => j.CanChange == true && j.Classification == ChangeType.Conflict) ?? false;
+            return Slabs?.Cast<SlabChangeViewModel>().Where(j => !j.IsNew() && j.IsAKindOfScan && j.Selected == false)
+                        .Any(j => !j.IsClassificationFinal && j.Classification == ChangeType.LocationChanged) ?? false;
         }
 
         private void disableApp()

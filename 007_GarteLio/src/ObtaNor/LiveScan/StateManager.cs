@@ -68,8 +68,8 @@ namespace ObtaNor.LiveScan
         /// Throws InvalidOperationException when the list is empty, because Min has no element to
         /// return.
         /// </summary>
-        public DateTime ScanStartDate => _listA.Select(change => change.ScanDateTime).Min();
-        public int TotalScanned => _listA.Count(slab => slab.IsScanned);
+        public DateTime ScanStartDate => _listA.Select(change => change.Timestamp).Min();
+        public int TotalScanned => _listA.Count(slab => slab.IsAKindOfScan);
 
         public void QueueForInsertion(SlabChangeViewModel change)
         {
@@ -79,7 +79,7 @@ namespace ObtaNor.LiveScan
             try
             {
                 // Reference check, so queuing the same object twice adds it once; a different
-                // object with the same ScanGuid is still added.
+                // object with the same ScanID is still added.
                 if (!_pending.Contains(change))
                     _pending.Add(change);
             }
@@ -147,10 +147,10 @@ namespace ObtaNor.LiveScan
                     {
                         foreach (var change in deletedItems.ToList())
                         {
-                            // Removal matches on ScanGuid rather than reference, so any entry with
+                            // Removal matches on ScanID rather than reference, so any entry with
                             // the same scan id is removed, even a different object.
-                            _listA.RemoveAll(existing => existing.ScanGuid == change.ScanGuid);
-                            _listB.RemoveAll(existing => existing.ScanGuid == change.ScanGuid);
+                            _listA.RemoveAll(existing => existing.ScanID == change.ScanID);
+                            _listB.RemoveAll(existing => existing.ScanID == change.ScanID);
                             change.PropertyChanged -= _itemPropertyChanged;
                         }
                         _collectionChanged?.Invoke(_listA, deletedItems, "Remove", false, 0, 0);
@@ -231,7 +231,7 @@ namespace ObtaNor.LiveScan
             {
                 // Items for which IsNew() is true are skipped, so a change that has just been
                 // added cannot be found by scan id.
-                existingItem = allChanges.FirstOrDefault(item => !item.IsNew() && item.ScanGuid == scanid);
+                existingItem = allChanges.FirstOrDefault(item => !item.IsNew() && item.ScanID == scanid);
             });
 
             return existingItem;
@@ -245,7 +245,7 @@ namespace ObtaNor.LiveScan
             {
                 // Barcode match is exact and case-sensitive; the first eligible item wins when
                 // several share a PlateID.
-                existingItem = allChanges.FirstOrDefault(item => !item.IsNew() && item.PlateID == barcode);
+                existingItem = allChanges.FirstOrDefault(item => !item.IsNew() && item.Barcode == barcode);
             });
 
             return existingItem;
@@ -266,8 +266,8 @@ namespace ObtaNor.LiveScan
                 existingItem.PropertyChanged -= _itemPropertyChanged;
 
                 // Update properties
-                existingItem.LocationID = newLocation;
-                existingItem.ScanDateTime = timestamp;
+                existingItem.NewLocation = newLocation;
+                existingItem.Timestamp = timestamp;
                 existingItem.MarkModified();
             }
             finally
@@ -315,7 +315,7 @@ namespace ObtaNor.LiveScan
                 // Get all items that have status changes (any change type with status data)
                 items = allChanges.Where(c =>
                     !c.IsDeleted &&
-                    c.StatusUpdateChangeType != StatusUpdateChangeType.None).ToList();
+                    c.IsStatusChanged).ToList();
             });
 
             return items;
@@ -337,6 +337,20 @@ namespace ObtaNor.LiveScan
             {
                 _lock.ExitWriteLock();
             }
+        }
+
+        /// <summary>
+        /// Adds a handler to an event's backing delegate, which is passed by ref so the combined
+        /// delegate is written back to the owner's field.
+        /// </summary>
+        public static void RegisterHandler<T>(ref Action<T> handlers, Action<T> handler)
+        {
+            handlers += handler;
+        }
+
+        public static void UnregisterHandler<T>(ref Action<T> handlers, Action<T> handler)
+        {
+            handlers -= handler;
         }
 
         public void Dispose()

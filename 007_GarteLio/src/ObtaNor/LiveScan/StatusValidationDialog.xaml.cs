@@ -59,7 +59,7 @@ namespace ObtaNor.LiveScan
         /// <summary>
         /// Gets the validation errors collection
         /// </summary>
-        public IList<ValidationErrorInfo> ValidationErrors => _validationSummary.ProblematicSlabs;
+        public IList<ValidationErrorInfo> ValidationErrors => _validationSummary.Errors;
 
         /// <summary>
         /// Gets the error summary text

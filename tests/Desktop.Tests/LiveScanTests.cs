@@ -1,0 +1,195 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using ObtaNor.LiveScan;
+using Xunit;
+
+namespace Desktop.Tests
+{
+    public class LiveScanTests
+    {
+        private static LiveScanModel Model(string view = null, string scanLocation = "Rack 2") =>
+            new LiveScanModel(new LiveScanJournalConfig { ConnectionString = string.Empty }) { SelectedView = view, ScanLocation = scanLocation, Username = "op" };
+
+        // A slab the view holds, not yet scanned.
+        private static SlabChangeViewModel InView(string barcode, string view) =>
+            new SlabChangeViewModel(Guid.NewGuid(), Guid.NewGuid(), DateTime.Now, barcode, view, "Available", ChangeType.NotScanned,
+                "op", view, view, "Available", DateTime.Now, "Granite", barcode, "30", DateTime.Now);
+
+        private static async Task Accept(LiveScanModel model, string barcode)
+        {
+            var accepted = new TaskCompletionSource<BarcodeAcceptedEvent>();
+            Action<BarcodeAcceptedEvent> handler = e => accepted.TrySetResult(e);
+            model.BarcodeAccepted += handler;
+            model.AcceptBarcode(barcode);
+            await Task.WhenAny(accepted.Task, Task.Delay(5000));
+            model.BarcodeAccepted -= handler;
+            Assert.True(accepted.Task.IsCompleted);
+        }
+
+        // The scan list fills from the model: an accepted barcode becomes a change of the shown list and a journal change.
+        [Fact]
+        public async Task AcceptedBarcodeFillsTheScanList()
+        {
+            var model = Model();
+            var journal = new List<JournalChangedEvent>();
+            model.JournalChanged += journal.Add;
+
+            await Accept(model, "S1");
+
+            var change = Assert.Single(model.AllChanges);
+            Assert.Equal(("S1", "Rack 2", ChangeType.LocationChanged), (change.Barcode, change.NewLocation, change.Classification));
+            Assert.Same(change, journal.Last().AppliedChange);
+            Assert.Equal("S1", journal.Last().NewestEntry.Barcode);
+        }
+
+        // A scan of a slab the view already holds updates that change: in place it is no change, elsewhere unexpected.
+        [Theory]
+        [InlineData("Rack 1", ChangeType.NoChange)]
+        [InlineData("Rack 9", ChangeType.Unexpected)]
+        public async Task ScanOfASlabInViewIsClassifiedAgainstTheView(string scanLocation, ChangeType expected)
+        {
+            var model = Model("Rack 1", scanLocation);
+            model.LoadSlabsInView(new[] { InView("S1", "Rack 1"), InView("S2", "Rack 1") });
+
+            await Accept(model, "S1");
+
+            Assert.Equal(2, model.AllChanges.Count);
+            Assert.Equal(expected, model.AllChanges.Single(c => c.Barcode == "S1").Classification);
+            Assert.Equal(ChangeType.NotScanned, model.AllChanges.Single(c => c.Barcode == "S2").Classification);
+        }
+
+        // Queued changes are placed or removed by their IsDeleted flag, removal matching the scan id; one notice per batch.
+        [Fact]
+        public void StateManagerPlacesAndRemovesQueuedChanges()
+        {
+            var notices = new List<(string action, int count)>();
+            var state = new StateManager(null, (all, items, action, rebuild, a, r) => notices.Add((action, items.Count)));
+            var first = InView("S1", "Rack 1");
+            var second = InView("S2", "Rack 1");
+            state.QueueForInsertion(first);
+            state.QueueForInsertion(second);
+            state.QueueForInsertion(first);
+            state.ProcessQueuedChanges();
+
+            var sameScan = first.Clone();
+            sameScan.IsDeleted = true;
+            state.QueueForDeletion(sameScan);
+            state.ProcessQueuedChanges();
+
+            Assert.Equal(new[] { ("Add", 2), ("Remove", 1) }, notices);
+            Assert.Equal(new[] { "S2" }, state.AllChanges.Select(c => c.Barcode));
+        }
+
+        // Validation results mark the matching slabs; the summary counts remnant conflicts and locked slabs among the changes.
+        [Fact]
+        public void ValidationResultsMarkSlabsAndSummarise()
+        {
+            var service = new SlabStatusValidationService(string.Empty);
+            var slabs = new[] { InView("S1", "Rack 1"), InView("S2", "Rack 1"), InView("S3", "Rack 1") };
+            var result = new ValidationResult
+            {
+                Errors = new List<ValidationErrorInfo>
+                {
+                    new ValidationErrorInfo { SlabUID = slabs[0].SlabUID.Value, ErrorType = "REMNANT", ErrorMessage = "REMNANT STATUS CONFLICT", ProblematicStatus = "Remnant" },
+                    new ValidationErrorInfo { SlabUID = slabs[1].SlabUID.Value, ErrorType = "LOCK", ErrorMessage = "slab is locked", ProblematicStatus = "Sold" },
+                    new ValidationErrorInfo { SlabUID = Guid.NewGuid(), ErrorType = "LOCK", ErrorMessage = "locked" }
+                }
+            };
+
+            service.ApplyValidationResults(slabs, result);
+            var summary = service.CreateValidationSummary(slabs);
+
+            Assert.Equal(new[] { true, true, false }, slabs.Select(s => s.HasStatusValidationError));
+            Assert.Equal("Remnant", slabs[0].NewStatus);
+            Assert.Equal((2, 1, 1, 3), (summary.TotalErrors, summary.RemnantCreationErrors, summary.SlabLockErrors, summary.TotalSlabsBeingChanged));
+            Assert.True(service.HasUnresolvedValidationErrors(slabs));
+            Assert.Equal("2 of 3 slabs cannot take their new status: 1 remnant conflict(s), 1 locked slab(s).", summary.GetErrorSummaryText());
+        }
+
+        // A new status is validated at once; with no database the failure is kept as an error of the model.
+        [Fact]
+        public async Task StatusChangeIsValidatedAndAFailureRecorded()
+        {
+            var model = Model("Rack 1", "Rack 1");
+            var slab = InView("S1", "Rack 1");
+            model.LoadSlabsInView(new[] { slab });
+            await Accept(model, "S1");
+            var errors = new TaskCompletionSource<ErrorCollectionChangedEvent>();
+            model.ErrorCollectionChanged += e => errors.TrySetResult(e);
+
+            slab.NewStatus = "Sold";
+
+            await Task.WhenAny(errors.Task, Task.Delay(10000));
+            Assert.True(errors.Task.IsCompleted);
+            Assert.StartsWith("Status validation of S1 failed", errors.Task.Result.AddedErrors.Single().ErrorMessage);
+            Assert.Equal(1, model.Errors.ErrorsCount);
+        }
+
+        // Skipping the problematic slabs undoes their status change and clears their error; the model's report follows.
+        [Fact]
+        public void SkippingProblematicSlabsUndoesTheirStatus()
+        {
+            var model = Model("Rack 1");
+            var slab = InView("S1", "Rack 1");
+            model.LoadSlabsInView(new[] { slab });
+            slab.SetStatusValidationError("locked");
+            Assert.True(model.HasUnresolvedStatusValidationErrors());
+
+            model.InLoad = true;
+            slab.NewStatus = "Sold";
+            model.ResolveStatusValidation(StatusValidationResolution.SkipProblematic);
+            model.InLoad = false;
+
+            Assert.Equal(("Available", false), (slab.NewStatus, slab.HasStatusValidationError));
+            Assert.Equal(0, model.GetStatusValidationSummary().TotalErrors);
+        }
+
+        // A new batch in a view holding unsynced scans is a conflict; committed scans are not, and become the last batch.
+        [Fact]
+        public async Task UnsyncedScansMakeABatchConflict()
+        {
+            var model = Model("Rack 1");
+            var conflicts = new List<LiveScanModel.BatchConflictEvent>();
+            model.BatchConflictDetected += conflicts.Add;
+            await Accept(model, "S1");
+            await Accept(model, "S2");
+
+            Assert.True(model.DetectBatchConflict("Rack 1"));
+            Assert.False(model.DetectBatchConflict("Rack 5"));
+            var conflict = Assert.Single(conflicts);
+            var dialogModel = new BatchConflictViewModel(conflict);
+            Assert.Equal(new[] { "S1", "S2" }, dialogModel.UnsyncedScansList.Select(s => s.Barcode));
+            Assert.Null(dialogModel.CommittedTimeRange);
+
+            var batch = model.CommitBatch("Rack 1");
+            await Accept(model, "S3");
+            Assert.True(model.DetectBatchConflict("Rack 1"));
+
+            Assert.Equal(2, batch.ScanCount);
+            Assert.Same(batch, conflicts.Last().LastCommittedBatch);
+            Assert.Equal(new[] { "S3" }, conflicts.Last().UnsyncedEntries.Select(e => e.Barcode));
+        }
+
+        // A fresh batch drops the view's unsynced scans only; clearing all drops every view's.
+        [Theory]
+        [InlineData(false, true)]
+        [InlineData(true, false)]
+        public async Task ResolvingABatchConflictClearsUnsyncedScans(bool clearAll, bool otherViewStillConflicts)
+        {
+            var model = Model("Rack 1");
+            await Accept(model, "S1");
+            model.SelectedView = "Rack 2";
+            await Accept(model, "S2");
+            LiveScanModel.BatchConflictEvent conflict = null;
+            model.BatchConflictDetected += e => conflict = e;
+            model.DetectBatchConflict("Rack 1");
+
+            model.ResolveBatchConflict(conflict, clearAll);
+
+            Assert.False(model.DetectBatchConflict("Rack 1"));
+            Assert.Equal(otherViewStillConflicts, model.DetectBatchConflict("Rack 2"));
+        }
+    }
+}
