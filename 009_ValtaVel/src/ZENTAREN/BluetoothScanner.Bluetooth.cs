@@ -1,0 +1,36 @@
+namespace ZENTAREN
+{
+    using System;
+    using Imaging;
+    using NWDState;
+    using NWDState.Bluetooth;
+
+    /// <summary>
+    /// The Bluetooth service of the scanner: the digitizer set-up it is programmed with, the photos it scans and its
+    /// connection state. The scanner device is a host: with no device, no photo and no connection change ever
+    /// arrive.
+    /// </summary>
+    public partial class BluetoothScanner
+    {
+        private bool bluetoothServiceRunning;
+
+        public DigitizerSetup Digitizer { get; set; }
+
+        public event EventHandler<EditableBitmap> ScannedPhoto;
+
+        public event EventHandler<ConnectionStatus> ConnectionStatusChanged;
+
+        /// <summary>
+        /// Asks the scanner for photos (or stops asking); the service runs while it asks.
+        /// </summary>
+        public void ScanPhotoRequest(bool request)
+        {
+            bluetoothServiceRunning = request;
+        }
+
+        public void EndBluetoothService()
+        {
+            bluetoothServiceRunning = false;
+        }
+    }
+}
