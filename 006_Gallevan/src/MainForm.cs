@@ -165,7 +165,7 @@ namespace Gallevan
 
         protected override void OnKeyDown(KeyEventArgs e)
         {
-            this.currentProduct?.KeyCommand(e.KeyCode);
+            this.currentProduct?.KeyCommand(e.KeyData);
             base.OnKeyDown(e);
         }
 

@@ -80,8 +80,12 @@ namespace TelneVex
         /// </summary>
         public static readonly Color modeSelectedColor = Color.FromArgb(255, 209, 99);
 
+        /// <summary>
+        /// The key (with modifiers) that activates this handler's tool; the form sets it from the
+        /// accelerator settings.
+        /// </summary>
         private Keys shortcut = Keys.None;
-        public Keys Shortcut { get { return shortcut; } }
+        public Keys Shortcut { get { return shortcut; } set { shortcut = value; } }
 
         /// <summary>
         /// One pick that accepts any IDisplayable.

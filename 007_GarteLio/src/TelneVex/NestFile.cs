@@ -70,37 +70,106 @@ namespace TelneVex
 
 		protected bool disposed;
 
+		/// <summary>
+		/// The zip entries of a .nest file.
+		/// </summary>
+		const string SlabsEntry = "Slabs.xml";
+		const string NotesEntry = "Notes.xml";
+		const string GroupsEntry = "Groups.xml";
+		const string PropertiesEntry = "Properties.xml";
+
 		public NestFile()
 		{
+			slabs = new List<NestSlab>();
+			groups = new GroupManager();
+			notes = new List<GartelioNote>();
+			properties = new SerializableDictionary<string, object>();
 		}
 
+		/// <summary>
+		/// Saving and restoring go in four steps (slabs, notes, groups and properties, remnant
+		/// outlines), each a quarter of the progress.
+		/// </summary>
 		void SetStatusMessage(IProgress<uint> a)
 		{
+			percentDone = new MultiPercentDone();
+			for (uint i = 0; i < 4; i++)
+				percentDone.AddRange(new MultiPercentDone.PercentTranslationRange(i * 25, (i + 1) * 25));
+			a?.Report(percentDone.GetActualPercentageDone());
 		}
 
+		/// <summary>
+		/// Writes the layout as a zip (the slabs only when saveSlabs) to a temporary file, then
+		/// stores it through the file helper, which reaches local and network paths alike.
+		/// </summary>
 		public bool Save(FileHelper fileHelper, string filename, IProgress<uint> status, bool saveSlabs)
 		{
+			string temporary = Path.GetTempFileName();
+			try
+			{
+				File.Delete(temporary);
+				ZipArchive zip = new ZipArchive(new DiskFile(temporary));
+				SetStatusMessage(status);
+				if (saveSlabs && !WriteSlabs(zip))
+					return false;
+				percentDone.IncrementStep(status);
+				if (!WriteNotes(zip))
+					return false;
+				percentDone.IncrementStep(status);
+				if (!WriteGroups(zip) || !WriteProperties(zip))
+					return false;
+				percentDone.IncrementStep(status);
+				if (!WriteRemnantOutlines(zip, status))
+					return false;
+				percentDone.IncrementStep(status);
+				return fileHelper.SaveFile(File.ReadAllBytes(temporary), filename);
+			}
+			finally
+			{
+				File.Delete(temporary);
+			}
+		}
+
+		static bool WriteEntry(ZipArchive zip, string name, XmlSerializer serializer, object value)
+		{
+			using (Stream stream = zip.GetFile(name).OpenWrite(true))
+				serializer.Serialize(stream, value);
 			return true;
+		}
+
+		static object ReadEntry(ZipArchive zip, string name, XmlSerializer serializer)
+		{
+			AbstractFile file = zip.GetFile(name);
+			if (!file.Exists)
+				return null;
+			using (Stream stream = file.OpenRead())
+				return serializer.Deserialize(stream);
 		}
 
 		bool WriteSlabs(ZipArchive zip)
 		{
-			return true;
+			slabSerializer = slabSerializer ?? new XmlSerializer(typeof(List<NestSlab>));
+			return WriteEntry(zip, SlabsEntry, slabSerializer, slabs);
 		}
 
 		bool WriteNotes(ZipArchive zip)
 		{
-			return true;
+			noteSerializer = noteSerializer ?? new XmlSerializer(typeof(List<GartelioNote>));
+			return WriteEntry(zip, NotesEntry, noteSerializer, notes);
 		}
 
 		bool WriteGroups(ZipArchive zip)
 		{
-			return true;
+			return WriteEntry(zip, GroupsEntry, new XmlSerializer(typeof(GroupManager)), groups);
 		}
 
+		/// <summary>
+		/// The file's own settings travel with its property dictionary.
+		/// </summary>
 		bool WriteProperties(ZipArchive zip)
 		{
-			return true;
+			propertySerializer = propertySerializer ?? new XmlSerializer(typeof(SerializableDictionary<string, object>), new[] { typeof(Filter), typeof(SawParameters) });
+			return WriteEntry(zip, PropertiesEntry, propertySerializer, properties);
 		}
 
 		bool WriteRemnantOutlines(ZipArchive zip, IProgress<uint> status)
@@ -135,6 +204,8 @@ namespace TelneVex
 
 		void RestoreSlabs(ZipArchive zip)
 		{
+			slabSerializer = slabSerializer ?? new XmlSerializer(typeof(List<NestSlab>));
+			slabs = ReadEntry(zip, SlabsEntry, slabSerializer) as List<NestSlab> ?? new List<NestSlab>();
 		}
 
 		static void RestoreGroup(MemoryStream zipStream, ref NestContour c)
@@ -151,14 +222,23 @@ namespace TelneVex
 
 		void RestoreNotes(ZipArchive zip)
 		{
+			noteSerializer = noteSerializer ?? new XmlSerializer(typeof(List<GartelioNote>));
+			notes = ReadEntry(zip, NotesEntry, noteSerializer) as List<GartelioNote> ?? new List<GartelioNote>();
 		}
 
 		void RestoreGroups(ZipArchive zip)
 		{
+			AbstractFile file = zip.GetFile(GroupsEntry);
+			if (!file.Exists)
+				return;
+			using (Stream stream = file.OpenRead())
+				groups.Load(stream);
 		}
 
 		void RestoreProperties(ZipArchive zip)
 		{
+			propertySerializer = propertySerializer ?? new XmlSerializer(typeof(SerializableDictionary<string, object>), new[] { typeof(Filter), typeof(SawParameters) });
+			properties = ReadEntry(zip, PropertiesEntry, propertySerializer) as SerializableDictionary<string, object> ?? new SerializableDictionary<string, object>();
 		}
 
 		void RestoreExtraEntries(ZipArchive zip)
@@ -173,9 +253,34 @@ namespace TelneVex
 		{
 		}
 
+		/// <summary>
+		/// Reads a layout saved by Save. The zip is read through a temporary copy of the source.
+		/// </summary>
 		public bool Restore(Stream source, D3DView device, GenericLargeTexture.ProgressUpdatedHandler updateProgressBar, bool usePartialResolution, bool disableHighResolutionFiltering, IProgress<uint> status)
 		{
-			return true;
+			string temporary = Path.GetTempFileName();
+			try
+			{
+				using (FileStream copy = File.Create(temporary))
+					source.CopyTo(copy);
+				ZipArchive zip = new ZipArchive(new DiskFile(temporary));
+				SetStatusMessage(status);
+				RestoreSlabs(zip);
+				percentDone.IncrementStep(status);
+				RestoreNotes(zip);
+				percentDone.IncrementStep(status);
+				RestoreGroups(zip);
+				RestoreProperties(zip);
+				RestoreExtraEntries(zip);
+				percentDone.IncrementStep(status);
+				RestoreRemnantOutlines(zip, device, usePartialResolution, disableHighResolutionFiltering, status);
+				percentDone.IncrementStep(status);
+				return true;
+			}
+			finally
+			{
+				File.Delete(temporary);
+			}
 		}
 
 		bool ContainsRemnantOutline(AbstractFolder folder)
@@ -188,14 +293,28 @@ namespace TelneVex
 			return true;
 		}
 
-		public bool Disposed => true;
+		public bool Disposed => disposed;
 
 		public void Dispose()
 		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
 		}
 
 		protected virtual void Dispose(bool disposing)
 		{
+			if (disposed)
+				return;
+			if (disposing)
+			{
+				foreach (NestSlab slab in slabs)
+					slab.Dispose();
+				foreach (GartelioNote note in notes)
+					DisposeNote(note);
+				screenCapture?.Dispose();
+				screenCapture = null;
+			}
+			disposed = true;
 		}
 
 		void DisposeContour(NestContour contour)
@@ -204,6 +323,7 @@ namespace TelneVex
 
 		void DisposeNote(GartelioNote note)
 		{
+			note?.Dispose();
 		}
 	}
 }

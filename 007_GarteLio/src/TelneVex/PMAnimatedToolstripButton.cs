@@ -48,9 +48,12 @@ namespace TelneVex
 		/// </summary>
 		public virtual Image BeforeImage
 		{
-			
-			get { return null; }
-			set { }
+			get { return _OverImage; }
+			set
+			{
+				_OverImage = value;
+				SetImage();
+			}
 		}
 
 		/// <summary>
@@ -58,9 +61,11 @@ namespace TelneVex
 		/// </summary>
 		public virtual Image AfterImage
 		{
-			get { return null; }
+			get { return _NotOverImage; }
 			set
 			{
+				_NotOverImage = value;
+				SetImage();
 			}
 		}
 
@@ -70,8 +75,8 @@ namespace TelneVex
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Image CurrentImage
 		{
-			get { return null; }
-
+			// As the menu items: the after image while the handler is active.
+			get { return handler != null && handler.IsActive ? AfterImage : BeforeImage; }
 		}
 
 		/// <summary>
@@ -80,10 +85,12 @@ namespace TelneVex
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public AbstractPickHandler PickHandler
 		{
-			// Always returns null; a handler set through the setter or the constructor cannot be
-			// read back.
-			get { return null; }
-			set { }
+			get { return handler; }
+			set
+			{
+				handler = value;
+				SetImage();
+			}
 		}
 
 		/// <summary>
@@ -92,8 +99,8 @@ namespace TelneVex
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public TelneVexForm PMForm
 		{
-			get { return null; }
-			set { }
+			get { return _WeakPMForm?.Target as TelneVexForm; }
+			set { _WeakPMForm = new WeakReference(value); }
 		}
 
 		/// <summary>
@@ -103,7 +110,7 @@ namespace TelneVex
 		/// <returns>The tool.</returns>
 		public PMTool FindTool(AbstractPickHandler handler)
 		{
-			return null;
+			return this.handler == handler ? this : null;
 		}
 
 		/// <summary>
@@ -113,7 +120,7 @@ namespace TelneVex
 		/// <returns>The tool.</returns>
 		public PMTool FindHandler(Type handlerType)
 		{
-			return null;
+			return handler != null && handler.GetType() == handlerType ? this : null;
 		}
 
 		/// <summary>
@@ -131,6 +138,8 @@ namespace TelneVex
 		/// </summary>
 		public void EnterToolMode()
 		{
+			Checked = true;
+			SetImage();
 		}
 
 		/// <summary>
@@ -138,6 +147,8 @@ namespace TelneVex
 		/// </summary>
 		public void ExitToolMode()
 		{
+			Checked = false;
+			SetImage();
 		}
 
 		#endregion
@@ -184,6 +195,7 @@ namespace TelneVex
 
 		public virtual void SetImage()
 		{
+			Image = CurrentImage;
 		}
 
 		/// <summary>
@@ -193,6 +205,7 @@ namespace TelneVex
 		/// <param name="e">Event args.</param>
 		private void ButtonMouseEnter(object sender, EventArgs e)
 		{
+			BackColor = AbstractPickHandler.modeSelectedColor;
 		}
 
 		/// <summary>
@@ -202,30 +215,40 @@ namespace TelneVex
 		/// <param name="e">Event args.</param>
 		private void ButtonMouseLeave(object sender, EventArgs e)
 		{
+			ResetBackColor();
 		}
 
 		private void ButtonPaddingChanged(object a, EventArgs b)
 		{
 		}
 
+		/// <summary>
+		/// A click hands the tool to its form, which switches it on or off.
+		/// </summary>
 		private void ButtonClick(object sender, EventArgs e)
 		{
+			PMForm?.ActivateTool(this);
 		}
 
-		/// <summary>
-		/// Does not call base.Dispose, so the disposal in the ToolStripButton base class is
-		/// skipped, and components and timer1 are not disposed here.
-		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				components?.Dispose();
+			}
+			base.Dispose(disposing);
 		}
 
 		#endregion
 
 		#region Sync Mode Properties Etc
 
+		/// <summary>
+		/// The button shows its image and, beside it, its text.
+		/// </summary>
 		private void SyncModeOverride()
 		{
+			DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
 		}
 
 		#endregion

@@ -94,6 +94,7 @@ namespace TelneVex
             this.hoverTimer = new Timer(this.components);
             this.hoverTimer.Interval = LongInterval;
             this.hoverTimer.Tick += new EventHandler(this.HoverTimer_Tick);
+            this.Click += new EventHandler(this.OnToolEvent);
         }
 
         protected PMToolStripMenuItem(AbstractPickHandler abstracPickHandler) : this()
@@ -188,6 +189,8 @@ namespace TelneVex
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnToolEvent(object sender, EventArgs e)
         {
+            // A click hands the tool to its form, which switches it on or off.
+            this.PMForm?.ActivateTool(this);
         }
 
         /// <summary>

@@ -42,7 +42,7 @@ namespace TelneVex
 			return telneVexInterface;
 		}
 
-		public WindowsFormsControl ProductMenu => null;
+		public WindowsFormsControl ProductMenu => telneVexInterface?.ProductMenu;
 
 		public string FileExtension => Extension;
 		/// <summary>
@@ -80,16 +80,22 @@ namespace TelneVex
 		/// </summary>
 		public enum LayoutType { None, Layout, LayoutWithPreview, GallevanLite }
 
+		/// <summary>
+		/// Opens the layout file in the editor; null when it cannot be read (missing, or no layout).
+		/// </summary>
 		public WindowsFormsControl RestoreModelState(string filename, IProductCreatorManager manager, Security hasp)
 		{
-			return GetUserInterface(manager, hasp);
+			TelneVexForm form = (TelneVexForm)GetUserInterface(manager, hasp);
+			return form.OpenLayout(filename) ? form : null;
 		}
 
 		/// <summary>
-		/// Two overloads: one takes key presses and one takes scanned barcode text.
+		/// Two overloads: one takes key presses and one takes scanned barcode text. A key (with its
+		/// modifiers) reaches the command whose accelerator it is.
 		/// </summary>
 		public void KeyCommand(Keys code)
 		{
+			telneVexInterface?.KeyCommand(code);
 		}
 
 		public void KeyCommand(string barcode)
@@ -106,8 +112,12 @@ namespace TelneVex
 			return null;
 		}
 
+		/// <summary>
+		/// Keeps the user's accelerator settings.
+		/// </summary>
 		public static void SavePreferences()
 		{
+			TelneVex.Resources.accelerators.Default.Save();
 		}
 	}
 }

@@ -14,9 +14,19 @@ namespace TelneVex
   /// </summary>
   public partial class TelneVexForm : UserControl, IQuickHelpDisplay, IProgress<uint>
   {
-    // This version of the form holds no status bar or progress bar, so help text and progress go nowhere.
-    public void SetStatusText(string text) { }
-    public void Report(uint percent) { }
+    /// <summary>
+    /// Quick help and status messages show in the status strip.
+    /// </summary>
+    public void SetStatusText(string text) { this.statusLabel.Text = text; }
+
+    /// <summary>
+    /// Progress of long jobs (saving, restoring) shows in the status strip's progress bar.
+    /// </summary>
+    public void Report(uint percent)
+    {
+      this.progressBar.Value = (int)Math.Min(percent, 100u);
+      this.progressBar.Visible = percent < 100;
+    }
 
     /// <summary>
     /// The control that hosts the editor's 3D view.

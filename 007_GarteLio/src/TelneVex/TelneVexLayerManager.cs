@@ -11,7 +11,7 @@ namespace TelneVex
 {
   /// <summary>
   /// Exposes five overlay layers and a visibility flag for each; the layer properties return the
-  /// fields created in the constructor and never null.
+  /// fields created in the constructor and never null. All start shown, or all hidden with defaultAllOff.
   /// </summary>
   public sealed class TelneVexLayerManager : LayerManager, IDisposable
   {
@@ -21,6 +21,8 @@ namespace TelneVex
     private SimpleVisibilityLayer markupLayer;
     private SimpleVisibilityLayer unusableAreasLayer;
     private SimpleVisibilityLayer enhancementLayer;
+    private TreeView tree;
+    private IQuickHelpDisplay quickHelp;
 
     public SimpleVisibilityLayer NotesLayer
     {
@@ -49,61 +51,79 @@ namespace TelneVex
 
     public bool NotesVisible
     {
-      // The getter reports only whether the manager has not been disposed; it does not read the
-      // notes layer's own visibility, so it stays true after hiding the layer until disposal.
-      [MethodImpl(MethodImplOptions.NoInlining)] get => !this.disposedValue;
-      // The setter forwards to SetLayerVisible, which has an empty body, so assigning false leaves
-      // the layer unchanged.
+      [MethodImpl(MethodImplOptions.NoInlining)] get => this.NotesLayer.Visible;
       [MethodImpl(MethodImplOptions.NoInlining)] set => this.SetLayerVisible((Layer) this.NotesLayer, value);
     }
 
     public bool LockedPartsVisible
     {
-      [MethodImpl(MethodImplOptions.NoInlining)] get => !this.disposedValue;
+      [MethodImpl(MethodImplOptions.NoInlining)] get => this.LockedPartsLayer.Visible;
       [MethodImpl(MethodImplOptions.NoInlining)] set => this.SetLayerVisible((Layer) this.LockedPartsLayer, value);
     }
 
     public bool MarkupVisible
     {
-      [MethodImpl(MethodImplOptions.NoInlining)] get => !this.disposedValue;
+      [MethodImpl(MethodImplOptions.NoInlining)] get => this.MarkupLayer.Visible;
       [MethodImpl(MethodImplOptions.NoInlining)] set => this.SetLayerVisible((Layer) this.MarkupLayer, value);
     }
 
     public bool UnusableAreasVisible
     {
-      [MethodImpl(MethodImplOptions.NoInlining)] get => !this.disposedValue;
+      [MethodImpl(MethodImplOptions.NoInlining)] get => this.UnusableAreasLayer.Visible;
       [MethodImpl(MethodImplOptions.NoInlining)] set => this.SetLayerVisible((Layer) this.UnusableAreasLayer, value);
     }
 
     public bool EnhancementVisible
     {
-      [MethodImpl(MethodImplOptions.NoInlining)] get => !this.disposedValue;
+      [MethodImpl(MethodImplOptions.NoInlining)] get => this.EnhancementLayer.Visible;
       [MethodImpl(MethodImplOptions.NoInlining)] set => this.SetLayerVisible((Layer) this.EnhancementLayer, value);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void SetLayerVisible(Layer layer, bool visible)
     {
+      layer.Visible = visible;
     }
 
+    /// <summary>
+    /// The tree shows one checked node per layer; clicking a node toggles its layer, resting on it
+    /// shows the layer's quick help.
+    /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public void SetInterfaceTree(TreeView tree, IQuickHelpDisplay quickHelp) => this.BuildTree();
+    public void SetInterfaceTree(TreeView tree, IQuickHelpDisplay quickHelp)
+    {
+      this.tree = tree;
+      this.quickHelp = quickHelp;
+      tree.CheckBoxes = true;
+      tree.ShowNodeToolTips = true;
+      tree.NodeMouseClick += this.Tree_NodeMouseClick;
+      tree.NodeMouseHover += this.Tree_NodeMouseHover;
+      this.BuildTree();
+    }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void OnLayerChanged(object sender, EventArgs e)
     {
+      this.UpdateTreeChecks();
+      this.LayerChanged?.Invoke(sender, e);
     }
+
+    /// <summary>
+    /// Raised when a layer is shown or hidden, so the view can redraw.
+    /// </summary>
+    public event EventHandler LayerChanged;
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void Tree_NodeMouseHover(object sender, TreeNodeMouseHoverEventArgs e)
     {
+      if (e.Node.Tag is Layer layer)
+        this.quickHelp?.SetStatusText(layer.QuickHelp);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public TelneVexLayerManager(bool defaultAllOff = false)
     {
-      // Set explicitly before the layers exist so every *Visible getter reads true from
-      // construction onward.
+      // Not disposed until Dispose runs.
       this.disposedValue = false;
       // All five layers are built with the same flags and differ only in colour: yellow notes, red
       // locked parts, orange markup, black unusable areas, white enhancement.
@@ -112,38 +132,87 @@ namespace TelneVex
       this.markupLayer = new SimpleVisibilityLayer((IVision) new LayerVision(false, Color.Orange, true));
       this.unusableAreasLayer = new SimpleVisibilityLayer((IVision) new LayerVision(false, Color.Black, true));
       this.enhancementLayer = new SimpleVisibilityLayer((IVision) new LayerVision(false, Color.White, true));
+      SetLayerText(this.notesLayer, "Notes", ObtaNor.TelneVex.Properties.Resources.Toggle_note_visibility, ObtaNor.TelneVex.Properties.Resources.Notes_The_notes_layer_is_only_);
+      SetLayerText(this.lockedPartsLayer, "Locked parts", ObtaNor.TelneVex.Properties.Resources.Toggle_bump_margin_visibility, ObtaNor.TelneVex.Properties.Resources.Bump_Margin_When_visible_allow);
+      SetLayerText(this.markupLayer, "Mark-up", ObtaNor.TelneVex.Properties.Resources.Toggle_mark_up_layer_visibilit, ObtaNor.TelneVex.Properties.Resources.Mark_up_The_mark_up_layer_is_o);
+      SetLayerText(this.unusableAreasLayer, "Unusable areas", ObtaNor.TelneVex.Properties.Resources.Toggle_unusable_area_visibilit, ObtaNor.TelneVex.Properties.Resources.Unusable_area_The_unusable_are);
+      SetLayerText(this.enhancementLayer, "Image enhancement", ObtaNor.TelneVex.Properties.Resources.Applying_image_enhancement, ObtaNor.TelneVex.Properties.Resources.Image_enhancement_controls_Con);
+      foreach (SimpleVisibilityLayer layer in this.Layers)
+      {
+        layer.Visible = !defaultAllOff;
+        layer.OnVisibleChanged += (sender, visible) => this.OnLayerChanged(sender, EventArgs.Empty);
+      }
     }
+
+    private static void SetLayerText(Layer layer, string name, string toolTip, string quickHelp)
+    {
+      layer.Name = name;
+      layer.ToolTip = toolTip;
+      layer.QuickHelp = quickHelp;
+    }
+
+    /// <summary>
+    /// The five layers in the order the tree shows them.
+    /// </summary>
+    private SimpleVisibilityLayer[] Layers => new[] { this.notesLayer, this.lockedPartsLayer, this.markupLayer, this.unusableAreasLayer, this.enhancementLayer };
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void Tree_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
     {
+      // The tree's own check follows the layer, whichever of the two the click changed first.
+      if (e.Node.Tag is Layer layer)
+        this.SetLayerVisible(layer, !layer.Visible);
+      this.UpdateTreeChecks();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void UpdateTreeChecks()
     {
+      if (this.tree == null)
+        return;
+      foreach (TreeNode node in this.tree.Nodes)
+      {
+        if (node.Tag is Layer layer && node.Checked != layer.Visible)
+          node.Checked = layer.Visible;
+      }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void BuildTree()
     {
+      if (this.tree == null)
+        return;
+      this.tree.BeginUpdate();
+      this.tree.Nodes.Clear();
+      foreach (SimpleVisibilityLayer layer in this.Layers)
+        this.tree.Nodes.Add(new TreeNode(layer.Name) { Tag = layer, ToolTipText = layer.ToolTip, Checked = layer.Visible });
+      this.tree.EndUpdate();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Dispose()
     {
+      this.ReleaseResources(true);
+      GC.SuppressFinalize(this);
     }
 
     public bool Disposed
     {
-      // The only read of disposedValue that is not negated; Dispose does not set the field, so
-      // this stays false.
       [MethodImpl(MethodImplOptions.NoInlining)] get => this.disposedValue;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void ReleaseResources(bool disposing)
     {
+      if (this.disposedValue)
+        return;
+      if (disposing && this.tree != null)
+      {
+        this.tree.NodeMouseClick -= this.Tree_NodeMouseClick;
+        this.tree.NodeMouseHover -= this.Tree_NodeMouseHover;
+        this.tree = null;
+      }
+      this.disposedValue = true;
     }
   }
 }

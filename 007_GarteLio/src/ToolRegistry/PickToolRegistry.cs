@@ -36,12 +36,16 @@ namespace ToolRegistry
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static AbstractPickHandler GetCurrentHandler()
 		{
-			return null;
+			return currentHandler;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void RegisterTool(PMTool tool)
 		{
+			if (!registeredTools.Contains(tool))
+				registeredTools.Add(tool);
+			if (tool.PickHandler != null && !pickHandlers.Contains(tool.PickHandler))
+				pickHandlers.Add(tool.PickHandler);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -52,12 +56,19 @@ namespace ToolRegistry
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static PMTool FindToolForHandler(AbstractPickHandler handler)
 		{
+			foreach (PMTool tool in registeredTools)
+			{
+				PMTool found = tool.FindTool(handler);
+				if (found != null)
+					return found;
+			}
 			return null;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void SetCurrentHandler(AbstractPickHandler handler)
 		{
+			currentHandler = handler;
 		}
 
 		/// <summary>
@@ -67,11 +78,33 @@ namespace ToolRegistry
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void ActivateHandler(AbstractPickHandler handler, bool silent = false)
 		{
+			SetCurrentHandler(handler);
+			handler.IsActive = true;
+			handler.EnterToolMode(silent);
+			foreach (PMTool tool in registeredTools)
+			{
+				if (tool.FindTool(handler) != null)
+				{
+					tool.EnterToolMode();
+					tool.SetImage();
+					activeTools.Add(tool);
+				}
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void DeactivateHandler(AbstractPickHandler handler)
 		{
+			handler.IsActive = false;
+			handler.ExitToolMode();
+			foreach (PMTool tool in activeTools.FindAll(t => t.FindTool(handler) != null))
+			{
+				tool.ExitToolMode();
+				tool.SetImage();
+				activeTools.Remove(tool);
+			}
+			if (currentHandler == handler)
+				SetCurrentHandler(null);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -92,6 +125,11 @@ namespace ToolRegistry
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void CollectHandlers(TelneVexForm form, ref List<AbstractPickHandler> handlers)
 		{
+			foreach (AbstractPickHandler handler in pickHandlers)
+			{
+				if (handler.PMForm == form && !handlers.Contains(handler))
+					handlers.Add(handler);
+			}
 		}
 	}
 }

@@ -58,41 +58,42 @@ namespace CalvoTia {
 		public virtual string Name {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-				// The getter returns null and the setter discards the value, so a name set here is
-				// not read back.
-				return null;
+				return name;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set {
+				name = value;
 			}
 		}
 		public virtual string ToolTip {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-				return null;
+				return description;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set {
+				description = value;
 			}
 		}
 		public virtual string QuickHelp {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-				return null;
+				return quickHelp;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set {
+				quickHelp = value;
 			}
 		}
 
 		public virtual bool Visible {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-				// Always reports visible, and values given to the setter are not kept.
-				return true;
+				return visible;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set {
+				visible = value;
 			}
 		}
 		public virtual int ContentCount {
@@ -153,6 +154,10 @@ namespace CalvoTia {
 		/// <param name="quickHelp">and the quick help for the layer to be shown on any user interfaces involving layer visibility</param>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public SimpleVisibilityLayer(string name, string description = "", string quickHelp = "") {
+			Name = name;
+			ToolTip = description;
+			QuickHelp = quickHelp;
+			base.Visible = true;
 		}
 		private IVision vision;
 		/// <summary>
@@ -161,6 +166,7 @@ namespace CalvoTia {
 		/// <param name="vision">how the layer's content is seen</param>
 		public SimpleVisibilityLayer(IVision vision) {
 			this.vision = vision;
+			base.Visible = vision.Visible;
 		}
 		/// <summary>
 		/// A property that indicates that the visibility of an entity or a child of the entity is visible. Logically,
@@ -169,12 +175,15 @@ namespace CalvoTia {
 		public override bool Visible {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-				// Overrides the base but keeps the same outcome: always true, with assignments
-				// ignored.
-				return true;
+				return base.Visible;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set {
+				// Raises OnVisibleChanged only when the visibility changes.
+				if (base.Visible != value) {
+					base.Visible = value;
+					visibleChanged?.Invoke(this, value);
+				}
 			}
 		}
 		public override int ContentCount {
@@ -188,15 +197,16 @@ namespace CalvoTia {
 		}
 
 		/// <summary>
-		/// The add and remove accessors store no handler, so subscribing to this event results in
-		/// no callbacks.
+		/// Raised when Visible changes, with the new visibility.
 		/// </summary>
 		public event VisibleChangedHandler OnVisibleChanged {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			add {
+				visibleChanged += value;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			remove {
+				visibleChanged -= value;
 			}
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]

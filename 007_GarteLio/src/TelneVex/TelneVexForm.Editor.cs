@@ -1,0 +1,326 @@
+using GarteLio;
+using PelleVio;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using ToolRegistry;
+using Accelerators = TelneVex.Resources.accelerators;
+using TelneVexResources = ObtaNor.TelneVex.Properties.Resources;
+
+namespace TelneVex
+{
+  /// <summary>
+  /// The editor half of the form: the product menu and tool strip holding the pick tools, the layer
+  /// tree, the notes panel, the 3D view, and the layout (.nest) that is opened and saved.
+  /// </summary>
+  public partial class TelneVexForm
+  {
+    private MenuStrip productMenu;
+    private ToolStripMenuItem toolsMenu;
+    private ToolStrip toolStrip;
+    private StatusStrip statusStrip;
+    private ToolStripStatusLabel statusLabel;
+    private ToolStripProgressBar progressBar;
+    private SplitContainer split;
+    private TreeView layerTree;
+    private ListBox notesList;
+    private TextBox noteText;
+    private List<AbstractPickHandler> pickHandlers = new List<AbstractPickHandler>();
+    private TelneVexLayerManager layerManager;
+    private HardCopyManager hardCopyManager;
+    private NestFile layout = new NestFile();
+    private string layoutFilename;
+
+    public TelneVexForm()
+    {
+      this.InitializeComponent();
+      this.layerManager = new TelneVexLayerManager();
+      this.layerManager.SetInterfaceTree(this.layerTree, this);
+      this.layerManager.LayerChanged += (sender, e) => this.Context3DControl.Invalidate(true);
+      this.hardCopyManager = new HardCopyManager { Source = this.Context3DControl.D3DView };
+      this.CreatePickTools();
+      PickToolRegistry.AttachToForm(this);
+    }
+
+    /// <summary>
+    /// The menu the host shows for this module.
+    /// </summary>
+    public MenuStrip ProductMenu => this.productMenu;
+
+    public ToolStrip ToolStrip => this.toolStrip;
+
+    public TelneVexLayerManager LayerManager => this.layerManager;
+
+    public HardCopyManager HardCopyManager => this.hardCopyManager;
+
+    /// <summary>
+    /// The pick handlers of the form's tools, as the tool registry collected them.
+    /// </summary>
+    public IList<AbstractPickHandler> PickHandlers => this.pickHandlers;
+
+    /// <summary>
+    /// The open layout, and the file it was read from or last saved to (null for a new one).
+    /// </summary>
+    public NestFile Layout => this.layout;
+
+    public string LayoutFilename => this.layoutFilename;
+
+    private void InitializeComponent()
+    {
+      this.productMenu = new MenuStrip { Dock = DockStyle.Top };
+      ToolStripMenuItem fileMenu = new ToolStripMenuItem("&File");
+      fileMenu.DropDownItems.Add(new ToolStripMenuItem(TelneVexResources.New_Layout, null, (sender, e) => this.NewLayout()));
+      fileMenu.DropDownItems.Add(new ToolStripMenuItem("&Open...", null, (sender, e) => this.OpenLayoutDialog(), Keys.Control | Keys.O));
+      fileMenu.DropDownItems.Add(new ToolStripMenuItem("&Save", null, (sender, e) => this.SaveLayoutDialog(false), Keys.Control | Keys.S));
+      fileMenu.DropDownItems.Add(new ToolStripMenuItem("Save &as...", null, (sender, e) => this.SaveLayoutDialog(true)));
+      fileMenu.DropDownItems.Add(new ToolStripSeparator());
+      fileMenu.DropDownItems.Add(new ToolStripMenuItem("&Print...", null, (sender, e) => this.hardCopyManager.Print(HardCopyManager.PrintAreaTypes.Both, 1), Keys.Control | Keys.P));
+      fileMenu.DropDownItems.Add(new ToolStripMenuItem(TelneVexResources.Gallevan_mail, null, (sender, e) => this.hardCopyManager.EMail(HardCopyManager.PrintAreaTypes.Both, 1, null)));
+      this.toolsMenu = new ToolStripMenuItem("&Tools");
+      this.productMenu.Items.Add(fileMenu);
+      this.productMenu.Items.Add(this.toolsMenu);
+
+      this.toolStrip = new ToolStrip { Dock = DockStyle.Top };
+      this.statusLabel = new ToolStripStatusLabel { Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
+      this.progressBar = new ToolStripProgressBar { Visible = false };
+      this.statusStrip = new StatusStrip { Dock = DockStyle.Bottom };
+      this.statusStrip.Items.Add(this.statusLabel);
+      this.statusStrip.Items.Add(this.progressBar);
+
+      // Left: the layer tree above the notes panel; right: the 3D view.
+      this.layerTree = new TreeView { Dock = DockStyle.Fill };
+      this.notesList = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
+      this.noteText = new TextBox { Dock = DockStyle.Bottom, Multiline = true, Height = 60 };
+      this.notesList.SelectedIndexChanged += (sender, e) => this.noteText.Text = (this.notesList.SelectedItem as GartelioNote)?.Text ?? string.Empty;
+      this.noteText.TextChanged += (sender, e) => this.EditSelectedNote(this.noteText.Text);
+      this.notesList.Format += (sender, e) => e.Value = ((GartelioNote)e.ListItem).Text;
+      GroupBox layersBox = new GroupBox { Text = "Layers", Dock = DockStyle.Fill };
+      layersBox.Controls.Add(this.layerTree);
+      GroupBox notesBox = new GroupBox { Text = "Notes", Dock = DockStyle.Bottom, Height = 200 };
+      notesBox.Controls.Add(this.notesList);
+      notesBox.Controls.Add(this.noteText);
+      this.Context3DControl = new Context3DControl { Dock = DockStyle.Fill };
+      this.split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 200, FixedPanel = FixedPanel.Panel1 };
+      this.split.Panel1.Controls.Add(layersBox);
+      this.split.Panel1.Controls.Add(notesBox);
+      this.split.Panel2.Controls.Add(this.Context3DControl);
+
+      this.Controls.Add(this.split);
+      this.Controls.Add(this.toolStrip);
+      this.Controls.Add(this.productMenu);
+      this.Controls.Add(this.statusStrip);
+    }
+
+    /// <summary>
+    /// Creates the editor's pick handlers and their tools: menu items go in the Tools menu,
+    /// buttons in the tool strip. Each tool is registered, and its handler gets the shortcut the
+    /// accelerator settings give it.
+    /// </summary>
+    private void CreatePickTools()
+    {
+      Accelerators keys = Accelerators.Default;
+      this.AddTool(new HorizontalTool.HorizontalPickHandler(), new HorizontalTool.HorizontalPickHandler.HorizontalMenuItem(), keys.Horizontal);
+      this.AddTool(new PerpendicularTool.PerpendicularPickHandler(), new PerpendicularTool.PerpendicularPickHandler.PerpendicularMenuItem(), keys.Perpendicular);
+      this.AddTool(new ParallelTool.ParallelPickHandler(), new ParallelTool.ParallelPickHandler.ParallelMenuItem(), keys.Parallel);
+      this.AddTool(new AlignColinearHandlers.AlignColinearPickHandler(), new AlignColinearHandlers.AlignColinearPickHandler.AlignColinearMenuItem(), keys.Colinear);
+      this.AddTool(new CommonLine(), new CommonLine.CLMI(), keys.CommonLine);
+      this.AddTool(new CommonLineBasic(), new CommonLineBasic.CommonLineBasicMI(), keys.CommonLineCoLinear);
+      this.AddTool(new MoveEdgeHandlers.MoveEdgePickHandler(), new MoveEdgeHandlers.MoveEdgePickHandler.CommonLineMenuItem(), Keys.None);
+      this.AddTool(new OrientEdgeHandlers.OrientEdgePickHandler(), new OrientEdgeHandlers.OrientEdgePickHandler.OrientPartMenuItem(), keys.Orient);
+      this.AddTool(new AssignBackSplash(), new AssignBackSplash.AssignBackSplashMI(), keys.AssignSplash);
+      this.AddTool(new AssignBuildUp(), new AssignBuildUp.AssignBuildupMI(), keys.AssignBuildup);
+      this.AddTool(new AssignWaterfallHandler(), new AssignWaterfallHandler.GroupWaterfallMenuItem(), keys.AssignWaterfall);
+      this.AddTool(new CuttingGeometryAssignment.AssignCuttingGeometryPickHandler(), new CuttingGeometryAssignment.AssignCuttingGeometryPickHandler.AssignCuttingGeometryMenuItem(), Keys.None);
+      this.AddTool(new RotateCounterHandlers.RotateCounterPickHandler(), new RotateCounterHandlers.RotateCounterPickHandler.Rotate90MenuItem(), keys.Rotate90);
+      this.AddTool(new RotateClockWisePickHandler(), new RotateClockWisePickHandler.PMRotateClockWiseToolStripMenuItem(), keys.Rotate180);
+      this.AddTool(new RotateConterClockWisePickHandler(), new RotateConterClockWisePickHandler.PMRotateConterClockWiseToolStripMenuItem(), keys.RotateCCW);
+      this.AddTool(new CounterTools.CounterPickHandler(), new CounterTools.CounterPickHandler.DeleteCounterMenuItem(), keys.DeleteCounters);
+      this.AddTool(new FillHoleHandler(), new FillHoleHandler.HoleToPartMenuItem(), keys.ConvertHoleToPart);
+      EditNotesPickHandler notes = new EditNotesPickHandler();
+      this.AddTool(notes, new EditNotesPickHandler.NotesMenuItem(), keys.AddNote);
+      this.AddTool(notes, new EditNotesPickHandler.NotesButton(), keys.AddNote);
+      LocationMarkPickHandler locationMarks = new LocationMarkPickHandler();
+      this.AddTool(locationMarks, new LocationMarkPickHandler.PickHandlerMenuItem(), Keys.None);
+      this.AddTool(locationMarks, new LocationMarkPickHandler.PickHandlerButton(), Keys.None);
+      this.AddTool(new PrimimaticPickHandler(), new PrimimaticPickHandler.PickHandlerButton(), keys.AddReservedArea);
+      this.AddTool(new SelectReservedAreaPickHandler(), new SelectReservedAreaPickHandler.PMChangeReservedToolStripButton(), Keys.None);
+      PickToolRegistry.CollectHandlers(this, ref this.pickHandlers);
+      // The handlers that work without a tool of their own: moving slabs, picking material and
+      // the plain pointer.
+      foreach (AbstractPickHandler handler in new AbstractPickHandler[] { new MoveSlabPickHandler(), new MaterialSelection.SelectMaterialPickHandler(), new TelneVexHandler.TelneVexPickHandler() })
+      {
+        handler.PMForm = this;
+        this.pickHandlers.Add(handler);
+      }
+    }
+
+    private void AddTool(AbstractPickHandler handler, PMTool tool, Keys shortcut)
+    {
+      handler.PMForm = this;
+      handler.Shortcut = shortcut;
+      tool.PMForm = this;
+      tool.PickHandler = handler;
+      ToolStripItem item = (ToolStripItem)tool;
+      if (string.IsNullOrEmpty(item.Text))
+        item.Text = handler.CommandName;
+      if (item is ToolStripMenuItem)
+        this.toolsMenu.DropDownItems.Add(item);
+      else
+        this.toolStrip.Items.Add(item);
+      PickToolRegistry.RegisterTool(tool);
+    }
+
+    /// <summary>
+    /// A tool's click: the current tool leaves its mode, and the clicked one enters its own unless
+    /// it was the current one.
+    /// </summary>
+    public void ActivateTool(PMTool tool)
+    {
+      AbstractPickHandler current = PickToolRegistry.GetCurrentHandler();
+      if (current != null)
+        PickToolRegistry.DeactivateHandler(current);
+      if (current != tool.PickHandler)
+        PickToolRegistry.ActivateHandler(tool.PickHandler);
+    }
+
+    /// <summary>
+    /// The current pick handler, or null.
+    /// </summary>
+    public AbstractPickHandler CurrentHandler => PickToolRegistry.GetCurrentHandler();
+
+    /// <summary>
+    /// A key from the host: Escape leaves the current tool; a handler's shortcut activates its tool.
+    /// Returns whether a command took the key.
+    /// </summary>
+    public bool KeyCommand(Keys key)
+    {
+      if (key == Keys.Escape && this.CurrentHandler != null)
+      {
+        PickToolRegistry.DeactivateHandler(this.CurrentHandler);
+        return true;
+      }
+      AbstractPickHandler handler = this.pickHandlers.FirstOrDefault(h => h.Shortcut != Keys.None && h.Shortcut == key && h.AcceptShortcut(key & Keys.KeyCode, key & Keys.Modifiers));
+      PMTool tool = handler == null ? null : PickToolRegistry.FindToolForHandler(handler);
+      if (tool == null)
+        return false;
+      this.ActivateTool(tool);
+      return true;
+    }
+
+    private void NewLayout()
+    {
+      this.layout.Dispose();
+      this.layout = new NestFile();
+      this.layoutFilename = null;
+      this.RefreshNotes();
+    }
+
+    private string LayoutFilter => "TelneVex nest files (*" + TelneVexCreator.Extension + ")|*" + TelneVexCreator.Extension;
+
+    private void OpenLayoutDialog()
+    {
+      using (OpenFileDialog dialog = new OpenFileDialog { Filter = this.LayoutFilter })
+      {
+        if (dialog.ShowDialog(this) == DialogResult.OK && !this.OpenLayout(dialog.FileName))
+          MessageBox.Show(this, TelneVexResources.There_was_a_problem_while_tryi, TelneVexResources._Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+      }
+    }
+
+    private void SaveLayoutDialog(bool saveAs)
+    {
+      string filename = this.layoutFilename;
+      if (saveAs || filename == null)
+      {
+        using (SaveFileDialog dialog = new SaveFileDialog { Filter = this.LayoutFilter, DefaultExt = TelneVexCreator.Extension })
+        {
+          if (dialog.ShowDialog(this) != DialogResult.OK)
+            return;
+          filename = dialog.FileName;
+        }
+      }
+      if (!this.SaveLayout(filename))
+        MessageBox.Show(this, TelneVexResources.Failed_to_save_the_layout, TelneVexResources._Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+    }
+
+    /// <summary>
+    /// Reads a .nest layout into the editor; false (the open layout stays) when the file is
+    /// missing or is no layout.
+    /// </summary>
+    public bool OpenLayout(string filename)
+    {
+      if (!File.Exists(filename))
+        return false;
+      NestFile restored = new NestFile();
+      try
+      {
+        using (Stream source = File.OpenRead(filename))
+        {
+          this.SetStatusText(TelneVexResources.The_layout_is_loading);
+          if (!restored.Restore(source, this.Context3DControl.D3DView, null, false, false, this))
+            return false;
+        }
+      }
+      catch (Exception ex) when (ex is IOException || ex is InvalidOperationException || ex is InvalidDataException || ex is UnauthorizedAccessException)
+      {
+        Trace.WriteLine(ex);
+        this.SetStatusText(string.Empty);
+        return false;
+      }
+      this.layout.Dispose();
+      this.layout = restored;
+      this.layoutFilename = filename;
+      this.RefreshNotes();
+      this.SetStatusText(Path.GetFileName(filename));
+      return true;
+    }
+
+    /// <summary>
+    /// Writes the layout, slabs included, to the given file.
+    /// </summary>
+    public bool SaveLayout(string filename)
+    {
+      using (FileHelper fileHelper = new FileHelper())
+      {
+        if (!this.layout.Save(fileHelper, filename, this, true))
+          return false;
+      }
+      this.layoutFilename = filename;
+      return true;
+    }
+
+    /// <summary>
+    /// The notes panel lists the layout's notes; the text box edits the selected one.
+    /// </summary>
+    public void RefreshNotes()
+    {
+      this.notesList.BeginUpdate();
+      this.notesList.Items.Clear();
+      foreach (GartelioNote note in this.layout.notes)
+        this.notesList.Items.Add(note);
+      this.notesList.EndUpdate();
+    }
+
+    private void EditSelectedNote(string text)
+    {
+      if (this.notesList.SelectedItem is GartelioNote note && note.Text != text)
+      {
+        note.Text = text;
+        this.notesList.Items[this.notesList.SelectedIndex] = note;
+      }
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+      if (disposing)
+      {
+        this.layerManager?.Dispose();
+        this.layout?.Dispose();
+      }
+      base.Dispose(disposing);
+    }
+  }
+}

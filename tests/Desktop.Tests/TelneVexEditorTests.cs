@@ -1,0 +1,118 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using FENDETOSecurity;
+using Gallevan;
+using GarteLio;
+using TelneVex;
+using Xunit;
+
+namespace Desktop.Tests
+{
+    public class TelneVexEditorTests
+    {
+        private static TelneVexForm OpenEditor(MainForm mainForm, TelneVexCreator creator)
+        {
+            mainForm.OpenProduct(creator);
+            return Assert.IsType<TelneVexForm>(mainForm.ProductControl);
+        }
+
+        [Fact]
+        public void EditorOpensWithItsMenusToolStripLayerTreeAndView()
+        {
+            MainForm.Hasp = new Security();
+            using (MainForm mainForm = new MainForm())
+            {
+                TelneVexCreator creator = new TelneVexCreator();
+                TelneVexForm form = OpenEditor(mainForm, creator);
+                Assert.Same(form.ProductMenu, creator.ProductMenu);
+                Assert.Equal(new[] { "&File", "&Tools" }, form.ProductMenu.Items.Cast<ToolStripItem>().Select(item => item.Text));
+                ToolStripMenuItem tools = (ToolStripMenuItem)form.ProductMenu.Items[1];
+                Assert.All(tools.DropDownItems.Cast<ToolStripItem>(), item => Assert.IsAssignableFrom<PMToolStripMenuItem>(item));
+                Assert.Equal(19, tools.DropDownItems.Count);
+                Assert.Equal(4, form.ToolStrip.Items.OfType<PMAnimatedToolstripButton>().Count());
+                Assert.NotNull(form.Context3DControl.D3DView);
+                TreeView tree = form.Controls.OfType<SplitContainer>().Single().Panel1.Controls[0].Controls.OfType<TreeView>().Single();
+                Assert.Equal(new[] { "Notes", "Locked parts", "Mark-up", "Unusable areas", "Image enhancement" }, tree.Nodes.Cast<TreeNode>().Select(node => node.Text));
+                Assert.All(tree.Nodes.Cast<TreeNode>(), node => Assert.True(node.Checked));
+
+                // hiding a layer clears its check; showing it sets the check again
+                form.LayerManager.MarkupVisible = false;
+                Assert.False(form.LayerManager.MarkupVisible);
+                Assert.False(tree.Nodes[2].Checked);
+                Assert.True(tree.Nodes[0].Checked);
+                form.LayerManager.MarkupVisible = true;
+                Assert.True(tree.Nodes[2].Checked);
+            }
+        }
+
+        [Fact]
+        public void ALayoutSavedClosedAndReopenedKeepsItsSlabsAndNotes()
+        {
+            MainForm.Hasp = new Security();
+            string file = Path.Combine(Path.GetTempPath(), "TelneVexEditorTests.nest");
+            using (MainForm mainForm = new MainForm())
+            {
+                TelneVexCreator creator = new TelneVexCreator();
+                TelneVexForm form = OpenEditor(mainForm, creator);
+                form.Layout.slabs.Add(new NestSlab());
+                form.Layout.slabs.Add(new NestSlab());
+                form.Layout.notes.Add(new GartelioNote { Text = "Seam here" });
+                form.Layout.properties["Customer"] = "Rossi";
+                Assert.True(form.SaveLayout(file));
+                mainForm.CloseProduct();
+
+                TelneVexForm reopened = Assert.IsType<TelneVexForm>(creator.RestoreModelState(file, mainForm, MainForm.Hasp));
+                Assert.Equal(2, reopened.Layout.slabs.Count);
+                Assert.Equal("Seam here", Assert.Single(reopened.Layout.notes).Text);
+                Assert.Equal("Rossi", reopened.Layout.properties["Customer"]);
+                Assert.Equal(file, reopened.LayoutFilename);
+
+                // a missing file or one that is no layout opens nothing and keeps the open layout
+                Assert.Null(creator.RestoreModelState(file + ".missing", mainForm, MainForm.Hasp));
+                File.WriteAllText(file + ".bad", "no zip");
+                Assert.Null(creator.RestoreModelState(file + ".bad", mainForm, MainForm.Hasp));
+                Assert.Equal(2, reopened.Layout.slabs.Count);
+            }
+            File.Delete(file);
+            File.Delete(file + ".bad");
+        }
+
+        [Fact]
+        public void MenuCommandsAndAcceleratorsReachTheirHandlers()
+        {
+            MainForm.Hasp = new Security();
+            using (MainForm mainForm = new MainForm())
+            {
+                TelneVexCreator creator = new TelneVexCreator();
+                TelneVexForm form = OpenEditor(mainForm, creator);
+                ToolStripMenuItem tools = (ToolStripMenuItem)form.ProductMenu.Items[1];
+                foreach (PMToolStripMenuItem item in tools.DropDownItems)
+                {
+                    item.PerformClick();
+                    Assert.Same(item.PickHandler, form.CurrentHandler);
+                    Assert.True(item.PickHandler.IsActive);
+                    Assert.True(item.Checked);
+                }
+                // clicking the current tool again leaves its mode
+                PMToolStripMenuItem last = (PMToolStripMenuItem)tools.DropDownItems[tools.DropDownItems.Count - 1];
+                last.PerformClick();
+                Assert.Null(form.CurrentHandler);
+                Assert.False(last.Checked);
+
+                // the accelerator settings: N adds a note (menu item and button share the handler),
+                // Ctrl+Shift+C turns a hole into a part, Escape leaves the tool
+                creator.KeyCommand(Keys.N);
+                PMToolStripMenuItem notes = tools.DropDownItems.OfType<PMToolStripMenuItem>().Single(item => item.PickHandler == form.CurrentHandler);
+                Assert.Contains(form.ToolStrip.Items.OfType<PMAnimatedToolstripButton>(), button => button.PickHandler == notes.PickHandler && button.Checked);
+                creator.KeyCommand(Keys.Control | Keys.Shift | Keys.C);
+                Assert.False(notes.PickHandler.IsActive);
+                Assert.Equal(Keys.Control | Keys.Shift | Keys.C, form.CurrentHandler.Shortcut);
+                creator.KeyCommand(Keys.Escape);
+                Assert.Null(form.CurrentHandler);
+                creator.KeyCommand(Keys.C);
+                Assert.Null(form.CurrentHandler);
+            }
+        }
+    }
+}
