@@ -33,7 +33,7 @@ namespace Desktop.Tests
         [Fact]
         public void ReservedAreasGenerateFromPatternsAndSelectedPatternGoes()
         {
-            var form = new TelneVexForm();
+            using var form = new TelneVexForm();
             form.resAreaPatterns.Add(new GarviZo.BasicPoint(300, 200));
             form.resAreaPatterns.Add(new GarviZo.BasicPoint(500, 400));
 

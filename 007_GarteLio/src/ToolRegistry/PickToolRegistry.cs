@@ -90,13 +90,15 @@ namespace ToolRegistry
 				DeactivateHandler(currentHandler);
 			SetCurrentHandler(handler);
 			handler.IsActive = true;
-			PMTool tool = FindToolForHandler(handler);
-			if (tool != null && !activeTools.Contains(tool))
-				activeTools.Add(tool);
 			if (!silent)
-			{
 				handler.EnterToolMode();
-				tool?.EnterToolMode();
+			// a handler may have several tools (a menu item and a tool-strip button)
+			foreach (PMTool tool in registeredTools.FindAll(t => t.FindTool(handler) != null))
+			{
+				if (!activeTools.Contains(tool))
+					activeTools.Add(tool);
+				if (!silent)
+					tool.EnterToolMode();
 			}
 			UpdateTools();
 		}
@@ -104,15 +106,14 @@ namespace ToolRegistry
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void DeactivateHandler(AbstractPickHandler handler)
 		{
-			PMTool tool = FindToolForHandler(handler);
+			List<PMTool> tools = registeredTools.FindAll(t => t.FindTool(handler) != null);
 			if (handler.IsActive)
 			{
 				handler.ExitToolMode();
-				tool?.ExitToolMode();
+				tools.ForEach(tool => tool.ExitToolMode());
 			}
 			handler.IsActive = false;
-			if (tool != null)
-				activeTools.Remove(tool);
+			activeTools.RemoveAll(tools.Contains);
 			if (currentHandler == handler)
 				SetCurrentHandler(null);
 			UpdateTools();

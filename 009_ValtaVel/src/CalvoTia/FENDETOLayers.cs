@@ -163,6 +163,7 @@ namespace CalvoTia {
 			Name = name;
 			ToolTip = description;
 			QuickHelp = quickHelp;
+			base.Visible = true;
 		}
 		private IVision vision;
 		/// <summary>
