@@ -79,8 +79,8 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static bool IsGoodExposure(ExposureStatus status)
 		{
-			// Every status, including Unknown and GrayCardNotFound, is reported as good.
-			return true;
+			// The good exposures are the eleven steps from five over to five under.
+			return status >= ExposureStatus.GoodExposurePlus5 && status <= ExposureStatus.GoodExposureMinus5;
 		}
 
 		/// <summary>
@@ -88,11 +88,10 @@ namespace FenreLor
 		/// </summary>
 		public double Version
 		{
-			// The getter returns 0 and the setter discards the value.
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			get { return 0; }
+			get { return version; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			set { }
+			set { version = value; }
 		}
 
 		/// <summary>
@@ -100,11 +99,10 @@ namespace FenreLor
 		/// </summary>
 		public int XCount
 		{
-			// The getter returns 0 regardless of xCount, and the setter discards the value.
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			get { return 0; }
+			get { return xCount; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			set { }
+			set { xCount = value; }
 		}
 
 		/// <summary>
@@ -112,11 +110,10 @@ namespace FenreLor
 		/// </summary>
 		public int YCount
 		{
-			// The getter returns 0 regardless of yCount, and the setter discards the value.
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			get { return 0; }
+			get { return yCount; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			set { }
+			set { yCount = value; }
 		}
 
 		/// <summary>
@@ -125,12 +122,16 @@ namespace FenreLor
 		[XmlIgnore()]
 		public GridPoint[,] FinalGrid
 		{
-			// The getter returns null, so callers must handle a missing grid, and the setter
-			// discards the value.
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			get { return null; }
+			get { return grid; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			set { }
+			set
+			{
+				// The counts follow the grid: X across its columns, Y down its rows.
+				grid = value;
+				xCount = value == null ? 0 : value.GetLength(0);
+				yCount = value == null ? 0 : value.GetLength(1);
+			}
 		}
 
 		/// <summary>
@@ -183,6 +184,8 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public Grid()
 		{
+			FoundRegularPoints = new List<List<GridPoint>>();
+			result = new List<List<GridPoint>>();
 		}
 
 		/// <summary>
@@ -192,6 +195,9 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public Grid(double version)
 		{
+			this.version = version;
+			FoundRegularPoints = new List<List<GridPoint>>();
+			result = new List<List<GridPoint>>();
 		}
 
 		/// <summary>
@@ -201,6 +207,10 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void AddPoint(GridPoint p)
 		{
+			// Found points gather in one row until the grid is sorted.
+			if (FoundRegularPoints.Count == 0)
+				FoundRegularPoints.Add(new List<GridPoint>());
+			FoundRegularPoints[FoundRegularPoints.Count - 1].Add(p);
 		}
 
 		/// <summary>
@@ -210,9 +220,7 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public List<List<GridPoint>> GetFoundPoints()
 		{
-			// Callers get null rather than an empty list, so they must null-check before
-			// iterating.
-			return null;
+			return FoundRegularPoints;
 		}
 
 		/// <summary>
@@ -221,12 +229,10 @@ namespace FenreLor
 		[XmlElement("CorrectedOrigin")]
 		public BasicPointSerialized oldCorrectedOrigin
 		{
-			// This is the legacy XML element named CorrectedOrigin. It reads as a default value,
-			// and values written to it are dropped.
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			get { return default(BasicPointSerialized); }
+			get { return new BasicPointSerialized(CorrectedOrigin ?? BasicPoint.Origin); }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			set { }
+			set { CorrectedOrigin = value.P; }
 		}
 
 		/// <summary>
@@ -235,12 +241,10 @@ namespace FenreLor
 		[XmlIgnore()]
 		public BasicPoint CorrectedOrigin
 		{
-			// Marked XmlIgnore, so only oldCorrectedOrigin reaches XML. Its getter returns a
-			// default point.
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			get { return default(BasicPoint); }
+			get { return RawCorrectedOrigin_NOT_CALIBRATED; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			set { }
+			set { RawCorrectedOrigin_NOT_CALIBRATED = value; }
 		}
 
 		/// <summary>
@@ -248,12 +252,10 @@ namespace FenreLor
 		/// </summary>
 		public double GridPixelSpacing
 		{
-			// The getter returns 0 rather than gridPixelSpacing. Callers dividing by this value
-			// must guard against zero.
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			get { return 0; }
+			get { return gridPixelSpacing; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			set { }
+			set { gridPixelSpacing = value; }
 		}
 
 		/// <summary>
@@ -502,6 +504,9 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void RemoveAllPoints()
 		{
+			FoundRegularPoints = new List<List<GridPoint>>();
+			result = new List<List<GridPoint>>();
+			FinalGrid = null;
 		}
 
 		/// <summary>
@@ -511,6 +516,8 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void RemovePoint(GridPoint test)
 		{
+			foreach (List<GridPoint> row in FoundRegularPoints)
+				row.RemoveAll(p => p.location == test.location);
 		}
 
 		/// <summary>
@@ -551,8 +558,7 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public List<PointF> GetPixelLocations()
 		{
-			// This returns null, not an empty list.
-			return null;
+			return GetPixelLocations(false);
 		}
 
 		/// <summary>
@@ -563,8 +569,18 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public List<PointF> GetPixelLocations(bool uncorrected)
 		{
-			// This returns null for both values of uncorrected.
-			return null;
+			// The grid's points, row by row, where they were found or where correction puts them.
+			List<PointF> locations = new List<PointF>();
+			if (grid == null)
+				return locations;
+			for (int y = 0; y < yCount; y++)
+				for (int x = 0; x < xCount; x++)
+				{
+					BasicPoint p = uncorrected ? grid[x, y].location : grid[x, y].correctedLocation;
+					if (p != null)
+						locations.Add(new PointF((float)p.x, (float)p.y));
+				}
+			return locations;
 		}
 
 		/// <summary>
@@ -572,12 +588,34 @@ namespace FenreLor
 		/// </summary>
 		public List<List<GridPoint>> SerializedGrid
 		{
-			// This is the member that XmlSerializer writes for the grid. Its getter returns null,
-			// so no grid rows are emitted, and values read back on deserialize are dropped.
+			// The grid is written row by row.
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			get { return null; }
+			get
+			{
+				List<List<GridPoint>> rows = new List<List<GridPoint>>();
+				for (int y = 0; y < yCount && grid != null; y++)
+				{
+					List<GridPoint> row = new List<GridPoint>();
+					for (int x = 0; x < xCount; x++)
+						row.Add(grid[x, y]);
+					rows.Add(row);
+				}
+				return rows;
+			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			set { }
+			set
+			{
+				if (value == null || value.Count == 0)
+				{
+					FinalGrid = null;
+					return;
+				}
+				GridPoint[,] rows = new GridPoint[value[0].Count, value.Count];
+				for (int y = 0; y < value.Count; y++)
+					for (int x = 0; x < value[y].Count && x < value[0].Count; x++)
+						rows[x, y] = value[y][x];
+				FinalGrid = rows;
+			}
 		}
 
 		/// <summary>
@@ -755,9 +793,7 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public GridPoint Clone()
 		{
-			// This returns a default GridPoint rather than a copy of this point, so all fields of
-			// the result are zero or default.
-			return default(GridPoint);
+			return (GridPoint)MemberwiseClone();
 		}
 
 		/// <summary>
@@ -767,9 +803,7 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public override int GetHashCode()
 		{
-			// Every point hashes to 0, so in a dictionary all points share one bucket and lookups
-			// degrade to linear search.
-			return 0;
+			return location == null ? 0 : location.GetHashCode();
 		}
 
 		/// <summary>
@@ -779,9 +813,9 @@ namespace FenreLor
 		/// </summary>
 		public BasicVector TotalDelta
 		{
-			// This always returns a default vector, which is zero delta.
+			// From where the point was found to where correction puts it.
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			get { return default(BasicVector); }
+			get { return location == null || correctedLocation == null ? BasicVector.Zero : correctedLocation - location; }
 		}
 
 		/// <summary>
@@ -789,9 +823,8 @@ namespace FenreLor
 		/// </summary>
 		public double LocalDelta
 		{
-			// This always returns 0.
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			get { return 0; }
+			get { return delta == null ? 0 : delta.DistanceFrom(BasicPoint.Origin); }
 		}
 
 		/// <summary>
@@ -841,6 +874,9 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public GridPoint(BasicPoint p) : this()
 		{
+			location = p;
+			correctedLocation = p;
+			scaleR = scaleG = scaleB = 1f;
 		}
 
 		/// <summary>
@@ -853,6 +889,11 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public GridPoint(BasicPoint p, float scaleRed, float scaleGreen, float scaleBlue) : this()
 		{
+			location = p;
+			correctedLocation = p;
+			scaleR = scaleRed;
+			scaleG = scaleGreen;
+			scaleB = scaleBlue;
 		}
 
 		/// <summary>
@@ -862,6 +903,8 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void SetInterpolatedColor(float value)
 		{
+			scaleR = scaleG = scaleB = value;
+			interpolatedColor = true;
 		}
 
 		/// <summary>
@@ -872,9 +915,9 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public int CompareTo(GridPoint other)
 		{
-			// Every pair compares equal, so sorting by this comparison leaves order unspecified
-			// and List.Sort may reorder points arbitrarily.
-			return 0;
+			// Row by row: by Y, then by X.
+			int byY = location.y.CompareTo(other.location.y);
+			return byY != 0 ? byY : location.x.CompareTo(other.location.x);
 		}
 
 		/// <summary>
@@ -883,6 +926,8 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void CalculateDelta()
 		{
+			BasicVector d = TotalDelta;
+			delta = new BasicPoint(d.x, d.y, d.z);
 		}
 
 		/// <summary>
@@ -892,9 +937,7 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public override string ToString()
 		{
-			// This returns null, so string concatenation shows nothing and calling methods on the
-			// result throws.
-			return null;
+			return location + " -> " + correctedLocation + string.Format(System.Globalization.CultureInfo.InvariantCulture, " ({0:0.###}, {1:0.###}, {2:0.###})", scaleR, scaleG, scaleB);
 		}
 
 		/// <summary>
@@ -916,8 +959,11 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static BasicPoint ReadPoint(XmlReader reader)
 		{
-			// This returns a default BasicPoint and does not advance the reader.
-			return default(BasicPoint);
+			// <name x="" y="" z=""/>
+			double Number(string name) => double.Parse(reader.GetAttribute(name) ?? "0", System.Globalization.CultureInfo.InvariantCulture);
+			BasicPoint p = new BasicPoint(Number("x"), Number("y"), Number("z"));
+			reader.Skip();
+			return p;
 		}
 
 		/// <summary>
@@ -927,6 +973,27 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void ReadXml(XmlReader reader)
 		{
+			float Scale(string name) => float.Parse(reader.GetAttribute(name) ?? "1", System.Globalization.CultureInfo.InvariantCulture);
+			scaleR = Scale("r");
+			scaleG = Scale("g");
+			scaleB = Scale("b");
+			bool empty = reader.IsEmptyElement;
+			reader.ReadStartElement();
+			if (empty)
+				return;
+			reader.MoveToContent();
+			while (reader.NodeType == XmlNodeType.Element)
+			{
+				switch (reader.LocalName)
+				{
+					case "location": location = ReadPoint(reader); break;
+					case "corrected": correctedLocation = ReadPoint(reader); break;
+					case "unhomogrified": unhomogrifiedLocation = ReadPoint(reader); break;
+					default: reader.Skip(); break;
+				}
+				reader.MoveToContent();
+			}
+			reader.ReadEndElement();
 		}
 
 		/// <summary>
@@ -936,6 +1003,20 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void WriteXml(XmlWriter writer)
 		{
+			string Text(double value) => value.ToString("R", System.Globalization.CultureInfo.InvariantCulture);
+			writer.WriteAttributeString("r", Text(scaleR));
+			writer.WriteAttributeString("g", Text(scaleG));
+			writer.WriteAttributeString("b", Text(scaleB));
+			foreach (KeyValuePair<string, BasicPoint> point in new[] { new KeyValuePair<string, BasicPoint>("location", location), new KeyValuePair<string, BasicPoint>("corrected", correctedLocation), new KeyValuePair<string, BasicPoint>("unhomogrified", unhomogrifiedLocation) })
+			{
+				if (point.Value == null)
+					continue;
+				writer.WriteStartElement(point.Key);
+				writer.WriteAttributeString("x", Text(point.Value.x));
+				writer.WriteAttributeString("y", Text(point.Value.y));
+				writer.WriteAttributeString("z", Text(point.Value.z));
+				writer.WriteEndElement();
+			}
 		}
 	}
 }
