@@ -542,16 +542,12 @@ namespace GarteLio
 
 		public void ResetPreviewParams()
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			PreviewTransform = null;
 		}
 
 		public void ResetWorkingParams()
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			WorkingTransform = null;
 		}
 
         public void ToggleRoughness(BasicVector facingDirection)
@@ -655,15 +651,25 @@ namespace GarteLio
 		}
 		public BasicPoint GetWeightedCenter()
 		{
-			#region TEMP SPREADSHEET
-			return default(BasicPoint);
-			#endregion
+			return CalcWeightedCenter();
 		}
 		private BasicPoint CalcWeightedCenter()
 		{
-			#region TEMP SPREADSHEET
-			return default(BasicPoint);
-			#endregion
+			// The centroid of the outline's area (shoelace weights); the bounds' centre for an
+			// outline of no area.
+			List<BasicPoint> pts = OutlinePoints(false);
+			double a = 0, cx = 0, cy = 0;
+			for (int i = 0; i < pts.Count; i++)
+			{
+				BasicPoint p = pts[i], q = pts[(i + 1) % pts.Count];
+				double cross = p.x * q.y - q.x * p.y;
+				a += cross;
+				cx += (p.x + q.x) * cross;
+				cy += (p.y + q.y) * cross;
+			}
+			if (Math.Abs(a) < 1e-12)
+				return WorkingBounds.Centroid;
+			return new BasicPoint(cx / (3 * a), cy / (3 * a));
 		}
 		#endregion
 
@@ -875,9 +881,9 @@ namespace GarteLio
 
 		public void ApplyPreviewTransform()
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			if (PreviewTransform != null)
+				Transform(PreviewTransform);
+			PreviewTransform = null;
 		}
 
 		public override bool Update(AbstractStateChange change)
@@ -903,23 +909,21 @@ namespace GarteLio
 
 		public Millimeter GetBoundingLength()
         {
-			#region TEMP SPREADSHEET
-			return null;
-			#endregion
+			// The longer side of the bounds is the length, the shorter the width.
+			BoundingBox b = WorkingBounds;
+			return new Millimeter(Math.Max(b.Width, b.Height));
 		}
 
 		public Millimeter GetBoundingWidth()
         {
-			#region TEMP SPREADSHEET
-			return null;
-			#endregion
+			BoundingBox b = WorkingBounds;
+			return new Millimeter(Math.Min(b.Width, b.Height));
 		}
 
         private BasicVector GetBoundingDiagonal()
         {
-            #region TEMP SPREADSHEET
-            return default(BasicVector);
-            #endregion
+            BoundingBox b = WorkingBounds;
+            return new BasicVector(b.Width, b.Height, 0);
         }
 
         public BasicPlane WorkingPlane
@@ -1022,9 +1026,7 @@ namespace GarteLio
 
 		public virtual void ConvertInchToMM(double scaleFactor)
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			Transform(BasicMatrix.MakeScale(scaleFactor));
 		}
         #endregion
 
@@ -1033,9 +1035,8 @@ namespace GarteLio
 
         public override void GetInfo(ref Dictionary<string, object> info)
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			base.GetInfo(ref info);
+			info["Notes"] = NoteCount;
 		}
 
 		public override string ToString()
