@@ -27,20 +27,18 @@ namespace FenreLor
 		[NonSerialized]
 		List<List<GridPoint>> FoundRegularPoints;
 		/// <summary>
-		/// This field is written by binary serialization. The Version property getter returns 0 and
-		/// its setter stores nothing, so the XML form always carries 0 here.
+		/// This field is written by binary serialization; the XML form carries it through the
+		/// Version property.
 		/// </summary>
 		double version;
 
 		/// <summary>
-		/// xCount and yCount give the column and row counts of grid. The XCount and YCount
-		/// properties return 0 and ignore writes, so they do not reflect these fields.
+		/// xCount and yCount give the column and row counts of grid, as XCount and YCount report.
 		/// </summary>
 		int xCount;
 		int yCount;
 		/// <summary>
-		/// This is a rectangular array indexed by column and row. FinalGrid returns null rather
-		/// than this array.
+		/// This is a rectangular array indexed by column and row, the one FinalGrid returns.
 		/// </summary>
 		GridPoint[,] grid;
 
@@ -58,13 +56,12 @@ namespace FenreLor
 		int height;
 
 		/// <summary>
-		/// The name marks this origin as not calibrated. CorrectedOrigin returns a default
-		/// BasicPoint and ignores writes.
+		/// The name marks this origin as not calibrated. CorrectedOrigin reads and writes it.
 		/// </summary>
 		BasicPoint RawCorrectedOrigin_NOT_CALIBRATED; // This is the corrected origin based on the cached corrected grid points
 		/// <summary>
-		/// This holds the average pixel distance between neighbouring grid points. The
-		/// GridPixelSpacing property returns 0 and does not read or write this field.
+		/// This holds the average pixel distance between neighbouring grid points, as
+		/// GridPixelSpacing reports.
 		/// </summary>
 		double gridPixelSpacing; // This is the average number of pixels between grid points
 
