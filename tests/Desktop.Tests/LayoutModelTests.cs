@@ -75,14 +75,21 @@ namespace Desktop.Tests
             seam.WorkingTransform = BasicMatrix.MakeTranslation(20, 0, 0) * BasicMatrix.CreateAngleAxis(90, 0, 0, 1);
             seam.Rebuild();
 
+            var change = new CompositeStateChange();
+            contour.StartTransaction(change);
             contour.AddSeam(seam);
+            contour.EndTransaction();
             List<NestContour> pieces = contour.Children;
             Assert.Equal(2, pieces.Count);
             Assert.Equal(new[] { 20.0 * 30, 30.0 * 30 }, pieces.Select(p => ((FenreLor.Contour)p).Area).OrderBy(a => a).Select(a => System.Math.Round(a, 6)));
             Assert.True(contour.HasChild(8) && contour.HasChild(9) && !contour.HasChild(7));
             Assert.All(contour.SeamChildren.ToArray(), child => Assert.True(child.SeamAssociations.Contains("S1")));
 
-            // Taking the seam away leaves the part whole.
+            // Undoing the seam leaves the part whole; redoing cuts it again.
+            change.Revert();
+            Assert.Empty(contour.Children);
+            change.Update();
+            Assert.Equal(2, contour.Children.Count);
             contour.RemoveSeam(seam);
             Assert.Empty(contour.Children);
         }

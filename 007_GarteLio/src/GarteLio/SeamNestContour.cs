@@ -27,6 +27,8 @@ namespace GarteLio
         public SeamNestContour()
             : base()
         {
+            // The pieces follow the seams, also when a seam change is undone or redone.
+            seams.ListChanged += () => RebuildSeamChildren(true);
         }
         /// <summary>
         /// Builds from an existing NestContour through the base copy constructor. No seam-specific
@@ -36,6 +38,7 @@ namespace GarteLio
         public SeamNestContour(NestContour cloned)
             : base(cloned)
         {
+            seams.ListChanged += () => RebuildSeamChildren(true);
         }
 
         private StateTrackingList<DynamicSeamGeometry> seams = new StateTrackingList<DynamicSeamGeometry>();
@@ -289,7 +292,6 @@ namespace GarteLio
         {
             ((ObveRex.CompositeGeometry)seam).Owner = this;
             seams.Add(seam);
-            ApplySeam(seam);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -297,14 +299,12 @@ namespace GarteLio
         {
             ((ObveRex.CompositeGeometry)after).Owner = this;
             seams.ModifyItem(before, after);
-            UpdateSeamChildren(after);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RemoveSeam(DynamicSeamGeometry seam)
         {
             seams.Remove(seam);
-            RebuildSeamChildren(true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -433,6 +433,7 @@ namespace GarteLio
         public override void StartTransaction(CompositeStateChange changeList)
         {
             base.StartTransaction(changeList);
+            seams.StartTransaction(changeList);
         }
 
         /// <summary>
@@ -442,6 +443,7 @@ namespace GarteLio
         public override void EndTransaction()
         {
             base.EndTransaction();
+            seams.EndTransaction();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
