@@ -719,6 +719,9 @@ namespace ZENTAREN
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			public LineCollector(Action<DxfLine, BasicMatrix> action, DxfEntity entity, BasicMatrix matrixCS2WCS)
 			{
+				_lineAction = action;
+				_entity = entity;
+				_matrixCS2WCS = matrixCS2WCS;
 			}
 
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -729,16 +732,20 @@ namespace ZENTAREN
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			public override void CreateLine(DxfEntity entity, DrawContext.Wireframe r, WW.Drawing.ArgbColor argbColor, bool argbColorIsAuto, Vector4D pos1, Vector4D pos2)
 			{
+				// Each drawn line of the entity is read as a line on the entity's layer.
+				_lineAction(new DxfLine(new WW.Math.Point3D(pos1.X, pos1.Y, pos1.Z), new WW.Math.Point3D(pos2.X, pos2.Y, pos2.Z)) { Layer = _entity.Layer, Color = _entity.Color }, _matrixCS2WCS);
 			}
 
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			public override void CreatePath(DxfEntity entity, DrawContext.Wireframe r, WW.Drawing.ArgbColor argbColor, bool argbColorIsAuto, IList<Polyline4D> polylines, bool addLast, bool closePath)
 			{
+				AddPolylines(polylines);
 			}
 
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			public override void CreatePathAsOne(DxfEntity entity, DrawContext.Wireframe r, WW.Drawing.ArgbColor argbColor, bool argbColorIsAuto, IList<Polyline4D> polylines, bool addLast, bool closePath)
 			{
+				AddPolylines(polylines);
 			}
 
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -749,6 +756,9 @@ namespace ZENTAREN
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			private void AddPolylines(IList<Polyline4D> polylines)
 			{
+				foreach (Polyline4D polyline in polylines)
+					for (int i = 0; i + 1 < polyline.Count; i++)
+						CreateLine(_entity, null, default(WW.Drawing.ArgbColor), false, polyline[i], polyline[i + 1]);
 			}
 		}
 	}
