@@ -93,7 +93,7 @@ namespace GarteLio
 			get
 			{
 				#region TEMP SPREADSHEET
-				return null;
+				return checkGeometry;
 				#endregion
 			}
 		}
@@ -106,7 +106,7 @@ namespace GarteLio
 		public void AddTagalongGeometry(List<IBasicGeometry> geometryList)
 		{
 			#region TEMP SPREADSHEET
-			return;
+			tagalongGeometry.AddRange(geometryList);
 			#endregion
 		}
 		[XmlIgnore]
@@ -115,13 +115,13 @@ namespace GarteLio
 			get
 			{
 				#region TEMP SPREADSHEET
-				return null;
+				return tagalongGeometry;
 				#endregion
 			}
 			set
 			{
 				#region TEMP SPREADSHEET
-				return;
+				tagalongGeometry = value ?? new List<IBasicGeometry>();
 				#endregion
 			}
 		}
@@ -131,13 +131,13 @@ namespace GarteLio
 			get
 			{
 				#region TEMP SPREADSHEET
-				return null;
+				return tagalongGeometry.ToArray();
 				#endregion
 			}
 			set
 			{
 				#region TEMP SPREADSHEET
-				return;
+				tagalongGeometry = value == null ? new List<IBasicGeometry>() : value.OfType<IBasicGeometry>().ToList();
 				#endregion
 			}
 		}
@@ -269,16 +269,30 @@ namespace GarteLio
 		public void AddSubcontour(Contour subContour, bool forceAdd, bool applyCoordinateSystem)
 		{
 			#region TEMP SPREADSHEET
-			return;
+			base.AddSubcontour(subContour, applyCoordinateSystem);
 			#endregion
 		}
 		#region Hit Testing
 		public void GetEntityLocation(BasicPoint target, double tolerance, bool excludeHoles, out IBasicGeometry entity, out TParameter entityT)
 		{
 			#region TEMP SPREADSHEET
+			// The outline element within the tolerance of the target, and where on it the target
+			// lies; none when the target is farther off.
 			entity = null;
 			entityT = null;
-			return;
+			double nearest = tolerance;
+			foreach (IBasicGeometry g in Geometries)
+			{
+				BasicPoint p = new BasicPoint(target);
+				TParameter t = g.GetParameter(ref p, true);
+				double d = p.DistanceFrom(target);
+				if (d <= nearest)
+				{
+					nearest = d;
+					entity = g;
+					entityT = t;
+				}
+			}
 			#endregion
 		}
 
@@ -290,16 +304,14 @@ namespace GarteLio
 		public virtual IBasicGeometry PickEntity(BasicPickVector pick, bool excludeHoles, out double distance, bool noSplitParentPicks)
 		{
 			#region TEMP SPREADSHEET
-			distance = 0;
-			return null;
+			return base.PickEntity(pick, excludeHoles, out distance);
 			#endregion
 		}
 
 		public override IBasicGeometry PickEntity(PririRen.BasicPickVector pick, bool excludeHoles, out double distance)
 		{
 			#region TEMP SPREADSHEET
-			distance = 0;
-			return null;
+			return base.PickEntity(pick, excludeHoles, out distance);
 			#endregion
 		}
 		#endregion
@@ -459,7 +471,7 @@ namespace GarteLio
 			get
 			{
 				#region TEMP SPREADSHEET
-				return true;
+				return parent != null;
 				#endregion
 			}
 		}
@@ -483,6 +495,12 @@ namespace GarteLio
 		private StateTrackingList<GartelioNote> notes = new StateTrackingList<GartelioNote>();
 
 		private NestSlab owner;
+
+		/// <summary>
+		/// The check regions about the contour, and the geometry that moves with it.
+		/// </summary>
+		private List<Region> checkGeometry = new List<Region>();
+		private List<IBasicGeometry> tagalongGeometry = new List<IBasicGeometry>();
 
 		/// <summary>
 		/// The points of the outline's tessellation, where the working transform puts them when
