@@ -93,7 +93,7 @@ namespace GarteLio
 			get
 			{
 				#region TEMP SPREADSHEET
-				return null;
+				return checkGeometry;
 				#endregion
 			}
 		}
@@ -106,7 +106,7 @@ namespace GarteLio
 		public void AddTagalongGeometry(List<IBasicGeometry> geometryList)
 		{
 			#region TEMP SPREADSHEET
-			return;
+			tagalongGeometry.AddRange(geometryList);
 			#endregion
 		}
 		[XmlIgnore]
@@ -115,13 +115,13 @@ namespace GarteLio
 			get
 			{
 				#region TEMP SPREADSHEET
-				return null;
+				return tagalongGeometry;
 				#endregion
 			}
 			set
 			{
 				#region TEMP SPREADSHEET
-				return;
+				tagalongGeometry = value ?? new List<IBasicGeometry>();
 				#endregion
 			}
 		}
@@ -131,13 +131,13 @@ namespace GarteLio
 			get
 			{
 				#region TEMP SPREADSHEET
-				return null;
+				return tagalongGeometry.ToArray();
 				#endregion
 			}
 			set
 			{
 				#region TEMP SPREADSHEET
-				return;
+				tagalongGeometry = value == null ? new List<IBasicGeometry>() : value.OfType<IBasicGeometry>().ToList();
 				#endregion
 			}
 		}
@@ -269,16 +269,30 @@ namespace GarteLio
 		public void AddSubcontour(Contour subContour, bool forceAdd, bool applyCoordinateSystem)
 		{
 			#region TEMP SPREADSHEET
-			return;
+			base.AddSubcontour(subContour, applyCoordinateSystem);
 			#endregion
 		}
 		#region Hit Testing
 		public void GetEntityLocation(BasicPoint target, double tolerance, bool excludeHoles, out IBasicGeometry entity, out TParameter entityT)
 		{
 			#region TEMP SPREADSHEET
+			// The outline element within the tolerance of the target, and where on it the target
+			// lies; none when the target is farther off.
 			entity = null;
 			entityT = null;
-			return;
+			double nearest = tolerance;
+			foreach (IBasicGeometry g in Geometries)
+			{
+				BasicPoint p = new BasicPoint(target);
+				TParameter t = g.GetParameter(ref p, true);
+				double d = p.DistanceFrom(target);
+				if (d <= nearest)
+				{
+					nearest = d;
+					entity = g;
+					entityT = t;
+				}
+			}
 			#endregion
 		}
 
@@ -290,16 +304,14 @@ namespace GarteLio
 		public virtual IBasicGeometry PickEntity(BasicPickVector pick, bool excludeHoles, out double distance, bool noSplitParentPicks)
 		{
 			#region TEMP SPREADSHEET
-			distance = 0;
-			return null;
+			return base.PickEntity(pick, excludeHoles, out distance);
 			#endregion
 		}
 
 		public override IBasicGeometry PickEntity(PririRen.BasicPickVector pick, bool excludeHoles, out double distance)
 		{
 			#region TEMP SPREADSHEET
-			distance = 0;
-			return null;
+			return base.PickEntity(pick, excludeHoles, out distance);
 			#endregion
 		}
 		#endregion
@@ -459,7 +471,7 @@ namespace GarteLio
 			get
 			{
 				#region TEMP SPREADSHEET
-				return true;
+				return parent != null;
 				#endregion
 			}
 		}
@@ -483,6 +495,12 @@ namespace GarteLio
 		private StateTrackingList<GartelioNote> notes = new StateTrackingList<GartelioNote>();
 
 		private NestSlab owner;
+
+		/// <summary>
+		/// The check regions about the contour, and the geometry that moves with it.
+		/// </summary>
+		private List<Region> checkGeometry = new List<Region>();
+		private List<IBasicGeometry> tagalongGeometry = new List<IBasicGeometry>();
 
 		/// <summary>
 		/// The points of the outline's tessellation, where the working transform puts them when
@@ -542,16 +560,12 @@ namespace GarteLio
 
 		public void ResetPreviewParams()
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			PreviewTransform = null;
 		}
 
 		public void ResetWorkingParams()
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			WorkingTransform = null;
 		}
 
         public void ToggleRoughness(BasicVector facingDirection)
@@ -655,15 +669,25 @@ namespace GarteLio
 		}
 		public BasicPoint GetWeightedCenter()
 		{
-			#region TEMP SPREADSHEET
-			return default(BasicPoint);
-			#endregion
+			return CalcWeightedCenter();
 		}
 		private BasicPoint CalcWeightedCenter()
 		{
-			#region TEMP SPREADSHEET
-			return default(BasicPoint);
-			#endregion
+			// The centroid of the outline's area (shoelace weights); the bounds' centre for an
+			// outline of no area.
+			List<BasicPoint> pts = OutlinePoints(false);
+			double a = 0, cx = 0, cy = 0;
+			for (int i = 0; i < pts.Count; i++)
+			{
+				BasicPoint p = pts[i], q = pts[(i + 1) % pts.Count];
+				double cross = p.x * q.y - q.x * p.y;
+				a += cross;
+				cx += (p.x + q.x) * cross;
+				cy += (p.y + q.y) * cross;
+			}
+			if (Math.Abs(a) < 1e-12)
+				return WorkingBounds.Centroid;
+			return new BasicPoint(cx / (3 * a), cy / (3 * a));
 		}
 		#endregion
 
@@ -875,9 +899,9 @@ namespace GarteLio
 
 		public void ApplyPreviewTransform()
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			if (PreviewTransform != null)
+				Transform(PreviewTransform);
+			PreviewTransform = null;
 		}
 
 		public override bool Update(AbstractStateChange change)
@@ -903,23 +927,21 @@ namespace GarteLio
 
 		public Millimeter GetBoundingLength()
         {
-			#region TEMP SPREADSHEET
-			return null;
-			#endregion
+			// The longer side of the bounds is the length, the shorter the width.
+			BoundingBox b = WorkingBounds;
+			return new Millimeter(Math.Max(b.Width, b.Height));
 		}
 
 		public Millimeter GetBoundingWidth()
         {
-			#region TEMP SPREADSHEET
-			return null;
-			#endregion
+			BoundingBox b = WorkingBounds;
+			return new Millimeter(Math.Min(b.Width, b.Height));
 		}
 
         private BasicVector GetBoundingDiagonal()
         {
-            #region TEMP SPREADSHEET
-            return default(BasicVector);
-            #endregion
+            BoundingBox b = WorkingBounds;
+            return new BasicVector(b.Width, b.Height, 0);
         }
 
         public BasicPlane WorkingPlane
@@ -1022,9 +1044,7 @@ namespace GarteLio
 
 		public virtual void ConvertInchToMM(double scaleFactor)
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			Transform(BasicMatrix.MakeScale(scaleFactor));
 		}
         #endregion
 
@@ -1033,9 +1053,8 @@ namespace GarteLio
 
         public override void GetInfo(ref Dictionary<string, object> info)
 		{
-			#region TEMP SPREADSHEET
-			return;
-			#endregion
+			base.GetInfo(ref info);
+			info["Notes"] = NoteCount;
 		}
 
 		public override string ToString()
