@@ -126,30 +126,48 @@ namespace Gallevan
         }
 
         /// <summary>
-        /// Opens each file in the module whose file extension it has.
+        /// A module opens from the command line, a file or the job browser only where its button
+        /// would: the button is enabled (the licence rule of the constructor).
+        /// </summary>
+        private bool MayOpen(IProductCreator creator)
+        {
+            return this.productButtons.Controls.Cast<ProductButton>().Any(button => button.ProductCreator == creator && button.Enabled);
+        }
+
+        /// <summary>
+        /// Opens each file in the module whose file extension it has, where that module may open.
+        /// A file the module cannot read leaves the window as it was.
         /// </summary>
         public void OpenFiles(string[] files)
         {
             foreach (string file in files)
             {
                 IProductCreator creator = this.Products.FirstOrDefault(product => product.FileExtension != null && file.EndsWith(product.FileExtension, StringComparison.OrdinalIgnoreCase));
-                if (creator != null && (this.currentProduct == null || this.currentProduct.Shutdown()))
+                if (creator != null && this.MayOpen(creator) && (this.currentProduct == null || this.currentProduct.Shutdown()))
                 {
+                    Control control = creator.RestoreModelState(file, this, Hasp);
+                    if (control == null)
+                    {
+                        this.status.Text = Resources._Error + ": " + file;
+                        continue;
+                    }
                     this.currentProduct = creator;
-                    this.ShowProductControl(creator.RestoreModelState(file, this, Hasp));
+                    this.ShowProductControl(control);
                 }
             }
         }
 
         /// <summary>
-        /// Opens the layout module when a job's layout was asked for on the command line.
+        /// Opens the layout module when a job's layout was asked for on the command line, where
+        /// that module may open.
         /// </summary>
         public void OpenStartupLayout()
         {
-            if (StartupLayoutJob != null)
+            TelneVexCreator creator = this.Products.OfType<TelneVexCreator>().First();
+            if (StartupLayoutJob != null && this.MayOpen(creator))
             {
                 StartupLayoutJob = null;
-                this.OpenProduct(this.Products.OfType<TelneVexCreator>().First());
+                this.OpenProduct(creator);
             }
         }
 

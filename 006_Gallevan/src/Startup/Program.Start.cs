@@ -1,9 +1,11 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Windows.Forms;
 using Microsoft.VisualBasic.ApplicationServices;
 using FENDETOSecurity;
@@ -97,11 +99,67 @@ namespace Startup
         }
 
         /// <summary>
-        /// Nothing in the repository tells what the instance set up here (instanceSignal and
-        /// backgroundTimer are only disposed by Main), so it sets up nothing.
+        /// The hand-over between launches of one user: the first launch keeps its process id in
+        /// this file; a later launch leaves its arguments beside it and signals.
+        /// </summary>
+        private static readonly string instanceFile = Path.Combine(Path.GetTempPath(), "Gallevan." + Environment.UserName + ".instance");
+
+        /// <summary>
+        /// Single-instance start. A launch while another runs leaves its arguments for the running
+        /// one, sets instanceSignal and exits. The first launch records itself, and backgroundTimer
+        /// looks for handed-over arguments twice a second and gives them to OnStartupNextInstance.
+        /// The signal is a named event, which reaches another process on Windows; under Mono named
+        /// events stay within their process, so the timer also looks for the argument files.
         /// </summary>
         private static void InitializeInstance(string[] args)
         {
+            instanceSignal = new EventWaitHandle(false, EventResetMode.AutoReset, "Gallevan.Instance." + Environment.UserName);
+            if (IsAnotherInstanceRunning())
+            {
+                File.WriteAllLines(instanceFile + ".args-" + Guid.NewGuid().ToString("N"), args);
+                instanceSignal.Set();
+                Log("Handed over to the running Gallevan: " + string.Join(" ", args));
+                Environment.Exit(0);
+            }
+            File.WriteAllText(instanceFile, Process.GetCurrentProcess().Id.ToString());
+            backgroundTimer = new System.Threading.Timer(state => TakeHandedOverArguments(), null, 500, 500);
+        }
+
+        private static bool IsAnotherInstanceRunning()
+        {
+            if (!File.Exists(instanceFile) || !int.TryParse(File.ReadAllText(instanceFile), out int id) || id == Process.GetCurrentProcess().Id)
+            {
+                return false;
+            }
+            try
+            {
+                return !Process.GetProcessById(id).HasExited;
+            }
+            catch (ArgumentException)
+            {
+                // No process has that id any more: the last first launch has ended.
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Runs on the timer's thread: each file of handed-over arguments goes, on the window's
+        /// thread, to OnStartupNextInstance, then is deleted.
+        /// </summary>
+        private static void TakeHandedOverArguments()
+        {
+            MainForm mainForm = currentMainForm;
+            instanceSignal.WaitOne(0);
+            if (mainForm == null || !mainForm.IsHandleCreated)
+            {
+                return;
+            }
+            foreach (string file in Directory.GetFiles(Path.GetDirectoryName(instanceFile), Path.GetFileName(instanceFile) + ".args-*"))
+            {
+                string[] args = File.ReadAllLines(file);
+                File.Delete(file);
+                mainForm.BeginInvoke(new Action(() => OnStartupNextInstance(mainForm, new StartupNextInstanceEventArgs(new ReadOnlyCollection<string>(args), true))));
+            }
         }
 
         /// <summary>
@@ -144,6 +202,8 @@ namespace Startup
         {
             string[] args = e.CommandLine.ToArray();
             e.BringToForeground = true;
+            currentMainForm?.Activate();
+            ProcessCommandLine(args);
             ApplyCommandLineOptions(args);
             currentMainForm?.OpenFiles(args.Where(File.Exists).ToArray());
             currentMainForm?.OpenStartupLayout();
