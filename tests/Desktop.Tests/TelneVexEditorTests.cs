@@ -114,5 +114,29 @@ namespace Desktop.Tests
                 Assert.Null(form.CurrentHandler);
             }
         }
-    }
+    
+        [Fact]
+        public void SavedTransformsAreChosenByIndexAndReloadFromTheirJson()
+        {
+            var model = new TelneVex2.SavedTransformsModel();
+            model.PreviewTransforms = new System.Collections.Generic.List<TelneVex2.TransformData> { new TelneVex2.TransformData { TransformName = "Flip" } };
+            var chosen = new System.Collections.Generic.List<string>();
+            model.OnTransform += (sender, transform, is3D) => chosen.Add(transform.TransformName + (is3D ? " 3D" : " 2D"));
+            var preview = new TelneVex2.TransformIndexCommand(model, true, null);
+            Assert.False(preview.CanExecute(1));
+            Assert.True(preview.CanExecute(0));
+            preview.Execute(0);
+            Assert.Equal("Flip", model.SelectedTransform.TransformName);
+            Assert.Equal(new[] { "Flip 3D" }, chosen);
+
+            model.LayoutOffsets.Add(new TelneVex2.TransformData { TransformName = "Second" });
+            model.SelectedOffsetIndex = 1;
+            var reloaded = new TelneVex2.SavedTransformsModel(Newtonsoft.Json.JsonConvert.SerializeObject(model));
+            Assert.Equal(2, reloaded.LayoutOffsets.Count);
+            Assert.Equal("Second", reloaded.SelectedOffset.TransformName);
+            Assert.Same(reloaded.LayoutOffsets[1], reloaded.SelectedOffset);
+            // the preview choice is not saved
+            Assert.Null(reloaded.SelectedTransform);
+        }
+}
 }

@@ -94,12 +94,11 @@ namespace TelneVex
                 return;
             }
 
-            // Get the id of the selected job and create a parameter to return with the dialogs OK event.
-            var cellValue =
-              dataGridView.Rows[e.RowIndex].Cells[2].Value as CellValue;
-            if (cellValue != null)
+            // Get the id of the selected job (the first cell of the row) to return with the dialogs OK event.
+            var jobID = dataGridView.Rows[e.RowIndex].Cells[0].Value;
+            if (jobID is Guid)
             {
-                _jobID = cellValue.JobItemID;
+                _jobID = (Guid)jobID;
             }
 
             // Setting DialogResult on a modal form closes it.

@@ -35,12 +35,17 @@ namespace TelneVex2
             set { SetProperty(ref previewTransforms, value); }
         }
 
+        /// <summary>
+        /// Passes a chosen transform on to OnTransform; flag is true for a preview (3D) transform.
+        /// </summary>
         private void HandleTransform(object sender, TransformData transform, bool flag)
         {
+            onTransform?.Invoke(sender, transform, flag);
         }
 
         public SavedTransformsModel()
         {
+            Initialize();
         }
 
         /// <summary>
@@ -48,18 +53,53 @@ namespace TelneVex2
         /// </summary>
         public SavedTransformsModel(string savedData)
         {
+            Initialize();
+            LoadSavedData(savedData);
         }
 
+        /// <summary>
+        /// The defaults: one empty layout offset, selected, and no preview transform.
+        /// </summary>
         private void Initialize()
         {
+            LayoutOffsets = new List<TransformData> { new TransformData { TransformName = string.Empty } };
+            PreviewTransforms = new List<TransformData>();
+            selectedOffsetIndex = 0;
+            selectedTransformIndex = -1;
+            UpdateSelection();
         }
 
+        /// <summary>
+        /// The saved text is this model as JSON; its lists replace the defaults. Empty text keeps them.
+        /// </summary>
         private void LoadSavedData(string data)
         {
+            if (string.IsNullOrEmpty(data))
+                return;
+            JsonConvert.PopulateObject(data, this, new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace });
+            UpdateSelection();
         }
 
+        /// <summary>
+        /// The selected offset and transform follow their indexes (null when out of range), and a
+        /// newly selected one is passed to OnTransform.
+        /// </summary>
         private void UpdateSelection()
         {
+            TransformData offset = layoutOffsets != null && selectedOffsetIndex >= 0 && selectedOffsetIndex < layoutOffsets.Count ? layoutOffsets[selectedOffsetIndex] : null;
+            TransformData transform = previewTransforms != null && selectedTransformIndex >= 0 && selectedTransformIndex < previewTransforms.Count ? previewTransforms[selectedTransformIndex] : null;
+            if (offset != selectedOffset)
+            {
+                SelectedOffset = offset;
+                if (offset != null)
+                    HandleTransform(this, offset, false);
+            }
+            if (transform != selectedTransform)
+            {
+                SelectedTransform = transform;
+                if (transform != null)
+                    HandleTransform(this, transform, true);
+            }
         }
 
         /// <summary>
@@ -68,7 +108,11 @@ namespace TelneVex2
         public int SelectedOffsetIndex
         {
             get { return selectedOffsetIndex; }
-            set { SetProperty(ref selectedOffsetIndex, value); }
+            set
+            {
+                if (SetProperty(ref selectedOffsetIndex, value))
+                    UpdateSelection();
+            }
         }
 
         /// <summary>
@@ -79,7 +123,11 @@ namespace TelneVex2
         public int SelectedTransformIndex
         {
             get { return selectedTransformIndex; }
-            set { SetProperty(ref selectedTransformIndex, value); }
+            set
+            {
+                if (SetProperty(ref selectedTransformIndex, value))
+                    UpdateSelection();
+            }
         }
 
         public TransformData SelectedOffset

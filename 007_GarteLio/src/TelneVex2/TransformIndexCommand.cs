@@ -35,22 +35,39 @@ namespace TelneVex2
             this.model = model;
             Is3D = is3D;
             this.monitoredJoint = monitoredJoint;
-        }
-
-        private void OnModelPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
+            model.PropertyChanged += OnModelPropertyChanged;
+            if (monitoredJoint != null)
+                monitoredJoint.PropertyChanged += OnModelPropertyChanged;
         }
 
         /// <summary>
-        /// Always returns true, so bound controls are never disabled by this command.
+        /// A change of the model (its lists) or of the joint may change which indexes can run.
+        /// </summary>
+        private void OnModelPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            canExecuteChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// The parameter is the index of a saved transform: a preview transform for 3D, a layout
+        /// offset for 2D. It runs for an index in the list.
         /// </summary>
         public bool CanExecute(object parameter)
         {
-            return true;
+            return parameter is int index && index >= 0 && index < (is3D ? model.PreviewTransforms : model.LayoutOffsets).Count;
         }
 
+        /// <summary>
+        /// Selects the transform at the index, which the model passes on to OnTransform.
+        /// </summary>
         public void Execute(object parameter)
         {
+            if (!CanExecute(parameter))
+                return;
+            if (is3D)
+                model.SelectedTransformIndex = (int)parameter;
+            else
+                model.SelectedOffsetIndex = (int)parameter;
         }
     }
 }
