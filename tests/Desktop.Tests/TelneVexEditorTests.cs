@@ -94,11 +94,19 @@ namespace Desktop.Tests
                     Assert.True(item.PickHandler.IsActive);
                     Assert.True(item.Checked);
                 }
+                // the tool strip's fly-outs hold the edge and the counter tools on the same handlers
+                PMFlyoutToolstripButton edges = form.ToolStrip.Items.OfType<PMFlyoutToolstripButton>().First();
+                Assert.Equal(new[] { 8, 9 }, form.ToolStrip.Items.OfType<PMFlyoutToolstripButton>().Select(flyout => flyout.DropDownItems.Count));
+                PMToolStripMenuItem parallel = (PMToolStripMenuItem)edges.DropDownItems[2];
+                parallel.PerformClick();
+                Assert.Same(parallel.PickHandler, form.CurrentHandler);
+                Assert.Same(parallel, edges.GetActiveButton());
+                Assert.Same(((PMToolStripMenuItem)tools.DropDownItems[2]).PickHandler, parallel.PickHandler);
+
                 // clicking the current tool again leaves its mode
-                PMToolStripMenuItem last = (PMToolStripMenuItem)tools.DropDownItems[tools.DropDownItems.Count - 1];
-                last.PerformClick();
+                parallel.PerformClick();
                 Assert.Null(form.CurrentHandler);
-                Assert.False(last.Checked);
+                Assert.False(parallel.Checked);
 
                 // the accelerator settings: N adds a note (menu item and button share the handler),
                 // Ctrl+Shift+C turns a hole into a part, Escape leaves the tool

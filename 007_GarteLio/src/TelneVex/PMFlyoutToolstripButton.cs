@@ -45,37 +45,83 @@ namespace TelneVex
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void CheckDefaultButtons()
 		{
+			foreach (ToolStripItem item in this.DropDownItems)
+			{
+				if (item is ToolStripMenuItem menuItem)
+				{
+					menuItem.Checked = menuItem == this.DefaultItem;
+				}
+			}
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public PMTool GetActiveButton()
 		{
+			foreach (ToolStripItem item in this.DropDownItems)
+			{
+				if (item is PMTool tool && tool.PickHandler != null && tool.PickHandler.IsActive)
+				{
+					return tool;
+				}
+			}
 			return null;
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public PMFlyoutToolstripButton()
 		{
+			this.InitializeComponent();
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void SetImage()
 		{
+			PMTool tool = this.DefaultItem as PMTool;
+			this.Image = tool?.CurrentImage;
+			this.Text = this.DefaultItem?.Text;
+			bool active = this.GetActiveButton() != null;
+			this.timerColorBlinking.Enabled = active;
+			this.BackColor = active ? selColor : backColor;
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void timerColorBlinking_Tick(object sender, EventArgs e)
 		{
+			// While a tool of the fly-out is active the button blinks between the selected and
+			// the hover colour; otherwise it stops on the plain colour.
+			if (this.GetActiveButton() == null)
+			{
+				this.timerColorBlinking.Enabled = false;
+				this.BackColor = backColor;
+				return;
+			}
+			this.BackColor = this.BackColor == selColor ? overColor : selColor;
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void AddMenuItemsDynamic(PMToolStripMenuItem flyoutToolstrip)
 		{
+			// The first tool of the fly-out is the button's default until another is picked.
+			if (this.DefaultItem == null)
+			{
+				this.DefaultItem = flyoutToolstrip;
+				this.pickhandler = flyoutToolstrip.PickHandler;
+			}
+			flyoutToolstrip.CheckedChanged += (sender, e) => this.SetImage();
+			this.SetImage();
+			this.CheckDefaultButtons();
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void FlyoutToolStrip_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
 		{
+			if (e.ClickedItem is PMToolStripMenuItem item)
+			{
+				this.DefaultItem = item;
+				this.pickhandler = item.PickHandler;
+				this.CheckDefaultButtons();
+				this.SetImage();
+			}
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -106,11 +152,29 @@ namespace TelneVex
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing && this.components != null)
+			{
+				this.components.Dispose();
+			}
+			base.Dispose(disposing);
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void InitializeComponent()
 		{
+			this.components = new Container();
+			this.timerColorBlinking = new Timer(this.components) { Interval = 500 };
+			this.timerColorBlinking.Tick += this.timerColorBlinking_Tick;
+			this.DropDownItemClicked += this.FlyoutToolStrip_ItemClicked;
+			// A click on the button itself runs its default tool.
+			this.ButtonClick += (sender, e) => this.DefaultItem?.PerformClick();
+			this.DropDown.ItemAdded += (sender, e) =>
+			{
+				if (e.Item is PMToolStripMenuItem item)
+				{
+					this.AddMenuItemsDynamic(item);
+				}
+			};
 		}
 		
 		/// <summary>

@@ -93,7 +93,7 @@ namespace TelneVex
 
       // Left: the layer tree above the notes panel; right: the 3D view.
       this.layerTree = new TreeView { Dock = DockStyle.Fill };
-      this.notesList = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
+      this.notesList = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false, FormattingEnabled = true };
       this.noteText = new TextBox { Dock = DockStyle.Bottom, Multiline = true, Height = 60 };
       this.notesList.SelectedIndexChanged += (sender, e) => this.noteText.Text = (this.notesList.SelectedItem as GartelioNote)?.Text ?? string.Empty;
       this.noteText.TextChanged += (sender, e) => this.EditSelectedNote(this.noteText.Text);
@@ -104,7 +104,8 @@ namespace TelneVex
       notesBox.Controls.Add(this.notesList);
       notesBox.Controls.Add(this.noteText);
       this.Context3DControl = new Context3DControl { Dock = DockStyle.Fill };
-      this.split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 200, FixedPanel = FixedPanel.Panel1 };
+      // Sized before the splitter is placed, so the distance holds; docking then sizes it.
+      this.split = new SplitContainer { Size = new System.Drawing.Size(800, 600), SplitterDistance = 200, FixedPanel = FixedPanel.Panel1, Dock = DockStyle.Fill };
       this.split.Panel1.Controls.Add(layersBox);
       this.split.Panel1.Controls.Add(notesBox);
       this.split.Panel2.Controls.Add(this.Context3DControl);
@@ -123,23 +124,27 @@ namespace TelneVex
     private void CreatePickTools()
     {
       Accelerators keys = Accelerators.Default;
-      this.AddTool(new HorizontalTool.HorizontalPickHandler(), new HorizontalTool.HorizontalPickHandler.HorizontalMenuItem(), keys.Horizontal);
-      this.AddTool(new PerpendicularTool.PerpendicularPickHandler(), new PerpendicularTool.PerpendicularPickHandler.PerpendicularMenuItem(), keys.Perpendicular);
-      this.AddTool(new ParallelTool.ParallelPickHandler(), new ParallelTool.ParallelPickHandler.ParallelMenuItem(), keys.Parallel);
-      this.AddTool(new AlignColinearHandlers.AlignColinearPickHandler(), new AlignColinearHandlers.AlignColinearPickHandler.AlignColinearMenuItem(), keys.Colinear);
-      this.AddTool(new CommonLine(), new CommonLine.CLMI(), keys.CommonLine);
-      this.AddTool(new CommonLineBasic(), new CommonLineBasic.CommonLineBasicMI(), keys.CommonLineCoLinear);
-      this.AddTool(new MoveEdgeHandlers.MoveEdgePickHandler(), new MoveEdgeHandlers.MoveEdgePickHandler.CommonLineMenuItem(), Keys.None);
-      this.AddTool(new OrientEdgeHandlers.OrientEdgePickHandler(), new OrientEdgeHandlers.OrientEdgePickHandler.OrientPartMenuItem(), keys.Orient);
-      this.AddTool(new AssignBackSplash(), new AssignBackSplash.AssignBackSplashMI(), keys.AssignSplash);
-      this.AddTool(new AssignBuildUp(), new AssignBuildUp.AssignBuildupMI(), keys.AssignBuildup);
-      this.AddTool(new AssignWaterfallHandler(), new AssignWaterfallHandler.GroupWaterfallMenuItem(), keys.AssignWaterfall);
-      this.AddTool(new CuttingGeometryAssignment.AssignCuttingGeometryPickHandler(), new CuttingGeometryAssignment.AssignCuttingGeometryPickHandler.AssignCuttingGeometryMenuItem(), Keys.None);
-      this.AddTool(new RotateCounterHandlers.RotateCounterPickHandler(), new RotateCounterHandlers.RotateCounterPickHandler.Rotate90MenuItem(), keys.Rotate90);
-      this.AddTool(new RotateClockWisePickHandler(), new RotateClockWisePickHandler.PMRotateClockWiseToolStripMenuItem(), keys.Rotate180);
-      this.AddTool(new RotateConterClockWisePickHandler(), new RotateConterClockWisePickHandler.PMRotateConterClockWiseToolStripMenuItem(), keys.RotateCCW);
-      this.AddTool(new CounterTools.CounterPickHandler(), new CounterTools.CounterPickHandler.DeleteCounterMenuItem(), keys.DeleteCounters);
-      this.AddTool(new FillHoleHandler(), new FillHoleHandler.HoleToPartMenuItem(), keys.ConvertHoleToPart);
+      PMFlyoutToolstripButton edgeTools = new PMFlyoutToolstripButton();
+      PMFlyoutToolstripButton counterTools = new PMFlyoutToolstripButton();
+      this.toolStrip.Items.Add(edgeTools);
+      this.toolStrip.Items.Add(counterTools);
+      this.AddTool(new HorizontalTool.HorizontalPickHandler(), () => new HorizontalTool.HorizontalPickHandler.HorizontalMenuItem(), keys.Horizontal, edgeTools);
+      this.AddTool(new PerpendicularTool.PerpendicularPickHandler(), () => new PerpendicularTool.PerpendicularPickHandler.PerpendicularMenuItem(), keys.Perpendicular, edgeTools);
+      this.AddTool(new ParallelTool.ParallelPickHandler(), () => new ParallelTool.ParallelPickHandler.ParallelMenuItem(), keys.Parallel, edgeTools);
+      this.AddTool(new AlignColinearHandlers.AlignColinearPickHandler(), () => new AlignColinearHandlers.AlignColinearPickHandler.AlignColinearMenuItem(), keys.Colinear, edgeTools);
+      this.AddTool(new CommonLine(), () => new CommonLine.CLMI(), keys.CommonLine, edgeTools);
+      this.AddTool(new CommonLineBasic(), () => new CommonLineBasic.CommonLineBasicMI(), keys.CommonLineCoLinear, edgeTools);
+      this.AddTool(new MoveEdgeHandlers.MoveEdgePickHandler(), () => new MoveEdgeHandlers.MoveEdgePickHandler.CommonLineMenuItem(), Keys.None, edgeTools);
+      this.AddTool(new OrientEdgeHandlers.OrientEdgePickHandler(), () => new OrientEdgeHandlers.OrientEdgePickHandler.OrientPartMenuItem(), keys.Orient, edgeTools);
+      this.AddTool(new AssignBackSplash(), () => new AssignBackSplash.AssignBackSplashMI(), keys.AssignSplash, counterTools);
+      this.AddTool(new AssignBuildUp(), () => new AssignBuildUp.AssignBuildupMI(), keys.AssignBuildup, counterTools);
+      this.AddTool(new AssignWaterfallHandler(), () => new AssignWaterfallHandler.GroupWaterfallMenuItem(), keys.AssignWaterfall, counterTools);
+      this.AddTool(new CuttingGeometryAssignment.AssignCuttingGeometryPickHandler(), () => new CuttingGeometryAssignment.AssignCuttingGeometryPickHandler.AssignCuttingGeometryMenuItem(), Keys.None, counterTools);
+      this.AddTool(new RotateCounterHandlers.RotateCounterPickHandler(), () => new RotateCounterHandlers.RotateCounterPickHandler.Rotate90MenuItem(), keys.Rotate90, counterTools);
+      this.AddTool(new RotateClockWisePickHandler(), () => new RotateClockWisePickHandler.PMRotateClockWiseToolStripMenuItem(), keys.Rotate180, counterTools);
+      this.AddTool(new RotateConterClockWisePickHandler(), () => new RotateConterClockWisePickHandler.PMRotateConterClockWiseToolStripMenuItem(), keys.RotateCCW, counterTools);
+      this.AddTool(new CounterTools.CounterPickHandler(), () => new CounterTools.CounterPickHandler.DeleteCounterMenuItem(), keys.DeleteCounters, counterTools);
+      this.AddTool(new FillHoleHandler(), () => new FillHoleHandler.HoleToPartMenuItem(), keys.ConvertHoleToPart, counterTools);
       EditNotesPickHandler notes = new EditNotesPickHandler();
       this.AddTool(notes, new EditNotesPickHandler.NotesMenuItem(), keys.AddNote);
       this.AddTool(notes, new EditNotesPickHandler.NotesButton(), keys.AddNote);
@@ -158,7 +163,17 @@ namespace TelneVex
       }
     }
 
-    private void AddTool(AbstractPickHandler handler, PMTool tool, Keys shortcut)
+    /// <summary>
+    /// A tool folder's command: its menu item goes in the Tools menu, and another item of the same
+    /// class, on the same handler, in the tool strip's fly-out.
+    /// </summary>
+    private void AddTool(AbstractPickHandler handler, Func<PMToolStripMenuItem> newItem, Keys shortcut, PMFlyoutToolstripButton flyout)
+    {
+      this.AddTool(handler, newItem(), shortcut);
+      this.AddTool(handler, newItem(), shortcut, flyout.DropDownItems);
+    }
+
+    private void AddTool(AbstractPickHandler handler, PMTool tool, Keys shortcut, ToolStripItemCollection items = null)
     {
       handler.PMForm = this;
       handler.Shortcut = shortcut;
@@ -167,7 +182,9 @@ namespace TelneVex
       ToolStripItem item = (ToolStripItem)tool;
       if (string.IsNullOrEmpty(item.Text))
         item.Text = handler.CommandName;
-      if (item is ToolStripMenuItem)
+      if (items != null)
+        items.Add(item);
+      else if (item is ToolStripMenuItem)
         this.toolsMenu.DropDownItems.Add(item);
       else
         this.toolStrip.Items.Add(item);

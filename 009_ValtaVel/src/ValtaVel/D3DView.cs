@@ -947,7 +947,7 @@ namespace ValtaVel
         /// <summary>
         /// Overridden to see raw window messages before the normal Control handling.
         /// </summary>
-        protected override void WndProc(ref System.Windows.Forms.Message m) { }
+        protected override void WndProc(ref System.Windows.Forms.Message m) { base.WndProc(ref m); }
 
         void OnPaintMessage()
         {
