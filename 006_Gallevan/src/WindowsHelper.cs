@@ -16,6 +16,6 @@ namespace Gallevan
         /// <summary>
         /// True where WPF (PresentationFramework) loads: on Windows, not under Mono.
         /// </summary>
-        public static readonly bool WpfLoads = Type.GetType("System.Windows.Window, PresentationFramework, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35") != null;
+        public static readonly bool WpfLoads = PelleVio.WpfSupport.WpfLoads;
     }
 }

@@ -103,17 +103,31 @@ namespace TelneVex
       GroupBox notesBox = new GroupBox { Text = "Notes", Dock = DockStyle.Bottom, Height = 200 };
       notesBox.Controls.Add(this.notesList);
       notesBox.Controls.Add(this.noteText);
+      // The reserved-area panel is WPF: where WPF does not load (Mono) the form has none.
+      GroupBox reservedAreasBox = new GroupBox { Text = "Reserved areas", Dock = DockStyle.Bottom, Height = 240, Visible = WpfSupport.WpfLoads };
+      if (WpfSupport.WpfLoads)
+        this.AddReservedAreaPanel(reservedAreasBox);
       this.Context3DControl = new Context3DControl { Dock = DockStyle.Fill };
       // Sized before the splitter is placed, so the distance holds; docking then sizes it.
       this.split = new SplitContainer { Size = new System.Drawing.Size(800, 600), SplitterDistance = 200, FixedPanel = FixedPanel.Panel1, Dock = DockStyle.Fill };
       this.split.Panel1.Controls.Add(layersBox);
       this.split.Panel1.Controls.Add(notesBox);
+      this.split.Panel1.Controls.Add(reservedAreasBox);
       this.split.Panel2.Controls.Add(this.Context3DControl);
 
       this.Controls.Add(this.split);
       this.Controls.Add(this.toolStrip);
       this.Controls.Add(this.productMenu);
       this.Controls.Add(this.statusStrip);
+    }
+
+    /// <summary>
+    /// WPF types stay in a method of their own, which Mono never compiles.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void AddReservedAreaPanel(Control host)
+    {
+      host.Controls.Add(new System.Windows.Forms.Integration.ElementHost { Dock = DockStyle.Fill, Child = new ReservedAreaProperties { Form = this } });
     }
 
     /// <summary>
