@@ -59,6 +59,8 @@ namespace Desktop.Tests
                 form.Layout.slabs.Add(new NestSlab());
                 form.Layout.notes.Add(new GartelioNote { Text = "Seam here" });
                 form.Layout.properties["Customer"] = "Rossi";
+                form.Layout.DXFPath = "job1/counters.dxf";
+                form.Layout.SawParameters = new SawParameters("Blade", 350, 3.2, 5);
                 Assert.True(form.SaveLayout(file));
                 mainForm.CloseProduct();
 
@@ -66,6 +68,8 @@ namespace Desktop.Tests
                 Assert.Equal(2, reopened.Layout.slabs.Count);
                 Assert.Equal("Seam here", Assert.Single(reopened.Layout.notes).Text);
                 Assert.Equal("Rossi", reopened.Layout.properties["Customer"]);
+                Assert.Equal("job1/counters.dxf", reopened.Layout.DXFPath);
+                Assert.Equal(new SawParameters("Blade", 350, 3.2, 5), reopened.Layout.SawParameters);
                 Assert.Equal(file, reopened.LayoutFilename);
 
                 // a missing file or one that is no layout opens nothing and keeps the open layout

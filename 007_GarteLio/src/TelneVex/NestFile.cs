@@ -77,6 +77,7 @@ namespace TelneVex
 		const string NotesEntry = "Notes.xml";
 		const string GroupsEntry = "Groups.xml";
 		const string PropertiesEntry = "Properties.xml";
+		const string NestDataEntry = "NestData.xml";
 
 		public NestFile()
 		{
@@ -164,12 +165,18 @@ namespace TelneVex
 		}
 
 		/// <summary>
-		/// The file's own settings travel with its property dictionary.
+		/// The property dictionary, and beside it the file's own settings (DXF path, saw, image
+		/// enhancement) in the form a layout keeps them in the database.
 		/// </summary>
 		bool WriteProperties(ZipArchive zip)
 		{
 			propertySerializer = propertySerializer ?? new XmlSerializer(typeof(SerializableDictionary<string, object>), new[] { typeof(Filter), typeof(SawParameters) });
-			return WriteEntry(zip, PropertiesEntry, propertySerializer, properties);
+			if (!WriteEntry(zip, PropertiesEntry, propertySerializer, properties))
+				return false;
+			byte[] nestData = new DBNestData { DXFPath = DXFPath, Saw = SawParameters, ImageEnhancement = ImageEnhancement }.Serialize();
+			using (Stream stream = zip.GetFile(NestDataEntry).OpenWrite(true))
+				stream.Write(nestData, 0, nestData.Length);
+			return true;
 		}
 
 		bool WriteRemnantOutlines(ZipArchive zip, IProgress<uint> status)
@@ -241,8 +248,24 @@ namespace TelneVex
 			properties = ReadEntry(zip, PropertiesEntry, propertySerializer) as SerializableDictionary<string, object> ?? new SerializableDictionary<string, object>();
 		}
 
+		/// <summary>
+		/// The file's own settings, where the file has them.
+		/// </summary>
 		void RestoreExtraEntries(ZipArchive zip)
 		{
+			AbstractFile file = zip.GetFile(NestDataEntry);
+			if (!file.Exists)
+				return;
+			DBNestData nestData = new DBNestData();
+			using (MemoryStream stream = new MemoryStream())
+			{
+				using (Stream source = file.OpenRead())
+					source.CopyTo(stream);
+				nestData.Deserialize(stream.ToArray());
+			}
+			DXFPath = nestData.DXFPath;
+			SawParameters = nestData.Saw;
+			ImageEnhancement = nestData.ImageEnhancement;
 		}
 
 		void RestoreRemnantOutlines(ZipArchive zip, D3DView device, bool usePartialResolution, bool disableHighResolutionFiltering, IProgress<uint> status)
