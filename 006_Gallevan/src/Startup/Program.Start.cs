@@ -133,7 +133,9 @@ namespace Startup
             }
             try
             {
-                return !Process.GetProcessById(id).HasExited;
+                // A process that started after the file was written only reuses the id of an ended one.
+                Process process = Process.GetProcessById(id);
+                return !process.HasExited && process.StartTime <= File.GetLastWriteTime(instanceFile);
             }
             catch (ArgumentException)
             {
