@@ -16,6 +16,6 @@ namespace Gallevan
         /// <summary>
         /// True where WPF (PresentationFramework) loads: on Windows, not under Mono.
         /// </summary>
-        public static readonly bool WpfLoads = GarteLio.Utilities.WpfLoads;
+        public static readonly bool WpfLoads = PelleVio.WpfSupport.WpfLoads;
     }
 }

@@ -59,6 +59,8 @@ namespace Desktop.Tests
                 form.Layout.slabs.Add(new NestSlab());
                 form.Layout.notes.Add(new GartelioNote { Text = "Seam here" });
                 form.Layout.properties["Customer"] = "Rossi";
+                form.Layout.DXFPath = "job1/counters.dxf";
+                form.Layout.SawParameters = new SawParameters("Blade", 350, 3.2, 5);
                 Assert.True(form.SaveLayout(file));
                 mainForm.CloseProduct();
 
@@ -66,6 +68,8 @@ namespace Desktop.Tests
                 Assert.Equal(2, reopened.Layout.slabs.Count);
                 Assert.Equal("Seam here", Assert.Single(reopened.Layout.notes).Text);
                 Assert.Equal("Rossi", reopened.Layout.properties["Customer"]);
+                Assert.Equal("job1/counters.dxf", reopened.Layout.DXFPath);
+                Assert.Equal(new SawParameters("Blade", 350, 3.2, 5), reopened.Layout.SawParameters);
                 Assert.Equal(file, reopened.LayoutFilename);
 
                 // a missing file or one that is no layout opens nothing and keeps the open layout
@@ -95,11 +99,19 @@ namespace Desktop.Tests
                     Assert.True(item.PickHandler.IsActive);
                     Assert.True(item.Checked);
                 }
+                // the tool strip's fly-outs hold the edge and the counter tools on the same handlers
+                PMFlyoutToolstripButton edges = form.ToolStrip.Items.OfType<PMFlyoutToolstripButton>().First();
+                Assert.Equal(new[] { 8, 9 }, form.ToolStrip.Items.OfType<PMFlyoutToolstripButton>().Select(flyout => flyout.DropDownItems.Count));
+                PMToolStripMenuItem parallel = (PMToolStripMenuItem)edges.DropDownItems[2];
+                parallel.PerformClick();
+                Assert.Same(parallel.PickHandler, form.CurrentHandler);
+                Assert.Same(parallel, edges.GetActiveButton());
+                Assert.Same(((PMToolStripMenuItem)tools.DropDownItems[2]).PickHandler, parallel.PickHandler);
+
                 // clicking the current tool again leaves its mode
-                PMToolStripMenuItem last = (PMToolStripMenuItem)tools.DropDownItems[tools.DropDownItems.Count - 1];
-                last.PerformClick();
+                parallel.PerformClick();
                 Assert.Null(form.CurrentHandler);
-                Assert.False(last.Checked);
+                Assert.False(parallel.Checked);
 
                 // the accelerator settings: N adds a note (menu item and button share the handler),
                 // Ctrl+Shift+C turns a hole into a part, Escape leaves the tool
@@ -115,5 +127,29 @@ namespace Desktop.Tests
                 Assert.Null(form.CurrentHandler);
             }
         }
-    }
+    
+        [Fact]
+        public void SavedTransformsAreChosenByIndexAndReloadFromTheirJson()
+        {
+            var model = new TelneVex2.SavedTransformsModel();
+            model.PreviewTransforms = new System.Collections.Generic.List<TelneVex2.TransformData> { new TelneVex2.TransformData { TransformName = "Flip" } };
+            var chosen = new System.Collections.Generic.List<string>();
+            model.OnTransform += (sender, transform, is3D) => chosen.Add(transform.TransformName + (is3D ? " 3D" : " 2D"));
+            var preview = new TelneVex2.TransformIndexCommand(model, true, null);
+            Assert.False(preview.CanExecute(1));
+            Assert.True(preview.CanExecute(0));
+            preview.Execute(0);
+            Assert.Equal("Flip", model.SelectedTransform.TransformName);
+            Assert.Equal(new[] { "Flip 3D" }, chosen);
+
+            model.LayoutOffsets.Add(new TelneVex2.TransformData { TransformName = "Second" });
+            model.SelectedOffsetIndex = 1;
+            var reloaded = new TelneVex2.SavedTransformsModel(Newtonsoft.Json.JsonConvert.SerializeObject(model));
+            Assert.Equal(2, reloaded.LayoutOffsets.Count);
+            Assert.Equal("Second", reloaded.SelectedOffset.TransformName);
+            Assert.Same(reloaded.LayoutOffsets[1], reloaded.SelectedOffset);
+            // the preview choice is not saved
+            Assert.Null(reloaded.SelectedTransform);
+        }
+}
 }

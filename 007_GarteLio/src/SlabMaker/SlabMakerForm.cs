@@ -99,13 +99,13 @@ namespace SlabMaker {
 			Slab slab = new Slab { SlabID = Guid.NewGuid() };
 			slab.SetBitmapAndTrace(source, Calibration, null, Settings.Default.RotatedTable, precalibrated);
 			if (!slab.HasValidGeometry()) {
-				if (Utilities.WpfLoads)
+				if (PelleVio.WpfSupport.WpfLoads)
 					ShowCalibrationError("The picture could not be calibrated and traced.");
 				return null;
 			}
 
 			slabs.Add(slab);
-			if (Utilities.WpfLoads)
+			if (PelleVio.WpfSupport.WpfLoads)
 				AskThickness(slab);
 			ShowSlab();
 			saveSlabsToLayout?.Invoke(new[] { StorageProvider.GetResourcePath(slab.StoragePath, slab.StoragePathExtraData) });
