@@ -150,5 +150,37 @@ namespace Desktop.Tests
                 Assert.NotEqual(axis.X, view.GetScreenXAxis().X, 3);
             }
         }
+    
+        [Fact]
+        public void LayerTargetDrawsWorldMillimetresAsPixelsAndTheCropFollowsItsHandles()
+        {
+            using (RenderLayerTarget target = new RenderLayerTarget(100, 80) { Scaling = new MillimetersPerPixel(0.5) })
+            {
+                target.Fill(Color.White);
+                Assert.False(target.Render(new BasicLine(new BasicPoint(5, 10), new BasicPoint(25, 10))));
+                target.StartRender();
+                target.SetColor(Color.Black);
+                Assert.True(target.Render(new BasicLine(new BasicPoint(5, 10), new BasicPoint(25, 10))));
+                target.StopRender();
+                Assert.True(target.BufferedTarget.Bitmap.GetPixel(30, 20).R < 128);
+                Assert.Equal(255, target.BufferedTarget.Bitmap.GetPixel(30, 40).R);
+                BasicPoint world = target.GetWorldCoordinate(new BasicPoint(30, 20));
+                Assert.Equal(15, world.x, 6);
+                Assert.Equal(10, world.y, 6);
+            }
+
+            CropLayer crop = new CropLayer(100, 80);
+            Assert.True(crop.InStartingPosition);
+            bool cursorChanged;
+            Assert.True(crop.MouseButtonDown(MouseButtons.Left, new PointF(1, 1)));
+            Assert.True(crop.MouseMove(new PointF(1, 1), new PointF(11, 6), out cursorChanged));
+            Assert.True(crop.MouseButtonUp(MouseButtons.Left, new PointF(11, 6)));
+            Assert.Equal(Rectangle.FromLTRB(10, 5, 100, 80), crop.GetCropAsRectangle());
+            Assert.False(crop.InStartingPosition);
+            Assert.False(crop.MouseButtonDown(MouseButtons.Left, new PointF(50, 40)));
+            crop.MouseMove(new PointF(50, 40), new PointF(100, 60), out cursorChanged);
+            Assert.True(cursorChanged);
+            Assert.Equal(Cursors.SizeWE, crop.CurrentCursor);
+        }
     }
 }

@@ -36,7 +36,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-				return default;
+                return data;
             }
         }
 
@@ -45,13 +45,14 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-				return default;
+                return trimmedData ?? data;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public BitmapLayer()
         {
+            visible = true;
         }
 
         /// <summary>
@@ -61,11 +62,22 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public BitmapLayer(int bmpWidth, int bmpHeight, bool createBitmap = false)
         {
+            visible = true;
+            originalRect = new Rectangle(0, 0, bmpWidth, bmpHeight);
+            trimRect = originalRect;
+            if (createBitmap)
+                data = new EditableBitmap(bmpWidth, bmpHeight, MasterBitmapFormat);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void SetTrimRect(Rectangle trimTo)
         {
+            base.SetTrimRect(trimTo);
+            trimmedData?.Dispose();
+            trimmedData = null;
+            if (data != null && trimRect != originalRect && !trimRect.IsEmpty)
+                trimmedData = new EditableBitmap(data.Bitmap.Clone(trimRect, MasterBitmapFormat));
+            MakeDirty();
         }
 
         public override bool Visible
@@ -73,11 +85,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-				return true;
+                return visible && ActiveData != null;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                base.Visible = value;
             }
         }
 
@@ -86,23 +99,41 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-				return true;
+                return disposed;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
         {
+            Dispose(true);
+            GC.SuppressFinalize(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void Dispose(bool disposing)
         {
+            if (disposed)
+                return;
+            if (disposing)
+            {
+                trimmedData?.Dispose();
+                data?.Dispose();
+            }
+            trimmedData = null;
+            data = null;
+            disposed = true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void SetBitmap(EditableBitmap source)
         {
+            data = source;
+            trimmedData?.Dispose();
+            trimmedData = null;
+            originalRect = source == null ? Rectangle.Empty : new Rectangle(0, 0, source.Width, source.Height);
+            trimRect = originalRect;
+            MakeDirty();
         }
 
         /// <summary>
@@ -112,17 +143,34 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void CompositeNoBlend(RenderLayerTarget target, bool allowImmediate)
         {
+            if (!Visible)
+                return;
+            using (Graphics g = Graphics.FromImage(target.BufferedTarget.Bitmap))
+            {
+                g.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceCopy;
+                g.DrawImage(ActiveData.Bitmap, trimRect.IsEmpty ? originalRect : trimRect);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Composite(RenderLayerTarget target, bool allowImmediate)
         {
+            if (!Visible)
+                return;
+            Rectangle area = trimRect.IsEmpty ? originalRect : trimRect;
+            if (trimmedData == null)
+            {
+                target.BlendFrom(ActiveData);
+                return;
+            }
+            using (Graphics g = Graphics.FromImage(target.BufferedTarget.Bitmap))
+                g.DrawImage(ActiveData.Bitmap, area);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
         {
-			return default;
+            return "BitmapLayer " + Name + " " + Width + " x " + Height + (Visible ? "" : " (hidden)");
         }
 
         /// <summary>

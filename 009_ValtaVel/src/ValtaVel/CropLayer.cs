@@ -36,11 +36,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-				return default;
+                return crop.SolidFillBrush;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                crop.SolidFillBrush = value;
             }
         }
 
@@ -49,11 +50,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-				return true;
+                return _allCropCursors;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                _allCropCursors = value;
             }
         }
 
@@ -65,6 +67,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                _handleSize = value;
             }
         }
 
@@ -73,23 +76,26 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-				return true;
+                return crop.Bendable;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                crop.Bendable = value;
+                MakeDirty();
             }
         }
 
         /// <summary>
-        /// Read-only and computed, with no setter.
+        /// Read-only and computed, with no setter: whether the crop still covers the whole extent.
         /// </summary>
         public bool InStartingPosition
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-				return true;
+                return crop.UpperLeft.x == 0 && crop.UpperLeft.y == 0 && crop.LowerRight.x == _width && crop.LowerRight.y == _height
+                    && crop.UpperRight.x == _width && crop.UpperRight.y == 0 && crop.LowerLeft.x == 0 && crop.LowerLeft.y == _height;
             }
         }
 
@@ -99,33 +105,75 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public CropLayer(int width, int height)
         {
+            _width = width;
+            _height = height;
+            _handleSize = 8;
+            crop = new Crop(width, height);
+            originalRect = new Rectangle(0, 0, width, height);
+            trimRect = originalRect;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Composite(RenderLayerTarget target, bool allowImmediate)
         {
+            if (!Visible || target.immediateTarget == null)
+                return;
+            crop.Render(target.immediateTarget, _handleSize, false);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool MouseButtonDown(MouseButtons buttons, PointF cursorBitmapLocation)
         {
-			return true;
+            if (!base.MouseButtonDown(buttons, cursorBitmapLocation))
+                return false;
+            currentHandle = crop.HitTest(new GarviZo.BasicPoint(cursorBitmapLocation.X, cursorBitmapLocation.Y), System.Math.Max(pickTolerance, _handleSize / 2));
+            capturedInput = buttons == MouseButtons.Left && (currentHandle != Crop.GrabHandle.NONE || _allCropCursors);
+            return capturedInput;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool MouseButtonUp(MouseButtons buttons, PointF cursorBitmapLocation)
         {
-			return true;
+            bool wasDragging = capturedInput;
+            currentHandle = Crop.GrabHandle.NONE;
+            base.MouseButtonUp(buttons, cursorBitmapLocation);
+            if (wasDragging)
+                MakeDirty();
+            return wasDragging;
         }
 
         /// <summary>
-        /// cursorChanged is always assigned, so callers can test it after any call.
+        /// While a handle is held the crop follows the mouse; otherwise the cursor shows the handle
+        /// under it. cursorChanged is always assigned, so callers can test it after any call.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool MouseMove(PointF cursorBitmapLocation, PointF newBitmapLocation, out bool cursorChanged)
         {
 			cursorChanged = false;
-			return default;
+            if (disabled)
+                return false;
+            if (capturedInput)
+            {
+                crop.Drag(currentHandle, new GarviZo.BasicPoint(cursorBitmapLocation.X, cursorBitmapLocation.Y), new GarviZo.BasicPoint(newBitmapLocation.X, newBitmapLocation.Y));
+                MakeDirty();
+                return true;
+            }
+            Crop.GrabHandle handle = crop.HitTest(new GarviZo.BasicPoint(newBitmapLocation.X, newBitmapLocation.Y), System.Math.Max(pickTolerance, _handleSize / 2));
+            switch (handle)
+            {
+                case Crop.GrabHandle.UL:
+                case Crop.GrabHandle.LR: currentCursor = Cursors.SizeNWSE; break;
+                case Crop.GrabHandle.UR:
+                case Crop.GrabHandle.LL: currentCursor = Cursors.SizeNESW; break;
+                case Crop.GrabHandle.TOP:
+                case Crop.GrabHandle.BOTTOM: currentCursor = Cursors.SizeNS; break;
+                case Crop.GrabHandle.LEFT:
+                case Crop.GrabHandle.RIGHT: currentCursor = Cursors.SizeWE; break;
+                default: currentCursor = _allCropCursors ? Cursors.SizeAll : Cursors.Default; break;
+            }
+            cursorChanged = handle != _lastHandle;
+            _lastHandle = handle;
+            return false;
         }
 
         /// <summary>
@@ -134,10 +182,10 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void GetCropCorners(out Point leftTop, out Point rightTop, out Point leftBottom, out Point rightBottom)
         {
-			leftTop = default(Point);
-			rightTop = default(Point);
-			leftBottom = default(Point);
-			rightBottom = default(Point);
+			leftTop = new Point((int)System.Math.Round(crop.UpperLeft.x), (int)System.Math.Round(crop.UpperLeft.y));
+			rightTop = new Point((int)System.Math.Round(crop.UpperRight.x), (int)System.Math.Round(crop.UpperRight.y));
+			leftBottom = new Point((int)System.Math.Round(crop.LowerLeft.x), (int)System.Math.Round(crop.LowerLeft.y));
+			rightBottom = new Point((int)System.Math.Round(crop.LowerRight.x), (int)System.Math.Round(crop.LowerRight.y));
         }
 
         /// <summary>
@@ -146,7 +194,11 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Rectangle GetCropAsRectangle()
         {
-			return default;
+            // The box around the four corners.
+            Point lt, rt, lb, rb;
+            GetCropCorners(out lt, out rt, out lb, out rb);
+            int left = System.Math.Min(lt.X, lb.X), top = System.Math.Min(lt.Y, rt.Y);
+            return Rectangle.FromLTRB(left, top, System.Math.Max(rt.X, rb.X), System.Math.Max(lb.Y, rb.Y));
         }
     }
 }

@@ -30,11 +30,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-				return default;
+                return physicalPixelSize;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                physicalPixelSize = value;
             }
         }
 
@@ -43,11 +44,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-				return default;
+                return pickTolerance;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                pickTolerance = value;
             }
         }
 
@@ -56,11 +58,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-				return true;
+                return capturedInput;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                capturedInput = value;
             }
         }
 
@@ -69,11 +72,14 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-				return true;
+                return disabled;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                disabled = value;
+                if (value)
+                    capturedInput = false;
             }
         }
 
@@ -84,23 +90,37 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SaveDisabledState()
         {
+            lastSavedState = disabled;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RestoreLastDisabledState()
         {
+            if (lastSavedState.HasValue)
+                Disabled = lastSavedState.Value;
+            lastSavedState = null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual bool MouseButtonDown(MouseButtons buttons, PointF cursorBitmapLocation)
         {
-			return true;
+            // The base layer only notes the press; it is handled when the layer is enabled.
+            if (disabled)
+                return false;
+            activeButtons |= buttons;
+            lastButtonEventLocation = cursorBitmapLocation;
+            return true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual bool MouseButtonUp(MouseButtons buttons, PointF cursorBitmapLocation)
         {
-			return true;
+            if (disabled)
+                return false;
+            activeButtons &= ~buttons;
+            lastButtonEventLocation = cursorBitmapLocation;
+            capturedInput = false;
+            return true;
         }
 
         /// <summary>
@@ -109,13 +129,16 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual bool MouseMove(PointF cursorBitmapLocation, PointF newBitmapLocation, out bool cursorChanged)
         {
-			cursorChanged = false;
-			return default;
+            cursorChanged = false;
+            return !disabled && capturedInput;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DrawnLayer()
         {
+            pickTolerance = 3;
+            physicalPixelSize = 1;
+            visible = true;
         }
     }
 }

@@ -88,8 +88,7 @@ namespace ValtaVel
         /// <returns>the channel's rectangle.</returns>
         public Rectangle GetRectangle()
         {
-            // Returns an empty rectangle rather than originalRect.
-            return default(Rectangle);
+            return originalRect;
         }
 
         #endregion
@@ -103,11 +102,12 @@ namespace ValtaVel
         {
             get
             {
-                // Always reports an empty dirty area, even after one is set.
-                return default(Rectangle);
+                return dirty;
             }
             set
             {
+                dirty = value;
+                NotifyDirty();
             }
         }
 
@@ -120,8 +120,7 @@ namespace ValtaVel
         /// <returns>the dirty flag state</returns>
         public bool IsDirty()
         {
-            // Always reports dirty, so callers that check it will redraw on every pass.
-            return true;
+            return !dirty.IsEmpty;
         }
 
         /// <summary>
@@ -129,6 +128,8 @@ namespace ValtaVel
         /// </summary>
         protected void MakeDirty()
         {
+            // The whole layer needs drawing again.
+            Dirty = originalRect;
         }
 
         /// <summary>
@@ -136,38 +137,41 @@ namespace ValtaVel
         /// </summary>
         public event DirtyChangedHandler OnDirtyChanged
         {
-            // Handlers added here are not kept, so subscribers are never called.
             add
             {
+                onDirtyChanged += value;
             }
             remove
             {
+                onDirtyChanged -= value;
             }
         }
 
         private void NotifyDirty()
         {
+            onDirtyChanged?.Invoke(this, dirty);
         }
 
         #endregion
 
         public virtual bool Visible
         {
-            // Always reports visible, whatever was assigned.
-            get { return true; }
-
+            get { return visible; }
             set
             {
+                if (visible == value)
+                    return;
+                visible = value;
+                MakeDirty();
             }
         }
 
         public virtual bool Disabled
         {
-            // Always reports disabled, whatever was assigned.
-            get { return true; }
-
+            get { return disabled; }
             set
             {
+                disabled = value;
             }
         }
 
@@ -195,12 +199,11 @@ namespace ValtaVel
         {
             get
             {
-                // The getter reads the field, but the setter never writes it, so it keeps its
-                // first value.
                 return currentCursor;
             }
             set
             {
+                currentCursor = value;
             }
         }
 

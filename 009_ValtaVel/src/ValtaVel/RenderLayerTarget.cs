@@ -11,8 +11,9 @@ using Rectangle = System.Drawing.Rectangle;
 namespace ValtaVel
 {
     /// <summary>
-    /// Off-screen render target that draws geometry into a bitmap; as shown, members hold no logic
-    /// and return fixed values such as true, null, zero or default.
+    /// Off-screen render target that draws geometry into a bitmap with GDI+: world millimetres are
+    /// mapped to pixels through Scaling (millimetres per pixel) and Origin (the pixel of the world
+    /// origin), after the current world matrix.
     /// </summary>
     public class RenderLayerTarget : IDisposable, IGeometryRenderer
     {
@@ -63,10 +64,12 @@ namespace ValtaVel
         {
             get
             {
-                return true;
+                // A bitmap layer is never part of a 3D export.
+                return false;
             }
             set
             {
+                
             }
         }
 
@@ -77,10 +80,12 @@ namespace ValtaVel
         {
             get
             {
-                return true;
+                // A bitmap layer has no lighting.
+                return false;
             }
             set
             {
+                
             }
         }
 
@@ -88,11 +93,11 @@ namespace ValtaVel
         {
             get
             {
-                // Callers get null here, so they must check before walking the list.
-                return null;
+                return geomBuild;
             }
             set
             {
+                geomBuild = value;
             }
         }
 
@@ -100,12 +105,12 @@ namespace ValtaVel
         {
             get
             {
-                // Always reports zero thickness, even after a value is assigned.
-                return 0;
-
+                return drawThickness;
             }
             set
             {
+                drawThickness = value;
+                needPainterRebuild = true;
             }
         }
 
@@ -118,11 +123,11 @@ namespace ValtaVel
         {
             get
             {
-                // Returns an empty rectangle at the origin whatever was assigned.
-                return default(Rectangle);
+                return update;
             }
             set
             {
+                update = value;
             }
         }
 
@@ -130,8 +135,7 @@ namespace ValtaVel
         {
             get
             {
-                // Returns the default pixel format, not the format the layer was built with.
-                return default(PixelFormat);
+                return bufferedPixelFormat;
             }
         }
 
@@ -139,8 +143,7 @@ namespace ValtaVel
         {
             get
             {
-                // Reports zero width even when the constructor is given a size.
-                return 0;
+                return _width;
             }
         }
 
@@ -148,7 +151,7 @@ namespace ValtaVel
         {
             get
             {
-                return 0;
+                return _height;
             }
         }
 
@@ -156,8 +159,7 @@ namespace ValtaVel
         {
             get
             {
-                // Always reports buffered, though BufferedTarget returns null.
-                return true;
+                return bufferedTarget != null;
             }
         }
 
@@ -165,11 +167,12 @@ namespace ValtaVel
         {
             get
             {
-                // Returns null, so callers must not dereference it without a check.
-                return null;
+                return bufferedTarget;
             }
             set
             {
+                bufferedTarget = value;
+                coreTarget = value;
             }
         }
 
@@ -178,12 +181,27 @@ namespace ValtaVel
         #region Constructors
         public RenderLayerTarget()
         {
+            currentWorldMatrix = new BasicMatrix();
+            matrixStack = new Stack<BasicMatrix>();
+            geomBuild = new List<RenderedGeometry>();
+            brushColor = Color.Black;
+            drawThickness = 1;
+            needPainterRebuild = true;
         }
         public RenderLayerTarget(int width, int height)
+            : this(width, height, PixelFormat.Format32bppArgb)
         {
         }
         public RenderLayerTarget(int width, int height, PixelFormat format)
+            : this()
         {
+            _width = width;
+            _height = height;
+            bufferedPixelFormat = format;
+            bufferedTarget = new Imaging.EditableBitmap(width, height, format);
+            coreTarget = bufferedTarget;
+            trimRect = new Rectangle(0, 0, width, height);
+            update = trimRect;
         }
         #endregion
 
@@ -194,6 +212,8 @@ namespace ValtaVel
         /// </summary>
         public void PrepareForFullUpdate()
         {
+            update = new Rectangle(0, 0, _width, _height);
+            dirty = true;
         }
 
         /// <summary>
@@ -202,14 +222,19 @@ namespace ValtaVel
         /// <param name="color">color to fill</param>
         public void Fill(Color color)
         {
+            using (Graphics g = Graphics.FromImage(bufferedTarget.Bitmap))
+                g.Clear(color);
+            dirty = true;
         }
         public void TempDisableLighting(bool a)
         {
+            // There is no lighting to turn off in a bitmap layer.
         }
 
         public void SetTrimRect(Rectangle trimTo)
         {
-
+            trimRect = Rectangle.Intersect(new Rectangle(0, 0, _width, _height), trimTo);
+            immediateTarget?.SetClip(trimRect);
         }
 
         /// <summary>
@@ -217,6 +242,13 @@ namespace ValtaVel
         /// </summary>
         public void BlendFrom(Imaging.EditableBitmap fromBmp)
         {
+            // Drawn over what is there, through the source's alpha.
+            using (Graphics g = Graphics.FromImage(bufferedTarget.Bitmap))
+            {
+                g.SetClip(trimRect);
+                g.DrawImage(fromBmp.Bitmap, 0, 0, fromBmp.Width, fromBmp.Height);
+            }
+            dirty = true;
         }
 
         /// <summary>
@@ -224,6 +256,18 @@ namespace ValtaVel
         /// </summary>
         public void BinaryThreshold(int level)
         {
+            // Pixels at least as bright as level turn white, the others black; transparency stays.
+            for (int y = 0; y < _height; y++)
+            {
+                for (int x = 0; x < _width; x++)
+                {
+                    // Read and written through the drawing surface, as everything drawn here is.
+                    Color c = bufferedTarget.Bitmap.GetPixel(x, y);
+                    int value = (c.R + c.G + c.B) / 3 >= level ? 255 : 0;
+                    bufferedTarget.Bitmap.SetPixel(x, y, Color.FromArgb(c.A, value, value, value));
+                }
+            }
+            dirty = true;
         }
 
         /// <summary>
@@ -231,8 +275,7 @@ namespace ValtaVel
         /// </summary>
         public Imaging.EditableBitmap CreateFullUpdateEditableBitmap()
         {
-            // Returns null instead of a bitmap; callers must handle that.
-            return null;
+            return new Imaging.EditableBitmap(bufferedTarget);
         }
 
 
@@ -245,6 +288,15 @@ namespace ValtaVel
         /// </summary>
         public void Dispose()
         {
+            if (Dispose_flag)
+                return;
+            StopRender();
+            drawPen?.Dispose();
+            drawBrush?.Dispose();
+            if (bufferedTarget != null && bufferedTarget != coreTarget)
+                bufferedTarget.Dispose();
+            coreTarget?.Dispose();
+            Dispose_flag = true;
         }
 
         #endregion
@@ -254,29 +306,50 @@ namespace ValtaVel
         /// </summary>
         private void UpdateCurrentPainter(bool alwaysMakeNew)
         {
+            if (!needPainterRebuild && !alwaysMakeNew && drawPen != null)
+                return;
+            drawPen?.Dispose();
+            drawBrush?.Dispose();
+            drawPen = new Pen(brushColor, drawThickness);
+            drawBrush = new SolidBrush(brushColor);
+            needPainterRebuild = false;
         }
 
         public override string ToString()
         {
-            // Returns null, so string formatting of this object yields no text.
-            return null;
+            return "RenderLayerTarget " + _width + " x " + _height + " " + bufferedPixelFormat;
         }
 
         public void StartRender()
         {
+            StopRender();
+            immediateTarget = Graphics.FromImage(bufferedTarget.Bitmap);
+            immediateTarget.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+            immediateTarget.SetClip(trimRect);
+            UpdateCurrentPainter(false);
         }
 
         public void StopRender()
         {
+            if (immediateTarget == null)
+                return;
+            immediateTarget.Dispose();
+            immediateTarget = null;
+            dirty = true;
         }
 
         public void ForceInvalidate()
         {
-
+            dirty = true;
+            update = new Rectangle(0, 0, _width, _height);
         }
 
+        /// <summary>
+        /// A bitmap layer draws at once and keeps no built geometry, so the build pair yields none.
+        /// </summary>
         public void BeginBuildRenderedGeometry()
         {
+            needRenderListRebuild = true;
         }
 
 
@@ -300,6 +373,8 @@ namespace ValtaVel
 
         public void SetColor(Color c)
         {
+            brushColor = c;
+            needPainterRebuild = true;
         }
 
         #endregion
@@ -310,20 +385,22 @@ namespace ValtaVel
         {
             get
             {
-                // Returns null, so callers cannot read the current transform back.
-                return null;
+                return currentWorldMatrix;
             }
             set
             {
+                currentWorldMatrix = value;
             }
         }
 
         public void PushWorldMatrix()
         {
+            matrixStack.Push(new BasicMatrix(currentWorldMatrix));
         }
 
         public void PopWorldMatrix()
         {
+            currentWorldMatrix = matrixStack.Pop();
         }
 
         /// <summary>
@@ -331,20 +408,46 @@ namespace ValtaVel
         /// </summary>
         public void MultWorldMatrix(ref BasicMatrix m)
         {
+            currentWorldMatrix = currentWorldMatrix * m;
         }
 
+        /// <summary>
+        /// The world point as a pixel of the bitmap.
+        /// </summary>
+        private PointF ToPixel(BasicPoint p)
+        {
+            BasicPoint w = currentWorldMatrix.Transform(p);
+            return new PointF((float)(_origin.X + w.x / _scaling.MillimetersPerPixelX), (float)(_origin.Y + w.y / _scaling.MillimetersPerPixelY));
+        }
+
+        /// <summary>
+        /// Every Render overload answers whether it drew: false outside StartRender and StopRender.
+        /// </summary>
         public bool Render(BasicLine l)
         {
-            // Every Render overload reports true whether or not anything was drawn.
+            if (immediateTarget == null)
+                return false;
+            UpdateCurrentPainter(false);
+            immediateTarget.DrawLine(drawPen, ToPixel(l.Start), ToPixel(l.End));
             return true;
         }
         public bool Render(BasicArc a)
         {
-            return true;
+            return Render((PririRen.IBasicGeometry)a);
         }
 
         public bool Render(PririRen.IBasicGeometry e)
         {
+            if (e is BasicLine line)
+                return Render(line);
+            if (immediateTarget == null)
+                return false;
+            // Anything else is drawn as a polyline through 32 steps of its parameter.
+            PointF[] points = new PointF[33];
+            for (int i = 0; i <= 32; i++)
+                points[i] = ToPixel(e.ParametricPoint(new GarviZo.Unit.TParameter(i / 32.0)));
+            UpdateCurrentPainter(false);
+            immediateTarget.DrawLines(drawPen, points);
             return true;
         }
         public void SetSubtexture(int textureIndex)
@@ -357,21 +460,27 @@ namespace ValtaVel
 
         public TextureHandle BuildTexture(Imaging.EditableBitmap texture, float texelSize)
         {
-            // Returns no handle, so LoadTexture would receive null if fed this result.
+            // A bitmap layer keeps no textures, so there is no handle to give.
             return null;
         }
 
+        /// <summary>
+        /// Textured triangles are drawn in the current colour: a bitmap layer keeps no textures.
+        /// </summary>
         public bool Render(TexturedTriangle t)
         {
-            return true;
+            return Render(new BasicTriangle(t.p0.p, t.p1.p, t.p2.p));
         }
         public bool Render(List<TexturedTriangle> t)
         {
-            return true;
+            bool drawn = true;
+            foreach (TexturedTriangle triangle in t)
+                drawn &= Render(triangle);
+            return drawn;
         }
         public bool Render(int textureIndex, TexturedTriangle t)
         {
-            return true;
+            return Render(t);
         }
 
         #endregion
@@ -383,6 +492,12 @@ namespace ValtaVel
         /// </summary>
         public bool Render(BasicTriangle t, Color? p0 = null , Color? p1 = null , Color? p2 = null)
         {
+            if (immediateTarget == null)
+                return false;
+            UpdateCurrentPainter(false);
+            // A triangle with its own colours is filled in the first of them.
+            using (Brush brush = p0.HasValue ? new SolidBrush(p0.Value) : null)
+                immediateTarget.FillPolygon(brush ?? drawBrush, new[] { ToPixel(t.p0), ToPixel(t.p1), ToPixel(t.p2) });
             return true;
         }
 
@@ -393,21 +508,34 @@ namespace ValtaVel
 
         public bool Render(List<ColoredTriangle> triangles)
         {
-            return true;
+            bool drawn = true;
+            foreach (ColoredTriangle t in triangles)
+                drawn &= Render(new BasicTriangle(t.p0.p, t.p1.p, t.p2.p), t.p0.c, t.p1.c, t.p2.c);
+            return drawn;
         }
 
         public bool Render(List<BasicTriangle> triangles)
         {
-            return true;
+            bool drawn = true;
+            foreach (BasicTriangle t in triangles)
+                drawn &= Render(t);
+            return drawn;
         }
 
         public bool Render(List<BasicPoint> polygon)
         {
+            if (immediateTarget == null || polygon.Count < 2)
+                return false;
+            UpdateCurrentPainter(false);
+            immediateTarget.DrawPolygon(drawPen, polygon.ConvertAll(ToPixel).ToArray());
             return true;
         }
         public bool Render(List<BasicLine> lineList)
         {
-            return true;
+            bool drawn = true;
+            foreach (BasicLine l in lineList)
+                drawn &= Render(l);
+            return drawn;
         }
         #endregion
         #region IGeometryRenderer Members
@@ -415,11 +543,40 @@ namespace ValtaVel
 
         public bool Render(BasicPoint p, float size, Styles.PointStyle style)
         {
+            if (immediateTarget == null)
+                return false;
+            UpdateCurrentPainter(false);
+            PointF c = ToPixel(p);
+            float h = size / 2;
+            switch (style)
+            {
+                case Styles.PointStyle.Circle:
+                    immediateTarget.DrawEllipse(drawPen, c.X - h, c.Y - h, size, size);
+                    break;
+                case Styles.PointStyle.X:
+                    immediateTarget.DrawLine(drawPen, c.X - h, c.Y - h, c.X + h, c.Y + h);
+                    immediateTarget.DrawLine(drawPen, c.X - h, c.Y + h, c.X + h, c.Y - h);
+                    break;
+                case Styles.PointStyle.Cross:
+                    immediateTarget.DrawLine(drawPen, c.X - h, c.Y, c.X + h, c.Y);
+                    immediateTarget.DrawLine(drawPen, c.X, c.Y - h, c.X, c.Y + h);
+                    break;
+                case Styles.PointStyle.Square:
+                    immediateTarget.DrawRectangle(drawPen, c.X - h, c.Y - h, size, size);
+                    break;
+                case Styles.PointStyle.Diamond:
+                    immediateTarget.DrawPolygon(drawPen, new[] { new PointF(c.X, c.Y - h), new PointF(c.X + h, c.Y), new PointF(c.X, c.Y + h), new PointF(c.X - h, c.Y) });
+                    break;
+            }
             return true;
         }
 
         public void Render(BasicPoint location, string s, Font font, Color color, TextAnchor anchor)
         {
+            if (immediateTarget == null)
+                return;
+            using (Brush brush = new SolidBrush(color))
+                immediateTarget.DrawString(s, font, brush, MakeTextRect(location, s, font, anchor));
         }
 
 
@@ -429,7 +586,19 @@ namespace ValtaVel
         /// </summary>
         private RectangleF MakeTextRect(BasicPoint a, string b, Font c, TextAnchor d)
         {
-            return default(RectangleF);
+            // The text's box placed so that the anchor point is at its named corner or side.
+            SizeF size;
+            using (Bitmap measure = new Bitmap(1, 1))
+            using (Graphics g = Graphics.FromImage(measure))
+                size = g.MeasureString(b, c);
+            PointF p = ToPixel(a);
+            float x = d == TextAnchor.LowerLeft || d == TextAnchor.UpperLeft || d == TextAnchor.CenterLeft ? p.X
+                : d == TextAnchor.LowerRight || d == TextAnchor.UpperRight || d == TextAnchor.CenterRight ? p.X - size.Width
+                : p.X - size.Width / 2;
+            float y = d == TextAnchor.UpperLeft || d == TextAnchor.UpperCenter || d == TextAnchor.UpperRight ? p.Y
+                : d == TextAnchor.LowerLeft || d == TextAnchor.LowerCenter || d == TextAnchor.LowerRight ? p.Y - size.Height
+                : p.Y - size.Height / 2;
+            return new RectangleF(x, y, size.Width, size.Height);
         }
 
         #endregion
@@ -439,7 +608,7 @@ namespace ValtaVel
 
         public bool Render(BasicPoint location, BasicVector v)
         {
-            return true;
+            return Render(new BasicLine(location, location + v));
         }
 
         #endregion
@@ -447,16 +616,18 @@ namespace ValtaVel
 
         public void Render(BoundingBox boundingBox)
         {
+            Render(new List<BasicPoint> { boundingBox.min, new BasicPoint(boundingBox.max.x, boundingBox.min.y), boundingBox.max, new BasicPoint(boundingBox.min.x, boundingBox.max.y) });
         }
 
         public Point Origin
         {
             get
             {
-                return default(Point);
+                return _origin;
             }
             set
             {
+                _origin = value;
             }
         }
 
@@ -464,34 +635,34 @@ namespace ValtaVel
         {
             get
             {
-                // Returns null rather than the stored scaling, so callers must check before use.
-                return null;
+                return _scaling;
             }
             set
             {
+                _scaling = value;
             }
         }
 
         public float CalculatePixelSize()
         {
-            // Always zero; callers dividing by this value would divide by zero.
-            return 0;
+            return (float)_scaling.MillimetersPerPixelX;
         }
 
         public BasicVector GetScreenZAxis()
         {
-            return default(BasicVector);
+            // The bitmap is seen straight down the z axis.
+            return new BasicVector(0, 0, 1);
         }
 
         public Rectangle GetRenderedStringRect(BasicPoint location, string s, Font font, Color color, TextAnchor anchor)
         {
-            return default(Rectangle);
+            return Rectangle.Round(MakeTextRect(location, s, font, anchor));
         }
 
         public BasicPoint GetWorldCoordinate(BasicPoint screenCoordinate)
         {
-            // Returns the default point whatever screen coordinate is given.
-            return default(BasicPoint);
+            BasicPoint world = new BasicPoint((screenCoordinate.x - _origin.X) * _scaling.MillimetersPerPixelX, (screenCoordinate.y - _origin.Y) * _scaling.MillimetersPerPixelY);
+            return currentWorldMatrix.Inverse().Transform(world);
         }
 
         #endregion
@@ -501,10 +672,11 @@ namespace ValtaVel
         {
             get
             {
-                return null;
+                return visibilityManager;
             }
             set
             {
+                visibilityManager = value;
             }
         }
 
@@ -512,9 +684,11 @@ namespace ValtaVel
 
         private void DrawHandler(BasicTriangle t)
         {
+            Render(t);
         }
         private void DrawHandler(BasicLine l)
         {
+            Render(l);
         }
     }
 
