@@ -28,6 +28,8 @@ namespace ROOT.CIMV2.Win32
             /// </summary>
             public WMIValueTypeConverter(Type inBaseType)
             {
+                baseConverter = TypeDescriptor.GetConverter(inBaseType);
+                baseType = inBaseType;
             }
 
             // Determines whether the type converter can convert an object of the specified CIM type to the type of this converter.
@@ -36,7 +38,7 @@ namespace ROOT.CIMV2.Win32
             /// </summary>
             public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
             {
-                return default(bool);
+                return baseConverter.CanConvertFrom(context, sourceType);
             }
 
             // Determines whether the type converter can convert this type to the value type of this converter.
@@ -45,7 +47,7 @@ namespace ROOT.CIMV2.Win32
             /// </summary>
             public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
             {
-                return default(bool);
+                return baseConverter.CanConvertTo(context, destinationType);
             }
 
             // Converts the specified value to a WMI type 
@@ -55,7 +57,7 @@ namespace ROOT.CIMV2.Win32
             /// </summary>
             public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
             {
-                return default(object);
+                return baseConverter.ConvertFrom(context, culture, value);
             }
 
             // Creates a new instance of the type that this ValueType represents
@@ -65,7 +67,7 @@ namespace ROOT.CIMV2.Win32
             /// </summary>
             public override object CreateInstance(ITypeDescriptorContext context, System.Collections.IDictionary propertyValues)
             {
-                return default(object);
+                return baseConverter.CreateInstance(context, propertyValues);
             }
 
             // Determines whether changing a value on this object should require a call to CreateInstance to create a new value.
@@ -76,7 +78,7 @@ namespace ROOT.CIMV2.Win32
             /// </summary>
             public override bool GetCreateInstanceSupported(ITypeDescriptorContext context)
             {
-                return default(bool);
+                return baseConverter.GetCreateInstanceSupported(context);
             }
 
             // Gets a collection of properties for the type of this converter.
@@ -85,7 +87,7 @@ namespace ROOT.CIMV2.Win32
             /// </summary>
             public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
             {
-                return default(PropertyDescriptorCollection);
+                return baseConverter.GetProperties(context, value, attributes);
             }
 
             // Determines whether this object supports properties.
@@ -95,7 +97,7 @@ namespace ROOT.CIMV2.Win32
             /// </summary>
             public override bool GetPropertiesSupported(ITypeDescriptorContext context)
             {
-                return default(bool);
+                return baseConverter.GetPropertiesSupported(context);
             }
 
             // Gets a collection of standard values for the type this converter is designated for.
@@ -105,7 +107,7 @@ namespace ROOT.CIMV2.Win32
             /// </summary>
             public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
             {
-                return default(StandardValuesCollection);
+                return baseConverter.GetStandardValues(context);
             }
 
             // Determines whether the collection of standard values returned from GetStandardValues is an exclusive list.
@@ -116,7 +118,7 @@ namespace ROOT.CIMV2.Win32
             /// </summary>
             public override bool GetStandardValuesExclusive(ITypeDescriptorContext context)
             {
-                return default(bool);
+                return baseConverter.GetStandardValuesExclusive(context);
             }
 
             // Determines if this object supports a standard set of values that can be picked from a list.
@@ -128,7 +130,7 @@ namespace ROOT.CIMV2.Win32
             /// </summary>
             public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
             {
-                return default(bool);
+                return baseConverter.GetStandardValuesSupported(context);
             }
 
             // Converts the given value to a string 
@@ -137,7 +139,19 @@ namespace ROOT.CIMV2.Win32
             /// </summary>
             public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
             {
-                return default(object);
+                // A WMI null shows as NULL_ENUM_VALUE for an enum and as empty text otherwise.
+                bool isNull = value == null && context != null && context.PropertyDescriptor.ShouldSerializeValue(context.Instance) == false;
+                if (baseType.BaseType == typeof(System.Enum))
+                {
+                    if (value != null && value.GetType() == destinationType)
+                        return value;
+                    if (isNull)
+                        return "NULL_ENUM_VALUE";
+                    return baseConverter.ConvertTo(context, culture, value, destinationType);
+                }
+                if (isNull || (context != null && context.PropertyDescriptor.ShouldSerializeValue(context.Instance) == false))
+                    return "";
+                return baseConverter.ConvertTo(context, culture, value, destinationType);
             }
         }
 
@@ -337,7 +351,7 @@ namespace ROOT.CIMV2.Win32
                 /// </summary>
                 public virtual bool MoveNext()
                 {
-                    return default(bool);
+                    return enumerator.MoveNext();
                 }
 
                 /// <summary>
@@ -345,6 +359,7 @@ namespace ROOT.CIMV2.Win32
                 /// </summary>
                 public virtual void Reset()
                 {
+                    enumerator.Reset();
                 }
             }
 
@@ -514,6 +529,7 @@ namespace ROOT.CIMV2.Win32
         ///</summary>
         public ACE()
         {
+            this.InitializeObject(null, null, null);
         }
 
         ///<summary>
@@ -521,6 +537,7 @@ namespace ROOT.CIMV2.Win32
         ///</summary>
         public ACE(ManagementPath path, ObjectGetOptions getOptions)
         {
+            this.InitializeObject(null, path, getOptions);
         }
 
         ///<summary>
@@ -528,6 +545,7 @@ namespace ROOT.CIMV2.Win32
         ///</summary>
         public ACE(ManagementScope mgmtScope, ManagementPath path)
         {
+            this.InitializeObject(mgmtScope, path, null);
         }
 
         ///<summary>
@@ -535,6 +553,7 @@ namespace ROOT.CIMV2.Win32
         ///</summary>
         public ACE(ManagementPath path)
         {
+            this.InitializeObject(null, path, null);
         }
 
         ///<summary>
@@ -542,6 +561,7 @@ namespace ROOT.CIMV2.Win32
         ///</summary>
         public ACE(ManagementScope mgmtScope, ManagementPath path, ObjectGetOptions getOptions)
         {
+            this.InitializeObject(mgmtScope, path, getOptions);
         }
 
         ///<summary>
@@ -549,6 +569,17 @@ namespace ROOT.CIMV2.Win32
         ///</summary>
         public ACE(ManagementObject theObject)
         {
+            Initialize();
+            if (CheckIfProperClass(theObject) == true)
+            {
+                threadMgmtObject = theObject;
+                PrivateSystemProperties = new ManagementSystemProperties(threadMgmtObject);
+                privateLateBoundObject = threadMgmtObject;
+            }
+            else
+            {
+                throw new System.ArgumentException("Class name does not match.");
+            }
         }
 
         ///<summary>
@@ -556,6 +587,18 @@ namespace ROOT.CIMV2.Win32
         ///</summary>
         public ACE(ManagementBaseObject theObject)
         {
+            Initialize();
+            if (CheckIfProperClass(theObject) == true)
+            {
+                embeddedObj = theObject;
+                PrivateSystemProperties = new ManagementSystemProperties(theObject);
+                privateLateBoundObject = embeddedObj;
+                isEmbedded = true;
+            }
+            else
+            {
+                throw new System.ArgumentException("Class name does not match.");
+            }
         }
 
         ///<summary>
@@ -567,7 +610,7 @@ namespace ROOT.CIMV2.Win32
         {
             get
             {
-                return default(string);
+                return CreatedWmiNamespace;
             }
         }
 
@@ -580,7 +623,14 @@ namespace ROOT.CIMV2.Win32
         {
             get
             {
-                return default(string);
+                string strRet = CreatedClassName;
+                if (privateLateBoundObject != null && privateLateBoundObject.ClassPath != null)
+                {
+                    strRet = (string)privateLateBoundObject["__CLASS"];
+                    if (string.IsNullOrEmpty(strRet))
+                        strRet = CreatedClassName;
+                }
+                return strRet;
             }
         }
 
@@ -593,7 +643,7 @@ namespace ROOT.CIMV2.Win32
         {
             get
             {
-                return default(ACE.ManagementSystemProperties);
+                return PrivateSystemProperties;
             }
         }
 
@@ -606,7 +656,7 @@ namespace ROOT.CIMV2.Win32
         {
             get
             {
-                return default(System.Management.ManagementBaseObject);
+                return privateLateBoundObject;
             }
         }
 
@@ -619,10 +669,14 @@ namespace ROOT.CIMV2.Win32
         {
             get
             {
-                return default(ManagementScope);
+                if (isEmbedded == false)
+                    return threadMgmtObject.Scope;
+                return null;
             }
             set
             {
+                if (isEmbedded == false)
+                    threadMgmtObject.Scope = value;
             }
         }
 
@@ -636,10 +690,11 @@ namespace ROOT.CIMV2.Win32
         {
             get
             {
-                return default(bool);
+                return AutoCommitProp;
             }
             set
             {
+                AutoCommitProp = value;
             }
         }
 
@@ -651,10 +706,18 @@ namespace ROOT.CIMV2.Win32
         {
             get
             {
-                return default(ManagementPath);
+                if (isEmbedded == false)
+                    return threadMgmtObject.Path;
+                return null;
             }
             set
             {
+                if (isEmbedded == false)
+                {
+                    if (CheckIfProperClass(null, value, null) != true)
+                        throw new System.ArgumentException("Class name does not match.");
+                    threadMgmtObject.Path = value;
+                }
             }
         }
 
@@ -668,10 +731,11 @@ namespace ROOT.CIMV2.Win32
         {
             get
             {
-                return default(ManagementScope);
+                return statMgmtScope;
             }
             set
             {
+                statMgmtScope = value;
             }
         }
 
@@ -684,7 +748,7 @@ namespace ROOT.CIMV2.Win32
         {
             get
             {
-                return default(bool);
+                return privateLateBoundObject["AccessMask"] == null;
             }
         }
 
@@ -703,10 +767,15 @@ namespace ROOT.CIMV2.Win32
         {
             get
             {
-                return default(uint);
+                if (privateLateBoundObject["AccessMask"] == null)
+                    return System.Convert.ToUInt32(0);
+                return (uint)privateLateBoundObject["AccessMask"];
             }
             set
             {
+                privateLateBoundObject["AccessMask"] = value;
+                if (isEmbedded == false && AutoCommitProp == true)
+                    threadMgmtObject.Put();
             }
         }
 
@@ -719,7 +788,7 @@ namespace ROOT.CIMV2.Win32
         {
             get
             {
-                return default(bool);
+                return privateLateBoundObject["AceFlags"] == null;
             }
         }
 
@@ -738,10 +807,15 @@ namespace ROOT.CIMV2.Win32
         {
             get
             {
-                return default(uint);
+                if (privateLateBoundObject["AceFlags"] == null)
+                    return System.Convert.ToUInt32(0);
+                return (uint)privateLateBoundObject["AceFlags"];
             }
             set
             {
+                privateLateBoundObject["AceFlags"] = value;
+                if (isEmbedded == false && AutoCommitProp == true)
+                    threadMgmtObject.Put();
             }
         }
 
@@ -754,7 +828,7 @@ namespace ROOT.CIMV2.Win32
         {
             get
             {
-                return default(bool);
+                return privateLateBoundObject["AceType"] == null;
             }
         }
 
@@ -773,10 +847,18 @@ namespace ROOT.CIMV2.Win32
         {
             get
             {
-                return ((ACE.AceTypeValues)(System.Enum.ToObject(typeof(ACE.AceTypeValues), 0)));
+                if (privateLateBoundObject["AceType"] == null)
+                    return (ACE.AceTypeValues)System.Enum.ToObject(typeof(ACE.AceTypeValues), 3);
+                return (ACE.AceTypeValues)System.Convert.ToInt32(privateLateBoundObject["AceType"]);
             }
             set
             {
+                if (ACE.AceTypeValues.NULL_ENUM_VALUE == value)
+                    privateLateBoundObject["AceType"] = null;
+                else
+                    privateLateBoundObject["AceType"] = value;
+                if (isEmbedded == false && AutoCommitProp == true)
+                    threadMgmtObject.Put();
             }
         }
 
@@ -794,10 +876,13 @@ namespace ROOT.CIMV2.Win32
         {
             get
             {
-                return default(string);
+                return (string)privateLateBoundObject["GuidInheritedObjectType"];
             }
             set
             {
+                privateLateBoundObject["GuidInheritedObjectType"] = value;
+                if (isEmbedded == false && AutoCommitProp == true)
+                    threadMgmtObject.Put();
             }
         }
 
@@ -815,10 +900,13 @@ namespace ROOT.CIMV2.Win32
         {
             get
             {
-                return default(string);
+                return (string)privateLateBoundObject["GuidObjectType"];
             }
             set
             {
+                privateLateBoundObject["GuidObjectType"] = value;
+                if (isEmbedded == false && AutoCommitProp == true)
+                    threadMgmtObject.Put();
             }
         }
 
@@ -831,7 +919,7 @@ namespace ROOT.CIMV2.Win32
         {
             get
             {
-                return default(bool);
+                return privateLateBoundObject["TIME_CREATED"] == null;
             }
         }
 
@@ -848,10 +936,15 @@ namespace ROOT.CIMV2.Win32
         {
             get
             {
-                return default(ulong);
+                if (privateLateBoundObject["TIME_CREATED"] == null)
+                    return System.Convert.ToUInt64(0);
+                return (ulong)privateLateBoundObject["TIME_CREATED"];
             }
             set
             {
+                privateLateBoundObject["TIME_CREATED"] = value;
+                if (isEmbedded == false && AutoCommitProp == true)
+                    threadMgmtObject.Put();
             }
         }
 
@@ -869,82 +962,121 @@ namespace ROOT.CIMV2.Win32
         {
             get
             {
-                return default(Trustee);
+                if (privateLateBoundObject["Trustee"] == null)
+                    return null;
+                return new Trustee((System.Management.ManagementBaseObject)privateLateBoundObject["Trustee"]);
             }
             set
             {
+                privateLateBoundObject["Trustee"] = value?.LateBoundObject;
+                if (isEmbedded == false && AutoCommitProp == true)
+                    threadMgmtObject.Put();
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool CheckIfProperClass(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions optionsParam)
         {
-            return true;
+            if (path != null && string.Compare(path.ClassName, this.ManagementClassName, true, System.Globalization.CultureInfo.InvariantCulture) == 0)
+                return true;
+            return CheckIfProperClass(new System.Management.ManagementObject(mgmtScope, path, optionsParam));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool CheckIfProperClass(System.Management.ManagementBaseObject theObj)
         {
-            return true;
+            if (theObj != null && string.Compare((string)theObj["__CLASS"], this.ManagementClassName, true, System.Globalization.CultureInfo.InvariantCulture) == 0)
+                return true;
+            System.Array parentClasses = theObj == null ? null : (System.Array)theObj["__DERIVATION"];
+            if (parentClasses != null)
+            {
+                foreach (string parentClass in parentClasses)
+                {
+                    if (string.Compare(parentClass, this.ManagementClassName, true, System.Globalization.CultureInfo.InvariantCulture) == 0)
+                        return true;
+                }
+            }
+            return false;
         }
 
         // Helper function to determine if a property is NULL
         private bool ShouldSerializeAccessMask()
         {
-            return default(bool);
+            return this.IsAccessMaskNull == false;
         }
 
         // Helper function to set AccessMask to NULL
         private void ResetAccessMask()
         {
+            privateLateBoundObject["AccessMask"] = null;
+            if (isEmbedded == false && AutoCommitProp == true)
+                threadMgmtObject.Put();
         }
 
         // Helper function to determine if a property is NULL
         private bool ShouldSerializeAceFlags()
         {
-            return default(bool);
+            return this.IsAceFlagsNull == false;
         }
 
         // Helper function to set AceFlags to NULL
         private void ResetAceFlags()
         {
+            privateLateBoundObject["AceFlags"] = null;
+            if (isEmbedded == false && AutoCommitProp == true)
+                threadMgmtObject.Put();
         }
 
         // Helper function to determine if a property is NULL
         private bool ShouldSerializeAceType()
         {
-            return default(bool);
+            return this.IsAceTypeNull == false;
         }
 
         // Helper function to set AceType to NULL
         private void ResetAceType()
         {
+            privateLateBoundObject["AceType"] = null;
+            if (isEmbedded == false && AutoCommitProp == true)
+                threadMgmtObject.Put();
         }
 
         // Helper function to set GuidInheritedObjectType to NULL
         private void ResetGuidInheritedObjectType()
         {
+            privateLateBoundObject["GuidInheritedObjectType"] = null;
+            if (isEmbedded == false && AutoCommitProp == true)
+                threadMgmtObject.Put();
         }
 
         // Helper function to set GuidObjectType to NULL
         private void ResetGuidObjectType()
         {
+            privateLateBoundObject["GuidObjectType"] = null;
+            if (isEmbedded == false && AutoCommitProp == true)
+                threadMgmtObject.Put();
         }
 
         // Helper function to determine if a property is NULL
         private bool ShouldSerializeTIME_CREATED()
         {
-            return default(bool);
+            return this.IsTIME_CREATEDNull == false;
         }
 
         // Helper function to set TIME_CREATED to NULL
         private void ResetTIME_CREATED()
         {
+            privateLateBoundObject["TIME_CREATED"] = null;
+            if (isEmbedded == false && AutoCommitProp == true)
+                threadMgmtObject.Put();
         }
 
         // Helper function to set Trustee to NULL
         private void ResetTrustee()
         {
+            privateLateBoundObject["Trustee"] = null;
+            if (isEmbedded == false && AutoCommitProp == true)
+                threadMgmtObject.Put();
         }
 
         ///<summary>
@@ -953,6 +1085,8 @@ namespace ROOT.CIMV2.Win32
         [Browsable(true)]
         public void CommitObject()
         {
+            if (isEmbedded == false)
+                threadMgmtObject.Put();
         }
 
         ///<summary>
@@ -962,20 +1096,30 @@ namespace ROOT.CIMV2.Win32
         [Browsable(true)]
         public void CommitObject(System.Management.PutOptions putOptions)
         {
+            if (isEmbedded == false)
+                threadMgmtObject.Put(putOptions);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Initialize()
         {
+            AutoCommitProp = true;
+            isEmbedded = false;
         }
 
         private static string ConstructPath()
         {
-            return default(string);
+            return CreatedWmiNamespace + ":" + CreatedClassName;
         }
 
         private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
         {
+            Initialize();
+            if (path != null && CheckIfProperClass(mgmtScope, path, getOptions) != true)
+                throw new System.ArgumentException("Class name does not match.");
+            threadMgmtObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+            PrivateSystemProperties = new ManagementSystemProperties(threadMgmtObject);
+            privateLateBoundObject = threadMgmtObject;
         }
 
         ///<summary>
@@ -983,7 +1127,7 @@ namespace ROOT.CIMV2.Win32
         ///</summary>
         public static ACE.ACECollection GetInstances()
         {
-            return default(ACE.ACECollection);
+            return GetInstances(null, null, null);
         }
 
         ///<summary>
@@ -991,7 +1135,7 @@ namespace ROOT.CIMV2.Win32
         ///</summary>
         public static ACE.ACECollection GetInstances(string condition)
         {
-            return default(ACE.ACECollection);
+            return GetInstances(null, condition, null);
         }
 
         ///<summary>
@@ -999,7 +1143,7 @@ namespace ROOT.CIMV2.Win32
         ///</summary>
         public static ACE.ACECollection GetInstances(string[] selectedProperties)
         {
-            return default(ACE.ACECollection);
+            return GetInstances(null, null, selectedProperties);
         }
 
         ///<summary>
@@ -1007,7 +1151,7 @@ namespace ROOT.CIMV2.Win32
         ///</summary>
         public static ACE.ACECollection GetInstances(string condition, string[] selectedProperties)
         {
-            return default(ACE.ACECollection);
+            return GetInstances(null, condition, selectedProperties);
         }
 
         ///<summary>
@@ -1015,7 +1159,28 @@ namespace ROOT.CIMV2.Win32
         ///</summary>
         public static ACE.ACECollection GetInstances(System.Management.ManagementScope mgmtScope, System.Management.EnumerationOptions enumOptions)
         {
-            return default(ACE.ACECollection);
+            if (mgmtScope == null)
+            {
+                if (statMgmtScope == null)
+                {
+                    mgmtScope = new System.Management.ManagementScope();
+                    mgmtScope.Path.NamespacePath = CreatedWmiNamespace;
+                }
+                else
+                {
+                    mgmtScope = statMgmtScope;
+                }
+            }
+            System.Management.ManagementPath pathObj = new System.Management.ManagementPath();
+            pathObj.ClassName = CreatedClassName;
+            pathObj.NamespacePath = CreatedWmiNamespace;
+            System.Management.ManagementClass clsObject = new System.Management.ManagementClass(mgmtScope, pathObj, null);
+            if (enumOptions == null)
+            {
+                enumOptions = new System.Management.EnumerationOptions();
+                enumOptions.EnsureLocatable = true;
+            }
+            return new ACECollection(clsObject.GetInstances(enumOptions));
         }
 
         ///<summary>
@@ -1023,7 +1188,7 @@ namespace ROOT.CIMV2.Win32
         ///</summary>
         public static ACE.ACECollection GetInstances(System.Management.ManagementScope mgmtScope, string condition)
         {
-            return default(ACE.ACECollection);
+            return GetInstances(mgmtScope, condition, null);
         }
 
         ///<summary>
@@ -1031,7 +1196,7 @@ namespace ROOT.CIMV2.Win32
         ///</summary>
         public static ACE.ACECollection GetInstances(System.Management.ManagementScope mgmtScope, string[] selectedProperties)
         {
-            return default(ACE.ACECollection);
+            return GetInstances(mgmtScope, null, selectedProperties);
         }
 
         ///<summary>
@@ -1039,7 +1204,23 @@ namespace ROOT.CIMV2.Win32
         ///</summary>
         public static ACE.ACECollection GetInstances(System.Management.ManagementScope mgmtScope, string condition, string[] selectedProperties)
         {
-            return default(ACE.ACECollection);
+            if (mgmtScope == null)
+            {
+                if (statMgmtScope == null)
+                {
+                    mgmtScope = new System.Management.ManagementScope();
+                    mgmtScope.Path.NamespacePath = CreatedWmiNamespace;
+                }
+                else
+                {
+                    mgmtScope = statMgmtScope;
+                }
+            }
+            System.Management.ManagementObjectSearcher objectSearcher = new System.Management.ManagementObjectSearcher(mgmtScope, new System.Management.SelectQuery(CreatedClassName, condition, selectedProperties));
+            System.Management.EnumerationOptions enumOptions = new System.Management.EnumerationOptions();
+            enumOptions.EnsureLocatable = true;
+            objectSearcher.Options = enumOptions;
+            return new ACECollection(objectSearcher.Get());
         }
 
         ///<summary>
@@ -1048,7 +1229,19 @@ namespace ROOT.CIMV2.Win32
         [Browsable(true)]
         public static ACE CreateInstance()
         {
-            return default(ACE);
+            System.Management.ManagementScope mgmtScope = null;
+            if (statMgmtScope == null)
+            {
+                mgmtScope = new System.Management.ManagementScope();
+                mgmtScope.Path.NamespacePath = CreatedWmiNamespace;
+            }
+            else
+            {
+                mgmtScope = statMgmtScope;
+            }
+            System.Management.ManagementPath mgmtPath = new System.Management.ManagementPath(CreatedClassName);
+            System.Management.ManagementClass tmpMgmtClass = new System.Management.ManagementClass(mgmtScope, mgmtPath, null);
+            return new ACE(tmpMgmtClass.CreateInstance());
         }
 
         ///<summary>
@@ -1057,6 +1250,7 @@ namespace ROOT.CIMV2.Win32
         [Browsable(true)]
         public void Delete()
         {
+            threadMgmtObject.Delete();
         }
     }
 }

@@ -58,6 +58,7 @@ namespace ROOT.CIMV2.Win32
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SecurityDescriptorHelper()
         {
+            this.InitializeObject(null, null, null);
         }
 
         // note that the default path is just the namespace and does not include any default key properties
@@ -65,36 +66,63 @@ namespace ROOT.CIMV2.Win32
         public SecurityDescriptorHelper(System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions) : 
                 base()
         {
+            this.InitializeObject(null, path, getOptions);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SecurityDescriptorHelper(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path) : 
                 base()
         {
+            this.InitializeObject(mgmtScope, path, null);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SecurityDescriptorHelper(System.Management.ManagementPath path) : 
                 base()
         {
+            this.InitializeObject(null, path, null);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SecurityDescriptorHelper(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions) : 
                 base()
         {
+            this.InitializeObject(mgmtScope, path, getOptions);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SecurityDescriptorHelper(System.Management.ManagementObject theObject) : 
                 base()
         {
+            Initialize();
+            if (CheckIfProperClass(theObject) == true)
+            {
+                PrivateLateBoundObject = theObject;
+                _SystemProperties = new ManagementSystemProperties(PrivateLateBoundObject);
+                curObj = PrivateLateBoundObject;
+            }
+            else
+            {
+                throw new System.ArgumentException("Class name does not match.");
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SecurityDescriptorHelper(System.Management.ManagementBaseObject theObject) : 
                 base()
         {
+            Initialize();
+            if (CheckIfProperClass(theObject) == true)
+            {
+                embeddedObj = theObject;
+                _SystemProperties = new ManagementSystemProperties(theObject);
+                curObj = embeddedObj;
+                isEmbedded = true;
+            }
+            else
+            {
+                throw new System.ArgumentException("Class name does not match.");
+            }
         }
 
         [Browsable(true)]
@@ -104,8 +132,8 @@ namespace ROOT.CIMV2.Win32
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-				return default(string);
-			}
+                return CreatedWmiNamespace;
+            }
         }
 
         [Browsable(true)]
@@ -129,8 +157,8 @@ namespace ROOT.CIMV2.Win32
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-				return default(ManagementSystemProperties);
-			}
+                return _SystemProperties;
+            }
         }
 
         // Property returns the underlying lateBound object
@@ -141,8 +169,8 @@ namespace ROOT.CIMV2.Win32
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-				return default(System.Management.ManagementBaseObject);
-			}
+                return curObj;
+            }
         }
 
         // this property returns the scope that is used by the put and delete methods
@@ -154,11 +182,15 @@ namespace ROOT.CIMV2.Win32
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-				return default(System.Management.ManagementScope);
-			}
+                if (isEmbedded == false)
+                    return PrivateLateBoundObject.Scope;
+                return null;
+            }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                if (isEmbedded == false)
+                    PrivateLateBoundObject.Scope = value;
             }
         }
 
@@ -171,11 +203,12 @@ namespace ROOT.CIMV2.Win32
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-				return default(bool);
-			}
+                return AutoCommitProp;
+            }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                AutoCommitProp = value;
             }
         }
 
@@ -185,11 +218,19 @@ namespace ROOT.CIMV2.Win32
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-				return default(System.Management.ManagementPath);
-			}
+                if (isEmbedded == false)
+                    return PrivateLateBoundObject.Path;
+                return null;
+            }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                if (isEmbedded == false)
+                {
+                    if (CheckIfProperClass(null, value, null) != true)
+                        throw new System.ArgumentException("Class name does not match.");
+                    PrivateLateBoundObject.Path = value;
+                }
             }
         }
 
@@ -219,7 +260,9 @@ namespace ROOT.CIMV2.Win32
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool CheckIfProperClass(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions OptionsParam)
         {
-			return default(bool);
+            if (path != null && string.Compare(path.ClassName, this.ManagementClassName, true, System.Globalization.CultureInfo.InvariantCulture) == 0)
+                return true;
+            return CheckIfProperClass(new System.Management.ManagementObject(mgmtScope, path, OptionsParam));
         }
 
         /// <summary>
@@ -228,7 +271,18 @@ namespace ROOT.CIMV2.Win32
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool CheckIfProperClass(System.Management.ManagementBaseObject theObj)
         {
-			return default(bool);
+            if (theObj != null && string.Compare((string)theObj["__CLASS"], this.ManagementClassName, true, System.Globalization.CultureInfo.InvariantCulture) == 0)
+                return true;
+            System.Array parentClasses = theObj == null ? null : (System.Array)theObj["__DERIVATION"];
+            if (parentClasses != null)
+            {
+                foreach (string parentClass in parentClasses)
+                {
+                    if (string.Compare(parentClass, this.ManagementClassName, true, System.Globalization.CultureInfo.InvariantCulture) == 0)
+                        return true;
+                }
+            }
+            return false;
         }
 
         // Commits object changes to WMI
@@ -236,12 +290,16 @@ namespace ROOT.CIMV2.Win32
         [Browsable(true)]
         public void CommitObject()
         {
+            if (isEmbedded == false)
+                PrivateLateBoundObject.Put();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         [Browsable(true)]
         public void CommitObject(System.Management.PutOptions putOptions)
         {
+            if (isEmbedded == false)
+                PrivateLateBoundObject.Put(putOptions);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -259,7 +317,7 @@ namespace ROOT.CIMV2.Win32
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string GetNamespace()
         {
-			return default(string);
+            return CreatedWmiNamespace;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -276,55 +334,98 @@ namespace ROOT.CIMV2.Win32
                 // holds root\cimv2 as the default.
                 _StaticScope.Path.NamespacePath = GetNamespace();
             }
+            Initialize();
+            if (path != null && CheckIfProperClass(mgmtScope, path, getOptions) != true)
+                throw new System.ArgumentException("Class name does not match.");
+            PrivateLateBoundObject = new System.Management.ManagementObject(mgmtScope ?? _StaticScope, path, getOptions);
+            _SystemProperties = new ManagementSystemProperties(PrivateLateBoundObject);
+            curObj = PrivateLateBoundObject;
         }
 
         // Different overloads of GetInstances() help in enumerating instances of the WMI class.
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static SecurityDescriptorHelperCollection GetInstances()
         {
-			return default(SecurityDescriptorHelperCollection);
+            return GetInstances(null, null, null);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static SecurityDescriptorHelperCollection GetInstances(string condition)
         {
-			return default(SecurityDescriptorHelperCollection);
+            return GetInstances(null, condition, null);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static SecurityDescriptorHelperCollection GetInstances(string[] selectedProperties)
         {
-			return default(SecurityDescriptorHelperCollection);
+            return GetInstances(null, null, selectedProperties);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static SecurityDescriptorHelperCollection GetInstances(string condition, string[] selectedProperties)
         {
-			return default(SecurityDescriptorHelperCollection);
+            return GetInstances(null, condition, selectedProperties);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static SecurityDescriptorHelperCollection GetInstances(System.Management.ManagementScope mgmtScope, System.Management.EnumerationOptions enumOptions)
         {
-			return default(SecurityDescriptorHelperCollection);
+            if (mgmtScope == null)
+            {
+                if (_StaticScope == null)
+                {
+                    mgmtScope = new System.Management.ManagementScope();
+                    mgmtScope.Path.NamespacePath = CreatedWmiNamespace;
+                }
+                else
+                {
+                    mgmtScope = _StaticScope;
+                }
+            }
+            System.Management.ManagementPath pathObj = new System.Management.ManagementPath();
+            pathObj.ClassName = CreatedClassName;
+            pathObj.NamespacePath = CreatedWmiNamespace;
+            System.Management.ManagementClass clsObject = new System.Management.ManagementClass(mgmtScope, pathObj, null);
+            if (enumOptions == null)
+            {
+                enumOptions = new System.Management.EnumerationOptions();
+                enumOptions.EnsureLocatable = true;
+            }
+            return new SecurityDescriptorHelperCollection(clsObject.GetInstances(enumOptions));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static SecurityDescriptorHelperCollection GetInstances(System.Management.ManagementScope mgmtScope, string condition)
         {
-			return default(SecurityDescriptorHelperCollection);
+            return GetInstances(mgmtScope, condition, null);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static SecurityDescriptorHelperCollection GetInstances(System.Management.ManagementScope mgmtScope, string[] selectedProperties)
         {
-			return default(SecurityDescriptorHelperCollection);
+            return GetInstances(mgmtScope, null, selectedProperties);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static SecurityDescriptorHelperCollection GetInstances(System.Management.ManagementScope mgmtScope, string condition, string[] selectedProperties)
         {
-			return default(SecurityDescriptorHelperCollection);
+            if (mgmtScope == null)
+            {
+                if (_StaticScope == null)
+                {
+                    mgmtScope = new System.Management.ManagementScope();
+                    mgmtScope.Path.NamespacePath = CreatedWmiNamespace;
+                }
+                else
+                {
+                    mgmtScope = _StaticScope;
+                }
+            }
+            System.Management.ManagementObjectSearcher objectSearcher = new System.Management.ManagementObjectSearcher(mgmtScope, new System.Management.SelectQuery(CreatedClassName, condition, selectedProperties));
+            System.Management.EnumerationOptions enumOptions = new System.Management.EnumerationOptions();
+            enumOptions.EnsureLocatable = true;
+            objectSearcher.Options = enumOptions;
+            return new SecurityDescriptorHelperCollection(objectSearcher.Get());
         }
 
         /// <summary>
@@ -334,13 +435,26 @@ namespace ROOT.CIMV2.Win32
         [Browsable(true)]
         public static SecurityDescriptorHelper CreateInstance()
         {
-			return default(SecurityDescriptorHelper);
+            System.Management.ManagementScope mgmtScope = null;
+            if (_StaticScope == null)
+            {
+                mgmtScope = new System.Management.ManagementScope();
+                mgmtScope.Path.NamespacePath = CreatedWmiNamespace;
+            }
+            else
+            {
+                mgmtScope = _StaticScope;
+            }
+            System.Management.ManagementPath mgmtPath = new System.Management.ManagementPath(CreatedClassName);
+            System.Management.ManagementClass tmpMgmtClass = new System.Management.ManagementClass(mgmtScope, mgmtPath, null);
+            return new SecurityDescriptorHelper(tmpMgmtClass.CreateInstance());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         [Browsable(true)]
         public void Delete()
         {
+            PrivateLateBoundObject.Delete();
         }
 
         /// <summary>
@@ -358,6 +472,7 @@ namespace ROOT.CIMV2.Win32
             [MethodImpl(MethodImplOptions.NoInlining)]
             public SecurityDescriptorHelperCollection(ManagementObjectCollection objCollection)
             {
+                this.objCollection = objCollection;
             }
 
             public virtual int Count
@@ -365,8 +480,8 @@ namespace ROOT.CIMV2.Win32
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-					return default(int);
-				}
+                    return objCollection.Count;
+                }
             }
 
             public virtual bool IsSynchronized
@@ -374,8 +489,8 @@ namespace ROOT.CIMV2.Win32
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-					return default(bool);
-				}
+                    return objCollection.IsSynchronized;
+                }
             }
 
             public virtual object SyncRoot
@@ -383,20 +498,23 @@ namespace ROOT.CIMV2.Win32
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-					return default(object);
-				}
+                    return this;
+                }
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public virtual void CopyTo(System.Array array, int index)
             {
+                objCollection.CopyTo(array, index);
+                for (int i = 0; i < array.Length; i++)
+                    array.SetValue(new SecurityDescriptorHelper((System.Management.ManagementObject)array.GetValue(i)), i);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public virtual System.Collections.IEnumerator GetEnumerator()
             {
-				return default(System.Collections.IEnumerator);
-			}
+                return new SecurityDescriptorHelperEnumerator(objCollection.GetEnumerator());
+            }
 
             /// <summary>
             /// Walks the wrapped ManagementObjectEnumerator and hands out typed items. Current is
@@ -412,6 +530,7 @@ namespace ROOT.CIMV2.Win32
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 public SecurityDescriptorHelperEnumerator(ManagementObjectCollection.ManagementObjectEnumerator objEnum)
                 {
+                    enumerator = objEnum;
                 }
 
                 public virtual object Current
@@ -419,19 +538,20 @@ namespace ROOT.CIMV2.Win32
                     [MethodImpl(MethodImplOptions.NoInlining)]
                     get
                     {
-						return default(object);
-					}
+                        return new SecurityDescriptorHelper((System.Management.ManagementObject)enumerator.Current);
+                    }
                 }
 
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 public virtual bool MoveNext()
                 {
-					return default(bool);
-				}
+                    return enumerator.MoveNext();
+                }
 
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 public virtual void Reset()
                 {
+                    enumerator.Reset();
                 }
             }
         }
@@ -450,73 +570,87 @@ namespace ROOT.CIMV2.Win32
             [MethodImpl(MethodImplOptions.NoInlining)]
             public WMIValueTypeConverter(Type inBaseType)
             {
+                baseConverter = TypeDescriptor.GetConverter(inBaseType);
+                baseType = inBaseType;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
             {
-				return default(bool);
-			}
+                return baseConverter.CanConvertFrom(context, sourceType);
+            }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
             {
-				return default(bool);
-			}
+                return baseConverter.CanConvertTo(context, destinationType);
+            }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
             {
-				return default(object);
-			}
+                return baseConverter.ConvertFrom(context, culture, value);
+            }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override object CreateInstance(ITypeDescriptorContext context, System.Collections.IDictionary propertyValues)
             {
-				return default(object);
-			}
+                return baseConverter.CreateInstance(context, propertyValues);
+            }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override bool GetCreateInstanceSupported(ITypeDescriptorContext context)
             {
-				return default(bool);
-			}
+                return baseConverter.GetCreateInstanceSupported(context);
+            }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
             {
-				return default(PropertyDescriptorCollection);
-			}
+                return baseConverter.GetProperties(context, value, attributes);
+            }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override bool GetPropertiesSupported(ITypeDescriptorContext context)
             {
-				return default(bool);
-			}
+                return baseConverter.GetPropertiesSupported(context);
+            }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
             {
-				return default(StandardValuesCollection);
-			}
+                return baseConverter.GetStandardValues(context);
+            }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override bool GetStandardValuesExclusive(ITypeDescriptorContext context)
             {
-				return default(bool);
-			}
+                return baseConverter.GetStandardValuesExclusive(context);
+            }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
             {
-				return default(bool);
-			}
+                return baseConverter.GetStandardValuesSupported(context);
+            }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
             {
-				return default(object);
-			}
+                // A WMI null shows as NULL_ENUM_VALUE for an enum and as empty text otherwise.
+                bool isNull = value == null && context != null && context.PropertyDescriptor.ShouldSerializeValue(context.Instance) == false;
+                if (baseType.BaseType == typeof(System.Enum))
+                {
+                    if (value != null && value.GetType() == destinationType)
+                        return value;
+                    if (isNull)
+                        return "NULL_ENUM_VALUE";
+                    return baseConverter.ConvertTo(context, culture, value, destinationType);
+                }
+                if (isNull || (context != null && context.PropertyDescriptor.ShouldSerializeValue(context.Instance) == false))
+                    return "";
+                return baseConverter.ConvertTo(context, culture, value, destinationType);
+            }
         }
 
         // Embedded class to represent WMI system Properties.
@@ -531,6 +665,7 @@ namespace ROOT.CIMV2.Win32
             [MethodImpl(MethodImplOptions.NoInlining)]
             public ManagementSystemProperties(System.Management.ManagementBaseObject ManagedObject)
             {
+                this.PrivateLateBoundObject = ManagedObject;
             }
 
             [Browsable(true)]
@@ -539,8 +674,8 @@ namespace ROOT.CIMV2.Win32
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-					return default(int);
-				}
+                    return (int)(PrivateLateBoundObject["__GENUS"]);
+                }
             }
 
             [Browsable(true)]
@@ -549,8 +684,8 @@ namespace ROOT.CIMV2.Win32
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-					return default(string);
-				}
+                    return (string)(PrivateLateBoundObject["__CLASS"]);
+                }
             }
 
             [Browsable(true)]
@@ -559,8 +694,8 @@ namespace ROOT.CIMV2.Win32
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-					return default(string);
-				}
+                    return (string)(PrivateLateBoundObject["__SUPERCLASS"]);
+                }
             }
 
             [Browsable(true)]
@@ -569,8 +704,8 @@ namespace ROOT.CIMV2.Win32
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-					return default(string);
-				}
+                    return (string)(PrivateLateBoundObject["__DYNASTY"]);
+                }
             }
 
             [Browsable(true)]
@@ -579,8 +714,8 @@ namespace ROOT.CIMV2.Win32
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-					return default(string);
-				}
+                    return (string)(PrivateLateBoundObject["__RELPATH"]);
+                }
             }
 
             /// <summary>
@@ -592,8 +727,8 @@ namespace ROOT.CIMV2.Win32
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-					return default(int);
-				}
+                    return (int)(PrivateLateBoundObject["__PROPERTY_COUNT"]);
+                }
             }
 
             /// <summary>
@@ -605,8 +740,8 @@ namespace ROOT.CIMV2.Win32
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-					return default(string[]);
-				}
+                    return (string[])(PrivateLateBoundObject["__DERIVATION"]);
+                }
             }
 
             [Browsable(true)]
@@ -615,8 +750,8 @@ namespace ROOT.CIMV2.Win32
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-					return default(string);
-				}
+                    return (string)(PrivateLateBoundObject["__SERVER"]);
+                }
             }
 
             [Browsable(true)]
@@ -625,8 +760,8 @@ namespace ROOT.CIMV2.Win32
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-					return default(string);
-				}
+                    return (string)(PrivateLateBoundObject["__NAMESPACE"]);
+                }
             }
 
             [Browsable(true)]
@@ -635,8 +770,8 @@ namespace ROOT.CIMV2.Win32
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-					return default(string);
-				}
+                    return (string)(PrivateLateBoundObject["__PATH"]);
+                }
             }
         }
 
@@ -648,9 +783,10 @@ namespace ROOT.CIMV2.Win32
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static uint BinarySDToSDDL(byte[] BinarySD, out string SDDL)
         {
-			SDDL = default(string);
-			return default(uint);
-		}
+            System.Management.ManagementBaseObject outParams = InvokeStatic("BinarySDToSDDL", "BinarySD", BinarySD);
+            SDDL = System.Convert.ToString(outParams.Properties["SDDL"].Value);
+            return System.Convert.ToUInt32(outParams.Properties["ReturnValue"].Value);
+        }
 
         /// <summary>
         /// Converts binary form into a structured descriptor object. Descriptor is always assigned
@@ -659,9 +795,10 @@ namespace ROOT.CIMV2.Win32
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static uint BinarySDToWin32SD(byte[] BinarySD, out System.Management.ManagementBaseObject Descriptor)
         {
-			Descriptor = default(System.Management.ManagementBaseObject);
-			return default(uint);
-		}
+            System.Management.ManagementBaseObject outParams = InvokeStatic("BinarySDToWin32SD", "BinarySD", BinarySD);
+            Descriptor = (System.Management.ManagementBaseObject)outParams.Properties["Descriptor"].Value;
+            return System.Convert.ToUInt32(outParams.Properties["ReturnValue"].Value);
+        }
 
         /// <summary>
         /// Converts SDDL text into binary form. Check the returned status before using BinarySD.
@@ -669,9 +806,10 @@ namespace ROOT.CIMV2.Win32
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static uint SDDLToBinarySD(string SDDL, out byte[] BinarySD)
         {
-			BinarySD = default(byte[]);
-			return default(uint);
-		}
+            System.Management.ManagementBaseObject outParams = InvokeStatic("SDDLToBinarySD", "SDDL", SDDL);
+            BinarySD = (byte[])outParams.Properties["BinarySD"].Value;
+            return System.Convert.ToUInt32(outParams.Properties["ReturnValue"].Value);
+        }
 
         /// <summary>
         /// Converts SDDL text into a structured descriptor object. Check the returned status before
@@ -680,9 +818,10 @@ namespace ROOT.CIMV2.Win32
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static uint SDDLToWin32SD(string SDDL, out System.Management.ManagementBaseObject Descriptor)
         {
-			Descriptor = default(System.Management.ManagementBaseObject);
-			return default(uint);
-		}
+            System.Management.ManagementBaseObject outParams = InvokeStatic("SDDLToWin32SD", "SDDL", SDDL);
+            Descriptor = (System.Management.ManagementBaseObject)outParams.Properties["Descriptor"].Value;
+            return System.Convert.ToUInt32(outParams.Properties["ReturnValue"].Value);
+        }
 
         /// <summary>
         /// Converts a structured descriptor object into binary form. Check the returned status
@@ -691,8 +830,9 @@ namespace ROOT.CIMV2.Win32
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static uint Win32SDToBinarySD(System.Management.ManagementBaseObject Descriptor, out byte[] BinarySD)
         {
-			BinarySD = default(byte[]);
-			return default(uint);
+            System.Management.ManagementBaseObject outParams = InvokeStatic("Win32SDToBinarySD", "Descriptor", Descriptor);
+            BinarySD = (byte[])outParams.Properties["BinarySD"].Value;
+            return System.Convert.ToUInt32(outParams.Properties["ReturnValue"].Value);
 		}
 
         /// <summary>
@@ -702,8 +842,21 @@ namespace ROOT.CIMV2.Win32
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static uint Win32SDToSDDL(System.Management.ManagementBaseObject Descriptor, out string SDDL)
         {
-			SDDL = default(string);
-			return default(uint);
+            System.Management.ManagementBaseObject outParams = InvokeStatic("Win32SDToSDDL", "Descriptor", Descriptor);
+            SDDL = System.Convert.ToString(outParams.Properties["SDDL"].Value);
+            return System.Convert.ToUInt32(outParams.Properties["ReturnValue"].Value);
 		}
+
+        /// <summary>
+        /// Runs a static method of the WMI class on the class itself, with its one input parameter;
+        /// the answer holds its outputs and ReturnValue.
+        /// </summary>
+        private static System.Management.ManagementBaseObject InvokeStatic(string method, string parameter, object value)
+        {
+            System.Management.ManagementClass classObj = new System.Management.ManagementClass(_StaticScope, new System.Management.ManagementPath(CreatedClassName), null);
+            System.Management.ManagementBaseObject inParams = classObj.GetMethodParameters(method);
+            inParams[parameter] = value;
+            return classObj.InvokeMethod(method, inParams, null);
+        }
     }
 }
