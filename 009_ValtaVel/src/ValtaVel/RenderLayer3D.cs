@@ -91,6 +91,13 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                if (effectType == value)
+                    return;
+                effectType = value;
+                // The effect of the new kind is made with the layer's resources, on the device.
+                compositingEffect?.Dispose();
+                compositingEffect = null;
+                CreateResources();
             }
         }
         #endregion
@@ -99,28 +106,47 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Initialize()
         {
+            effectType = EffectTypes.None;
+            nestedLayer3D = null;
+            previousLayer3D = null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public RenderLayer3D(D3DView owner)
         {
+            this.owner = owner;
+            Initialize();
+            CreateResources();
         }
         #endregion
         // Link this frame the last and this frame's targe image to the previous and next one
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Link(RenderLayer3D previous, RenderLayer3D next)
         {
+            previousLayer3D = previous;
+            nestedLayer3D = next;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DrawTexture(Texture texture, VertexBuffer vertexBuffer)
         {
+            if (owner.Device == null || texture == null || vertexBuffer == null)
+                return;
+            owner.Device.SetTexture(0, texture);
+            owner.Device.SetStreamSource(0, vertexBuffer, 0, vertexBuffer.Description.SizeInBytes / 4);
+            owner.Device.DrawPrimitives(PrimitiveType.TriangleList, 0, 2);
         }
 
         // Performs the filter and difference operations for this frame and its image
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Composite()
         {
+            // The layer's image, through its effect; the difference effect also draws the previous
+            // layer's image it compares against.
+            compositingEffect?.ApplyParameters();
+            DrawTexture(renderTexture, textureVertexBuffer);
+            if (effectType == EffectTypes.Difference)
+                DrawTexture(differenceTexture, differenceVertexBuffer);
         }
 
         /// <summary>
@@ -145,6 +171,18 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void PreResetDevice()
         {
+            renderSurface?.Dispose();
+            renderSurface = null;
+            renderTexture?.Dispose();
+            renderTexture = null;
+            differenceSurface?.Dispose();
+            differenceSurface = null;
+            differenceTexture?.Dispose();
+            differenceTexture = null;
+            textureVertexBuffer?.Dispose();
+            textureVertexBuffer = null;
+            differenceVertexBuffer?.Dispose();
+            differenceVertexBuffer = null;
         }
 
         /// <summary>
@@ -154,6 +192,7 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnResetDevice()
         {
+            CreateResources();
         }
 
         // Create tex/vertex_buffers/etc, and the rendertarget
@@ -166,11 +205,18 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
         {
+            Dispose(true);
+            GC.SuppressFinalize(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void Dispose(bool disposing)
         {
+            if (!disposing)
+                return;
+            PreResetDevice();
+            compositingEffect?.Dispose();
+            compositingEffect = null;
         }
 
         #region Properties
@@ -179,11 +225,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return compositingEffect;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set
             {
+                compositingEffect = value;
             }
         }
 
@@ -195,7 +242,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return nestedLayer3D?.renderSurface;
             }
         }
 
@@ -207,7 +254,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return previousLayer3D?.renderSurface;
             }
         }
         #endregion
