@@ -182,5 +182,24 @@ namespace Desktop.Tests
             Assert.True(cursorChanged);
             Assert.Equal(Cursors.SizeWE, crop.CurrentCursor);
         }
+    
+        [Fact]
+        public void Direct3D11ViewFitsAndMapsScreenToLayoutWithoutADevice()
+        {
+            using (Form form = new Form { ClientSize = new Size(400, 300) })
+            using (D3D11View view = new D3D11View { Dock = DockStyle.Fill })
+            {
+                form.Controls.Add(view);
+                view.FitNestView(new BoundingBox(0, 0, 300, 100));
+                BasicPoint middle = view.GetWorldCoordinate(new BasicPoint(200, 150));
+                Assert.Equal(150, middle.x, 1);
+                Assert.Equal(50, middle.y, 1);
+                float pixel = view.CalculatePixelSize();
+                view.KeyCommand(Keys.Add);
+                Assert.True(view.CalculatePixelSize() < pixel);
+                view.KeyCommand(Keys.Right);
+                Assert.True(view.GetWorldCoordinate(new BasicPoint(200, 150)).x > 150);
+            }
+        }
     }
 }

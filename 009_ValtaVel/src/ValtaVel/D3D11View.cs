@@ -175,12 +175,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return in3DExport;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                in3DExport = value;
             }
         }
 
@@ -189,12 +189,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(Color);
+                return colorGradientFrom;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                colorGradientFrom = value;
             }
         }
 
@@ -203,12 +203,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(Color);
+                return colorGradientTo;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                colorGradientTo = value;
             }
         }
 
@@ -218,12 +218,12 @@ namespace ValtaVel
             [DebuggerStepThrough]
             get
             {
-                return true;
+                return isBasicGraphics;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                isBasicGraphics = value;
             }
         }
 
@@ -232,7 +232,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(double);
+                return GetNestViewport().Width;
             }
         }
 
@@ -241,12 +241,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return showCursorHelp;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                showCursorHelp = value;
             }
         }
 
@@ -255,7 +255,9 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                cursorHelpText = value;
+                if (showCursorHelp && toolTip1 != null)
+                    toolTip1.SetToolTip(this, value);
             }
         }
 
@@ -264,7 +266,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                mouseZoomPlusForward = value;
             }
         }
 
@@ -273,14 +275,14 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                mouseReverseRotation = value;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public float GetPixelSize()
         {
-            return default(float);
+            return CalculatePixelSize();
         }
 
         public Color PreviewViewBackColor
@@ -288,12 +290,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(Color);
+                return previewViewBackColor;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                previewViewBackColor = value;
             }
         }
 
@@ -302,7 +304,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                nestViewBackColor = value;
             }
         }
 
@@ -311,12 +313,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(Color);
+                return focusBackColor;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                focusBackColor = value;
             }
         }
 
@@ -325,12 +327,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(Color);
+                return nestViewBackColor;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                nestViewBackColor = value;
             }
         }
 
@@ -339,12 +341,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(Color);
+                return drawColor;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                drawColor = value;
             }
         }
 
@@ -352,7 +354,7 @@ namespace ValtaVel
         [DebuggerStepThrough]
         public bool IsCameraPreview()
         {
-            return true;
+            return activeCamera == previewCam;
         }
 
         public event OnMouseUpHandler MouseButtonUp
@@ -360,12 +362,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                return;
+                mouseButtonUp += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                return;
+                mouseButtonUp -= value;
             }
         }
 
@@ -374,12 +376,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                return;
+                mouseButtonDown += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                return;
+                mouseButtonDown -= value;
             }
         }
 
@@ -388,12 +390,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                return;
+                mouseDoubleClicked += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                return;
+                mouseDoubleClicked -= value;
             }
         }
 
@@ -402,12 +404,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                return;
+                mouseEnterD3D += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                return;
+                mouseEnterD3D -= value;
             }
         }
 
@@ -416,12 +418,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                return;
+                mouseLeaveD3D += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                return;
+                mouseLeaveD3D -= value;
             }
         }
 
@@ -430,12 +432,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                return;
+                windowSelect += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                return;
+                windowSelect -= value;
             }
         }
 
@@ -444,12 +446,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(MouseMessageMode);
+                return mouseMessages;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                mouseMessages = value;
             }
         }
 
@@ -458,19 +460,52 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(float);
+                return viewTargetPercent;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                viewTargetPercent = value;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public D3D11View()
         {
-            return;
+            components = new Container();
+            toolTip1 = new ToolTip(components);
+            contextMenuTimer = new System.Windows.Forms.Timer(components) { Interval = 500 };
+            contextMenuTimer.Tick += contextMenuTimer_Tick;
+            nestCam = new Camera11 { NearPlane = 1, FarPlane = 100000, UseFieldOfView = true, Active = true };
+            previewCam = new Camera11 { NearPlane = 1, FarPlane = 100000, UseFieldOfView = true, Active = true, AllowOverRotate = true };
+            foreach (Camera11 camera in new[] { nestCam, previewCam })
+            {
+                camera.SetTargetPosition(0, 0, 0);
+                camera.SetCameraPosition(0, 0, -1000);
+                camera.Distance = 1000;
+            }
+            activeCamera = nestCam;
+            viewTargetPercent = 1;
+            worldMatrix = new BasicMatrix();
+            textureMatrix = new BasicMatrix();
+            worldMatrixStack = new Stack<BasicMatrix>();
+            textureMatrixStack = new Stack<BasicMatrix>();
+            autoDraw = new List<RenderedGeometry>();
+            renderLock = new object();
+            showCursorHelp = true;
+            drawThickness = 1;
+            SetStyle(ControlStyles.Selectable | ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint, true);
+            Paint += D3D11View_Paint;
+            MouseMove += D3D11View_MouseMove;
+            MouseDown += D3D11View_MouseDown;
+            MouseUp += D3D11View_MouseUp;
+            MouseWheel += D3D11View_MouseWheel;
+            MouseEnter += D3D11View_MouseEnter;
+            MouseLeave += D3D11View_MouseLeave;
+            MouseDoubleClick += D3D11View_MouseDoubleClick;
+            KeyPress += D3D11View_KeyPress;
+            KeyDown += D3D11View_KeyDown;
+            KeyUp += D3D11View_KeyUp;
         }
 
         public bool ContextMenuTimeUp
@@ -478,19 +513,20 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return contextMenuTimeUp;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                contextMenuTimeUp = value;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void contextMenuTimer_Tick(object sender, EventArgs e)
         {
-            return;
+            contextMenuTimer.Stop();
+            contextMenuTimeUp = true;
         }
 
         public event OnRenderHandler OnRender
@@ -498,12 +534,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                return;
+                onRender += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                return;
+                onRender -= value;
             }
         }
 
@@ -513,43 +549,56 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return visibilityManager;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                visibilityManager = value;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetActiveView(CamView cv)
         {
-            return;
+            activeCamera = cv == CamView.NestView ? nestCam : previewCam;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetPreviewCamera(PreviewViewCam pvCam)
         {
-            return;
+            // Top looks straight down, Iso from a corner above, Side from the front.
+            BasicPoint c = boundingSphereCenter ?? new BasicPoint();
+            float distance = (float)(boundingSphereRadius > 0 ? boundingSphereRadius * 3 : previewCam.Distance);
+            BasicVector direction = pvCam == PreviewViewCam.Iso ? new BasicVector(1, -1, -1) : pvCam == PreviewViewCam.Side ? new BasicVector(0, -1, -0.0001) : new BasicVector(0, 0, -1);
+            direction = direction.Normalized() * distance;
+            previewCam.SetTargetPosition((float)c.x, (float)c.y, (float)c.z);
+            previewCam.SetCameraPosition((float)(c.x + direction.x), (float)(c.y + direction.y), (float)(c.z + direction.z));
+            previewCam.SetCameraUpAxis(pvCam == PreviewViewCam.Side ? new Vector3(0, 0, -1) : Vector3.UnitY);
+            previewCam.Distance = distance;
+            RaiseCameraModified();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void GetBoundingSphere(BasicPoint pMax, BasicPoint pMin)
         {
-            return;
+            boundingSphereCenter = new BasicPoint((pMax.x + pMin.x) / 2, (pMax.y + pMin.y) / 2, (pMax.z + pMin.z) / 2);
+            boundingSphereRadius = pMax.DistanceFrom(pMin) / 2;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void FitView(BoundingBox allBBox)
         {
-            return;
+            FitView(allBBox, IsCameraPreview() ? CamView.PreviewView : CamView.NestView);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void FitView(BoundingBox allBBox, CamView cv)
         {
-            return;
+            if (cv == CamView.NestView)
+                FitNestView(allBBox);
+            else
+                FitPreviewView(allBBox);
         }
 
         /// <summary>
@@ -558,7 +607,8 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void FitViews(BoundingBox nestBBox, BoundingBox previewBBox, float padPercent = 0.1f)
         {
-            return;
+            FitNestView(nestBBox, padPercent);
+            FitPreviewView(previewBBox);
         }
 
         /// <summary>
@@ -567,37 +617,67 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void FitNestView(BoundingBox allBBox, float padPercent = 0.1f)
         {
-            return;
+            // Straight down on the box's centre, from where the padded box fills the nest viewport.
+            if (allBBox == null || allBBox.IsEmpty)
+                return;
+            lastBoundingBox = allBBox;
+            Viewport viewport = GetNestViewport();
+            nestCam.Viewport = viewport;
+            nestCam.Width = Math.Max(1, viewport.Width);
+            nestCam.Height = Math.Max(1, viewport.Height);
+            nestCam.AspectRatio = nestCam.Width / nestCam.Height;
+            BasicPoint center = allBBox.Centroid;
+            double halfHeight = Math.Max(allBBox.Height, allBBox.Width / nestCam.AspectRatio) * (1 + padPercent) / 2;
+            float distance = (float)(halfHeight / Math.Tan(nestCam.FieldOfView / 2));
+            nestCam.SetCameraUpAxis(Vector3.UnitY);
+            nestCam.SetTargetPosition((float)center.x, (float)center.y, (float)center.z);
+            nestCam.SetCameraPosition((float)center.x, (float)center.y, (float)center.z - distance);
+            nestCam.Distance = distance;
+            SetZplane(false, allBBox);
+            RaiseCameraModified();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetZplane(bool fromPreviewView, BoundingBox bbox)
         {
-            return;
+            Camera11 c = fromPreviewView ? previewCam : nestCam;
+            double depth = bbox.max.DistanceFrom(bbox.min) + (bbox.max.z - bbox.min.z);
+            c.NearPlane = (float)Math.Max(c.Distance / 100, c.Distance - depth);
+            c.FarPlane = (float)(2 * c.Distance + depth);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void FitPreviewView(BoundingBox allBBox)
         {
-            return;
+            if (allBBox == null || allBBox.IsEmpty)
+                return;
+            Viewport viewport = GetPreviewViewport();
+            previewCam.Viewport = viewport;
+            previewCam.Width = Math.Max(1, viewport.Width);
+            previewCam.Height = Math.Max(1, viewport.Height);
+            previewCam.AspectRatio = previewCam.Width / previewCam.Height;
+            GetBoundingSphere(allBBox.max, allBBox.min);
+            SetPreviewCamera(PreviewViewCam.Iso);
+            SetZplane(true, allBBox);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetSplitPos()
         {
-            return default(int);
+            return splitPos;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Viewport GetNestViewport()
         {
-            return default(Viewport);
+            // The nest view lies left of the splitter, the preview right of it.
+            return new Viewport(0, 0, splitPos, ClientSize.Height, 0, 1);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Viewport GetPreviewViewport()
         {
-            return default(Viewport);
+            return new Viewport(splitPos, 0, ClientSize.Width - splitPos, ClientSize.Height, 0, 1);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -665,12 +745,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return disableGradientBackground;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                disableGradientBackground = value;
             }
         }
 
@@ -707,49 +787,68 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Vector3 GetMouseCoordinate()
         {
-            return default(Vector3);
+            BasicPoint p = GetWorldCoordinate(new BasicPoint(lastMousePoint));
+            return new Vector3((float)p.x, (float)p.y, (float)p.z);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Vector3 GetWorldCoordinate(float x, float y, float z)
         {
-            return default(Vector3);
+            return activeCamera.GetWorldCoordinate(x - activeCamera.Viewport.X, y - activeCamera.Viewport.Y, z);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public BasicPoint GetWorldCoordinate(BasicPoint screenCoordinate)
         {
-            return default(BasicPoint);
+            // The point of the layout plane (z = 0) under the screen point.
+            BasicPoint world;
+            new BasicPlane().Intersect(GetPickLine((float)screenCoordinate.x, (float)screenCoordinate.y), out world);
+            return world;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        /// <summary>
+        /// The line from the eye through the mouse's last position, into the scene.
+        /// </summary>
         public BasicInfiniteLine GetPickLine()
         {
-            return default(BasicInfiniteLine);
+            return GetPickLine(lastMousePoint.X, lastMousePoint.Y);
+        }
+
+        private BasicInfiniteLine GetPickLine(float x, float y)
+        {
+            Vector3 near = GetWorldCoordinate(x, y, activeCamera.Viewport.MinDepth);
+            Vector3 far = GetWorldCoordinate(x, y, activeCamera.Viewport.MaxDepth);
+            return new BasicInfiniteLine(new BasicPoint(near.X, near.Y, near.Z), new BasicPoint(far.X, far.Y, far.Z));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public float CalculatePixelSize()
         {
-            return default(float);
+            // The world size of one pixel at the target's distance.
+            pixelSize = activeCamera.Viewport.Height == 0 ? 0 : (float)(2 * (activeCamera.Position - activeCamera.Target).Length() * Math.Tan(activeCamera.FieldOfView / 2)) / activeCamera.Viewport.Height;
+            return pixelSize;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Vector3 GetScreenXAxis()
         {
-            return default(Vector3);
+            Matrix view = activeCamera.GetViewMatrix();
+            return new Vector3(view.M11, view.M21, view.M31);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Vector3 GetScreenYAxis()
         {
-            return default(Vector3);
+            Matrix view = activeCamera.GetViewMatrix();
+            return new Vector3(view.M12, view.M22, view.M32);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public BasicVector GetScreenZAxis()
         {
-            return default(BasicVector);
+            Matrix view = activeCamera.GetViewMatrix();
+            return new BasicVector(view.M13, view.M23, view.M33);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -767,7 +866,11 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void D3D11View_Paint(object sender, PaintEventArgs e)
         {
-            return;
+            // Without a device the view is a plain control in its background colour.
+            if (CanRender())
+                Render();
+            else
+                e.Graphics.Clear(nestViewBackColor.IsEmpty ? BackColor : nestViewBackColor);
         }
 
         public bool MouseLeftDown
@@ -775,7 +878,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return mouseLeftDown;
             }
         }
 
@@ -784,7 +887,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return mouseRightDown;
             }
         }
 
@@ -793,7 +896,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return mouseMiddleDown;
             }
         }
 
@@ -802,7 +905,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return inPanning;
             }
         }
 
@@ -811,7 +914,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return inRotating;
             }
         }
 
@@ -820,7 +923,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return inMode;
             }
         }
 
@@ -829,7 +932,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return inDrag;
             }
         }
 
@@ -838,7 +941,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return mouseLeftDown || mouseRightDown || mouseMiddleDown;
             }
         }
 
@@ -847,12 +950,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                return;
+                onMouseMoved += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                return;
+                onMouseMoved -= value;
             }
         }
 
@@ -873,31 +976,68 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void D3D11View_MouseMove(object sender, MouseEventArgs e)
         {
-            return;
+            if (AnyMouseDown && (e.X != mouseDownPoint.X || e.Y != mouseDownPoint.Y))
+                inDrag = true;
+            BasicVector pickVector = GetPickVector(e.Location);
+            if (activeMouseMode != MouseMessageMode.Null && activeMouseMode != MouseMessageMode.PassToParent)
+            {
+                if (HandleMouseMode(e, ref pickVector, ref lastMousePoint))
+                    RaiseCameraModified();
+                return;
+            }
+            lastMousePoint = e.Location;
+            onMouseMoved?.Invoke(this, e);
+            RaisePickVectorChanged();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static ScreenSide GetScreenSide(Point p)
         {
-            return default(ScreenSide);
+            // Left or right of the middle of the screen the point is on.
+            Rectangle screen = Screen.FromPoint(p).Bounds;
+            return p.X < screen.Left + screen.Width / 2 ? ScreenSide.Left : ScreenSide.Right;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public BasicVector GetPreviewOffsetVector(BasicVector vector)
         {
-            return default(BasicVector);
+            // A screen vector (pixels, y down) as the world vector it stands for in the preview.
+            Matrix view = previewCam.GetViewMatrix();
+            float size = (float)(2 * previewCam.Distance * Math.Tan(previewCam.FieldOfView / 2)) / Math.Max(1, previewCam.Viewport.Height);
+            BasicVector x = new BasicVector(view.M11, view.M21, view.M31);
+            BasicVector y = new BasicVector(view.M12, view.M22, view.M32);
+            return (x * vector.x - y * vector.y) * size;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private BasicVector GetPickVector(Point p)
         {
-            return default(BasicVector);
+            return GetPickLine(p.X, p.Y).Direction;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void D3D11View_MouseDown(object sender, MouseEventArgs e)
         {
-            return;
+            Focus();
+            mouseDownPoint = e.Location;
+            lastMousePoint = e.Location;
+            LastButtonDown = e.Button;
+            inDrag = false;
+            mouseLeftDown |= e.Button == MouseButtons.Left;
+            mouseRightDown |= e.Button == MouseButtons.Right;
+            mouseMiddleDown |= e.Button == MouseButtons.Middle;
+            SetActiveView(e.X < splitPos ? CamView.NestView : CamView.PreviewView);
+            if (e.Button == MouseButtons.Middle)
+                activeMouseMode = (ModifierKeys & Keys.Control) != 0 ? MouseMessageMode.DoRotate : MouseMessageMode.DoPan;
+            else if (e.Button == MouseButtons.Right && IsCameraPreview())
+                activeMouseMode = MouseMessageMode.DoRotate;
+            else if (e.Button == MouseButtons.Left)
+                activeMouseMode = mouseMessages;
+            inMode = activeMouseMode != MouseMessageMode.Null;
+            inPanning = activeMouseMode == MouseMessageMode.DoPan;
+            inRotating = activeMouseMode == MouseMessageMode.DoRotate;
+            Cursor = inPanning ? (panCursor ?? Cursors.SizeAll) : inRotating ? (rotateCursor ?? Cursors.Hand) : Cursors.Default;
+            mouseButtonDown?.Invoke(this, e);
         }
 
         public event PickVectorChangedHandler OnPickVectorChanged
@@ -905,30 +1045,44 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                return;
+                onPickVectorChanged += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                return;
+                onPickVectorChanged -= value;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RaisePickVectorChanged()
         {
-            return;
+            onPickVectorChanged?.Invoke(this, EventArgs.Empty);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool TryPan(ref Point lastPoint, MouseEventArgs e)
         {
+            // The layout point under the last mouse position follows the mouse.
+            BasicPoint from = GetWorldCoordinate(new BasicPoint(lastPoint));
+            BasicPoint to = GetWorldCoordinate(new BasicPoint(e.Location));
+            if (from == null || to == null)
+                return false;
+            activeCamera.MoveCameraAndTarget((float)(from.x - to.x), (float)(from.y - to.y), (float)(from.z - to.z));
+            lastPoint = e.Location;
             return true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool TryRotate(ref BasicVector pickVector, ref Point lastPoint)
         {
+            // Half a degree a pixel about the target, horizontally and vertically.
+            float sign = mouseReverseRotation ? -1 : 1;
+            float h = Camera11.DegreeToRadian((lastMousePoint.X - lastPoint.X) * 0.5f) * sign;
+            float v = Camera11.DegreeToRadian((lastMousePoint.Y - lastPoint.Y) * 0.5f) * sign;
+            activeCamera.SetCameraAtAngleFromTargetDelta(h, v);
+            lastPoint = lastMousePoint;
+            pickVector = GetPickVector(lastPoint);
             return true;
         }
 
@@ -937,43 +1091,73 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                return;
+                onCameraModified += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                return;
+                onCameraModified -= value;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RaiseCameraModified()
         {
-            return;
+            cameraModified = true;
+            onCameraModified?.Invoke(this, EventArgs.Empty);
+            Invalidate();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool HandleMouseMode(MouseEventArgs e, ref BasicVector pickVector, ref Point lastPoint)
         {
-            return true;
+            switch (activeMouseMode)
+            {
+                case MouseMessageMode.DoPan:
+                    return TryPan(ref lastPoint, e);
+                case MouseMessageMode.DoRotate:
+                    lastMousePoint = e.Location;
+                    return TryRotate(ref pickVector, ref lastPoint);
+                case MouseMessageMode.DoZoom:
+                    HandleZoom(e);
+                    lastPoint = e.Location;
+                    return true;
+                default:
+                    return false;
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void HandleZoom(MouseEventArgs e)
         {
-            return;
+            // Dragging up zooms in, one percent a pixel.
+            activeCamera.Zoom((float)Math.Pow(1.01, e.Y - lastMousePoint.Y));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void D3D11View_MouseUp(object sender, MouseEventArgs e)
         {
-            return;
+            MouseMessageMode mode = activeMouseMode;
+            mouseLeftDown &= e.Button != MouseButtons.Left;
+            mouseRightDown &= e.Button != MouseButtons.Right;
+            mouseMiddleDown &= e.Button != MouseButtons.Middle;
+            activeMouseMode = MouseMessageMode.Null;
+            inMode = inPanning = inRotating = false;
+            Cursor = Cursors.Default;
+            lastMousePoint = e.Location;
+            if (e.Button == MouseButtons.Left && (mode == MouseMessageMode.Null || mode == MouseMessageMode.PassToParent))
+            {
+                if (inDrag)
+                    windowSelect?.Invoke(this, Rectangle.FromLTRB(Math.Min(mouseDownPoint.X, e.X), Math.Min(mouseDownPoint.Y, e.Y), Math.Max(mouseDownPoint.X, e.X), Math.Max(mouseDownPoint.Y, e.Y)));
+            }
+            inDrag = false;
+            mouseButtonUp?.Invoke(this, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Size MouseDownDelta()
         {
-            return default(Size);
+            return new Size(lastMousePoint.X - mouseDownPoint.X, lastMousePoint.Y - mouseDownPoint.Y);
         }
 
         public MouseButtons LastButtonDown
@@ -981,38 +1165,42 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(MouseButtons);
+                return lastButtonDown;
             }
             // The setter is private, so only this control can record which button went down last.
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set
             {
-                return;
+                lastButtonDown = value;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void D3D11View_MouseWheel(object sender, MouseEventArgs e)
         {
-            return;
+            // A notch zooms by a tenth about the point under the cursor; forward zooms in unless
+            // MouseZoomPlusForward turns it round.
+            int delta = mouseZoomPlusForward ? -e.Delta : e.Delta;
+            activeCamera.ZoomOnScreenPoint((float)Math.Pow(1 / 0.9, delta / 120.0), e.X - activeCamera.Viewport.X, e.Y - activeCamera.Viewport.Y);
+            RaiseCameraModified();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void D3D11View_MouseEnter(object sender, EventArgs e)
         {
-            return;
+            mouseEnterD3D?.Invoke(this, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void D3D11View_MouseLeave(object sender, EventArgs e)
         {
-            return;
+            mouseLeaveD3D?.Invoke(this, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void D3D11View_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            return;
+            mouseDoubleClicked?.Invoke(this, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1024,7 +1212,7 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void D3D11View_KeyDown(object sender, KeyEventArgs e)
         {
-            return;
+            KeyCommand(e.KeyCode);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1039,19 +1227,40 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void KeyCommand(Keys code)
         {
-            return;
+            // The arrow keys pan by a tenth of the view, plus and minus zoom about the target.
+            Viewport v = activeCamera.Viewport;
+            switch (code)
+            {
+                case Keys.Left: ForcePan(new Point(-v.Width / 10, 0)); break;
+                case Keys.Right: ForcePan(new Point(v.Width / 10, 0)); break;
+                case Keys.Up: ForcePan(new Point(0, -v.Height / 10)); break;
+                case Keys.Down: ForcePan(new Point(0, v.Height / 10)); break;
+                case Keys.Add:
+                case Keys.Oemplus:
+                    activeCamera.Zoom(0.9f);
+                    RaiseCameraModified();
+                    break;
+                case Keys.Subtract:
+                case Keys.OemMinus:
+                    activeCamera.Zoom(1 / 0.9f);
+                    RaiseCameraModified();
+                    break;
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ForcePan(Point p)
         {
-            return;
+            Viewport v = activeCamera.Viewport;
+            Point center = new Point(v.X + v.Width / 2, v.Y + v.Height / 2);
+            TryPan(ref center, new MouseEventArgs(MouseButtons.None, 0, center.X - p.X, center.Y - p.Y, 0));
+            RaiseCameraModified();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private RECT GetValidateRect()
         {
-            return default(RECT);
+            return new RECT { left = 0, top = 0, right = ClientSize.Width, bottom = ClientSize.Height };
         }
 
         /// <summary>
@@ -1074,7 +1283,7 @@ namespace ValtaVel
         [SpecialName]
         private bool IsDeviceReady()
         {
-            return true;
+            return device != null && deviceContext != null && !deviceLost;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1092,7 +1301,7 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetColor(Color c)
         {
-            return;
+            drawColor = c;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1110,7 +1319,7 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ForceInvalidate()
         {
-            return;
+            Invalidate();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1149,7 +1358,7 @@ namespace ValtaVel
         [SpecialName]
         private BasicMatrix GetWorldViewProjection()
         {
-            return default(BasicMatrix);
+            return ToBasicMatrix(ToMatrix(worldMatrix) * activeCamera.GetViewMatrix() * activeCamera.GetProjectionMatrix());
         }
 
         public InputLayout LayoutColored
@@ -1174,7 +1383,7 @@ namespace ValtaVel
         [SpecialName]
         private BasicMatrix GetTextureTransform()
         {
-            return default(BasicMatrix);
+            return textureMatrix;
         }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -1183,12 +1392,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(BasicMatrix);
+                return textureMatrix;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                textureMatrix = value;
             }
         }
 
@@ -1198,12 +1407,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(BasicMatrix);
+                return worldMatrix;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                worldMatrix = value;
             }
         }
 
@@ -1213,7 +1422,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(BasicMatrix);
+                return ToBasicMatrix(activeCamera.GetViewMatrix());
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
@@ -1228,7 +1437,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(BasicMatrix);
+                return ToBasicMatrix(activeCamera.GetProjectionMatrix());
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
@@ -1243,19 +1452,19 @@ namespace ValtaVel
             [DebuggerStepThrough]
             get
             {
-                return true;
+                return lightingEnabled && !tempLightingDisabled;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                lightingEnabled = value;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void TempDisableLighting(bool disable)
         {
-            return;
+            tempLightingDisabled = disable;
         }
 
         public Device Device
@@ -1264,14 +1473,14 @@ namespace ValtaVel
             [DebuggerStepThrough]
             get
             {
-                return null;
+                return device;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool CanRender()
         {
-            return true;
+            return IsDeviceReady() && renderStarted && Visible && ClientSize.Width > 0 && ClientSize.Height > 0;
         }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -1280,12 +1489,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(List<RenderedGeometry>);
+                return autoDraw;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                autoDraw = value;
             }
         }
 
@@ -1294,12 +1503,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(float);
+                return drawThickness;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                drawThickness = value;
             }
         }
 
@@ -1324,12 +1533,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return disableRenderModeChange;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                disableRenderModeChange = value;
             }
         }
 
@@ -1361,7 +1570,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(RenderPlan);
+                return mainRender;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
@@ -1376,7 +1585,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(RenderPlan);
+                return tempRender;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
@@ -1418,31 +1627,31 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void PushWorldMatrix()
         {
-            return;
+            worldMatrixStack.Push(new BasicMatrix(worldMatrix));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void PopWorldMatrix()
         {
-            return;
+            worldMatrix = worldMatrixStack.Pop();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void PushTextureMatrix()
         {
-            return;
+            textureMatrixStack.Push(new BasicMatrix(textureMatrix));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void PopTextureMatrix()
         {
-            return;
+            textureMatrix = textureMatrixStack.Pop();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static Matrix ToMatrix(BasicMatrix m)
         {
-            return default(Matrix);
+            return ToMatrixByRef(ref m);
         }
 
         /// <summary>
@@ -1452,13 +1661,22 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static Matrix ToMatrixByRef(ref BasicMatrix m)
         {
-            return default(Matrix);
+            // A BasicMatrix (column vectors) as a SharpDX matrix (row vectors): its transpose.
+            Matrix result = new Matrix();
+            for (int r = 0; r < 4; r++)
+                for (int c = 0; c < 4; c++)
+                    result[r, c] = (float)m[c, r];
+            return result;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static BasicMatrix ToBasicMatrix(Matrix m)
         {
-            return default(BasicMatrix);
+            BasicMatrix result = new BasicMatrix();
+            for (int r = 0; r < 4; r++)
+                for (int c = 0; c < 4; c++)
+                    result[r, c] = m[c, r];
+            return result;
         }
 
         /// <summary>
@@ -1468,13 +1686,13 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void MultWorldMatrix(ref BasicMatrix m)
         {
-            return;
+            worldMatrix = worldMatrix * m;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void MultTextureMatrix(ref BasicMatrix m)
         {
-            return;
+            textureMatrix = textureMatrix * m;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1636,12 +1854,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                return;
+                appActivated += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                return;
+                appActivated -= value;
             }
         }
 
@@ -1650,12 +1868,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                return;
+                appDeactivated += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                return;
+                appDeactivated -= value;
             }
         }
 
@@ -1664,12 +1882,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                return;
+                monitorChanged += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                return;
+                monitorChanged -= value;
             }
         }
 
@@ -1678,12 +1896,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                return;
+                pauseRendering += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                return;
+                pauseRendering -= value;
             }
         }
 
@@ -1692,12 +1910,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                return;
+                resumeRendering += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                return;
+                resumeRendering -= value;
             }
         }
 
@@ -1706,12 +1924,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                return;
+                screensaver += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                return;
+                screensaver -= value;
             }
         }
 
@@ -1720,12 +1938,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                return;
+                systemResume += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                return;
+                systemResume -= value;
             }
         }
 
@@ -1734,12 +1952,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                return;
+                systemSuspend += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                return;
+                systemSuspend -= value;
             }
         }
 
@@ -1748,31 +1966,31 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                return;
+                userResized += value;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                return;
+                userResized -= value;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnAppActivated(EventArgs e)
         {
-            return;
+            appActivated?.Invoke(this, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnAppDeactivated(EventArgs e)
         {
-            return;
+            appDeactivated?.Invoke(this, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnMonitorChanged(EventArgs e)
         {
-            return;
+            monitorChanged?.Invoke(this, e);
         }
 
         /// <summary>
@@ -1788,43 +2006,44 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnPauseRendering(EventArgs e)
         {
-            return;
+            pauseRendering?.Invoke(this, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnResize(EventArgs e)
         {
-            return;
+            base.OnResize(e);
+            HandleResize();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnResumeRendering(EventArgs e)
         {
-            return;
+            resumeRendering?.Invoke(this, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnScreensaver(CancelEventArgs e)
         {
-            return;
+            screensaver?.Invoke(this, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnSystemResume(EventArgs e)
         {
-            return;
+            systemResume?.Invoke(this, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnSystemSuspend(EventArgs e)
         {
-            return;
+            systemSuspend?.Invoke(this, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnUserResized(EventArgs e)
         {
-            return;
+            userResized?.Invoke(this, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1836,13 +2055,34 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void HandleResize()
         {
-            return;
+            // The splitter stays at ViewTargetPercent of the width; each camera takes its viewport's
+            // shape.
+            splitPos = (int)(ClientSize.Width * viewTargetPercent);
+            nestCam.Viewport = GetNestViewport();
+            previewCam.Viewport = GetPreviewViewport();
+            foreach (Camera11 camera in new[] { nestCam, previewCam })
+            {
+                camera.Width = Math.Max(1, camera.Viewport.Width);
+                camera.Height = Math.Max(1, camera.Viewport.Height);
+                camera.AspectRatio = camera.Width / camera.Height;
+            }
+            if (lastClientSize != ClientSize)
+                OnUserResized(EventArgs.Empty);
+            lastClientSize = ClientSize;
+            Invalidate();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateWindowState()
         {
-            return;
+            Form form = FindForm();
+            if (form == null || form.WindowState == lastWindowState)
+                return;
+            if (form.WindowState == FormWindowState.Minimized)
+                OnPauseRendering(EventArgs.Empty);
+            else if (lastWindowState == FormWindowState.Minimized)
+                OnResumeRendering(EventArgs.Empty);
+            lastWindowState = form.WindowState;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
