@@ -181,6 +181,18 @@ namespace Desktop.Tests
             crop.MouseMove(new PointF(50, 40), new PointF(100, 60), out cursorChanged);
             Assert.True(cursorChanged);
             Assert.Equal(Cursors.SizeWE, crop.CurrentCursor);
+
+            // A drag from empty ground draws a new zone, whose far corner then follows the mouse.
+            L2DLayer zones = new L2DLayer { DragNewRect = true };
+            int changes = 0;
+            zones.L2DChanged += () => changes++;
+            Assert.True(zones.MouseButtonDown(MouseButtons.Left, new PointF(10, 10)));
+            Assert.True(zones.MouseMove(new PointF(10, 10), new PointF(50, 40), out cursorChanged));
+            Assert.True(zones.MouseButtonUp(MouseButtons.Left, new PointF(50, 40)));
+            Assert.Equal(1, zones.L2DCount);
+            PririRen.BoundingBox zone = zones.GetL2DAtIndex(0).BoundingBox;
+            Assert.Equal(new[] { 10.0, 10.0, 50.0, 40.0 }, new[] { zone.MinX, zone.MinY, zone.MaxX, zone.MaxY });
+            Assert.True(changes > 0);
         }
     
         [Fact]
