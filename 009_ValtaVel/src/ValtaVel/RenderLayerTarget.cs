@@ -58,34 +58,30 @@ namespace ValtaVel
 
         #region IGeometryRenderer Members
         /// <summary>
-        /// The getter always returns true; the setter discards what it is given.
+        /// A bitmap layer is never part of a 3D export, so the setter has nothing to keep.
         /// </summary>
         public bool In3DExport
         {
             get
             {
-                // A bitmap layer is never part of a 3D export.
                 return false;
             }
             set
             {
-                
             }
         }
 
         /// <summary>
-        /// The getter always returns true, whatever was set.
+        /// A bitmap layer has no lighting, so the setter has nothing to keep.
         /// </summary>
         public bool LightingEnabled
         {
             get
             {
-                // A bitmap layer has no lighting.
                 return false;
             }
             set
             {
-                
             }
         }
 
