@@ -46,6 +46,14 @@ namespace SlimDX.Direct3D9
         public Device(Direct3D direct3D, int adapter, DeviceType deviceType, IntPtr controlHandle, CreateFlags createFlags, PresentParameters presentParameters) { throw NoDirect3D.Error(); }
 
         public VertexDeclaration VertexDeclaration { get; set; }
+        public VertexFormat VertexFormat { get; set; }
+        public Viewport Viewport { get; set; }
+
+        public void BeginScene() { }
+        public void EndScene() { }
+        public void Present() { }
+        public void Clear(ClearFlags clearFlags, int color, float zdepth, int stencil) { }
+        public void DrawUserPrimitives<T>(PrimitiveType primitiveType, int primitiveCount, T[] data) where T : struct { }
 
         public Matrix GetTransform(TransformState state) => default(Matrix);
         public void SetTransform(TransformState state, Matrix value) { }
@@ -183,7 +191,8 @@ namespace SlimDX.Direct3D9
     public enum TextureAddress { Clamp = 3 }
     public enum TextureFilter { None = 0, Linear = 2 }
     public enum Cull { None = 1, Clockwise = 2 }
-    public enum PrimitiveType { LineList = 2, TriangleList = 4 }
+    public enum PrimitiveType { LineList = 2, LineStrip = 3, TriangleList = 4 }
+    [Flags] public enum ClearFlags { Target = 1, ZBuffer = 2 }
     [Flags] public enum LockFlags { None = 0 }
     public enum DeclarationType { Float2 = 1, Float3 = 2, Color = 4, Unused = 17 }
     public enum DeclarationMethod { Default = 0 }

@@ -12,6 +12,7 @@ using GarviZo;
 using PririRen;
 using FenreLor;
 using CalvoTia;
+using ValtaVel.Internal;
 
 
 using BoundingBox = PririRen.BoundingBox;
@@ -779,11 +780,30 @@ namespace ValtaVel
         }
 
         #region "Renders"
-        public void Render() { }
+        /// <summary>
+        /// Draws the nest view and, right of the splitter, the preview; without a device nothing is
+        /// drawn (the control paints its background instead).
+        /// </summary>
+        public void Render()
+        {
+            if (!initialized || Device == null)
+                return;
+            StartRender();
+            ClearViewport(GetNestViewport(), currentBackColor);
+            RenderNestView();
+            if (GetPreviewViewport().Width > 0)
+            {
+                ClearViewport(GetPreviewViewport(), previewBackColor);
+                RenderPreviewView();
+            }
+            RenderOverlay();
+            StopRender();
+            onRender?.Invoke(this, EventArgs.Empty);
+        }
 
         string version()
         {
-            return default(string);
+            return graphicCardInformations ?? (Device == null ? "Direct3D 9: no device" : "Direct3D 9");
         }
 
         void SetupLights()
@@ -827,18 +847,35 @@ namespace ValtaVel
 
         void Render3D()
         {
+            RenderAutoDraw();
         }
 
+        /// <summary>
+        /// The nest camera's view and projection on its viewport, then the scene.
+        /// </summary>
         void RenderNestView()
         {
+            Device.Viewport = GetNestViewport();
+            Device.SetTransform(TransformState.View, nestCam.GetViewMatrix());
+            Device.SetTransform(TransformState.Projection, nestCam.GetProjectionMatrix());
+            Render3D();
         }
 
         void RenderPreviewView()
         {
+            Device.Viewport = GetPreviewViewport();
+            Device.SetTransform(TransformState.View, previewCam.GetViewMatrix());
+            Device.SetTransform(TransformState.Projection, previewCam.GetProjectionMatrix());
+            Render3D();
         }
 
+        /// <summary>
+        /// The splitter between the two views, when both show.
+        /// </summary>
         void RenderOverlay()
         {
+            if (splitPos > 0 && splitPos < ClientSize.Width)
+                DrawViewportBorder(GetPreviewViewport());
         }
 
         public bool DisableGradientBackground
@@ -854,18 +891,42 @@ namespace ValtaVel
 
         void DrawGradientBackground(SlimDX.Direct3D9.Viewport viewport, int width, int height)
         {
+            // Two colours top to bottom, as screen-space triangles; off, the viewport is cleared.
+            if (disableGradientBackground)
+            {
+                ClearViewport(viewport, currentBackColor);
+                return;
+            }
+            int top = colorGradientFrom.ToArgb(), bottom = colorGradientTo.ToArgb();
+            float x0 = viewport.X, y0 = viewport.Y, x1 = viewport.X + width, y1 = viewport.Y + height;
+            DrawColored(PrimitiveType.TriangleList, 2, new[]
+            {
+                new ColoredVertex(x0, y0, 1, top), new ColoredVertex(x1, y0, 1, top), new ColoredVertex(x0, y1, 1, bottom),
+                new ColoredVertex(x1, y0, 1, top), new ColoredVertex(x1, y1, 1, bottom), new ColoredVertex(x0, y1, 1, bottom)
+            });
         }
 
         void DrawViewportBorder(SlimDX.Direct3D9.Viewport viewport)
         {
+            int color = Color.Gray.ToArgb();
+            float x0 = viewport.X, y0 = viewport.Y, x1 = viewport.X + viewport.Width - 1, y1 = viewport.Y + viewport.Height - 1;
+            DrawColored(PrimitiveType.LineStrip, 4, new[]
+            {
+                new ColoredVertex(x0, y0, 0, color), new ColoredVertex(x1, y0, 0, color), new ColoredVertex(x1, y1, 0, color),
+                new ColoredVertex(x0, y1, 0, color), new ColoredVertex(x0, y0, 0, color)
+            });
         }
 
         void ClearViewport(SlimDX.Direct3D9.Viewport viewport, Color color)
         {
+            Device.Viewport = viewport;
+            Device.Clear(ClearFlags.Target | ClearFlags.ZBuffer, color.ToArgb(), 1, 0);
         }
 
         void RenderAutoDraw()
         {
+            foreach (RenderedGeometry geometry in autoDraw)
+                geometry.Render();
         }
 
         #region "3D Rendring"
@@ -894,27 +955,36 @@ namespace ValtaVel
 
         public void SetRenderLayer(int index)
         {
+            // Later drawing goes into that layer.
+            textureRenderingIndex = index;
         }
 
         public void SetLayerEffect(int index, RenderLayer3D.EffectTypes effectType)
         {
+            renderLayers[index].EffectType = effectType;
         }
 
         public RenderLayerEffect GetLayerEffect(int index)
         {
-            return default(RenderLayerEffect);
+            return renderLayers[index].CompositeEffect;
         }
 
         private void ApplyRenderLayerEffect()
         {
+            foreach (RenderLayer3D layer in renderLayers)
+                layer.Composite();
         }
 
         private void RenderFullscreen()
         {
+            fullViewport = new SlimDX.Direct3D9.Viewport { X = 0, Y = 0, Width = ClientSize.Width, Height = ClientSize.Height, MinZ = 0, MaxZ = 1 };
+            Device.Viewport = fullViewport;
+            ApplyRenderLayerEffect();
         }
 
         private void ResetRenderTarget()
         {
+            Device.Viewport = fullViewport;
         }
 
         #endregion
@@ -991,10 +1061,14 @@ namespace ValtaVel
         #region "Graphics"
         public void UnloadTextures()
         {
+            for (int i = (preloadedLargeTextures?.Count ?? 0) - 1; i >= 0; i--)
+                UnloadTexture(i);
+            lastPreloadedLargeTexture = null;
         }
 
         void UnloadTexture(int index)
         {
+            preloadedLargeTextures.RemoveAt(index);
         }
 
         void D3DView_Paint(object sender, PaintEventArgs e)
@@ -1371,6 +1445,8 @@ namespace ValtaVel
 
         void D3DView_KeyUp(object sender, KeyEventArgs e)
         {
+            if (e.KeyCode == Keys.ControlKey)
+                controlLeftPressed = false;
         }
 
         /*
@@ -1441,6 +1517,8 @@ namespace ValtaVel
 
         void OnPaintMessage()
         {
+            if (initialized)
+                Render();
         }
 
         bool In3DExportVariable = false;
@@ -1505,6 +1583,7 @@ namespace ValtaVel
 
         void SetSampleNumber(int msaaSamples)
         {
+            this.msaaSamples = msaaSamples;
         }
 
         string linearCode(string code)
@@ -1523,10 +1602,15 @@ namespace ValtaVel
 
         public void StartRender()
         {
+            Device?.BeginScene();
         }
 
         public void StopRender()
         {
+            if (Device == null)
+                return;
+            Device.EndScene();
+            Device.Present();
         }
 
         public void ForceInvalidate()
@@ -1536,27 +1620,57 @@ namespace ValtaVel
 
         public bool Render(BasicPoint location, BasicVector v)
         {
-            return default(bool);
+            return Render(new BasicLine(location, location + v));
+        }
+
+        /// <summary>
+        /// Draws the vertices in the current colour under the current world matrix; false without a
+        /// device.
+        /// </summary>
+        bool DrawColored(PrimitiveType type, int count, ColoredVertex[] vertices)
+        {
+            if (Device == null || count == 0)
+                return false;
+            Device.VertexFormat = ColoredVertex.Format;
+            Device.SetTransform(TransformState.World, worldStack.Top);
+            Device.DrawUserPrimitives(type, count, vertices);
+            return true;
+        }
+
+        ColoredVertex Vertex(BasicPoint p, Color color)
+        {
+            return new ColoredVertex((float)p.x, (float)p.y, (float)p.z, color.ToArgb());
         }
 
         public bool Render(BasicLine l)
         {
-            return default(bool);
+            return DrawColored(PrimitiveType.LineList, 1, new[] { Vertex(l.Start, solidColor), Vertex(l.End, solidColor) });
         }
 
         public bool Render(BasicArc a)
         {
-            return default(bool);
+            return RenderGeometry(a);
         }
 
         public bool Render(List<BasicPoint> polygon)
         {
-            return default(bool);
+            if (polygon.Count < 2)
+                return false;
+            List<BasicLine> sides = new List<BasicLine>();
+            for (int i = 0; i < polygon.Count; i++)
+                sides.Add(new BasicLine(polygon[i], polygon[(i + 1) % polygon.Count]));
+            return Render(sides);
         }
 
         public bool Render(List<BasicLine> lineList)
         {
-            return default(bool);
+            ColoredVertex[] vertices = new ColoredVertex[lineList.Count * 2];
+            for (int i = 0; i < lineList.Count; i++)
+            {
+                vertices[2 * i] = Vertex(lineList[i].Start, solidColor);
+                vertices[2 * i + 1] = Vertex(lineList[i].End, solidColor);
+            }
+            return DrawColored(PrimitiveType.LineList, lineList.Count, vertices);
         }
 
         public float DrawThickness
@@ -1572,12 +1686,16 @@ namespace ValtaVel
 
         bool RenderGeometry(IBasicGeometry geometry)
         {
-            return default(bool);
+            // Drawn as a polyline through 32 steps of its parameter.
+            ColoredVertex[] vertices = new ColoredVertex[33];
+            for (int i = 0; i <= 32; i++)
+                vertices[i] = Vertex(geometry.ParametricPoint(new GarviZo.Unit.TParameter(i / 32.0)), solidColor);
+            return DrawColored(PrimitiveType.LineStrip, 32, vertices);
         }
 
         public bool Render(IBasicGeometry e)
         {
-            return default(bool);
+            return e is BasicLine line ? Render(line) : RenderGeometry(e);
         }
 
         /// <summary>
@@ -1728,6 +1846,7 @@ namespace ValtaVel
 
         public void Render(BoundingBox boundingBox)
         {
+            Render(new List<BasicPoint> { boundingBox.min, new BasicPoint(boundingBox.max.x, boundingBox.min.y), boundingBox.max, new BasicPoint(boundingBox.min.x, boundingBox.max.y) });
         }
 
         public bool Render(List<TexturedTriangle> t)
@@ -1753,7 +1872,14 @@ namespace ValtaVel
 
         public bool Render(List<BasicTriangle> triangles)
         {
-            return default(bool);
+            ColoredVertex[] vertices = new ColoredVertex[triangles.Count * 3];
+            for (int i = 0; i < triangles.Count; i++)
+            {
+                vertices[3 * i] = Vertex(triangles[i].p0, solidColor);
+                vertices[3 * i + 1] = Vertex(triangles[i].p1, solidColor);
+                vertices[3 * i + 2] = Vertex(triangles[i].p2, solidColor);
+            }
+            return DrawColored(PrimitiveType.TriangleList, triangles.Count, vertices);
         }
 
         System.Numerics.Matrix4x4 GetExportWorldMatrix()
@@ -1763,12 +1889,19 @@ namespace ValtaVel
 
         public bool Render(BasicTriangle t, System.Drawing.Color? p0 = null, System.Drawing.Color? p1 = null, System.Drawing.Color? p2 = null)
         {
-            return default(bool);
+            return DrawColored(PrimitiveType.TriangleList, 1, new[] { Vertex(t.p0, p0 ?? solidColor), Vertex(t.p1, p1 ?? solidColor), Vertex(t.p2, p2 ?? solidColor) });
         }
 
         public bool Render(List<ColoredTriangle> triangles)
         {
-            return default(bool);
+            ColoredVertex[] vertices = new ColoredVertex[triangles.Count * 3];
+            for (int i = 0; i < triangles.Count; i++)
+            {
+                vertices[3 * i] = Vertex(triangles[i].p0.p, triangles[i].p0.c);
+                vertices[3 * i + 1] = Vertex(triangles[i].p1.p, triangles[i].p1.c);
+                vertices[3 * i + 2] = Vertex(triangles[i].p2.p, triangles[i].p2.c);
+            }
+            return DrawColored(PrimitiveType.TriangleList, triangles.Count, vertices);
         }
 
         public Rectangle GetRenderedStringRect(BasicPoint location, string s, System.Drawing.Font font, Color color, TextAnchor anchor)
@@ -1800,12 +1933,33 @@ namespace ValtaVel
 
         public bool Render(List<BasicPoint> points, float size, Styles.PointStyle style)
         {
-            return default(bool);
+            bool drawn = true;
+            foreach (BasicPoint p in points)
+                drawn &= Render(p, size, style);
+            return drawn;
         }
 
         public bool Render(BasicPoint p, float size, Styles.PointStyle style)
         {
-            return default(bool);
+            // size is in pixels, so the mark keeps its size on screen as the view zooms.
+            double h = size * GetPixelSize() / 2;
+            BasicVector x = new BasicVector(h, 0, 0), y = new BasicVector(0, h, 0);
+            switch (style)
+            {
+                case Styles.PointStyle.Cross:
+                    return Render(new List<BasicLine> { new BasicLine(p - x, p + x), new BasicLine(p - y, p + y) });
+                case Styles.PointStyle.X:
+                    return Render(new List<BasicLine> { new BasicLine(p - x - y, p + x + y), new BasicLine(p - x + y, p + x - y) });
+                case Styles.PointStyle.Square:
+                    return Render(new List<BasicPoint> { p - x - y, p + x - y, p + x + y, p - x + y });
+                case Styles.PointStyle.Diamond:
+                    return Render(new List<BasicPoint> { p - y, p + x, p + y, p - x });
+                default:
+                    List<BasicPoint> circle = new List<BasicPoint>();
+                    for (int i = 0; i < 16; i++)
+                        circle.Add(new BasicPoint(p.x + h * Math.Cos(i * Math.PI / 8), p.y + h * Math.Sin(i * Math.PI / 8), p.z));
+                    return Render(circle);
+            }
         }
 
         /// <summary>

@@ -32,6 +32,10 @@ namespace ValtaVel.Internal
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ColoredVertex(float x, float y, float z, int color) : this()
         {
+            X = x;
+            Y = y;
+            Z = z;
+            Color = color;
         }
 
         /// <summary>

@@ -27,12 +27,16 @@ namespace ValtaVel.Vertices
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Color4 GetColor4()
         {
-            return default(Color4);
+            return new Color4(R, G, B, A);
         }
     
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetColor4(Color4 value)
         {
+            R = value.Red;
+            G = value.Green;
+            B = value.Blue;
+            A = value.Alpha;
         }
 
         /// <summary>
@@ -43,11 +47,15 @@ namespace ValtaVel.Vertices
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(System.Drawing.Color);
+                return System.Drawing.Color.FromArgb((int)(A * 255), (int)(R * 255), (int)(G * 255), (int)(B * 255));
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                R = value.R / 255f;
+                G = value.G / 255f;
+                B = value.B / 255f;
+                A = value.A / 255f;
             }
         }
 
