@@ -37,7 +37,20 @@ namespace SlimDX.Direct3D9
         public float MaxZ { get; set; }
     }
 
-    public struct Light { }
+    public struct Light
+    {
+        public LightType Type { get; set; }
+        public Color4 Diffuse { get; set; }
+        public Vector3 Position { get; set; }
+        public Vector3 Direction { get; set; }
+        public float Range { get; set; }
+        public float Attenuation0 { get; set; }
+        public float Falloff { get; set; }
+        public float Theta { get; set; }
+        public float Phi { get; set; }
+    }
+
+    public enum LightType { Point = 1, Spot = 2, Directional = 3 }
 
     public class Device : IDisposable
     {
@@ -49,6 +62,8 @@ namespace SlimDX.Direct3D9
         public VertexFormat VertexFormat { get; set; }
         public Viewport Viewport { get; set; }
 
+        public void SetLight(int index, Light light) { }
+        public void EnableLight(int index, bool enable) { }
         public void BeginScene() { }
         public void EndScene() { }
         public void Present() { }

@@ -338,6 +338,10 @@ namespace ValtaVel
 
         bool lightingEnabled;
         bool lightingTempDisabled;
+        /// <summary>
+        /// The number of lights set on the device so far.
+        /// </summary>
+        int lightCount;
 
         public bool LightingEnabled { get; set; }
 
@@ -808,25 +812,58 @@ namespace ValtaVel
 
         void SetupLights()
         {
+            // A key light from above left, a weaker fill light from the other side, and a light
+            // from below so undersides are not black; lighting is on unless turned off for now.
+            lightCount = 0;
+            AddLight(CreateDirectionalLight(new Vector3(-1, -1, 1), Color.White));
+            AddLight(RotateLight(CreateDirectionalLight(new Vector3(-1, -1, 1), Color.White, 0.5f), Math.PI, 0));
+            AddLight(CreateDirectionalLight(new Vector3(0, 0, -1), Color.White, 0.25f));
+            Device.SetRenderState(RenderState.Lighting, LightingEnabled && !lightingTempDisabled);
         }
 
         void AddLight(Light light)
         {
+            Device.SetLight(lightCount, light);
+            Device.EnableLight(lightCount, true);
+            lightCount++;
         }
 
         Light CreateDirectionalLight(Vector3 direction, Color color, float intensity = 1f)
         {
-            return default(Light);
+            return new Light
+            {
+                Type = LightType.Directional,
+                Direction = Vector3.Normalize(direction),
+                Diffuse = new Color4(color.A / 255f, color.R / 255f * intensity, color.G / 255f * intensity, color.B / 255f * intensity)
+            };
         }
 
         Light CreateSpotLight(Vector3 position, Vector3 direction)
         {
-            return default(Light);
+            return new Light
+            {
+                Type = LightType.Spot,
+                Position = position,
+                Direction = Vector3.Normalize(direction),
+                Diffuse = new Color4(Color.White),
+                Range = 100000,
+                Attenuation0 = 1,
+                Falloff = 1,
+                Theta = (float)(Math.PI / 8),
+                Phi = (float)(Math.PI / 4)
+            };
         }
 
         Light CreatePointLight(Vector3 position)
         {
-            return default(Light);
+            return new Light
+            {
+                Type = LightType.Point,
+                Position = position,
+                Diffuse = new Color4(Color.White),
+                Range = 100000,
+                Attenuation0 = 1
+            };
         }
 
         public Color CurrentBackgroundColor
@@ -842,7 +879,12 @@ namespace ValtaVel
 
         Light RotateLight(Light light, double yaw, double pitch)
         {
-            return default(Light);
+            // Yaw turns the direction about the z axis, pitch about the x axis.
+            Vector3 d = light.Direction;
+            double cy = Math.Cos(yaw), sy = Math.Sin(yaw), cp = Math.Cos(pitch), sp = Math.Sin(pitch);
+            Vector3 turned = new Vector3((float)(d.X * cy - d.Y * sy), (float)(d.X * sy + d.Y * cy), d.Z);
+            light.Direction = new Vector3(turned.X, (float)(turned.Y * cp - turned.Z * sp), (float)(turned.Y * sp + turned.Z * cp));
+            return light;
         }
 
         void Render3D()
@@ -864,6 +906,7 @@ namespace ValtaVel
         void RenderPreviewView()
         {
             Device.Viewport = GetPreviewViewport();
+            SetupLights();
             Device.SetTransform(TransformState.View, previewCam.GetViewMatrix());
             Device.SetTransform(TransformState.Projection, previewCam.GetProjectionMatrix());
             Render3D();
