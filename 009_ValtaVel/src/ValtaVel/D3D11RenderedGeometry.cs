@@ -56,11 +56,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(VisibilityContext);
+                return _visibility;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                _visibility = value;
             }
         }
 
@@ -69,11 +70,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return _localTransform;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                _localTransform = value;
             }
         }
 
@@ -82,11 +84,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return _textureTransform;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                _textureTransform = value;
             }
         }
 
@@ -96,16 +99,24 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public D3D11RenderedGeometry(D3D11View view)
         {
+            _view = view;
+            _device = view.Device;
+            _coloredLayout = view.LayoutColored;
+            _texturedLayout = view.LayoutTextured;
+            _mustSetLayout = true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetTexture(TextureHandle source)
         {
+            _textureHandle = source;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
+            base.Dispose(disposing);
+            _textureHandle = null;
         }
 
         /// <summary>
@@ -116,11 +127,13 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return renderedLines as SharpDX.Direct3D11.Buffer;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                renderedLines?.Dispose();
+                renderedLines = value;
             }
         }
 
@@ -129,11 +142,13 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return renderedTriangles as SharpDX.Direct3D11.Buffer;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                renderedTriangles?.Dispose();
+                renderedTriangles = value;
             }
         }
 
@@ -142,11 +157,13 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return renderedTexturedTriangles as SharpDX.Direct3D11.Buffer;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                renderedTexturedTriangles?.Dispose();
+                renderedTexturedTriangles = value;
             }
         }
 
@@ -156,12 +173,24 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool CommitColoredLines()
         {
-            return true;
+            PrepareLines();
+            return LinesBuffer != null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PrepareLines()
         {
+            // Two coloured vertices a line, in a vertex buffer on the device.
+            if (_device == null || lines == null || lines.Count == 0)
+                return;
+            Vertices.PositionColored11[] vertices = new Vertices.PositionColored11[lines.Count * 2];
+            for (int i = 0; i < lines.Count; i++)
+            {
+                PririRen.BasicLine l = lines[i].Item2;
+                vertices[2 * i] = new Vertices.PositionColored11((float)l.Start.x, (float)l.Start.y, (float)l.Start.z, lines[i].Item1);
+                vertices[2 * i + 1] = new Vertices.PositionColored11((float)l.End.x, (float)l.End.y, (float)l.End.z, lines[i].Item1);
+            }
+            LinesBuffer = SharpDX.Direct3D11.Buffer.Create(_device, BindFlags.VertexBuffer, vertices);
         }
 
         /// <summary>
@@ -170,12 +199,56 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool RenderLines(uint index = 0u, uint count = uint.MaxValue)
         {
+            if (LinesBuffer == null)
+                return false;
+            uint total = (uint)lines.Count;
+            uint drawn = System.Math.Min(count, total - System.Math.Min(index, total));
+            return Draw(LinesBuffer, Vertices.PositionColored11.Stride, SharpDX.Direct3D.PrimitiveTopology.LineList, (int)(drawn * 2), (int)(index * 2), false);
+        }
+
+        /// <summary>
+        /// Draws vertices of the buffer under this geometry's transform, with the coloured or the
+        /// textured shaders.
+        /// </summary>
+        private bool Draw(SharpDX.Direct3D11.Buffer buffer, int stride, SharpDX.Direct3D.PrimitiveTopology topology, int vertexCount, int firstVertex, bool textured)
+        {
+            if (vertexCount <= 0)
+                return false;
+            DeviceContext context = _device.ImmediateContext;
+            if (textured)
+            {
+                _view.StartRenderTextures();
+                _view.LoadTexture(_textureHandle);
+            }
+            else
+            {
+                _view.StartRenderColor(_mustSetLayout);
+            }
+            _mustSetLayout = false;
+            _view.PushWorldMatrix();
+            _view.MultWorldMatrix(ref _localTransform);
+            _vertexBuffer = new VertexBufferBinding(buffer, stride, 0);
+            context.InputAssembler.PrimitiveTopology = topology;
+            context.InputAssembler.SetVertexBuffers(0, _vertexBuffer);
+            context.Draw(vertexCount, firstVertex);
+            _view.PopWorldMatrix();
             return true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PrepareTriangles()
         {
+            if (_device == null || triangles == null || triangles.Count == 0)
+                return;
+            Vertices.PositionColored11[] vertices = new Vertices.PositionColored11[triangles.Count * 3];
+            for (int i = 0; i < triangles.Count; i++)
+            {
+                PririRen.BasicTriangle t = triangles[i].Item2;
+                vertices[3 * i] = new Vertices.PositionColored11((float)t.p0.x, (float)t.p0.y, (float)t.p0.z, triangles[i].Item1);
+                vertices[3 * i + 1] = new Vertices.PositionColored11((float)t.p1.x, (float)t.p1.y, (float)t.p1.z, triangles[i].Item1);
+                vertices[3 * i + 2] = new Vertices.PositionColored11((float)t.p2.x, (float)t.p2.y, (float)t.p2.z, triangles[i].Item1);
+            }
+            TrianglesBuffer = SharpDX.Direct3D11.Buffer.Create(_device, BindFlags.VertexBuffer, vertices);
         }
 
         /// <summary>
@@ -184,29 +257,49 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool RenderTriangles(uint index = 0u, uint count = uint.MaxValue)
         {
-            return true;
+            if (TrianglesBuffer == null)
+                return false;
+            uint total = (uint)triangles.Count;
+            uint drawn = System.Math.Min(count, total - System.Math.Min(index, total));
+            return Draw(TrianglesBuffer, Vertices.PositionColored11.Stride, SharpDX.Direct3D.PrimitiveTopology.TriangleList, (int)(drawn * 3), (int)(index * 3), false);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PrepareTextured()
         {
+            if (_device == null || texturedTriangles == null || texturedTriangles.Count == 0)
+                return;
+            PositionTextured11[] vertices = new PositionTextured11[texturedTriangles.Count * 3];
+            for (int i = 0; i < texturedTriangles.Count; i++)
+            {
+                TexturedPoint[] points = { texturedTriangles[i].p0, texturedTriangles[i].p1, texturedTriangles[i].p2 };
+                for (int k = 0; k < 3; k++)
+                    vertices[3 * i + k] = new PositionTextured11((float)points[k].x, (float)points[k].y, (float)points[k].z, (float)points[k].u, (float)points[k].v);
+            }
+            TexturedBuffer = SharpDX.Direct3D11.Buffer.Create(_device, BindFlags.VertexBuffer, vertices);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PrepareColored()
         {
+            PrepareLines();
+            PrepareTriangles();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool RenderTextured()
         {
-            return true;
+            if (TexturedBuffer == null)
+                return false;
+            return Draw(TexturedBuffer, PositionTextured11.Stride, SharpDX.Direct3D.PrimitiveTopology.TriangleList, texturedTriangles.Count * 3, 0, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool RenderColored()
         {
-            return true;
+            bool triangles = RenderTriangles();
+            bool lines = RenderLines();
+            return triangles || lines;
         }
     
         /// <summary>
@@ -215,13 +308,18 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool Render()
         {
-            return true;
+            bool textured = RenderTextured();
+            bool colored = RenderColored();
+            return textured || colored;
         }
     
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool Commit()
         {
-            return true;
+            PrepareColored();
+            PrepareTextured();
+            _mustSetLayout = true;
+            return LinesBuffer != null || TrianglesBuffer != null || TexturedBuffer != null;
         }
     
         /// <summary>
@@ -230,7 +328,8 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool Reset()
         {
-            return true;
+            _mustSetLayout = true;
+            return base.Reset();
         }
     }
 }

@@ -1366,7 +1366,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return layoutColored;
             }
         }
 
@@ -1375,7 +1375,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return layoutTextured;
             }
         }
 
@@ -1545,7 +1545,8 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void StartRenderTextures()
         {
-            return;
+            // The textured shaders and layout, unless they are set already.
+            SetTextureShaders();
         }
 
         /// <summary>
@@ -1555,7 +1556,9 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void StartRenderColor(bool force = false)
         {
-            return;
+            if (disableRenderModeChange && !force)
+                return;
+            SetColorShaders();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1603,13 +1606,24 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SetColorShaders()
         {
-            return;
+            if (deviceContext == null)
+                return;
+            deviceContext.InputAssembler.InputLayout = layoutColored;
+            deviceContext.VertexShader.Set(colorVertexShader);
+            deviceContext.PixelShader.Set(colorPixelShader);
+            shaderMode = ShaderMode.Color;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SetTextureShaders(bool force = false)
         {
-            return;
+            if (deviceContext == null)
+                return;
+            deviceContext.InputAssembler.InputLayout = layoutTextured;
+            deviceContext.VertexShader.Set(textureVertexShader);
+            deviceContext.PixelShader.Set(texturePixelShader);
+            deviceContext.PixelShader.SetSampler(0, samplerState);
+            shaderMode = 0;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -25,6 +25,12 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PositionTextured11(float x, float y, float z, float tu, float tv) : this()
         {
+            X = x;
+            Y = y;
+            Z = z;
+            H = 1;
+            Tu = tu;
+            Tv = tv;
         }
     
         /// <summary>

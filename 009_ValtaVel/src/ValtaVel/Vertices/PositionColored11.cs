@@ -33,6 +33,14 @@ namespace ValtaVel.Vertices
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PositionColored11(float x, float y, float z, System.Drawing.Color color) : this()
         {
+            X = x;
+            Y = y;
+            Z = z;
+            H = 1;
+            R = color.R / 255f;
+            G = color.G / 255f;
+            B = color.B / 255f;
+            A = color.A / 255f;
         }
 
         /// <summary>
