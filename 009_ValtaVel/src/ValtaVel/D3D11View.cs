@@ -683,25 +683,90 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeDevice()
         {
-            return;
+            // A hardware device with a windowed swap chain on this control, and its render targets.
+            SwapChainDescription description = new SwapChainDescription
+            {
+                BufferCount = 1,
+                ModeDescription = new ModeDescription(Math.Max(1, ClientSize.Width), Math.Max(1, ClientSize.Height), new Rational(60, 1), Format.R8G8B8A8_UNorm),
+                IsWindowed = true,
+                OutputHandle = Handle,
+                SampleDescription = new SampleDescription(1, 0),
+                SwapEffect = SwapEffect.Discard,
+                Usage = Usage.RenderTargetOutput
+            };
+            Device.CreateWithSwapChain(DriverType.Hardware, DeviceCreationFlags.BgraSupport, description, out device, out swapChain);
+            deviceContext = device.ImmediateContext;
+            samplerState = new SamplerState(device, new SamplerStateDescription
+            {
+                Filter = Filter.MinMagMipLinear,
+                AddressU = TextureAddressMode.Clamp,
+                AddressV = TextureAddressMode.Clamp,
+                AddressW = TextureAddressMode.Clamp,
+                ComparisonFunction = Comparison.Never,
+                MaximumLod = float.MaxValue
+            });
+            CreateRenderTargets();
+            deviceLost = false;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ReleaseDevice()
         {
-            return;
+            renderTargetView?.Dispose();
+            renderTargetView = null;
+            depthStencilView?.Dispose();
+            depthStencilView = null;
+            backBuffer?.Dispose();
+            backBuffer = null;
+            depthBuffer?.Dispose();
+            depthBuffer = null;
+            vertexBuffer?.Dispose();
+            vertexBuffer = null;
+            constantBuffer?.Dispose();
+            constantBuffer = null;
+            lightBuffer?.Dispose();
+            lightBuffer = null;
+            samplerState?.Dispose();
+            samplerState = null;
+            swapChain?.Dispose();
+            swapChain = null;
+            deviceContext?.Dispose();
+            deviceContext = null;
+            device?.Dispose();
+            device = null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CreateRenderTargets()
         {
-            return;
+            // The back buffer as the render target and a depth buffer of the control's size.
+            int width = Math.Max(1, ClientSize.Width), height = Math.Max(1, ClientSize.Height);
+            backBuffer = SharpDX.Direct3D11.Resource.FromSwapChain<Texture2D>(swapChain, 0);
+            renderTargetView = new RenderTargetView(device, backBuffer);
+            depthBuffer = new Texture2D(device, new Texture2DDescription
+            {
+                Format = Format.D24_UNorm_S8_UInt,
+                ArraySize = 1,
+                MipLevels = 1,
+                Width = width,
+                Height = height,
+                SampleDescription = new SampleDescription(1, 0),
+                Usage = ResourceUsage.Default,
+                BindFlags = BindFlags.DepthStencil,
+                CpuAccessFlags = CpuAccessFlags.None,
+                OptionFlags = ResourceOptionFlags.None
+            });
+            depthStencilView = new DepthStencilView(device, depthBuffer);
+            deviceContext.OutputMerger.SetTargets(depthStencilView, renderTargetView);
+            deviceContext.Rasterizer.SetViewport(0, 0, width, height);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnResetDevice()
         {
-            return;
+            if (device == null)
+                return;
+            ResizeBuffers();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1276,7 +1341,17 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ResizeBuffers()
         {
-            return;
+            // The targets are let go, the swap chain takes the new size, and the targets are made
+            // again.
+            if (swapChain == null)
+                return;
+            deviceContext.OutputMerger.SetTargets((DepthStencilView)null, (RenderTargetView)null);
+            renderTargetView?.Dispose();
+            depthStencilView?.Dispose();
+            backBuffer?.Dispose();
+            depthBuffer?.Dispose();
+            swapChain.ResizeBuffers(1, Math.Max(1, ClientSize.Width), Math.Max(1, ClientSize.Height), Format.Unknown, SwapChainFlags.None);
+            CreateRenderTargets();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1345,13 +1420,20 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
-            return;
+            if (disposing)
+            {
+                components?.Dispose();
+                ReleaseResources();
+            }
+            base.Dispose(disposing);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ReleaseResources()
         {
-            return;
+            boundingBoxGeometry?.Dispose();
+            boundingBoxGeometry = null;
+            ReleaseDevice();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
