@@ -109,6 +109,11 @@ namespace SlimDX.Direct3D9
     {
         internal VertexBuffer() { }
 
+        public VertexBuffer(Device device, int sizeInBytes, Usage usage, VertexFormat format, Pool pool) { throw NoDirect3D.Error(); }
+
+        public DataStream Lock(int offset, int size, LockFlags flags) => throw NoDirect3D.Error();
+        public void Unlock() { }
+
         public VertexBufferDescription Description => default(VertexBufferDescription);
 
         public void Dispose() { }
@@ -209,6 +214,8 @@ namespace SlimDX.Direct3D9
     public enum PrimitiveType { LineList = 2, LineStrip = 3, TriangleList = 4 }
     [Flags] public enum ClearFlags { Target = 1, ZBuffer = 2 }
     [Flags] public enum LockFlags { None = 0 }
+    [Flags] public enum Usage { None = 0, WriteOnly = 8 }
+    public enum Pool { Default = 0, Managed = 1 }
     public enum DeclarationType { Float2 = 1, Float3 = 2, Color = 4, Unused = 17 }
     public enum DeclarationMethod { Default = 0 }
     public enum DeclarationUsage { Position = 0, Normal = 3, TextureCoordinate = 5, Color = 10 }

@@ -9,6 +9,15 @@ namespace SlimDX
         public SlimDXException(string message) : base(message) { }
     }
 
+    /// <summary>The memory of a locked resource; none can be had here.</summary>
+    public class DataStream : IDisposable
+    {
+        internal DataStream() { }
+
+        public void WriteRange<T>(T[] data) where T : struct { }
+        public void Dispose() { }
+    }
+
     public struct Vector2
     {
         public float X, Y;

@@ -37,6 +37,7 @@ namespace ValtaVel.Legacy
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetDevice(Device device)
         {
+            _device = device;
         }
 
         public override BasicMatrix WorldTransform
@@ -44,11 +45,12 @@ namespace ValtaVel.Legacy
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return _localTransform;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                _localTransform = value;
             }
         }
 
@@ -57,24 +59,31 @@ namespace ValtaVel.Legacy
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return _textureTransform;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                _textureTransform = value;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool RenderTextured()
         {
+            // No step of this class fills the textured buffer, so without one this answers false.
+            if (_device == null || TexturedVertices == null || _vertexCountTextured == 0)
+                return false;
+            Draw(TexturedVertices, PrimitiveType.TriangleList, _vertexCountTextured / 3, 0);
             return true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool RenderColored()
         {
-            return true;
+            bool triangles = RenderTriangles();
+            bool lines = RenderLines();
+            return triangles || lines;
         }
 
         /// <summary>
@@ -83,11 +92,14 @@ namespace ValtaVel.Legacy
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SlimDX9RenderedGeometry(Device device)
         {
+            _device = device;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
+            base.Dispose(disposing);
+            _stackSlimDX.Dispose();
         }
 
         private VertexBuffer ColoredVertices
@@ -95,11 +107,13 @@ namespace ValtaVel.Legacy
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return renderedLines as VertexBuffer;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                renderedLines?.Dispose();
+                renderedLines = value;
             }
         }
 
@@ -108,17 +122,41 @@ namespace ValtaVel.Legacy
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return renderedTexturedTriangles as VertexBuffer;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                renderedTexturedTriangles?.Dispose();
+                renderedTexturedTriangles = value;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PrepareLines()
         {
+            // The lines (two vertices each) and then the triangles (three each) in one coloured
+            // vertex buffer.
+            if (_device == null)
+                return;
+            System.Collections.Generic.List<Internal.ColoredVertex> vertices = new System.Collections.Generic.List<Internal.ColoredVertex>();
+            foreach (System.Tuple<System.Drawing.Color, PririRen.BasicLine> line in lines ?? new System.Collections.Generic.List<System.Tuple<System.Drawing.Color, PririRen.BasicLine>>())
+            {
+                vertices.Add(new Internal.ColoredVertex((float)line.Item2.Start.x, (float)line.Item2.Start.y, (float)line.Item2.Start.z, line.Item1.ToArgb()));
+                vertices.Add(new Internal.ColoredVertex((float)line.Item2.End.x, (float)line.Item2.End.y, (float)line.Item2.End.z, line.Item1.ToArgb()));
+            }
+            foreach (System.Tuple<System.Drawing.Color, PririRen.BasicTriangle> triangle in triangles ?? new System.Collections.Generic.List<System.Tuple<System.Drawing.Color, PririRen.BasicTriangle>>())
+            {
+                foreach (BasicPoint p in new[] { triangle.Item2.p0, triangle.Item2.p1, triangle.Item2.p2 })
+                    vertices.Add(new Internal.ColoredVertex((float)p.x, (float)p.y, (float)p.z, triangle.Item1.ToArgb()));
+            }
+            _vertexCountColored = vertices.Count;
+            if (vertices.Count == 0)
+                return;
+            VertexBuffer buffer = new VertexBuffer(_device, vertices.Count * Internal.ColoredVertex.Size, Usage.WriteOnly, Internal.ColoredVertex.Format, Pool.Managed);
+            buffer.Lock(0, 0, LockFlags.None).WriteRange(vertices.ToArray());
+            buffer.Unlock();
+            ColoredVertices = buffer;
         }
 
         /// <summary>
@@ -127,17 +165,41 @@ namespace ValtaVel.Legacy
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool RenderLines(uint index = 0u, uint count = uint.MaxValue)
         {
+            int total = lines?.Count ?? 0;
+            if (_device == null || ColoredVertices == null || index >= total)
+                return false;
+            Draw(ColoredVertices, PrimitiveType.LineList, (int)System.Math.Min(count, (uint)total - index), (int)index * 2);
             return true;
+        }
+
+        /// <summary>
+        /// Draws primitives of the buffer under this geometry's transform.
+        /// </summary>
+        private void Draw(VertexBuffer buffer, PrimitiveType type, int primitiveCount, int firstVertex)
+        {
+            _stackSlimDX.LoadMatrix(ToSlimDXMatrix(ref _localTransform));
+            _device.SetTransform(TransformState.World, _stackSlimDX.Top);
+            _device.VertexFormat = Internal.ColoredVertex.Format;
+            _device.SetStreamSource(0, buffer, 0, Internal.ColoredVertex.Size);
+            _device.DrawPrimitives(type, firstVertex, primitiveCount);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PrepareTriangles()
         {
+            // The triangles share the lines' coloured buffer.
+            if (ColoredVertices == null)
+                PrepareLines();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool RenderTriangles(uint index = 0u, uint count = uint.MaxValue)
         {
+            int total = triangles?.Count ?? 0;
+            if (_device == null || ColoredVertices == null || index >= total)
+                return false;
+            int first = (lines?.Count ?? 0) * 2 + (int)index * 3;
+            Draw(ColoredVertices, PrimitiveType.TriangleList, (int)System.Math.Min(count, (uint)total - index), first);
             return true;
         }
 
@@ -148,13 +210,15 @@ namespace ValtaVel.Legacy
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static SlimDX.Matrix ToSlimDXMatrix(ref BasicMatrix matrix)
         {
-            return default(SlimDX.Matrix);
+            return D3DView.GetSlimDXMatrix(ref matrix);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool Render()
         {
-            return true;
+            bool textured = RenderTextured();
+            bool colored = RenderColored();
+            return textured || colored;
         }
 
         /// <summary>
@@ -163,13 +227,17 @@ namespace ValtaVel.Legacy
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool Commit()
         {
-            return true;
+            PrepareLines();
+            PrepareTriangles();
+            return ColoredVertices != null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool Reset()
         {
-            return true;
+            _vertexCountColored = 0;
+            _vertexCountTextured = 0;
+            return base.Reset();
         }
     }
 }
