@@ -1636,7 +1636,8 @@ namespace ValtaVel
 
         byte[] LoadEffect(string filename)
         {
-            return default(byte[]);
+            // A compiled effect kept beside the program.
+            return System.IO.File.ReadAllBytes(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, filename));
         }
 
         void SetBackAsIE(int state, bool force = false)
@@ -1927,7 +1928,11 @@ namespace ValtaVel
 
         System.Numerics.Matrix4x4 GetExportWorldMatrix()
         {
-            return default(System.Numerics.Matrix4x4);
+            // The current world matrix for the 3D export, flipped about the y axis as the export
+            // wants it.
+            Matrix m = worldStack.Top;
+            System.Numerics.Matrix4x4 world = new System.Numerics.Matrix4x4(m.M11, m.M12, m.M13, m.M14, m.M21, m.M22, m.M23, m.M24, m.M31, m.M32, m.M33, m.M34, m.M41, m.M42, m.M43, m.M44);
+            return world * System.Numerics.Matrix4x4.CreateScale(1, -1, 1);
         }
 
         public bool Render(BasicTriangle t, System.Drawing.Color? p0 = null, System.Drawing.Color? p1 = null, System.Drawing.Color? p2 = null)
@@ -1949,7 +1954,17 @@ namespace ValtaVel
 
         public Rectangle GetRenderedStringRect(BasicPoint location, string s, System.Drawing.Font font, Color color, TextAnchor anchor)
         {
-            return default(Rectangle);
+            // Where the text lands on screen: its measured box placed at the location's screen point
+            // by the anchor.
+            Size size = TextRenderer.MeasureText(s, font);
+            PointF at = GetScreenCoordinate(location);
+            int x = anchor == TextAnchor.LowerLeft || anchor == TextAnchor.UpperLeft || anchor == TextAnchor.CenterLeft ? (int)at.X
+                : anchor == TextAnchor.LowerRight || anchor == TextAnchor.UpperRight || anchor == TextAnchor.CenterRight ? (int)at.X - size.Width
+                : (int)at.X - size.Width / 2;
+            int y = anchor == TextAnchor.UpperLeft || anchor == TextAnchor.UpperCenter || anchor == TextAnchor.UpperRight ? (int)at.Y
+                : anchor == TextAnchor.LowerLeft || anchor == TextAnchor.LowerCenter || anchor == TextAnchor.LowerRight ? (int)at.Y - size.Height
+                : (int)at.Y - size.Height / 2;
+            return new Rectangle(x, y, size.Width, size.Height);
         }
 
         static Rectangle MeasureString(string s, TextAnchor anchor, ref Point sLocation, SlimDX.Direct3D9.Font font)
@@ -2025,7 +2040,15 @@ namespace ValtaVel
 
         public InteractionFlags GetInteractionFlags()
         {
-            return default(InteractionFlags);
+            // The mouse buttons held and the modifier keys, as the pick handlers read them.
+            InteractionFlags flags = InteractionFlags.None;
+            if (mouseLeftDown) flags |= InteractionFlags.NormalDrag;
+            if (mouseRightDown) flags |= InteractionFlags.SecondaryDrag;
+            if (mouseMiddleDown) flags |= InteractionFlags.TertiaryDrag;
+            if ((ModifierKeys & Keys.Control) != 0) flags |= InteractionFlags.ControlStyle;
+            if ((ModifierKeys & Keys.Shift) != 0) flags |= InteractionFlags.ShiftStyle;
+            if ((ModifierKeys & Keys.Alt) != 0) flags |= InteractionFlags.AlternateStyle;
+            return flags;
         }
         #endregion
 
