@@ -37,7 +37,20 @@ namespace SlimDX.Direct3D9
         public float MaxZ { get; set; }
     }
 
-    public struct Light { }
+    public struct Light
+    {
+        public LightType Type { get; set; }
+        public Color4 Diffuse { get; set; }
+        public Vector3 Position { get; set; }
+        public Vector3 Direction { get; set; }
+        public float Range { get; set; }
+        public float Attenuation0 { get; set; }
+        public float Falloff { get; set; }
+        public float Theta { get; set; }
+        public float Phi { get; set; }
+    }
+
+    public enum LightType { Point = 1, Spot = 2, Directional = 3 }
 
     public class Device : IDisposable
     {
@@ -46,6 +59,16 @@ namespace SlimDX.Direct3D9
         public Device(Direct3D direct3D, int adapter, DeviceType deviceType, IntPtr controlHandle, CreateFlags createFlags, PresentParameters presentParameters) { throw NoDirect3D.Error(); }
 
         public VertexDeclaration VertexDeclaration { get; set; }
+        public VertexFormat VertexFormat { get; set; }
+        public Viewport Viewport { get; set; }
+
+        public void SetLight(int index, Light light) { }
+        public void EnableLight(int index, bool enable) { }
+        public void BeginScene() { }
+        public void EndScene() { }
+        public void Present() { }
+        public void Clear(ClearFlags clearFlags, int color, float zdepth, int stencil) { }
+        public void DrawUserPrimitives<T>(PrimitiveType primitiveType, int primitiveCount, T[] data) where T : struct { }
 
         public Matrix GetTransform(TransformState state) => default(Matrix);
         public void SetTransform(TransformState state, Matrix value) { }
@@ -85,6 +108,11 @@ namespace SlimDX.Direct3D9
     public class VertexBuffer : IDisposable
     {
         internal VertexBuffer() { }
+
+        public VertexBuffer(Device device, int sizeInBytes, Usage usage, VertexFormat format, Pool pool) { throw NoDirect3D.Error(); }
+
+        public DataStream Lock(int offset, int size, LockFlags flags) => throw NoDirect3D.Error();
+        public void Unlock() { }
 
         public VertexBufferDescription Description => default(VertexBufferDescription);
 
@@ -183,8 +211,11 @@ namespace SlimDX.Direct3D9
     public enum TextureAddress { Clamp = 3 }
     public enum TextureFilter { None = 0, Linear = 2 }
     public enum Cull { None = 1, Clockwise = 2 }
-    public enum PrimitiveType { LineList = 2, TriangleList = 4 }
+    public enum PrimitiveType { LineList = 2, LineStrip = 3, TriangleList = 4 }
+    [Flags] public enum ClearFlags { Target = 1, ZBuffer = 2 }
     [Flags] public enum LockFlags { None = 0 }
+    [Flags] public enum Usage { None = 0, WriteOnly = 8 }
+    public enum Pool { Default = 0, Managed = 1 }
     public enum DeclarationType { Float2 = 1, Float3 = 2, Color = 4, Unused = 17 }
     public enum DeclarationMethod { Default = 0 }
     public enum DeclarationUsage { Position = 0, Normal = 3, TextureCoordinate = 5, Color = 10 }

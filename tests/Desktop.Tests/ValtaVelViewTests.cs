@@ -150,5 +150,68 @@ namespace Desktop.Tests
                 Assert.NotEqual(axis.X, view.GetScreenXAxis().X, 3);
             }
         }
+    
+        [Fact]
+        public void LayerTargetDrawsWorldMillimetresAsPixelsAndTheCropFollowsItsHandles()
+        {
+            using (RenderLayerTarget target = new RenderLayerTarget(100, 80) { Scaling = new MillimetersPerPixel(0.5) })
+            {
+                target.Fill(Color.White);
+                Assert.False(target.Render(new BasicLine(new BasicPoint(5, 10), new BasicPoint(25, 10))));
+                target.StartRender();
+                target.SetColor(Color.Black);
+                Assert.True(target.Render(new BasicLine(new BasicPoint(5, 10), new BasicPoint(25, 10))));
+                target.StopRender();
+                Assert.True(target.BufferedTarget.Bitmap.GetPixel(30, 20).R < 128);
+                Assert.Equal(255, target.BufferedTarget.Bitmap.GetPixel(30, 40).R);
+                BasicPoint world = target.GetWorldCoordinate(new BasicPoint(30, 20));
+                Assert.Equal(15, world.x, 6);
+                Assert.Equal(10, world.y, 6);
+            }
+
+            CropLayer crop = new CropLayer(100, 80);
+            Assert.True(crop.InStartingPosition);
+            bool cursorChanged;
+            Assert.True(crop.MouseButtonDown(MouseButtons.Left, new PointF(1, 1)));
+            Assert.True(crop.MouseMove(new PointF(1, 1), new PointF(11, 6), out cursorChanged));
+            Assert.True(crop.MouseButtonUp(MouseButtons.Left, new PointF(11, 6)));
+            Assert.Equal(Rectangle.FromLTRB(10, 5, 100, 80), crop.GetCropAsRectangle());
+            Assert.False(crop.InStartingPosition);
+            Assert.False(crop.MouseButtonDown(MouseButtons.Left, new PointF(50, 40)));
+            crop.MouseMove(new PointF(50, 40), new PointF(100, 60), out cursorChanged);
+            Assert.True(cursorChanged);
+            Assert.Equal(Cursors.SizeWE, crop.CurrentCursor);
+
+            // A drag from empty ground draws a new zone, whose far corner then follows the mouse.
+            L2DLayer zones = new L2DLayer { DragNewRect = true };
+            int changes = 0;
+            zones.L2DChanged += () => changes++;
+            Assert.True(zones.MouseButtonDown(MouseButtons.Left, new PointF(10, 10)));
+            Assert.True(zones.MouseMove(new PointF(10, 10), new PointF(50, 40), out cursorChanged));
+            Assert.True(zones.MouseButtonUp(MouseButtons.Left, new PointF(50, 40)));
+            Assert.Equal(1, zones.L2DCount);
+            PririRen.BoundingBox zone = zones.GetL2DAtIndex(0).BoundingBox;
+            Assert.Equal(new[] { 10.0, 10.0, 50.0, 40.0 }, new[] { zone.MinX, zone.MinY, zone.MaxX, zone.MaxY });
+            Assert.True(changes > 0);
+        }
+    
+        [Fact]
+        public void Direct3D11ViewFitsAndMapsScreenToLayoutWithoutADevice()
+        {
+            using (Form form = new Form { ClientSize = new Size(400, 300) })
+            using (D3D11View view = new D3D11View { Dock = DockStyle.Fill })
+            {
+                form.Controls.Add(view);
+                view.FitNestView(new BoundingBox(0, 0, 300, 100));
+                BasicPoint middle = view.GetWorldCoordinate(new BasicPoint(200, 150));
+                Assert.Equal(150, middle.x, 1);
+                Assert.Equal(50, middle.y, 1);
+                float pixel = view.CalculatePixelSize();
+                view.KeyCommand(Keys.Add);
+                Assert.True(view.CalculatePixelSize() < pixel);
+                view.KeyCommand(Keys.Right);
+                Assert.True(view.GetWorldCoordinate(new BasicPoint(200, 150)).x > 150);
+            }
+        }
     }
 }

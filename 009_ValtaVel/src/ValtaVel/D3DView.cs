@@ -12,6 +12,7 @@ using GarviZo;
 using PririRen;
 using FenreLor;
 using CalvoTia;
+using ValtaVel.Internal;
 
 
 using BoundingBox = PririRen.BoundingBox;
@@ -337,6 +338,10 @@ namespace ValtaVel
 
         bool lightingEnabled;
         bool lightingTempDisabled;
+        /// <summary>
+        /// The number of lights set on the device so far.
+        /// </summary>
+        int lightCount;
 
         public bool LightingEnabled { get; set; }
 
@@ -779,34 +784,86 @@ namespace ValtaVel
         }
 
         #region "Renders"
-        public void Render() { }
+        /// <summary>
+        /// Draws the nest view and, right of the splitter, the preview; without a device nothing is
+        /// drawn (the control paints its background instead).
+        /// </summary>
+        public void Render()
+        {
+            if (!initialized || Device == null)
+                return;
+            StartRender();
+            ClearViewport(GetNestViewport(), currentBackColor);
+            RenderNestView();
+            if (GetPreviewViewport().Width > 0)
+            {
+                ClearViewport(GetPreviewViewport(), previewBackColor);
+                RenderPreviewView();
+            }
+            RenderOverlay();
+            StopRender();
+            onRender?.Invoke(this, EventArgs.Empty);
+        }
 
         string version()
         {
-            return default(string);
+            return graphicCardInformations ?? (Device == null ? "Direct3D 9: no device" : "Direct3D 9");
         }
 
         void SetupLights()
         {
+            // A key light from above left, a weaker fill light from the other side, and a light
+            // from below so undersides are not black; lighting is on unless turned off for now.
+            lightCount = 0;
+            AddLight(CreateDirectionalLight(new Vector3(-1, -1, 1), Color.White));
+            AddLight(RotateLight(CreateDirectionalLight(new Vector3(-1, -1, 1), Color.White, 0.5f), Math.PI, 0));
+            AddLight(CreateDirectionalLight(new Vector3(0, 0, -1), Color.White, 0.25f));
+            Device.SetRenderState(RenderState.Lighting, LightingEnabled && !lightingTempDisabled);
         }
 
         void AddLight(Light light)
         {
+            Device.SetLight(lightCount, light);
+            Device.EnableLight(lightCount, true);
+            lightCount++;
         }
 
         Light CreateDirectionalLight(Vector3 direction, Color color, float intensity = 1f)
         {
-            return default(Light);
+            return new Light
+            {
+                Type = LightType.Directional,
+                Direction = Vector3.Normalize(direction),
+                Diffuse = new Color4(color.A / 255f, color.R / 255f * intensity, color.G / 255f * intensity, color.B / 255f * intensity)
+            };
         }
 
         Light CreateSpotLight(Vector3 position, Vector3 direction)
         {
-            return default(Light);
+            return new Light
+            {
+                Type = LightType.Spot,
+                Position = position,
+                Direction = Vector3.Normalize(direction),
+                Diffuse = new Color4(Color.White),
+                Range = 100000,
+                Attenuation0 = 1,
+                Falloff = 1,
+                Theta = (float)(Math.PI / 8),
+                Phi = (float)(Math.PI / 4)
+            };
         }
 
         Light CreatePointLight(Vector3 position)
         {
-            return default(Light);
+            return new Light
+            {
+                Type = LightType.Point,
+                Position = position,
+                Diffuse = new Color4(Color.White),
+                Range = 100000,
+                Attenuation0 = 1
+            };
         }
 
         public Color CurrentBackgroundColor
@@ -822,23 +879,46 @@ namespace ValtaVel
 
         Light RotateLight(Light light, double yaw, double pitch)
         {
-            return default(Light);
+            // Yaw turns the direction about the z axis, pitch about the x axis.
+            Vector3 d = light.Direction;
+            double cy = Math.Cos(yaw), sy = Math.Sin(yaw), cp = Math.Cos(pitch), sp = Math.Sin(pitch);
+            Vector3 turned = new Vector3((float)(d.X * cy - d.Y * sy), (float)(d.X * sy + d.Y * cy), d.Z);
+            light.Direction = new Vector3(turned.X, (float)(turned.Y * cp - turned.Z * sp), (float)(turned.Y * sp + turned.Z * cp));
+            return light;
         }
 
         void Render3D()
         {
+            RenderAutoDraw();
         }
 
+        /// <summary>
+        /// The nest camera's view and projection on its viewport, then the scene.
+        /// </summary>
         void RenderNestView()
         {
+            Device.Viewport = GetNestViewport();
+            Device.SetTransform(TransformState.View, nestCam.GetViewMatrix());
+            Device.SetTransform(TransformState.Projection, nestCam.GetProjectionMatrix());
+            Render3D();
         }
 
         void RenderPreviewView()
         {
+            Device.Viewport = GetPreviewViewport();
+            SetupLights();
+            Device.SetTransform(TransformState.View, previewCam.GetViewMatrix());
+            Device.SetTransform(TransformState.Projection, previewCam.GetProjectionMatrix());
+            Render3D();
         }
 
+        /// <summary>
+        /// The splitter between the two views, when both show.
+        /// </summary>
         void RenderOverlay()
         {
+            if (splitPos > 0 && splitPos < ClientSize.Width)
+                DrawViewportBorder(GetPreviewViewport());
         }
 
         public bool DisableGradientBackground
@@ -854,18 +934,42 @@ namespace ValtaVel
 
         void DrawGradientBackground(SlimDX.Direct3D9.Viewport viewport, int width, int height)
         {
+            // Two colours top to bottom, as screen-space triangles; off, the viewport is cleared.
+            if (disableGradientBackground)
+            {
+                ClearViewport(viewport, currentBackColor);
+                return;
+            }
+            int top = colorGradientFrom.ToArgb(), bottom = colorGradientTo.ToArgb();
+            float x0 = viewport.X, y0 = viewport.Y, x1 = viewport.X + width, y1 = viewport.Y + height;
+            DrawColored(PrimitiveType.TriangleList, 2, new[]
+            {
+                new ColoredVertex(x0, y0, 1, top), new ColoredVertex(x1, y0, 1, top), new ColoredVertex(x0, y1, 1, bottom),
+                new ColoredVertex(x1, y0, 1, top), new ColoredVertex(x1, y1, 1, bottom), new ColoredVertex(x0, y1, 1, bottom)
+            });
         }
 
         void DrawViewportBorder(SlimDX.Direct3D9.Viewport viewport)
         {
+            int color = Color.Gray.ToArgb();
+            float x0 = viewport.X, y0 = viewport.Y, x1 = viewport.X + viewport.Width - 1, y1 = viewport.Y + viewport.Height - 1;
+            DrawColored(PrimitiveType.LineStrip, 4, new[]
+            {
+                new ColoredVertex(x0, y0, 0, color), new ColoredVertex(x1, y0, 0, color), new ColoredVertex(x1, y1, 0, color),
+                new ColoredVertex(x0, y1, 0, color), new ColoredVertex(x0, y0, 0, color)
+            });
         }
 
         void ClearViewport(SlimDX.Direct3D9.Viewport viewport, Color color)
         {
+            Device.Viewport = viewport;
+            Device.Clear(ClearFlags.Target | ClearFlags.ZBuffer, color.ToArgb(), 1, 0);
         }
 
         void RenderAutoDraw()
         {
+            foreach (RenderedGeometry geometry in autoDraw)
+                geometry.Render();
         }
 
         #region "3D Rendring"
@@ -894,27 +998,36 @@ namespace ValtaVel
 
         public void SetRenderLayer(int index)
         {
+            // Later drawing goes into that layer.
+            textureRenderingIndex = index;
         }
 
         public void SetLayerEffect(int index, RenderLayer3D.EffectTypes effectType)
         {
+            renderLayers[index].EffectType = effectType;
         }
 
         public RenderLayerEffect GetLayerEffect(int index)
         {
-            return default(RenderLayerEffect);
+            return renderLayers[index].CompositeEffect;
         }
 
         private void ApplyRenderLayerEffect()
         {
+            foreach (RenderLayer3D layer in renderLayers)
+                layer.Composite();
         }
 
         private void RenderFullscreen()
         {
+            fullViewport = new SlimDX.Direct3D9.Viewport { X = 0, Y = 0, Width = ClientSize.Width, Height = ClientSize.Height, MinZ = 0, MaxZ = 1 };
+            Device.Viewport = fullViewport;
+            ApplyRenderLayerEffect();
         }
 
         private void ResetRenderTarget()
         {
+            Device.Viewport = fullViewport;
         }
 
         #endregion
@@ -991,10 +1104,14 @@ namespace ValtaVel
         #region "Graphics"
         public void UnloadTextures()
         {
+            for (int i = (preloadedLargeTextures?.Count ?? 0) - 1; i >= 0; i--)
+                UnloadTexture(i);
+            lastPreloadedLargeTexture = null;
         }
 
         void UnloadTexture(int index)
         {
+            preloadedLargeTextures.RemoveAt(index);
         }
 
         void D3DView_Paint(object sender, PaintEventArgs e)
@@ -1371,6 +1488,8 @@ namespace ValtaVel
 
         void D3DView_KeyUp(object sender, KeyEventArgs e)
         {
+            if (e.KeyCode == Keys.ControlKey)
+                controlLeftPressed = false;
         }
 
         /*
@@ -1441,6 +1560,8 @@ namespace ValtaVel
 
         void OnPaintMessage()
         {
+            if (initialized)
+                Render();
         }
 
         bool In3DExportVariable = false;
@@ -1505,6 +1626,7 @@ namespace ValtaVel
 
         void SetSampleNumber(int msaaSamples)
         {
+            this.msaaSamples = msaaSamples;
         }
 
         string linearCode(string code)
@@ -1514,7 +1636,8 @@ namespace ValtaVel
 
         byte[] LoadEffect(string filename)
         {
-            return default(byte[]);
+            // A compiled effect kept beside the program.
+            return System.IO.File.ReadAllBytes(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, filename));
         }
 
         void SetBackAsIE(int state, bool force = false)
@@ -1523,10 +1646,15 @@ namespace ValtaVel
 
         public void StartRender()
         {
+            Device?.BeginScene();
         }
 
         public void StopRender()
         {
+            if (Device == null)
+                return;
+            Device.EndScene();
+            Device.Present();
         }
 
         public void ForceInvalidate()
@@ -1536,27 +1664,57 @@ namespace ValtaVel
 
         public bool Render(BasicPoint location, BasicVector v)
         {
-            return default(bool);
+            return Render(new BasicLine(location, location + v));
+        }
+
+        /// <summary>
+        /// Draws the vertices in the current colour under the current world matrix; false without a
+        /// device.
+        /// </summary>
+        bool DrawColored(PrimitiveType type, int count, ColoredVertex[] vertices)
+        {
+            if (Device == null || count == 0)
+                return false;
+            Device.VertexFormat = ColoredVertex.Format;
+            Device.SetTransform(TransformState.World, worldStack.Top);
+            Device.DrawUserPrimitives(type, count, vertices);
+            return true;
+        }
+
+        ColoredVertex Vertex(BasicPoint p, Color color)
+        {
+            return new ColoredVertex((float)p.x, (float)p.y, (float)p.z, color.ToArgb());
         }
 
         public bool Render(BasicLine l)
         {
-            return default(bool);
+            return DrawColored(PrimitiveType.LineList, 1, new[] { Vertex(l.Start, solidColor), Vertex(l.End, solidColor) });
         }
 
         public bool Render(BasicArc a)
         {
-            return default(bool);
+            return RenderGeometry(a);
         }
 
         public bool Render(List<BasicPoint> polygon)
         {
-            return default(bool);
+            if (polygon.Count < 2)
+                return false;
+            List<BasicLine> sides = new List<BasicLine>();
+            for (int i = 0; i < polygon.Count; i++)
+                sides.Add(new BasicLine(polygon[i], polygon[(i + 1) % polygon.Count]));
+            return Render(sides);
         }
 
         public bool Render(List<BasicLine> lineList)
         {
-            return default(bool);
+            ColoredVertex[] vertices = new ColoredVertex[lineList.Count * 2];
+            for (int i = 0; i < lineList.Count; i++)
+            {
+                vertices[2 * i] = Vertex(lineList[i].Start, solidColor);
+                vertices[2 * i + 1] = Vertex(lineList[i].End, solidColor);
+            }
+            return DrawColored(PrimitiveType.LineList, lineList.Count, vertices);
         }
 
         public float DrawThickness
@@ -1572,12 +1730,16 @@ namespace ValtaVel
 
         bool RenderGeometry(IBasicGeometry geometry)
         {
-            return default(bool);
+            // Drawn as a polyline through 32 steps of its parameter.
+            ColoredVertex[] vertices = new ColoredVertex[33];
+            for (int i = 0; i <= 32; i++)
+                vertices[i] = Vertex(geometry.ParametricPoint(new GarviZo.Unit.TParameter(i / 32.0)), solidColor);
+            return DrawColored(PrimitiveType.LineStrip, 32, vertices);
         }
 
         public bool Render(IBasicGeometry e)
         {
-            return default(bool);
+            return e is BasicLine line ? Render(line) : RenderGeometry(e);
         }
 
         /// <summary>
@@ -1728,6 +1890,7 @@ namespace ValtaVel
 
         public void Render(BoundingBox boundingBox)
         {
+            Render(new List<BasicPoint> { boundingBox.min, new BasicPoint(boundingBox.max.x, boundingBox.min.y), boundingBox.max, new BasicPoint(boundingBox.min.x, boundingBox.max.y) });
         }
 
         public bool Render(List<TexturedTriangle> t)
@@ -1753,27 +1916,55 @@ namespace ValtaVel
 
         public bool Render(List<BasicTriangle> triangles)
         {
-            return default(bool);
+            ColoredVertex[] vertices = new ColoredVertex[triangles.Count * 3];
+            for (int i = 0; i < triangles.Count; i++)
+            {
+                vertices[3 * i] = Vertex(triangles[i].p0, solidColor);
+                vertices[3 * i + 1] = Vertex(triangles[i].p1, solidColor);
+                vertices[3 * i + 2] = Vertex(triangles[i].p2, solidColor);
+            }
+            return DrawColored(PrimitiveType.TriangleList, triangles.Count, vertices);
         }
 
         System.Numerics.Matrix4x4 GetExportWorldMatrix()
         {
-            return default(System.Numerics.Matrix4x4);
+            // The current world matrix for the 3D export, flipped about the y axis as the export
+            // wants it.
+            Matrix m = worldStack.Top;
+            System.Numerics.Matrix4x4 world = new System.Numerics.Matrix4x4(m.M11, m.M12, m.M13, m.M14, m.M21, m.M22, m.M23, m.M24, m.M31, m.M32, m.M33, m.M34, m.M41, m.M42, m.M43, m.M44);
+            return world * System.Numerics.Matrix4x4.CreateScale(1, -1, 1);
         }
 
         public bool Render(BasicTriangle t, System.Drawing.Color? p0 = null, System.Drawing.Color? p1 = null, System.Drawing.Color? p2 = null)
         {
-            return default(bool);
+            return DrawColored(PrimitiveType.TriangleList, 1, new[] { Vertex(t.p0, p0 ?? solidColor), Vertex(t.p1, p1 ?? solidColor), Vertex(t.p2, p2 ?? solidColor) });
         }
 
         public bool Render(List<ColoredTriangle> triangles)
         {
-            return default(bool);
+            ColoredVertex[] vertices = new ColoredVertex[triangles.Count * 3];
+            for (int i = 0; i < triangles.Count; i++)
+            {
+                vertices[3 * i] = Vertex(triangles[i].p0.p, triangles[i].p0.c);
+                vertices[3 * i + 1] = Vertex(triangles[i].p1.p, triangles[i].p1.c);
+                vertices[3 * i + 2] = Vertex(triangles[i].p2.p, triangles[i].p2.c);
+            }
+            return DrawColored(PrimitiveType.TriangleList, triangles.Count, vertices);
         }
 
         public Rectangle GetRenderedStringRect(BasicPoint location, string s, System.Drawing.Font font, Color color, TextAnchor anchor)
         {
-            return default(Rectangle);
+            // Where the text lands on screen: its measured box placed at the location's screen point
+            // by the anchor.
+            Size size = TextRenderer.MeasureText(s, font);
+            PointF at = GetScreenCoordinate(location);
+            int x = anchor == TextAnchor.LowerLeft || anchor == TextAnchor.UpperLeft || anchor == TextAnchor.CenterLeft ? (int)at.X
+                : anchor == TextAnchor.LowerRight || anchor == TextAnchor.UpperRight || anchor == TextAnchor.CenterRight ? (int)at.X - size.Width
+                : (int)at.X - size.Width / 2;
+            int y = anchor == TextAnchor.UpperLeft || anchor == TextAnchor.UpperCenter || anchor == TextAnchor.UpperRight ? (int)at.Y
+                : anchor == TextAnchor.LowerLeft || anchor == TextAnchor.LowerCenter || anchor == TextAnchor.LowerRight ? (int)at.Y - size.Height
+                : (int)at.Y - size.Height / 2;
+            return new Rectangle(x, y, size.Width, size.Height);
         }
 
         static Rectangle MeasureString(string s, TextAnchor anchor, ref Point sLocation, SlimDX.Direct3D9.Font font)
@@ -1800,12 +1991,33 @@ namespace ValtaVel
 
         public bool Render(List<BasicPoint> points, float size, Styles.PointStyle style)
         {
-            return default(bool);
+            bool drawn = true;
+            foreach (BasicPoint p in points)
+                drawn &= Render(p, size, style);
+            return drawn;
         }
 
         public bool Render(BasicPoint p, float size, Styles.PointStyle style)
         {
-            return default(bool);
+            // size is in pixels, so the mark keeps its size on screen as the view zooms.
+            double h = size * GetPixelSize() / 2;
+            BasicVector x = new BasicVector(h, 0, 0), y = new BasicVector(0, h, 0);
+            switch (style)
+            {
+                case Styles.PointStyle.Cross:
+                    return Render(new List<BasicLine> { new BasicLine(p - x, p + x), new BasicLine(p - y, p + y) });
+                case Styles.PointStyle.X:
+                    return Render(new List<BasicLine> { new BasicLine(p - x - y, p + x + y), new BasicLine(p - x + y, p + x - y) });
+                case Styles.PointStyle.Square:
+                    return Render(new List<BasicPoint> { p - x - y, p + x - y, p + x + y, p - x + y });
+                case Styles.PointStyle.Diamond:
+                    return Render(new List<BasicPoint> { p - y, p + x, p + y, p - x });
+                default:
+                    List<BasicPoint> circle = new List<BasicPoint>();
+                    for (int i = 0; i < 16; i++)
+                        circle.Add(new BasicPoint(p.x + h * Math.Cos(i * Math.PI / 8), p.y + h * Math.Sin(i * Math.PI / 8), p.z));
+                    return Render(circle);
+            }
         }
 
         /// <summary>
@@ -1828,7 +2040,15 @@ namespace ValtaVel
 
         public InteractionFlags GetInteractionFlags()
         {
-            return default(InteractionFlags);
+            // The mouse buttons held and the modifier keys, as the pick handlers read them.
+            InteractionFlags flags = InteractionFlags.None;
+            if (mouseLeftDown) flags |= InteractionFlags.NormalDrag;
+            if (mouseRightDown) flags |= InteractionFlags.SecondaryDrag;
+            if (mouseMiddleDown) flags |= InteractionFlags.TertiaryDrag;
+            if ((ModifierKeys & Keys.Control) != 0) flags |= InteractionFlags.ControlStyle;
+            if ((ModifierKeys & Keys.Shift) != 0) flags |= InteractionFlags.ShiftStyle;
+            if ((ModifierKeys & Keys.Alt) != 0) flags |= InteractionFlags.AlternateStyle;
+            return flags;
         }
         #endregion
 
