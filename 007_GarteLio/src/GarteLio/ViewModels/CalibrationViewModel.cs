@@ -55,7 +55,7 @@ namespace GarteLio.ViewModels
         public ICommand ActivateSelectedCommand
         {
             get => _activateSelectedCommand;
-            private set { }
+            private set { _activateSelectedCommand = value; }
         }
 
         public string DisplayName
@@ -68,7 +68,7 @@ namespace GarteLio.ViewModels
         public ICommand ShiftOriginCommand
         {
             get => _shiftOriginCommand;
-            private set { }
+            private set { _shiftOriginCommand = value; }
         }
 
         /// <summary>
@@ -78,16 +78,31 @@ namespace GarteLio.ViewModels
         public Measurement OriginX => Calibration.LocalOrigin.X.MicronMeasurement();
         public Measurement OriginY => Calibration.LocalOrigin.Y.MicronMeasurement();
 
+        /// <summary>
+        /// The offset is kept in microns; a new offset refreshes the previews.
+        /// </summary>
         public Measurement OffsetX
         {
             get => Calibration.Offset.X.MicronMeasurement();
-            set { }
+            set
+            {
+                Calibration.Offset = new System.Drawing.PointF(ToMicrons(value), Calibration.Offset.Y);
+                RaiseMeasurementsChanged();
+            }
         }
-
         public Measurement OffsetY
         {
             get => Calibration.Offset.Y.MicronMeasurement();
-            set { }
+            set
+            {
+                Calibration.Offset = new System.Drawing.PointF(Calibration.Offset.X, ToMicrons(value));
+                RaiseMeasurementsChanged();
+            }
+        }
+
+        private static float ToMicrons(Measurement value)
+        {
+            return (float)(((GarviZo.Unit.Millimeter)value).Datum * 1000);
         }
 
         /// <summary>
@@ -154,15 +169,20 @@ namespace GarteLio.ViewModels
         {
             _calibration = calibration;
             _database = database;
+            Name = calibration?.Name;
+            if (null != calibration)
+                calibration.PropertyChanged += OnCalibrationPropertyChanged;
+            ActivateSelectedCommand = new Prism.Commands.DelegateCommand(ActivateSelected);
+            ShiftOriginCommand = new Prism.Commands.DelegateCommand(ShiftOrigin);
         }
-
         /// <summary>
-        /// Leaves Calibration and the calibration list null, so the measurement getters and
-        /// Calibrations cannot be used until SelectedCalibration is set.
+        /// One view model per calibration to pick from. Calibration stays null, so the measurement
+        /// getters cannot be used until SelectedCalibration is set.
         /// </summary>
         public CalibrationViewModel(List<GarteLio.GallevanDatabase.Calibration> calibrations, GarteLio.GallevanDatabase.GallevanDBDataContext database)
+            : this((GarteLio.GallevanDatabase.Calibration)null, database)
         {
-            _database = database;
+            _calibrations = calibrations.Select(calibration => (INamedCollection)new CalibrationViewModel(calibration, database)).ToList();
         }
         #endregion
 
@@ -177,6 +197,32 @@ namespace GarteLio.ViewModels
             RaiseMeasurementsChanged();
             RaisePropertyChanged("TotalSlabsEffectedText");
             RaisePropertyChanged("TotalSlabsEffected");
+        }
+
+        /// <summary>
+        /// The calibration becomes the active one of its photostation: the others of that
+        /// photostation are made inactive.
+        /// </summary>
+        private void ActivateSelected()
+        {
+            foreach (var other in _database.Calibrations.Where(c => c.PhotostationUID == Calibration.PhotostationUID && c.CalibrationID != Calibration.CalibrationID))
+                other.Inactive = true;
+            Calibration.Inactive = false;
+            _database.SaveChanges();
+            RaisePropertyChanged("Calibration");
+        }
+
+        /// <summary>
+        /// The offset moves the origin: the origin takes the previewed result and the offset goes
+        /// back to zero; the slabs of the calibration are the ones affected.
+        /// </summary>
+        private void ShiftOrigin()
+        {
+            Calibration.LocalOrigin = new System.Drawing.PointF(Calibration.LocalOrigin.X + Calibration.Offset.X, Calibration.LocalOrigin.Y + Calibration.Offset.Y);
+            Calibration.Offset = System.Drawing.PointF.Empty;
+            TotalSlabsEffected = Calibration.Slabs?.Count ?? 0;
+            _database.SaveChanges();
+            OnCalibrationPropertyChanged(this, new PropertyChangedEventArgs("LocalOrigin"));
         }
 
         private void ClearItems()
