@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Media;
@@ -56,6 +57,14 @@ namespace Calibration
         private bool init;
 
         /// <summary>
+        /// The database the calibrations come from (none with the local database), the camera image
+        /// the dot grid is found in, and the dots found.
+        /// </summary>
+        private GarteLio.GallevanDatabase.GallevanDBDataContext database;
+        private EditableBitmap calibrationImage;
+        private GarteLio.Calibration.Detection.ScannerPointDetector detector;
+
+        /// <summary>
         /// Private accessor for the page's view model, which holds the calibration, correction and
         /// verification state the handlers react to.
         /// </summary>
@@ -63,14 +72,14 @@ namespace Calibration
         {
             get
             {
-                return null;
+                return viewModel;
             }
         }
         public ElementHost CSFMenu
         {
             get
             {
-                return null;
+                return cSFMenu;
             }
         }
 
@@ -82,11 +91,14 @@ namespace Calibration
         {
         }
 
+        /// <summary>
+        /// A dot grid has been found in the calibration image.
+        /// </summary>
         private bool UsingGrid
         {
             get
             {
-                return true;
+                return detector?.CalibrationDots?.Count > 0;
             }
         }
 
@@ -101,6 +113,9 @@ namespace Calibration
         /// </summary>
         public CalibrationPage(IProductCreatorManager manager, Security security, bool useLocalDB, string selectedMachine = "Slab Maker")
         {
+            InitializeComponent();
+            helpModel = new HelpModel();
+            MachinesModel_CurrentMachineChanged(manager, security, useLocalDB, selectedMachine);
         }
 
         /// <summary>
@@ -145,6 +160,22 @@ namespace Calibration
         /// </summary>
         private void MachinesModel_CurrentMachineChanged(IProductCreatorManager manager, Security hasp, bool useLocalDB, string selectedMachine = "Slab Maker")
         {
+            // The active calibrations of the database (SQL Server, a host); the local database
+            // offers none.
+            database?.Dispose();
+            database = useLocalDB ? null : new GarteLio.GallevanDatabase.GallevanDBDataContext();
+            var calibrations = database?.Calibrations.Where(calibration => !calibration.Inactive).ToList() ?? new System.Collections.Generic.List<GarteLio.GallevanDatabase.Calibration>();
+            viewModel = new CalibrationViewModel(calibrations, database) { Name = selectedMachine };
+            DataContext = viewModel;
+
+            // The product menu: find the dot grid, and the calibration commands of the model.
+            var productMenu = new Menu();
+            productMenu.Items.Add(new MenuItem { Header = "Calibrate Dot Grid", Command = new Prism.Commands.DelegateCommand(BOKRun_Click) });
+            productMenu.Items.Add(new MenuItem { Header = "Shift Origin", Command = viewModel.ShiftOriginCommand });
+            productMenu.Items.Add(new MenuItem { Header = "Activate Calibration", Command = viewModel.ActivateSelectedCommand });
+            cSFMenu = new ElementHost { Child = productMenu, Height = 24 };
+            init = true;
+            UpdateMessage();
         }
 
         private void ViewModel_CalibrationGridChanged(object sender, PropertyChangedEventArgs e)
@@ -159,8 +190,15 @@ namespace Calibration
         {
         }
 
+        /// <summary>
+        /// The help line says what the operator does next.
+        /// </summary>
         private void UpdateMessage()
         {
+            helpModel.Help = null == calibrationImage ? "Take a picture of the calibration dot grid."
+                : !UsingGrid ? "Choose Calibrate Dot Grid to find the dots."
+                : $"{detector.CalibrationDots.Count} dots found, {CalibrationDotDistance} apart.";
+            focusWizardHelp.Document = new System.Windows.Documents.FlowDocument(new System.Windows.Documents.Paragraph(new System.Windows.Documents.Run(helpModel.Help)));
         }
 
         private void CorrectionModel_GridStatusChanged(object sender, PropertyChangedEventArgs e)
@@ -200,10 +238,17 @@ namespace Calibration
 
         private void CalibrationComplete()
         {
+            UpdateMessage();
         }
 
+        /// <summary>
+        /// A new camera image of the grid: the dots found in the last one no longer apply.
+        /// </summary>
         private void ViewModel_CalibrationImageChanged(EditableBitmap image)
         {
+            calibrationImage = image;
+            detector = null;
+            UpdateMessage();
         }
 
         private void InitializeGridPointers()
@@ -245,20 +290,18 @@ namespace Calibration
                 return null;
             }
         }
-
         private bool HasCalibrationGrid
         {
             get
             {
-                return true;
+                return UsingGrid;
             }
         }
-
         private Millimeter CalibrationDotDistance
         {
             get
             {
-                return null;
+                return (Millimeter)new Measurement(Properties.Settings.Default.CalibDotDistance);
             }
         }
 
@@ -278,8 +321,18 @@ namespace Calibration
             }
         }
 
-        private void BOKRun_Click()
+        /// <summary>
+        /// Finds the dot grid in the calibration image and maps the dots onto the square grid.
+        /// </summary>
+        private async void BOKRun_Click()
         {
+            if (null == calibrationImage)
+                return;
+            busyIndicator.IsBusy = true;
+            detector = new GarteLio.Calibration.Detection.ScannerPointDetector(null, 0, null, calibrationImage, 1);
+            await detector.DetectAsync(0);
+            busyIndicator.IsBusy = false;
+            CalibrationComplete();
         }
 
         private bool VerificationHasErrors
@@ -335,6 +388,13 @@ namespace Calibration
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                database?.Dispose();
+                cSFMenu?.Dispose();
+                canvas3mmHost?.Dispose();
+                canvas30mmHost?.Dispose();
+            }
         }
 
         /// <summary>
@@ -375,7 +435,8 @@ namespace Calibration
 
         public void Dispose()
         {
-
+            Dispose(true);
+            GC.SuppressFinalize(this);
         }
 
         /// <summary>

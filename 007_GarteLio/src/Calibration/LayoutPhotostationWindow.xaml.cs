@@ -36,6 +36,7 @@ namespace Calibration
         /// </summary>
         private void Close_Click(object sender, RoutedEventArgs e)
         {
+            Close();
         }
     }
 }
