@@ -83,5 +83,19 @@ namespace Desktop.Tests
             Assert.Equal(191, grey.HistogramRect(1, 1, 2, 2));      // the mean, rounded: 3/4 of 255
             Assert.Equal(64, grey.Histogram(0, 0, 2));
         }
+            [Fact]
+        public void TheCorrectionEngineCalibratesAPhotoOnItsOwnTask()
+        {
+            var photo = new Bitmap(400, 200);
+            photo.SetResolution(200, 200);
+            using (var engine = new GarteLio.EngineModels.ImageCorrectionEngine(new EditableBitmap(photo), new GarteLio.CalibrationData2(null, GarteLio.CalibrationData2.Stages.Stage0), false, false))
+            {
+                var corrected = engine.StartCorrection().Result;
+                Assert.True(engine.CorrectionDone);
+                Assert.Equal(200, corrected.Width);
+                Assert.Equal(100, corrected.DpiX, 3);
+                Assert.False(engine.HasErrors);
+            }
+        }
     }
 }

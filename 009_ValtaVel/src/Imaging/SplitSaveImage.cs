@@ -44,26 +44,43 @@ namespace Imaging {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool DeleteSavedImage() {
-            return true;
+			// Nothing saved leaves nothing to delete.
+			if (!saved)
+				return true;
+			GetSavePath(out string full, out string file);
+			saved = !(fileHelper?.RemoveFile(full) ?? FileHelper.Delete(full));
+			return !saved;
         }
 
 		#region Code 5 Save
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool SaveImage() {
-            return true;
+			if (image is null || disposed || !CheckSaveLocation())
+				return false;
+			GetSavePath(out string full, out string file);
+			// The image is saved as a PNG under its location, through the file helper when there is one.
+			using (var helper = fileHelper is null ? new FileHelper() : null)
+				saved = (fileHelper ?? helper).SaveImage(image, full, System.Drawing.Imaging.ImageFormat.Png, "png");
+			return saved;
         }
-
+		/// <summary>
+		/// The folder of the location exists, or is made.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool CheckSaveLocation() {
-			return true;
+			string folder = System.IO.Path.GetDirectoryName(location);
+			if (string.IsNullOrEmpty(folder))
+				return true;
+			return fileHelper?.CreateDirectory(folder, true) ?? System.IO.Directory.CreateDirectory(folder).Exists;
 		}
 		#endregion
 
 		#region Code 5
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void GetSavePath(out string full, out string file) {
-			full = null;
-			file = null;
+			// the file helper gives a location without an extension ".png"
+			full = System.IO.Path.HasExtension(location) ? location : location + ".png";
+			file = System.IO.Path.GetFileName(location);
 		}
 		#endregion
 

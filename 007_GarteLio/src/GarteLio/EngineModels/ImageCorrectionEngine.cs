@@ -359,22 +359,28 @@ namespace GarteLio.EngineModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Initialize()
         {
+            errorsContainer = new Lazy<ErrorsContainer<string>>(CreateErrorsContainer);
         }
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         private ErrorsContainer<string> CreateErrorsContainer()
         {
-            return null;
+            return new ErrorsContainer<string>(OnContainerErrorsChanged);
         }
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnContainerErrorsChanged(string propertyName)
         {
+            OnErrorsChanged(new DataErrorsChangedEventArgs(propertyName));
         }
-
+        /// <summary>
+        /// Lets go of the working images; the corrected image stays with the caller.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Cleanup()
         {
+            workingImage?.Dispose();
+            workingImage = null;
+            binaryImage?.Dispose();
+            binaryImage = null;
         }
 
         #region Error Handling
@@ -383,10 +389,9 @@ namespace GarteLio.EngineModels
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return ErrorsContainer.HasErrors;
             }
         }
-
         protected Lazy<ErrorsContainer<string>> errorsContainer;
         public event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;
 
@@ -395,24 +400,25 @@ namespace GarteLio.EngineModels
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                if (errorsContainer == null)
+                    Initialize();
+                return errorsContainer.Value;
             }
         }
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         public System.Collections.IEnumerable GetErrors(string propertyName)
         {
-            return null;
+            return ErrorsContainer.GetErrors(propertyName);
         }
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void RaiseErrorsChanged(string propertyName)
         {
+            OnErrorsChanged(new DataErrorsChangedEventArgs(propertyName));
         }
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void OnErrorsChanged(DataErrorsChangedEventArgs e)
         {
+            ErrorsChanged?.Invoke(this, e);
         }
         #endregion
 
@@ -421,7 +427,7 @@ namespace GarteLio.EngineModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ReportStatus(string message, EditableBitmap image, float progress)
         {
-
+            OnUpdateStatus?.Invoke((int)progress, image, message);
         }
 
         public event UpdateStatusHandler OnUpdateStatus;
@@ -431,26 +437,25 @@ namespace GarteLio.EngineModels
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return correctedImage;
             }
-
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                SetProperty(ref correctedImage, value);
             }
         }
-
         public List<PointF> FoundTargets
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return foundTargets;
             }
-
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                foundTargets = value;
             }
         }
         #endregion
@@ -459,11 +464,21 @@ namespace GarteLio.EngineModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void Dispose(bool disposing)
         {
+            if (!DisposedValue)
+            {
+                if (disposing)
+                {
+                    cts?.Cancel();
+                    Cleanup();
+                }
+                DisposedValue = true;
+            }
         }
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
         {
+            Dispose(true);
+            GC.SuppressFinalize(this);
         }
         #endregion
 
@@ -472,14 +487,20 @@ namespace GarteLio.EngineModels
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return correctionDone;
             }
         }
-
+        /// <summary>
+        /// Waits for the correction the constructor started and gives its image.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public async Task<EditableBitmap> StartCorrection()
         {
-            return null;
+            started = true;
+            if (correctionTask != null)
+                await correctionTask;
+            correctionDone = true;
+            return CorrectedImage;
         }
 
 
