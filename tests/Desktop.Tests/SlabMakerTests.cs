@@ -153,5 +153,12 @@ namespace Desktop.Tests
                 Assert.Equal(OpenPicture.ButtonSelected.OpenBitmap, dialog.WhichButton);
             }
         }
+            [Fact]
+        public void ACropBoundaryFollowsThePhotostationCropRule()
+        {
+            Assert.True(new CropBoundary("slab", new Point(0, 0), new Point(0, 50), new Point(80, 0), new Point(80, 50)).IsValid());
+            Assert.False(new CropBoundary("left past right", new Point(0, 0), new Point(90, 50), new Point(80, 0), new Point(80, 50)).IsValid());
+            Assert.False(new CropBoundary("upside down", new Point(0, 60), new Point(0, 50), new Point(80, 0), new Point(80, 50)).IsValid());
+        }
     }
 }

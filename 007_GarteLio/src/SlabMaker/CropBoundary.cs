@@ -30,16 +30,17 @@ namespace SlabMaker
         }
 
         /// <summary>
-        /// Always returns true, whatever the corners are.
+        /// The photostation's crop rule: the left corners lie left of the lower-right corner and
+        /// the lower one below the upper one.
         /// </summary>
         public bool IsValid()
         {
-            return true;
+            return new GarteLio.GallevanDatabase.PhotostationParameters { UpperLeft = UpperLeft, LowerLeft = LowerLeft, LowerRight = LowerRight }.CropBoundaryValid();
         }
 
         public override string ToString()
         {
-            return null;
+            return $"{Name}: {UpperLeft}, {UpperRight}, {LowerRight}, {LowerLeft}";
         }
     }
 }

@@ -69,12 +69,12 @@ namespace SlabMaker {
 				return isLite ? "Slab Maker Lite" : "Slab Maker"; }
 		}
 		/// <summary>
-		/// The setter stores the saver, but the getter always returns null, so a stored saver
-		/// cannot be read back.
+		/// The saver that takes the slabs made to a layout; a form already made keeps the one it
+		/// was made with.
 		/// </summary>
 		public SlabMakerForm.SaveSlabsToLayout LayoutSaver {
 			get {
-				return null; }
+				return saveSlabsToLayout; }
 			set { saveSlabsToLayout = value; } }
 		public Control RestoreModelState(string filename, IProductCreatorManager manager, FENDETOSecurity.Security hasp) {
 			return GetUserInterface(manager, hasp);
@@ -98,10 +98,13 @@ namespace SlabMaker {
 		// If disposing equals false, the method has been called by the
 		// runtime from inside the finalizer and you should not reference
 		// other objects. Only unmanaged resources can be disposed.
-		protected virtual void Dispose(bool disposing) { return; }
-		/// <summary>
-		/// Dispose does nothing here and never calls Dispose(bool).
-		/// </summary>
-		public void Dispose() { return; }
+		protected virtual void Dispose(bool disposing) {
+			if (disposing)
+				slabMakerForm?.Dispose();
+		}
+		public void Dispose() {
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
 	}
 }
