@@ -19,6 +19,7 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         public LensCorrectParameterized(EditableBitmap source)
         {
+            bitmap = source;
         }
 
         /// <summary>
@@ -28,11 +29,22 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void CorrectXRadialDistortion(double b, int width, int height, ref double[] targets)
         {
+            CorrectXRadialDistortion(0, b, 0, width, height, ref targets);
         }
-
+        /// <summary>
+        /// Each target is an x in pixels; it moves along x as the radial polynomial
+        /// a r^3 + b r^2 + c r + d (d = 1 - a - b - c, r in half the smaller side) scales its
+        /// distance from the centre.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void CorrectXRadialDistortion(double a, double b, double c, int width, int height, ref double[] targets)
         {
+            double d = 1 - a - b - c, radius = Math.Min(width, height) / 2.0, centre = (width - 1) / 2.0;
+            for (int i = 0; i < targets.Length; i++)
+            {
+                double r = Math.Abs(targets[i] - centre) / radius;
+                targets[i] = centre + (targets[i] - centre) * (((a * r + b) * r + c) * r + d);
+            }
         }
 
         /// <summary>
@@ -42,25 +54,39 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Bitmap CorrectRadialDistortion(double b)
         {
-            return null;
+            return CorrectRadialDistortion(0, b, 0, 1 - b);
         }
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Bitmap CorrectRadialDistortion(double b, double d)
         {
-            return null;
+            return CorrectRadialDistortion(0, b, 0, d);
         }
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Bitmap CorrectRadialDistortion(double a, double b, double c)
         {
-            return null;
+            return CorrectRadialDistortion(a, b, c, 1 - a - b - c);
         }
-
+        /// <summary>
+        /// Each corrected pixel takes the source pixel at its distance from the centre scaled by
+        /// a r^3 + b r^2 + c r + d (r in half the smaller side); pixels from outside the source are
+        /// left transparent.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Bitmap CorrectRadialDistortion(double a, double b, double c, double d)
         {
-            return null;
+            var result = new EditableBitmap(bitmap.Width, bitmap.Height);
+            result.Fill(Color.Transparent);
+            double radius = Math.Min(bitmap.Width, bitmap.Height) / 2.0, cx = (bitmap.Width - 1) / 2.0, cy = (bitmap.Height - 1) / 2.0;
+            for (int y = 0; y < bitmap.Height; y++)
+                for (int x = 0; x < bitmap.Width; x++)
+                {
+                    double dx = x - cx, dy = y - cy, r = Math.Sqrt(dx * dx + dy * dy) / radius;
+                    double scale = ((a * r + b) * r + c) * r + d;
+                    int sx = (int)Math.Round(cx + dx * scale), sy = (int)Math.Round(cy + dy * scale);
+                    if (bitmap.ContainsPoint(sx, sy))
+                        result.SetPixel(x, y, bitmap.GetPixel(sx, sy));
+                }
+            return result.ToBitmap();
         }
 
         /// <summary>
