@@ -97,5 +97,19 @@ namespace Desktop.Tests
                 Assert.False(engine.HasErrors);
             }
         }
+            [Fact]
+        public void BrightnessFollowsItsToneTables()
+        {
+            // 10 of 255 is the first knot: full brightening takes it to 19, full darkening to 6
+            var brighter = Row(10, 128, 255);
+            brighter.Brightness(100);
+            var darker = Row(10, 128, 255);
+            darker.Brightness(-100, true);
+            var same = Row(10, 128, 255);
+            same.Brightness(0);
+            Assert.Equal(new[] { 19, 6, 10 }, new[] { brighter, darker, same }.Select(image => (int)image.GetPixel(0, 0).R));
+            Assert.True(brighter.GetPixel(1, 0).R > 128 && darker.GetPixel(1, 0).R < 128);
+            Assert.Equal(255, darker.GetPixel(2, 0).R);
+        }
     }
 }

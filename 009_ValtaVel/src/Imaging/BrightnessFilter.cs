@@ -18,6 +18,39 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Brightness(this EditableBitmap bmp, int amount, bool splined = false)
         {
+            // amount runs from -100 to 100. The tone curve passes through the points offArr maps
+            // to: at -100 the darker hivwArr, at 100 the brighter offArr2, between them mixed by
+            // the amount, with black and white kept; splined rounds the corners (Catmull-Rom).
+            double t = System.Math.Max(-100, System.Math.Min(100, amount)) / 100.0;
+            var xs = new double[offArr.Length + 2];
+            var ys = new double[offArr.Length + 2];
+            xs[xs.Length - 1] = ys[ys.Length - 1] = 1;
+            for (int i = 0; i < offArr.Length; i++)
+            {
+                xs[i + 1] = offArr[i];
+                ys[i + 1] = offArr[i] + t * ((t < 0 ? offArr[i] - hivwArr[i] : offArr2[i] - offArr[i]));
+            }
+            var table = new int[256];
+            for (int v = 0; v < 256; v++)
+            {
+                double x = v / 255.0;
+                int k = 0;
+                while (k < xs.Length - 2 && x > xs[k + 1])
+                    k++;
+                double u = (x - xs[k]) / (xs[k + 1] - xs[k]);
+                double y = ys[k] + u * (ys[k + 1] - ys[k]);
+                if (splined)
+                {
+                    double before = k > 0 ? ys[k - 1] : ys[k], after = k + 2 < ys.Length ? ys[k + 2] : ys[k + 1];
+                    y = 0.5 * (2 * ys[k] + (ys[k + 1] - before) * u + (2 * before - 5 * ys[k] + 4 * ys[k + 1] - after) * u * u + (3 * ys[k] - before - 3 * ys[k + 1] + after) * u * u * u);
+                }
+                table[v] = bmp.CapRGB((int)System.Math.Round(y * 255));
+            }
+            bmp.ForEachPixel(i =>
+            {
+                var c = bmp.GetPixel(i);
+                bmp.SetPixel(i, System.Drawing.Color.FromArgb(c.A, table[c.R], table[c.G], table[c.B]));
+            });
         }
     }
 }
