@@ -111,5 +111,26 @@ namespace Desktop.Tests
             Assert.True(brighter.GetPixel(1, 0).R > 128 && darker.GetPixel(1, 0).R < 128);
             Assert.Equal(255, darker.GetPixel(2, 0).R);
         }
+            [Fact]
+        public void TheDeltaEMaskKeepsTheSlabAndRejectsItsShadow()
+        {
+            // the empty table, and the table with a red slab (columns 2-5) and a grey shadow (columns 8-11)
+            var reference = new SkiaSharp.SKBitmap(14, 8);
+            var target = new SkiaSharp.SKBitmap(14, 8);
+            for (int y = 0; y < 8; y++)
+                for (int x = 0; x < 14; x++)
+                {
+                    reference.SetPixel(x, y, new SkiaSharp.SKColor(200, 200, 200));
+                    target.SetPixel(x, y, x >= 2 && x <= 5 ? new SkiaSharp.SKColor(180, 40, 30) : x >= 8 && x <= 11 ? new SkiaSharp.SKColor(120, 120, 120) : new SkiaSharp.SKColor(200, 200, 200));
+                }
+            var generator = DeltaEMaskGeneratorOpenCL.Instance;
+            Assert.False(generator.IsAvailable);                      // no OpenCL device: the CPU makes the mask
+            Assert.NotNull(generator.InitializationError);
+            BitImage mask = generator.CreateMask(reference, 0, target, 0);
+            Assert.True(mask[3, 4] && mask[5, 4]);
+            Assert.False(mask[9, 4] || mask[0, 4] || mask[13, 4]);
+            Assert.True(DeltaEMaskGenerator.CreateMask(reference, 0, target, 0, rejectShadows: false)[9, 4]);
+            Assert.False(DeltaEMaskGenerator.CreateMask(reference, 0, target, 0, threshold: 100)[3, 4]);
+        }
     }
 }

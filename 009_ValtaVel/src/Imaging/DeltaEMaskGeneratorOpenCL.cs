@@ -36,29 +36,40 @@ namespace Imaging
         public static DeltaEMaskGeneratorOpenCL Instance
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get
+            {
+                lock (syncRoot)
+                    return instance ?? (instance = new DeltaEMaskGeneratorOpenCL());
+            }
         }
-
         public bool IsAvailable
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return true; }
+            get { return isAvailable; }
         }
-
         public string InitializationError
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return initializationError; }
         }
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         private DeltaEMaskGeneratorOpenCL()
         {
+            InitializeSync();
         }
-
+        /// <summary>
+        /// Looks for an OpenCL platform (a host: the device); without one the masks are made on
+        /// the CPU and the reason is kept in InitializationError.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeSync()
         {
+            Platform[] platforms = Cl.GetPlatformIDs(out ErrorCode error);
+            isAvailable = false;
+            if (error != ErrorCode.Success)
+                initializationError = "OpenCL platform query failed: " + error;
+            else if (platforms.Length == 0)
+                initializationError = "No OpenCL platform is installed.";
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -75,9 +86,9 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         public BitImage CreateMask(SKBitmap referenceImage, float referenceImageOffset, SKBitmap targetImage, float targetImageOffset, float threshold = 5.0f, bool rejectShadows = true, float shadowSensitivity = 1.0f, bool noSmoothing = false, int medianRadius = 12)
         {
-            return null;
+            // Without a device the CPU makes the mask.
+            return CreateMaskNoClFloat(referenceImage, referenceImageOffset, targetImage, targetImageOffset, threshold, rejectShadows, shadowSensitivity, noSmoothing, medianRadius);
         }
-
         /// <summary>
         /// targetData is a flat array with no size of its own, so targetWidth and targetHeight must
         /// describe it.
@@ -105,7 +116,7 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         private BitImage CreateMaskNoClFloat(SKBitmap referenceImage, float referenceImageOffset, SKBitmap targetImage, float targetImageOffset, float threshold, bool rejectShadows, float shadowSensitivity, bool noSmoothing, int medianRadius)
         {
-            return null;
+            return DeltaEMaskGenerator.CreateMask(referenceImage, referenceImageOffset, targetImage, targetImageOffset, threshold, rejectShadows, shadowSensitivity, noSmoothing);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
