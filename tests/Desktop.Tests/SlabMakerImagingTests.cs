@@ -132,5 +132,24 @@ namespace Desktop.Tests
             Assert.True(DeltaEMaskGenerator.CreateMask(reference, 0, target, 0, rejectShadows: false)[9, 4]);
             Assert.False(DeltaEMaskGenerator.CreateMask(reference, 0, target, 0, threshold: 100)[3, 4]);
         }
+            [Fact]
+        public void ABlobIsFoundNearItsSeedWhenItHasTheExpectedSize()
+        {
+            var bitmap = new Bitmap(60, 60);
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.Clear(Color.White);
+                graphics.FillRectangle(Brushes.Black, 20, 30, 10, 10);      // the target, centre (24.5, 34.5)
+                graphics.FillRectangle(Brushes.Black, 45, 5, 30, 4);        // a bar, too long to be one
+            }
+            var image = new EditableBitmap(bitmap);
+            var rect = Rectangle.Empty;
+            PointF centre = image.FindBlobCenter(new Point(22, 33), 30, ref rect);
+            Assert.Equal(new PointF(24.5f, 34.5f), centre);
+            Assert.Equal(new Rectangle(20, 30, 10, 10), rect);
+            Assert.Equal(PointF.Empty, image.FindBlobCenter(new Point(22, 33), 30, ref rect, targetSize: 20, targetSizeTolerancePercent: 10));
+            Assert.Equal(PointF.Empty, image.FindBlobCenter(new Point(50, 6), 20, ref rect));
+            Assert.Equal(Rectangle.Empty, rect);
+        }
     }
 }
