@@ -151,5 +151,28 @@ namespace Desktop.Tests
             Assert.Equal(PointF.Empty, image.FindBlobCenter(new Point(50, 6), 20, ref rect));
             Assert.Equal(Rectangle.Empty, rect);
         }
+            [Fact]
+        public void A12BitImageKeepsItsSamplesThroughATiff()
+        {
+            var image = new Image12(3, 2);
+            image.SetPixel(2, 1, 4095, 2048, 1);
+            image.SetPixelFloat(0, 0, new[] { 0.5f, 2f, -1f });      // floats are 0..1, clamped
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + ".tif");
+            try
+            {
+                image.SaveToTiff(file);
+                var loaded = Image12.LoadFromTiff(file);
+                loaded.GetPixel(2, 1, out ushort r, out ushort g, out ushort b);
+                Assert.Equal(new[] { 4095, 2048, 1 }, new[] { (int)r, g, b });
+                var rgb = new float[3];
+                loaded.GetPixelFloat(0, 0, rgb);
+                Assert.Equal(new[] { 2048 / 4095f, 1f, 0f }, rgb);
+                Assert.Equal(3 * 3 * 2 * 2, loaded.MemoryUsageBytes);
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+            }
+        }
     }
 }
