@@ -239,6 +239,10 @@ namespace Calibration
         private void CalibrationComplete()
         {
             UpdateMessage();
+            // the results tiles show the dots found
+            ReportGrid.Visibility = UsingGrid ? Visibility.Visible : Visibility.Hidden;
+            canvas3mm.InvalidateVisual();
+            canvas30mm.InvalidateVisual();
         }
 
         /// <summary>
@@ -444,6 +448,7 @@ namespace Calibration
         /// </summary>
         private void Canvas3mm_PaintSurface(object sender, SKPaintSurfaceEventArgs e)
         {
+            DrawCorrections(e, 3);
         }
 
         /// <summary>
@@ -451,6 +456,29 @@ namespace Calibration
         /// </summary>
         private void Canvas30mm_PaintSurface(object sender, SKPaintSurfaceEventArgs e)
         {
+            DrawCorrections(e, 30);
+        }
+
+        /// <summary>
+        /// Each dot of the grid at its place on the tile, green where the correction that maps it
+        /// onto the grid is within the tolerance (millimetres, one dot pitch being the dot distance),
+        /// red beyond it.
+        /// </summary>
+        private void DrawCorrections(SKPaintSurfaceEventArgs e, double toleranceMm)
+        {
+            var canvas = e.Surface.Canvas;
+            canvas.Clear(SkiaSharp.SKColors.White);
+            if (!UsingGrid)
+                return;
+            var dots = detector.CalibrationDots;
+            float maxX = dots.Max(dot => dot.CorrectedLocation.X), maxY = dots.Max(dot => dot.CorrectedLocation.Y);
+            float scale = Math.Min(e.Info.Width / (maxX + 1), e.Info.Height / (maxY + 1));
+            double pitch = Math.Sqrt(Math.Pow(dots[1].CorrectedLocation.X - dots[0].CorrectedLocation.X, 2) + Math.Pow(dots[1].CorrectedLocation.Y - dots[0].CorrectedLocation.Y, 2));
+            double millimetresPerPixel = CalibrationDotDistance.Datum / pitch;
+            using (var within = new SkiaSharp.SKPaint { Color = SkiaSharp.SKColors.Green, IsAntialias = true })
+            using (var beyond = new SkiaSharp.SKPaint { Color = SkiaSharp.SKColors.Red, IsAntialias = true })
+                foreach (var dot in dots)
+                    canvas.DrawCircle(dot.CorrectedLocation.X * scale, dot.CorrectedLocation.Y * scale, 3, dot.Delta.Length() * millimetresPerPixel <= toleranceMm ? within : beyond);
         }
 
         /// <summary>
@@ -466,7 +494,7 @@ namespace Calibration
         /// </summary>
         private bool IsLocationOnImage(System.Drawing.PointF location)
         {
-            return true;
+            return null != calibrationImage && calibrationImage.ContainsPoint((int)location.X, (int)location.Y);
         }
     }
 }
