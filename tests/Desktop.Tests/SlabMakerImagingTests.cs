@@ -174,5 +174,22 @@ namespace Desktop.Tests
                 System.IO.File.Delete(file);
             }
         }
+            [Fact]
+        public void SyntheticLensAndLightingDistortTheWayTheyAreNamed()
+        {
+            var grey = new EditableBitmap(21, 11);
+            grey.Fill(Color.FromArgb(200, 200, 200));
+            var lit = grey.ApplyLineScannerLighting(0.2f, 0, bandingStrength: 0);
+            Assert.Equal(200, lit.GetPixel(10, 5).R);                       // the middle of the line keeps its light
+            Assert.Equal(160, lit.GetPixel(0, 5).R);                        // the ends lose a fifth
+            Assert.Equal(lit.GetPixel(0, 5), lit.GetPixel(20, 0));
+
+            var marked = new EditableBitmap(40, 21);
+            marked.Fill(Color.White);
+            marked.SetPixel(19, 10, Color.Black);                           // at the edge of the left camera's half
+            var barrel = marked.ApplyTwoCameraBarrelDistortion();
+            Assert.Equal(Color.White.ToArgb(), barrel.GetPixel(19, 10).ToArgb());
+            Assert.Equal(Color.Black.ToArgb(), barrel.GetPixel(18, 10).ToArgb());   // the lens pulls it inwards
+        }
     }
 }
