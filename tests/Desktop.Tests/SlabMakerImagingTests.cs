@@ -191,5 +191,19 @@ namespace Desktop.Tests
             Assert.Equal(Color.White.ToArgb(), barrel.GetPixel(19, 10).ToArgb());
             Assert.Equal(Color.Black.ToArgb(), barrel.GetPixel(18, 10).ToArgb());   // the lens pulls it inwards
         }
+            [Fact]
+        public void PerspectiveCorrectionMovesPixelsByTheHomographyWithinItsScopes()
+        {
+            var image = new EditableBitmap(20, 20);
+            image.Fill(Color.Gray);
+            image.SetPixel(5, 5, Color.Red);
+            var shift = new FenreLor.Homography(new double[,] { { 1, 0, 3 }, { 0, 1, 2 }, { 0, 0, 1 } });
+            var corrected = LensCorrect.CorrectPerspectiveDistortion(image, shift, null);
+            Assert.Equal(Color.Red.ToArgb(), corrected.GetPixel(8, 7).ToArgb());
+            Assert.Equal(Color.White.ToArgb(), corrected.GetPixel(1, 1).ToArgb());     // nothing maps there
+            var scoped = LensCorrect.CorrectPerspectiveDistortion(image, shift, null, new System.Collections.Generic.List<Rectangle> { new Rectangle(10, 10, 50, 50) });
+            Assert.Equal(Color.White.ToArgb(), scoped.GetPixel(8, 7).ToArgb());
+            Assert.Equal(Color.Gray.ToArgb(), scoped.GetPixel(15, 15).ToArgb());
+        }
     }
 }
