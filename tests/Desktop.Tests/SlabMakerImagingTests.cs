@@ -131,6 +131,18 @@ namespace Desktop.Tests
             Assert.False(mask[9, 4] || mask[0, 4] || mask[13, 4]);
             Assert.True(DeltaEMaskGenerator.CreateMask(reference, 0, target, 0, rejectShadows: false)[9, 4]);
             Assert.False(DeltaEMaskGenerator.CreateMask(reference, 0, target, 0, threshold: 100)[3, 4]);
+
+            // 12-bit linear images are encoded as sRGB before they are compared
+            var empty12 = new Image12(6, 4);
+            var slab12 = new Image12(6, 4);
+            for (int i = 0; i < 24; i++)
+            {
+                empty12.SetPixel(i % 6, i / 6, 2000, 2000, 2000);
+                slab12.SetPixel(i % 6, i / 6, i % 6 < 3 ? (ushort)3000 : (ushort)2000, i % 6 < 3 ? (ushort)300 : (ushort)2000, i % 6 < 3 ? (ushort)200 : (ushort)2000);
+            }
+            BitImage mask12 = generator.CreateMaskFromImage12(empty12, 0, slab12, 0, refBlurRadius: 0);
+            Assert.True(mask12[1, 2]);
+            Assert.False(mask12[4, 2]);
         }
             [Fact]
         public void ABlobIsFoundNearItsSeedWhenItHasTheExpectedSize()

@@ -96,7 +96,7 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         public BitImage CreateMaskFromFloatArray(SKBitmap referenceImage, float referenceImageOffset, float[] targetData, float targetImageOffset, int targetWidth, int targetHeight, float threshold = 5.0f, bool rejectShadows = true, float shadowSensitivity = 1.0f, bool noSmoothing = false, int medianRadius = 12)
         {
-            return null;
+            return CreateMaskOptimizedFloat(referenceImage, referenceImageOffset, targetData, targetImageOffset, targetWidth, targetHeight, threshold, rejectShadows, shadowSensitivity, noSmoothing, medianRadius);
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         public BitImage CreateMaskFromUshortArray(SKBitmap referenceImage, float referenceImageOffset, ushort[] targetData, float targetImageOffset, int targetWidth, int targetHeight, float threshold = 5.0f, bool rejectShadows = true, float shadowSensitivity = 1.0f, bool noSmoothing = false, int medianRadius = 12)
         {
-            return null;
+            return CreateMaskOptimizedUshort(referenceImage, referenceImageOffset, targetData, targetImageOffset, targetWidth, targetHeight, threshold, rejectShadows, shadowSensitivity, noSmoothing, medianRadius);
         }
 
         /// <summary>
@@ -122,13 +122,32 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         private BitImage CreateMaskOptimizedFloat(SKBitmap referenceImage, float referenceImageOffset, float[] targetData, float targetImageOffset, int targetWidth, int targetHeight, float threshold, bool rejectShadows, float shadowSensitivity, bool noSmoothing, int medianRadius)
         {
-            return null;
+            // The target's linear RGB samples (0..1, three a pixel) are encoded as sRGB first.
+            using (SKBitmap target = ToSRGB(targetWidth, targetHeight, i => GammaLUT.LinearToSRGB8(targetData[i])))
+                return CreateMaskNoClFloat(referenceImage, referenceImageOffset, target, targetImageOffset, threshold, rejectShadows, shadowSensitivity, noSmoothing, medianRadius);
+        }
+
+        /// <summary>
+        /// An sRGB bitmap of interleaved RGB samples, sample(i) giving the i-th.
+        /// </summary>
+        private static SKBitmap ToSRGB(int width, int height, Func<int, byte> sample)
+        {
+            var bitmap = new SKBitmap(width, height);
+            for (int y = 0; y < height; y++)
+                for (int x = 0; x < width; x++)
+                {
+                    int i = 3 * (y * width + x);
+                    bitmap.SetPixel(x, y, new SKColor(sample(i), sample(i + 1), sample(i + 2)));
+                }
+            return bitmap;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private BitImage CreateMaskOptimizedUshort(SKBitmap referenceImage, float referenceImageOffset, ushort[] targetData, float targetImageOffset, int targetWidth, int targetHeight, float threshold, bool rejectShadows, float shadowSensitivity, bool noSmoothing, int medianRadius)
         {
-            return null;
+            // The target's linear 12-bit RGB samples are encoded as sRGB first.
+            using (SKBitmap target = ToSRGB(targetWidth, targetHeight, i => GammaLUT.Linear12ToSRGB8Value(targetData[i])))
+                return CreateMaskNoClFloat(referenceImage, referenceImageOffset, target, targetImageOffset, threshold, rejectShadows, shadowSensitivity, noSmoothing, medianRadius);
         }
 
         /// <summary>
@@ -138,13 +157,30 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         public BitImage CreateMaskFromImage12(Image12 reference, float referenceImageOffset, Image12 target, float targetImageOffset, float threshold = 5.0f, bool rejectShadows = true, float shadowSensitivity = 1.0f, bool noSmoothing = false, int medianRadius = 12, int refBlurRadius = 5, int targetBlurRadius = 0)
         {
-            return null;
+            return CreateMaskFromImage12Internal(reference, referenceImageOffset, target, targetImageOffset, threshold, rejectShadows, shadowSensitivity, noSmoothing, medianRadius, refBlurRadius, targetBlurRadius);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private BitImage CreateMaskFromImage12Internal(Image12 reference, float referenceImageOffset, Image12 target, float targetImageOffset, float threshold, bool rejectShadows, float shadowSensitivity, bool noSmoothing, int medianRadius, int refBlurRadius, int targetBlurRadius)
         {
-            return null;
+            // Both 12-bit images are encoded as sRGB and box-blurred by their radius (0: not at all).
+            SKBitmap Encoded(Image12 image, int blurRadius)
+            {
+                using (SKBitmap srgb = ToSRGB(image.Width, image.Height, i => GammaLUT.Linear12ToSRGB8Value((i % 3 == 0 ? image.Red : i % 3 == 1 ? image.Green : image.Blue)[i / 3])))
+                {
+                    if (blurRadius <= 0)
+                        return srgb.Copy();
+                    using (var data = srgb.Encode(SKEncodedImageFormat.Png, 100))
+                    using (var editable = new EditableBitmap(data.ToArray()))
+                    {
+                        editable.BoxBlur(blurRadius);
+                        return editable.SKBitmap;
+                    }
+                }
+            }
+            using (SKBitmap referenceImage = Encoded(reference, refBlurRadius))
+            using (SKBitmap targetImage = Encoded(target, targetBlurRadius))
+                return CreateMaskNoClFloat(referenceImage, referenceImageOffset, targetImage, targetImageOffset, threshold, rejectShadows, shadowSensitivity, noSmoothing, medianRadius);
         }
 
         /// <summary>
@@ -154,6 +190,11 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
         {
+            // No OpenCL handle was made here; the shared instance is let go, so the next use
+            // starts afresh.
+            lock (syncRoot)
+                if (instance == this)
+                    instance = null;
         }
     }
 }
