@@ -28,14 +28,13 @@ namespace SlabMaker {
 			return slabMakerForm;
 		}
 		/// <summary>
-		/// The getter always returns null and the setter ignores its value, so forcedLoad is never
-		/// read or written here.
+		/// A file the host asks the product to load.
 		/// </summary>
 		public string ForcedLoad {
 			get {
-				return null;  // Atrapa
+				return forcedLoad;
 			}
-			set { } // Atrapa
+			set { forcedLoad = value; }
 		}
 		/// <summary>
 		/// Shown in the products list at the top right corner; currently always null.
