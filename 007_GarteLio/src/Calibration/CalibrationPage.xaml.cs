@@ -171,6 +171,7 @@ namespace Calibration
             // The product menu: find the dot grid, and the calibration commands of the model.
             var productMenu = new Menu();
             productMenu.Items.Add(new MenuItem { Header = "Calibrate Dot Grid", Command = new Prism.Commands.DelegateCommand(BOKRun_Click) });
+            productMenu.Items.Add(new MenuItem { Header = "Auto Calibrate...", Command = new Prism.Commands.DelegateCommand(AutoCalibrate) });
             productMenu.Items.Add(new MenuItem { Header = "Shift Origin", Command = viewModel.ShiftOriginCommand });
             productMenu.Items.Add(new MenuItem { Header = "Activate Calibration", Command = viewModel.ActivateSelectedCommand });
             cSFMenu = new ElementHost { Child = productMenu, Height = 24 };
@@ -381,6 +382,24 @@ namespace Calibration
         /// </summary>
         private void SetupBusyAutoCalibrating()
         {
+            busyIndicator.IsBusy = true;
+            helpModel.Help = "Auto calibrating...";
+        }
+
+        /// <summary>
+        /// Auto calibration asks for the dot pitch (kept as the dot distance setting) and then
+        /// finds the dot grid.
+        /// </summary>
+        private void AutoCalibrate()
+        {
+            using (var parameters = new AutoCalibrationParameters())
+            {
+                if (parameters.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                    return;
+                Properties.Settings.Default.CalibDotDistance = parameters.DotPitch.ToString();
+            }
+            SetupBusyAutoCalibrating();
+            BOKRun_Click();
         }
 
         public void KeyCommand(string barcode)
