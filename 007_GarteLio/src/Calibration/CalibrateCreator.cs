@@ -112,10 +112,21 @@ namespace Calibration
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
+            if (!disposedValue)
+            {
+                if (disposing)
+                {
+                    calibrationPage?.Dispose();
+                    elementHost?.Dispose();
+                }
+                disposedValue = true;
+            }
         }
 
         public void Dispose()
         {
+            Dispose(true);
+            GC.SuppressFinalize(this);
         }
     }
 }

@@ -123,6 +123,11 @@ namespace Calibration
         /// </summary>
         private void CreateBitmapManipulators()
         {
+            // one manipulator for each of the two lights, hosted side by side
+            bitmapManipulatorLightOne = new BitmapManipulatorControl();
+            bitmapManipulatorLightTwo = new BitmapManipulatorControl();
+            dockBitmapManipulator.Children.Add(new WindowsFormsHost { Child = bitmapManipulatorLightOne });
+            dockBitmapManipulator.Children.Add(new WindowsFormsHost { Child = bitmapManipulatorLightTwo });
         }
 
         /// <summary>
@@ -223,6 +228,8 @@ namespace Calibration
         /// </summary>
         private void Page_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            if (IsVisible && init)
+                UpdateMessage();
         }
 
         private void VerificationModel_GridStatusChanged(object sender, PropertyChangedEventArgs e)
@@ -279,6 +286,8 @@ namespace Calibration
         /// </summary>
         private void Page_Loaded(object sender, RoutedEventArgs e)
         {
+            if (null == bitmapManipulatorLightOne)
+                CreateBitmapManipulators();
         }
 
         /// <summary>
@@ -425,6 +434,9 @@ namespace Calibration
         /// </summary>
         private void ViewMainButton_CreateToggle_Checked()
         {
+            whiteBalanceDock.Visibility = Visibility.Visible;
+            focusWizardHelp.Visibility = Visibility.Visible;
+            dockBitmapManipulator.Visibility = Visibility.Collapsed;
         }
 
         /// <summary>
@@ -432,6 +444,9 @@ namespace Calibration
         /// </summary>
         private void ViewMainButton_CreateToggle_Unchecked()
         {
+            whiteBalanceDock.Visibility = Visibility.Collapsed;
+            focusWizardHelp.Visibility = Visibility.Collapsed;
+            dockBitmapManipulator.Visibility = Visibility.Visible;
         }
 
         /// <summary>
