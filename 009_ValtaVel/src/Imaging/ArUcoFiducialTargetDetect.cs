@@ -36,14 +36,17 @@ namespace Imaging
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ArUcoFiducialTargetDetect(EditableBitmap source, MillimetersPerPixel pixelScaleEstimate = null)
+            : this(new BitImage(source), null, pixelScaleEstimate)
         {
-
         }
-
+        /// <summary>
+        /// Without a sum table one is made from the bit image.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ArUcoFiducialTargetDetect(BitImage source, SumTable sumTable, MillimetersPerPixel pixelScaleEstimate = null)
         {
-
+            original = source;
+            sum = sumTable ?? new SumTable(source);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -70,12 +73,14 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<PointF> Search(EditableBitmap source, MillimetersPerPixel pixelScaleEstimate = null)
         {
-            return null;
+            using (var detect = new ArUcoFiducialTargetDetect(source, pixelScaleEstimate))
+                return detect.Search();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<PointF> Search(BitImage source, SumTable sumTable, MillimetersPerPixel pixelScaleEstimate = null)
         {
-            return null;
+            using (var detect = new ArUcoFiducialTargetDetect(source, sumTable, pixelScaleEstimate))
+                return detect.Search();
         }
 
         /// <summary>
@@ -84,20 +89,25 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
         {
-
+            Dispose(true);
         }
         public bool Disposed
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return dispose;
             }
         }
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Dispose(bool disposing)
         {
+            if (!dispose && disposing)
+            {
+                original = null;
+                sum = null;
+            }
+            dispose = true;
         }
     }
 }
