@@ -11,30 +11,47 @@ namespace Desktop.Tests
         [Fact]
         public void LightingTablesBuiltFromExposuresEvenOutAMadeImage()
         {
-            // a made image: 8 rows, lit less towards the bottom (row r gets 1 - r/20 of the light)
-            const int rows = 8;
+            // made exposures of a grey card, 8 rows lit less towards the bottom (row r gets
+            // 1 - r/20 of the light), one EV apart
+            const int rows = 8, width = 16;
             double Light(int row) => 1 - row / 20.0;
-            float[] exposures = { 0.05f, 0.1f, 0.2f, 0.4f, 0.8f };        // one EV apart
-            var dense = new ushort[rows][];
-            for (int row = 0; row < rows; row++)
+            float[] exposures = { 0.05f, 0.1f, 0.2f, 0.4f, 0.8f };
+            var shots = exposures.Select(e =>
             {
-                float[] measured = exposures.Select(e => (float)(e * Light(row))).ToArray();
-                // the EV curve maps what the row measured back onto the exposures
-                float[] curve = new EVCurveGenerator().GenerateLinearCurve(measured, exposures, 4096);
-                dense[row] = curve.Select(v => (ushort)Math.Round(v * 4095)).ToArray();
-            }
+                var shot = new Imaging.Image12(width, rows);
+                for (int y = 0; y < rows; y++)
+                    for (int x = 0; x < width; x++)
+                    {
+                        ushort v = (ushort)Math.Round(4095 * e * Light(y));
+                        shot.SetPixel(x, y, v, v, v);
+                    }
+                return shot;
+            }).ToArray();
+
+            // per row and channel, the EV curve maps what the row measured back onto the exposures
+            var dense = new ushort[rows * 3][];
+            var rgb = new float[3];
+            for (int row = 0; row < rows; row++)
+                for (int channel = 0; channel < 3; channel++)
+                {
+                    float[] measured = shots.Select(shot => { shot.GetPixelFloat(width / 2, row, rgb); return rgb[channel]; }).ToArray();
+                    float[] curve = new EVCurveGenerator().GenerateLinearCurve(measured, exposures, 4096);
+                    dense[row * 3 + channel] = curve.Select(v => (ushort)Math.Round(v * 4095)).ToArray();
+                }
             // all rows share the segment count that keeps each within 1 DN
             int segments = IntegerLUTBuilder.DetermineOptimalSegmentCount(dense);
             var luts = new PlaneLightingLUTs12(rows, segments, 0);
-            for (int row = 0; row < rows; row++)
-                luts.SetRowChannelLUT(row, 1, IntegerLUTBuilder.Build(dense[row], segments));
+            for (int i = 0; i < dense.Length; i++)
+                luts.SetRowChannelLUT(i / 3, i % 3, IntegerLUTBuilder.Build(dense[i], segments));
 
+            // a made slab image (a ramp left to right) under the same light comes out even
             for (int row = 0; row < rows; row++)
-            {
-                int seen = (int)Math.Round(1500 * Light(row));
-                Assert.InRange(luts.Evaluate(row, 1, seen), 1498, 1502);
-                Assert.Equal(seen, luts.Evaluate(row, 0, seen));           // untouched channels stay as they are
-            }
+                for (int x = 0; x < width; x++)
+                {
+                    int slab = 200 + 100 * x, seen = (int)Math.Round(slab * Light(row));
+                    for (int channel = 0; channel < 3; channel++)
+                        Assert.InRange(luts.Evaluate(row, channel, seen), slab - 3, slab + 3);
+                }
             Assert.Equal(rows * 3 * (segments + 1) * 2, luts.MemoryUsageBytes);
         }
 
