@@ -411,8 +411,16 @@ namespace Calibration
             BOKRun_Click();
         }
 
+        /// <summary>
+        /// A scanned calibration barcode selects the calibration of that barcode number.
+        /// </summary>
         public void KeyCommand(string barcode)
         {
+            if (!int.TryParse(barcode, out int barcodeID))
+                return;
+            var match = viewModel?.Calibrations?.OfType<CalibrationViewModel>().FirstOrDefault(calibration => calibration.Calibration.BarcodeID == barcodeID);
+            if (null != match)
+                viewModel.SelectedCalibration = match;
         }
 
         /// <summary>
