@@ -11,8 +11,28 @@ namespace Imaging
 		public static EditableBitmap CorrectGridDistortion(	EditableBitmap bmp, Grid grid, Calibration.UpdateStatus statusFunc, 
 															bool lighting = false, List<Rectangle> scopes = null) {
 			// Each corrected pixel takes the source pixel the grid says it was photographed at,
-			// scaled by the grid's lighting correction when asked; only the scopes (all of the
-			// image when none) are corrected, the rest stays white.
+			// scaled by the grid's lighting correction when asked.
+			return CorrectScopes(bmp, scopes, (x, y) => {
+				float sx = x, sy = y;
+				grid.GetUncorrectedLocation(ref sx, ref sy);
+				int ix = (int)System.Math.Round(sx), iy = (int)System.Math.Round(sy);
+				if (!bmp.ContainsPoint(ix, iy))
+					return null;
+				Color c = bmp.GetPixel(ix, iy);
+				if (lighting) {
+					grid.GetLightingCorrection(x, y, out float r, out float g, out float b, false);
+					c = Color.FromArgb(c.A, bmp.CapRGB((int)(c.R * r)), bmp.CapRGB((int)(c.G * g)), bmp.CapRGB((int)(c.B * b)));
+				}
+				return c;
+			}, (progress, result) => statusFunc?.Invoke(progress, result, "Correcting distortion"));
+		}
+
+		/// <summary>
+		/// Only the scopes (all of the image when none) are corrected, pixel by pixel, the rest
+		/// stays white; a pixel with no source pixel stays white too. Progress is reported after
+		/// each scope.
+		/// </summary>
+		private static EditableBitmap CorrectScopes(EditableBitmap bmp, List<Rectangle> scopes, System.Func<int, int, Color?> corrected, System.Action<int, EditableBitmap> progress) {
 			var result = new EditableBitmap(bmp.Width, bmp.Height, bmp.PixelFormat);
 			result.Fill(Color.White);
 			var blocks = scopes ?? new List<Rectangle> { new Rectangle(0, 0, bmp.Width, bmp.Height) };
@@ -20,19 +40,11 @@ namespace Imaging
 				Rectangle block = ReserveScope(blocks[i], bmp.Width, bmp.Height);
 				for (int y = block.Top; y < block.Bottom; y++)
 					for (int x = block.Left; x < block.Right; x++) {
-						float sx = x, sy = y;
-						grid.GetUncorrectedLocation(ref sx, ref sy);
-						int ix = (int)System.Math.Round(sx), iy = (int)System.Math.Round(sy);
-						if (!bmp.ContainsPoint(ix, iy))
-							continue;
-						Color c = bmp.GetPixel(ix, iy);
-						if (lighting) {
-							grid.GetLightingCorrection(x, y, out float r, out float g, out float b, false);
-							c = Color.FromArgb(c.A, result.CapRGB((int)(c.R * r)), result.CapRGB((int)(c.G * g)), result.CapRGB((int)(c.B * b)));
-						}
-						result.SetPixel(x, y, c);
+						Color? c = corrected(x, y);
+						if (c.HasValue)
+							result.SetPixel(x, y, c.Value);
 					}
-				statusFunc?.Invoke(100 * (i + 1) / blocks.Count, result, "Correcting distortion");
+				progress(100 * (i + 1) / blocks.Count, result);
 			}
 			return result;
 		}
@@ -47,22 +59,11 @@ namespace Imaging
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static EditableBitmap CorrectPerspectiveDistortion(EditableBitmap bmp, Homography h, 
 														HomographyFilter.UpdateStatus statusFunc, List<Rectangle> scopes = null) {
-			// Each corrected pixel takes the source pixel the homography maps onto it; only the
-			// scopes (all of the image when none) are corrected, the rest stays white.
-			var result = new EditableBitmap(bmp.Width, bmp.Height, bmp.PixelFormat);
-			result.Fill(Color.White);
-			var blocks = scopes ?? new List<Rectangle> { new Rectangle(0, 0, bmp.Width, bmp.Height) };
-			for (int i = 0; i < blocks.Count; i++) {
-				Rectangle block = ReserveScope(blocks[i], bmp.Width, bmp.Height);
-				for (int y = block.Top; y < block.Bottom; y++)
-					for (int x = block.Left; x < block.Right; x++) {
-						h.ToSrc((uint)x, (uint)y, out uint sx, out uint sy);
-						if (bmp.ContainsPoint(sx, sy))
-							result.SetPixel(x, y, bmp.GetPixel((int)sx, (int)sy));
-					}
-				statusFunc?.Invoke(100 * (i + 1) / blocks.Count);
-			}
-			return result;
+			// Each corrected pixel takes the source pixel the homography maps onto it.
+			return CorrectScopes(bmp, scopes, (x, y) => {
+				h.ToSrc((uint)x, (uint)y, out uint sx, out uint sy);
+				return bmp.ContainsPoint(sx, sy) ? bmp.GetPixel((int)sx, (int)sy) : (Color?)null;
+			}, (progress, result) => statusFunc?.Invoke(progress));
 		}
 		#endregion
 	}
