@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Media;
@@ -56,6 +57,14 @@ namespace Calibration
         private bool init;
 
         /// <summary>
+        /// The database the calibrations come from (none with the local database), the camera image
+        /// the dot grid is found in, and the dots found.
+        /// </summary>
+        private GarteLio.GallevanDatabase.GallevanDBDataContext database;
+        private EditableBitmap calibrationImage;
+        private GarteLio.Calibration.Detection.ScannerPointDetector detector;
+
+        /// <summary>
         /// Private accessor for the page's view model, which holds the calibration, correction and
         /// verification state the handlers react to.
         /// </summary>
@@ -63,14 +72,14 @@ namespace Calibration
         {
             get
             {
-                return null;
+                return viewModel;
             }
         }
         public ElementHost CSFMenu
         {
             get
             {
-                return null;
+                return cSFMenu;
             }
         }
 
@@ -82,11 +91,14 @@ namespace Calibration
         {
         }
 
+        /// <summary>
+        /// A dot grid has been found in the calibration image.
+        /// </summary>
         private bool UsingGrid
         {
             get
             {
-                return true;
+                return detector?.CalibrationDots?.Count > 0;
             }
         }
 
@@ -101,6 +113,9 @@ namespace Calibration
         /// </summary>
         public CalibrationPage(IProductCreatorManager manager, Security security, bool useLocalDB, string selectedMachine = "Slab Maker")
         {
+            InitializeComponent();
+            helpModel = new HelpModel();
+            MachinesModel_CurrentMachineChanged(manager, security, useLocalDB, selectedMachine);
         }
 
         /// <summary>
@@ -108,6 +123,11 @@ namespace Calibration
         /// </summary>
         private void CreateBitmapManipulators()
         {
+            // one manipulator for each of the two lights, hosted side by side
+            bitmapManipulatorLightOne = new BitmapManipulatorControl();
+            bitmapManipulatorLightTwo = new BitmapManipulatorControl();
+            dockBitmapManipulator.Children.Add(new WindowsFormsHost { Child = bitmapManipulatorLightOne });
+            dockBitmapManipulator.Children.Add(new WindowsFormsHost { Child = bitmapManipulatorLightTwo });
         }
 
         /// <summary>
@@ -145,6 +165,23 @@ namespace Calibration
         /// </summary>
         private void MachinesModel_CurrentMachineChanged(IProductCreatorManager manager, Security hasp, bool useLocalDB, string selectedMachine = "Slab Maker")
         {
+            // The active calibrations of the database (SQL Server, a host); the local database
+            // offers none.
+            database?.Dispose();
+            database = useLocalDB ? null : new GarteLio.GallevanDatabase.GallevanDBDataContext();
+            var calibrations = database?.Calibrations.Where(calibration => !calibration.Inactive).ToList() ?? new System.Collections.Generic.List<GarteLio.GallevanDatabase.Calibration>();
+            viewModel = new CalibrationViewModel(calibrations, database) { Name = selectedMachine };
+            DataContext = viewModel;
+
+            // The product menu: find the dot grid, and the calibration commands of the model.
+            var productMenu = new Menu();
+            productMenu.Items.Add(new MenuItem { Header = "Calibrate Dot Grid", Command = new Prism.Commands.DelegateCommand(BOKRun_Click) });
+            productMenu.Items.Add(new MenuItem { Header = "Auto Calibrate...", Command = new Prism.Commands.DelegateCommand(AutoCalibrate) });
+            productMenu.Items.Add(new MenuItem { Header = "Shift Origin", Command = viewModel.ShiftOriginCommand });
+            productMenu.Items.Add(new MenuItem { Header = "Activate Calibration", Command = viewModel.ActivateSelectedCommand });
+            cSFMenu = new ElementHost { Child = productMenu, Height = 24 };
+            init = true;
+            UpdateMessage();
         }
 
         private void ViewModel_CalibrationGridChanged(object sender, PropertyChangedEventArgs e)
@@ -159,8 +196,15 @@ namespace Calibration
         {
         }
 
+        /// <summary>
+        /// The help line says what the operator does next.
+        /// </summary>
         private void UpdateMessage()
         {
+            helpModel.Help = null == calibrationImage ? "Take a picture of the calibration dot grid."
+                : !UsingGrid ? "Choose Calibrate Dot Grid to find the dots."
+                : $"{detector.CalibrationDots.Count} dots found, {CalibrationDotDistance} apart.";
+            focusWizardHelp.Document = new System.Windows.Documents.FlowDocument(new System.Windows.Documents.Paragraph(new System.Windows.Documents.Run(helpModel.Help)));
         }
 
         private void CorrectionModel_GridStatusChanged(object sender, PropertyChangedEventArgs e)
@@ -184,6 +228,8 @@ namespace Calibration
         /// </summary>
         private void Page_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            if (IsVisible && init)
+                UpdateMessage();
         }
 
         private void VerificationModel_GridStatusChanged(object sender, PropertyChangedEventArgs e)
@@ -200,10 +246,21 @@ namespace Calibration
 
         private void CalibrationComplete()
         {
+            UpdateMessage();
+            // the results tiles show the dots found
+            ReportGrid.Visibility = UsingGrid ? Visibility.Visible : Visibility.Hidden;
+            canvas3mm.InvalidateVisual();
+            canvas30mm.InvalidateVisual();
         }
 
+        /// <summary>
+        /// A new camera image of the grid: the dots found in the last one no longer apply.
+        /// </summary>
         private void ViewModel_CalibrationImageChanged(EditableBitmap image)
         {
+            calibrationImage = image;
+            detector = null;
+            UpdateMessage();
         }
 
         private void InitializeGridPointers()
@@ -229,6 +286,8 @@ namespace Calibration
         /// </summary>
         private void Page_Loaded(object sender, RoutedEventArgs e)
         {
+            if (null == bitmapManipulatorLightOne)
+                CreateBitmapManipulators();
         }
 
         /// <summary>
@@ -245,20 +304,18 @@ namespace Calibration
                 return null;
             }
         }
-
         private bool HasCalibrationGrid
         {
             get
             {
-                return true;
+                return UsingGrid;
             }
         }
-
         private Millimeter CalibrationDotDistance
         {
             get
             {
-                return null;
+                return (Millimeter)new Measurement(Properties.Settings.Default.CalibDotDistance);
             }
         }
 
@@ -278,8 +335,18 @@ namespace Calibration
             }
         }
 
-        private void BOKRun_Click()
+        /// <summary>
+        /// Finds the dot grid in the calibration image and maps the dots onto the square grid.
+        /// </summary>
+        private async void BOKRun_Click()
         {
+            if (null == calibrationImage)
+                return;
+            busyIndicator.IsBusy = true;
+            detector = new GarteLio.Calibration.Detection.ScannerPointDetector(null, 0, null, calibrationImage, 1);
+            await detector.DetectAsync(0);
+            busyIndicator.IsBusy = false;
+            CalibrationComplete();
         }
 
         private bool VerificationHasErrors
@@ -324,10 +391,36 @@ namespace Calibration
         /// </summary>
         private void SetupBusyAutoCalibrating()
         {
+            busyIndicator.IsBusy = true;
+            helpModel.Help = "Auto calibrating...";
         }
 
+        /// <summary>
+        /// Auto calibration asks for the dot pitch (kept as the dot distance setting) and then
+        /// finds the dot grid.
+        /// </summary>
+        private void AutoCalibrate()
+        {
+            using (var parameters = new AutoCalibrationParameters())
+            {
+                if (parameters.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                    return;
+                Properties.Settings.Default.CalibDotDistance = parameters.DotPitch.ToString();
+            }
+            SetupBusyAutoCalibrating();
+            BOKRun_Click();
+        }
+
+        /// <summary>
+        /// A scanned calibration barcode selects the calibration of that barcode number.
+        /// </summary>
         public void KeyCommand(string barcode)
         {
+            if (!int.TryParse(barcode, out int barcodeID))
+                return;
+            var match = viewModel?.Calibrations?.OfType<CalibrationViewModel>().FirstOrDefault(calibration => calibration.Calibration.BarcodeID == barcodeID);
+            if (null != match)
+                viewModel.SelectedCalibration = match;
         }
 
         /// <summary>
@@ -335,6 +428,13 @@ namespace Calibration
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                database?.Dispose();
+                cSFMenu?.Dispose();
+                canvas3mmHost?.Dispose();
+                canvas30mmHost?.Dispose();
+            }
         }
 
         /// <summary>
@@ -342,6 +442,9 @@ namespace Calibration
         /// </summary>
         private void ViewMainButton_CreateToggle_Checked()
         {
+            whiteBalanceDock.Visibility = Visibility.Visible;
+            focusWizardHelp.Visibility = Visibility.Visible;
+            dockBitmapManipulator.Visibility = Visibility.Collapsed;
         }
 
         /// <summary>
@@ -349,6 +452,9 @@ namespace Calibration
         /// </summary>
         private void ViewMainButton_CreateToggle_Unchecked()
         {
+            whiteBalanceDock.Visibility = Visibility.Collapsed;
+            focusWizardHelp.Visibility = Visibility.Collapsed;
+            dockBitmapManipulator.Visibility = Visibility.Visible;
         }
 
         /// <summary>
@@ -375,7 +481,8 @@ namespace Calibration
 
         public void Dispose()
         {
-
+            Dispose(true);
+            GC.SuppressFinalize(this);
         }
 
         /// <summary>
@@ -383,6 +490,7 @@ namespace Calibration
         /// </summary>
         private void Canvas3mm_PaintSurface(object sender, SKPaintSurfaceEventArgs e)
         {
+            DrawCorrections(e, 3);
         }
 
         /// <summary>
@@ -390,6 +498,29 @@ namespace Calibration
         /// </summary>
         private void Canvas30mm_PaintSurface(object sender, SKPaintSurfaceEventArgs e)
         {
+            DrawCorrections(e, 30);
+        }
+
+        /// <summary>
+        /// Each dot of the grid at its place on the tile, green where the correction that maps it
+        /// onto the grid is within the tolerance (millimetres, one dot pitch being the dot distance),
+        /// red beyond it.
+        /// </summary>
+        private void DrawCorrections(SKPaintSurfaceEventArgs e, double toleranceMm)
+        {
+            var canvas = e.Surface.Canvas;
+            canvas.Clear(SkiaSharp.SKColors.White);
+            if (!UsingGrid)
+                return;
+            var dots = detector.CalibrationDots;
+            float maxX = dots.Max(dot => dot.CorrectedLocation.X), maxY = dots.Max(dot => dot.CorrectedLocation.Y);
+            float scale = Math.Min(e.Info.Width / (maxX + 1), e.Info.Height / (maxY + 1));
+            double pitch = Math.Sqrt(Math.Pow(dots[1].CorrectedLocation.X - dots[0].CorrectedLocation.X, 2) + Math.Pow(dots[1].CorrectedLocation.Y - dots[0].CorrectedLocation.Y, 2));
+            double millimetresPerPixel = CalibrationDotDistance.Datum / pitch;
+            using (var within = new SkiaSharp.SKPaint { Color = SkiaSharp.SKColors.Green, IsAntialias = true })
+            using (var beyond = new SkiaSharp.SKPaint { Color = SkiaSharp.SKColors.Red, IsAntialias = true })
+                foreach (var dot in dots)
+                    canvas.DrawCircle(dot.CorrectedLocation.X * scale, dot.CorrectedLocation.Y * scale, 3, dot.Delta.Length() * millimetresPerPixel <= toleranceMm ? within : beyond);
         }
 
         /// <summary>
@@ -405,7 +536,7 @@ namespace Calibration
         /// </summary>
         private bool IsLocationOnImage(System.Drawing.PointF location)
         {
-            return true;
+            return null != calibrationImage && calibrationImage.ContainsPoint((int)location.X, (int)location.Y);
         }
     }
 }
