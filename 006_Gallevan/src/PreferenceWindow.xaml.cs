@@ -24,6 +24,15 @@ namespace Gallevan
             wiz_ConnectScanner.Completed += this.FinishedWizard;
         }
 
+        /// <summary>
+        /// The preferences window over its view model, whose commands take the window as their
+        /// parameter (save and close, close).
+        /// </summary>
+        public PreferenceWindow(ViewModel.PreferenceViewModel viewModel) : this()
+        {
+            this.DataContext = viewModel;
+        }
+
         private void FinishedWizard(object sender, WizardCompletedEventArgs e)
         {
             // Throws InvalidOperationException if the wizard completes without DialogResult being

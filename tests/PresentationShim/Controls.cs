@@ -5,6 +5,12 @@ namespace System.Windows
     {
         public string Name { get; set; }
     }
+
+    // Test-only: the screen height the preferences view model sizes its window from.
+    public static class SystemParameters
+    {
+        public static double PrimaryScreenHeight => 1080;
+    }
 }
 
 namespace System.Windows.Controls

@@ -1,9 +1,9 @@
-using GarteLio.ConfigureScannerModels;
 using GarteLio.GallevanDatabase;
 using GarteLio;
-using GarteLio.SlabMaker.Controls;
 using GarteLio.ViewModels;
-using TelbeRo.RenveNex;
+using RenveNex.Gallevan;
+using PrideTra.Manners;
+using Prism.Commands;
 using Prism.Mvvm;
 using Gallevan.Controls;
 using Gallevan.Options;
@@ -83,9 +83,9 @@ namespace Gallevan.ViewModel
         private bool _Exiting;
 
         #region TelbeRo.RenveNex
-        public WinformHotkey Suffix { get; set; }
+        public HotkeyControl Suffix { get; set; }
 
-        public WinformHotkey Prefix { get; set; }
+        public HotkeyControl Prefix { get; set; }
         #endregion
 
         #region Ctor Helper Callers
@@ -96,14 +96,14 @@ namespace Gallevan.ViewModel
         private void SetupHotkeys()
         {
             // 1. Initialize the controls here
-            Suffix = new WinformHotkey
+            Suffix = new HotkeyControl
             {
-                Hotkey = new Hotkey((int)System.Windows.Input.Key.F3, 0)
+                Hotkey = System.Windows.Forms.Keys.F3
             };
             // Default prefix hotkey is F4 with no modifier.
-            Prefix = new WinformHotkey
+            Prefix = new HotkeyControl
             {
-                Hotkey = new Hotkey((int)System.Windows.Input.Key.F4, 0)
+                Hotkey = System.Windows.Forms.Keys.F4
             };
         }
 
@@ -154,7 +154,7 @@ namespace Gallevan.ViewModel
             // machine is selected and the scanner model is not updated.
             SelectedMachine = Machines.FirstOrDefault();
 
-            this.OpenCustomLabelCommand = new BasicCommand((p) =>
+            this.OpenCustomLabelCommand = new DelegateCommand<object>((p) =>
             {
                 PropertyItem i = p as PropertyItem;
 
@@ -182,14 +182,14 @@ namespace Gallevan.ViewModel
                     return;
             });
 
-            this.OpenPropertyGeneratorCommand = new BasicCommand((p) =>
+            this.OpenPropertyGeneratorCommand = new DelegateCommand<object>((p) =>
             {
                 // Allows only one property generator window at a time. Repeated invocations do
                 // nothing until that window raises Closing.
                 if (this.LoadedPropertyGenerator == true)
                     return;
 
-                this._propertyGenerator = ISlabPropertyGenerator.CreateInstance();
+                this._propertyGenerator = MannerSettings.MannerLoader(false).PropertyGenerator;
                 this.LoadedPropertyGenerator = true;
                 // Subscribed before Show so the flag is always cleared when the window closes,
                 // which lets the command open a new generator again.
@@ -200,18 +200,18 @@ namespace Gallevan.ViewModel
                 this._propertyGenerator.Show();
             });
 
-            this.OpenPhotostationSetupCommand = new BasicCommand((p) =>
+            this.OpenPhotostationSetupCommand = new DelegateCommand<object>((p) =>
             {
                 // The executable path is built from the parent of the current working directory,
                 // not the assembly location. Changing the working directory changes which file is
                 // started.
-                System.Diagnostics.Process.Start(IOPath.GetProcessParentDirectory(System.Environment.CurrentDirectory) + @"\PhotostationSetup.exe");
+                System.Diagnostics.Process.Start(System.IO.Directory.GetParent(System.Environment.CurrentDirectory).FullName + @"\PhotostationSetup.exe");
             });
 
 
-            this.BrowseExecutionPathCommand = new BasicCommand((p) =>
+            this.BrowseExecutionPathCommand = new DelegateCommand<object>((p) =>
             {
-                OpenFileDialogWrapper ofd = new OpenFileDialogWrapper
+                var ofd = new Microsoft.Win32.OpenFileDialog
                 {
 					Filter = FilterDb.ProgramFileFilter,
 					FilterIndex = (int)FilterDb.ProgramFileFilterDefaultSelection
@@ -223,9 +223,9 @@ namespace Gallevan.ViewModel
 					ExecuteProgramPath = ofd.FileName;
 			});
 
-            this.BrowseDXFSavePathCommand = new BasicCommand((p) =>
+            this.BrowseDXFSavePathCommand = new DelegateCommand<object>((p) =>
             {
-                SaveFileDialogWrapper sfd = new SaveFileDialogWrapper
+                var sfd = new Microsoft.Win32.SaveFileDialog
                 {
                     DefaultExt = FilterDb.DxfExtensionWithoutPeriod,
                     Filter = FilterDb.DxfFileFilter
@@ -237,11 +237,11 @@ namespace Gallevan.ViewModel
                     LocatorExportFile = sfd.FileName;
             });
 
-            this.SaveAndCloseCommand = new BasicCommand((p) =>
+            this.SaveAndCloseCommand = new DelegateCommand<object>((p) =>
             {
                 // Persists the hotkey values before any message box or window close, so the
                 // settings are saved even if the user dismisses the warning.
-                this.configureScannerModel.SaveCountryAndSuffixSettings(this.Prefix.Hotkey.Value, this.Suffix.Hotkey.Value);
+                this.configureScannerModel.SaveCountryAndSuffixSettings(this.Prefix.Hotkey, this.Suffix.Hotkey);
 
                 // The warning is shown only when a message has been set; a null message skips it.
                 if (_databaseBackupScheduledMessage != null)
@@ -258,7 +258,7 @@ namespace Gallevan.ViewModel
             // Uses "as" with a null-conditional call, so a missing or wrong-typed parameter is
             // ignored. The save command, by contrast, casts directly and throws
             // InvalidCastException if the parameter is not a PreferenceWindow.
-            this.CloseCommand = new BasicCommand((p) =>
+            this.CloseCommand = new DelegateCommand<object>((p) =>
             {
                 (p as PreferenceWindow)?.Close();
             });
@@ -682,7 +682,7 @@ namespace Gallevan.ViewModel
 
                     // Runs after the notification, so the scanner configuration follows the newly
                     // stored machine.
-                    this.configureScannerModel.UpdateConfigurationOnMachineSelected(this.myMachine);
+                    this.configureScannerModel.UpdateConfigurationOnMachineSelected(this.myMachine.MachineConfig);
                 }
             }
         }

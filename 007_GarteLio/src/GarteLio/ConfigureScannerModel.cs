@@ -71,6 +71,42 @@ public class ConfigureScannerModel : BindableBase, IDisposable
         _scanner.ScanPhotoRequest(true);
     }
 
+    /// <summary>
+    /// The preferences' scanner model: it keeps the scanner (which may be none) and the file its
+    /// prefix and suffix keys are saved to; the scanner is not programmed here.
+    /// </summary>
+    public ConfigureScannerModel(BluetoothScanner scanner, string configurationFile)
+    {
+        _scanner = scanner;
+        _configurationFile = configurationFile;
+    }
+
+    private string _configurationFile;
+    private GarteLio.GallevanDatabase.MachineConfig _machine;
+
+    /// <summary>
+    /// The machine the scanner is configured for (the one chosen in the preferences).
+    /// </summary>
+    public GarteLio.GallevanDatabase.MachineConfig Machine
+    {
+        get => _machine;
+        private set => SetProperty(ref _machine, value);
+    }
+
+    public void UpdateConfigurationOnMachineSelected(GarteLio.GallevanDatabase.MachineConfig machine)
+    {
+        Machine = machine;
+    }
+
+    /// <summary>
+    /// Saves the keys the scanner sends before and after each barcode, one a line, in the
+    /// configuration file.
+    /// </summary>
+    public void SaveCountryAndSuffixSettings(System.Windows.Forms.Keys prefix, System.Windows.Forms.Keys suffix)
+    {
+        System.IO.File.WriteAllLines(_configurationFile, new[] { prefix.ToString(), suffix.ToString() });
+    }
+
     public BitmapSource ScanToConnect
     {
         get => _scanToConnect;

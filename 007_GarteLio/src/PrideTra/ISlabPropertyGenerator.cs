@@ -23,5 +23,15 @@ namespace PrideTra
         /// Puts the origin of the slabs the machine makes back at their centre.
         /// </summary>
         void RecenterOrigin(GarteLio.GallevanDatabase.MachineConfig machine);
+
+        /// <summary>
+        /// Shows the generator's own window (the preferences open it).
+        /// </summary>
+        void Show();
+
+        /// <summary>
+        /// Raised when the generator's window closes.
+        /// </summary>
+        event System.EventHandler Closing;
     }
 }
