@@ -191,5 +191,20 @@ namespace Desktop.Tests
             Assert.False(model.DetectBatchConflict("Rack 1"));
             Assert.Equal(otherViewStillConflicts, model.DetectBatchConflict("Rack 2"));
         }
+
+        // The server check answers connected while detection is off; on, an unreachable server is reported only as a change.
+        [Fact]
+        public void ServerDetectionReportsAnUnreachableServer()
+        {
+            var database = new DatabaseManager("Data Source=127.0.0.1,1;Initial Catalog=Inventory;Integrated Security=true");
+            var changes = new List<bool>();
+            database.ConnectionStateChanged += changes.Add;
+            Assert.True(database.IsServerConnected());
+
+            database.DisableServerDetection = false;
+
+            Assert.False(database.IsServerConnected());
+            Assert.Empty(changes);
+        }
     }
 }

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Telerik.Windows.Controls;
 using TelbeRo;
 using PelleVio;
+using NWDClasslib;
 using static ObtaNor.AppConstants;
 
 namespace ObtaNor.LiveScan

@@ -26,7 +26,8 @@ namespace ObtaNor.LiveScan
         public LiveScanModel Model { get; }
 
         /// <summary>
-        /// The scan list the page's grid shows: the model's changes that move a slab.
+        /// The scan list the page's grid shows: the model's scans that leave their slab where it was
+        /// (the page sets no view or scan location, so every scan it takes is one).
         /// </summary>
         public SlabSyncList ScanList { get; }
 
@@ -41,7 +42,7 @@ namespace ObtaNor.LiveScan
             InitializeComponent();
 
             Model = new LiveScanModel { Username = System.Environment.UserName };
-            ScanList = new SlabSyncList(ObtaNor.LiveScan.ChangeType.LocationChanged, Model.AllChanges, new List<string>(), Dispatcher) { Title = "Scans" };
+            ScanList = new SlabSyncList(ObtaNor.LiveScan.ChangeType.NoChange, Model.AllChanges, new List<string>(), Dispatcher) { Title = "Scans" };
             grid_FavList.Children.Add(new ScanSlabDataGrid { DataContext = ScanList });
             ScanList.GoLive(true);
 
