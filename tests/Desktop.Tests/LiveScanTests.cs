@@ -124,7 +124,7 @@ namespace Desktop.Tests
             await Task.WhenAny(errors.Task, Task.Delay(10000));
             Assert.True(errors.Task.IsCompleted);
             Assert.StartsWith("Status validation of S1 failed", errors.Task.Result.AddedErrors.Single().ErrorMessage);
-            Assert.Equal(1, model.Errors.ErrorsCount);
+            Assert.Equal(1, model.Errors.Count);
         }
 
         // Skipping the problematic slabs undoes their status change and clears their error; the model's report follows.
@@ -205,6 +205,41 @@ namespace Desktop.Tests
 
             Assert.False(database.IsServerConnected());
             Assert.Empty(changes);
+        }
+
+        // A commit goes ahead when forced or when no status is refused; it makes the new statuses the slabs' own and syncs the view's scans.
+        [Fact]
+        public async Task CommitMakesStatusesOwnAndSyncsScans()
+        {
+            var model = Model("Rack 1", "Rack 1");
+            var slab = InView("S1", "Rack 1");
+            model.LoadSlabsInView(new[] { slab });
+            await Accept(model, "S1");
+            model.InLoad = true;
+            slab.NewStatus = "Sold";
+            slab.SetStatusValidationError("locked");
+            model.InLoad = false;
+
+            Assert.False(model.CommitChanges(false));
+            Assert.True(model.CommitChanges(true));
+            await model.CommitChangesAsync();
+
+            Assert.Equal(("Sold", false, true), (slab.OldStatus, slab.IsStatusChanged, slab.IsSynchronized));
+            Assert.False(model.DetectBatchConflict("Rack 1"));
+        }
+
+        // Clearing my data drops the changes this user made and keeps the others'.
+        [Fact]
+        public async Task ClearingMyDataKeepsOtherUsersChanges()
+        {
+            var model = Model();
+            await Accept(model, "S1");
+            model.Username = "other";
+            await Accept(model, "S2");
+
+            model.Clear();
+
+            Assert.Equal(new[] { "S1" }, model.AllChanges.Select(c => c.Barcode));
         }
     }
 }

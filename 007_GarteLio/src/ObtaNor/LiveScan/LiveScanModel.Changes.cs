@@ -81,7 +81,7 @@ namespace ObtaNor.LiveScan
                     RaiseJournalChanged(items, null, action, isRebuild, addedCount, removedCount);
                     break;
                 case "Remove":
-                    foreach (var change in items) AllChanges.Remove(change);
+                    foreach (var change in AllChanges.Where(c => items.Any(i => i.ScanID == c.ScanID)).ToList()) AllChanges.Remove(change);
                     RaiseJournalChanged(null, items, action, isRebuild, addedCount, removedCount);
                     break;
                 default:
@@ -89,14 +89,34 @@ namespace ObtaNor.LiveScan
                     RaiseJournalChanged(null, null, action, isRebuild, addedCount, removedCount);
                     break;
             }
+            _slabChangeCollectionChangedHandler?.Invoke(new SlabChangeCollectionChangedEvent
+            {
+                AddedItems = action == "Add" ? items : null,
+                RemovedItems = action == "Remove" ? items : null,
+                Timestamp = DateTime.Now,
+                Reason = action
+            });
         }
 
-        private ErrorManager _errors;
+        private ErrorManager _errorManager;
 
         /// <summary>
-        /// The errors met while scanning and validating; each one raises ErrorCollectionChanged.
+        /// Takes the errors met while scanning and validating; each one lands in Errors and raises
+        /// ErrorCollectionChanged.
         /// </summary>
-        public ErrorManager Errors => _errors ??= new ErrorManager(e => _errorCollectionChangedHandler?.Invoke(e));
+        public ErrorManager ErrorManager => _errorManager ??= new ErrorManager(OnErrorsChanged);
+
+        /// <summary>
+        /// The errors of the session, as the screens list them.
+        /// </summary>
+        public ObservableCollection<ErrorInfo> Errors { get; } = new ObservableCollection<ErrorInfo>();
+
+        private void OnErrorsChanged(ErrorCollectionChangedEvent e)
+        {
+            foreach (var error in e.AddedErrors ?? new List<ErrorInfo>()) Errors.Add(error);
+            foreach (var error in e.RemovedErrors ?? new List<ErrorInfo>()) Errors.Remove(error);
+            _errorCollectionChangedHandler?.Invoke(e);
+        }
 
         /// <summary>
         /// A change's new status is validated at once against the database, unless the model is
@@ -116,7 +136,7 @@ namespace ObtaNor.LiveScan
             }
             catch (Exception ex)
             {
-                Errors.HandleError(ex, $"Status validation of {change.Barcode} failed: {ex.Message}");
+                ErrorManager.HandleError(ex, $"Status validation of {change.Barcode} failed: {ex.Message}");
             }
         }
 

@@ -253,6 +253,7 @@ namespace ObtaNor.LiveScan
         /// <param name="config">Journal configuration to use</param>
         public LiveScanModel(LiveScanJournalConfig config)
         {
+            _connectionString = config.ConnectionString;
             _stateManager = new StateManager(OnChangePropertyChanged, OnStateChanged);
             _journal = new LiveScanJournal(config, () => AllChanges);
         }

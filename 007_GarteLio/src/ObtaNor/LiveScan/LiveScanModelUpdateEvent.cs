@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ObtaNor.LiveScan
 {
@@ -94,6 +95,11 @@ namespace ObtaNor.LiveScan
         /// </summary>
         public Dictionary<string, object> ChangedProperties { get; set; }
         public DateTime Timestamp { get; set; }
+
+        /// <summary>
+        /// The (first) property that changed.
+        /// </summary>
+        public string PropertyName => ChangedProperties?.Keys.FirstOrDefault();
     }
 
     /// <summary>

@@ -314,10 +314,9 @@ namespace ObtaNor.LiveScan
         {
             get
             {
-                var views = CodeValuePair.GetChoices(CodeValueListKey.LsInvViewRacks);
                 // Each read builds a new list from the current choices, so callers never share an
                 // instance.
-                return [.. views.Select(a => a.Value)];
+                return [.. model.InventoryViews];
             }
 
         }
@@ -336,17 +335,17 @@ namespace ObtaNor.LiveScan
         /// <summary>
         /// Count of all entries in every SlabSyncList
         /// </summary>
-        public int TotalScanned => NotScanned.Total + NoChangeSlabs.Total + LocationChangedSlabs.Total + UnknownSlabs.Total + NotExpected.Total;
+        public int TotalScanned => NotScanned.Count + NoChangeSlabs.Count + LocationChangedSlabs.Count + UnknownSlabs.Count + NotExpected.Count;
 
         /// <summary>
         /// Count of all entries in the NoChange, LocationChanged, Unknown and NotExpected lists
         /// </summary>
-        public int TotalSlabsInView => NoChangeSlabs.Total + LocationChangedSlabs.Total + UnknownSlabs.Total + NotExpected.Total;
+        public int TotalSlabsInView => NoChangeSlabs.Count + LocationChangedSlabs.Count + UnknownSlabs.Count + NotExpected.Count;
 
         /// <summary>
         /// Count of all entries in NotScanned list
         /// </summary>
-        public int TotalRacksInView => NotScanned.Total;
+        public int TotalRacksInView => NotScanned.Count;
 
         #endregion
 
@@ -371,23 +370,20 @@ namespace ObtaNor.LiveScan
 
             // This subscription has no ObserveOn, so the handler can run on any thread.
             // model_ModelCollectionChanged marshals to the UI dispatcher itself.
-            this.model.SlabChangeMessages
-                .Subscribe(h => this.model_ModelCollectionChanged(h))
-                .DisposedBy(disposables);
+            disposables.Add(Observable.FromEvent<SlabChangeCollectionChangedEvent>(h => this.model.SlabChangeCollectionChanged += h, h => this.model.SlabChangeCollectionChanged -= h)
+                .Subscribe(h => this.model_ModelCollectionChanged(h)));
 
             // Property events are moved onto the dispatcher and filtered to the names in
             // sortableProperties, so any other model property change never rebuilds a list.
             // Contains is an ordinal, case-sensitive match, so a name must equal the model's
             // PropertyName exactly.
-            this.model.ModelPropertyChanged
+            disposables.Add(Observable.FromEvent<ModelPropertyChangedEvent>(h => this.model.ModelPropertyChanged += h, h => this.model.ModelPropertyChanged -= h)
                 .ObserveOn(DispatcherScheduler.Current)
                 .Where(e => sortableProperties.Contains(e.PropertyName))
-                .Subscribe(h => this.Model_ModelPropertyChanged(h))
-                .DisposedBy(disposables);
+                .Subscribe(h => this.Model_ModelPropertyChanged(h)));
 
-            this.model.ErrorMessages
-                .Subscribe(h => this.Model_ErrorsCollectionChanged(h))
-                .DisposedBy(disposables);
+            disposables.Add(Observable.FromEvent<ErrorCollectionChangedEvent>(h => this.model.ErrorCollectionChanged += h, h => this.model.ErrorCollectionChanged -= h)
+                .Subscribe(h => this.Model_ErrorsCollectionChanged(h)));
 
             // UI Commands
             CommitCommand = new DelegateCommand(async () => await CommitChanges(false), () => !IsProcessingLargeOperation);
@@ -400,9 +396,9 @@ namespace ObtaNor.LiveScan
 
             #endregion
 
-            // ServerConnected, Busy and StatusMessage read singleton state and have no setters.
+            // ServerConnected, Busy and StatusMessage read the model's connection state and have no setters.
             // This event is therefore the only thing that makes the view re-read them.
-            LsHelper.Instance.ServerStatusChanged += (sender, e) =>
+            this.model.ServerConnectionChanged += e =>
             {
                 RaisePropertyChanged("ServerConnected");
                 RaisePropertyChanged("Busy");
@@ -473,11 +469,11 @@ namespace ObtaNor.LiveScan
             // Each list is created as a new object, so its ListStatus is created again too. A
             // ListStatus follows only the list instance it was built with, so an old status would
             // keep reporting the old list.
-            NoChangeSlabs = SlabSyncHelpers.CreateSyncList(model.ModelChanged, f => f.NoChange);
+            NoChangeSlabs = SlabSyncHelpers.CreateSyncList(model, ChangeType.NoChange);
             NoChangeStatus = new ListStatus(NoChangeSlabs);
-            NotExpected = SlabSyncHelpers.CreateSyncList(model.ModelChanged, f => f.NotExpected);
+            NotExpected = SlabSyncHelpers.CreateSyncList(model, ChangeType.Unexpected);
             NotExpectedStatus = new ListStatus(NotExpected);
-            NotScanned = SlabSyncHelpers.CreateSyncList(model.ModelChanged, f => f.NotScanned);
+            NotScanned = SlabSyncHelpers.CreateSyncList(model, ChangeType.NotScanned);
             NotScannedStatus = new ListStatus(NotScanned);
             // UnknownSlabs and LocationChangedSlabs are rebuilt through the same helpers used by
             // the single-property paths, so a full refresh and a partial refresh produce the same
@@ -503,15 +499,15 @@ namespace ObtaNor.LiveScan
         /// </summary>
         public void GoLive(bool enable)
         {
-            // The chosen mode is saved through SaveScanSettings, and the processing flag is
+            // Every list follows the model live, or stops following it, and the processing flag is
             // cleared whichever mode is chosen.
-            model.ScanModeType = enable ? ScanModeType.Live : ScanModeType.Bulk;
-            model.SaveScanSettings();
+            foreach (var list in new[] { NoChangeSlabs, NotExpected, NotScanned, UnknownSlabs, LocationChangedSlabs })
+                list?.GoLive(enable);
             IsProcessingLargeOperation = false;
         }
 
-        public bool ServerConnected => LsHelper.Instance.ServerConnected;
-        public bool Busy => CrudHelper.Instance.Busy;
+        public bool ServerConnected => model.ServerConnected;
+        public bool Busy => IsProcessingLargeOperation;
 
         public string StatusMessage
         {
@@ -596,26 +592,17 @@ namespace ObtaNor.LiveScan
         /// </summary>
         private async Task AddManualScan()
         {
-            // rum is true only when the stripped scan text contains a lowercase 'r'.
-            var scanurl = ManualScan;
-            var a = GeneralHelper.StripAlpha(scanurl);
-            var rum = a.Contains('r');
-
-            var dm = new SlabChangeViewModel(this);
-            // this triggers load...
-            model.ModelChanged.Add(dm);
-
-            var lsh = LsHelper.Instance.ScanTest(a, rum, model.ScanStartDate);
-
-            await dm.RefreshSlabInfo();
+            // The typed barcode goes through the model as a manual scan.
+            var barcode = ManualScan;
+            model.AcceptBarcode(barcode, true);
 
             // After a 500 ms wait, the change must still be in ModelChanged. If it was removed in
             // the meantime, an error entry is recorded.
             await Task.Delay(500);
 
-            if (!model.ModelChanged.Contains(dm))
+            if (!model.AllChanges.Any(c => c.Barcode == barcode))
             {
-                errors.Add(new ErrorInfo($"[SlabSyncViewModel.AddManualScan] did not add proper change to list", "Respond to server-backend developer and restart line scanners.", "Item was not added to list", DateTime.Now));
+                errors.Add(new ErrorInfo($"[SlabSyncViewModel.AddManualScan] did not add proper change to list: Item was not added to list", DateTime.Now, null));
             }
             // Clearing the text runs the ManualScan setter, which raises CanExecuteChanged, so
             // AddManualScanCommand becomes unavailable until new text is typed.
@@ -646,17 +633,17 @@ namespace ObtaNor.LiveScan
             {
                 // One event may carry both adds and removes. Adds are applied first, then removes.
                 // An item present in both NewItems and OldItems therefore ends up absent.
-                if (e.Add)
+                if (e.AddedItems != null)
                 {
-                    foreach (SlabChangeViewModel item in e.NewItems)
+                    foreach (SlabChangeViewModel item in e.AddedItems)
                     {
                         allChanges.Add(item);
                     }
                 }
 
-                if (e.Remove)
+                if (e.RemovedItems != null)
                 {
-                    foreach (SlabChangeViewModel item in e.OldItems)
+                    foreach (SlabChangeViewModel item in e.RemovedItems)
                     {
                         allChanges.Remove(item);
                     }
@@ -721,11 +708,10 @@ namespace ObtaNor.LiveScan
         /// </summary>
         private void RebuildScannedSlabsList()
         {
-            // UnknownSlabs combines two sources: changes flagged SlabUnknown, plus raw scans from
-            // LsScanList whose RackSlab is false.
-            var synclist = SlabSyncHelpers.CreateSyncList(model.ModelChanged, f => f.SlabUnknown);
+            // UnknownSlabs holds the changes classified unknown: raw scans of slabs the view does
+            // not hold are such changes of the model.
+            var synclist = SlabSyncHelpers.CreateSyncList(model, ChangeType.Unknown);
 
-            synclist.AddRange(model.LsScanList.Where(a => !a.RackSlab));
             UnknownSlabs = synclist;
             UnknownStatus = new ListStatus(UnknownSlabs);
         }
@@ -735,7 +721,7 @@ namespace ObtaNor.LiveScan
         /// </summary>
         private void Model_ActionCodeChanged()
         {
-            LocationChangedSlabs = SlabSyncHelpers.CreateSyncList(model.ModelChanged, f => f.LocationChanged);
+            LocationChangedSlabs = SlabSyncHelpers.CreateSyncList(model, ChangeType.LocationChanged);
             LocationChangedStatus = new ListStatus(LocationChangedSlabs);
         }
         #endregion
@@ -747,9 +733,6 @@ namespace ObtaNor.LiveScan
             // Subscriptions are disposed first, so no model event can add to allChanges while its
             // items are being disposed and the collection cleared.
             disposables.Dispose();
-
-            foreach (var item in allChanges)
-                item.Dispose();
 
             allChanges.Clear();
         }
@@ -795,9 +778,9 @@ namespace ObtaNor.LiveScan
             /// <summary>
             /// HasElements is false when the list total is zero.
             /// </summary>
-            public bool HasElements => list.Total > 0;
+            public bool HasElements => list.Count > 0;
 
-            public int Total => list.Total;
+            public int Total => list.Count;
 
             public string Title { get; private set; }
 
