@@ -42,6 +42,7 @@ namespace Desktop.Tests
             Assert.Equal(("S1", "Rack 2", ChangeType.LocationChanged), (change.Barcode, change.NewLocation, change.Classification));
             Assert.Same(change, journal.Last().AppliedChange);
             Assert.Equal("S1", journal.Last().NewestEntry.Barcode);
+            Assert.Equal(new[] { "S1" }, new JournalViewModel(model).Entries.Select(e => e.Barcode));
         }
 
         // A scan of a slab the view already holds updates that change: in place it is no change, elsewhere unexpected.

@@ -49,6 +49,8 @@ namespace ObtaNor.LiveScan
         /// </summary>
         public SlabStatusValidationService Validation { get; }
 
+        public IReadOnlyList<JournalEntry> Entries => _entries.AsReadOnly();
+
         public JournalEntry Newest => _entries.LastOrDefault();
 
         public JournalEntry Record(string barcode, string location, string scanType, string viewName, string username, DateTime timestamp)

@@ -35,6 +35,11 @@ namespace ObtaNor.LiveScan
         }
 
         /// <summary>
+        /// The scans journalled so far, in the order they came.
+        /// </summary>
+        public IReadOnlyList<LiveScanJournal.JournalEntry> JournalEntries => _journal.Entries;
+
+        /// <summary>
         /// The view (location) being counted; scans are recorded against it.
         /// </summary>
         public string SelectedView

@@ -61,65 +61,61 @@ namespace ObtaNor.LiveScan
                 .StartWith((EventPattern<PropertyChangedEventArgs>)null)
                 .Subscribe(_ =>
                 {
-                    // Entries whose ViewRespStatus is exactly "Success" count as view scans and
-                    // every other entry counts as a local scan, so the two counts always add up to
-                    // Entries.Count at the moment they are computed.
-                    ViewScansCount = journalViewModel.Entries.Count(j => j.ViewRespStatus == "Success");
-                    LocalScansCount = journalViewModel.Entries.Count(j => j.ViewRespStatus != "Success");
+                    // Entries already synchronized count as view scans and every other entry
+                    // counts as a local scan, so the two counts always add up to Entries.Count at
+                    // the moment they are computed.
+                    ViewScansCount = journalViewModel.Entries.Count(j => j.IsSynced);
+                    LocalScansCount = journalViewModel.Entries.Count(j => !j.IsSynced);
                     RequestRefresh();
                 }));
 
-            // Also track model.ViewIsNew changes to update ViewScansCount correctly
-            subscriptions.Add(Observable.FromEventPattern<PropertyChangedEventHandler, PropertyChangedEventArgs>
-                (handler => model.PropertyChanged += handler, handler => model.PropertyChanged -= handler)
-                .Where(e => e.EventArgs.PropertyName == nameof(model.ViewIsNew))
+            // Also track changes of the model's view to update ViewScansCount correctly
+            subscriptions.Add(Observable.FromEvent<ModelPropertyChangedEvent>
+                (handler => model.ModelPropertyChanged += handler, handler => model.ModelPropertyChanged -= handler)
+                .Where(e => e.PropertyName == nameof(model.SelectedView))
                 .Subscribe(_ =>
                 {
-                    // When ViewIsNew changes, recompute ViewScansCount based on current Entries
-                    ViewScansCount = journalViewModel.Entries.Count(j => j.ViewRespStatus == "Success");
+                    // When the view changes, recompute ViewScansCount based on current Entries
+                    ViewScansCount = journalViewModel.Entries.Count(j => j.IsSynced);
                     RequestRefresh();
                 }));
 
             // Slab sync stats
             subscriptions.Add(Observable.FromEventPattern<PropertyChangedEventHandler, PropertyChangedEventArgs>
                 (handler => synchronizeViewModel.PropertyChanged += handler, handler => synchronizeViewModel.PropertyChanged -= handler)
-                .Where(e => e.EventArgs.PropertyName == nameof(synchronizeViewModel.NoChange.Count)
-                         || e.EventArgs.PropertyName == nameof(synchronizeViewModel.LocChange.Count)
-                         || e.EventArgs.PropertyName == nameof(synchronizeViewModel.NotExpected.Count)
-                         || e.EventArgs.PropertyName == nameof(synchronizeViewModel.UnknownSlabs.Count)
-                         || e.EventArgs.PropertyName == nameof(synchronizeViewModel.SlabsInView.Count))
+                .Where(e => e.EventArgs.PropertyName == nameof(synchronizeViewModel.NoChangeSlabs)
+                         || e.EventArgs.PropertyName == nameof(synchronizeViewModel.LocationChangedSlabs)
+                         || e.EventArgs.PropertyName == nameof(synchronizeViewModel.NotExpected)
+                         || e.EventArgs.PropertyName == nameof(synchronizeViewModel.UnknownSlabs)
+                         || e.EventArgs.PropertyName == nameof(synchronizeViewModel.TotalSlabsInView))
                 .StartWith((EventPattern<PropertyChangedEventArgs>)null)
                 .Subscribe(_ =>
                 {
                     // All five slab counts are read again together on every passing event, so they
                     // always come from the same moment even when only one list changed.
-                    NoChangeCount = synchronizeViewModel.NoChange.Count;
-                    LocationChangedCount = synchronizeViewModel.LocChange.Count;
+                    NoChangeCount = synchronizeViewModel.NoChangeSlabs.Count;
+                    LocationChangedCount = synchronizeViewModel.LocationChangedSlabs.Count;
                     NotExpectedCount = synchronizeViewModel.NotExpected.Count;
                     UnknownCount = synchronizeViewModel.UnknownSlabs.Count;
-                    SlabsInViewCount = synchronizeViewModel.SlabsInView.Count;
+                    SlabsInViewCount = synchronizeViewModel.TotalSlabsInView;
                     RequestRefresh();
                 }));
 
-            // Single subscription for RetrievedSlabs collection changes
+            // Single subscription for the model's changes
             subscriptions.Add(Observable.FromEventPattern<NotifyCollectionChangedEventHandler, NotifyCollectionChangedEventArgs>
-                (handler => model.RetrievedSlabs.CollectionChanged += handler, handler => model.RetrievedSlabs.CollectionChanged -= handler)
+                (handler => model.AllChanges.CollectionChanged += handler, handler => model.AllChanges.CollectionChanged -= handler)
                 .Subscribe(_ => RequestRefresh()));
 
-            // In-view scanned: subscribe to model.ViewIsNew and model.SlabsInView changes; update via dispatcher
-            subscriptions.Add(Observable.FromEventPattern<PropertyChangedEventHandler, PropertyChangedEventArgs>
-                (handler => model.PropertyChanged += handler, handler => model.PropertyChanged -= handler)
-                .Where(e =>
-                    e.EventArgs.PropertyName == nameof(model.ViewIsNew)
-                    || e.EventArgs.PropertyName == nameof(model.SlabsInView)
-                    || e.EventArgs.PropertyName == nameof(model.RetrievedSlab)
-                )
+            // In-view scanned: subscribe to changes of the model's view; update via dispatcher
+            subscriptions.Add(Observable.FromEvent<ModelPropertyChangedEvent>
+                (handler => model.ModelPropertyChanged += handler, handler => model.ModelPropertyChanged -= handler)
+                .Where(e => e.PropertyName == nameof(model.SelectedView))
                 .Subscribe(_ =>
                 {
                     // Invoke is synchronous and runs on the dispatcher thread, so a model change
                     // raised on a worker thread blocks until the scanned-location fields are
-                    // rebuilt. ViewIsNew also has its own subscription above that recomputes
-                    // ViewScansCount, so one ViewIsNew change triggers two refreshes.
+                    // rebuilt. The view also has its own subscription above that recomputes
+                    // ViewScansCount, so one view change triggers two refreshes.
                     dispatcher.Invoke(() =>
                     {
                         UpdateScannedLocations();
@@ -127,14 +123,14 @@ namespace ObtaNor.LiveScan
                     });
                 }));
 
-            // Also subscribe to SlabsInView property changes directly
+            // Also subscribe to the synchronize view model's slabs-in-view count directly
             subscriptions.Add(Observable.FromEventPattern<PropertyChangedEventHandler, PropertyChangedEventArgs>
                 (handler => synchronizeViewModel.PropertyChanged += handler, handler => synchronizeViewModel.PropertyChanged -= handler)
-                .Where(e => e.EventArgs.PropertyName == nameof(synchronizeViewModel.SlabsInView))
+                .Where(e => e.EventArgs.PropertyName == nameof(synchronizeViewModel.TotalSlabsInView))
                 .Subscribe(_ =>
                 {
-                    // This repeats the model handler for synchronizeViewModel.SlabsInView, because
-                    // UpdateScannedLocations reads that list and not model.SlabsInView.
+                    // This repeats the model handler for the synchronize view model's changes,
+                    // because UpdateScannedLocations reads its list.
                     dispatcher.Invoke(() =>
                     {
                         UpdateScannedLocations();
@@ -186,19 +182,19 @@ namespace ObtaNor.LiveScan
         #endregion
 
         #region Helpers
-        // Compute set of location names (Blk_####) that have been scanned in view (by model.ViewIsNew and model.SlabsInView)
+        // Compute set of location names (Blk_####) that have been scanned in view (the model's view and the synchronize view model's changes)
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateScannedLocations()
         {
-            // Scanned locations are counted only while ViewIsNew is true and the in-view list has
+            // Scanned locations are counted only while a view is chosen and the change list has
             // items. Otherwise the else branch reports all 500 locations as not scanned.
-            if(model.ViewIsNew && synchronizeViewModel.SlabsInView != null && synchronizeViewModel.SlabsInView.Count > 0)
+            if(model.SelectedView != null && synchronizeViewModel.AllChanges.Count > 0)
             {
                 // Extract unique location names (Blk_####) that are scanned (not empty)
                 // Store them as a list that maintains order (for consistent display)
-                var scannedLocations = synchronizeViewModel.SlabsInView
-                    .Where(s => s.Loc != null && !s.Loc.Empty())
-                    .Select(s => s.Loc.ToString())
+                var scannedLocations = synchronizeViewModel.AllChanges
+                    .Where(s => s.IsAKindOfScan && !string.IsNullOrEmpty(s.NewLocation))
+                    .Select(s => s.NewLocation)
                     .Where(loc => !string.IsNullOrEmpty(loc) && !loc.StartsWith("Blk_?"))
                     .Distinct()
                     .OrderBy(loc => loc)
