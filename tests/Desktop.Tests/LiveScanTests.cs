@@ -61,6 +61,27 @@ namespace Desktop.Tests
             Assert.Equal(ChangeType.NotScanned, model.AllChanges.Single(c => c.Barcode == "S2").Classification);
         }
 
+        // A merged scan is classified again from its location; a database merge makes the classification final; a location scan keeps its status.
+        [Fact]
+        public void MergedChangesAreClassifiedAgain()
+        {
+            var scan = InView("S1", "Rack 1");
+            scan.Classification = ChangeType.NoChange;
+            scan.UpdateFrom(new SlabChangeViewModel { NewLocation = "Rack 9", NewStatus = "Sold" });
+
+            var stored = InView("S2", "Rack 1");
+            stored.Classification = ChangeType.NoChange;
+            stored.UpdateFrom(new SlabChangeViewModel { NewLocation = "Rack 1" }, fromDatabase: true);
+            stored.UpdateFrom(new SlabChangeViewModel { NewLocation = "Rack 9" });
+
+            var location = new SlabChangeViewModel("Rack 1", DateTime.Now, ChangeType.Location);
+            location.UpdateFrom(new SlabChangeViewModel { NewStatus = "Sold" });
+
+            Assert.Equal((ChangeType.Unexpected, "Sold"), (scan.Classification, scan.NewStatus));
+            Assert.Equal((ChangeType.NoChange, true), (stored.Classification, stored.IsClassificationFinal));
+            Assert.Equal((ChangeType.Location, null), (location.Classification, location.NewStatus));
+        }
+
         // Queued changes are placed or removed by their IsDeleted flag, removal matching the scan id; one notice per batch.
         [Fact]
         public void StateManagerPlacesAndRemovesQueuedChanges()

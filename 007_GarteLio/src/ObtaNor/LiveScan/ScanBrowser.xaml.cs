@@ -32,8 +32,9 @@ namespace ObtaNor.LiveScan
         public SlabSyncList ScanList { get; }
 
         /// <summary>
-        /// Builds the layout, creates the live-scan model and its scan list, and shows the list in
-        /// a scan grid beside the slab information.
+        /// Builds the layout, creates the live-scan model (loading the user, statuses and views from
+        /// the database) and its scan list, and shows the list in a scan grid beside the slab
+        /// information.
         /// </summary>
         public ScanBrowser()
         {
@@ -42,7 +43,9 @@ namespace ObtaNor.LiveScan
             InitializeComponent();
 
             Model = new LiveScanModel { Username = System.Environment.UserName };
-            ScanList = new SlabSyncList(ObtaNor.LiveScan.ChangeType.NoChange, Model.AllChanges, new List<string>(), Dispatcher) { Title = "Scans" };
+            Model.LoadAllData();
+            ScanList = SlabSyncHelpers.CreateSyncList(Model, ObtaNor.LiveScan.ChangeType.NoChange);
+            ScanList.Title = "Scans";
             grid_FavList.Children.Add(new ScanSlabDataGrid { DataContext = ScanList });
             ScanList.GoLive(true);
 
