@@ -31,5 +31,22 @@ namespace Desktop.Tests
             Assert.Same(machine, preferences.configureScannerModel.Machine);
             Assert.Same(machine, preferences.SelectedMachine.MachineConfig);
         }
+
+        // The scanner's prefix and suffix keys are saved one a line in the scanner configuration file.
+        [Fact]
+        public void ScannerKeysAreSavedToTheConfigurationFile()
+        {
+            var file = System.IO.Path.GetTempFileName();
+            try
+            {
+                new GarteLio.ConfigureScannerModel(null, file).SaveCountryAndSuffixSettings(System.Windows.Forms.Keys.F4, System.Windows.Forms.Keys.F3);
+
+                Assert.Equal(new[] { "F4", "F3" }, System.IO.File.ReadAllLines(file));
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+            }
+        }
     }
 }
