@@ -596,8 +596,8 @@ namespace ObtaNor.LiveScan
             var barcode = ManualScan;
             model.AcceptBarcode(barcode, true);
 
-            // After a 500 ms wait, the change must still be in ModelChanged. If it was removed in
-            // the meantime, an error entry is recorded.
+            // After a 500 ms wait, the change must be in the model's AllChanges. If it is missing
+            // then, an error entry is recorded.
             await Task.Delay(500);
 
             if (!model.AllChanges.Any(c => c.Barcode == barcode))
@@ -620,7 +620,7 @@ namespace ObtaNor.LiveScan
         }
 
         /// <summary>
-        /// Event handler that fires when the contents of the ModelChanged collection is altered,
+        /// Event handler that fires when the model's changes are altered,
         /// in order to keep the list of all changes and the sync lists up to date.
         /// </summary>
         /// <param name="e">Stores the added and removed changes.</param>
