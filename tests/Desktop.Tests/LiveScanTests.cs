@@ -42,6 +42,7 @@ namespace Desktop.Tests
             Assert.Equal(("S1", "Rack 2", ChangeType.LocationChanged), (change.Barcode, change.NewLocation, change.Classification));
             Assert.Same(change, journal.Last().AppliedChange);
             Assert.Equal("S1", journal.Last().NewestEntry.Barcode);
+            Assert.Equal(new[] { "S1" }, new JournalViewModel(model).Entries.Select(e => e.Barcode));
         }
 
         // A scan of a slab the view already holds updates that change: in place it is no change, elsewhere unexpected.
@@ -58,6 +59,27 @@ namespace Desktop.Tests
             Assert.Equal(2, model.AllChanges.Count);
             Assert.Equal(expected, model.AllChanges.Single(c => c.Barcode == "S1").Classification);
             Assert.Equal(ChangeType.NotScanned, model.AllChanges.Single(c => c.Barcode == "S2").Classification);
+        }
+
+        // A merged scan is classified again from its location; a database merge makes the classification final; a location scan keeps its status.
+        [Fact]
+        public void MergedChangesAreClassifiedAgain()
+        {
+            var scan = InView("S1", "Rack 1");
+            scan.Classification = ChangeType.NoChange;
+            scan.UpdateFrom(new SlabChangeViewModel { NewLocation = "Rack 9", NewStatus = "Sold" });
+
+            var stored = InView("S2", "Rack 1");
+            stored.Classification = ChangeType.NoChange;
+            stored.UpdateFrom(new SlabChangeViewModel { NewLocation = "Rack 1" }, fromDatabase: true);
+            stored.UpdateFrom(new SlabChangeViewModel { NewLocation = "Rack 9" });
+
+            var location = new SlabChangeViewModel("Rack 1", DateTime.Now, ChangeType.Location);
+            location.UpdateFrom(new SlabChangeViewModel { NewStatus = "Sold" });
+
+            Assert.Equal((ChangeType.Unexpected, "Sold"), (scan.Classification, scan.NewStatus));
+            Assert.Equal((ChangeType.NoChange, true), (stored.Classification, stored.IsClassificationFinal));
+            Assert.Equal((ChangeType.Location, null), (location.Classification, location.NewStatus));
         }
 
         // Queued changes are placed or removed by their IsDeleted flag, removal matching the scan id; one notice per batch.
@@ -124,7 +146,7 @@ namespace Desktop.Tests
             await Task.WhenAny(errors.Task, Task.Delay(10000));
             Assert.True(errors.Task.IsCompleted);
             Assert.StartsWith("Status validation of S1 failed", errors.Task.Result.AddedErrors.Single().ErrorMessage);
-            Assert.Equal(1, model.Errors.ErrorsCount);
+            Assert.Equal(1, model.Errors.Count);
         }
 
         // Skipping the problematic slabs undoes their status change and clears their error; the model's report follows.
@@ -190,6 +212,56 @@ namespace Desktop.Tests
 
             Assert.False(model.DetectBatchConflict("Rack 1"));
             Assert.Equal(otherViewStillConflicts, model.DetectBatchConflict("Rack 2"));
+        }
+
+        // The server check answers connected while detection is off; on, an unreachable server is reported only as a change.
+        [Fact]
+        public void ServerDetectionReportsAnUnreachableServer()
+        {
+            var database = new DatabaseManager("Data Source=127.0.0.1,1;Initial Catalog=Inventory;Integrated Security=true");
+            var changes = new List<bool>();
+            database.ConnectionStateChanged += changes.Add;
+            Assert.True(database.IsServerConnected());
+
+            database.DisableServerDetection = false;
+
+            Assert.False(database.IsServerConnected());
+            Assert.Empty(changes);
+        }
+
+        // A commit goes ahead when forced or when no status is refused; it makes the new statuses the slabs' own and syncs the view's scans.
+        [Fact]
+        public async Task CommitMakesStatusesOwnAndSyncsScans()
+        {
+            var model = Model("Rack 1", "Rack 1");
+            var slab = InView("S1", "Rack 1");
+            model.LoadSlabsInView(new[] { slab });
+            await Accept(model, "S1");
+            model.InLoad = true;
+            slab.NewStatus = "Sold";
+            slab.SetStatusValidationError("locked");
+            model.InLoad = false;
+
+            Assert.False(model.CommitChanges(false));
+            Assert.True(model.CommitChanges(true));
+            await model.CommitChangesAsync();
+
+            Assert.Equal(("Sold", false, true), (slab.OldStatus, slab.IsStatusChanged, slab.IsSynchronized));
+            Assert.False(model.DetectBatchConflict("Rack 1"));
+        }
+
+        // Clearing my data drops the changes this user made and keeps the others'.
+        [Fact]
+        public async Task ClearingMyDataKeepsOtherUsersChanges()
+        {
+            var model = Model();
+            await Accept(model, "S1");
+            model.Username = "other";
+            await Accept(model, "S2");
+
+            model.Clear();
+
+            Assert.Equal(new[] { "S1" }, model.AllChanges.Select(c => c.Barcode));
         }
     }
 }

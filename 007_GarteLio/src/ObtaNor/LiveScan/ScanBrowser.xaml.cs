@@ -26,13 +26,15 @@ namespace ObtaNor.LiveScan
         public LiveScanModel Model { get; }
 
         /// <summary>
-        /// The scan list the page's grid shows: the model's changes that move a slab.
+        /// The scan list the page's grid shows: the model's scans that leave their slab where it was
+        /// (the page sets no view or scan location, so every scan it takes is one).
         /// </summary>
         public SlabSyncList ScanList { get; }
 
         /// <summary>
-        /// Builds the layout, creates the live-scan model and its scan list, and shows the list in
-        /// a scan grid beside the slab information.
+        /// Builds the layout, creates the live-scan model (loading the user, statuses and views from
+        /// the database) and its scan list, and shows the list in a scan grid beside the slab
+        /// information.
         /// </summary>
         public ScanBrowser()
         {
@@ -41,7 +43,9 @@ namespace ObtaNor.LiveScan
             InitializeComponent();
 
             Model = new LiveScanModel { Username = System.Environment.UserName };
-            ScanList = new SlabSyncList(ObtaNor.LiveScan.ChangeType.LocationChanged, Model.AllChanges, new List<string>(), Dispatcher) { Title = "Scans" };
+            Model.LoadAllData();
+            ScanList = SlabSyncHelpers.CreateSyncList(Model, ObtaNor.LiveScan.ChangeType.NoChange);
+            ScanList.Title = "Scans";
             grid_FavList.Children.Add(new ScanSlabDataGrid { DataContext = ScanList });
             ScanList.GoLive(true);
 
