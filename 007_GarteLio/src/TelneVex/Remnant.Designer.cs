@@ -216,32 +216,10 @@ private void InitializeComponent()
             // 
             // tbGridX
             // 
-            this.tbGridX.AlwaysBindToApplicationRoundBehavior = true;
-            this.tbGridX.AutoTxtOffset = true;
-            this.tbGridX.BreakTrailingIncrement = true;
-            this.tbGridX.DecimalValue = new decimal(new int[] {
-            0,
-            0,
-            0,
-            0});
-            this.tbGridX.DisplayDecimalValue = new decimal(new int[] {
-            0,
-            0,
-            0,
-            0});
-            this.tbGridX.DisplayWholeValue = ((long)(0));
-            this.tbGridX.FractionDenominator = 64;
-            this.tbGridX.FractionLowestTerms = true;
-            this.tbGridX.FractionUsePlus = true;
-            this.tbGridX.HasApostrophe = true;
             this.tbGridX.Location = new System.Drawing.Point(97, 71);
             this.tbGridX.Name = "tbGridX";
-            this.tbGridX.OverrideLengthDecimalPlacesPrecision = false;
             this.tbGridX.Size = new System.Drawing.Size(99, 22);
             this.tbGridX.TabIndex = 61;
-            this.tbGridX.UnitValuePostFix = false;
-            this.tbGridX.UseTriggerReleaseValidation = false;
-            this.tbGridX.WholeValue = ((long)(0));
             this.tbGridX.TextChanged += new System.EventHandler(this.GridSizeChanged);
             // 
             // gbCursor
@@ -345,34 +323,12 @@ private void InitializeComponent()
             // 
             // tbSlabNumListDisplay
             // 
-            this.tbSlabNumListDisplay.AlwaysBindToApplicationRoundBehavior = true;
-            this.tbSlabNumListDisplay.AutoTxtOffset = true;
-            this.tbSlabNumListDisplay.BreakTrailingIncrement = true;
-            this.tbSlabNumListDisplay.DecimalValue = new decimal(new int[] {
-            0,
-            0,
-            0,
-            0});
-            this.tbSlabNumListDisplay.DisplayDecimalValue = new decimal(new int[] {
-            0,
-            0,
-            0,
-            0});
-            this.tbSlabNumListDisplay.DisplayWholeValue = ((long)(0));
-            this.tbSlabNumListDisplay.FractionDenominator = 64;
-            this.tbSlabNumListDisplay.FractionLowestTerms = true;
-            this.tbSlabNumListDisplay.FractionUsePlus = true;
-            this.tbSlabNumListDisplay.HasApostrophe = true;
             this.tbSlabNumListDisplay.Location = new System.Drawing.Point(105, 3);
             this.tbSlabNumListDisplay.Multiline = true;
             this.tbSlabNumListDisplay.Name = "tbSlabNumListDisplay";
-            this.tbSlabNumListDisplay.OverrideLengthDecimalPlacesPrecision = false;
             this.tbSlabNumListDisplay.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.tbSlabNumListDisplay.Size = new System.Drawing.Size(86, 11);
             this.tbSlabNumListDisplay.TabIndex = 0;
-            this.tbSlabNumListDisplay.UnitValuePostFix = false;
-            this.tbSlabNumListDisplay.UseTriggerReleaseValidation = false;
-            this.tbSlabNumListDisplay.WholeValue = ((long)(0));
             this.tbSlabNumListDisplay.TextChanged += new System.EventHandler(this.SlabNumListDisplayChanged);
             // 
             // lblRemnantLength

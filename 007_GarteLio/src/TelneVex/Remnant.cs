@@ -43,11 +43,11 @@ namespace TelneVex
         /// </summary>
         public GarviZo.Unit.Millimeter LineLength
         {
-            get { return lblLineLength_D.Value; }
+            get { return (GarviZo.Unit.Millimeter)lblLineLength_D.Value; }
         }
         public GarviZo.Unit.Millimeter LineLengthReadout
         {
-            set { lblLineLength_D.Value = value; }
+            set { lblLineLength_D.Value = new Measurement(value); }
         }
         public Control GboxSlabList
         {
@@ -157,7 +157,7 @@ namespace TelneVex
             // Fires on every text change, including partial entries while typing; the value is
             // cast to Inch before it is sent.
             if (OnGridSizeChanged != null)
-                OnGridSizeChanged((Inch)tbGridX.UnitValue);
+                OnGridSizeChanged((GarviZo.Unit.Inch)((UnitOfMeasurement)tbGridX.Value).ConvertTo(typeof(GarviZo.Unit.Inch)));
         }
 
         private void ExitRemnantClick(object sender, EventArgs e)
@@ -188,7 +188,7 @@ namespace TelneVex
         /// </summary>
         public static bool SaveRemnantsForLayout(GallevanDBDataContext database, Guid layoutID, Guid slabID)
         {
-            List<ReservedArea> remnantList = new List<ReservedArea>();
+            List<NestContour> remnantList = new List<NestContour>();
             Layout targetLayout;
             // SingleOrDefault throws if two layouts share the ID, and yields null when none match.
             targetLayout = (from c in database.Layouts
