@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using FENDETOSecurity;
 using Gallevan;
+using GarteLio;
+using GarviZo;
 using GarviZo.Unit;
+using PririRen;
 using TelneVex;
 using Xunit;
 
@@ -49,6 +54,68 @@ namespace Desktop.Tests
                 Assert.Equal(254, (double)panel.LineLength, 6);
                 Assert.Equal(0, deletes + exits);
             }
+        }
+        [Fact]
+        public void TheJointPanelModelShowsAndEditsTheJointOffsetsTurnsAndStyle()
+        {
+            var joint = new Joint();
+            var model = new JointPropertiesViewModel();
+            var changed = new List<string>();
+            model.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+            Assert.Equal(0, (double)(Millimeter)model.MoveX, 6);
+
+            model.Joint = joint;
+            model.MoveX = new Measurement(new Inch(1));
+            Assert.Equal(25.4, (double)joint.MoveX, 6);
+            model.RotateZ = new Measurement(new Degree(90));
+            Assert.Equal(90, joint.RotateZ.DoubleValue, 6);
+            model.Style = JointType.Miter;
+            Assert.Equal(JointType.Miter, joint.Style);
+
+            joint.MoveY = new Millimeter(5);
+            Assert.Contains("MoveY", changed);
+            Assert.Equal(5, (double)(Millimeter)model.MoveY, 6);
+
+            model.FlipJoint.Execute(null);
+            Assert.Equal(0, (double)joint.MoveX, 6);
+        }
+
+        static NestContour Part(double x0, double y0, double x1, double y1)
+        {
+            return new NestContour(new List<IBasicGeometry>
+            {
+                new BasicLine(new BasicPoint(x0, y0), new BasicPoint(x1, y0)),
+                new BasicLine(new BasicPoint(x1, y0), new BasicPoint(x1, y1)),
+                new BasicLine(new BasicPoint(x1, y1), new BasicPoint(x0, y1)),
+                new BasicLine(new BasicPoint(x0, y1), new BasicPoint(x0, y0)),
+            });
+        }
+
+        [Fact]
+        public void TheContourTreeNestsFindsAndDeletesContoursAndReportsCollisions()
+        {
+            var tree = new ContourTree();
+            NestContour a = Part(0, 0, 100, 100), b = Part(50, 50, 150, 150), hole = Part(10, 10, 20, 20);
+            a.UniqueID = 1; b.UniqueID = 2; hole.UniqueID = 3;
+            a.Crossing = b.Crossing = CrossingType.Uncrossable;
+            Assert.True(tree.AddContour(a, 0));
+            Assert.True(tree.AddContour(b, 0));
+            Assert.True(tree.AddContour(hole, a.UniqueID));
+            Assert.False(tree.AddContour(Part(0, 0, 1, 1), 987654));
+
+            Assert.Same(a, tree.FindParent(hole.UniqueID));
+            Assert.Equal(new List<int> { hole.UniqueID }, tree.GetIDsOfChildren(a.UniqueID));
+            // a plain sibling is not reported; one with contours nested in it is (the tree's rule)
+            Assert.False(tree.HasCollision(a));
+            b.Children.Add(Part(60, 60, 70, 70));
+            Assert.True(tree.HasCollision(a));
+            List<int> colliders = tree.HasCollision(a, new List<Marker>(), false, true, out CollisionLevel level);
+            Assert.Equal(new List<int> { b.UniqueID }, colliders);
+            Assert.NotEqual(CollisionLevel.None, level);
+
+            Assert.True(tree.DeleteContour(b.UniqueID));
+            Assert.False(tree.HasCollision(a));
+            Assert.Null(tree.FindContour(b.UniqueID));
         }
     }
 }

@@ -12,17 +12,24 @@ namespace TelneVex
     [DebuggerDisplay("ContourTree: modify contour {contour.UniqueID}")]
     public class ContourModify : AbstractStateChange
     {
+      /// <summary>
+      /// The modified contour; a change without one is not shown.
+      /// </summary>
+      public NestContour contour;
+
       [MethodImpl(MethodImplOptions.NoInlining)]
       public ContourModify()
-        : base((IAbstractStateChangeOriginator) null)
       {
       }
 
       [MethodImpl(MethodImplOptions.NoInlining)]
-      public ContourModify(IAbstractStateChangeOriginator target, NestContour contour) : base(target) 
+      public ContourModify(IAbstractStateChangeOriginator target, NestContour contour)
       {
-
+        this.target = target;
+        this.contour = contour;
       }
+
+      public bool IsVisible => this.contour != null;
 
       public override bool NoChange
       {
@@ -32,10 +39,10 @@ namespace TelneVex
       }
 
       [MethodImpl(MethodImplOptions.NoInlining)]
-      public override object Clone() => (object) null;
+      public override object Clone() => this.MemberwiseClone();
 
       [MethodImpl(MethodImplOptions.NoInlining)]
-      public override string ToString() => (string) null;
+      public override string ToString() => "Modify contour " + this.contour;
     }
 
     internal struct RotationStep
@@ -48,9 +55,16 @@ namespace TelneVex
 
     public class ContourAddRemoveChange : AbstractStateChange
     {
+      /// <summary>
+      /// Whether the contour was added (or removed), under which parent and at which place.
+      /// </summary>
+      public bool isAdd;
+      public NestContour contour;
+      public int parentID;
+      public int nodeIndex;
+
       [MethodImpl(MethodImplOptions.NoInlining)]
       public ContourAddRemoveChange()
-        : base((IAbstractStateChangeOriginator) null)
       {
       }
 
@@ -60,10 +74,16 @@ namespace TelneVex
         bool isAdd,
         NestContour contour,
         int parentID,
-        int nodeIndex) : base(target)
+        int nodeIndex)
       {
-
+        this.target = target;
+        this.isAdd = isAdd;
+        this.contour = contour;
+        this.parentID = parentID;
+        this.nodeIndex = nodeIndex;
       }
+
+      public bool IsVisible => this.contour != null;
 
       public override bool NoChange
       {
@@ -72,10 +92,10 @@ namespace TelneVex
       }
 
       [MethodImpl(MethodImplOptions.NoInlining)]
-      public override object Clone() => (object) null;
+      public override object Clone() => this.MemberwiseClone();
 
       [MethodImpl(MethodImplOptions.NoInlining)]
-      public override string ToString() => (string) null;
+      public override string ToString() => (this.isAdd ? "Add contour " : "Remove contour ") + this.contour;
     }
   }
 }

@@ -49,7 +49,8 @@ namespace TelneVex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ContourTree()
         {
-            this.root = new ContourNode();
+            // The root holds the slab's outline, which the walks read like any other node's contour.
+            this.root = new ContourNode { nestContour = new SlabNestContour() };
             this.containerLocker = new ReaderWriterLockSlim();
             this.collideWithCheckGeometry = false;
             this.checkGeometryAction = "ReportPartCheckGeometryAction".Localized();
@@ -90,7 +91,7 @@ namespace TelneVex
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Reset()
         {
-            this.root = new ContourNode();
+            this.root = new ContourNode { nestContour = new SlabNestContour() };
             // A new lock object replaces the one Clear took, so UnlockTreeModification then runs
             // against the fresh lock, not the one that was acquired.
             this.containerLocker = new ReaderWriterLockSlim();
@@ -174,7 +175,7 @@ namespace TelneVex
                 ref root,
                 delegate (ref ContourNode searchNode)
                 {
-                    if (!searchNode.isRoot) uniqueIds.Add(searchNode.nestContour.uniqueID);
+                    if (!searchNode.isRoot) uniqueIds.Add(searchNode.nestContour.UniqueID);
                 });
 
             this.UnlockTreeRead();
@@ -234,9 +235,9 @@ namespace TelneVex
                 {
                     foreach (ContourNode child in searchNode.children)
                     {
-                        if (child.nestContour.sourceDigitalTemplate.Equals(sourceDigitalTemplate))
+                        if (child.nestContour.SourceDigitalTemplate.Equals(sourceDigitalTemplate))
                         {
-                            uniqueIds.Add(child.nestContour.uniqueID);
+                            uniqueIds.Add(child.nestContour.UniqueID);
                         }
                     }
                     // Returning false on every node makes this a full walk, so matching children
@@ -267,11 +268,11 @@ namespace TelneVex
                 {
                     // This dereferences the root's nestContour as well, so the root node's contour
                     // must be readable here.
-                    if (searchNode.nestContour.uniqueID == parentID)
+                    if (searchNode.nestContour.UniqueID == parentID)
                     {
                         foreach (ContourNode child in searchNode.children)
                         {
-                            uniqueIds.Add(child.nestContour.uniqueID);
+                            uniqueIds.Add(child.nestContour.UniqueID);
                         }
 
                         // Only the first node with this ID supplies children, and only direct
@@ -334,7 +335,7 @@ namespace TelneVex
                 ref root,
                 delegate (ref ContourNode searchNode)
                 {
-                    if (searchNode.nestContour.uniqueID == uniqueID)
+                    if (searchNode.nestContour.UniqueID == uniqueID)
                     {
                         retVal = searchNode;
                         return true;
@@ -363,7 +364,7 @@ namespace TelneVex
                 ref root,
                 delegate (ref ContourNode searchNode)
                 {
-                    if (searchNode.nestContour.label.Equals(name))
+                    if (searchNode.nestContour.ToString().Equals(name))
                     {
                         retVal = searchNode;
                         return true;
@@ -468,13 +469,13 @@ namespace TelneVex
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void CalculateCutoutIntruding(NestContour a, NestContour b, List<Marker> intersections, ref double b_proportionForInner, out CollisionLevel retVal)
         {
-            retVal = CollisionLevel.Noncollider;
+            retVal = CollisionLevel.None;
             List<BasicPoint> testList = new List<BasicPoint>();
             int intersectionCount = 0;
             // The caller's marker list is emptied here, so markers from an earlier contour in the
             // same HasCollision walk do not survive this check.
             intersections.Clear();
-            foreach (BasicPolygon poly in b.nestedPolygons)
+            foreach (NestContour poly in b.Children)
             {
                 intersectionCount += poly.FindIntersections(a, out List<BasicPoint> intersectedPoints, false);
                 testList.AddRange(intersectedPoints);
@@ -487,7 +488,7 @@ namespace TelneVex
                 // Integer division halves the hit count before the ratio is taken: 5 hits over 2
                 // nested polygons gives (5 / 2) / 2 = 1.0, not 1.25. Each pair of crossings is
                 // counted as one pass through a polygon.
-                b_proportionForInner = (double)(intersectionCount / 2) / b.nestedPolygons.Count;
+                b_proportionForInner = (double)(intersectionCount / 2) / b.Children.Count;
                 if (b.Crossing == CrossingType.Crossable)
                 {
                     // A crossable cutout with hits keeps a small positive proportion of 0.01. This
@@ -501,7 +502,7 @@ namespace TelneVex
                     if (b_proportionForInner <= 0)
                         b_proportionForInner = 0;
                 }
-                retVal = CollisionLevel.Collider;
+                retVal = CollisionLevel.WarningPart;
             }
         }
 
@@ -515,7 +516,7 @@ namespace TelneVex
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool CheckCollisionIntruding(NestContour a, NestContour b, List<Marker> intersections, out CollisionLevel retVal)
         {
-            bool hasNestedPolies = b.nestedPolygons.Count > 0;
+            bool hasNestedPolies = b.Children.Count > 0;
 
             if (b.Crossing == CrossingType.Uncrossable && CutClassHelper.IsInnerCut(b) && hasNestedPolies)
             {
@@ -525,7 +526,7 @@ namespace TelneVex
                 // True only when the halved hit count per polygon equals the number of nested
                 // polygons, within CMP_TOL. With 2 nested polygons and 4 hits the proportion is
                 // 1.0, so 2 - 1.0 is not zero and the result is false.
-                return Math.Abs((b.nestedPolygons.Count - b_proportionForInner) - 0) < Constants.CMP_TOL;
+                return Math.Abs((b.Children.Count - b_proportionForInner) - 0) < CMP_TOL;
             }
             else
             {
@@ -556,7 +557,7 @@ namespace TelneVex
         public int GetClosestContour(BasicPickVector pickVector, List<NestContour> excluded, double tolerance, bool preview = false)
         {
             // Passing true for use3D makes picks by vector always use the 3D search.
-            return GetClosestContour(pickVector as IBasicGeometry, pickVector as TParameter, excluded, tolerance, true, preview);
+            return GetClosestContour(new BasicLine(pickVector.startingPoint, pickVector.endPoint), new TParameter(0), excluded, tolerance, true, preview);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -572,7 +573,7 @@ namespace TelneVex
                 // Only the first candidate in the order returned by
                 // GetContourReferenceChildrenWithEdge is used. The result is 0 when nothing lies
                 // within tolerance.
-                retVal = potentials.First().uniqueID;
+                retVal = potentials.First().UniqueID;
             }
 
             this.UnlockTreeRead();
@@ -583,10 +584,10 @@ namespace TelneVex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public List<int> HasCollision(NestContour contour, List<Marker> intersections, bool useCheckGeometry, bool includeKerf, out CollisionLevel level, CancellationToken token = default(CancellationToken))
         {
-            this.LockTreeRead($"Checking if contour {contour.label} has a collision.");
+            this.LockTreeRead($"Checking if contour {contour} has a collision.");
 
             List<int> colliders = new List<int>();
-            CollisionLevel highestLevel = CollisionLevel.Noncollider;
+            CollisionLevel highestLevel = CollisionLevel.None;
             bool finished = false;
 
             RecursiveModifierNode(
@@ -603,7 +604,7 @@ namespace TelneVex
                     // filtered by the node's position along Z.
                     if (!useCheckGeometry)
                         reference = searchNode.CollidableChildren(); //2D check
-                    else reference = searchNode.CollidableChildren(searchNode.nestContour.position); //Z-axis check
+                    else reference = searchNode.CollidableChildren(searchNode.nestContour.GetWeightedCenter()); //Z-axis check
 
                     foreach (ContourNode child in reference)
                     {
@@ -611,14 +612,14 @@ namespace TelneVex
                             return;
                         // The contour itself and contours related to it are never reported as
                         // colliders.
-                        if (child.nestContour.uniqueID == contour.uniqueID || child.IsInRelationWith(contour)) continue;
+                        if (child.nestContour.UniqueID == contour.UniqueID || child.IsInRelationWith(contour)) continue;
 
                         // A hit counts only when the collider is not in the same relation branch
                         // as the tested contour.
                         if (CheckCollisionIntruding(contour, child.nestContour, intersections, out CollisionLevel levelTemp)
-                            && !this.ContainsIdInRelationBranch(child.nestContour.uniqueID, contour.uniqueID))
+                            && !this.ContainsIdInRelationBranch(child.nestContour.UniqueID, contour.UniqueID))
                         {
-                            colliders.Add(child.nestContour.uniqueID);
+                            colliders.Add(child.nestContour.UniqueID);
                             if (levelTemp > highestLevel)
                             {
                                 //Report the one with a higher CollisionLevel.
@@ -632,7 +633,7 @@ namespace TelneVex
                     // colliders.
                     if (colliders.Count > 1)
                     {
-                        highestLevel = CollisionLevel.Collider;
+                        highestLevel = CollisionLevel.WarningPart;
                         finished = true;
                     }
                 }
@@ -721,8 +722,8 @@ namespace TelneVex
                 {
                     // Only contours whose Type has a non-negative value count toward the maximum.
                     // With no such contour the result is 0.
-                    if ((int)searchNode.nestContour.Type >= 0)
-                        maxIndex = Math.Max(maxIndex, searchNode.nestContour.uniqueID);
+                    if (!searchNode.nestContour.IsOuterContour)
+                        maxIndex = Math.Max(maxIndex, searchNode.nestContour.UniqueID);
                 });
 
             this.UnlockTreeRead();
@@ -738,7 +739,7 @@ namespace TelneVex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool AddContour(NestContour contour, int parentID)
         {
-            return true;
+            return this.AddContour(contour, parentID, -1);
         }
 
         /// <summary>
@@ -750,6 +751,25 @@ namespace TelneVex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool AddContour(NestContour contour, int parentID, int nodeIndex)
         {
+            this.LockTreeModification($"Adding contour {contour.UniqueID}.");
+            // Parent ID 0 (or the slab outline's own) hangs the contour from the root.
+            ContourNode parentNode = parentID == 0 ? this.root : this.FindContour(parentID);
+            if (parentNode == null)
+            {
+                this.UnlockTreeModification();
+                return false;
+            }
+
+            ContourNode node = new ContourNode { nestContour = contour, parent = parentNode };
+            // An index outside the parent's children appends the node.
+            if (nodeIndex < 0 || nodeIndex > parentNode.children.Count)
+                parentNode.children.Add(node);
+            else
+                parentNode.children.Insert(nodeIndex, node);
+
+            if (this.InTransaction())
+                this.currentStateChanges.Add(new ContourAddRemoveChange(this, true, contour, parentID, nodeIndex));
+            this.UnlockTreeModification();
             return true;
         }
 
@@ -758,12 +778,12 @@ namespace TelneVex
         {
             // Every ordered pair (i, j) is tested, so each pair of polygons is checked twice. The
             // kerf is toggled at most once, on the first overlap found.
-            for (int i = 0; i < a.count; i++)
+            for (int i = 0; i < a.Children.Count; i++)
             {
-                for (int j = 0; j < a.count; j++)
+                for (int j = 0; j < a.Children.Count; j++)
                 {
                     List<BasicPoint> intersections;
-                    if (i != j && a.atPolygon(i).FindIntersections(a.atPolygon(j), out intersections, true) > 0)
+                    if (i != j && a.Children[i].FindIntersections(a.Children[j], out intersections, true) > 0)
                     {
                         CutClassHelper.ToggleKerf(a);
                         return;
@@ -792,7 +812,7 @@ namespace TelneVex
             // The extra contour is added under the replacement's ID after the swap, while the
             // modification lock is still held.
             if (toAdd != null)
-                this.AddContour(toAdd, replacement.uniqueID);
+                this.AddContour(toAdd, replacement.UniqueID);
             this.UnlockTreeModification();
 
             return retVal;
@@ -840,7 +860,7 @@ namespace TelneVex
                     // either mode, a contour must also be ready for nest to add its area.
                     if ((excludeNested && searchNode.nestContour.ContourLevel == 1) || !excludeNested)
                         if (searchNode.nestContour.IsReadyForNest)
-                            totalArea += searchNode.nestContour.Area;
+                            totalArea = (UnitArea<Millimeter>)(totalArea + searchNode.nestContour.GetArea());
                 });
 
             this.UnlockTreeRead();
@@ -862,8 +882,8 @@ namespace TelneVex
             info.Add("Total Number of Contours", this.root.children.Count);
             // The slab area from global settings is subtracted from the summed contour area. The
             // remnants figure also subtracts the remnant area.
-            info.Add("Total Useable Area", ((double)this.GetSurfaceArea(true) - GlobalSettings.Slab.Area));
-            info.Add("Total Useable Area (Including Remnants)", ((double)this.GetSurfaceArea(false) - GlobalSettings.Slab.Area - GlobalSettings.Slab.RemArea));
+            info.Add("Total Useable Area", ((double)this.GetSurfaceArea(true) - this.SlabArea));
+            info.Add("Total Useable Area (Including Remnants)", ((double)this.GetSurfaceArea(false) - this.SlabArea - this.RemnantArea));
 
             //unlocking
             this.UnlockTreeRead();
@@ -887,7 +907,7 @@ namespace TelneVex
                 return;
             // A transaction that recorded no changes is ended here, so InTransaction reports false
             // afterwards.
-            if (this.currentStateChanges.changes.Count == 0)
+            if (this.currentStateChanges.Count == 0)
                 this.EndTransaction();
         }
 
@@ -937,15 +957,15 @@ namespace TelneVex
             {
                 if (!excluded.Contains(node.nestContour))
                 {
-                    BasicPoint queryPoint = node.nestContour.position;
+                    BasicPoint queryPoint = node.nestContour.GetWeightedCenter();
 
                     double distance = 0;
                     // This keeps the smallest distance within tolerance. The contour is excluded
                     // if any row of the point cloud lies within dotTolerance of its position.
                     double min = double.MaxValue;
-                    for (int r = 0; r < pointCloudMatrix.rowCount; r++)
+                    for (int r = 0; r < 4; r++)
                     {
-                        BasicPoint point = pointCloudMatrix.Row3(r);
+                        BasicPoint point = new BasicPoint(pointCloudMatrix[r, 0], pointCloudMatrix[r, 1], pointCloudMatrix[r, 2]);
 
                         distance = queryPoint.DistanceTo(point);
 
@@ -978,12 +998,12 @@ namespace TelneVex
             {
                 if (!excluded.Contains(node.nestContour))
                 {
-                    BasicPoint queryPoint = node.nestContour.position;
+                    BasicPoint queryPoint = node.nestContour.GetWeightedCenter();
                     BasicPoint intersection;
 
                     // The ray is cast from the contour position along the plane normal, so the
                     // distance is measured perpendicular to the plane.
-                    if (plane.RayPlaneIntersection(queryPoint, plane.normal, out intersection))
+                    if (plane.Intersect(queryPoint, plane.Normal, out intersection))
                     {
                         double distance = 0;
                         distance = queryPoint.DistanceTo(intersection);
@@ -995,16 +1015,14 @@ namespace TelneVex
                             // The contour position is added to the intersection point, which is
                             // itself measured from that position, so the picked point is offset
                             // twice from the origin.
-                            localPoint += node.nestContour.position;
+                            localPoint += node.nestContour.GetWeightedCenter();
 
                             NestContour contour = node.nestContour;
 
-                            Pick item = new Pick(new BasicPickRay(new TrilinearVectorFromPoints(localPoint)));
+                            // The pick names the contour; its check geometry (the cutout boundary)
+                            // and its parent's are read from it and from the parts list.
+                            Pick item = new Pick(contour, -1, new BasicPickVector(localPoint + plane.Normal, localPoint), 0);
                             retVal.Add(item);
-                            item.cutOutBoundaryGeometries = contour.GetCheckGeometry().CollectionCopy(true);
-                            // This reads the parent of a top-level node, which is the root, so the
-                            // root must carry check geometry.
-                            item.parentBoundaryGeometries = node.parent.nestContour.checkGeometry.CollectionCopy(true);
 
                             // The caller's list is filled alongside the returned picks, and the
                             // two lists stay in the same order.

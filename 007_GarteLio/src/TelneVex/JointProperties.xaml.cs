@@ -24,8 +24,8 @@ namespace TelneVex
         private JointChangedHandler jointChanged;
         public event JointChangedHandler OnJointChanged
         {
-            add { }
-            remove { }
+            add { jointChanged += value; }
+            remove { jointChanged -= value; }
         }
 
         private bool mustCollapse = false;
@@ -41,12 +41,19 @@ namespace TelneVex
         /// </summary>
         private void UserControl_Unloaded(object sender, EventArgs e)
         {
-            
+            // The panel lets go of its joint and snap support when it leaves the screen.
+            if (jointProperties == null)
+                return;
+            if (jointProperties.Joint != null)
+                jointProperties.Joint.PropertyChanged -= Joint_PropertyChanged;
+            jointProperties.Joint = null;
+            jointProperties.Snap = null;
         }
 
 
         private void Joint_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            jointChanged?.Invoke((Joint)sender);
         }
 
 
@@ -55,10 +62,30 @@ namespace TelneVex
         /// </summary>
         public void SetJoint(Joint j)
         {
+            JointPropertiesViewModel model = Model();
+            if (model.Joint != null)
+                model.Joint.PropertyChanged -= Joint_PropertyChanged;
+            model.Joint = j;
+            if (j != null)
+                j.PropertyChanged += Joint_PropertyChanged;
         }
 
         public void SetJointSupport(SnapSupport s)
         {
+            Model().Snap = s;
+        }
+
+        /// <summary>
+        /// The panel's view model, made and bound on first use.
+        /// </summary>
+        private JointPropertiesViewModel Model()
+        {
+            if (jointProperties == null)
+            {
+                jointProperties = new JointPropertiesViewModel();
+                DataContext = jointProperties;
+            }
+            return jointProperties;
         }
     }
 }

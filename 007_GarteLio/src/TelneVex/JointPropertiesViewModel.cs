@@ -18,6 +18,8 @@ namespace TelneVex
 
         public JointPropertiesViewModel()
         {
+            flipJoint = new DelegateCommand(() => joint?.Flip());
+            switchJoint = new DelegateCommand(() => joint?.Switch());
         }
 
         #endregion
@@ -51,7 +53,7 @@ namespace TelneVex
                     joint.PropertyChanged += OnJointPropertyChanged;
                     // A null name tells WPF that every property changed, so all bound fields
                     // reload from the new joint.
-                    OnPropertyChanged(null);
+                    OnPropertyChanged((string)null);
                 }
             }
         }
@@ -60,30 +62,16 @@ namespace TelneVex
         /// Only joint property names in this list are forwarded to bindings; any other name a joint
         /// raises is dropped.
         /// </summary>
-        readonly List<string> joinerProperties = new List<string>(){"Rotate X", "Rotate Y", "Rotate Z", "X", "Y", "A"};
+        readonly List<string> joinerProperties = new List<string>(){"RotateX", "RotateY", "RotateZ", "MoveX", "MoveY", "MoveZ"};
 
 		public JointType Style
         {
-            get { return joint == null ? JointType.Manual : joint.Type; }
+            get { return joint == null ? JointType.Butt : joint.Style; }
             set
             {
-                if (joint == null || joint.Type == value) return;
+                if (joint == null || joint.Style == value) return;
 
-                // Switching to Auto first centers the joint on the part's first build along X, Y
-                // and A. Without a first build the request is ignored and the type stays as it
-                // was.
-                if (value == JointType.Auto && joint.Part.Build.FirstBuild != null)
-                {
-                    joint.Build.DimensionLocateByCenter(Axis.X, joint.Part.Build.FirstBuild.X);
-                    joint.Build.DimensionLocateByCenter(Axis.Y, joint.Part.Build.FirstBuild.Y);
-                    joint.Build.DimensionLocateByCenter(Axis.A, joint.Part.Build.FirstBuild.A);
-
-                    joint.Type = value;
-                }
-                else if (value == JointType.Manual)
-                {
-                    joint.Type = value;
-                }
+                joint.Style = value;
             }
         }
 
@@ -110,60 +98,69 @@ namespace TelneVex
 
         public Measurement MoveX
         {
-            // MoveZ reads and writes axis A, not Z, while RotateZ uses axis Z.
-            get { return joint == null ? new Measurement(0, Unit.Document) : joint.Build.MeasureLocateByCenter(Axis.X); }
+            get { return joint == null ? new Measurement(new GarviZo.Unit.Millimeter(0)) : new Measurement(joint.MoveX); }
             set
             {
                 if (joint == null) return;
-                // The value is converted to document units before it reaches the build, whatever
-                // unit the binding supplied.
-                joint.Build.DimensionLocateByCenter(Axis.X, value.In(Unit.Document));
+                // The value is converted to the joint's own unit before it reaches the joint,
+                // whatever unit the binding supplied.
+                joint.MoveX = (GarviZo.Unit.Millimeter)((UnitOfMeasurement)value).ConvertTo(typeof(GarviZo.Unit.Millimeter));
             }
         }
         public Measurement MoveY
         {
-            get { return joint == null ? new Measurement(0, Unit.Document) : joint.Build.MeasureLocateByCenter(Axis.Y); }
+            get { return joint == null ? new Measurement(new GarviZo.Unit.Millimeter(0)) : new Measurement(joint.MoveY); }
             set
             {
                 if (joint == null) return;
-                joint.Build.DimensionLocateByCenter(Axis.Y, value.In(Unit.Document));
+                // The value is converted to the joint's own unit before it reaches the joint,
+                // whatever unit the binding supplied.
+                joint.MoveY = (GarviZo.Unit.Millimeter)((UnitOfMeasurement)value).ConvertTo(typeof(GarviZo.Unit.Millimeter));
             }
         }
         public Measurement MoveZ
         {
-            get { return joint == null ? new Measurement(0, Unit.Document) : joint.Build.MeasureLocateByCenter(Axis.A); }
+            get { return joint == null ? new Measurement(new GarviZo.Unit.Millimeter(0)) : new Measurement(joint.MoveZ); }
             set
             {
                 if (joint == null) return;
-                joint.Build.DimensionLocateByCenter(Axis.A, value.In(Unit.Document));
+                // The value is converted to the joint's own unit before it reaches the joint,
+                // whatever unit the binding supplied.
+                joint.MoveZ = (GarviZo.Unit.Millimeter)((UnitOfMeasurement)value).ConvertTo(typeof(GarviZo.Unit.Millimeter));
             }
         }
 
         public Measurement RotateX
         {
-            get { return joint == null ? new Measurement(0, Unit.Document) : joint.Build.MeasureRotateByCenter(Axis.X); }
+            get { return joint == null ? new Measurement(new GarviZo.Unit.Degree(0)) : new Measurement(joint.RotateX); }
             set
             {
                 if (joint == null) return;
-                joint.Build.DimensionRotateByCenter(Axis.X, value.In(Unit.Document));
+                // The value is converted to the joint's own unit before it reaches the joint,
+                // whatever unit the binding supplied.
+                joint.RotateX = (GarviZo.Unit.Degree)((UnitOfMeasurement)value).ConvertTo(typeof(GarviZo.Unit.Degree));
             }
         }
         public Measurement RotateY
         {
-            get { return joint == null ? new Measurement(0, Unit.Document) : joint.Build.MeasureRotateByCenter(Axis.Y); }
+            get { return joint == null ? new Measurement(new GarviZo.Unit.Degree(0)) : new Measurement(joint.RotateY); }
             set
             {
                 if (joint == null) return;
-                joint.Build.DimensionRotateByCenter(Axis.Y, value.In(Unit.Document));
+                // The value is converted to the joint's own unit before it reaches the joint,
+                // whatever unit the binding supplied.
+                joint.RotateY = (GarviZo.Unit.Degree)((UnitOfMeasurement)value).ConvertTo(typeof(GarviZo.Unit.Degree));
             }
         }
         public Measurement RotateZ
         {
-            get { return joint == null ? new Measurement(0, Unit.Document) : joint.Build.MeasureRotateByCenter(Axis.Z); }
+            get { return joint == null ? new Measurement(new GarviZo.Unit.Degree(0)) : new Measurement(joint.RotateZ); }
             set
             {
                 if (joint == null) return;
-                joint.Build.DimensionRotateByCenter(Axis.Z, value.In(Unit.Document));
+                // The value is converted to the joint's own unit before it reaches the joint,
+                // whatever unit the binding supplied.
+                joint.RotateZ = (GarviZo.Unit.Degree)((UnitOfMeasurement)value).ConvertTo(typeof(GarviZo.Unit.Degree));
             }
         }
 
@@ -188,7 +185,7 @@ namespace TelneVex
                     snap.Refreshed += OnSnapRefreshed;
                     // A new snap can change every displayed value, so all bindings are refreshed
                     // at once.
-                    OnPropertyChanged(null);
+                    OnPropertyChanged((string)null);
                 }
             }
         }
@@ -220,7 +217,7 @@ namespace TelneVex
         {
             if (joint == null) return;
 
-            Style = joint.Type;
+            Style = joint.Style;
         }
         private void ClearNativeJoint()
         {

@@ -5,9 +5,17 @@ namespace TelneVex
 {
     public class Marker : BasicLocation
     {
+        public Marker()
+        {
+        }
+
+        public Marker(BasicPoint p) : base(p)
+        {
+        }
+
         /// <summary>
-        /// Converting any BasicPoint yields null.
+        /// A point becomes a marker at that point.
         /// </summary>
-        public static implicit operator Marker(BasicPoint p) => null;
+        public static implicit operator Marker(BasicPoint p) => new Marker(p);
     }
 }

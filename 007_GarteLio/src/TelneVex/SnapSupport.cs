@@ -118,12 +118,18 @@ public partial class SnapSupport : BindableBase
 		{
 			return;
 		}
-		// Each surface is added to Groups with smartAdd and subscribed to its gnomon;
+		// Each picked part is added to Groups (in a group of its own unless it is grouped
+		// already) and gets a gnomon on its working plane that this support listens to;
 		// DestroyGnomons must walk the same list to remove both.
-		foreach (FenreLor.Surface surface in pickList.SurfaceList)
+		foreach (NestContour surface in PickedSurfaces)
 		{
-			Groups?.Add(surface, smartAdd: true);
-			surface.Gnomon.PropertyChanged += PropertyChangedHandler;
+			if (Groups != null && !Groups.FindIDInGroups(surface.UniqueID))
+			{
+				Groups.Group(new List<int> { surface.UniqueID });
+			}
+			Gnomon gnomon = new Gnomon(surface.WorkingPlane, BasicVector.UnitX, 1.0);
+			gnomons[surface] = gnomon;
+			gnomon.PropertyChanged += PropertyChangedHandler;
 		}
 	}
 
@@ -133,17 +139,21 @@ public partial class SnapSupport : BindableBase
 		{
 			return;
 		}
-		foreach (FenreLor.Surface surface in pickList.SurfaceList)
+		foreach (NestContour surface in PickedSurfaces)
 		{
-			Gnomon gnomon = surface.Gnomon;
-			int groupIndex = gnomon.IndexOfGroup();
-			// IndexOfGroup returns -1 when the gnomon's parent is in no group, and indexing Groups
+			if (!gnomons.TryGetValue(surface, out Gnomon gnomon))
+			{
+				continue;
+			}
+			int groupIndex = Groups?.Groups.FindIndex(group => group.Contains(surface.UniqueID)) ?? -1;
+			// The index is -1 when the gnomon's part is in no group, and indexing Groups
 			// with that would fail.
 			if (groupIndex != -1)
 			{
-				Groups?.Groups[groupIndex].Remove(gnomon.Parent);
+				Groups?.Groups[groupIndex].Remove(surface.UniqueID);
 			}
 			gnomon.PropertyChanged -= PropertyChangedHandler;
+			gnomons.Remove(surface);
 		}
 	}
 
@@ -161,19 +171,22 @@ public partial class SnapSupport : BindableBase
 		{
 			return;
 		}
-		x = gnomon.Change.TranslateX.DoubleValue;
-		y = gnomon.Change.TranslateY.DoubleValue;
-		a = gnomon.Change.AngleZ.Degree.DoubleValue;
-		angleX = gnomon.Change.AngleX;
-		angleY = gnomon.Change.AngleY;
-		angleZ = gnomon.Change.AngleZ;
-		// Centered correction replaces the translation with x minus the parent's top-left, e.g.
+		// The change is read from the gnomon's working transform: its translation and its turns
+		// about the three axes.
+		BasicMatrix change = gnomon.WorkingTransform;
+		x = change[0, 3];
+		y = change[1, 3];
+		angleX = new Unit.Degree(System.Math.Atan2(change[2, 1], change[2, 2]) * 180.0 / System.Math.PI);
+		angleY = new Unit.Degree(System.Math.Asin(-System.Math.Max(-1.0, System.Math.Min(1.0, change[2, 0]))) * 180.0 / System.Math.PI);
+		angleZ = new Unit.Degree(System.Math.Atan2(change[1, 0], change[0, 0]) * 180.0 / System.Math.PI);
+		a = angleZ.DoubleValue;
+		// Centered correction replaces the translation with x minus the part's top-left, e.g.
 		// top-left X 10 and change 4 give x = -6.
-		if (CenteredCorrection)
+		NestContour parent = GnomonPart(gnomon);
+		if (CenteredCorrection && parent != null)
 		{
-			BasicPoint topLeft = gnomon.Parent.DrawPolygon.TopLeft;
+			BasicPoint topLeft = new BasicPoint(parent.WorkingBounds.MinX, parent.WorkingBounds.MaxY);
 			double offsetX = topLeft.X - x;
-			topLeft = gnomon.Parent.DrawPolygon.TopLeft;
 			double offsetY = topLeft.Y - y;
 			x = 0.0 - offsetX;
 			y = 0.0 - offsetY;
