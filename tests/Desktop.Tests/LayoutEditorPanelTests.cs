@@ -117,5 +117,39 @@ namespace Desktop.Tests
             Assert.False(tree.HasCollision(a));
             Assert.Null(tree.FindContour(b.UniqueID));
         }
+        [Fact]
+        public void ATreeAdditionIsUndoneAndRedoneThroughItsTransaction()
+        {
+            var tree = new ContourTree();
+            NestContour part = Part(0, 0, 10, 10);
+            part.UniqueID = 7;
+            var changes = new CalvoTia.CompositeStateChange();
+            tree.StartTransaction(changes);
+            tree.AddContour(part, 0);
+            tree.EndTransaction();
+            Assert.Equal(1, changes.Count);
+
+            CalvoTia.AbstractStateChange change = changes[0];
+            Assert.True(tree.Revert(change));
+            Assert.Null(tree.FindContour(7));
+            Assert.True(tree.Repeat(ref change));
+            Assert.Same(part, tree.FindContour(7).nestContour);
+        }
+
+        [Fact]
+        public void SnapSupportStepsOnlyThroughTheSelectedContoursAndResetsToTheFirst()
+        {
+            var snap = new SnapSupport(new FenreLor.PickList(), new ContourTree());
+            snap.SnappedIndex = 1;
+            Assert.Equal(0, snap.SnappedIndex);
+            snap.SetSelectedContours(new List<NestContour> { Part(0, 0, 1, 1), Part(2, 2, 3, 3) });
+            snap.SnappedIndex = 1;
+            Assert.Equal(1, snap.SnappedIndex);
+            snap.SnappedIndex = 2;
+            Assert.Equal(1, snap.SnappedIndex);
+            snap.ResetSnap();
+            Assert.Equal(0, snap.SnappedIndex);
+            Assert.False(snap.SnapValid);
+        }
     }
 }

@@ -932,19 +932,44 @@ namespace TelneVex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Update(AbstractStateChange change)
         {
-            return false;
+            change.target = this;
+            if (!this.Apply(change, false))
+                return false;
+            if (this.InTransaction())
+                this.currentStateChanges.Add(change);
+            return true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Revert(AbstractStateChange change)
         {
-            return false;
+            return this.Apply(change, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Repeat(ref AbstractStateChange change)
         {
-            return false;
+            return this.Apply(change, false);
+        }
+
+        /// <summary>
+        /// Adds or removes the contour of an add/remove change (reverting swaps the two); the replay
+        /// itself is not recorded in the open transaction.
+        /// </summary>
+        private bool Apply(AbstractStateChange change, bool revert)
+        {
+            ContourAddRemoveChange addRemove = change as ContourAddRemoveChange;
+            if (addRemove == null || addRemove.contour == null)
+                return false;
+            CompositeStateChange recording = this.currentStateChanges;
+            this.currentStateChanges = null;
+            bool done = addRemove.isAdd != revert
+                ? this.AddContour(addRemove.contour, addRemove.parentID, addRemove.nodeIndex)
+                : this.DeleteContour(addRemove.contour.UniqueID);
+            this.currentStateChanges = recording;
+            if (done)
+                this.PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(null));
+            return done;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -77,8 +77,14 @@ public partial class SnapSupport : BindableBase
 		SnapDown();
 	}
 
+	/// <summary>
+	/// Drops the snap: no valid snap, the first selected contour, and the joint's snap offsets cleared.
+	/// </summary>
 	public void ResetSnap()
 	{
+		snapValid = false;
+		snappedIndex = 0;
+		CurrentJoint?.ResetSnap();
 	}
 
 	public void StartSnapping()
@@ -195,8 +201,13 @@ public partial class SnapSupport : BindableBase
 
 	public bool SnapValid => snapValid;
 
+	/// <summary>
+	/// The contours to snap between, in order; snapping starts again at the first.
+	/// </summary>
 	public void SetSelectedContours(List<NestContour>? selected)
 	{
+		SelectedContours = selected?.ConvertAll(contour => new ContourTree.Entry(contour));
+		snappedIndex = 0;
 	}
 
 	internal List<ContourTree.Entry>? SelectedContours { get; private set; }
@@ -240,6 +251,10 @@ public partial class SnapSupport : BindableBase
 
 	public void ResetDrawFlags()
 	{
+		DrewBasePreviewSurface = false;
+		DrewWorkingPreviewSurface = false;
+		DrewBaseLayoutSurface = false;
+		DrewWorkingLayoutSurface = false;
 	}
 
 	public bool DrewBasePreviewSurface { get; private set; }
