@@ -35,37 +35,27 @@ namespace TelneVex
         }
 
         /// <summary>
-        /// Reads taken while this thread already holds the tree: they neither enter nor leave the lock.
-        /// </summary>
-        private int nestedReads;
-
-        /// <summary>
-        /// Takes the read lock; a thread that already holds the tree (reading or modifying) reads on.
-        /// The reason names the caller's job.
+        /// Takes the read lock; the lock is recursive, so a thread that already holds the tree
+        /// (reading or modifying) reads on. The reason names the caller's job.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void LockTreeRead(string reason)
         {
-            if (this.containerLocker.IsReadLockHeld || this.containerLocker.IsWriteLockHeld)
-                this.nestedReads++;
-            else
-                this.containerLocker.EnterReadLock();
+            this.containerLocker.EnterReadLock();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UnlockTreeRead()
         {
-            if (this.nestedReads > 0)
-                this.nestedReads--;
-            else if (this.containerLocker.IsReadLockHeld)
+            // Reset may have replaced the lock while it was held; only a lock this thread holds is left.
+            if (this.containerLocker.IsReadLockHeld)
                 this.containerLocker.ExitReadLock();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void LockTreeModification(string reason)
         {
-            if (!this.containerLocker.IsWriteLockHeld)
-                this.containerLocker.EnterWriteLock();
+            this.containerLocker.EnterWriteLock();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

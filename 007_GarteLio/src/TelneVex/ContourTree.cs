@@ -51,7 +51,7 @@ namespace TelneVex
         {
             // The root holds the slab's outline, which the walks read like any other node's contour.
             this.root = new ContourNode { nestContour = new SlabNestContour() };
-            this.containerLocker = new ReaderWriterLockSlim();
+            this.containerLocker = new ReaderWriterLockSlim(LockRecursionPolicy.SupportsRecursion);
             this.collideWithCheckGeometry = false;
             this.checkGeometryAction = "ReportPartCheckGeometryAction".Localized();
             this.checkGeometryAffectorName = "ReportCheckGeometryAffectorName_1".Localized();
@@ -94,7 +94,7 @@ namespace TelneVex
             this.root = new ContourNode { nestContour = new SlabNestContour() };
             // A new lock object replaces the one Clear took, so UnlockTreeModification then runs
             // against the fresh lock, not the one that was acquired.
-            this.containerLocker = new ReaderWriterLockSlim();
+            this.containerLocker = new ReaderWriterLockSlim(LockRecursionPolicy.SupportsRecursion);
             this.collideWithCheckGeometry = false;
             this.checkGeometryAction = "ReportPartCheckGeometryAction".Localized();
             this.checkGeometryAffectorName = "ReportCheckGeometryAffectorName_1".Localized();
