@@ -151,5 +151,22 @@ namespace Desktop.Tests
             Assert.Equal(0, snap.SnappedIndex);
             Assert.False(snap.SnapValid);
         }
+        [Fact]
+        public void MovementSettingsStartFromDefaultsAndTakeTheSawListBack()
+        {
+            var manager = new MovementSettingsManager(new ServiceContracts.GallevanDBDataContext("Data Source=none"), "tester");
+            MovementSettings settings = manager.LoadSettings();
+            Assert.Single(settings.Saws);
+            Assert.Equal(0, settings.SelectedSawIndex);
+            Assert.Equal(-1, settings.SelectedTransformIndex);
+
+            BindingList<SawParameters> saws = manager.GetSawsBindingList(settings);
+            saws.Add(SawParameters.CreateNestSaw());
+            manager.UpdateSawsFromBindingList(settings, saws);
+            Assert.Equal(2, settings.Saws.Count);
+            manager.UpdateSawsFromBindingList(settings, new BindingList<SawParameters>());
+            Assert.Single(settings.Saws);
+            Assert.True(manager.SaveSettings(settings));
+        }
     }
 }

@@ -3,8 +3,11 @@ using System.ComponentModel;
 using ServiceContracts;
 using System;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
+using System.Text;
 using System.Xml.Serialization;
+using Newtonsoft.Json;
 
 namespace TelneVex
 {
@@ -16,13 +19,18 @@ namespace TelneVex
         private readonly UserDataStorage _storage;
 
         /// <summary>
+        /// The user datum the settings are kept in.
+        /// </summary>
+        private const string SettingsDatum = "TelneVexUserSettings";
+
+        /// <summary>
         /// Initializes manager with User-scope storage (falls back to Company if User not found).
         /// </summary>
         public MovementSettingsManager(ServiceContracts.GallevanDBDataContext database, string username = null)
         {
-            // Storage is bound to the given user and the TelneVex file category for the life
-            // of the manager.
-            _storage = new UserDataStorage(database, username, FileCategoryType.TelneVex);
+            // Storage is bound to the given user for the life of the manager; the settings are
+            // its TelneVex datum.
+            _storage = new UserDataStorage(database, null, username);
         }
 
         /// <summary>
@@ -59,14 +67,14 @@ namespace TelneVex
         /// <returns>True if save succeeded</returns>
         public bool SaveSettings(MovementSettings settings, bool commitImmediately = true)
         {
-            // Always reports success without looking at the arguments.
-            return true;
+            // Stored as JSON, as the settings' own attributes ask.
+            byte[] data = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(settings));
+            return _storage.SetUserDataStream(SettingsDatum, new MemoryStream(data), false, commitImmediately);
         }
 
         private MovementSettings LoadFromStorage()
         {
-            ValPackage validationPackage;
-            byte[] data = _storage.LoadTelneVexUserSettings(out validationPackage);
+            byte[] data = _storage.GetUserDataStream(SettingsDatum)?.ToArray();
 
             // A missing or zero-length blob counts as "nothing stored" and leads to defaults.
             if (data == null || data.Length == 0)
@@ -76,7 +84,7 @@ namespace TelneVex
             // to defaults.
             try
             {
-                MovementSettings settings = DataStorageSerializer.Deserialize<MovementSettings>(data);
+                MovementSettings settings = JsonConvert.DeserializeObject<MovementSettings>(Encoding.UTF8.GetString(data));
 
                 if (settings != null)
                 {
@@ -96,8 +104,7 @@ namespace TelneVex
         /// </summary>
         public BindingList<SawParameters> GetSawsBindingList(MovementSettings settings)
         {
-            // Always returns null; callers must handle a null list.
-            return null;
+            return new BindingList<SawParameters>(settings.Saws ?? new System.Collections.Generic.List<SawParameters>());
         }
 
         /// <summary>
@@ -105,6 +112,8 @@ namespace TelneVex
         /// </summary>
         public void UpdateSawsFromBindingList(MovementSettings settings, BindingList<SawParameters> saws)
         {
+            settings.Saws = saws.ToList();
+            settings.Validate();
         }
     }
 }
