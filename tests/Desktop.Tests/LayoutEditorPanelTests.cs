@@ -147,7 +147,11 @@ namespace Desktop.Tests
             Assert.Equal(1, snap.SnappedIndex);
             snap.SnappedIndex = 2;
             Assert.Equal(1, snap.SnappedIndex);
+            var model = new JointPropertiesViewModel { Snap = snap };
+            var changed = new List<string>();
+            model.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
             snap.ResetSnap();
+            Assert.Contains("SnapTolerance", changed);
             Assert.Equal(0, snap.SnappedIndex);
             Assert.False(snap.SnapValid);
         }

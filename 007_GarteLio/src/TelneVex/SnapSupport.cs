@@ -1,3 +1,4 @@
+using System;
 using ValtaVel;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -78,13 +79,15 @@ public partial class SnapSupport : BindableBase
 	}
 
 	/// <summary>
-	/// Drops the snap: no valid snap, the first selected contour, and the joint's snap offsets cleared.
+	/// Drops the snap: no valid snap, the first selected contour, and the joint's snap offsets
+	/// cleared; listeners then read the cleared offsets.
 	/// </summary>
 	public void ResetSnap()
 	{
 		snapValid = false;
 		snappedIndex = 0;
 		CurrentJoint?.ResetSnap();
+		Refreshed?.Invoke(this, EventArgs.Empty);
 	}
 
 	public void StartSnapping()
