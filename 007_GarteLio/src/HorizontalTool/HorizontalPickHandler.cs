@@ -48,8 +48,8 @@ namespace HorizontalTool
         {
             get
             {
-                // Null means no type constraints are declared for the pick.
-                return null;
+                // One straight edge.
+                return oneLineConstraint;
             }
         }
 

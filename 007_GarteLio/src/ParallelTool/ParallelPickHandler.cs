@@ -50,8 +50,8 @@ namespace ParallelTool
         {
             get
             {
-                // Null means no type constraints are declared for either pick.
-                return null;
+                // The moving edge, then the stationary edge: both straight edges.
+                return twoLinesConstraints;
             }
         }
 

@@ -48,8 +48,8 @@ namespace PerpendicularTool
         {
             get
             {
-                // Null means no type constraints are declared for either pick.
-                return null;
+                // The moving edge, then the stationary edge: both straight edges.
+                return twoLinesConstraints;
             }
         }
 
