@@ -60,13 +60,13 @@ namespace TelneVex
         [Category("Custom"), Description("Enable/disable polyline delete button")]
         public bool DeletePolyBtnEnabled
         {
-            // Always reports enabled and ignores assignments.
             get
             {
-                return true;
+                return btnDeleteRemnants.Enabled;
             }
             set
             {
+                btnDeleteRemnants.Enabled = value;
             }
         }
 
