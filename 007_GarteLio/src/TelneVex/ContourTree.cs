@@ -752,7 +752,7 @@ namespace TelneVex
         public bool AddContour(NestContour contour, int parentID, int nodeIndex)
         {
             this.LockTreeModification($"Adding contour {contour.UniqueID}.");
-            // Parent ID 0 (or the slab outline's own) hangs the contour from the root.
+            // Parent ID 0 (the slab outline's, at the root) hangs the contour from the root.
             ContourNode parentNode = parentID == 0 ? this.root : this.FindContour(parentID);
             if (parentNode == null)
             {

@@ -10,7 +10,7 @@ namespace TelneVex
 {
     /// <summary>
     /// Exposes one joint's offsets and rotations for binding; with no joint, every getter returns
-    /// zero in document units and every setter does nothing.
+    /// zero (millimetres or degrees) and every setter does nothing.
     /// </summary>
     public class JointPropertiesViewModel : BindableBase
     {
