@@ -57,6 +57,19 @@ namespace Desktop.Tests
                 Assert.False(panel.DeletePolyBtnEnabled);
             }
         }
+
+        [Fact]
+        public void ARemnantIsSavedAsItsOutlinePointsAndTheSlabOutlineIsNotARemnant()
+        {
+            var outline = new SlabNestContour(new List<FenreLor.ContourPoint> { new FenreLor.ContourPoint(0, 0), new FenreLor.ContourPoint(3000, 0) });
+            var remnant = new NestContour { points = new List<FenreLor.ContourPoint> { new FenreLor.ContourPoint(10, 20), new FenreLor.ContourPoint(30, 40) } };
+            Assert.True(outline.IsOuterContour);
+            Assert.False(remnant.IsOuterContour);
+
+            string json = GarteLio.Database.ProductionRemnantListAsJSON(new List<NestContour> { remnant });
+            Assert.Contains("\"x\":30.0", json);
+            Assert.Contains("\"y\":40.0", json);
+        }
         [Fact]
         public void TheJointPanelModelShowsAndEditsTheJointOffsetsTurnsAndStyle()
         {
