@@ -6,6 +6,8 @@ using System.Data.Entity;
 using System.Data.Linq;
 using System.Data.Sql;
 
+using Linq = System.Data.Linq.Mapping;
+
 namespace GarteLio.GallevanDatabase
 {
     /// <summary>
@@ -13,24 +15,31 @@ namespace GarteLio.GallevanDatabase
     /// JobUID.
     /// </summary>
     [Table("Attachments.Jobs")]
+    [Linq.Table(Name = "Attachments.Jobs")]
     public class AttachmentJob
     {
         [Key]
+        [Linq.Column(IsPrimaryKey = true)]
         public Guid AttachmentID { get; set; }
+        [Linq.Column]
         public Guid JobUID { get; set; }
         [StringLength(32)]
+        [Linq.Column]
         public string Name { get; set; }
         [Required]
         [StringLength(256)]
+        [Linq.Column]
         public string Value { get; set; }
         /// <summary>
         /// New attachments count as links unless the caller sets this to false.
         /// </summary>
+        [Linq.Column]
         public bool Link { get; set; } = true;
         /// <summary>
         /// Stored as a date column, so any time of day is dropped on save.
         /// </summary>
         [Column(TypeName = "date")]
+        [Linq.Column]
         public DateTime CreationDate { get; set; }
 
         public AttachmentJob()

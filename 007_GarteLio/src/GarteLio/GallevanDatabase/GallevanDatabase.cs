@@ -10,6 +10,8 @@ using System.Xml.Serialization;
 using Prism.Mvvm;
 using GarviZo;
 
+using Linq = System.Data.Linq.Mapping;
+
 namespace GarteLio.GallevanDatabase
 {
    /// <summary>
@@ -71,9 +73,11 @@ namespace GarteLio.GallevanDatabase
    /// <summary>
    /// Application user; jobs point at the user that owns them.
    /// </summary>
+   [Linq.Table(Name = "dbo.Users")]
    public class User
    {
       [System.ComponentModel.DataAnnotations.Key]
+      [Linq.Column(IsPrimaryKey = true)]
       public Guid UserID { get; set; }
 
       public virtual ICollection<Job> Jobs { get; set; }

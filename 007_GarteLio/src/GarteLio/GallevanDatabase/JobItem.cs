@@ -15,9 +15,12 @@ using System.Xml.Linq;
 using System.Xml.Serialization;
 using Point = FenreLor.ContourPoint;
 
+using Linq = System.Data.Linq.Mapping;
+
 namespace GarteLio.GallevanDatabase
 {
     [Table("JobItems")]
+    [Linq.Table(Name = "dbo.JobItems")]
     public partial class JobItem
     {
 
@@ -27,15 +30,21 @@ namespace GarteLio.GallevanDatabase
         /// JobItemUID.
         /// </summary>
         [Key]
+        [Linq.Column(IsPrimaryKey = true)]
         public Guid JobItemID { get; set; }
+        [Linq.Column]
         public Guid JobUID { get; set; }
         [StringLength(64)]
+        [Linq.Column]
         public string Description { get; set; }
         [StringLength(32)]
+        [Linq.Column]
         public string State { get; set; }
 
+        [Linq.Column]
         public int? Ordinal { get; set; }
         [Column(TypeName = "date")]
+        [Linq.Column]
         public DateTime CreationDate { get; set; }
 
         /// <summary>
@@ -43,6 +52,7 @@ namespace GarteLio.GallevanDatabase
         /// been saved.
         /// </summary>
         [DatabaseGenerated(DatabaseGeneratedOption.Identity)]
+        [Linq.Column(IsDbGenerated = true)]
         public int BarcodeID { get; set; }
 
 
@@ -717,14 +727,19 @@ namespace GarteLio.GallevanDatabase
         /// <summary>
         /// The job item's reference GUID, the ID that is typed or passed to open it.
         /// </summary>
+        [Linq.Column]
         public Guid WWRef { get; set; }
+        [Linq.Column]
         public byte[] Thumbnail1 { get; set; }
         /// <summary>
         /// Set when the item belongs to a quote or is a child of another item; such items are not
         /// offered as jobs.
         /// </summary>
+        [Linq.Column]
         public string Quote { get; set; }
+        [Linq.Column]
         public string ParentID { get; set; }
+        [Linq.Column]
         public bool Complete { get; set; }
 
         public enum DecorationStyle

@@ -2,6 +2,8 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
+using Linq = System.Data.Linq.Mapping;
+
 namespace GarteLio.GallevanDatabase
 {
     /// <summary>
@@ -9,12 +11,14 @@ namespace GarteLio.GallevanDatabase
     /// state in SlabStateResult.
     /// </summary>
     [Table("LayoutStatusChange")]
+    [Linq.Table(Name = "dbo.LayoutStatusChange")]
     public class LayoutStatusChange
     {
         public LayoutStatusChange()
         {
         }
 
+        [Linq.Column(IsPrimaryKey = true)]
         public Guid LayoutStatusChangeID { get; set; }
 
         /// <summary>
@@ -22,14 +26,17 @@ namespace GarteLio.GallevanDatabase
         /// </summary>
         [Required]
         [StringLength(32)]
+        [Linq.Column]
         public string StateFrom { get; set; }
 
         [Required]
         [StringLength(32)]
+        [Linq.Column]
         public string StateTo { get; set; }
 
         [Required]
         [StringLength(32)]
+        [Linq.Column]
         public string SlabStateResult { get; set; }
     }
 }

@@ -3,12 +3,15 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 
+using Linq = System.Data.Linq.Mapping;
+
 namespace GarteLio.GallevanDatabase
 {
     /// <summary>
     /// One line of a purchase order; PurchaseOrderUID ties it to its order and LineIndex gives its
     /// position within that order.
     /// </summary>
+    [Linq.Table(Name = "dbo.PurchaseOrderLineItems")]
     public class PurchaseOrderLineItem
     {
 		private Guid _PurchaseOrderLineItemID;
@@ -26,10 +29,13 @@ namespace GarteLio.GallevanDatabase
 		private System.String _UnitCost;
 		private System.Collections.Generic.ICollection<GarteLio.GallevanDatabase.PurchaseOrderLineItemSlab> _PurchaseOrderLineItemSlabs;
 
+		[Linq.Column(IsPrimaryKey = true)]
 		public Guid PurchaseOrderLineItemID
 		{ get => this._PurchaseOrderLineItemID; set => this._PurchaseOrderLineItemID = value; }
+		[Linq.Column]
 		public Guid PurchaseOrderUID
 		{ get => this._PurchaseOrderUID; set => this._PurchaseOrderUID = value; }
+		[Linq.Column]
 		public System.Guid? ProductUID
 		{ get => this._ProductUID; set => this._ProductUID = value; }
 
@@ -38,10 +44,12 @@ namespace GarteLio.GallevanDatabase
 		/// directly would mix units with LengthMeter.
 		/// </summary>
 		[Obsolete("Length should not be directly accessed; it is only for EF serialization. Use LengthMeter instead.")]
+		[Linq.Column]
 		public System.Single Length
 		{ get => this._Length; set => this._Length = value; }
 
 		[Obsolete("Width should not be directly accessed; it is only for EF serialization. Use WidthMeter instead.")]
+		[Linq.Column]
 		public System.Single Width
 		{ get => this._Width; set => this._Width = value; }
 
@@ -59,8 +67,10 @@ namespace GarteLio.GallevanDatabase
 		public Meter WidthMeter { get => Meter.Feet(this._Width); set => this._Width = Meter.Feet(value); }
 
 		[Column(TypeName = "money")]
+		[Linq.Column]
 		public System.Decimal LineTotal
 		{ get => this._LineTotal; set => this._LineTotal = value; }
+		[Linq.Column]
 		public System.Int32 Quantity { get => this._Quantity; set => this._Quantity = value; }
 
 		public virtual GarteLio.GallevanDatabase.PurchaseOrder PurchaseOrder
@@ -70,7 +80,9 @@ namespace GarteLio.GallevanDatabase
 		/// Auto-property with no backing field, unlike the other members of this class.
 		/// </summary>
 		public virtual GarteLio.GallevanDatabase.VendorProduct VendorProduct { get; set; }
+		[Linq.Column]
 		public System.Int32 LineIndex { get => this._LineIndex; set => this._LineIndex = value; }
+		[Linq.Column]
 		public System.String UnitCost { get => this._UnitCost; set => this._UnitCost = value; }
 
 		public virtual System.Collections.Generic.ICollection<GarteLio.GallevanDatabase.PurchaseOrderLineItemSlab> PurchaseOrderLineItemSlabs

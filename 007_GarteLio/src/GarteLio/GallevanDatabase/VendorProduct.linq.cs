@@ -14,40 +14,55 @@ using System.Drawing;
 using PelleVio;
 using Newtonsoft.Json;
 
+using Linq = System.Data.Linq.Mapping;
+
 namespace GarteLio.GallevanDatabase
 {
+    [Linq.Table(Name = "dbo.VendorProducts")]
     public partial class VendorProduct : CalvoTia.ExpandingStateChangeOriginator, IDisposable
     {
         [Key()]
+        [Linq.Column(IsPrimaryKey = true)]
         public Guid ProductID { get; set; }
 
+        [Linq.Column]
         public Guid? VendorUID { get; set; }
 
         [StringLength(32)]
+        [Linq.Column]
         public string Type { get; set; }
 
         [StringLength(32)]
+        [Linq.Column]
         public string Name { get; set; }
 
         [StringLength(32)]
+        [Linq.Column]
         public string CommonName { get; set; }
 
+        [Linq.Column]
         public Guid? TemplateUID { get; set; }
 
         [StringLength(32)]
+        [Linq.Column]
         public string Thickness { get; set; }
 
+        [Linq.Column]
         public float Length { get; set; }
 
+        [Linq.Column]
         public float Width { get; set; }
 
         [StringLength(32)]
+        [Linq.Column]
         public string CostUnit { get; set; }
 
         [Column(TypeName = "smallmoney")]
+        [Linq.Column]
         public decimal? Cost { get; set; }
 
         [StringLength(16)]
+        [Linq.Column]
         public string PriceGroup { get; set; }
 
         public virtual ICollection<PurchaseOrderLineItem> PurchaseOrderLineItems { get; set; }

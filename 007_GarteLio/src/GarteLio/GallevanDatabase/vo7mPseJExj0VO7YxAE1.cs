@@ -4,6 +4,8 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Collections.Generic;
 
+using Linq = System.Data.Linq.Mapping;
+
 
 namespace GarteLio.GallevanDatabase
 {
@@ -95,6 +97,7 @@ namespace GarteLio.GallevanDatabase
 		{
 		}
 	}
+	[Linq.Table(Name = "dbo.Resellers")]
 	public class Reseller
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -107,6 +110,7 @@ namespace GarteLio.GallevanDatabase
 		/// resellers left at Guid.Empty collides on the key.
 		/// </summary>
 		[Key]
+		[Linq.Column(IsPrimaryKey = true)]
 		public Guid ResellerID
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -115,6 +119,7 @@ namespace GarteLio.GallevanDatabase
 			set;
 		}
 
+		[Linq.Column]
 		public Guid ContactInfoUID
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -124,6 +129,7 @@ namespace GarteLio.GallevanDatabase
 		}
 
 		[StringLength(32)]
+		[Linq.Column]
 		public string ID
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -133,6 +139,7 @@ namespace GarteLio.GallevanDatabase
 		}
 
 		[StringLength(32)]
+		[Linq.Column]
 		public string Type
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
