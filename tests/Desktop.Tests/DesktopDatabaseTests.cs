@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Data.Linq;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
+using GarteLio.GallevanDatabase;
+using GarviZo;
+using PririRen;
 using Xunit;
 using Context = ServiceContracts.GallevanDBDataContext;
 
@@ -29,6 +34,16 @@ namespace Desktop.Tests
                 Assert.Contains("FROM [Attachments].[Jobs]", db.GetCommand(db.AttachmentsJobs).CommandText);
                 Assert.Contains("FROM [dbo].[PurchaseOrderLineItems]", db.GetCommand(db.PurchaseOrderLineItems).CommandText);
             }
+        }
+
+        [Fact]
+        public void ADatabaseSlabContainsABoxInsideItsTraceOnly()
+        {
+            var slab = (DBSlab)FormatterServices.GetUninitializedObject(typeof(DBSlab));
+            typeof(DBSlab).GetField("trace", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(slab, new List<List<BasicPoint>> { new List<BasicPoint> { new BasicPoint(0, 0), new BasicPoint(3000, 0), new BasicPoint(3000, 2000) } });
+            Assert.Equal(3000, slab.WorkingBounds.Width);
+            Assert.True(slab.Contains(new BoundingBox(10, 10, 500, 500)));
+            Assert.False(slab.Contains(new BoundingBox(2900, 10, 3100, 500)));
         }
     }
 }

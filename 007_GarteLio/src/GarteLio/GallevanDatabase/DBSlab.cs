@@ -2256,6 +2256,12 @@ namespace GarteLio.GallevanDatabase
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected bool RestorePartialRes()
         {
+            // The partial-res bitmap SavePartialRes wrote; without it the slab loads as it is.
+            string bitmapFileName = FileHelper.GetPathCombinePreQualified(Database.GetSetting("FileLocation"), StoragePathExtraData, string.Format("PartialRes.png"));
+            if (File.Exists(bitmapFileName))
+            {
+                PartialRes = new EditableBitmap(bitmapFileName);
+            }
             return true; // Do not show an error for an optional bitmap
         }
 
@@ -2747,13 +2753,15 @@ namespace GarteLio.GallevanDatabase
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                // The bounds of the slab's trace; empty while it has none.
+                return Trace == null ? new BoundingBox(0, 0, 0, 0) : new BoundingBox(Trace.SelectMany(points => points));
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Contains(BoundingBox test)
         {
-            return false;
+            BoundingBox bounds = WorkingBounds;
+            return bounds.ContainsPoint(test.min) && bounds.ContainsPoint(test.max);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public List<Contour> GetContours()
