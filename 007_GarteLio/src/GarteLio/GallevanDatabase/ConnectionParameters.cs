@@ -231,6 +231,10 @@ namespace GarteLio.GallevanDatabase
             }
             set
             {
+                server = value.DataSource;
+                catalog = value.InitialCatalog;
+                username = value.UserID;
+                password = value.Password;
             }
         }
 
