@@ -56,8 +56,10 @@ public partial class SlabtributeDefinitionSet
         // Duplicates can only be seen once defaults and customs share one list, so this must
         // follow the AddRange.
         ClearDupes();
+        _choicesIgnored = ignoreSlabtributeChoices;
         if (!ignoreSlabtributeChoices)
         {
+            LoadStoredChoices(database);
             BuildSlabtributeChoices(null, null);
         }
         // A definition counts as inconsistent when its own Name differs from its Slabtribute's
@@ -318,6 +320,32 @@ public partial class SlabtributeDefinitionSet
         return true;
     }
 
+    /// <summary>
+    /// Gives each definition its stored choices in ordinal order, a choice with a parent among
+    /// its parent's children; nothing is read without a database or definitions.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void LoadStoredChoices(GallevanDBDataContext? database)
+    {
+        if (database == null || SlabtributeDefinitions.Count == 0)
+        {
+            return;
+        }
+        List<GallevanDatabase.SlabtributeChoice> rows = database.SlabtributeChoices.OrderBy(row => row.Ordinal).ToList();
+        foreach (SlabtributeDef definition in SlabtributeDefinitions)
+        {
+            List<GallevanDatabase.SlabtributeChoice> own = rows.Where(row => row.SlabtributeDefinitionUID == definition.UniqueID).ToList();
+            Dictionary<Guid, SlabtributeChoice> choices = own.ToDictionary(row => row.SlabtributeChoiceID, row => new SlabtributeChoice(row.SlabtributeChoiceID, row.Choice, row.Ordinal ?? -1, definition));
+            foreach (GallevanDatabase.SlabtributeChoice row in own.Where(row => row.ParentChoiceUID != null && choices.ContainsKey(row.ParentChoiceUID.Value)))
+            {
+                SlabtributeChoice parent = choices[row.ParentChoiceUID!.Value];
+                choices[row.SlabtributeChoiceID].ParentChoice = parent;
+                (parent.Children ??= new SlabtributeChoices()).Add(choices[row.SlabtributeChoiceID]);
+            }
+            definition.Choices = choices.Values.ToList();
+        }
+    }
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void SaveDefinitions(GallevanDBDataContext database, IQueryable<SlabtributeDefinition> storedDefinitions)
     {
@@ -374,6 +402,12 @@ public partial class SlabtributeDefinitionSet
             row.Choice = choice.Choice;
             row.Ordinal = choice.Ordinal;
             row.ParentChoiceUID = choice.ParentChoice?.UniqueID;
+        }
+        // A stored choice the definition no longer holds was removed from it; with the choices
+        // never read, none is.
+        if (!_choicesIgnored)
+        {
+            database.SlabtributeChoices.DeleteAllOnSubmit(stored.Where(row => !choices.Any(choice => choice.UniqueID == row.SlabtributeChoiceID)));
         }
     }
 
