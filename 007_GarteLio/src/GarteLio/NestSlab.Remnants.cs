@@ -11,14 +11,10 @@ namespace GarteLio
     }
 
     /// <summary>
-    /// The slab's identity and the contours drawn on it (its outline and its remnants), as the
-    /// remnant panel saves them.
+    /// A slab is laid out in the remnant list.
     /// </summary>
     public partial class NestSlab : IBoundingBox
     {
-        public Guid Guid { get; set; }
-
-        public List<NestContour> ContourList { get; } = new List<NestContour>();
     }
 
     public partial class NestContour
