@@ -37,6 +37,16 @@ public partial class SlabtributeDefinitionSet
     }
 
     /// <summary>
+    /// A new list of the definitions staff may edit for that kind of slab: those that are not
+    /// system (internal) ones, in set order. This version keeps one set of definitions for every
+    /// kind of slab, read when the set was built, so neither the kind nor the database narrows it.
+    /// </summary>
+    public List<SlabtributeDef> nonSystemSlabtributeDefinitions(ServiceContracts.GallevanDBDataContext database, SystemKindOfSlab kind)
+    {
+        return SlabtributeDefinitions.Where(definition => !definition.OimInternal).ToList();
+    }
+
+    /// <summary>
     /// Writes the definitions, with their choices, to the database and submits them; false when
     /// the submit failed.
     /// </summary>
