@@ -1,5 +1,4 @@
 using Prism.Mvvm;
-using GarteLio.Convert;
 using GarteLio.GallevanDatabase;
 using System;
 using System.Data.SqlClient;
@@ -88,13 +87,36 @@ namespace SSAdmin.Model
 		/// </summary>
 		public bool NewAfter => string.IsNullOrEmpty(Before.Name);
 
-		public bool HasChanges() {return true;}
+		/// <summary>
+		/// True when the After description differs from the Before one or a finish is to be added.
+		/// </summary>
+		public bool HasChanges() {return Before.CompareTo(After) != 0 || HasOptionalFinish;}
 		public bool UpdateSQLParameters(SqlCommand cmd) {return true;}
-		public string GetValueAtLevel(int level) {return null;}
-		public void SetValueAtLevel(int level, string value) {}
-		public int CompareTo(object obj) {return 0;}
-		public int CompareTo(MigrationItem other) {return 0;}
-		public override string ToString() {return null;}
-		public MigrationItem CloneFinal() {return null;}
+		/// <summary>
+		/// The tree shows the After description: material, manufacturer, product, name by level.
+		/// </summary>
+		public string GetValueAtLevel(int level) {return After.GetValueAtLevel(level);}
+		public void SetValueAtLevel(int level, string value) {After.SetValueAtLevel(level, value);}
+		public int CompareTo(object obj)
+		{
+			if (obj == null) return 1;
+			if (obj is MigrationItem item) return CompareTo(item);
+			return -1; // not equal
+		}
+		/// <summary>
+		/// Orders by Before, then by After.
+		/// </summary>
+		public int CompareTo(MigrationItem other)
+		{
+			if (other == null) return 1;
+			int result = Before.CompareTo(other.Before);
+			if (result == 0) result = After.CompareTo(other.After);
+			return result;
+		}
+		public override string ToString() {return $"{Before} -> {After}";}
+		/// <summary>
+		/// A new item that starts and ends at this one's After description.
+		/// </summary>
+		public MigrationItem CloneFinal() {return new MigrationItem(After.Clone(), After.Clone());}
 	}
 }
