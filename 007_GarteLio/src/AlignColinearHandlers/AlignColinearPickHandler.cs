@@ -48,7 +48,7 @@ namespace AlignColinearHandlers
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return twoLinesConstraints;
 			}
 		}
 

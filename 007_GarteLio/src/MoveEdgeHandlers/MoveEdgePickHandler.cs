@@ -62,7 +62,7 @@ namespace MoveEdgeHandlers
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return twoLinesConstraints;
 			}
 		}
 

@@ -77,7 +77,7 @@ namespace OrientEdgeHandlers
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return twoLinesConstraints;
 			}
 		}
 

@@ -29,9 +29,9 @@ namespace TelneVex
         /// </summary>
         protected override string[] HelpSteps => activeNote != null && !addingNote ? modifyHelpSteps : helpSteps;
         /// <summary>
-        /// The picks are read one by one in HandlePick, so none is typed in advance.
+        /// The picks are read one by one in HandlePick, so no step is typed in advance.
         /// </summary>
-        public override Type[][] Constraints => null;
+        public override Type[][] Constraints => unconstrained;
         public EditNotesPickHandler() { }
         /// <summary>
         /// Picking the note being edited again finishes it; another note becomes the one edited.

@@ -63,8 +63,8 @@ namespace TelneVexHandler
         {
             get
             {
-                // Null means no type constraints are declared.
-                return null;
+                // The general handler asks for no picks.
+                return unconstrained;
             }
         }
 
