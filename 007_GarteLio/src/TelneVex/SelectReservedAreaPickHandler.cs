@@ -241,9 +241,6 @@ namespace TelneVex
 		}
 
 		/// <summary>
-		/// Selects the reserved area at areaId in the pickable list.
-		/// </summary>
-		/// <summary>
 		/// Drops the pickable reserved areas and the selection.
 		/// </summary>
 		public void Dispose()
@@ -252,6 +249,9 @@ namespace TelneVex
 			SelectedReservedArea = null;
 		}
 
+		/// <summary>
+		/// Selects the reserved area at areaId in the pickable list.
+		/// </summary>
 		private void SelectReservedArea(uint areaId)
 		{
 			SelectedReservedArea = _InteractiveGeometry.Read((int)areaId) as ReservedArea;
