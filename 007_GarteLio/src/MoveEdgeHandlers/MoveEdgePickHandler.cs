@@ -74,21 +74,7 @@ namespace MoveEdgeHandlers
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public override bool HandlePick(FenreLor.PickList picklist, bool keepSelection = false)
 		{
-			// the part of the first edge turns and moves until that edge lies on the line of the second
-			if (!PickEntry(picklist))
-				return Continue;
-			if (picklist.LastPick.entity == null)
-			{
-				picklist.RejectLastPick();
-				return Continue;
-			}
-			if (!ConstraintsMet(picklist))
-				return Continue;
-			Pick moving = GetRealPick(picklist, 0);
-			moving.entity.ParentContour.Transform(TransformUtils.GetColinearTransform(moving, GetRealPick(picklist, 1)));
-			picklist.Clear();
-			UpdateHelp(picklist);
-			return Continue;
+			return MovePartColinear(picklist);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

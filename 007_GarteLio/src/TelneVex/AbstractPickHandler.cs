@@ -235,6 +235,29 @@ namespace TelneVex
             return accepted;
         }
 
+        /// <summary>
+        /// The edge tools' step: once both edges are picked, the part of the first edge turns and
+        /// moves until that edge lies on the line of the second.
+        /// </summary>
+        protected bool MovePartColinear(PickList picklist)
+        {
+            // the part of the first edge turns and moves until that edge lies on the line of the second
+            if (!PickEntry(picklist))
+            	return Continue;
+            if (picklist.LastPick.entity == null)
+            {
+            	picklist.RejectLastPick();
+            	return Continue;
+            }
+            if (!ConstraintsMet(picklist))
+            	return Continue;
+            Pick moving = GetRealPick(picklist, 0);
+            moving.entity.ParentContour.Transform(TransformUtils.GetColinearTransform(moving, GetRealPick(picklist, 1)));
+            picklist.Clear();
+            UpdateHelp(picklist);
+            return Continue;
+        }
+
         public bool ConstraintsMet(PickList pickList)
         {
             return pickList != null && IsPickComplete(pickList, Constraints);
