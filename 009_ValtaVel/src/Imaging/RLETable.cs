@@ -18,36 +18,39 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void GetCartesianPosition(int index, out int row, out int column)
         {
-            row = 0;
-            column = 0;
+            row = index / Width;
+            column = index % Width;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.AggressiveInlining)]
         private int GetPosition(int row, int column)
         {
-
-            return 0;
+            return row * Width + column;
         }
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Size Get(int x, int y)
         {
-            return new Size();
+            // only the width of a run is kept
+            return new Size(positions[GetPosition(y, x)], 0);
         }
 
         private int[] positions = null;
+
+        private BitImage source;
 
         public int this[int index]
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return positions[index];
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                positions[index] = value;
             }
         }
 
@@ -68,12 +71,20 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void LookForLongEnoughRightEdge(int x, int y, ref Size curSize, int minTestArea)
         {
-
+            // the run of set pixels from (x, y) to the right, at most minTestArea long
+            int width = 0;
+            while (width < minTestArea && x + width < Width && source.At(x + width, y))
+                ++width;
+            curSize.Width = width;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void LookForLongEnoughBottomEdge(int x, int y, ref Size curSize, int minTestArea)
         {
-
+            // the run of set pixels from (x, y) downwards, at most minTestArea long
+            int height = 0;
+            while (height < minTestArea && y + height < Height && source.At(x, y + height))
+                ++height;
+            curSize.Height = height;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -82,6 +93,7 @@ namespace Imaging
             // One slot per source pixel, indexed through source.IndexesToImg, so the table has the
             // same layout as the bit image.
             positions = new int[source.pixels.Length];
+            this.source = source;
             Width = source.width;
             Height = source.rows;
 
