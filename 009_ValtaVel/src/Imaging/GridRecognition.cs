@@ -314,7 +314,8 @@ namespace Imaging
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		int WinningTargetSize(List<Rectangle> rs)
 		{
-			return 0;
+			// the dot width found most often, -1 without dots
+			return rs.Count == 0 ? -1 : rs.GroupBy(r => r.Width).OrderByDescending(g => g.Count()).First().Key;
 		}
 
 		/// <summary>
@@ -332,6 +333,69 @@ namespace Imaging
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ScanDotsOnLine(BasicLine scanLine, List<PointF> foundPoints, List<Rectangle> foundRects, bool addLineStartEnd = false, bool insertMissingGuesses = false, int targetSize = -1, double targetSizeTolerancePercent = -1)
 		{
+			bool Bright(int x, int y) => workingImage.ContainsPoint(x, y) && workingImage.NPixelIntensity((uint)x, (uint)y) >= 0.5;
+
+			// each run of bright pixels the line crosses is a dot; its extent is measured across
+			// and along the image axes from the middle of the run
+			var rects = new List<Rectangle>();
+			int steps = (int)Math.Ceiling(scanLine.Length);
+			int runStart = -1;
+			for (int i = 0; i <= steps + 1; ++i)
+			{
+				BasicPoint p = scanLine.PointAt(Math.Min(i, steps) / (double)Math.Max(steps, 1));
+				bool bright = i <= steps && Bright((int)Math.Round(p.X), (int)Math.Round(p.Y));
+				if (bright && runStart < 0)
+					runStart = i;
+				else if (!bright && runStart >= 0)
+				{
+					BasicPoint mid = scanLine.PointAt((runStart + i - 1) / 2.0 / Math.Max(steps, 1));
+					int cx = (int)Math.Round(mid.X), cy = (int)Math.Round(mid.Y);
+					int left = cx, right = cx, top = cy, bottom = cy;
+					while (Bright(left - 1, cy)) --left;
+					while (Bright(right + 1, cy)) ++right;
+					while (Bright(cx, top - 1)) --top;
+					while (Bright(cx, bottom + 1)) ++bottom;
+					rects.Add(new Rectangle(left, top, right - left + 1, bottom - top + 1));
+					runStart = -1;
+				}
+			}
+
+			// without a given size the size most dots share is the target
+			if (targetSize < 0 && targetSizeTolerancePercent > 0)
+				targetSize = WinningTargetSize(rects);
+			if (targetSize > 0 && targetSizeTolerancePercent > 0)
+				rects = rects.Where(r => Math.Abs(r.Width - targetSize) <= targetSize * targetSizeTolerancePercent / 100).ToList();
+
+			var points = rects.Select(r => new PointF(r.X + (r.Width - 1) / 2f, r.Y + (r.Height - 1) / 2f)).ToList();
+
+			// a gap of about n pitches (the smallest gap being one) gets n - 1 guessed dots
+			if (insertMissingGuesses && points.Count > 2)
+			{
+				var gaps = points.Zip(points.Skip(1), (a, b) => MeasureScopeOffsetFromCorner(a, b)).ToList();
+				double pitch = gaps.Min();
+				for (int i = points.Count - 2; i >= 0; --i)
+				{
+					int missing = (int)Math.Round(gaps[i] / pitch) - 1;
+					for (int m = missing; m >= 1; --m)
+					{
+						float t = m / (float)(missing + 1);
+						var guess = new PointF(points[i].X + (points[i + 1].X - points[i].X) * t, points[i].Y + (points[i + 1].Y - points[i].Y) * t);
+						points.Insert(i + 1, guess);
+						rects.Insert(i + 1, Rectangle.Empty);
+					}
+				}
+			}
+
+			if (addLineStartEnd)
+			{
+				points.Insert(0, new PointF((float)scanLine.Start.X, (float)scanLine.Start.Y));
+				rects.Insert(0, Rectangle.Empty);
+				points.Add(new PointF((float)scanLine.End.X, (float)scanLine.End.Y));
+				rects.Add(Rectangle.Empty);
+			}
+
+			foundPoints.AddRange(points);
+			foundRects.AddRange(rects);
 		}
 
 		/// <summary>

@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using System.Drawing;
+using GarviZo;
+using Imaging;
+using PririRen;
+using Xunit;
+
+namespace Desktop.Tests
+{
+    public class ImagingGridRecognitionTests
+    {
+        // white 5x5 dots on black along y = 18..22, one of the row (x = 70) missing, and a 2x2 speck
+        private static GridRecognition MadeRow()
+        {
+            var bitmap = new Bitmap(120, 40);
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.Clear(Color.Black);
+                foreach (int x in new[] { 10, 30, 50, 90 })
+                    graphics.FillRectangle(Brushes.White, x, 18, 5, 5);
+                graphics.FillRectangle(Brushes.White, 105, 19, 2, 2);
+            }
+            return new GridRecognition(new EditableBitmap(bitmap), null, true, false);
+        }
+
+        private static BasicLine Across => new BasicLine(new BasicPoint(0, 20), new BasicPoint(115, 20));
+
+        [Fact]
+        public void ScanningALineFindsTheDotsItCrosses()
+        {
+            var points = new List<PointF>();
+            var rects = new List<Rectangle>();
+
+            MadeRow().ScanDotsOnLine(Across, points, rects);
+
+            Assert.Equal(new[] { 12f, 32f, 52f, 92f, 105.5f }, points.ConvertAll(p => p.X));
+            Assert.All(points, p => Assert.True(p.Y >= 19.5f && p.Y <= 20));
+            Assert.Equal(new Rectangle(10, 18, 5, 5), rects[0]);
+        }
+
+        [Fact]
+        public void SizeFilterGuessesAndLineEnds()
+        {
+            var grid = MadeRow();
+
+            // the size most dots share drops the speck; the gap of two pitches gets one guess
+            var points = new List<PointF>();
+            var rects = new List<Rectangle>();
+            grid.ScanDotsOnLine(Across, points, rects, insertMissingGuesses: true, targetSizeTolerancePercent: 20);
+            Assert.Equal(new[] { 12f, 32f, 52f, 72f, 92f }, points.ConvertAll(p => p.X));
+            Assert.Equal(Rectangle.Empty, rects[3]);
+
+            // the line's ends are added around the dots
+            points.Clear();
+            rects.Clear();
+            grid.ScanDotsOnLine(new BasicLine(new BasicPoint(0, 5), new BasicPoint(115, 5)), points, rects, addLineStartEnd: true);
+            Assert.Equal(new[] { new PointF(0, 5), new PointF(115, 5) }, points);
+        }
+    }
+}
