@@ -40,6 +40,8 @@ namespace Imaging
 
         private BitImage source;
 
+        private EditableBitmap colorCoded;
+
         public int this[int index]
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -59,12 +61,13 @@ namespace Imaging
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return colorCoded;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                colorCoded = value;
             }
         }
 
