@@ -60,7 +60,8 @@ namespace AlignColinearHandlers
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public override bool HandlePick(FenreLor.PickList picklist, bool keepSelection = false)
 		{
-			return MovePartColinear(picklist);
+			// the part of the first edge turns and moves until that edge lies on the line of the second
+			return MovePickedPart(picklist, moving => TransformUtils.GetColinearTransform(moving, GetRealPick(picklist, 1)));
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

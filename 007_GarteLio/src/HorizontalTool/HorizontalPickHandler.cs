@@ -63,21 +63,7 @@ namespace HorizontalTool
         /// </summary>
         public override bool HandlePick(PickList _pickList, bool _isFinalPick = false)
         {
-            if (!PickEntry(_pickList))
-                return Continue;
-            if (_pickList.LastPick.entity == null)
-            {
-                // only an edge can be turned
-                _pickList.RejectLastPick();
-                return Continue;
-            }
-            if (!ConstraintsMet(_pickList))
-                return Continue;
-            Pick moving = GetRealPick(_pickList, 0);
-            moving.entity.ParentContour.Transform(TransformUtils.GetForceAngleTransform(moving, 0, moving.SpecificPick));
-            _pickList.Clear();
-            UpdateHelp(_pickList);
-            return Continue;
+            return MovePickedPart(_pickList, moving => TransformUtils.GetForceAngleTransform(moving, 0, moving.SpecificPick));
         }
 
 

@@ -236,25 +236,25 @@ namespace TelneVex
         }
 
         /// <summary>
-        /// The edge tools' step: once both edges are picked, the part of the first edge turns and
-        /// moves until that edge lies on the line of the second.
+        /// The edge tools' step: once their edges are picked, the part of the first picked edge
+        /// is moved by the transform the tool works out from that pick.
         /// </summary>
-        protected bool MovePartColinear(PickList picklist)
+        protected bool MovePickedPart(PickList pickList, Func<Pick, BasicMatrix> transformOf)
         {
-            // the part of the first edge turns and moves until that edge lies on the line of the second
-            if (!PickEntry(picklist))
-            	return Continue;
-            if (picklist.LastPick.entity == null)
+            if (!PickEntry(pickList))
+                return Continue;
+            if (pickList.LastPick.entity == null)
             {
-            	picklist.RejectLastPick();
-            	return Continue;
+                // only an edge can be moved
+                pickList.RejectLastPick();
+                return Continue;
             }
-            if (!ConstraintsMet(picklist))
-            	return Continue;
-            Pick moving = GetRealPick(picklist, 0);
-            moving.entity.ParentContour.Transform(TransformUtils.GetColinearTransform(moving, GetRealPick(picklist, 1)));
-            picklist.Clear();
-            UpdateHelp(picklist);
+            if (!ConstraintsMet(pickList))
+                return Continue;
+            Pick moving = GetRealPick(pickList, 0);
+            moving.entity.ParentContour.Transform(transformOf(moving));
+            pickList.Clear();
+            UpdateHelp(pickList);
             return Continue;
         }
 
