@@ -163,16 +163,21 @@ namespace Gallevan
         }
 
         /// <summary>
-        /// Opens the layout module when a job's layout was asked for on the command line, where
-        /// that module may open.
+        /// Opens the layout module on the job's layout when one was asked for on the command line,
+        /// where that module may open; a layout that cannot be read leaves the editor empty.
         /// </summary>
         public void OpenStartupLayout()
         {
             TelneVexCreator creator = this.Products.OfType<TelneVexCreator>().First();
             if (StartupLayoutJob != null && this.MayOpen(creator))
             {
+                Guid job = StartupLayoutJob.Value;
                 StartupLayoutJob = null;
                 this.OpenProduct(creator);
+                if (this.currentProduct == creator && !creator.OpenJobLayout(job, this, Hasp))
+                {
+                    this.status.Text = Resources._Error + ": /job:" + job;
+                }
             }
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Windows.Forms;
 
@@ -87,6 +88,20 @@ namespace TelneVex
 		{
 			TelneVexForm form = (TelneVexForm)GetUserInterface(manager, hasp);
 			return form.OpenLayout(filename) ? form : null;
+		}
+
+		/// <summary>
+		/// Opens the layout of a job in the editor over the manager's database; false when there is
+		/// no connection or the job's layout cannot be read.
+		/// </summary>
+		public bool OpenJobLayout(Guid jobId, IProductCreatorManager manager, Security hasp)
+		{
+			TelneVexForm form = (TelneVexForm)GetUserInterface(manager, hasp);
+			string connection = manager.GetConnectionString();
+			if (connection == null)
+				return false;
+			using (ServiceContracts.GallevanDBDataContext database = new ServiceContracts.GallevanDBDataContext(connection))
+				return form.OpenJobLayout(database, jobId);
 		}
 
 		/// <summary>

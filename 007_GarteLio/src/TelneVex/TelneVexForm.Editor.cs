@@ -310,6 +310,36 @@ namespace TelneVex
     }
 
     /// <summary>
+    /// The saved layout arrangements of a job, the newest first (the first is the job's layout).
+    /// </summary>
+    public static IQueryable<ServiceContracts.CTD_LayoutJobItem> JobLayoutQuery(ServiceContracts.GallevanDBDataContext database, Guid jobId)
+    {
+      return database.CTD_LayoutJobItems.Where(arrangement => arrangement.GX_JobID == jobId).OrderByDescending(arrangement => arrangement.UpdatedOn);
+    }
+
+    /// <summary>
+    /// The layout file of a job item: the .nest named after the item in the item's folder of the job.
+    /// </summary>
+    public static string JobLayoutFile(ServiceContracts.GallevanDBDataContext database, GarteLio.GallevanDatabase.JobItem item)
+    {
+      return Path.Combine(database.GetJobItemDirectory(item), item.JobItemID + TelneVexCreator.Extension);
+    }
+
+    /// <summary>
+    /// Reads the layout of a job (its newest layout arrangement) into the editor; false (the open
+    /// layout stays) when the job has none or its file cannot be read.
+    /// </summary>
+    public bool OpenJobLayout(ServiceContracts.GallevanDBDataContext database, Guid jobId)
+    {
+      ServiceContracts.CTD_LayoutJobItem arrangement = JobLayoutQuery(database, jobId).FirstOrDefault();
+      if (arrangement == null)
+        return false;
+      GarteLio.GallevanDatabase.JobItem item = database.JobItems.Single(jobItem => jobItem.JobItemID == arrangement.GX_ItemID);
+      item.Job = database.Jobs.Single(job => job.JobID == jobId);
+      return this.OpenLayout(JobLayoutFile(database, item));
+    }
+
+    /// <summary>
     /// Writes the layout, slabs included, to the given file.
     /// </summary>
     public bool SaveLayout(string filename)
