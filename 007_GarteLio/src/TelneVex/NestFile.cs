@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows;
 using System.Xml.Serialization;
 
@@ -78,6 +79,15 @@ namespace TelneVex
 		const string GroupsEntry = "Groups.xml";
 		const string PropertiesEntry = "Properties.xml";
 		const string NestDataEntry = "NestData.xml";
+		/// <summary>
+		/// Each contour of a slab is kept under Remnants/{slab}/{n}: its outline points, group and
+		/// tag (its kind: the slab's own outline or a remnant drawn on it).
+		/// </summary>
+		const string RemnantsFolder = "Remnants/";
+		const string OutlineEntry = ".outline.xml";
+		const string GroupEntry = ".group";
+		const string TagEntry = ".tag";
+		[NonSerialized] static XmlSerializer outlineSerializer;
 
 		public NestFile()
 		{
@@ -147,9 +157,23 @@ namespace TelneVex
 				return serializer.Deserialize(stream);
 		}
 
+		/// <summary>
+		/// The slabs without their contours, which are kept as remnant outlines of their own.
+		/// </summary>
+		static XmlSerializer SlabSerializer()
+		{
+			if (slabSerializer == null)
+			{
+				XmlAttributeOverrides overrides = new XmlAttributeOverrides();
+				overrides.Add(typeof(NestSlab), nameof(NestSlab.ContourList), new XmlAttributes { XmlIgnore = true });
+				slabSerializer = new XmlSerializer(typeof(List<NestSlab>), overrides);
+			}
+			return slabSerializer;
+		}
+
 		bool WriteSlabs(ZipArchive zip)
 		{
-			slabSerializer = slabSerializer ?? new XmlSerializer(typeof(List<NestSlab>));
+			SlabSerializer();
 			return WriteEntry(zip, SlabsEntry, slabSerializer, slabs);
 		}
 
@@ -181,7 +205,33 @@ namespace TelneVex
 
 		bool WriteRemnantOutlines(ZipArchive zip, IProgress<uint> status)
 		{
+			outlineSerializer = outlineSerializer ?? new XmlSerializer(typeof(List<FenreLor.ContourPoint>));
+			foreach (NestSlab slab in slabs)
+			{
+				for (int i = 0; i < slab.ContourList.Count; i++)
+				{
+					NestContour contour = slab.ContourList[i];
+					string prefix = RemnantsFolder + slab.Guid + "/" + i;
+					WriteEntry(zip, prefix + OutlineEntry, outlineSerializer, contour.points);
+					WriteText(zip, prefix + GroupEntry, contour.Group);
+					WriteText(zip, prefix + TagEntry, contour.type);
+				}
+			}
 			return true;
+		}
+
+		static void WriteText(ZipArchive zip, string name, string text)
+		{
+			if (text == null)
+				return;
+			byte[] data = System.Text.Encoding.UTF8.GetBytes(text);
+			using (Stream stream = zip.GetFile(name).OpenWrite(true))
+				stream.Write(data, 0, data.Length);
+		}
+
+		static string ReadText(MemoryStream zipStream)
+		{
+			return System.Text.Encoding.UTF8.GetString(zipStream.ToArray());
 		}
 
 		void CheckJoinOutline(NestContour outlineInfo)
@@ -196,9 +246,35 @@ namespace TelneVex
 		{
 		}
 
+		/// <summary>
+		/// Gives the owner the contours kept for it in the source, in their saved order, with their
+		/// groups and tags; answers its own outline (null when none was kept).
+		/// </summary>
 		public NestContour RestoreRemnantOutlines(NestSlab owner, AbstractFolder source)
 		{
-			return null;
+			outlineSerializer = outlineSerializer ?? new XmlSerializer(typeof(List<FenreLor.ContourPoint>));
+			string prefix = RemnantsFolder + owner.Guid + "/";
+			List<string> names = source.GetFiles().Select(file => file.FullName).ToList();
+			for (int i = 0; names.Contains(prefix + i + OutlineEntry); i++)
+			{
+				NestContour c = new NestContour();
+				using (Stream stream = source.GetFile(prefix + i + OutlineEntry).OpenRead())
+					c.points.AddRange((List<FenreLor.ContourPoint>)outlineSerializer.Deserialize(stream));
+				if (names.Contains(prefix + i + GroupEntry))
+					RestoreGroup(ReadEntryBytes(source, prefix + i + GroupEntry), ref c);
+				if (names.Contains(prefix + i + TagEntry))
+					RestoreTag(ReadEntryBytes(source, prefix + i + TagEntry), ref c);
+				owner.ContourList.Add(c);
+			}
+			return owner.ContourList.FirstOrDefault(contour => contour.IsOuterContour);
+		}
+
+		static MemoryStream ReadEntryBytes(AbstractFolder source, string name)
+		{
+			MemoryStream copy = new MemoryStream();
+			using (Stream stream = source.GetFile(name).OpenRead())
+				stream.CopyTo(copy);
+			return copy;
 		}
 
 		void CheckJoinOutlineRestoration(NestContour outlineInfo)
@@ -211,12 +287,12 @@ namespace TelneVex
 
 		void RestoreSlabs(ZipArchive zip)
 		{
-			slabSerializer = slabSerializer ?? new XmlSerializer(typeof(List<NestSlab>));
-			slabs = ReadEntry(zip, SlabsEntry, slabSerializer) as List<NestSlab> ?? new List<NestSlab>();
+			slabs = ReadEntry(zip, SlabsEntry, SlabSerializer()) as List<NestSlab> ?? new List<NestSlab>();
 		}
 
 		static void RestoreGroup(MemoryStream zipStream, ref NestContour c)
 		{
+			c.Group = ReadText(zipStream);
 		}
 
 		static void RestorePropertyGroup(MemoryStream zipStream, ref NestContour c)
@@ -225,6 +301,7 @@ namespace TelneVex
 
 		static void RestoreTag(MemoryStream zipStream, ref NestContour c)
 		{
+			c.type = ReadText(zipStream);
 		}
 
 		void RestoreNotes(ZipArchive zip)
@@ -270,6 +347,8 @@ namespace TelneVex
 
 		void RestoreRemnantOutlines(ZipArchive zip, D3DView device, bool usePartialResolution, bool disableHighResolutionFiltering, IProgress<uint> status)
 		{
+			foreach (NestSlab slab in slabs)
+				RestoreRemnantOutlines(slab, zip);
 		}
 
 		void TransferHintmarksToOwners(int noteCount)
