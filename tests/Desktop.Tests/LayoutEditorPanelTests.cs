@@ -185,7 +185,8 @@ namespace Desktop.Tests
             Assert.Equal(2, settings.Saws.Count);
             manager.UpdateSawsFromBindingList(settings, new BindingList<SawParameters>());
             Assert.Single(settings.Saws);
-            Assert.True(manager.SaveSettings(settings));
+            // no database answers here: the settings cannot be stored
+            Assert.False(manager.SaveSettings(settings));
         }
     }
 }

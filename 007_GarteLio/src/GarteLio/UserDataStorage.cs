@@ -2,14 +2,15 @@ using PelleVio;
 using ServiceContracts;
 using System;
 using System.IO;
+using System.Data.SqlClient;
 using System.Linq;
-using UserData = GarteLio.GallevanDatabase.UserData;
+using System.Text;
+using System.Xml.Serialization;
 
 namespace GarteLio
 {
     /// <summary>
-    /// Reads and writes per-user settings. As written, the database and forcedUser constructor
-    /// arguments are not kept; only the file helper is stored.
+    /// Reads and writes per-user settings: one UserData row per user and property.
     /// </summary>
     public class UserDataStorage
     {
@@ -17,6 +18,7 @@ namespace GarteLio
         /// The file helper passed to the constructor
         /// </summary>
         private FileHelper fileHelper;
+        private readonly GallevanDBDataContext database;
         /// <summary>
         /// If true then the user data was extractable
         /// </summary>
@@ -31,7 +33,9 @@ namespace GarteLio
         /// <param name="database">Pass the database the Userdata should be sourced/stored to/from</param>
         public UserDataStorage(GallevanDBDataContext database, FileHelper helper = null, string forcedUser = null)
         {
+            this.database = database;
             fileHelper = helper;
+            _ForcedUser = forcedUser;
         }
 
         private string _ForcedUser = null;
@@ -52,12 +56,20 @@ namespace GarteLio
         }
 
         /// <summary>
-        /// The current user is always the forced user, so it is null unless ForcedUser has been
-        /// set.
+        /// The forced user, or else this machine's user as the web apps name it (MACHINE\user).
         /// </summary>
         private string GetCurrentUserName()
         {
-            return _ForcedUser;
+            return string.IsNullOrEmpty(_ForcedUser) ? Environment.MachineName + "\\" + Environment.UserName : _ForcedUser;
+        }
+
+        /// <summary>
+        /// The stored rows of a datum of the current user.
+        /// </summary>
+        public IQueryable<UserData> UserDataQuery(string property)
+        {
+            string user = GetCurrentUserName();
+            return database.UserDatas.Where(d => d.Username == user && d.Property == property);
         }
 
         /// <summary>
@@ -66,8 +78,51 @@ namespace GarteLio
         /// <param name="property">The string that identifies the datum</param>
         private UserData GetUserData(string property)
         {
-            // Always returns null.
-            return null;
+            // A datum set but not yet committed is found among the pending rows.
+            string user = GetCurrentUserName();
+            UserData pending = database.GetChangeSet().Inserts.OfType<UserData>().FirstOrDefault(d => d.Username == user && d.Property == property);
+            if (pending != null)
+                return pending;
+            try
+            {
+                UserData stored = UserDataQuery(property).FirstOrDefault();
+                UserDataAvailable = true;
+                return stored;
+            }
+            catch (SqlException)
+            {
+                UserDataAvailable = false;
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Writes the pending data to the database; false when the database cannot be reached.
+        /// </summary>
+        private Boolean CommitChanges()
+        {
+            try
+            {
+                database.SubmitChanges();
+                return true;
+            }
+            catch (SqlException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Encoded data is kept as base-64 text of its UTF-8 bytes.
+        /// </summary>
+        private static string Encode(string value)
+        {
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(value));
+        }
+
+        private static string Decode(string value)
+        {
+            return Encoding.UTF8.GetString(Convert.FromBase64String(value));
         }
 
         /// <summary>
@@ -80,10 +135,14 @@ namespace GarteLio
         public Boolean GetUserDataValue<T>(String property, out T userDataValue, Boolean decode = false)
             where T : class, new()
         {
-            // Always sets the output to a new default T and returns true, whatever the property or
-            // decode flag.
-            userDataValue = new T();
-
+            String text = GetUserDataString(property, decode);
+            if (text == null)
+            {
+                userDataValue = new T();
+                return false;
+            }
+            using (StringReader reader = new StringReader(text))
+                userDataValue = (T)new XmlSerializer(typeof(T)).Deserialize(reader);
             return true;
         }
 
@@ -97,8 +156,11 @@ namespace GarteLio
         public Boolean SetUserDataValue<T>(String property, T userDataValue, Boolean encoded = false, Boolean commitChanges = false)
             where T : class, new()
         {
-            // Always returns true and stores nothing.
-            return true;
+            using (StringWriter writer = new StringWriter())
+            {
+                new XmlSerializer(typeof(T)).Serialize(writer, userDataValue);
+                return SetUserDataString(property, writer.ToString(), encoded, commitChanges);
+            }
         }
 
         /// <summary>
@@ -109,9 +171,8 @@ namespace GarteLio
         /// <returns>The content of the datum.</returns>
         public String GetUserDataString(String property, Boolean decode = false)
         {
-
-            // Always returns null, whatever the property.
-            return null;
+            String value = GetUserData(property)?.Value;
+            return value != null && decode ? Decode(value) : value;
         }
 
         /// <summary>
@@ -122,9 +183,9 @@ namespace GarteLio
         /// <returns>The MemoryStream from the User Data</returns>
         public MemoryStream GetUserDataStream(String property, Boolean decode = false)
         {
-
-            // Always returns null, so callers must handle a missing stream.
-            return null;
+            // Streams are kept as base-64 text.
+            String text = GetUserDataString(property, decode);
+            return text == null ? null : new MemoryStream(Convert.FromBase64String(text));
         }
 
         /// <summary>
@@ -137,9 +198,7 @@ namespace GarteLio
         /// <returns>True if the data was successfully saved</returns>
         public Boolean SetUserDataStream(String property, MemoryStream value, Boolean encode = false, Boolean commitChanges = true)
         {
-
-            // Always returns true; the stream is neither read nor stored.
-            return true;
+            return SetUserDataString(property, Convert.ToBase64String(value.ToArray()), encode, commitChanges);
         }
 
         /// <summary>
@@ -150,9 +209,14 @@ namespace GarteLio
         /// <param name="encode">Contents set to true to encode sensitive data</param>
         public Boolean SetUserDataString(String property, String value, Boolean encode = false, Boolean commitChanges = true)
         {
-
-            // Always returns true; the value is not saved.
-            return true;
+            UserData datum = GetUserData(property);
+            if (datum == null)
+            {
+                datum = new UserData { UserDataID = Guid.NewGuid(), Username = GetCurrentUserName(), Property = property };
+                database.UserDatas.InsertOnSubmit(datum);
+            }
+            datum.Value = value != null && encode ? Encode(value) : value;
+            return !commitChanges || CommitChanges();
         }
 
         /// <summary>
