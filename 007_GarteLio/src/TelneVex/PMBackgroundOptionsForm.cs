@@ -174,14 +174,27 @@ namespace TelneVex
 		}
 		
 		/// <summary>
-		/// Builds a Color from alpha plus hue, saturation and brightness as floats. Color.Empty has
-		/// IsEmpty true and alpha 0, so a caller that gets it back cannot tell it apart from "no
-		/// colour set".
+		/// Builds a Color from alpha plus hue (degrees), saturation and brightness (0 to 1), the
+		/// inverse of Color.GetHue, GetSaturation and GetBrightness.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static Color ColorFromAhsb(int a, float h, float s, float b)
 		{
-			return Color.Empty;
+			if (s == 0)
+			{
+				int grey = (int)Math.Round(b * 255);
+				return Color.FromArgb(a, grey, grey, grey);
+			}
+			float max = b < 0.5f ? b * (1 + s) : b + s - b * s;
+			float min = 2 * b - max;
+			float hue = h / 360f;
+			Func<float, int> channel = t =>
+			{
+				t = t < 0 ? t + 1 : t > 1 ? t - 1 : t;
+				float value = t < 1 / 6f ? min + (max - min) * 6 * t : t < 0.5f ? max : t < 2 / 3f ? min + (max - min) * (2 / 3f - t) * 6 : min;
+				return (int)Math.Round(value * 255);
+			};
+			return Color.FromArgb(a, channel(hue + 1 / 3f), channel(hue), channel(hue - 1 / 3f));
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -437,6 +450,9 @@ namespace TelneVex
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing && components != null)
+				components.Dispose();
+			base.Dispose(disposing);
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
