@@ -170,13 +170,12 @@ namespace TelneVex
 		{
 		}
 
-		/// <summary>
-		/// Dispose overrides UserControl.Dispose(bool); the body is empty, so it neither releases
-		/// components nor calls the base method.
-		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing && components != null)
+				components.Dispose();
+			base.Dispose(disposing);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
