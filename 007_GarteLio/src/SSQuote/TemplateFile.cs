@@ -7,6 +7,8 @@ using TelbeRo;
 using ObveRex;
 using CalvoTia;
 using MeldaRen;
+using PririRen;
+using ZENTAREN;
 
 
 
@@ -60,8 +62,7 @@ namespace SSQuote
 		readonly List<GartelioNote> notes = new List<GartelioNote> ();
 
         /// <summary>
-        /// Names the template after its source file; its counter changes are recorded in the
-        /// history passed in.
+        /// Loads the template from the source file, with the history passed in.
         /// </summary>
         public TemplateFile (string sourceFile, History history)
         {
@@ -69,7 +70,43 @@ namespace SSQuote
 			Name = System.IO.Path.GetFileNameWithoutExtension (sourceFile);
 			Counters = new StateTrackingList<Body> (history);
 			Counters.ListChanged += OnCountersChanged;
+			if (System.IO.File.Exists (sourceFile))
+				Read ();
         }
+
+		/// <summary>
+		/// The file's geometry becomes one contour and its texts the template's notes.
+		/// </summary>
+		bool Read ()
+		{
+			List<IBasicGeometry> geometry = new List<IBasicGeometry> ();
+			DXFFile file = new DXFFile (FileName);
+			file.GeometryHandler += geometry.Add;
+			file.DataHandler += data =>
+			{
+				if (data.Length == 1 && data[0] is Note note)
+					AddNote (new GartelioNote (note));
+			};
+			if (!file.Read ())
+				return false;
+			if (geometry.Count > 0)
+				AddContour (new NestContour (geometry));
+			return true;
+		}
+
+		/// <summary>
+		/// Writes the template's contours and notes back to its file.
+		/// </summary>
+		public bool Save ()
+		{
+			DXFFile file = new DXFFile (FileName);
+			file.InitWrite ();
+			foreach (NestContour contour in contours)
+				file.WriteGeometry (contour.Geometries);
+			foreach (GartelioNote note in notes)
+				file.WriteNote (note);
+			return file.FinishWrite ();
+		}
 
 		/// <summary>
 		/// Every change of the list, undo and redo included, raises CounterRemoved for each counter
