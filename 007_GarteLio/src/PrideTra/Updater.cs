@@ -4,6 +4,7 @@ using PrideTra;
 using ServiceContracts;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Xsl;
 using System.Windows;
 using System.Data.Linq;
@@ -21,9 +22,13 @@ namespace PrideTra
         /// </summary>
         public bool Enabled => true;
 
+        private readonly GallevanDBDataContext database;
+        private readonly string presentationXML;
+
         public Updater(GallevanDBDataContext database, string presentationXML)
         {
-
+            this.database = database;
+            this.presentationXML = presentationXML;
         }
 
         /// <summary>
@@ -31,6 +36,7 @@ namespace PrideTra
         /// </summary>
         public void CloseConnection()
         {
+            database.Connection.Close();
         }
 
         /// <summary>
@@ -62,6 +68,13 @@ namespace PrideTra
         /// </summary>
         public void RemoveInvalidSlabFiles()
         {
+            string dir = GarteLio.GallevanDatabase.StorageProvider.GetResourcePath(string.Empty);
+            HashSet<string> slabIDs = new HashSet<string>(database.Slabs.Select(slab => slab.SlabID).ToList().Select(id => id.ToString()), StringComparer.OrdinalIgnoreCase);
+            List<string> files = GetFileNames(dir);
+            List<string> ids = GetSlabIDs(files);
+            for (int i = 0; i < files.Count; i++)
+                if (!slabIDs.Contains(ids[i]))
+                    System.IO.File.Delete(System.IO.Path.Combine(dir, files[i]));
         }
 
         /// <summary>
@@ -69,7 +82,7 @@ namespace PrideTra
         /// </summary>
         private List<string> GetFileNames(string dir)
         {
-            return null;
+            return System.IO.Directory.GetFiles(dir).Select(System.IO.Path.GetFileName).ToList();
         }
 
         /// <summary>
@@ -77,7 +90,8 @@ namespace PrideTra
         /// </summary>
         private List<string> GetSlabIDs(List<string> allSlabFiles)
         {
-            return null;
+            // A slab's files are named by its id, before the first dot (Id.jpg, Id.mark.jpg).
+            return allSlabFiles.Select(file => file.Split('.')[0]).ToList();
         }
     }
 }
