@@ -17,6 +17,8 @@ namespace GraphicsViews
     /// </summary>
     internal class InputRequestGraphicsView : GraphicsView
     {
+        private Panel grid;
+
         private void InitializeView()
         {
         }
@@ -55,6 +57,14 @@ namespace GraphicsViews
         /// Old boxes are cleared first so that a rebuild does not leave the previous controls in
         /// place.
         /// </summary>
+        /// <summary>
+        /// Every other change goes to the view's own handling.
+        /// </summary>
+        private void model_InputRequestPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            base.model_PropertyChanged(sender, e);
+        }
+
         private void SetupInputBoxes()
         {
             // Clear previous controls.
