@@ -80,6 +80,21 @@ namespace GarteLio
 
         public Stages Stage { get; set; }
 
+        /// <summary>
+        /// When the calibration was made, as text.
+        /// </summary>
+        public string DateTimeString { get; set; }
+
+        /// <summary>
+        /// The camera's value at the gray target.
+        /// </summary>
+        public double ValueAtGrayTarget { get; set; }
+
+        /// <summary>
+        /// The spacing of the calibration grid.
+        /// </summary>
+        public double GridSize { get; set; }
+
         public ScannerSourceEnum Method { get; set; }
 
         public ReferenceSpec RefSpec { get; set; } = new ReferenceSpec();

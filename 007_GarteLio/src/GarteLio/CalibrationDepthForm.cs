@@ -129,18 +129,18 @@ public partial class CalibrationDepthForm : Form
         double result;
         if (depthComboBox.SelectedItem == null)
         {
-            FENDETOApplication.ShowMessage(DialogResult.Cancel.ToString(), "Please enter a depth in inches.");
+            MessageBox.Show("Please enter a depth in inches.", DialogResult.Cancel.ToString());
             return false;
         }
         // The typed text is parsed, while GetCalibrationData later converts SelectedItem.
         if (!double.TryParse(depthComboBox.Text, out result))
         {
-            FENDETOApplication.ShowMessage(DialogResult.Cancel.ToString(), "Please enter a valid depth in inches (numbers only).");
+            MessageBox.Show("Please enter a valid depth in inches (numbers only).", DialogResult.Cancel.ToString());
             return false;
         }
         if (result < 0.0)
         {
-            FENDETOApplication.ShowMessage(DialogResult.Cancel.ToString(), "Depth must be positive.");
+            MessageBox.Show("Depth must be positive.", DialogResult.Cancel.ToString());
             return false;
         }
         // Typed text that matches a listed depth is turned into a selection so GetCalibrationData
@@ -168,7 +168,7 @@ public partial class CalibrationDepthForm : Form
     private void LoadCalibration()
     {
         string containingFolder;
-        string value = calibrationSet.GetCalibrationFile(Singleton<SettingsManager>.GetInstance().Settings.GetPaths().CalibrationFolderPath, out containingFolder);
+        string value = calibrationSet.GetCalibrationFile(PublicSettings.CurrentConnection.CreateFileHelper().GetCalibrationDir(), out containingFolder);
         if (saveCalibration)
         {
             CalibrationDepthForm calibrationDepthForm = this;
