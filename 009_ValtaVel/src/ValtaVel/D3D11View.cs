@@ -1400,7 +1400,15 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public FenreLor.InteractionFlags GetInteractionFlags()
         {
-            return default(FenreLor.InteractionFlags);
+            // The mouse buttons held and the modifier keys, as the pick handlers read them.
+            FenreLor.InteractionFlags flags = FenreLor.InteractionFlags.None;
+            if (mouseLeftDown) flags |= FenreLor.InteractionFlags.NormalDrag;
+            if (mouseRightDown) flags |= FenreLor.InteractionFlags.SecondaryDrag;
+            if (mouseMiddleDown) flags |= FenreLor.InteractionFlags.TertiaryDrag;
+            if ((ModifierKeys & Keys.Control) != 0) flags |= FenreLor.InteractionFlags.ControlStyle;
+            if ((ModifierKeys & Keys.Shift) != 0) flags |= FenreLor.InteractionFlags.ShiftStyle;
+            if ((ModifierKeys & Keys.Alt) != 0) flags |= FenreLor.InteractionFlags.AlternateStyle;
+            return flags;
         }
 
         /// <summary>
@@ -1410,7 +1418,7 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         Rectangle IGeometryRenderer.GetRenderedStringRect(BasicPoint location, string s, Font font, Color color, TextAnchor anchor)
         {
-            return default(Rectangle);
+            return GetStringRect(location, s, font, color, anchor);
         }
 
         /// <summary>
@@ -1870,7 +1878,17 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private Rectangle GetStringRect(BasicPoint location, string s, Font font, Color color, TextAnchor anchor)
         {
-            return default(Rectangle);
+            // Where the text lands on screen: its measured box placed at the location's screen point
+            // by the anchor.
+            Size size = TextRenderer.MeasureText(s, font);
+            BasicVector at = activeCamera.GetScreenCoordinate((float)location.x, (float)location.y, (float)location.z);
+            int x = anchor == TextAnchor.LowerLeft || anchor == TextAnchor.UpperLeft || anchor == TextAnchor.CenterLeft ? (int)at.x
+                : anchor == TextAnchor.LowerRight || anchor == TextAnchor.UpperRight || anchor == TextAnchor.CenterRight ? (int)at.x - size.Width
+                : (int)at.x - size.Width / 2;
+            int y = anchor == TextAnchor.UpperLeft || anchor == TextAnchor.UpperCenter || anchor == TextAnchor.UpperRight ? (int)at.y
+                : anchor == TextAnchor.LowerLeft || anchor == TextAnchor.LowerCenter || anchor == TextAnchor.LowerRight ? (int)at.y - size.Height
+                : (int)at.y - size.Height / 2;
+            return new Rectangle(x, y, size.Width, size.Height);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1882,13 +1900,34 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Render(List<BasicPoint> points, float size, Styles.PointStyle style)
         {
-            return true;
+            bool drawn = true;
+            foreach (BasicPoint p in points)
+                drawn &= Render(p, size, style);
+            return drawn;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Render(BasicPoint p, float size, Styles.PointStyle style)
         {
-            return true;
+            // size is in pixels, so the mark keeps its size on screen as the view zooms.
+            double h = size * GetPixelSize() / 2;
+            BasicVector x = new BasicVector(h, 0, 0), y = new BasicVector(0, h, 0);
+            switch (style)
+            {
+                case Styles.PointStyle.Cross:
+                    return Render(new List<BasicLine> { new BasicLine(p - x, p + x), new BasicLine(p - y, p + y) });
+                case Styles.PointStyle.X:
+                    return Render(new List<BasicLine> { new BasicLine(p - x - y, p + x + y), new BasicLine(p - x + y, p + x - y) });
+                case Styles.PointStyle.Square:
+                    return Render(new List<BasicPoint> { p - x - y, p + x - y, p + x + y, p - x + y });
+                case Styles.PointStyle.Diamond:
+                    return Render(new List<BasicPoint> { p - y, p + x, p + y, p - x });
+                default:
+                    List<BasicPoint> circle = new List<BasicPoint>();
+                    for (int i = 0; i < 16; i++)
+                        circle.Add(new BasicPoint(p.x + h * Math.Cos(i * Math.PI / 8), p.y + h * Math.Sin(i * Math.PI / 8), p.z));
+                    return Render(circle);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
