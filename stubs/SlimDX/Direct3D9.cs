@@ -180,7 +180,34 @@ namespace SlimDX.Direct3D9
     {
         internal Font() { }
 
+        public Font(Device device, System.Drawing.Font font) { throw NoDirect3D.Error(); }
+
+        public System.Drawing.Rectangle MeasureString(Sprite sprite, string text, DrawTextFormat format) { throw NoDirect3D.Error(); }
+        public int DrawString(Sprite sprite, string text, int x, int y, Color4 color) { throw NoDirect3D.Error(); }
         public void Dispose() { }
+    }
+
+    /// <summary>Batches text and sprites on the device; the renderer passes none (null).</summary>
+    public class Sprite : IDisposable
+    {
+        internal Sprite() { }
+
+        public void Dispose() { }
+    }
+
+    [Flags]
+    public enum DrawTextFormat
+    {
+        Top = 0,
+        Left = 0,
+        Center = 1,
+        Right = 2,
+        VerticalCenter = 4,
+        Bottom = 8,
+        WordBreak = 16,
+        SingleLine = 32,
+        ExpandTabs = 64,
+        NoClip = 256
     }
 
     /// <summary>A stack of matrices; Top is the product pushed last.</summary>

@@ -1958,35 +1958,73 @@ namespace ValtaVel
             // by the anchor.
             Size size = TextRenderer.MeasureText(s, font);
             PointF at = GetScreenCoordinate(location);
-            int x = anchor == TextAnchor.LowerLeft || anchor == TextAnchor.UpperLeft || anchor == TextAnchor.CenterLeft ? (int)at.X
-                : anchor == TextAnchor.LowerRight || anchor == TextAnchor.UpperRight || anchor == TextAnchor.CenterRight ? (int)at.X - size.Width
-                : (int)at.X - size.Width / 2;
-            int y = anchor == TextAnchor.UpperLeft || anchor == TextAnchor.UpperCenter || anchor == TextAnchor.UpperRight ? (int)at.Y
-                : anchor == TextAnchor.LowerLeft || anchor == TextAnchor.LowerCenter || anchor == TextAnchor.LowerRight ? (int)at.Y - size.Height
-                : (int)at.Y - size.Height / 2;
-            return new Rectangle(x, y, size.Width, size.Height);
+            return new Rectangle(AnchorText(new Point((int)at.X, (int)at.Y), size, anchor), size);
+        }
+
+        /// <summary>
+        /// The upper-left corner of a text box of the given size whose anchor sits at the point.
+        /// </summary>
+        public static Point AnchorText(Point at, Size size, TextAnchor anchor)
+        {
+            int x = anchor == TextAnchor.LowerLeft || anchor == TextAnchor.UpperLeft || anchor == TextAnchor.CenterLeft ? at.X
+                : anchor == TextAnchor.LowerRight || anchor == TextAnchor.UpperRight || anchor == TextAnchor.CenterRight ? at.X - size.Width
+                : at.X - size.Width / 2;
+            int y = anchor == TextAnchor.UpperLeft || anchor == TextAnchor.UpperCenter || anchor == TextAnchor.UpperRight ? at.Y
+                : anchor == TextAnchor.LowerLeft || anchor == TextAnchor.LowerCenter || anchor == TextAnchor.LowerRight ? at.Y - size.Height
+                : at.Y - size.Height / 2;
+            return new Point(x, y);
         }
 
         static Rectangle MeasureString(string s, TextAnchor anchor, ref Point sLocation, SlimDX.Direct3D9.Font font)
         {
-            return default(Rectangle);
+            // The device font measures the text; sLocation moves from the anchor point to where the
+            // text's upper-left corner goes.
+            Rectangle measured = font.MeasureString(null, s, DrawTextFormat.Left | DrawTextFormat.NoClip);
+            sLocation = AnchorText(sLocation, measured.Size, anchor);
+            return new Rectangle(sLocation, measured.Size);
         }
 
         SlimDX.Direct3D9.Font GetDeviceFont(System.Drawing.FontFamily family, float emSize, System.Drawing.FontStyle style)
         {
-            return default(SlimDX.Direct3D9.Font);
+            System.Drawing.Font key = new System.Drawing.Font(family, emSize, style);
+            if (fontsOfDevice == null)
+                fontsOfDevice = new Dictionary<System.Drawing.Font, SlimDX.Direct3D9.Font>();
+            SlimDX.Direct3D9.Font font;
+            if (!fontsOfDevice.TryGetValue(key, out font))
+            {
+                font = new SlimDX.Direct3D9.Font(Device, key);
+                fontsOfDevice.Add(key, font);
+            }
+            return font;
         }
 
         public void Render(BasicPoint location, string s, System.Drawing.Font font, Color color, TextAnchor anchor)
         {
+            Render(location, s, font, color, anchor, false);
         }
 
         public void Render(BasicPoint location, string s, System.Drawing.Font font, Color color, TextAnchor anchor, bool outline)
         {
+            if (Device == null)
+                return;
+            SlimDX.Direct3D9.Font deviceFont = GetDeviceFont(font.FontFamily, font.Size, font.Style);
+            PointF at = GetScreenCoordinate(location);
+            Point sLocation = new Point((int)at.X, (int)at.Y);
+            if (outline)
+            {
+                // The outline is the text one pixel off in each direction, in the colour that stands
+                // out against the text's own.
+                Color around = color.GetBrightness() > 0.5f ? Color.Black : Color.White;
+                foreach (Size offset in new[] { new Size(-1, 0), new Size(1, 0), new Size(0, -1), new Size(0, 1) })
+                    DrawString(s, around, anchor, deviceFont, sLocation + offset);
+            }
+            DrawString(s, color, anchor, deviceFont, sLocation);
         }
 
         void DrawString(string s, Color color, TextAnchor anchor, SlimDX.Direct3D9.Font font, Point sLocation)
         {
+            MeasureString(s, anchor, ref sLocation, font);
+            font.DrawString(null, s, sLocation.X, sLocation.Y, new Color4(color));
         }
 
         public bool Render(List<BasicPoint> points, float size, Styles.PointStyle style)
