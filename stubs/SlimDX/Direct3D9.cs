@@ -80,6 +80,8 @@ namespace SlimDX.Direct3D9
         public void SetTextureStageState(int stage, TextureStage type, int value) { }
         public void SetStreamSource(int stream, VertexBuffer streamData, int offsetInBytes, int stride) { }
         public void SetTexture(int sampler, Texture texture) { }
+        public Surface GetRenderTarget(int index) => null;
+        public void SetRenderTarget(int index, Surface target) { }
         public void DrawPrimitives(PrimitiveType primitiveType, int startIndex, int primitiveCount) { }
         public void Dispose() { }
     }
@@ -87,6 +89,8 @@ namespace SlimDX.Direct3D9
     public class Texture : IDisposable
     {
         internal Texture() { }
+
+        public Texture(Device device, int width, int height, int levelCount, Usage usage, Format format, Pool pool) { throw NoDirect3D.Error(); }
 
         public TextureFilter AutoMipGenerationFilter { get; set; }
         public void GenerateMipSublevels() { }
@@ -241,7 +245,8 @@ namespace SlimDX.Direct3D9
     public enum PrimitiveType { LineList = 2, LineStrip = 3, TriangleList = 4 }
     [Flags] public enum ClearFlags { Target = 1, ZBuffer = 2 }
     [Flags] public enum LockFlags { None = 0 }
-    [Flags] public enum Usage { None = 0, WriteOnly = 8 }
+    [Flags] public enum Usage { None = 0, RenderTarget = 1, WriteOnly = 8 }
+    public enum Format { A8R8G8B8 = 21 }
     public enum Pool { Default = 0, Managed = 1 }
     public enum DeclarationType { Float2 = 1, Float3 = 2, Color = 4, Unused = 17 }
     public enum DeclarationMethod { Default = 0 }

@@ -3,6 +3,7 @@ using System;
 using SlimDX;
 using SlimDX.Direct3D9;
 using System.Runtime.CompilerServices;
+using ValtaVel.Internal;
 
 namespace ValtaVel
 {
@@ -156,12 +157,33 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void FillQuad(VertexBuffer vertexBuffer, int x, int y, int width, int height)
         {
+            // The corners in strip order, shifted half a pixel so texels land on pixels; the
+            // texture covers the whole rectangle.
+            float left = x - 0.5f, top = y - 0.5f, right = x + width - 0.5f, bottom = y + height - 0.5f;
+            TransformedTexturedVertex[] corners = new[]
+            {
+                new TransformedTexturedVertex { Position = new Vector4(left, top, 0, 1), Tu = 0, Tv = 0 },
+                new TransformedTexturedVertex { Position = new Vector4(right, top, 0, 1), Tu = 1, Tv = 0 },
+                new TransformedTexturedVertex { Position = new Vector4(left, bottom, 0, 1), Tu = 0, Tv = 1 },
+                new TransformedTexturedVertex { Position = new Vector4(right, bottom, 0, 1), Tu = 1, Tv = 1 }
+            };
+            DataStream stream = vertexBuffer.Lock(0, 0, LockFlags.None);
+            stream.WriteRange(corners);
+            vertexBuffer.Unlock();
         }
 
         // Clears the image
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Clear()
         {
+            // The layer's render target is cleared to transparent; the device then draws into its
+            // own target again.
+            if (owner.Device == null || renderSurface == null)
+                return;
+            Surface target = owner.Device.GetRenderTarget(0);
+            owner.Device.SetRenderTarget(0, renderSurface);
+            owner.Device.Clear(ClearFlags.Target, 0, 1.0f, 0);
+            owner.Device.SetRenderTarget(0, target);
         }
 
         /// <summary>
@@ -199,6 +221,25 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CreateResources()
         {
+            // A render target of the view's size, and the quad that puts it back on screen; the
+            // difference effect has a second pair for the image it compares against.
+            if (owner.Device == null)
+                return;
+            int width = Math.Max(1, owner.ClientSize.Width), height = Math.Max(1, owner.ClientSize.Height);
+            if (renderTexture == null)
+            {
+                renderTexture = new Texture(owner.Device, width, height, 1, Usage.RenderTarget, Format.A8R8G8B8, Pool.Default);
+                renderSurface = renderTexture.GetSurfaceLevel(0);
+                textureVertexBuffer = new VertexBuffer(owner.Device, 4 * TransformedTexturedVertex.Size, Usage.WriteOnly, TransformedTexturedVertex.Format, Pool.Default);
+                FillQuad(textureVertexBuffer, 0, 0, width, height);
+            }
+            if (effectType == EffectTypes.Difference && differenceTexture == null)
+            {
+                differenceTexture = new Texture(owner.Device, width, height, 1, Usage.RenderTarget, Format.A8R8G8B8, Pool.Default);
+                differenceSurface = differenceTexture.GetSurfaceLevel(0);
+                differenceVertexBuffer = new VertexBuffer(owner.Device, 4 * TransformedTexturedVertex.Size, Usage.WriteOnly, TransformedTexturedVertex.Format, Pool.Default);
+                FillQuad(differenceVertexBuffer, 0, 0, width, height);
+            }
         }
 
         // Clean up any used D3D resoruces
