@@ -1,4 +1,9 @@
+using System;
+using System.Collections;
 using System.Drawing;
+using System.Reflection;
+using GarviZo;
+using PririRen;
 using ValtaVel;
 using Xunit;
 
@@ -16,6 +21,27 @@ namespace Desktop.Tests
             Assert.Equal(new Point(80, 45), D3DView.AnchorText(at, size, TextAnchor.Center));
             Assert.Equal(new Point(80, 50), D3DView.AnchorText(at, size, TextAnchor.UpperCenter));
             Assert.Equal(new Point(100, 45), D3DView.AnchorText(at, size, TextAnchor.CenterLeft));
+        }
+
+        [Fact]
+        public void GeometryRenderedBetweenBeginAndEndIsCollectedWithoutADevice()
+        {
+            using (D3DView view = new D3DView())
+            {
+                view.BeginBuildRenderedGeometry();
+                view.SetColor(Color.Red);
+                view.Render(new BasicLine(new BasicPoint(0, 0, 0), new BasicPoint(10, 0, 0)));
+                view.Render(new BasicTriangle(new BasicPoint(0, 0, 0), new BasicPoint(1, 0, 0), new BasicPoint(0, 1, 0)));
+                RenderedGeometry geometry = view.EndBuildRenderedGeometry();
+
+                IList lines = (IList)typeof(RenderedGeometry).GetField("lines", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(geometry);
+                IList triangles = (IList)typeof(RenderedGeometry).GetField("triangles", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(geometry);
+                Assert.Equal(1, lines.Count);
+                Assert.Equal(1, triangles.Count);
+                Tuple<Color, BasicLine> line = (Tuple<Color, BasicLine>)lines[0];
+                Assert.Equal(Color.Red.ToArgb(), line.Item1.ToArgb());
+                Assert.Equal(10, line.Item2.End.x, 5);
+            }
         }
     }
 }

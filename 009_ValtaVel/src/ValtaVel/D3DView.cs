@@ -1673,12 +1673,43 @@ namespace ValtaVel
         /// </summary>
         bool DrawColored(PrimitiveType type, int count, ColoredVertex[] vertices)
         {
+            if (makeDrawList != null && makeDrawList.Count > 0)
+            {
+                // Between BeginBuildRenderedGeometry and EndBuildRenderedGeometry the primitives go
+                // into the geometry being built instead of onto the device.
+                CollectColored(makeDrawList[makeDrawList.Count - 1], type, count, vertices);
+                return true;
+            }
             if (Device == null || count == 0)
                 return false;
             Device.VertexFormat = ColoredVertex.Format;
             Device.SetTransform(TransformState.World, worldStack.Top);
             Device.DrawUserPrimitives(type, count, vertices);
             return true;
+        }
+
+        static void CollectColored(RenderedGeometry geometry, PrimitiveType type, int count, ColoredVertex[] vertices)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                switch (type)
+                {
+                    case PrimitiveType.LineList:
+                        geometry.AddLine(new BasicLine(Point(vertices[2 * i]), Point(vertices[2 * i + 1])), Color.FromArgb(vertices[2 * i].Color));
+                        break;
+                    case PrimitiveType.LineStrip:
+                        geometry.AddLine(new BasicLine(Point(vertices[i]), Point(vertices[i + 1])), Color.FromArgb(vertices[i].Color));
+                        break;
+                    case PrimitiveType.TriangleList:
+                        geometry.AddTriangle(new BasicTriangle(Point(vertices[3 * i]), Point(vertices[3 * i + 1]), Point(vertices[3 * i + 2])), Color.FromArgb(vertices[3 * i].Color));
+                        break;
+                }
+            }
+        }
+
+        static BasicPoint Point(ColoredVertex v)
+        {
+            return new BasicPoint(v.X, v.Y, v.Z);
         }
 
         ColoredVertex Vertex(BasicPoint p, Color color)
@@ -2064,11 +2095,20 @@ namespace ValtaVel
         /// </summary>
         public void BeginBuildRenderedGeometry()
         {
+            // The geometry is drawn later under the world matrix current now.
+            if (makeDrawList == null)
+                makeDrawList = new List<RenderedGeometry>();
+            RenderedGeometry geometry = new Legacy.SlimDX9RenderedGeometry(Device);
+            geometry.WorldTransform = GetCurrentWorldMatrix();
+            makeDrawList.Add(geometry);
         }
 
         public RenderedGeometry EndBuildRenderedGeometry()
         {
-            return default(RenderedGeometry);
+            RenderedGeometry geometry = makeDrawList[makeDrawList.Count - 1];
+            makeDrawList.RemoveAt(makeDrawList.Count - 1);
+            geometry.Commit();
+            return geometry;
         }
 
         public ISubRender GetSubRender()
