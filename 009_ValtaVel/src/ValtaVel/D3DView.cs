@@ -724,7 +724,12 @@ namespace ValtaVel
         }
 
 
-        public void OnResetDevice() { }
+        public void OnResetDevice()
+        {
+            // The render layers remake the render targets a reset released.
+            foreach (RenderLayer3D layer in renderLayers)
+                layer.OnResetDevice();
+        }
 
         #endregion
 
@@ -1907,6 +1912,12 @@ namespace ValtaVel
 
         public void PreloadLargeTexture(LargeTexture texture)
         {
+            // The texture is kept until UnloadTextures; preloading it again only makes it the last.
+            if (preloadedLargeTextures == null)
+                preloadedLargeTextures = new List<LargeTexture>();
+            if (!preloadedLargeTextures.Contains(texture))
+                preloadedLargeTextures.Add(texture);
+            lastPreloadedLargeTexture = texture;
         }
 
         public TextureHandle BuildTexture(Imaging.EditableBitmap texture, float texelSize)
