@@ -1927,7 +1927,7 @@ namespace ValtaVel
 
         public bool Render(TexturedTriangle t)
         {
-            return default(bool);
+            return Render(new List<TexturedTriangle> { t });
         }
 
         public void Render(BoundingBox boundingBox)
@@ -1937,13 +1937,35 @@ namespace ValtaVel
 
         public bool Render(List<TexturedTriangle> t)
         {
-            return default(bool);
+            // The triangles in the texture set last, under the current world matrix; false without
+            // a device.
+            TexturedVertex[] vertices = new TexturedVertex[t.Count * 3];
+            for (int i = 0; i < t.Count; i++)
+            {
+                vertices[3 * i] = TexturedVertexOf(t[i].p0);
+                vertices[3 * i + 1] = TexturedVertexOf(t[i].p1);
+                vertices[3 * i + 2] = TexturedVertexOf(t[i].p2);
+            }
+            if (Device == null || t.Count == 0)
+                return false;
+            Device.VertexFormat = TexturedVertex.Format;
+            Device.SetTransform(TransformState.World, worldStack.Top);
+            Device.DrawUserPrimitives(PrimitiveType.TriangleList, t.Count, vertices);
+            return true;
+        }
+
+        static TexturedVertex TexturedVertexOf(TexturedPoint p)
+        {
+            return new TexturedVertex((float)p.p.x, (float)p.p.y, (float)p.p.z, (float)p.u, (float)p.v);
         }
 
         int textureRenderingIndex;
 
         public void SetSubtexture(int textureIndex)
         {
+            // Later textured triangles take that tile of the large texture preloaded last.
+            textureRenderingIndex = textureIndex;
+            Device?.SetTexture(0, lastPreloadedLargeTexture?.GetTexture(textureIndex));
         }
 
 
@@ -1953,7 +1975,8 @@ namespace ValtaVel
 
         public bool Render(int textureIndex, TexturedTriangle t)
         {
-            return default(bool);
+            SetSubtexture(textureIndex);
+            return Render(t);
         }
 
         public bool Render(List<BasicTriangle> triangles)
