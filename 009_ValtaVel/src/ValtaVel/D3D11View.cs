@@ -14,6 +14,7 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using ValtaVel.Vertices;
 using Component = System.ComponentModel.Component;
 using Color = System.Drawing.Color;
 using Point = System.Drawing.Point;
@@ -1856,7 +1857,14 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Render(List<BasicTriangle> triangles)
         {
-            return true;
+            PositionColored11[] vertices = new PositionColored11[triangles.Count * 3];
+            for (int i = 0; i < triangles.Count; i++)
+            {
+                vertices[3 * i] = Vertex(triangles[i].p0, drawColor);
+                vertices[3 * i + 1] = Vertex(triangles[i].p1, drawColor);
+                vertices[3 * i + 2] = Vertex(triangles[i].p2, drawColor);
+            }
+            return DrawColored(PrimitiveTopology.TriangleList, vertices);
         }
 
         /// <summary>
@@ -1866,13 +1874,20 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Render(BasicTriangle t, Color? p0 = null, Color? p1 = null, Color? p2 = null)
         {
-            return true;
+            return DrawColored(PrimitiveTopology.TriangleList, new[] { Vertex(t.p0, p0 ?? drawColor), Vertex(t.p1, p1 ?? drawColor), Vertex(t.p2, p2 ?? drawColor) });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Render(List<ColoredTriangle> triangles)
         {
-            return true;
+            PositionColored11[] vertices = new PositionColored11[triangles.Count * 3];
+            for (int i = 0; i < triangles.Count; i++)
+            {
+                vertices[3 * i] = Vertex(triangles[i].p0.p, triangles[i].p0.c);
+                vertices[3 * i + 1] = Vertex(triangles[i].p1.p, triangles[i].p1.c);
+                vertices[3 * i + 2] = Vertex(triangles[i].p2.p, triangles[i].p2.c);
+            }
+            return DrawColored(PrimitiveTopology.TriangleList, vertices);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1951,36 +1966,80 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Render(BasicPoint location, BasicVector v)
         {
-            return true;
+            return Render(new BasicLine(location, location + v));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Render(BasicLine l)
         {
-            return true;
+            return DrawColored(PrimitiveTopology.LineList, new[] { Vertex(l.Start, drawColor), Vertex(l.End, drawColor) });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Render(BasicArc a)
         {
-            return true;
+            return RenderGeometry(a);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Render(List<BasicPoint> polygon)
         {
-            return true;
+            if (polygon.Count < 2)
+                return false;
+            List<BasicLine> sides = new List<BasicLine>();
+            for (int i = 0; i < polygon.Count; i++)
+                sides.Add(new BasicLine(polygon[i], polygon[(i + 1) % polygon.Count]));
+            return Render(sides);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Render(List<BasicLine> lineList)
         {
-            return true;
+            PositionColored11[] vertices = new PositionColored11[lineList.Count * 2];
+            for (int i = 0; i < lineList.Count; i++)
+            {
+                vertices[2 * i] = Vertex(lineList[i].Start, drawColor);
+                vertices[2 * i + 1] = Vertex(lineList[i].End, drawColor);
+            }
+            return DrawColored(PrimitiveTopology.LineList, vertices);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Render(IBasicGeometry e)
         {
+            return e is BasicLine line ? Render(line) : RenderGeometry(e);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private bool RenderGeometry(IBasicGeometry geometry)
+        {
+            // Drawn as a polyline through 32 steps of its parameter.
+            PositionColored11[] vertices = new PositionColored11[33];
+            for (int i = 0; i <= 32; i++)
+                vertices[i] = Vertex(geometry.ParametricPoint(new GarviZo.Unit.TParameter(i / 32.0)), drawColor);
+            return DrawColored(PrimitiveTopology.LineStrip, vertices);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static PositionColored11 Vertex(BasicPoint p, Color color)
+        {
+            return new PositionColored11((float)p.x, (float)p.y, (float)p.z, color);
+        }
+
+        /// <summary>
+        /// Draws the vertices with the colour shaders; false without a device ready to render.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private bool DrawColored(PrimitiveTopology topology, PositionColored11[] vertices)
+        {
+            if (!CanRender() || vertices.Length == 0)
+                return false;
+            StartRenderColor();
+            vertexBuffer?.Dispose();
+            vertexBuffer = Buffer.Create(device, BindFlags.VertexBuffer, vertices);
+            deviceContext.InputAssembler.PrimitiveTopology = topology;
+            deviceContext.InputAssembler.SetVertexBuffers(0, new VertexBufferBinding(vertexBuffer, PositionColored11.Stride, 0));
+            deviceContext.Draw(vertices.Length, 0);
             return true;
         }
 
