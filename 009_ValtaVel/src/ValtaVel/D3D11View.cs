@@ -1821,7 +1821,7 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Render(TexturedTriangle t)
         {
-            return true;
+            return Render(new List<TexturedTriangle> { t });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1833,19 +1833,43 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Render(List<TexturedTriangle> t)
         {
+            // The triangles with their u,v drawn with the texture shaders; false without a device
+            // ready to render.
+            PositionTextured11[] vertices = new PositionTextured11[t.Count * 3];
+            for (int i = 0; i < t.Count; i++)
+            {
+                vertices[3 * i] = TexturedVertex(t[i].p0);
+                vertices[3 * i + 1] = TexturedVertex(t[i].p1);
+                vertices[3 * i + 2] = TexturedVertex(t[i].p2);
+            }
+            if (!CanRender() || vertices.Length == 0)
+                return false;
+            StartRenderTextures();
+            vertexBuffer?.Dispose();
+            vertexBuffer = Buffer.Create(device, BindFlags.VertexBuffer, vertices);
+            deviceContext.InputAssembler.PrimitiveTopology = PrimitiveTopology.TriangleList;
+            deviceContext.InputAssembler.SetVertexBuffers(0, new VertexBufferBinding(vertexBuffer, PositionTextured11.Stride, 0));
+            deviceContext.Draw(vertices.Length, 0);
             return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static PositionTextured11 TexturedVertex(TexturedPoint p)
+        {
+            return new PositionTextured11((float)p.p.x, (float)p.p.y, (float)p.p.z, (float)p.u, (float)p.v);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetSubtexture(int textureIndex)
         {
-            return;
+            currentSubtexture = textureIndex;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Render(int textureIndex, TexturedTriangle t)
         {
-            return true;
+            SetSubtexture(textureIndex);
+            return Render(t);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
