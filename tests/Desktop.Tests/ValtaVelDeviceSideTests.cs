@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Reflection;
 using GarviZo;
@@ -41,6 +42,24 @@ namespace Desktop.Tests
                 Tuple<Color, BasicLine> line = (Tuple<Color, BasicLine>)lines[0];
                 Assert.Equal(Color.Red.ToArgb(), line.Item1.ToArgb());
                 Assert.Equal(10, line.Item2.End.x, 5);
+            }
+        }
+    
+        [Fact]
+        public void Direct3D11ViewCollectsBuiltGeometryWithItsColoursWithoutADevice()
+        {
+            using (D3D11View view = new D3D11View())
+            {
+                view.BeginBuildRenderedGeometry();
+                view.SetColor(Color.FromArgb(255, 0, 128, 255));
+                view.Render(new List<BasicPoint> { new BasicPoint(0, 0, 0), new BasicPoint(1, 0, 0), new BasicPoint(1, 1, 0) });
+                RenderedGeometry geometry = view.EndBuildRenderedGeometry();
+
+                IList lines = (IList)typeof(RenderedGeometry).GetField("lines", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(geometry);
+                Assert.Equal(3, lines.Count);
+                Tuple<Color, BasicLine> closing = (Tuple<Color, BasicLine>)lines[2];
+                Assert.Equal(Color.FromArgb(255, 0, 128, 255).ToArgb(), closing.Item1.ToArgb());
+                Assert.Equal(0, closing.Item2.End.x, 5);
             }
         }
     }

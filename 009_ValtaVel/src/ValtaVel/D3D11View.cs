@@ -1972,13 +1972,19 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void BeginBuildRenderedGeometry()
         {
-            return;
+            // Lines and triangles drawn from here on are collected, to be drawn later under the
+            // world matrix current now.
+            buildingGeometry = new D3D11RenderedGeometry(this);
+            buildingGeometry.WorldTransform = new BasicMatrix(worldMatrix);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public RenderedGeometry EndBuildRenderedGeometry()
         {
-            return default(RenderedGeometry);
+            D3D11RenderedGeometry geometry = buildingGeometry;
+            buildingGeometry = null;
+            geometry.Commit();
+            return geometry;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -2045,6 +2051,32 @@ namespace ValtaVel
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void CollectColored(RenderedGeometry geometry, PrimitiveTopology topology, PositionColored11[] vertices)
+        {
+            if (topology == PrimitiveTopology.TriangleList)
+            {
+                for (int i = 0; i + 2 < vertices.Length; i += 3)
+                    geometry.AddTriangle(new BasicTriangle(Point(vertices[i]), Point(vertices[i + 1]), Point(vertices[i + 2])), ColorOf(vertices[i]));
+                return;
+            }
+            int step = topology == PrimitiveTopology.LineStrip ? 1 : 2;
+            for (int i = 0; i + 1 < vertices.Length; i += step)
+                geometry.AddLine(new BasicLine(Point(vertices[i]), Point(vertices[i + 1])), ColorOf(vertices[i]));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static BasicPoint Point(PositionColored11 v)
+        {
+            return new BasicPoint(v.X, v.Y, v.Z);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static Color ColorOf(PositionColored11 v)
+        {
+            return Color.FromArgb((int)Math.Round(v.A * 255), (int)Math.Round(v.R * 255), (int)Math.Round(v.G * 255), (int)Math.Round(v.B * 255));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         private static PositionColored11 Vertex(BasicPoint p, Color color)
         {
             return new PositionColored11((float)p.x, (float)p.y, (float)p.z, color);
@@ -2056,6 +2088,11 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool DrawColored(PrimitiveTopology topology, PositionColored11[] vertices)
         {
+            if (buildingGeometry != null)
+            {
+                CollectColored(buildingGeometry, topology, vertices);
+                return true;
+            }
             if (!CanRender() || vertices.Length == 0)
                 return false;
             StartRenderColor();
