@@ -1949,24 +1949,7 @@ namespace ValtaVel
         public bool Render(BasicPoint p, float size, Styles.PointStyle style)
         {
             // size is in pixels, so the mark keeps its size on screen as the view zooms.
-            double h = size * GetPixelSize() / 2;
-            BasicVector x = new BasicVector(h, 0, 0), y = new BasicVector(0, h, 0);
-            switch (style)
-            {
-                case Styles.PointStyle.Cross:
-                    return Render(new List<BasicLine> { new BasicLine(p - x, p + x), new BasicLine(p - y, p + y) });
-                case Styles.PointStyle.X:
-                    return Render(new List<BasicLine> { new BasicLine(p - x - y, p + x + y), new BasicLine(p - x + y, p + x - y) });
-                case Styles.PointStyle.Square:
-                    return Render(new List<BasicPoint> { p - x - y, p + x - y, p + x + y, p - x + y });
-                case Styles.PointStyle.Diamond:
-                    return Render(new List<BasicPoint> { p - y, p + x, p + y, p - x });
-                default:
-                    List<BasicPoint> circle = new List<BasicPoint>();
-                    for (int i = 0; i < 16; i++)
-                        circle.Add(new BasicPoint(p.x + h * Math.Cos(i * Math.PI / 8), p.y + h * Math.Sin(i * Math.PI / 8), p.z));
-                    return Render(circle);
-            }
+            return D3DView.RenderPointMark(this, p, size * GetPixelSize() / 2, style);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
