@@ -17,27 +17,8 @@ namespace Desktop.Tests
     /// The editor's solid-model counter handlers, activated through the pick-tool registry, on a
     /// solid model made here (the solid-model library is a stand-in).
     /// </summary>
-    public class LayoutEditorCounterHandlerTests : IDisposable
+    public class LayoutEditorCounterHandlerTests : OpenLayoutEditor
     {
-        readonly MainForm mainForm;
-        readonly TelneVexForm form;
-
-        /// <summary>
-        /// The editor opens in the main window behind the refused dongle, as a user opens it.
-        /// </summary>
-        public LayoutEditorCounterHandlerTests()
-        {
-            MainForm.Hasp = new Security();
-            mainForm = new MainForm();
-            mainForm.OpenProduct(new TelneVexCreator());
-            form = Assert.IsType<TelneVexForm>(mainForm.ProductControl);
-        }
-
-        public void Dispose()
-        {
-            mainForm.Dispose();
-        }
-
         static Pick On(object element)
         {
             return new Pick(element, -1, new BasicPickVector(new BasicPoint(0, 0, 10), BasicPoint.ORIGIN), 0);

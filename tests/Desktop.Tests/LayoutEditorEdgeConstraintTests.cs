@@ -16,24 +16,8 @@ namespace Desktop.Tests
     /// <summary>
     /// The edge tools take straight edges only, through the registry the editor registers them with.
     /// </summary>
-    public class LayoutEditorEdgeConstraintTests : IDisposable
+    public class LayoutEditorEdgeConstraintTests : OpenLayoutEditor
     {
-        readonly MainForm mainForm;
-        readonly TelneVexForm form;
-
-        public LayoutEditorEdgeConstraintTests()
-        {
-            MainForm.Hasp = new Security();
-            mainForm = new MainForm();
-            mainForm.OpenProduct(new TelneVexCreator());
-            form = Assert.IsType<TelneVexForm>(mainForm.ProductControl);
-        }
-
-        public void Dispose()
-        {
-            mainForm.Dispose();
-        }
-
         static Pick OnEdge(IBasicGeometry edge)
         {
             BasicPoint p = edge.StartPoint;

@@ -15,24 +15,8 @@ namespace Desktop.Tests
     /// <summary>
     /// The pick handlers the layout editor form registers, opened behind the refused dongle.
     /// </summary>
-    public class LayoutEditorHandlerStepsTests : IDisposable
+    public class LayoutEditorHandlerStepsTests : OpenLayoutEditor
     {
-        readonly MainForm mainForm;
-        readonly TelneVexForm form;
-
-        public LayoutEditorHandlerStepsTests()
-        {
-            MainForm.Hasp = new Security();
-            mainForm = new MainForm();
-            mainForm.OpenProduct(new TelneVexCreator());
-            form = Assert.IsType<TelneVexForm>(mainForm.ProductControl);
-        }
-
-        public void Dispose()
-        {
-            mainForm.Dispose();
-        }
-
         [Fact]
         public void EveryHandlerTheFormRegistersNamesItsCommandAndItsPickSteps()
         {

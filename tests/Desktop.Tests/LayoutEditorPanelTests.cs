@@ -16,24 +16,8 @@ namespace Desktop.Tests
     /// The layout editor's side panels (remnant, joint, movement, seam), opened behind the refused
     /// dongle beside the editor form.
     /// </summary>
-    public class LayoutEditorPanelTests : IDisposable
+    public class LayoutEditorPanelTests : OpenLayoutEditor
     {
-        readonly MainForm mainForm;
-        readonly TelneVexForm form;
-
-        public LayoutEditorPanelTests()
-        {
-            MainForm.Hasp = new Security();
-            mainForm = new MainForm();
-            mainForm.OpenProduct(new TelneVexCreator());
-            form = Assert.IsType<TelneVexForm>(mainForm.ProductControl);
-        }
-
-        public void Dispose()
-        {
-            mainForm.Dispose();
-        }
-
         [Fact]
         public void TheRemnantPanelReportsItsGridSwitchDeleteAndExitAndShowsTheLineLength()
         {

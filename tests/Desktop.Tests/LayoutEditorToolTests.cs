@@ -21,27 +21,8 @@ namespace Desktop.Tests
     /// The layout editor's pick tools, each activated through the registry the editor form
     /// registers them with, acting on a layout of plain parts.
     /// </summary>
-    public class LayoutEditorToolTests : IDisposable
+    public class LayoutEditorToolTests : OpenLayoutEditor
     {
-        readonly MainForm mainForm;
-        readonly TelneVexForm form;
-
-        /// <summary>
-        /// The editor opens in the main window behind the refused dongle, as a user opens it.
-        /// </summary>
-        public LayoutEditorToolTests()
-        {
-            MainForm.Hasp = new Security();
-            mainForm = new MainForm();
-            mainForm.OpenProduct(new TelneVexCreator());
-            form = Assert.IsType<TelneVexForm>(mainForm.ProductControl);
-        }
-
-        public void Dispose()
-        {
-            mainForm.Dispose();
-        }
-
         static Contour Rectangle(double x0, double y0, double x1, double y1)
         {
             return new Contour(new List<IBasicGeometry>

@@ -1,0 +1,31 @@
+using System;
+using FENDETOSecurity;
+using Gallevan;
+using TelneVex;
+using Xunit;
+
+namespace Desktop.Tests
+{
+    /// <summary>
+    /// The layout editor opened in the main window behind the refused dongle, as a user opens it;
+    /// the test classes of the editor's tools and panels start from it.
+    /// </summary>
+    public abstract class OpenLayoutEditor : IDisposable
+    {
+        protected readonly MainForm mainForm;
+        protected readonly TelneVexForm form;
+
+        protected OpenLayoutEditor()
+        {
+            MainForm.Hasp = new Security();
+            mainForm = new MainForm();
+            mainForm.OpenProduct(new TelneVexCreator());
+            form = Assert.IsType<TelneVexForm>(mainForm.ProductControl);
+        }
+
+        public void Dispose()
+        {
+            mainForm.Dispose();
+        }
+    }
+}
