@@ -118,7 +118,16 @@ public partial class PresentationBackgroundImage : Window
         CreateBackgroundImage();
     }
 
+    /// <summary>
+    /// The pointer's place over the image, in its pixels.
+    /// </summary>
     private void image_MouseMove(object sender, RoutedEventArgs e)
     {
+        if (e is System.Windows.Input.MouseEventArgs mouse)
+        {
+            var point = mouse.GetPosition(image);
+            lblX.Content = $"X: {(int)point.X}";
+            lblY.Content = $"Y: {(int)point.Y}";
+        }
     }
 }

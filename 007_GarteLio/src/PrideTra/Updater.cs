@@ -40,20 +40,52 @@ namespace PrideTra
         }
 
         /// <summary>
-        /// Returns a bool for the slab with the given id; every call shown returns true.
+        /// The presentation options the images are drawn with, read from the presentation XML.
+        /// </summary>
+        private GarteLio.PresentationOptions Options
+        {
+            get
+            {
+                using (var reader = new System.IO.StringReader(presentationXML))
+                    return (GarteLio.PresentationOptions)new System.Xml.Serialization.XmlSerializer(typeof(GarteLio.PresentationOptions)).Deserialize(reader);
+            }
+        }
+
+        /// <summary>
+        /// The presentation images: the Presentation folder of the slab data share.
+        /// </summary>
+        private GarteLio.PresentationDirectory Directory => new GarteLio.PresentationDirectory(GarteLio.GallevanDatabase.StorageProvider.GetResourcePath("Presentation"));
+
+        /// <summary>
+        /// Redraws the presentation image of the slab with the given id; false when no slab has
+        /// that id or its image cannot be read.
         /// </summary>
         public bool UpdateSingleSlab(Guid id)
         {
-            return true;
+            if (!database.Slabs.Any(slab => slab.SlabID == id))
+                return false;
+            return Directory.Update(GetPresentationSlab(id), Options);
         }
 
         public void UpdateAllSlabs()
         {
+            var directory = Directory;
+            var options = Options;
+            foreach (var slab in GetSlabImageList())
+                directory.Update(slab, options);
         }
 
         private List<GarteLio.PresentationDirectory.PresentationSlab> GetSlabImageList()
         {
-            return null;
+            return database.Slabs.Select(slab => slab.SlabID).ToList().Select(GetPresentationSlab).ToList();
+        }
+
+        /// <summary>
+        /// A slab is presented from its image on the slab data share, named by its id.
+        /// </summary>
+        private GarteLio.PresentationDirectory.PresentationSlab GetPresentationSlab(Guid id)
+        {
+            return new GarteLio.PresentationDirectory.PresentationSlab(id, GarteLio.GallevanDatabase.StorageProvider.GetResourcePath(id + ".jpg"));
         }
 
         /// <summary>
@@ -61,6 +93,9 @@ namespace PrideTra
         /// </summary>
         public void RemoveInvalidImages()
         {
+            string dir = Directory.Path;
+            if (System.IO.Directory.Exists(dir))
+                RemoveFilesOfNoSlab(dir);
         }
 
         /// <summary>
@@ -68,7 +103,14 @@ namespace PrideTra
         /// </summary>
         public void RemoveInvalidSlabFiles()
         {
-            string dir = GarteLio.GallevanDatabase.StorageProvider.GetResourcePath(string.Empty);
+            RemoveFilesOfNoSlab(GarteLio.GallevanDatabase.StorageProvider.GetResourcePath(string.Empty));
+        }
+
+        /// <summary>
+        /// Deletes the files of the folder whose names start with no slab's id.
+        /// </summary>
+        private void RemoveFilesOfNoSlab(string dir)
+        {
             HashSet<string> slabIDs = new HashSet<string>(database.Slabs.Select(slab => slab.SlabID).ToList().Select(id => id.ToString()), StringComparer.OrdinalIgnoreCase);
             List<string> files = GetFileNames(dir);
             List<string> ids = GetSlabIDs(files);

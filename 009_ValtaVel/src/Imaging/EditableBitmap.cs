@@ -346,6 +346,22 @@ namespace Imaging
 		public void CopyTo(EditableBitmap target) => CopyPixels(target);
 
 		/// <summary>
+		/// Copies the area rect (clipped to the image) into buffer as 32-bit B, G, R, A rows of the
+		/// given stride, the layout of WPF's Bgra32 bitmaps; no more than bufferSize bytes are written.
+		/// </summary>
+		public void CopyPixels(System.Windows.Int32Rect rect, IntPtr buffer, int bufferSize, int stride)
+		{
+			using (EditableBitmap converted = PixelFormat == PixelFormat.Format32bppArgb ? null : ToFormat(PixelFormat.Format32bppArgb))
+			{
+				EditableBitmap source = converted ?? this;
+				Rectangle area = Rectangle.Intersect(new Rectangle(rect.X, rect.Y, rect.Width, rect.Height), new Rectangle(0, 0, Width, Height));
+				int length = Math.Min(area.Width * 4, stride);
+				for (int row = 0; row < area.Height && row * stride + length <= bufferSize; row++)
+					Marshal.Copy(source.bits, source.Offset(area.X, area.Y + row), buffer + row * stride, length);
+			}
+		}
+
+		/// <summary>
 		/// A System.Drawing copy of the image that the caller owns.
 		/// </summary>
 		public System.Drawing.Bitmap ToBitmap()
