@@ -2,6 +2,7 @@ using SSAdmin.Model;
 using SSAdmin.ViewModel;
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -30,15 +31,37 @@ public partial class DescriptionEditorWindow : Window
         }
 
         InitializeComponent();
+
+        if (null != viewModel)
+        {
+            DataContext = viewModel;
+            grid.ItemsSource = viewModel.Migrations.View;
+            treeView.ItemsSource = viewModel.TreeViewItems;
+            // The view model owns the tree selection.
+            treeView.SelectionChanged += (s, e) => viewModel.SelectedNode = treeView.SelectedItem as FenreLor.TreeNode<MigratedNode>;
+        }
     }
 
+    /// <summary>
+    /// The selected description shows before and after its edit.
+    /// </summary>
     private void ViewModelOnPropertyChanged(object? sender, PropertyChangedEventArgs e)
     {
-
+        if (e.PropertyName == nameof(DescriptionEditorViewModel.SelectedItem))
+        {
+            currentDescriptionLabel.Text = viewModel.SelectedItem?.Before.ToString();
+            newDescriptionLabel.Text = viewModel.SelectedItem?.After.ToString();
+        }
     }
 
     private void GridOnSelectedCellsChanged(object sender, GridViewSelectedCellsChangedEventArgs e)
     {
+        if (null != viewModel)
+        {
+            viewModel.SelectedCells = grid.SelectedCells.Where(c => c.Item is MigrationItem).Select(c => ((MigrationItem)c.Item, c.Column.DisplayIndex)).ToList();
+            viewModel.SelectedItem = viewModel.SelectedCells.LastOrDefault().item;
+        }
+
         // Setting ItemsSource to null first makes the tree drop its containers and rebuild, even
         // when TreeViewItems still returns the same collection instance.
         if (null != treeView.ItemsSource)

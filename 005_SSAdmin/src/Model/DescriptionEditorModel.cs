@@ -2,7 +2,6 @@ using TelbeRo;
 using FenreLor;
 using CalvoTia;
 using Prism.Mvvm;
-using GarteLio.Convert;
 using GarteLio.GallevanDatabase;
 using System;
 using System.Collections.Generic;
@@ -176,8 +175,23 @@ namespace SSAdmin.Model
 			get => _changePercent;
 			set => SetProperty(ref _changePercent, value);
 		}
+		/// <summary>
+		/// Writes every edited description to the slabs that carry its Before description.
+		/// </summary>
 		public void ApplyChanges( CancellationToken token )
 		{
+			ApplyingChanges = true;
+			try
+			{
+				Errors = null;
+				SlabsChanged = 0;
+				ChangePercentComplete = 0;
+				ProcessChanges5(Items.Where(i => i.HasChanges()).ToList(), token);
+			}
+			finally
+			{
+				ApplyingChanges = false;
+			}
 		}
 		public string Errors
 		{
@@ -185,8 +199,44 @@ namespace SSAdmin.Model
 			set => SetProperty(ref _changeErrors, value);
 		}
 
+		/// <summary>
+		/// The slabs whose four description fields equal the item's Before set take its After set;
+		/// a finish to add is appended to the name. A null field matches only a null column.
+		/// </summary>
+		private const string UpdateSlabDescriptions =
+			"UPDATE dbo.Slabs SET Material = @AfterMaterial, Manufacturer = @AfterManufacturer, Product = @AfterProduct, " +
+			"Name = CASE WHEN @Finish = '' THEN @AfterName ELSE @AfterName + ' ' + @Finish END " +
+			"WHERE (Material = @BeforeMaterial OR (Material IS NULL AND @BeforeMaterial IS NULL)) " +
+			"AND (Manufacturer = @BeforeManufacturer OR (Manufacturer IS NULL AND @BeforeManufacturer IS NULL)) " +
+			"AND (Product = @BeforeProduct OR (Product IS NULL AND @BeforeProduct IS NULL)) " +
+			"AND (Name = @BeforeName OR (Name IS NULL AND @BeforeName IS NULL))";
+
+		/// <summary>
+		/// Runs the items one by one until the token is cancelled, counting the slabs changed and
+		/// the share of items done; an item that fails adds its error and the rest go on.
+		/// </summary>
 		private void ProcessChanges5( List<MigrationItem> completed, CancellationToken token )
 		{
+			using (var connection = Database.GetCreateSqlConnection())
+			{
+				connection.Open();
+				for (int i = 0; i < completed.Count && !token.IsCancellationRequested; i++)
+				{
+					using (var cmd = new SqlCommand(UpdateSlabDescriptions, connection))
+					{
+						try
+						{
+							if (completed[i].UpdateSQLParameters(cmd))
+								SlabsChanged += cmd.ExecuteNonQuery();
+						}
+						catch (SqlException e)
+						{
+							Errors += $"{completed[i]}: {e.Message}{Environment.NewLine}";
+						}
+					}
+					ChangePercentComplete = (i + 1) * 100 / completed.Count;
+				}
+			}
 		}
 
 		#region Properties

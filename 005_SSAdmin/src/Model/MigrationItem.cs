@@ -91,7 +91,24 @@ namespace SSAdmin.Model
 		/// True when the After description differs from the Before one or a finish is to be added.
 		/// </summary>
 		public bool HasChanges() {return Before.CompareTo(After) != 0 || HasOptionalFinish;}
-		public bool UpdateSQLParameters(SqlCommand cmd) {return true;}
+		/// <summary>
+		/// Gives the command the Before and After fields (null as DBNull) and the finish; false
+		/// when the item changes nothing, so there is nothing to run.
+		/// </summary>
+		public bool UpdateSQLParameters(SqlCommand cmd)
+		{
+			cmd.Parameters.Clear();
+			for (int level = 0; level < 4; level++)
+			{
+				string field = levelNames[level];
+				cmd.Parameters.AddWithValue("@Before" + field, (object)Before.GetValueAtLevel(level) ?? DBNull.Value);
+				cmd.Parameters.AddWithValue("@After" + field, (object)After.GetValueAtLevel(level) ?? DBNull.Value);
+			}
+			cmd.Parameters.AddWithValue("@Finish", OptionalFinish);
+			return HasChanges();
+		}
+
+		static readonly string[] levelNames = { "Material", "Manufacturer", "Product", "Name" };
 		/// <summary>
 		/// The tree shows the After description: material, manufacturer, product, name by level.
 		/// </summary>

@@ -15,14 +15,13 @@ using GarteLio;
 using GarteLio.GallevanDatabase;
 using SSAdmin.Model;
 using FenreLor;
-using GarteLio.Slabtributes.Migrations;
 using System.Collections.ObjectModel;
 
 namespace SSAdmin.ViewModel
 {
     public partial class DescriptionEditorViewModel : Prism.Mvvm.BindableBase
     {
-        private ServiceContracts.GallevanDBDataContext db => _descModel.db;
+        private GallevanDBDataContext db => _descModel?.Database;
 
         DescriptionEditorModel _descModel;
         public CollectionViewSource Migrations { get; private set; }
@@ -46,12 +45,6 @@ namespace SSAdmin.ViewModel
 
             Tree = new ObservableCollection<TreeNode<MigratedNode>>();
             Subscribe();
-
-            List<VendorFinish> finish = CommonDatabaseFunctions.GetVendorFinish();
-            foreach (VendorFinish item in finish)
-            {
-                Finishes.Add(item.Name);
-            }
         }
 
         public DescriptionEditorViewModel(DescriptionEditorModel model)
@@ -63,12 +56,12 @@ namespace SSAdmin.ViewModel
 
             Tree = new ObservableCollection<TreeNode<MigratedNode>>();
             Subscribe();
+            Finishes.AddRange(model.Finishes);
 
-            List<VendorFinish> finish = CommonDatabaseFunctions.GetVendorFinish();
-            foreach (VendorFinish item in finish)
-            {
-                Finishes.Add(item.Name);
-            }
+            Migrations.Source = model.Items;
+            InsertNewRowCommand = new Prism.Commands.DelegateCommand(model.InsertNewMigration);
+            DeleteRowCommand = new Prism.Commands.DelegateCommand(() => model.Remove(SelectedItem));
+            CancelChangesCommand = new Prism.Commands.DelegateCommand(() => _cancellationTokenSource?.Cancel());
         }
 
         // Listen for table refreshes from the model
@@ -80,17 +73,16 @@ namespace SSAdmin.ViewModel
 
         private void OnModelPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            // Only column, header and ID range changes refresh errors and regroup the list; other
-            // model properties are ignored.
-            if (new[] { nameof(DescriptionEditorModel.ColumnCount),
-                nameof(DescriptionEditorModel.ColumnHeaders),
-                nameof(DescriptionEditorModel.LowestSelectedID),
-                nameof(DescriptionEditorModel.HighestSelectedID) }.Any(name => name == e.PropertyName))
+            // Only a rebuilt tree and new errors refresh errors and regroup the list; other model
+            // properties are ignored.
+            if (new[] { nameof(DescriptionEditorModel.TreeRoot),
+                nameof(DescriptionEditorModel.Errors) }.Any(name => name == e.PropertyName))
             {
                 OnPropertyChanged(nameof(Errors));
                 OnPropertyChanged(nameof(HasErrors));
 
-                var grp = new PropertyGroupDescription("MigrationInfo.Group");
+                // Grouped by material, the tree's top level.
+                var grp = new PropertyGroupDescription("After.Material");
                 // Grouping is cleared before adding so repeated refreshes never stack duplicate
                 // group levels.
                 Migrations.GroupDescriptions.Clear();
@@ -122,54 +114,26 @@ namespace SSAdmin.ViewModel
 
         public async Task ApplyChanges()
         {
-            // Nothing to apply when no cells are selected and no cell holds a pending change.
-            if (!(SelectedCells.Any() || _descModel.Cells.Any(c => c.HasChange)))
+            // Nothing to apply when no description holds a pending change.
+            if (!_descModel.Items.Any(i => i.HasChanges()))
                 return;
 
-            // 1) Snapshot “before” BEFORE we push the grid into the model
+            // 1) Push the grid's cell selection into the model
             UpdateCellSelection();
-            // Column 0 is dropped and the rest shift down by one, so grid column 3 reads
-            // CommandInfos[2].
-            var cellSnapshot = SelectedCells
-                .Select(t => (t.item, t.columnIdx - 1))
-                .Where(t => t.Item2 > -1)
-                .ToList();
 
-            // 2) Force-push latest textbox contents into model
-            foreach (var (item, colExclf0) in cellSnapshot)
-            {
-                // Assumes every shifted index is within CommandInfos.
-                var meta = DescriptionEditorModel.CommandInfos[colExclf0];
-                item.AddTransform(meta.Prefix, meta.Suffix); // model will mark Changed/Modified
-            }
-
-            // 3) Mutate (does NOT write DB)
-            _descModel.ApplyCommands.Execute(null);
-
-            // 4) Persist deterministically, then refresh
             try
             {
                 // The flag is set only around the save and reload, so the finally below always
                 // clears it even if the save throws.
                 ApplyingChanges = true;
+                _cancellationTokenSource = new CancellationTokenSource();
 
-                // 4.1 – write every pending change (Slab, SlabImage, RemnantImage)
-                await _descModel.SaveChangesAsync();
+                // 2) write every pending change to the slabs; CancelChangesCommand stops it
+                await Task.Run(() => _descModel.ApplyChanges(_cancellationTokenSource.Token));
 
-                // 4.2 – invalidate tracking so the Load path re-materializes fresh entities
-                db.ClearAllCacheAndChanges();
-
-                // 4.3 – rebuild tree
+                // 3) re-read the descriptions and rebuild the tree
+                _descModel.ReloadData();
                 await PopulateTreeAsync();
-
-                // 4.4 – clear flags only AFTER successful save on existing rows
-                foreach (var item in _descModel.Descriptions)
-                {
-                    // Flags are cleared only after the save and reload succeed, so a failure
-                    // leaves them marking unsaved rows.
-                    if (item.Changed) item.Changed = false;
-                    if (item.Modified) item.Modified = false;
-                }
             }
             finally
             {
@@ -200,26 +164,17 @@ namespace SSAdmin.ViewModel
                 if (ReferenceEquals(_selectedNode, value)) return;
                 _selectedNode = value;
 
-                // Whenever tree node changes, refresh the item list & command source.
-                if (_selectedNode?.Data?.FirstOrDefault() is MigrationInfo mi)
+                // Whenever tree node changes, refresh the item list (filtered to the node).
+                _descModel.SelectedNode = _selectedNode;
+                var newSource = _descModel.Items; // this is an ObservableCollection<MigrationItem>
+
+                // The source is only reassigned when the collection instance differs, so the
+                // view keeps its state.
+                if (!ReferenceEquals(Migrations.Source, newSource))
                 {
-                    // Keeps items whose group flags are all contained in the node's group.
-                    var items = _descModel.FlatMigrations
-                              .OfType<MigrationItem>()
-                              .Where(mig => mi.Group.HasFlag(mig.Group))
-                              .ToList();
-
-                    _descModel.UpdateCommands(items);
-
-                    var newSource = _descModel.Descriptions; // this is an ObservableCollection<MigrationItem>
-
-                    // The source is only reassigned when the collection instance differs, so the
-                    // view keeps its state.
-                    if (!ReferenceEquals(Migrations.Source, newSource))
-                    {
-                        Migrations.Source = newSource;
-                    }
+                    Migrations.Source = newSource;
                 }
+                Migrations.View?.Refresh();
 
                 OnPropertyChanged(nameof(SelectedNode));
             }
@@ -275,9 +230,9 @@ namespace SSAdmin.ViewModel
         }
 
         /// <summary>
-        /// Counted afresh on each read.
+        /// The descriptions with a pending change, counted afresh on each read.
         /// </summary>
-        public int SlabsChanged => _descModel.Cells.AsParallel().Count(c => c.HasChange);
+        public int SlabsChanged => _descModel.Items.Count(i => i.HasChanges());
 
         public bool IsDirty()
         {
@@ -285,13 +240,55 @@ namespace SSAdmin.ViewModel
             // Without a model context there is nothing tracked, so nothing counts as dirty.
             if (db == null) return false;
 
-            ChangeSet cs = db.GetChangeSet();
             // Any pending insert, update or delete marks the context dirty.
-            if (cs.Inserts.Any() | cs.Updates.Any() | cs.Deletes.Any())
+            if (db.ChangeTracker.HasChanges())
             {
                 changed = true;
             }
             return changed;
         }
+
+        // ---------------- TREE AND SELECTION ----------------
+
+        /// <summary>
+        /// The tree the window shows.
+        /// </summary>
+        public ObservableCollection<TreeNode<MigratedNode>> TreeViewItems => Tree;
+
+        /// <summary>
+        /// Refills the tree from the model's, off the calling thread's work.
+        /// </summary>
+        public async Task PopulateTreeAsync()
+        {
+            var roots = await Task.Run(() => _descModel.TreeRoot);
+            Tree.Clear();
+            foreach (var node in roots)
+                Tree.Add(node);
+        }
+
+        /// <summary>
+        /// The last selected cell becomes the model's selected item and column.
+        /// </summary>
+        void UpdateCellSelection()
+        {
+            if (!SelectedCells.Any())
+                return;
+            var (item, columnIdx) = SelectedCells.Last();
+            _descModel.SelectedItem = item;
+            _descModel.SelectedColumn = columnIdx;
+        }
+
+        /// <summary>
+        /// Shows only the descriptions under the selected tree node: those equal to its item at its
+        /// level and every level above it (compared as the tree shares them, ignoring case).
+        /// </summary>
+        void CommandsView_FilterEventHandler(object sender, FilterEventArgs e)
+        {
+            var node = SelectedNode?.Data;
+            e.Accepted = node == null || e.Item is MigrationItem item && Enumerable.Range(0, node.Level + 1)
+                .All(level => string.Equals(item.GetValueAtLevel(level), node.SourceItem.GetValueAtLevel(level), StringComparison.OrdinalIgnoreCase));
+        }
+
+        void OnPropertyChanged(string propertyName) => RaisePropertyChanged(propertyName);
     }
 }

@@ -350,6 +350,7 @@ namespace GarteLio.GallevanDatabase
         public virtual DbSet<Setting> Settings { get; set; }
         public virtual DbSet<StorageLocation> StorageLocations { get; set; }
         public virtual DbSet<Slabstate> Slabstates { get; set; }
+        public virtual DbSet<Slabtribute_ManufacturersChoice> Slabtribute_ManufacturersChoices { get; set; }
 
         private readonly FileHelper fileHelper;
 
