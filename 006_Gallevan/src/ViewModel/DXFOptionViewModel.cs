@@ -123,9 +123,12 @@ namespace Gallevan.ViewModel
         {
             AddingNewConfig = true;
         }
+        /// <summary>
+        /// Only a selected configuration can be deleted.
+        /// </summary>
         private bool CanDeleteConfiguration(object parameter)
         {
-            return true;
+            return ConfigurationSelected;
         }
         private void DeleteSelectedConfiguration_Executed(object parameter)
         {
@@ -179,11 +182,15 @@ namespace Gallevan.ViewModel
             get => _selectedConfiguration;
             set
             {
-                SetProperty(ref _selectedConfiguration, value);
+                if (SetProperty(ref _selectedConfiguration, value))
+                {
+                    RaisePropertyChanged(nameof(ConfigurationSelected));
+                    (DeleteSelectedConfiguration as DelegateCommand<object>)?.RaiseCanExecuteChanged();
+                }
             }
         }
 
-        public bool ConfigurationSelected => true;
+        public bool ConfigurationSelected => SelectedConfiguration != null;
 
         /// <summary>
         /// Opens a new data context for each action and disposes it afterwards. Every exception is
