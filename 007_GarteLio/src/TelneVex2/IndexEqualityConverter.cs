@@ -8,14 +8,21 @@ namespace TelneVex2
     /// </summary>
     public class IndexEqualityConverter : IValueConverter
     {
+        /// <summary>
+        /// True when the index equals the parameter read as a whole number (XAML gives it as text,
+        /// "2"); a missing index or parameter matches nothing.
+        /// </summary>
         public object Convert(object value, Type targetType, object parameter, global::System.Globalization.CultureInfo culture)
         {
-            return null;
+            return value != null && parameter != null && System.Convert.ToInt32(value, culture) == System.Convert.ToInt32(parameter, culture);
         }
 
+        /// <summary>
+        /// A comparison gives no index back.
+        /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, global::System.Globalization.CultureInfo culture)
         {
-            return null;
+            return Binding.DoNothing;
         }
 
     }

@@ -35,13 +35,25 @@ namespace TelneVex2
 
         public Measurement RZ { get; set; }
 
+        /// <summary>
+        /// Back to no offset: the position at zero millimetres and the rotations at zero degrees.
+        /// </summary>
         public void Reset()
         {
+            X = new Measurement(0, UnitSelection.Millimeter);
+            Y = new Measurement(0, UnitSelection.Millimeter);
+            Z = new Measurement(0, UnitSelection.Millimeter);
+            RX = new Measurement(0, UnitSelection.Angle);
+            RY = new Measurement(0, UnitSelection.Angle);
+            RZ = new Measurement(0, UnitSelection.Angle);
         }
 
+        /// <summary>
+        /// Listed by its name.
+        /// </summary>
         public override string ToString()
         {
-            return null;
+            return TransformName;
         }
     }
 }
