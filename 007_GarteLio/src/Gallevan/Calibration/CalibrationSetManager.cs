@@ -26,15 +26,18 @@ namespace Gallevan.Calibration
         {
             add
             {
+                propertyChanged += value;
             }
 
             remove
             {
+                propertyChanged -= value;
             }
         }
 
         void OnPropertyChanged(string propertyName)
         {
+            propertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
         /// <summary>
@@ -43,7 +46,7 @@ namespace Gallevan.Calibration
         /// </summary>
         public CalibrationSetOld GetCalibrationSet()
         {
-            return null;
+            return originalSet;
         }
 
         /// <summary>
@@ -53,21 +56,24 @@ namespace Gallevan.Calibration
         /// <param name="calibrations">The calibration rows.</param>
         public CalibrationSetManager(GallevanDBDataContext dataContext, List<CalibrationRow> calibrations)
         {
+            allCalibrations = calibrations ?? new List<CalibrationRow>();
+            displayedCalibrations = new BindingList<CalibrationRow>(new List<CalibrationRow>(allCalibrations));
+            currentCalibration = allCalibrations.Count > 0 ? allCalibrations[0] : null;
         }
 
         /// <summary>
-        /// Gives an index into the calibration rows, counted from zero.
+        /// Gives an index into the calibration rows, counted from zero; -1 when no row is current.
         /// </summary>
         int FindCalibrationIndex()
         {
-            return 0;
+            return allCalibrations.IndexOf(currentCalibration);
         }
 
         public BindingList<CalibrationRow> Calibrations
         {
             get
             {
-                return null;
+                return displayedCalibrations;
             }
         }
 
@@ -79,10 +85,14 @@ namespace Gallevan.Calibration
         {
             get
             {
-                return null;
+                return currentCalibration;
             }
             set
             {
+                if (currentCalibration == value)
+                    return;
+                currentCalibration = value;
+                OnPropertyChanged(nameof(CurrentCalibration));
             }
         }
     }
