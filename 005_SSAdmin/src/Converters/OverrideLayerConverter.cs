@@ -1,4 +1,3 @@
-using GarteLio.Convert;
 using System;
 using System.Linq;
 using System.Windows.Data;
@@ -21,13 +20,13 @@ namespace SSAdmin.Converters
 				if ( layerName.Length > LayoutName.Length && int.TryParse(layerName.Substring(LayoutName.Length + 1), out thicknessID))
 				{
 					// First throws if no thickness has that ID.
-					var pp = LayoutAdmin.MainWindow.ShopInfo.Database.Slabtribute_Thicknesses.First(t => t.ThicknessID == thicknessID);
+					var pp = NWDatabase.Database.Slabtribute_Thicknesses.First(t => t.ThicknessID == thicknessID);
 					if (pp.Broken)
 					{
 						// A broken thickness redirects to its extension ID; int.Parse throws if
 						// that is not numeric.
 						extThicknessID = int.Parse(pp.ExtThicknessID);
-						pp = LayoutAdmin.MainWindow.ShopInfo.Database.Slabtribute_Thicknesses.FirstOrDefault(t => t.ThicknessID == extThicknessID);
+						pp = NWDatabase.Database.Slabtribute_Thicknesses.FirstOrDefault(t => t.ThicknessID == extThicknessID);
 					}
 					if (pp != null)
 					{

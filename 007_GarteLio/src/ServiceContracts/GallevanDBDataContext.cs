@@ -338,6 +338,15 @@ namespace ServiceContracts
 			}
 		}
 
+		public Table<Slabtribute_Thickness> Slabtribute_Thicknesses
+		{
+			[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.GetTable<Slabtribute_Thickness>();
+			}
+		}
+
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		[FunctionAttribute(Name = "SSAdmin.GetRoles")]
 		public ISingleResult<GetRolesResult> GetRoles()
