@@ -62,6 +62,7 @@ namespace SSAdmin.ViewModel
             InsertNewRowCommand = new Prism.Commands.DelegateCommand(model.InsertNewMigration);
             DeleteRowCommand = new Prism.Commands.DelegateCommand(() => model.Remove(SelectedItem));
             CancelChangesCommand = new Prism.Commands.DelegateCommand(() => _cancellationTokenSource?.Cancel());
+            PopulateTreeAsync();
         }
 
         // Listen for table refreshes from the model
@@ -73,10 +74,15 @@ namespace SSAdmin.ViewModel
 
         private void OnModelPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            // Only a rebuilt tree and new errors refresh errors and regroup the list; other model
+            // Errors come while changes are applied, off the user interface thread, so they only
+            // pass on; a rebuilt tree refreshes errors and regroups the list. Other model
             // properties are ignored.
-            if (new[] { nameof(DescriptionEditorModel.TreeRoot),
-                nameof(DescriptionEditorModel.Errors) }.Any(name => name == e.PropertyName))
+            if (e.PropertyName == nameof(DescriptionEditorModel.Errors))
+            {
+                OnPropertyChanged(nameof(Errors));
+                OnPropertyChanged(nameof(HasErrors));
+            }
+            else if (e.PropertyName == nameof(DescriptionEditorModel.TreeRoot))
             {
                 OnPropertyChanged(nameof(Errors));
                 OnPropertyChanged(nameof(HasErrors));
@@ -256,14 +262,15 @@ namespace SSAdmin.ViewModel
         public ObservableCollection<TreeNode<MigratedNode>> TreeViewItems => Tree;
 
         /// <summary>
-        /// Refills the tree from the model's, off the calling thread's work.
+        /// Refills the tree from the model's, on the calling (user interface) thread: reading the
+        /// model's tree may rebuild it, which regroups the list.
         /// </summary>
-        public async Task PopulateTreeAsync()
+        public Task PopulateTreeAsync()
         {
-            var roots = await Task.Run(() => _descModel.TreeRoot);
             Tree.Clear();
-            foreach (var node in roots)
+            foreach (var node in _descModel.TreeRoot)
                 Tree.Add(node);
+            return Task.CompletedTask;
         }
 
         /// <summary>
