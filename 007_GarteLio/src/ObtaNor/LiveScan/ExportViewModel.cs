@@ -64,13 +64,13 @@ namespace ObtaNor.LiveScan
         public SlabSyncList NoChangeSlabs
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return synchronizeViewModel.NoChange; }
+            get { return synchronizeViewModel.NoChangeSlabs; }
         }
 
         public SlabSyncList LocationChangedSlabs
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return synchronizeViewModel.LocChange; }
+            get { return synchronizeViewModel.LocationChangedSlabs; }
         }
 
         public SlabSyncList NotScanned
@@ -98,7 +98,7 @@ namespace ObtaNor.LiveScan
         public int TotalSlabsInView
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return this.synchronizeViewModel.SlabsInView.Count; }
+            get { return this.model.SlabsInView.Count(); }
         }
 
         public int TotalScanned
@@ -121,13 +121,7 @@ namespace ObtaNor.LiveScan
             PrintCommand = new DelegateCommand(Print);
 
             // Setup event subscriptions
-            model.PropertyChanged += delegate (object sender, PropertyChangedEventArgs e)
-            {
-                // This handler runs before the model field is assigned below. It uses model only
-                // inside nameof, which is resolved at compile time, so the unassigned field is
-                // never read.
-                OnModelPropertyChanged(new ModelPropertyChangedEvent(sender, e));
-            };
+            model.ModelPropertyChanged += OnModelPropertyChanged;
 
             // Assign reference
             this.model = model;
@@ -311,7 +305,8 @@ namespace ObtaNor.LiveScan
                 string fileOutput = fileReader.ReadToEnd();
 
                 // Replace all the needed strings
-                fileOutput = fileOutput.Replace("[Block]", this.synchronizeViewModel.SelectedBlock.SelectedBlock.ToString());
+                // Without a selected block the page names none.
+                fileOutput = fileOutput.Replace("[Block]", this.synchronizeViewModel.SelectedBlock?.SelectedBlock.ToString() ?? "");
                 fileOutput = fileOutput.Replace("[UserName]", Properties.Settings.Default.UserName);
                 if(string.IsNullOrWhiteSpace(this.model.PhotoImagePath))
                 {
@@ -370,7 +365,7 @@ namespace ObtaNor.LiveScan
                 fileOutput = fileOutput.Replace("[Inventory]", BuildInventoryHTML());
                 fileOutput = fileOutput.Replace("[MissingSlabs]", BuildHTML(synchronizeViewModel.NotScanned));
                 fileOutput = fileOutput.Replace("[ExtraSlabs]", BuildHTML(synchronizeViewModel.NotExpected));
-                fileOutput = fileOutput.Replace("[Discrepancy]", BuildHTML(synchronizeViewModel.LocChange));
+                fileOutput = fileOutput.Replace("[Discrepancy]", BuildHTML(synchronizeViewModel.LocationChangedSlabs));
                 fileOutput = fileOutput.Replace("[UnknownSlabs]", BuildHTML(synchronizeViewModel.UnknownSlabs));
 
                 using (StreamWriter output = new StreamWriter(path))
@@ -444,7 +439,7 @@ namespace ObtaNor.LiveScan
 
             foreach (SlabChangeViewModel significantSlab in slabs)
             {
-                worksheet.Cells[rows, 1].Value = significantSlab.Loc.ToDescString();
+                worksheet.Cells[rows, 1].Value = significantSlab.NewLocation;
                 // The slab sizes are divided by 25.4 and rounded to whole numbers. For example a
                 // Length of 3048 gives 120.
                 worksheet.Cells[rows, 1 + 1].Value = (int)Math.Round(significantSlab.Slab.Length / 25.4);
@@ -492,7 +487,7 @@ namespace ObtaNor.LiveScan
             }
             foreach (SlabChangeViewModel significantSlab in slabs)
             {
-                writer.WriteLine($"{significantSlab.Loc.ToDescString()},{(int)Math.Round(significantSlab.Slab.Length / 25.4)},{(int)Math.Round(significantSlab.Slab.Width / 25.4)}");
+                writer.WriteLine($"{significantSlab.NewLocation},{(int)Math.Round(significantSlab.Slab.Length / 25.4)},{(int)Math.Round(significantSlab.Slab.Width / 25.4)}");
             }
 
             // Add an empty line to separate the tables
@@ -509,7 +504,7 @@ namespace ObtaNor.LiveScan
                 {
                     // Not Scanned slabs are written from Expected, and the values are used as they
                     // are without converting them with 25.4.
-                    writer.WriteLine($"{significantSlab.Loc.ToDescString()},{significantSlab.Expected.Length},{significantSlab.Expected.Width}");
+                    writer.WriteLine($"{significantSlab.NewLocation},{significantSlab.Expected.Length},{significantSlab.Expected.Width}");
                 }
             }
             else
@@ -525,11 +520,35 @@ namespace ObtaNor.LiveScan
                 }
                 foreach (SlabChangeViewModel significantSlab in slabs)
                 {
-                    writer.WriteLine($"{significantSlab.Loc.ToDescString()},{(int)Math.Round(significantSlab.Slab.Length / 25.4)},{(int)Math.Round(significantSlab.Slab.Width / 25.4)}");
+                    writer.WriteLine($"{significantSlab.NewLocation},{(int)Math.Round(significantSlab.Slab.Length / 25.4)},{(int)Math.Round(significantSlab.Slab.Width / 25.4)}");
                 }
             }   
             // Add an empty line to separate the tables
             writer.WriteLine();
+        }
+
+        /// <summary>
+        /// The print page's table of the counted view's slabs: location, barcode, length and width
+        /// in whole inches.
+        /// </summary>
+        private string BuildInventoryHTML()
+        {
+            return BuildHTML(model.SlabsInView.ToList());
+        }
+
+        /// <summary>
+        /// One table row a slab of the list, as the export writes it: location, barcode, length and
+        /// width in whole inches.
+        /// </summary>
+        private string BuildHTML(IEnumerable<SlabChangeViewModel> slabs)
+        {
+            var html = new System.Text.StringBuilder("<table><tr><th>Loc</th><th>Barcode</th><th>Length</th><th>Width</th></tr>");
+            foreach (SlabChangeViewModel slab in slabs)
+            {
+                html.Append($"<tr><td>{System.Net.WebUtility.HtmlEncode(slab.NewLocation)}</td><td>{System.Net.WebUtility.HtmlEncode(slab.Barcode)}</td>" +
+                    $"<td>{(int)Math.Round(slab.Slab.Length / 25.4)}</td><td>{(int)Math.Round(slab.Slab.Width / 25.4)}</td></tr>");
+            }
+            return html.Append("</table>").ToString();
         }
 
         #endregion

@@ -12,6 +12,13 @@ namespace ObtaNor.LiveScan
         NotScanned,
         NotExpected,
         Unknown,
-        Configure
+        Configure,
+        Export,
+        ExportTalvalorCSV,
+        ExportIntelliCADCSV,
+        ExportIntelliCADMacroCSV,
+        ExportEagleXML,
+        ExportEagleCSV,
+        ExportGMA
     }
 }

@@ -18,6 +18,14 @@ namespace ObtaNor.LiveScan
 
         public IReadOnlyList<LiveScanJournal.JournalEntry> Entries => model.JournalEntries;
 
+        /// <summary>
+        /// Stops following the model's journal.
+        /// </summary>
+        public void Cleanup()
+        {
+            model.JournalChanged -= OnJournalChanged;
+        }
+
         private void OnJournalChanged(JournalChangedEvent e)
         {
             RaisePropertyChanged(nameof(Entries));

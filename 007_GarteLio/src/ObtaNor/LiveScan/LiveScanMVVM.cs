@@ -54,11 +54,11 @@ namespace ObtaNor.LiveScan
 
             journalViewModel = new JournalViewModel(model);
             synchronizeViewModel = new SynchronizeViewModel(model);
-            summaryScanViewModel = new SummaryScanViewModel(model, journalViewModel.CurrentScanList);
-            errorViewModel = new ErrorViewModel(model);
-            exportViewModel = new ExportViewModel(model);
+            summaryScanViewModel = new SummaryScanViewModel(model, synchronizeViewModel, journalViewModel, _dispatcher);
+            errorViewModel = new ErrorViewModel(model, synchronizeViewModel, _dispatcher);
+            exportViewModel = new ExportViewModel(model, synchronizeViewModel, _dispatcher);
 
-            ServerConnectionChangedEvent.AddListener(OnServerConnectionChanged);
+            model.ServerConnectionChanged += OnServerConnectionChanged;
 
             isInitialized = true;
 
@@ -73,7 +73,7 @@ namespace ObtaNor.LiveScan
         private async void OnServerConnectionChanged(ServerConnectionChangedEvent e) // Async void allowed for event handlers.
         {
             LogMan.Log("LiveScanMVVM.OnServerConnectionChanged", "ServerConnectionChanged called");
-            if (e.Connected && (journalViewModel.CurrentScanList == null || journalViewModel.CurrentScanList.Count == 0))
+            if (e.IsConnected && (journalViewModel.Entries == null || journalViewModel.Entries.Count == 0))
             {
                 await SynchronizeAsync();    //Synchronizes the scanner as per normal w/ res=true. if local cache is clear. 
             }
@@ -97,7 +97,7 @@ namespace ObtaNor.LiveScan
 
             // res of 0 means nothing came back from the scanner, so the browser is built again.
             // Otherwise the last slab is selected and the result window reset, on the UI thread.
-            if (journalViewModel.CurrentScanList == null || res == 0)
+            if (journalViewModel.Entries == null || res == 0)
             {
                 LogMan.Log("LiveScanMVVM.Synchronize", "Send RequestInitializeBrowser 2");
                 PendingScanData.OnRequestInitializeBrowser();
@@ -150,15 +150,12 @@ namespace ObtaNor.LiveScan
             journalViewModel?.Cleanup();
             journalViewModel = null;
             synchronizeViewModel = null;
+            summaryScanViewModel?.Dispose();
             summaryScanViewModel = null;
             exportViewModel = null;
             model = null;
 
             ScannerModel.Instance.PendingScanData.Cleanup();
-            // Looked up by key in App.ViewModels; it is only disposed when that lookup yields a
-            // non-null value.
-            SummaryViewModel sm_vm = App.ViewModels["SummaryViewModel"];
-            sm_vm?.Dispose();
 
             GC.SuppressFinalize(this);
         }

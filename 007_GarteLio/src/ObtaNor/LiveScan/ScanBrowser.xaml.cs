@@ -21,20 +21,27 @@ namespace ObtaNor.LiveScan
     public partial class ScanBrowser : Page
     {
         /// <summary>
-        /// The live-scan model of the page: the scans and the changes they make.
+        /// The live-scan view model of the page: the model and the journal, synchronize, summary,
+        /// error and export view models over it.
         /// </summary>
-        public LiveScanModel Model { get; }
+        public LiveScanMVVM ViewModel { get; }
 
         /// <summary>
-        /// The scan list the page's grid shows: the model's scans that leave their slab where it was
-        /// (the page sets no view or scan location, so every scan it takes is one).
+        /// The live-scan model of the page: the scans and the changes they make.
+        /// </summary>
+        public LiveScanModel Model => ViewModel.model;
+
+        /// <summary>
+        /// The scan list the page's grid shows: the synchronize view model's scans that leave their
+        /// slab where it was (the page sets no view or scan location, so every scan it takes is one).
         /// </summary>
         public SlabSyncList ScanList { get; }
 
         /// <summary>
-        /// Builds the layout, creates the live-scan model (loading the user, statuses and views from
-        /// the database) and its scan list, and shows the list in a scan grid beside the slab
-        /// information.
+        /// Builds the layout, creates the live-scan view model (its model first, then the view
+        /// models over it), loads the user, statuses and views from the database into the model
+        /// with the synchronize view model's lists, and shows the scan list in a scan grid beside
+        /// the slab information.
         /// </summary>
         public ScanBrowser()
         {
@@ -42,9 +49,12 @@ namespace ObtaNor.LiveScan
 
             InitializeComponent();
 
-            Model = new LiveScanModel { Username = System.Environment.UserName };
-            Model.LoadAllData();
-            ScanList = SlabSyncHelpers.CreateSyncList(Model, ObtaNor.LiveScan.ChangeType.NoChange);
+            ViewModel = new LiveScanMVVM();
+            // The model and the view models are made before the scanner is awaited.
+            _ = ViewModel.InitializeAsync();
+            Model.Username = System.Environment.UserName;
+            ViewModel.synchronizeViewModel.LoadInitialData();
+            ScanList = ViewModel.synchronizeViewModel.NoChangeSlabs;
             ScanList.Title = "Scans";
             grid_FavList.Children.Add(new ScanSlabDataGrid { DataContext = ScanList });
             ScanList.GoLive(true);

@@ -19,7 +19,7 @@ namespace ObtaNor.LiveScan
     /// Hosts CollectionView (filtering/selection), status choices, and actions:
     /// Select/Deselect/Apply/Export, plus "Live" behavior.
     /// </summary>
-    public class SlabSyncList : BindableBase
+    public class SlabSyncList : BindableBase, IEnumerable<SlabChangeViewModel>
     {
         public string TabTitle
         {
@@ -50,6 +50,14 @@ namespace ObtaNor.LiveScan
         /// visible rows.
         /// </summary>
         public int Count => collectionView != null ? collectionView.Cast<object>().Count() : 0;
+
+        /// <summary>
+        /// The rows the list shows (those of its classification), in the view's order.
+        /// </summary>
+        public IEnumerator<SlabChangeViewModel> GetEnumerator() =>
+            (collectionView?.Cast<SlabChangeViewModel>() ?? Enumerable.Empty<SlabChangeViewModel>()).GetEnumerator();
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
 
         public bool IsProcessing
         {

@@ -175,6 +175,27 @@ namespace ObtaNor.LiveScan
             private set { SetProperty(ref rackMissingOnlyList, value); }
         }
 
+        /// <summary>
+        /// The block the export names its files and print page after; no block is chosen on this
+        /// version's screens, so it stays null and the export is named after its date.
+        /// </summary>
+        public BlockSelection SelectedBlock { get; set; }
+
+        /// <summary>
+        /// The changes of the selected block that need a look; none without a block.
+        /// </summary>
+        public SlabSyncList BlockIssues { get; set; }
+
+        /// <summary>
+        /// One row a block: its number and how many slabs it should hold.
+        /// </summary>
+        public List<BlockSummary> SummaryBlocks { get; } = new List<BlockSummary>();
+
+        /// <summary>
+        /// The slabs the view holds, scanned or not: what a count expects to find.
+        /// </summary>
+        public List<SlabChangeViewModel> ExpectedSlabs => model.SlabsInView.ToList();
+
         public ICollectionView ScannedRacks
         {
             get { return queryView_ScannedRacks; }
