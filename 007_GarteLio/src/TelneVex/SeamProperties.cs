@@ -1,7 +1,4 @@
 using RenveNex;
-using TelneVex.Analytics;
-using TelneVex.API;
-using TelneVex.Dialog;
 using Sail2;
 using GarteLio;
 using System;
@@ -18,7 +15,20 @@ namespace TelneVex;
 
 public partial class SeamProperties : UserControl
 {
-    private DynamicSeamPickHandler picker;
+    /// <summary>
+    /// The direction a seam is drawn across the slab.
+    /// </summary>
+    public enum SeamType
+    {
+        Horizontal,
+        Vertical
+    }
+
+    public delegate void RemoveHandler(SeamProperties sender);
+
+    public delegate void ExitSeamHandler(SeamProperties sender);
+
+    private ISeamPicker picker;
     private bool m_dirty;
     private IContainer components;
     private Button button1;
@@ -50,7 +60,7 @@ public partial class SeamProperties : UserControl
     private RadioButton rdbOptionB;
     private RadioButton rdbOptionC;
 
-    public DynamicSeamPickHandler Picker
+    public ISeamPicker Picker
     {
         set
         {
@@ -121,10 +131,10 @@ public partial class SeamProperties : UserControl
         // Setting these defaults before the TextChanged handlers are attached keeps construction
         // from marking the panel dirty.
         this.chkBit.Checked = false;
-        this.txtGap.Value = 0.0;
-        this.txtGap.UnitType = SailConfiguration.Current?.GetGapSeamLengthUnitType() ?? UnitTypes.MilliMeter;
-        this.txtbit.Value = 0.0;
-        this.txtbit.UnitType = SailConfiguration.Current?.GetGapSeamLengthUnitType() ?? UnitTypes.MilliMeter;
+        this.txtGap.Value = new Measurement(0.0, UnitSelection.Millimeter);
+        this.txtGap.DisplayUnits = SeamProperties.DisplayUnitsOf(SailConfiguration.Current?.GetGapSeamLengthUnitType() ?? UnitTypes.MilliMeter);
+        this.txtbit.Value = new Measurement(0.0, UnitSelection.Millimeter);
+        this.txtbit.DisplayUnits = SeamProperties.DisplayUnitsOf(SailConfiguration.Current?.GetGapSeamLengthUnitType() ?? UnitTypes.MilliMeter);
         this.tip.SetToolTip(this.picHoriz, ObtaNor.TelneVex.Properties.Resources.SeamHorizPicToolTip);
         this.tip.SetToolTip(this.picVert, ObtaNor.TelneVex.Properties.Resources.SeamVertPicToolTip);
         // Brings each text box's enabled state in line with its check box before any check box
@@ -140,6 +150,20 @@ public partial class SeamProperties : UserControl
         this.btnUpdate.Click += new EventHandler(this.RefreshParameters);
         this.Del.Click += new EventHandler(this.Del_Click);
         this.button1.Click += new EventHandler(this.button1_Click);
+    }
+
+    /// <summary>
+    /// The units text box's display units for a unit of the seam-design configuration.
+    /// </summary>
+    private static UnitSelection DisplayUnitsOf(UnitTypes unitType)
+    {
+        switch (unitType)
+        {
+            case UnitTypes.MilliMeter:
+                return UnitSelection.Millimeter;
+            default:
+                return UnitSelection.System;
+        }
     }
 
     /// <summary>

@@ -330,6 +330,10 @@ namespace ObtaNor.TelneVex.Properties {
 
         public static global::System.Drawing.Bitmap SawBoundaryOn => ToBitmap((byte[])ResourceManager.GetObject("SawBoundaryOn", resourceCulture));
 
+        public static string SeamHorizPicToolTip => ResourceManager.GetString("SeamHorizPicToolTip", resourceCulture);
+
+        public static string SeamVertPicToolTip => ResourceManager.GetString("SeamVertPicToolTip", resourceCulture);
+
         public static string Select_a_counter_surface_to_to => ResourceManager.GetString("Select_a_counter_surface_to_to", resourceCulture);
 
         public static string Select_a_counter_to_delete => ResourceManager.GetString("Select_a_counter_to_delete", resourceCulture);
