@@ -534,12 +534,22 @@ namespace ObtaNor.LiveScan
                         .Any(j => !j.IsClassificationFinal && j.Classification == ChangeType.LocationChanged) ?? false;
         }
 
+        /// <summary>
+        /// Stops the live poll; the list keeps its rows.
+        /// </summary>
         private void disableApp()
         {
+            scanTimer.Stop();
         }
 
+        /// <summary>
+        /// While live: re-reads which columns the grid lets the user edit and keeps the poll running.
+        /// </summary>
         private void enableApp()
         {
+            if (!liveMode) return;
+            RefreshEnables();
+            if (!scanTimer.IsEnabled) scanTimer.Start();
         }
         #endregion
     }
