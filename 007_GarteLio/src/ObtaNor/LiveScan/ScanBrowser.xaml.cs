@@ -57,7 +57,7 @@ namespace ObtaNor.LiveScan
             ScanList = ViewModel.synchronizeViewModel.NoChangeSlabs;
             ScanList.Title = "Scans";
             grid_FavList.Children.Add(new ScanSlabDataGrid { DataContext = ScanList });
-            ScanList.GoLive(true);
+            ViewModel.synchronizeViewModel.GoLive(true);
 
             Model.BatchConflictDetected += OnBatchConflictDetected;
             Model.ModelPropertyChanged += OnModelPropertyChanged;
