@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using SharpDX;
@@ -17,6 +18,14 @@ namespace GraphicsViewModels
     /// </summary>
     internal class PickGraphicsViewModel : GraphicsViewModel
     {
+        private readonly IDisposable _pickpointController;
+
+        public PickGraphicsViewModel(IGeometricModel model, IDisposable pickpointController)
+            : base(model)
+        {
+            _pickpointController = pickpointController;
+        }
+
         void SelectedTab_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
         }
