@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using ServiceContracts.Utilities;
+using static ServiceContracts.Utilities.SlabtributeChanges;
 
 namespace GarteLio
 {
