@@ -13,6 +13,11 @@ namespace GarteLio
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Made when the control first gets a photostation selector as its DataContext.
+        /// </summary>
+        public RemoteSettings RemoteSettings { get; private set; }
+
 		private void treeViewMachines_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
             // The event can carry either the data item or its container, depending on how the tree
