@@ -1,6 +1,7 @@
 #pragma warning disable 1591
 
 using System;
+using System.Collections.Generic;
 using System.Linq.Expressions;
 using Imaging;
 using ValtaVel;
@@ -15,6 +16,11 @@ namespace Locator
     public sealed class LargeTexture2 : GenericLargeTexture
     {
         public TextureHandle PreloadedTexture { get; set; } = null;
+
+        /// <summary>
+        /// One texture per area of the image, in area order; entries may be null.
+        /// </summary>
+        private readonly List<Texture> _textures = new List<Texture>();
 
         ///<summary>Experimental perfomance: Do not call another overriden function in the constructor!
         ///<para/>Public properties (e.g. ImageWidth) should have valid values here, or in a descendant class.
@@ -74,7 +80,7 @@ namespace Locator
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            if (disposed)
+            if (Disposed)
                 return;
 
             // Textures are managed objects, so they are released only on an explicit dispose, not
@@ -95,6 +101,9 @@ namespace Locator
                     }
                 }
             }
+
+            // The base releases an owned source bitmap and marks the texture disposed.
+            base.Dispose(disposing);
         }
         #endregion IDisposable
     }
