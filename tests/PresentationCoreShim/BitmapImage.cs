@@ -1,0 +1,10 @@
+namespace System.Windows.Media.Imaging
+{
+    /// <summary>
+    /// Test-only: the WPF image type that 009's file entries (FileObjectWithThumbnail) hold a
+    /// field of, so that the entry type loads.
+    /// </summary>
+    public class BitmapImage : BitmapSource
+    {
+    }
+}
