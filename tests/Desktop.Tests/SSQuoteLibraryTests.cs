@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using SSQuote;
@@ -20,7 +21,11 @@ namespace Desktop.Tests
             return folder;
         }
 
-        public void Dispose() => Directory.Delete(root, true);
+        public void Dispose()
+        {
+            if (Directory.Exists(root))
+                Directory.Delete(root, true);
+        }
 
         [Fact]
         public void TemplateFolderChangeListsDrawingsAndTagsEdgeProfilesWithTheThickness()
@@ -38,6 +43,22 @@ namespace Desktop.Tests
             Assert.All(library.LibraryTemplateCollection, t => Assert.Equal("slab", t.Tag));
             Assert.Equal(new[] { "Bevel chamfer", "Corbel", "Ogee Radius" }, library.LibraryFeatureCollection.Select(f => f.DisplayName));
             Assert.Equal(new object[] { 3.0, "slab", 3.0 }, library.LibraryFeatureCollection.Select(f => f.Tag));
+        }
+
+        [Fact]
+        public void OpenTemplateAsksTheModelForANewSlabPartFromADrawing()
+        {
+            var model = new QuoteModel();
+            var library = new IOViewModel(model);
+            var raised = new List<string>();
+            model.PropertyChanged += (sender, e) => raised.Add(e.PropertyName);
+
+            library.OpenTemplate.Execute(null);
+
+            Assert.True(model.IsHandled);
+            Assert.Equal(Commands.OpenDXFCommand, model.PerformCommand);
+            Assert.Equal(NewItem.SlabPart, model.PerformNewItem);
+            Assert.Equal(new[] { "PerformNewItem", "PerformCommand" }, raised);
         }
     }
 }

@@ -5,10 +5,8 @@ using SSQuote.Model;
 namespace SSQuote.Commands
 {
     /// <summary>
-    /// The library pane's "open template" command: it opens the template the pane has selected.
-    /// Opening a drawing into the quote is the quoting window's half of the model, which this
-    /// version does not have, so the command can run only when a template is selected and then
-    /// does no more than that check.
+    /// The library pane's "open template" command: with a template selected, it asks the quote
+    /// model, through the pane's view model, to open a drawing as a new slab part.
     /// </summary>
     public class OpenDXFCommand : ICommand
     {
@@ -29,6 +27,7 @@ namespace SSQuote.Commands
 
         public void Execute(object parameter)
         {
+            viewModel.RequestOpenDxf();
         }
     }
 }

@@ -192,7 +192,7 @@ public sealed class IOViewModel : BindableBase, IDisposable
 
   private void Close() => this.Dispose();
 
-  private void RequestOpenDxf()
+  internal void RequestOpenDxf()
   {
     this.model.IsHandled = true;
     // The flags are set first, then PerformNewItem is raised before PerformCommand, so listeners
