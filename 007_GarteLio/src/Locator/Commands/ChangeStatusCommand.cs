@@ -4,9 +4,10 @@ namespace Locator.Commands {
 
         /// <summary>
         /// The view model passed in is the one whose status this command acts on; the constructor
-        /// stores nothing from it.
+        /// keeps it.
         /// </summary>
         public ChangeStatusCommand(Locator.Model.LocatorViewModel viewModel) {
+            ViewModel = viewModel;
         }
 
         public bool CanExecute(object parameter) 

@@ -17,6 +17,7 @@ namespace Locator.Commands {
         private readonly LocatorViewModel ViewModel;
 
         public OpenSlabDXFCommand(LocatorViewModel viewModel) {
+            ViewModel = viewModel;
         }
 
         public bool CanExecute(object parameter) {

@@ -15,6 +15,7 @@ namespace Locator.Commands {
         private bool enable;
 
         public SelectLayoutByIDCommand(LocatorViewModel viewModel) {
+            ViewModel = viewModel;
         }
 
         public bool CanExecute(object parameter) { 

@@ -9,6 +9,7 @@ namespace Locator.Commands {
         private readonly LocatorViewModel ViewModel;
 
         public SelectLayoutCommand(LocatorViewModel viewModel) {
+            ViewModel = viewModel;
         }
 
         public bool CanExecute(object parameter) {

@@ -15,6 +15,7 @@ namespace Locator.Commands
 
         public TakePhotoCommand(LocatorViewModel viewModel) 
         {
+            ViewModel = viewModel;
         }
 
         public bool CanExecute(object parameter)

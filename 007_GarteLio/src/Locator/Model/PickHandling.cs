@@ -197,7 +197,8 @@ namespace Locator.Model
         /// </summary>
         protected void RaisePropertyChanged(string[] propertyNames)
         {
-            
+            foreach (string propertyName in propertyNames)
+                RaisePropertyChanged(propertyName);
         }
     }
 }
