@@ -28,11 +28,16 @@ namespace AdminStartup {
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e) {
-            // The process ends after this, so the failure is logged and shown, over the splash.
+            // The process ends after this, so the failure is logged and shown, over the splash,
+            // with its inner exceptions (a connection's names the server it could not reach).
             Exception ex = e.ExceptionObject as Exception;
             ServiceContracts.Logger.Log(ex, "SSAdmin", ServiceContracts.LogEntryType.Error, false, null);
             RenveNex.Splash.Shutdown();
-            MessageBox.Show(ex != null ? ex.Message : e.ExceptionObject.ToString(), "Gallevan Administration", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            if (ex != null) {
+                ExceptionForm.Show(ex);
+            } else {
+                MessageBox.Show(e.ExceptionObject.ToString(), "Gallevan Administration", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static private void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e) {

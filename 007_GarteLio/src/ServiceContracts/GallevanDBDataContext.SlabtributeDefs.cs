@@ -14,7 +14,7 @@ namespace ServiceContracts
         /// </summary>
         public List<SlabtributeDef> GetCachedSlabtributeDefs()
         {
-            return cachedSlabtributeDefs ??= SlabtributeDefinitions.OrderBy(definition => definition.Ordinal).ToList().Select(definition => new SlabtributeDef(definition)).ToList();
+            return cachedSlabtributeDefs ??= Sent(SlabtributeDefinitions.OrderBy(definition => definition.Ordinal)).ToList().Select(definition => new SlabtributeDef(definition)).ToList();
         }
 
         public void ClearCachedSlabtributeDefs()

@@ -15,22 +15,22 @@ namespace GarteLio.GallevanDatabase
         /// <summary>
         /// Deprecated, do not use. Kept for backwards deserialization compatibility. 
         /// </summary>
-        public bool DisableDistortionCorrection { get => true; set { } }
+        public bool DisableDistortionCorrection { get; set; }
 
         /// <summary>
         /// Deprecated, do not use. Kept for backwards deserialization compatibility. 
         /// </summary>
-        public bool DisableLightingCorrection { get => true; set { } }
+        public bool DisableLightingCorrection { get; set; }
 
         /// <summary>
         /// Deprecated, do not use. Kept for backwards deserialization compatibility. 
         /// </summary>
-        public bool GallevanScanner { get => true; set { } }
+        public bool GallevanScanner { get; set; }
 
         /// <summary>
         /// Deprecated, do not use. Kept for backwards deserialization compatibility. 
         /// </summary>
-        public bool D2Scanner { get => true; set { } }
+        public bool D2Scanner { get; set; }
 
         /// <summary>
         /// Enable the scanner. Scanner settings will be placed in this parameters document for now, will move to another config object later.
@@ -70,12 +70,12 @@ namespace GarteLio.GallevanDatabase
         /// <summary>
         /// Deprecated, do not use. Kept for backwards deserialization compatibility. 
         /// </summary>
-        public bool ManufacturingMode { get => true; set { } }
+        public bool ManufacturingMode { get; set; }
 
         /// <summary>
         /// Deprecated, do not use. Kept for backwards deserialization compatibility. 
         /// </summary>
-        public bool ScanBarcodeFirst { get => true; set { } }
+        public bool ScanBarcodeFirst { get; set; }
 
         public bool HardwareTriggerPhoto { get; set; }
         public bool HideProperties { get; set; }
