@@ -154,6 +154,19 @@ namespace SSAdmin
 		public void SaveSlabtributes()
 		{
 			NWSAInfo nwdatabaseInfo = NWDatabase.BaseInfo.NWDatabaseInfo;
+			// A custom definition's name becomes a column of the database, so one that is not a
+			// valid column name is named to the user and nothing is saved.
+			string invalidNames = string.Empty;
+			bool namesValid = true;
+			foreach (SlabtributeDef definition in this.DefinitionEntries.Where(definition => definition.Custom && definition.Name != null))
+			{
+				namesValid &= this.ValidateName(definition.Name, ref invalidNames);
+			}
+			if (!namesValid)
+			{
+				nwdatabaseInfo.MessageResults(new List<string> { "Names may hold only letters, digits, '_' and '-': " + invalidNames.TrimEnd(',', ' ') }, "Save Slabtribute Definition");
+				return;
+			}
 			// Pending changes are discarded through CancelChanges only when the save result is
 			// reported as successful; on failure the edits stay so the user can retry.
 			if (nwdatabaseInfo.MessageResults(NWDatabase.SaveSlabtributeDefinitions(this.definitionSet), "Save Slabtribute Definition"))
