@@ -43,29 +43,35 @@ namespace SSAdmin
         }
 
         /// <summary>
-        /// IsSystemRole, IsPublicRole and IsGallevanRole are all always false.
+        /// SQL Server's fixed database roles (db_owner, db_datareader...).
         /// </summary>
         public bool IsSystemRole
         {
             get
             {
-                return false;
+                return this.Name.StartsWith("db_", StringComparison.OrdinalIgnoreCase);
             }
         }
 
+        /// <summary>
+        /// The role every database user belongs to.
+        /// </summary>
         public bool IsPublicRole
         {
             get
             {
-                return false;
+                return string.Equals(this.Name, "public", StringComparison.OrdinalIgnoreCase);
             }
         }
 
+        /// <summary>
+        /// A role of the program's own: neither fixed nor public.
+        /// </summary>
         public bool IsGallevanRole
         {
             get
             {
-                return false;
+                return !this.IsSystemRole && !this.IsPublicRole;
             }
         }
 
