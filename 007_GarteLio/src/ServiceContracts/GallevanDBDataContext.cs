@@ -31,6 +31,17 @@ namespace ServiceContracts
 		/// </summary>
 		private const string PermissionsUpdateScriptResourcePath = "ServiceContracts.Scripts.UpdateSpecialDatabasePermissions.sql";
 
+		/// <summary>
+		/// The embedded scripts that build a new database's tables and its first data.
+		/// </summary>
+		private const string BuildScriptResourcePath = "ServiceContracts.Scripts.BuildDatabase.sql";
+		private const string BuildDataScriptResourcePath = "ServiceContracts.Scripts.BuildData.sql";
+
+		/// <summary>
+		/// The database version this program works with.
+		/// </summary>
+		internal const int CurrentDBVersion = 56;
+
 		public GallevanDBDataContext(string connection) : base(connection, mappingSource)
 		{
 		}
@@ -1614,18 +1625,40 @@ namespace ServiceContracts
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		private static string GetBuildScript()
 		{
-			return null;
+			return GetScript(BuildScriptResourcePath);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		private static string GetBuildDataScript()
 		{
-			return null;
+			return GetScript(BuildDataScriptResourcePath);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		private static bool CreateDatabase(DBSetupAndUpgradeParameters dbSetupAndUpgradeParameters, bool justCreateTables)
 		{
+			// On the server without a database: the database is created unless it stands already,
+			// then its tables and first data are built in it, each script as one batch.
+			try
+			{
+				using (SqlConnection sqlConnection = new SqlConnection(dbSetupAndUpgradeParameters.ConnectionStringNoCatalog))
+				{
+					sqlConnection.Open();
+					if (!justCreateTables)
+					{
+						new SqlCommand(GetCreateScript(dbSetupAndUpgradeParameters.ConnectionDatabase), sqlConnection).ExecuteNonQuery();
+					}
+					new SqlCommand(GetUseScript(dbSetupAndUpgradeParameters.ConnectionDatabase), sqlConnection).ExecuteNonQuery();
+					new SqlCommand(GetBuildScript(), sqlConnection).ExecuteNonQuery();
+					new SqlCommand(GetBuildDataScript(), sqlConnection).ExecuteNonQuery();
+				}
+			}
+			catch (Exception ex)
+			{
+				GallevanDBUpgrade.SetUpgradeStatus("The database could not be created: " + ex.Message);
+				Logger.Log(ex, "CreateDatabase", LogEntryType.Error, false, null);
+				return false;
+			}
 			return true;
 		}
 
@@ -1660,13 +1693,40 @@ namespace ServiceContracts
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		private static bool UpgradeAsNeeded(DBSetupAndUpgradeParameters dbUpgradeParams)
 		{
-			return true;
+			switch (CheckVersion(dbUpgradeParams.ConnectionString))
+			{
+				case VersionCheck.DBVersionOK:
+					return true;
+				case VersionCheck.DBVersionTooLow:
+					return GallevanDBUpgrade.UpgradeDatabase(dbUpgradeParams);
+				default:
+					GallevanDBUpgrade.SetUpgradeStatus("The database is newer than this program, or its version could not be read.");
+					return false;
+			}
 		}
 
+		/// <summary>
+		/// A database that answers is upgraded as needed; one that is not there, is empty or is to
+		/// be made anew is created with its units and the current version first.
+		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool SetupDatabase(DBSetupAndUpgradeParameters dbSetupAndUpgradeParameters, bool forceCreate, bool justCreateTables, bool inchUnits)
 		{
-			return true;
+			if (TestConnection(dbSetupAndUpgradeParameters.ConnectionString, out string error, out bool existsButEmpty) && !forceCreate)
+			{
+				return UpgradeAsNeeded(dbSetupAndUpgradeParameters);
+			}
+			if (error != null)
+			{
+				GallevanDBUpgrade.SetUpgradeStatus(error);
+			}
+			if (!CreateDatabase(dbSetupAndUpgradeParameters, justCreateTables || existsButEmpty))
+			{
+				return false;
+			}
+			SetSystemUnits(dbSetupAndUpgradeParameters, inchUnits);
+			SetDBVersion(dbSetupAndUpgradeParameters.ConnectionString, CurrentDBVersion);
+			return UpgradeAsNeeded(dbSetupAndUpgradeParameters);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
@@ -1796,10 +1856,10 @@ namespace ServiceContracts
 			try
 			{
 				int dBVersion = GetDBVersion(connectionString);
-				// Versions below 56 are too low, exactly 56 is OK and anything above is high.
-				// Because GetDBVersion maps a missing DBVersion property or a missing
+				// Versions below the current one (56) are too low, exactly it is OK and anything
+				// above is high. Because GetDBVersion maps a missing DBVersion property or a missing
 				// ExtendedProperties table to 50, such a database is reported as too low.
-				result = ((dBVersion < 56) ? VersionCheck.DBVersionTooLow : ((dBVersion == 56) ? VersionCheck.DBVersionOK : VersionCheck.DBVersionHigh));
+				result = ((dBVersion < CurrentDBVersion) ? VersionCheck.DBVersionTooLow : ((dBVersion == CurrentDBVersion) ? VersionCheck.DBVersionOK : VersionCheck.DBVersionHigh));
 			}
 			catch (Exception ex)
 			{

@@ -3,6 +3,7 @@ using ServiceContracts;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Security.Principal;
@@ -41,6 +42,8 @@ namespace ServiceContracts
         static int upgradeProgress = 0;
         static StringBuilder resultString = new StringBuilder();
         static int msTimeout = 0;
+        const string ScriptResourceBase = "ServiceContracts.Scripts.";
+        static List<string> scripts = new List<string>();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string CasefreeSubstitute(string input, int start, int length) => null;
@@ -135,66 +138,109 @@ namespace ServiceContracts
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void CompileListFromScripts(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
         {
+            // The upgrade's scripts are embedded in this assembly as ServiceContracts.Scripts.<step>.sql.
+            scripts = typeof(GallevanDBUpgrade).Assembly.GetManifestResourceNames().Where(name => name.StartsWith(ScriptResourceBase)).ToList();
+            SetUpgradeStatus(scripts.Count + " upgrade scripts in this build.");
+        }
+
+        /// <summary>
+        /// Runs a step's script, as one batch, on the upgrade's connection. A step whose script is
+        /// not in the build stops the upgrade: the database cannot be brought up to date without it.
+        /// </summary>
+        private static void RunScript(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters, string step)
+        {
+            if (!upgradeParameters.BContinue)
+                return;
+            upgradeProgress++;
+            string resource = ScriptResourceBase + step + ".sql";
+            if (!scripts.Contains(resource))
+            {
+                SetUpgradeStatus(step + ": its script is not in this build.");
+                upgradeParameters.BContinue = false;
+                return;
+            }
+            string script;
+            using (StreamReader reader = new StreamReader(typeof(GallevanDBUpgrade).Assembly.GetManifestResourceStream(resource)))
+            {
+                script = reader.ReadToEnd();
+            }
+            if (IsScriptApplicable(script))
+            {
+                new SqlCommand(script, upgradeParameters.SqlConInstance) { CommandTimeout = msTimeout / 1000 }.ExecuteNonQuery();
+            }
+            SetUpgradeStatus(step + ": done.");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void AddSynchTable(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
         {
+            RunScript(upgradeParameters, nameof(AddSynchTable));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void AddTSQLBasedUtilites(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
         {
+            RunScript(upgradeParameters, nameof(AddTSQLBasedUtilites));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void AddExceptionReportingABI(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
         {
+            RunScript(upgradeParameters, nameof(AddExceptionReportingABI));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void AddConnectivityABI(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
         {
+            RunScript(upgradeParameters, nameof(AddConnectivityABI));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void AddTransactionListing(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
         {
+            RunScript(upgradeParameters, nameof(AddTransactionListing));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void AddDatabaseDescriptors(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
         {
+            RunScript(upgradeParameters, nameof(AddDatabaseDescriptors));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void AddRolesAndSupport(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
         {
+            RunScript(upgradeParameters, nameof(AddRolesAndSupport));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ExecuteAtomicOperations(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
         {
+            RunScript(upgradeParameters, nameof(ExecuteAtomicOperations));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void AddSlabtributeViewHelpers(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
         {
+            RunScript(upgradeParameters, nameof(AddSlabtributeViewHelpers));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void AddExistentialConstraints(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
         {
+            RunScript(upgradeParameters, nameof(AddExistentialConstraints));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void AddDataChangeEvents(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
         {
+            RunScript(upgradeParameters, nameof(AddDataChangeEvents));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void AddDescriptorCaching(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
         {
+            RunScript(upgradeParameters, nameof(AddDescriptorCaching));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -241,11 +287,53 @@ namespace ServiceContracts
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool UpgradeDatabase(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters)
         {
-            return true;
+            // The schema steps run in order, then the data moves the program hands over; the first
+            // failure stops the rest and is kept in the status log.
+            try
+            {
+                SetUpgradeStatus("Upgrading " + upgradeParameters.ConnectionDatabase + "...");
+                CompileListFromScripts(upgradeParameters);
+                AddSynchTable(upgradeParameters);
+                AddTSQLBasedUtilites(upgradeParameters);
+                AddExceptionReportingABI(upgradeParameters);
+                AddConnectivityABI(upgradeParameters);
+                AddTransactionListing(upgradeParameters);
+                AddDatabaseDescriptors(upgradeParameters);
+                AddRolesAndSupport(upgradeParameters);
+                ExecuteAtomicOperations(upgradeParameters);
+                AddSlabtributeViewHelpers(upgradeParameters);
+                AddExistentialConstraints(upgradeParameters);
+                AddDataChangeEvents(upgradeParameters);
+                AddDescriptorCaching(upgradeParameters);
+                foreach (Action<MessageForm> move in new[] { upgradeParameters.UpgradeQuickSlabToTemplates, upgradeParameters.UpgradeLayoutsToDatabase, upgradeParameters.UpgradeToCompressed, upgradeParameters.UpgradeDatabaseCalibrations, upgradeParameters.Fix57SlabtributeDefinitions })
+                {
+                    if (upgradeParameters.BContinue)
+                        move?.Invoke(messageForm);
+                }
+                if (upgradeParameters.BContinue)
+                    upgradeParameters.UpgradeSlabNominalArea?.Invoke(messageForm, upgradeParameters.SqlConInstance);
+                if (upgradeParameters.BContinue && upgradeParameters.UpgradeHierarchy != null && !upgradeParameters.UpgradeHierarchy())
+                {
+                    SetUpgradeStatus("The slab hierarchy could not be moved.");
+                    upgradeParameters.BContinue = false;
+                }
+                if (upgradeParameters.BContinue)
+                {
+                    GallevanDBDataContext.SetDBVersion(upgradeParameters.ConnectionString, GallevanDBDataContext.CurrentDBVersion);
+                    SetUpgradeStatus("The database is up to date.");
+                }
+                return upgradeParameters.BContinue;
+            }
+            catch (Exception ex)
+            {
+                SetUpgradeStatus("The upgrade failed: " + ex.Message);
+                Logger.Log(ex, "UpgradeDatabase", LogEntryType.Error, false, null);
+                return false;
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static bool IsScriptApplicable(string script) => true;
+        private static bool IsScriptApplicable(string script) => !string.IsNullOrWhiteSpace(script);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ReleaseConnection(SqlConnection connection)
