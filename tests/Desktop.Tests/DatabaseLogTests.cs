@@ -29,5 +29,18 @@ namespace Desktop.Tests
             Assert.Contains("FROM [dbo].[SlabtributeDefinitions] AS [t0]", log.ToString());
             Assert.Contains("EXEC SSAdmin.GetRoles", log.ToString());
         }
+
+        [Fact]
+        public void SettingTheVendorsAndTheCompanyAddressesWritesTheirReadsBeforeReachingTheServer()
+        {
+            StringWriter log = new StringWriter();
+            using (Context db = new Context(Absent) { Log = log })
+            {
+                Assert.ThrowsAny<SqlException>(() => new JobManagement.VendorControl().SetDatabase(db));
+                Assert.ThrowsAny<SqlException>(() => new SSAdmin.ViewModel.CompanyAddressViewModel().SetDatabase(db));
+            }
+            Assert.Contains("FROM [dbo].[Vendors]", log.ToString());
+            Assert.Contains("FROM [dbo].[CompanyAddresses] AS [t0]", log.ToString());
+        }
     }
 }
