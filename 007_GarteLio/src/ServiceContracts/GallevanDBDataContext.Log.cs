@@ -39,8 +39,11 @@ namespace ServiceContracts
 
 		private new IExecuteResult ExecuteMethodCall(object instance, MethodInfo methodInfo, params object[] parameters)
 		{
-			FunctionAttribute function = (FunctionAttribute)methodInfo.GetCustomAttributes(typeof(FunctionAttribute), false).Single();
-			WriteQuery("EXEC " + function.Name + " " + string.Join(", ", methodInfo.GetParameters().Select(parameter => "@" + parameter.Name)));
+			if (writesQueriesItself && Log != null)
+			{
+				FunctionAttribute function = (FunctionAttribute)methodInfo.GetCustomAttributes(typeof(FunctionAttribute), false).FirstOrDefault();
+				Log.WriteLine("EXEC " + (function?.Name ?? methodInfo.Name) + " " + string.Join(", ", methodInfo.GetParameters().Select(parameter => "@" + parameter.Name)));
+			}
 			return base.ExecuteMethodCall(instance, methodInfo, parameters);
 		}
 
