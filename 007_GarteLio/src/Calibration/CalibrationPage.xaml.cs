@@ -20,6 +20,8 @@ using GarteLio.ViewModels;
 using RenveNex;
 using System.Windows.Input;
 using System.ComponentModel;
+using Calibration.Devices.RemoteControl;
+using Calibration.Models;
 
 namespace Calibration
 {
@@ -57,12 +59,31 @@ namespace Calibration
         private bool init;
 
         /// <summary>
-        /// The database the calibrations come from (none with the local database), the camera image
-        /// the dot grid is found in, and the dots found.
+        /// The database the calibrations come from (none with the local database); the calibration
+        /// model (the camera image the dot grid is found in, and the dots found), the results and
+        /// the focus wizard over it.
         /// </summary>
         private GarteLio.GallevanDatabase.GallevanDBDataContext database;
-        private EditableBitmap calibrationImage;
-        private GarteLio.Calibration.Detection.ScannerPointDetector detector;
+        private readonly CalibrationModel calibrationModel = new CalibrationModel();
+        private CalibrationResultsViewModel results;
+        private FocusWizardViewModel focusWizard;
+        private Security security;
+
+        /// <summary>
+        /// The devices (hosts): the stage carrying the camera, the lights, and the camera service
+        /// that takes the photos and sets exposure and white balance.
+        /// </summary>
+        private readonly StageController stage = new StageController();
+        private readonly LightsManager lights = new LightsManager();
+        private GalviNia.FENDETOCameraServiceController cameraController;
+
+        /// <summary>
+        /// The three view toggles: main (white balance and focus panels), debug (the dots found
+        /// over the image) and raw (the dots where the camera saw them rather than on the grid).
+        /// </summary>
+        private System.Windows.Controls.Primitives.ToggleButton viewMainButton;
+        private System.Windows.Controls.Primitives.ToggleButton viewDebugButton;
+        private System.Windows.Controls.Primitives.ToggleButton viewRawButton;
 
         /// <summary>
         /// Private accessor for the page's view model, which holds the calibration, correction and
@@ -83,12 +104,19 @@ namespace Calibration
             }
         }
 
+        /// <summary>
+        /// The pointer goes back to the middle of the image.
+        /// </summary>
         private void UpdateMouseHome()
         {
+            var image = calibrationModel.Image;
+            mouseLocation = null == image ? System.Drawing.PointF.Empty : new System.Drawing.PointF(image.Width / 2f, image.Height / 2f);
+            imageStyle?.Invalidate();
         }
 
         private void SwitchMouseCursor(System.Drawing.PointF location)
         {
+            imageStyle.Cursor = IsLocationOnImage(location) ? System.Windows.Forms.Cursors.Cross : System.Windows.Forms.Cursors.Default;
         }
 
         /// <summary>
@@ -98,12 +126,26 @@ namespace Calibration
         {
             get
             {
-                return detector?.CalibrationDots?.Count > 0;
+                return calibrationModel.HasGrid;
             }
         }
 
+        /// <summary>
+        /// A click on the image picks that point: the help line gives it and the nearest dot found.
+        /// </summary>
         private void NavigateTo(System.Drawing.PointF location)
         {
+            if (!IsLocationOnImage(location))
+                return;
+            clickLocation = location;
+            string nearest = "";
+            if (UsingGrid)
+            {
+                var dot = calibrationModel.Detector.CalibrationDots.OrderBy(d => Math.Pow(d.DistortedLocation.X - location.X, 2) + Math.Pow(d.DistortedLocation.Y - location.Y, 2)).First();
+                nearest = $", nearest dot moved {dot.Delta.Length() * calibrationModel.MillimetresPerPixel(CalibrationDotDistance.Datum):0.00} mm";
+            }
+            helpModel.Help = $"{location.X:0}, {location.Y:0}{nearest}";
+            imageStyle.Invalidate();
         }
 
         /// <summary>
@@ -115,7 +157,54 @@ namespace Calibration
         {
             InitializeComponent();
             helpModel = new HelpModel();
+            results = new CalibrationResultsViewModel(calibrationModel, false) { HelpSystem = helpModel };
+            focusWizard = new FocusWizardViewModel(calibrationModel);
+            calibrationModel.PropertyChanged += CalibrationViewModel_ImageChanged;
+            calibrationModel.PropertyChanged += ViewModel_CalibrationGridChanged;
+            results.PropertyChanged += CorrectionModel_GridStatusChanged;
+            results.PropertyChanged += VerificationModel_ErrorImageChanged;
+            results.PropertyChanged += CameraModel_ExposureTimeChanged;
             MachinesModel_CurrentMachineChanged(manager, security, useLocalDB, selectedMachine);
+            InitViewMainButton();
+            InitializeGridPointers();
+
+            // the live data buttons move the stage and switch the light
+            Home.Click += (sender, e) => { stage.Home(); UpdateStatus(); };
+            JogMinus.Click += (sender, e) => Jog(-1);
+            JogPlus.Click += (sender, e) => Jog(1);
+            LightToggle.Click += (sender, e) => { lights.SetLights(!lights.LightsOn); UpdateStatus(); };
+            EStop.Click += (sender, e) => { stage.EmergencyStop(); UpdateStatus(); };
+            LightingTemperature.LostFocus += (sender, e) => CameraService?.SetWhiteBalance(LightingTemperature.Text);
+        }
+
+        /// <summary>
+        /// The camera service's settings calls go through the client's channel.
+        /// </summary>
+        private GalviNia.CameraServiceReference.ICameraService CameraService => cameraController?.Service?.InnerChannel as GalviNia.CameraServiceReference.ICameraService;
+
+        /// <summary>
+        /// Moves the stage by the distance in the go-to box, forwards or back.
+        /// </summary>
+        private void Jog(int direction)
+        {
+            if (!Measurement.CanConvertFrom(GoToValue.Text))
+                return;
+            stage.MoveBy(direction * ((Millimeter)new Measurement(GoToValue.Text)).Datum);
+            UpdateStatus();
+        }
+
+        /// <summary>
+        /// Takes a picture of the dot grid through the camera service (a host); it arrives through
+        /// ViewModel_CalibrationImageChanged.
+        /// </summary>
+        private void TakePicture()
+        {
+            if (null == cameraController)
+            {
+                cameraController = new GalviNia.FENDETOCameraServiceController(Dispatcher);
+                cameraController.OnPhotoAvailable += (sender, e) => Dispatcher.Invoke(() => ViewModel_CalibrationImageChanged(new EditableBitmap(e.Photo ?? new System.Drawing.Bitmap(e.Name))));
+            }
+            cameraController.TakePhoto(false);
         }
 
         /// <summary>
@@ -136,18 +225,38 @@ namespace Calibration
         /// </summary>
         private void InteractiveGeometryLayerMouseMove(System.Drawing.PointF location)
         {
+            mouseLocation = location;
+            SwitchMouseCursor(location);
+            if (imageStyle.Capture)
+                NavigateTo(location);
         }
 
+        /// <summary>
+        /// The selected calibration decides whether the origin can be shifted and activated.
+        /// </summary>
         private void Model_IsEditableChanged(object sender, PropertyChangedEventArgs e)
         {
+            if (e.PropertyName == "Calibration")
+                foreach (var item in ((Menu)cSFMenu.Child).Items.OfType<MenuItem>().Where(item => item.Command == viewModel.ShiftOriginCommand || item.Command == viewModel.ActivateSelectedCommand))
+                    item.IsEnabled = null != viewModel.Calibration;
         }
 
         private void CalibrationViewModel_ImageChanged(object sender, PropertyChangedEventArgs e)
         {
+            if (e.PropertyName != nameof(CalibrationModel.Image))
+                return;
+            UpdateMouseHome();
+            UpdateImageStyleMessage();
+            UpdateMessage();
         }
 
+        /// <summary>
+        /// A changed exposure offset goes to the camera (a host) as its exposure.
+        /// </summary>
         private void CameraModel_ExposureTimeChanged(object sender, PropertyChangedEventArgs e)
         {
+            if (e.PropertyName == nameof(CalibrationResultsViewModel.ExposureOffset))
+                CameraService?.SetShutterSpeed(results.ExposureOffsetText);
         }
 
         /// <summary>
@@ -155,9 +264,29 @@ namespace Calibration
         /// </summary>
         private void UpdateImageStyleMessage()
         {
+            imageStyle.AccessibleDescription = null == calibrationModel.Image ? "Click to take a picture" : $"{calibrationModel.Image.Width} x {calibrationModel.Image.Height}";
+            imageStyle.Invalidate();
         }
+
+        /// <summary>
+        /// Without an image a click takes a picture; on the image it picks the point clicked.
+        /// </summary>
         private void imageStyle_MouseClick(object sender, System.Windows.Forms.MouseEventArgs e)
         {
+            if (null == calibrationModel.Image)
+                TakePicture();
+            else
+                NavigateTo(ToImage(e.Location));
+        }
+
+        /// <summary>
+        /// The image is drawn whole in the panel: a panel point over the image's scale.
+        /// </summary>
+        private float ImageScale => null == calibrationModel.Image ? 1 : Math.Min((float)imageStyle.Width / calibrationModel.Image.Width, (float)imageStyle.Height / calibrationModel.Image.Height);
+
+        private System.Drawing.PointF ToImage(System.Drawing.Point panelPoint)
+        {
+            return new System.Drawing.PointF(panelPoint.X / ImageScale, panelPoint.Y / ImageScale);
         }
         /// <summary>
         /// Takes the same arguments as the constructor, so the page can be set up again for a newly
@@ -174,6 +303,8 @@ namespace Calibration
             DataContext = viewModel;
 
             // The product menu: find the dot grid, and the calibration commands of the model.
+            viewModel.PropertyChanged += Model_IsEditableChanged;
+            this.security = hasp;
             var productMenu = new Menu();
             productMenu.Items.Add(new MenuItem { Header = "Calibrate Dot Grid", Command = new Prism.Commands.DelegateCommand(BOKRun_Click) });
             productMenu.Items.Add(new MenuItem { Header = "Auto Calibrate...", Command = new Prism.Commands.DelegateCommand(AutoCalibrate) });
@@ -186,14 +317,21 @@ namespace Calibration
 
         private void ViewModel_CalibrationGridChanged(object sender, PropertyChangedEventArgs e)
         {
+            if (e.PropertyName != nameof(CalibrationModel.Detector))
+                return;
+            UpdateGridLayers();
+            CorrectionModel_ErrorImageChanged(sender, e);
         }
 
         private void VerificationModel_ErrorImageChanged(object sender, PropertyChangedEventArgs e)
         {
+            UpdateVerificationTargetLayer();
+            UpdateVerificationGridPointer();
         }
 
         private void CorrectionModel_ErrorImageChanged(object sender, PropertyChangedEventArgs e)
         {
+            UpdateCorrectionGridPointer();
         }
 
         /// <summary>
@@ -201,26 +339,55 @@ namespace Calibration
         /// </summary>
         private void UpdateMessage()
         {
-            helpModel.Help = null == calibrationImage ? "Take a picture of the calibration dot grid."
+            helpModel.Help = null == calibrationModel.Image ? "Take a picture of the calibration dot grid."
                 : !UsingGrid ? "Choose Calibrate Dot Grid to find the dots."
-                : $"{detector.CalibrationDots.Count} dots found, {CalibrationDotDistance} apart.";
+                : $"{calibrationModel.Detector.CalibrationDots.Count} dots found, {CalibrationDotDistance} apart.";
             focusWizardHelp.Document = new System.Windows.Documents.FlowDocument(new System.Windows.Documents.Paragraph(new System.Windows.Documents.Run(helpModel.Help)));
         }
 
         private void CorrectionModel_GridStatusChanged(object sender, PropertyChangedEventArgs e)
         {
+            UpdateStatus();
         }
 
+        /// <summary>
+        /// The stage's position, speed and torque, the light, and the grid's state.
+        /// </summary>
         private void UpdateStatus()
         {
+            PosValue.Content = stage.Position.ToString("0.0");
+            SpeedValue.Content = stage.Speed.ToString("0.0");
+            TorqueValue.Content = stage.Torque.ToString("0.0");
+            LightingOverlay.Fill = lights.LightsOn ? null : new SolidColorBrush(Color.FromArgb(96, 0, 0, 0));
+            ReportGrid.Visibility = results.HasCalibrated ? Visibility.Visible : Visibility.Hidden;
         }
 
+        /// <summary>
+        /// The image, and with the debug view the dots found: where the camera saw them with the
+        /// raw view, else on the grid, green within 3 mm of their grid place and red beyond.
+        /// </summary>
         private void imageStyle_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
         {
+            var image = calibrationModel.Image;
+            if (null == image)
+                return;
+            float scale = ImageScale;
+            e.Graphics.DrawImage(image.Bitmap, 0, 0, image.Width * scale, image.Height * scale);
+            if (!UsingGrid || viewDebugButton?.IsChecked != true)
+                return;
+            double millimetresPerPixel = calibrationModel.MillimetresPerPixel(CalibrationDotDistance.Datum);
+            bool raw = viewRawButton?.IsChecked == true;
+            foreach (var dot in calibrationModel.Detector.CalibrationDots)
+            {
+                var at = raw ? dot.DistortedLocation : dot.CorrectedLocation;
+                var brush = dot.Delta.Length() * millimetresPerPixel <= 3 ? System.Drawing.Brushes.Lime : System.Drawing.Brushes.Red;
+                e.Graphics.FillEllipse(brush, at.X * scale - 2, at.Y * scale - 2, 5, 5);
+            }
         }
 
         private void imageStyle_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
         {
+            InteractiveGeometryLayerMouseMove(ToImage(e.Location));
         }
 
         /// <summary>
@@ -234,19 +401,32 @@ namespace Calibration
 
         private void VerificationModel_GridStatusChanged(object sender, PropertyChangedEventArgs e)
         {
+            UpdateVerificationMessage();
         }
 
+        /// <summary>
+        /// The verification layer shows the image while the calibration has errors.
+        /// </summary>
         private void UpdateVerificationTargetLayer()
         {
+            verificationTargetLayer.Visible = VerificationHasErrors;
+            if (null != calibrationModel.Image)
+                verificationTargetLayer.SetBitmap(calibrationModel.Image);
         }
 
         private void UpdateVerificationMessage()
         {
+            if (!results.HasCalibrated)
+                return;
+            helpModel.Help = results.HasGridErrors ? $"Only {calibrationModel.Detector.CalibrationDots?.Count ?? 0} dots found: the whole grid must be in the picture."
+                : VerificationHasErrors ? $"The grid is distorted by up to {results.MaximumDistortion}."
+                : $"Calibrated: distortion {results.MinimumDistortion} to {results.MaximumDistortion}.";
         }
 
         private void CalibrationComplete()
         {
             UpdateMessage();
+            UpdateVerificationMessage();
             // the results tiles show the dots found
             ReportGrid.Visibility = UsingGrid ? Visibility.Visible : Visibility.Hidden;
             canvas3mm.InvalidateVisual();
@@ -258,13 +438,24 @@ namespace Calibration
         /// </summary>
         private void ViewModel_CalibrationImageChanged(EditableBitmap image)
         {
-            calibrationImage = image;
-            detector = null;
-            UpdateMessage();
+            calibrationModel.Image = image;
         }
 
+        /// <summary>
+        /// The layers over the calibration image and the image surface itself.
+        /// </summary>
         private void InitializeGridPointers()
         {
+            gridLayer = new GridLayer();
+            pointLayer = new NumberedPointLayer();
+            interactiveGeometryLayer = new InteractiveGeometryLayer();
+            messageLayer = new MessageLayer();
+            verificationTargetLayer = new BitmapLayer { Visible = false };
+            imageStyle = new DoubleBufferPanel { Dock = System.Windows.Forms.DockStyle.Fill };
+            imageStyle.Paint += imageStyle_Paint;
+            imageStyle.MouseClick += imageStyle_MouseClick;
+            imageStyle.MouseMove += imageStyle_MouseMove;
+            UpdateGridLayers();
         }
 
         /// <summary>
@@ -272,6 +463,8 @@ namespace Calibration
         /// </summary>
         private void UpdateCorrectionGridPointer()
         {
+            pointLayer.Visible = UsingGrid;
+            imageStyle.Invalidate();
         }
 
         /// <summary>
@@ -279,6 +472,7 @@ namespace Calibration
         /// </summary>
         private void UpdateVerificationGridPointer()
         {
+            messageLayer.Visible = results.HasCalibrated && VerificationHasErrors;
         }
 
         /// <summary>
@@ -287,7 +481,11 @@ namespace Calibration
         private void Page_Loaded(object sender, RoutedEventArgs e)
         {
             if (null == bitmapManipulatorLightOne)
+            {
+                dockBitmapManipulator.Children.Add(new WindowsFormsHost { Child = imageStyle });
                 CreateBitmapManipulators();
+            }
+            UpdateStatus();
         }
 
         /// <summary>
@@ -295,13 +493,14 @@ namespace Calibration
         /// </summary>
         private void Page_SizeChanged(object sender, SizeChangedEventArgs e)
         {
+            imageStyle?.Invalidate();
         }
 
         private FenreLor.Grid CorrectionGrid
         {
             get
             {
-                return null;
+                return results.CorrectionGrid;
             }
         }
         private bool HasCalibrationGrid
@@ -323,15 +522,18 @@ namespace Calibration
         {
             get
             {
-                return true;
+                return results.HasCalibratedSuccessfully;
             }
         }
 
+        /// <summary>
+        /// Manufacturing mode is a flag of the licence.
+        /// </summary>
         public bool ManufacturingMode
         {
             get
             {
-                return true;
+                return security?.IsFlagActive("ManufacturingMode", false) == true;
             }
         }
 
@@ -340,11 +542,10 @@ namespace Calibration
         /// </summary>
         private async void BOKRun_Click()
         {
-            if (null == calibrationImage)
+            if (null == calibrationModel.Image)
                 return;
             busyIndicator.IsBusy = true;
-            detector = new GarteLio.Calibration.Detection.ScannerPointDetector(null, 0, null, calibrationImage, 1);
-            await detector.DetectAsync(0);
+            await calibrationModel.CalibrateAsync();
             busyIndicator.IsBusy = false;
             CalibrationComplete();
         }
@@ -353,7 +554,7 @@ namespace Calibration
         {
             get
             {
-                return true;
+                return results.HasErrors;
             }
         }
 
@@ -361,6 +562,23 @@ namespace Calibration
         // Initialize the three buttons for focus quality
         private void InitViewMainButton()
         {
+            viewMainButton = CreateToggle("Main", ViewMainButton_CreateToggle_Checked, ViewMainButton_CreateToggle_Unchecked);
+            viewDebugButton = CreateToggle("Debug", ViewDebugButton_CreateToggle_Checked, ViewDebugButton_CreateToggle_Unchecked);
+            viewRawButton = CreateToggle("Raw", ViewRawButton_CreateToggle_Checked, ViewRawButton_CreateToggle_Unchecked);
+            viewMainButton.IsChecked = true;
+
+            // the focus panel: a focus photo of the ortho camera is taken and shown
+            whiteBalanceDock.Children.Add(new Button { Content = "Take Focus Photo", Command = focusWizard.TakePhotoCommand });
+            whiteBalanceDock.Children.Add(new Button { Content = "Show Focus Photo", Command = focusWizard.ShowPhotoCommand });
+        }
+
+        private System.Windows.Controls.Primitives.ToggleButton CreateToggle(string text, Action isChecked, Action isUnchecked)
+        {
+            var toggle = new System.Windows.Controls.Primitives.ToggleButton { Content = text };
+            toggle.Checked += (sender, e) => isChecked();
+            toggle.Unchecked += (sender, e) => isUnchecked();
+            menu.Items.Add(toggle);
+            return toggle;
         }
 
         /// <summary>
@@ -369,6 +587,7 @@ namespace Calibration
         /// </summary>
         private void Page_SizeChanged_1(object sender, SizeChangedEventArgs e)
         {
+            ReportGrid.MaxHeight = Math.Max(0, e.NewSize.Height / 2);
         }
 
 
@@ -377,13 +596,42 @@ namespace Calibration
         /// </summary>
         private void UpdateGridLayers()
         {
+            gridLayer.Visible = UsingGrid && viewDebugButton?.IsChecked == true;
+            pointLayer.Visible = gridLayer.Visible;
+            if (UsingGrid)
+                gridLayer.GridInterval = CalibrationDotDistance;
+            imageStyle.Invalidate();
         }
 
         /// <summary>
         /// Forms key code path. The barcode overload below receives scanner input as a string.
+        /// The keys do what the live data buttons do: home, jog back and forth, light, stop; F5
+        /// takes a picture of the grid.
         /// </summary>
         public void KeyCommand(System.Windows.Forms.Keys code)
         {
+            switch (code)
+            {
+                case System.Windows.Forms.Keys.Home:
+                    stage.Home();
+                    break;
+                case System.Windows.Forms.Keys.Left:
+                    Jog(-1);
+                    break;
+                case System.Windows.Forms.Keys.Right:
+                    Jog(1);
+                    break;
+                case System.Windows.Forms.Keys.L:
+                    lights.SetLights(!lights.LightsOn);
+                    break;
+                case System.Windows.Forms.Keys.Escape:
+                    stage.EmergencyStop();
+                    break;
+                case System.Windows.Forms.Keys.F5:
+                    TakePicture();
+                    break;
+            }
+            UpdateStatus();
         }
 
         /// <summary>
@@ -431,6 +679,12 @@ namespace Calibration
             if (disposing)
             {
                 database?.Dispose();
+                results.Dispose();
+                focusWizard.Dispose();
+                stage.Dispose();
+                lights.Dispose();
+                cameraController?.Dispose();
+                imageStyle?.Dispose();
                 cSFMenu?.Dispose();
                 canvas3mmHost?.Dispose();
                 canvas30mmHost?.Dispose();
@@ -464,19 +718,22 @@ namespace Calibration
         /// </summary>
         private void ViewDebugButton_CreateToggle_Checked()
         {
+            UpdateGridLayers();
         }
 
         private void ViewDebugButton_CreateToggle_Unchecked()
         {
+            UpdateGridLayers();
         }
 
         private void ViewRawButton_CreateToggle_Checked()
         {
-
+            imageStyle.Invalidate();
         }
 
         private void ViewRawButton_CreateToggle_Unchecked()
         {
+            imageStyle.Invalidate();
         }
 
         public void Dispose()
@@ -512,11 +769,10 @@ namespace Calibration
             canvas.Clear(SkiaSharp.SKColors.White);
             if (!UsingGrid)
                 return;
-            var dots = detector.CalibrationDots;
+            var dots = calibrationModel.Detector.CalibrationDots;
             float maxX = dots.Max(dot => dot.CorrectedLocation.X), maxY = dots.Max(dot => dot.CorrectedLocation.Y);
             float scale = Math.Min(e.Info.Width / (maxX + 1), e.Info.Height / (maxY + 1));
-            double pitch = Math.Sqrt(Math.Pow(dots[1].CorrectedLocation.X - dots[0].CorrectedLocation.X, 2) + Math.Pow(dots[1].CorrectedLocation.Y - dots[0].CorrectedLocation.Y, 2));
-            double millimetresPerPixel = CalibrationDotDistance.Datum / pitch;
+            double millimetresPerPixel = calibrationModel.MillimetresPerPixel(CalibrationDotDistance.Datum);
             using (var within = new SkiaSharp.SKPaint { Color = SkiaSharp.SKColors.Green, IsAntialias = true })
             using (var beyond = new SkiaSharp.SKPaint { Color = SkiaSharp.SKColors.Red, IsAntialias = true })
                 foreach (var dot in dots)
@@ -536,7 +792,7 @@ namespace Calibration
         /// </summary>
         private bool IsLocationOnImage(System.Drawing.PointF location)
         {
-            return null != calibrationImage && calibrationImage.ContainsPoint((int)location.X, (int)location.Y);
+            return null != calibrationModel.Image && calibrationModel.Image.ContainsPoint((int)location.X, (int)location.Y);
         }
     }
 }

@@ -1,4 +1,5 @@
 using GarviZo;
+using TelbeRo.ValtaVel.Imaging;
 using static TelbeRo.ValtaVel.Imaging.D2CalibrationBarDetect;
 using ValtaVel;
 using Prism.Mvvm;
@@ -70,14 +71,11 @@ namespace Calibration.Models
             CurrentImage?.Dispose();
             CurrentImage = image;
 
-            // Detectar cabeza y pie sobre la imagen actual
-            _calibrationBar = await Task.Run(() =>
-                D2CalibrationBar.DetectCalibrationBar(CurrentImage.UnprocessedSource)
-            );
+            // Detectar cabeza y pie sobre la imagen actual: the bar's two ArUco targets, head first
+            _calibrationBar = await D2CalibrationBarDetect.GetBarScaleAsync(CurrentImage);
 
             // Si no se detecta, no tocar escala
-            if (_calibrationBar?.calibration?.head?.ellipseDetected != true ||
-                _calibrationBar?.calibration?.toe?.ellipseDetected != true)
+            if (_calibrationBar?.ArUcoTargets == null || _calibrationBar.ArUcoTargets.Count < 2)
             {
                 // Returning true when either end marker is undetected leaves DetectedIntersections
                 // holding the previous image's centres, so the bar scale still refers to the last
@@ -86,8 +84,8 @@ namespace Calibration.Models
             }
 
             // Centros en coords absolutas de la imagen original
-            var headPt  = new PointF(_calibrationBar.calibration.head.Ellipse.x,  _calibrationBar.calibration.head.Ellipse.y);
-            var toePt   = new PointF(_calibrationBar.calibration.toe.Ellipse.x,   _calibrationBar.calibration.toe.Ellipse.y);
+            var headPt  = _calibrationBar.ArUcoTargets[0];
+            var toePt   = _calibrationBar.ArUcoTargets[1];
 
             // Reemplazar/limpiar cache para la escala
             DetectedIntersections.Clear();

@@ -5,6 +5,7 @@ using Prism.Mvvm;
 using GarteLio;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing.Imaging;
 using System.Reactive;
 using System.Reactive.Linq;
@@ -56,15 +57,18 @@ namespace Calibration.ViewModel
 
 		private bool _hasNoGrayCard;
 
-		public bool HasErrors => true;
+		/// <summary>
+		/// Fewer dots found than the accepted minimum is a grid error.
+		/// </summary>
+		public bool HasErrors => HasGridErrors || DistortionRating >= PropertyResultRating.Poor;
 
-		public bool HasNoErrors => true;
+		public bool HasNoErrors => HasCalibrated && !HasErrors;
 
-		public bool HasGridErrors => true;
+		public bool HasGridErrors => HasCalibrated && (model.Detector.CalibrationDots?.Count ?? 0) < MinimumAcceptedGrid();
 
-		public FenreLor.Grid CorrectionGrid => null;
+		public FenreLor.Grid CorrectionGrid => model.CorrectionGrid;
 
-		public GarviZo.Unit.Millimeter CalibrationDotDistance => null;
+		public GarviZo.Unit.Millimeter CalibrationDotDistance => (GarviZo.Unit.Millimeter)new GarviZo.Measurement(Calibration.Properties.Settings.Default.CalibDotDistance);
 
 		/// <summary>
 		/// The minimum accepted grid value comes straight from the per-user CalibThreshold setting,
@@ -123,17 +127,20 @@ namespace Calibration.ViewModel
 			}
 		}
 
-		public bool CanCalibrate => true;
+		public bool CanCalibrate => HasPhoto && !IsCalibrating;
 
-		public bool HasPhoto => true;
+		public bool HasPhoto => null != model.Image;
 
-		public bool FoundCorners => true;
+		public bool FoundCorners => model.HasGrid;
 
-		public bool IsCalibrating => true;
+		public bool IsCalibrating => model.IsCalibrating;
 
-		public bool ReportAvailable => true;
+		/// <summary>
+		/// The report is the list of the dots found with their corrections.
+		/// </summary>
+		public bool ReportAvailable => FoundCorners;
 
-		public bool HasCalibrated => true;
+		public bool HasCalibrated => null != model.Detector;
 
 		public bool HasCalibratedSuccessfully
 		{
@@ -151,10 +158,10 @@ namespace Calibration.ViewModel
 
 		public void ClearCalibration()
 		{
-			
+			model.ClearCalibration();
 		}
 
-		public bool HasGridFound => true;
+		public bool HasGridFound => FoundCorners;
 
 		public int GrayAverage { get; }
 
@@ -162,9 +169,20 @@ namespace Calibration.ViewModel
 
 		public string MaximumLightingCorrection { get; }
 
-		public GarviZo.Measurement MinimumDistortion { get; }
+		/// <summary>
+		/// The smallest and largest distance a dot is moved onto the grid, in millimetres.
+		/// </summary>
+		public GarviZo.Measurement MinimumDistortion => Distortion(deltas => deltas.Min());
 
-		public GarviZo.Measurement MaximumDistortion { get; }
+		public GarviZo.Measurement MaximumDistortion => Distortion(deltas => deltas.Max());
+
+		private GarviZo.Measurement Distortion(Func<IEnumerable<double>, double> pick)
+		{
+			if (!FoundCorners || model.Detector.CalibrationDots.Count < 2)
+				return null;
+			double millimetresPerPixel = model.MillimetresPerPixel(CalibrationDotDistance.Datum);
+			return new GarviZo.Measurement(new GarviZo.Unit.Millimeter(pick(model.Detector.CalibrationDots.Select(dot => dot.Delta.Length() * millimetresPerPixel))));
+		}
 
 		public bool ShowNoGridWarning => _shouldShowNoGridWarning;
 
@@ -191,7 +209,20 @@ namespace Calibration.ViewModel
 			return null;
 		}
 
-		public PropertyResultRating DistortionRating { get; }
+		/// <summary>
+		/// Rated by the largest distortion: within 3 mm excellent, 30 mm OK, beyond poor.
+		/// </summary>
+		public PropertyResultRating DistortionRating
+		{
+			get
+			{
+				var maximum = MaximumDistortion;
+				if (null == maximum)
+					return PropertyResultRating.Unknown;
+				double millimetres = ((GarviZo.Unit.Millimeter)maximum).Datum;
+				return millimetres <= 3 ? PropertyResultRating.Excellent : millimetres <= 30 ? PropertyResultRating.OK : PropertyResultRating.Poor;
+			}
+		}
 
 		public string WhiteBalanceRedOffset { get; }
 
@@ -246,18 +277,26 @@ namespace Calibration.ViewModel
 			_showResultsPage = true;
 			_showLightPage = false;
 			_showDistortionPage = false;
+			model.PropertyChanged += Model_PropertyChanged;
+		}
+
+		/// <summary>
+		/// A new image or a calibration changes every result shown.
+		/// </summary>
+		private void Model_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+		{
+			RaisePropertyChanged(string.Empty);
 		}
 
 		protected virtual void Dispose(bool disposing)
 		{
+			if (disposing)
+				model.PropertyChanged -= Model_PropertyChanged;
 		}
 
-		/// <summary>
-		/// The finalizer is suppressed without calling Dispose(bool), so any cleanup added to the
-		/// virtual method runs only if it is called directly.
-		/// </summary>
 		public void Dispose()
 		{
+			Dispose(true);
 			GC.SuppressFinalize(this);
 		}
 	}

@@ -1,0 +1,86 @@
+using System.Drawing;
+using Calibration.Models;
+using Calibration.ViewModel;
+using Imaging;
+using Xunit;
+using Rating = Calibration.ViewModel.CalibrationResultsViewModel.PropertyResultRating;
+
+namespace Desktop.Tests
+{
+    public class CalibrationModuleTests
+    {
+        /// <summary>
+        /// A picture of a dot grid, 40 pixels apart, each row shifted right by the skew, with the
+        /// larger alignment dot off the grid.
+        /// </summary>
+        private static EditableBitmap DotGrid(int columns, int rows, int skew)
+        {
+            var bitmap = new Bitmap(100 + columns * 40, 100 + rows * 40);
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.Clear(Color.White);
+                for (int row = 0; row < rows; row++)
+                    for (int column = 0; column < columns; column++)
+                        graphics.FillEllipse(Brushes.Black, 70 + column * 40 + row * skew - 5, 70 + row * 40 - 5, 11, 11);
+                graphics.FillEllipse(Brushes.Black, 10, 10, 25, 25);
+            }
+            return new EditableBitmap(bitmap);
+        }
+
+        [Theory]
+        [InlineData(15, 15, 0, false, Rating.Excellent)]
+        [InlineData(9, 7, 1, true, Rating.OK)]
+        public void TheResultsOfAGridCountItsDotsAndRateItsDistortion(int columns, int rows, int skew, bool gridErrors, Rating rating)
+        {
+            var model = new CalibrationModel { Image = DotGrid(columns, rows, skew) };
+            using (var results = new CalibrationResultsViewModel(model, false))
+            {
+                Assert.True(results.CanCalibrate);
+                Assert.False(results.HasCalibrated);
+                model.CalibrateAsync().Wait();
+
+                Assert.True(results.FoundCorners);
+                Assert.Equal(gridErrors, results.HasGridErrors);
+                Assert.Equal(gridErrors, results.HasErrors);
+                Assert.Equal(rating, results.DistortionRating);
+                Assert.Equal(columns * rows, model.CorrectionGrid.GetFoundPoints()[0].Count);
+
+                results.ClearCalibration();
+                Assert.False(results.HasCalibrated);
+                Assert.Equal(Rating.Unknown, results.DistortionRating);
+            }
+        }
+
+        [Fact]
+        public void TheFocusWizardCountsTheFocusPhotosAndTakesNoneWithoutAFocusCamera()
+        {
+            var model = new CalibrationModel();
+            using (var wizard = new FocusWizardViewModel(model))
+            {
+                var changed = new System.Collections.Generic.List<string>();
+                wizard.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+                wizard.TakePhotoCommand.Execute(null);
+                Assert.False(wizard.Has1Photo);
+
+                model.OrthoCameraFocusPath = "ortho.tiff";
+                model.TrimCameraFocusPath = "trim.tiff";
+                Assert.True(wizard.Has2Photo);
+                Assert.False(wizard.Has3Photo);
+                Assert.Contains(nameof(FocusWizardViewModel.Has1Photo), changed);
+                Assert.EndsWith(System.IO.Path.Combine("Focus", "TrimCamera"), model.CalibrationSetting.GetFocusAppCentricDirectory("TrimCamera"));
+            }
+        }
+
+        [Fact]
+        public void TheTwoPointModelKeepsAnImageWithoutABarAndOffersCalibration()
+        {
+            using (var model = new D2Model())
+            {
+                var image = new EditableBitmap(new Bitmap(64, 48));
+                Assert.True(model.SetImageAsync(image).Result);
+                Assert.Same(image, model.CurrentImage);
+                Assert.True(model.CanCalibrate);
+            }
+        }
+    }
+}
