@@ -82,5 +82,28 @@ namespace Desktop.Tests
                 Assert.True(model.CanCalibrate);
             }
         }
+
+        [Fact]
+        public void ASavedCalibrationReadsBackFromItsFileAndAMissingOneReadsNothing()
+        {
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid().ToString());
+            System.IO.Directory.CreateDirectory(folder);
+            try
+            {
+                var helper = new PelleVio.FileHelper();
+                var id = System.Guid.NewGuid();
+                var saved = new GarteLio.Calibration.Models.DTO.ScannerImagingEngineProcessingDto { SchemaVersion = 3, CalibrationDotDistance = 101.6f };
+                Assert.True(GarteLio.Calibration.Models.DTO.ScannerImagingEngineSerializer.SaveCalibrationData(saved, id, folder, helper));
+
+                var restored = GarteLio.Calibration.Models.DTO.ScannerImagingEngineSerializer.RestoreCalibrationData(id, folder, helper);
+                Assert.Equal(3, restored.SchemaVersion);
+                Assert.Equal(101.6f, restored.CalibrationDotDistance);
+                Assert.Null(GarteLio.Calibration.Models.DTO.ScannerImagingEngineSerializer.RestoreCalibrationData(System.Guid.NewGuid(), folder, helper));
+            }
+            finally
+            {
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
     }
 }

@@ -12,11 +12,14 @@ public static class ColorFExtensions
 {
     public static ColorFDto ToDto(this SKColorF color)
     {
-        return default;
+        return new ColorFDto { Red = color.Red, Green = color.Green, Blue = color.Blue };
     }
 
+    /// <summary>
+    /// The stored form has no alpha: the colour comes back opaque.
+    /// </summary>
     public static SKColorF ToSKColorF(this ColorFDto dto)
     {
-        return default;
+        return new SKColorF(dto.Red, dto.Green, dto.Blue);
     }
 }

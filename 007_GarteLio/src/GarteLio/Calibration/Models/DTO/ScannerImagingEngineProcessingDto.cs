@@ -33,39 +33,78 @@ public static class ScannerImagingEngineSerializer
     private static readonly byte[] EncryptionKey=Convert.FromBase64String("AAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAA=");
     private static readonly byte[] EncryptionIV=Convert.FromBase64String("AAAAAAAAAAAAAAAAAAAAAA==");
 
+    /// <summary>
+    /// The calibration is stored in the calibration folder as one file named by its ID.
+    /// </summary>
     public static bool SaveCalibrationData(ScannerImagingEngineProcessingDto processingDto, Guid calibrationID, string calibrationDirectory, FileHelper fileHelper)
     {
-        return true;
+        if (processingDto == null)
+            return false;
+        return fileHelper.SaveFile(SerializeAndEncrypt(processingDto), CalibrationFile(calibrationID, calibrationDirectory));
     }
 
+    /// <summary>
+    /// Null when the calibration has no file.
+    /// </summary>
     public static ScannerImagingEngineProcessingDto RestoreCalibrationData(Guid calibrationID, string calibrationDirectory, FileHelper fileHelper)
     {
-        return null;
+        string file = CalibrationFile(calibrationID, calibrationDirectory);
+        if (!fileHelper.FileExists(file))
+            return null;
+        using (var stored = fileHelper.RestoreFile(file))
+            return stored == null ? null : DecryptAndDeserialize<ScannerImagingEngineProcessingDto>(stored.ToArray());
     }
 
+    private static string CalibrationFile(Guid calibrationID, string calibrationDirectory)
+    {
+        return FileHelper.Combine(calibrationDirectory, calibrationID + ".calibration");
+    }
+
+    /// <summary>
+    /// Protocol buffers, compressed, then encrypted.
+    /// </summary>
     public static byte[] SerializeAndEncrypt<T>(T dto)
     {
-        return default;
+        using (var stream = new System.IO.MemoryStream())
+        {
+            Serializer.Serialize(stream, dto);
+            return Encrypt(Compress(stream.ToArray()));
+        }
     }
 
     public static T DecryptAndDeserialize<T>(byte[] encryptedData)
     {
-        return default;
+        using (var stream = new System.IO.MemoryStream(Decompress(Decrypt(encryptedData))))
+            return Serializer.Deserialize<T>(stream);
     }
     private static byte[] Encrypt(byte[] data)
     {
-         return default;
+        using (var aes = Aes.Create())
+        using (var encryptor = aes.CreateEncryptor(EncryptionKey, EncryptionIV))
+            return encryptor.TransformFinalBlock(data, 0, data.Length);
     }
     private static byte[] Decrypt(byte[] data)
     {
-         return default;
+        using (var aes = Aes.Create())
+        using (var decryptor = aes.CreateDecryptor(EncryptionKey, EncryptionIV))
+            return decryptor.TransformFinalBlock(data, 0, data.Length);
     }
     private static byte[] Compress(byte[] data)
     {
-         return default;
+        using (var compressed = new System.IO.MemoryStream())
+        {
+            using (var zip = new System.IO.Compression.GZipStream(compressed, System.IO.Compression.CompressionMode.Compress))
+                zip.Write(data, 0, data.Length);
+            return compressed.ToArray();
+        }
     }
     private static byte[] Decompress(byte[] data)
     {
-         return default;
+        using (var zip = new System.IO.Compression.GZipStream(new System.IO.MemoryStream(data), System.IO.Compression.CompressionMode.Decompress))
+        using (var plain = new System.IO.MemoryStream())
+        {
+            zip.CopyTo(plain);
+            return plain.ToArray();
+        }
     }
 }
