@@ -105,5 +105,25 @@ namespace Desktop.Tests
                 System.IO.Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void ThePhotostationLayoutListsCalibrationsNewestFirstAndEditsTheSelectedOnesOffset()
+        {
+            var older = new GarteLio.GallevanDatabase.Calibration { Timestamp = new System.DateTime(2024, 1, 1), LocalOrigin = new PointF(1000, 0) };
+            var newer = new GarteLio.GallevanDatabase.Calibration { Timestamp = new System.DateTime(2025, 1, 1) };
+            var station = new GarteLio.GallevanDatabase.Photostation { Calibrations = new System.Collections.ObjectModel.ObservableCollection<GarteLio.GallevanDatabase.Calibration> { older, newer } };
+            var machine = new GarteLio.GallevanDatabase.MachineConfig { Photostations = new System.Collections.ObjectModel.ObservableCollection<GarteLio.GallevanDatabase.Photostation> { station } };
+            using (var layout = new LayoutPhotostationViewModel(null, machine))
+            {
+                Assert.True(layout.PhotostationSelected);
+                Assert.Equal(new[] { newer, older }, layout.OrderedCalibrations);
+                Assert.Null(layout.OffsetX);
+
+                layout.SelectedCalibration = older;
+                layout.OffsetX = new GarviZo.Measurement("0.5 mm");
+                Assert.Equal(new PointF(500, 0), older.Offset);
+                Assert.Equal(1.5, ((GarviZo.Unit.Millimeter)layout.PreviewResultOffsetX).Datum, 6);
+            }
+        }
     }
 }

@@ -232,12 +232,12 @@ namespace Calibration
         }
 
         /// <summary>
-        /// The selected calibration decides whether the origin can be shifted and activated.
+        /// The selected calibration decides whether it can be activated.
         /// </summary>
         private void Model_IsEditableChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == "Calibration")
-                foreach (var item in ((Menu)cSFMenu.Child).Items.OfType<MenuItem>().Where(item => item.Command == viewModel.ShiftOriginCommand || item.Command == viewModel.ActivateSelectedCommand))
+                foreach (var item in ((Menu)cSFMenu.Child).Items.OfType<MenuItem>().Where(item => item.Command == viewModel.ActivateSelectedCommand))
                     item.IsEnabled = null != viewModel.Calibration;
         }
 
@@ -308,11 +308,23 @@ namespace Calibration
             var productMenu = new Menu();
             productMenu.Items.Add(new MenuItem { Header = "Calibrate Dot Grid", Command = new Prism.Commands.DelegateCommand(BOKRun_Click) });
             productMenu.Items.Add(new MenuItem { Header = "Auto Calibrate...", Command = new Prism.Commands.DelegateCommand(AutoCalibrate) });
-            productMenu.Items.Add(new MenuItem { Header = "Shift Origin", Command = viewModel.ShiftOriginCommand });
+            productMenu.Items.Add(new MenuItem { Header = "Shift Origin", Command = new Prism.Commands.DelegateCommand(() => ShowPhotostationLayout(selectedMachine)), IsEnabled = null != database });
             productMenu.Items.Add(new MenuItem { Header = "Activate Calibration", Command = viewModel.ActivateSelectedCommand });
             cSFMenu = new ElementHost { Child = productMenu, Height = 24 };
             init = true;
             UpdateMessage();
+        }
+
+        /// <summary>
+        /// The origin is shifted in the photostation layout window, over the machine's
+        /// photostations and their calibrations.
+        /// </summary>
+        private void ShowPhotostationLayout(string machineName)
+        {
+            var machine = database?.MachineConfigs.FirstOrDefault(m => m.ID == machineName);
+            if (null == machine)
+                return;
+            new LayoutPhotostationWindow(database, machine).ShowDialog();
         }
 
         private void ViewModel_CalibrationGridChanged(object sender, PropertyChangedEventArgs e)

@@ -1,5 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
+using Calibration.ViewModel;
+using GarteLio.GallevanDatabase;
 
 namespace Calibration
 {
@@ -8,9 +10,16 @@ namespace Calibration
     /// </summary>
     public partial class LayoutPhotostationWindow : Window
     {
+        private readonly LayoutPhotostationViewModel viewModel;
 
-        public LayoutPhotostationWindow()
+        /// <summary>
+        /// The photostations and calibrations of the machine, edited in the database given.
+        /// </summary>
+        public LayoutPhotostationWindow(GallevanDBDataContext database, MachineConfig machine)
         {
+            InitializeComponent();
+            viewModel = new LayoutPhotostationViewModel(database, machine);
+            Closed += (sender, e) => viewModel.Dispose();
         }
 
         /// <summary>
@@ -18,10 +27,16 @@ namespace Calibration
         /// </summary>
         private void Window_Loaded_1(object sender, RoutedEventArgs e)
         {
+            DataContext = viewModel;
         }
 
+        /// <summary>
+        /// The selected calibration's offset goes back to nothing.
+        /// </summary>
         private void Reset_Click(object sender, RoutedEventArgs e)
         {
+            viewModel.OffsetX = new GarviZo.Measurement("0 mm");
+            viewModel.OffsetY = new GarviZo.Measurement("0 mm");
         }
 
         /// <summary>
@@ -32,10 +47,11 @@ namespace Calibration
         }
 
         /// <summary>
-        /// Closes the photostation layout window.
+        /// Saves the edits and closes the photostation layout window.
         /// </summary>
         private void Close_Click(object sender, RoutedEventArgs e)
         {
+            viewModel.SaveChanges();
             Close();
         }
     }

@@ -15,8 +15,9 @@ using GarteLio.ViewModels;
 namespace Calibration.ViewModel
 {
 	/// <summary>
-	/// Edits the selected machine's photostations, calibrations, origin offsets and pixel scale.
-	/// Deletes ask the operator first.
+	/// Edits the selected machine's photostations, their calibrations, and the selected
+	/// calibration's origin offset (through its CalibrationViewModel). Deletes ask the operator
+	/// first.
 	/// </summary>
 	public class LayoutPhotostationViewModel : BindableBase, IDisposable
 	{
@@ -35,20 +36,24 @@ namespace Calibration.ViewModel
 
 		private bool dataSet;
 
-		public LayoutPhotostationViewModel(GallevanDBDataContext database)
+		private readonly GallevanDBDataContext database;
+
+		private CalibrationViewModel calibrationModel;
+
+		public LayoutPhotostationViewModel(GallevanDBDataContext database, MachineConfig machine)
 		{
-			MachineOptions = new MachineOptionsViewModel(database);
+			this.database = database;
+			MachineOptions = new MachineOptionsViewModel(database, machine);
 
 			// Binds directly to the machine's collection, so removals through
-			// SelectedMachine.Photostations show up here.
-			Photostations = MachineOptions.SelectedMachine.Photostations;
+			// Machine.Photostations show up here.
+			Photostations = MachineOptions.Machine.Photostations;
 
 			if(Photostations.Count > 0)
 				SelectedPhotostation = Photostations[0];
 
-			// Shifts by offset plus origin on each axis, read at the time of execution, not at
-			// construction.
-			ShiftOriginCommand = new DelegateCommand<object>(s => CalibrationTapes.ShiftOrigin(Measurement.Sum(OffsetX, OriginX), Measurement.Sum(OffsetY, OriginY)));
+			// The origin moves by the offset, read at the time of execution, not at construction.
+			ShiftOriginCommand = new DelegateCommand<object>(s => calibrationModel?.ShiftOriginCommand.Execute(null));
 			AddPhotostationCommand = new DelegateCommand<object>(a => AddPhotostation());
 			AddCalibrationCommand = new DelegateCommand<object>(a => AddCalibration());
 		}
@@ -78,23 +83,11 @@ namespace Calibration.ViewModel
 		}
 
 		/// <summary>
-		/// Saves, adds the machine to the parent's list when there is a parent, then disposes the
-		/// repository if it is disposable. Calling it again would use the disposed repository.
+		/// Saves the photostations and calibrations to the database.
 		/// </summary>
 		public void SaveChanges()
 		{
-			if(MachineOptions != null)
-			{
-				MachineOptions.SaveAllChangesToDatabase();
-
-				if(MachineOptions.Parent != null)
-				{
-					MachineOptions.Parent.Machines.Add(MachineOptions.SelectedMachine);
-				}
-
-				if(MachineOptions.Database.Repository is IDisposable)
-					((IDisposable)MachineOptions.Database.Repository).Dispose();
-			}
+			database.SaveChanges();
 		}
 
 		public void DeleteSelectedCalibration()
@@ -107,7 +100,9 @@ namespace Calibration.ViewModel
 				// false or null and keeps the item.
 				if(question.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 				{
-					MachineOptions.SelectedMachine.Calibrations.Remove(SelectedCalibration);
+					SelectedPhotostation.Calibrations.Remove(SelectedCalibration);
+					database.Calibrations.Remove(SelectedCalibration);
+					SelectedCalibration = null;
 				}
 			}
 		}
@@ -120,53 +115,45 @@ namespace Calibration.ViewModel
 
 				if(question.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 				{
-					MachineOptions.SelectedMachine.Photostations.Remove(SelectedPhotostation);
+					database.Photostations.Remove(SelectedPhotostation);
+					MachineOptions.Machine.Photostations.Remove(SelectedPhotostation);
 				}
 			}
 		}
 
 		public void AddPhotostation()
 		{
-			// The new number copies the second photostation's number when there are at least two,
-			// else 0. Every H and V angle comes from the machine's UT model angles, with radians =
-			// deg / 360 * 2π, e.g. 90 → π/2.
+			// The new barcode number copies the second photostation's when there are at least
+			// two, else 0.
 			Photostation wholeNew = new Photostation
 			{
-				Machine = MachineOptions.SelectedMachine,
-				PhotostationNumber = Photostations.Count >= 2 ? Photostations[1].PhotostationNumber : 0,
-
-				// Vertical comparison photostation settings
-				HModelXPosDeg = MachineOptions.SelectedMachine.UTModelXPosDeg,
-				HModelXPosRad = MachineOptions.SelectedMachine.UTModelXPosDeg / 360 * (2 * Math.PI),
-
-				HModelYPosDeg = MachineOptions.SelectedMachine.UTModelYPosDeg,
-				HModelYPosRad = MachineOptions.SelectedMachine.UTModelYPosDeg / 360 * (2 * Math.PI),
-
-				HModelZPosDeg = MachineOptions.SelectedMachine.UTModelZPosDeg,
-				HModelZPosRad = MachineOptions.SelectedMachine.UTModelZPosDeg / 360 * (2 * Math.PI),
-
-				VModelXPosDeg = MachineOptions.SelectedMachine.UTModelXPosDeg,
-				VModelXPosRad = MachineOptions.SelectedMachine.UTModelXPosDeg / 360 * (2 * Math.PI),
-
-				VModelYPosDeg = MachineOptions.SelectedMachine.UTModelYPosDeg,
-				VModelYPosRad = MachineOptions.SelectedMachine.UTModelYPosDeg / 360 * (2 * Math.PI),
-
-				VModelZPosDeg = MachineOptions.SelectedMachine.UTModelZPosDeg,
-				VModelZPosRad = MachineOptions.SelectedMachine.UTModelZPosDeg / 360 * (2 * Math.PI)
+				PhotostationID = Guid.NewGuid(),
+				MachineConfig = MachineOptions.Machine,
+				BarcodeID = Photostations.Count >= 2 ? Photostations[1].BarcodeID : 0
 			};
 
-			MachineOptions.Database.AddPhotostation(wholeNew);
+			database.Photostations.Add(wholeNew);
+			Photostations.Add(wholeNew);
 		}
 
+		/// <summary>
+		/// A new calibration of the selected photostation, dated now.
+		/// </summary>
 		public void AddCalibration()
 		{
+			if(SelectedPhotostation == null)
+				return;
 			GarteLio.GallevanDatabase.Calibration wholeNew = new GarteLio.GallevanDatabase.Calibration
 			{
-				Machine = MachineOptions.SelectedMachine,
-				DateTime = DateTime.Now
+				CalibrationID = Guid.NewGuid(),
+				Photostation = SelectedPhotostation,
+				PhotostationUID = SelectedPhotostation.PhotostationID,
+				Timestamp = DateTime.Now
 			};
 
-			MachineOptions.Database.AddCalibration(wholeNew);
+			database.Calibrations.Add(wholeNew);
+			SelectedPhotostation.Calibrations.Add(wholeNew);
+			RaisePropertyChanged(nameof(OrderedCalibrations));
 		}
 
 		public ObservableCollection<Photostation> Photostations
@@ -181,47 +168,59 @@ namespace Calibration.ViewModel
 		public Photostation SelectedPhotostation
 		{
 			get { return this.selectedPhotostation; }
-			set { SetProperty(ref this.selectedPhotostation, value); }
+			set
+			{
+				if(SetProperty(ref this.selectedPhotostation, value))
+				{
+					RaisePropertyChanged(nameof(PhotostationSelected));
+					RaisePropertyChanged(nameof(OrderedCalibrations));
+				}
+			}
 		}
+
+		/// <summary>
+		/// The origin, offset and preview are the selected calibration's (null without one).
+		/// </summary>
 		public Measurement OriginX
 		{
-			get { return new Measurement(MachineOptions.SelectedMachine.OriginX, MachineOptions.SelectedMachine.OriginXUnits); }
+			get { return calibrationModel?.OriginX; }
 		}
 		public Measurement OriginY
 		{
-			get { return new Measurement(MachineOptions.SelectedMachine.OriginY, MachineOptions.SelectedMachine.OriginYUnits); }
+			get { return calibrationModel?.OriginY; }
 		}
 
 		public Measurement OffsetX
 		{
-			get { return new Measurement(MachineOptions.SelectedMachine.OffsetX, MachineOptions.SelectedMachine.OffsetXUnits); }
-			// The stored offset is the entered length divided by the X pixel scale, i.e. a pixel
-			// count. For example, 5 mm at 0.5 mm/px stores 10.
-			set { Measurement meas = new Measurement(value); meas.Internal /= PixelScale.X; MachineOptions.SelectedMachine.OffsetX = meas.ToEditString(false); }
+			get { return calibrationModel?.OffsetX; }
+			set { if(calibrationModel != null) calibrationModel.OffsetX = value; }
 		}
 
 		public Measurement OffsetY
 		{
-			get { return new Measurement(MachineOptions.SelectedMachine.OffsetY, MachineOptions.SelectedMachine.OffsetYUnits); }
-			set { Measurement meas = new Measurement(value); meas.Internal /= PixelScale.Y; MachineOptions.SelectedMachine.OffsetY = meas.ToEditString(false); }
+			get { return calibrationModel?.OffsetY; }
+			set { if(calibrationModel != null) calibrationModel.OffsetY = value; }
 		}
 
-		/// <summary>
-		/// Preview is origin + offset pixels × scale in millimetres. For example, origin 100, 10
-		/// px, 0.5 mm/px gives 105 mm.
-		/// </summary>
 		public Measurement PreviewResultOffsetX
 		{
-			get { return new Measurement(MachineOptions.SelectedMachine.OriginX + MachineOptions.SelectedMachine.OffsetXPixels * PixelScale.X, Units.Millimeters); }
+			get { return calibrationModel?.PreviewResultOffsetX; }
 		}
 		public Measurement PreviewResultOffsetY
 		{
-			get { return new Measurement(MachineOptions.SelectedMachine.OriginY + MachineOptions.SelectedMachine.OffsetYPixels * PixelScale.Y, Units.Millimeters); }
+			get { return calibrationModel?.PreviewResultOffsetY; }
 		} 
 
+		/// <summary>
+		/// The selected photostation's calibrations, newest first.
+		/// </summary>
 		public ObservableCollection<GarteLio.GallevanDatabase.Calibration> OrderedCalibrations
 		{
-			get { return this.orderedCalibrations; }
+			get
+			{
+				this.orderedCalibrations = SelectedPhotostation == null ? null : new ObservableCollection<GarteLio.GallevanDatabase.Calibration>(SelectedPhotostation.Calibrations.OrderByDescending(calibration => calibration.Timestamp));
+				return this.orderedCalibrations;
+			}
 		}
 
 		/// <summary>
@@ -232,27 +231,36 @@ namespace Calibration.ViewModel
 			get { return !dataSet; }
 		}
 
+		/// <summary>
+		/// A selected calibration brings its origin and offset; their changes are passed on.
+		/// </summary>
 		public GarteLio.GallevanDatabase.Calibration SelectedCalibration
 		{
 			get { return this.selectedCalibration; }
-			set { SetProperty(ref this.selectedCalibration, value); }
+			set
+			{
+				if(!SetProperty(ref this.selectedCalibration, value))
+					return;
+				if(calibrationModel != null)
+					calibrationModel.PropertyChanged -= CalibrationModel_PropertyChanged;
+				calibrationModel = value == null ? null : new CalibrationViewModel(value, database);
+				if(calibrationModel != null)
+					calibrationModel.PropertyChanged += CalibrationModel_PropertyChanged;
+				RaisePropertyChanged(string.Empty);
+			}
 		}
 
-		/// <summary>
-		/// Built anew from the machine's stored values on each read, so edits to the scale take
-		/// effect at once.
-		/// </summary>
-		private MillimetersPerPixel PixelScale
+		private void CalibrationModel_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
 		{
-			get { return new MillimetersPerPixel(new Measurement(MachineOptions.SelectedMachine.PixelScaleX, MachineOptions.SelectedMachine.PixelScaleXUnits), new Measurement(MachineOptions.SelectedMachine.PixelScaleY, MachineOptions.SelectedMachine.PixelScaleYUnits)); }
+			RaisePropertyChanged(e.PropertyName);
 		}
 
 		protected virtual void Dispose(bool disposing)
 		{
 			if(disposing)
 			{
-				if (MachineOptions != null)
-					MachineOptions.Dispose();
+				if (calibrationModel != null)
+					calibrationModel.PropertyChanged -= CalibrationModel_PropertyChanged;
 			}
 		}
 
