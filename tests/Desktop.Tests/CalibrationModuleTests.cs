@@ -125,5 +125,27 @@ namespace Desktop.Tests
                 Assert.Equal(1.5, ((GarviZo.Unit.Millimeter)layout.PreviewResultOffsetX).Datum, 6);
             }
         }
+
+        [Fact]
+        public void TheCalibrationPanelShowsRatedValuesOfAWholeGridAndOnlyTheLineCountsOfABrokenOne()
+        {
+            var data = new GarteLio.CalibrationData2(null, GarteLio.CalibrationData2.Stages.Stage0) { RedLuminance = 180, RedRating = GarteLio.CalibrationData2.CalibrationComponentRating.Red, VerticalGridLineMinimum = 11.7, HorizontalGridLines = 12 };
+            using (var info = new GarteLio.CalibrationInfo())
+            {
+                System.Windows.Forms.Control Find(string name) => info.Controls.Find(name, true)[0];
+                info.SetMapData(false, data);
+                Assert.Equal("180", Find("redValueLabel").Text);
+                Assert.Equal(Color.Red.ToArgb(), Find("redRatingButton").BackColor.ToArgb());
+                Assert.Equal("11", Find("verticalMinLabel").Text);
+
+                info.SetMapData(false, data, FenreLor.Grid.GridStatus.InconsistentRowsAndColums);
+                Assert.True(Find("gridErrorTable").Visible);
+                Assert.True(Find("horizontalLineCountLabel").Visible);
+                Assert.False(Find("verticalLineCountLabel").Visible);
+
+                info.SetMapData(false, null);
+                Assert.False(Find("resultsPanel").Visible);
+            }
+        }
     }
 }

@@ -95,6 +95,7 @@ namespace Calibration
         /// </summary>
         public static void SavePreferences()
         {
+            Properties.Settings.Default.Save();
         }
 
         /// <summary>

@@ -108,6 +108,42 @@ namespace GarteLio
         public bool IgnoreCropPhotoMask { get; set; }
 
         /// <summary>
+        /// The quality of the calibration, each value with its rating: the luminance of the red,
+        /// green, blue and gray targets, the smallest and largest grid line found each way (and
+        /// the number of lines), and the smallest and largest distortion of each colour.
+        /// </summary>
+        public int RedLuminance { get; set; }
+        public CalibrationComponentRating RedRating { get; set; }
+        public int GreenLuminance { get; set; }
+        public CalibrationComponentRating GreenRating { get; set; }
+        public int BlueLuminance { get; set; }
+        public CalibrationComponentRating BlueRating { get; set; }
+        public int GrayLuminance { get; set; }
+        public CalibrationComponentRating GrayRating { get; set; }
+        public double VerticalGridLineMinimum { get; set; }
+        public CalibrationComponentRating VerticalGridLineMinimumRating { get; set; }
+        public double VerticalGridLineMaximum { get; set; }
+        public CalibrationComponentRating VerticalGridLineMaximumRating { get; set; }
+        public double HorizontalGridLineMinimum { get; set; }
+        public CalibrationComponentRating HorizontalGridLineMinimumRating { get; set; }
+        public double HorizontalGridLineMaximum { get; set; }
+        public CalibrationComponentRating HorizontalGridLineMaximumRating { get; set; }
+        public int VerticalGridLines { get; set; }
+        public int HorizontalGridLines { get; set; }
+        public Measurement RedDistortionMin { get; set; } = new Measurement();
+        public CalibrationComponentRating RedDistortionMinRating { get; set; }
+        public Measurement RedDistortionMax { get; set; } = new Measurement();
+        public CalibrationComponentRating RedDistortionMaxRating { get; set; }
+        public Measurement GreenDistortionMin { get; set; } = new Measurement();
+        public CalibrationComponentRating GreenDistortionMinRating { get; set; }
+        public Measurement GreenDistortionMax { get; set; } = new Measurement();
+        public CalibrationComponentRating GreenDistortionMaxRating { get; set; }
+        public Measurement BlueDistortionMin { get; set; } = new Measurement();
+        public CalibrationComponentRating BlueDistortionMinRating { get; set; }
+        public Measurement BlueDistortionMax { get; set; } = new Measurement();
+        public CalibrationComponentRating BlueDistortionMaxRating { get; set; }
+
+        /// <summary>
         /// The targets of the calibration, at their places in the photo.
         /// </summary>
         public List<CalibrationTarget> Targets { get; set; } = new List<CalibrationTarget>();

@@ -236,19 +236,19 @@ public partial class CalibrationInfo : UserControl
                 gridLinesTable.Visible = false;
                 gridErrorTable.Visible = true;
                 // Each count is shown only when that direction's lines were found at all.
-                if (!gridErrors.HorizontalLinesMissing())
+                if (data.HorizontalGridLines > 0)
                 {
                     horizontalLineCountLabel.Visible = true;
-                    horizontalLineCountLabel.LabelValues.Value = new GarviZo.Measurement(data.HorizontalGridLines, MidpointRounding.ToEven, (string)null, 1.0, 0.0, true, false);
+                    horizontalLineCountLabel.Value = new GarviZo.Measurement(data.HorizontalGridLines, GarviZo.UnitSelection.Unitless);
                 }
                 else
                 {
                     horizontalLineCountLabel.Visible = false;
                 }
-                if (!gridErrors.VerticalLinesMissing())
+                if (data.VerticalGridLines > 0)
                 {
                     verticalLineCountLabel.Visible = true;
-                    verticalLineCountLabel.LabelValues.Value = new GarviZo.Measurement(data.VerticalGridLines, MidpointRounding.ToEven, (string)null, 1.0, 0.0, true, false);
+                    verticalLineCountLabel.Value = new GarviZo.Measurement(data.VerticalGridLines, GarviZo.UnitSelection.Unitless);
                 }
                 else
                 {
@@ -271,7 +271,7 @@ public partial class CalibrationInfo : UserControl
     /// </summary>
     private void GetRatingDisplay(CalibrationData2.CalibrationComponentRating rating, out Color color, out string text)
     {
-        color = Color.FromName(rating.ToString());
+        color = GarviZo.Measurement.RatingToColor(rating);
         text = rating.ToString();
         text = FENDETOFoundationExtensions.SplitCamelCase(text);
         text = FENDETOFoundationExtensions.SplitCamelCase(text);
