@@ -110,8 +110,17 @@ namespace Calibration.Models
             return dto;
         }
 
+        /// <summary>
+        /// Back to the start: no bar, no targets, no result.
+        /// </summary>
         public void Reset()
         {
+            _dto = null;
+            _calibrationBar = null;
+            DetectedIntersections.Clear();
+            ArucoTargets.Clear();
+            DistanceTargets.Clear();
+            IsCalibrated = false;
         }
 
         protected virtual void Dispose(bool disposing)

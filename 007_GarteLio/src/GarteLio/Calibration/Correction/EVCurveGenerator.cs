@@ -92,7 +92,8 @@ namespace GarteLio.Calibration.Correction
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public float[] DontUse_GenerateChannelSpecificCurve(float[] knownLinearValues, float[] targetLinearValues, int channel, int lutSize = 256)
 		{
-			return null;
+			// The channel's samples, their dark end scaled on the baseline, joined by straight lines.
+			return InterpolateToLut(knownLinearValues, ApplyBaselineScaling(knownLinearValues, targetLinearValues, blackBuffer, brightnessFactor), lutSize);
 		}
 
 		/// <summary>
@@ -101,7 +102,14 @@ namespace GarteLio.Calibration.Correction
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private float[] ApplyBaselineScaling(float[] knownValues, float[] targetValues, float blackBuffer, float brightnessFactor)
 		{
-			return null;
+			// Values within the black buffer take the multiplier of the first value above it, so the
+			// dark end keeps its EV steps; every target is then brightened by the brightness factor.
+			int firstAbove = System.Array.FindIndex(knownValues, value => value > blackBuffer);
+			float baseline = firstAbove >= 0 ? targetValues[firstAbove] / knownValues[firstAbove] : 1f;
+			var scaled = new float[targetValues.Length];
+			for (int i = 0; i < scaled.Length; i++)
+				scaled[i] = (knownValues[i] <= blackBuffer ? knownValues[i] * baseline : targetValues[i]) * (1 + brightnessFactor);
+			return scaled;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
