@@ -147,5 +147,28 @@ namespace Desktop.Tests
                 Assert.False(Find("resultsPanel").Visible);
             }
         }
+
+        [Fact]
+        public void ThePicturesLightingTablesBringEveryBandUpToTheBrightestWhite()
+        {
+            // a white card lit less towards the bottom: band b (10 rows) gets 1 - b/20 of the light
+            var bitmap = new Bitmap(64, 80);
+            for (int y = 0; y < 80; y++)
+                for (int x = 0; x < 64; x++)
+                {
+                    int level = (int)(250 * (1 - y / 10 / 20.0));
+                    bitmap.SetPixel(x, y, Color.FromArgb(level, level, level));
+                }
+            var model = new CalibrationModel { Image = new EditableBitmap(bitmap) };
+            var whites = model.BandWhites(8);
+            var luts = model.LightingLUTs(8);
+            for (int band = 0; band < 8; band++)
+                Assert.InRange(luts.Evaluate(band, 1, (int)System.Math.Round(whites[band, 1] * 4095)), 250 * 4095 / 255 - 3, 250 * 4095 / 255 + 3);
+            using (var results = new CalibrationResultsViewModel(model, false))
+            {
+                Assert.Equal("+0%", results.MinimumLightingCorrection);
+                Assert.Equal("+54%", results.MaximumLightingCorrection);
+            }
+        }
     }
 }

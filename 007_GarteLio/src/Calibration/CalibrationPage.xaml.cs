@@ -797,6 +797,28 @@ namespace Calibration
         /// </summary>
         private void CanvasLight_PaintSurface(object sender, SKPaintSurfaceEventArgs e)
         {
+            // canvasLight0: the white of each band of the picture as taken; canvasLight1: the same
+            // whites through the lighting tables, evened out
+            var canvas = e.Surface.Canvas;
+            canvas.Clear(SkiaSharp.SKColors.White);
+            if (null == calibrationModel.Image)
+                return;
+            int bands = CalibrationResultsViewModel.LightingBands;
+            var whites = calibrationModel.BandWhites(bands);
+            var luts = sender == canvasLight1 ? calibrationModel.LightingLUTs(bands) : null;
+            float height = e.Info.Height / (float)bands;
+            using (var paint = new SkiaSharp.SKPaint())
+                for (int band = 0; band < bands; band++)
+                {
+                    var level = new byte[3];
+                    for (int channel = 0; channel < 3; channel++)
+                    {
+                        int value = (int)Math.Round(whites[band, channel] * 4095);
+                        level[channel] = (byte)((luts?.Evaluate(band, channel, value) ?? value) * 255 / 4095);
+                    }
+                    paint.Color = new SkiaSharp.SKColor(level[0], level[1], level[2]);
+                    canvas.DrawRect(0, band * height, e.Info.Width, height, paint);
+                }
         }
 
         /// <summary>

@@ -111,6 +111,57 @@ namespace Calibration.Models
             return dotDistanceMillimetres / Pitch;
         }
 
+        /// <summary>
+        /// The white of each band of rows of the picture, per channel (0..1): the brightest tenth
+        /// of its pixels, so the dots do not darken it.
+        /// </summary>
+        public float[,] BandWhites(int bands)
+        {
+            var whites = new float[bands, 3];
+            int step = System.Math.Max(1, image.Width / 256);
+            for (int band = 0; band < bands; band++)
+            {
+                var values = new List<float>[] { new List<float>(), new List<float>(), new List<float>() };
+                for (int y = band * image.Height / bands; y < (band + 1) * image.Height / bands; y += step)
+                    for (int x = 0; x < image.Width; x += step)
+                    {
+                        var colour = image.GetPixel(x, y);
+                        values[0].Add(colour.R / 255f);
+                        values[1].Add(colour.G / 255f);
+                        values[2].Add(colour.B / 255f);
+                    }
+                for (int channel = 0; channel < 3; channel++)
+                {
+                    values[channel].Sort();
+                    whites[band, channel] = values[channel].Count == 0 ? 0 : values[channel][values[channel].Count * 9 / 10];
+                }
+            }
+            return whites;
+        }
+
+        /// <summary>
+        /// The lighting tables of the picture: each band's curve (EV curve through its white and
+        /// the brightest band's) brings its white up to the brightest band's, one table a band and
+        /// channel.
+        /// </summary>
+        public GarteLio.Calibration.Correction.PlaneLightingLUTs12 LightingLUTs(int bands)
+        {
+            var whites = BandWhites(bands);
+            var dense = new ushort[bands * 3][];
+            for (int band = 0; band < bands; band++)
+                for (int channel = 0; channel < 3; channel++)
+                {
+                    float brightest = Enumerable.Range(0, bands).Max(b => whites[b, channel]);
+                    float[] curve = new GarteLio.Calibration.Correction.EVCurveGenerator().GenerateLinearCurve(new[] { whites[band, channel] }, new[] { brightest }, 4096);
+                    dense[band * 3 + channel] = curve.Select(value => (ushort)System.Math.Round(value * 4095)).ToArray();
+                }
+            int segments = GarteLio.Calibration.Correction.IntegerLUTBuilder.DetermineOptimalSegmentCount(dense);
+            var luts = new GarteLio.Calibration.Correction.PlaneLightingLUTs12(bands, segments, 0);
+            for (int i = 0; i < dense.Length; i++)
+                luts.SetRowChannelLUT(i / 3, i % 3, GarteLio.Calibration.Correction.IntegerLUTBuilder.Build(dense[i], segments));
+            return luts;
+        }
+
         public void ClearCalibration()
         {
             Detector = null;

@@ -165,9 +165,29 @@ namespace Calibration.ViewModel
 
 		public int GrayAverage { get; }
 
-		public string MinimumLightingCorrection { get; }
+		/// <summary>
+		/// The smallest and largest gain the lighting correction gives a band of the picture, in
+		/// percent (gray: the mean of the channels).
+		/// </summary>
+		public string MinimumLightingCorrection => LightingCorrection(gains => gains.Min());
 
-		public string MaximumLightingCorrection { get; }
+		public string MaximumLightingCorrection => LightingCorrection(gains => gains.Max());
+
+		/// <summary>
+		/// The picture is lit in this many bands of rows.
+		/// </summary>
+		public const int LightingBands = 8;
+
+		private string LightingCorrection(Func<IEnumerable<double>, double> pick)
+		{
+			if (!HasPhoto)
+				return null;
+			var whites = model.BandWhites(LightingBands);
+			Func<int, double> gray = band => (whites[band, 0] + whites[band, 1] + whites[band, 2]) / 3;
+			double brightest = Enumerable.Range(0, LightingBands).Max(gray);
+			var gains = Enumerable.Range(0, LightingBands).Where(band => gray(band) > 0).Select(band => brightest / gray(band) - 1);
+			return FormatAdjustment((int)Math.Round(100 * pick(gains))) + "%";
+		}
 
 		/// <summary>
 		/// The smallest and largest distance a dot is moved onto the grid, in millimetres.
