@@ -68,6 +68,9 @@ namespace Desktop.Tests
                 Assert.False(wizard.Has3Photo);
                 Assert.Contains(nameof(FocusWizardViewModel.Has1Photo), changed);
                 Assert.EndsWith(System.IO.Path.Combine("Focus", "TrimCamera"), model.CalibrationSetting.GetFocusAppCentricDirectory("TrimCamera"));
+
+                wizard.Clear();
+                Assert.False(wizard.Has1Photo);
             }
         }
 
@@ -168,6 +171,8 @@ namespace Desktop.Tests
             {
                 Assert.Equal("+0%", results.MinimumLightingCorrection);
                 Assert.Equal("+54%", results.MaximumLightingCorrection);
+                results.ExposureOffset = -2;
+                Assert.Equal("-2", results.ExposureOffsetText);
             }
         }
     }

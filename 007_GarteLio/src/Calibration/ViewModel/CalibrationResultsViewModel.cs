@@ -262,7 +262,23 @@ namespace Calibration.ViewModel
 
 		public string ExposureOffsetText { get; set; }
 
-		public int ExposureOffset { get; set; }
+		private int _exposureOffset;
+
+		/// <summary>
+		/// A new exposure offset is told (the page passes it to the camera) with its signed text.
+		/// </summary>
+		public int ExposureOffset
+		{
+			get
+			{
+				return _exposureOffset;
+			}
+			set
+			{
+				ExposureOffsetText = FormatAdjustment(value);
+				SetProperty(ref _exposureOffset, value, "ExposureOffset");
+			}
+		}
 
 		public string GoodLightingPercent { get; set; }
 

@@ -107,8 +107,15 @@ namespace Calibration.ViewModel
 				RaisePropertyChanged(nameof(Has4Photo));
 			}
 		}
+		/// <summary>
+		/// Forgets the focus photos taken and frees the one shown.
+		/// </summary>
 		public void Clear()
 		{
+			model.OrthoCameraFocusPath = null;
+			model.TrimCameraFocusPath = null;
+			DisplayedPhoto?.Dispose();
+			DisplayedPhoto = null;
 		}
 
 		private void Database_PropertyChanged(object sender, PropertyChangedEventArgs e)
