@@ -152,7 +152,7 @@ namespace Desktop.Tests
         }
 
         [Fact]
-        public void ThePicturesLightingTablesBringEveryBandUpToTheBrightestWhite()
+        public void ThePicturesLightingTablesBringEveryBandUpToTheBrightestWhiteAndItsWhiteBalanceToGray()
         {
             // a white card lit less towards the bottom: band b (10 rows) gets 1 - b/20 of the light
             var bitmap = new Bitmap(64, 80);
@@ -173,6 +173,17 @@ namespace Desktop.Tests
                 Assert.Equal("+54%", results.MaximumLightingCorrection);
                 results.ExposureOffset = -2;
                 Assert.Equal("-2", results.ExposureOffsetText);
+            }
+
+            // a warm white: red comes down to gray, blue up
+            var warm = new Bitmap(16, 16);
+            using (var graphics = Graphics.FromImage(warm))
+                graphics.Clear(Color.FromArgb(250, 240, 230));
+            using (var results = new CalibrationResultsViewModel(new CalibrationModel { Image = new EditableBitmap(warm) }, false))
+            {
+                Assert.Equal("-10", results.WhiteBalanceRedOffset);
+                Assert.Equal("+0", results.WhiteBalanceGreenOffset);
+                Assert.Equal("+10", results.WhiteBalanceBlueOffset);
             }
         }
     }

@@ -244,11 +244,25 @@ namespace Calibration.ViewModel
 			}
 		}
 
-		public string WhiteBalanceRedOffset { get; }
+		/// <summary>
+		/// The step (of 255) each channel of the picture's white needs to come to gray, the mean of
+		/// the channels, read in the brightest band.
+		/// </summary>
+		public string WhiteBalanceRedOffset => WhiteBalanceOffset(0);
 
-		public string WhiteBalanceGreenOffset { get; }
+		public string WhiteBalanceGreenOffset => WhiteBalanceOffset(1);
 
-		public string WhiteBalanceBlueOffset { get; }
+		public string WhiteBalanceBlueOffset => WhiteBalanceOffset(2);
+
+		private string WhiteBalanceOffset(int channel)
+		{
+			if (!HasPhoto)
+				return null;
+			var whites = model.BandWhites(LightingBands);
+			Func<int, float> gray = band => (whites[band, 0] + whites[band, 1] + whites[band, 2]) / 3;
+			int brightest = Enumerable.Range(0, LightingBands).OrderByDescending(gray).First();
+			return FormatAdjustment((int)Math.Round(255 * (gray(brightest) - whites[brightest, channel])));
+		}
 
 		/// <summary>
 		/// Always prefixes a sign so offsets line up as signed adjustments.

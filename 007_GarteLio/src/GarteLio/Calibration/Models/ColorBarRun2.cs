@@ -24,8 +24,8 @@ namespace GarteLio.Calibration.Models
         public Color AsSRGB()
         {
             // DebuggerDisplay calls this whenever the debugger shows a run, so it must stay free
-            // of side effects.
-            return default;
+            // of side effects. The sampled colour is linear: each channel through the sRGB curve.
+            return Color.FromArgb(Imaging.GammaLUT.LinearToSRGB8(R), Imaging.GammaLUT.LinearToSRGB8(G), Imaging.GammaLUT.LinearToSRGB8(B));
         }
 
         public bool Empty => false;
