@@ -58,12 +58,15 @@ namespace Calibration.ViewModel
 		private bool _hasNoGrayCard;
 
 		/// <summary>
-		/// Fewer dots found than the accepted minimum is a grid error.
+		/// A grid error, or a distortion rated poor or worse.
 		/// </summary>
 		public bool HasErrors => HasGridErrors || DistortionRating >= PropertyResultRating.Poor;
 
 		public bool HasNoErrors => HasCalibrated && !HasErrors;
 
+		/// <summary>
+		/// Fewer dots found than the accepted minimum is a grid error.
+		/// </summary>
 		public bool HasGridErrors => HasCalibrated && (model.Detector.CalibrationDots?.Count ?? 0) < MinimumAcceptedGrid();
 
 		public FenreLor.Grid CorrectionGrid => model.CorrectionGrid;
@@ -183,9 +186,8 @@ namespace Calibration.ViewModel
 			if (!HasPhoto)
 				return null;
 			var whites = model.BandWhites(LightingBands);
-			Func<int, double> gray = band => (whites[band, 0] + whites[band, 1] + whites[band, 2]) / 3;
-			double brightest = Enumerable.Range(0, LightingBands).Max(gray);
-			var gains = Enumerable.Range(0, LightingBands).Where(band => gray(band) > 0).Select(band => brightest / gray(band) - 1);
+			double brightest = Gray(whites, BrightestBand(whites));
+			var gains = Enumerable.Range(0, LightingBands).Where(band => Gray(whites, band) > 0).Select(band => brightest / Gray(whites, band) - 1);
 			return FormatAdjustment((int)Math.Round(100 * pick(gains))) + "%";
 		}
 
@@ -259,9 +261,21 @@ namespace Calibration.ViewModel
 			if (!HasPhoto)
 				return null;
 			var whites = model.BandWhites(LightingBands);
-			Func<int, float> gray = band => (whites[band, 0] + whites[band, 1] + whites[band, 2]) / 3;
-			int brightest = Enumerable.Range(0, LightingBands).OrderByDescending(gray).First();
-			return FormatAdjustment((int)Math.Round(255 * (gray(brightest) - whites[brightest, channel])));
+			int brightest = BrightestBand(whites);
+			return FormatAdjustment((int)Math.Round(255 * (Gray(whites, brightest) - whites[brightest, channel])));
+		}
+
+		/// <summary>
+		/// A band's gray white: the mean of its channels.
+		/// </summary>
+		private static double Gray(float[,] whites, int band)
+		{
+			return (whites[band, 0] + whites[band, 1] + whites[band, 2]) / 3.0;
+		}
+
+		private static int BrightestBand(float[,] whites)
+		{
+			return Enumerable.Range(0, whites.GetLength(0)).OrderByDescending(band => Gray(whites, band)).First();
 		}
 
 		/// <summary>
