@@ -666,6 +666,7 @@ namespace Calibration
                 if (parameters.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                     return;
                 Properties.Settings.Default.CalibDotDistance = parameters.DotPitch.ToString();
+                CalibrateCreator.SavePreferences();
             }
             SetupBusyAutoCalibrating();
             BOKRun_Click();
