@@ -27,6 +27,8 @@ namespace Calibration.Devices.RemoteControl
         public bool Home() => false;
         public bool MoveBy(double millimetres) => false;
         public bool MoveTo(double millimetres) => false;
+        /// <summary>Sets how far a scan runs and how fast; false when the stage did not take it.</summary>
+        public bool SetScan(double millimetres, double speed) => false;
         public void EmergencyStop() { }
 
         public void Dispose() { }

@@ -175,6 +175,19 @@ namespace Calibration
             LightToggle.Click += (sender, e) => { lights.SetLights(!lights.LightsOn); UpdateStatus(); };
             EStop.Click += (sender, e) => { stage.EmergencyStop(); UpdateStatus(); };
             LightingTemperature.LostFocus += (sender, e) => CameraService?.SetWhiteBalance(LightingTemperature.Text);
+            ScanDistanceValue.LostFocus += (sender, e) => SetScan();
+            ScanLimitValue.LostFocus += (sender, e) => SetScan();
+        }
+
+        /// <summary>
+        /// The scan distance and speed boxes set the stage's scan once both hold a value.
+        /// </summary>
+        private void SetScan()
+        {
+            if (!Measurement.CanConvertFrom(ScanDistanceValue.Text) || !double.TryParse(ScanLimitValue.Text, out double speed))
+                return;
+            stage.SetScan(((Millimeter)new Measurement(ScanDistanceValue.Text)).Datum, speed);
+            UpdateStatus();
         }
 
         /// <summary>
