@@ -5,6 +5,7 @@ using Prism.Mvvm;
 using GarteLio;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing.Imaging;
 using System.Reactive;
 using System.Reactive.Linq;
@@ -56,15 +57,21 @@ namespace Calibration.ViewModel
 
 		private bool _hasNoGrayCard;
 
-		public bool HasErrors => true;
+		/// <summary>
+		/// A grid error, or a distortion rated poor or worse.
+		/// </summary>
+		public bool HasErrors => HasGridErrors || DistortionRating >= PropertyResultRating.Poor;
 
-		public bool HasNoErrors => true;
+		public bool HasNoErrors => HasCalibrated && !HasErrors;
 
-		public bool HasGridErrors => true;
+		/// <summary>
+		/// Fewer dots found than the accepted minimum is a grid error.
+		/// </summary>
+		public bool HasGridErrors => HasCalibrated && (model.Detector.CalibrationDots?.Count ?? 0) < MinimumAcceptedGrid();
 
-		public FenreLor.Grid CorrectionGrid => null;
+		public FenreLor.Grid CorrectionGrid => model.CorrectionGrid;
 
-		public GarviZo.Unit.Millimeter CalibrationDotDistance => null;
+		public GarviZo.Unit.Millimeter CalibrationDotDistance => (GarviZo.Unit.Millimeter)new GarviZo.Measurement(Calibration.Properties.Settings.Default.CalibDotDistance);
 
 		/// <summary>
 		/// The minimum accepted grid value comes straight from the per-user CalibThreshold setting,
@@ -123,17 +130,20 @@ namespace Calibration.ViewModel
 			}
 		}
 
-		public bool CanCalibrate => true;
+		public bool CanCalibrate => HasPhoto && !IsCalibrating;
 
-		public bool HasPhoto => true;
+		public bool HasPhoto => null != model.Image;
 
-		public bool FoundCorners => true;
+		public bool FoundCorners => model.HasGrid;
 
-		public bool IsCalibrating => true;
+		public bool IsCalibrating => model.IsCalibrating;
 
-		public bool ReportAvailable => true;
+		/// <summary>
+		/// The report is the list of the dots found with their corrections.
+		/// </summary>
+		public bool ReportAvailable => FoundCorners;
 
-		public bool HasCalibrated => true;
+		public bool HasCalibrated => null != model.Detector;
 
 		public bool HasCalibratedSuccessfully
 		{
@@ -151,20 +161,50 @@ namespace Calibration.ViewModel
 
 		public void ClearCalibration()
 		{
-			
+			model.ClearCalibration();
 		}
 
-		public bool HasGridFound => true;
+		public bool HasGridFound => FoundCorners;
 
 		public int GrayAverage { get; }
 
-		public string MinimumLightingCorrection { get; }
+		/// <summary>
+		/// The smallest and largest gain the lighting correction gives a band of the picture, in
+		/// percent (gray: the mean of the channels).
+		/// </summary>
+		public string MinimumLightingCorrection => LightingCorrection(gains => gains.Min());
 
-		public string MaximumLightingCorrection { get; }
+		public string MaximumLightingCorrection => LightingCorrection(gains => gains.Max());
 
-		public GarviZo.Measurement MinimumDistortion { get; }
+		/// <summary>
+		/// The picture is lit in this many bands of rows.
+		/// </summary>
+		public const int LightingBands = 8;
 
-		public GarviZo.Measurement MaximumDistortion { get; }
+		private string LightingCorrection(Func<IEnumerable<double>, double> pick)
+		{
+			if (!HasPhoto)
+				return null;
+			var whites = model.BandWhites(LightingBands);
+			double brightest = Gray(whites, BrightestBand(whites));
+			var gains = Enumerable.Range(0, LightingBands).Where(band => Gray(whites, band) > 0).Select(band => brightest / Gray(whites, band) - 1);
+			return FormatAdjustment((int)Math.Round(100 * pick(gains))) + "%";
+		}
+
+		/// <summary>
+		/// The smallest and largest distance a dot is moved onto the grid, in millimetres.
+		/// </summary>
+		public GarviZo.Measurement MinimumDistortion => Distortion(deltas => deltas.Min());
+
+		public GarviZo.Measurement MaximumDistortion => Distortion(deltas => deltas.Max());
+
+		private GarviZo.Measurement Distortion(Func<IEnumerable<double>, double> pick)
+		{
+			if (!FoundCorners || model.Detector.CalibrationDots.Count < 2)
+				return null;
+			double millimetresPerPixel = model.MillimetresPerPixel(CalibrationDotDistance.Datum);
+			return new GarviZo.Measurement(new GarviZo.Unit.Millimeter(pick(model.Detector.CalibrationDots.Select(dot => dot.Delta.Length() * millimetresPerPixel))));
+		}
 
 		public bool ShowNoGridWarning => _shouldShowNoGridWarning;
 
@@ -191,13 +231,52 @@ namespace Calibration.ViewModel
 			return null;
 		}
 
-		public PropertyResultRating DistortionRating { get; }
+		/// <summary>
+		/// Rated by the largest distortion: within 3 mm excellent, 30 mm OK, beyond poor.
+		/// </summary>
+		public PropertyResultRating DistortionRating
+		{
+			get
+			{
+				var maximum = MaximumDistortion;
+				if (null == maximum)
+					return PropertyResultRating.Unknown;
+				double millimetres = ((GarviZo.Unit.Millimeter)maximum).Datum;
+				return millimetres <= 3 ? PropertyResultRating.Excellent : millimetres <= 30 ? PropertyResultRating.OK : PropertyResultRating.Poor;
+			}
+		}
 
-		public string WhiteBalanceRedOffset { get; }
+		/// <summary>
+		/// The step (of 255) each channel of the picture's white needs to come to gray, the mean of
+		/// the channels, read in the brightest band.
+		/// </summary>
+		public string WhiteBalanceRedOffset => WhiteBalanceOffset(0);
 
-		public string WhiteBalanceGreenOffset { get; }
+		public string WhiteBalanceGreenOffset => WhiteBalanceOffset(1);
 
-		public string WhiteBalanceBlueOffset { get; }
+		public string WhiteBalanceBlueOffset => WhiteBalanceOffset(2);
+
+		private string WhiteBalanceOffset(int channel)
+		{
+			if (!HasPhoto)
+				return null;
+			var whites = model.BandWhites(LightingBands);
+			int brightest = BrightestBand(whites);
+			return FormatAdjustment((int)Math.Round(255 * (Gray(whites, brightest) - whites[brightest, channel])));
+		}
+
+		/// <summary>
+		/// A band's gray white: the mean of its channels.
+		/// </summary>
+		private static double Gray(float[,] whites, int band)
+		{
+			return (whites[band, 0] + whites[band, 1] + whites[band, 2]) / 3.0;
+		}
+
+		private static int BrightestBand(float[,] whites)
+		{
+			return Enumerable.Range(0, whites.GetLength(0)).OrderByDescending(band => Gray(whites, band)).First();
+		}
 
 		/// <summary>
 		/// Always prefixes a sign so offsets line up as signed adjustments.
@@ -211,7 +290,23 @@ namespace Calibration.ViewModel
 
 		public string ExposureOffsetText { get; set; }
 
-		public int ExposureOffset { get; set; }
+		private int _exposureOffset;
+
+		/// <summary>
+		/// A new exposure offset is told (the page passes it to the camera) with its signed text.
+		/// </summary>
+		public int ExposureOffset
+		{
+			get
+			{
+				return _exposureOffset;
+			}
+			set
+			{
+				ExposureOffsetText = FormatAdjustment(value);
+				SetProperty(ref _exposureOffset, value, "ExposureOffset");
+			}
+		}
 
 		public string GoodLightingPercent { get; set; }
 
@@ -246,18 +341,26 @@ namespace Calibration.ViewModel
 			_showResultsPage = true;
 			_showLightPage = false;
 			_showDistortionPage = false;
+			model.PropertyChanged += Model_PropertyChanged;
+		}
+
+		/// <summary>
+		/// A new image or a calibration changes every result shown.
+		/// </summary>
+		private void Model_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+		{
+			RaisePropertyChanged(string.Empty);
 		}
 
 		protected virtual void Dispose(bool disposing)
 		{
+			if (disposing)
+				model.PropertyChanged -= Model_PropertyChanged;
 		}
 
-		/// <summary>
-		/// The finalizer is suppressed without calling Dispose(bool), so any cleanup added to the
-		/// virtual method runs only if it is called directly.
-		/// </summary>
 		public void Dispose()
 		{
+			Dispose(true);
 			GC.SuppressFinalize(this);
 		}
 	}

@@ -1,0 +1,190 @@
+using System.Drawing;
+using Calibration.Models;
+using Calibration.ViewModel;
+using Imaging;
+using Xunit;
+using Rating = Calibration.ViewModel.CalibrationResultsViewModel.PropertyResultRating;
+
+namespace Desktop.Tests
+{
+    public class CalibrationModuleTests
+    {
+        /// <summary>
+        /// A picture of a dot grid, 40 pixels apart, each row shifted right by the skew, with the
+        /// larger alignment dot off the grid.
+        /// </summary>
+        private static EditableBitmap DotGrid(int columns, int rows, int skew)
+        {
+            var bitmap = new Bitmap(100 + columns * 40, 100 + rows * 40);
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.Clear(Color.White);
+                for (int row = 0; row < rows; row++)
+                    for (int column = 0; column < columns; column++)
+                        graphics.FillEllipse(Brushes.Black, 70 + column * 40 + row * skew - 5, 70 + row * 40 - 5, 11, 11);
+                graphics.FillEllipse(Brushes.Black, 10, 10, 25, 25);
+            }
+            return new EditableBitmap(bitmap);
+        }
+
+        [Theory]
+        [InlineData(15, 15, 0, false, Rating.Excellent)]
+        [InlineData(9, 7, 1, true, Rating.OK)]
+        public void TheResultsOfAGridCountItsDotsAndRateItsDistortion(int columns, int rows, int skew, bool gridErrors, Rating rating)
+        {
+            var model = new CalibrationModel { Image = DotGrid(columns, rows, skew) };
+            using (var results = new CalibrationResultsViewModel(model, false))
+            {
+                Assert.True(results.CanCalibrate);
+                Assert.False(results.HasCalibrated);
+                model.CalibrateAsync().Wait();
+
+                Assert.True(results.FoundCorners);
+                Assert.Equal(gridErrors, results.HasGridErrors);
+                Assert.Equal(gridErrors, results.HasErrors);
+                Assert.Equal(rating, results.DistortionRating);
+                Assert.Equal(columns * rows, model.CorrectionGrid.GetFoundPoints()[0].Count);
+
+                results.ClearCalibration();
+                Assert.False(results.HasCalibrated);
+                Assert.Equal(Rating.Unknown, results.DistortionRating);
+            }
+        }
+
+        [Fact]
+        public void TheFocusWizardCountsTheFocusPhotosAndTakesNoneWithoutAFocusCamera()
+        {
+            var model = new CalibrationModel();
+            using (var wizard = new FocusWizardViewModel(model))
+            {
+                var changed = new System.Collections.Generic.List<string>();
+                wizard.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+                wizard.TakePhotoCommand.Execute(null);
+                Assert.False(wizard.Has1Photo);
+
+                model.OrthoCameraFocusPath = "ortho.tiff";
+                model.TrimCameraFocusPath = "trim.tiff";
+                Assert.True(wizard.Has2Photo);
+                Assert.False(wizard.Has3Photo);
+                Assert.Contains(nameof(FocusWizardViewModel.Has1Photo), changed);
+                Assert.EndsWith(System.IO.Path.Combine("Focus", "TrimCamera"), model.CalibrationSetting.GetFocusAppCentricDirectory("TrimCamera"));
+
+                wizard.Clear();
+                Assert.False(wizard.Has1Photo);
+            }
+        }
+
+        [Fact]
+        public void TheTwoPointModelKeepsAnImageWithoutABarAndOffersCalibration()
+        {
+            using (var model = new D2Model())
+            {
+                var image = new EditableBitmap(new Bitmap(64, 48));
+                Assert.True(model.SetImageAsync(image).Result);
+                Assert.Same(image, model.CurrentImage);
+                Assert.True(model.CanCalibrate);
+            }
+        }
+
+        [Fact]
+        public void ASavedCalibrationReadsBackFromItsFileAndAMissingOneReadsNothing()
+        {
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid().ToString());
+            System.IO.Directory.CreateDirectory(folder);
+            try
+            {
+                var helper = new PelleVio.FileHelper();
+                var id = System.Guid.NewGuid();
+                var saved = new GarteLio.Calibration.Models.DTO.ScannerImagingEngineProcessingDto { SchemaVersion = 3, CalibrationDotDistance = 101.6f };
+                Assert.True(GarteLio.Calibration.Models.DTO.ScannerImagingEngineSerializer.SaveCalibrationData(saved, id, folder, helper));
+
+                var restored = GarteLio.Calibration.Models.DTO.ScannerImagingEngineSerializer.RestoreCalibrationData(id, folder, helper);
+                Assert.Equal(3, restored.SchemaVersion);
+                Assert.Equal(101.6f, restored.CalibrationDotDistance);
+                Assert.Null(GarteLio.Calibration.Models.DTO.ScannerImagingEngineSerializer.RestoreCalibrationData(System.Guid.NewGuid(), folder, helper));
+            }
+            finally
+            {
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void ThePhotostationLayoutListsCalibrationsNewestFirstAndEditsTheSelectedOnesOffset()
+        {
+            var older = new GarteLio.GallevanDatabase.Calibration { Timestamp = new System.DateTime(2024, 1, 1), LocalOrigin = new PointF(1000, 0) };
+            var newer = new GarteLio.GallevanDatabase.Calibration { Timestamp = new System.DateTime(2025, 1, 1) };
+            var station = new GarteLio.GallevanDatabase.Photostation { Calibrations = new System.Collections.ObjectModel.ObservableCollection<GarteLio.GallevanDatabase.Calibration> { older, newer } };
+            var machine = new GarteLio.GallevanDatabase.MachineConfig { Photostations = new System.Collections.ObjectModel.ObservableCollection<GarteLio.GallevanDatabase.Photostation> { station } };
+            using (var layout = new LayoutPhotostationViewModel(null, machine))
+            {
+                Assert.True(layout.PhotostationSelected);
+                Assert.Equal(new[] { newer, older }, layout.OrderedCalibrations);
+                Assert.Null(layout.OffsetX);
+
+                layout.SelectedCalibration = older;
+                layout.OffsetX = new GarviZo.Measurement("0.5 mm");
+                Assert.Equal(new PointF(500, 0), older.Offset);
+                Assert.Equal(1.5, ((GarviZo.Unit.Millimeter)layout.PreviewResultOffsetX).Datum, 6);
+            }
+        }
+
+        [Fact]
+        public void TheCalibrationPanelShowsRatedValuesOfAWholeGridAndOnlyTheLineCountsOfABrokenOne()
+        {
+            var data = new GarteLio.CalibrationData2(null, GarteLio.CalibrationData2.Stages.Stage0) { RedLuminance = 180, RedRating = GarteLio.CalibrationData2.CalibrationComponentRating.Red, VerticalGridLineMinimum = 11.7, HorizontalGridLines = 12 };
+            using (var info = new GarteLio.CalibrationInfo())
+            {
+                System.Windows.Forms.Control Find(string name) => info.Controls.Find(name, true)[0];
+                info.SetMapData(false, data);
+                Assert.Equal("180", Find("redValueLabel").Text);
+                Assert.Equal(Color.Red.ToArgb(), Find("redRatingButton").BackColor.ToArgb());
+                Assert.Equal("11", Find("verticalMinLabel").Text);
+
+                info.SetMapData(false, data, FenreLor.Grid.GridStatus.InconsistentRowsAndColums);
+                Assert.True(Find("gridErrorTable").Visible);
+                Assert.True(Find("horizontalLineCountLabel").Visible);
+                Assert.False(Find("verticalLineCountLabel").Visible);
+
+                info.SetMapData(false, null);
+                Assert.False(Find("resultsPanel").Visible);
+            }
+        }
+
+        [Fact]
+        public void ThePicturesLightingTablesBringEveryBandUpToTheBrightestWhiteAndItsWhiteBalanceToGray()
+        {
+            // a white card lit less towards the bottom: band b (10 rows) gets 1 - b/20 of the light
+            var bitmap = new Bitmap(64, 80);
+            for (int y = 0; y < 80; y++)
+                for (int x = 0; x < 64; x++)
+                {
+                    int level = (int)(250 * (1 - y / 10 / 20.0));
+                    bitmap.SetPixel(x, y, Color.FromArgb(level, level, level));
+                }
+            var model = new CalibrationModel { Image = new EditableBitmap(bitmap) };
+            var whites = model.BandWhites(8);
+            var luts = model.LightingLUTs(8);
+            for (int band = 0; band < 8; band++)
+                Assert.InRange(luts.Evaluate(band, 1, (int)System.Math.Round(whites[band, 1] * 4095)), 250 * 4095 / 255 - 3, 250 * 4095 / 255 + 3);
+            using (var results = new CalibrationResultsViewModel(model, false))
+            {
+                Assert.Equal("+0%", results.MinimumLightingCorrection);
+                Assert.Equal("+54%", results.MaximumLightingCorrection);
+                results.ExposureOffset = -2;
+                Assert.Equal("-2", results.ExposureOffsetText);
+            }
+
+            // a warm white: red comes down to gray, blue up
+            var warm = new Bitmap(16, 16);
+            using (var graphics = Graphics.FromImage(warm))
+                graphics.Clear(Color.FromArgb(250, 240, 230));
+            using (var results = new CalibrationResultsViewModel(new CalibrationModel { Image = new EditableBitmap(warm) }, false))
+            {
+                Assert.Equal("-10", results.WhiteBalanceRedOffset);
+                Assert.Equal("+0", results.WhiteBalanceGreenOffset);
+                Assert.Equal("+10", results.WhiteBalanceBlueOffset);
+            }
+        }
+    }
+}
