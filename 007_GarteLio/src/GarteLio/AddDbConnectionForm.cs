@@ -182,12 +182,12 @@ namespace GarteLio
 
 			// The tab pages are already children of this form, so they and their contents are
 			// visited twice; recoloring is idempotent, so the duplicates do no harm.
-			var controlList = new List<Control>() { this, tabPageSqlLite, tabPageMicrosoft, tabPageMicrosoftWindows };
+			var controlList = new List<System.Windows.Forms.Control>() { this, tabPageSqlLite, tabPageMicrosoft, tabPageMicrosoftWindows };
 
-			List<Control> ctlList = control2List(controlList);
+			List<System.Windows.Forms.Control> ctlList = control2List(controlList);
 			
 
-			foreach (Control ctl in ctlList)
+			foreach (System.Windows.Forms.Control ctl in ctlList)
 			{
 				Console.WriteLine("CTL = " + ctl.GetType().Name);
 
@@ -207,17 +207,17 @@ namespace GarteLio
 		/// Flattens the given controls and all their descendants depth-first, each parent before
 		/// its children. Duplicates appear if a list holds both a control and one of its ancestors.
 		/// </summary>
-		private List<Control> control2List(List<Control> controlList)
+		private List<System.Windows.Forms.Control> control2List(List<System.Windows.Forms.Control> controlList)
 		{
-			List<Control> myControlList = new List<Control>();
+			List<System.Windows.Forms.Control> myControlList = new List<System.Windows.Forms.Control>();
 
-			foreach (Control ctl in controlList)
+			foreach (System.Windows.Forms.Control ctl in controlList)
 			{
 				myControlList.Add(ctl);
 
-				var childCtlList = new List<Control>();
+				var childCtlList = new List<System.Windows.Forms.Control>();
 
-				foreach (Control c in ctl.Controls)
+				foreach (System.Windows.Forms.Control c in ctl.Controls)
 				{
 					childCtlList.Add(c);
 				}
@@ -304,6 +304,21 @@ namespace GarteLio
 					existingDbFile = path;
 				}
 			}
+		}
+
+		// --- [Saves the server and database chosen in the form as a connection and makes it the current one]
+		private void btnSave_Click(object sender, EventArgs e)
+		{
+			var builder = buildMssqlWinBdString();
+			conString = builder.ConnectionString;
+			dbHost = builder.DataSource;
+			mssqlDbName = builder.InitialCatalog;
+			var connection = new ServiceContracts.GallevanDBDataContext.ConnectionParameters { Connection = builder, ConnectionName = txtConfigName.Text };
+			connection.BuildDefaultConnectionName();
+			PublicSettings.CurrentConnection = connection;
+			PublicSettings.Save();
+			base.DialogResult = DialogResult.OK;
+			base.Close();
 		}
 
 		private void btnCancel_Click(object sender, EventArgs e)
@@ -701,6 +716,7 @@ namespace GarteLio
 			this.btnSave.Text = "&Save";
 			this.ctxToolTip.SetToolTip(this.btnSave, "Save current configuration after choosing the features");
 			this.btnSave.UseVisualStyleBackColor = true;
+			this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
 			// 
 			// btnCancel
 			// 
