@@ -42,6 +42,61 @@ namespace FenteNex
                 return JsonSerializer.Deserialize<List<ImageInfo>>(body);
             }
         }
+
+        /// <summary>
+        /// The scanner camera's type, as the camera registry knows it ("mv1" unless set).
+        /// </summary>
+        public string CameraType { get; set; } = "mv1";
+
+        /// <summary>
+        /// The camera's address (BaseUrl).
+        /// </summary>
+        public string Url => BaseUrl;
+
+        /// <summary>
+        /// Reaches the camera's service; throws an ApiException when it does not answer.
+        /// </summary>
+        public async Task ConnectAndRun()
+        {
+            using (HttpResponseMessage response = await _httpClient.GetAsync(BaseUrl).ConfigureAwait(false))
+                await EnsureSuccessAsync(response, "The camera did not answer.").ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Sends a command, with its data when there is some, and returns the camera's answer.
+        /// </summary>
+        public async Task<string> SendAndListenCommandsAsync(string command, string data)
+        {
+            string url = BaseUrl.TrimEnd('/') + "/commands/" + System.Uri.EscapeDataString(command);
+            using (var content = new StringContent(data ?? string.Empty))
+            using (HttpResponseMessage response = await _httpClient.PostAsync(url, content).ConfigureAwait(false))
+            {
+                await EnsureSuccessAsync(response, "The camera refused the command.").ConfigureAwait(false);
+                return await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+            }
+        }
+
+        /// <summary>
+        /// Copies a file the camera holds into the destination stream.
+        /// </summary>
+        public async Task SendFileAsync(string path, System.IO.Stream destination)
+        {
+            string url = BaseUrl.TrimEnd('/') + "/files?path=" + System.Uri.EscapeDataString(path);
+            using (HttpResponseMessage response = await _httpClient.GetAsync(url).ConfigureAwait(false))
+            {
+                await EnsureSuccessAsync(response, "The camera did not send the file.").ConfigureAwait(false);
+                await response.Content.CopyToAsync(destination).ConfigureAwait(false);
+            }
+        }
+
+        private static async Task EnsureSuccessAsync(HttpResponseMessage response, string message)
+        {
+            if (response.IsSuccessStatusCode)
+                return;
+            string body = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+            var headers = response.Headers.ToDictionary(h => h.Key, h => h.Value);
+            throw new ApiException(message, (int)response.StatusCode, body, headers, null);
+        }
     }
 
     /// <summary>

@@ -49,6 +49,11 @@ namespace FenteNex
         }
        
         /// <summary>
+        /// The path of the file on the camera, when the camera names one in its answer.
+        /// </summary>
+        public string Path { get; set; }
+
+        /// <summary>
         /// Always returns true, whatever the status code or headers say.
         /// </summary>
         public bool IsPartial

@@ -50,6 +50,15 @@ namespace GalviNia
     /// </summary>
     public class NetworkCamera
     {
+        /// <summary>
+        /// The camera's id on its host.
+        /// </summary>
+        public string id { get; set; }
+
+        /// <summary>
+        /// The host (processor) the camera is attached to.
+        /// </summary>
+        public string CPU { get; set; }
     }
 
     /// <summary>

@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows;
 using GalviNia;  // NetworkCamera
 using ObtaNor.GarteLio.Calibration.Core;        // ScannerImageBlock, ScannerBlockGetter
-using ObtaNor.Utilities;
 using ObtaNor.GarteLio.Calibration.Models;
 using FenteNex;
 using System.Security.Policy;
@@ -155,10 +154,12 @@ namespace GallevanFieldHost.ViewModel
         }
         #endregion
 
+        /// <summary>
+        /// The named bytes as JSON (the bytes in base 64).
+        /// </summary>
         private static string FormatPayload(byte[] data, string name)
         {
- return null;
-
+            return JsonConvert.SerializeObject(new { name, data });
         }
 
     }
