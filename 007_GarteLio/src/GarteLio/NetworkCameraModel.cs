@@ -208,6 +208,22 @@ namespace GarteLio
             }
         }
 
+        /// <summary>
+        /// The camera host's address (FENDETOCameraHostURL); setting it also points the controller at it.
+        /// </summary>
+        public String CameraServiceURL
+        {
+            get
+            {
+                return FENDETOCameraHostURL;
+            }
+            set
+            {
+                FENDETOCameraHostURL = value;
+                this.controller.SetRestHost(value);
+            }
+        }
+
         private void SetControllerStatus(string statusMessage, Dispatcher dispatcher)
         {
             // BeginInvoke on a dispatcher that is shutting down would never run the update, so the

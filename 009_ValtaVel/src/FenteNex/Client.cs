@@ -20,10 +20,24 @@ namespace FenteNex
             _httpClient = httpClient;
         }
 
+        public Client(HttpClient httpClient)
+            : this(null, httpClient)
+        {
+        }
+
         /// <summary>
         /// The camera's address, e.g. http://camera:5000/.
         /// </summary>
         public string BaseUrl { get; set; }
+
+        /// <summary>
+        /// The camera's network address (host or host:port); setting it points BaseUrl at it.
+        /// </summary>
+        public string IpAddress
+        {
+            get { return BaseUrl == null ? null : new System.Uri(BaseUrl).Authority; }
+            set { BaseUrl = "http://" + value + "/"; }
+        }
 
         /// <summary>
         /// The camera's newest images, newest first; count limits how many (all when null).
@@ -87,6 +101,47 @@ namespace FenteNex
                 await EnsureSuccessAsync(response, "The camera did not send the file.").ConfigureAwait(false);
                 await response.Content.CopyToAsync(destination).ConfigureAwait(false);
             }
+        }
+
+        /// <summary>
+        /// The camera's current state.
+        /// </summary>
+        public async Task<CameraStates> GetCameraStatesAsync()
+        {
+            using (HttpResponseMessage response = await _httpClient.GetAsync(BaseUrl.TrimEnd('/') + "/state").ConfigureAwait(false))
+            {
+                await EnsureSuccessAsync(response, "The camera did not give its state.").ConfigureAwait(false);
+                string body = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+                return (CameraStates)System.Enum.Parse(typeof(CameraStates), body.Trim().Trim('"'), true);
+            }
+        }
+
+        /// <summary>
+        /// Records a page in the given state (e.g. zoom gray or zoom color); returns the camera's answer.
+        /// </summary>
+        public Task<string> RecordPageAsync(CameraStates state)
+        {
+            return SendAndListenCommandsAsync("record", state.ToString());
+        }
+
+        /// <summary>
+        /// Downloads the file the camera recorded under the given name; dispose the response once its stream is read.
+        /// </summary>
+        public async Task<FileResponse> DownloadFileAsync(CameraStates state, string fileName)
+        {
+            string url = BaseUrl.TrimEnd('/') + "/files?path=" + System.Uri.EscapeDataString(fileName) + "&state=" + state;
+            HttpResponseMessage response = await _httpClient.GetAsync(url, HttpCompletionOption.ResponseHeadersRead).ConfigureAwait(false);
+            try
+            {
+                await EnsureSuccessAsync(response, "The camera did not send the file.").ConfigureAwait(false);
+            }
+            catch
+            {
+                response.Dispose();
+                throw;
+            }
+            var headers = response.Headers.ToDictionary(h => h.Key, h => h.Value);
+            return new FileResponse((int)response.StatusCode, headers, await response.Content.ReadAsStreamAsync().ConfigureAwait(false), null, response);
         }
 
         private static async Task EnsureSuccessAsync(HttpResponseMessage response, string message)

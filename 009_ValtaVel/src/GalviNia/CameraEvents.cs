@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
+using System.IO;
+using System.Xml.Serialization;
 
 namespace GalviNia
 {
@@ -48,8 +52,95 @@ namespace GalviNia
     /// <summary>
     /// A camera CameraService reaches over the network.
     /// </summary>
-    public class NetworkCamera
+    public class NetworkCamera : INotifyPropertyChanged
     {
+        private static readonly string savedCamerasPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "GarteLio", "NetworkCameras.xml");
+
+        private bool active;
+        private bool isChecked;
+        private bool isVisible = true;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// The camera's global id: the same camera found twice has the same one.
+        /// </summary>
+        public string GID { get; set; }
+
+        /// <summary>
+        /// The camera's network address (host or host:port).
+        /// </summary>
+        public string IPAddress { get; set; }
+
+        /// <summary>
+        /// Whether the camera is in use: checked and with an address (see Validate).
+        /// </summary>
+        public bool Active
+        {
+            get { return active; }
+            set { active = value; OnPropertyChanged(nameof(Active)); }
+        }
+
+        /// <summary>
+        /// Whether the operator has chosen the camera.
+        /// </summary>
+        public bool IsChecked
+        {
+            get { return isChecked; }
+            set { isChecked = value; OnPropertyChanged(nameof(IsChecked)); }
+        }
+
+        /// <summary>
+        /// Whether the camera is shown; a removed camera is hidden.
+        /// </summary>
+        public bool IsVisible
+        {
+            get { return isVisible; }
+            set { isVisible = value; OnPropertyChanged(nameof(IsVisible)); }
+        }
+
+        /// <summary>
+        /// Makes the camera active when it is checked and has an address, inactive otherwise.
+        /// </summary>
+        public void Validate()
+        {
+            Active = IsChecked && !string.IsNullOrWhiteSpace(IPAddress);
+        }
+
+        /// <summary>
+        /// Tells those watching the camera that all of it may have changed.
+        /// </summary>
+        public void FireWatch()
+        {
+            OnPropertyChanged(string.Empty);
+        }
+
+        /// <summary>
+        /// Saves the chosen cameras, in place of those saved before.
+        /// </summary>
+        public static void SaveCameras(IEnumerable<NetworkCamera> cameras)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(savedCamerasPath));
+            using (var stream = File.Create(savedCamerasPath))
+                new XmlSerializer(typeof(List<NetworkCamera>)).Serialize(stream, new List<NetworkCamera>(cameras));
+        }
+
+        /// <summary>
+        /// The cameras saved last, none when none were saved.
+        /// </summary>
+        public static List<NetworkCamera> RestoreSavedCameras()
+        {
+            if (!File.Exists(savedCamerasPath))
+                return new List<NetworkCamera>();
+            using (var stream = File.OpenRead(savedCamerasPath))
+                return (List<NetworkCamera>)new XmlSerializer(typeof(List<NetworkCamera>)).Deserialize(stream);
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
         /// <summary>
         /// The camera's id on its host.
         /// </summary>

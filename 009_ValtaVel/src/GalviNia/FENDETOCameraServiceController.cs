@@ -18,7 +18,7 @@ namespace GalviNia
     /// Provides a wrapper around the CameraService and provides event notifications through events, 
     /// hiding all of the WCF interop details.
     /// </summary>
-    public sealed class FENDETOCameraServiceController : IDisposable
+    public sealed partial class FENDETOCameraServiceController : IDisposable
     {
         private InstanceContext _context;
         private CameraServiceCallback _callback;
