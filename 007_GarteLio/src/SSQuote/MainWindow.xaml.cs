@@ -39,15 +39,17 @@ namespace SSQuote
         private Model.IOViewModel _ioViewModel;
         private ConnectionParameters connection;
         private bool smokeIsCurentlyActive = false;
+        private RadTileList tools;
+        private bool disposed;
 
         public Model.IOViewModel iOViewModel
         {
-            get => null; set { }
+            get => _ioViewModel; set => _ioViewModel = value;
         }
 
-        public Model.InteractionViewModel Interaction => null;
+        public Model.InteractionViewModel Interaction => _interaction;
 
-		public MainWindow ()
+		public MainWindow () : this (null)
 		{
 		}
 
@@ -103,9 +105,9 @@ namespace SSQuote
 				return;
 			}
 
-			// The hook routes native messages of the hosted graphics window to the model; it needs
-			// the window's HwndSource.
-			HwndSource dxHostWindowSource = PresentationSource.FromVisual (dxHost.Child) as HwndSource;
+			// The hook routes native messages of the window hosting the graphics to the model; the
+			// window's handle is made here, so its HwndSource exists before the window is shown.
+			HwndSource dxHostWindowSource = HwndSource.FromHwnd (new WindowInteropHelper (this).EnsureHandle ());
 			dxHostWindowSource.AddHook (model.NativeWindowProc);
 
 			Interaction.PropertyChanged += model_PropertyChanged;
@@ -132,38 +134,100 @@ namespace SSQuote
             splash.Close();
         }
 
+        /// <summary>
+        /// The window comes back where it was last closed.
+        /// </summary>
         protected override void OnSourceInitialized(EventArgs e)
 		{
+            base.OnSourceInitialized(e);
+            string placement = Settings.Default.QuoteWindowPlacement;
+            if (string.IsNullOrEmpty(placement))
+                return;
+            Rect bounds = Rect.Parse(placement);
+            Left = bounds.Left;
+            Top = bounds.Top;
+            Width = bounds.Width;
+            Height = bounds.Height;
 		}
 
+        /// <summary>
+        /// The active tool's help is shown over the design view.
+        /// </summary>
         private void model_PropertyChanged (object sender, PropertyChangedEventArgs e)
 		{
+            if (e.PropertyName == nameof(Model.InteractionViewModel.PickHelp))
+                input.ToolTip = Interaction.PickHelp;
 		}
 
+        /// <summary>
+        /// Each tool's tile shows the tool's name.
+        /// </summary>
         private void ButtonCollection_AutoGeneratingTile(object sender, AutoGeneratingTileEventArgs e)
         {
+            if (e.Tile is ContentControl tile && tile.DataContext is Tool tool)
+                tile.Content = tool.Name;
         }
 
         public void Dispose ()
 		{
+            if (disposed)
+                return;
+            disposed = true;
+            Settings.Default.QuoteWindowPlacement = RestoreBounds.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            Settings.Default.Save();
+            if (_interaction != null)
+            {
+                _interaction.PropertyChanged -= model_PropertyChanged;
+                _interaction.Dispose();
+            }
+            _ioViewModel?.Dispose();
+            if (model != null)
+                model.ActiveEditor_Changed -= model_ActiveEditor_Changed;
+            dxHost.Child?.Dispose();
 		}
 
         public bool Disposed
         {
-            get { return true; }
+            get { return disposed; }
         }
 
         #region PickHandler Buttons
-        private void model_ActiveEditor_Changed(bool obj)
-		{
-		}
-
-        private void ButtonCollection_SelectionChanged(object sender, Telerik.Windows.Controls.RadSelectionChangedEventArgs e)
+        /// <summary>
+        /// One tile of the design tab: a tool's name and the command that makes it active.
+        /// </summary>
+        private sealed class Tool
         {
+            public Tool(string name, ICommand command) => (Name, Command) = (name, command);
+
+            public string Name { get; }
+            public ICommand Command { get; }
         }
 
+        /// <summary>
+        /// When no tool is active any more, no tile stays selected.
+        /// </summary>
+        private void model_ActiveEditor_Changed(bool obj)
+		{
+            if (!obj && tools != null)
+                tools.SelectedItem = null;
+		}
+
+        /// <summary>
+        /// Selecting a tool's tile makes the tool active.
+        /// </summary>
+        private void ButtonCollection_SelectionChanged(object sender, Telerik.Windows.Controls.RadSelectionChangedEventArgs e)
+        {
+            if (e.AddedItems.Count > 0 && e.AddedItems[0] is Tool tool && tool.Command.CanExecute(null))
+                tool.Command.Execute(null);
+        }
+
+        /// <summary>
+        /// A key pressed over the design view goes to the active tool first.
+        /// </summary>
         private void designScreen_KeyDown(object sender, KeyEventArgs e)
         {
+            if (model.ActiveEditor != null && model.ActiveEditor.ProcessKey(e))
+                e.Handled = true;
         }
         #endregion
     }

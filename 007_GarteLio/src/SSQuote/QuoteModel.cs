@@ -11,7 +11,7 @@ namespace SSQuote
     /// the library pane reads (the template and library folders, the slab and its thickness) and
     /// the command a view model asks of it.
     /// </summary>
-    public class QuoteModel : DependencyObject, INotifyPropertyChanged
+    public partial class QuoteModel : DependencyObject, INotifyPropertyChanged
     {
         private List<IInjectable> items;
         private decimal freightCost;

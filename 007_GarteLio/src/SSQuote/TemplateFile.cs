@@ -72,7 +72,13 @@ namespace SSQuote
 			Counters.ListChanged += OnCountersChanged;
 			if (System.IO.File.Exists (sourceFile))
 				Read ();
+			Processed = true;
         }
+
+		/// <summary>
+		/// True while the template has no changes left to save: as read, and again once saved.
+		/// </summary>
+		public bool Processed { get; private set; }
 
 		/// <summary>
 		/// The file's geometry becomes one contour and its texts the template's notes.
@@ -105,7 +111,8 @@ namespace SSQuote
 				file.WriteGeometry (contour.Geometries);
 			foreach (GartelioNote note in notes)
 				file.WriteNote (note);
-			return file.FinishWrite ();
+			Processed = file.FinishWrite ();
+			return Processed;
 		}
 
 		/// <summary>
@@ -114,6 +121,7 @@ namespace SSQuote
 		/// </summary>
 		void OnCountersChanged ()
 		{
+			Processed = false;
 			List<Body> now = new List<Body> (Counters.ToArray ());
 			foreach (Body gone in knownCounters.FindAll (c => !now.Contains (c)))
 				OnCounterRemoved (gone);
@@ -150,11 +158,13 @@ namespace SSQuote
         public void AddContour (NestContour contour, bool updateMarginAndOvertravel = false)
 		{
 			contours.Add (contour);
+			Processed = false;
 		}
 
         public void AddNote(GartelioNote note)
         {
 			notes.Add (note);
+			Processed = false;
         }
 
         /// <summary>

@@ -4,6 +4,8 @@ using ObveRex;
 using ValtaVel;
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using GarviZo;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
@@ -16,21 +18,37 @@ namespace MeldaRen
     {
         private BoundingBox _pickBounds;
 
+        /// <summary>
+        /// The fillet the pointer is over, drawn while the tool waits for the pick.
+        /// </summary>
+        private BasicArc _preview;
+
+        /// <summary>
+        /// A tool on the given model (the quote window's interaction view model makes one on its model).
+        /// </summary>
+        public FilletPickHandler(IGeometricModel model) : base(model) { }
+
         protected override string[] HelpSteps
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return new string[] { "Pick the corner between two perimeter lines to round it" }; }
         }
 
+        /// <summary>
+        /// The radius is offered as the tool's parameter, so it can be typed in before the pick.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void EnterToolMode(bool softEnter = false)
         {
+            base.EnterToolMode(softEnter);
+            if (!Parameters.ContainsKey(nameof(Radius)))
+                Parameters[nameof(Radius)] = 0.0;
         }
 
         public override string CommandName
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return "Fillet"; }
         }
 
         /// <summary>
@@ -45,12 +63,21 @@ namespace MeldaRen
         public override Type[][] Constraints
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return unconstrained; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RefreshPreview()
         {
+            // the fillet that a pick here would make is drawn as a chain of lines
+            DynamicPickGeometry.Clear();
+            if (_preview == null)
+                return;
+            List<BasicPoint> points = _preview.TessellateWithin(_preview.Radius / 100);
+            List<BasicLine> lines = new List<BasicLine>();
+            for (int i = 1; i < points.Count; i++)
+                lines.Add(new BasicLine(points[i - 1], points[i]));
+            DynamicPickGeometry[modeSelectedColor] = lines;
         }
 
         /// <summary>
@@ -59,12 +86,14 @@ namespace MeldaRen
         private double Radius
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return Parameters.TryGetValue(nameof(Radius), out object value) && value != null ? Convert.ToDouble(value) : 0; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void SetParameter(string name, object value)
         {
+            base.SetParameter(name, value);
+            RefreshPreview();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -76,6 +105,12 @@ namespace MeldaRen
             // Only BASE is named here, and every path returns true.
             if (stepName != null && stepName == "BASE")
             {
+                SetPickBounds(pickVector);
+                if (CanApplyFillet())
+                    ApplyFillet();
+                HandlePicksCleared();
+                _preview = null;
+                RefreshPreview();
                 return true;
             }
 
@@ -83,146 +118,150 @@ namespace MeldaRen
         }
 
         /// <summary>
-        /// Always returns true as shown.
+        /// A fillet needs a radius and two perimeter lines under the pick that it fits between.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool CanApplyFillet()
         {
-            return true;
+            return Radius > 0 && FindFilletGeometry(out _, out _, out _, out _) != null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void PickVectorChange(BasicPickVector oldPickVector, BasicPickVector newPickVector)
         {
+            SetPickBounds(newPickVector);
+            _preview = Radius > 0 ? FindFilletGeometry(out _, out _, out _, out _) : null;
+            RefreshPreview();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void RightClick()
         {
+            _preview = null;
+            HandlePicksCleared();
+            RefreshPreview();
+        }
+
+        /// <summary>
+        /// The pick bounds reach a radius round the point picked on the drawing plane.
+        /// </summary>
+        private void SetPickBounds(BasicPickVector pickVector)
+        {
+            BasicPoint p = StepPoint(pickVector);
+            double reach = Math.Max(Radius, 0);
+            _pickBounds = new BoundingBox(p.x - reach, p.y - reach, p.x + reach, p.y + reach);
+        }
+
+        /// <summary>
+        /// The drawing's geometries that reach into the bounds.
+        /// </summary>
+        private List<IBasicGeometry> GeometriesIn(BoundingBox bounds)
+        {
+            List<IBasicGeometry> found = new List<IBasicGeometry>();
+            if (bounds == null || model?.Elements == null)
+                return found;
+            foreach (IGeometricContainer container in model.Elements.OfType<IGeometricContainer>())
+            {
+                foreach (IBasicGeometry geometry in container.Elements ?? new List<IBasicGeometry>())
+                {
+                    BoundingBox box = new BoundingBox();
+                    geometry.AddToBounds(box);
+                    if (box.Touches(bounds, 0))
+                        found.Add(geometry);
+                }
+            }
+            return found;
+        }
+
+        /// <summary>
+        /// Rounds the corner: the two lines are cut back to the fillet, which goes between them in
+        /// the drawing.
+        /// </summary>
+        private void ApplyFillet()
+        {
+            BasicArc arc = FindFilletGeometry(out IBasicGeometry bG, out IBasicGeometry fG, out IBasicGeometry cG, out IBasicGeometry aG);
+            IGeometricContainer owner = model.Elements.OfType<IGeometricContainer>().FirstOrDefault(c => c.Elements.Contains(bG) && c.Elements.Contains(fG));
+            if (arc == null || owner == null)
+                return;
+            List<IBasicGeometry> elements = owner.Elements;
+            int b = elements.IndexOf(bG), f = elements.IndexOf(fG);
+            elements[b] = cG;
+            elements[f] = aG;
+            // the fillet runs from the first line's cut end to the second's, so it follows the
+            // order of the two in the drawing
+            bool bFirst = (b + 1) % elements.Count == f;
+            BasicPoint from = bFirst ? arc.Start : arc.End, to = bFirst ? arc.End : arc.Start;
+            BasicArc fillet = new BasicArc(arc.Center, from, to, ((from - arc.Center) * (to - arc.Center)).z >= 0 ? ArcDirection.CounterClockwise : ArcDirection.Clockwise);
+            elements.Insert(bFirst ? b + 1 : f + 1, fillet);
+            if (owner is AbstractInteractiveGeometryModel changed)
+                changed.FireCommandExecuted(CommandName);
         }
 
         /// <summary>
         /// Returns the fillet arc and sets bG and fG to the two perimeter geometries; cG and aG are
-        /// set only for a line and circle that meet outside the circle's angle range.
+        /// set to the two lines cut back to the fillet's ends, and the arc is null when the two are
+        /// not lines that meet at a corner the radius fits in.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private BasicArc FindFilletGeometry(out IBasicGeometry bG, out IBasicGeometry fG, out IBasicGeometry cG, out IBasicGeometry aG)
         {
-            // The sorter is disposed on every return path because of the using block.
-            using (LinesSorter linesSorter = new LinesSorter(boundingBox))
+            // All out parameters start at null so every early return leaves them assigned.
+            bG = null;
+            fG = null;
+            cG = null;
+            aG = null;
+            List<IBasicGeometry> perimeterLines = GeometriesIn(_pickBounds);
+
+            BasicArc basicArc = null;
+            // A fillet needs exactly two perimeter lines; any other count returns a null arc
+            // and leaves the outputs null.
+            if (perimeterLines.Count == 2)
             {
-                // All out parameters start at null so every early return leaves them assigned.
-                bG = null;
-                fG = null;
-                cG = null;
-                aG = null;
-                foreach (IBasicGeometry geometry in drawing.Partition.GetGeometries(boundingBox))
-                {
-                    linesSorter.AddLine(geometry);
-                }
-
-                // Every perimeter line is marked as selected before sorting.
-                foreach (ILinearProfileSelect linearProfileSelect in linesSorter.PerimeterLines)
-                {
-                    linearProfileSelect.Selected = true;
-                }
-
-                BasicArc basicArc = null;
-                linesSorter.SortPerimeterLines(false);
-                // A fillet needs exactly two perimeter lines; any other count returns a null arc
-                // and leaves the outputs null.
-                if (linesSorter.PerimeterLines.Count == 2)
-                {
-                    IBasicGeometry basicGeometry = ((ILinearProfileSelect)linesSorter.PerimeterLines[0]).BasicGeometry;
-                    IBasicGeometry basicGeometry2 = ((ILinearProfileSelect)linesSorter.PerimeterLines[1]).BasicGeometry;
-                    // Both source geometries are made unpickable while the fillet is being built.
-                    basicGeometry.PickableGeometry = false;
-                    basicGeometry2.PickableGeometry = false;
-                    Point intersectionPoint = basicGeometry.GetIntersectionPoint(basicGeometry2);
-                    // The line-and-circle case applies only when the two geometries intersect.
-                    if (intersectionPoint != null && ((basicGeometry is BasicLine && basicGeometry2 is BasicCircle) || (basicGeometry is BasicCircle && basicGeometry2 is BasicLine)))
-                    {
-                        BasicLine basicLine = basicGeometry as BasicLine;
-                        BasicCircle basicCircle = basicGeometry2 as BasicCircle;
-                        // The geometries can come in either order; if the first is not the line,
-                        // the roles are swapped.
-                        if (basicLine == null)
-                        {
-                            basicLine = basicGeometry2 as BasicLine;
-                            basicCircle = basicGeometry as BasicCircle;
-                        }
-
-                        Point intersectionPoint2 = basicCircle.GetIntersectionPoint(basicLine);
-                        double radialPosition = basicCircle.GetRadialPosition(intersectionPoint2);
-                        // An intersection inside the circle's angle range, from 0 up to the path
-                        // length, returns with a null arc.
-                        if (0.0 <= radialPosition && radialPosition <= basicCircle.AngleRange.PathLength)
-                        {
-                            bG = basicLine;
-                            fG = basicCircle;
-                            return basicArc;
-                        }
-
-                        intersectionPoint2 = basicCircle.GetIntersectionPoint(basicLine);
-                        basicArc = new BasicArc(NWDSNamer.NextSerialNumber, radialPosition: basicCircle.GetRadialPosition(intersectionPoint2), layer: basicLine.Layer, pen: basicLine.MajorPen);
-                        // cG is always null at this point, so both helper lines are always
-                        // created.
-                        if (cG == null)
-                        {
-                            // Helper lines join default(Location) and the intersection point, and
-                            // are made unpickable.
-                            cG = new BasicLine(NWDSNamer.NextSerialNumber, default(Location), intersectionPoint2, basicLine.Layer, basicLine.MajorPen);
-                            cG.PickableGeometry = false;
-                            aG = new BasicLine(NWDSNamer.NextSerialNumber, intersectionPoint2, default(Location), basicLine.Layer, basicLine.MajorPen);
-                            aG.PickableGeometry = false;
-                        }
-
-                        bG = basicLine;
-                        fG = basicCircle;
-                        return basicArc;
-                    }
-
-                    // Any other pair of geometries is returned unchanged with a null arc.
-                    bG = basicGeometry;
-                    fG = basicGeometry2;
+                IBasicGeometry basicGeometry = perimeterLines[0];
+                IBasicGeometry basicGeometry2 = perimeterLines[1];
+                bG = basicGeometry;
+                fG = basicGeometry2;
+                // Only two lines that cross (extended if need be) make a corner to round; any
+                // other pair is returned unchanged with a null arc.
+                if (!(basicGeometry is BasicLine basicLine) || !(basicGeometry2 is BasicLine basicLine2)
+                    || !basicLine.Intersect(basicLine2, out BasicPoint corner, false))
                     return basicArc;
-                }
 
-                return basicArc;
+                // each line runs from the corner towards its far end
+                BasicPoint far = FarEnd(basicLine, corner), far2 = FarEnd(basicLine2, corner);
+                BasicVector u = (far - corner).Normalized(), u2 = (far2 - corner).Normalized();
+                double half = Math.Acos(Math.Max(-1, Math.Min(1, u.Dot(u2)))) / 2;
+                if (half < 1e-9 || Math.PI / 2 - half < 1e-9)
+                    return basicArc;
+                double along = Radius / Math.Tan(half);
+                // the radius must fit on both lines
+                if (along > far.DistanceFrom(corner) || along > far2.DistanceFrom(corner))
+                    return basicArc;
+
+                BasicPoint tangent = corner + u * along, tangent2 = corner + u2 * along;
+                BasicPoint center = corner + (u + u2).Normalized() * (Radius / Math.Sin(half));
+                basicArc = new BasicArc(center, tangent, tangent2, ((tangent - center) * (tangent2 - center)).z >= 0 ? ArcDirection.CounterClockwise : ArcDirection.Clockwise);
+                cG = Cut(basicLine, far, tangent);
+                aG = Cut(basicLine2, far2, tangent2);
             }
+
+            return basicArc;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private Body FindPerimeterBody()
+        /// <summary>
+        /// The end of the line further from the point.
+        /// </summary>
+        private static BasicPoint FarEnd(BasicLine line, BasicPoint point)
         {
-            // Collects geometry from the bounding box and sorts it into perimeter lines.
-            using (LinesSorter linesSorter = new LinesSorter(boundingBox))
-            {
-                foreach (IBasicGeometry geometry in drawing.Partition.GetGeometries(boundingBox))
-                {
-                    linesSorter.AddLine(geometry);
-                }
+            return line.Start.DistanceFrom(point) >= line.End.DistanceFrom(point) ? line.Start : line.End;
+        }
 
-                linesSorter.SortPerimeterLines(false);
-                foreach (IBasicGeometry geometry2 in linesSorter.Geometries)
-                {
-                    if (geometry2 is ILinearProfileSelect linearProfileSelect)
-                    {
-                        // A profile line is selected only when its geometry is visible; anything
-                        // else is deselected.
-                        linearProfileSelect.Selected = !linearProfileSelect.BasicGeometry.Invisible;
-                    }
-                    else
-                    {
-                        geometry2.Selected = false;
-                    }
-                }
-
-                // The filtered bodies are computed, but the method still returns null.
-                IList<Body> list = new Bodies(linesSorter, false).FilterPerimeterBodies();
-
-                return null;
-            }
+        /// <summary>
+        /// The line from its far end to the cut, running the way it ran.
+        /// </summary>
+        private static BasicLine Cut(BasicLine line, BasicPoint far, BasicPoint cut)
+        {
+            return ReferenceEquals(far, line.Start) ? new BasicLine(line.Start.Clone(), cut) : new BasicLine(cut, line.End.Clone());
         }
     }
 }
