@@ -15,7 +15,7 @@ public class AttachFeaturePickHandler : AbstractPickHandler
     {
         get
         {
-            return null;
+            return "Attach feature";
         }
     }
 
@@ -23,7 +23,7 @@ public class AttachFeaturePickHandler : AbstractPickHandler
     {
         get
         {
-            return null;
+            return unconstrained;
         }
     }
 
@@ -31,13 +31,14 @@ public class AttachFeaturePickHandler : AbstractPickHandler
     {
         get
         {
-            return null;
+            return new string[] { "Pick the counter to attach the feature to" };
         }
     }
     
 
     public override void HandlePicksCleared()
     {
+        base.HandlePicksCleared();
     }
 
     public override bool HandlePick()
@@ -67,6 +68,7 @@ public class AttachFeaturePickHandler : AbstractPickHandler
     [MethodImpl(MethodImplOptions.NoInlining)]
     protected override void RightClick()
     {
+        HandlePicksCleared();
     }
 
     /// <summary>
@@ -75,6 +77,6 @@ public class AttachFeaturePickHandler : AbstractPickHandler
     [MethodImpl(MethodImplOptions.NoInlining)]
     private QuoteModel GetQuoteModel() 
     {
-        return null;
+        return model as QuoteModel;
     }
 }
