@@ -75,5 +75,14 @@ namespace Desktop.Tests
             }
             Assert.Null(model.ActiveEditor);
         }
+
+        [Fact]
+        public void TheTemplateBeingQuotedIsUnprocessedOnceItsCountersChange()
+        {
+            var model = new QuoteModel();
+            Assert.True(model.Project.Processed);
+            model.Project.AddCounter(new ObveRex.Body());
+            Assert.False(model.Project.Processed);
+        }
     }
 }

@@ -27,7 +27,7 @@ namespace SSQuote
         /// WPF's windows are not to be had.
         /// </summary>
         private readonly DependencyObject window;
-        private readonly Task que = Task.CompletedTask;
+        private readonly Task<Dictionary<string, string>> que = Task.FromResult(new Dictionary<string, string>());
         private ReadOnlyCollection<AbstractInteractiveGeometryModel> elements = new ReadOnlyCollection<AbstractInteractiveGeometryModel>(new AbstractInteractiveGeometryModel[0]);
         private readonly ObservableCollection<InputRequest> inputRequests = new ObservableCollection<InputRequest>();
         private AbstractPickHandler activeEditor;
@@ -39,7 +39,7 @@ namespace SSQuote
 
         /// <summary>
         /// A model for the window; its settings file is read on the model's queue while the window
-        /// builds its graphics (WaitForQueAvailable waits for it).
+        /// builds its graphics (WaitForQueAvailable waits for it and takes the folders read).
         /// </summary>
         public QuoteModel(string settingsFile, Window window, ConnectionParameters connection) : this()
         {
@@ -129,37 +129,34 @@ namespace SSQuote
         }
 
         /// <summary>
-        /// Blocks until the model's queue has done its start-up work (the settings file read).
+        /// Blocks until the model's queue has done its start-up work (the settings file read), then
+        /// takes the folders read, on the caller's thread: the library folder first, so the
+        /// template folder's change reloads the library with both.
         /// </summary>
         public void WaitForQueAvailable()
         {
-            que.Wait();
+            Dictionary<string, string> settings = que.Result;
+            if (settings.TryGetValue(nameof(LibraryInstallDirectory), out string library))
+                LibraryInstallDirectory = library;
+            if (settings.TryGetValue(nameof(TemplateDirectory), out string templates))
+                TemplateDirectory = templates;
         }
 
         /// <summary>
-        /// Reads the folders from the settings file's Name=Value lines; a missing file leaves them
-        /// as they are.
+        /// The settings file's Name=Value lines; none when there is no file.
         /// </summary>
-        private void ReadSettings(string settingsFile)
+        private static Dictionary<string, string> ReadSettings(string settingsFile)
         {
+            Dictionary<string, string> settings = new Dictionary<string, string>();
             if (!File.Exists(settingsFile))
-                return;
+                return settings;
             foreach (string line in File.ReadAllLines(settingsFile))
             {
                 int equals = line.IndexOf('=');
-                if (equals <= 0)
-                    continue;
-                string value = line.Substring(equals + 1).Trim();
-                switch (line.Substring(0, equals).Trim())
-                {
-                    case nameof(TemplateDirectory):
-                        Dispatcher.Invoke(() => TemplateDirectory = value);
-                        break;
-                    case nameof(LibraryInstallDirectory):
-                        Dispatcher.Invoke(() => LibraryInstallDirectory = value);
-                        break;
-                }
+                if (equals > 0)
+                    settings[line.Substring(0, equals).Trim()] = line.Substring(equals + 1).Trim();
             }
+            return settings;
         }
 
         #region IGeometricModel
