@@ -144,6 +144,8 @@ namespace SSQuote
             if (string.IsNullOrEmpty(placement))
                 return;
             Rect bounds = Rect.Parse(placement);
+            if (bounds.IsEmpty)
+                return;
             Left = bounds.Left;
             Top = bounds.Top;
             Width = bounds.Width;

@@ -147,11 +147,12 @@ namespace SSQuote.Model
         }
 
         /// <summary>
-        /// Each step the active tool takes changes its help and may change its parameters.
+        /// Each step the active tool takes (a click, not a move of the pointer) changes its help and
+        /// may change its parameters.
         /// </summary>
         private void pickHandler_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (model.ActiveEditor == null)
+            if (model.ActiveEditor == null || e.PropertyName != nameof(FenreLor.GeometryModelInteraction.Flags))
                 return;
             RaisePropertyChanged(nameof(PickHelp));
             UpdatePickHandlerParameters();
