@@ -1295,23 +1295,11 @@ namespace ValtaVel
         {
             // The arrow keys pan by a tenth of the view, plus and minus zoom about the target.
             Viewport v = activeCamera.Viewport;
-            switch (code)
+            D3DView.KeyCommand(code, v.Width, v.Height, ForcePan, scale =>
             {
-                case Keys.Left: ForcePan(new Point(-v.Width / 10, 0)); break;
-                case Keys.Right: ForcePan(new Point(v.Width / 10, 0)); break;
-                case Keys.Up: ForcePan(new Point(0, -v.Height / 10)); break;
-                case Keys.Down: ForcePan(new Point(0, v.Height / 10)); break;
-                case Keys.Add:
-                case Keys.Oemplus:
-                    activeCamera.Zoom(0.9f);
-                    RaiseCameraModified();
-                    break;
-                case Keys.Subtract:
-                case Keys.OemMinus:
-                    activeCamera.Zoom(1 / 0.9f);
-                    RaiseCameraModified();
-                    break;
-            }
+                activeCamera.Zoom(scale);
+                RaiseCameraModified();
+            });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -1506,21 +1506,32 @@ namespace ValtaVel
         public void KeyCommand(Keys code)
         {
             SlimDX.Direct3D9.Viewport v = activeCamera.Viewport;
+            KeyCommand(code, v.Width, v.Height, ForcePan, scale =>
+            {
+                activeCamera.Zoom(scale);
+                RaiseCameraModified();
+            });
+        }
+
+        /// <summary>
+        /// The key rule of both views for a view of width by height pixels: the arrow keys pan by
+        /// a tenth of the view, plus and minus zoom by 0.9 and its inverse.
+        /// </summary>
+        public static void KeyCommand(Keys code, int width, int height, Action<Point> pan, Action<float> zoom)
+        {
             switch (code)
             {
-                case Keys.Left: ForcePan(new Point(-v.Width / 10, 0)); break;
-                case Keys.Right: ForcePan(new Point(v.Width / 10, 0)); break;
-                case Keys.Up: ForcePan(new Point(0, -v.Height / 10)); break;
-                case Keys.Down: ForcePan(new Point(0, v.Height / 10)); break;
+                case Keys.Left: pan(new Point(-width / 10, 0)); break;
+                case Keys.Right: pan(new Point(width / 10, 0)); break;
+                case Keys.Up: pan(new Point(0, -height / 10)); break;
+                case Keys.Down: pan(new Point(0, height / 10)); break;
                 case Keys.Add:
                 case Keys.Oemplus:
-                    activeCamera.Zoom(0.9f);
-                    RaiseCameraModified();
+                    zoom(0.9f);
                     break;
                 case Keys.Subtract:
                 case Keys.OemMinus:
-                    activeCamera.Zoom(1 / 0.9f);
-                    RaiseCameraModified();
+                    zoom(1 / 0.9f);
                     break;
             }
         }
@@ -1599,12 +1610,78 @@ namespace ValtaVel
         }
 
         int snapshotQuality;
-        public int SnapshotQuality { get; }
+        public int SnapshotQuality { get { return snapshotQuality; } }
 
         public Bitmap GetPreviewSnapshot(SnapshotProgress progress, int quality)
         {
-            return default(Bitmap);
+            return GetSnapshot(previewCam, GetPreviewViewport(), previewBackColor, true, progress, quality);
         }
+
+        /// <summary>
+        /// A view drawn at quality times its viewport's size (1 or less: its own size), as quality by
+        /// quality tiles: each tile is drawn through the camera's tile into a render target of the
+        /// viewport's size and copied into its place, reporting the percent done after each. The
+        /// background is the view's colour where PreservceBackgroundColorForSnapshot says so, else
+        /// white (paper). Without a device there is no snapshot (null).
+        /// </summary>
+        Bitmap GetSnapshot(Camera camera, SlimDX.Direct3D9.Viewport viewport, Color backColor, bool lights, SnapshotProgress progress, int quality)
+        {
+            if (!initialized || Device == null || viewport.Width <= 0 || viewport.Height <= 0)
+                return null;
+            int splits = Math.Max(1, quality);
+            snapshotQuality = splits;
+            theSnapshotProgress = progress;
+            SlimDX.Direct3D9.Viewport tileViewport = new SlimDX.Direct3D9.Viewport { X = 0, Y = 0, Width = viewport.Width, Height = viewport.Height, MinZ = 0, MaxZ = 1 };
+            Color back = preserveBackgroundColorInSnapshot ? backColor : Color.White;
+            Bitmap snapshot = new Bitmap(viewport.Width * splits, viewport.Height * splits);
+            using (Texture texture = new Texture(Device, viewport.Width, viewport.Height, 1, Usage.RenderTarget, Format.A8R8G8B8, Pool.Default))
+            using (Surface surface = texture.GetSurfaceLevel(0))
+            using (Graphics graphics = Graphics.FromImage(snapshot))
+            {
+                Surface target = Device.GetRenderTarget(0);
+                Device.SetRenderTarget(0, surface);
+                for (int y = 0; y < splits; y++)
+                    for (int x = 0; x < splits; x++)
+                    {
+                        Camera tile = camera.GetTile(x, y, splits);
+                        Device.BeginScene();
+                        ClearViewport(tileViewport, back);
+                        if (lights)
+                            SetupLights();
+                        Device.SetTransform(TransformState.View, tile.GetViewMatrix());
+                        Device.SetTransform(TransformState.Projection, tile.GetProjectionMatrix());
+                        Render3D();
+                        Device.EndScene();
+                        CopySurface(surface, graphics, x * viewport.Width, y * viewport.Height, viewport.Width, viewport.Height);
+                        theSnapshotProgress?.Invoke((uint)(100 * (y * splits + x + 1) / (splits * splits)));
+                    }
+                Device.SetRenderTarget(0, target);
+            }
+            return snapshot;
+        }
+
+        /// <summary>
+        /// Copies a width by height surface to (x, y) of the graphics through the surface's DC.
+        /// </summary>
+        static void CopySurface(Surface surface, Graphics graphics, int x, int y, int width, int height)
+        {
+            IntPtr source = surface.GetDC();
+            IntPtr destination = graphics.GetHdc();
+            try
+            {
+                BitBlt(destination, x, y, width, height, source, 0, 0, SRCCOPY);
+            }
+            finally
+            {
+                graphics.ReleaseHdc(destination);
+                surface.ReleaseDC(source);
+            }
+        }
+
+        const int SRCCOPY = 0x00CC0020;
+
+        [DllImport("gdi32.dll")]
+        static extern bool BitBlt(IntPtr hdcDest, int xDest, int yDest, int width, int height, IntPtr hdcSource, int xSource, int ySource, int rop);
 
         public string Get3DGLB()
         {
@@ -1619,7 +1696,7 @@ namespace ValtaVel
 
         public Bitmap GetNestSnapshot(SnapshotProgress progress, int quality)
         {
-            return default(Bitmap);
+            return GetSnapshot(nestCam, GetNestViewport(), currentBackColor, false, progress, quality);
         }
 
         #endregion
