@@ -163,6 +163,17 @@ namespace ValtaVel
         private EventHandler<EventArgs> systemSuspend;
         private EventHandler<EventArgs> userResized;
         private D3D11RenderedGeometry boundingBoxGeometry;
+        /// <summary>
+        /// The camera being drawn (the nest or the preview camera, or a snapshot's tile), whose
+        /// view and projection the shaders get; screenSpace draws under none.
+        /// </summary>
+        private Camera11 renderCamera;
+        private bool screenSpace;
+        private Matrix lastWorldViewProjection;
+        /// <summary>
+        /// The swap chain's target; a snapshot draws into another one meanwhile.
+        /// </summary>
+        private RenderTargetView screenTargetView;
 
         /// <summary>
         /// A P/Invoke into user32. It removes the given rectangle from the window's update region,
@@ -744,6 +755,7 @@ namespace ValtaVel
             int width = Math.Max(1, ClientSize.Width), height = Math.Max(1, ClientSize.Height);
             backBuffer = SharpDX.Direct3D11.Resource.FromSwapChain<Texture2D>(swapChain, 0);
             renderTargetView = new RenderTargetView(device, backBuffer);
+            screenTargetView = renderTargetView;
             depthBuffer = new Texture2D(device, new Texture2DDescription
             {
                 Format = Format.D24_UNorm_S8_UInt,
@@ -785,25 +797,76 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Render()
         {
-            return;
+            // The nest view and, right of the splitter, the preview, then the splitter; without a
+            // device ready nothing is drawn (the control paints its background instead).
+            if (!IsDeviceReady())
+                return;
+            lock (renderLock)
+            {
+                StartRender();
+                RenderNestView();
+                if (GetPreviewViewport().Width > 0)
+                    RenderPreviewView();
+                RenderSplitter();
+                StopRender();
+            }
+            onRender?.Invoke(this, EventArgs.Empty);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RenderNestView()
         {
-            return;
+            // The nest camera's view on its viewport over the background, then the scene.
+            DrawBackground(GetNestViewport());
+            ApplyCamera(nestCam, true);
+            RenderScene();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RenderPreviewView()
         {
-            return;
+            ClearViewport(GetPreviewViewport(), previewViewBackColor);
+            ApplyCamera(previewCam, true);
+            UpdateLightBuffer();
+            RenderScene();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RenderSplitter()
         {
-            return;
+            // A line at the splitter, when both views show.
+            if (splitPos <= 0 || splitPos >= ClientSize.Width)
+                return;
+            Viewport all = new Viewport(0, 0, ClientSize.Width, ClientSize.Height, 0, 1);
+            float x = 2f * splitPos / ClientSize.Width - 1;
+            DrawInViewport(all, PrimitiveTopology.LineList, new[] { new PositionColored11(x, 1, 0, Color.Gray), new PositionColored11(x, -1, 0, Color.Gray) });
+        }
+
+        /// <summary>
+        /// What both views draw under their camera: the automatic geometry, then the main and the
+        /// temporary render plans.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void RenderScene()
+        {
+            RenderAutoDraw();
+            ExecuteRenderPlan(mainRender);
+            ExecuteRenderPlan(tempRender);
+        }
+
+        /// <summary>
+        /// Draws vertices given in the viewport's clip space (-1 to 1 across it, y up) under no
+        /// world, view or projection.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void DrawInViewport(Viewport viewport, PrimitiveTopology topology, PositionColored11[] vertices)
+        {
+            deviceContext.Rasterizer.SetViewport(viewport.X, viewport.Y, viewport.Width, viewport.Height);
+            screenSpace = true;
+            UpdateConstantBuffer(true);
+            DrawColored(topology, vertices);
+            screenSpace = false;
+            UpdateConstantBuffer(true);
         }
 
         public bool DisableGradientBackground
@@ -823,25 +886,49 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DrawGradientBackground(Viewport viewport, SharpDX.Color fromColor, SharpDX.Color toColor)
         {
-            return;
+            // The two colours from top to bottom, as two triangles over the viewport; the depth
+            // is cleared before and after so the scene draws over them.
+            Color top = Color.FromArgb(fromColor.A, fromColor.R, fromColor.G, fromColor.B);
+            Color bottom = Color.FromArgb(toColor.A, toColor.R, toColor.G, toColor.B);
+            deviceContext.ClearDepthStencilView(depthStencilView, DepthStencilClearFlags.Depth, 1, 0);
+            DrawInViewport(viewport, PrimitiveTopology.TriangleList, new[]
+            {
+                new PositionColored11(-1, 1, 0.5f, top), new PositionColored11(1, 1, 0.5f, top), new PositionColored11(-1, -1, 0.5f, bottom),
+                new PositionColored11(1, 1, 0.5f, top), new PositionColored11(1, -1, 0.5f, bottom), new PositionColored11(-1, -1, 0.5f, bottom)
+            });
+            deviceContext.ClearDepthStencilView(depthStencilView, DepthStencilClearFlags.Depth, 1, 0);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DrawBackground(Viewport viewport)
         {
-            return;
+            // The nest view's background: the gradient, or where it is off the plain colour (the
+            // focus colour while the view has the focus).
+            Color back = Focused && !focusBackColor.IsEmpty ? focusBackColor : nestViewBackColor;
+            if (disableGradientBackground)
+                ClearViewport(viewport, back);
+            else
+                DrawGradientBackground(viewport, ToSharpDXColor(colorGradientFrom), ToSharpDXColor(colorGradientTo));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ClearViewport(Viewport viewport, Color color)
         {
-            return;
+            SharpDX.Color c = ToSharpDXColor(color);
+            DrawGradientBackground(viewport, c, c);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static SharpDX.Color ToSharpDXColor(Color c)
+        {
+            return new SharpDX.Color(c.R, c.G, c.B, c.A);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RenderAutoDraw()
         {
-            return;
+            foreach (RenderedGeometry geometry in autoDraw)
+                geometry.Render();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -920,13 +1007,15 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UnloadTextures()
         {
-            return;
+            for (int i = (largeTextures?.Count ?? 0) - 1; i >= 0; i--)
+                UnloadTexture(i);
+            currentLargeTexture = null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UnloadTexture(int index)
         {
-            return;
+            largeTextures.RemoveAt(index);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1324,7 +1413,7 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void WndProc(ref Message m)
         {
-            return;
+            D3DWndProc(ref m);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1353,13 +1442,104 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Bitmap GetPreviewSnapshot(SnapshotProgress progress, bool lowRes)
         {
-            return default(Bitmap);
+            return GetSnapshot(previewCam, GetPreviewViewport(), true, progress, lowRes);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Bitmap GetNestSnapshot(SnapshotProgress progress, bool lowRes)
         {
-            return default(Bitmap);
+            return GetSnapshot(nestCam, GetNestViewport(), false, progress, lowRes);
+        }
+
+        /// <summary>
+        /// A view drawn at its viewport's size (lowRes) or twice it, as tiles: each tile is drawn
+        /// through the camera's tile into a render target of the viewport's size, read back and
+        /// copied into its place, reporting the percent done after each. Without a device, or
+        /// while another snapshot is taken, there is none (null).
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private Bitmap GetSnapshot(Camera11 camera, Viewport viewport, bool preview, SnapshotProgress progress, bool lowRes)
+        {
+            if (!IsDeviceReady() || snapshotInProgress || viewport.Width <= 0 || viewport.Height <= 0)
+                return null;
+            int splits = lowRes ? 1 : 2;
+            Viewport tileViewport = new Viewport(0, 0, viewport.Width, viewport.Height, 0, 1);
+            Texture2DDescription description = new Texture2DDescription
+            {
+                Width = viewport.Width,
+                Height = viewport.Height,
+                MipLevels = 1,
+                ArraySize = 1,
+                Format = Format.B8G8R8A8_UNorm,
+                SampleDescription = new SampleDescription(1, 0),
+                Usage = ResourceUsage.Default,
+                BindFlags = BindFlags.RenderTarget,
+                CpuAccessFlags = CpuAccessFlags.None,
+                OptionFlags = ResourceOptionFlags.None
+            };
+            Texture2DDescription stagingDescription = description;
+            stagingDescription.Usage = ResourceUsage.Staging;
+            stagingDescription.BindFlags = BindFlags.None;
+            stagingDescription.CpuAccessFlags = CpuAccessFlags.Read;
+            Texture2DDescription depthDescription = description;
+            depthDescription.Format = Format.D24_UNorm_S8_UInt;
+            depthDescription.BindFlags = BindFlags.DepthStencil;
+            snapshotInProgress = true;
+            snapshotProgress = progress;
+            snapshotBitmap = new Bitmap(viewport.Width * splits, viewport.Height * splits, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            DepthStencilView screenDepth = depthStencilView;
+            lock (renderLock)
+            {
+                using (Texture2D target = new Texture2D(device, description))
+                using (Texture2D staging = new Texture2D(device, stagingDescription))
+                using (Texture2D depth = new Texture2D(device, depthDescription))
+                using (RenderTargetView targetView = new RenderTargetView(device, target))
+                using (DepthStencilView depthView = new DepthStencilView(device, depth))
+                {
+                    renderTargetView = targetView;
+                    depthStencilView = depthView;
+                    for (int y = 0; y < splits; y++)
+                        for (int x = 0; x < splits; x++)
+                        {
+                            Camera11 tile = camera.GetTile(x, y, splits);
+                            tile.Viewport = tileViewport;
+                            StartRender();
+                            if (preview)
+                                ClearViewport(tileViewport, previewViewBackColor);
+                            else
+                                DrawBackground(tileViewport);
+                            ApplyCamera(tile, true);
+                            RenderScene();
+                            StopRender();
+                            deviceContext.CopyResource(target, staging);
+                            CopyToSnapshot(staging, x * viewport.Width, y * viewport.Height, viewport.Width, viewport.Height);
+                            snapshotProgress?.Invoke((uint)(100 * (y * splits + x + 1) / (splits * splits)));
+                        }
+                    renderTargetView = screenTargetView;
+                    depthStencilView = screenDepth;
+                    renderCamera = null;
+                    deviceContext.OutputMerger.SetTargets(depthStencilView, renderTargetView);
+                }
+            }
+            Bitmap snapshot = snapshotBitmap;
+            snapshotBitmap = null;
+            snapshotInProgress = false;
+            return snapshot;
+        }
+
+        /// <summary>
+        /// Copies a width by height staging texture (BGRA, as the bitmap keeps it) row by row to
+        /// (x, y) of the snapshot.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void CopyToSnapshot(Texture2D staging, int x, int y, int width, int height)
+        {
+            DataBox box = deviceContext.MapSubresource(staging, 0, MapMode.Read, SharpDX.Direct3D11.MapFlags.None);
+            System.Drawing.Imaging.BitmapData data = snapshotBitmap.LockBits(new Rectangle(x, y, width, height), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            for (int row = 0; row < height; row++)
+                Utilities.CopyMemory(data.Scan0 + row * data.Stride, box.DataPointer + row * box.RowPitch, width * 4);
+            snapshotBitmap.UnlockBits(data);
+            deviceContext.UnmapSubresource(staging, 0);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1371,13 +1551,21 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void StartRender()
         {
-            return;
+            // Drawing goes to the view's own targets until StopRender.
+            if (!IsDeviceReady())
+                return;
+            deviceContext.OutputMerger.SetTargets(depthStencilView, renderTargetView);
+            renderStarted = true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void StopRender()
         {
-            return;
+            if (!renderStarted)
+                return;
+            renderStarted = false;
+            if (renderTargetView == screenTargetView)
+                swapChain.Present(1, PresentFlags.None);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1437,7 +1625,8 @@ namespace ValtaVel
         [SpecialName]
         private BasicMatrix GetWorldViewProjection()
         {
-            return ToBasicMatrix(ToMatrix(worldMatrix) * activeCamera.GetViewMatrix() * activeCamera.GetProjectionMatrix());
+            Camera11 camera = renderCamera ?? activeCamera;
+            return ToBasicMatrix(ToMatrix(worldMatrix) * camera.GetViewMatrix() * camera.GetProjectionMatrix());
         }
 
         public InputLayout LayoutColored
@@ -1492,6 +1681,7 @@ namespace ValtaVel
             set
             {
                 worldMatrix = value;
+                ApplyTransforms();
             }
         }
 
@@ -1598,13 +1788,32 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateConstantBuffer(bool force = false)
         {
-            return;
+            // The shaders read one matrix: the world-view-projection of the camera being drawn
+            // (none in screen space), transposed to columns.
+            if (!IsDeviceReady())
+                return;
+            Matrix worldViewProjection = screenSpace ? Matrix.Identity : Matrix.Transpose(ToMatrix(GetWorldViewProjection()));
+            if (!force && constantBuffer != null && worldViewProjection == lastWorldViewProjection)
+                return;
+            if (constantBuffer == null)
+                constantBuffer = new Buffer(device, Utilities.SizeOf<Matrix>(), ResourceUsage.Default, BindFlags.ConstantBuffer, CpuAccessFlags.None, ResourceOptionFlags.None, 0);
+            deviceContext.UpdateSubresource(ref worldViewProjection, constantBuffer);
+            deviceContext.VertexShader.SetConstantBuffer(0, constantBuffer);
+            lastWorldViewProjection = worldViewProjection;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateLightBuffer()
         {
-            return;
+            // The light shines along the view; w says whether lighting is on.
+            if (!IsDeviceReady())
+                return;
+            BasicVector z = GetScreenZAxis();
+            Vector4 light = new Vector4((float)z.x, (float)z.y, (float)z.z, LightingEnabled ? 1 : 0);
+            if (lightBuffer == null)
+                lightBuffer = new Buffer(device, Utilities.SizeOf<Vector4>(), ResourceUsage.Default, BindFlags.ConstantBuffer, CpuAccessFlags.None, ResourceOptionFlags.None, 0);
+            deviceContext.UpdateSubresource(ref light, lightBuffer);
+            deviceContext.PixelShader.SetConstantBuffer(1, lightBuffer);
         }
 
         public bool DisableRenderModeChange
@@ -1643,7 +1852,9 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void StartRenderConstantColor(bool force = false)
         {
-            return;
+            if (disableRenderModeChange && !force)
+                return;
+            SetConstantColorShaders();
         }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -1657,7 +1868,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                mainRender = value;
             }
         }
 
@@ -1672,14 +1883,17 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                tempRender = value;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ExecuteRenderPlan(RenderPlan plan)
         {
-            return;
+            if (plan == null)
+                return;
+            foreach (RenderedGeometry geometry in plan.Geometry)
+                geometry.Render();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1708,13 +1922,19 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SetConstantColorShaders()
         {
-            return;
+            if (deviceContext == null)
+                return;
+            deviceContext.InputAssembler.InputLayout = layoutConstantColor;
+            deviceContext.VertexShader.Set(constantColorVertexShader);
+            deviceContext.PixelShader.Set(constantColorPixelShader);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApplyTransforms()
         {
-            return;
+            // The device takes the world matrix as it changes.
+            if (renderStarted)
+                UpdateConstantBuffer();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1727,6 +1947,7 @@ namespace ValtaVel
         public void PopWorldMatrix()
         {
             worldMatrix = worldMatrixStack.Pop();
+            ApplyTransforms();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1780,6 +2001,7 @@ namespace ValtaVel
         public void MultWorldMatrix(ref BasicMatrix m)
         {
             worldMatrix = worldMatrix * m;
+            ApplyTransforms();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1791,19 +2013,31 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void LoadTexture(TextureHandle handle)
         {
-            return;
+            // Later textured triangles sample the handle's texture.
+            if (handle is Textures.D3DTextureHandle texture && texture.IsReady() && deviceContext != null)
+                deviceContext.PixelShader.SetShaderResource(0, texture.View);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void PreloadLargeTexture(GenericLargeTexture texture)
         {
-            return;
+            // The texture is kept until UnloadTextures; preloading it again only makes it the last.
+            if (largeTextures == null)
+                largeTextures = new List<GenericLargeTexture>();
+            if (!largeTextures.Contains(texture))
+                largeTextures.Add(texture);
+            currentLargeTexture = texture;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public TextureHandle BuildTexture(Imaging.EditableBitmap texture, float texelSize)
         {
-            return default(TextureHandle);
+            // The bitmap as a texture on the device, texelSize world units a pixel; without a
+            // device the handle keeps only the bitmap.
+            Textures.D3DTextureHandle handle = new Textures.D3DTextureHandle(texture, texelSize);
+            if (IsDeviceReady())
+                handle.Create(device);
+            return handle;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1815,7 +2049,7 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Render(BoundingBox boundingBox)
         {
-            return;
+            RenderBoundingBox(boundingBox, false);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1830,9 +2064,16 @@ namespace ValtaVel
                 vertices[3 * i + 1] = TexturedVertex(t[i].p1);
                 vertices[3 * i + 2] = TexturedVertex(t[i].p2);
             }
+            if (buildingGeometry != null)
+            {
+                foreach (TexturedTriangle triangle in t)
+                    AddTexturedTriangle(triangle);
+                return true;
+            }
             if (!CanRender() || vertices.Length == 0)
                 return false;
             StartRenderTextures();
+            ApplyTransforms();
             vertexBuffer?.Dispose();
             vertexBuffer = Buffer.Create(device, BindFlags.VertexBuffer, vertices);
             deviceContext.InputAssembler.PrimitiveTopology = PrimitiveTopology.TriangleList;
@@ -1863,7 +2104,13 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RenderBoundingBox(BoundingBox boundingBox, bool solid)
         {
-            return;
+            // The box's rectangle at its lower z: filled as two triangles, or its outline.
+            BasicPoint a = boundingBox.min, c = new BasicPoint(boundingBox.max.x, boundingBox.max.y, boundingBox.min.z);
+            BasicPoint b = new BasicPoint(c.x, a.y, a.z), d = new BasicPoint(a.x, c.y, a.z);
+            if (solid)
+                Render(new List<BasicTriangle> { new BasicTriangle(a, b, c), new BasicTriangle(a, c, d) });
+            else
+                Render(new List<BasicPoint> { a, b, c, d });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -2067,6 +2314,7 @@ namespace ValtaVel
             if (!CanRender() || vertices.Length == 0)
                 return false;
             StartRenderColor();
+            ApplyTransforms();
             vertexBuffer?.Dispose();
             vertexBuffer = Buffer.Create(device, BindFlags.VertexBuffer, vertices);
             deviceContext.InputAssembler.PrimitiveTopology = topology;
@@ -2275,7 +2523,56 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void D3DWndProc(ref Message m)
         {
-            return;
+            // The window messages behind the view's events; a screen saver a handler cancels is
+            // not started. Everything goes on to the default handling.
+            const int WM_SIZE = 0x0005, WM_ACTIVATEAPP = 0x001C, WM_DISPLAYCHANGE = 0x007E, WM_SYSCOMMAND = 0x0112;
+            const int WM_POWERBROADCAST = 0x0218, WM_ENTERSIZEMOVE = 0x0231, WM_EXITSIZEMOVE = 0x0232;
+            const int PBT_APMSUSPEND = 4, PBT_APMRESUMESUSPEND = 7, SC_SCREENSAVE = 0xF140, SC_MONITORPOWER = 0xF170;
+            switch (m.Msg)
+            {
+                case WM_SIZE:
+                    if (!inSizeMove)
+                        UpdateWindowState();
+                    break;
+                case WM_ACTIVATEAPP:
+                    if (m.WParam != IntPtr.Zero)
+                        OnAppActivated(EventArgs.Empty);
+                    else
+                        OnAppDeactivated(EventArgs.Empty);
+                    break;
+                case WM_DISPLAYCHANGE:
+                    OnMonitorChanged(EventArgs.Empty);
+                    break;
+                case WM_SYSCOMMAND:
+                    int command = (int)((long)m.WParam & 0xFFF0);
+                    if (command == SC_SCREENSAVE || command == SC_MONITORPOWER)
+                    {
+                        CancelEventArgs e = new CancelEventArgs();
+                        OnScreensaver(e);
+                        if (e.Cancel)
+                        {
+                            m.Result = IntPtr.Zero;
+                            return;
+                        }
+                    }
+                    break;
+                case WM_POWERBROADCAST:
+                    if ((long)m.WParam == PBT_APMSUSPEND)
+                        OnSystemSuspend(EventArgs.Empty);
+                    else if ((long)m.WParam == PBT_APMRESUMESUSPEND)
+                        OnSystemResume(EventArgs.Empty);
+                    break;
+                case WM_ENTERSIZEMOVE:
+                    inSizeMove = true;
+                    OnPauseRendering(EventArgs.Empty);
+                    break;
+                case WM_EXITSIZEMOVE:
+                    inSizeMove = false;
+                    OnResumeRendering(EventArgs.Empty);
+                    HandleResize();
+                    break;
+            }
+            base.WndProc(ref m);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -2314,13 +2611,16 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApplyCamera(Camera11 camera, bool force = false)
         {
-            return;
+            // The camera's viewport on the device and its view and projection in the shaders.
+            renderCamera = camera;
+            deviceContext.Rasterizer.SetViewport(camera.Viewport.X, camera.Viewport.Y, camera.Viewport.Width, camera.Viewport.Height);
+            UpdateConstantBuffer(force);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddTexturedTriangle(TexturedTriangle t)
         {
-            return;
+            buildingGeometry.AddTexturedTriangle(t);
         }
 
         /// <summary>

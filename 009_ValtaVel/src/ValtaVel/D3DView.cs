@@ -1981,8 +1981,17 @@ namespace ValtaVel
             UpdateDeviceWorldMatrix(worldStack.Top);
         }
 
+        /// <summary>
+        /// The large texture built for the handle becomes the one textured triangles are drawn in,
+        /// from its first tile on.
+        /// </summary>
         public void LoadTexture(TextureHandle handle)
         {
+            LargeTexture texture = preloadedLargeTextures?.Find(t => t.PreloadedTexture == handle);
+            if (handle == null || texture == null)
+                return;
+            lastPreloadedLargeTexture = texture;
+            SetSubtexture(0);
         }
 
         List<RenderedGeometry> makeDrawList;
@@ -1997,9 +2006,20 @@ namespace ValtaVel
             lastPreloadedLargeTexture = texture;
         }
 
+        /// <summary>
+        /// The bitmap as a large texture on the device, preloaded, with texelSize world units a
+        /// pixel; the handle's ID is its place among the preloaded textures. Without a device the
+        /// handle has no texture (ID -1).
+        /// </summary>
         public TextureHandle BuildTexture(Imaging.EditableBitmap texture, float texelSize)
         {
-            return default(TextureHandle);
+            if (Device == null)
+                return new TextureHandle(-1, texture.Width, texture.Height, texelSize);
+            LargeTexture large = new LargeTexture(Device);
+            large.Load(texture, texelSize);
+            PreloadLargeTexture(large);
+            large.PreloadedTexture = new TextureHandle(preloadedLargeTextures.IndexOf(large), texture.Width, texture.Height, texelSize);
+            return large.PreloadedTexture;
         }
 
         public bool Render(TexturedTriangle t)
