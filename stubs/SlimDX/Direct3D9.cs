@@ -155,8 +155,15 @@ namespace SlimDX.Direct3D9
     {
         internal Effect() { }
 
+        public static Effect FromString(Device device, string sourceData, ShaderFlags flags) { throw NoDirect3D.Error(); }
+
+        public void SetValue<T>(string parameter, T value) where T : struct { }
+        public void SetTexture(string parameter, Texture texture) { }
+        public void CommitChanges() { }
         public void Dispose() { }
     }
+
+    [Flags] public enum ShaderFlags { None = 0 }
 
     public class ShaderBytecode : IDisposable
     {

@@ -86,7 +86,8 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ColorMatchShader(D3DView view)
         {
-
+            owner = view;
+            device = view.Device;
         }
 
 
@@ -102,11 +103,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return enabled;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                enabled = value;
             }
         }
 
@@ -119,11 +121,13 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return blendAmount;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                blendAmount = value;
+                UpdateForce();
             }
         }
 
@@ -133,7 +137,8 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateForce()
         {
-
+            // A changed force makes the last sample stale.
+            precacheHit = false;
         }
 
         public PririRen.IBasicGeometry ForcedEdge
@@ -141,11 +146,13 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return forcedEdge;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                forcedEdge = value;
+                UpdateForce();
             }
         }
 
@@ -157,11 +164,13 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return forcedContour;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                forcedContour = value;
+                UpdateForce();
             }
         }
         /// <summary>
@@ -177,6 +186,8 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                forcedLocation = value;
+                UpdateForce();
             }
         }
 
@@ -189,11 +200,15 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return sampleSize;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                // In texels at the texel size set last.
+                sampleSize = value;
+                if (value != null && mmPerTexel > 0)
+                    SampleDiameter = (int)Math.Round(value.value / mmPerTexel);
             }
         }
         /// <summary>
@@ -204,11 +219,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return lockedSample;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                lockedSample = value;
             }
         }
 
@@ -222,11 +238,12 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return texelPerTexture;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                texelPerTexture = value;
             }
         }
 
@@ -240,6 +257,8 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                mmPerTexel = value;
+                SampleWorldDiameter = sampleSize;
             }
         }
 
@@ -248,11 +267,14 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return sampleTexelSize;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                sampleTexelSize = value;
+                halfX = halfY = value / 2;
+                precacheHit = false;
             }
         }
         /// <summary>
@@ -268,6 +290,10 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                if (lockedSample)
+                    return;
+                sampleTextureLocation = value;
+                precacheHit = false;
             }
         }
         #endregion
@@ -282,6 +308,8 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                referenceColor = value;
+                precacheHit = false;
             }
         }
 
@@ -296,7 +324,8 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateWorld(Matrix matrix)
         {
-
+            // The sample was taken under the old world: it is stale.
+            precacheHit = false;
         }
 
 
@@ -305,12 +334,24 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void Dispose(bool disposing)
         {
+            if (!disposing)
+                return;
+            pixelShader?.Dispose();
+            pixelShader = null;
+            vertexShader?.Dispose();
+            vertexShader = null;
+            pixelShaderBytecode?.Dispose();
+            pixelShaderBytecode = null;
+            vertexShaderBytecode?.Dispose();
+            vertexShaderBytecode = null;
         }
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
         {
+            Dispose(true);
+            GC.SuppressFinalize(this);
         }
     }
 }

@@ -38,7 +38,7 @@ namespace ValtaVel
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool Reset()
 		{
-			return true;
+			return base.Reset();
 		}
 	}
 }

@@ -27,11 +27,13 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return scale;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                scale = value;
+                SetParameter("Scale", value);
             }
         }
 
@@ -40,17 +42,20 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return blendAmount;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                blendAmount = value;
+                SetParameter("BlendAmount", value);
             }
         }
         // Sets the texture to use for the difference
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetDifferenceTexture(Texture texture)
         {
+            SetParameter("DifferenceTexture", texture);
         }
     }
 }

@@ -31,12 +31,16 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                glowColor = value;
+                UpdateGlowColor();
             }
         }
         // set the size of the texture for directional offset purposes
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetTextureSize(int width, int height)
         {
+            // The shader steps one texel at a time: 1/width across, 1/height down.
+            SetParameter("TexelSize", new Vector2(1f / width, 1f / height));
         }
 
         #endregion
@@ -48,6 +52,8 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void ApplyParameters()
         {
+            UpdateGlowColor();
+            base.ApplyParameters();
         }
 
         // Internal set parameter function, accessed by the parameter update methods
@@ -55,6 +61,13 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void SetParameter(string parameter, object value)
         {
+            // A colour passed by name keeps the glow colour; the effect takes it as Color4.
+            if (value is Color color)
+            {
+                glowColor = color;
+                value = new Color4(color);
+            }
+            base.SetParameter(parameter, value);
         }
 
         /// <summary>
@@ -63,6 +76,7 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateGlowColor()
         {
+            base.SetParameter("GlowColor", new Color4(glowColor));
         }
         #endregion
     }

@@ -115,9 +115,12 @@ namespace ValtaVel
 			return Convert.ToInt32(GetPixels(mm));
 		}
 
+		/// <summary>
+		/// The pixels an area covers: 1 m² is a million mm², over the area of one pixel.
+		/// </summary>
 		public double GetPixels(UnitArea<Meter> m)
 		{
-			return 0;
+			return m.value * 1e6 / (MillimetersPerPixelX * MillimetersPerPixelY);
 		}
 
 		/// <summary>
@@ -213,15 +216,23 @@ namespace ValtaVel
 		}
 
 		/// <summary>
-		/// Skip moves the reader past this element so the next sibling is read.
+		/// The pixel's width and height in millimetres, as the X and Y attributes WriteXml writes
+		/// (a missing Y is the width); Skip then moves the reader past this element.
 		/// </summary>
 		void IXmlSerializable.ReadXml(XmlReader reader)
 		{
+			reader.MoveToContent();
+			string x = reader.GetAttribute("X"), y = reader.GetAttribute("Y");
+			if (x != null)
+				datum = double.Parse(x, System.Globalization.CultureInfo.InvariantCulture);
+			yValue = y != null ? double.Parse(y, System.Globalization.CultureInfo.InvariantCulture) : datum;
 			reader.Skip();
 		}
 
 		void IXmlSerializable.WriteXml(XmlWriter writer)
 		{ 
+			writer.WriteAttributeString("X", MillimetersPerPixelX.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("Y", MillimetersPerPixelY.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
 		}
 		#endregion
 	}
@@ -272,13 +283,21 @@ namespace ValtaVel
 			return null;
 		}
 
+		/// <summary>
+		/// The pixels per millimetre, as the Value attribute WriteXml writes.
+		/// </summary>
 		void IXmlSerializable.ReadXml(XmlReader reader)
 		{
+			reader.MoveToContent();
+			string v = reader.GetAttribute("Value");
+			if (v != null)
+				datum = double.Parse(v, System.Globalization.CultureInfo.InvariantCulture);
 			reader.Skip();
 		}
 
 		void IXmlSerializable.WriteXml(XmlWriter writer)
 		{
+			writer.WriteAttributeString("Value", ((double)value).ToString("R", System.Globalization.CultureInfo.InvariantCulture));
 		}
 		#endregion
 	}

@@ -180,6 +180,8 @@ namespace ValtaVel
         /// </summary>
         public virtual void CompositeNoBlend(RenderLayerTarget target, bool allowImmediate)
         {
+            // A layer without a bitmap of its own has nothing to blend: the same as Composite.
+            Composite(target, allowImmediate);
         }
 
         /// <summary>
@@ -190,6 +192,8 @@ namespace ValtaVel
         /// <param name="allowImmediate">allow rendering to the target physically</param>
         public virtual void Composite(RenderLayerTarget target, bool allowImmediate)
         {
+            // This layer draws nothing of its own; having been composited, it is clean.
+            Dirty = Rectangle.Empty;
         }
 
         #region IRender Members

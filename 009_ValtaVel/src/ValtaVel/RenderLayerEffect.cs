@@ -21,12 +21,17 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
         {
+            Dispose(true);
+            GC.SuppressFinalize(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void Dispose(bool disposing)
         {
-
+            if (!disposing)
+                return;
+            effect?.Dispose();
+            effect = null;
         }
         #endregion
 
@@ -35,12 +40,26 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void SetParameter(string parameter, object value)
         {
+            if (effect == null)
+                return;
+            switch (value)
+            {
+                case float f: effect.SetValue(parameter, f); break;
+                case int i: effect.SetValue(parameter, i); break;
+                case bool b: effect.SetValue(parameter, b); break;
+                case Vector2 v2: effect.SetValue(parameter, v2); break;
+                case Vector4 v4: effect.SetValue(parameter, v4); break;
+                case Color4 c: effect.SetValue(parameter, c); break;
+                case Matrix m: effect.SetValue(parameter, m); break;
+                case Texture t: effect.SetTexture(parameter, t); break;
+            }
         }
 
         // This funciton sets the parameters and passes them to the graphics card
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void ApplyParameters()
         {
+            effect?.CommitChanges();
         }
         #endregion
 
@@ -55,6 +74,7 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public RenderLayerEffect(Device device, string source)
         {
+            effect = ShaderUtilities.CompileShader(device, source);
         }
 
         /// <summary>
@@ -63,7 +83,7 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static implicit operator Effect(RenderLayerEffect rle)
         {
-            return null;
+            return rle?.effect;
         }
     }
 }

@@ -22,12 +22,17 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
         {
+            Dispose(true);
+            GC.SuppressFinalize(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void Dispose(bool disposing)
         {
-
+            if (!disposing)
+                return;
+            effect?.Dispose();
+            effect = null;
         }
         #endregion
 
@@ -56,7 +61,14 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected string GetEffect(string effectResourceName)
         {
-            return null;
+            // The text of the resource in this library; null where there is none.
+            using (System.IO.Stream stream = typeof(RenderLayerEffect11).Assembly.GetManifestResourceStream(effectResourceName))
+            {
+                if (stream == null)
+                    return null;
+                using (System.IO.StreamReader reader = new System.IO.StreamReader(stream))
+                    return reader.ReadToEnd();
+            }
         }
 
         /// <summary>
@@ -73,7 +85,7 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static implicit operator Effect(RenderLayerEffect11 rle)
         {
-            return null;
+            return rle?.effect;
         }
     }
 }

@@ -16,7 +16,15 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static float GetChannel(this SKColorF color, int channel)
         {
-			return default;
+            // In the colour's own order: red, green, blue, alpha.
+            switch (channel)
+            {
+                case 0: return color.Red;
+                case 1: return color.Green;
+                case 2: return color.Blue;
+                case 3: return color.Alpha;
+                default: throw new ArgumentOutOfRangeException(nameof(channel));
+            }
         }
     }
 }

@@ -14,7 +14,7 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ReadFile(string path)
         {
-            return null;
+            return System.IO.File.ReadAllText(path);
         }
 
         /// <summary>
@@ -23,7 +23,7 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static Effect CompileShader(Device device, string effect)
         {
-            return null;
+            return Effect.FromString(device, effect, ShaderFlags.None);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         static ShaderUtilities()

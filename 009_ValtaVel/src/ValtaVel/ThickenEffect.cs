@@ -17,6 +17,8 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetTextureSize(int width, int height)
         {
+            // The shader samples the neighbouring texels: 1/width across, 1/height down.
+            SetParameter("TexelSize", new Vector2(1f / width, 1f / height));
         }
     }
 }

@@ -93,12 +93,9 @@ namespace ValtaVel
 
         public abstract TextureHandle AddTexture(EditableBitmap source, float texelSize);
 
-        /// <summary>
-        /// Always reports true whatever indexedDrawing holds.
-        /// </summary>
         public bool IndexedDrawing
         {
-            get { return true; }
+            get { return indexedDrawing; }
         }
 
         public List<UnifiedBufferContourData> ContourData
