@@ -2168,7 +2168,35 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Render(BasicPoint location, string s, Font font, Color color, TextAnchor anchor)
         {
-            return;
+            // The text is drawn into a bitmap of its measured size, made a texture and drawn over
+            // its screen rectangle under no camera; nothing without a device ready, and text is
+            // not collected into built geometry.
+            if (!CanRender() || buildingGeometry != null || string.IsNullOrEmpty(s))
+                return;
+            Rectangle rect = GetStringRect(location, s, font, color, anchor);
+            Imaging.EditableBitmap text = new Imaging.EditableBitmap(rect.Width, rect.Height);
+            using (Graphics g = Graphics.FromImage(text.Bitmap))
+            {
+                g.Clear(Color.Transparent);
+                g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
+                using (SolidBrush brush = new SolidBrush(color))
+                    g.DrawString(s, font, brush, 0, 0);
+            }
+            using (Textures.D3DTextureHandle texture = (Textures.D3DTextureHandle)BuildTexture(text, 1))
+            {
+                float w = ClientSize.Width, h = ClientSize.Height;
+                BasicPoint topLeft = new BasicPoint(2f * rect.Left / w - 1, 1 - 2f * rect.Top / h), bottomRight = new BasicPoint(2f * rect.Right / w - 1, 1 - 2f * rect.Bottom / h);
+                TexturedPoint a = new TexturedPoint(topLeft, 0, 0), b = new TexturedPoint(new BasicPoint(bottomRight.x, topLeft.y), 1, 0);
+                TexturedPoint c = new TexturedPoint(bottomRight, 1, 1), d = new TexturedPoint(new BasicPoint(topLeft.x, bottomRight.y), 0, 1);
+                deviceContext.Rasterizer.SetViewport(0, 0, ClientSize.Width, ClientSize.Height);
+                screenSpace = true;
+                UpdateConstantBuffer(true);
+                StartRenderTextures();
+                LoadTexture(texture);
+                Render(new List<TexturedTriangle> { new TexturedTriangle(a, b, d), new TexturedTriangle(b, c, d) });
+                screenSpace = false;
+                ApplyCamera(renderCamera ?? activeCamera, true);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

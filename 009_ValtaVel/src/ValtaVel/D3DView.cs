@@ -686,26 +686,83 @@ namespace ValtaVel
         {
         }
 
-        int VertexSize { get; }
+        /// <summary>
+        /// The pattern buffers hold coloured vertices.
+        /// </summary>
+        int VertexSize { get { return ColoredVertex.Size; } }
 
-        VertexFormat VertexFormatDefinition { get; }
+        VertexFormat VertexFormatDefinition { get { return ColoredVertex.Format; } }
 
-        VertexBuffer LineVertexBuffer { get; }
+        VertexBuffer LineVertexBuffer { get; set; }
 
+        /// <summary>
+        /// The three unit axes from the origin as a line list: x red, y green, z blue.
+        /// </summary>
         public void OnCreateVertexAxis()
         {
+            int x = Color.Red.ToArgb(), y = Color.Green.ToArgb(), z = Color.Blue.ToArgb();
+            axisVertexes?.Dispose();
+            axisVertexes = CreatePatternBuffer(new[]
+            {
+                new ColoredVertex(0, 0, 0, x), new ColoredVertex(1, 0, 0, x),
+                new ColoredVertex(0, 0, 0, y), new ColoredVertex(0, 1, 0, y),
+                new ColoredVertex(0, 0, 0, z), new ColoredVertex(0, 0, 1, z)
+            });
         }
 
+        /// <summary>
+        /// A cross of unit half-size about the origin as a line list, in white (the draw colour
+        /// tints it).
+        /// </summary>
         public void OnCreateVertexCross()
         {
+            int white = Color.White.ToArgb();
+            crossVertexes?.Dispose();
+            crossVertexes = CreatePatternBuffer(new[]
+            {
+                new ColoredVertex(-1, 0, 0, white), new ColoredVertex(1, 0, 0, white),
+                new ColoredVertex(0, -1, 0, white), new ColoredVertex(0, 1, 0, white)
+            });
         }
 
+        /// <summary>
+        /// The unit circle about the origin as a line list of 32 sides, in white.
+        /// </summary>
         public void OnCreateVertexCircle()
         {
+            int white = Color.White.ToArgb();
+            ColoredVertex[] vertices = new ColoredVertex[64];
+            for (int i = 0; i < 32; i++)
+            {
+                vertices[2 * i] = new ColoredVertex((float)Math.Cos(i * Math.PI / 16), (float)Math.Sin(i * Math.PI / 16), 0, white);
+                vertices[2 * i + 1] = new ColoredVertex((float)Math.Cos((i + 1) * Math.PI / 16), (float)Math.Sin((i + 1) * Math.PI / 16), 0, white);
+            }
+            circleVertexes?.Dispose();
+            circleVertexes = CreatePatternBuffer(vertices);
         }
 
+        /// <summary>
+        /// A unit line along x from the origin, in white.
+        /// </summary>
         void CreateSimpleLineVertexBufferPattern()
         {
+            int white = Color.White.ToArgb();
+            LineVertexBuffer?.Dispose();
+            LineVertexBuffer = CreatePatternBuffer(new[] { new ColoredVertex(0, 0, 0, white), new ColoredVertex(1, 0, 0, white) });
+        }
+
+        /// <summary>
+        /// The vertices in a vertex buffer on the device; none without a device.
+        /// </summary>
+        VertexBuffer CreatePatternBuffer(ColoredVertex[] vertices)
+        {
+            if (Device == null)
+                return null;
+            VertexBuffer buffer = new VertexBuffer(Device, vertices.Length * VertexSize, Usage.WriteOnly, VertexFormatDefinition, Pool.Managed);
+            DataStream stream = buffer.Lock(0, 0, LockFlags.None);
+            stream.WriteRange(vertices);
+            buffer.Unlock();
+            return buffer;
         }
 
         void CreateShovelVertexBufferPattern()
@@ -2300,6 +2357,10 @@ namespace ValtaVel
         void ReleaseResources()
         {
             DestroyRenderLayers();
+            foreach (VertexBuffer pattern in new[] { axisVertexes, crossVertexes, circleVertexes, LineVertexBuffer })
+                pattern?.Dispose();
+            axisVertexes = crossVertexes = circleVertexes = null;
+            LineVertexBuffer = null;
             Device?.Dispose();
             Device = null;
             direct3D?.Dispose();
