@@ -39,6 +39,7 @@ namespace Desktop.Tests
         {
             using (MessagedView view = new MessagedView())
             {
+                Assert.False(view.InitializeEngine());
                 string raised = "";
                 view.AppActivated += (s, e) => raised += "activated ";
                 view.AppDeactivated += (s, e) => raised += "deactivated ";

@@ -692,6 +692,33 @@ namespace ValtaVel
             return new Viewport(splitPos, 0, ClientSize.Width - splitPos, ClientSize.Height, 0, 1);
         }
 
+        /// <summary>
+        /// Makes the Direct3D 11 device once the view has a window. Where there is none (no
+        /// Direct3D here), the answer is false and the view stays a plain control whose cameras,
+        /// picking and layers still work.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool InitializeEngine()
+        {
+            try
+            {
+                InitializeDevice();
+                return true;
+            }
+            catch (Exception e) when (e is SharpDXException || e is DllNotFoundException)
+            {
+                ReleaseDevice();
+                return false;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            InitializeEngine();
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeDevice()
         {
@@ -2233,6 +2260,9 @@ namespace ValtaVel
             return geometry;
         }
 
+        /// <summary>
+        /// A view draws at once, out of no shared buffer: it has no sub-render to give.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ISubRender GetSubRender()
         {

@@ -536,6 +536,15 @@ namespace ValtaVel
             return initialized;
         }
 
+        /// <summary>
+        /// The engine starts once the view has a window to draw in.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            InitializeEngine();
+        }
+
         bool _InitializeEngine()
         {
             direct3D = new Direct3D();
@@ -1541,6 +1550,7 @@ namespace ValtaVel
 
         void D3DView_KeyPress(object sender, KeyPressEventArgs e)
         {
+            // The view's keys are commands, taken on KeyDown (KeyCommand); typed characters are not.
         }
 
         void D3DView_KeyDown(object sender, KeyEventArgs e)
@@ -2306,6 +2316,9 @@ namespace ValtaVel
             return geometry;
         }
 
+        /// <summary>
+        /// A view draws at once, out of no shared buffer: it has no sub-render to give.
+        /// </summary>
         public ISubRender GetSubRender()
         {
             return default(ISubRender);
