@@ -818,7 +818,15 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateCameras()
         {
-            return;
+            // Each camera takes its viewport and the viewport's shape.
+            nestCam.Viewport = GetNestViewport();
+            previewCam.Viewport = GetPreviewViewport();
+            foreach (Camera11 camera in new[] { nestCam, previewCam })
+            {
+                camera.Width = Math.Max(1, camera.Viewport.Width);
+                camera.Height = Math.Max(1, camera.Viewport.Height);
+                camera.AspectRatio = camera.Width / camera.Height;
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -836,6 +844,7 @@ namespace ValtaVel
                     RenderPreviewView();
                 RenderSplitter();
                 StopRender();
+                renderCamera = null;
             }
             onRender?.Invoke(this, EventArgs.Empty);
         }
@@ -2639,14 +2648,11 @@ namespace ValtaVel
             // The splitter stays at ViewTargetPercent of the width; each camera takes its viewport's
             // shape.
             splitPos = (int)(ClientSize.Width * viewTargetPercent);
-            nestCam.Viewport = GetNestViewport();
-            previewCam.Viewport = GetPreviewViewport();
-            foreach (Camera11 camera in new[] { nestCam, previewCam })
-            {
-                camera.Width = Math.Max(1, camera.Viewport.Width);
-                camera.Height = Math.Max(1, camera.Viewport.Height);
-                camera.AspectRatio = camera.Width / camera.Height;
-            }
+            UpdateCameras();
+            // While the user drags the window's edge the buffers keep their size; they take the
+            // new one when the drag ends.
+            if (!inSizeMove)
+                ResizeBuffers();
             if (lastClientSize != ClientSize)
                 OnUserResized(EventArgs.Empty);
             lastClientSize = ClientSize;
