@@ -1058,7 +1058,7 @@ namespace ValtaVel
         private void D3D11View_Paint(object sender, PaintEventArgs e)
         {
             // Without a device the view is a plain control in its background colour.
-            if (CanRender())
+            if (IsDeviceReady())
                 Render();
             else
                 e.Graphics.Clear(nestViewBackColor.IsEmpty ? BackColor : nestViewBackColor);

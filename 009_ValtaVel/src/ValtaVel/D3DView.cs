@@ -720,8 +720,7 @@ namespace ValtaVel
         }
 
         /// <summary>
-        /// A cross of unit half-size about the origin as a line list, in white (the draw colour
-        /// tints it).
+        /// A cross of unit half-size about the origin as a line list, in white.
         /// </summary>
         public void OnCreateVertexCross()
         {
