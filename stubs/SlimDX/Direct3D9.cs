@@ -252,7 +252,7 @@ namespace SlimDX.Direct3D9
     public enum PrimitiveType { LineList = 2, LineStrip = 3, TriangleList = 4 }
     [Flags] public enum ClearFlags { Target = 1, ZBuffer = 2 }
     [Flags] public enum LockFlags { None = 0 }
-    [Flags] public enum Usage { None = 0, RenderTarget = 1, WriteOnly = 8 }
+    [Flags] public enum Usage { None = 0, RenderTarget = 1, WriteOnly = 8, AutoGenerateMipMap = 0x400 }
     public enum Format { A8R8G8B8 = 21 }
     public enum Pool { Default = 0, Managed = 1 }
     public enum DeclarationType { Float2 = 1, Float3 = 2, Color = 4, Unused = 17 }

@@ -146,10 +146,31 @@ namespace ValtaVel
                         g.Clear(Color.Transparent);
                     }
 
+                    DrawTile(sourceBitmap, xx, yy, temp);
+                    currentTexture = GetTextureIndex(xx, yy);
                     CreateTexture(temp);
                 } // end (for yy)
             } // end (for xx)
         } // end Load () Function
+
+        /// <summary>
+        /// The tile CreateTexture is making, as GetTextureIndex numbers it.
+        /// </summary>
+        protected int currentTexture;
+
+        /// <summary>
+        /// Draws tile (x, y)'s share of the image into target: Width / xCount by Height / yCount
+        /// pixels scaled into the padded interior, the margin band taking the neighbouring pixels,
+        /// as PointToTexture maps a point to u, v.
+        /// </summary>
+        protected void DrawTile(Imaging.EditableBitmap source, int x, int y, Imaging.EditableBitmap target)
+        {
+            float spanX = source.Width / xCount, spanY = source.Height / yCount;
+            float perTexelX = spanX / PaddedTextureSize, perTexelY = spanY / PaddedTextureSize;
+            RectangleF from = new RectangleF(x * spanX - margin * perTexelX, y * spanY - margin * perTexelY, spanX + 2 * margin * perTexelX, spanY + 2 * margin * perTexelY);
+            using (Graphics g = Graphics.FromImage(target.Bitmap))
+                g.DrawImage(source.Bitmap, new RectangleF(0, 0, textureSize, textureSize), from, GraphicsUnit.Pixel);
+        }
         #endregion // end Load Functions
 
         protected virtual void CreateTexture(Imaging.EditableBitmap target) { }
@@ -336,8 +357,8 @@ namespace ValtaVel
                         g.Clear(Color.Transparent);
                     }
 
-                    // Every tile iteration copies the whole target image into the scratch bitmap.
-                    target.CopyTo(generic_target);
+                    DrawTile(target, xx, yy, generic_target);
+                    currentTexture = GetTextureIndex(xx, yy);
                     CreateTexture(generic_target);
                 } // end (for yy)
             } // end (for xx)
@@ -345,39 +366,38 @@ namespace ValtaVel
 
         protected override void CreateTexture(Imaging.EditableBitmap target)
         {
-            int texture_count = (xCount * yCount);
-
-            // CreateTexture writes into every texture in the array, so the array must already hold
-            // one texture per tile.
-            System.Diagnostics.Debug.Assert((xCount * yCount) == (d3dTexture.Length), "Texture count mismatch");
+            // The tile being made (currentTexture) gets a texture of its own, in an array with one
+            // place per tile.
+            if (d3dTexture == null || d3dTexture.Length != xCount * yCount)
+            {
+                ClearAllTextures();
+                d3dTexture = new Texture[xCount * yCount];
+            }
+            d3dTexture[currentTexture]?.Dispose();
+            d3dTexture[currentTexture] = new Texture(d3d, textureSize, textureSize, 0, Usage.AutoGenerateMipMap, Format.A8R8G8B8, Pool.Managed);
 
             /******** Get the Desired Mip-Map level data to our texture *******/
-            for (int i = 0; i < texture_count; ++i)
-            {
-                // Get the Mip level 0
-                Surface s = d3dTexture[i].GetSurfaceLevel(0);
-                // The surface stays locked while its DC is taken and the bitmap is copied, and it
-                // is unlocked only after the DC has been released.
-                var dr = s.LockRectangle(LockFlags.None);
-                // Wrap an E-Bitmap writable pointer around it
-                IntPtr textureData = s.GetDC();
-                // The copy from target goes into a bitmap created from the surface's DC handle.
-                Imaging.EditableBitmap targetEBitmap = new Imaging.EditableBitmap((Bitmap)System.Drawing.Bitmap.FromHbitmap(textureData));
-                // copy our PNG texture onto Mip level 0
-                target.CopyTo(targetEBitmap);
-                s.ReleaseDC(textureData);
+            // Get the Mip level 0
+            Surface s = d3dTexture[currentTexture].GetSurfaceLevel(0);
+            // The surface stays locked while its DC is taken and the bitmap is copied, and it
+            // is unlocked only after the DC has been released.
+            var dr = s.LockRectangle(LockFlags.None);
+            // Wrap an E-Bitmap writable pointer around it
+            IntPtr textureData = s.GetDC();
+            // The copy from target goes into a bitmap created from the surface's DC handle.
+            Imaging.EditableBitmap targetEBitmap = new Imaging.EditableBitmap((Bitmap)System.Drawing.Bitmap.FromHbitmap(textureData));
+            // copy our PNG texture onto Mip level 0
+            target.CopyTo(targetEBitmap);
+            s.ReleaseDC(textureData);
 
-                s.UnlockRectangle();
-            }
+            s.UnlockRectangle();
+
             /******** Generate Mip Maps with a linear filter *******/
-            for (int i = 0; i < texture_count; i++)
-            {
-                // Mip levels are rebuilt from level 0 after every tile has been written, so
-                // minification samples the new content.
-                d3dTexture[i].AutoMipGenerationFilter = TextureFilter.Linear;
-                d3dTexture[i].GenerateMipSublevels();
-            }
-
+            // Mip levels are rebuilt from level 0 once it is written, so minification samples the
+            // new content.
+            d3dTexture[currentTexture].AutoMipGenerationFilter = TextureFilter.Linear;
+            d3dTexture[currentTexture].GenerateMipSublevels();
+            texturesInitiallized = Array.TrueForAll(d3dTexture, t => t != null);
         }
         #endregion // Create Textures Function
 
