@@ -163,6 +163,17 @@ namespace ValtaVel
         private EventHandler<EventArgs> systemSuspend;
         private EventHandler<EventArgs> userResized;
         private D3D11RenderedGeometry boundingBoxGeometry;
+        /// <summary>
+        /// The camera being drawn (the nest or the preview camera, or a snapshot's tile), whose
+        /// view and projection the shaders get; screenSpace draws under none.
+        /// </summary>
+        private Camera11 renderCamera;
+        private bool screenSpace;
+        private Matrix lastWorldViewProjection;
+        /// <summary>
+        /// The swap chain's target; a snapshot draws into another one meanwhile.
+        /// </summary>
+        private RenderTargetView screenTargetView;
 
         /// <summary>
         /// A P/Invoke into user32. It removes the given rectangle from the window's update region,
@@ -681,6 +692,33 @@ namespace ValtaVel
             return new Viewport(splitPos, 0, ClientSize.Width - splitPos, ClientSize.Height, 0, 1);
         }
 
+        /// <summary>
+        /// Makes the Direct3D 11 device once the view has a window. Where there is none (no
+        /// Direct3D here), the answer is false and the view stays a plain control whose cameras,
+        /// picking and layers still work.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool InitializeEngine()
+        {
+            try
+            {
+                InitializeDevice();
+                return true;
+            }
+            catch (Exception e) when (e is SharpDXException || e is DllNotFoundException)
+            {
+                ReleaseDevice();
+                return false;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            InitializeEngine();
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeDevice()
         {
@@ -744,6 +782,7 @@ namespace ValtaVel
             int width = Math.Max(1, ClientSize.Width), height = Math.Max(1, ClientSize.Height);
             backBuffer = SharpDX.Direct3D11.Resource.FromSwapChain<Texture2D>(swapChain, 0);
             renderTargetView = new RenderTargetView(device, backBuffer);
+            screenTargetView = renderTargetView;
             depthBuffer = new Texture2D(device, new Texture2DDescription
             {
                 Format = Format.D24_UNorm_S8_UInt,
@@ -779,31 +818,91 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateCameras()
         {
-            return;
+            // Each camera takes its viewport and the viewport's shape.
+            nestCam.Viewport = GetNestViewport();
+            previewCam.Viewport = GetPreviewViewport();
+            foreach (Camera11 camera in new[] { nestCam, previewCam })
+            {
+                camera.Width = Math.Max(1, camera.Viewport.Width);
+                camera.Height = Math.Max(1, camera.Viewport.Height);
+                camera.AspectRatio = camera.Width / camera.Height;
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Render()
         {
-            return;
+            // The nest view and, right of the splitter, the preview, then the splitter; without a
+            // device ready nothing is drawn (the control paints its background instead).
+            if (!IsDeviceReady())
+                return;
+            lock (renderLock)
+            {
+                StartRender();
+                RenderNestView();
+                if (GetPreviewViewport().Width > 0)
+                    RenderPreviewView();
+                RenderSplitter();
+                StopRender();
+                renderCamera = null;
+            }
+            onRender?.Invoke(this, EventArgs.Empty);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RenderNestView()
         {
-            return;
+            // The nest camera's view on its viewport over the background, then the scene.
+            DrawBackground(GetNestViewport());
+            ApplyCamera(nestCam, true);
+            RenderScene();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RenderPreviewView()
         {
-            return;
+            ClearViewport(GetPreviewViewport(), previewViewBackColor);
+            ApplyCamera(previewCam, true);
+            UpdateLightBuffer();
+            RenderScene();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RenderSplitter()
         {
-            return;
+            // A line at the splitter, when both views show.
+            if (splitPos <= 0 || splitPos >= ClientSize.Width)
+                return;
+            Viewport all = new Viewport(0, 0, ClientSize.Width, ClientSize.Height, 0, 1);
+            float x = 2f * splitPos / ClientSize.Width - 1;
+            DrawInViewport(all, PrimitiveTopology.LineList, new[] { new PositionColored11(x, 1, 0, Color.Gray), new PositionColored11(x, -1, 0, Color.Gray) });
+        }
+
+        /// <summary>
+        /// What both views draw under their camera: the automatic geometry, then the main and the
+        /// temporary render plans.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void RenderScene()
+        {
+            RenderAutoDraw();
+            ExecuteRenderPlan(mainRender);
+            ExecuteRenderPlan(tempRender);
+        }
+
+        /// <summary>
+        /// Draws vertices given in the viewport's clip space (-1 to 1 across it, y up) under no
+        /// world, view or projection.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void DrawInViewport(Viewport viewport, PrimitiveTopology topology, PositionColored11[] vertices)
+        {
+            deviceContext.Rasterizer.SetViewport(viewport.X, viewport.Y, viewport.Width, viewport.Height);
+            screenSpace = true;
+            UpdateConstantBuffer(true);
+            DrawColored(topology, vertices);
+            screenSpace = false;
+            UpdateConstantBuffer(true);
         }
 
         public bool DisableGradientBackground
@@ -823,25 +922,49 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DrawGradientBackground(Viewport viewport, SharpDX.Color fromColor, SharpDX.Color toColor)
         {
-            return;
+            // The two colours from top to bottom, as two triangles over the viewport; the depth
+            // is cleared before and after so the scene draws over them.
+            Color top = Color.FromArgb(fromColor.A, fromColor.R, fromColor.G, fromColor.B);
+            Color bottom = Color.FromArgb(toColor.A, toColor.R, toColor.G, toColor.B);
+            deviceContext.ClearDepthStencilView(depthStencilView, DepthStencilClearFlags.Depth, 1, 0);
+            DrawInViewport(viewport, PrimitiveTopology.TriangleList, new[]
+            {
+                new PositionColored11(-1, 1, 0.5f, top), new PositionColored11(1, 1, 0.5f, top), new PositionColored11(-1, -1, 0.5f, bottom),
+                new PositionColored11(1, 1, 0.5f, top), new PositionColored11(1, -1, 0.5f, bottom), new PositionColored11(-1, -1, 0.5f, bottom)
+            });
+            deviceContext.ClearDepthStencilView(depthStencilView, DepthStencilClearFlags.Depth, 1, 0);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DrawBackground(Viewport viewport)
         {
-            return;
+            // The nest view's background: the gradient, or where it is off the plain colour (the
+            // focus colour while the view has the focus).
+            Color back = Focused && !focusBackColor.IsEmpty ? focusBackColor : nestViewBackColor;
+            if (disableGradientBackground)
+                ClearViewport(viewport, back);
+            else
+                DrawGradientBackground(viewport, ToSharpDXColor(colorGradientFrom), ToSharpDXColor(colorGradientTo));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ClearViewport(Viewport viewport, Color color)
         {
-            return;
+            SharpDX.Color c = ToSharpDXColor(color);
+            DrawGradientBackground(viewport, c, c);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static SharpDX.Color ToSharpDXColor(Color c)
+        {
+            return new SharpDX.Color(c.R, c.G, c.B, c.A);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RenderAutoDraw()
         {
-            return;
+            foreach (RenderedGeometry geometry in autoDraw)
+                geometry.Render();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -920,20 +1043,22 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UnloadTextures()
         {
-            return;
+            for (int i = (largeTextures?.Count ?? 0) - 1; i >= 0; i--)
+                UnloadTexture(i);
+            currentLargeTexture = null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UnloadTexture(int index)
         {
-            return;
+            largeTextures.RemoveAt(index);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void D3D11View_Paint(object sender, PaintEventArgs e)
         {
             // Without a device the view is a plain control in its background colour.
-            if (CanRender())
+            if (IsDeviceReady())
                 Render();
             else
                 e.Graphics.Clear(nestViewBackColor.IsEmpty ? BackColor : nestViewBackColor);
@@ -1295,23 +1420,11 @@ namespace ValtaVel
         {
             // The arrow keys pan by a tenth of the view, plus and minus zoom about the target.
             Viewport v = activeCamera.Viewport;
-            switch (code)
+            D3DView.KeyCommand(code, v.Width, v.Height, ForcePan, scale =>
             {
-                case Keys.Left: ForcePan(new Point(-v.Width / 10, 0)); break;
-                case Keys.Right: ForcePan(new Point(v.Width / 10, 0)); break;
-                case Keys.Up: ForcePan(new Point(0, -v.Height / 10)); break;
-                case Keys.Down: ForcePan(new Point(0, v.Height / 10)); break;
-                case Keys.Add:
-                case Keys.Oemplus:
-                    activeCamera.Zoom(0.9f);
-                    RaiseCameraModified();
-                    break;
-                case Keys.Subtract:
-                case Keys.OemMinus:
-                    activeCamera.Zoom(1 / 0.9f);
-                    RaiseCameraModified();
-                    break;
-            }
+                activeCamera.Zoom(scale);
+                RaiseCameraModified();
+            });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1336,7 +1449,7 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void WndProc(ref Message m)
         {
-            return;
+            D3DWndProc(ref m);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1365,13 +1478,104 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Bitmap GetPreviewSnapshot(SnapshotProgress progress, bool lowRes)
         {
-            return default(Bitmap);
+            return GetSnapshot(previewCam, GetPreviewViewport(), true, progress, lowRes);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Bitmap GetNestSnapshot(SnapshotProgress progress, bool lowRes)
         {
-            return default(Bitmap);
+            return GetSnapshot(nestCam, GetNestViewport(), false, progress, lowRes);
+        }
+
+        /// <summary>
+        /// A view drawn at its viewport's size (lowRes) or twice it, as tiles: each tile is drawn
+        /// through the camera's tile into a render target of the viewport's size, read back and
+        /// copied into its place, reporting the percent done after each. Without a device, or
+        /// while another snapshot is taken, there is none (null).
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private Bitmap GetSnapshot(Camera11 camera, Viewport viewport, bool preview, SnapshotProgress progress, bool lowRes)
+        {
+            if (!IsDeviceReady() || snapshotInProgress || viewport.Width <= 0 || viewport.Height <= 0)
+                return null;
+            int splits = lowRes ? 1 : 2;
+            Viewport tileViewport = new Viewport(0, 0, viewport.Width, viewport.Height, 0, 1);
+            Texture2DDescription description = new Texture2DDescription
+            {
+                Width = viewport.Width,
+                Height = viewport.Height,
+                MipLevels = 1,
+                ArraySize = 1,
+                Format = Format.B8G8R8A8_UNorm,
+                SampleDescription = new SampleDescription(1, 0),
+                Usage = ResourceUsage.Default,
+                BindFlags = BindFlags.RenderTarget,
+                CpuAccessFlags = CpuAccessFlags.None,
+                OptionFlags = ResourceOptionFlags.None
+            };
+            Texture2DDescription stagingDescription = description;
+            stagingDescription.Usage = ResourceUsage.Staging;
+            stagingDescription.BindFlags = BindFlags.None;
+            stagingDescription.CpuAccessFlags = CpuAccessFlags.Read;
+            Texture2DDescription depthDescription = description;
+            depthDescription.Format = Format.D24_UNorm_S8_UInt;
+            depthDescription.BindFlags = BindFlags.DepthStencil;
+            snapshotInProgress = true;
+            snapshotProgress = progress;
+            snapshotBitmap = new Bitmap(viewport.Width * splits, viewport.Height * splits, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            DepthStencilView screenDepth = depthStencilView;
+            lock (renderLock)
+            {
+                using (Texture2D target = new Texture2D(device, description))
+                using (Texture2D staging = new Texture2D(device, stagingDescription))
+                using (Texture2D depth = new Texture2D(device, depthDescription))
+                using (RenderTargetView targetView = new RenderTargetView(device, target))
+                using (DepthStencilView depthView = new DepthStencilView(device, depth))
+                {
+                    renderTargetView = targetView;
+                    depthStencilView = depthView;
+                    for (int y = 0; y < splits; y++)
+                        for (int x = 0; x < splits; x++)
+                        {
+                            Camera11 tile = camera.GetTile(x, y, splits);
+                            tile.Viewport = tileViewport;
+                            StartRender();
+                            if (preview)
+                                ClearViewport(tileViewport, previewViewBackColor);
+                            else
+                                DrawBackground(tileViewport);
+                            ApplyCamera(tile, true);
+                            RenderScene();
+                            StopRender();
+                            deviceContext.CopyResource(target, staging);
+                            CopyToSnapshot(staging, x * viewport.Width, y * viewport.Height, viewport.Width, viewport.Height);
+                            snapshotProgress?.Invoke((uint)(100 * (y * splits + x + 1) / (splits * splits)));
+                        }
+                    renderTargetView = screenTargetView;
+                    depthStencilView = screenDepth;
+                    renderCamera = null;
+                    deviceContext.OutputMerger.SetTargets(depthStencilView, renderTargetView);
+                }
+            }
+            Bitmap snapshot = snapshotBitmap;
+            snapshotBitmap = null;
+            snapshotInProgress = false;
+            return snapshot;
+        }
+
+        /// <summary>
+        /// Copies a width by height staging texture (BGRA, as the bitmap keeps it) row by row to
+        /// (x, y) of the snapshot.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void CopyToSnapshot(Texture2D staging, int x, int y, int width, int height)
+        {
+            DataBox box = deviceContext.MapSubresource(staging, 0, MapMode.Read, SharpDX.Direct3D11.MapFlags.None);
+            System.Drawing.Imaging.BitmapData data = snapshotBitmap.LockBits(new Rectangle(x, y, width, height), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            for (int row = 0; row < height; row++)
+                Utilities.CopyMemory(data.Scan0 + row * data.Stride, box.DataPointer + row * box.RowPitch, width * 4);
+            snapshotBitmap.UnlockBits(data);
+            deviceContext.UnmapSubresource(staging, 0);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1383,13 +1587,21 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void StartRender()
         {
-            return;
+            // Drawing goes to the view's own targets until StopRender.
+            if (!IsDeviceReady())
+                return;
+            deviceContext.OutputMerger.SetTargets(depthStencilView, renderTargetView);
+            renderStarted = true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void StopRender()
         {
-            return;
+            if (!renderStarted)
+                return;
+            renderStarted = false;
+            if (renderTargetView == screenTargetView)
+                swapChain.Present(1, PresentFlags.None);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1449,7 +1661,8 @@ namespace ValtaVel
         [SpecialName]
         private BasicMatrix GetWorldViewProjection()
         {
-            return ToBasicMatrix(ToMatrix(worldMatrix) * activeCamera.GetViewMatrix() * activeCamera.GetProjectionMatrix());
+            Camera11 camera = renderCamera ?? activeCamera;
+            return ToBasicMatrix(ToMatrix(worldMatrix) * camera.GetViewMatrix() * camera.GetProjectionMatrix());
         }
 
         public InputLayout LayoutColored
@@ -1504,6 +1717,7 @@ namespace ValtaVel
             set
             {
                 worldMatrix = value;
+                ApplyTransforms();
             }
         }
 
@@ -1610,13 +1824,32 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateConstantBuffer(bool force = false)
         {
-            return;
+            // The shaders read one matrix: the world-view-projection of the camera being drawn
+            // (none in screen space), transposed to columns.
+            if (!IsDeviceReady())
+                return;
+            Matrix worldViewProjection = screenSpace ? Matrix.Identity : Matrix.Transpose(ToMatrix(GetWorldViewProjection()));
+            if (!force && constantBuffer != null && worldViewProjection == lastWorldViewProjection)
+                return;
+            if (constantBuffer == null)
+                constantBuffer = new Buffer(device, Utilities.SizeOf<Matrix>(), ResourceUsage.Default, BindFlags.ConstantBuffer, CpuAccessFlags.None, ResourceOptionFlags.None, 0);
+            deviceContext.UpdateSubresource(ref worldViewProjection, constantBuffer);
+            deviceContext.VertexShader.SetConstantBuffer(0, constantBuffer);
+            lastWorldViewProjection = worldViewProjection;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateLightBuffer()
         {
-            return;
+            // The light shines along the view; w says whether lighting is on.
+            if (!IsDeviceReady())
+                return;
+            BasicVector z = GetScreenZAxis();
+            Vector4 light = new Vector4((float)z.x, (float)z.y, (float)z.z, LightingEnabled ? 1 : 0);
+            if (lightBuffer == null)
+                lightBuffer = new Buffer(device, Utilities.SizeOf<Vector4>(), ResourceUsage.Default, BindFlags.ConstantBuffer, CpuAccessFlags.None, ResourceOptionFlags.None, 0);
+            deviceContext.UpdateSubresource(ref light, lightBuffer);
+            deviceContext.PixelShader.SetConstantBuffer(1, lightBuffer);
         }
 
         public bool DisableRenderModeChange
@@ -1655,7 +1888,9 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void StartRenderConstantColor(bool force = false)
         {
-            return;
+            if (disableRenderModeChange && !force)
+                return;
+            SetConstantColorShaders();
         }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -1669,7 +1904,7 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                mainRender = value;
             }
         }
 
@@ -1684,14 +1919,17 @@ namespace ValtaVel
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                return;
+                tempRender = value;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ExecuteRenderPlan(RenderPlan plan)
         {
-            return;
+            if (plan == null)
+                return;
+            foreach (RenderedGeometry geometry in plan.Geometry)
+                geometry.Render();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1720,13 +1958,19 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SetConstantColorShaders()
         {
-            return;
+            if (deviceContext == null)
+                return;
+            deviceContext.InputAssembler.InputLayout = layoutConstantColor;
+            deviceContext.VertexShader.Set(constantColorVertexShader);
+            deviceContext.PixelShader.Set(constantColorPixelShader);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApplyTransforms()
         {
-            return;
+            // The device takes the world matrix as it changes.
+            if (renderStarted)
+                UpdateConstantBuffer();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1739,6 +1983,7 @@ namespace ValtaVel
         public void PopWorldMatrix()
         {
             worldMatrix = worldMatrixStack.Pop();
+            ApplyTransforms();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1792,6 +2037,7 @@ namespace ValtaVel
         public void MultWorldMatrix(ref BasicMatrix m)
         {
             worldMatrix = worldMatrix * m;
+            ApplyTransforms();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1803,19 +2049,31 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void LoadTexture(TextureHandle handle)
         {
-            return;
+            // Later textured triangles sample the handle's texture.
+            if (handle is Textures.D3DTextureHandle texture && texture.IsReady() && deviceContext != null)
+                deviceContext.PixelShader.SetShaderResource(0, texture.View);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void PreloadLargeTexture(GenericLargeTexture texture)
         {
-            return;
+            // The texture is kept until UnloadTextures; preloading it again only makes it the last.
+            if (largeTextures == null)
+                largeTextures = new List<GenericLargeTexture>();
+            if (!largeTextures.Contains(texture))
+                largeTextures.Add(texture);
+            currentLargeTexture = texture;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public TextureHandle BuildTexture(Imaging.EditableBitmap texture, float texelSize)
         {
-            return default(TextureHandle);
+            // The bitmap as a texture on the device, texelSize world units a pixel; without a
+            // device the handle keeps only the bitmap.
+            Textures.D3DTextureHandle handle = new Textures.D3DTextureHandle(texture, texelSize);
+            if (IsDeviceReady())
+                handle.Create(device);
+            return handle;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1827,7 +2085,7 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Render(BoundingBox boundingBox)
         {
-            return;
+            RenderBoundingBox(boundingBox, false);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1842,9 +2100,16 @@ namespace ValtaVel
                 vertices[3 * i + 1] = TexturedVertex(t[i].p1);
                 vertices[3 * i + 2] = TexturedVertex(t[i].p2);
             }
+            if (buildingGeometry != null)
+            {
+                foreach (TexturedTriangle triangle in t)
+                    AddTexturedTriangle(triangle);
+                return true;
+            }
             if (!CanRender() || vertices.Length == 0)
                 return false;
             StartRenderTextures();
+            ApplyTransforms();
             vertexBuffer?.Dispose();
             vertexBuffer = Buffer.Create(device, BindFlags.VertexBuffer, vertices);
             deviceContext.InputAssembler.PrimitiveTopology = PrimitiveTopology.TriangleList;
@@ -1875,7 +2140,13 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RenderBoundingBox(BoundingBox boundingBox, bool solid)
         {
-            return;
+            // The box's rectangle at its lower z: filled as two triangles, or its outline.
+            BasicPoint a = boundingBox.min, c = new BasicPoint(boundingBox.max.x, boundingBox.max.y, boundingBox.min.z);
+            BasicPoint b = new BasicPoint(c.x, a.y, a.z), d = new BasicPoint(a.x, c.y, a.z);
+            if (solid)
+                Render(new List<BasicTriangle> { new BasicTriangle(a, b, c), new BasicTriangle(a, c, d) });
+            else
+                Render(new List<BasicPoint> { a, b, c, d });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1933,7 +2204,35 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Render(BasicPoint location, string s, Font font, Color color, TextAnchor anchor)
         {
-            return;
+            // The text is drawn into a bitmap of its measured size, made a texture and drawn over
+            // its screen rectangle under no camera; nothing without a device ready, and text is
+            // not collected into built geometry.
+            if (!CanRender() || buildingGeometry != null || string.IsNullOrEmpty(s))
+                return;
+            Rectangle rect = GetStringRect(location, s, font, color, anchor);
+            Imaging.EditableBitmap text = new Imaging.EditableBitmap(rect.Width, rect.Height);
+            using (Graphics g = Graphics.FromImage(text.Bitmap))
+            {
+                g.Clear(Color.Transparent);
+                g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
+                using (SolidBrush brush = new SolidBrush(color))
+                    g.DrawString(s, font, brush, 0, 0);
+            }
+            using (Textures.D3DTextureHandle texture = (Textures.D3DTextureHandle)BuildTexture(text, 1))
+            {
+                float w = ClientSize.Width, h = ClientSize.Height;
+                BasicPoint topLeft = new BasicPoint(2f * rect.Left / w - 1, 1 - 2f * rect.Top / h), bottomRight = new BasicPoint(2f * rect.Right / w - 1, 1 - 2f * rect.Bottom / h);
+                TexturedPoint a = new TexturedPoint(topLeft, 0, 0), b = new TexturedPoint(new BasicPoint(bottomRight.x, topLeft.y), 1, 0);
+                TexturedPoint c = new TexturedPoint(bottomRight, 1, 1), d = new TexturedPoint(new BasicPoint(topLeft.x, bottomRight.y), 0, 1);
+                deviceContext.Rasterizer.SetViewport(0, 0, ClientSize.Width, ClientSize.Height);
+                screenSpace = true;
+                UpdateConstantBuffer(true);
+                StartRenderTextures();
+                LoadTexture(texture);
+                Render(new List<TexturedTriangle> { new TexturedTriangle(a, b, d), new TexturedTriangle(b, c, d) });
+                screenSpace = false;
+                ApplyCamera(renderCamera ?? activeCamera, true);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1970,6 +2269,9 @@ namespace ValtaVel
             return geometry;
         }
 
+        /// <summary>
+        /// A view draws at once, out of no shared buffer: it has no sub-render to give.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ISubRender GetSubRender()
         {
@@ -2079,6 +2381,7 @@ namespace ValtaVel
             if (!CanRender() || vertices.Length == 0)
                 return false;
             StartRenderColor();
+            ApplyTransforms();
             vertexBuffer?.Dispose();
             vertexBuffer = Buffer.Create(device, BindFlags.VertexBuffer, vertices);
             deviceContext.InputAssembler.PrimitiveTopology = topology;
@@ -2287,7 +2590,56 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void D3DWndProc(ref Message m)
         {
-            return;
+            // The window messages behind the view's events; a screen saver a handler cancels is
+            // not started. Everything goes on to the default handling.
+            const int WM_SIZE = 0x0005, WM_ACTIVATEAPP = 0x001C, WM_DISPLAYCHANGE = 0x007E, WM_SYSCOMMAND = 0x0112;
+            const int WM_POWERBROADCAST = 0x0218, WM_ENTERSIZEMOVE = 0x0231, WM_EXITSIZEMOVE = 0x0232;
+            const int PBT_APMSUSPEND = 4, PBT_APMRESUMESUSPEND = 7, SC_SCREENSAVE = 0xF140, SC_MONITORPOWER = 0xF170;
+            switch (m.Msg)
+            {
+                case WM_SIZE:
+                    if (!inSizeMove)
+                        UpdateWindowState();
+                    break;
+                case WM_ACTIVATEAPP:
+                    if (m.WParam != IntPtr.Zero)
+                        OnAppActivated(EventArgs.Empty);
+                    else
+                        OnAppDeactivated(EventArgs.Empty);
+                    break;
+                case WM_DISPLAYCHANGE:
+                    OnMonitorChanged(EventArgs.Empty);
+                    break;
+                case WM_SYSCOMMAND:
+                    int command = (int)((long)m.WParam & 0xFFF0);
+                    if (command == SC_SCREENSAVE || command == SC_MONITORPOWER)
+                    {
+                        CancelEventArgs e = new CancelEventArgs();
+                        OnScreensaver(e);
+                        if (e.Cancel)
+                        {
+                            m.Result = IntPtr.Zero;
+                            return;
+                        }
+                    }
+                    break;
+                case WM_POWERBROADCAST:
+                    if ((long)m.WParam == PBT_APMSUSPEND)
+                        OnSystemSuspend(EventArgs.Empty);
+                    else if ((long)m.WParam == PBT_APMRESUMESUSPEND)
+                        OnSystemResume(EventArgs.Empty);
+                    break;
+                case WM_ENTERSIZEMOVE:
+                    inSizeMove = true;
+                    OnPauseRendering(EventArgs.Empty);
+                    break;
+                case WM_EXITSIZEMOVE:
+                    inSizeMove = false;
+                    OnResumeRendering(EventArgs.Empty);
+                    HandleResize();
+                    break;
+            }
+            base.WndProc(ref m);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -2296,14 +2648,11 @@ namespace ValtaVel
             // The splitter stays at ViewTargetPercent of the width; each camera takes its viewport's
             // shape.
             splitPos = (int)(ClientSize.Width * viewTargetPercent);
-            nestCam.Viewport = GetNestViewport();
-            previewCam.Viewport = GetPreviewViewport();
-            foreach (Camera11 camera in new[] { nestCam, previewCam })
-            {
-                camera.Width = Math.Max(1, camera.Viewport.Width);
-                camera.Height = Math.Max(1, camera.Viewport.Height);
-                camera.AspectRatio = camera.Width / camera.Height;
-            }
+            UpdateCameras();
+            // While the user drags the window's edge the buffers keep their size; they take the
+            // new one when the drag ends.
+            if (!inSizeMove)
+                ResizeBuffers();
             if (lastClientSize != ClientSize)
                 OnUserResized(EventArgs.Empty);
             lastClientSize = ClientSize;
@@ -2326,13 +2675,16 @@ namespace ValtaVel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApplyCamera(Camera11 camera, bool force = false)
         {
-            return;
+            // The camera's viewport on the device and its view and projection in the shaders.
+            renderCamera = camera;
+            deviceContext.Rasterizer.SetViewport(camera.Viewport.X, camera.Viewport.Y, camera.Viewport.Width, camera.Viewport.Height);
+            UpdateConstantBuffer(force);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddTexturedTriangle(TexturedTriangle t)
         {
-            return;
+            buildingGeometry.AddTexturedTriangle(t);
         }
 
         /// <summary>

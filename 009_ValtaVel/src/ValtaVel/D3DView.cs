@@ -536,6 +536,15 @@ namespace ValtaVel
             return initialized;
         }
 
+        /// <summary>
+        /// The engine starts once the view has a window to draw in.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            InitializeEngine();
+        }
+
         bool _InitializeEngine()
         {
             direct3D = new Direct3D();
@@ -686,26 +695,82 @@ namespace ValtaVel
         {
         }
 
-        int VertexSize { get; }
+        /// <summary>
+        /// The pattern buffers hold coloured vertices.
+        /// </summary>
+        int VertexSize { get { return ColoredVertex.Size; } }
 
-        VertexFormat VertexFormatDefinition { get; }
+        VertexFormat VertexFormatDefinition { get { return ColoredVertex.Format; } }
 
-        VertexBuffer LineVertexBuffer { get; }
+        VertexBuffer LineVertexBuffer { get; set; }
 
+        /// <summary>
+        /// The three unit axes from the origin as a line list: x red, y green, z blue.
+        /// </summary>
         public void OnCreateVertexAxis()
         {
+            int x = Color.Red.ToArgb(), y = Color.Green.ToArgb(), z = Color.Blue.ToArgb();
+            axisVertexes?.Dispose();
+            axisVertexes = CreatePatternBuffer(new[]
+            {
+                new ColoredVertex(0, 0, 0, x), new ColoredVertex(1, 0, 0, x),
+                new ColoredVertex(0, 0, 0, y), new ColoredVertex(0, 1, 0, y),
+                new ColoredVertex(0, 0, 0, z), new ColoredVertex(0, 0, 1, z)
+            });
         }
 
+        /// <summary>
+        /// A cross of unit half-size about the origin as a line list, in white.
+        /// </summary>
         public void OnCreateVertexCross()
         {
+            int white = Color.White.ToArgb();
+            crossVertexes?.Dispose();
+            crossVertexes = CreatePatternBuffer(new[]
+            {
+                new ColoredVertex(-1, 0, 0, white), new ColoredVertex(1, 0, 0, white),
+                new ColoredVertex(0, -1, 0, white), new ColoredVertex(0, 1, 0, white)
+            });
         }
 
+        /// <summary>
+        /// The unit circle about the origin as a line list of 32 sides, in white.
+        /// </summary>
         public void OnCreateVertexCircle()
         {
+            int white = Color.White.ToArgb();
+            ColoredVertex[] vertices = new ColoredVertex[64];
+            for (int i = 0; i < 32; i++)
+            {
+                vertices[2 * i] = new ColoredVertex((float)Math.Cos(i * Math.PI / 16), (float)Math.Sin(i * Math.PI / 16), 0, white);
+                vertices[2 * i + 1] = new ColoredVertex((float)Math.Cos((i + 1) * Math.PI / 16), (float)Math.Sin((i + 1) * Math.PI / 16), 0, white);
+            }
+            circleVertexes?.Dispose();
+            circleVertexes = CreatePatternBuffer(vertices);
         }
 
+        /// <summary>
+        /// A unit line along x from the origin, in white.
+        /// </summary>
         void CreateSimpleLineVertexBufferPattern()
         {
+            int white = Color.White.ToArgb();
+            LineVertexBuffer?.Dispose();
+            LineVertexBuffer = CreatePatternBuffer(new[] { new ColoredVertex(0, 0, 0, white), new ColoredVertex(1, 0, 0, white) });
+        }
+
+        /// <summary>
+        /// The vertices in a vertex buffer on the device; none without a device.
+        /// </summary>
+        VertexBuffer CreatePatternBuffer(ColoredVertex[] vertices)
+        {
+            if (Device == null)
+                return null;
+            VertexBuffer buffer = new VertexBuffer(Device, vertices.Length * VertexSize, Usage.WriteOnly, VertexFormatDefinition, Pool.Managed);
+            DataStream stream = buffer.Lock(0, 0, LockFlags.None);
+            stream.WriteRange(vertices);
+            buffer.Unlock();
+            return buffer;
         }
 
         void CreateShovelVertexBufferPattern()
@@ -1484,6 +1549,7 @@ namespace ValtaVel
 
         void D3DView_KeyPress(object sender, KeyPressEventArgs e)
         {
+            // The view's keys are commands, taken on KeyDown (KeyCommand); typed characters are not.
         }
 
         void D3DView_KeyDown(object sender, KeyEventArgs e)
@@ -1506,21 +1572,32 @@ namespace ValtaVel
         public void KeyCommand(Keys code)
         {
             SlimDX.Direct3D9.Viewport v = activeCamera.Viewport;
+            KeyCommand(code, v.Width, v.Height, ForcePan, scale =>
+            {
+                activeCamera.Zoom(scale);
+                RaiseCameraModified();
+            });
+        }
+
+        /// <summary>
+        /// The key rule of both views for a view of width by height pixels: the arrow keys pan by
+        /// a tenth of the view, plus and minus zoom by 0.9 and its inverse.
+        /// </summary>
+        public static void KeyCommand(Keys code, int width, int height, Action<Point> pan, Action<float> zoom)
+        {
             switch (code)
             {
-                case Keys.Left: ForcePan(new Point(-v.Width / 10, 0)); break;
-                case Keys.Right: ForcePan(new Point(v.Width / 10, 0)); break;
-                case Keys.Up: ForcePan(new Point(0, -v.Height / 10)); break;
-                case Keys.Down: ForcePan(new Point(0, v.Height / 10)); break;
+                case Keys.Left: pan(new Point(-width / 10, 0)); break;
+                case Keys.Right: pan(new Point(width / 10, 0)); break;
+                case Keys.Up: pan(new Point(0, -height / 10)); break;
+                case Keys.Down: pan(new Point(0, height / 10)); break;
                 case Keys.Add:
                 case Keys.Oemplus:
-                    activeCamera.Zoom(0.9f);
-                    RaiseCameraModified();
+                    zoom(0.9f);
                     break;
                 case Keys.Subtract:
                 case Keys.OemMinus:
-                    activeCamera.Zoom(1 / 0.9f);
-                    RaiseCameraModified();
+                    zoom(1 / 0.9f);
                     break;
             }
         }
@@ -1599,12 +1676,78 @@ namespace ValtaVel
         }
 
         int snapshotQuality;
-        public int SnapshotQuality { get; }
+        public int SnapshotQuality { get { return snapshotQuality; } }
 
         public Bitmap GetPreviewSnapshot(SnapshotProgress progress, int quality)
         {
-            return default(Bitmap);
+            return GetSnapshot(previewCam, GetPreviewViewport(), previewBackColor, true, progress, quality);
         }
+
+        /// <summary>
+        /// A view drawn at quality times its viewport's size (1 or less: its own size), as quality by
+        /// quality tiles: each tile is drawn through the camera's tile into a render target of the
+        /// viewport's size and copied into its place, reporting the percent done after each. The
+        /// background is the view's colour where PreservceBackgroundColorForSnapshot says so, else
+        /// white (paper). Without a device there is no snapshot (null).
+        /// </summary>
+        Bitmap GetSnapshot(Camera camera, SlimDX.Direct3D9.Viewport viewport, Color backColor, bool lights, SnapshotProgress progress, int quality)
+        {
+            if (!initialized || Device == null || viewport.Width <= 0 || viewport.Height <= 0)
+                return null;
+            int splits = Math.Max(1, quality);
+            snapshotQuality = splits;
+            theSnapshotProgress = progress;
+            SlimDX.Direct3D9.Viewport tileViewport = new SlimDX.Direct3D9.Viewport { X = 0, Y = 0, Width = viewport.Width, Height = viewport.Height, MinZ = 0, MaxZ = 1 };
+            Color back = preserveBackgroundColorInSnapshot ? backColor : Color.White;
+            Bitmap snapshot = new Bitmap(viewport.Width * splits, viewport.Height * splits);
+            using (Texture texture = new Texture(Device, viewport.Width, viewport.Height, 1, Usage.RenderTarget, Format.A8R8G8B8, Pool.Default))
+            using (Surface surface = texture.GetSurfaceLevel(0))
+            using (Graphics graphics = Graphics.FromImage(snapshot))
+            {
+                Surface target = Device.GetRenderTarget(0);
+                Device.SetRenderTarget(0, surface);
+                for (int y = 0; y < splits; y++)
+                    for (int x = 0; x < splits; x++)
+                    {
+                        Camera tile = camera.GetTile(x, y, splits);
+                        Device.BeginScene();
+                        ClearViewport(tileViewport, back);
+                        if (lights)
+                            SetupLights();
+                        Device.SetTransform(TransformState.View, tile.GetViewMatrix());
+                        Device.SetTransform(TransformState.Projection, tile.GetProjectionMatrix());
+                        Render3D();
+                        Device.EndScene();
+                        CopySurface(surface, graphics, x * viewport.Width, y * viewport.Height, viewport.Width, viewport.Height);
+                        theSnapshotProgress?.Invoke((uint)(100 * (y * splits + x + 1) / (splits * splits)));
+                    }
+                Device.SetRenderTarget(0, target);
+            }
+            return snapshot;
+        }
+
+        /// <summary>
+        /// Copies a width by height surface to (x, y) of the graphics through the surface's DC.
+        /// </summary>
+        static void CopySurface(Surface surface, Graphics graphics, int x, int y, int width, int height)
+        {
+            IntPtr source = surface.GetDC();
+            IntPtr destination = graphics.GetHdc();
+            try
+            {
+                BitBlt(destination, x, y, width, height, source, 0, 0, SRCCOPY);
+            }
+            finally
+            {
+                graphics.ReleaseHdc(destination);
+                surface.ReleaseDC(source);
+            }
+        }
+
+        const int SRCCOPY = 0x00CC0020;
+
+        [DllImport("gdi32.dll")]
+        static extern bool BitBlt(IntPtr hdcDest, int xDest, int yDest, int width, int height, IntPtr hdcSource, int xSource, int ySource, int rop);
 
         public string Get3DGLB()
         {
@@ -1619,7 +1762,7 @@ namespace ValtaVel
 
         public Bitmap GetNestSnapshot(SnapshotProgress progress, int quality)
         {
-            return default(Bitmap);
+            return GetSnapshot(nestCam, GetNestViewport(), currentBackColor, false, progress, quality);
         }
 
         #endregion
@@ -1904,8 +2047,17 @@ namespace ValtaVel
             UpdateDeviceWorldMatrix(worldStack.Top);
         }
 
+        /// <summary>
+        /// The large texture built for the handle becomes the one textured triangles are drawn in,
+        /// from its first tile on.
+        /// </summary>
         public void LoadTexture(TextureHandle handle)
         {
+            LargeTexture texture = preloadedLargeTextures?.Find(t => t.PreloadedTexture == handle);
+            if (handle == null || texture == null)
+                return;
+            lastPreloadedLargeTexture = texture;
+            SetSubtexture(0);
         }
 
         List<RenderedGeometry> makeDrawList;
@@ -1920,9 +2072,20 @@ namespace ValtaVel
             lastPreloadedLargeTexture = texture;
         }
 
+        /// <summary>
+        /// The bitmap as a large texture on the device, preloaded, with texelSize world units a
+        /// pixel; the handle's ID is its place among the preloaded textures. Without a device the
+        /// handle has no texture (ID -1).
+        /// </summary>
         public TextureHandle BuildTexture(Imaging.EditableBitmap texture, float texelSize)
         {
-            return default(TextureHandle);
+            if (Device == null)
+                return new TextureHandle(-1, texture.Width, texture.Height, texelSize);
+            LargeTexture large = new LargeTexture(Device);
+            large.Load(texture, texelSize);
+            PreloadLargeTexture(large);
+            large.PreloadedTexture = new TextureHandle(preloadedLargeTextures.IndexOf(large), texture.Width, texture.Height, texelSize);
+            return large.PreloadedTexture;
         }
 
         public bool Render(TexturedTriangle t)
@@ -2152,6 +2315,9 @@ namespace ValtaVel
             return geometry;
         }
 
+        /// <summary>
+        /// A view draws at once, out of no shared buffer: it has no sub-render to give.
+        /// </summary>
         public ISubRender GetSubRender()
         {
             return default(ISubRender);
@@ -2203,6 +2369,10 @@ namespace ValtaVel
         void ReleaseResources()
         {
             DestroyRenderLayers();
+            foreach (VertexBuffer pattern in new[] { axisVertexes, crossVertexes, circleVertexes, LineVertexBuffer })
+                pattern?.Dispose();
+            axisVertexes = crossVertexes = circleVertexes = null;
+            LineVertexBuffer = null;
             Device?.Dispose();
             Device = null;
             direct3D?.Dispose();
