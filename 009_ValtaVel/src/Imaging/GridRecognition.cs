@@ -85,6 +85,10 @@ namespace Imaging
 			this.scannerDotRects = new List<Rectangle>(5000);
 			isScanner = scanner;
 
+			// the corners are searched in the whole working image
+			_scopeTopLeft = new PointF(0, 0);
+			_scopeBottomRight = new PointF(workingImage.Width - 1, workingImage.Height - 1);
+
 			if (!deferCornerDetection)
 				FindCorners();
 			else
@@ -110,8 +114,54 @@ namespace Imaging
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		void BestEffortScanLines(Point start, out PointF corner, out int count)
 		{
+			// lines across the scope's diagonal move in from the start corner; the dots the first
+			// line to touch any crosses are counted and the first is the corner (two at once leave
+			// the corner undecided)
 			corner = PointF.Empty;
 			count = 0;
+			int sx = start.X <= (_scopeTopLeft.X + _scopeBottomRight.X) / 2 ? 1 : -1;
+			int sy = start.Y <= (_scopeTopLeft.Y + _scopeBottomRight.Y) / 2 ? 1 : -1;
+			int reach = (int)(_scopeBottomRight.X - _scopeTopLeft.X + _scopeBottomRight.Y - _scopeTopLeft.Y) / 2;
+			var found = new List<Rectangle>();
+			for (int k = 0; k <= reach && found.Count == 0 && !cancelRequested; ++k)
+			{
+				for (int i = 0; i <= k; ++i)
+				{
+					int x = start.X + sx * i, y = start.Y + sy * (k - i);
+					if (!InScope(x, y) || !IsBright(x, y) || found.Any(r => Rectangle.Inflate(r, 1, 1).Contains(x, y)))
+						continue;
+					PointF centre = DotCentre(x, y, out Rectangle rect);
+					if (found.Count == 0)
+						corner = centre;
+					found.Add(rect);
+				}
+			}
+			count = found.Count;
+		}
+
+		bool InScope(float x, float y) => x >= _scopeTopLeft.X && y >= _scopeTopLeft.Y && x <= _scopeBottomRight.X && y <= _scopeBottomRight.Y;
+
+		bool IsBright(int x, int y) => workingImage.ContainsPoint(x, y) && workingImage.NPixelIntensity((uint)x, (uint)y) >= 0.5;
+
+		/// <summary>
+		/// The centre of the dot holding the bright pixel (x, y): its extents across and along
+		/// the image axes, measured again from their middles until they settle.
+		/// </summary>
+		PointF DotCentre(int x, int y, out Rectangle rect)
+		{
+			rect = Rectangle.Empty;
+			for (int pass = 0; pass < 3; ++pass)
+			{
+				int left = x, right = x, top = y, bottom = y;
+				while (IsBright(left - 1, y)) --left;
+				while (IsBright(right + 1, y)) ++right;
+				x = (left + right) / 2;
+				while (IsBright(x, top - 1)) --top;
+				while (IsBright(x, bottom + 1)) ++bottom;
+				y = (top + bottom) / 2;
+				rect = new Rectangle(left, top, right - left + 1, bottom - top + 1);
+			}
+			return new PointF(rect.X + (rect.Width - 1) / 2f, rect.Y + (rect.Height - 1) / 2f);
 		}
 
 		/// <summary>
@@ -120,6 +170,27 @@ namespace Imaging
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		void FixCoordinateSystem(int scopeX, PointF start, PointF end, BasicVector direction, PointF[] points)
 		{
+			// the dots between two corners give the pixels of one pitch along that side: with a
+			// known pitch, the pixel size across (a side along x) or down (along y)
+			var dots = new List<PointF>();
+			var rects = new List<Rectangle>();
+			ScanDotsOnLine(new BasicLine(start.ToBasicPoint(), end.ToBasicPoint()), dots, rects, false, true, -1, 50);
+			scannerDots.AddRange(dots);
+			scannerDotRects.AddRange(rects);
+			if (dots.Count < 2 || dotPitch == null)
+				return;
+
+			double pixels = MeasureScopeOffsetFromCorner(dots[0], dots[dots.Count - 1]) / (dots.Count - 1);
+			double size = dotPitch.value / pixels;
+			bool across = Math.Abs(direction.X) >= Math.Abs(direction.Y);
+			if (across)
+			{
+				TopLeftPixelScale = new MillimetersPerPixel(size, size);
+				pixelScale = new MillimetersPerPixel(size, pixelScale?.MillimetersPerPixelY ?? size);
+			}
+			else
+				pixelScale = new MillimetersPerPixel(pixelScale?.MillimetersPerPixelX ?? size, size);
+			RaisePropertyChanged(nameof(PixelScale));
 		}
 
 		/// <summary>
@@ -128,6 +199,13 @@ namespace Imaging
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		void FindSingleRowCorner(int scopeX, PointF start, PointF end, BasicVector direction, PointF[] points)
 		{
+			// one row: the first dot from the top along the left side is both left corners, and
+			// the right corners are the top right one
+			var dots = new List<PointF>();
+			ScanDotsOnLine(new BasicLine(start.ToBasicPoint(), end.ToBasicPoint()), dots, new List<Rectangle>());
+			if (dots.Count > 0)
+				points[0] = points[3] = dots[0];
+			points[2] = points[1];
 		}
 
 		/// <summary>
@@ -243,9 +321,19 @@ namespace Imaging
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		void ApproximateMissingPoint(out PointF first, out PointF second, out int count)
 		{
+			// rows of the scope from the top: the first to cross dots gives its first two dots
+			// and how many it crosses
 			first = PointF.Empty;
 			second = PointF.Empty;
 			count = 0;
+			var dots = new List<PointF>();
+			for (float y = _scopeTopLeft.Y; y <= _scopeBottomRight.Y && dots.Count == 0 && !cancelRequested; ++y)
+				ScanDotsOnLine(new BasicLine(new BasicPoint(_scopeTopLeft.X, y), new BasicPoint(_scopeBottomRight.X, y)), dots, new List<Rectangle>());
+			count = dots.Count;
+			if (count > 0)
+				first = dots[0];
+			if (count > 1)
+				second = dots[1];
 		}
 
 		/// <summary>
@@ -262,6 +350,18 @@ namespace Imaging
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		void ScanToGridBoundary(ref int countToGridBoundary, uint dotWidth, uint dotHeight, SumTableGrayscale integral, ref PointF pt, uint xOffset, uint yOffset)
 		{
+			const int maxIterations = 1000;
+			var step = new PointF(xOffset, yOffset);
+			for (int i = 0; i < maxIterations && !cancelRequested; ++i)
+			{
+				if (!InScope(pt.X, pt.Y) || pt.X + dotWidth > integral.Width || pt.Y + dotHeight > integral.Height)
+					return;
+				// a window mostly bright is a dot: the grid starts here
+				if (integral.HistogramRect((uint)pt.X, (uint)pt.Y, dotWidth, dotHeight) >= 128)
+					return;
+				pt = new PointF(pt.X + step.X, pt.Y + step.Y);
+				++countToGridBoundary;
+			}
 		}
 
 		/// <summary>
@@ -303,12 +403,49 @@ namespace Imaging
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		PointF ApproximateMissingPoint(int scopeX, PointF start, ref BasicVector direction, bool reverse = false, double tolerance = 0.4)
 		{
-			return new PointF();
+			// one step of direction (one pitch) from start, backwards with reverse; a dot within
+			// tolerance of a step from there is the point, and the direction follows it
+			BasicVector step = reverse ? -direction : direction;
+			var guess = new PointF((float)(start.X + step.X), (float)(start.Y + step.Y));
+			int radius = (int)Math.Ceiling(step.Length * tolerance);
+			for (int r = 0; r <= radius; ++r)
+				for (int dy = -r; dy <= r; ++dy)
+					for (int dx = -r; dx <= r; ++dx)
+					{
+						int x = (int)Math.Round(guess.X) + dx, y = (int)Math.Round(guess.Y) + dy;
+						if (Math.Max(Math.Abs(dx), Math.Abs(dy)) != r || !IsBright(x, y))
+							continue;
+						PointF dot = DotCentre(x, y, out Rectangle _);
+						var found = new BasicVector(start, dot);
+						direction = reverse ? -found : found;
+						return dot;
+					}
+			return guess;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		static void SortDotList(List<PointF> dots)
 		{
+			// rows from the top (a new row where y jumps by more than half the pitch, the least
+			// distance between two dots), each row from the left
+			if (dots.Count < 2)
+				return;
+			double pitch = double.MaxValue;
+			for (int i = 0; i < dots.Count; ++i)
+				for (int j = i + 1; j < dots.Count; ++j)
+					pitch = Math.Min(pitch, MeasureScopeOffsetFromCorner(dots[i], dots[j]));
+			dots.Sort((a, b) => a.Y.CompareTo(b.Y));
+			double rowGap = pitch / 2;
+			var rows = new List<List<PointF>> { new List<PointF> { dots[0] } };
+			for (int i = 1; i < dots.Count; ++i)
+			{
+				if (dots[i].Y - dots[i - 1].Y > rowGap)
+					rows.Add(new List<PointF>());
+				rows[rows.Count - 1].Add(dots[i]);
+			}
+			dots.Clear();
+			foreach (var row in rows)
+				dots.AddRange(row.OrderBy(p => p.X));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -333,7 +470,7 @@ namespace Imaging
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ScanDotsOnLine(BasicLine scanLine, List<PointF> foundPoints, List<Rectangle> foundRects, bool addLineStartEnd = false, bool insertMissingGuesses = false, int targetSize = -1, double targetSizeTolerancePercent = -1)
 		{
-			bool Bright(int x, int y) => workingImage.ContainsPoint(x, y) && workingImage.NPixelIntensity((uint)x, (uint)y) >= 0.5;
+			Func<int, int, bool> Bright = IsBright;
 
 			// each run of bright pixels the line crosses is a dot; its extent is measured across
 			// and along the image axes from the middle of the run

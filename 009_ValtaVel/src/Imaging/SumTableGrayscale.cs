@@ -81,11 +81,48 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PrecalculateParallel(EditableBitmap source, CalvoTia.MultiPercentDone progress)
         {
+            // each row's running sums first, then each column adds the rows above it
+            System.Threading.Tasks.Parallel.For(0, (int)Height, y =>
+            {
+                double rowSum = 0;
+                for (uint x = 0; x < Width; ++x)
+                    sums[GetPosition((uint)y, x)] = (rowSum += source.NPixelIntensity(x, (uint)y));
+            });
+            progress?.SetPercentageDone(50);
+            System.Threading.Tasks.Parallel.For(0, (int)Width, x =>
+            {
+                for (uint y = 1; y < Height; ++y)
+                    sums[GetPosition(y, (uint)x)] += sums[GetPosition(y - 1, (uint)x)];
+            });
+            progress?.SetPercentageDone(100);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PrecalculateSequential(EditableBitmap source)
         {
+            // precalculate first row
+            {
+                // The first row has nothing above it, so each entry is just the running sum along
+                // the row.
+                double rowSum = sums[0] = source.NPixelIntensity(0, 0);
+                for (uint index = 1, x = 1; x < Width; ++x, ++index)
+                    sums[index] = (rowSum += source.NPixelIntensity(x, 0));
+            }
+
+            // & precalculate rest of everything: the row's running sum on the entry above
+            for (uint y = 1; y < Height; ++y)
+            {
+                double rowSum = 0;
+                double[] iLook = sums;
+                for (uint x = 0; x < Width; ++x)
+                {
+                    iLook[GetPosition(y, x)] =
+                    (
+                        (rowSum += source.NPixelIntensity(x, y)) +
+                        iLook[GetPosition(y - 1, x)]
+                    );
+                }
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -98,32 +135,11 @@ namespace Imaging
             Width = source.width;
             Height = source.height;
 
-
-            // precalculate first row
-            {
-                // The first row has nothing above it, so each entry is just the running sum along
-                // the row.
-                double rowSum = sums[0] = source.NPixelIntensity(0, 0);
-                for (uint index = 1, x = 1; x < Width; ++x, ++index)
-                    sums[index] = (rowSum += source.NPixelIntensity(x, 0));
-            }
-
-            // & precalculate rest of everything
-            for (uint y = 1; y < Height; ++y)
-            {
-                // The first column of each later row adds only the entry above it, because nothing
-                // lies to its left.
-                double rowSum = sums[GetPosition(y, 0)] = source.NPixelIntensity(0, y) + sums[GetPosition(y - 1, 0)];
-                double[] iLook = sums;
-                for (uint x = 1; x < Width; ++x)
-                {
-                    iLook[GetPosition(y, x)] =
-                    (
-                        source.NPixelIntensity(x, y) +
-                        (rowSum += iLook[GetPosition(y - 1, x)])
-                    );
-                }
-            }
+            // large images are summed on several threads
+            if (Width * Height >= 1 << 20)
+                PrecalculateParallel(source, null);
+            else
+                PrecalculateSequential(source);
         }
     }
 }

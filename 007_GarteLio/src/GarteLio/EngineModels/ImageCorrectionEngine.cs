@@ -353,7 +353,15 @@ namespace GarteLio.EngineModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool CheckCropArea(EditableBitmap image, float progress, CancellationToken token)
         {
-            return true;
+            // The image already lies within its crop marks when the conditioning range is the
+            // whole image, or (crop mask ignored) when there are not four target points to crop to.
+            token.ThrowIfCancellationRequested();
+            ReportStatus("Checking the crop area...", image, progress);
+            if (calibration.IgnoreCropPhotoMask)
+                return CalibrationData2.AddTargetPoints.Count < 4;
+            var area = CalibrationData2.RangeOutsideSlabConditioningTarget;
+            return area.TopLeft.X <= 0 && area.TopLeft.Y <= 0 && area.TopRight.X >= 1 && area.TopRight.Y <= 0
+                && area.BottomRight.X >= 1 && area.BottomRight.Y >= 1 && area.BottomLeft.X <= 0 && area.BottomLeft.Y >= 1;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,0 +1,54 @@
+using System.Drawing;
+using GarviZo.Unit;
+using Imaging;
+using Xunit;
+
+namespace Desktop.Tests
+{
+    public class ImagingCornerAndFilterRulesTests
+    {
+        // white 5x5 dots, 4 across and 3 down at a 20-pixel pitch, their centres from (42, 32)
+        private static EditableBitmap DotGrid()
+        {
+            var bitmap = new Bitmap(200, 150);
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.Clear(Color.Black);
+                for (int row = 0; row < 3; ++row)
+                    for (int column = 0; column < 4; ++column)
+                        graphics.FillRectangle(Brushes.White, 40 + 20 * column, 30 + 20 * row, 5, 5);
+            }
+            return new EditableBitmap(bitmap);
+        }
+
+        [Fact]
+        public void GridCornersAreTheDotsNearestTheImageCornersAndThePitchGivesThePixelSize()
+        {
+            var grid = new GridRecognition(DotGrid(), new Millimeter(5), true, false);
+            grid.FindCorners().Wait();
+
+            Assert.Equal(new[] { new PointF(42, 32), new PointF(102, 32), new PointF(102, 72), new PointF(42, 72) }, grid.Corners);
+            Assert.Equal(0.25, grid.PixelScale.MillimetersPerPixelX, 3);
+            Assert.Equal(0.25, grid.PixelScale.MillimetersPerPixelY, 3);
+            Assert.False(grid.FindingCorners);
+
+            // a single row keeps the first dot from the top as both left corners
+            grid = new GridRecognition(DotGrid(), new Millimeter(5), true, false) { IsSingleRow = true };
+            grid.FindCorners().Wait();
+            Assert.Equal(grid.Corners[0], grid.Corners[3]);
+            Assert.Equal(new PointF(42, 32), grid.Corners[0]);
+            Assert.Equal(grid.Corners[1], grid.Corners[2]);
+        }
+
+        [Fact]
+        public void TheGreySumTableAveragesAnyRectangle()
+        {
+            var image = new EditableBitmap(3, 3);
+            image.Fill(Color.White);
+            image.SetPixel(0, 0, Color.Black);
+            var grey = new SumTableGrayscale(image);
+            Assert.Equal(255, grey.HistogramRect(1, 1, 2, 2));
+            Assert.Equal(227, grey.HistogramRect(0, 0, 3, 3));     // 8/9 of 255
+        }
+    }
+}
