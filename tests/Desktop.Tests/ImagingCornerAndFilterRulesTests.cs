@@ -50,5 +50,24 @@ namespace Desktop.Tests
             Assert.Equal(255, grey.HistogramRect(1, 1, 2, 2));
             Assert.Equal(227, grey.HistogramRect(0, 0, 3, 3));     // 8/9 of 255
         }
+    
+        [Fact]
+        public void AnArUcoMarkerIsASquareDarkAreaWithLightCellsInside()
+        {
+            var bitmap = new Bitmap(200, 120);
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.Clear(Color.White);
+                graphics.FillRectangle(Brushes.Black, 20, 20, 40, 40);     // the marker, one light cell
+                graphics.FillRectangle(Brushes.White, 35, 35, 10, 10);
+                graphics.FillRectangle(Brushes.Black, 100, 20, 30, 30);    // solid: no cells
+                graphics.FillRectangle(Brushes.Black, 100, 80, 90, 20);    // too long for its height
+                graphics.FillRectangle(Brushes.Black, 5, 100, 6, 6);       // too small
+            }
+            var image = new EditableBitmap(bitmap);
+
+            Assert.Equal(new[] { new PointF(39.5f, 39.5f) }, ArUcoFiducialTargetDetect.Search(image));
+            Assert.Equal(new[] { new PointF(19.75f, 19.75f) }, ArUcoFiducialTargetDetect.Search(image, new ValtaVel.MillimetersPerPixel(0.5)));
+        }
     }
 }

@@ -34,6 +34,8 @@ namespace Imaging
 
         private bool dispose = false;
 
+        private MillimetersPerPixel pixelScale;
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ArUcoFiducialTargetDetect(EditableBitmap source, MillimetersPerPixel pixelScaleEstimate = null)
             : this(new BitImage(source), null, pixelScaleEstimate)
@@ -47,24 +49,64 @@ namespace Imaging
         {
             original = source;
             sum = sumTable ?? new SumTable(source);
+            pixelScale = pixelScaleEstimate;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public List<PointF> Search()
         {
-            return null;
+            return ScalePoints(SearchTestImage());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private List<PointF> ScalePoints(List<PointF> res)
         {
-            return null;
+            // with a pixel scale estimate the centres are given in millimetres
+            if (pixelScale == null || pixelScale.IsZero)
+                return res;
+            return res.ConvertAll(p => new PointF((float)(p.X * pixelScale.MillimetersPerPixelX), (float)(p.Y * pixelScale.MillimetersPerPixelY)));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private List<PointF> SearchTestImage()
         {
-            return null;
+            // A marker is a dark area at least searchWidth pixels across whose sides differ by
+            // no more than maxHeightWidthRatio percent, with a dark border all round (at most a
+            // tenth of its outer ring light) and light cells inside; its centre is its box's.
+            var res = new List<PointF>();
+            int width = original.width, height = original.height;
+            var seen = new bool[width * height];
+            var queue = new Queue<int>();
+            for (int start = 0; start < seen.Length; ++start)
+            {
+                if (seen[start] || original.pixels[start])
+                    continue;
+                int left = width, top = height, right = -1, bottom = -1;
+                seen[start] = true;
+                queue.Enqueue(start);
+                while (queue.Count > 0)
+                {
+                    int i = queue.Dequeue(), x = i % width, y = i / width;
+                    left = Math.Min(left, x); right = Math.Max(right, x);
+                    top = Math.Min(top, y); bottom = Math.Max(bottom, y);
+                    foreach (int n in new[] { x > 0 ? i - 1 : -1, x < width - 1 ? i + 1 : -1, y > 0 ? i - width : -1, y < height - 1 ? i + width : -1 })
+                        if (n >= 0 && !seen[n] && !original.pixels[n])
+                        {
+                            seen[n] = true;
+                            queue.Enqueue(n);
+                        }
+                }
+                int w = right - left + 1, h = bottom - top + 1;
+                if (Math.Min(w, h) < searchWidth || (Math.Max(w, h) - Math.Min(w, h)) * 100 > Math.Min(w, h) * maxHeightWidthRatio)
+                    continue;
+                int band = Math.Max(1, Math.Min(w, h) / 8);
+                int ring = sum.Count(left, top, w, h) - sum.Count(left + band, top + band, w - 2 * band, h - 2 * band);
+                int ringArea = w * h - (w - 2 * band) * (h - 2 * band);
+                if (ring * 10 > ringArea || sum.Count(left + band, top + band, w - 2 * band, h - 2 * band) == 0)
+                    continue;
+                res.Add(new PointF(left + (w - 1) / 2f, top + (h - 1) / 2f));
+            }
+            return res;
         }
 
         /// <summary>
