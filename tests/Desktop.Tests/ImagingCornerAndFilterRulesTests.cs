@@ -69,5 +69,22 @@ namespace Desktop.Tests
             Assert.Equal(new[] { new PointF(39.5f, 39.5f) }, ArUcoFiducialTargetDetect.Search(image));
             Assert.Equal(new[] { new PointF(19.75f, 19.75f) }, ArUcoFiducialTargetDetect.Search(image, new ValtaVel.MillimetersPerPixel(0.5)));
         }
+    
+        [Fact]
+        public void AJpegOverItsDiskSizeTakesTheHighestQualityThatFits()
+        {
+            var noise = new EditableBitmap(120, 120);
+            var random = new System.Random(4);
+            for (int y = 0; y < 120; y++)
+                for (int x = 0; x < 120; x++)
+                    noise.SetPixel(x, y, Color.FromArgb(random.Next(256), random.Next(256), random.Next(256)));
+            long best = ImageOptimizer.FromBitmap(noise, 100, int.MaxValue).DiskSize;
+
+            var optimizer = ImageOptimizer.FromBitmap(noise, 100, best / 2);
+            optimizer.Quality = 99;
+            Assert.InRange(optimizer.DiskSize, 1, best / 2);
+            Assert.InRange(optimizer.Quality, 1, 99);
+            Assert.Equal(ImageOptimizer.Dependency.MaxDiskSize, optimizer.InitDependency);
+        }
     }
 }

@@ -1041,23 +1041,45 @@ namespace Imaging
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		bool StuffQualityToDiskSize(long diskSize)
 		{
-			return false;
+			// binary search for the highest quality whose encoding fits; none fitting leaves 0
+			int low = 0, high = (quality < 0 || quality > 100 ? 100 : quality) - 1;
+			bool fits = Encode(0).Length <= diskSize;
+			quality = 0;
+			while (low <= high)
+			{
+				int mid = (low + high) / 2;
+				if (Encode(mid).Length <= diskSize)
+				{
+					fits = true;
+					quality = mid;
+					low = mid + 1;
+				}
+				else
+					high = mid - 1;
+			}
+			return fits;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		void ApplyEncodedResult()
 		{
+			RaisePropertyChanged(nameof(Optimized));
+			RaisePropertyChanged(nameof(DiskSize));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		float GetCompressionRatio()
 		{
-			return 0;
+			// the source's pixel bytes to the encoded bytes; 0 before an encoding
+			return diskSize == 0 || source == null ? 0 : (float)source.Width * source.Height * source.BytesPerPixel / diskSize;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		void ResetEncodedResult()
 		{
+			encodedResult?.Dispose();
+			encodedResult = null;
+			diskSize = 0;
 		}
 
 		// Update the quality to match maxEncodedDiskSize based on binary search of encoded results and quality
@@ -1071,6 +1093,11 @@ namespace Imaging
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		void UpdateQualityForDiskSize()
 		{
+			if (source != null && maxDiskSize > 0 && IsJpeg)
+			{
+				StuffQualityToDiskSize(maxDiskSize);
+				RaisePropertyChanged(nameof(Quality));
+			}
 		}
 
         #endregion --- Setup code for changing quality/diskSize/etc to satisfy optimizer ---

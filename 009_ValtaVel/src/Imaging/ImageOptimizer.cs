@@ -50,34 +50,14 @@ namespace Imaging
 		/// </summary>
 		void UpdateEncodedResult(bool fitDiskSize = true, bool notify = true)
 		{
-			encodedResult?.Dispose();
-			encodedResult = null;
-			diskSize = 0;
+			ResetEncodedResult();
 			if (source != null)
 			{
-				int q = quality < 0 || quality > 100 ? 100 : quality;
-				byte[] encoded = Encode(q);
+				byte[] encoded = Encode(quality < 0 || quality > 100 ? 100 : quality);
 				if (fitDiskSize && maxDiskSize > 0 && encoded.Length > maxDiskSize && IsJpeg)
 				{
-					// binary search for the highest quality whose encoding fits
-					int low = 0, high = q - 1;
-					byte[] best = Encode(0);
-					q = 0;
-					while (low <= high)
-					{
-						int mid = (low + high) / 2;
-						byte[] trial = Encode(mid);
-						if (trial.Length <= maxDiskSize)
-						{
-							best = trial;
-							q = mid;
-							low = mid + 1;
-						}
-						else
-							high = mid - 1;
-					}
-					encoded = best;
-					quality = q;
+					StuffQualityToDiskSize(maxDiskSize);
+					encoded = Encode(quality);
 					if (notify)
 						RaisePropertyChanged(nameof(Quality));
 				}
@@ -85,10 +65,7 @@ namespace Imaging
 				diskSize = encoded.Length;
 			}
 			if (notify)
-			{
-				RaisePropertyChanged(nameof(Optimized));
-				RaisePropertyChanged(nameof(DiskSize));
-			}
+				ApplyEncodedResult();
 		}
 
 		bool IsJpeg => imageFormat == null || imageFormat.Guid == ImageFormat.Jpeg.Guid;
