@@ -75,7 +75,41 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         private string GetKernelSource()
         {
-            return null;
+            // The device's three kernels, on RGBA bytes and one byte of mask a pixel: deltaE is
+            // DeltaEMaskGenerator's rule per pixel, median keeps a pixel on where most of its
+            // (2 radius + 1) square is on, blur is the box blur of radius.
+            return @"
+float lin(uchar v) { float c = v / 255.0f; return c <= 0.04045f ? c / 12.92f : pow((c + 0.055f) / 1.055f, 2.4f); }
+float f(float t) { return t > 216.0f / 24389.0f ? cbrt(t) : (24389.0f / 27.0f * t + 16.0f) / 116.0f; }
+float3 lab(__global const uchar* p) {
+    float r = lin(p[0]), g = lin(p[1]), b = lin(p[2]);
+    float fx = f((0.4124564f * r + 0.3575761f * g + 0.1804375f * b) / 0.95047f);
+    float fy = f(0.2126729f * r + 0.7151522f * g + 0.0721750f * b);
+    float fz = f((0.0193339f * r + 0.1191920f * g + 0.9503041f * b) / 1.08883f);
+    return (float3)(116.0f * fy - 16.0f, 500.0f * (fx - fy), 200.0f * (fy - fz));
+}
+__kernel void deltaE(__global const uchar* reference, float referenceOffset, __global const uchar* target, float targetOffset,
+                     float threshold, int rejectShadows, float shadowSensitivity, __global uchar* mask) {
+    int i = get_global_id(0);
+    float3 l0 = lab(reference + 4 * i), l1 = lab(target + 4 * i);
+    float dl = l1.x + targetOffset - (l0.x + referenceOffset), chroma = hypot(l1.y - l0.y, l1.z - l0.z);
+    int on = sqrt(dl * dl + chroma * chroma) > threshold;
+    if (on && rejectShadows && dl < 0 && chroma * shadowSensitivity < threshold) on = 0;
+    mask[i] = on;
+}
+__kernel void median(__global const uchar* mask, int width, int height, int radius, __global uchar* result) {
+    int x = get_global_id(0), y = get_global_id(1), on = 0, count = 0;
+    for (int ny = max(0, y - radius); ny <= min(height - 1, y + radius); ny++)
+        for (int nx = max(0, x - radius); nx <= min(width - 1, x + radius); nx++) { count++; on += mask[ny * width + nx]; }
+    result[y * width + x] = 2 * on > count;
+}
+__kernel void blur(__global const uchar* image, int width, int height, int radius, __global uchar* result) {
+    int x = get_global_id(0), y = get_global_id(1), count = 0;
+    uint4 sum = 0;
+    for (int ny = max(0, y - radius); ny <= min(height - 1, y + radius); ny++)
+        for (int nx = max(0, x - radius); nx <= min(width - 1, x + radius); nx++) { count++; sum += convert_uint4(vload4(ny * width + nx, image)); }
+    vstore4(convert_uchar4(sum / count), y * width + x, result);
+}";
         }
 
         /// <summary>

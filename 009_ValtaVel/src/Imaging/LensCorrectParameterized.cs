@@ -96,7 +96,24 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static EditableBitmap CorrectDepthDistortion(EditableBitmap bmp, BasicMatrix rectfication, Grid grid, Calibration.UpdateStatus statusFunc)
         {
-            return null;
+            // Each corrected pixel is rectified by the matrix, and then takes the source pixel the
+            // grid says that place was photographed at; progress is reported row by row.
+            var result = new EditableBitmap(bmp.Width, bmp.Height, bmp.PixelFormat);
+            result.Fill(Color.White);
+            for (int y = 0; y < bmp.Height; y++)
+            {
+                for (int x = 0; x < bmp.Width; x++)
+                {
+                    BasicPoint rectified = rectfication.Transform(new BasicPoint(x, y));
+                    float sx = (float)rectified.X, sy = (float)rectified.Y;
+                    grid.GetUncorrectedLocation(ref sx, ref sy);
+                    int ix = (int)Math.Round(sx), iy = (int)Math.Round(sy);
+                    if (bmp.ContainsPoint(ix, iy))
+                        result.SetPixel(x, y, bmp.GetPixel(ix, iy));
+                }
+                statusFunc?.Invoke(100 * (y + 1) / bmp.Height, result, "Correcting depth distortion");
+            }
+            return result;
         }
     }
 }
