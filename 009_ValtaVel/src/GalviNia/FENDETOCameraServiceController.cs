@@ -225,14 +225,41 @@ namespace GalviNia
             }
         }
 
+        /// <summary>
+        /// The service client is open (and, when forced, answers a ping); without one nothing
+        /// can be asked of the camera.
+        /// </summary>
         private bool LocalConnectionValid(bool force)
         {
-            return true;
+            if (Service == null || Service.State != CommunicationState.Opened)
+                return false;
+            if (!force)
+                return true;
+            try
+            {
+                return PingHost(_hostname) && Service.PingService();
+            }
+            catch (CommunicationException)
+            {
+                return false;
+            }
+            catch (TimeoutException)
+            {
+                return false;
+            }
         }
 
         private bool PingHost(string host)
         {
-            return true;
+            try
+            {
+                using (var ping = new System.Net.NetworkInformation.Ping())
+                    return ping.Send(host, 1000).Status == System.Net.NetworkInformation.IPStatus.Success;
+            }
+            catch (System.Net.NetworkInformation.PingException)
+            {
+                return false;
+            }
         }
 
         /// <summary>
@@ -297,7 +324,7 @@ namespace GalviNia
 
         public bool CaptureDepthInfo(bool enabled)
         {
-            return true;
+            return LocalConnectionValid(false) && Service.CaptureDepthInfo(enabled);
         }
 
         /// <summary>
@@ -305,7 +332,7 @@ namespace GalviNia
         /// </summary>
         public bool FindNetworkCameras()
         {
-            return true;
+            return LocalConnectionValid(false) && Service.FindNetworkCameras();
         }
 
         /// <summary>
@@ -331,7 +358,11 @@ namespace GalviNia
         /// <returns>success</returns>
         public bool TakePhoto(bool raw)
         {
-            return true;
+            // the photo comes back through OnPhotoAvailable once the service has taken it
+            if (photoInProgress || !LocalConnectionValid(true))
+                return false;
+            photoInProgress = Service.TakePhoto(raw);
+            return photoInProgress;
         }
 
         public static void GetTemperatureTint(string whiteBalance, int tintShiftPoints, int temperatureShiftPoints, out int temperature, out int tint)
@@ -351,17 +382,28 @@ namespace GalviNia
 
         public bool TakeDepthCapture()
         {
-            return true;
+            return LocalConnectionValid(true) && Service.TakeDepthCapture();
         }
 
         private Bitmap SKBitmapToBitmap(SKBitmap map)
         {
-            return null;
+            using (SKData data = map.Encode(SKEncodedImageFormat.Png, 100))
+            using (var stream = new MemoryStream(data.ToArray()))
+                return new Bitmap(stream);
         }
 
+        /// <summary>
+        /// The value of key="value" in the photo's text metadata, or null.
+        /// </summary>
         private static string GetAttribute(byte[] data, string key)
         {
-            return null;
+            string text = System.Text.Encoding.ASCII.GetString(data);
+            int start = text.IndexOf(key + "=\"", StringComparison.Ordinal);
+            if (start < 0)
+                return null;
+            start += key.Length + 2;
+            int end = text.IndexOf('"', start);
+            return end < 0 ? null : text.Substring(start, end - start);
         }
 
         /// <summary>

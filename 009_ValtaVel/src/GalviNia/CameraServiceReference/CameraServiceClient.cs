@@ -10,5 +10,25 @@ namespace GalviNia.CameraServiceReference {
         public CameraServiceClient(System.ServiceModel.InstanceContext callbackInstance, System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(callbackInstance, binding, remoteAddress) {
         }
+        
+        public bool PingService() {
+            return base.Channel.PingService();
+        }
+        
+        public bool CaptureDepthInfo(bool enabled) {
+            return base.Channel.CaptureDepthInfo(enabled);
+        }
+        
+        public bool TakePhoto(bool raw) {
+            return base.Channel.TakePhoto(raw);
+        }
+        
+        public bool TakeDepthCapture() {
+            return base.Channel.TakeDepthCapture();
+        }
+        
+        public bool FindNetworkCameras() {
+            return base.Channel.FindNetworkCameras();
+        }
     }
 }
