@@ -86,5 +86,30 @@ namespace Desktop.Tests
             Assert.InRange(optimizer.Quality, 1, 99);
             Assert.Equal(ImageOptimizer.Dependency.MaxDiskSize, optimizer.InitDependency);
         }
+    
+        [Fact]
+        public void A12BitImageReadsATiffOfSeparatePlanes()
+        {
+            string path = System.IO.Path.GetTempFileName();
+            using (var tiff = BitMiracle.LibTiff.Classic.Tiff.Open(path, "w"))
+            {
+                tiff.SetField(BitMiracle.LibTiff.Classic.TiffTag.IMAGEWIDTH, 2);
+                tiff.SetField(BitMiracle.LibTiff.Classic.TiffTag.IMAGELENGTH, 1);
+                tiff.SetField(BitMiracle.LibTiff.Classic.TiffTag.SAMPLESPERPIXEL, 3);
+                tiff.SetField(BitMiracle.LibTiff.Classic.TiffTag.BITSPERSAMPLE, 8);
+                tiff.SetField(BitMiracle.LibTiff.Classic.TiffTag.PHOTOMETRIC, BitMiracle.LibTiff.Classic.Photometric.RGB);
+                tiff.SetField(BitMiracle.LibTiff.Classic.TiffTag.PLANARCONFIG, BitMiracle.LibTiff.Classic.PlanarConfig.SEPARATE);
+                tiff.SetField(BitMiracle.LibTiff.Classic.TiffTag.ROWSPERSTRIP, 1);
+                tiff.WriteScanline(new byte[] { 255, 0 }, 0, 0);
+                tiff.WriteScanline(new byte[] { 0, 128 }, 0, 1);
+                tiff.WriteScanline(new byte[] { 16, 32 }, 0, 2);
+            }
+            Image12 image = Image12.LoadFromTiff(path);
+            System.IO.File.Delete(path);
+
+            Assert.Equal(new ushort[] { 4080, 0 }, image.Red);
+            Assert.Equal(new ushort[] { 0, 2048 }, image.Green);
+            Assert.Equal(new ushort[] { 256, 512 }, image.Blue);
+        }
     }
 }

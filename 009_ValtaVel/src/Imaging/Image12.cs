@@ -52,8 +52,8 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static Image12 LoadFromTiff(MemoryStream stream)
         {
-            // RGB (or grey) TIFFs of 8 or 16 bits a sample, channels interleaved; each sample is
-            // brought to 12 bits.
+            // RGB (or grey) TIFFs of 8 or 16 bits a sample, channels interleaved or in separate
+            // planes; each sample is brought to 12 bits.
             using (BitMiracle_Tiff tiff = BitMiracle_Tiff.ClientOpen("memory", "r", stream, new TiffStream()))
             {
                 int width = tiff.GetField(TiffTag.IMAGEWIDTH)[0].ToInt();
@@ -61,6 +61,13 @@ namespace Imaging
                 int bits = tiff.GetField(TiffTag.BITSPERSAMPLE)?[0].ToInt() ?? 8;
                 int samples = tiff.GetField(TiffTag.SAMPLESPERPIXEL)?[0].ToInt() ?? 1;
                 var image = new Image12(width, height);
+                if (tiff.GetField(TiffTag.PLANARCONFIG)?[0].ToInt() == (int)PlanarConfig.SEPARATE)
+                {
+                    for (int s = 0; s < 3; s++)
+                        for (int y = 0; y < height; y++)
+                            ReadSample(tiff, image, System.Math.Min(s, samples - 1), y, s, bits);
+                    return image;
+                }
                 var row = new byte[tiff.ScanlineSize()];
                 for (int y = 0; y < height; y++)
                 {
@@ -70,7 +77,7 @@ namespace Imaging
                         ushort Sample(int channel)
                         {
                             int index = x * samples + System.Math.Min(channel, samples - 1);
-                            return bits == 16 ? (ushort)(BitConverter.ToUInt16(row, index * 2) >> 4) : (ushort)(row[index] << 4);
+                            return ToTwelveBits(row, index, bits);
                         }
                         image.SetPixel(x, y, Sample(0), Sample(1), Sample(2));
                     }
@@ -82,6 +89,15 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void LoadSample(BitMiracle_Tiff tiff, Image12 image, int s, int yoff, int x)
         {
+            ReadSample(tiff, image, s, yoff, x, 16);
+        }
+
+        /// <summary>
+        /// The index-th sample of a row of 8- or 16-bit samples, in 12 bits.
+        /// </summary>
+        private static ushort ToTwelveBits(byte[] row, int index, int bitDepth)
+        {
+            return bitDepth == 16 ? (ushort)(BitConverter.ToUInt16(row, index * 2) >> 4) : (ushort)(row[index] << 4);
         }
 
         /// <summary>
@@ -91,6 +107,13 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ReadSample(BitMiracle_Tiff tiff, Image12 image, int s, int yoff, int x, int bitDepth)
         {
+            // row yoff of the TIFF's sample plane s becomes the image's channel x (0 red, 1 green,
+            // 2 blue)
+            var row = new byte[tiff.ScanlineSize()];
+            tiff.ReadScanline(row, yoff, (short)s);
+            ushort[] plane = x == 0 ? image.Red : x == 1 ? image.Green : image.Blue;
+            for (int column = 0; column < image.Width; column++)
+                plane[yoff * image.Width + column] = ToTwelveBits(row, column, bitDepth);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
