@@ -111,5 +111,34 @@ namespace Desktop.Tests
             Assert.Equal(new ushort[] { 0, 2048 }, image.Green);
             Assert.Equal(new ushort[] { 256, 512 }, image.Blue);
         }
+    
+        [Fact]
+        public void APreconditioningPhotoIsCroppedOnlyWhenItsConditioningRangeLeavesPartOfItOutside()
+        {
+            int CorrectedWidth()
+            {
+                var photo = new Bitmap(400, 200);
+                photo.SetResolution(200, 200);
+                var calibration = new GarteLio.CalibrationData2(null, GarteLio.CalibrationData2.Stages.Stage0) { FileType = GarteLio.SlabFileType.Preconditioning };
+                using (var engine = new GarteLio.EngineModels.ImageCorrectionEngine(new EditableBitmap(photo), calibration, false, false))
+                    return engine.StartCorrection().Result.Width;
+            }
+
+            Assert.Equal(200, CorrectedWidth());
+            var whole = GarteLio.CalibrationData2.RangeOutsideSlabConditioningTarget;
+            try
+            {
+                GarteLio.CalibrationData2.RangeOutsideSlabConditioningTarget = new GarteLio.CalibrationData2.TargetArea
+                {
+                    TopLeft = new GarviZo.BasicPoint(0.25, 0.25), TopRight = new GarviZo.BasicPoint(0.75, 0.25),
+                    BottomRight = new GarviZo.BasicPoint(0.75, 0.75), BottomLeft = new GarviZo.BasicPoint(0.25, 0.75)
+                };
+                Assert.InRange(CorrectedWidth(), 1, 199);
+            }
+            finally
+            {
+                GarteLio.CalibrationData2.RangeOutsideSlabConditioningTarget = whole;
+            }
+        }
     }
 }
