@@ -85,6 +85,16 @@ namespace Desktop.Tests
             Assert.InRange(optimizer.DiskSize, 1, best / 2);
             Assert.InRange(optimizer.Quality, 1, 99);
             Assert.Equal(ImageOptimizer.Dependency.MaxDiskSize, optimizer.InitDependency);
+
+            // limited in size: the longer side at most the width given, then small enough to fit
+            optimizer = ImageOptimizer.FromBitmap(noise, 90, 0);
+            optimizer.Width = 50;
+            optimizer.JPGSizeLimited = true;
+            Assert.Equal(50, optimizer.Optimized.Width);
+            optimizer.MaxDiskSize = 1500;
+            optimizer.Quality = 80;
+            Assert.InRange(optimizer.Optimized.Width, 1, 49);
+            Assert.InRange(optimizer.DiskSize, 1, 1500);
         }
     
         [Fact]

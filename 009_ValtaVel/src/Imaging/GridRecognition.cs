@@ -1013,18 +1013,68 @@ namespace Imaging
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void UpdateDimension(int dimension, int quality)
 		{
+			// a change of under one percent of the present longer side makes no difference
+			if (resizedSource != null && encodedResult != null)
+			{
+				int present = Math.Max(resizedSource.Width, resizedSource.Height);
+				if (Math.Abs(dimension - present) * 100 < present)
+					return;
+			}
+			EncodeSize(dimension, quality, 0, true);
+			ApplyEncodedResult();
 		}
 
+		/// <summary>
+		/// The encoded size of the source scaled so that its longer side is dimension (never
+		/// enlarged) at the quality; with preserve the scaled source and its encoding become the
+		/// result.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		long EncodeSize(int dimension, int quality, int port, bool preserve = false)
 		{
-			return 0L;
+			double scale = Math.Min(1.0, dimension / (double)Math.Max(source.Width, source.Height));
+			int w = Math.Max(1, (int)Math.Round(source.Width * scale)), h = Math.Max(1, (int)Math.Round(source.Height * scale));
+			var scaled = new Bitmap(w, h);
+			using (var graphics = Graphics.FromImage(scaled))
+			using (var original = source.ToBitmap())
+				graphics.DrawImage(original, 0, 0, w, h);
+			var resized = new EditableBitmap(scaled);
+			byte[] encoded = Encode(quality, resized);
+			if (preserve)
+			{
+				resizedSource?.Dispose();
+				resizedSource = resized;
+				ResetEncodedResult();
+				encodedResult = new EditableBitmap(encoded);
+				diskSize = encoded.Length;
+				width = w;
+				height = h;
+			}
+			else
+				resized.Dispose();
+			return encoded.Length;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		bool SetupDimensionResult(IteratedRange iter, CancellationTokenSource cts)
 		{
-			return false;
+			// binary search for the largest dimension of the range whose encoding fits the disk size
+			long low = Math.Min(iter.first, iter.last), high = Math.Max(iter.first, iter.last), best = low;
+			while (low <= high)
+			{
+				if (cts.IsCancellationRequested)
+					return false;
+				long mid = (low + high) / 2;
+				if (EncodeSize((int)mid, quality < 0 ? 100 : quality, 0) <= maxDiskSize)
+				{
+					best = mid;
+					low = mid + 1;
+				}
+				else
+					high = mid - 1;
+			}
+			UpdateDimension((int)best, quality < 0 ? 100 : quality);
+			return true;
 		}
 
 		// Sets up the encoded result both when the maxDiskSize != 0 (and byte dimension is approximated), then then quality is stuffed to match the desired disk size
@@ -1032,7 +1082,19 @@ namespace Imaging
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		bool SetupEncodedResult(IteratedRange iter, CancellationTokenSource cts)
 		{
-			return false;
+			if (maxDiskSize != 0)
+			{
+				if (!SetupDimensionResult(iter, cts))
+					return false;
+				if (diskSize > maxDiskSize)
+				{
+					StuffQualityToDiskSize(maxDiskSize);
+					EncodeSize(Math.Max(width, height), quality, 0, true);
+				}
+			}
+			else
+				UpdateDimension((int)Math.Max(iter.first, iter.last), quality < 0 ? 100 : quality);
+			return !cts.IsCancellationRequested;
 		}
 
 		// Stuffs the quality until the encoded size is within a threshold of the desired disk size

@@ -44,14 +44,24 @@ namespace Imaging
 
 		/// <summary>
 		/// Encodes Source (as JPEG unless ImageFormat names another format) into Optimized and
-		/// DiskSize. With fitDiskSize and a MaxDiskSize set, the JPEG quality is first lowered to
-		/// the highest that fits MaxDiskSize. With notify, PropertyChanged is raised for the
-		/// changed results.
+		/// DiskSize; with JPGSizeLimited, scaled down to MaxEncodedDiskSize pixels and fitting
+		/// MaxDiskSize when one is set. With fitDiskSize and a MaxDiskSize set, the JPEG quality
+		/// is first lowered to the highest that fits MaxDiskSize. With notify, PropertyChanged is
+		/// raised for the changed results.
 		/// </summary>
 		void UpdateEncodedResult(bool fitDiskSize = true, bool notify = true)
 		{
 			ResetEncodedResult();
-			if (source != null)
+			resizedSource?.Dispose();
+			resizedSource = null;
+			// limited in size, the JPEG's longer side is at most MaxEncodedDiskSize pixels
+			if (source != null && jpgSizeLimited && maxEncodedDiskSize > 0 && IsJpeg)
+			{
+				SetupEncodedResult(new CalvoTia.IteratedRange(1, (uint)maxEncodedDiskSize), new System.Threading.CancellationTokenSource());
+				if (notify)
+					RaisePropertyChanged(nameof(Quality));
+			}
+			else if (source != null)
 			{
 				byte[] encoded = Encode(quality < 0 || quality > 100 ? 100 : quality);
 				if (fitDiskSize && maxDiskSize > 0 && encoded.Length > maxDiskSize && IsJpeg)
@@ -70,10 +80,10 @@ namespace Imaging
 
 		bool IsJpeg => imageFormat == null || imageFormat.Guid == ImageFormat.Jpeg.Guid;
 
-		byte[] Encode(int jpegQuality)
+		byte[] Encode(int jpegQuality, EditableBitmap image = null)
 		{
 			using (var stream = new MemoryStream())
-			using (var copy = source.ToBitmap())
+			using (var copy = (image ?? resizedSource ?? source).ToBitmap())
 			{
 				if (IsJpeg)
 				{
