@@ -1086,11 +1086,7 @@ namespace Imaging
 			{
 				if (!SetupDimensionResult(iter, cts))
 					return false;
-				if (diskSize > maxDiskSize)
-				{
-					StuffQualityToDiskSize(maxDiskSize);
-					EncodeSize(Math.Max(width, height), quality, 0, true);
-				}
+				UpdateQualityForEncodedSize();
 			}
 			else
 				UpdateDimension((int)Math.Max(iter.first, iter.last), quality < 0 ? 100 : quality);
@@ -1148,6 +1144,12 @@ namespace Imaging
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		void UpdateQualityForEncodedSize()
 		{
+			// the size-limited encoding still over the disk size is encoded again at the highest
+			// quality that fits
+			if (resizedSource == null || maxDiskSize <= 0 || diskSize <= maxDiskSize)
+				return;
+			StuffQualityToDiskSize(maxDiskSize);
+			EncodeSize(Math.Max(width, height), quality, 0, true);
 		}
 
 		// Update the quality to match maxDiskSize ~= diskSize, using a binary search for 
