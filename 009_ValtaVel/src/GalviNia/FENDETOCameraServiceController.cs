@@ -377,7 +377,16 @@ namespace GalviNia
         /// <returns>success</returns>
         public bool TakePhoto(string forcedFile, string whiteBalance, int tintShiftPoints, int temperatureShiftPoints)
         {
-            return true;
+            // the white balance and its shift (amber-blue for temperature, green-magenta for
+            // tint) are set on the camera before the shot
+            if (photoInProgress || !LocalConnectionValid(true))
+                return false;
+            if (!string.IsNullOrEmpty(whiteBalance) && !Service.SetWhiteBalance(whiteBalance))
+                return false;
+            if (!Service.SetWBShift(temperatureShiftPoints, tintShiftPoints))
+                return false;
+            photoInProgress = Service.TakePhoto(false);
+            return photoInProgress;
         }
 
         public bool TakeDepthCapture()

@@ -30,5 +30,13 @@ namespace GalviNia.CameraServiceReference {
         public bool FindNetworkCameras() {
             return base.Channel.FindNetworkCameras();
         }
+        
+        public bool SetWhiteBalance(string whiteBalance) {
+            return base.Channel.SetWhiteBalance(whiteBalance);
+        }
+        
+        public bool SetWBShift(int ab, int gm) {
+            return base.Channel.SetWBShift(ab, gm);
+        }
     }
 }
