@@ -75,6 +75,8 @@ namespace GalviNia
 
         private void GetPhotoAvailable(Bitmap bitmap, ForcedEXIFData forced, string camera, ref bool capture)
         {
+            // the shot is over: another may be taken
+            photoInProgress = false;
             if (OnPhotoAvailable != null)
             {
                 // The ternary yields FocusFail unchanged. The sampled value is whatever the flag
