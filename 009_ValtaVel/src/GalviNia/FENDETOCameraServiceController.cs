@@ -75,6 +75,8 @@ namespace GalviNia
 
         private void GetPhotoAvailable(Bitmap bitmap, ForcedEXIFData forced, string camera, ref bool capture)
         {
+            // the shot is over: another may be taken
+            photoInProgress = false;
             if (OnPhotoAvailable != null)
             {
                 // The ternary yields FocusFail unchanged. The sampled value is whatever the flag
@@ -225,14 +227,41 @@ namespace GalviNia
             }
         }
 
+        /// <summary>
+        /// The service client is open (and, when forced, answers a ping); without one nothing
+        /// can be asked of the camera.
+        /// </summary>
         private bool LocalConnectionValid(bool force)
         {
-            return true;
+            if (Service == null || Service.State != CommunicationState.Opened)
+                return false;
+            if (!force)
+                return true;
+            try
+            {
+                return PingHost(_hostname) && Service.PingService();
+            }
+            catch (CommunicationException)
+            {
+                return false;
+            }
+            catch (TimeoutException)
+            {
+                return false;
+            }
         }
 
         private bool PingHost(string host)
         {
-            return true;
+            try
+            {
+                using (var ping = new System.Net.NetworkInformation.Ping())
+                    return ping.Send(host, 1000).Status == System.Net.NetworkInformation.IPStatus.Success;
+            }
+            catch (System.Net.NetworkInformation.PingException)
+            {
+                return false;
+            }
         }
 
         /// <summary>
@@ -297,7 +326,7 @@ namespace GalviNia
 
         public bool CaptureDepthInfo(bool enabled)
         {
-            return true;
+            return LocalConnectionValid(false) && Service.CaptureDepthInfo(enabled);
         }
 
         /// <summary>
@@ -305,7 +334,7 @@ namespace GalviNia
         /// </summary>
         public bool FindNetworkCameras()
         {
-            return true;
+            return LocalConnectionValid(false) && Service.FindNetworkCameras();
         }
 
         /// <summary>
@@ -331,7 +360,11 @@ namespace GalviNia
         /// <returns>success</returns>
         public bool TakePhoto(bool raw)
         {
-            return true;
+            // the photo comes back through OnPhotoAvailable once the service has taken it
+            if (photoInProgress || !LocalConnectionValid(true))
+                return false;
+            photoInProgress = Service.TakePhoto(raw);
+            return photoInProgress;
         }
 
         public static void GetTemperatureTint(string whiteBalance, int tintShiftPoints, int temperatureShiftPoints, out int temperature, out int tint)
@@ -346,22 +379,42 @@ namespace GalviNia
         /// <returns>success</returns>
         public bool TakePhoto(string forcedFile, string whiteBalance, int tintShiftPoints, int temperatureShiftPoints)
         {
-            return true;
+            // the white balance and its shift (amber-blue for temperature, green-magenta for
+            // tint) are set on the camera before the shot
+            if (photoInProgress || !LocalConnectionValid(true))
+                return false;
+            if (!string.IsNullOrEmpty(whiteBalance) && !Service.SetWhiteBalance(whiteBalance))
+                return false;
+            if (!Service.SetWBShift(temperatureShiftPoints, tintShiftPoints))
+                return false;
+            photoInProgress = Service.TakePhoto(false);
+            return photoInProgress;
         }
 
         public bool TakeDepthCapture()
         {
-            return true;
+            return LocalConnectionValid(true) && Service.TakeDepthCapture();
         }
 
         private Bitmap SKBitmapToBitmap(SKBitmap map)
         {
-            return null;
+            using (SKData data = map.Encode(SKEncodedImageFormat.Png, 100))
+            using (var stream = new MemoryStream(data.ToArray()))
+                return new Bitmap(stream);
         }
 
+        /// <summary>
+        /// The value of key="value" in the photo's text metadata, or null.
+        /// </summary>
         private static string GetAttribute(byte[] data, string key)
         {
-            return null;
+            string text = System.Text.Encoding.ASCII.GetString(data);
+            int start = text.IndexOf(key + "=\"", StringComparison.Ordinal);
+            if (start < 0)
+                return null;
+            start += key.Length + 2;
+            int end = text.IndexOf('"', start);
+            return end < 0 ? null : text.Substring(start, end - start);
         }
 
         /// <summary>

@@ -44,40 +44,30 @@ namespace Imaging
 
 		/// <summary>
 		/// Encodes Source (as JPEG unless ImageFormat names another format) into Optimized and
-		/// DiskSize. With fitDiskSize and a MaxDiskSize set, the JPEG quality is first lowered to
-		/// the highest that fits MaxDiskSize. With notify, PropertyChanged is raised for the
-		/// changed results.
+		/// DiskSize; with JPGSizeLimited, scaled down to MaxEncodedDiskSize pixels and fitting
+		/// MaxDiskSize when one is set. With fitDiskSize and a MaxDiskSize set, the JPEG quality
+		/// is first lowered to the highest that fits MaxDiskSize. With notify, PropertyChanged is
+		/// raised for the changed results.
 		/// </summary>
 		void UpdateEncodedResult(bool fitDiskSize = true, bool notify = true)
 		{
-			encodedResult?.Dispose();
-			encodedResult = null;
-			diskSize = 0;
-			if (source != null)
+			ResetEncodedResult();
+			resizedSource?.Dispose();
+			resizedSource = null;
+			// limited in size, the JPEG's longer side is at most MaxEncodedDiskSize pixels
+			if (source != null && jpgSizeLimited && maxEncodedDiskSize > 0 && IsJpeg)
 			{
-				int q = quality < 0 || quality > 100 ? 100 : quality;
-				byte[] encoded = Encode(q);
+				SetupEncodedResult(new CalvoTia.IteratedRange(1, (uint)maxEncodedDiskSize), new System.Threading.CancellationTokenSource());
+				if (notify)
+					RaisePropertyChanged(nameof(Quality));
+			}
+			else if (source != null)
+			{
+				byte[] encoded = Encode(quality < 0 || quality > 100 ? 100 : quality);
 				if (fitDiskSize && maxDiskSize > 0 && encoded.Length > maxDiskSize && IsJpeg)
 				{
-					// binary search for the highest quality whose encoding fits
-					int low = 0, high = q - 1;
-					byte[] best = Encode(0);
-					q = 0;
-					while (low <= high)
-					{
-						int mid = (low + high) / 2;
-						byte[] trial = Encode(mid);
-						if (trial.Length <= maxDiskSize)
-						{
-							best = trial;
-							q = mid;
-							low = mid + 1;
-						}
-						else
-							high = mid - 1;
-					}
-					encoded = best;
-					quality = q;
+					StuffQualityToDiskSize(maxDiskSize);
+					encoded = Encode(quality);
 					if (notify)
 						RaisePropertyChanged(nameof(Quality));
 				}
@@ -85,18 +75,15 @@ namespace Imaging
 				diskSize = encoded.Length;
 			}
 			if (notify)
-			{
-				RaisePropertyChanged(nameof(Optimized));
-				RaisePropertyChanged(nameof(DiskSize));
-			}
+				ApplyEncodedResult();
 		}
 
 		bool IsJpeg => imageFormat == null || imageFormat.Guid == ImageFormat.Jpeg.Guid;
 
-		byte[] Encode(int jpegQuality)
+		byte[] Encode(int jpegQuality, EditableBitmap image = null)
 		{
 			using (var stream = new MemoryStream())
-			using (var copy = source.ToBitmap())
+			using (var copy = (image ?? resizedSource ?? source).ToBitmap())
 			{
 				if (IsJpeg)
 				{
