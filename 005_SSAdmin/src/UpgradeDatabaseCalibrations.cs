@@ -290,15 +290,14 @@ namespace SSAdmin
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Security", "CA2100:ReviewSqlQueriesForSecurityVulnerabilities")]
         static public void UpgradeToCompressed(MessageForm statusForm) {
-            // A job is compressed once all its items' layout files are written again; a nest file
-            // that several items name is written once.
+            // A job is compressed once all its items' layout files are written again.
             string connectionString = PublicSettings.CurrentConnection.ConnectionString;
             using (ServiceContracts.GallevanDBDataContext database = new ServiceContracts.GallevanDBDataContext(connectionString))
             using (SQLConnectionOpener opener = new SQLConnectionOpener(connectionString)) {
                 upgradeProgress = 0;
                 foreach (IGrouping<Guid, KeyValuePair<GarteLio.GallevanDatabase.JobItem, string>> job in JobItemLayoutFiles(database).GroupBy(item => item.Key.JobUID)) {
                     foreach (KeyValuePair<GarteLio.GallevanDatabase.JobItem, string> item in job) {
-                        if (!File.Exists(item.Value) || GetJobItemsWithNestFileIDCount(opener.SqlCon, item.Key.JobItemID) > 1) {
+                        if (!File.Exists(item.Value)) {
                             continue;
                         }
                         using (TelneVex.NestFile nestFile = RestoreLayout(item.Value)) {
