@@ -33,16 +33,15 @@ namespace SSAdmin
                     oldSets.Add(new CalibrationSetOld { Name = Path.GetFileName(file), CameraType = nameParts[3], DepthInches = depth });
                 }
             }
-            List<MachinePhotostationMatch> matchList = new List<MachinePhotostationMatch>();
+            // Each set goes to the photostations matched for its own camera; a new set is added to
+            // what the photostation already has.
             using (SQLConnectionOpener conn = new SQLConnectionOpener(connection.ConnectionString)) {
-                foreach (CalibrationSetOld oldSet in oldSets) {
-                    UpgradeMachinePhotostationMatchSet(conn, matchList, oldSet);
+                for (int i = 0; i < oldSets.Count; i++) {
+                    UpgradeDatabaseJobs.ShowProgress(form, "Upgrading calibration " + (i + 1) + " of " + oldSets.Count + ": " + oldSets[i].Name);
+                    List<MachinePhotostationMatch> matchList = new List<MachinePhotostationMatch>();
+                    UpgradeMachinePhotostationMatchSet(conn, matchList, oldSets[i]);
+                    CreateCalibrationSetFromOldSet(matchList, matchList.Select(match => match.Name).ToList(), oldSets[i], false);
                 }
-            }
-            List<string> machineNames = matchList.Select(match => match.Name).ToList();
-            for (int i = 0; i < oldSets.Count; i++) {
-                UpgradeDatabaseJobs.ShowProgress(form, "Upgrading calibration " + (i + 1) + " of " + oldSets.Count + ": " + oldSets[i].Name);
-                CreateCalibrationSetFromOldSet(matchList, machineNames, oldSets[i], false);
             }
         }
         /// <summary>
