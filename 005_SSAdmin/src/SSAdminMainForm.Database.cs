@@ -47,12 +47,14 @@ namespace SSAdmin
 		}
 
 		/// <summary>
-		/// The parameters for setting up or upgrading a connection's database, with SSAdmin's data
-		/// moves handed to the upgrade: layouts into the database, compressed jobs and the
-		/// calibrations. Nothing in SSAdmin starts a setup or upgrade yet.
+		/// The parameters for setting up or upgrading the current connection's database (the one
+		/// the data moves work on), with SSAdmin's data moves handed to the upgrade: layouts into
+		/// the database, compressed jobs and the calibrations. Nothing in SSAdmin starts a setup or
+		/// upgrade yet.
 		/// </summary>
-		internal static ServiceContracts.GallevanDBDataContext.DBSetupAndUpgradeParameters CreateUpgradeParameters(ServiceContracts.GallevanDBDataContext.ConnectionParameters connection)
+		internal static ServiceContracts.GallevanDBDataContext.DBSetupAndUpgradeParameters CreateUpgradeParameters()
 		{
+			ServiceContracts.GallevanDBDataContext.ConnectionParameters connection = PublicSettings.CurrentConnection;
 			ServiceContracts.GallevanDBDataContext.DBSetupAndUpgradeParameters parameters = new ServiceContracts.GallevanDBDataContext.DBSetupAndUpgradeParameters(connection.ConnectionString, null, connection.CreateFileHelper(), connection.SlabDataDir);
 			parameters.UpgradeLayoutsToDatabase = UpgradeDatabaseJobs.UpgradeMoveLayoutsToDatabase;
 			parameters.UpgradeToCompressed = UpgradeDatabaseJobs.UpgradeToCompressed;
