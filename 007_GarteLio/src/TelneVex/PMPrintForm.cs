@@ -195,6 +195,9 @@ namespace TelneVex
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void btnOk_EnabledChanged(object sender, EventArgs e)
 		{
+			// OK follows UpdateOkButton's rule only: an enable from elsewhere is taken back.
+			if (btnOk.Enabled != okButtonEnabled)
+				btnOk.Enabled = okButtonEnabled;
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -379,6 +382,7 @@ namespace TelneVex
 			sliderStoneQuantity.ValueChanged += (sender, value) => sliderStoneQuantity_ValueChanged(sender, value, 1);
 			checkBoxSelected.CheckedChanged += checkBoxSelected_CheckedChanged;
 			btnOk.Click += OKButton_Click;
+			btnOk.EnabledChanged += btnOk_EnabledChanged;
 			closeButton.Click += CancelButton_Click;
 
 			qtyGroupBox.Controls.Add(labelFromTo);
