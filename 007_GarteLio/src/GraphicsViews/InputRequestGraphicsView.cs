@@ -7,6 +7,7 @@ using RenveNex;
 using FenreLor;
 using PelleVio;
 using System.Windows;
+using System.Linq;
 using QuantumBitDesigns.Core;
 
 namespace GraphicsViews
@@ -19,8 +20,13 @@ namespace GraphicsViews
     {
         private Panel grid;
 
+        /// <summary>
+        /// The boxes stand on a canvas of their own until a panel is given.
+        /// </summary>
         private void InitializeView()
         {
+            if (grid == null)
+                grid = new Canvas();
         }
 
         /// <summary>
@@ -69,22 +75,66 @@ namespace GraphicsViews
         {
             // Clear previous controls.
             ClearInputBoxes();
+            if (viewModel == null)
+                return;
+            InitializeView();
+            // A request the user answers gets a box to type in; a read-only one shows its value.
+            foreach (InputRequest request in viewModel.InputRequests)
+            {
+                if (request.ReadOnly)
+                {
+                    grid.Children.Add(new LabelUnits2 { Value = request.ResponseDimension, Tag = request });
+                    continue;
+                }
+                TextBoxUnits2 box = new TextBoxUnits2 { Value = request.ResponseDimension, Tag = request };
+                box.ValueChanged += InputBox_Changed;
+                grid.Children.Add(box);
+            }
+            LayoutInputBoxes();
         }
         private void ClearInputBoxes()
         {
+            if (grid == null)
+                return;
+            foreach (UIElement child in new System.Collections.Generic.List<UIElement>(grid.Children.OfType<UIElement>()))
+            {
+                if (child is TextBoxUnits2 tb)
+                    RemoveTextBox(tb);
+                else if (child is LabelUnits2 label)
+                    RemoveLabel(label);
+            }
         }
+        /// <summary>
+        /// The boxes stand one under the other, in the order of the requests.
+        /// </summary>
         private void LayoutInputBoxes()
         {
+            double top = 0;
+            foreach (FrameworkElement box in grid.Children.OfType<FrameworkElement>())
+            {
+                Canvas.SetLeft(box, 0);
+                Canvas.SetTop(box, top);
+                top += double.IsNaN(box.Height) ? 26 : box.Height + 2;
+            }
         }
         void RemoveTextBox(TextBoxUnits2 tb)
         {
+            tb.ValueChanged -= InputBox_Changed;
+            grid.Children.Remove(tb);
         }
 
         void RemoveLabel(LabelUnits2 label)
         {
+            grid.Children.Remove(label);
         }
+        /// <summary>
+        /// A value typed in a box answers its request.
+        /// </summary>
         private void InputBox_Changed(object sender, EventArgs e)
         {
+            TextBoxUnits2 box = (TextBoxUnits2)sender;
+            if (box.Tag is InputRequest request)
+                request.ResponseDimension = box.Value;
         }
     }
 }

@@ -59,7 +59,11 @@ namespace TelneVex
         protected const bool Continue = true;
 
         public virtual void CheckForPreselect(PickList pickList)
-        { }
+        {
+            // Picks made before the tool was entered that already meet all its steps are acted on at once.
+            if (pickList != null && pickList.Count > 0 && ConstraintsMet(pickList))
+                HandlePick(pickList);
+        }
 
         /// <summary>
         /// Scales the pick tolerance for this tool; 1 keeps the base value, and 2 doubles it.
@@ -280,18 +284,50 @@ namespace TelneVex
             return false;
         }
 
+        /// <summary>
+        /// The hover sits on the exact point of the element under the pointer.
+        /// </summary>
         protected virtual void Hover(ref Pick pick)
         {
-
+            if (pick.entity != null)
+                pick.worldPosition = pick.SpecificPick;
         }
 
+        /// <summary>
+        /// Draws, in the mode colour, the elements picked so far and the one under the pointer
+        /// (a cross where the pointer is over no element).
+        /// </summary>
         public virtual void DrawHoverAction(PickList pickList, Pick hoverPick, D3DView obj, ValtaVel.Camera camera, float renderTolerance)
         {
-
+            if (obj == null)
+                return;
+            obj.SetColor(modeSelectedColor);
+            if (pickList != null)
+            {
+                foreach (Pick pick in pickList.Picks)
+                {
+                    if (pick.entity != null)
+                        obj.Render(pick.entity);
+                }
+            }
+            if (!IsRealPick(hoverPick))
+                return;
+            Hover(ref hoverPick);
+            if (hoverPick.entity != null)
+                obj.Render(hoverPick.entity);
+            else
+                obj.Render(hoverPick.WhereInWorld, renderTolerance, ValtaVel.Styles.PointStyle.Cross);
         }
+
+        /// <summary>
+        /// Marks the dragged point where it is now, in the mode colour.
+        /// </summary>
         public virtual void DrawDragAction(PickList pickList, Pick pick, D3DView obj, ValtaVel.Camera camera, float renderTolerance)
         {
-
+            if (obj == null || !IsRealPick(pick))
+                return;
+            obj.SetColor(modeSelectedColor);
+            obj.Render(pick.WhereInWorld, renderTolerance, ValtaVel.Styles.PointStyle.Circle);
         }
 
         /// <summary>

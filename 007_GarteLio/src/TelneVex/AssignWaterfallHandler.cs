@@ -72,12 +72,9 @@ namespace TelneVex
                 }
             }
 
-            /// <summary>
-            /// Activate is overridden with an empty body, so any base activation behaviour does not
-            /// run.
-            /// </summary>
             public override void Activate()
             {
+                base.Activate();
             }
         }
 

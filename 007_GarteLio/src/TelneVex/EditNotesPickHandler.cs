@@ -205,21 +205,13 @@ namespace TelneVex
         }
         public class NotesButton : PMAnimatedToolstripButton
         {
+            private static Image beforeImage = ObtaNor.TelneVex.Properties.Resources.NotesModeBefore28;
+            private static Image afterImage = ObtaNor.TelneVex.Properties.Resources.NotesModeAfter28;
             private static readonly string menuTooltip;
             public NotesButton() { }
-            public override Image AfterImage
-            {
-                get { return null; }
-                set { }
-            }
-            public override Image BeforeImage
-            {
-                get { return null; }
-                set { }
-            }
-            public override void Activate()
-            {
-            }
+            public override Image AfterImage { get { return afterImage; } set { afterImage = value; } }
+            public override Image BeforeImage { get { return beforeImage; } set { beforeImage = value; } }
+            public override void Activate() { base.Activate(); }
             static NotesButton() {
                 menuTooltip = "";
             }
@@ -242,6 +234,7 @@ namespace TelneVex
             }
             public override void Activate()
             {
+                base.Activate();
             }
             /// <summary>
             /// The menu text and both images are read from resources once per type, before first

@@ -337,27 +337,19 @@ namespace TelneVex
 
         public class PickHandlerButton : PMAnimatedToolstripButton
         {
+            private static Image beforeImage = ObtaNor.TelneVex.Properties.Resources.AddLocationMarkBefore28;
+            private static Image afterImage = ObtaNor.TelneVex.Properties.Resources.AddLocationMarkAfter28;
             private static readonly string buttonText = "";
 
             public PickHandlerButton()
             {
             }
 
-            public override Image AfterImage
-            {
-                get { return null; }
-                set { }
-            }
+            public override Image AfterImage { get { return afterImage; } set { afterImage = value; } }
 
-            public override Image BeforeImage
-            {
-                get { return null; }
-                set { }
-            }
+            public override Image BeforeImage { get { return beforeImage; } set { beforeImage = value; } }
 
-            public override void Activate()
-            {
-            }
+            public override void Activate() { base.Activate(); }
         }
 
         public class PickHandlerMenuItem : PMToolStripMenuItem
@@ -381,6 +373,7 @@ namespace TelneVex
 
             public override void Activate()
             {
+                base.Activate();
             }
         }
     }

@@ -205,7 +205,7 @@ namespace TelneVex
 
 		bool WriteRemnantOutlines(ZipArchive zip, IProgress<uint> status)
 		{
-			outlineSerializer = outlineSerializer ?? new XmlSerializer(typeof(List<FenreLor.ContourPoint>));
+			CheckRemnantOutlinesInitialization();
 			foreach (NestSlab slab in slabs)
 			{
 				for (int i = 0; i < slab.ContourList.Count; i++)
@@ -244,6 +244,9 @@ namespace TelneVex
 
 		void KeepRemnantOutlineInformation(NestSlab slab, NestContour contour)
 		{
+			// A restored contour belongs to the slab it was kept under.
+			contour.Owner = slab;
+			slab.ContourList.Add(contour);
 		}
 
 		/// <summary>
@@ -252,7 +255,7 @@ namespace TelneVex
 		/// </summary>
 		public NestContour RestoreRemnantOutlines(NestSlab owner, AbstractFolder source)
 		{
-			outlineSerializer = outlineSerializer ?? new XmlSerializer(typeof(List<FenreLor.ContourPoint>));
+			CheckRemnantOutlinesInitialization();
 			string prefix = RemnantsFolder + owner.Guid + "/";
 			List<string> names = source.GetFiles().Select(file => file.FullName).ToList();
 			for (int i = 0; names.Contains(prefix + i + OutlineEntry); i++)
@@ -264,8 +267,10 @@ namespace TelneVex
 					RestoreGroup(ReadEntryBytes(source, prefix + i + GroupEntry), ref c);
 				if (names.Contains(prefix + i + TagEntry))
 					RestoreTag(ReadEntryBytes(source, prefix + i + TagEntry), ref c);
-				owner.ContourList.Add(c);
+				KeepRemnantOutlineInformation(owner, c);
 			}
+			foreach (NestContour c in owner.ContourList)
+				CheckJoinOutlineRestoration(c);
 			return owner.ContourList.FirstOrDefault(contour => contour.IsOuterContour);
 		}
 
@@ -279,10 +284,17 @@ namespace TelneVex
 
 		void CheckJoinOutlineRestoration(NestContour outlineInfo)
 		{
+			// A remnant drawn on a slab joins the slab's own outline again.
+			if (outlineInfo.IsOuterContour || outlineInfo.Owner == null)
+				return;
+			NestContour outline = outlineInfo.Owner.ContourList.FirstOrDefault(contour => contour.IsOuterContour);
+			outlineInfo.parent = outline;
+			outlineInfo.slab = outline;
 		}
 
 		void CheckRemnantOutlinesInitialization()
 		{
+			outlineSerializer = outlineSerializer ?? new XmlSerializer(typeof(List<FenreLor.ContourPoint>));
 		}
 
 		void RestoreSlabs(ZipArchive zip)
@@ -347,6 +359,8 @@ namespace TelneVex
 
 		void RestoreRemnantOutlines(ZipArchive zip, D3DView device, bool usePartialResolution, bool disableHighResolutionFiltering, IProgress<uint> status)
 		{
+			if (!ContainsRemnantOutline(zip))
+				return;
 			foreach (NestSlab slab in slabs)
 				RestoreRemnantOutlines(slab, zip);
 		}
@@ -387,7 +401,7 @@ namespace TelneVex
 
 		bool ContainsRemnantOutline(AbstractFolder folder)
 		{
-			return true;
+			return folder.GetFiles().Any(file => file.FullName.StartsWith(RemnantsFolder) && file.FullName.EndsWith(OutlineEntry));
 		}
 
 		bool IsSlabContourFile(AbstractFolder folder)

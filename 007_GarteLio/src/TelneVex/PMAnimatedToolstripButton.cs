@@ -124,10 +124,9 @@ namespace TelneVex
 		}
 
 		/// <summary>
-		/// Explicit implementation: through PMTool the button always reads as visible and ignores
-		/// assignment, apart from ToolStripItem.Visible.
+		/// Through PMTool the button's visibility is whether it is available on its strip.
 		/// </summary>
-		bool PMTool.Visible { get => true; set { } }
+		bool PMTool.Visible { get => Available; set => Available = value; }
 
 		#endregion
 
@@ -154,10 +153,11 @@ namespace TelneVex
 		#endregion
 
 		/// <summary>
-		/// Perpare for after button activation.
+		/// The button's activation: it hands the tool to its form, which switches it on or off.
 		/// </summary>
 		public virtual void Activate()
 		{
+			PMForm?.ActivateTool(this);
 		}
 
 		#region Event Handlers
@@ -227,7 +227,7 @@ namespace TelneVex
 		/// </summary>
 		private void ButtonClick(object sender, EventArgs e)
 		{
-			PMForm?.ActivateTool(this);
+			Activate();
 		}
 
 		protected override void Dispose(bool disposing)

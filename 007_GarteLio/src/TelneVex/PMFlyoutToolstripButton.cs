@@ -127,26 +127,68 @@ namespace TelneVex
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void pickHandlerLine_PickDone(object sender, EventArgs e)
 		{
+			// A tool of the fly-out finished: the button shows the default tool and stops blinking.
+			this.SetImage();
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void validateToolStripMenuItem_Click(object sender, EventArgs e)
 		{
+			// Each tool of the fly-out is enabled exactly when its handler is.
+			foreach (ToolStripItem item in this.DropDownItems)
+			{
+				if (item is PMToolStripMenuItem menuItem && menuItem.PickHandler != null)
+				{
+					menuItem.ValidateMenuState();
+				}
+			}
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void clearToolStripMenuItem_Click(object sender, EventArgs e)
 		{
+			// The fly-out's active tool leaves its mode.
+			PMTool tool = this.GetActiveButton();
+			if (tool != null)
+			{
+				ToolRegistry.PickToolRegistry.DeactivateHandler(tool.PickHandler);
+			}
+			this.pickHandlerLine_PickDone(sender, e);
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void removeToolStripMenuItem_Click(object sender, EventArgs e)
 		{
+			// The default tool leaves the fly-out; the next one becomes the default.
+			if (!(this.DefaultItem is PMToolStripMenuItem item))
+			{
+				return;
+			}
+			if (item.PickHandler != null && item.PickHandler.IsActive)
+			{
+				ToolRegistry.PickToolRegistry.DeactivateHandler(item.PickHandler);
+			}
+			this.DropDownItems.Remove(item);
+			ToolRegistry.PickToolRegistry.UnregisterTool(item);
+			this.DefaultItem = null;
+			foreach (ToolStripItem next in this.DropDownItems)
+			{
+				if (next is PMToolStripMenuItem menuItem)
+				{
+					this.DefaultItem = menuItem;
+					break;
+				}
+			}
+			this.pickhandler = (this.DefaultItem as PMTool)?.PickHandler;
+			this.CheckDefaultButtons();
+			this.SetImage();
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void selectToolStripMenuItem_Click(object sender, EventArgs e)
 		{
+			// The default tool is switched on (or off) as if its item were clicked.
+			this.DefaultItem?.PerformClick();
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -81,8 +81,12 @@ namespace TelneVex
 
         public virtual Image BeforeImage { get; set; }
 
+        /// <summary>
+        /// The item's activation: it hands the tool to its form, which switches it on or off.
+        /// </summary>
         public virtual void Activate()
         {
+            this.PMForm?.ActivateTool(this);
         }
 
         /// <summary>
@@ -189,21 +193,21 @@ namespace TelneVex
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnToolEvent(object sender, EventArgs e)
         {
-            // A click hands the tool to its form, which switches it on or off.
-            this.PMForm?.ActivateTool(this);
+            this.Activate();
         }
 
         /// <summary>
-        /// Always visible; assignments through the interface are ignored.
+        /// Through PMTool the item's visibility is whether it is available in its menu.
         /// </summary>
         bool PMTool.Visible
         {
             get
             {
-                return true;
+                return this.Available;
             }
             set
             {
+                this.Available = value;
             }
         }
     }

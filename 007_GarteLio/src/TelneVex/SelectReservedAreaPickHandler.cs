@@ -26,28 +26,19 @@ namespace TelneVex
 		#region Nested type: PMChangeReservedToolStripButton
 
 		/// <summary>
-		/// Toolbar button for this handler; both image properties return null and ignore
-		/// assignment, so the button shows no before or after image.
+		/// Toolbar button for this handler.
 		/// </summary>
 		public class PMChangeReservedToolStripButton : PMAnimatedToolstripButton
 		{
+			private static Image beforeImage = ObtaNor.TelneVex.Properties.Resources.ReservedAreaPolyBefore;
+			private static Image afterImage = ObtaNor.TelneVex.Properties.Resources.ReservedAreaPolyAfter;
 			private static readonly string HintText = "";
 
-			public override Image AfterImage
-			{
-				get { return null; }
-				set { }
-			}
+			public override Image AfterImage { get { return afterImage; } set { afterImage = value; } }
 
-			public override Image BeforeImage
-			{
-				get { return null; }
-				set { }
-			}
+			public override Image BeforeImage { get { return beforeImage; } set { beforeImage = value; } }
 
-			public override void Activate()
-			{
-			}
+			public override void Activate() { base.Activate(); }
 		}
 		#endregion
 		#region State/Variables
@@ -109,6 +100,8 @@ namespace TelneVex
 		/// </summary>
 		public override void CheckForPreselect(PickList list)
 		{
+			// A reserved area picked before the tool was entered is selected at once.
+			base.CheckForPreselect(list);
 		}
 
 		public override void EnterToolMode(bool fake = false)
@@ -149,11 +142,11 @@ namespace TelneVex
 
 		#endregion
 		/// <summary>
-		/// Always true, so no project is kept from reserved area selection by this check.
+		/// A reserved area can be selected only while the layout has some.
 		/// </summary>
 		private bool ProjectCanBeReservedAreaSelected()
 		{
-			return true;
+			return _InteractiveGeometry != null && _InteractiveGeometry.Count > 0;
 		}
 
 		/// <summary>
@@ -194,7 +187,9 @@ namespace TelneVex
 
 		public override void DrawHoverAction(PickList a, Pick b, D3DView c, Camera d, float e)
 		{
-
+			// Only a reserved area under the pointer is drawn as hovered.
+			if (b.IsForm(typeof(ReservedArea)))
+				base.DrawHoverAction(a, b, c, d, e);
 		}
 
 		public event PropertyChangedEventHandler PropertyChanged;

@@ -117,8 +117,14 @@ namespace TelneVex
 		{
 		}
 
+		/// <summary>
+		/// The editor may always close; its current tool leaves its mode first.
+		/// </summary>
 		public bool Shutdown()
 		{
+			AbstractPickHandler current = telneVexInterface?.CurrentHandler;
+			if (current != null)
+				ToolRegistry.PickToolRegistry.DeactivateHandler(current);
 			return true;
 		}
 
