@@ -89,12 +89,15 @@ namespace TelneVex
             set { switchJoint = value; }
         }
 
-        public bool MoveXActive { get { return true; } }
-        public bool MoveYActive { get { return true; } }
-        public bool MoveAActive { get { return true; } }
-        public bool RotateXActive { get { return true; } }
-        public bool RotateYActive { get { return true; } }
-        public bool RotateZActive { get { return true; } }
+        /// <summary>
+        /// The moves and turns can be edited while there is a joint to edit.
+        /// </summary>
+        public bool MoveXActive { get { return joint != null; } }
+        public bool MoveYActive { get { return joint != null; } }
+        public bool MoveAActive { get { return joint != null; } }
+        public bool RotateXActive { get { return joint != null; } }
+        public bool RotateYActive { get { return joint != null; } }
+        public bool RotateZActive { get { return joint != null; } }
 
         public Measurement MoveX
         {
@@ -219,8 +222,13 @@ namespace TelneVex
 
             Style = joint.Style;
         }
+        /// <summary>
+        /// Lets go of the joint: it no longer notifies here, and every binding shows no joint.
+        /// </summary>
         private void ClearNativeJoint()
         {
+            Joint = null;
+            OnPropertyChanged((string)null);
         }
         #endregion
     }

@@ -105,8 +105,17 @@ namespace TelneVex
             DialogResult = DialogResult.OK;
         }
 
+        /// <summary>
+        /// The newest arrangement comes first and is selected.
+        /// </summary>
         private void LayoutControl_Load(object sender, EventArgs e)
         {
+            if (_dataGridViewJobItem.Rows.Count == 0)
+            {
+                return;
+            }
+            _dataGridViewJobItem.Sort(_dataGridViewJobItem.Columns["UpdatedOn"], ListSortDirection.Descending);
+            _dataGridViewJobItem.Rows[0].Selected = true;
         }
 
         protected override void Dispose(bool disposing)

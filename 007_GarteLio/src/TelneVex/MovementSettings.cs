@@ -199,8 +199,12 @@ namespace TelneVex
             }
         }
 
+        /// <summary>
+        /// Writes the settings, as they are kept, to the trace under the given context.
+        /// </summary>
         public void DumpState(string context)
         {
+            System.Diagnostics.Trace.WriteLine(context + ": " + JsonConvert.SerializeObject(this));
         }
     }
 }

@@ -285,7 +285,8 @@ namespace TelneVex
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void RecalculatePalette5()
 		{
-			backgroundFilterColorDark = PaletteColor(maxSaturationDark, BrightnessStep(0.2));
+			// Halfway between the mid colour and the darker background.
+			backgroundFilterColorDark = PaletteColor(maxSaturationDark, (BrightnessStep(0.4) + minDarkerBghBrightness) / 2);
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -85,9 +85,31 @@ namespace TelneVex
             }
         }
 
+        /// <summary>
+        /// The settings a new model starts from: rectangles at a 100 mm grid, none smaller than
+        /// 300 mm by 300 mm (0.09 m²), and 600 mm for a given size or length.
+        /// </summary>
         private void InitializeDefaults()
         {
+            DefaultCreationStyle = CreationStyle.Rectangle;
+            PredefinedRectangles = new List<BasicRectangle2D>();
+            PredefinedLengths = new List<Millimeter>();
+            MinAutoLength = new Millimeter(300);
+            MinAutoWidth = new Millimeter(300);
+            MinAutoArea = new UnitArea<Meter>(0.09);
+            AutoOnlyRectangle = true;
+            AutoMarkSaw = false;
+            GridInterval = new Millimeter(100);
+            SpecifiedWidth = new Millimeter(600);
+            SpecifiedHeight = new Millimeter(600);
+            Length = new Millimeter(600);
+            InManualReservedArea = false;
         }
+
+        /// <summary>
+        /// Where the predefined lists are kept; CommitChanges writes them back there.
+        /// </summary>
+        private readonly UserDataStorage storage;
 
         /// <summary>
         /// Only the predefined rectangles and lengths are loaded here; the other settings keep
@@ -97,7 +119,9 @@ namespace TelneVex
         {
             serializer_1 = new XmlSerializer(typeof(List<BasicRectangle2D>));
             serializer_2 = new XmlSerializer(typeof(List<Millimeter>));
-            LoadClassAttributes(new UserDataStorage(database));
+            InitializeDefaults();
+            storage = new UserDataStorage(database);
+            LoadClassAttributes(storage);
         }
 
         /// <summary>
@@ -159,9 +183,14 @@ namespace TelneVex
             SaveClassAttributes(database);
         }
 
+        /// <summary>
+        /// Stores the predefined lists (each is committed as it is stored); false when the database
+        /// cannot be reached.
+        /// </summary>
         public bool CommitChanges()
         {
-            return true;
+            SaveToDatabase(storage);
+            return storage.UserDataAvailable;
         }
     }
 }

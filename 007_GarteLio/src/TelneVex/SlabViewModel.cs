@@ -92,7 +92,14 @@ public class SlabViewModel : BindableBase
         }
     }
 
+    /// <summary>
+    /// A valid row marks its slab changed, so the slab is saved with its new dimensions.
+    /// </summary>
     public void CommitChange()
     {
+        if (this.Valid)
+        {
+            this.Slab.SlabHasChanged = true;
+        }
     }
 }

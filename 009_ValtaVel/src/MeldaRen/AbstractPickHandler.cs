@@ -191,13 +191,41 @@ namespace MeldaRen
         /// Takes the pick by ref for the same reason as CheckPickConstraints.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected virtual void Hover(ref Pick pick) { }
+        protected virtual void Hover(ref Pick pick)
+        {
+            // the hover sits on the exact point of the element under the pointer
+            if (pick.entity != null)
+                pick.worldPosition = pick.SpecificPick;
+        }
 
+        /// <summary>
+        /// Draws the element under the pointer in the mode colour, or a cross where the pointer is
+        /// over no element.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual void DrawHoverAction(Pick hoverPick, D3DView obj, Camera camera, float renderTolerance) { }
+        public virtual void DrawHoverAction(Pick hoverPick, D3DView obj, Camera camera, float renderTolerance)
+        {
+            if (obj == null || !hoverPick.Valid)
+                return;
+            Hover(ref hoverPick);
+            obj.SetColor(modeSelectedColor);
+            if (hoverPick.entity != null)
+                obj.Render(hoverPick.entity);
+            else
+                obj.Render(hoverPick.WhereInWorld, renderTolerance, ValtaVel.Styles.PointStyle.Cross);
+        }
 
+        /// <summary>
+        /// Marks the dragged point where it is now, in the mode colour.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual void DrawDragAction(Pick pick, D3DView obj, Camera camera, float renderTolerance) { }
+        public virtual void DrawDragAction(Pick pick, D3DView obj, Camera camera, float renderTolerance)
+        {
+            if (obj == null || !pick.Valid)
+                return;
+            obj.SetColor(modeSelectedColor);
+            obj.Render(pick.WhereInWorld, renderTolerance, ValtaVel.Styles.PointStyle.Circle);
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Pick GetRealPick(int pickIndex)

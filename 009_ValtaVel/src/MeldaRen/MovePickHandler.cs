@@ -54,6 +54,14 @@ namespace MeldaRen
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void DrawDragAction(Pick pick, D3DView d3dview, Camera camera, float renderTolerance)
         {
+            base.DrawDragAction(pick, d3dview, camera, renderTolerance);
+            if (d3dview == null || !pick.Valid || pickVectors.Count == 0 || _boundingBox == null || _boundingBox.IsEmpty)
+                return;
+            // the move so far from the base point, and the bounds of what moves where it would land
+            BasicPoint from = StepPoint(pickVectors[0]);
+            BasicVector move = pick.WhereInWorld - from;
+            d3dview.Render(new BasicLine(from, pick.WhereInWorld));
+            d3dview.Render(new BoundingBox(_boundingBox.min + move, _boundingBox.max + move));
         }
 
         /// <summary>
