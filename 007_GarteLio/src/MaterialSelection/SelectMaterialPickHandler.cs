@@ -94,7 +94,8 @@ namespace MaterialSelection
           Camera camera,
           float scale)
         {
-
+            // the part under the pointer is drawn as the one whose material would be picked
+            base.DrawHoverAction(pickList, pick, view, camera, scale);
         }
 
         /// <inheritdoc />

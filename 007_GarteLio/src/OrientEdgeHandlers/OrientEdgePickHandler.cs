@@ -129,11 +129,12 @@ namespace OrientEdgeHandlers
 		}
 
 		/// <summary>
-		/// The body is empty, so nothing is preselected from the incoming pick list.
+		/// An edge picked before the tool was entered is oriented at once, as the base tool does.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public override void CheckForPreselect(FenreLor.PickList picklist)
 		{
+			base.CheckForPreselect(picklist);
 		}
 
 		/// <summary>

@@ -70,6 +70,8 @@ namespace TelneVex
         [MethodImpl(MethodImplOptions.NoInlining)]
         void UnpickTarget_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            // a change on what can be unpicked asks the bound controls to query Unpick again
+            (Unpick as DelegateCommand)?.RaiseCanExecuteChanged();
         }
 
 
@@ -127,6 +129,9 @@ namespace TelneVex
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnPropertyTrackableInvalidate()
         {
+            // while tracked, an invalidation refreshes every bound property at once
+            if (_enableTracking && !_suppressPropertyChangeTracking)
+                OnPropertyChanged(string.Empty);
         }
 
 

@@ -11,6 +11,7 @@ using CalvoTia;
 using Prism.Mvvm;
 using GarteLio;
 using Unit = GarviZo.Unit;
+using System.Linq;
 namespace TelneVex;
 
 public partial class SnapSupport : BindableBase
@@ -60,12 +61,72 @@ public partial class SnapSupport : BindableBase
 		this.pickList = pickList;
 	}
 
+	/// <summary>
+	/// The working part's next edge joins the base edge.
+	/// </summary>
 	public void SnapUp()
 	{
+		if (!EnsureJoint())
+		{
+			return;
+		}
+		CurrentJoint!.WorkingEntityIndex = (CurrentJoint.WorkingEntityIndex + 1) % CurrentJoint.WorkingContour.Geometries.Count;
+		Snap();
 	}
 
+	/// <summary>
+	/// Snaps the working part onto the base part; once snapped, its previous edge joins instead.
+	/// </summary>
 	public void SnapDown()
 	{
+		if (!EnsureJoint())
+		{
+			return;
+		}
+		if (snapValid)
+		{
+			int count = CurrentJoint!.WorkingContour.Geometries.Count;
+			CurrentJoint.WorkingEntityIndex = (CurrentJoint.WorkingEntityIndex + count - 1) % count;
+		}
+		Snap();
+	}
+
+	/// <summary>
+	/// A joint between the snapped contour and the first other selected one, made anew when the
+	/// snapped contour changed; false while fewer than two contours are selected.
+	/// </summary>
+	private bool EnsureJoint()
+	{
+		if (CurrentJoint == null || SelectedContours == null || snappedIndex >= SelectedContours.Count || CurrentJoint.WorkingContour != SelectedContours[snappedIndex].Contour)
+		{
+			SetWorkingGeometry(CurrentJoint?.PreviewSpace ?? false);
+		}
+		return CurrentJoint != null && CurrentJoint.WorkingContour.Geometries.Count > 0 && CurrentJoint.BaseContour.Geometries.Count > 0;
+	}
+
+	/// <summary>
+	/// Applies the joint (the working part's group moves with it) and tells the listeners.
+	/// </summary>
+	private void Snap()
+	{
+		BasicMatrix delta = CurrentJoint!.ApplySnap(GroupOf(CurrentJoint.WorkingContour));
+		snapValid = CurrentJoint.SnapValid;
+		RequestDeltaTransform?.Invoke(this, delta);
+		Refreshed?.Invoke(this, EventArgs.Empty);
+	}
+
+	/// <summary>
+	/// The selected contours grouped with the given one; null when it is in no group.
+	/// </summary>
+	private List<NestContour>? GroupOf(NestContour contour)
+	{
+		if (Groups == null || SelectedContours == null || !Groups.FindIDInGroups(contour.UniqueID))
+		{
+			return null;
+		}
+		List<int> ids = Groups.GetGroup(contour.UniqueID);
+		List<NestContour> group = SelectedContours.ConvertAll(entry => entry.Contour).FindAll(c => ids.Contains(c.UniqueID));
+		return group.Count > 1 ? group : null;
 	}
 
 	public void SnapNextJoinType()
@@ -238,8 +299,27 @@ public partial class SnapSupport : BindableBase
 		SetWorkingGeometry(previewSpace);
 	}
 
+	/// <summary>
+	/// Makes the joint between the snapped contour (working) and the first other selected contour
+	/// (base), in preview or layout space; no joint while fewer than two contours are selected.
+	/// </summary>
 	public void SetWorkingGeometry(bool previewSpace)
 	{
+		if (SelectedContours == null || SelectedContours.Count < 2 || snappedIndex >= SelectedContours.Count)
+		{
+			CurrentJoint = null;
+			snapValid = false;
+			return;
+		}
+		NestContour working = SelectedContours[snappedIndex].Contour;
+		NestContour baseContour = SelectedContours[snappedIndex == 0 ? 1 : 0].Contour;
+		if (CurrentJoint == null || CurrentJoint.WorkingContour != working || CurrentJoint.BaseContour != baseContour)
+		{
+			CurrentJoint = new Joint { WorkingContour = working, BaseContour = baseContour };
+			snapValid = false;
+			OnJointChanged?.Invoke(CurrentJoint);
+		}
+		CurrentJoint.PreviewSpace = previewSpace;
 	}
 
 	public Joint? CurrentJoint { get; private set; }
@@ -248,8 +328,31 @@ public partial class SnapSupport : BindableBase
 
 	public event JointProperties.JointChangedHandler? OnJointChanged;
 
+	/// <summary>
+	/// Draws the joint's axes: the base edge's in green, the working edge's in yellow (where the
+	/// user's moves put them when finalPosition), and notes which space was drawn.
+	/// </summary>
 	public void DrawSnaps(IGeometryRenderer device, bool finalPosition)
 	{
+		Joint? joint = CurrentJoint;
+		if (joint == null || HideHighlights || joint.WorkingContour.Geometries.Count == 0 || joint.BaseContour.Geometries.Count == 0)
+		{
+			return;
+		}
+		device.SetColor(Color.Green);
+		device.Render(joint.SnapAxisBase1);
+		device.Render(joint.SnapAxisBase2);
+		device.SetColor(Color.Yellow);
+		device.Render(finalPosition ? joint.MainAxisMoved : joint.SnapAxisWorking1);
+		device.Render(finalPosition ? joint.PerpendicularAxisMoved : joint.SnapAxisWorking2);
+		if (joint.PreviewSpace)
+		{
+			DrewBasePreviewSurface = DrewWorkingPreviewSurface = true;
+		}
+		else
+		{
+			DrewBaseLayoutSurface = DrewWorkingLayoutSurface = true;
+		}
 	}
 
 	public void ResetDrawFlags()
@@ -270,7 +373,19 @@ public partial class SnapSupport : BindableBase
 
 	public BasicMatrix? DeltaInteraction { get; }
 
+	/// <summary>
+	/// A drag of a snapped part slides it along the base edge; a nudge only moves it whole units.
+	/// </summary>
 	public void ApplyNudge(bool onlyNudge, ref BasicVector current)
 	{
+		if (snapValid && CurrentJoint != null)
+		{
+			BasicVector along = CurrentJoint.XAxisBase;
+			current = along * current.Dot(along);
+		}
+		if (onlyNudge)
+		{
+			current = new BasicVector(System.Math.Round(current.x), System.Math.Round(current.y), System.Math.Round(current.z));
+		}
 	}
 }
