@@ -80,7 +80,19 @@ namespace MeldaRen
         /// is minimised.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void SetViewport(int width, int height) { }
+        public void SetViewport(int width, int height)
+        {
+            // the camera sees the whole control; a minimised one keeps a one-pixel view
+            if (camera == null)
+                camera = new Camera11();
+            width = Math.Max(1, width);
+            height = Math.Max(1, height);
+            camera.Viewport = new Viewport(0, 0, width, height);
+            camera.Width = width;
+            camera.Height = height;
+            camera.AspectRatio = (float)width / height;
+            UpdateCamera();
+        }
 
         /// <summary>
         /// Setter is private, so the command object is created inside this class and bindings only
@@ -93,8 +105,26 @@ namespace MeldaRen
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void AddGeometryToStaticBuffer(D3DUnifiedBufferRenderedGeometry unifiedBuffer) { }
 
+        /// <summary>
+        /// Timer ticks the camera must stand still before the dynamic content is rebuilt.
+        /// </summary>
+        private const int StillTicksBeforeRebuild = 2;
+
+        private Vector3 lastCameraPosition;
+        private Vector3 lastCameraTarget;
+
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnCameraMovementTimer(object state) { }
+        private void OnCameraMovementTimer(object state)
+        {
+            // while the camera moves nothing is rebuilt; once it has stood still a while, it is
+            if (IsCameraMoving())
+            {
+                mouseDidntMoveCounter = 0;
+                return;
+            }
+            if (++mouseDidntMoveCounter == StillTicksBeforeRebuild)
+                RebuildDynamicContent();
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public GraphicsViewModel(IGeometricModel model)
@@ -138,10 +168,19 @@ namespace MeldaRen
         public AbstractPickHandler CurrentPickMode { [MethodImpl(MethodImplOptions.NoInlining)] get { return currentPickMode; } }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public Viewport GetViewport() { return default; }
+        public Viewport GetViewport() { return camera == null ? default(Viewport) : camera.Viewport; }
 
+        /// <summary>
+        /// The camera follows the view's top-view and orthogonal settings.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void UpdateCamera() { }
+        private void UpdateCamera()
+        {
+            if (camera == null)
+                return;
+            camera.ForceTopView = forceTopView;
+            camera.Orthogonal = orthogonalView;
+        }
 
         public bool ForceTopView { [MethodImpl(MethodImplOptions.NoInlining)] get { return forceTopView; } [MethodImpl(MethodImplOptions.NoInlining)] set { SetProperty(ref forceTopView, value); } }
 
@@ -149,11 +188,29 @@ namespace MeldaRen
 
         private bool orthogonalView = true;
 
+        /// <summary>
+        /// Whether the camera's position or target changed since the last look.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool IsCameraMoving() { return true; }
+        private bool IsCameraMoving()
+        {
+            if (camera == null)
+                return false;
+            bool moving = camera.Position != lastCameraPosition || camera.Target != lastCameraTarget;
+            lastCameraPosition = camera.Position;
+            lastCameraTarget = camera.Target;
+            return moving;
+        }
 
+        /// <summary>
+        /// The current tool's drawing is taken again and its help shown anew.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void UpdatePickHandler() { }
+        private void UpdatePickHandler()
+        {
+            RebuildDynamicContent();
+            RaisePropertyChanged(nameof(PickHelp));
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Model_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -188,20 +245,85 @@ namespace MeldaRen
 
         public string PickHelp { [MethodImpl(MethodImplOptions.NoInlining)] get { return currentPickMode?.GetHelp(); } }
 
+        /// <summary>
+        /// The current tool's lines, surfaces and labels, each batch in its colour.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void AddDynamicGeometry(D3DUnifiedBufferRenderedGeometry unifiedBuffer) { }
+        private void AddDynamicGeometry(D3DUnifiedBufferRenderedGeometry unifiedBuffer)
+        {
+            AddPickGeometry(unifiedBuffer);
+            AddPickSurface(unifiedBuffer);
+            AddDynamicLabels(unifiedBuffer);
+        }
+
+        /// <summary>
+        /// The current tool's geometry as last built over the shared GPU buffers.
+        /// </summary>
+        private D3DUnifiedBufferRenderedGeometry dynamicBuffer;
+
+        /// <summary>
+        /// The dynamic geometry is built anew into a unified buffer over the shared GPU buffers
+        /// (without them, no device, there is nothing to build into) and the view is told.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void RebuildDynamicContent()
+        {
+            if (bufferInfo == null || currentPickMode == null)
+                return;
+            D3DUnifiedBufferRenderedGeometry rebuilt = new D3DUnifiedBufferRenderedGeometry(bufferInfo);
+            AddDynamicGeometry(rebuilt);
+            dynamicBuffer?.Dispose();
+            dynamicBuffer = rebuilt;
+            RaisePropertyChanged(nameof(DynamicContent));
+        }
+
+        /// <summary>
+        /// Makes the colour the one the geometry added next is drawn in.
+        /// </summary>
+        private static void UseColor(D3DUnifiedBufferRenderedGeometry unifiedBuffer, Color color)
+        {
+            UnifiedBufferContourData data = new UnifiedBufferContourData(GarviZo.BasicMatrix.Identity, GarviZo.BasicMatrix.Identity, GarviZo.BasicMatrix.Identity, color, 0, true);
+            unifiedBuffer.OperateOnContourDataThreaded(() => unifiedBuffer.ContourData.Add(data));
+            unifiedBuffer.CurrentContourData = data;
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void RebuildDynamicContent() { }
+        private void AddPickGeometry(D3DUnifiedBufferRenderedGeometry unifiedBuffer)
+        {
+            foreach (KeyValuePair<Color, List<BasicLine>> batch in currentPickMode.DynamicPickGeometry)
+            {
+                UseColor(unifiedBuffer, batch.Key);
+                unifiedBuffer.AddGeometry(batch.Value);
+            }
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void AddPickGeometry(D3DUnifiedBufferRenderedGeometry unifiedBuffer) { }
+        private void AddPickSurface(D3DUnifiedBufferRenderedGeometry unifiedBuffer)
+        {
+            foreach (KeyValuePair<Color, List<BasicTriangle>> batch in currentPickMode.DynamicPickSurface)
+            {
+                UseColor(unifiedBuffer, batch.Key);
+                unifiedBuffer.AddGeometry(batch.Value);
+            }
+        }
 
+        /// <summary>
+        /// A label is drawn as its dimension: the line from its start to its end.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void AddPickSurface(D3DUnifiedBufferRenderedGeometry unifiedBuffer) { }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void AddDynamicLabels(D3DUnifiedBufferRenderedGeometry unifiedBuffer) { }
+        private void AddDynamicLabels(D3DUnifiedBufferRenderedGeometry unifiedBuffer)
+        {
+            foreach (KeyValuePair<Color, List<InputRequest>> batch in currentPickMode.DynamicLabels)
+            {
+                UseColor(unifiedBuffer, batch.Key);
+                foreach (InputRequest request in batch.Value)
+                {
+                    Dimension dimension = request.RequestDimension;
+                    if (dimension != null)
+                        unifiedBuffer.AddGeometry(new BasicLine(dimension.Start.WhereInWorld, dimension.End.WhereInWorld));
+                }
+            }
+        }
 
         /// <summary>
         /// This is the geometry library's BoundingBox, spelled out because SharpDX also declares a
@@ -264,6 +386,8 @@ namespace MeldaRen
                 model.PickModel.Interaction.PropertyChanged -= Interaction_PropertyChanged;
             cameraMovementTimer?.Dispose();
             cameraMovementTimer = null;
+            dynamicBuffer?.Dispose();
+            dynamicBuffer = null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
