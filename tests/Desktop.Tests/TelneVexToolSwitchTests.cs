@@ -12,7 +12,7 @@ namespace Desktop.Tests
 {
     /// <summary>
     /// The editor's tools switched on by their buttons and left when the editor closes; a reopened
-    /// layout's remnants stand on their slab's outline.
+    /// layout's remnants stand on their slab's outline and its parts keep their notes.
     /// </summary>
     public class TelneVexToolSwitchTests : OpenLayoutEditor
     {
@@ -48,6 +48,29 @@ namespace Desktop.Tests
             Assert.All(back.ContourList, contour => Assert.Same(back, contour.Owner));
             Assert.Same(back.ContourList[0], back.ContourList[1].parent);
             Assert.Null(back.ContourList[0].parent);
+        }
+
+        [Fact]
+        public void ANoteOnAPartComesBackOnItAndANoteBeingEditedIsNotSaved()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "TelneVexToolSwitchTests.notes.nest");
+            NestSlab slab = new NestSlab { Guid = Guid.NewGuid() };
+            NestContour part = new NestContour { type = "Remnant" };
+            part.points.Add(new ContourPoint(0, 0));
+            part.AddNote(new GartelioNote { Text = "edge polish" });
+            slab.ContourList.Add(new SlabNestContour());
+            slab.ContourList.Add(part);
+            form.Layout.slabs.Add(slab);
+            form.Layout.notes.Add(new GartelioNote { Text = "layout" });
+            form.Layout.notes.Add(new GartelioNote { Text = "typing", Editing = true });
+            Assert.True(form.SaveLayout(file));
+
+            Assert.True(form.OpenLayout(file));
+            File.Delete(file);
+            Assert.Equal("layout", Assert.Single(form.Layout.notes).Text);
+            NestSlab back = Assert.Single(form.Layout.slabs);
+            Assert.Empty(back.ContourList[0].GetNotes());
+            Assert.Equal("edge polish", Assert.Single(back.ContourList[1].GetNotes()).Text);
         }
     }
 }

@@ -80,6 +80,11 @@ namespace TelneVex
 		const string PropertiesEntry = "Properties.xml";
 		const string NestDataEntry = "NestData.xml";
 		/// <summary>
+		/// The count of the layout's own notes, then for each note after them (a hint mark on a
+		/// contour) its owner as {slab}/{contour index}, a line each.
+		/// </summary>
+		const string HintmarksEntry = "Hintmarks.txt";
+		/// <summary>
 		/// Each contour of a slab is kept under Remnants/{slab}/{n}: its outline points, group and
 		/// tag (its kind: the slab's own outline or a remnant drawn on it).
 		/// </summary>
@@ -177,10 +182,40 @@ namespace TelneVex
 			return WriteEntry(zip, SlabsEntry, slabSerializer, slabs);
 		}
 
+		/// <summary>
+		/// The notes a save writes, and the owners of the hint marks among them; a restore keeps
+		/// the owners and the count of the layout's own notes until the contours are back.
+		/// </summary>
+		List<GartelioNote> savedNotes;
+		List<string> hintmarkOwners;
+		int restoredNoteCount;
+
+		/// <summary>
+		/// The layout's notes, then the notes on the slabs' contours (hint marks) with their owners.
+		/// </summary>
 		bool WriteNotes(ZipArchive zip)
 		{
 			noteSerializer = noteSerializer ?? new XmlSerializer(typeof(List<GartelioNote>));
-			return WriteEntry(zip, NotesEntry, noteSerializer, notes);
+			savedNotes = new List<GartelioNote>();
+			hintmarkOwners = new List<string>();
+			foreach (GartelioNote note in notes)
+				CheckJoinNote(note);
+			int noteCount = savedNotes.Count;
+			foreach (NestSlab slab in slabs)
+			{
+				for (int i = 0; i < slab.ContourList.Count; i++)
+				{
+					foreach (GartelioNote note in slab.ContourList[i].GetNotes())
+					{
+						int before = savedNotes.Count;
+						CheckJoinNote(note);
+						if (savedNotes.Count > before)
+							hintmarkOwners.Add(slab.Guid + "/" + i);
+					}
+				}
+			}
+			WriteText(zip, HintmarksEntry, noteCount + "\n" + string.Join("\n", hintmarkOwners));
+			return WriteEntry(zip, NotesEntry, noteSerializer, savedNotes);
 		}
 
 		bool WriteGroups(ZipArchive zip)
@@ -238,8 +273,13 @@ namespace TelneVex
 		{
 		}
 
+		/// <summary>
+		/// A note joins the saved ones unless it is still being edited (no real note yet).
+		/// </summary>
 		void CheckJoinNote(GartelioNote note)
 		{
+			if (note != null && !note.Editing)
+				savedNotes.Add(note);
 		}
 
 		void KeepRemnantOutlineInformation(NestSlab slab, NestContour contour)
@@ -320,6 +360,21 @@ namespace TelneVex
 		{
 			noteSerializer = noteSerializer ?? new XmlSerializer(typeof(List<GartelioNote>));
 			notes = ReadEntry(zip, NotesEntry, noteSerializer) as List<GartelioNote> ?? new List<GartelioNote>();
+			// Without hint marks (a file from before them) every note is the layout's own.
+			restoredNoteCount = notes.Count;
+			hintmarkOwners = null;
+			AbstractFile file = zip.GetFile(HintmarksEntry);
+			if (!file.Exists)
+				return;
+			string[] lines;
+			using (Stream stream = file.OpenRead())
+			using (StreamReader reader = new StreamReader(stream, System.Text.Encoding.UTF8))
+				lines = reader.ReadToEnd().Split('\n');
+			if (int.TryParse(lines[0], out int noteCount) && noteCount <= notes.Count)
+			{
+				restoredNoteCount = noteCount;
+				hintmarkOwners = lines.Skip(1).Where(line => line.Length > 0).ToList();
+			}
 		}
 
 		void RestoreGroups(ZipArchive zip)
@@ -365,8 +420,24 @@ namespace TelneVex
 				RestoreRemnantOutlines(slab, zip);
 		}
 
+		/// <summary>
+		/// The notes after the layout's own were saved from the contours they stand on; each goes
+		/// back to its contour and leaves the layout's list.
+		/// </summary>
 		void TransferHintmarksToOwners(int noteCount)
 		{
+			if (hintmarkOwners == null)
+				return;
+			int count = Math.Min(hintmarkOwners.Count, notes.Count - noteCount);
+			for (int i = 0; i < count; i++)
+			{
+				string[] owner = hintmarkOwners[i].Split('/');
+				NestSlab slab = slabs.Find(candidate => candidate.Guid.ToString() == owner[0]);
+				if (slab != null && int.TryParse(owner[1], out int index) && index < slab.ContourList.Count)
+					slab.ContourList[index].AddNote(notes[noteCount + i]);
+			}
+			notes.RemoveRange(noteCount, count);
+			hintmarkOwners = null;
 		}
 
 		/// <summary>
@@ -390,6 +461,7 @@ namespace TelneVex
 				RestoreExtraEntries(zip);
 				percentDone.IncrementStep(status);
 				RestoreRemnantOutlines(zip, device, usePartialResolution, disableHighResolutionFiltering, status);
+				TransferHintmarksToOwners(restoredNoteCount);
 				percentDone.IncrementStep(status);
 				return true;
 			}

@@ -25,9 +25,10 @@ namespace ObtaNor.TelneVex {
         public override Type[][] Constraints { get { return new Type[][] { new[] { typeof(Counter), typeof(Coping), typeof(Obelisk), typeof(FullBullnose), typeof(ShortBullnose), typeof(Seat), typeof(MitredSeat), typeof(Ogee) } }; } }
 
         /// <summary>
-        /// Left empty so entering the tool does nothing extra.
+        /// Entering the tool does nothing beyond the base: the tool is active and shows its first step.
         /// </summary>
         public override void EnterToolMode(bool force = false) {
+            base.EnterToolMode(force);
         }
 
         /// <summary>

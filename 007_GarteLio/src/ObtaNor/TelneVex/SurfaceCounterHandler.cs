@@ -72,20 +72,22 @@ namespace ObtaNor.TelneVex {
         }
         #endregion implement abstracts
         /// <summary>
-        /// Toolbar button with no before/after images; the setters ignore any value.
+        /// Toolbar button showing the polisher, as the menu item does.
         /// </summary>
         public class TogglePolishButton : PMAnimatedToolstripButton {
             public static readonly string defaultText = "Toggle polish";
             public static readonly string defaultTip = "";
+            static System.Drawing.Image beforeImage = Resources.Polisher;
+            static System.Drawing.Image afterImage = Resources.Polisher;
 
             override public System.Drawing.Image AfterImage {
-                get { return (null); }
-                set { }
+                get { return (afterImage); }
+                set { afterImage = value; }
             }
 
             override public System.Drawing.Image BeforeImage {
-                get { return (null); }
-                set { }
+                get { return (beforeImage); }
+                set { beforeImage = value; }
             }
         }
 
