@@ -496,7 +496,10 @@ namespace TelneVex
 			if (disposing)
 			{
 				foreach (NestSlab slab in slabs)
+				{
+					slab.ContourList.ForEach(DisposeContour);
 					slab.Dispose();
+				}
 				foreach (GartelioNote note in notes)
 					DisposeNote(note);
 				screenCapture?.Dispose();
@@ -505,8 +508,13 @@ namespace TelneVex
 			disposed = true;
 		}
 
+		/// <summary>
+		/// A contour's notes go with the layout.
+		/// </summary>
 		void DisposeContour(NestContour contour)
 		{
+			foreach (GartelioNote note in contour.GetNotes())
+				DisposeNote(note);
 		}
 
 		void DisposeNote(GartelioNote note)

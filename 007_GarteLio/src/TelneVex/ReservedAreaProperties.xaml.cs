@@ -52,6 +52,7 @@ namespace TelneVex
 
         private void rbUseLengths_MouseDown(object sender, MouseEventArgs e)
         {
+            Form.SelectSnapToGridBtn(4);
         }
 
         private void AddLength_MouseDown(object sender, MouseEventArgs e)
@@ -70,7 +71,8 @@ namespace TelneVex
         }
 
         private void rbUseRectangles_MouseDown(object sender, MouseEventArgs e)
-        {            
+        {
+            Form.SelectSnapToGridBtn(5);
         }
 
         /// <summary>

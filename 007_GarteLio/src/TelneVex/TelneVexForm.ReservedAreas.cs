@@ -12,7 +12,8 @@ namespace TelneVex
   public partial class TelneVexForm
   {
     /// <summary>
-    /// Snap mode of reserved-area placement picked in the panel: 1 no snap, 2 snap grid, 3 specified size.
+    /// Snap mode of reserved-area placement picked in the panel: 1 no snap, 2 snap grid, 3 specified size,
+    /// 4 the kept lengths, 5 the rectangle patterns.
     /// </summary>
     public int reservedAreaSnapMode = 1;
 
