@@ -25,6 +25,11 @@ namespace Desktop.Tests
             Assert.Same(notes.PickHandler, PickToolRegistry.GetCurrentHandler());
             Assert.Same(notes.AfterImage, notes.Image);
 
+            // a tool's items stay enabled when checked against their handler (as hovering does)
+            PMFlyoutToolstripButton flyout = form.ToolStrip.Items.OfType<PMFlyoutToolstripButton>().First();
+            flyout.ShowDropDown();
+            Assert.All(flyout.DropDownItems.OfType<PMToolStripMenuItem>(), item => Assert.True(item.Enabled));
+
             mainForm.CloseProduct();
             Assert.Null(PickToolRegistry.GetCurrentHandler());
             Assert.False(notes.PickHandler.IsActive);

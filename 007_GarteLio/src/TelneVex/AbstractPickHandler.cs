@@ -11,7 +11,10 @@ namespace TelneVex
 {
     public abstract class AbstractPickHandler
     {
-        protected bool enabled;
+        /// <summary>
+        /// A tool is enabled unless it says otherwise; its menu items follow it (ValidateMenuState).
+        /// </summary>
+        protected bool enabled = true;
 
         /// <summary>
         /// The form is held through a WeakReference so a handler never keeps a closed form alive;

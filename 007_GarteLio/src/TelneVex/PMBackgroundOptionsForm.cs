@@ -887,8 +887,6 @@ namespace TelneVex
 			ClientSize = new Size(620, 620);
 			KeyPreview = true;
 			StartPosition = FormStartPosition.CenterParent;
-			AcceptButton = btnOK;
-			CancelButton = btnCancel;
 			KeyDown += PMBackgroundOptionsForm_KeyDown;
 			FormClosing += PMBackgroundOptionsForm_FormClosing;
 			Load += eqvColorContainer_Paint;

@@ -208,6 +208,8 @@ namespace TelneVex
 			this.timerColorBlinking = new Timer(this.components) { Interval = 500 };
 			this.timerColorBlinking.Tick += this.timerColorBlinking_Tick;
 			this.DropDownItemClicked += this.FlyoutToolStrip_ItemClicked;
+			// Opening the fly-out shows each tool enabled as its handler is.
+			this.DropDownOpening += this.validateToolStripMenuItem_Click;
 			// A click on the button itself runs its default tool.
 			this.ButtonClick += (sender, e) => this.DefaultItem?.PerformClick();
 			this.DropDown.ItemAdded += (sender, e) =>
