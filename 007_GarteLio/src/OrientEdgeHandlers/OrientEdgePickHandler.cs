@@ -203,9 +203,9 @@ namespace OrientEdgeHandlers
 
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			public override void Activate()
-            {
-                base.Activate();
-            }
+			{
+				base.Activate();
+			}
 
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			static OrientPartMenuItem()

@@ -209,9 +209,20 @@ namespace TelneVex
             private static Image afterImage = ObtaNor.TelneVex.Properties.Resources.NotesModeAfter28;
             private static readonly string menuTooltip;
             public NotesButton() { }
-            public override Image AfterImage { get { return afterImage; } set { afterImage = value; } }
-            public override Image BeforeImage { get { return beforeImage; } set { beforeImage = value; } }
-            public override void Activate() { base.Activate(); }
+            public override Image AfterImage
+            {
+                get { return afterImage; }
+                set { afterImage = value; }
+            }
+            public override Image BeforeImage
+            {
+                get { return beforeImage; }
+                set { beforeImage = value; }
+            }
+            public override void Activate()
+            {
+                base.Activate();
+            }
             static NotesButton() {
                 menuTooltip = "";
             }

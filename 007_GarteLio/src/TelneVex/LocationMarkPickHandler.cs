@@ -345,11 +345,22 @@ namespace TelneVex
             {
             }
 
-            public override Image AfterImage { get { return afterImage; } set { afterImage = value; } }
+            public override Image AfterImage
+            {
+                get { return afterImage; }
+                set { afterImage = value; }
+            }
 
-            public override Image BeforeImage { get { return beforeImage; } set { beforeImage = value; } }
+            public override Image BeforeImage
+            {
+                get { return beforeImage; }
+                set { beforeImage = value; }
+            }
 
-            public override void Activate() { base.Activate(); }
+            public override void Activate()
+            {
+                base.Activate();
+            }
         }
 
         public class PickHandlerMenuItem : PMToolStripMenuItem

@@ -34,11 +34,22 @@ namespace TelneVex
 			private static Image afterImage = ObtaNor.TelneVex.Properties.Resources.ReservedAreaPolyAfter;
 			private static readonly string HintText = "";
 
-			public override Image AfterImage { get { return afterImage; } set { afterImage = value; } }
+			public override Image AfterImage
+			{
+				get { return afterImage; }
+				set { afterImage = value; }
+			}
 
-			public override Image BeforeImage { get { return beforeImage; } set { beforeImage = value; } }
+			public override Image BeforeImage
+			{
+				get { return beforeImage; }
+				set { beforeImage = value; }
+			}
 
-			public override void Activate() { base.Activate(); }
+			public override void Activate()
+			{
+				base.Activate();
+			}
 		}
 		#endregion
 		#region State/Variables
@@ -96,11 +107,10 @@ namespace TelneVex
 		#region Methods
 
 		/// <summary>
-		/// Empty override, so preselection does nothing while this tool is active.
+		/// A reserved area picked before the tool was entered is selected at once.
 		/// </summary>
 		public override void CheckForPreselect(PickList list)
 		{
-			// A reserved area picked before the tool was entered is selected at once.
 			base.CheckForPreselect(list);
 		}
 
