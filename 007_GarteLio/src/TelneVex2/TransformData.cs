@@ -35,13 +35,25 @@ namespace TelneVex2
 
         public Measurement RZ { get; set; }
 
+        /// <summary>
+        /// Back to no offset: the position at zero millimetres, the rotations at zero degrees.
+        /// </summary>
         public void Reset()
         {
+            X = new Measurement(new GarviZo.Unit.Millimeter(0));
+            Y = new Measurement(new GarviZo.Unit.Millimeter(0));
+            Z = new Measurement(new GarviZo.Unit.Millimeter(0));
+            RX = new Measurement(new GarviZo.Unit.Degree(0));
+            RY = new Measurement(new GarviZo.Unit.Degree(0));
+            RZ = new Measurement(new GarviZo.Unit.Degree(0));
         }
 
+        /// <summary>
+        /// A saved transform is listed by its name.
+        /// </summary>
         public override string ToString()
         {
-            return null;
+            return TransformName;
         }
     }
 }
