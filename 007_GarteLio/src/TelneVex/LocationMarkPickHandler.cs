@@ -337,6 +337,8 @@ namespace TelneVex
 
         public class PickHandlerButton : PMAnimatedToolstripButton
         {
+            private static Image beforeImage = ObtaNor.TelneVex.Properties.Resources.AddLocationMarkBefore28;
+            private static Image afterImage = ObtaNor.TelneVex.Properties.Resources.AddLocationMarkAfter28;
             private static readonly string buttonText = "";
 
             public PickHandlerButton()
@@ -345,18 +347,19 @@ namespace TelneVex
 
             public override Image AfterImage
             {
-                get { return null; }
-                set { }
+                get { return afterImage; }
+                set { afterImage = value; }
             }
 
             public override Image BeforeImage
             {
-                get { return null; }
-                set { }
+                get { return beforeImage; }
+                set { beforeImage = value; }
             }
 
             public override void Activate()
             {
+                base.Activate();
             }
         }
 
@@ -381,6 +384,7 @@ namespace TelneVex
 
             public override void Activate()
             {
+                base.Activate();
             }
         }
     }

@@ -80,6 +80,11 @@ namespace TelneVex
 		const string PropertiesEntry = "Properties.xml";
 		const string NestDataEntry = "NestData.xml";
 		/// <summary>
+		/// The count of the layout's own notes, then for each note after them (a hint mark on a
+		/// contour) its owner as {slab}/{contour index}, a line each.
+		/// </summary>
+		const string HintmarksEntry = "Hintmarks.txt";
+		/// <summary>
 		/// Each contour of a slab is kept under Remnants/{slab}/{n}: its outline points, group and
 		/// tag (its kind: the slab's own outline or a remnant drawn on it).
 		/// </summary>
@@ -177,10 +182,40 @@ namespace TelneVex
 			return WriteEntry(zip, SlabsEntry, slabSerializer, slabs);
 		}
 
+		/// <summary>
+		/// The notes a save writes, and the owners of the hint marks among them; a restore keeps
+		/// the owners and the count of the layout's own notes until the contours are back.
+		/// </summary>
+		List<GartelioNote> savedNotes;
+		List<string> hintmarkOwners;
+		int restoredNoteCount;
+
+		/// <summary>
+		/// The layout's notes, then the notes on the slabs' contours (hint marks) with their owners.
+		/// </summary>
 		bool WriteNotes(ZipArchive zip)
 		{
 			noteSerializer = noteSerializer ?? new XmlSerializer(typeof(List<GartelioNote>));
-			return WriteEntry(zip, NotesEntry, noteSerializer, notes);
+			savedNotes = new List<GartelioNote>();
+			hintmarkOwners = new List<string>();
+			foreach (GartelioNote note in notes)
+				CheckJoinNote(note);
+			int noteCount = savedNotes.Count;
+			foreach (NestSlab slab in slabs)
+			{
+				for (int i = 0; i < slab.ContourList.Count; i++)
+				{
+					foreach (GartelioNote note in slab.ContourList[i].GetNotes())
+					{
+						int before = savedNotes.Count;
+						CheckJoinNote(note);
+						if (savedNotes.Count > before)
+							hintmarkOwners.Add(slab.Guid + "/" + i);
+					}
+				}
+			}
+			WriteText(zip, HintmarksEntry, noteCount + "\n" + string.Join("\n", hintmarkOwners));
+			return WriteEntry(zip, NotesEntry, noteSerializer, savedNotes);
 		}
 
 		bool WriteGroups(ZipArchive zip)
@@ -205,7 +240,7 @@ namespace TelneVex
 
 		bool WriteRemnantOutlines(ZipArchive zip, IProgress<uint> status)
 		{
-			outlineSerializer = outlineSerializer ?? new XmlSerializer(typeof(List<FenreLor.ContourPoint>));
+			CheckRemnantOutlinesInitialization();
 			foreach (NestSlab slab in slabs)
 			{
 				for (int i = 0; i < slab.ContourList.Count; i++)
@@ -238,12 +273,20 @@ namespace TelneVex
 		{
 		}
 
+		/// <summary>
+		/// A note joins the saved ones unless it is still being edited (no real note yet).
+		/// </summary>
 		void CheckJoinNote(GartelioNote note)
 		{
+			if (note != null && !note.Editing)
+				savedNotes.Add(note);
 		}
 
 		void KeepRemnantOutlineInformation(NestSlab slab, NestContour contour)
 		{
+			// A restored contour belongs to the slab it was kept under.
+			contour.Owner = slab;
+			slab.ContourList.Add(contour);
 		}
 
 		/// <summary>
@@ -252,7 +295,7 @@ namespace TelneVex
 		/// </summary>
 		public NestContour RestoreRemnantOutlines(NestSlab owner, AbstractFolder source)
 		{
-			outlineSerializer = outlineSerializer ?? new XmlSerializer(typeof(List<FenreLor.ContourPoint>));
+			CheckRemnantOutlinesInitialization();
 			string prefix = RemnantsFolder + owner.Guid + "/";
 			List<string> names = source.GetFiles().Select(file => file.FullName).ToList();
 			for (int i = 0; names.Contains(prefix + i + OutlineEntry); i++)
@@ -264,8 +307,10 @@ namespace TelneVex
 					RestoreGroup(ReadEntryBytes(source, prefix + i + GroupEntry), ref c);
 				if (names.Contains(prefix + i + TagEntry))
 					RestoreTag(ReadEntryBytes(source, prefix + i + TagEntry), ref c);
-				owner.ContourList.Add(c);
+				KeepRemnantOutlineInformation(owner, c);
 			}
+			foreach (NestContour c in owner.ContourList)
+				CheckJoinOutlineRestoration(c);
 			return owner.ContourList.FirstOrDefault(contour => contour.IsOuterContour);
 		}
 
@@ -279,10 +324,17 @@ namespace TelneVex
 
 		void CheckJoinOutlineRestoration(NestContour outlineInfo)
 		{
+			// A remnant drawn on a slab joins the slab's own outline again.
+			if (outlineInfo.IsOuterContour || outlineInfo.Owner == null)
+				return;
+			NestContour outline = outlineInfo.Owner.ContourList.FirstOrDefault(contour => contour.IsOuterContour);
+			outlineInfo.parent = outline;
+			outlineInfo.slab = outline;
 		}
 
 		void CheckRemnantOutlinesInitialization()
 		{
+			outlineSerializer = outlineSerializer ?? new XmlSerializer(typeof(List<FenreLor.ContourPoint>));
 		}
 
 		void RestoreSlabs(ZipArchive zip)
@@ -308,6 +360,21 @@ namespace TelneVex
 		{
 			noteSerializer = noteSerializer ?? new XmlSerializer(typeof(List<GartelioNote>));
 			notes = ReadEntry(zip, NotesEntry, noteSerializer) as List<GartelioNote> ?? new List<GartelioNote>();
+			// Without hint marks (a file from before them) every note is the layout's own.
+			restoredNoteCount = notes.Count;
+			hintmarkOwners = null;
+			AbstractFile file = zip.GetFile(HintmarksEntry);
+			if (!file.Exists)
+				return;
+			string[] lines;
+			using (Stream stream = file.OpenRead())
+			using (StreamReader reader = new StreamReader(stream, System.Text.Encoding.UTF8))
+				lines = reader.ReadToEnd().Split('\n');
+			if (int.TryParse(lines[0], out int noteCount) && noteCount <= notes.Count)
+			{
+				restoredNoteCount = noteCount;
+				hintmarkOwners = lines.Skip(1).Where(line => line.Length > 0).ToList();
+			}
 		}
 
 		void RestoreGroups(ZipArchive zip)
@@ -347,12 +414,30 @@ namespace TelneVex
 
 		void RestoreRemnantOutlines(ZipArchive zip, D3DView device, bool usePartialResolution, bool disableHighResolutionFiltering, IProgress<uint> status)
 		{
+			if (!ContainsRemnantOutline(zip))
+				return;
 			foreach (NestSlab slab in slabs)
 				RestoreRemnantOutlines(slab, zip);
 		}
 
+		/// <summary>
+		/// The notes after the layout's own were saved from the contours they stand on; each goes
+		/// back to its contour and leaves the layout's list.
+		/// </summary>
 		void TransferHintmarksToOwners(int noteCount)
 		{
+			if (hintmarkOwners == null)
+				return;
+			int count = Math.Min(hintmarkOwners.Count, notes.Count - noteCount);
+			for (int i = 0; i < count; i++)
+			{
+				string[] owner = hintmarkOwners[i].Split('/');
+				NestSlab slab = slabs.Find(candidate => candidate.Guid.ToString() == owner[0]);
+				if (slab != null && int.TryParse(owner[1], out int index) && index < slab.ContourList.Count)
+					slab.ContourList[index].AddNote(notes[noteCount + i]);
+			}
+			notes.RemoveRange(noteCount, count);
+			hintmarkOwners = null;
 		}
 
 		/// <summary>
@@ -376,6 +461,7 @@ namespace TelneVex
 				RestoreExtraEntries(zip);
 				percentDone.IncrementStep(status);
 				RestoreRemnantOutlines(zip, device, usePartialResolution, disableHighResolutionFiltering, status);
+				TransferHintmarksToOwners(restoredNoteCount);
 				percentDone.IncrementStep(status);
 				return true;
 			}
@@ -387,7 +473,7 @@ namespace TelneVex
 
 		bool ContainsRemnantOutline(AbstractFolder folder)
 		{
-			return true;
+			return folder.GetFiles().Any(file => file.FullName.StartsWith(RemnantsFolder) && file.FullName.EndsWith(OutlineEntry));
 		}
 
 		bool IsSlabContourFile(AbstractFolder folder)
@@ -410,7 +496,10 @@ namespace TelneVex
 			if (disposing)
 			{
 				foreach (NestSlab slab in slabs)
+				{
+					slab.ContourList.ForEach(DisposeContour);
 					slab.Dispose();
+				}
 				foreach (GartelioNote note in notes)
 					DisposeNote(note);
 				screenCapture?.Dispose();
@@ -419,8 +508,13 @@ namespace TelneVex
 			disposed = true;
 		}
 
+		/// <summary>
+		/// A contour's notes go with the layout.
+		/// </summary>
 		void DisposeContour(NestContour contour)
 		{
+			foreach (GartelioNote note in contour.GetNotes())
+				DisposeNote(note);
 		}
 
 		void DisposeNote(GartelioNote note)
