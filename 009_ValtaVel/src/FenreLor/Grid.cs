@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Xml;
@@ -367,10 +368,65 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static ExposureStatus GetExposureStatus(int exposureDelta, out double t)
 		{
-			// Here t is always 0 and the status is always Unknown, whatever exposureDelta is.
-			t = 0;
-			// Unknown has the numeric value 0, the default of the enum.
-			return ExposureStatus.Unknown;
+			// In steps of ExposureStepLevels: five steps each way are good exposures (t is 1 on a
+			// step and 0.5 between two), up to eight moderately and up to twelve very bright or
+			// dark (t growing to 1 at the twelfth step), beyond that over or under exposed.
+			double steps = exposureDelta / ExposureStepLevels;
+			int step = (int)Math.Round(steps);
+			int size = Math.Abs(step);
+			bool bright = step > 0;
+			if (size <= 5)
+			{
+				t = 1 - Math.Abs(steps - step);
+				return ExposureStatus.GoodExposure - step;
+			}
+			t = Math.Min(1, Math.Abs(steps) / 12.5);
+			if (size <= 8)
+				return bright ? ExposureStatus.ModeratelyBright : ExposureStatus.ModeratelyDark;
+			if (size <= 12)
+				return bright ? ExposureStatus.VeryBright : ExposureStatus.VeryDark;
+			return bright ? ExposureStatus.OverExposed : ExposureStatus.UnderExposed;
+		}
+
+		/// <summary>
+		/// One exposure step in levels: a grid point within it of NormalWhite is in range.
+		/// </summary>
+		public const double ExposureStepLevels = 3.16227766 * 1.5;
+
+		/// <summary>
+		/// The grid's points: the final grid once built, else the points found.
+		/// </summary>
+		private IEnumerable<GridPoint> Points
+		{
+			get
+			{
+				if (grid != null)
+				{
+					foreach (GridPoint p in grid)
+						yield return p;
+					yield break;
+				}
+				foreach (List<GridPoint> row in FoundRegularPoints)
+					foreach (GridPoint p in row)
+						yield return p;
+			}
+		}
+
+		/// <summary>
+		/// The grid point nearest the pixel (where it was found), or GridPoint.Invalid on an empty grid.
+		/// </summary>
+		private GridPoint NearestPoint(int pixelX, int pixelY)
+		{
+			double threshold = double.MaxValue;
+			return Points.Where(p => p.location != null && p.location.IsValid).Closest(p => Math.Pow(p.location.x - pixelX, 2) + Math.Pow(p.location.y - pixelY, 2), GridPoint.Invalid, ref threshold);
+		}
+
+		/// <summary>
+		/// The levels a grid point's white lies above NormalWhite, its camera gray shift taken off.
+		/// </summary>
+		private static int ExposureDelta(GridPoint p, int normalWhiteUncompensated, int grayShift)
+		{
+			return (int)Math.Round((p.initialR + p.initialG + p.initialB) / 3 - grayShift - normalWhiteUncompensated);
 		}
 
 		/// <summary>
@@ -387,9 +443,14 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public double GetExposureCompensationAmount(int pixelX, int pixelY, Color source, int normalWhiteUncompensated, int grayShift)
 		{
-			// This is 0 for every pixel, colour and level, so applying it leaves the exposure
-			// unchanged.
-			return 0;
+			// The levels above the gray shift scale with the exposure: the source is raised or
+			// lowered as the nearest grid point's white is brought to NormalWhite.
+			GridPoint p = NearestPoint(pixelX, pixelY);
+			double white = (p.initialR + p.initialG + p.initialB) / 3 - grayShift;
+			if (!p.location.IsValid || white <= 0)
+				return 0;
+			double level = (source.R + source.G + source.B) / 3.0 - grayShift;
+			return level * normalWhiteUncompensated / white - level;
 		}
 
 		/// <summary>
@@ -413,8 +474,19 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public Dictionary<ExposureStatus, double> GetExposureCompensationLevels(int normalWhiteUncompensated, int grayShift)
 		{
-			// This returns null, not an empty dictionary, so indexing the result throws.
-			return null;
+			// Each status takes the levels back from the middle of its steps (see
+			// GetExposureStatus); an over exposed point at least from the top level, an under
+			// exposed one from black.
+			Dictionary<ExposureStatus, double> levels = new Dictionary<ExposureStatus, double>();
+			for (int step = -5; step <= 5; step++)
+				levels[ExposureStatus.GoodExposure - step] = -step * ExposureStepLevels;
+			levels[ExposureStatus.ModeratelyBright] = -7 * ExposureStepLevels;
+			levels[ExposureStatus.ModeratelyDark] = 7 * ExposureStepLevels;
+			levels[ExposureStatus.VeryBright] = -10.5 * ExposureStepLevels;
+			levels[ExposureStatus.VeryDark] = 10.5 * ExposureStepLevels;
+			levels[ExposureStatus.OverExposed] = Math.Min(-12.5 * ExposureStepLevels, normalWhiteUncompensated + grayShift - 255);
+			levels[ExposureStatus.UnderExposed] = Math.Max(12.5 * ExposureStepLevels, normalWhiteUncompensated + grayShift);
+			return levels;
 		}
 
 		/// <summary>
@@ -426,8 +498,11 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public ExposureStatus GetExposureStatus(int x, int y, int normalWhiteUncompensated, int grayShift)
 		{
-			// This returns Unknown for every location.
-			return ExposureStatus.Unknown;
+			// The white read at the nearest grid point; no grid, no reading.
+			GridPoint p = NearestPoint(x, y);
+			if (!p.location.IsValid)
+				return ExposureStatus.GrayCardNotFound;
+			return GetExposureStatus(ExposureDelta(p, normalWhiteUncompensated, grayShift), out _);
 		}
 
 		/// <summary>

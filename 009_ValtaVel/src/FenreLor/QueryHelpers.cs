@@ -13,7 +13,21 @@ namespace FenreLor
 		private static TSource FindExtreme<TSource>(out int index, IEnumerable<TSource> source, Func<TSource, double> distanceFunc, bool maximize, ref double threshold, bool inclusive = false)
 		{
 			index = -1;
-			return default(TSource);
+			TSource chosen = default(TSource);
+			int i = 0;
+			foreach (TSource item in source)
+			{
+				double distance = distanceFunc(item);
+				bool better = maximize ? (inclusive ? distance >= threshold : distance > threshold) : (inclusive ? distance <= threshold : distance < threshold);
+				if (better)
+				{
+					threshold = distance;
+					chosen = item;
+					index = i;
+				}
+				i++;
+			}
+			return chosen;
 		}
 
 		/// <summary>
@@ -21,12 +35,13 @@ namespace FenreLor
 		/// </summary>
 		public static TSource Closest<TSource>(this IEnumerable<TSource> source, Func<TSource, double> distanceFunc, double threshold = 1.7976931348623157E+308)
 		{
-			return default(TSource);
+			return FindExtreme(out _, source, distanceFunc, false, ref threshold);
 		}
 
 		public static int ClosestIndex<TSource>(this IEnumerable<TSource> source, Func<TSource, double> distanceFunc, double threshold = 1.7976931348623157E+308)
 		{
-			return 0;
+			FindExtreme(out int index, source, distanceFunc, false, ref threshold);
+			return index;
 		}
 
 		/// <summary>
@@ -34,37 +49,41 @@ namespace FenreLor
 		/// </summary>
 		public static TSource Closest<TSource>(this IEnumerable<TSource> source, Func<TSource, double> distanceFunc, ref double threshold)
 		{
-			return default(TSource);
+			return FindExtreme(out _, source, distanceFunc, false, ref threshold);
 		}
 
 		public static TSource Closest<TSource>(this IEnumerable<TSource> source, Func<TSource, double> distanceFunc)
 		{
-			return default(TSource);
+			double threshold = double.MaxValue;
+			return FindExtreme(out _, source, distanceFunc, false, ref threshold);
 		}
 
 		public static TSource Minimize<TSource>(this IEnumerable<TSource> source, Func<TSource, double> distanceFunc, TSource defaultSource, ref double threshold)
 		{
-			return default(TSource);
+			TSource chosen = FindExtreme(out int index, source, distanceFunc, false, ref threshold);
+			return index < 0 ? defaultSource : chosen;
 		}
 
 		public static TSource Closest<TSource>(this IEnumerable<TSource> source, Func<TSource, double> distanceFunc, TSource defaultSource, ref double threshold)
 		{
-			return default(TSource);
+			return Minimize(source, distanceFunc, defaultSource, ref threshold);
 		}
 
 		public static TSource Maximize<TSource>(this IEnumerable<TSource> source, Func<TSource, double> distanceFunc, TSource defaultSource, ref double threshold)
 		{
-			return default(TSource);
+			TSource chosen = FindExtreme(out int index, source, distanceFunc, true, ref threshold);
+			return index < 0 ? defaultSource : chosen;
 		}
 
 		public static TSource Furthest<TSource>(this IEnumerable<TSource> source, Func<TSource, double> distanceFunc, TSource defaultSource, ref double threshold)
 		{
-			return default(TSource);
+			return Maximize(source, distanceFunc, defaultSource, ref threshold);
 		}
 
 		public static TSource Furthest<TSource>(this IEnumerable<TSource> source, Func<TSource, double> distanceFunc)
 		{
-			return default(TSource);
+			double threshold = double.MinValue;
+			return FindExtreme(out _, source, distanceFunc, true, ref threshold);
 		}
 	}
 }

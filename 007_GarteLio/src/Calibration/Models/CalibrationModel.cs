@@ -58,7 +58,8 @@ namespace Calibration.Models
 
         /// <summary>
         /// The dots found as a correction grid: each point where the camera saw it, corrected onto
-        /// the grid, one dot pitch apart. Null until the grid is found.
+        /// the grid, one dot pitch apart, with the white of the card beside it (half a pitch
+        /// across and down, between the dots) as read. Null until the grid is found.
         /// </summary>
         public FenreLor.Grid CorrectionGrid
         {
@@ -71,6 +72,10 @@ namespace Calibration.Models
                 foreach (var dot in dots)
                 {
                     var point = new FenreLor.GridPoint(new GarviZo.BasicPoint(dot.DistortedLocation.X, dot.DistortedLocation.Y)) { correctedLocation = new GarviZo.BasicPoint(dot.CorrectedLocation.X, dot.CorrectedLocation.Y) };
+                    var white = image.GetPixel(System.Math.Min(image.Width - 1, (int)(dot.DistortedLocation.X + Pitch / 2)), System.Math.Min(image.Height - 1, (int)(dot.DistortedLocation.Y + Pitch / 2)));
+                    point.initialR = white.R;
+                    point.initialG = white.G;
+                    point.initialB = white.B;
                     point.CalculateDelta();
                     grid.AddPoint(point);
                 }

@@ -226,9 +226,45 @@ namespace Calibration.ViewModel
 
 		public GarteLio.CalibrationData2.CalibrationComponentRating LightVariationRating { get; }
 
+		/// <summary>
+		/// The white a good exposure gives the card (of 255), and the camera's gray shift (none
+		/// known here).
+		/// </summary>
+		public const int NormalWhite = 240;
+
+		public const int GrayShift = 0;
+
+		/// <summary>
+		/// The share (percent) of the grid's dots whose white lies in each exposure status; null
+		/// until the grid is found.
+		/// </summary>
 		public Dictionary<FenreLor.Grid.ExposureStatus, double> GetExposureStatus()
 		{
-			return null;
+			var grid = CorrectionGrid;
+			if (null == grid)
+				return null;
+			var statuses = grid.GetFoundPoints().SelectMany(row => row).Select(point => grid.GetExposureStatus((int)Math.Round(point.location.x), (int)Math.Round(point.location.y), NormalWhite, GrayShift)).ToList();
+			return statuses.GroupBy(status => status).ToDictionary(status => status.Key, status => 100.0 * status.Count() / statuses.Count);
+		}
+
+		/// <summary>
+		/// A calibration reads the exposure of the grid: the shares of good, moderate, very and
+		/// badly exposed dots, the status most of them have, and the exposure offset (in exposure
+		/// steps, the page passes it to the camera) that brings their white on average to normal.
+		/// </summary>
+		private void UpdateExposure()
+		{
+			var shares = GetExposureStatus();
+			if (null == shares)
+				return;
+			double Share(Func<FenreLor.Grid.ExposureStatus, bool> kind) => shares.Where(share => kind(share.Key)).Sum(share => share.Value);
+			GoodLightingPercent = $"{Share(FenreLor.Grid.IsGoodExposure):0}%";
+			ModerateLightingPercent = $"{Share(status => status == FenreLor.Grid.ExposureStatus.ModeratelyBright || status == FenreLor.Grid.ExposureStatus.ModeratelyDark):0}%";
+			VeryLightingPercent = $"{Share(status => status == FenreLor.Grid.ExposureStatus.VeryBright || status == FenreLor.Grid.ExposureStatus.VeryDark):0}%";
+			BadLightingPercent = $"{Share(status => status == FenreLor.Grid.ExposureStatus.OverExposed || status == FenreLor.Grid.ExposureStatus.UnderExposed):0}%";
+			ExposureStatus = shares.OrderByDescending(share => share.Value).First().Key;
+			var levels = CorrectionGrid.GetExposureCompensationLevels(NormalWhite, GrayShift);
+			ExposureOffset = (int)Math.Round(shares.Where(share => levels.ContainsKey(share.Key)).Sum(share => share.Value / 100 * levels[share.Key]) / FenreLor.Grid.ExposureStepLevels);
 		}
 
 		/// <summary>
@@ -345,10 +381,13 @@ namespace Calibration.ViewModel
 		}
 
 		/// <summary>
-		/// A new image or a calibration changes every result shown.
+		/// A new image or a calibration changes every result shown; a calibration reads the
+		/// exposure.
 		/// </summary>
 		private void Model_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
 		{
+			if (e.PropertyName == nameof(CalibrationModel.Detector))
+				UpdateExposure();
 			RaisePropertyChanged(string.Empty);
 		}
 

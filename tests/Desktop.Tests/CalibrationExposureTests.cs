@@ -1,0 +1,53 @@
+using System.Drawing;
+using Calibration.Models;
+using Calibration.ViewModel;
+using Imaging;
+using Xunit;
+using Status = FenreLor.Grid.ExposureStatus;
+
+namespace Desktop.Tests
+{
+    public class CalibrationExposureTests
+    {
+        /// <summary>
+        /// A made picture of a 6 x 6 dot grid, 40 pixels apart, on a card of the given white, with
+        /// the larger alignment dot off the grid.
+        /// </summary>
+        private static EditableBitmap DotGrid(int white)
+        {
+            var bitmap = new Bitmap(340, 340);
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.Clear(Color.FromArgb(white, white, white));
+                for (int row = 0; row < 6; row++)
+                    for (int column = 0; column < 6; column++)
+                        graphics.FillEllipse(Brushes.Black, 70 + column * 40 - 5, 70 + row * 40 - 5, 11, 11);
+                graphics.FillEllipse(Brushes.Black, 10, 10, 25, 25);
+            }
+            return new EditableBitmap(bitmap);
+        }
+
+        [Theory]
+        [InlineData(240, Status.GoodExposure, "100%", "0%", "+0")]
+        [InlineData(250, Status.GoodExposurePlus2, "100%", "0%", "-2")]
+        [InlineData(210, Status.ModeratelyDark, "0%", "100%", "+7")]
+        public void ACalibrationReadsTheGridsExposureAndTheOffsetThatBringsItToNormal(int white, Status status, string good, string moderate, string offset)
+        {
+            var model = new CalibrationModel { Image = DotGrid(white) };
+            using (var results = new CalibrationResultsViewModel(model, false))
+            {
+                Assert.Null(results.GetExposureStatus());
+                var told = new System.Collections.Generic.List<string>();
+                results.PropertyChanged += (sender, e) => told.Add(e.PropertyName);
+                model.CalibrateAsync().Wait();
+
+                Assert.Equal(100, results.GetExposureStatus()[status]);
+                Assert.Equal(status, results.ExposureStatus);
+                Assert.Equal(good, results.GoodLightingPercent);
+                Assert.Equal(moderate, results.ModerateLightingPercent);
+                Assert.Equal(offset, results.ExposureOffsetText ?? "+0");
+                Assert.Equal(offset != "+0", told.Contains(nameof(CalibrationResultsViewModel.ExposureOffset)));
+            }
+        }
+    }
+}
