@@ -294,8 +294,46 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public PointF GetCorrectedLocation(PointF distorted, int searchRange)
 		{
-			// This returns a default PointF, at (0, 0), for any distorted point or searchRange.
-			return default(PointF);
+			// Moved as the grid points around it are moved from where they were found.
+			double[] move = Interpolate(distorted.X, distorted.Y, false, searchRange, p => new[] { p.correctedLocation.x - p.location.x, p.correctedLocation.y - p.location.y });
+			return move == null ? distorted : new PointF((float)(distorted.X + move[0]), (float)(distorted.Y + move[1]));
+		}
+
+		/// <summary>
+		/// A value of the grid points around a pixel (where they were found, or where correction
+		/// puts them), each weighted by the inverse square of its distance, a point's own value on
+		/// it: the points within searchRange grid spacings, else the nearest. Null on an empty grid.
+		/// </summary>
+		private double[] Interpolate(double x, double y, bool corrected, int searchRange, Func<GridPoint, double[]> value)
+		{
+			List<KeyValuePair<double, GridPoint>> near = new List<KeyValuePair<double, GridPoint>>();
+			double range = searchRange * gridPixelSpacing;
+			foreach (GridPoint p in Points)
+			{
+				BasicPoint at = corrected ? p.correctedLocation : p.location;
+				if (at == null || !at.IsValid)
+					continue;
+				double squared = (at.x - x) * (at.x - x) + (at.y - y) * (at.y - y);
+				if (squared == 0)
+					return value(p);
+				near.Add(new KeyValuePair<double, GridPoint>(squared, p));
+			}
+			if (near.Count == 0)
+				return null;
+			List<KeyValuePair<double, GridPoint>> used = near.Where(n => n.Key <= range * range).ToList();
+			if (used.Count == 0)
+				used.Add(near.Closest(n => n.Key));
+			double[] sum = null;
+			double weights = 0;
+			foreach (KeyValuePair<double, GridPoint> n in used)
+			{
+				double[] v = value(n.Value);
+				sum = sum ?? new double[v.Length];
+				for (int i = 0; i < v.Length; i++)
+					sum[i] += v[i] / n.Key;
+				weights += 1 / n.Key;
+			}
+			return sum.Select(total => total / weights).ToArray();
 		}
 
 		/// <summary>
@@ -307,6 +345,12 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void GetUncorrectedLocation(ref float x, ref float y)
 		{
+			// Back to where the camera saw it, as the grid points around it were moved.
+			double[] move = Interpolate(x, y, true, 1, p => new[] { p.location.x - p.correctedLocation.x, p.location.y - p.correctedLocation.y });
+			if (move == null)
+				return;
+			x += (float)move[0];
+			y += (float)move[1];
 		}
 
 		/// <summary>
@@ -325,11 +369,20 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public double GetLightingCorrection(int x, int y, out float scaleR, out float scaleG, out float scaleB, bool usingDistortedGrid, int normalWhite = 0, int grayShift = 0)
 		{
-			// All three scales come out as 0, not the neutral 1.0 that the summary describes.
-			// Multiplying a pixel by them gives 0.
-			scaleR = scaleG = scaleB = 0f;
-			// The returned gray value is 0 for every pixel.
-			return 0;
+			// The scales of the grid points around it; with a normal white, the scales that bring
+			// each point's white (its camera gray shift taken off) to it. No grid, no correction.
+			double[] values = Interpolate(x, y, !usingDistortedGrid, 1, p => new double[] {
+				normalWhite > 0 ? normalWhite / Math.Max(1, p.initialR - grayShift) : p.scaleR,
+				normalWhite > 0 ? normalWhite / Math.Max(1, p.initialG - grayShift) : p.scaleG,
+				normalWhite > 0 ? normalWhite / Math.Max(1, p.initialB - grayShift) : p.scaleB,
+				(p.initialR + p.initialG + p.initialB) / 3 });
+			scaleR = scaleG = scaleB = 1f;
+			if (values == null)
+				return 0;
+			scaleR = (float)values[0];
+			scaleG = (float)values[1];
+			scaleB = (float)values[2];
+			return values[3];
 		}
 
 		/// <summary>

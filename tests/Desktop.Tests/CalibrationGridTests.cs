@@ -7,13 +7,13 @@ using Status = FenreLor.Grid.ExposureStatus;
 
 namespace Desktop.Tests
 {
-    public class CalibrationExposureTests
+    public class CalibrationGridTests
     {
         /// <summary>
-        /// A made picture of a 6 x 6 dot grid, 40 pixels apart, on a card of the given white, with
-        /// the larger alignment dot off the grid.
+        /// A made picture of a 6 x 6 dot grid, 40 pixels apart, on a card of the given white, each
+        /// row shifted right by the skew, with the larger alignment dot off the grid.
         /// </summary>
-        private static EditableBitmap DotGrid(int white)
+        private static EditableBitmap DotGrid(int white, int skew = 0)
         {
             var bitmap = new Bitmap(340, 340);
             using (var graphics = Graphics.FromImage(bitmap))
@@ -21,7 +21,7 @@ namespace Desktop.Tests
                 graphics.Clear(Color.FromArgb(white, white, white));
                 for (int row = 0; row < 6; row++)
                     for (int column = 0; column < 6; column++)
-                        graphics.FillEllipse(Brushes.Black, 70 + column * 40 - 5, 70 + row * 40 - 5, 11, 11);
+                        graphics.FillEllipse(Brushes.Black, 70 + column * 40 + row * skew - 5, 70 + row * 40 - 5, 11, 11);
                 graphics.FillEllipse(Brushes.Black, 10, 10, 25, 25);
             }
             return new EditableBitmap(bitmap);
@@ -47,6 +47,22 @@ namespace Desktop.Tests
                 Assert.Equal(moderate, results.ModerateLightingPercent);
                 Assert.Equal(offset, results.ExposureOffsetText ?? "+0");
                 Assert.Equal(offset != "+0", told.Contains(nameof(CalibrationResultsViewModel.ExposureOffset)));
+            }
+        }
+
+        [Fact]
+        public void TheCorrectionGridMovesThePictureBackOntoTheGrid()
+        {
+            var model = new CalibrationModel { Image = DotGrid(240, 3) };
+            model.CalibrateAsync().Wait();
+            var corrected = LensCorrect.CorrectGridDistortion(model.Image, model.CorrectionGrid, null);
+
+            // the last row's dots, seen 15 pixels to the right, are back in their columns
+            for (int column = 0; column < 6; column++)
+            {
+                Assert.True(model.Image.GetPixel(70 + column * 40, 270).R > 200);
+                Assert.True(corrected.GetPixel(70 + column * 40, 270).R < 100);
+                Assert.True(corrected.GetPixel(70 + column * 40 + 15, 270).R > 200);
             }
         }
     }
