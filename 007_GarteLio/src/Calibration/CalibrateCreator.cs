@@ -104,7 +104,8 @@ namespace Calibration
         /// <returns></returns>
         public static string GetHelpEntry()
         {
-            return null;
+            return "Calibrate." +
+                   " Use to calibrate the camera from a picture of the calibration dot grid.";
         }
 
         /// <summary>
