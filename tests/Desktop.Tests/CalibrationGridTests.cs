@@ -31,6 +31,7 @@ namespace Desktop.Tests
         [InlineData(240, Status.GoodExposure, "100%", "0%", "+0")]
         [InlineData(250, Status.GoodExposurePlus2, "100%", "0%", "-2")]
         [InlineData(210, Status.ModeratelyDark, "0%", "100%", "+7")]
+        [InlineData(190, Status.VeryDark, "0%", "0%", "+10")]
         public void ACalibrationReadsTheGridsExposureAndTheOffsetThatBringsItToNormal(int white, Status status, string good, string moderate, string offset)
         {
             var model = new CalibrationModel { Image = DotGrid(white) };
@@ -47,6 +48,9 @@ namespace Desktop.Tests
                 Assert.Equal(moderate, results.ModerateLightingPercent);
                 Assert.Equal(offset, results.ExposureOffsetText ?? "+0");
                 Assert.Equal(offset != "+0", told.Contains(nameof(CalibrationResultsViewModel.ExposureOffset)));
+
+                results.ClearCalibration();
+                Assert.Equal(Status.Unknown, results.ExposureStatus);
             }
         }
 

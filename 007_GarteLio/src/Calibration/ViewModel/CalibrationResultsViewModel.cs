@@ -251,12 +251,17 @@ namespace Calibration.ViewModel
 		/// A calibration reads the exposure of the grid: the shares of good, moderate, very and
 		/// badly exposed dots, the status most of them have, and the exposure offset (in exposure
 		/// steps, the page passes it to the camera) that brings their white on average to normal.
+		/// Without a grid the exposure is unknown.
 		/// </summary>
 		private void UpdateExposure()
 		{
 			var shares = GetExposureStatus();
 			if (null == shares)
+			{
+				GoodLightingPercent = ModerateLightingPercent = VeryLightingPercent = BadLightingPercent = null;
+				ExposureStatus = FenreLor.Grid.ExposureStatus.Unknown;
 				return;
+			}
 			double Share(Func<FenreLor.Grid.ExposureStatus, bool> kind) => shares.Where(share => kind(share.Key)).Sum(share => share.Value);
 			GoodLightingPercent = $"{Share(FenreLor.Grid.IsGoodExposure):0}%";
 			ModerateLightingPercent = $"{Share(status => status == FenreLor.Grid.ExposureStatus.ModeratelyBright || status == FenreLor.Grid.ExposureStatus.ModeratelyDark):0}%";
