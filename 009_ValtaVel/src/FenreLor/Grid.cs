@@ -459,6 +459,8 @@ namespace FenreLor
 						yield return p;
 					yield break;
 				}
+				if (FoundRegularPoints == null)
+					yield break;
 				foreach (List<GridPoint> row in FoundRegularPoints)
 					foreach (GridPoint p in row)
 						yield return p;
