@@ -566,6 +566,35 @@ namespace PelleVio
         /// <summary>
         /// Opens the file (created where missing) for reading and writing.
         /// </summary>
+        /// <summary>
+        /// The file's contents, read through RestoreFile.
+        /// </summary>
+        public Stream OpenReadStream(string path) => RestoreFile(path);
+
+        /// <summary>
+        /// The file opened for writing, through GetFileWriteStream.
+        /// </summary>
+        public Stream OpenWriteStream(string path)
+        {
+            GetFileWriteStream(path, out Stream stream);
+            return stream;
+        }
+
+        /// <summary>
+        /// A path relative to the data folder, made full.
+        /// </summary>
+        public string MapPath(string relativePath) => GetPathCombine(dataDir, relativePath);
+
+        /// <summary>
+        /// A file name under the folder the polishing machine (MPG) reads its programs from.
+        /// </summary>
+        public static string ForMPG(string fileName) => Combine("forMPG", fileName);
+
+        /// <summary>
+        /// The name a file is written under: the name given, as it is.
+        /// </summary>
+        public static string Opther(string fileName, bool overwrite) => fileName;
+
         public void GetFileWriteStream(string path, out Stream stream)
         {
             stream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.Read);

@@ -82,6 +82,77 @@ namespace ZENTAREN {
 			// Force is never cleared here, so once set the register always prints its value.
 			force = true;
 		}
+
+		/// <summary>
+		/// The machine's parameter register the value is read from (e.g. 100 for R100).
+		/// </summary>
+		public int From { get; set; }
+
+		/// <summary>
+		/// The machine's parameter register the rewritten value goes to.
+		/// </summary>
+		public int To { get; set; }
+
+		/// <summary>
+		/// Number format of direction components: four decimals, zeros kept.
+		/// </summary>
+		public const string ZeroFormat = "0.0000";
+
+		/// <summary>
+		/// The zero direction.
+		/// </summary>
+		public static BasicVector VZero => BasicVector.Zero;
+
+		/// <summary>
+		/// The tool-pressure parameter register (R200).
+		/// </summary>
+		public static readonly GCodeRegister R200 = new GCodeRegister("", false) { From = 200, To = 200 };
+
+		/// <summary>
+		/// A coordinate's value after a transform: the point (x, y, z) moved by the matrix, one axis of it.
+		/// </summary>
+		public delegate double Formula(BasicPoint point, BasicMatrix transform);
+
+		public static readonly Formula XFormula = (point, transform) => transform.Transform(point).x;
+		public static readonly Formula YFormula = (point, transform) => transform.Transform(point).y;
+		public static readonly Formula ZFormula = (point, transform) => transform.Transform(point).z;
+
+		/// <summary>
+		/// Arc centres are relative: they move with the matrix's turn only, not its offset.
+		/// </summary>
+		public static readonly Formula IFormula = (point, transform) => transform.Transform(point).x - transform.Transform(BasicPoint.Origin).x;
+		public static readonly Formula JFormula = (point, transform) => transform.Transform(point).y - transform.Transform(BasicPoint.Origin).y;
+
+		/// <summary>
+		/// Writes the assignment of register To: the value of register from (this register's value on the axis the
+		/// formula reads) passed through the formula with each transform in turn.
+		/// </summary>
+		public void Rewrite(PelleVio.FileHelper fileHelper, System.IO.TextWriter writer, int from, Formula formula, List<BasicMatrix> transforms = null) {
+			double value = Value;
+			foreach (BasicMatrix transform in transforms ?? new List<BasicMatrix> { BasicMatrix.Identity })
+				value = formula(AxisPoint(value, formula), transform);
+			writer.WriteLine("R{0:000}={1} ; R{2:000}", To, value.ToString(format), from);
+		}
+
+		static BasicPoint AxisPoint(double value, Formula formula) {
+			if (formula == YFormula || formula == JFormula) return new BasicPoint(0, value, 0);
+			if (formula == ZFormula) return new BasicPoint(0, 0, value);
+			return new BasicPoint(value, 0, 0);
+		}
+
+		/// <summary>
+		/// A register holds nothing to release; kept for the files that dispose their registers.
+		/// </summary>
+		public void Dispose() {
+		}
+	}
+
+	/// <summary>
+	/// The kinds of tool a polishing machine holds.
+	/// </summary>
+	public enum ToolTypes {
+		Polish,
+		Abrasive
 	}
 
 	public partial class GenericGCodeFile{

@@ -46,6 +46,44 @@ namespace GarteLio.GallevanDatabase
         public bool HasCamera { get => _HasCamera; set => SetProperty(ref _HasCamera, value); }
         private bool _HasCamera = true;
 
+        // The polishing machine's (MPG) settings the Locator's program backup writes; not stored with the settings.
+
+        /// <summary>
+        /// The program the polishing machine runs.
+        /// </summary>
+        [XmlIgnore, JsonIgnore]
+        public MPGProgram MPGProgram { get; set; }
+
+        /// <summary>
+        /// Whether the machine moves in axis mode (G00 rather than G08).
+        /// </summary>
+        [XmlIgnore, JsonIgnore]
+        public bool AxisMode { get; set; }
+
+        [XmlIgnore, JsonIgnore]
+        public double PolishingSpeed { get; set; }
+
+        [XmlIgnore, JsonIgnore]
+        public ZENTAREN.ToolTypes ToolType { get; set; }
+
+        [XmlIgnore, JsonIgnore]
+        public int ToolNumber { get; set; }
+
+        /// <summary>
+        /// The polishing tool's name; none when empty.
+        /// </summary>
+        [XmlIgnore, JsonIgnore]
+        public string Polishtool { get; set; }
+
+        /// <summary>
+        /// The parameter registers the machine records its travelled distance and tool force in.
+        /// </summary>
+        [XmlIgnore, JsonIgnore]
+        public int RecordDistance { get; set; }
+
+        [XmlIgnore, JsonIgnore]
+        public int RecordForce { get; set; }
+
         /// <summary>
         /// Defaults are user-defined control, millimetres, camera on, geometry transformed and
         /// absolute arc centres.
@@ -154,5 +192,15 @@ namespace GarteLio.GallevanDatabase
                 return retVal;
             }
         }
+    }
+
+    /// <summary>
+    /// A program of the polishing machine: its file name and description.
+    /// </summary>
+    public class MPGProgram
+    {
+        public string FileName { get; set; }
+
+        public string Description { get; set; }
     }
 }

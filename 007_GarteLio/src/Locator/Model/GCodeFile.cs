@@ -70,8 +70,11 @@ namespace Locator.Model
         #endregion
 
         #region Private Methods
+        /// <summary>
+        /// The entity's geometry; a line becomes a Line3D, so the backup can follow its direction.
+        /// </summary>
         private IBasicGeometry GetIGeometry (GCodeEntity entity)
-        {   return null;
+        {   return entity?.geometry is BasicLine line ? new Line3D(line.Start, line.End) : entity?.geometry;
         }
 
 
@@ -200,9 +203,18 @@ namespace Locator.Model
             }
         }
 
+        /// <summary>
+        /// The transform as text, one matrix row a line.
+        /// </summary>
         private MemoryStream CreateTransformStream (BasicMatrix transform)
         {
-            return null;
+            var stream = new MemoryStream();
+            var writer = new StreamWriter(stream);
+            foreach (var row in new[] { transform.row1, transform.row2, transform.row3 })
+                writer.WriteLine($"{row.X} {row.Y} {row.Z} {row.W}");
+            writer.Flush();
+            stream.Position = 0;
+            return stream;
         }
 
         /// <summary>
@@ -261,11 +273,11 @@ namespace Locator.Model
             sb.Append("N23 R803=4\r\n");
             sb.Append("N24 C3\r\n");
             sb.AppendFormat(".{0} G01 H{0} X{1} Y{2} Z{3}\r\n", 
-                        xRegister.Value("N28"), xRegister.Value(entity.Xvalue), yRegister.Value(entity.Yvalue), zRegister.Value(entity.Zvalue));
-            sb.AppendFormat("N29 R{0:000}={1} R{2:000}={3} R{4:000}={5}\r\n", iRegister.To, iRegister.Value("0"), jRegister.To, jRegister.Value("0"), control.ToolType, control.ToolNumber);
+                        "N28", xRegister.Value = entity.Xvalue, yRegister.Value = entity.Yvalue, zRegister.Value = entity.Zvalue);
+            sb.AppendFormat("N29 R{0:000}={1} R{2:000}={3} R{4:000}={5}\r\n", iRegister.To, iRegister.Value = 0, jRegister.To, jRegister.Value = 0, control.ToolType, control.ToolNumber);
             sb.AppendFormat("N30 R{0:000}={1} F2500 R{2:000}={3} R{4:000}={5} R{6:000}={7} R{8:000}={9}\r\n",
-                    frRegister.To, frRegister.Value("13000"), String.IsNullOrEmpty(control.Polishtool) ? 0 : skRegister.To, skRegister.Value("90"), control.RecordDistance,
-                    R200.Value((control.ToolType == 0) ? 0 : 2), control.RecordForce, R200.Value((control.ToolType == 0) ? 1 : 2));
+                    frRegister.To, frRegister.Value = 13000, String.IsNullOrEmpty(control.Polishtool) ? 0 : skRegister.To, skRegister.Value = 90, control.RecordDistance,
+                    R200.Value = (control.ToolType == 0) ? 0 : 2, control.RecordForce, R200.Value = (control.ToolType == 0) ? 1 : 2);
             sb.Append("C4\r\n");
             var vector = GCodeRegister.VZero;
             var v = vector;

@@ -21,6 +21,11 @@ using GarteLio.GallevanDatabase;
 namespace Locator.Model
 {
     /// <summary>
+    /// Handles the model's request to fire the table camera.
+    /// </summary>
+    public delegate void FireCameraHandler(object sender, EventArgs e);
+
+    /// <summary>
     /// This class represents the model the operator will be interfacing with.  By
     /// design, the user interface will show selected portions of the information
     /// in the model.
