@@ -30,6 +30,14 @@ namespace Locator
         {
         }
 
+        /// <summary>
+        /// A texture of the image, one texel a pixel.
+        /// </summary>
+        public LargeTexture2(Device d3ddevice, EditableBitmap image) : this(d3ddevice)
+        {
+            Load(image, 1f);
+        }
+
         void UnLockAll()
         {
         }

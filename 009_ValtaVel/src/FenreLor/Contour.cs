@@ -31,6 +31,25 @@ namespace FenreLor
 		/// <summary>
 		/// Copies the outline of another contour; the geometry elements are cloned.
 		/// </summary>
+		/// <summary>
+		/// A circular contour about the centre.
+		/// </summary>
+		public static Contour Circle(BasicPoint center, double radius)
+		{
+			return new Contour(new List<IBasicGeometry> { new BasicCircle(center, radius) });
+		}
+
+		/// <summary>
+		/// Whether the point lies inside the contour's outline (its elements tessellated in turn).
+		/// </summary>
+		public bool Contains(BasicPoint point)
+		{
+			var outline = new BasicTesselation();
+			foreach (IBasicGeometry element in Geometries)
+				element.Tessellate(outline);
+			return BasicL2D.InPolygon(outline.Points, point);
+		}
+
 		public Contour(Contour cloned)
 		{
 			geometries = cloned.geometries.Select(g => g.Clone()).ToList();

@@ -52,6 +52,16 @@ namespace GarviZo
         public BasicVector Vector { get { return new BasicVector(x, y, z); } }
 
         /// <summary>
+        /// The point itself, as BasicPointSerialized.P gives its point.
+        /// </summary>
+        public BasicPoint P { get { return this; } }
+
+        /// <summary>
+        /// The offset from the plane vector's end to the point.
+        /// </summary>
+        public static BasicVector operator -(BasicPoint p, System.Windows.Vector v) { return new BasicVector(p.x - v.X, p.y - v.Y, p.z); }
+
+        /// <summary>
         /// Each call gives a new point, so a caller that moves it changes no other.
         /// </summary>
         public static BasicPoint ORIGIN { get { return new BasicPoint(0, 0, 0); } }

@@ -57,6 +57,8 @@ namespace GarviZo
 
         public double Length { get { return Math.Sqrt(x * x + y * y + z * z); } }
 
+        public double Magnitude { get { return Length; } }
+
         public double magnitude { get { return Length; } }
 
         public double LengthSquared { get { return x * x + y * y + z * z; } }

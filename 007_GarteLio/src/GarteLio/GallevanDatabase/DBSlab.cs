@@ -89,6 +89,16 @@ namespace GarteLio.GallevanDatabase
 
         }
 
+        /// <summary>
+        /// The slab's ID as slab logs record it (its SlabID).
+        /// </summary>
+        public Guid SMSlabID => SlabID;
+
+        /// <summary>
+        /// The slab's image (its trimmed bitmap).
+        /// </summary>
+        public EditableBitmap SlabImage => TrimmedBitmap;
+
         public Guid SlabID
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

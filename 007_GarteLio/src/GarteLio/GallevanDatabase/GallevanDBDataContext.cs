@@ -60,6 +60,7 @@ namespace GarteLio.GallevanDatabase
         public virtual DbSet<QuoteContour> QuoteContours { get; set; }
         public virtual DbSet<Quote> Quotes { get; set; }
         public virtual DbSet<QuoteSlab> QuoteSlabs { get; set; }
+        public virtual DbSet<SlabLog> SlabLogs { get; set; }
 
         [NotMapped]
         public ConnectionParameters Connection { get; private set; }

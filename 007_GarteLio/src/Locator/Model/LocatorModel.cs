@@ -17,6 +17,7 @@ using ZENTAREN;
 using PelleVio;
 using GarteLio;
 using GarteLio.GallevanDatabase;
+using Locator.Properties;
 
 namespace Locator.Model
 {
@@ -54,39 +55,63 @@ namespace Locator.Model
 
         public bool PromptModeSwitch
         {
-            get { return true; }
-            set { 
-                
+            get { return m_promptModeSwitch; }
+            set
+            {
+                if (Equals(m_promptModeSwitch, value))
+                    return;
+                m_promptModeSwitch = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(PromptModeSwitch)));
             }
         }
 
         public bool LoadNewJob
         {
-            get { return true; }
+            get { return m_loadNewJob; }
             set
             {
+                if (Equals(m_loadNewJob, value))
+                    return;
+                m_loadNewJob = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(LoadNewJob)));
             }
         }
 
         public JobItem CurrentLayout
         {
-            get { return default; }
+            get { return m_currentLayout; }
             set
             {
+                if (Equals(m_currentLayout, value))
+                    return;
+                m_currentLayout = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(CurrentLayout)));
             }
         }
 
         public string BackgroundTargetErrors
         {
-            get { return default; }
-            set { }
+            get { return backgroundTargetErrors; }
+            set
+            {
+                if (Equals(backgroundTargetErrors, value))
+                    return;
+                backgroundTargetErrors = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(BackgroundTargetErrors)));
+            }
         }
 
         #region Slab in job stuff
-        public List<DBSlab> CurrentLayoutSlabs 
+        public List<DBSlab> CurrentLayoutSlabs
         {
-            get { return default; }
-            private set { }
+            get { return m_currentLayoutSlabs; }
+            private set
+            {
+                if (Equals(m_currentLayoutSlabs, value))
+                    return;
+                m_currentLayoutSlabs = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(CurrentLayoutSlabs)));
+            }
         }
         public bool AutomationMode 
         { 
@@ -95,8 +120,14 @@ namespace Locator.Model
 
         public DBSlab CurrentSlab
         {
-            get { return default; }
-            set { }
+            get { return m_currentSlab; }
+            set
+            {
+                if (Equals(m_currentSlab, value))
+                    return;
+                m_currentSlab = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(CurrentSlab)));
+            }
         }
 
         public void FinishCurrentSlab()
@@ -149,10 +180,16 @@ namespace Locator.Model
         #endregion
 
         #region Machine stuff
-        public MachineConfig CurrentMachine 
+        public MachineConfig CurrentMachine
         {
-            get { return default; }
-            set { }
+            get { return m_currentMachine; }
+            set
+            {
+                if (Equals(m_currentMachine, value))
+                    return;
+                m_currentMachine = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(CurrentMachine)));
+            }
         }
 
         public List<MachineConfig> MachineConfigs
@@ -186,14 +223,26 @@ namespace Locator.Model
 
         public ContourCollection Contours
         {
-            get { return default; }
-            set { }
+            get { return m_contours; }
+            set
+            {
+                if (Equals(m_contours, value))
+                    return;
+                m_contours = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(Contours)));
+            }
         }
 
         public List<IBasicGeometry> Geometry
         {
-            get { return default; }
-            private set { }
+            get { return m_geometry; }
+            private set
+            {
+                if (Equals(m_geometry, value))
+                    return;
+                m_geometry = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(Geometry)));
+            }
         }
 
         #region Nudge Amounts
@@ -279,14 +328,26 @@ namespace Locator.Model
 
         public bool GeometryHasTargets
         {
-            get { return true; }
-            set { }
+            get { return geometryHasTargets; }
+            set
+            {
+                if (Equals(geometryHasTargets, value))
+                    return;
+                geometryHasTargets = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(GeometryHasTargets)));
+            }
         }
 
         public double PositioningError
         {
-            get { return 0; }
-            set { }
+            get { return m_positioningError; }
+            set
+            {
+                if (Equals(m_positioningError, value))
+                    return;
+                m_positioningError = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(PositioningError)));
+            }
         }
 
         public BasicPoint TableOrigin
@@ -315,32 +376,62 @@ namespace Locator.Model
 
         public MillimetersPerPixel TableResolution
         {
-            get { return default; }
-            set { }
+            get { return m_tableResolution; }
+            set
+            {
+                if (Equals(m_tableResolution, value))
+                    return;
+                m_tableResolution = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(TableResolution)));
+            }
         }
 
         public MillimetersPerPixel SlabResolution
         {
-            get { return default; }
-            set { }
+            get { return m_slabResolution; }
+            set
+            {
+                if (Equals(m_slabResolution, value))
+                    return;
+                m_slabResolution = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(SlabResolution)));
+            }
         }
 
         public EditableBitmap TableImage
         {
-            get { return default; }
-            set { }
+            get { return m_tableImage; }
+            set
+            {
+                if (Equals(m_tableImage, value))
+                    return;
+                m_tableImage = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(TableImage)));
+            }
         }
 
         public EditableBitmap SlabImage
         {
-            get { return default; }
-            set { }
+            get { return m_slabImage; }
+            set
+            {
+                if (Equals(m_slabImage, value))
+                    return;
+                m_slabImage = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(SlabImage)));
+            }
         }
 
         public EditableBitmap SlabMarkupImage
         {
-            get { return default; }
-            set { }
+            get { return m_slabMarkupImage; }
+            set
+            {
+                if (Equals(m_slabMarkupImage, value))
+                    return;
+                m_slabMarkupImage = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(SlabMarkupImage)));
+            }
         }
 
         /// <summary>
@@ -455,9 +546,14 @@ namespace Locator.Model
 
         public CalibrationData2 CurrentCalibration
         {
-            get { return default; }
-            set { {
-                } }
+            get { return m_currentCalibration; }
+            set
+            {
+                if (Equals(m_currentCalibration, value))
+                    return;
+                m_currentCalibration = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(CurrentCalibration)));
+            }
         }
 
         /// <summary>
@@ -524,9 +620,14 @@ namespace Locator.Model
 
         public List<CalibrationRow> CalibrationRows
         {
-            get { return default; }
-            set{ 
-                }
+            get { return m_calibrationRows; }
+            set
+            {
+                if (Equals(m_calibrationRows, value))
+                    return;
+                m_calibrationRows = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(CalibrationRows)));
+            }
         }
 
         #region Barcodes
@@ -586,8 +687,14 @@ namespace Locator.Model
         #region GCode
         public GCodeFile GCodeFile
         {
-            get { return default; }
-            set { }
+            get { return m_gCodeFile; }
+            set
+            {
+                if (Equals(m_gCodeFile, value))
+                    return;
+                m_gCodeFile = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(GCodeFile)));
+            }
         }
 
         public void WriteGCode(string gcodeFileName)
@@ -600,33 +707,52 @@ namespace Locator.Model
 
         #endregion
 
-        public bool DisableAutomaticPhoto 
+        public bool DisableAutomaticPhoto
         {
-            get { return true; }
-            set { { } }
+            get { return m_disableAutomaticPhoto; }
+            set
+            {
+                if (Equals(m_disableAutomaticPhoto, value))
+                    return;
+                m_disableAutomaticPhoto = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(DisableAutomaticPhoto)));
+            }
         }
 
         public event FireCameraHandler OnFireCamera;
 
         public string JobID
         {
-            get { return default; }
+            get { return m_jobID; }
             private set
             {
+                if (Equals(m_jobID, value))
+                    return;
+                m_jobID = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(JobID)));
             }
         }
-        public string SlabInventoryID 
+        public string SlabInventoryID
         {
-            get { return default; }
+            get { return m_slabInventoryID; }
             private set
             {
+                if (Equals(m_slabInventoryID, value))
+                    return;
+                m_slabInventoryID = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(SlabInventoryID)));
             }
         }
         public Photostation CurrentPhotostation
         {
-            get { return default; }
-            set { {
-                } }
+            get { return m_currentPhotostation; }
+            set
+            {
+                if (Equals(m_currentPhotostation, value))
+                    return;
+                m_currentPhotostation = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(CurrentPhotostation)));
+            }
         }
     }
 }

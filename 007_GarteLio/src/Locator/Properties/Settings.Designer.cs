@@ -30,6 +30,21 @@ namespace Locator.Properties {
             }
         }
         
+        /// <summary>
+        /// The radius of a target the operator adds, in millimetres.
+        /// </summary>
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("5")]
+        public double TargetRadius {
+            get {
+                return ((double)(this["TargetRadius"]));
+            }
+            set {
+                this["TargetRadius"] = value;
+            }
+        }
+
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
