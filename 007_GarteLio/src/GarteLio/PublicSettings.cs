@@ -34,6 +34,14 @@ namespace GarteLio
         private static readonly string settingsPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "GarteLio", "PublicSettings.xml");
 
         /// <summary>
+        /// Where the template images (one "kind.tif" each) are kept, beside the settings.
+        /// </summary>
+        public static string GetTemplatesDirectory()
+        {
+            return Path.Combine(Path.GetDirectoryName(settingsPath), "Templates");
+        }
+
+        /// <summary>
         /// The saved form of the settings.
         /// </summary>
         public class StoredSettings

@@ -45,9 +45,27 @@ public partial class SlabtributeDefinitionSet
     [MethodImpl(MethodImplOptions.NoInlining)]
     public SlabtributeDefinitionSet(GallevanDBDataContext database, bool ignoreSlabtributeChoices = false)
     {
+        Database = database;
+        _choicesIgnored = ignoreSlabtributeChoices;
+        LoadFromDB();
+        // A definition counts as inconsistent when its own Name differs from its Slabtribute's
+        // Name. string.Equals here is ordinal and case-sensitive, so "Width" and "width" differ.
+        InconsistentDefinitions = SlabtributeDefinitions.Where((SlabtributeDef s) => !s.Name!.Equals(s.Data!.Name)).ToList();
+        // The cached copy is dropped after use so the next set built from this context reads fresh
+        // definitions.
+        database?.ClearCachedSlabtributeDefs();
+    }
+
+    /// <summary>
+    /// Reads the definitions again from the database: the defaults, then the stored custom ones,
+    /// then (unless the set ignores them) the stored choices.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void LoadFromDB()
+    {
         // Stored definitions are read first so the custom set can be built from them once the
         // defaults exist.
-        List<SlabtributeDef> storedDefinitions = LoadStoredDefinitions(database);
+        List<SlabtributeDef> storedDefinitions = LoadStoredDefinitions(Database);
         SlabtributeDefinitions = BuildDefaultSlabtributesTo57();
         // Custom definitions are appended after the defaults as one contiguous block, and
         // ClearSlabtributeDefList depends on that layout.
@@ -56,18 +74,11 @@ public partial class SlabtributeDefinitionSet
         // Duplicates can only be seen once defaults and customs share one list, so this must
         // follow the AddRange.
         ClearDupes();
-        _choicesIgnored = ignoreSlabtributeChoices;
-        if (!ignoreSlabtributeChoices)
+        if (!_choicesIgnored)
         {
-            LoadStoredChoices(database);
+            LoadStoredChoices(Database);
             BuildSlabtributeChoices(null, null);
         }
-        // A definition counts as inconsistent when its own Name differs from its Slabtribute's
-        // Name. string.Equals here is ordinal and case-sensitive, so "Width" and "width" differ.
-        InconsistentDefinitions = SlabtributeDefinitions.Where((SlabtributeDef s) => !s.Name!.Equals(s.Data!.Name)).ToList();
-        // The cached copy is dropped after use so the next set built from this context reads fresh
-        // definitions.
-        database?.ClearCachedSlabtributeDefs();
     }
 
     public List<SlabtributeDef> InconsistentDefinitions

@@ -214,7 +214,7 @@ namespace GarteLio
                     #region Inventory Status
 
                     // First select those templates available in inventory
-                    rows[i].Visible = dbTemplate.SlabID > 0 && (allTemplates[i].TemplateKind == "Main" || allTemplates[i].TemplateKind == "Alt");
+                    rows[i].Visible = dbTemplate.SlabID != Guid.Empty && (allTemplates[i].TemplateKind == "Main" || allTemplates[i].TemplateKind == "Alt");
 
                     #endregion
 
@@ -341,7 +341,7 @@ namespace GarteLio
             double.TryParse((comboBoxSelecteds.GetItemText(comboBoxSelecteds.Items[1])), out height);
 
             // Get file from templates folder
-            string templates_path = GarteLio.Common.GetTemplatesDirectory();
+            string templates_path = GarteLio.PublicSettings.GetTemplatesDirectory();
             string file_name = "";
             Bitmap img = new Bitmap(1024, 1024);
             // To avoid requriing a user to have the file name in the grid view we can use an int to 

@@ -9,7 +9,7 @@ namespace ServiceContracts
 	/// Name; all other columns use the property name as it stands.
 	/// </summary>
 	[Table(Name="dbo.Templates")]
-	public class Template
+	public partial class Template
 	{
 		/// <summary>
 		/// Slab key, required in the database (NOT NULL). As a Guid it defaults to Guid.Empty if
