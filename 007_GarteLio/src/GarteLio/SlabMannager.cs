@@ -11,6 +11,11 @@ namespace GarteLio
         public static List<Slab> MainSlabs { get; } = new List<Slab>();
 
         /// <summary>
+        /// The slab a size that is no template's is shown stretched on (none until one is set).
+        /// </summary>
+        public static Slab Empty { get; set; }
+
+        /// <summary>
         /// The main slab of that index, or the empty slab when there is none.
         /// </summary>
         public static Slab GetMainSlab(int index)
@@ -18,12 +23,9 @@ namespace GarteLio
             return index >= 0 && index < MainSlabs.Count ? MainSlabs[index] : SlabEmpty();
         }
 
-        /// <summary>
-        /// No slab: a size that is no template's is shown stretched, on no slab.
-        /// </summary>
         public static Slab SlabEmpty()
         {
-            return null;
+            return Empty;
         }
     }
 }
