@@ -76,6 +76,11 @@ namespace TelneVex
         /// </summary>
         public bool IsActive { get; set; }
 
+        /// <summary>
+        /// Set while a plug-in's handler runs; the tool lists drop the tools of running plug-ins.
+        /// </summary>
+        public bool PluginRunning { get; set; }
+
         public virtual bool AcceptShortcut(Keys key, Keys ModifierKeys)
         {
             return shortcut != Keys.None && (key | ModifierKeys) == shortcut;

@@ -167,6 +167,7 @@ namespace TelneVex
       this.AddTool(locationMarks, new LocationMarkPickHandler.PickHandlerButton(), Keys.None);
       this.AddTool(new PrimimaticPickHandler(), new PrimimaticPickHandler.PickHandlerButton(), keys.AddReservedArea);
       this.AddTool(new SelectReservedAreaPickHandler(), new SelectReservedAreaPickHandler.PMChangeReservedToolStripButton(), Keys.None);
+      this.AddCounterHandlerTools(keys, edgeTools, counterTools);
       PickToolRegistry.CollectHandlers(this, ref this.pickHandlers);
       // The handlers that work without a tool of their own: moving slabs, picking material and
       // the plain pointer.

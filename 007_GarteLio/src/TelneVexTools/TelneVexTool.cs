@@ -11,11 +11,14 @@ using ObtaNor;
 using System.Security.Policy;
 using System.Data.SqlTypes;
 using ServiceContracts;
-using static ObtaNor.ObtaNor;
-using GarteLio.Util;
+using ToolRegistry;
 
 namespace TelneVexTools
 {
+    /// <summary>
+    /// Pointer and target tool lists over the editor's tool registry (PickToolRegistry): a handler
+    /// woken here becomes the registry's current handler, a handler put to sleep leaves it.
+    /// </summary>
     internal class TelneVexTool
     {
 
@@ -40,7 +43,7 @@ namespace TelneVexTools
         {
             for (int i = 0; i < pointerTools.Count; i++)
             {
-                if (pointerTools[i].Handler == a)
+                if (pointerTools[i].PickHandler == a)
                     return pointerTools[i];
             }
             return null;
@@ -48,14 +51,13 @@ namespace TelneVexTools
 
         public static AbstractPickHandler AddPickHandler(Type a, TelneVexForm b)
         {
-            // The handler type must have its first public constructor take exactly one argument,
-            // the form's pick-refresh callback; any other signature fails at Invoke.
-            AbstractPickHandler apickHandler = (AbstractPickHandler)a.GetConstructors()[0].Invoke(new object[1] { b.PickRefreshCallback });
-            PMTool apmTool = new PMTool(apickHandler.Name + "Tool", b, apickHandler.Index);
-            apickHandler.SetTool(apmTool);
-            // Subscribes to a static event, so every call adds another BroadcastUnpick
-            // subscription for the form.
-            PMTool.PerformUnpick += new PMTool.PerformUnpickHandler(b.BroadcastUnpick);
+            // The handler type needs a public parameterless constructor, as the editor's handlers
+            // have; its tool is a tool-strip button of the form's, registered with the registry.
+            AbstractPickHandler apickHandler = (AbstractPickHandler)Activator.CreateInstance(a);
+            apickHandler.PMForm = b;
+            PMTool apmTool = new PMAnimatedToolstripButton { Name = apickHandler.CommandName + "Tool", PMForm = b, PickHandler = apickHandler };
+            PickToolRegistry.RegisterTool(apmTool);
+            DisplayForm.FormInstance.Form = b;
             AddPointerTool(apmTool);
             return apickHandler;
         }
@@ -76,11 +78,11 @@ namespace TelneVexTools
                     // Only tools whose handler still has PluginRunning set are dropped; the flag
                     // is cleared first so the handler stops counting as running once its tool is
                     // gone.
-                    if (a.Handler.PluginRunning)
+                    if (a.PickHandler.PluginRunning)
                     {
-                        a.Handler.PluginRunning = false;
-                        a.HandlerBuffer.RemoveAll(delegate (AbstractPickHandler aa) { return true; });
-                        a.ResetTool();
+                        a.PickHandler.PluginRunning = false;
+                        PickToolRegistry.UnregisterTool(a);
+                        a.SetImage();
                         return true;
                     }
                     return false;
@@ -89,11 +91,11 @@ namespace TelneVexTools
                 // RIP targets:
                 targetTools.RemoveAll(delegate (PMTool a)
                 {
-                    if (a.Handler.PluginRunning)
+                    if (a.PickHandler.PluginRunning)
                     {
-                        a.Handler.PluginRunning = false;
-                        a.HandlerBuffer.RemoveAll(delegate (AbstractPickHandler aa) { return true; });
-                        a.ResetTool();
+                        a.PickHandler.PluginRunning = false;
+                        PickToolRegistry.UnregisterTool(a);
+                        a.SetImage();
                         return true;
                     }
                     return false;
@@ -106,11 +108,11 @@ namespace TelneVexTools
                 {
                     // Matched by reference; a handler that is only a pointer tool is left
                     // registered in this branch.
-                    if (a.Handler == h)
+                    if (a.PickHandler == h)
                     {
-                        a.ResetTool();
-                        a.HandlerBuffer.RemoveAll(delegate (AbstractPickHandler aa) { return true; });
-                        a.Handler.PluginRunning = false;
+                        a.SetImage();
+                        PickToolRegistry.UnregisterTool(a);
+                        a.PickHandler.PluginRunning = false;
                         return true;
                     }
                     return false;
@@ -120,7 +122,7 @@ namespace TelneVexTools
 
         private static void SetFormPickHDLR(AbstractPickHandler a)
         {
-            a.WakeUp();
+            PickToolRegistry.ActivateHandler(a);
             activeHandler = a;
         }
 
@@ -132,29 +134,29 @@ namespace TelneVexTools
                 {
                     // Pointer tools are compared by Handler.ToString(), so this relies on the
                     // handler type keeping that exact full name.
-                    bool aBool = pointerTools[i].Handler.ToString() != "TelneVex.RemnantTool" &&
-                        (pointerTools[i].ToolName != "Slab" && pointerTools[i].ToolName != "Fabric");
-                    bool bBool = pointerTools[i].Handler != a;
+                    bool aBool = pointerTools[i].PickHandler.ToString() != "TelneVex.RemnantTool" &&
+                        (pointerTools[i].PickHandler.CommandName != "Slab" && pointerTools[i].PickHandler.CommandName != "Fabric");
+                    bool bBool = pointerTools[i].PickHandler != a;
                     // A tool is skipped only when both tests fail: it is the passed handler and it
                     // is the remnant handler or is named Slab or Fabric. Every other pointer tool
                     // is deactivated.
                     if (aBool || bBool)
-                        pointerTools[i].DeactivatePointerTool();
+                        pointerTools[i].ExitToolMode();
                 }
                 // Target tools are always put back to pointer mode here, whichever branch runs.
                 foreach (PMTool tool in targetTools)
-                    tool.DeactivatePointerTool();
+                    tool.ExitToolMode();
             }
             else
             {
                 for (int i = 0; i < pointerTools.Count; i++)
                 {
-                    if (pointerTools[i].Handler != a)
-                        pointerTools[i].DeactivatePointerTool();
+                    if (pointerTools[i].PickHandler != a)
+                        pointerTools[i].ExitToolMode();
                 }
                 foreach (PMTool tool in targetTools)
                 {
-                    tool.DeactivatePointerTool();
+                    tool.ExitToolMode();
                 }
             }
         }
@@ -163,16 +165,16 @@ namespace TelneVexTools
         {
             pointerTools.ForEach(delegate (PMTool aa)
             {
-                aa.DeactivatePointerTool();
+                aa.ExitToolMode();
             });
             targetTools.ForEach(delegate (PMTool aa)
             {
-                aa.DeactivateTargetTool();
+                aa.ExitToolMode();
             });
             // A null handler still clears every tool and leaves no active handler.
             if (a != null)
             {
-                a.WakeUp();
+                PickToolRegistry.ActivateHandler(a);
             }
             activeHandler = a;
         }
@@ -185,22 +187,22 @@ namespace TelneVexTools
         {
             for (int i = 0; i < handlers.Count; i++)
             {
-                handlers[i].Close();
+                PickToolRegistry.RemoveHandler(handlers[i]);
             }
             pointerTools.ForEach(delegate (PMTool a)
             {
-                a.Reset();
-                a.DeactivatePointerTool();
+                a.ExitToolMode();
+                a.SetImage();
             });
             targetTools.ForEach(delegate (PMTool a)
             {
-                a.Reset();
-                a.DeactivateTargetTool();
+                a.ExitToolMode();
+                a.SetImage();
             });
             // Sleep runs before the field is nulled, while the handler can still be reached.
             if (activeHandler != null)
             {
-                activeHandler.Sleep();
+                PickToolRegistry.DeactivateHandler(activeHandler);
             }
             DisplayForm.FormInstance.SetInstructions(null);
             handlers.Clear();
