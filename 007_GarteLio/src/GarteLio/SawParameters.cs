@@ -84,6 +84,12 @@ namespace GarteLio
         public double Kerf { get; set; }
 
         /// <summary>
+        /// The saw's place in the saw list it was chosen from.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int Index { get; set; }
+
+        /// <summary>
         /// Gets the fixed amount of overtravel in inches.<para/>
         /// This additional amount is added to the calculated overtravel.
         /// </summary>

@@ -21,5 +21,12 @@ namespace TelneVex
         ErrorUnusable = 0x0008,
         ErrorSaw = 0x0010,
         ErrorSlab = 0x0020,
+
+        // The movement panel's names for the same levels.
+        Slab = WarningSlab,
+        Part = WarningPart,
+        Cut = ErrorKerf,
+        Unusable = ErrorUnusable,
+        Length = ErrorSaw,
     }
 }

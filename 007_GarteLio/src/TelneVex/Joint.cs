@@ -161,6 +161,35 @@ namespace TelneVex
             set { SetProperty(ref previewSpace, value); }
         }
 
+        /// <summary>
+        /// A joint seen in the 3D preview: one in preview space.
+        /// </summary>
+        public bool HasPreview => PreviewSpace;
+
+        /// <summary>
+        /// The parts the joint joins: its working and base contours, those it has.
+        /// </summary>
+        public List<NestContour> Parts => new[] { workingContour, baseContour }.Where(part => part != null).ToList();
+
+        private byte appearanceLayout;
+
+        /// <summary>
+        /// How the joint's parts appear: outline layout, main material and layout mode in one value
+        /// (MaterialHelpers).
+        /// </summary>
+        public byte AppearanceLayout
+        {
+            get { return appearanceLayout; }
+            set { SetProperty(ref appearanceLayout, value); }
+        }
+
+        /// <summary>
+        /// Moves are in millimetres: a zero in that unit, and the unit itself.
+        /// </summary>
+        public Measurement unitType => new Measurement(0, UnitSelection.Millimeter);
+
+        public static implicit operator UnitSelection(Joint joint) => UnitSelection.Millimeter;
+
         private BasicVector GetTranslationVector()
         {
             return new BasicVector(MoveX, MoveY, MoveZ);

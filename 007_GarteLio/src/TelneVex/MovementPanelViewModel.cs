@@ -13,6 +13,7 @@ using static ObveRex.Gnomon;
 using GarteLio;
 using static TelneVex2.Constants;
 using Orientation = System.Windows.Controls.Orientation;
+using Texture2D = SharpDX.Direct3D11.Texture2D;
 
 namespace TelneVex
 {

@@ -202,5 +202,112 @@ namespace TelneVex
         public void DumpState(string context)
         {
         }
+
+        /// <summary>
+        /// The movement panel's preview offsets are this version's preview transforms.
+        /// </summary>
+        [JsonIgnore]
+        public List<TransformData> PreviewOffsets
+        {
+            get { return PreviewTransforms; }
+            set { PreviewTransforms = value; }
+        }
+
+        /// <summary>
+        /// What the layout shows: part arrows, saw check, seams, the appearance, the nest lock and
+        /// the saw.
+        /// </summary>
+        public AppearDefinition AppearDefinition { get; set; } = new AppearDefinition();
+
+        /// <summary>
+        /// Arrow-key nudge distance in millimetres, rotation nudge in degrees.
+        /// </summary>
+        public double NudgeXY { get; set; } = 1.0;
+
+        public double NudgeAngle { get; set; } = 1.0;
+
+        /// <summary>
+        /// Saw collision margins, in millimetres, to the slab edge and between parts.
+        /// </summary>
+        public double SlabMargin { get; set; }
+
+        public double PartMargin { get; set; }
+
+        /// <summary>
+        /// Margin the nest keeps around its contours.
+        /// </summary>
+        public GarviZo.Measurement ContourMargin { get; set; } = new GarviZo.Measurement(0, GarviZo.UnitSelection.Millimeter);
+
+        public bool HideHighlights { get; set; }
+
+        public bool HideEdges { get; set; }
+
+        public bool PreviewLockVisible { get; set; }
+
+        public bool NestLockVisible { get; set; }
+
+        public bool ForcePartsLockedPreview { get; set; }
+
+        public bool ForcePartsLockedNest { get; set; }
+
+        public bool ForceLightingDisabled { get; set; }
+
+        /// <summary>
+        /// Preview texture resolution divisor: Constants.FullRes or Constants.PartialRes.
+        /// </summary>
+        public int PreviewTextureResolution { get; set; } = TelneVex2.Constants.FullRes;
+
+        /// <summary>
+        /// Gnomon rotation of the preview seen from the top.
+        /// </summary>
+        public bool PreviewTopMode { get; set; }
+
+        /// <summary>
+        /// Preview background colour; null for the default.
+        /// </summary>
+        public System.Drawing.Color? PreviewBackgroundColor { get; set; }
+
+        public int SplitterLocation { get; set; } = 300;
+
+        public bool InColorMatching { get; set; }
+
+        public bool ColorMatchingEnabled { get; set; }
+
+        public bool InCalibrationQuality { get; set; }
+
+        /// <summary>
+        /// Calibration overlay opacity, 0 to 1.
+        /// </summary>
+        public double CalibrationQualityOpacity { get; set; } = 1.0;
+
+        /// <summary>
+        /// Colour sample diameter and its slider range, in millimetres.
+        /// </summary>
+        public double ColorSampleDiameter { get; set; } = 25.4 * 2.7;
+
+        public double ColorSampleMinDiameter { get; set; } = 25.4;
+
+        public double ColorSampleMaxDiameter { get; set; } = 25.4 * 4.0;
+    }
+
+    /// <summary>
+    /// What a layout shows in the movement panel's preview.
+    /// </summary>
+    public class AppearDefinition
+    {
+        public bool ShowPartArrows { get; set; }
+
+        public bool ShowSawCheck { get; set; }
+
+        public bool ShowSeams { get; set; }
+
+        /// <summary>
+        /// Outline layout, main material and layout mode in one value (MaterialHelpers).
+        /// </summary>
+        public byte Appearance { get; set; }
+
+        public bool NestPartsLocked { get; set; }
+
+        public int SawIndex { get; set; }
     }
 }

@@ -33,6 +33,45 @@ namespace TelneVex
             _storage = new UserDataStorage(database, null, username);
         }
 
+        private MovementSettings loaded;
+        private string datum = SettingsDatum;
+        private readonly System.Windows.Threading.Dispatcher dispatcher;
+
+        /// <summary>
+        /// The movement panel's manager: saves run on the given dispatcher's thread (the caller's
+        /// when null).
+        /// </summary>
+        public MovementSettingsManager(ServiceContracts.GallevanDBDataContext database, System.Windows.Threading.Dispatcher dispatcher)
+            : this(database)
+        {
+            this.dispatcher = dispatcher;
+        }
+
+        /// <summary>
+        /// Loads the settings the movement panel works on for an appearance layout; Save writes
+        /// them back. Layout 0 keeps the user's settings datum, any other its own (the datum's name
+        /// and _layout).
+        /// </summary>
+        public MovementSettings Load(byte appearanceLayout)
+        {
+            datum = appearanceLayout == 0 ? SettingsDatum : SettingsDatum + "_" + appearanceLayout;
+            loaded = LoadSettings();
+            return loaded;
+        }
+
+        /// <summary>
+        /// Saves the settings last loaded.
+        /// </summary>
+        public void Save()
+        {
+            if (loaded == null)
+                return;
+            if (dispatcher == null || dispatcher.CheckAccess())
+                SaveSettings(loaded);
+            else
+                dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() => SaveSettings(loaded)));
+        }
+
         /// <summary>
         /// Loads settings from storage.
         /// Searches User scope first, then Company scope.
@@ -69,12 +108,12 @@ namespace TelneVex
         {
             // Stored as JSON, as the settings' own attributes ask.
             byte[] data = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(settings));
-            return _storage.SetUserDataStream(SettingsDatum, new MemoryStream(data), false, commitImmediately);
+            return _storage.SetUserDataStream(datum, new MemoryStream(data), false, commitImmediately);
         }
 
         private MovementSettings LoadFromStorage()
         {
-            byte[] data = _storage.GetUserDataStream(SettingsDatum)?.ToArray();
+            byte[] data = _storage.GetUserDataStream(datum)?.ToArray();
 
             // A missing or zero-length blob counts as "nothing stored" and leads to defaults.
             if (data == null || data.Length == 0)

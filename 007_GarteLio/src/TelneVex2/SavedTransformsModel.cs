@@ -43,6 +43,19 @@ namespace TelneVex2
             onTransform?.Invoke(sender, transform, flag);
         }
 
+        /// <summary>
+        /// The saved transforms the preview is keyed to: this model's.
+        /// </summary>
+        public SavedTransformsModel Key => this;
+
+        /// <summary>
+        /// A copy of the preview transforms, the preview's offsets.
+        /// </summary>
+        public List<TransformData> GetOffsetTransforms()
+        {
+            return new List<TransformData>(PreviewTransforms ?? new List<TransformData>());
+        }
+
         public SavedTransformsModel()
         {
             Initialize();

@@ -36,6 +36,33 @@ namespace TelneVex2
         public Measurement RZ { get; set; }
 
         /// <summary>
+        /// Whether the offset is applied automatically in the 2D layout and in the 3D preview.
+        /// </summary>
+        public bool Auto2D { get; set; }
+
+        public bool Auto3D { get; set; }
+
+        public TransformData()
+        {
+        }
+
+        /// <summary>
+        /// A copy: name, offsets and flags.
+        /// </summary>
+        public TransformData(TransformData from)
+        {
+            TransformName = from.TransformName;
+            X = from.X;
+            Y = from.Y;
+            Z = from.Z;
+            RX = from.RX;
+            RY = from.RY;
+            RZ = from.RZ;
+            Auto2D = from.Auto2D;
+            Auto3D = from.Auto3D;
+        }
+
+        /// <summary>
         /// Back to no offset: the position at zero millimetres and the rotations at zero degrees.
         /// </summary>
         public void Reset()

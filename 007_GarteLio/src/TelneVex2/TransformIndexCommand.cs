@@ -14,6 +14,8 @@ namespace TelneVex2
         private bool is3D;
         private SavedTransformsModel model;
         private Joint monitoredJoint;
+        private Action<int> execute;
+        private Func<int, bool> canExecute;
 
         public event EventHandler CanExecuteChanged
         {
@@ -41,6 +43,15 @@ namespace TelneVex2
         }
 
         /// <summary>
+        /// A command whose caller says what an index does and when it can run.
+        /// </summary>
+        public TransformIndexCommand(Action<int> execute, Func<int, bool> canExecute)
+        {
+            this.execute = execute;
+            this.canExecute = canExecute;
+        }
+
+        /// <summary>
         /// A change of the model (its lists) or of the joint may change which indexes can run.
         /// </summary>
         private void OnModelPropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -54,6 +65,8 @@ namespace TelneVex2
         /// </summary>
         public bool CanExecute(object parameter)
         {
+            if (canExecute != null)
+                return parameter is int at && canExecute(at);
             return parameter is int index && index >= 0 && index < (is3D ? model.PreviewTransforms : model.LayoutOffsets).Count;
         }
 
@@ -64,6 +77,11 @@ namespace TelneVex2
         {
             if (!CanExecute(parameter))
                 return;
+            if (execute != null)
+            {
+                execute((int)parameter);
+                return;
+            }
             if (is3D)
                 model.SelectedTransformIndex = (int)parameter;
             else
