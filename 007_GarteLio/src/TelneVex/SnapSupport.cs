@@ -60,12 +60,40 @@ public partial class SnapSupport : BindableBase
 		this.pickList = pickList;
 	}
 
+	/// <summary>
+	/// Steps the joint to the next join type (butt, build-up, miter, then butt again) and snaps.
+	/// </summary>
 	public void SnapUp()
 	{
+		if (CurrentJoint == null)
+		{
+			SetWorkingGeometry(false);
+		}
+		if (CurrentJoint == null)
+		{
+			return;
+		}
+		int types = Enum.GetValues(typeof(JointType)).Length;
+		CurrentJoint.Style = (JointType)(((int)CurrentJoint.Style + 1) % types);
+		SnapDown();
 	}
 
+	/// <summary>
+	/// Snaps the working contour (the selected one at the snapped index) onto the base: the joint's
+	/// snap is applied, the change is asked of the listeners and the offsets are refreshed. Without
+	/// a second contour to join there is nothing to snap.
+	/// </summary>
 	public void SnapDown()
 	{
+		SetWorkingGeometry(CurrentJoint?.PreviewSpace ?? false);
+		if (CurrentJoint == null)
+		{
+			return;
+		}
+		BasicMatrix delta = CurrentJoint.ApplySnap();
+		snapValid = true;
+		RequestDeltaTransform?.Invoke(this, delta);
+		Refreshed?.Invoke(this, EventArgs.Empty);
 	}
 
 	public void SnapNextJoinType()
@@ -238,8 +266,36 @@ public partial class SnapSupport : BindableBase
 		SetWorkingGeometry(previewSpace);
 	}
 
+	/// <summary>
+	/// The joint joins the selected contour at the snapped index (the working part) to the first
+	/// other selected contour (the base), in preview space or in the layout; its join type stays.
+	/// With fewer than two selected contours there is no joint.
+	/// </summary>
 	public void SetWorkingGeometry(bool previewSpace)
 	{
+		if (SelectedContours == null || SelectedContours.Count < 2)
+		{
+			CurrentJoint = null;
+			snapValid = false;
+			return;
+		}
+		Joint joint = CurrentJoint ?? new Joint();
+		NestContour working = SelectedContours[snappedIndex].Contour;
+		NestContour baseContour = SelectedContours[snappedIndex == 0 ? 1 : 0].Contour;
+		bool changed = CurrentJoint == null || joint.WorkingContour != working || joint.BaseContour != baseContour;
+		joint.WorkingContour = working;
+		joint.BaseContour = baseContour;
+		joint.PreviewSpace = previewSpace;
+		if (CurrentPickVector.HasValue)
+		{
+			joint.WorkingPickVector = CurrentPickVector.Value;
+		}
+		CurrentJoint = joint;
+		if (changed)
+		{
+			snapValid = false;
+			OnJointChanged?.Invoke(joint);
+		}
 	}
 
 	public Joint? CurrentJoint { get; private set; }
@@ -248,8 +304,33 @@ public partial class SnapSupport : BindableBase
 
 	public event JointProperties.JointChangedHandler? OnJointChanged;
 
+	/// <summary>
+	/// Draws the joined entities and their join points, the working one where the snap puts it
+	/// when finalPosition is set; records which surfaces were drawn, in preview or in layout.
+	/// </summary>
 	public void DrawSnaps(IGeometryRenderer device, bool finalPosition)
 	{
+		Joint? joint = CurrentJoint;
+		if (joint == null || HideHighlights || joint.WorkingContour == null || joint.BaseContour == null)
+		{
+			return;
+		}
+		device.SetColor(Color.Orange);
+		device.Render(joint.GetBaseEntityWorking());
+		device.Render(joint.GetBasePoint(), 8f, ValtaVel.Styles.PointStyle.Circle);
+		device.SetColor(finalPosition && snapValid ? Color.LimeGreen : Color.Yellow);
+		device.Render(joint.GetWorkingEntityWorking(finalPosition));
+		device.Render(joint.GetWorkingPoint(finalPosition), 8f, ValtaVel.Styles.PointStyle.Cross);
+		if (joint.PreviewSpace)
+		{
+			DrewBasePreviewSurface = true;
+			DrewWorkingPreviewSurface = true;
+		}
+		else
+		{
+			DrewBaseLayoutSurface = true;
+			DrewWorkingLayoutSurface = true;
+		}
 	}
 
 	public void ResetDrawFlags()
@@ -270,7 +351,17 @@ public partial class SnapSupport : BindableBase
 
 	public BasicMatrix? DeltaInteraction { get; }
 
+	/// <summary>
+	/// The joint's move: replaces the vector when onlyNudge, else is added to it. Without a joint
+	/// the vector stays.
+	/// </summary>
 	public void ApplyNudge(bool onlyNudge, ref BasicVector current)
 	{
+		if (CurrentJoint == null)
+		{
+			return;
+		}
+		BasicVector move = new BasicVector(CurrentJoint.MoveX, CurrentJoint.MoveY, CurrentJoint.MoveZ);
+		current = onlyNudge || current == null ? move : current + move;
 	}
 }
