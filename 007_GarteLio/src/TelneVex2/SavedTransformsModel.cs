@@ -46,6 +46,7 @@ namespace TelneVex2
         /// <summary>
         /// The saved transforms the preview is keyed to: this model's.
         /// </summary>
+        [JsonIgnore]
         public SavedTransformsModel Key => this;
 
         /// <summary>
