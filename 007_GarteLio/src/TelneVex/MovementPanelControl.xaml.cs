@@ -27,8 +27,32 @@ namespace TelneVex
 
 		#region Hotkeys
 
+		/// <summary>
+		/// Alt+E switches the slabs between their original and enhanced images; the arrow keys nudge
+		/// the first part by the nudge distance.
+		/// </summary>
 		public void ProcessHotkeys(Keys code)
 		{
+			MovementPanelViewModel view = View;
+			if (Form == null || view == null) return;
+			switch (code)
+			{
+				case Keys.Alt | Keys.E:
+					view.EnhancedAvailable = !view.EnhancedAvailable;
+					break;
+				case Keys.Right:
+					view.OrientOffsetX += view.NudgeXY;
+					break;
+				case Keys.Left:
+					view.OrientOffsetX += -view.NudgeXY;
+					break;
+				case Keys.Up:
+					view.OrientOffsetY += view.NudgeXY;
+					break;
+				case Keys.Down:
+					view.OrientOffsetY += -view.NudgeXY;
+					break;
+			}
 		}
 
 		#endregion
