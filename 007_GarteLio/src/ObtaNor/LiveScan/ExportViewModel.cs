@@ -557,6 +557,9 @@ namespace ObtaNor.LiveScan
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
         {
+            // The model's change notices stop reaching this view model.
+            if (model != null)
+                model.ModelPropertyChanged -= OnModelPropertyChanged;
         }
         #endregion
     }
