@@ -70,6 +70,8 @@ namespace TelneVex
         [MethodImpl(MethodImplOptions.NoInlining)]
         void UnpickTarget_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            // What can be unpicked changed: bound controls ask the unpick command again.
+            (Unpick as DelegateCommand)?.RaiseCanExecuteChanged();
         }
 
 
@@ -127,6 +129,9 @@ namespace TelneVex
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnPropertyTrackableInvalidate()
         {
+            // While tracked (and not suppressed), every bound property is read again.
+            if (_enableTracking && !_suppressPropertyChangeTracking)
+                OnPropertyChanged(string.Empty);
         }
 
 
