@@ -8,14 +8,20 @@ namespace TelneVex2
     /// </summary>
     public class IndexToBooleanConverter : IValueConverter
     {
+        /// <summary>
+        /// The radio button whose parameter is the selected index is checked: the index comparison
+        /// of IndexEqualityConverter.
+        /// </summary>
+        private static readonly IndexEqualityConverter Equality = new IndexEqualityConverter();
+
         public object Convert(object value, Type targetType, object parameter, global::System.Globalization.CultureInfo culture)
         {
-            return null;
+            return Equality.Convert(value, targetType, parameter, culture);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, global::System.Globalization.CultureInfo culture)
         {
-            return null;
+            return Equality.ConvertBack(value, targetType, parameter, culture);
         }
 
     }

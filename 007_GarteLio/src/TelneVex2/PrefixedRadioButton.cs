@@ -34,8 +34,13 @@ namespace TelneVex2
             set { SetValue(DisplayNameProperty, value); }
         }
 
+        /// <summary>
+        /// A right click on the button renames it.
+        /// </summary>
         public PrefixedRadioButton()
         {
+            PreviewMouseRightButtonUp += OnMouseButton;
+            UpdateContent();
         }
 
         /// <summary>
@@ -43,30 +48,80 @@ namespace TelneVex2
         /// </summary>
         private static void OnIndexChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
+            (sender as PrefixedRadioButton)?.UpdateContent();
         }
 
         private static void OnDisplayNameChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
+            (sender as PrefixedRadioButton)?.UpdateContent();
         }
 
+        /// <summary>
+        /// The button shows its place (the index counted from 1) before its name, e.g. "2. Left
+        /// edge"; without an index only the name.
+        /// </summary>
         private void UpdateContent()
         {
+            if (Content is TextBox)
+            {
+                return;
+            }
+            Content = Index < 0 ? DisplayName : (Index + 1) + ". " + DisplayName;
         }
 
         private void OnMouseButton(object sender, MouseButtonEventArgs e)
         {
+            if (Content is TextBox)
+            {
+                return;
+            }
+            BeginEdit();
+            e.Handled = true;
         }
 
+        /// <summary>
+        /// The name is edited in place: Enter or leaving the box keeps it, Escape drops the edit.
+        /// </summary>
         private void BeginEdit()
         {
+            TextBox textBox = new TextBox { Text = DisplayName, MinWidth = 60 };
+            textBox.KeyDown += (sender, e) =>
+            {
+                if (e.Key == Key.Enter)
+                {
+                    CommitEdit(textBox);
+                    e.Handled = true;
+                }
+                else if (e.Key == Key.Escape)
+                {
+                    EndEdit();
+                    e.Handled = true;
+                }
+            };
+            textBox.LostKeyboardFocus += (sender, e) => CommitEdit(textBox);
+            Content = textBox;
+            textBox.Focus();
+            textBox.SelectAll();
         }
 
         private void CommitEdit(TextBox textBox)
         {
+            if (Content != textBox)
+            {
+                return;
+            }
+            string name = textBox.Text.Trim();
+            EndEdit();
+            if (name.Length > 0)
+            {
+                DisplayName = name;
+            }
         }
 
         private void EndEdit()
         {
+            Content = null;
+            UpdateContent();
         }
 
         /// <summary>

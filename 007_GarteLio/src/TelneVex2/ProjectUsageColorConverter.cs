@@ -13,14 +13,39 @@ namespace TelneVex2
         private static readonly SolidColorBrush WarningBrush;
         private static readonly SolidColorBrush ErrorBrush;
 
+        /// <summary>
+        /// The share used of what is available (the first two values): more than all of it is an
+        /// error, 90 percent or more a warning, less the plain colour.
+        /// </summary>
         public object Convert(object[] values, Type targetType, object parameter, global::System.Globalization.CultureInfo culture)
         {
-            return null;
+            if (values == null || values.Length < 2)
+            {
+                return DefaultBrush;
+            }
+            double used, available;
+            try
+            {
+                used = System.Convert.ToDouble(values[0], culture);
+                available = System.Convert.ToDouble(values[1], culture);
+            }
+            catch (Exception ex) when (ex is InvalidCastException || ex is FormatException)
+            {
+                return DefaultBrush;
+            }
+            if (used > available)
+            {
+                return ErrorBrush;
+            }
+            return available > 0 && used >= available * 0.9 ? WarningBrush : DefaultBrush;
         }
 
+        /// <summary>
+        /// A colour does not give back the amounts it was made from.
+        /// </summary>
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, global::System.Globalization.CultureInfo culture)
         {
-            return null;
+            throw new NotSupportedException();
         }
 
         /// <summary>
