@@ -12,7 +12,8 @@ namespace Desktop.Tests
 {
     /// <summary>
     /// The editor's tools switched on by their buttons and left when the editor closes; a reopened
-    /// layout's remnants stand on their slab's outline and its parts keep their notes.
+    /// layout's remnants stand on their slab's outline with their cut attributes, and its parts keep
+    /// their notes.
     /// </summary>
     public class TelneVexToolSwitchTests : OpenLayoutEditor
     {
@@ -36,12 +37,13 @@ namespace Desktop.Tests
         }
 
         [Fact]
-        public void AReopenedRemnantStandsOnItsSlabsOutline()
+        public void AReopenedRemnantStandsOnItsSlabsOutlineWithItsCutAttributes()
         {
             string file = Path.Combine(Path.GetTempPath(), "TelneVexToolSwitchTests.nest");
             NestSlab slab = new NestSlab { Guid = Guid.NewGuid() };
             NestContour remnant = new NestContour { type = "Remnant" };
             remnant.points.Add(new ContourPoint(0, 0));
+            remnant.attributes = new ContourAttributes { material = "Granite", kerf = 3.5 };
             slab.ContourList.Add(new SlabNestContour());
             slab.ContourList.Add(remnant);
             form.Layout.slabs.Add(slab);
@@ -53,6 +55,8 @@ namespace Desktop.Tests
             Assert.All(back.ContourList, contour => Assert.Same(back, contour.Owner));
             Assert.Same(back.ContourList[0], back.ContourList[1].parent);
             Assert.Null(back.ContourList[0].parent);
+            Assert.Equal("Granite", back.ContourList[1].attributes.material);
+            Assert.Equal(3.5, back.ContourList[1].attributes.kerf);
         }
 
         [Fact]

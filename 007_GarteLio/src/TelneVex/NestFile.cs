@@ -85,13 +85,18 @@ namespace TelneVex
 		/// </summary>
 		const string HintmarksEntry = "Hintmarks.txt";
 		/// <summary>
-		/// Each contour of a slab is kept under Remnants/{slab}/{n}: its outline points, group and
-		/// tag (its kind: the slab's own outline or a remnant drawn on it).
+		/// Each contour of a slab is kept under Remnants/{slab}/{n}: its outline points, group,
+		/// tag (its kind: the slab's own outline or a remnant drawn on it) and cut attributes.
 		/// </summary>
 		const string RemnantsFolder = "Remnants/";
 		const string OutlineEntry = ".outline.xml";
 		const string GroupEntry = ".group";
 		const string TagEntry = ".tag";
+		/// <summary>
+		/// The contour's cut attributes (material, kerf and row ID) as XML.
+		/// </summary>
+		const string PropertyGroupEntry = ".properties.xml";
+		[NonSerialized] static XmlSerializer attributesSerializer;
 		[NonSerialized] static XmlSerializer outlineSerializer;
 
 		public NestFile()
@@ -250,6 +255,7 @@ namespace TelneVex
 					WriteEntry(zip, prefix + OutlineEntry, outlineSerializer, contour.points);
 					WriteText(zip, prefix + GroupEntry, contour.Group);
 					WriteText(zip, prefix + TagEntry, contour.type);
+					WriteEntry(zip, prefix + PropertyGroupEntry, attributesSerializer, contour.attributes);
 				}
 			}
 			return true;
@@ -307,6 +313,8 @@ namespace TelneVex
 					RestoreGroup(ReadEntryBytes(source, prefix + i + GroupEntry), ref c);
 				if (names.Contains(prefix + i + TagEntry))
 					RestoreTag(ReadEntryBytes(source, prefix + i + TagEntry), ref c);
+				if (names.Contains(prefix + i + PropertyGroupEntry))
+					RestorePropertyGroup(ReadEntryBytes(source, prefix + i + PropertyGroupEntry), ref c);
 				KeepRemnantOutlineInformation(owner, c);
 			}
 			foreach (NestContour c in owner.ContourList)
@@ -335,6 +343,7 @@ namespace TelneVex
 		void CheckRemnantOutlinesInitialization()
 		{
 			outlineSerializer = outlineSerializer ?? new XmlSerializer(typeof(List<FenreLor.ContourPoint>));
+			attributesSerializer = attributesSerializer ?? new XmlSerializer(typeof(FenreLor.ContourAttributes));
 		}
 
 		void RestoreSlabs(ZipArchive zip)
@@ -347,8 +356,14 @@ namespace TelneVex
 			c.Group = ReadText(zipStream);
 		}
 
+		/// <summary>
+		/// The contour's cut attributes as they were saved.
+		/// </summary>
 		static void RestorePropertyGroup(MemoryStream zipStream, ref NestContour c)
 		{
+			zipStream.Position = 0;
+			if (attributesSerializer.Deserialize(zipStream) is FenreLor.ContourAttributes attributes)
+				c.attributes = attributes;
 		}
 
 		static void RestoreTag(MemoryStream zipStream, ref NestContour c)
