@@ -156,14 +156,27 @@ namespace ObveRex
             return null;
         }
 
+        /// <summary>
+        /// The built line keeps this line's attributes, with the permanent ones set over them.
+        /// </summary>
+        private Line WithAttributes(IBasicGeometry built)
+        {
+            if (built == null)
+                return null;
+            Line ret = new Line((BasicLine)built, new Dictionary<string, object>(Attributes));
+            foreach (KeyValuePair<object, object> v in attributesPermanence)
+                ret.SetAttribute(v.Key, v.Value);
+            return ret;
+        }
+
         public override IBasicGeometry GetOffset(Double dist, ref BasicVector zView)
         {
-            return null;
+            return WithAttributes(geometry.GetOffset(dist, ref zView));
         }
 
         protected override List<IBasicGeometry> ApplyAttributes(List<IBasicGeometry> pureGeometry)
         {
-            return null;
+            return pureGeometry.ConvertAll(g => (IBasicGeometry)WithAttributes(g));
         }
 
         /// <summary>
@@ -224,22 +237,29 @@ namespace ObveRex
 
         public IBasicLine BuildWithStart(BasicPoint newStart)
         {
-            return null;
+            return WithAttributes(geometry.BuildWithStart(newStart));
         }
 
         public IBasicLine BuildWithEnd(BasicPoint newEnd)
         {
-            return null;
+            return WithAttributes(geometry.BuildWithEnd(newEnd));
         }
 
+        /// <summary>
+        /// The ends of l dropped onto this line; restrictToSegment keeps them between its ends.
+        /// </summary>
         public IBasicLine Project(IBasicLine l, Boolean restrictToSegment)
         {
-            return null;
+            BasicPoint start = l.StartPoint;
+            BasicPoint end = l.EndPoint;
+            return WithAttributes(new BasicLine(Project(ref start, restrictToSegment), Project(ref end, restrictToSegment)));
         }
         [DebuggerStepThrough]
             public BasicPoint Project(ref BasicPoint p, Boolean restrictToSegment)
         {
-            return null;
+            // Like GetParameter, p itself is moved onto the line.
+            geometry.GetParameter(ref p, restrictToSegment);
+            return p;
         }
     }
 
@@ -251,10 +271,13 @@ namespace ObveRex
         public AttributeDictionary Attributes;
         public LineSerialized(Line ba) : this()
         {
+            start = new BasicPointSerialized(ba.StartPoint);
+            end = new BasicPointSerialized(ba.EndPoint);
+            Attributes = ba.SerializedAttributes;
         }
         public static implicit operator Line(LineSerialized bas)
         {
-            return null;
+            return new Line(new BasicLine(bas.start, bas.end), (Dictionary<string, object>)bas.Attributes ?? new Dictionary<string, object>());
         }
     }
 }

@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using GarviZo;
+using ObveRex;
+using PririRen;
+using Xunit;
+
+namespace Desktop.Tests
+{
+    public class GeometryBodiesTests
+    {
+        [Fact]
+        public void LinesReadFromDxfKeepTheirLayerWhenOffsetBrokenOrMoved()
+        {
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "line-" + System.Guid.NewGuid() + ".dxf");
+            try
+            {
+                var writer = new ZENTAREN.DXFFile(path) { WriteLayer = "Parts" };
+                Assert.True(writer.InitWrite());
+                Assert.True(writer.WriteGeometry(new List<IBasicGeometry> { new BasicLine(new BasicPoint(0, 0), new BasicPoint(100, 0)) }));
+                Assert.True(writer.FinishWrite());
+                var read = new List<IBasicGeometry>();
+                var reader = new ZENTAREN.DXFFile(path);
+                reader.GeometryHandler += read.Add;
+                Assert.True(reader.Read());
+                var line = Assert.IsType<Line>(Assert.Single(read));
+
+                BasicVector z = BasicVector.UnitZ;
+                var offset = Assert.IsType<Line>(line.GetOffset(5, ref z));
+                Assert.Equal(-5, offset.StartPoint.y, 9);
+                Assert.Equal("Parts", offset[ZENTAREN.DXFFile.DXFLayerID]);
+
+                var halves = line.Break(new List<GarviZo.Unit.TParameter> { new GarviZo.Unit.TParameter(0.25) });
+                Assert.Equal(2, halves.Count);
+                Assert.All(halves, h => Assert.Equal("Parts", ((Line)h)[ZENTAREN.DXFFile.DXFLayerID]));
+
+                var moved = (Line)line.BuildWithEnd(new BasicPoint(40, 30));
+                Assert.Equal(50, moved.Length, 9);
+                Assert.Equal("Parts", moved[ZENTAREN.DXFFile.DXFLayerID]);
+
+                // Projection clamps to the segment only when asked, and moves the point given.
+                BasicPoint p = new BasicPoint(120, 7);
+                Assert.Equal(100, line.Project(ref p, true).x, 9);
+                Assert.Equal(0, p.y, 9);
+                p = new BasicPoint(120, 7);
+                Assert.Equal(120, line.Project(ref p, false).x, 9);
+
+                Line back = new LineSerialized(line);
+                Assert.Equal(100, back.EndPoint.x, 9);
+                Assert.Equal("Parts", back[ZENTAREN.DXFFile.DXFLayerID]);
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+            }
+        }
+    }
+}
