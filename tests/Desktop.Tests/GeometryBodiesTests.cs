@@ -53,5 +53,40 @@ namespace Desktop.Tests
                 System.IO.File.Delete(path);
             }
         }
+
+        [Fact]
+        public void ChildFramesFollowTheirParentUntilOrphanedAndFrameChangesUndo()
+        {
+            var tree = new CoordinateSystemTree();
+            var parent = new HistoryCoordinateSystem();
+            var child = new HistoryCoordinateSystem();
+            Assert.True(tree.AddChild(parent, child));
+            Assert.False(tree.AddChild(parent, child));
+            Assert.True(tree.HasRelationship(parent, child));
+
+            parent.Translate(new BasicVector(5, 0, 0));
+            Assert.Equal(5, child.Frame[0, 3], 9);
+            parent.ResetFrame();
+            Assert.Equal(0, child.Frame[0, 3], 9);
+
+            Assert.True(tree.MakeOrphan(child));
+            Assert.False(tree.HasRelationship(parent, child));
+            parent.Translate(new BasicVector(5, 0, 0));
+            Assert.Equal(0, child.Frame[0, 3], 9);
+
+            // A frame change made in a transaction is recorded there and can be reverted.
+            var changes = new CalvoTia.CompositeStateChange();
+            Assert.False(child.InTransaction());
+            child.StartTransaction(changes);
+            BasicMatrix before = child.Frame, after = BasicMatrix.MakeTranslation(new BasicVector(0, 7, 0));
+            var change = new CalvoTia.PropertyStateChange(child, nameof(child.Frame), before, after);
+            Assert.True(child.Update(change));
+            Assert.False(changes.NoChange);
+            Assert.Equal(7, child.Frame[1, 3], 9);
+            Assert.True(child.Revert(change));
+            Assert.Same(before, child.Frame);
+            child.EndTransaction();
+            Assert.False(child.InTransaction());
+        }
     }
 }

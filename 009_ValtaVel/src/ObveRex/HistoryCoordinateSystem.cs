@@ -254,7 +254,7 @@ namespace ObveRex
 		/// <returns></returns>
 		public virtual bool InTransaction()
         {
-            return true;
+            return changeList != null;
         }
 
 		/// <summary>
@@ -263,6 +263,7 @@ namespace ObveRex
 		/// <param name="changeList"></param>
 		public void StartTransaction(CompositeStateChange changeList)
         {
+            this.changeList = changeList;
         }
 
 		/// <summary>
@@ -270,6 +271,7 @@ namespace ObveRex
 		/// </summary>
 		public void EndTransaction()
         {
+            changeList = null;
         }
         
 		/// <summary>
@@ -277,6 +279,8 @@ namespace ObveRex
 		/// </summary>
 		public void CancelNullTransactions()
         {
+            if (changeList != null && changeList.NoChange)
+                EndTransaction();
         }
 
 		/// <summary>
@@ -286,6 +290,10 @@ namespace ObveRex
 		/// <returns>true on success</returns>
 		public bool Update(AbstractStateChange change)
         {
+			change.target = this;
+			if (!(change is PropertyStateChange propertyChange) || !propertyChange.ApplyTo(this, false))
+				return false;
+			changeList?.Add(change);
 			return true;
         }
 
@@ -296,7 +304,7 @@ namespace ObveRex
 		/// <returns></returns>
 		public bool Revert(AbstractStateChange change)
         {
-			return true;
+			return change is PropertyStateChange propertyChange && propertyChange.ApplyTo(this, true);
         }
 
 		/// <summary>
@@ -306,7 +314,7 @@ namespace ObveRex
 		/// <returns></returns>
 		public bool Repeat(ref AbstractStateChange change)
         {
-			return true;
+			return change is PropertyStateChange propertyChange && propertyChange.ApplyTo(this, false);
 		}
 
 		/// <summary>
@@ -316,6 +324,8 @@ namespace ObveRex
 
 		private void worldTransform_OnTransform(BasicMatrix xform)
 		{
+			// The parent's change is made here too, which passes it on to this node's children.
+			Transform(xform);
 		}
 
 		/// <summary>
@@ -325,6 +335,7 @@ namespace ObveRex
 
 		private void worldTransform_OnTranslation(BasicVector vector)
 		{
+			Translate(vector);
 		}
 
 		/// <summary>
@@ -334,6 +345,7 @@ namespace ObveRex
 
 		private void worldTransform_OnRotation(BasicPoint rotationCenter, BasicVector rotateOn, Unit.Degree angle)
 		{
+			Rotate(rotationCenter, rotateOn, angle);
 		}
 
 		/// <summary>
@@ -343,6 +355,8 @@ namespace ObveRex
 
 		private void worldTransform_OnResetFrame()
 		{
+			Frame = BasicMatrix.CreateIdentity();
+			ResetFrame();
 		}
 	}
 	
@@ -359,12 +373,16 @@ namespace ObveRex
 		/// </summary>
 		public bool HasRelationship(HistoryCoordinateSystem parent, HistoryCoordinateSystem child)
         {
-            return true;
+            TreeNode<HistoryCoordinateSystem> node = root?.GetNode(parent);
+            return node != null && IsDirectChild(node, child);
         }
 
 		private static bool IsDirectChild(TreeNode<HistoryCoordinateSystem> node, HistoryCoordinateSystem child)
 		{
-			return true;
+			foreach (TreeNode<HistoryCoordinateSystem> c in node.Children)
+				if (c.Data == child)
+					return true;
+			return false;
 		}
 		
 		/// <summary>
@@ -372,6 +390,14 @@ namespace ObveRex
 		/// </summary>
 		public bool AddChild(HistoryCoordinateSystem parent, HistoryCoordinateSystem child)
         {
+            // The first parent given becomes the root; later ones must already be in the tree.
+            if (root == null)
+                root = new TreeNode<HistoryCoordinateSystem>(parent);
+            TreeNode<HistoryCoordinateSystem> node = root.GetNode(parent);
+            if (node == null || IsDirectChild(node, child))
+                return false;
+            node.AddChild(child);
+            child.ChainTransformsFrom(parent);
             return true;
 		}
 		
@@ -380,12 +406,20 @@ namespace ObveRex
 		/// </summary>
 		public bool RemoveChild(HistoryCoordinateSystem parent, HistoryCoordinateSystem child)
         {
+            TreeNode<HistoryCoordinateSystem> node = root?.GetNode(parent);
+            if (node == null || !node.RemoveChild(child))
+                return false;
+            child.UnchainTransformsFrom(parent);
             return true;
 		}
 		
+		/// <summary>
+		/// Takes the child away from whichever parent holds it.
+		/// </summary>
 		public bool MakeOrphan(HistoryCoordinateSystem child)
         {
-            return true;
+            TreeNode<HistoryCoordinateSystem> parent = root?.GetParent(child);
+            return parent != null && RemoveChild(parent.Data, child);
         }
     }
 }
