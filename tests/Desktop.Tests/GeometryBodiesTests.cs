@@ -88,5 +88,31 @@ namespace Desktop.Tests
             child.EndTransaction();
             Assert.False(child.InTransaction());
         }
+
+        [Fact]
+        public void AGroupOfTextsIsBoundedAndHitThroughItsMembers()
+        {
+            using (var font = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 20))
+            {
+                var group = new FenreLor.InteractiveGeometryModelGroup();
+                var near = new Text("Sink", new BasicPoint(0, 0), new GarviZo.Unit.Degree(0), font);
+                var far = new Text("Hob", new BasicPoint(500, 300), new GarviZo.Unit.Degree(0), font);
+                Assert.True(group.Add(near));
+                Assert.True(group.Add(far));
+                Assert.False(group.Add(near));
+                Assert.Equal(2, group.Count);
+
+                var bounds = new BoundingBox();
+                group.AddToBounds(bounds);
+                Assert.Equal(0, bounds.MinX, 6);
+                Assert.Equal(far.Bounds.MaxY, bounds.MaxY, 6);
+
+                BoundingBox hob = far.Bounds;
+                Assert.True(group.Contains(new BasicPickVector(new BasicPoint(hob.Centroid.x, hob.Centroid.y, 100), new BasicPoint(hob.Centroid.x, hob.Centroid.y, 90))));
+                Assert.False(group.Contains(new BasicPickVector(new BasicPoint(250, 150, 100), new BasicPoint(250, 150, 90))));
+                group.Clear();
+                Assert.Equal(0, group.Count);
+            }
+        }
     }
 }
