@@ -114,5 +114,41 @@ namespace Desktop.Tests
                 Assert.Equal(0, group.Count);
             }
         }
+
+        [Fact]
+        public void NearestAndFurthestKeepToTheirThreshold()
+        {
+            var points = new List<BasicPoint> { new BasicPoint(5, 0), new BasicPoint(2, 0), new BasicPoint(9, 0) };
+            System.Func<BasicPoint, double> x = p => p.x;
+            Assert.Equal(2, FenreLor.QueryHelpers.Closest(points, x).x);
+            Assert.Equal(1, FenreLor.QueryHelpers.ClosestIndex(points, x));
+            Assert.Equal(-1, FenreLor.QueryHelpers.ClosestIndex(points, x, 2));
+            double threshold = 6;
+            Assert.Equal(9, FenreLor.QueryHelpers.Furthest(points, x, null, ref threshold).x);
+            Assert.Equal(9, threshold);
+            var none = new BasicPoint(0, 0);
+            Assert.Same(none, FenreLor.QueryHelpers.Maximize(points, x, none, ref threshold));
+        }
+
+        [Fact]
+        public void GraphEdgesGoWithTheNodesTheyJoin()
+        {
+            var graph = new FenreLor.Graph<string>();
+            graph.AddNode("A");
+            graph.AddNode("B");
+            graph.AddNode("C");
+            graph.AddUndirectedEdge("A", "B", 3);
+            graph.AddDirectedEdge("C", "B");
+            var b = (FenreLor.GraphNode<string>)graph.Nodes.FindByValue("B");
+            Assert.Equal("A", Assert.Single(b.Neighbors).Value);
+            Assert.Equal(3, Assert.Single(b.Costs));
+
+            Assert.True(graph.Remove("B"));
+            Assert.False(graph.Contains("B"));
+            Assert.Equal(2, graph.Count);
+            Assert.Empty(((FenreLor.GraphNode<string>)graph.Nodes.FindByValue("C")).Neighbors);
+            Assert.False(graph.RemoveUndirectedEdge("A", "B"));
+            Assert.Throws<KeyNotFoundException>(() => graph.AddDirectedEdge("A", "B"));
+        }
     }
 }

@@ -13,15 +13,15 @@ namespace FenreLor
         /// </summary>
         private int color;
 
-        public GraphNode()
+        public GraphNode() : base()
         {
         }
 
-        public GraphNode(T value)
+        public GraphNode(T value) : base(value)
         {
         }
 
-        public GraphNode(T value, NodeList<T> neighbors)
+        public GraphNode(T value, NodeList<T> neighbors) : base(value, neighbors)
         {
         }
 
@@ -31,21 +31,44 @@ namespace FenreLor
             set { color = value; }
         }
 
+        /// <summary>
+        /// Made on first use, so a node always hands out a list.
+        /// </summary>
         public NodeList<T> Neighbors
         {
-            get { return null; }
-        }
-
-        public void RemoveNeighbor(T value)
-        {
+            get
+            {
+                if (base.Neighbors == null)
+                    base.Neighbors = new NodeList<T>();
+                return base.Neighbors;
+            }
         }
 
         /// <summary>
-        /// Returns the live cost list, which may be null.
+        /// Drops the edge to the neighbour holding value, with its cost.
+        /// </summary>
+        public void RemoveNeighbor(T value)
+        {
+            Node<T> neighbor = Neighbors.FindByValue(value);
+            if (neighbor == null)
+                return;
+            int index = Neighbors.IndexOf(neighbor);
+            Neighbors.RemoveAt(index);
+            if (costList != null && index < costList.Count)
+                costList.RemoveAt(index);
+        }
+
+        /// <summary>
+        /// Returns the live cost list, one cost per neighbour in the same order; made on first use.
         /// </summary>
         public List<double> Costs
         {
-            get { return costList; }
+            get
+            {
+                if (costList == null)
+                    costList = new List<double>();
+                return costList;
+            }
         }
     }
 }

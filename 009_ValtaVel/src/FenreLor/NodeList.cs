@@ -14,7 +14,7 @@ namespace FenreLor
 		/// </summary>
 		private T data;
 		/// <summary>
-		/// This starts as null. The Neighbors property does not read or write this field.
+		/// This starts as null; the Neighbors property reads and writes it.
 		/// </summary>
 		private NodeList<T> neighbors = null;
 
@@ -31,7 +31,7 @@ namespace FenreLor
 		/// </summary>
 		/// <param name="data">Data to put in the node</param>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public Node(T data)
+		public Node(T data) : this(data, null)
 		{
 		}
 
@@ -43,6 +43,8 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public Node(T data, NodeList<T> neighbors)
 		{
+			this.data = data;
+			this.neighbors = neighbors;
 		}
 
 		/// <summary>
@@ -63,12 +65,11 @@ namespace FenreLor
 		/// </summary>
 		protected NodeList<T> Neighbors
 		{
-			// This returns null regardless of the neighbors field, so derived classes must
-			// null-check before using it.
+			// Null until neighbours are given, so derived classes must null-check before using it.
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			get { return null; }
+			get { return neighbors; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			set { }
+			set { neighbors = value; }
 		}
 
 	}
@@ -92,8 +93,11 @@ namespace FenreLor
 		/// </summary>
 		/// <param name="initialSize">initial size of the list to create</param>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public NodeList(int initialSize)
+		public NodeList(int initialSize) : base(initialSize)
 		{
+			// The places are there from the start, each empty (null).
+			for (int i = 0; i < initialSize; i++)
+				Add(default(Node<T>));
 		}
 
 		/// <summary>
@@ -104,8 +108,10 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public Node<T> FindByValue(T value)
 		{
-			// This returns null for every value, including values held by nodes in the list, so
-			// callers cannot tell "not found" from a match.
+			// The first node (in list order) whose value equals the one given.
+			foreach (Node<T> node in this)
+				if (node != null && EqualityComparer<T>.Default.Equals(node.Value, value))
+					return node;
 			return null;
 		}
 	}

@@ -13,7 +13,21 @@ namespace FenreLor
 		private static TSource FindExtreme<TSource>(out int index, IEnumerable<TSource> source, Func<TSource, double> distanceFunc, bool maximize, ref double threshold, bool inclusive = false)
 		{
 			index = -1;
-			return default(TSource);
+			TSource best = default(TSource);
+			int i = 0;
+			foreach (TSource item in source)
+			{
+				double d = distanceFunc(item);
+				bool better = maximize ? (d > threshold || (inclusive && d == threshold)) : (d < threshold || (inclusive && d == threshold));
+				if (better)
+				{
+					threshold = d;
+					best = item;
+					index = i;
+				}
+				i++;
+			}
+			return best;
 		}
 
 		/// <summary>
@@ -21,12 +35,16 @@ namespace FenreLor
 		/// </summary>
 		public static TSource Closest<TSource>(this IEnumerable<TSource> source, Func<TSource, double> distanceFunc, double threshold = 1.7976931348623157E+308)
 		{
-			return default(TSource);
+			return Closest(source, distanceFunc, ref threshold);
 		}
 
+		/// <summary>
+		/// -1 when no element is nearer than threshold.
+		/// </summary>
 		public static int ClosestIndex<TSource>(this IEnumerable<TSource> source, Func<TSource, double> distanceFunc, double threshold = 1.7976931348623157E+308)
 		{
-			return 0;
+			FindExtreme(out int index, source, distanceFunc, false, ref threshold);
+			return index;
 		}
 
 		/// <summary>
@@ -34,37 +52,46 @@ namespace FenreLor
 		/// </summary>
 		public static TSource Closest<TSource>(this IEnumerable<TSource> source, Func<TSource, double> distanceFunc, ref double threshold)
 		{
-			return default(TSource);
+			return Minimize(source, distanceFunc, default(TSource), ref threshold);
 		}
 
 		public static TSource Closest<TSource>(this IEnumerable<TSource> source, Func<TSource, double> distanceFunc)
 		{
-			return default(TSource);
+			return Closest(source, distanceFunc, double.MaxValue);
 		}
 
+		/// <summary>
+		/// The element of least distance below threshold, or defaultSource when there is none.
+		/// </summary>
 		public static TSource Minimize<TSource>(this IEnumerable<TSource> source, Func<TSource, double> distanceFunc, TSource defaultSource, ref double threshold)
 		{
-			return default(TSource);
+			TSource best = FindExtreme(out int index, source, distanceFunc, false, ref threshold);
+			return index < 0 ? defaultSource : best;
 		}
 
 		public static TSource Closest<TSource>(this IEnumerable<TSource> source, Func<TSource, double> distanceFunc, TSource defaultSource, ref double threshold)
 		{
-			return default(TSource);
+			return Minimize(source, distanceFunc, defaultSource, ref threshold);
 		}
 
+		/// <summary>
+		/// The element of greatest distance above threshold, or defaultSource when there is none.
+		/// </summary>
 		public static TSource Maximize<TSource>(this IEnumerable<TSource> source, Func<TSource, double> distanceFunc, TSource defaultSource, ref double threshold)
 		{
-			return default(TSource);
+			TSource best = FindExtreme(out int index, source, distanceFunc, true, ref threshold);
+			return index < 0 ? defaultSource : best;
 		}
 
 		public static TSource Furthest<TSource>(this IEnumerable<TSource> source, Func<TSource, double> distanceFunc, TSource defaultSource, ref double threshold)
 		{
-			return default(TSource);
+			return Maximize(source, distanceFunc, defaultSource, ref threshold);
 		}
 
 		public static TSource Furthest<TSource>(this IEnumerable<TSource> source, Func<TSource, double> distanceFunc)
 		{
-			return default(TSource);
+			double threshold = double.MinValue;
+			return Maximize(source, distanceFunc, default(TSource), ref threshold);
 		}
 	}
 }
