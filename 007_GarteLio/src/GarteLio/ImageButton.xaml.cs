@@ -21,8 +21,8 @@ namespace GarteLio
 
         public ImageSource Image
         {
-            get { return null; }
-            set { }
+            get { return (ImageSource)GetValue(ImageProperty); }
+            set { SetValue(ImageProperty, value); }
         }
     }
 }

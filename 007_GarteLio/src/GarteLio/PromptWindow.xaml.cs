@@ -17,6 +17,7 @@ namespace GarteLio
 
         void Window_Loaded(object o, RoutedEventArgs e)
         {
+            tbox.Focus();
         }
 
         /// <summary>
@@ -26,7 +27,7 @@ namespace GarteLio
         {
             get
             {
-                return null;
+                return tbox.Text;
             }
         }
     }

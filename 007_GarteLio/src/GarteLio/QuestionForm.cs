@@ -9,12 +9,18 @@ namespace GarteLio
         /// </summary>
         public static string GetAnswer(string questionText, string answerText = "", string title = "")
         {
-            return null;
+            using (QuestionForm form = new QuestionForm(questionText, answerText, title))
+            {
+                return form.ShowDialog() == DialogResult.OK ? form.Answer : null;
+            }
         }
 
         public QuestionForm(string questionText, string answerText = "", string title = "")
         {
             InitializeComponent();
+            label1.Text = questionText;
+            textBox1.Text = answerText;
+            Text = title;
         }
 
         /// <summary>
@@ -24,7 +30,7 @@ namespace GarteLio
         {
             get
             {
-                return null;
+                return textBox1.Text;
             }
         }
     }

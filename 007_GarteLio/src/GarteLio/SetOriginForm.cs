@@ -26,10 +26,11 @@ namespace GarteLio
 		{
             get
             {
-                return true;
+                return adjustOrigin;
             }
             set
             {
+                adjustOrigin = value;
             }
 		}
 

@@ -32,11 +32,7 @@ namespace GarteLio
 
         public enum QueryType { Text, Numeric, Date, L, Boolean, Explicit, Hierarchy, Exact, Currency }
 
-        /// <summary>
-        /// The getter always reports true. Decompose reads the isCustom field instead, so default
-        /// queries still split.
-        /// </summary>
-        public bool IsCustom { get { return true; } set { isCustom = value; } }
+        public bool IsCustom { get { return isCustom; } set { isCustom = value; } }
         bool isCustom;
 
         UnitSelection unitSelection; //MeasurementType can always be inferred from number, assuming unit is set correctly by user

@@ -18,9 +18,18 @@ namespace GarteLio
         /// case-sensitively and rejects null keys.
         /// </summary>
         static Dictionary<string, System.Drawing.Color> colors = new Dictionary<string, System.Drawing.Color>();
+        /// <summary>
+        /// Each new template name takes the next tint of the wheel, going round; a name keeps its tint.
+        /// </summary>
         public static System.Drawing.Color GetColor(string templateName)
         {
-            return default(System.Drawing.Color);
+            System.Drawing.Color color;
+            if (!colors.TryGetValue(templateName, out color))
+            {
+                color = colorWheel[colors.Count % colorWheel.Length];
+                colors[templateName] = color;
+            }
+            return color;
         }
     }
 }

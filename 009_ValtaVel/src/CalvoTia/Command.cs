@@ -63,7 +63,7 @@ namespace CalvoTia
             {
                 get
                 {
-                    return false;
+                    return Equals(before, after);
                 }
             }
 
@@ -495,7 +495,7 @@ namespace CalvoTia
 
         public override bool NoChange
         {
-            get { return false; }
+            get { return Equals(beforeState, afterState); }
         }
 
         public override object Clone()
