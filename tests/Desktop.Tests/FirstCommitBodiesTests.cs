@@ -43,5 +43,15 @@ namespace Desktop.Tests
             Assert.Null(QuestionForm.GetAnswer("Name?", "Slab 7"));
             timer.Dispose();
         }
+
+        [Fact]
+        public void TemplateNamesTakeTheWheelTintsInTurnAndKeepThem()
+        {
+            System.Drawing.Color first = TemplateColoringDictionary.GetColor("tint test A");
+            System.Drawing.Color second = TemplateColoringDictionary.GetColor("tint test B");
+            Assert.NotEqual(first, second);
+            Assert.Equal(first, TemplateColoringDictionary.GetColor("tint test A"));
+            Assert.Equal(255, second.A);
+        }
     }
 }
