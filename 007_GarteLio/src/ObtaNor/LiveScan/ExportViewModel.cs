@@ -557,6 +557,9 @@ namespace ObtaNor.LiveScan
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
         {
+            // Cleanup the model event subscription
+            if (model != null)
+                model.ModelPropertyChanged -= OnModelPropertyChanged;
         }
         #endregion
     }

@@ -145,13 +145,14 @@ namespace ObtaNor.LiveScan
         {
             configureScannerModel = null; //Stops memory leak during garbage collection.
             errorViewModel = null;
-            // The journal is the only sub view model given its own cleanup before its reference is
-            // cleared.
+            // The journal, summary and export view models let go of the model's events before
+            // their references are cleared.
             journalViewModel?.Cleanup();
             journalViewModel = null;
             synchronizeViewModel = null;
             summaryScanViewModel?.Dispose();
             summaryScanViewModel = null;
+            exportViewModel?.Dispose();
             exportViewModel = null;
             model = null;
 
