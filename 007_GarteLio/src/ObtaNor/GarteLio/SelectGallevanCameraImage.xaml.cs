@@ -28,6 +28,7 @@ namespace ObtaNor.GarteLio
             InitializeComponent();
             camAddress = cameraAddress;
             gallevanCameraVM = (DataContext as GallevanCameraViewModel);
+            gallevanCameraVM.CameraAddress = cameraAddress;
             gallevanCameraVM.PropertyChanged += GallevanCameraVM_PropertyChanged;
         }
 

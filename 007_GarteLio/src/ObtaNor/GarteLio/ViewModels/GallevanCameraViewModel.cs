@@ -55,6 +55,23 @@ namespace ObtaNor.GarteLio.ViewModels
             _cameraAddress = cameraAddress;
             _images = new ObservableCollection<ImageInfo>();
         }
+
+        /// <summary>
+        /// The image picker's XAML makes its view model with no camera; the window then gives it
+        /// the camera's address.
+        /// </summary>
+        public GallevanCameraViewModel() : this(null)
+        {
+        }
+
+        /// <summary>
+        /// The address of the camera service the images are asked of.
+        /// </summary>
+        public string CameraAddress
+        {
+            get => _cameraAddress;
+            set => _cameraAddress = value;
+        }
         /// <summary>
         /// Get or set the camera type.
         /// </summary>
