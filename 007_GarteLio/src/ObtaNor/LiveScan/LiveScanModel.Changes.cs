@@ -126,7 +126,7 @@ namespace ObtaNor.LiveScan
         /// <summary>
         /// A change's new status is validated at once against the database, unless the model is
         /// loading; what the validation refuses is marked on the change and its summary raised
-        /// as the model property StatusValidationSummary.
+        /// as the model property ValidationSummary.
         /// </summary>
         private async void OnChangePropertyChanged(object sender, PropertyChangedEventArgs e)
         {
