@@ -164,6 +164,14 @@ namespace GarviZo
 
         #region OPERATORS
         /// <summary>
+        /// The value stored in the given unit of measure, as a decimal.
+        /// </summary>
+        public static explicit operator decimal(UnitOfMeasurement m)
+        {
+            return (decimal)m.datum;
+        }
+
+        /// <summary>
         /// Returns the value stored in the given unit of measure.
         /// </summary>
         /// <param name="m">The object of interest.</param>

@@ -256,5 +256,60 @@ namespace GarteLio.GallevanDatabase
         /// </summary>
         [NotMapped]
         public PointF Offset { get; set; }
+
+        // What the machine set-up screens read of a calibration. The table has no columns for these: they live in
+        // memory only.
+
+        [NotMapped]
+        public Guid UID => CalibrationID;
+
+        /// <summary>
+        /// The machine the calibration is for: its photostation's, unless set.
+        /// </summary>
+        [NotMapped]
+        public MachineConfig MachineConfig
+        {
+            get => machineConfig ?? Photostation?.MachineConfig;
+            set => SetProperty(ref machineConfig, value);
+        }
+        private MachineConfig machineConfig;
+
+        /// <summary>
+        /// The calibration's offset from the machine origin, in millimetres.
+        /// </summary>
+        [NotMapped]
+        public decimal OffsetX { get => offsetX; set => SetProperty(ref offsetX, value); }
+        private decimal offsetX;
+
+        [NotMapped]
+        public decimal OffsetY { get => offsetY; set => SetProperty(ref offsetY, value); }
+        private decimal offsetY;
+
+        /// <summary>
+        /// The slabs taken with this calibration.
+        /// </summary>
+        [NotMapped]
+        public int TotalSlabsEffected => Slabs?.Count ?? 0;
+
+        /// <summary>
+        /// The photostations this calibration sets up: its own, with its slabs and offset.
+        /// </summary>
+        [NotMapped]
+        public List<SetupPhotostation> SetupPhotostations => Photostation == null ? new List<SetupPhotostation>()
+            : new List<SetupPhotostation> { new SetupPhotostation { PhotostationUID = Photostation.PhotostationID, SlabsEffected = TotalSlabsEffected, OffsetX = OffsetX, OffsetY = OffsetY } };
+    }
+
+    /// <summary>
+    /// A photostation as a calibration sets it up: which one, the slabs taken there and its offset in millimetres.
+    /// </summary>
+    public class SetupPhotostation
+    {
+        public Guid PhotostationUID { get; set; }
+
+        public int SlabsEffected { get; set; }
+
+        public decimal OffsetX { get; set; }
+
+        public decimal OffsetY { get; set; }
     }
 }

@@ -105,6 +105,32 @@ namespace GarteLio.GallevanDatabase
         [NotMapped]
         public byte RecordType { get; set; }
 
+        // What the machine set-up screens read of a machine. The table has no columns for these: they live in memory
+        // only.
+
+        /// <summary>
+        /// The machine's program folder; null when it has none.
+        /// </summary>
+        [NotMapped]
+        public string Path { get; set; }
+
+        /// <summary>
+        /// The machine origin, in millimetres.
+        /// </summary>
+        [NotMapped]
+        public decimal OriginXMillimeter { get => _OriginXMillimeter; set => SetProperty(ref _OriginXMillimeter, value); }
+        private decimal _OriginXMillimeter;
+
+        [NotMapped]
+        public decimal OriginYMillimeter { get => _OriginYMillimeter; set => SetProperty(ref _OriginYMillimeter, value); }
+        private decimal _OriginYMillimeter;
+
+        /// <summary>
+        /// The size of a camera sensor pixel, in micrometres.
+        /// </summary>
+        [NotMapped]
+        public double CameraSensorMicrometersPerPixelDimension { get; set; }
+
         #endregion
     }
 }

@@ -140,6 +140,12 @@ namespace GarteLio.GallevanDatabase
         public Guid MachineConfigUID { get; set; }
 
         /// <summary>
+        /// The photostation's ID, as the machine set-up screens name it (not a column of its own).
+        /// </summary>
+        [NotMapped]
+        public Guid UID => PhotostationID;
+
+        /// <summary>
         /// Gets or sets the associated database Calibration entries.
         /// </summary>
         public virtual ObservableCollection<Calibration> Calibrations { get; set; }

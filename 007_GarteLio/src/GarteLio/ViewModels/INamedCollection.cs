@@ -5,7 +5,7 @@ namespace GarteLio.ViewModels
     /// <summary>
     /// A tree node: each item is itself a named collection.
     /// </summary>
-    public interface INamedCollection
+    public interface INamedCollection : System.ComponentModel.INotifyPropertyChanged
     {
         string Name { get; }
 

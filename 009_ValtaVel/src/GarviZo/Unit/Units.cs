@@ -21,6 +21,11 @@ namespace GarviZo.Unit
 
         public Millimeter(double d) : base(d) { }
 
+        /// <summary>
+        /// The length measurement of these millimetres.
+        /// </summary>
+        public static implicit operator Measurement(Millimeter m) { return new Measurement(m, Measurement.MeasurementType.Dimension); }
+
         public override string UnitsText { get { return "mm"; } }
 
         /// <summary>
@@ -170,6 +175,11 @@ namespace GarviZo.Unit
         public override string BinarySerializeOut() { return DatumAsHex(); }
 
         public static implicit operator double(TParameter t) { return t.datum; }
+
+        /// <summary>
+        /// The parameter truncated to a whole number (as through double).
+        /// </summary>
+        public static explicit operator int(TParameter t) { return (int)t.datum; }
 
         /// <summary>
         /// A parameter read as a fraction of the geometry's range (Relative) or as a position on it.

@@ -17,6 +17,22 @@ namespace GarviZo.Unit
         }
 
         /// <summary>
+        /// A length in millimetres kept as the unit itself (it reads as a length measurement where one is wanted).
+        /// </summary>
+        public static Millimeter dimension(this Millimeter m)
+        {
+            return m;
+        }
+
+        /// <summary>
+        /// A length measurement of the value in the unit given (millimetres).
+        /// </summary>
+        public static Measurement dimension(this decimal value, Millimeter unit)
+        {
+            return new Measurement(new Millimeter((double)value), Measurement.MeasurementType.Dimension);
+        }
+
+        /// <summary>
         /// The unit's text as the user sees it, in the current culture.
         /// </summary>
         public static string ToString(UnitOfMeasurement m)
