@@ -403,8 +403,10 @@ namespace GarteLio
 			}
 		}
 
+		// --- [Saves the configuration from the Windows-server tab, as Save does]
 		private void btnWsStartServerSvc_Click(object sender, EventArgs e)
 		{
+			btnSave_Click(sender, e);
 		}
 
 		private void btnRefreshWinLocalServers_Click(object sender, EventArgs e)

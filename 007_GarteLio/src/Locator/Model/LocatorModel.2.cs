@@ -49,6 +49,8 @@ namespace Locator.Model
         private string m_slabInventoryID;
         private Photostation m_currentPhotostation;
         private static readonly Logger logger = new Logger();
+        private readonly ConnectionParameters m_connection;
+        private bool m_disposed;
         #endregion
 
         /// <summary>

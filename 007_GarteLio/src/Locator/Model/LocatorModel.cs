@@ -198,8 +198,12 @@ namespace Locator.Model
         }
         #endregion
 
+        /// <summary>
+        /// The model of the database the connection names; no query runs until asked.
+        /// </summary>
         public LocatorModel(ConnectionParameters connection, bool fullVersion)
         {
+            m_connection = connection;
         }
 
         public void RetrieveUpdatedDXFSettings()
@@ -208,13 +212,22 @@ namespace Locator.Model
 
         #region Dispose
 
+        /// <summary>
+        /// Releases the program file and the database context; later calls do nothing. The images stay with
+        /// whoever gave them.
+        /// </summary>
         public void Dispose()
         {
+            if (m_disposed)
+                return;
+            GCodeFile?.Dispose();
+            Database?.Dispose();
+            m_disposed = true;
         }
 
         public bool Disposed
         {
-            get { return true; }
+            get { return m_disposed; }
         }
 
         #endregion
@@ -452,14 +465,28 @@ namespace Locator.Model
             }
         }
 
+        /// <summary>
+        /// The table photo's extent in millimetres; null without a photo or its resolution.
+        /// </summary>
         public BoundingBox TableBounds
         {
-            get { return default; }
+            get { return TableImage == null || TableResolution == null ? null : new BoundingBox(0, 0, TableImage.Width * TableResolution.MillimetersPerPixelX, TableImage.Height * TableResolution.MillimetersPerPixelY); }
         }
 
+        /// <summary>
+        /// The extent of the geometry; null when there is none.
+        /// </summary>
         public BoundingBox GeometryBounds
         {
-            get { return default; }
+            get
+            {
+                if (Geometry.Count == 0)
+                    return null;
+                var bounds = new BoundingBox();
+                foreach (var element in Geometry)
+                    element.AddToBounds(bounds);
+                return bounds;
+            }
         }
         #endregion
 
@@ -639,11 +666,14 @@ namespace Locator.Model
         #endregion
 
         #region Calibration
+        /// <summary>
+        /// The calibration rows that are enabled.
+        /// </summary>
         public List<CalibrationRow> EnabledCalibrations
         {
             get
             {
-                return default;
+                return (CalibrationRows ?? new List<CalibrationRow>()).Where(row => row.Enabled).ToList();
             }
         }
 
@@ -673,7 +703,7 @@ namespace Locator.Model
         #region Database
         public ConnectionParameters ConnectionParameters
         {
-            get { return default; }
+            get { return m_connection; }
         }
         public GallevanDBDataContext Database { get; set; }
 
