@@ -50,6 +50,7 @@ namespace Locator.Model
         private Photostation m_currentPhotostation;
         private static readonly Logger logger = new Logger();
         private readonly ConnectionParameters m_connection;
+        private readonly bool m_fullVersion;
         private bool m_disposed;
         #endregion
 

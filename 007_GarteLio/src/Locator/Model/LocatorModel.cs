@@ -51,7 +51,7 @@ namespace Locator.Model
         public string backgroundTargetErrors;
         public bool geometryHasTargets;
 
-        public bool FullVersion => true;
+        public bool FullVersion => m_fullVersion;
 
         public bool PromptModeSwitch
         {
@@ -113,9 +113,12 @@ namespace Locator.Model
                 OnPropertyChanged(new PropertyChangedEventArgs(nameof(CurrentLayoutSlabs)));
             }
         }
+        /// <summary>
+        /// The database's Locator automation setting; off without a database.
+        /// </summary>
         public bool AutomationMode 
         { 
-            get { return true; } 
+            get { return Database?.LocatorAutomationMode ?? false; } 
         }
 
         public DBSlab CurrentSlab
@@ -192,9 +195,12 @@ namespace Locator.Model
             }
         }
 
+        /// <summary>
+        /// The database's machines; null without a database.
+        /// </summary>
         public List<MachineConfig> MachineConfigs
         {
-            get { return default; }
+            get { return Database?.MachineConfigs.ToList(); }
         }
         #endregion
 
@@ -204,6 +210,7 @@ namespace Locator.Model
         public LocatorModel(ConnectionParameters connection, bool fullVersion)
         {
             m_connection = connection;
+            m_fullVersion = fullVersion;
         }
 
         public void RetrieveUpdatedDXFSettings()
