@@ -22,5 +22,20 @@ namespace Desktop.Tests
                 Assert.Null(model.TargetAt(new BasicPoint(200, 50)));
             }
         }
+
+        [Fact]
+        public void TheStartJobBarcodeAsksForANewJobAndAnUnreadableLayoutBarcodeIsIgnored()
+        {
+            using (var model = new LocatorModel(new ConnectionParameters(), true))
+            {
+                model.HandleBarcode("not-a-layout");
+                Assert.False(model.LoadNewJob);
+                Assert.Null(model.CurrentLayout);
+
+                model.HandleBarcode(LocatorModel.StartJobBarcode);
+                Assert.True(model.LoadNewJob);
+                Assert.False(model.CheckIfLayoutComplete());
+            }
+        }
     }
 }

@@ -51,6 +51,7 @@ namespace Locator.Model
         private static readonly Logger logger = new Logger();
         private readonly ConnectionParameters m_connection;
         private readonly bool m_fullVersion;
+        private readonly HashSet<Guid> m_finishedSlabs = new HashSet<Guid>();
         private bool m_disposed;
         #endregion
 

@@ -133,17 +133,36 @@ namespace Locator.Model
             }
         }
 
+        /// <summary>
+        /// Marks the current slab finished.
+        /// </summary>
         public void FinishCurrentSlab()
         {
+            if (CurrentSlab != null)
+                m_finishedSlabs.Add(CurrentSlab.SlabID);
         }
 
+        /// <summary>
+        /// True when the layout has slabs and every one of them is finished.
+        /// </summary>
         public bool CheckIfLayoutComplete()
         {
-            return true;
+            return CurrentLayoutSlabs != null && CurrentLayoutSlabs.Count > 0 && CurrentLayoutSlabs.All(slab => m_finishedSlabs.Contains(slab.SlabID));
         }
 
+        /// <summary>
+        /// Takes the current slab's finish back, and logs the unfinish for this device when there is a database.
+        /// </summary>
         public void UnfinishCurrentSlab()
         {
+            if (CurrentSlab == null)
+                return;
+            m_finishedSlabs.Remove(CurrentSlab.SlabID);
+            if (Database != null)
+            {
+                Database.SlabLogs.Add(new SlabLog { SMSlabID = CurrentSlab.SMSlabID, DateTime = DateTime.Now, EventType = (int)SlabEventType.Unfinish, WindowsDevice = ApplicationReferences.WindowsDeviceName });
+                Database.SaveChanges();
+            }
         }
 
         /// <summary>
@@ -666,8 +685,17 @@ namespace Locator.Model
 
         #region Barcodes
 
+        /// <summary>
+        /// The two fixed barcodes finish the current slab and start a job; any other names a layout.
+        /// </summary>
         public void HandleBarcode(string barcode)
         {
+            if (barcode == FinishSlabBarcode)
+                FinishCurrentSlab();
+            else if (barcode == StartJobBarcode)
+                LoadNewJob = true;
+            else
+                SetLayout(barcode);
         }
 
         #endregion
@@ -698,12 +726,29 @@ namespace Locator.Model
         {
         }
 
+        /// <summary>
+        /// Loads the layout whose barcode was scanned; an unknown or unreadable barcode leaves the current one.
+        /// </summary>
         public void SetLayout(string layoutBarcodeID)
         {
+            if (!int.TryParse(layoutBarcodeID, out int barcodeID))
+                return;
+            var layout = Database.JobItems.FirstOrDefault(item => item.BarcodeID == barcodeID);
+            if (layout != null)
+                SetLayout(layout.JobItemID);
         }
 
+        /// <summary>
+        /// Loads the layout, its slabs and its job; an unknown ID leaves the current one.
+        /// </summary>
         public void SetLayout(Guid layoutID)
         {
+            var layout = Database.JobItems.FirstOrDefault(item => item.JobItemID == layoutID);
+            if (layout == null)
+                return;
+            CurrentLayout = layout;
+            CurrentLayoutSlabs = (layout.Slabs ?? new List<JobSlab>()).Select(jobSlab => new DBSlab(Database, jobSlab.Slab)).ToList();
+            JobID = layout.JobUID.ToString();
         }
         #endregion
 
