@@ -189,9 +189,9 @@ namespace GarteLio
 
         public void CommitChanges()
         {
-            // Rearranges the owner of each scanned choice before the single database commit. The
-            // same owner may be rearranged more than once.
-            foreach (ServiceContracts.SlabtributeChoiceManagement.ChoiceListItem item in deferFill)
+            // Rearranges the owner of each scanned choice (definitions' items hold none) before the
+            // single database commit. The same owner may be rearranged more than once.
+            foreach (ServiceContracts.SlabtributeChoiceManagement.ChoiceListItem item in deferFill.FindAll(entry => entry.Choice != null))
             {
                 context.RearrangeChoices(item.Choice.Owner);
             }

@@ -57,6 +57,11 @@ namespace GarteLio.Slabtributes {
         /// Held string that is separate from what the field is typically evaluated with. Used when a field might need to be compared in a more user-readable format, like <see cref="FieldTypes.Currency"/> or <see cref="FieldTypes.Numeric"/> fields that should be sorted with units and dimensionality in mind.
         /// </summary>
         public string DisplayName { get; set; }
+
+        /// <summary>
+        /// The scan choices form's name for Name.
+        /// </summary>
+        public string Title => Name;
         /// <summary>
         /// The getter always returns true and the setter discards its value, so callers cannot turn
         /// hierarchy handling back on through this property.
