@@ -218,8 +218,12 @@ namespace TelneVex
 			ResetBackColor();
 		}
 
+		/// <summary>
+		/// A new padding redraws the button around its image.
+		/// </summary>
 		private void ButtonPaddingChanged(object a, EventArgs b)
 		{
+			Invalidate();
 		}
 
 		/// <summary>
