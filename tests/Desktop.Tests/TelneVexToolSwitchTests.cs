@@ -11,7 +11,7 @@ using Xunit;
 namespace Desktop.Tests
 {
     /// <summary>
-    /// The editor's tools switched on by their buttons and left when the editor closes; a reopened
+    /// The editor's tools switched on by their buttons and keys and left when the editor closes; a reopened
     /// layout's remnants stand on their slab's outline with their cut attributes, and its parts keep
     /// their notes.
     /// </summary>
@@ -34,6 +34,15 @@ namespace Desktop.Tests
             mainForm.CloseProduct();
             Assert.Null(PickToolRegistry.GetCurrentHandler());
             Assert.False(notes.PickHandler.IsActive);
+        }
+
+        [Fact]
+        public void CtrlRPicksTheCounterFlyoutsResetPositionTool()
+        {
+            Assert.True(form.KeyCommand(Keys.Control | Keys.R));
+            Assert.Equal(ObtaNor.TelneVex.Properties.Resources.Reset_counter_position, form.CurrentHandler.CommandName);
+            PMFlyoutToolstripButton counters = form.ToolStrip.Items.OfType<PMFlyoutToolstripButton>().Last();
+            Assert.Contains(counters.DropDownItems.OfType<PMToolStripMenuItem>(), item => item.PickHandler == form.CurrentHandler && item.Checked);
         }
 
         [Fact]

@@ -150,6 +150,7 @@ namespace TelneVex
       this.AddTool(new CommonLineBasic(), () => new CommonLineBasic.CommonLineBasicMI(), keys.CommonLineCoLinear, edgeTools);
       this.AddTool(new MoveEdgeHandlers.MoveEdgePickHandler(), () => new MoveEdgeHandlers.MoveEdgePickHandler.CommonLineMenuItem(), Keys.None, edgeTools);
       this.AddTool(new OrientEdgeHandlers.OrientEdgePickHandler(), () => new OrientEdgeHandlers.OrientEdgePickHandler.OrientPartMenuItem(), keys.Orient, edgeTools);
+      this.AddTool(new ObtaNor.TelneVex.VerticalEdgeHandler(), () => new ObtaNor.TelneVex.VerticalEdgeHandler.VerticalEdgeMenuItem(), keys.Vertical, edgeTools);
       this.AddTool(new AssignBackSplash(), () => new AssignBackSplash.AssignBackSplashMI(), keys.AssignSplash, counterTools);
       this.AddTool(new AssignBuildUp(), () => new AssignBuildUp.AssignBuildupMI(), keys.AssignBuildup, counterTools);
       this.AddTool(new AssignWaterfallHandler(), () => new AssignWaterfallHandler.GroupWaterfallMenuItem(), keys.AssignWaterfall, counterTools);
@@ -159,6 +160,13 @@ namespace TelneVex
       this.AddTool(new RotateConterClockWisePickHandler(), () => new RotateConterClockWisePickHandler.PMRotateConterClockWiseToolStripMenuItem(), keys.RotateCCW, counterTools);
       this.AddTool(new CounterTools.CounterPickHandler(), () => new CounterTools.CounterPickHandler.DeleteCounterMenuItem(), keys.DeleteCounters, counterTools);
       this.AddTool(new FillHoleHandler(), () => new FillHoleHandler.HoleToPartMenuItem(), keys.ConvertHoleToPart, counterTools);
+      // the solid-model counter tools: turn 15 degrees either way, back to the placed position, polish
+      this.AddTool(new ObtaNor.TelneVex.RotateHandler(), () => new ObtaNor.TelneVex.RotateHandler.RotateCWMenuItem(), keys.RotateCW, counterTools);
+      this.AddTool(new ObtaNor.TelneVex.RotateCCWHandler(), () => new ObtaNor.TelneVex.RotateCCWHandler.RotateCCWMenuItem(), Keys.None, counterTools);
+      this.AddTool(new ObtaNor.TelneVex.ResetCounterPosnHandler(), () => new ObtaNor.TelneVex.ResetCounterPosnHandler.ResetCounterMenuItem(), keys.ResetCounters, counterTools);
+      ObtaNor.TelneVex.SurfaceCounterHandler polish = new ObtaNor.TelneVex.SurfaceCounterHandler();
+      this.AddTool(polish, () => new ObtaNor.TelneVex.SurfaceCounterHandler.SurfaceCounterMenuItem(), keys.TogglePolish, counterTools);
+      this.AddTool(polish, new ObtaNor.TelneVex.SurfaceCounterHandler.TogglePolishButton(), keys.TogglePolish);
       EditNotesPickHandler notes = new EditNotesPickHandler();
       this.AddTool(notes, new EditNotesPickHandler.NotesMenuItem(), keys.AddNote);
       this.AddTool(notes, new EditNotesPickHandler.NotesButton(), keys.AddNote);
