@@ -202,8 +202,9 @@ namespace TelneVex
       tool.PMForm = this;
       tool.PickHandler = handler;
       ToolStripItem item = (ToolStripItem)tool;
+      // an item without text of its own shows the handler's public name, else its command name
       if (string.IsNullOrEmpty(item.Text))
-        item.Text = handler.CommandName;
+        item.Text = string.IsNullOrEmpty(handler.CommandNamePublic) ? handler.CommandName : handler.CommandNamePublic;
       if (items != null)
         items.Add(item);
       else if (item is ToolStripMenuItem)
