@@ -150,5 +150,26 @@ namespace Desktop.Tests
             Assert.False(graph.RemoveUndirectedEdge("A", "B"));
             Assert.Throws<KeyNotFoundException>(() => graph.AddDirectedEdge("A", "B"));
         }
+
+        [Fact]
+        public void APathAndPointListsComeBackFromTheirSavedForms()
+        {
+            var path = new CompositeGeometry(new List<IBasicGeometry>
+            {
+                new Line(new BasicLine(new BasicPoint(0, 0), new BasicPoint(10, 0)), "Color", 3),
+                new BasicArc(new BasicPoint(10, 5), new BasicPoint(10, 0), new BasicPoint(10, 10), BasicVector.UnitZ),
+            });
+            var serializer = new System.Xml.Serialization.XmlSerializer(typeof(CompositeGeometry));
+            var text = new System.IO.StringWriter();
+            serializer.Serialize(text, path);
+            var back = (CompositeGeometry)serializer.Deserialize(new System.IO.StringReader(text.ToString()));
+            Assert.Equal(2, back.Count);
+            Assert.Equal(3, System.Convert.ToInt32(Assert.IsType<Line>(back[0])["Color"]));
+            Assert.Equal(5, Assert.IsType<BasicArc>(back[1]).Radius, 9);
+
+            var traces = new List<List<BasicPoint>> { new List<BasicPoint> { new BasicPoint(1, 2), new BasicPoint(3, 4) } };
+            using (var stream = GeometrySerialization.GetSerializedPointListStream(traces))
+                Assert.Equal(4, GeometrySerialization.GetDeserializedPointList(stream)[0][1].y, 9);
+        }
     }
 }

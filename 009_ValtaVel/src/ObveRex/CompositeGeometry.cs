@@ -87,8 +87,8 @@ namespace ObveRex
         [XmlArrayItem(typeof(ArcSerialized), ElementName = "Arc")]
         public object[] XMLElements
         {
-            get;
-            set;
+            get { return GeometrySerialization.GetSerializedElements(components); }
+            set { components = GeometrySerialization.GetRetrievedElements(value); }
         }
 
         public Boolean Valid
@@ -258,6 +258,11 @@ namespace ObveRex
             get { return components.Count == 0 ? null : components[components.Count - 1].EndVector; }
         }
 
+        /// <summary>
+        /// Kept out of the XML form, like AttributedGeometry's: the path is saved as its elements,
+        /// and setting a read length back would rebuild every element.
+        /// </summary>
+        [XmlIgnore]
         public Double Length
         {
             get { 

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.IO;
@@ -24,9 +25,23 @@ namespace ObveRex
         public static DataContractSerializer BasicPointSerializer =
             new DataContractSerializer(typeof(List<List<BasicPoint>>));
 
+        /// <summary>
+        /// Each line or arc becomes its XML form (with or without attributes); any other element
+        /// is left as it is.
+        /// </summary>
         public static object[] GetSerializedElements(List<IBasicGeometry> elementList)
         {
-            return null;
+            return elementList.ConvertAll(element =>
+            {
+                switch (element)
+                {
+                    case Line line: return (object)new LineSerialized(line);
+                    case Arc arc: return new ArcSerialized(arc);
+                    case BasicLine basicLine: return new BasicLineSerialized(basicLine);
+                    case BasicArc basicArc: return new BasicArcSerialized(basicArc);
+                    default: return element;
+                }
+            }).ToArray();
         }
 
         /// <summary>
@@ -34,13 +49,27 @@ namespace ObveRex
         /// </summary>
         public static List<IBasicGeometry> GetRetrievedElements(object[] value)
         {
-            return null;
+            List<IBasicGeometry> elements = new List<IBasicGeometry>();
+            foreach (object element in value ?? new object[0])
+            {
+                switch (element)
+                {
+                    case LineSerialized line: elements.Add((Line)line); break;
+                    case ArcSerialized arc: elements.Add((Arc)arc); break;
+                    case BasicLineSerialized basicLine: elements.Add((BasicLine)basicLine); break;
+                    case BasicArcSerialized basicArc: elements.Add((BasicArc)basicArc); break;
+                    case IBasicGeometry geometry: elements.Add(geometry); break;
+                }
+            }
+            return elements;
         }
 
         public static List<BasicPointSerialized> GetSerializedPointList(List<BasicPoint> list)
         {
-            void list_Add(BasicPoint point) {}
-            return null;
+            List<BasicPointSerialized> result = new List<BasicPointSerialized>();
+            void list_Add(BasicPoint point) { result.Add(new BasicPointSerialized(point)); }
+            list.ForEach(list_Add);
+            return result;
         }
 
         /// <summary>
@@ -49,8 +78,10 @@ namespace ObveRex
         /// </summary>
         public static List<BasicPoint> GetDeserializedPointList(List<BasicPointSerialized> list)
         {
-            void list_Add(BasicPointSerialized point) {}
-            return null;
+            List<BasicPoint> result = new List<BasicPoint>();
+            void list_Add(BasicPointSerialized point) { result.Add(point.P); }
+            list.ForEach(list_Add);
+            return result;
         }
 
         /// <summary>
@@ -58,7 +89,10 @@ namespace ObveRex
         /// </summary>
         public static MemoryStream GetSerializedPointListStream(List<List<BasicPoint>> points)
         {
-            return null;
+            MemoryStream stream = new MemoryStream();
+            BasicPointSerializer.WriteObject(stream, points);
+            stream.Position = 0;
+            return stream;
         }
 
         /// <summary>
@@ -66,7 +100,7 @@ namespace ObveRex
         /// </summary>
         public static List<List<BasicPoint>> GetDeserializedPointList(Stream traceStream)
         {
-            return null;
+            return (List<List<BasicPoint>>)BasicPointSerializer.ReadObject(traceStream);
         }
 
     }
