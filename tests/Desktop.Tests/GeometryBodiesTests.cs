@@ -171,5 +171,15 @@ namespace Desktop.Tests
             using (var stream = GeometrySerialization.GetSerializedPointListStream(traces))
                 Assert.Equal(4, GeometrySerialization.GetDeserializedPointList(stream)[0][1].y, 9);
         }
+
+        [Fact]
+        public void DepthGridPointsOrderAndMeasureLikeGridPoints()
+        {
+            var depth = new FenreLor.GridPointDepth(new BasicPoint(10, 20)) { correctedLocation = new BasicPoint(13, 24) };
+            depth.CalculateDelta();
+            Assert.Equal(5, depth.delta.DistanceFrom(BasicPoint.Origin), 9);
+            Assert.True(depth.CompareTo(new FenreLor.GridPoint(new BasicPoint(0, 30))) < 0);
+            Assert.True(depth.CompareTo(new FenreLor.GridPoint(new BasicPoint(0, 20))) > 0);
+        }
     }
 }

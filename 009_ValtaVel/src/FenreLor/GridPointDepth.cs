@@ -8,7 +8,7 @@ namespace FenreLor
 	{
 		public override int GetHashCode()
 		{
-			return 0;
+			return AsGridPoint().GetHashCode();
 		}
 
 		public BasicPoint location;
@@ -24,20 +24,34 @@ namespace FenreLor
 
 		public GridPointDepth(BasicPoint p) : this()
 		{
+			location = p;
+			correctedLocation = p;
+		}
+
+		/// <summary>
+		/// The depth point keeps the rules of the grid point it stands beside: ordered row by row,
+		/// its delta running from its location to its corrected location.
+		/// </summary>
+		private GridPoint AsGridPoint()
+		{
+			return new GridPoint(location) { correctedLocation = correctedLocation };
 		}
 
 		public int CompareTo(GridPoint other)
 		{
-			return 0;
+			return AsGridPoint().CompareTo(other);
 		}
 
 		public void CalculateDelta()
 		{
+			GridPoint point = AsGridPoint();
+			point.CalculateDelta();
+			delta = point.delta;
 		}
 
 		public override string ToString()
 		{
-			return null;
+			return location + " -> " + correctedLocation;
 		}
 	}
 }
