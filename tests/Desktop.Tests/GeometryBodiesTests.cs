@@ -181,5 +181,17 @@ namespace Desktop.Tests
             Assert.True(depth.CompareTo(new FenreLor.GridPoint(new BasicPoint(0, 30))) < 0);
             Assert.True(depth.CompareTo(new FenreLor.GridPoint(new BasicPoint(0, 20))) > 0);
         }
+
+        [Fact]
+        public void SolidsMoveWithAMatrixAndKeepTheirRadius()
+        {
+            BasicMatrix move = BasicMatrix.MakeTranslation(new BasicVector(0, 0, 10));
+            Sphere ball = move * new Sphere(new BasicPoint(1, 2, 3), 4);
+            Assert.Equal(13, ball.location.z, 9);
+            Assert.Equal(4, ball.radius);
+            Cylinder drill = move * new Cylinder(new BasicLine(new BasicPoint(0, 0, 0), new BasicPoint(0, 0, 1)), 2);
+            Assert.Equal(11, drill.axis.End.z, 9);
+            Assert.Equal(2, drill.radius);
+        }
     }
 }

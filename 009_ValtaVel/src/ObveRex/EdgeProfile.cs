@@ -23,11 +23,11 @@ namespace ObveRex
         double           thickness; // the thickness of the edge;  Thus half goes up, half goes down. (padding)
         BasicPlane       sourcePlane; // in which the edge lived, and also points the local z-axis.
 
-        public IBasicGeometry Edge { get { return null; } set { } } // Edge to apply; XLine or XLineBase
-        public List<IBasicGeometry> Profile { get { return null; } set { } }   // profile is a tree (structure represented as list) of basic geometries, in order and positive coordinates
-        public List<IBasicLine> TrimProfileStart { get { return null; } set { } }  // trimming geometries for start of edge
-        public List<IBasicLine> TrimProfileEnd { get { return null; } set { } }    // trimming geometries for end of edge
-        public List<IBasicLine> TrimProfileEdge { get { return null; } set { } }   // trimming geometries for edge
+        public IBasicGeometry Edge { get { return edge; } set { edge = value; } } // Edge to apply; XLine or XLineBase
+        public List<IBasicGeometry> Profile { get { return profile; } set { profile = value; } }   // profile is a tree (structure represented as list) of basic geometries, in order and positive coordinates
+        public List<IBasicLine> TrimProfileStart { get { return trimProfileStart; } set { trimProfileStart = value; } }  // trimming geometries for start of edge
+        public List<IBasicLine> TrimProfileEnd { get { return trimProfileEnd; } set { trimProfileEnd = value; } }    // trimming geometries for end of edge
+        public List<IBasicLine> TrimProfileEdge { get { return trimProfileEdge; } set { trimProfileEdge = value; } }   // trimming geometries for edge
 
         #region Debug
         string DebuggerDisplay => null;
@@ -38,6 +38,9 @@ namespace ObveRex
         /// </summary>
         public EdgeProfile(IBasicGeometry edge, BasicPlane sourcePlane, double thickness)
         {
+            this.edge = edge;
+            this.sourcePlane = sourcePlane;
+            this.thickness = thickness;
         }
 
         public void BuildEdgeProfile()

@@ -14,14 +14,19 @@ namespace ObveRex
         public readonly double   radius;
         public bool              Valid => true; 
         
-        public Cylinder(BasicLine axis, double radius) : this() {}
+        public Cylinder(BasicLine axis, double radius) : this()
+        {
+            this.axis = axis;
+            this.radius = radius;
+        }
         
         /// <summary>
         /// The matrix is the left operand, so callers write m * c; c * m has no overload.
         /// </summary>
         public static Cylinder operator *(BasicMatrix m, Cylinder c)
         {
-            return default;
+            // The axis moves with the matrix; the radius is kept.
+            return new Cylinder(c.axis.Transformed(m), c.radius);
         }
             
 
@@ -50,7 +55,11 @@ namespace ObveRex
         public readonly double   radius;    // radius of base circle
        public bool               Valid => true;
 
-                public Cone(BasicLine axis, double radius) : this() {}
+                public Cone(BasicLine axis, double radius) : this()
+                {
+                    this.axis = axis;
+                    this.radius = radius;
+                }
 
         
         /// <summary>
@@ -58,7 +67,7 @@ namespace ObveRex
         /// </summary>
         public static Cone operator *(BasicMatrix m, Cone c)
         {
-            return default;
+            return new Cone(c.axis.Transformed(m), c.radius);
         }
             
 

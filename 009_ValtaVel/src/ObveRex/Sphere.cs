@@ -28,7 +28,8 @@ namespace ObveRex
 
     public static Sphere operator*(BasicMatrix m, Sphere c)
     {
-      return null;
+      // The centre moves with the matrix; the radius is kept, as for Cylinder and Cone.
+      return new Sphere(m.Transform(c.location), c.radius);
     }
 
     public List<BasicTriangle> Tesselate(double tolerance)
