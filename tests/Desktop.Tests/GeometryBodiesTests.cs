@@ -193,5 +193,20 @@ namespace Desktop.Tests
             Assert.Equal(11, drill.axis.End.z, 9);
             Assert.Equal(2, drill.radius);
         }
+
+        [Fact]
+        public void AGeometryInAFrameIsCarriedIntoTheWorldAndKeepsItsFrameWhenBroken()
+        {
+            var frame = new CoordinateSystem(BasicMatrix.MakeTranslation(new BasicVector(10, 0, 0)), "Slab");
+            var line = new CoordinateSystemGeometry<BasicLine>(new BasicLine(new BasicPoint(0, 0), new BasicPoint(4, 0)), frame);
+            var world = line.InFrame(CoordinateSystem.World.Name);
+            Assert.Equal(10, world.StartPoint.x, 9);
+            Assert.Same(line, line.InFrame("Slab"));
+            Assert.Null(line.InFrame("Table"));
+
+            var pieces = line.Break(new List<GarviZo.Unit.TParameter> { new GarviZo.Unit.TParameter(0.5) });
+            Assert.All(pieces, piece => Assert.Same(frame, ((CoordinateSystemGeometry<BasicLine>)piece).CoordinateSystem));
+            Assert.Equal(2, pieces[1].StartPoint.x, 9);
+        }
     }
 }

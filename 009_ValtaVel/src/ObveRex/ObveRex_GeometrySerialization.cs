@@ -126,58 +126,83 @@ namespace ObveRex
         readonly CoordinateSystem coordinateSystem;
         protected readonly GeometryType geometry;
         
-        public virtual CoordinateSystem CoordinateSystem => null;
+        public virtual CoordinateSystem CoordinateSystem => coordinateSystem;
         
         /// <summary>
         /// Overloaded by frame object or by frame name; only the name overload is virtual.
         /// </summary>
-        public CoordinateSystemGeometry<GeometryType> InFrame(CoordinateSystem target) => null;
-        public virtual CoordinateSystemGeometry<GeometryType> InFrame(string coordinateSystemName) => null;
-        public CoordinateSystemGeometry() {}
+        public CoordinateSystemGeometry<GeometryType> InFrame(CoordinateSystem target)
+        {
+            // From this frame out to the world, then into the target frame.
+            BasicMatrix toTarget = target.Frame.Inverse() * coordinateSystem.Frame;
+            return new CoordinateSystemGeometry<GeometryType>((GeometryType)geometry.BuildTransformed(toTarget), target);
+        }
+        /// <summary>
+        /// Only this frame and the world are known by name here; another name gives null.
+        /// </summary>
+        public virtual CoordinateSystemGeometry<GeometryType> InFrame(string coordinateSystemName)
+        {
+            if (coordinateSystemName == coordinateSystem.Name)
+                return this;
+            return coordinateSystemName == CoordinateSystem.World.Name ? InFrame(CoordinateSystem.World) : null;
+        }
+        public CoordinateSystemGeometry() : this(default(GeometryType)) {}
 
-        public CoordinateSystemGeometry(GeometryType g) {}
+        public CoordinateSystemGeometry(GeometryType g) : this(g, CoordinateSystem.World) {}
 
-        public CoordinateSystemGeometry(GeometryType g, CoordinateSystem coordinateSystem) {}
+        public CoordinateSystemGeometry(GeometryType g, CoordinateSystem coordinateSystem)
+        {
+            this.geometry = g;
+            this.coordinateSystem = coordinateSystem;
+        }
 
         /// <summary>
         /// Accepts a bare matrix in place of a CoordinateSystem.
         /// </summary>
-        public CoordinateSystemGeometry(GeometryType g, BasicMatrix coordinateSystem) {}
+        public CoordinateSystemGeometry(GeometryType g, BasicMatrix coordinateSystem) : this(g, new CoordinateSystem(coordinateSystem)) {}
 
         /// <summary>
         /// Explicit so the frame is never dropped by an implicit conversion.
         /// </summary>
-        public static explicit operator GeometryType(CoordinateSystemGeometry<GeometryType> g) => default;
+        public static explicit operator GeometryType(CoordinateSystemGeometry<GeometryType> g) => g.geometry;
+
+        /// <summary>
+        /// A geometry built from this one stays in this frame.
+        /// </summary>
+        private IBasicGeometry InThisFrame(IBasicGeometry built)
+        {
+            return built is GeometryType g ? new CoordinateSystemGeometry<GeometryType>(g, coordinateSystem) : built;
+        }
 
         public GeometryType            Geometry => geometry;
-        public bool                    Valid => true;
-        public void                    Tessellate(BasicTesselation target) {}
-        public IBasicGeometry          GetOffset(double dist, BasicVector zView) => null;
+        public bool                    Valid => geometry != null && geometry.Valid;
+        public void                    Tessellate(BasicTesselation target) { geometry.Tessellate(target); }
+        public IBasicGeometry          GetOffset(double dist, BasicVector zView) => GetOffset(dist, ref zView);
         /// <summary>
         /// Same as the overload above but takes the view vector by ref.
         /// </summary>
-        public IBasicGeometry          GetOffset(double dist, ref BasicVector zView) => null;
+        public IBasicGeometry          GetOffset(double dist, ref BasicVector zView) => InThisFrame(geometry.GetOffset(dist, ref zView));
         
                 /// <summary>
                 /// DebuggerStepThrough makes the debugger step over these members.
                 /// </summary>
                 [System.Diagnostics.DebuggerStepThrough]
-                public void AddToBounds(BoundingBox b) {} 
+                public void AddToBounds(BoundingBox b) { geometry.AddToBounds(b); } 
                         [System.Diagnostics.DebuggerStepThrough]
-                        public IBasicGeometry BuildTransformed(BasicMatrix m) => null; 
+                        public IBasicGeometry BuildTransformed(BasicMatrix m) => InThisFrame(geometry.BuildTransformed(m)); 
                  [System.Diagnostics.DebuggerStepThrough]
-                 public IBasicGeometry BuildReversed() => null; 
+                 public IBasicGeometry BuildReversed() => InThisFrame(geometry.BuildReversed()); 
                          [System.Diagnostics.DebuggerStepThrough]
-                         public BasicPoint ParametricPoint(Unit.TParameter t) => default; 
+                         public BasicPoint ParametricPoint(Unit.TParameter t) => geometry.ParametricPoint(t); 
                         [System.Diagnostics.DebuggerStepThrough]
-                        public BasicVector ParametricVector(Unit.TParameter t) => default; 
-                public BasicPoint StartPoint => default; 
-                 public BasicPoint EndPoint => default; 
-                public BasicVector StartVector => default; 
-                public BasicVector EndVector => default; 
-                        public IBasicGeometry BuildWithLength(double finalLength, PtToMove ptToChange, Unit.TParameter growFrom) => null; 
-                 public IBasicGeometry BuildWithLength(double finalLength, PtToMove ptToChange) => null; 
-                 public IBasicGeometry BuildWithLength(double length) => null; 
+                        public BasicVector ParametricVector(Unit.TParameter t) => geometry.ParametricVector(t); 
+                public BasicPoint StartPoint => geometry.StartPoint; 
+                 public BasicPoint EndPoint => geometry.EndPoint; 
+                public BasicVector StartVector => geometry.StartVector; 
+                public BasicVector EndVector => geometry.EndVector; 
+                        public IBasicGeometry BuildWithLength(double finalLength, PtToMove ptToChange, Unit.TParameter growFrom) => InThisFrame(geometry.BuildWithLength(finalLength, ptToChange, growFrom)); 
+                 public IBasicGeometry BuildWithLength(double finalLength, PtToMove ptToChange) => InThisFrame(geometry.BuildWithLength(finalLength, ptToChange)); 
+                 public IBasicGeometry BuildWithLength(double length) => InThisFrame(geometry.BuildWithLength(length)); 
                 
 
         /// <summary>
@@ -185,52 +210,52 @@ namespace ObveRex
         /// </summary>
         protected virtual List<IBasicGeometry> ApplyCoordinateSystem(List<IBasicGeometry> pureGeometry)
         {
-            return null;
+            return pureGeometry.ConvertAll(InThisFrame);
         }
         
-        public IBasicGeometry BuildCombined(IBasicGeometry extendWith) => null;
-        public List<IBasicGeometry>   Break(List<Unit.TParameter> t) => null;
-        public List<IBasicGeometry>   Break(List<BasicPoint> p) => null;
+        public IBasicGeometry BuildCombined(IBasicGeometry extendWith) => InThisFrame(geometry.BuildCombined(extendWith is CoordinateSystemGeometry<GeometryType> framed ? framed.geometry : extendWith));
+        public List<IBasicGeometry>   Break(List<Unit.TParameter> t) => ApplyCoordinateSystem(geometry.Break(t));
+        public List<IBasicGeometry>   Break(List<BasicPoint> p) => ApplyCoordinateSystem(geometry.Break(p));
         /// <summary>
         /// Left out of XmlSerializer output; it is a get-only value.
         /// </summary>
         [XmlIgnore]
         public double Length 
         {
-            get { return 0; }
+            get { return geometry.Length; }
         }
-        public void                   GetInfo(ref Dictionary<string, object> info) {}
-        public virtual IBasicGeometry Clone() => null;
-        public BasicPoint             GetExtentPoint(BasicVector direction) => default;
-        public void                   Render(IGeometryRenderer renderer) {}
+        public void                   GetInfo(ref Dictionary<string, object> info) { geometry.GetInfo(ref info); }
+        public virtual IBasicGeometry Clone() => CloneWithCoordinateSystem();
+        public BasicPoint             GetExtentPoint(BasicVector direction) => geometry.GetExtentPoint(direction);
+        public void                   Render(IGeometryRenderer renderer) { renderer.Render(geometry); }
 
         /// <summary>
         /// Protected virtual so subclasses produce their own type when cloned.
         /// </summary>
-        protected virtual CoordinateSystemGeometry<GeometryType> CloneWithCoordinateSystem() => null;
+        protected virtual CoordinateSystemGeometry<GeometryType> CloneWithCoordinateSystem() => new CoordinateSystemGeometry<GeometryType>((GeometryType)geometry.Clone(), coordinateSystem);
         
         /// <summary>
         /// Separate from Equals and typed to this wrapper.
         /// </summary>
-        public bool      isEqual(CoordinateSystemGeometry<GeometryType> g) => true;
+        public bool      isEqual(CoordinateSystemGeometry<GeometryType> g) => g != null && Equals(geometry, g.geometry) && Equals(coordinateSystem, g.coordinateSystem);
         
-        public Unit.TParameter GetParameter(BasicPoint p, bool clamped) => default;
-        public Unit.TParameter GetParameter(ref BasicPoint p, bool clamped) => default;
+        public Unit.TParameter GetParameter(BasicPoint p, bool clamped) => geometry.GetParameter(p, clamped);
+        public Unit.TParameter GetParameter(ref BasicPoint p, bool clamped) => geometry.GetParameter(ref p, clamped);
                                
         /// <summary>
         /// Equals and GetHashCode are overridden together and must agree: equal objects need equal
         /// hash codes.
         /// </summary>
-        public override int  GetHashCode() => 0;
-        public override bool Equals(object obj) => true;
-        public override string ToString() => null;
+        public override int  GetHashCode() => geometry == null ? 0 : geometry.GetHashCode();
+        public override bool Equals(object obj) => isEqual(obj as CoordinateSystemGeometry<GeometryType>);
+        public override string ToString() => geometry == null ? "" : geometry.ToString();
         
         /// <summary>
         /// Builds from a BinaryReader, reading what BinarySerializeOut writes.
         /// </summary>
-        public ITestCaptureSupport                CreateFrom(BinaryReader reader) => null;
-        public void BinarySerializeOut(BinaryWriter writer) {}
-        public string BinarySerializeOut() => null;
-        public string AsTestConstructor() => null;
+        public ITestCaptureSupport                CreateFrom(BinaryReader reader) => new CoordinateSystemGeometry<GeometryType>((GeometryType)geometry.CreateFrom(reader), coordinateSystem);
+        public void BinarySerializeOut(BinaryWriter writer) { geometry.BinarySerializeOut(writer); }
+        public string BinarySerializeOut() => geometry.BinarySerializeOut();
+        public string AsTestConstructor() => geometry.AsTestConstructor();
     }
 }
