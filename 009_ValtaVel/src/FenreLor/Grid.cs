@@ -157,14 +157,12 @@ namespace FenreLor
 		}
 
 		/// <summary>
-		/// This returns a default BasicPoint for any homography or point, so transformed points
-		/// come out at the default coordinates.
+		/// The point through the homography; with no homography it stays where it is.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private BasicPoint TransformPoint(Homography homography, BasicPoint point)
 		{
-			// The input point is not used.
-			return default(BasicPoint);
+			return homography == null || point == null ? point : homography.Apply(point);
 		}
 
 		/// <summary>
@@ -523,8 +521,12 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private List<GridPoint> SortGrid()
 		{
-			// The result is null, so callers of SortGrid must not enumerate it unchecked.
-			return null;
+			// Every found point in one list, row by row (GridPoint's order).
+			List<GridPoint> points = new List<GridPoint>();
+			foreach (List<GridPoint> row in FoundRegularPoints)
+				points.AddRange(row);
+			SortPoints(points);
+			return points;
 		}
 
 		/// <summary>
@@ -621,6 +623,7 @@ namespace FenreLor
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void SortPoints(List<GridPoint> points)
 		{
+			points.Sort();
 		}
 
 		/// <summary>
