@@ -150,5 +150,63 @@ namespace Desktop.Tests
             Assert.False(graph.RemoveUndirectedEdge("A", "B"));
             Assert.Throws<KeyNotFoundException>(() => graph.AddDirectedEdge("A", "B"));
         }
+
+        [Fact]
+        public void APathAndPointListsComeBackFromTheirSavedForms()
+        {
+            var path = new CompositeGeometry(new List<IBasicGeometry>
+            {
+                new Line(new BasicLine(new BasicPoint(0, 0), new BasicPoint(10, 0)), "Color", 3),
+                new BasicArc(new BasicPoint(10, 5), new BasicPoint(10, 0), new BasicPoint(10, 10), BasicVector.UnitZ),
+            });
+            var serializer = new System.Xml.Serialization.XmlSerializer(typeof(CompositeGeometry));
+            var text = new System.IO.StringWriter();
+            serializer.Serialize(text, path);
+            var back = (CompositeGeometry)serializer.Deserialize(new System.IO.StringReader(text.ToString()));
+            Assert.Equal(2, back.Count);
+            Assert.Equal(3, System.Convert.ToInt32(Assert.IsType<Line>(back[0])["Color"]));
+            Assert.Equal(5, Assert.IsType<BasicArc>(back[1]).Radius, 9);
+
+            var traces = new List<List<BasicPoint>> { new List<BasicPoint> { new BasicPoint(1, 2), new BasicPoint(3, 4) } };
+            using (var stream = GeometrySerialization.GetSerializedPointListStream(traces))
+                Assert.Equal(4, GeometrySerialization.GetDeserializedPointList(stream)[0][1].y, 9);
+        }
+
+        [Fact]
+        public void DepthGridPointsOrderAndMeasureLikeGridPoints()
+        {
+            var depth = new FenreLor.GridPointDepth(new BasicPoint(10, 20)) { correctedLocation = new BasicPoint(13, 24) };
+            depth.CalculateDelta();
+            Assert.Equal(5, depth.delta.DistanceFrom(BasicPoint.Origin), 9);
+            Assert.True(depth.CompareTo(new FenreLor.GridPoint(new BasicPoint(0, 30))) < 0);
+            Assert.True(depth.CompareTo(new FenreLor.GridPoint(new BasicPoint(0, 20))) > 0);
+        }
+
+        [Fact]
+        public void SolidsMoveWithAMatrixAndKeepTheirRadius()
+        {
+            BasicMatrix move = BasicMatrix.MakeTranslation(new BasicVector(0, 0, 10));
+            Sphere ball = move * new Sphere(new BasicPoint(1, 2, 3), 4);
+            Assert.Equal(13, ball.location.z, 9);
+            Assert.Equal(4, ball.radius);
+            Cylinder drill = move * new Cylinder(new BasicLine(new BasicPoint(0, 0, 0), new BasicPoint(0, 0, 1)), 2);
+            Assert.Equal(11, drill.axis.End.z, 9);
+            Assert.Equal(2, drill.radius);
+        }
+
+        [Fact]
+        public void AGeometryInAFrameIsCarriedIntoTheWorldAndKeepsItsFrameWhenBroken()
+        {
+            var frame = new CoordinateSystem(BasicMatrix.MakeTranslation(new BasicVector(10, 0, 0)), "Slab");
+            var line = new CoordinateSystemGeometry<BasicLine>(new BasicLine(new BasicPoint(0, 0), new BasicPoint(4, 0)), frame);
+            var world = line.InFrame(CoordinateSystem.World.Name);
+            Assert.Equal(10, world.StartPoint.x, 9);
+            Assert.Same(line, line.InFrame("Slab"));
+            Assert.Null(line.InFrame("Table"));
+
+            var pieces = line.Break(new List<GarviZo.Unit.TParameter> { new GarviZo.Unit.TParameter(0.5) });
+            Assert.All(pieces, piece => Assert.Same(frame, ((CoordinateSystemGeometry<BasicLine>)piece).CoordinateSystem));
+            Assert.Equal(2, pieces[1].StartPoint.x, 9);
+        }
     }
 }
