@@ -25,6 +25,16 @@ namespace GarteLio
         public List<RemnantSlabtributeAction> Properties
         { get { return _properties; } set { _properties = value; } }
 
+        /// <summary>
+        /// The slabtribute the setting is for: its name.
+        /// </summary>
+        public string Type => Name;
+
+        /// <summary>
+        /// Whether the editor of this slabtribute keeps its value when the inventory is cleared.
+        /// </summary>
+        public bool DisableClearNonSpecific { get; set; }
+
     }
 
     public class RemnantSlabtributeAction
@@ -158,7 +168,7 @@ namespace GarteLio
                     // disabled state.
                     def.IsDisabled = false;
                     def.IsActive = item.Active;
-                    def.Value = item0.NewValue;
+                    def.Data = new SlabtributeText(item0.Name, item0.NewValue, false, false);
                     def.ValueChanged = true;
 
                     def.Save();
@@ -169,7 +179,7 @@ namespace GarteLio
 
                 def0.KeyName = item0.Name;
                 def0.IsActive = item.Active;
-                def0.Value = item0.NewValue;
+                def0.Data = new SlabtributeText(item0.Name, item0.NewValue, false, false);
                 def0.ValueChanged = true;
 
                 def0.Save();
@@ -184,23 +194,17 @@ namespace GarteLio
             if (string.IsNullOrEmpty(this.NewValue))
                 return r;
 
-            r.Add(new SlabtributeData()
-            {
-                Active = 0,
-                Duration = 0,
-                RelPath = "",
-                Result = null,
-                SpName = this.Name,
-                SpNameId = 0,
-                Value = this.NewValue,
-            });
+            r.Add(new SlabtributeText(this.Name, this.NewValue, false, false));
 
             return r;
         }
 
+        /// <summary>
+        /// A setting definition's value as free text under the definition's name.
+        /// </summary>
         public static SlabtributeData ConvertToData(SlabtributeDef def)
         {
-            return null;
+            return new SlabtributeText(def.Name, def.Value?.ToString(), def.ReadOnly, def.Custom);
         }
     }
 }

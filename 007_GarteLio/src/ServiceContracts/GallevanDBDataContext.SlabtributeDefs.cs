@@ -1,5 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Data.Linq;
+using System.Data.Linq.Mapping;
+using GarteLio;
 using GarteLio.Slabtributes;
 
 namespace ServiceContracts
@@ -21,5 +24,36 @@ namespace ServiceContracts
         {
             cachedSlabtributeDefs = null;
         }
+
+        /// <summary>
+        /// The stored remnant settings, as definitions (the remnant settings editor saves through them).
+        /// </summary>
+        public List<SlabtributeDef> GetSlabtributeDefinitions()
+        {
+            return SlabtributeDefinitionSet.StoredRemnantSettings();
+        }
+
+        /// <summary>
+        /// The slabtribute names of extended properties, by their key.
+        /// </summary>
+        public Table<slabtribute_property_name> slabtribute_property_names
+        {
+            get { return GetTable<slabtribute_property_name>(); }
+        }
+
+        public Dictionary<int, string> KeyExtendedPropertySetKeyMap()
+        {
+            return Sent(slabtribute_property_names).ToDictionary(item => item.key, item => item.name);
+        }
+    }
+
+    [Table(Name = "dbo.GALLEVAN_PROPERTY_NAMES")]
+    public class slabtribute_property_name
+    {
+        [Column(Name = "key", IsPrimaryKey = true)]
+        public int key;
+
+        [Column(Name = "value")]
+        public string name;
     }
 }

@@ -246,5 +246,13 @@ namespace GarteLio.Slabtributes
         {
             return null;
         }
+
+        /// <summary>
+        /// The current name of a slabtribute given by a stored (possibly older) name.
+        /// </summary>
+        public static string NameFilter(string name)
+        {
+            return SlabtributeDefinitionSet.UpgradeSlabtributeName(name);
+        }
     }
 }

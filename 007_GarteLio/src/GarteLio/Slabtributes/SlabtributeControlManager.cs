@@ -586,7 +586,7 @@ namespace GarteLio.Slabtributes
             forceRefresh = enabled;
         }
 
-        public GarviZo.UnitSelection GetDisplayUnits(string slabtribute)
+        public GarviZo.UnitSelection? GetDisplayUnits(string slabtribute)
         {
             // The lookup ignores case. It returns null when no editor matches or the match is not
             // a list control.

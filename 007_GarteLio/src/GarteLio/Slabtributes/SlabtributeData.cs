@@ -26,6 +26,11 @@ namespace GarteLio.Slabtributes
         public bool Modified { get; set; }
 
         /// <summary>
+        /// Whether the value is ticked in its editor (the template editor keeps only those).
+        /// </summary>
+        public bool Selected { get; set; }
+
+        /// <summary>
         /// The module installation and location the value belongs to.
         /// </summary>
         public string ModuleInstall { get; set; }

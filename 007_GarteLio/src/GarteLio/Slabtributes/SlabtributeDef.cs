@@ -161,6 +161,64 @@ namespace GarteLio.Slabtributes {
         public SlabtributeDef Parent { get; set; }
 
         /// <summary>
+        /// Whether the definition's editor is read-only.
+        /// </summary>
+        public bool SetReadOnly => ReadOnly;
+
+        /// <summary>
+        /// The name a remnant setting is kept under.
+        /// </summary>
+        public string KeyName { get => Name; set => Name = value; }
+
+        /// <summary>
+        /// A remnant setting's flags: applied (IsActive), switched off (IsDisabled), and its value
+        /// changed since it was read (ValueChanged).
+        /// </summary>
+        public bool IsActive { get; set; }
+
+        public bool IsDisabled { get; set; }
+
+        public bool ValueChanged { get; set; }
+
+        /// <summary>
+        /// Stores the definition as the remnant setting of its key name.
+        /// </summary>
+        public void Save()
+        {
+            SlabtributeDefinitionSet.SaveRemnantSetting(this);
+            ValueChanged = false;
+        }
+
+        /// <summary>
+        /// Whether the definition waits for the ID held in SuspendIDPropertyName before it is shown.
+        /// </summary>
+        public bool SuspendUntilIDKnown { get; set; }
+
+        public string SuspendIDPropertyName { get; set; }
+
+        /// <summary>
+        /// The address of a link definition, with {0} standing for its parameters; null for a file link.
+        /// </summary>
+        public string UrlTemplate { get; set; }
+
+        /// <summary>
+        /// The editor the definition is shown in: dates, numbers and links to an address have their own.
+        /// </summary>
+        public SlabtributeControlType ControlType
+        {
+            get
+            {
+                if (FieldType == FieldTypes.Date)
+                    return SlabtributeControlType.DATE;
+                if (FieldType == FieldTypes.Numeric || FieldType == FieldTypes.Decimal || FieldType == FieldTypes.Measurement)
+                    return SlabtributeControlType.LIST;
+                if (UrlTemplate != null)
+                    return SlabtributeControlType.OUTLINK;
+                return SlabtributeControlType.STRING;
+            }
+        }
+
+        /// <summary>
         /// The heading the administration screens show for this definition.
         /// </summary>
         public string Heading { get; set; }

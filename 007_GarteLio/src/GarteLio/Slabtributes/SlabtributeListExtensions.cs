@@ -24,5 +24,21 @@ namespace GarteLio.Slabtributes
         {
             return string.Concat(list.Select(s => s.Name + "=" + s.Text + "\n"));
         }
+    
+        /// <summary>
+        /// Whether a definition of that name is in the list.
+        /// </summary>
+        public static bool ExistsName(this List<SlabtributeDef> list, string name)
+        {
+            return list.Exists(def => def.Name == name);
+        }
+
+        /// <summary>
+        /// The first definition of that name, or null.
+        /// </summary>
+        public static SlabtributeDef FindFirst(this List<SlabtributeDef> list, string name)
+        {
+            return list.Find(def => def.Name == name);
+        }
     }
 }
