@@ -12,5 +12,13 @@ namespace GarteLio
         {
             return !string.IsNullOrEmpty(value) && value.Length <= maxLength;
         }
+
+        /// <summary>
+        /// The profile of the user running the program.
+        /// </summary>
+        public static class GallevanProfile
+        {
+            public static UserSettings Settings => UserSettingsManager.Instance.UserSettings;
+        }
     }
 }

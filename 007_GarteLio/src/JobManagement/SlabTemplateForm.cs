@@ -38,6 +38,9 @@ namespace JobManagement
         {
             InitializeComponent();
 
+            // The template control reads its definitions before any template is set
+            templateControl.SetDatabase(database, new SlabtributeDefinitionSet(database));
+
             // Look up the preferred template by its id
             Guid value = new Guid(Config.GallevanProfile.Settings.PreferredSlabTemplate);
             // FindIndex returns -1 when there is no match; the fallback below then uses the first
@@ -62,7 +65,7 @@ namespace JobManagement
         /// <param name="name"></param>
         void cmbTemplateNames_SelectionChanged(string name)
         {
-            SlabTemplate st = Database.GetSlabTemplateByName(name);
+            SlabTemplate st = ServiceContracts.Database.GetSlabTemplateByName(templateControl.Database, name);
 
             // The icon is set before SetTemplate, so the template's own stored image replaces it
             // or clears it.

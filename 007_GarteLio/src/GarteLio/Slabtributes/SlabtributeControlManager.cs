@@ -601,6 +601,25 @@ namespace GarteLio.Slabtributes
             return ((SlabtributeControlList)ctrl).GetDisplayUnits();
         }
 
+        /// <summary>
+        /// One editor per definition of the set, each emptied.
+        /// </summary>
+        public void CreateDefaultList(ServiceContracts.GallevanDBDataContext database, SlabtributeDefinitionSet sds, bool showEnabledToggle = true)
+        {
+            SetSlabtributes(sds.SlabtributeDefinitions, readOnly, false);
+            SlabtributeControls.ForEach(c => c.SetHideEnableToggle(!showEnabledToggle));
+            Clear();
+        }
+
+        /// <summary>
+        /// The default list, filled with the given values.
+        /// </summary>
+        public void CreateSlabtributeListFromDatabase(ServiceContracts.GallevanDBDataContext database, SlabtributeDefinitionSet sds, List<SlabtributeData> dataList)
+        {
+            CreateDefaultList(database, sds);
+            SetSlabtributeData(dataList);
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
