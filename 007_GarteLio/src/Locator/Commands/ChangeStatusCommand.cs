@@ -28,7 +28,23 @@ namespace Locator.Commands {
             }
         }
 
+        /// <summary>
+        /// The slab given (else the selected one) becomes the current slab and changes between
+        /// finished and not: taking a finished slab back is logged as the operator's unfinish.
+        /// </summary>
         public void Execute(object parameter) {
+            var slab = parameter as Locator.Model.JobSlabViewModel ?? ViewModel.SelectedSlab;
+            if (slab == null)
+                return;
+            ViewModel.SelectedSlab = slab;
+            if (slab.Completed) {
+                ViewModel.Model.UnfinishCurrentSlab();
+                slab.Completed = false;
+            }
+            else {
+                ViewModel.Model.FinishCurrentSlab();
+                slab.Completed = true;
+            }
         }
     }
 }

@@ -35,6 +35,26 @@ namespace Locator.Commands {
         /// The parameter defaults to null, so callers may invoke Execute without one.
         /// </summary>
         public void Execute(object parameter = null) {
+            // Without a file name the operator chooses a drawing.
+            string fileName = parameter as string;
+            if (string.IsNullOrEmpty(fileName))
+                fileName = ChooseFile();
+            if (string.IsNullOrEmpty(fileName))
+                return;
+            if (!ViewModel.Model.OpenDXF(fileName))
+                TellUnread(fileName);
+        }
+
+        /// <summary>
+        /// The drawing the operator chooses, or null.
+        /// </summary>
+        private string ChooseFile() {
+            var dialog = new Microsoft.Win32.OpenFileDialog { Filter = "DXF files (*.dxf)|*.dxf", InitialDirectory = ViewModel.Model.Database?.LocatorDXFTemplatesDirectory };
+            return dialog.ShowDialog() == true ? dialog.FileName : null;
+        }
+
+        private void TellUnread(string fileName) {
+            MessageBox.Show("Unable to read the drawing " + Path.GetFileName(fileName) + ".");
         }
     }
 }

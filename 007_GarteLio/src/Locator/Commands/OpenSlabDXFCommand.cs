@@ -35,6 +35,26 @@ namespace Locator.Commands {
         /// The parameter is optional and defaults to null.
         /// </summary>
         public void Execute(object parameter = null) {
+            // Without a file name the operator chooses a slab drawing.
+            string fileName = parameter as string;
+            if (string.IsNullOrEmpty(fileName))
+                fileName = ChooseFile();
+            if (string.IsNullOrEmpty(fileName))
+                return;
+            if (!ViewModel.Model.OpenSlabDXF(fileName))
+                TellUnread(fileName);
+        }
+
+        /// <summary>
+        /// The slab drawing the operator chooses, or null.
+        /// </summary>
+        private string ChooseFile() {
+            var dialog = new Microsoft.Win32.OpenFileDialog { Filter = "DXF files (*.dxf)|*.dxf", InitialDirectory = ViewModel.Model.Database?.LocatorCutFilesDirectory };
+            return dialog.ShowDialog() == true ? dialog.FileName : null;
+        }
+
+        private void TellUnread(string fileName) {
+            MessageBox.Show("Unable to read the slab drawing " + Path.GetFileName(fileName) + ".");
         }
     }
 }

@@ -29,7 +29,13 @@ namespace Locator.Commands {
             add { } remove { }
         }
 
+        /// <summary>
+        /// The layout of the barcode given (its number, as scanned or typed) becomes the one being cut.
+        /// </summary>
         public void Execute(object parameter) {
+            var barcode = parameter?.ToString();
+            if (!string.IsNullOrWhiteSpace(barcode))
+                ViewModel.Model.SetLayout(barcode.Trim());
         }
     }
 }

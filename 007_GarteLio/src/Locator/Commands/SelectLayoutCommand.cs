@@ -23,7 +23,12 @@ namespace Locator.Commands {
             add { } remove { }
         }
 
+        /// <summary>
+        /// The layout given becomes the one being cut.
+        /// </summary>
         public void Execute(object parameter) {
+            if (parameter is GarteLio.GallevanDatabase.JobItem layout)
+                ViewModel.SelectedLayout = layout;
         }
     }
 }

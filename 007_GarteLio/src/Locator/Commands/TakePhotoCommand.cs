@@ -33,13 +33,15 @@ namespace Locator.Commands
 
         public void Execute(object parameter)
         {
+            TakePhoto();
         }
 
         /// <summary>
-        /// Private, so it is reachable only from within this class.
+        /// The model fires the table camera; whoever holds the camera takes the photo.
         /// </summary>
         private void TakePhoto() 
         {
+            ViewModel.Model.FireCamera();
         }
     }
 }

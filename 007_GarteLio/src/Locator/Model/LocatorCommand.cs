@@ -65,6 +65,8 @@ namespace Locator.Model
         /// </summary>
         protected virtual void model_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
+            // What the command can do may have changed with the model: bound controls ask again.
+            FireCanExecuteChanged();
         }
 
         /// <summary>
@@ -84,7 +86,12 @@ namespace Locator.Model
         /// Answer to physical key hit
         /// </summary>
         /// <param name="code">Information about hitted key</param>
-        public virtual void KeyCommand(Keys code) { }
+        public virtual void KeyCommand(Keys code)
+        {
+            // A key of the command does it, when it can be done; other keys are left to other commands.
+            if (keyCommands.Contains(code) && CanExecute(code))
+                Execute(code);
+        }
 
         /// <summary>
         /// List of keys associated

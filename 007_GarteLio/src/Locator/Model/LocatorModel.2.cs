@@ -10,6 +10,8 @@ using Imaging;
 using GarviZo;
 using PririRen;
 using ValtaVel;
+using Locator.Properties;
+using QuantumBitDesigns.Core;
 
 namespace Locator.Model
 {
@@ -101,6 +103,87 @@ namespace Locator.Model
         {
             Targets = new List<Contour>(Targets ?? new List<Contour>()) { target };
             return target;
+        }
+
+        /// <summary>
+        /// Places a pin at the table location (in pixels); the pins before stay in PinUndo.
+        /// </summary>
+        public BasicLocation AddPin(BasicPoint location)
+        {
+            var pin = new BasicLocation(location) { Color = GeometricErrorColor };
+            PinUndo = new List<BasicLocation>(Pins);
+            Pins = new List<BasicLocation>(Pins) { pin };
+            return pin;
+        }
+
+        /// <summary>
+        /// Removes the pin nearest the table location (in pixels) when it lies within a target's
+        /// radius of it; the pins before stay in PinUndo. Returns the pin removed, or null.
+        /// </summary>
+        public BasicLocation RemovePinAt(BasicPoint location)
+        {
+            var radius = Settings.Default.TargetRadius * PointFFromMillimetersPerPixel(TableResolution).X;
+            var pin = Pins.Where(p => p.Origin.DistanceTo(location) <= Math.Max(radius, 2))
+                          .OrderBy(p => p.Origin.DistanceTo(location)).FirstOrDefault();
+            if (pin == null)
+                return null;
+            PinUndo = new List<BasicLocation>(Pins);
+            Pins = Pins.Where(p => p != pin).ToList();
+            return pin;
+        }
+
+        /// <summary>
+        /// Moves the geometry on the table by (dx, dy) millimetres and turns it by degrees about
+        /// the table's z axis, after the transform it has.
+        /// </summary>
+        public void NudgeGeometry(double dx, double dy, double degrees)
+        {
+            GeometryTransform = GeometryTransform * BasicMatrix.CreateAngleAxis(degrees, 0, 0, 1) * BasicMatrix.MakeTranslation(dx, dy, 0);
+        }
+
+        /// <summary>
+        /// Asks whoever holds the table camera to take a photo.
+        /// </summary>
+        public void FireCamera()
+        {
+            OnFireCamera?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Reads a part drawing: its geometry is the one to place on the table, untransformed.
+        /// False when the file can't be read.
+        /// </summary>
+        public bool OpenDXF(string fileName)
+        {
+            var geometry = ReadDXF(fileName);
+            if (geometry == null)
+                return false;
+            GeometryTransform = null;
+            Geometry = geometry;
+            return true;
+        }
+
+        /// <summary>
+        /// Reads a slab drawing: its outline is the slab's contour. False when the file can't be read.
+        /// </summary>
+        public bool OpenSlabDXF(string fileName)
+        {
+            var geometry = ReadDXF(fileName);
+            if (geometry == null)
+                return false;
+            Contours = new ContourCollection(new ObservableList<Contour> { new Contour(geometry) });
+            return true;
+        }
+
+        /// <summary>
+        /// The geometry of a DXF file, or null when it can't be read.
+        /// </summary>
+        private static List<IBasicGeometry> ReadDXF(string fileName)
+        {
+            var geometry = new List<IBasicGeometry>();
+            var dxf = new ZENTAREN.DXFFile(fileName);
+            dxf.GeometryHandler += geometry.Add;
+            return dxf.Read() ? geometry : null;
         }
 
         /// <summary>

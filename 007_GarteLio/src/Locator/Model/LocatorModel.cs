@@ -139,8 +139,16 @@ namespace Locator.Model
             return true;
         }
 
+        /// <summary>
+        /// The operator takes the current slab back: the slab log records a manual unfinish for
+        /// this device (GetUnconsumedState reads it back).
+        /// </summary>
         public void UnfinishCurrentSlab()
         {
+            if (CurrentSlab == null || Database == null)
+                return;
+            Database.SlabLogs.Add(new SlabLog { SMSlabID = CurrentSlab.SMSlabID, DateTime = DateTime.Now, EventType = (int)SlabEventType.ModifyUnfinishConsumed, WindowsDevice = ApplicationReferences.WindowsDeviceName });
+            Database.SaveChanges();
         }
 
         /// <summary>
@@ -661,12 +669,26 @@ namespace Locator.Model
         {
         }
 
+        /// <summary>
+        /// Makes the layout of this barcode (its number) the current one. A barcode that is no
+        /// number, or numbers no layout of the database, leaves the layout as it is.
+        /// </summary>
         public void SetLayout(string layoutBarcodeID)
         {
+            if (Database == null || !int.TryParse(layoutBarcodeID, out var barcodeID))
+                return;
+            var layout = Database.JobItems.FirstOrDefault(item => item.BarcodeID == barcodeID);
+            if (layout != null)
+                SetLayout(layout.JobItemID);
         }
 
         public void SetLayout(Guid layoutID)
         {
+            if (Database == null)
+                return;
+            var layout = Database.JobItems.Find(layoutID);
+            if (layout != null)
+                CurrentLayout = layout;
         }
         #endregion
 

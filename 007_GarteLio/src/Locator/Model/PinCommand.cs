@@ -16,16 +16,22 @@ namespace Locator.Model
         /// <summary>
         /// Always null.
         /// </summary>
-        public String CurrentHelp => null;
+        public String CurrentHelp { get; private set; }
 
         protected override void model_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            
+            if (e.PropertyName == nameof(LocatorModel.Pins) || e.PropertyName == nameof(LocatorViewModel.PickedPoint))
+            {
+                UpdateHelp();
+                FireCanExecuteChanged();
+            }
         }
 
         void UpdateHelp()
         {
-            
+            CurrentHelp = model.PickedPoint == null
+                ? "Pick the place of a pin on the table photo."
+                : "Place pin " + (model.Model.Pins.Count + 1) + " at the pick.";
         }
 
         /// <summary>
@@ -34,7 +40,7 @@ namespace Locator.Model
         /// <param name="code">The Key value</param>
         public override void KeyCommand(Keys code)
         {
-            
+            base.KeyCommand(code);
         }
 
         /// <summary>
@@ -44,8 +50,8 @@ namespace Locator.Model
         /// <returns>Can</returns>
         public override bool CanExecute(object parameter)
         {
-            // Returns true for any parameter.
-            return true;
+            // A pin is placed at a point given or picked.
+            return (parameter as GarviZo.BasicPoint ?? model.PickedPoint) != null;
         }
 
         /// <summary>
@@ -54,6 +60,10 @@ namespace Locator.Model
         /// <param name="parameter">meaningless</param>
         public override void Execute(object parameter)
         {
+            var location = parameter as GarviZo.BasicPoint ?? model.PickedPoint;
+            if (location == null)
+                return;
+            model.Model.AddPin(location);
         }
     }
 }

@@ -2,8 +2,7 @@
 namespace Locator.Model
 {
     /// <summary>
-    /// Command for removing a placed pin. It can always execute, and keys and execution have no
-    /// effect.
+    /// Command for removing a placed pin: the one at the point given, or else at the last pick.
     /// </summary>
     public class RemovePinCommand : LocatorCommand
     {
@@ -12,26 +11,30 @@ namespace Locator.Model
         }
 
         #region Properties
-        public string CurrentHelp => null;
+        public string CurrentHelp => model.Model.Pins.Count == 0 ? "There is no pin to remove." : "Pick a pin to remove it.";
         #endregion
 
         #region Private Methods
-        void DoRemove()
-        { 
+        void DoRemove(GarviZo.BasicPoint location)
+        {
+            if (location != null)
+                model.Model.RemovePinAt(location);
         }
         #endregion
 
         #region Public Methods
         public override void KeyCommand(System.Windows.Forms.Keys code)
         {
+            base.KeyCommand(code);
         }
 
         public override bool CanExecute(object parameter)
-        {   return true;
+        {   return model.Model.Pins.Count > 0;
         }
 
         public override void Execute(object parameter)
         {
+            DoRemove(parameter as GarviZo.BasicPoint ?? model.PickedPoint);
         }
         #endregion
     }
