@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
+using GarteLio;
 using GarteLio.GallevanDatabase;
 using GarviZo;
 using Locator.Model;
@@ -37,6 +38,36 @@ namespace Desktop.Tests
                 var left = Assert.Single(locator.Model.Pins);
                 Assert.Equal(10, left.Origin.X);
                 Assert.Equal(2, locator.Model.PinUndo.Count);
+            }
+        }
+
+        [Fact]
+        public void APickOnTheSlabOutlineSnapsToANearPinAndNothingIsPickedBeyondTheTolerance()
+        {
+            using (var locator = MakeLocator())
+            {
+                locator.Model.Contours = new ContourCollection(new QuantumBitDesigns.Core.ObservableList<FenreLor.Contour>
+                {
+                    new FenreLor.Contour(new List<IBasicGeometry> { new BasicLine(new BasicPoint(0, 0, 0), new BasicPoint(100, 0, 0)) }),
+                });
+                locator.Picking.PickTolerance = new GarviZo.Unit.Millimeter(5);
+
+                // Pick from above, 3 off the outline: the pin goes on the outline.
+                locator.Picking.PickLine = new BasicInfiniteLine(new BasicPoint(40, 3, 10), new BasicVector(0, 0, -1));
+                locator.Picking.PickCommand.Execute(null);
+                locator.PinCommand.Execute(null);
+                Assert.Equal(40, locator.Model.Pins[0].Origin.X, 6);
+                Assert.Equal(0, locator.Model.Pins[0].Origin.Y, 6);
+
+                // Near that pin, the pick is the pin.
+                locator.Picking.PickLine = new BasicInfiniteLine(new BasicPoint(43, 1, 10), new BasicVector(0, 0, -1));
+                locator.Picking.PickCommand.Execute(null);
+                Assert.Same(locator.Model.Pins[0].Origin, locator.PickedPoint);
+
+                locator.Picking.PickLine = new BasicInfiniteLine(new BasicPoint(40, 30, 10), new BasicVector(0, 0, -1));
+                locator.Picking.PickCommand.Execute(null);
+                Assert.Null(locator.PickedPoint);
+                Assert.False(locator.PinCommand.CanExecute(null));
             }
         }
 

@@ -10,7 +10,7 @@ namespace Locator.Model {
         }
 
         /// <summary>
-        /// Runs when the model raises PropertyChanged; the override takes no action.
+        /// Runs when the model raises PropertyChanged; only the resolution and the pick matter here.
         /// </summary>
         protected override void model_PropertyChanged(object sender, PropertyChangedEventArgs e) {
             // A target's size comes from the table's resolution: only that and the pick change what can be done.

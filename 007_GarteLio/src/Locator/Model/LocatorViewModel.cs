@@ -26,6 +26,8 @@ namespace Locator.Model
         {
             Model = model;
             model.PropertyChanged += (sender, e) => OnPropertyChanged(e.PropertyName);
+            Picking.PickSource = model.Contours;
+            Picking.Pins = model.Pins;
             Picking.PropertyChanged += (sender, e) =>
             {
                 if (e.PropertyName == nameof(PickHandling.LastPick))
@@ -121,6 +123,11 @@ namespace Locator.Model
 
         private void OnPropertyChanged(string propertyName)
         {
+            // Picks are made on the slab's contours and filtered to the pins.
+            if (propertyName == nameof(LocatorModel.Contours))
+                Picking.PickSource = Model.Contours;
+            else if (propertyName == nameof(LocatorModel.Pins))
+                Picking.Pins = Model.Pins;
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
             if (propertyName == nameof(LocatorModel.CurrentLayout))
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(SelectedLayout)));

@@ -22,12 +22,21 @@ namespace Locator.Model
 
         public PickHandling()
         {
-            // The command is built once here. CanPick returns true for any argument.
+            // The command is built once here. CanPick asks only for something to pick from.
             PickCommand = new DelegateCommand<object>(DoPick, CanPick);
         }
 
+        /// <summary>
+        /// Picks again along the pick line, unless hover picking is off and the pick is not forced.
+        /// </summary>
         void UpdateHover(bool force = false)
         {
+            if (!EnableHoverPick && !force)
+                return;
+            HoverPick = FindClosestPointAlongLine();
+            HoverPointInWorld = GetPointAndFilter(HoverPick, true);
+            RaisePropertyChanged(nameof(HoverPick));
+            RaisePropertyChanged(nameof(HoverPointInWorld));
         }
 
         /// <summary>
@@ -113,7 +122,29 @@ namespace Locator.Model
         /// <returns></returns>
         BasicPoint GetPointAndFilter(Pick point, bool filter = false)
         {
-            return new BasicPoint();
+            // A pick of nothing has no point.
+            if (!point.Valid)
+                return null;
+            var picked = point.worldPosition;
+            if (!filter || picked == null)
+                return picked;
+
+            // Filtered, the point snaps to the nearest pin or origin within the pick tolerance.
+            var marks = new List<BasicLocation>();
+            if (Pins != null) marks.AddRange(Pins);
+            if (Origins != null) marks.AddRange(Origins);
+            BasicPoint snapped = picked;
+            double nearest = _pickTolerance == null ? double.MaxValue : (double)_pickTolerance;
+            foreach (var mark in marks)
+            {
+                double distance = mark.Origin.DistanceTo(picked);
+                if (distance <= nearest)
+                {
+                    nearest = distance;
+                    snapped = mark.Origin;
+                }
+            }
+            return snapped;
         }
 
         /// <summary>
@@ -147,11 +178,20 @@ namespace Locator.Model
 
         bool CanPick(object unused)
         {
-            return true;
+            return PickSource != null;
         }
 
+        /// <summary>
+        /// The pick along the pick line, at its filtered point, becomes the last pick.
+        /// </summary>
         void DoPick(object unused)
         {
+            UpdateHover(true);
+            var pick = HoverPick;
+            if (pick.Valid)
+                pick.worldPosition = HoverPointInWorld;
+            LastPick = pick;
+            RaisePropertyChanged(nameof(LastPick));
         }
 
         public BasicInfiniteLine PickLine { get; set; }
@@ -175,9 +215,30 @@ namespace Locator.Model
             set { _pickSource = value; }
         }
 
+        /// <summary>
+        /// The element of the pick source nearest where the pick line meets the table, within the
+        /// pick tolerance, at its point nearest it; a bad pick when there is none.
+        /// </summary>
         Pick FindClosestPointAlongLine()
         {
-            return new Pick();
+            if (PickLine == null || PickSource?.Contours == null)
+                return Pick.BadPick;
+            // Where the line meets the table (z = 0); a line along the table picks from its first point.
+            BasicPoint onTable = PickLine.Direction.z == 0 ? PickLine.FirstPoint : PickLine.PointAt(-PickLine.FirstPoint.Z / PickLine.Direction.z);
+            var pickVector = new BasicPickVector(onTable, onTable + PickLine.Direction);
+            double limit = _pickTolerance == null ? double.MaxValue : (double)_pickTolerance;
+            Pick best = Pick.BadPick;
+            foreach (Contour contour in PickSource.Contours)
+            {
+                var entity = contour.PickEntity(pickVector, false, out double distance);
+                if (entity == null || distance > limit)
+                    continue;
+                limit = distance;
+                BasicPoint at = onTable;
+                var t = entity.GetParameter(ref at, true);
+                best = new Pick(entity, t, null, pickVector, 0) { worldPosition = entity.ParametricPoint(t) };
+            }
+            return best;
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace Locator.Model
         }
 
         /// <summary>
-        /// Always null.
+        /// What the operator does next to place a pin; set as the pins or the pick change.
         /// </summary>
         public String CurrentHelp { get; private set; }
 
