@@ -11,11 +11,12 @@ using Texture = SlimDX.Direct3D9.Texture;
 namespace Locator
 {
     /// <summary>
-    /// A texture that can hold its image as several textures, one per area.
+    /// A texture that can hold its image as several textures, one per area: another version of
+    /// 009's LargeTexture, whose tiling, textures and drawing it uses.
     /// </summary>
-    public sealed class LargeTexture2 : GenericLargeTexture
+    public sealed class LargeTexture2 : LargeTexture
     {
-        public TextureHandle PreloadedTexture { get; set; } = null;
+        public new TextureHandle PreloadedTexture { get; set; } = null;
 
         /// <summary>
         /// One texture per area of the image, in area order; entries may be null.
@@ -26,7 +27,7 @@ namespace Locator
         ///<para/>Public properties (e.g. ImageWidth) should have valid values here, or in a descendant class.
         ///<para/>Private members may not be initialized.
         ///</summary>
-        public LargeTexture2(Device d3ddevice)
+        public LargeTexture2(Device d3ddevice) : base(d3ddevice)
         {
         }
 
@@ -40,6 +41,8 @@ namespace Locator
 
         void UnLockAll()
         {
+            // LargeTexture unlocks each tile's surface as soon as it has copied the tile in:
+            // nothing is left locked here.
         }
 
         /// <summary>
@@ -47,6 +50,7 @@ namespace Locator
         /// </summary>
         public override void ModifyTexture(EditableBitmap target)
         {
+            base.ModifyTexture(target);
 
             UnLockAll();
 
@@ -57,28 +61,27 @@ namespace Locator
 
         protected override void CreateTexture(EditableBitmap target)
         {
-
+            base.CreateTexture(target);
         }
 
         // Gets the texture which represents an area of the image based on its position.
         // Without using positions, this returns the entire texture.
-        public Texture GetTexture(int index)
+        public new Texture GetTexture(int index)
         {
-
-            return null;
+            return base.GetTexture(index);
         }
 
         // Renders an array of textures based on their index.
         // Without using positions, this renders the entire texture.
-        public void Render()
+        public new void Render()
         {
-
+            base.Render();
         }
 
         #region Object
         public override string ToString()
         {
-            return null;
+            return "(LargeTexture2 " + xCount + " x " + yCount + ")";
         }
         #endregion Object
 
