@@ -50,6 +50,8 @@ namespace Locator.Model
         private string m_jobID;
         private string m_slabInventoryID;
         private Photostation m_currentPhotostation;
+        private ConnectionParameters m_connection;
+        private bool m_disposed;
         private static readonly Logger logger = new Logger();
         #endregion
 

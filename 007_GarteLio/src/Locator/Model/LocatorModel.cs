@@ -206,8 +206,13 @@ namespace Locator.Model
         }
         #endregion
 
+        /// <summary>
+        /// A model for the database of the connection. The database context (SQL Server, a host) is
+        /// set by whoever opens it.
+        /// </summary>
         public LocatorModel(ConnectionParameters connection, bool fullVersion)
         {
+            m_connection = connection;
         }
 
         public void RetrieveUpdatedDXFSettings()
@@ -218,11 +223,16 @@ namespace Locator.Model
 
         public void Dispose()
         {
+            if (m_disposed)
+                return;
+            Database?.Dispose();
+            Database = null;
+            m_disposed = true;
         }
 
         public bool Disposed
         {
-            get { return true; }
+            get { return m_disposed; }
         }
 
         #endregion
@@ -460,14 +470,28 @@ namespace Locator.Model
             }
         }
 
+        /// <summary>
+        /// The table photo's extent, in pixels (as the pins are); null without a photo.
+        /// </summary>
         public BoundingBox TableBounds
         {
-            get { return default; }
+            get { return TableImage == null ? null : new BoundingBox(0, 0, TableImage.Width, TableImage.Height); }
         }
 
+        /// <summary>
+        /// The extent of the geometry as drawn, in millimetres; null without geometry.
+        /// </summary>
         public BoundingBox GeometryBounds
         {
-            get { return default; }
+            get
+            {
+                if (Geometry == null || Geometry.Count == 0)
+                    return null;
+                var bounds = new BoundingBox();
+                foreach (var element in Geometry)
+                    element.AddToBounds(bounds);
+                return bounds;
+            }
         }
         #endregion
 
@@ -695,7 +719,7 @@ namespace Locator.Model
         #region Database
         public ConnectionParameters ConnectionParameters
         {
-            get { return default; }
+            get { return m_connection; }
         }
         public GallevanDBDataContext Database { get; set; }
 
@@ -723,8 +747,12 @@ namespace Locator.Model
         {
         }
 
+        /// <summary>
+        /// Writes the geometry, placed by its transform, to a DXF file in the Locator's units.
+        /// </summary>
         public void WriteDXF(string dxfFileName)
         {
+            DXFFile.WriteGeometry(dxfFileName, Geometry.Select(g => g.BuildTransformed(GeometryTransform)).ToList(), Settings.Default.LocatorModuleInch);
         }
 
         #endregion
