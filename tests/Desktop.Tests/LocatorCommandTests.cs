@@ -156,5 +156,16 @@ namespace Desktop.Tests
                 Assert.Same(layout, locator.SelectedLayout);
             }
         }
+
+        [Fact]
+        public void ASamplesFitIsTheMeanDistanceOfItsMeasuredPins()
+        {
+            var sample = new LocatorModel.Sample();
+            sample.Pins.Add(new BasicLocation(new BasicPoint(0, 0)) { Actual = new BasicPoint(3, 4) });
+            sample.Pins.Add(new BasicLocation(new BasicPoint(10, 0)) { Actual = new BasicPoint(10, 1) });
+            sample.Pins.Add(new BasicLocation(new BasicPoint(20, 0)));
+            sample.CalculateAveragePositionError();
+            Assert.Equal(3, sample.bestFitDist, 6);
+        }
     }
 }

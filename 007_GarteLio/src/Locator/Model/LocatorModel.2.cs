@@ -277,9 +277,14 @@ namespace Locator.Model
             {
             }
 
+            /// <summary>
+            /// The best fit's distance: the mean distance of the measured pins from their design
+            /// places (pins not measured left out; 0 when none is).
+            /// </summary>
             public void CalculateAveragePositionError()
             {
-
+                var measured = Pins.Where(pin => pin.Actual != null).ToList();
+                bestFitDist = measured.Count == 0 ? 0 : measured.Average(pin => pin.Origin.DistanceTo(pin.Actual));
             }
 
             public void BuildTransform()

@@ -113,9 +113,12 @@ namespace Locator.Model
                 OnPropertyChanged(new PropertyChangedEventArgs(nameof(CurrentLayoutSlabs)));
             }
         }
+        /// <summary>
+        /// The database's Locator automation setting; off without a database.
+        /// </summary>
         public bool AutomationMode 
         { 
-            get { return true; } 
+            get { return Database != null && Database.LocatorAutomationMode; } 
         }
 
         public DBSlab CurrentSlab
@@ -200,9 +203,12 @@ namespace Locator.Model
             }
         }
 
+        /// <summary>
+        /// The machines of the database; none without one.
+        /// </summary>
         public List<MachineConfig> MachineConfigs
         {
-            get { return default; }
+            get { return Database == null ? new List<MachineConfig>() : Database.MachineConfigs.ToList(); }
         }
         #endregion
 
