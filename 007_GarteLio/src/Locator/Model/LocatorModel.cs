@@ -677,11 +677,14 @@ namespace Locator.Model
         #endregion
 
         #region Calibration
+        /// <summary>
+        /// The calibrations switched on, in their order; none without calibrations.
+        /// </summary>
         public List<CalibrationRow> EnabledCalibrations
         {
             get
             {
-                return default;
+                return (CalibrationRows ?? new List<CalibrationRow>()).Where(row => row.Enabled).OrderBy(row => row.Ordinal).ToList();
             }
         }
 
@@ -689,8 +692,12 @@ namespace Locator.Model
         {
         }
 
+        /// <summary>
+        /// A calibration was switched on or off: the enabled ones are read again.
+        /// </summary>
         public void UpdateEnabledCalibrations()
         {
+            OnPropertyChanged(new PropertyChangedEventArgs(nameof(EnabledCalibrations)));
         }
         #endregion
 
