@@ -724,8 +724,11 @@ namespace Locator.Model
             if (Database == null)
                 return;
             var layout = Database.JobItems.Find(layoutID);
-            if (layout != null)
-                CurrentLayout = layout;
+            if (layout == null)
+                return;
+            CurrentLayout = layout;
+            // The layout's slabs, as the database already holds them or read now.
+            CurrentLayoutSlabs = layout.Slabs.Select(jobSlab => Database.GetDBSlab(jobSlab.SlabUID) ?? new DBSlab(Database, jobSlab.Slab)).ToList();
         }
         #endregion
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Windows.Input;
@@ -78,6 +79,8 @@ namespace Locator.Model
         {
             foreach (var command in modelCommands)
                 command.Dispose();
+            foreach (var jobSlab in JobSlabs)
+                jobSlab.Dispose();
         }
 
         /// <summary>
@@ -113,6 +116,22 @@ namespace Locator.Model
         }
 
         /// <summary>
+        /// The slabs of the current layout, one view model each (without a Direct3D device: no
+        /// textures are made here).
+        /// </summary>
+        public ObservableCollection<JobSlabViewModel> JobSlabs { get; } = new ObservableCollection<JobSlabViewModel>();
+
+        private void UpdateJobSlabs()
+        {
+            foreach (var jobSlab in JobSlabs)
+                jobSlab.Dispose();
+            JobSlabs.Clear();
+            foreach (var slab in Model.CurrentLayoutSlabs ?? new List<DBSlab>())
+                JobSlabs.Add(new JobSlabViewModel(Model, slab, null));
+            SelectedSlab = null;
+        }
+
+        /// <summary>
         /// The layout being cut: the model's current layout.
         /// </summary>
         public JobItem SelectedLayout
@@ -128,6 +147,8 @@ namespace Locator.Model
                 Picking.PickSource = Model.Contours;
             else if (propertyName == nameof(LocatorModel.Pins))
                 Picking.Pins = Model.Pins;
+            else if (propertyName == nameof(LocatorModel.CurrentLayoutSlabs))
+                UpdateJobSlabs();
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
             if (propertyName == nameof(LocatorModel.CurrentLayout))
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(SelectedLayout)));
