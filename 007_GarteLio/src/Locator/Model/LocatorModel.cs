@@ -51,7 +51,7 @@ namespace Locator.Model
         public string backgroundTargetErrors;
         public bool geometryHasTargets;
 
-        public bool FullVersion => m_fullVersion;
+        public bool FullVersion => true;
 
         public bool PromptModeSwitch
         {
@@ -118,7 +118,7 @@ namespace Locator.Model
         /// </summary>
         public bool AutomationMode 
         { 
-            get { return Database?.LocatorAutomationMode ?? false; } 
+            get { return Database != null && Database.LocatorAutomationMode; } 
         }
 
         public DBSlab CurrentSlab
@@ -151,18 +151,18 @@ namespace Locator.Model
         }
 
         /// <summary>
-        /// Takes the current slab's finish back, and logs the unfinish for this device when there is a database.
+        /// The operator takes the current slab back: the slab log records a manual unfinish for
+        /// this device (GetUnconsumedState reads it back).
         /// </summary>
         public void UnfinishCurrentSlab()
         {
             if (CurrentSlab == null)
                 return;
             m_finishedSlabs.Remove(CurrentSlab.SlabID);
-            if (Database != null)
-            {
-                Database.SlabLogs.Add(new SlabLog { SMSlabID = CurrentSlab.SMSlabID, DateTime = DateTime.Now, EventType = (int)SlabEventType.Unfinish, WindowsDevice = ApplicationReferences.WindowsDeviceName });
-                Database.SaveChanges();
-            }
+            if (Database == null)
+                return;
+            Database.SlabLogs.Add(new SlabLog { SMSlabID = CurrentSlab.SMSlabID, DateTime = DateTime.Now, EventType = (int)SlabEventType.ModifyUnfinishConsumed, WindowsDevice = ApplicationReferences.WindowsDeviceName });
+            Database.SaveChanges();
         }
 
         /// <summary>
@@ -215,21 +215,21 @@ namespace Locator.Model
         }
 
         /// <summary>
-        /// The database's machines; null without a database.
+        /// The machines of the database; none without one.
         /// </summary>
         public List<MachineConfig> MachineConfigs
         {
-            get { return Database?.MachineConfigs.ToList(); }
+            get { return Database == null ? new List<MachineConfig>() : Database.MachineConfigs.ToList(); }
         }
         #endregion
 
         /// <summary>
-        /// The model of the database the connection names; no query runs until asked.
+        /// A model for the database of the connection. The database context (SQL Server, a host) is
+        /// set by whoever opens it.
         /// </summary>
         public LocatorModel(ConnectionParameters connection, bool fullVersion)
         {
             m_connection = connection;
-            m_fullVersion = fullVersion;
         }
 
         public void RetrieveUpdatedDXFSettings()
@@ -238,16 +238,12 @@ namespace Locator.Model
 
         #region Dispose
 
-        /// <summary>
-        /// Releases the program file and the database context; later calls do nothing. The images stay with
-        /// whoever gave them.
-        /// </summary>
         public void Dispose()
         {
             if (m_disposed)
                 return;
-            GCodeFile?.Dispose();
             Database?.Dispose();
+            Database = null;
             m_disposed = true;
         }
 
@@ -492,21 +488,21 @@ namespace Locator.Model
         }
 
         /// <summary>
-        /// The table photo's extent in millimetres; null without a photo or its resolution.
+        /// The table photo's extent, in pixels (as the pins are); null without a photo.
         /// </summary>
         public BoundingBox TableBounds
         {
-            get { return TableImage == null || TableResolution == null ? null : new BoundingBox(0, 0, TableImage.Width * TableResolution.MillimetersPerPixelX, TableImage.Height * TableResolution.MillimetersPerPixelY); }
+            get { return TableImage == null ? null : new BoundingBox(0, 0, TableImage.Width, TableImage.Height); }
         }
 
         /// <summary>
-        /// The extent of the geometry; null when there is none.
+        /// The extent of the geometry as drawn, in millimetres; null without geometry.
         /// </summary>
         public BoundingBox GeometryBounds
         {
             get
             {
-                if (Geometry.Count == 0)
+                if (Geometry == null || Geometry.Count == 0)
                     return null;
                 var bounds = new BoundingBox();
                 foreach (var element in Geometry)
@@ -702,13 +698,13 @@ namespace Locator.Model
 
         #region Calibration
         /// <summary>
-        /// The calibration rows that are enabled.
+        /// The calibrations switched on, in their order; none without calibrations.
         /// </summary>
         public List<CalibrationRow> EnabledCalibrations
         {
             get
             {
-                return (CalibrationRows ?? new List<CalibrationRow>()).Where(row => row.Enabled).ToList();
+                return (CalibrationRows ?? new List<CalibrationRow>()).Where(row => row.Enabled).OrderBy(row => row.Ordinal).ToList();
             }
         }
 
@@ -716,8 +712,12 @@ namespace Locator.Model
         {
         }
 
+        /// <summary>
+        /// A calibration was switched on or off: the enabled ones are read again.
+        /// </summary>
         public void UpdateEnabledCalibrations()
         {
+            OnPropertyChanged(new PropertyChangedEventArgs(nameof(EnabledCalibrations)));
         }
         #endregion
 
@@ -727,28 +727,28 @@ namespace Locator.Model
         }
 
         /// <summary>
-        /// Loads the layout whose barcode was scanned; an unknown or unreadable barcode leaves the current one.
+        /// Makes the layout of this barcode (its number) the current one. A barcode that is no
+        /// number, or numbers no layout of the database, leaves the layout as it is.
         /// </summary>
         public void SetLayout(string layoutBarcodeID)
         {
-            if (!int.TryParse(layoutBarcodeID, out int barcodeID))
+            if (Database == null || !int.TryParse(layoutBarcodeID, out var barcodeID))
                 return;
             var layout = Database.JobItems.FirstOrDefault(item => item.BarcodeID == barcodeID);
             if (layout != null)
                 SetLayout(layout.JobItemID);
         }
 
-        /// <summary>
-        /// Loads the layout, its slabs and its job; an unknown ID leaves the current one.
-        /// </summary>
         public void SetLayout(Guid layoutID)
         {
-            var layout = Database.JobItems.FirstOrDefault(item => item.JobItemID == layoutID);
+            if (Database == null)
+                return;
+            var layout = Database.JobItems.Find(layoutID);
             if (layout == null)
                 return;
             CurrentLayout = layout;
-            CurrentLayoutSlabs = (layout.Slabs ?? new List<JobSlab>()).Select(jobSlab => new DBSlab(Database, jobSlab.Slab)).ToList();
-            JobID = layout.JobUID.ToString();
+            // The layout's slabs, as the database already holds them or read now.
+            CurrentLayoutSlabs = layout.Slabs.Select(jobSlab => Database.GetDBSlab(jobSlab.SlabUID) ?? new DBSlab(Database, jobSlab.Slab)).ToList();
         }
         #endregion
 
@@ -783,8 +783,12 @@ namespace Locator.Model
         {
         }
 
+        /// <summary>
+        /// Writes the geometry, placed by its transform, to a DXF file in the Locator's units.
+        /// </summary>
         public void WriteDXF(string dxfFileName)
         {
+            DXFFile.WriteGeometry(dxfFileName, Geometry.Select(g => g.BuildTransformed(GeometryTransform)).ToList(), Settings.Default.LocatorModuleInch);
         }
 
         #endregion
