@@ -52,12 +52,14 @@ namespace Desktop.Tests
         [Fact]
         public void ACreatedJobIsSentToTheServerAndItsFailureKeptForTheCaller()
         {
-            using (Context db = new Context(Made.ConnectionString + ";Connect Timeout=2"))
+            System.IO.StringWriter log = new System.IO.StringWriter();
+            using (Context db = new Context(Made.ConnectionString + ";Connect Timeout=2") { Log = log })
             {
                 db.Jobs.InsertOnSubmit(new Job { JobID = Guid.NewGuid(), ID = "J-1", Description = "Kitchen", CreationDate = DateTime.Today });
                 Assert.False(db.StandardizedSubmitChanges());
                 Assert.NotNull(db.SQLResults);
             }
+            Assert.Contains("INSERT INTO dbo.Jobs (JobID, CustomerUID", log.ToString());
         }
 
         [Fact]
