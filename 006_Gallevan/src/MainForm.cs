@@ -230,7 +230,7 @@ namespace Gallevan
         /// </summary>
         public static void ShowJobBrowser(Guid jobId)
         {
-            ShowJobBrowser(jobId, id => Process.Start(Application.ExecutablePath, "/job:" + id));
+            ShowJobBrowser(jobId, Startup.Program.OnJobBrowserOpenLayout);
         }
 
         public string GetConnectionString()

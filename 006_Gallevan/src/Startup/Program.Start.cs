@@ -192,7 +192,7 @@ namespace Startup
         /// The job browser of a browser-only launch opens a layout in the full program, which
         /// starts for it (or, when it runs already, gets the job through OnStartupNextInstance).
         /// </summary>
-        private static void OnJobBrowserOpenLayout(Guid jobId)
+        internal static void OnJobBrowserOpenLayout(Guid jobId)
         {
             Process.Start(Application.ExecutablePath, "/job:" + jobId);
         }
