@@ -19,11 +19,6 @@ namespace GarteLio.GallevanDatabase
         public IEnumerable<SlabtributeDefinition> VendorSlabtributes => SlabtributeDefinitions.AsEnumerable();
 
         /// <summary>
-        /// The products that other products name by TemplateUID as their visual template.
-        /// </summary>
-        public DbSet<VendorProduct> VendorProductTemplates => VendorProducts;
-
-        /// <summary>
         /// Stores the image as PNG in the product's storage file; nothing when the product has no
         /// storage or no image is given.
         /// </summary>

@@ -102,7 +102,7 @@ namespace GarteLio.GallevanDatabase
         /// With pc set, the template's Type is used when a TemplateUID exists, and the folder and
         /// file name become fixed values instead of the lower-cased product Type.
         /// </summary>
-        private Bitmap LoadThumbnail(string s, bool pc = false) => CalvoTia.DynamicFile.PBDUM(s, pc && TemplateUID.HasValue ? Database.VendorProductTemplates.Find(TemplateUID)?.Type : Type, pc ? "VendorProduct" : string.Empty, pc ? "thumbnail" : Type.ToLower());
+        private Bitmap LoadThumbnail(string s, bool pc = false) => CalvoTia.DynamicFile.PBDUM(s, pc && TemplateUID.HasValue ? Database.VendorProducts.Find(TemplateUID)?.Type : Type, pc ? "VendorProduct" : string.Empty, pc ? "thumbnail" : Type.ToLower());
 
         public LazyPreload<Bitmap> DeferredThumbnailBitmap { get; private set; }
 
