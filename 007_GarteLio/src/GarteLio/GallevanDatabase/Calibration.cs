@@ -264,6 +264,28 @@ namespace GarteLio.GallevanDatabase
         public Guid UID => CalibrationID;
 
         /// <summary>
+        /// The calibration's ID and date under the names the machine set-up screens give them.
+        /// </summary>
+        [NotMapped]
+        public Guid UIDGuid { get => CalibrationID; set => CalibrationID = value; }
+        [NotMapped]
+        public DateTime CreatedUTC { get => Timestamp; set => Timestamp = value; }
+
+        /// <summary>
+        /// An inactive calibration: no slab takes it.
+        /// </summary>
+        [NotMapped]
+        public bool IgnoreSlab => Inactive;
+
+        /// <summary>
+        /// The calibration's image and the transform from its pixels to millimetres.
+        /// </summary>
+        [NotMapped]
+        public byte[] Image { get; set; }
+        [NotMapped]
+        public System.Windows.Media.Matrix ImageTransform { get; set; }
+
+        /// <summary>
         /// The machine the calibration is for: its photostation's, unless set.
         /// </summary>
         [NotMapped]

@@ -1,7 +1,9 @@
 using Newtonsoft.Json;
 using Prism.Mvvm;
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.CompilerServices;
@@ -130,6 +132,73 @@ namespace GarteLio.GallevanDatabase
         /// </summary>
         [NotMapped]
         public double CameraSensorMicrometersPerPixelDimension { get; set; }
+
+        [NotMapped]
+        public Guid UID => MachineConfigID;
+
+        /// <summary>
+        /// The camera as the machine set-up screens record it: which device, its sensor in pixels and the size of a
+        /// sensor pixel in micrometres.
+        /// </summary>
+        [NotMapped]
+        public string CameraDeviceID { get; set; }
+        [NotMapped]
+        public int CameraSensorPixelHeight { get; set; }
+        [NotMapped]
+        public int CameraSensorPixelWidth { get; set; }
+        [NotMapped]
+        public double CameraSensorMicrometersPixelHeight { get; set; }
+        [NotMapped]
+        public double CameraSensorMicrometersPixelWidth { get; set; }
+
+        /// <summary>
+        /// The micrometres of one sensor pixel: the pixel size above.
+        /// </summary>
+        [NotMapped]
+        public double CameraSensorMicrometersPerPixel => CameraSensorMicrometersPerPixelDimension;
+
+        [NotMapped]
+        public string Make { get; set; }
+        [NotMapped]
+        public string Model { get; set; }
+
+        /// <summary>
+        /// The machine's calibrations: those of its photostations until the set-up screens change the list.
+        /// </summary>
+        [NotMapped]
+        public ObservableCollection<Calibration> Calibrations
+        {
+            get => _Calibrations ??= new ObservableCollection<Calibration>(Photostations?.SelectMany(photostation => photostation.GetCalibrations()) ?? Enumerable.Empty<Calibration>());
+            set => SetProperty(ref _Calibrations, value);
+        }
+        private ObservableCollection<Calibration> _Calibrations;
+
+        public IEnumerable<Calibration> GetCalibrations()
+        {
+            return Calibrations;
+        }
+
+        /// <summary>
+        /// The slabs taken on this machine with any of its calibrations.
+        /// </summary>
+        [NotMapped]
+        public IEnumerable<Slab> Runs => Calibrations.SelectMany(calibration => calibration.Slabs ?? Enumerable.Empty<Slab>());
+
+        /// <summary>
+        /// The first slab taken with the calibration given; null when there is none.
+        /// </summary>
+        public Slab FirstCalibration(Guid calibrationUID)
+        {
+            return Runs.FirstOrDefault(run => run.CalibrationUID == calibrationUID);
+        }
+
+        /// <summary>
+        /// Drops the origin shift previewed on the calibration, once it has been applied.
+        /// </summary>
+        public void UndoCalibration(Calibration calibration)
+        {
+            calibration.Offset = System.Drawing.PointF.Empty;
+        }
 
         #endregion
     }

@@ -145,6 +145,44 @@ namespace GarteLio.GallevanDatabase
         [NotMapped]
         public Guid UID => PhotostationID;
 
+        // What the machine set-up screens set on a new photostation. The table has no columns for these: they live in
+        // memory only.
+
+        /// <summary>
+        /// The size of the station, in millimetres.
+        /// </summary>
+        [NotMapped]
+        public decimal WidthMillimeter { get; set; }
+        [NotMapped]
+        public decimal HeightMillimeter { get; set; }
+
+        /// <summary>
+        /// The station's offset from the machine origin, in millimetres.
+        /// </summary>
+        [NotMapped]
+        public decimal OffsetX { get; set; }
+        [NotMapped]
+        public decimal OffsetY { get; set; }
+
+        [NotMapped]
+        public int PreferredHistorySamples { get; set; }
+
+        /// <summary>
+        /// The station's image and the transform from its pixels to millimetres.
+        /// </summary>
+        [NotMapped]
+        public byte[] Image { get; set; }
+        [NotMapped]
+        public System.Windows.Media.Matrix ImageTransform { get; set; }
+
+        /// <summary>
+        /// The station's calibrations; none when they are not loaded.
+        /// </summary>
+        public System.Collections.Generic.IEnumerable<Calibration> GetCalibrations()
+        {
+            return Calibrations ?? Enumerable.Empty<Calibration>();
+        }
+
         /// <summary>
         /// Gets or sets the associated database Calibration entries.
         /// </summary>

@@ -32,6 +32,16 @@ namespace GarteLio.ViewModels
         public ObservableCollection<MachineConfig> Machines { get => machines; set => SetProperty(ref machines, value); }
         public GallevanDBDataContext Database { get; }
 
+        /// <summary>
+        /// The photostations and calibrations the set-up view lists; the Deleted lists hold those taken out of the
+        /// lists until SaveChanges deletes them or Discard drops the deletion.
+        /// </summary>
+        public ObservableCollection<Photostation> Photostations { get; private set; }
+        public ObservableCollection<Calibration> Calibrations { get; private set; }
+        public List<MachineConfig> DeletedMachines { get; } = new List<MachineConfig>();
+        public List<Photostation> DeletedPhotostations { get; } = new List<Photostation>();
+        public List<Calibration> DeletedCalibrations { get; } = new List<Calibration>();
+
         public MachineSetupModel(ConnectionParameters connection)
         {
             Database = new GallevanDBDataContext(connection);
@@ -41,6 +51,8 @@ namespace GarteLio.ViewModels
             // handler from this method.
             Machines = new ObservableCollection<MachineConfig>(Database.MachineConfigs);
             Machines.CollectionChanged += Machines_CollectionChanged;
+            Photostations = new ObservableCollection<Photostation>(Database.Photostations);
+            Calibrations = new ObservableCollection<Calibration>(Database.Calibrations);
         }
 
         public void RemoveMachine(MachineConfig machine)
@@ -59,7 +71,7 @@ namespace GarteLio.ViewModels
 
         public void RemovePhotostation(Photostation photostation)
         {
-            var item = Database.Photostations.Single(x => x.UID == photostation.UID);
+            var item = Database.Photostations.Single(x => x.PhotostationID == photostation.UID);
 
             if (item.GetCalibrations().Any())
             {
@@ -105,7 +117,7 @@ namespace GarteLio.ViewModels
                 Make = "Unknown",
                 Model = "Unknown",
                 Name = machineName,
-                HasCamera = hasCamera
+                ControlSettings = new MachineControlSettings { HasCamera = hasCamera }
             };
 
             Database.MachineConfigs.InsertOnSubmit(machine);
@@ -198,8 +210,8 @@ namespace GarteLio.ViewModels
             Database.MachineConfigs.Attach(temp);
 
             // Drops children that no longer exist in the database, for example after a delete.
-            temp.Photostations = temp.Photostations.Where(photostation => Database.Photostations.Any(testPhotostation => testPhotostation.UID == photostation.UID)).ToList();
-            temp.Calibrations = temp.Calibrations.Where(calibration => Database.Calibrations.Any(testCalibration => testCalibration.UID == calibration.UID)).ToList();
+            temp.Photostations = new ObservableCollection<Photostation>(temp.Photostations.Where(photostation => Database.Photostations.Any(testPhotostation => testPhotostation.PhotostationID == photostation.UID)).ToList());
+            temp.Calibrations = new ObservableCollection<Calibration>(temp.Calibrations.Where(calibration => Database.Calibrations.Any(testCalibration => testCalibration.CalibrationID == calibration.UID)).ToList());
         }
 
         private void Machines_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
@@ -255,13 +267,13 @@ namespace GarteLio.ViewModels
             // unchanged.
             foreach (var item in Machines)
             {
-                item.OriginXMillimeter += shiftX.Value;
-                item.OriginYMillimeter += shiftY.Value;
+                item.OriginXMillimeter += (decimal)shiftX.Value;
+                item.OriginYMillimeter += (decimal)shiftY.Value;
 
                 foreach (var calibration in item.Calibrations)
                 {
-                    calibration.OffsetX -= shiftX.Value;
-                    calibration.OffsetY -= shiftY.Value;
+                    calibration.OffsetX -= (decimal)shiftX.Value;
+                    calibration.OffsetY -= (decimal)shiftY.Value;
 
                     Database.ApplyCalibration(calibration);
                 }
@@ -270,6 +282,94 @@ namespace GarteLio.ViewModels
                 // a missing result.
                 item.UndoCalibration(item.FirstCalibration(calibrationUID).Calibration);
             }
+        }
+
+        /// <summary>
+        /// Adds a machine with a camera, named "Machine N" after the last one, and selects it; returns its name.
+        /// </summary>
+        public string AddMachineToDB()
+        {
+            string name = NewName("Machine", Machines.Select(machine => machine.Name));
+            CreateMachine(name, true);
+            SelectedItem = Machines.Last();
+            return name;
+        }
+
+        /// <summary>
+        /// Adds a photostation "Photostation N" to the selected machine; returns its name.
+        /// </summary>
+        public string AddPhotostationToDB()
+        {
+            string name = NewName("Photostation", Photostations.Select(photostation => photostation.Name));
+            CreatePhotostation(name);
+            Photostations.Add(((MachineConfig)SelectedItem).Photostations.Last());
+            return name;
+        }
+
+        /// <summary>
+        /// Adds a calibration "Calibration N" to the selected machine; returns its name.
+        /// </summary>
+        public string AddCalibrationToDB()
+        {
+            string name = NewName("Calibration", Database.Calibrations.Select(calibration => calibration.Name).ToList());
+            CreateCalibration(name);
+            Calibrations.Add(((MachineConfig)SelectedItem).Calibrations.Last());
+            return name;
+        }
+
+        /// <summary>
+        /// The prefix with the first number above those the names already end in.
+        /// </summary>
+        private static string NewName(string prefix, IEnumerable<string> names)
+        {
+            int last = names.Select(name => name != null && name.StartsWith(prefix + " ") && int.TryParse(name.Substring(prefix.Length + 1), out int number) ? number : 0)
+                .DefaultIfEmpty(0).Max();
+            return $"{prefix} {last + 1}";
+        }
+
+        /// <summary>
+        /// Moves the photostation to the selected machine.
+        /// </summary>
+        public void MovePhotostation(Photostation photostation)
+        {
+            var machine = (MachineConfig)SelectedItem;
+            photostation.MachineConfig?.Photostations?.Remove(photostation);
+            photostation.MachineConfig = machine;
+            machine.Photostations.Add(photostation);
+        }
+
+        /// <summary>
+        /// Deletes what was taken out of the lists (each refused as its Remove method refuses it) and saves.
+        /// </summary>
+        public void SaveChanges()
+        {
+            foreach (var calibration in DeletedCalibrations)
+                RemoveCalibration(calibration);
+            foreach (var photostation in DeletedPhotostations)
+                RemovePhotostation(photostation);
+            foreach (var machine in DeletedMachines)
+            {
+                RemoveMachine(machine);
+                Database.MachineConfigs.DeleteOnSubmit(machine);
+            }
+
+            DeletedCalibrations.Clear();
+            DeletedPhotostations.Clear();
+            DeletedMachines.Clear();
+            Save();
+        }
+
+        /// <summary>
+        /// Drops the unsaved changes and deletions and lists everything again as stored.
+        /// </summary>
+        public void Discard()
+        {
+            DeletedCalibrations.Clear();
+            DeletedPhotostations.Clear();
+            DeletedMachines.Clear();
+            Cancel();
+            Photostations = new ObservableCollection<Photostation>(Database.Photostations);
+            Calibrations = new ObservableCollection<Calibration>(Database.Calibrations);
         }
     }
 }

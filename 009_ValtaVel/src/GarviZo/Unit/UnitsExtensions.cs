@@ -33,6 +33,14 @@ namespace GarviZo.Unit
         }
 
         /// <summary>
+        /// The pixels a length covers at the given micrometres per pixel.
+        /// </summary>
+        public static double MicrometersPerPixel(this Millimeter length, double micrometersPerPixel)
+        {
+            return length.Value * 1000 / micrometersPerPixel;
+        }
+
+        /// <summary>
         /// The unit's text as the user sees it, in the current culture.
         /// </summary>
         public static string ToString(UnitOfMeasurement m)
