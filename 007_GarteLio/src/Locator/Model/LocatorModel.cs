@@ -779,13 +779,27 @@ namespace Locator.Model
             }
         }
 
+        /// <summary>
+        /// Rewrites the program file through the geometry transform into the file named (the machine's MPG file
+        /// when none is).
+        /// </summary>
         public void WriteGCode(string gcodeFileName)
         {
+            GCodeFile?.Rewrite(GeometryTransform, Metric, gcodeFileName);
         }
 
+        /// <summary>
+        /// Writes the geometry to a DXF file.
+        /// </summary>
         public void WriteDXF(string dxfFileName)
         {
+            DXFFile.WriteGeometry(dxfFileName, Geometry, !Metric);
         }
+
+        /// <summary>
+        /// The current machine's control works in millimetres (as a control does until set otherwise).
+        /// </summary>
+        private bool Metric => (CurrentMachine?.ControlSettings?.Units ?? GarviZo.Unit.UnitsType.Metric) == GarviZo.Unit.UnitsType.Metric;
 
         #endregion
 
