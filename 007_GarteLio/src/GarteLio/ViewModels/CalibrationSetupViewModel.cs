@@ -27,7 +27,7 @@ namespace GarteLio.ViewModels
             Calibration = calibration;
             // Throws if a setup photostation has no matching row in Photostations, since First is
             // used rather than FirstOrDefault.
-            Items = new ObservableCollection<INamedCollection>(Calibration.SetupPhotostations.Select(x => new PhotostationSetupViewModel(database.Photostations.First(db => db.UID == x.PhotostationUID))
+            Items = new ObservableCollection<INamedCollection>(Calibration.SetupPhotostations.Select(x => new PhotostationSetupViewModel(database.Photostations.First(db => db.PhotostationID == x.PhotostationUID))
             {
                 TotalSlabsEffected = x.SlabsEffected
             }).ToList());
@@ -105,7 +105,7 @@ namespace GarteLio.ViewModels
                     if (testphotostation == null)
                         return null;
                     else
-                        return new PhotostationSetupViewModel(database.Photostations.First(db => db.UID == photostation.PhotostationUID))
+                        return new PhotostationSetupViewModel(database.Photostations.First(db => db.PhotostationID == photostation.PhotostationUID))
                         {
                             TotalSlabsEffected = testphotostation.SlabsEffected,
                             SelectableWithoutUpdate = false
