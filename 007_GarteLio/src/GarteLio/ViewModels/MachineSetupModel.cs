@@ -195,7 +195,9 @@ namespace GarteLio.ViewModels
 
             Database.Photostations.InsertOnSubmit(photostation);
 
-            photostation.MachineConfig.Photostations.Add(photostation);
+            // Adding it to the context already lists it under its machine (relationship fix-up), as the entity set did.
+            if (!photostation.MachineConfig.Photostations.Contains(photostation))
+                photostation.MachineConfig.Photostations.Add(photostation);
         }
 
         private void UpdateSelectedMachine()
