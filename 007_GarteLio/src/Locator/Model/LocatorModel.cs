@@ -779,8 +779,13 @@ namespace Locator.Model
             }
         }
 
+        /// <summary>
+        /// Rewrites the program file through the geometry transform into the file named (the machine's MPG file
+        /// when none is).
+        /// </summary>
         public void WriteGCode(string gcodeFileName)
         {
+            GCodeFile?.Rewrite(GeometryTransform, Metric, gcodeFileName);
         }
 
         /// <summary>
@@ -790,6 +795,11 @@ namespace Locator.Model
         {
             DXFFile.WriteGeometry(dxfFileName, Geometry.Select(g => g.BuildTransformed(GeometryTransform)).ToList(), Settings.Default.LocatorModuleInch);
         }
+
+        /// <summary>
+        /// The current machine's control works in millimetres (as a control does until set otherwise).
+        /// </summary>
+        private bool Metric => (CurrentMachine?.ControlSettings?.Units ?? GarviZo.Unit.UnitsType.Metric) == GarviZo.Unit.UnitsType.Metric;
 
         #endregion
 
