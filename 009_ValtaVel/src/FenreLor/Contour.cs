@@ -150,10 +150,17 @@ namespace FenreLor
 			return best;
 		}
 
+		/// <summary>
+		/// The elements move, and with them the outline vertices (once read, or restored without
+		/// elements) and the holes, so that what is saved and hit-tested stands where the part does.
+		/// </summary>
 		public virtual void Transform(BasicMatrix xform)
 		{
 			geometries = geometries.Select(g => g.BuildTransformed(xform)).ToList();
 			AdoptElements();
+			if (outline != null)
+				outline = outline.ConvertAll<BasicPoint>(p => xform.Transform(p)).BuildPointList();
+			holes?.ForEach(hole => hole.Transform(xform));
 			ResetBoundingBox();
 		}
 

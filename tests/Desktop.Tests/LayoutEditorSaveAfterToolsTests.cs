@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using FenreLor;
+using GarteLio;
+using GarviZo;
+using PririRen;
+using TelneVex;
+using ToolRegistry;
+using Xunit;
+
+namespace Desktop.Tests
+{
+    /// <summary>
+    /// A layout made in the editor, changed with the form's own tools and saved: the file keeps
+    /// where the tools put its slabs and parts.
+    /// </summary>
+    public class LayoutEditorSaveAfterToolsTests : OpenLayoutEditor
+    {
+        static NestContour Rectangle(NestContour contour, NestSlab slab, double x0, double y0, double x1, double y1)
+        {
+            contour.Geometries.AddRange(new IBasicGeometry[]
+            {
+                new BasicLine(new BasicPoint(x0, y0), new BasicPoint(x1, y0)),
+                new BasicLine(new BasicPoint(x1, y0), new BasicPoint(x1, y1)),
+                new BasicLine(new BasicPoint(x1, y1), new BasicPoint(x0, y1)),
+                new BasicLine(new BasicPoint(x0, y1), new BasicPoint(x0, y0)),
+            });
+            contour.Owner = slab;
+            slab.ContourList.Add(contour);
+            return contour;
+        }
+
+        static void Pick(AbstractPickHandler handler, PickList picks, object picked, double x, double y)
+        {
+            picks.AddPick(new Pick(picked, -1, new BasicPickVector(new BasicPoint(x, y, 10), new BasicPoint(x, y, 0)), 0) { worldPosition = new BasicPoint(x, y) });
+            handler.HandlePick(picks);
+        }
+
+        [Fact]
+        public void ASlabMovedAndAPartTurnedAfterASaveAreSavedWhereTheyNowStand()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "LayoutEditorSaveAfterToolsTests.nest");
+            NestSlab slab = new NestSlab { Guid = Guid.NewGuid() };
+            NestContour outline = Rectangle(new SlabNestContour(), slab, 0, 0, 3000, 1800);
+            NestContour part = Rectangle(new NestContour(), slab, 100, 100, 1100, 700);
+            form.Layout.slabs.Add(slab);
+            Assert.True(form.SaveLayout(file));
+
+            AbstractPickHandler move = form.PickHandlers.OfType<MoveSlabPickHandler>().Single();
+            PickToolRegistry.ActivateHandler(move);
+            var picks = new PickList();
+            Pick(move, picks, outline, 10, 10);
+            move.MouseMove(picks, null, new BasicVector(10, 20));
+            move.MouseUp(picks, null, false);
+            AbstractPickHandler turn = form.PickHandlers.OfType<RotateConterClockWisePickHandler>().Single();
+            PickToolRegistry.ActivateHandler(turn);
+            Pick(turn, picks, part, 150, 150);
+            Assert.True(form.SaveLayout(file));
+
+            Assert.True(form.OpenLayout(file));
+            File.Delete(file);
+            List<NestContour> back = Assert.Single(form.Layout.slabs).ContourList;
+            BoundingBox slabBox = new BoundingBox(back[0].points);
+            Assert.Equal(10, slabBox.MinX, 6);
+            Assert.Equal(20, slabBox.MinY, 6);
+            BoundingBox partBox = new BoundingBox(back[1].points);
+            Assert.Equal(300, partBox.MinX, 6);
+            Assert.Equal(-100, partBox.MinY, 6);
+            Assert.Equal(900, partBox.MaxY, 6);
+        }
+    }
+}
