@@ -14,7 +14,7 @@ namespace Desktop.Tests
 {
     /// <summary>
     /// A layout made in the editor, changed with the form's own tools and saved: the file keeps
-    /// where the tools put its slabs and parts.
+    /// where the tools put its slabs and parts, and a reopened part has its sides again.
     /// </summary>
     public class LayoutEditorSaveAfterToolsTests : OpenLayoutEditor
     {
@@ -69,6 +69,10 @@ namespace Desktop.Tests
             Assert.Equal(300, partBox.MinX, 6);
             Assert.Equal(-100, partBox.MinY, 6);
             Assert.Equal(900, partBox.MaxY, 6);
+            // the reopened part has its sides back, for the view and the tools
+            Assert.Equal(4, back[1].Geometries.Count);
+            Assert.Equal(300, back[1].WorkingBounds.MinX, 6);
+            Assert.Equal(900, back[1].WorkingBounds.MaxY, 6);
         }
     }
 }

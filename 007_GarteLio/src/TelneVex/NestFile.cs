@@ -309,6 +309,10 @@ namespace TelneVex
 				NestContour c = new NestContour();
 				using (Stream stream = source.GetFile(prefix + i + OutlineEntry).OpenRead())
 					c.points.AddRange((List<FenreLor.ContourPoint>)outlineSerializer.Deserialize(stream));
+				// the view shows and the tools edit the outline's sides, vertex to vertex (a repeated vertex makes none)
+				List<BasicPoint> vertices = c.points.Where((p, k) => p.DistanceFrom(c.points[(k + 1) % c.points.Count]) > 1e-9).Cast<BasicPoint>().ToList();
+				if (vertices.Count > 1)
+					c.Geometries = vertices.Select((p, k) => (PririRen.IBasicGeometry)new PririRen.BasicLine(p, vertices[(k + 1) % vertices.Count])).ToList();
 				if (names.Contains(prefix + i + GroupEntry))
 					RestoreGroup(ReadEntryBytes(source, prefix + i + GroupEntry), ref c);
 				if (names.Contains(prefix + i + TagEntry))
