@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using FenreLor;
 using GarteLio;
 using GarviZo;
@@ -73,6 +74,22 @@ namespace Desktop.Tests
             Assert.Equal(4, back[1].Geometries.Count);
             Assert.Equal(300, back[1].WorkingBounds.MinX, 6);
             Assert.Equal(900, back[1].WorkingBounds.MaxY, 6);
+        }
+
+        [Fact]
+        public void KeysFromTheHostTypeTheNoteTheNotesToolIsAdding()
+        {
+            NestSlab slab = new NestSlab { Guid = Guid.NewGuid() };
+            NestContour part = Rectangle(new NestContour(), slab, 100, 100, 1100, 700);
+            Assert.True(form.KeyCommand(Keys.N));
+            AbstractPickHandler notes = form.CurrentHandler;
+            var picks = new PickList();
+            Pick(notes, picks, part, 500, 500);
+            Pick(notes, picks, null, 600, 600);
+            foreach (Keys key in new[] { Keys.N, Keys.O, Keys.Enter })
+                Assert.True(form.KeyCommand(key));
+            Assert.Same(notes, form.CurrentHandler);
+            Assert.Equal("no", Assert.Single(part.GetNotes()).Text);
         }
     }
 }

@@ -226,8 +226,9 @@ namespace TelneVex
     public AbstractPickHandler CurrentHandler => PickToolRegistry.GetCurrentHandler();
 
     /// <summary>
-    /// A key from the host: Escape leaves the current tool; a handler's shortcut activates its tool.
-    /// Returns whether a command took the key.
+    /// A key from the host: Escape leaves the current tool; a key the current tool takes (a note's
+    /// text, O turning a part over; the tool reads Shift itself) goes to it; else a handler's
+    /// shortcut activates its tool. Returns whether a command took the key.
     /// </summary>
     public bool KeyCommand(Keys key)
     {
@@ -236,6 +237,8 @@ namespace TelneVex
         PickToolRegistry.DeactivateHandler(this.CurrentHandler);
         return true;
       }
+      if (this.CurrentHandler != null && this.CurrentHandler.ProcessKey(key & ~Keys.Shift, null, default(FenreLor.Pick)))
+        return true;
       AbstractPickHandler handler = this.pickHandlers.FirstOrDefault(h => h.Shortcut != Keys.None && h.Shortcut == key && h.AcceptShortcut(key & Keys.KeyCode, key & Keys.Modifiers));
       PMTool tool = handler == null ? null : PickToolRegistry.FindToolForHandler(handler);
       if (tool == null)
