@@ -66,14 +66,15 @@ namespace Desktop.Tests
             BoundingBox slabBox = new BoundingBox(back[0].points);
             Assert.Equal(10, slabBox.MinX, 6);
             Assert.Equal(20, slabBox.MinY, 6);
+            // the part on the slab went with it, then turned about its centre
             BoundingBox partBox = new BoundingBox(back[1].points);
-            Assert.Equal(300, partBox.MinX, 6);
-            Assert.Equal(-100, partBox.MinY, 6);
-            Assert.Equal(900, partBox.MaxY, 6);
+            Assert.Equal(310, partBox.MinX, 6);
+            Assert.Equal(-80, partBox.MinY, 6);
+            Assert.Equal(920, partBox.MaxY, 6);
             // the reopened part has its sides back, for the view and the tools
             Assert.Equal(4, back[1].Geometries.Count);
-            Assert.Equal(300, back[1].WorkingBounds.MinX, 6);
-            Assert.Equal(900, back[1].WorkingBounds.MaxY, 6);
+            Assert.Equal(310, back[1].WorkingBounds.MinX, 6);
+            Assert.Equal(920, back[1].WorkingBounds.MaxY, 6);
         }
 
         [Fact]

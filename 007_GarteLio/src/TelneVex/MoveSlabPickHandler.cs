@@ -53,13 +53,18 @@ namespace TelneVex
         public NestSlab GetDraggedSlab() => draggedSlab;
         public void SetDraggedSlab(NestSlab slab) { draggedSlab = slab; }
         /// <summary>
-        /// While dragging, the slab follows the mouse by the distance it moved.
+        /// While dragging, the slab follows the mouse by the distance it moved, with the contours
+        /// it holds (its outline and the remnants drawn on it).
         /// </summary>
         public override bool MouseMove(PickList pickList, D3DView obj, BasicVector deltaVector)
         {
             if (!isDragging || draggedContour == null)
                 return false;
-            draggedContour.Transform(BasicMatrix.MakeTranslation(deltaVector));
+            BasicMatrix move = BasicMatrix.MakeTranslation(deltaVector);
+            if (draggedSlab != null)
+                draggedSlab.ContourList.ForEach(contour => contour.Transform(move));
+            else
+                draggedContour.Transform(move);
             return true;
         }
         /// <summary>
