@@ -60,10 +60,6 @@ namespace GraphicsViews
             model_InputRequestPropertyChanged(sender, e);
         }
         /// <summary>
-        /// Old boxes are cleared first so that a rebuild does not leave the previous controls in
-        /// place.
-        /// </summary>
-        /// <summary>
         /// Every other change goes to the view's own handling.
         /// </summary>
         private void model_InputRequestPropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -71,6 +67,10 @@ namespace GraphicsViews
             base.model_PropertyChanged(sender, e);
         }
 
+        /// <summary>
+        /// Old boxes are cleared first so that a rebuild does not leave the previous controls in
+        /// place.
+        /// </summary>
         private void SetupInputBoxes()
         {
             // Clear previous controls.
