@@ -22,12 +22,15 @@ namespace Locator
         /// </summary>
         private readonly List<Texture> _textures = new List<Texture>();
 
+        private readonly Device d3d;
+
         ///<summary>Experimental perfomance: Do not call another overriden function in the constructor!
         ///<para/>Public properties (e.g. ImageWidth) should have valid values here, or in a descendant class.
         ///<para/>Private members may not be initialized.
         ///</summary>
         public LargeTexture2(Device d3ddevice)
         {
+            d3d = d3ddevice;
         }
 
         /// <summary>
@@ -55,17 +58,22 @@ namespace Locator
         {
         }
 
+        /// <summary>
+        /// The tile being made (currentTexture) gets its texture in its place of the list.
+        /// </summary>
         protected override void CreateTexture(EditableBitmap target)
         {
-
+            while (_textures.Count <= currentTexture)
+                _textures.Add(null);
+            _textures[currentTexture]?.Dispose();
+            _textures[currentTexture] = UploadTile(d3d, textureSize, target);
         }
 
         // Gets the texture which represents an area of the image based on its position.
         // Without using positions, this returns the entire texture.
         public Texture GetTexture(int index)
         {
-
-            return null;
+            return _textures[index];
         }
 
         // Renders an array of textures based on their index.
@@ -78,7 +86,7 @@ namespace Locator
         #region Object
         public override string ToString()
         {
-            return null;
+            return "(LargeTexture2 " + xCount + " x " + yCount + ")";
         }
         #endregion Object
 

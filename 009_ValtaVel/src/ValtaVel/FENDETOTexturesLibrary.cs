@@ -177,6 +177,38 @@ namespace ValtaVel
 
         public virtual void ModifyTexture(Imaging.EditableBitmap target) { }
 
+        /// <summary>
+        /// A mip-mapped texture of one tile: the tile is copied onto level 0 and the other levels
+        /// are generated from it.
+        /// </summary>
+        protected static Texture UploadTile(Device d3d, int textureSize, Imaging.EditableBitmap target)
+        {
+            Texture texture = new Texture(d3d, textureSize, textureSize, 0, Usage.AutoGenerateMipMap, Format.A8R8G8B8, Pool.Managed);
+
+            /******** Get the Desired Mip-Map level data to our texture *******/
+            // Get the Mip level 0
+            Surface s = texture.GetSurfaceLevel(0);
+            // The surface stays locked while its DC is taken and the bitmap is copied, and it
+            // is unlocked only after the DC has been released.
+            var dr = s.LockRectangle(LockFlags.None);
+            // Wrap an E-Bitmap writable pointer around it
+            IntPtr textureData = s.GetDC();
+            // The copy from target goes into a bitmap created from the surface's DC handle.
+            Imaging.EditableBitmap targetEBitmap = new Imaging.EditableBitmap((Bitmap)System.Drawing.Bitmap.FromHbitmap(textureData));
+            // copy our PNG texture onto Mip level 0
+            target.CopyTo(targetEBitmap);
+            s.ReleaseDC(textureData);
+
+            s.UnlockRectangle();
+
+            /******** Generate Mip Maps with a linear filter *******/
+            // Mip levels are rebuilt from level 0 once it is written, so minification samples the
+            // new content.
+            texture.AutoMipGenerationFilter = TextureFilter.Linear;
+            texture.GenerateMipSublevels();
+            return texture;
+        }
+
         #region Dispose Functions
         // Track whether Dispose has been called.
         private bool disposed;
@@ -374,29 +406,7 @@ namespace ValtaVel
                 d3dTexture = new Texture[xCount * yCount];
             }
             d3dTexture[currentTexture]?.Dispose();
-            d3dTexture[currentTexture] = new Texture(d3d, textureSize, textureSize, 0, Usage.AutoGenerateMipMap, Format.A8R8G8B8, Pool.Managed);
-
-            /******** Get the Desired Mip-Map level data to our texture *******/
-            // Get the Mip level 0
-            Surface s = d3dTexture[currentTexture].GetSurfaceLevel(0);
-            // The surface stays locked while its DC is taken and the bitmap is copied, and it
-            // is unlocked only after the DC has been released.
-            var dr = s.LockRectangle(LockFlags.None);
-            // Wrap an E-Bitmap writable pointer around it
-            IntPtr textureData = s.GetDC();
-            // The copy from target goes into a bitmap created from the surface's DC handle.
-            Imaging.EditableBitmap targetEBitmap = new Imaging.EditableBitmap((Bitmap)System.Drawing.Bitmap.FromHbitmap(textureData));
-            // copy our PNG texture onto Mip level 0
-            target.CopyTo(targetEBitmap);
-            s.ReleaseDC(textureData);
-
-            s.UnlockRectangle();
-
-            /******** Generate Mip Maps with a linear filter *******/
-            // Mip levels are rebuilt from level 0 once it is written, so minification samples the
-            // new content.
-            d3dTexture[currentTexture].AutoMipGenerationFilter = TextureFilter.Linear;
-            d3dTexture[currentTexture].GenerateMipSublevels();
+            d3dTexture[currentTexture] = UploadTile(d3d, textureSize, target);
             texturesInitiallized = Array.TrueForAll(d3dTexture, t => t != null);
         }
         #endregion // Create Textures Function
