@@ -107,18 +107,31 @@ namespace TelneVex
       GroupBox reservedAreasBox = new GroupBox { Text = "Reserved areas", Dock = DockStyle.Bottom, Height = 240, Visible = WpfSupport.WpfLoads };
       if (WpfSupport.WpfLoads)
         this.AddReservedAreaPanel(reservedAreasBox);
+      // The remnant panel is WinForms; the joint and movement panels, over the cut layout's joint, are WPF too.
+      Remnant remnantPanel = new Remnant { Dock = DockStyle.Fill };
+      remnantPanel.DeletePolyline += this.DeleteRemnants;
+      GroupBox remnantsBox = new GroupBox { Text = "Remnants", Dock = DockStyle.Bottom, Height = remnantPanel.Height + 20 };
+      remnantsBox.Controls.Add(remnantPanel);
+      GroupBox jointBox = new GroupBox { Text = "Joint", Dock = DockStyle.Bottom, Height = 60, Visible = WpfSupport.WpfLoads };
+      GroupBox movementBox = new GroupBox { Text = "Movement", Dock = DockStyle.Bottom, Height = 240, Visible = WpfSupport.WpfLoads };
       this.Context3DControl = new Context3DControl { Dock = DockStyle.Fill };
       // Sized before the splitter is placed, so the distance holds; docking then sizes it.
       this.split = new SplitContainer { Size = new System.Drawing.Size(800, 600), SplitterDistance = 200, FixedPanel = FixedPanel.Panel1, Dock = DockStyle.Fill };
       this.split.Panel1.Controls.Add(layersBox);
       this.split.Panel1.Controls.Add(notesBox);
       this.split.Panel1.Controls.Add(reservedAreasBox);
+      this.split.Panel1.Controls.Add(remnantsBox);
+      this.split.Panel1.Controls.Add(jointBox);
+      this.split.Panel1.Controls.Add(movementBox);
       this.split.Panel2.Controls.Add(this.Context3DControl);
 
       this.Controls.Add(this.split);
       this.Controls.Add(this.toolStrip);
       this.Controls.Add(this.productMenu);
       this.Controls.Add(this.statusStrip);
+      // The joint and movement panels read the form (its cut layout, settings and status line), so they come in once it stands.
+      if (WpfSupport.WpfLoads)
+        this.AddJointAndMovementPanels(jointBox, movementBox);
     }
 
     /// <summary>
@@ -128,6 +141,26 @@ namespace TelneVex
     private void AddReservedAreaPanel(Control host)
     {
       host.Controls.Add(new System.Windows.Forms.Integration.ElementHost { Dock = DockStyle.Fill, Child = new ReservedAreaProperties { Form = this } });
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void AddJointAndMovementPanels(Control jointHost, Control movementHost)
+    {
+      JointProperties joint = new JointProperties();
+      joint.SetJoint(this.cutLayout.Joint);
+      jointHost.Controls.Add(new System.Windows.Forms.Integration.ElementHost { Dock = DockStyle.Fill, Child = joint });
+      MovementPanelControl movement = new MovementPanelControl { Form = this, DataContext = new MovementPanelViewModel(this) };
+      movementHost.Controls.Add(new System.Windows.Forms.Integration.ElementHost { Dock = DockStyle.Fill, Child = movement });
+    }
+
+    /// <summary>
+    /// The remnant panel's delete: the remnants drawn on the panel's slabs go, each slab's own outline stays.
+    /// </summary>
+    private void DeleteRemnants()
+    {
+      foreach (NestSlab slab in LayoutOp.Remnants.shapeList.OfType<NestSlab>())
+        slab.ContourList.RemoveAll(contour => !contour.IsOuterContour);
+      this.Context3DControl.Invalidate(true);
     }
 
     /// <summary>

@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using GarteLio;
+using PelleVio;
+using TelneVex;
+using Xunit;
+
+namespace Desktop.Tests
+{
+    /// <summary>
+    /// The side panels the editor form hosts beside its notes: the remnant panel (WinForms) and the
+    /// joint and movement panels (WPF, only where WPF loads).
+    /// </summary>
+    public class LayoutEditorPanelHostTests : OpenLayoutEditor
+    {
+        static IEnumerable<Control> Descendants(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (Control grandchild in Descendants(child))
+                    yield return grandchild;
+            }
+        }
+
+        [Fact]
+        public void TheRemnantPanelOpensInTheFormAndItsDeleteDropsTheRemnantsButNotTheSlabOutline()
+        {
+            mainForm.Show();
+            Remnant panel = Descendants(form).OfType<Remnant>().Single();
+            Assert.True(panel.Visible);
+            GroupBox joint = Descendants(form).OfType<GroupBox>().Single(box => box.Text == "Joint");
+            GroupBox movement = Descendants(form).OfType<GroupBox>().Single(box => box.Text == "Movement");
+            Assert.Equal(WpfSupport.WpfLoads, joint.Visible);
+            Assert.Equal(WpfSupport.WpfLoads, movement.Controls.Count == 1);
+
+            var outline = new SlabNestContour(new List<FenreLor.ContourPoint> { new FenreLor.ContourPoint(0, 0), new FenreLor.ContourPoint(3000, 0) });
+            var slab = new NestSlab();
+            slab.ContourList.Add(outline);
+            slab.ContourList.Add(new NestContour());
+            LayoutOp.Remnants.shapeList.Add(slab);
+            try
+            {
+                ((Button)panel.Controls.Find("btnDeleteRemnants", true)[0]).PerformClick();
+                Assert.Equal(new List<NestContour> { outline }, slab.ContourList);
+            }
+            finally
+            {
+                LayoutOp.Remnants.shapeList.Remove(slab);
+            }
+        }
+    }
+}
