@@ -34,6 +34,8 @@ namespace Desktop.Tests
             GroupBox movement = Descendants(form).OfType<GroupBox>().Single(box => box.Text == "Movement");
             Assert.Equal(WpfSupport.WpfLoads, joint.Visible);
             Assert.Equal(WpfSupport.WpfLoads, movement.Controls.Count == 1);
+            // a key no tool takes goes on to the movement panel's hotkeys, which only stand where WPF loads
+            Assert.False(form.KeyCommand(Keys.Right));
 
             var outline = new SlabNestContour(new List<FenreLor.ContourPoint> { new FenreLor.ContourPoint(0, 0), new FenreLor.ContourPoint(3000, 0) });
             var slab = new NestSlab();

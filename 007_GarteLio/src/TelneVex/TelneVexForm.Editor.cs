@@ -34,6 +34,7 @@ namespace TelneVex
     private HardCopyManager hardCopyManager;
     private NestFile layout = new NestFile();
     private string layoutFilename;
+    private Action<Keys> movementHotkeys;
 
     public TelneVexForm()
     {
@@ -148,9 +149,11 @@ namespace TelneVex
     {
       JointProperties joint = new JointProperties();
       joint.SetJoint(this.cutLayout.Joint);
+      joint.OnJointChanged += changed => this.RequestUpdateboardState();
       jointHost.Controls.Add(new System.Windows.Forms.Integration.ElementHost { Dock = DockStyle.Fill, Child = joint });
       MovementPanelControl movement = new MovementPanelControl { Form = this, DataContext = new MovementPanelViewModel(this) };
       movementHost.Controls.Add(new System.Windows.Forms.Integration.ElementHost { Dock = DockStyle.Fill, Child = movement });
+      this.movementHotkeys = movement.ProcessHotkeys;
     }
 
     /// <summary>
@@ -259,8 +262,8 @@ namespace TelneVex
     public AbstractPickHandler CurrentHandler => PickToolRegistry.GetCurrentHandler();
 
     /// <summary>
-    /// A key from the host: Escape leaves the current tool; a handler's shortcut activates its tool.
-    /// Returns whether a command took the key.
+    /// A key from the host: Escape leaves the current tool; a handler's shortcut activates its tool;
+    /// another goes to the movement panel's hotkeys. Returns whether a command took the key.
     /// </summary>
     public bool KeyCommand(Keys key)
     {
@@ -272,7 +275,10 @@ namespace TelneVex
       AbstractPickHandler handler = this.pickHandlers.FirstOrDefault(h => h.Shortcut != Keys.None && h.Shortcut == key && h.AcceptShortcut(key & Keys.KeyCode, key & Keys.Modifiers));
       PMTool tool = handler == null ? null : PickToolRegistry.FindToolForHandler(handler);
       if (tool == null)
+      {
+        this.movementHotkeys?.Invoke(key);
         return false;
+      }
       this.ActivateTool(tool);
       return true;
     }
