@@ -9,7 +9,7 @@ using Xunit;
 namespace Desktop.Tests
 {
     /// <summary>
-    /// The side panels the editor form hosts beside its notes: the remnant panel (WinForms) and the
+    /// The side panels the editor form hosts in the column right of its 3D view: the remnant panel (WinForms) and the
     /// joint and movement panels (WPF, only where WPF loads).
     /// </summary>
     public class LayoutEditorPanelHostTests : OpenLayoutEditor

@@ -108,23 +108,26 @@ namespace TelneVex
       GroupBox reservedAreasBox = new GroupBox { Text = "Reserved areas", Dock = DockStyle.Bottom, Height = 240, Visible = WpfSupport.WpfLoads };
       if (WpfSupport.WpfLoads)
         this.AddReservedAreaPanel(reservedAreasBox);
-      // The remnant panel is WinForms; the joint and movement panels, over the cut layout's joint, are WPF too.
+      // Right of the 3D view, a scrolling column of the remnant panel (WinForms) and the joint and movement
+      // panels over the cut layout's joint (WPF too).
       Remnant remnantPanel = new Remnant { Dock = DockStyle.Fill };
       remnantPanel.DeletePolyline += this.DeleteRemnants;
-      GroupBox remnantsBox = new GroupBox { Text = "Remnants", Dock = DockStyle.Bottom, Height = remnantPanel.Height + 20 };
+      GroupBox remnantsBox = new GroupBox { Text = "Remnants", Dock = DockStyle.Top, Height = remnantPanel.Height + 20 };
       remnantsBox.Controls.Add(remnantPanel);
-      GroupBox jointBox = new GroupBox { Text = "Joint", Dock = DockStyle.Bottom, Height = 60, Visible = WpfSupport.WpfLoads };
-      GroupBox movementBox = new GroupBox { Text = "Movement", Dock = DockStyle.Bottom, Height = 240, Visible = WpfSupport.WpfLoads };
+      GroupBox jointBox = new GroupBox { Text = "Joint", Dock = DockStyle.Top, Height = 60, Visible = WpfSupport.WpfLoads };
+      GroupBox movementBox = new GroupBox { Text = "Movement", Dock = DockStyle.Top, Height = 400, Visible = WpfSupport.WpfLoads };
+      Panel panelColumn = new Panel { Dock = DockStyle.Right, Width = remnantPanel.Width + 30, AutoScroll = true };
+      panelColumn.Controls.Add(movementBox);
+      panelColumn.Controls.Add(jointBox);
+      panelColumn.Controls.Add(remnantsBox);
       this.Context3DControl = new Context3DControl { Dock = DockStyle.Fill };
       // Sized before the splitter is placed, so the distance holds; docking then sizes it.
       this.split = new SplitContainer { Size = new System.Drawing.Size(800, 600), SplitterDistance = 200, FixedPanel = FixedPanel.Panel1, Dock = DockStyle.Fill };
       this.split.Panel1.Controls.Add(layersBox);
       this.split.Panel1.Controls.Add(notesBox);
       this.split.Panel1.Controls.Add(reservedAreasBox);
-      this.split.Panel1.Controls.Add(remnantsBox);
-      this.split.Panel1.Controls.Add(jointBox);
-      this.split.Panel1.Controls.Add(movementBox);
       this.split.Panel2.Controls.Add(this.Context3DControl);
+      this.split.Panel2.Controls.Add(panelColumn);
 
       this.Controls.Add(this.split);
       this.Controls.Add(this.toolStrip);
