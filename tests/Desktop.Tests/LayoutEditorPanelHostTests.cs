@@ -52,5 +52,17 @@ namespace Desktop.Tests
                 LayoutOp.Remnants.shapeList.Remove(slab);
             }
         }
+
+        [Fact]
+        public void TheMovementPanelFollowsItsNestsCollisionsUntilDisposed()
+        {
+            var panel = new MovementPanelViewModel(form);
+            form.Nest.CollisionState = CollisionLevel.Cut;
+            Assert.Equal(CollisionLevel.Cut, panel.CollisionFlag);
+
+            panel.Dispose();
+            form.Nest.CollisionState = CollisionLevel.Slab;
+            Assert.Equal(CollisionLevel.Cut, panel.CollisionFlag);
+        }
     }
 }

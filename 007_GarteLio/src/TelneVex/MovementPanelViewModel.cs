@@ -159,6 +159,13 @@ namespace TelneVex
 
             // When no background colour has been saved, the dark viewport colour is used.
             PlacementDefinitionLoader.AppBackground = movementSettings.PreviewBackgroundColor ?? ViewportBackgroundColors.ViewportDark;
+
+            // The panel follows its nest until it is disposed: its collision state, and a gnomon change
+            // re-checks the lock commands and redraws.
+            // Nest_PropertyChanged2 (save on every nest change) stays unhooked: nothing sets inUpdate, so
+            // it would copy the nest's offsets over the panel's own on each change.
+            Nest.PropertyChanged += Nest_PropertyChanged;
+            Nest.PropertyChanged += OnCollisionChange;
         }
 
         /// <summary>
@@ -1628,6 +1635,10 @@ namespace TelneVex
 
         protected virtual void Dispose(bool disposing)
         {
+            if (!disposing)
+                return;
+            Nest.PropertyChanged -= Nest_PropertyChanged;
+            Nest.PropertyChanged -= OnCollisionChange;
         }
 
         public void Dispose()
