@@ -34,6 +34,7 @@ namespace TelneVex
     private HardCopyManager hardCopyManager;
     private NestFile layout = new NestFile();
     private string layoutFilename;
+    private Action<Keys> movementHotkeys;
 
     public TelneVexForm()
     {
@@ -107,6 +108,18 @@ namespace TelneVex
       GroupBox reservedAreasBox = new GroupBox { Text = "Reserved areas", Dock = DockStyle.Bottom, Height = 240, Visible = WpfSupport.WpfLoads };
       if (WpfSupport.WpfLoads)
         this.AddReservedAreaPanel(reservedAreasBox);
+      // Right of the 3D view, a scrolling column of the remnant panel (WinForms) and the joint and movement
+      // panels over the cut layout's joint (WPF too).
+      Remnant remnantPanel = new Remnant { Dock = DockStyle.Fill };
+      remnantPanel.DeletePolyline += this.DeleteRemnants;
+      GroupBox remnantsBox = new GroupBox { Text = "Remnants", Dock = DockStyle.Top, Height = remnantPanel.Height + 20 };
+      remnantsBox.Controls.Add(remnantPanel);
+      GroupBox jointBox = new GroupBox { Text = "Joint", Dock = DockStyle.Top, Height = 60, Visible = WpfSupport.WpfLoads };
+      GroupBox movementBox = new GroupBox { Text = "Movement", Dock = DockStyle.Top, Height = 400, Visible = WpfSupport.WpfLoads };
+      Panel panelColumn = new Panel { Dock = DockStyle.Right, Width = remnantPanel.Width + 30, AutoScroll = true };
+      panelColumn.Controls.Add(movementBox);
+      panelColumn.Controls.Add(jointBox);
+      panelColumn.Controls.Add(remnantsBox);
       this.Context3DControl = new Context3DControl { Dock = DockStyle.Fill };
       // Sized before the splitter is placed, so the distance holds; docking then sizes it.
       this.split = new SplitContainer { Size = new System.Drawing.Size(800, 600), SplitterDistance = 200, FixedPanel = FixedPanel.Panel1, Dock = DockStyle.Fill };
@@ -114,11 +127,15 @@ namespace TelneVex
       this.split.Panel1.Controls.Add(notesBox);
       this.split.Panel1.Controls.Add(reservedAreasBox);
       this.split.Panel2.Controls.Add(this.Context3DControl);
+      this.split.Panel2.Controls.Add(panelColumn);
 
       this.Controls.Add(this.split);
       this.Controls.Add(this.toolStrip);
       this.Controls.Add(this.productMenu);
       this.Controls.Add(this.statusStrip);
+      // The joint and movement panels read the form (its cut layout, settings and status line), so they come in once it stands.
+      if (WpfSupport.WpfLoads)
+        this.AddJointAndMovementPanels(jointBox, movementBox);
     }
 
     /// <summary>
@@ -128,6 +145,28 @@ namespace TelneVex
     private void AddReservedAreaPanel(Control host)
     {
       host.Controls.Add(new System.Windows.Forms.Integration.ElementHost { Dock = DockStyle.Fill, Child = new ReservedAreaProperties { Form = this } });
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void AddJointAndMovementPanels(Control jointHost, Control movementHost)
+    {
+      JointProperties joint = new JointProperties();
+      joint.SetJoint(this.cutLayout.Joint);
+      joint.OnJointChanged += changed => this.RequestUpdateboardState();
+      jointHost.Controls.Add(new System.Windows.Forms.Integration.ElementHost { Dock = DockStyle.Fill, Child = joint });
+      MovementPanelControl movement = new MovementPanelControl { Form = this, DataContext = new MovementPanelViewModel(this) };
+      movementHost.Controls.Add(new System.Windows.Forms.Integration.ElementHost { Dock = DockStyle.Fill, Child = movement });
+      this.movementHotkeys = movement.ProcessHotkeys;
+    }
+
+    /// <summary>
+    /// The remnant panel's delete: the remnants drawn on the panel's slabs go, each slab's own outline stays.
+    /// </summary>
+    private void DeleteRemnants()
+    {
+      foreach (NestSlab slab in LayoutOp.Remnants.shapeList.OfType<NestSlab>())
+        slab.ContourList.RemoveAll(contour => !contour.IsOuterContour);
+      this.Context3DControl.Invalidate(true);
     }
 
     /// <summary>
@@ -228,7 +267,8 @@ namespace TelneVex
     /// <summary>
     /// A key from the host: Escape leaves the current tool; a key the current tool takes (a note's
     /// text, O turning a part over; the tool reads Shift itself) goes to it; else a handler's
-    /// shortcut activates its tool. Returns whether a command took the key.
+    /// shortcut activates its tool; another goes to the movement panel's hotkeys. Returns whether
+    /// a command took the key.
     /// </summary>
     public bool KeyCommand(Keys key)
     {
@@ -242,7 +282,10 @@ namespace TelneVex
       AbstractPickHandler handler = this.pickHandlers.FirstOrDefault(h => h.Shortcut != Keys.None && h.Shortcut == key && h.AcceptShortcut(key & Keys.KeyCode, key & Keys.Modifiers));
       PMTool tool = handler == null ? null : PickToolRegistry.FindToolForHandler(handler);
       if (tool == null)
+      {
+        this.movementHotkeys?.Invoke(key);
         return false;
+      }
       this.ActivateTool(tool);
       return true;
     }
