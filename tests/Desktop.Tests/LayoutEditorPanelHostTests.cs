@@ -28,12 +28,17 @@ namespace Desktop.Tests
         public void TheRemnantPanelOpensInTheFormAndItsDeleteDropsTheRemnantsButNotTheSlabOutline()
         {
             mainForm.Show();
-            Remnant panel = Descendants(form).OfType<Remnant>().Single();
-            Assert.True(panel.Visible);
-            GroupBox joint = Descendants(form).OfType<GroupBox>().Single(box => box.Text == "Joint");
+            GroupBox remnants = Descendants(form).OfType<GroupBox>().Single(box => box.Text == "Remnants");
             GroupBox movement = Descendants(form).OfType<GroupBox>().Single(box => box.Text == "Movement");
-            Assert.Equal(WpfSupport.WpfLoads, joint.Visible);
+            // the column stands only where WPF loads (the remnant panel's unit boxes carry a WPF part)
+            Assert.Equal(WpfSupport.WpfLoads, remnants.Parent.Visible);
             Assert.Equal(WpfSupport.WpfLoads, movement.Controls.Count == 1);
+            var host = new Form();
+            var box = new GroupBox { Dock = DockStyle.Fill };
+            host.Controls.Add(box);
+            form.AddRemnantPanel(box);
+            host.Show();
+            Remnant panel = box.Controls.OfType<Remnant>().Single();
             // a key no tool takes goes on to the movement panel's hotkeys, which only stand where WPF loads
             Assert.False(form.KeyCommand(Keys.Right));
 
@@ -50,6 +55,7 @@ namespace Desktop.Tests
             finally
             {
                 LayoutOp.Remnants.shapeList.Remove(slab);
+                host.Dispose();
             }
         }
 

@@ -108,15 +108,14 @@ namespace TelneVex
       GroupBox reservedAreasBox = new GroupBox { Text = "Reserved areas", Dock = DockStyle.Bottom, Height = 240, Visible = WpfSupport.WpfLoads };
       if (WpfSupport.WpfLoads)
         this.AddReservedAreaPanel(reservedAreasBox);
-      // Right of the 3D view, a scrolling column of the remnant panel (WinForms) and the joint and movement
-      // panels over the cut layout's joint (WPF too).
-      Remnant remnantPanel = new Remnant { Dock = DockStyle.Fill };
-      remnantPanel.DeletePolyline += this.DeleteRemnants;
-      GroupBox remnantsBox = new GroupBox { Text = "Remnants", Dock = DockStyle.Top, Height = remnantPanel.Height + 20 };
-      remnantsBox.Controls.Add(remnantPanel);
-      GroupBox jointBox = new GroupBox { Text = "Joint", Dock = DockStyle.Top, Height = 60, Visible = WpfSupport.WpfLoads };
-      GroupBox movementBox = new GroupBox { Text = "Movement", Dock = DockStyle.Top, Height = 400, Visible = WpfSupport.WpfLoads };
-      Panel panelColumn = new Panel { Dock = DockStyle.Right, Width = remnantPanel.Width + 30, AutoScroll = true };
+      // Right of the 3D view, a scrolling column of the remnant panel (WinForms, whose unit boxes carry a WPF part)
+      // and the joint and movement panels over the cut layout's joint (WPF): it stands only where WPF loads.
+      GroupBox remnantsBox = new GroupBox { Text = "Remnants", Dock = DockStyle.Top, Height = 472 };
+      if (WpfSupport.WpfLoads)
+        this.AddRemnantPanel(remnantsBox);
+      GroupBox jointBox = new GroupBox { Text = "Joint", Dock = DockStyle.Top, Height = 60 };
+      GroupBox movementBox = new GroupBox { Text = "Movement", Dock = DockStyle.Top, Height = 400 };
+      Panel panelColumn = new Panel { Dock = DockStyle.Right, Width = 251, AutoScroll = true, Visible = WpfSupport.WpfLoads };
       panelColumn.Controls.Add(movementBox);
       panelColumn.Controls.Add(jointBox);
       panelColumn.Controls.Add(remnantsBox);
@@ -157,6 +156,16 @@ namespace TelneVex
       MovementPanelControl movement = new MovementPanelControl { Form = this, DataContext = new MovementPanelViewModel(this) };
       movementHost.Controls.Add(new System.Windows.Forms.Integration.ElementHost { Dock = DockStyle.Fill, Child = movement });
       this.movementHotkeys = movement.ProcessHotkeys;
+    }
+
+    /// <summary>
+    /// The remnant panel fills its box; its delete goes to DeleteRemnants.
+    /// </summary>
+    internal void AddRemnantPanel(GroupBox remnantsBox)
+    {
+      Remnant remnantPanel = new Remnant { Dock = DockStyle.Fill };
+      remnantPanel.DeletePolyline += this.DeleteRemnants;
+      remnantsBox.Controls.Add(remnantPanel);
     }
 
     /// <summary>
