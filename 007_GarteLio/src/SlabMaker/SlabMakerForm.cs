@@ -26,7 +26,8 @@ namespace SlabMaker {
 		private readonly SaveSlabsToLayout saveSlabsToLayout;
 		private readonly TraceToolsDialog traceTools = new TraceToolsDialog();
 		private readonly PictureBox picture = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom, BackColor = Color.White };
-		private readonly List<Slab> slabs = new List<Slab>();
+		// Made with the first slab: the slab type carries a WPF thumbnail, which Mono cannot load.
+		private List<Slab> slabs;
 		private FENDETOCameraServiceController camera;
 
 		public SlabMakerForm(SaveSlabsToLayout layoutSaver) {
@@ -53,9 +54,9 @@ namespace SlabMaker {
 		/// <summary>
 		/// The slabs made here, the last one shown and edited.
 		/// </summary>
-		public IList<Slab> Slabs => slabs.AsReadOnly();
+		public IList<Slab> Slabs => (slabs ?? new List<Slab>()).AsReadOnly();
 
-		public Slab CurrentSlab => slabs.Count == 0 ? null : slabs[slabs.Count - 1];
+		public Slab CurrentSlab => slabs == null || slabs.Count == 0 ? null : slabs[slabs.Count - 1];
 
 		/// <summary>
 		/// A photo (a bitmap file or the camera's) is calibrated; a standard picture is already
@@ -104,7 +105,7 @@ namespace SlabMaker {
 				return null;
 			}
 
-			slabs.Add(slab);
+			(slabs ?? (slabs = new List<Slab>())).Add(slab);
 			if (PelleVio.WpfSupport.WpfLoads)
 				AskThickness(slab);
 			ShowSlab();
