@@ -1,5 +1,8 @@
+using FenreLor;
 using GarteLio;
+using GarviZo;
 using PelleVio;
+using PririRen;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -8,6 +11,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using ToolRegistry;
+using ValtaVel;
 using Accelerators = TelneVex.Resources.accelerators;
 using TelneVexResources = ObtaNor.TelneVex.Properties.Resources;
 
@@ -34,6 +38,8 @@ namespace TelneVex
     private HardCopyManager hardCopyManager;
     private NestFile layout = new NestFile();
     private string layoutFilename;
+    private PickList picks = new PickList();
+    private BasicPoint lastMousePoint;
 
     public TelneVexForm()
     {
@@ -224,6 +230,66 @@ namespace TelneVex
     /// The current pick handler, or null.
     /// </summary>
     public AbstractPickHandler CurrentHandler => PickToolRegistry.GetCurrentHandler();
+
+    /// <summary>
+    /// The view's mouse goes to the current tool: a left press picks what lies under the cursor,
+    /// a move hands the tool how far the mouse went on the layout, and a release ends what the
+    /// tool was doing (such as a drag).
+    /// </summary>
+    private void JoinViewToTools(D3DView view)
+    {
+      if (view == null)
+        return;
+      view.MouseButtonDown += (sender, e) =>
+      {
+        this.lastMousePoint = view.GetWorldCoordinate(new BasicPoint(e.X, e.Y));
+        if (e.Button == MouseButtons.Left && this.CurrentHandler != null && this.lastMousePoint != null)
+          this.CurrentHandler.HandlePick(this.PickAt(view, this.lastMousePoint));
+      };
+      view.OnMouseMoved += (sender, e) =>
+      {
+        BasicPoint point = view.GetWorldCoordinate(new BasicPoint(e.X, e.Y));
+        if (this.CurrentHandler != null && this.lastMousePoint != null && point != null && this.CurrentHandler.MouseMove(this.picks, view, point - this.lastMousePoint))
+          view.Invalidate();
+        this.lastMousePoint = point;
+      };
+      view.MouseButtonUp += (sender, e) =>
+      {
+        if (this.CurrentHandler != null && this.CurrentHandler.MouseUp(this.picks, view, e.Button == MouseButtons.Right))
+          view.Invalidate();
+      };
+    }
+
+    /// <summary>
+    /// Adds the pick at a layout point to the form's picks: the element of the layout's contours
+    /// nearest the point, within the pick tolerance (a point inside a contour is on it; of contours
+    /// as near, the later one, a part over its slab, wins), at its parameter there, with its contour
+    /// as the picked object (for the tools that take a contour). The picks'
+    /// owner becomes the contour list of the picked contour's slab, which a tool that removes what
+    /// was picked removes it from. Away from every contour the pick holds only the point.
+    /// </summary>
+    private PickList PickAt(D3DView view, BasicPoint point)
+    {
+      BasicPickVector ray = new BasicPickVector(point, point + view.GetPickLine().Direction);
+      double limit = PublicSettings.CurrentPickTolerance * this.CurrentHandler.PickToleranceMultiplier;
+      Pick pick = new Pick(ray) { worldPosition = point };
+      foreach (NestSlab slab in this.layout.slabs)
+      {
+        foreach (NestContour contour in slab.ContourList)
+        {
+          IBasicGeometry entity = contour.PickEntity(ray, false, out double distance);
+          bool inside = contour.Contains(point);
+          if (entity == null || (!inside && distance > limit))
+            continue;
+          limit = inside ? 0 : distance;
+          BasicPoint at = point;
+          pick = new Pick(entity, entity.GetParameter(ref at, true), null, ray, 0) { unknownObject = contour, worldPosition = point };
+          this.picks.Owner = slab.ContourList;
+        }
+      }
+      this.picks.AddPick(pick);
+      return this.picks;
+    }
 
     /// <summary>
     /// A key from the host: Escape leaves the current tool; a key the current tool takes (a note's

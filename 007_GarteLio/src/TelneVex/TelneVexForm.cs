@@ -28,10 +28,16 @@ namespace TelneVex
       this.progressBar.Visible = percent < 100;
     }
 
+    private Context3DControl context3DControl;
+
     /// <summary>
-    /// The control that hosts the editor's 3D view.
+    /// The control that hosts the editor's 3D view; its view's mouse goes to the current tool.
     /// </summary>
-    public Context3DControl Context3DControl { get; set; }
+    public Context3DControl Context3DControl
+    {
+      get { return this.context3DControl; }
+      set { this.context3DControl = value; this.JoinViewToTools(value?.D3DView); }
+    }
 
     private struct HitItem
     {

@@ -1,0 +1,72 @@
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using CounterTools;
+using GarteLio;
+using GarviZo;
+using PririRen;
+using TelneVex;
+using ToolRegistry;
+using ValtaVel;
+using Xunit;
+
+namespace Desktop.Tests
+{
+    /// <summary>
+    /// The editor's view hands the mouse to the current tool: a press picks the part of the layout
+    /// under the cursor, and the tool changes the layout.
+    /// </summary>
+    public class LayoutEditorViewPickTests : OpenLayoutEditor
+    {
+        class HandDrivenView : D3DView
+        {
+            public void Down(PointF p) { OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, (int)p.X, (int)p.Y, 0)); }
+            public void Move(PointF p, MouseButtons b) { OnMouseMove(new MouseEventArgs(b, 0, (int)p.X, (int)p.Y, 0)); }
+            public void Up(PointF p) { OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, (int)p.X, (int)p.Y, 0)); }
+        }
+
+        static NestContour Rectangle(NestContour contour, NestSlab slab, double x0, double y0, double x1, double y1)
+        {
+            contour.Geometries.AddRange(new IBasicGeometry[]
+            {
+                new BasicLine(new BasicPoint(x0, y0), new BasicPoint(x1, y0)),
+                new BasicLine(new BasicPoint(x1, y0), new BasicPoint(x1, y1)),
+                new BasicLine(new BasicPoint(x1, y1), new BasicPoint(x0, y1)),
+                new BasicLine(new BasicPoint(x0, y1), new BasicPoint(x0, y0)),
+            });
+            slab.ContourList.Add(contour);
+            return contour;
+        }
+
+        [Fact]
+        public void APressOnAPartDeletesItWithTheCounterToolAndADragOnTheSlabMovesIt()
+        {
+            HandDrivenView view = new HandDrivenView { Size = new Size(400, 300) };
+            form.Context3DControl = new Context3DControl { D3DView = view, Dock = DockStyle.Fill };
+            form.Context3DControl.Controls.Add(view);
+            form.Controls.Add(form.Context3DControl);
+            NestSlab slab = new NestSlab();
+            NestContour outline = Rectangle(new SlabNestContour(), slab, 0, 0, 3000, 1800);
+            NestContour part = Rectangle(new NestContour(), slab, 100, 100, 1100, 700);
+            form.Layout.slabs.Add(slab);
+            view.FitNestView(new BoundingBox(0, 0, 3000, 1800));
+
+            PickToolRegistry.ActivateHandler(form.PickHandlers.OfType<CounterPickHandler>().Single());
+            PointF overPart = view.GetScreenCoordinate(new BasicPoint(600, 400));
+            view.Down(overPart);
+            view.Up(overPart);
+            Assert.Same(outline, Assert.Single(slab.ContourList));
+
+            PickToolRegistry.ActivateHandler(form.PickHandlers.OfType<MoveSlabPickHandler>().Single());
+            PointF from = System.Drawing.Point.Round(view.GetScreenCoordinate(new BasicPoint(1500, 900)));
+            PointF to = new PointF(from.X + 20, from.Y);
+            view.Down(from);
+            view.Move(to, MouseButtons.Left);
+            view.Up(to);
+            BasicVector moved = view.GetWorldCoordinate(new BasicPoint(to.X, to.Y)) - view.GetWorldCoordinate(new BasicPoint(from.X, from.Y));
+            Assert.True(moved.x > 0);
+            Assert.Equal(moved.x, outline.WorkingBounds.MinX, 6);
+            Assert.Equal(0, outline.WorkingBounds.MinY, 6);
+        }
+    }
+}
