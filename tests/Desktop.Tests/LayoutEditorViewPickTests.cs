@@ -38,18 +38,24 @@ namespace Desktop.Tests
             return contour;
         }
 
-        [Fact]
-        public void APressOnAPartDeletesItWithTheCounterToolAndADragOnTheSlabMovesIt()
+        HandDrivenView ViewOf(NestSlab slab)
         {
             HandDrivenView view = new HandDrivenView { Size = new Size(400, 300) };
             form.Context3DControl = new Context3DControl { D3DView = view, Dock = DockStyle.Fill };
             form.Context3DControl.Controls.Add(view);
             form.Controls.Add(form.Context3DControl);
+            form.Layout.slabs.Add(slab);
+            view.FitNestView(new BoundingBox(0, 0, 3000, 1800));
+            return view;
+        }
+
+        [Fact]
+        public void APressOnAPartDeletesItWithTheCounterToolAndADragOnTheSlabMovesIt()
+        {
             NestSlab slab = new NestSlab();
             NestContour outline = Rectangle(new SlabNestContour(), slab, 0, 0, 3000, 1800);
             NestContour part = Rectangle(new NestContour(), slab, 100, 100, 1100, 700);
-            form.Layout.slabs.Add(slab);
-            view.FitNestView(new BoundingBox(0, 0, 3000, 1800));
+            HandDrivenView view = ViewOf(slab);
 
             PickToolRegistry.ActivateHandler(form.PickHandlers.OfType<CounterPickHandler>().Single());
             PointF overPart = view.GetScreenCoordinate(new BasicPoint(600, 400));
@@ -67,6 +73,28 @@ namespace Desktop.Tests
             Assert.True(moved.x > 0);
             Assert.Equal(moved.x, outline.WorkingBounds.MinX, 6);
             Assert.Equal(0, outline.WorkingBounds.MinY, 6);
+        }
+
+        [Fact]
+        public void APickLeftByAnotherToolIsDroppedBeforeTheNextToolPicks()
+        {
+            NestSlab slab = new NestSlab();
+            Rectangle(new SlabNestContour(), slab, 0, 0, 3000, 1800);
+            NestContour first = Rectangle(new NestContour(), slab, 100, 100, 1100, 700);
+            NestContour second = Rectangle(new NestContour(), slab, 1500, 100, 2500, 700);
+            HandDrivenView view = ViewOf(slab);
+
+            // the parallel tool takes one edge of the first part and waits for the second edge
+            PickToolRegistry.ActivateHandler(form.PickHandlers.OfType<ParallelTool.ParallelPickHandler>().Single());
+            PointF onFirst = view.GetScreenCoordinate(new BasicPoint(600, 110));
+            view.Down(onFirst);
+            view.Up(onFirst);
+            PickToolRegistry.ActivateHandler(form.PickHandlers.OfType<CounterPickHandler>().Single());
+            PointF onSecond = view.GetScreenCoordinate(new BasicPoint(2000, 400));
+            view.Down(onSecond);
+            view.Up(onSecond);
+            Assert.Same(first, slab.ContourList[1]);
+            Assert.Equal(2, slab.ContourList.Count);
         }
     }
 }

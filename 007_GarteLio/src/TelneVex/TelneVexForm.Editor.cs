@@ -39,6 +39,7 @@ namespace TelneVex
     private NestFile layout = new NestFile();
     private string layoutFilename;
     private PickList picks = new PickList();
+    private AbstractPickHandler picksHandler;
     private BasicPoint lastMousePoint;
 
     public TelneVexForm()
@@ -232,9 +233,9 @@ namespace TelneVex
     public AbstractPickHandler CurrentHandler => PickToolRegistry.GetCurrentHandler();
 
     /// <summary>
-    /// The view's mouse goes to the current tool: a left press picks what lies under the cursor,
-    /// a move hands the tool how far the mouse went on the layout, and a release ends what the
-    /// tool was doing (such as a drag).
+    /// The view's mouse goes to the current tool: a left press picks what lies under the cursor
+    /// (picks left from another tool are dropped first), a move hands the tool how far the mouse
+    /// went on the layout, and a release ends what the tool was doing (such as a drag).
     /// </summary>
     private void JoinViewToTools(D3DView view)
     {
@@ -243,8 +244,12 @@ namespace TelneVex
       view.MouseButtonDown += (sender, e) =>
       {
         this.lastMousePoint = view.GetWorldCoordinate(new BasicPoint(e.X, e.Y));
-        if (e.Button == MouseButtons.Left && this.CurrentHandler != null && this.lastMousePoint != null)
-          this.CurrentHandler.HandlePick(this.PickAt(view, this.lastMousePoint));
+        if (e.Button != MouseButtons.Left || this.CurrentHandler == null || this.lastMousePoint == null)
+          return;
+        if (this.picksHandler != this.CurrentHandler)
+          this.picks.Clear();
+        this.picksHandler = this.CurrentHandler;
+        this.CurrentHandler.HandlePick(this.PickAt(view, this.lastMousePoint));
       };
       view.OnMouseMoved += (sender, e) =>
       {
@@ -303,7 +308,7 @@ namespace TelneVex
         PickToolRegistry.DeactivateHandler(this.CurrentHandler);
         return true;
       }
-      if (this.CurrentHandler != null && this.CurrentHandler.ProcessKey(key & ~Keys.Shift, null, default(FenreLor.Pick)))
+      if (this.CurrentHandler != null && this.CurrentHandler.ProcessKey(key & ~Keys.Shift, this.picks, default(FenreLor.Pick)))
         return true;
       AbstractPickHandler handler = this.pickHandlers.FirstOrDefault(h => h.Shortcut != Keys.None && h.Shortcut == key && h.AcceptShortcut(key & Keys.KeyCode, key & Keys.Modifiers));
       PMTool tool = handler == null ? null : PickToolRegistry.FindToolForHandler(handler);
