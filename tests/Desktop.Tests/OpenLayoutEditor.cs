@@ -17,6 +17,10 @@ namespace Desktop.Tests
 
         protected OpenLayoutEditor()
         {
+            // the pick-tool registry is process-wide: handlers another test left there go first
+            var stale = new System.Collections.Generic.List<AbstractPickHandler>();
+            ToolRegistry.PickToolRegistry.CollectHandlers(null, ref stale);
+            stale.ForEach(ToolRegistry.PickToolRegistry.RemoveHandler);
             MainForm.Hasp = new Security();
             mainForm = new MainForm();
             mainForm.OpenProduct(new TelneVexCreator());
