@@ -129,9 +129,7 @@ namespace SSAdmin.ViewModel
 				if (proc.ProcedureID == 0)
 					Database.TriggeredProcedures.InsertOnSubmit(proc);
 			}
-			// Any stored procedure whose ID matches no row in TableActions is deleted, including
-			// procedures of every other table, not only the selected one.
-			var missingProcedures = Database.TriggeredProcedures.Where(IsProcedureVisible).ToList();
+			var missingProcedures = Database.GetTriggeredProceduresForTable(SelectedTable).Where(IsProcedureVisible).ToList();
 			foreach (var procedure in missingProcedures)
 				Database.TriggeredProcedures.DeleteOnSubmit(procedure);
 

@@ -186,12 +186,12 @@ namespace SSAdmin.ViewModel
         }
 
         /// <summary>
-        /// The id argument is not used; the new row starts with default values.
+        /// The id argument is not used; the new row starts with its own keys and default values.
         /// </summary>
         void CreateCompanyInternal(int id)
         {
             //create default record in database
-            CompanyAddress CompanyAddress = new CompanyAddress();
+            CompanyAddress CompanyAddress = new CompanyAddress { CompanyAddressID = System.Guid.NewGuid(), ContactInfo = new ContactInfo { ContactInfoID = System.Guid.NewGuid() } };
 
             db.CompanyAddresses.InsertOnSubmit(CompanyAddress);
 
