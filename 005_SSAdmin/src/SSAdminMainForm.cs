@@ -9,8 +9,7 @@ namespace SSAdmin
 	/// <summary>
 	/// The administration program's main window: one tab per administration screen. The tabs that
 	/// work on the database of the current connection are added by AddDatabaseTabs
-	/// (SSAdminMainForm.Database.cs), the roles tab's view filter type button by AddViewTypeButton
-	/// (SSAdminMainForm.ViewType.cs). The WPF screens are created when their tab is first opened.
+	/// (SSAdminMainForm.Database.cs). The WPF screens are created when their tab is first opened.
 	/// </summary>
 	public partial class SSAdminMainForm : Form
 	{
@@ -25,12 +24,9 @@ namespace SSAdmin
 		{
 			this.InitializeComponent();
 			this.AddDatabaseTabs();
-			this.AddViewTypeButton();
 		}
 
 		partial void AddDatabaseTabs();
-
-		partial void AddViewTypeButton();
 
 		partial void OpenDatabaseTab(TabPage page);
 

@@ -37,32 +37,6 @@ namespace Desktop.Tests
             }
         }
 
-        [Fact]
-        public void TheRolesTabsViewFilterTypeButtonOpensTheViewTypeForm()
-        {
-            using (SSAdminMainForm form = new SSAdminMainForm())
-            using (Timer timer = new Timer { Interval = 10 })
-            {
-                form.Show();
-                TabControl tabs = form.Controls.OfType<TabControl>().Single();
-                tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(page => page.Text == "Roles and Permissions");
-                Application.DoEvents();
-                string[] choices = null;
-                timer.Tick += (sender, e) =>
-                {
-                    ViewTypeForm dialog = Application.OpenForms.OfType<ViewTypeForm>().SingleOrDefault();
-                    if (dialog == null)
-                        return;
-                    timer.Stop();
-                    choices = Descendants(dialog).OfType<RadioButton>().Select(radio => radio.Text).ToArray();
-                    dialog.Close();
-                };
-                timer.Start();
-                Descendants(tabs.SelectedTab).OfType<Button>().Single(button => button.Text == "View Filter Type...").PerformClick();
-                Assert.Equal(new[] { "System", "Gallevan", "Public" }, choices);
-            }
-        }
-
         private static IEnumerable<Control> Descendants(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
