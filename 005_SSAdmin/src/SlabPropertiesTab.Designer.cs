@@ -54,6 +54,7 @@ namespace SSAdmin
 				this.PopulateDefinitionTree();
 			}
 			this.SetControlsEnabled();
+			this.butCancel.Enabled = (this.butSave.Enabled = false);
 		}
 
 		/// <summary>

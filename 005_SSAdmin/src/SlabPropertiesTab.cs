@@ -107,9 +107,6 @@ namespace SSAdmin
 			this.grpFilterOptions.Visible = (this.ActiveDefinition != null && ((int)this.ActiveDefinition.Type == 145 || (int)this.ActiveDefinition.Type == 104 || (int)this.ActiveDefinition.Type == 103 || (int)this.ActiveDefinition.Type == 125));
 			this.txtHelpText.Visible = (this.ActiveDefinition != null);
 			this.udMaxLength.Visible = (this.ActiveDefinition != null && (int)this.ActiveDefinition.Type == 103);
-			// Save and Cancel start disabled and are only enabled again elsewhere once there is
-			// something to commit or discard.
-			this.butCancel.Enabled = (this.butSave.Enabled = false);
 		}
 
 		private void DefinitionSet_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -565,15 +562,22 @@ namespace SSAdmin
 
 		private void MoveNodeUpAndReorder(TreeNode node)
 		{
-			// The tree node moves first and the model's Ordinal follows, so the tree position and
-			// the Ordinal change together by one step.
+			// The tree node moves first and the ordinals of it and its siblings follow their places.
 			this.MoveNodeUp(node);
-			if (node.Tag is SlabtributeDef)
+			this.ReorderSiblings(node);
+		}
+
+		private void ReorderSiblings(TreeNode node)
+		{
+			foreach (TreeNode sibling in (node.Parent == null) ? node.TreeView.Nodes : node.Parent.Nodes)
 			{
-				((SlabtributeDef)node.Tag).Ordinal -= 1;
-				return;
+				if (sibling.Tag is SlabtributeDef)
+				{
+					((SlabtributeDef)sibling.Tag).Ordinal = sibling.Index;
+					continue;
+				}
+				((SlabtributeChoice)sibling.Tag).Ordinal = sibling.Index;
 			}
-			((SlabtributeChoice)node.Tag).Ordinal -= 1;
 		}
 
 		private void MoveNodeDown(TreeNode node)
@@ -592,12 +596,7 @@ namespace SSAdmin
 		private void MoveNodeDownAndReorder(TreeNode node)
 		{
 			this.MoveNodeDown(node);
-			if (node.Tag is SlabtributeDef)
-			{
-				((SlabtributeDef)node.Tag).Ordinal += 1;
-				return;
-			}
-			((SlabtributeChoice)node.Tag).Ordinal += 1;
+			this.ReorderSiblings(node);
 		}
 
 		/// <summary>
@@ -659,7 +658,7 @@ namespace SSAdmin
 			{
 				return;
 			}
-			SlabtributeDef copy = new SlabtributeDef(source.Name + "_copy", source.OimUse, source.ReadOnly, true) { Heading = source.Heading + " copy", Type = source.Type, Ordinal = source.Ordinal + 1, NumericUnit = source.NumericUnit, NumericType = source.NumericType, ComputedDef = source.ComputedDef };
+			SlabtributeDef copy = new SlabtributeDef(source.Name + "_copy", source.OimUse, source.ReadOnly, true) { Heading = source.Heading + " copy", Type = source.Type, Ordinal = source.Ordinal + 1, NumericUnit = source.NumericUnit, NumericType = source.NumericType, NumericUnitString = source.NumericUnitString, MetricsUnitString = source.MetricsUnitString, ComputedDef = source.ComputedDef };
 			copy.Data = SlabtributeDefinitionSet.ConvertToData(copy);
 			copy.Choices = (source.Choices ?? new List<SlabtributeChoice>()).Select(choice => new SlabtributeChoice(Guid.NewGuid(), choice.Choice, choice.Ordinal, copy) { DefaultHeading = choice.Heading }).ToList();
 			this.DefinitionSet.BuildSlabtributeChoices(copy, null);
@@ -667,6 +666,7 @@ namespace SSAdmin
 			this.DefinitionEntries.Insert(index, copy);
 			TreeNode node = new TreeNode(copy.Heading) { Tag = copy };
 			this.treeDefinitions.Nodes.Insert(this.treeDefinitions.SelectedNode.Index + 1, node);
+			this.ReorderSiblings(node);
 			this.treeDefinitions.SelectedNode = node;
 			this.butCancel.Enabled = (this.butSave.Enabled = true);
 		}

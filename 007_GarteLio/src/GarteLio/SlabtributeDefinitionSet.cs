@@ -346,7 +346,7 @@ public partial class SlabtributeDefinitionSet
         foreach (SlabtributeDef definition in SlabtributeDefinitions)
         {
             List<GallevanDatabase.SlabtributeChoice> own = rows.Where(row => row.SlabtributeDefinitionUID == definition.UniqueID).ToList();
-            Dictionary<Guid, SlabtributeChoice> choices = own.ToDictionary(row => row.SlabtributeChoiceID, row => new SlabtributeChoice(row.SlabtributeChoiceID, row.Choice, row.Ordinal ?? -1, definition));
+            Dictionary<Guid, SlabtributeChoice> choices = own.ToDictionary(row => row.SlabtributeChoiceID, row => new SlabtributeChoice(row.SlabtributeChoiceID, row.Choice, row.Ordinal ?? -1, definition) { DefaultHeading = row.Choice });
             foreach (GallevanDatabase.SlabtributeChoice row in own.Where(row => row.ParentChoiceUID != null && choices.ContainsKey(row.ParentChoiceUID.Value)))
             {
                 SlabtributeChoice parent = choices[row.ParentChoiceUID!.Value];
@@ -388,6 +388,8 @@ public partial class SlabtributeDefinitionSet
         target.ReadOnly = source.ReadOnly;
         target.Custom = source.Custom;
         target.Ordinal = (short)source.Ordinal;
+        target.NumericUnits = source.NumericUnitString;
+        target.NumericType = source.MetricsUnitString;
         target.Computed = source.ComputedDef;
     }
 
@@ -395,11 +397,11 @@ public partial class SlabtributeDefinitionSet
     private void SaveDefinition(GallevanDBDataContext database, SlabtributeDef source, SlabtributeDefinition target)
     {
         CopyToDefinition(source, target);
-        SaveChoices(database, source, source.Choices ?? new List<SlabtributeChoice>());
+        SaveChoices(database, source, target, source.Choices ?? new List<SlabtributeChoice>());
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private void SaveChoices(GallevanDBDataContext database, SlabtributeDef definition, IEnumerable<SlabtributeChoice> choices)
+    private void SaveChoices(GallevanDBDataContext database, SlabtributeDef definition, SlabtributeDefinition target, IEnumerable<SlabtributeChoice> choices)
     {
         List<GallevanDatabase.SlabtributeChoice> stored = database.SlabtributeChoices.Where(row => row.SlabtributeDefinitionUID == definition.UniqueID).ToList();
         foreach (SlabtributeChoice choice in choices)
@@ -410,6 +412,7 @@ public partial class SlabtributeDefinitionSet
                 row = new GallevanDatabase.SlabtributeChoice { SlabtributeChoiceID = choice.UniqueID, SlabtributeDefinitionUID = definition.UniqueID };
                 database.SlabtributeChoices.InsertOnSubmit(row);
             }
+            row.SlabtributeDefinition = target;
             row.Choice = choice.Choice;
             row.Ordinal = choice.Ordinal;
             row.ParentChoiceUID = choice.ParentChoice?.UniqueID;

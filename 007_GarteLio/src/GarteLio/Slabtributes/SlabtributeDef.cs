@@ -243,7 +243,7 @@ namespace GarteLio.Slabtributes {
 
         /// <summary>
         /// The unit's text where NumericUnit is Unsupported, and the measurement's where
-        /// NumericType is Unknown.
+        /// NumericType is Unknown; a stored definition's NumericUnits and NumericType.
         /// </summary>
         public string NumericUnitString { get; set; }
 
@@ -608,10 +608,13 @@ namespace GarteLio.Slabtributes {
         /// </summary>
         public SlabtributeDef(GallevanDatabase.SlabtributeDefinition definition) : this(definition.Name, definition.Internal, definition.ReadOnly, definition.Custom) {
             UniqueID = definition.DefinitionID;
-            Type = definition.FieldType;
+            Heading = definition.DisplayName;
+            Type = Enum.TryParse(definition.Type, out FieldTypes type) ? type : FieldTypes.Unknown;
             Ordinal = definition.Ordinal;
             NumericUnit = definition.NumericUnit;
             NumericType = definition.MeasurementType;
+            NumericUnitString = definition.NumericUnits;
+            MetricsUnitString = definition.NumericType;
             ComputedDef = definition.Computed;
         }
 
