@@ -1,20 +1,14 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Data.Common;
-using System.Data.Linq;
-using System.Data.Linq.Mapping;
-using System.Data.SqlClient;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using GarteLio;
 using GarteLio.Slabtributes;
 using SSAdmin;
 using Xunit;
-using Context = ServiceContracts.GallevanDBDataContext;
 using Row = GarteLio.GallevanDatabase.SlabtributeDefinition;
 using ChoiceRow = GarteLio.GallevanDatabase.SlabtributeChoice;
 
@@ -26,77 +20,6 @@ namespace Desktop.Tests
     /// </summary>
     public class SSAdminStoredSlabPropertiesTests
     {
-        class Made : DbConnection
-        {
-            public readonly List<object> Rows = new List<object>();
-            public readonly List<DbCommand> Sent = new List<DbCommand>();
-            public Context Db;
-            public override string ConnectionString { get; set; } = "Data Source=made";
-            public override string Database => "GallevanMDF";
-            public override string DataSource => "made";
-            public override string ServerVersion => "10.00";
-            public override ConnectionState State => ConnectionState.Open;
-            public override void ChangeDatabase(string name) { }
-            public override void Open() { }
-            public override void Close() { }
-            protected override DbTransaction BeginDbTransaction(IsolationLevel level) => new Transaction { Made = this };
-            protected override DbCommand CreateDbCommand() => new Command { Made = this };
-
-            public Made(params object[] rows)
-            {
-                Rows.AddRange(rows);
-                Db = (Context)FormatterServices.GetUninitializedObject(typeof(Context));
-                typeof(DataContext).GetField("objectTrackingEnabled", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Db, true);
-                typeof(DataContext).GetField("deferredLoadingEnabled", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Db, true);
-                typeof(DataContext).GetMethod("Init", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Db, new object[] { this, typeof(Context).GetField("mappingSource", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null) });
-            }
-
-            /// <summary>
-            /// The made rows of the table a query reads, in the order of its columns; one
-            /// "WHERE [t0].[column] = @p0" is kept to.
-            /// </summary>
-            public DataTable Answer(DbCommand command)
-            {
-                MetaType type = Db.Mapping.GetTables().Single(table => command.CommandText.Contains("FROM [dbo].[" + table.TableName.Substring(4) + "]")).RowType;
-                List<MetaDataMember> columns = type.PersistentDataMembers.Where(member => !member.IsAssociation).ToList();
-                var answer = new DataTable();
-                columns.ForEach(column => answer.Columns.Add(column.MappedName, Nullable.GetUnderlyingType(column.Type) ?? column.Type));
-                Match where = Regex.Match(command.CommandText, @"WHERE \[t0\]\.\[(\w+)\] = @p0");
-                foreach (object row in Rows.Where(row => row.GetType() == type.Type && (!where.Success || Equals(columns.Single(column => column.MappedName == where.Groups[1].Value).MemberAccessor.GetBoxedValue(row), command.Parameters[0].Value))))
-                    answer.Rows.Add(columns.Select(column => column.MemberAccessor.GetBoxedValue(row) ?? DBNull.Value).ToArray());
-                return answer;
-            }
-        }
-
-        class Transaction : DbTransaction
-        {
-            public Made Made;
-            protected override DbConnection DbConnection => Made;
-            public override IsolationLevel IsolationLevel => IsolationLevel.ReadCommitted;
-            public override void Commit() { }
-            public override void Rollback() { }
-        }
-
-        class Command : DbCommand
-        {
-            readonly SqlCommand parameters = new SqlCommand();
-            public Made Made;
-            public override string CommandText { get; set; }
-            public override int CommandTimeout { get; set; }
-            public override CommandType CommandType { get; set; }
-            public override bool DesignTimeVisible { get; set; }
-            public override UpdateRowSource UpdatedRowSource { get; set; }
-            protected override DbConnection DbConnection { get => Made; set => Made = (Made)value; }
-            protected override DbParameterCollection DbParameterCollection => parameters.Parameters;
-            protected override DbTransaction DbTransaction { get; set; }
-            public override void Cancel() { }
-            public override void Prepare() { }
-            protected override DbParameter CreateDbParameter() => new SqlParameter();
-            public override object ExecuteScalar() => null;
-            public override int ExecuteNonQuery() { Made.Sent.Add(this); return 1; }
-            protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) => Made.Answer(this).CreateDataReader();
-        }
-
         static readonly Guid Colour = Guid.NewGuid();
 
         static Row Definition(string name, string type, string units = "varchar", string numericType = "string") => new Row { DefinitionID = name == "Colour" ? Colour : Guid.NewGuid(), Name = name, Type = type, Custom = true, NumericUnits = units, NumericType = numericType };
@@ -109,7 +32,7 @@ namespace Desktop.Tests
         /// The tab over the made rows, as the main form opens it; dialogs it opens are closed and
         /// their captions kept.
         /// </summary>
-        static void Run(Made made, Action<SlabPropertiesTab> act, List<string> shown = null)
+        static void Run(MadeConnection made, Action<SlabPropertiesTab> act, List<string> shown = null)
         {
             NWDatabase.Database = made.Db;
             using (var timer = new Timer { Interval = 200 })
@@ -129,7 +52,7 @@ namespace Desktop.Tests
         public void AStoredDefinitionAndItsChoicesShowTheirNamesAndTheDefinitionOpensInEdit()
         {
             var shown = new List<string>();
-            Run(new Made(Definition("Colour", "Choice"), Choice("Red", 0), Choice("Blue", 1)), tab =>
+            Run(new MadeConnection(Definition("Colour", "Choice"), Choice("Red", 0), Choice("Blue", 1)), tab =>
             {
                 Assert.Equal("Colour", Field<TreeView>(tab, "treeDefinitions").Nodes[0].Text);
                 Assert.Equal(new[] { "Red", "Blue" }, Field<TreeView>(tab, "treeChoices").Nodes.Cast<TreeNode>().Select(node => node.Text));
@@ -141,7 +64,7 @@ namespace Desktop.Tests
         [Fact]
         public void AStoredDefinitionKeepsItsTypeAndASaveWithoutChangesSendsNothing()
         {
-            var made = new Made(Definition("Colour", "Choice"));
+            var made = new MadeConnection(Definition("Colour", "Choice"));
             Run(made, tab =>
             {
                 Assert.Equal(Slabtribute.FieldTypes.Choice, tab.DefinitionSet.definitions.Single().Type);
@@ -153,7 +76,7 @@ namespace Desktop.Tests
         [Fact]
         public void ANewChoiceBesideAStoredOneIsInsertedOnSave()
         {
-            var made = new Made(Definition("Colour", "Choice"), Choice("Red", 0));
+            var made = new MadeConnection(Definition("Colour", "Choice"), Choice("Red", 0));
             Run(made, tab =>
             {
                 Field<TextBox>(tab, "txtCode").Text = "Green";
@@ -168,7 +91,7 @@ namespace Desktop.Tests
         [Fact]
         public void ACopyIsInsertedWithItsSourcesUnitsAndType()
         {
-            var made = new Made(Definition("Thickness", "Numeric", "mm", "decimal"));
+            var made = new MadeConnection(Definition("Thickness", "Numeric", "mm", "decimal"));
             Run(made, tab =>
             {
                 Field<Button>(tab, "butDefinitionDuplicate").PerformClick();
