@@ -52,7 +52,8 @@ namespace Gallevan
             this.Controls.Add(this.status);
             this.AddProduct(new TelneVexCreator());
             this.AddProduct(new SlabMakerCreator(SaveSlabsToLayout));
-            // These two host WPF pages, which Mono cannot load; there they have no button.
+            // These host WPF pages (the machine configuration opens the WPF-hosting preferences),
+            // which Mono cannot load; there they have no button.
             if (WindowsHelper.WpfLoads)
             {
                 this.AddWpfProducts();
@@ -95,6 +96,7 @@ namespace Gallevan
         {
             this.AddProduct(new CalibrateCreator());
             this.AddProduct(new InventoryReceiverCreator());
+            this.AddProduct(new MachineConfigFactory());
         }
 
         private void AddProduct(IProductCreator creator)

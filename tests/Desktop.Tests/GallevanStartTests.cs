@@ -20,6 +20,8 @@ namespace Desktop.Tests
             {
                 Assert.IsType<TelneVexCreator>(mainForm.Products[0]);
                 Assert.IsType<SlabMakerCreator>(mainForm.Products[1]);
+                // the preferences' button stands with the WPF-hosting products, where WPF loads
+                Assert.Equal(WindowsHelper.WpfLoads, mainForm.Products.OfType<MachineConfigFactory>().Any());
                 ProductButton[] buttons = mainForm.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<ProductButton>().ToArray();
                 Assert.Equal(new[] { "TelneVex", "Slab Maker" }, buttons.Select(button => button.Text).Take(2));
                 Assert.All(buttons, button => Assert.False(button.Enabled));
