@@ -98,7 +98,7 @@ public class SlabsController : ControllerBase
             Ranking = request.RankingTerms is { Count: > 0 }
                 ? new SearchRanking(
                     request.RankingTerms,
-                    request.RankingFields ?? new List<string> { "InventoryID", "Name", "Material" })
+                    request.RankingFields is { Count: > 0 } ? request.RankingFields : new List<string> { "InventoryID", "Name", "Material" })
                 : null
         };
 

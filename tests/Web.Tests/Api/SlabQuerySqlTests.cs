@@ -56,6 +56,16 @@ public class SlabQuerySqlTests
     }
 
     [Fact]
+    public async Task Ranking_terms_without_ranking_fields_rank_on_the_default_fields()
+    {
+        var service = DispatchProxy.Create<ISlabService, QueryCapture>();
+        await new SlabsController(service).Query(JsonSerializer.Deserialize<SlabQueryRequest>("""{"rankingTerms":["A-1"]}""", JsonSerializerOptions.Web)!);
+        Assert.StartsWith(
+            "SELECT * FROM [dbo].[Slabs] ORDER BY CASE WHEN [InventoryID] IN (@r0) OR [Name] IN (@r0) OR [Material] IN (@r0) THEN 0 ELSE 1 END OFFSET",
+            Builder.BuildSelect("dbo.Slabs", query: ((QueryCapture)(object)service).Query).Sql);
+    }
+
+    [Fact]
     public void Paging_without_sort_orders_by_slab_and_views_are_checked()
     {
         Assert.Equal(
