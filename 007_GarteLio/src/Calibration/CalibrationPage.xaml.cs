@@ -568,7 +568,12 @@ namespace Calibration
         private async void BOKRun_Click()
         {
             if (null == calibrationModel.Image)
+            {
+                // nothing to calibrate: Auto Calibrate's busy state and help line end here
+                busyIndicator.IsBusy = false;
+                UpdateMessage();
                 return;
+            }
             busyIndicator.IsBusy = true;
             await calibrationModel.CalibrateAsync();
             busyIndicator.IsBusy = false;
