@@ -57,7 +57,7 @@ namespace Desktop.Tests
                 TelneVexForm form = OpenEditor(mainForm, creator);
                 form.Layout.slabs.Add(new NestSlab());
                 form.Layout.slabs.Add(new NestSlab());
-                form.Layout.notes.Add(new GartelioNote { Text = "Seam here" });
+                form.Layout.notes.Add(new GartelioNote { Text = "Seam here", TextAnchor = new GarviZo.BasicPoint(0, 250), LeaderAnchor = new GarviZo.BasicPoint(40, 30) });
                 form.Layout.properties["Customer"] = "Rossi";
                 form.Layout.DXFPath = "job1/counters.dxf";
                 form.Layout.SawParameters = new SawParameters("Blade", 350, 3.2, 5);
@@ -66,7 +66,10 @@ namespace Desktop.Tests
 
                 TelneVexForm reopened = Assert.IsType<TelneVexForm>(creator.RestoreModelState(file, mainForm, MainForm.Hasp));
                 Assert.Equal(2, reopened.Layout.slabs.Count);
-                Assert.Equal("Seam here", Assert.Single(reopened.Layout.notes).Text);
+                GartelioNote note = Assert.Single(reopened.Layout.notes);
+                Assert.Equal("Seam here", note.Text);
+                Assert.Equal(250, note.TextAnchor.Y);
+                Assert.Equal(40, note.LeaderAnchor.X);
                 Assert.Equal("Rossi", reopened.Layout.properties["Customer"]);
                 Assert.Equal("job1/counters.dxf", reopened.Layout.DXFPath);
                 Assert.Equal(new SawParameters("Blade", 350, 3.2, 5), reopened.Layout.SawParameters);

@@ -47,10 +47,18 @@ namespace ObveRex
 		#region Serialization
 
 		[XmlElement("LeaderAnchor")]
-		public GarviZo.BasicPointSerialized oldLeaderAnchor { get; set; }
+		public GarviZo.BasicPointSerialized oldLeaderAnchor
+		{
+			get { return new GarviZo.BasicPointSerialized(this.LeaderAnchor ?? BasicPoint.Origin); }
+			set { this.LeaderAnchor = value.P; }
+		}
 
         [XmlElement("TextAnchor")]
-		public GarviZo.BasicPointSerialized oldTextAnchor { get; set; }
+		public GarviZo.BasicPointSerialized oldTextAnchor
+		{
+			get { return new GarviZo.BasicPointSerialized(this.TextAnchor ?? BasicPoint.Origin); }
+			set { this.TextAnchor = value.P; }
+		}
 
 
         [XmlIgnore]
