@@ -34,6 +34,7 @@ namespace Desktop.Tests
                 new BasicLine(new BasicPoint(x1, y1), new BasicPoint(x0, y1)),
                 new BasicLine(new BasicPoint(x0, y1), new BasicPoint(x0, y0)),
             });
+            contour.Owner = slab;
             slab.ContourList.Add(contour);
             return contour;
         }
@@ -95,6 +96,65 @@ namespace Desktop.Tests
             view.Up(onSecond);
             Assert.Same(first, slab.ContourList[1]);
             Assert.Equal(2, slab.ContourList.Count);
+        }
+
+        [Fact]
+        public void APressJustOffAPartsEdgeGivesTheToolThePartAndOneOnTheSlabLeavesItsOutline()
+        {
+            NestSlab slab = new NestSlab();
+            NestContour outline = Rectangle(new SlabNestContour(), slab, 0, 0, 3000, 1800);
+            Rectangle(new NestContour(), slab, 100, 100, 1100, 700);
+            HandDrivenView view = ViewOf(slab);
+
+            PickToolRegistry.ActivateHandler(form.PickHandlers.OfType<CounterPickHandler>().Single());
+            PointF edge = view.GetScreenCoordinate(new BasicPoint(600, 100));
+            // the pixel under the part's lower edge, on the slab
+            PointF offEdge = new PointF(edge.X, (float)System.Math.Floor(edge.Y) + 1);
+            Assert.True(view.GetWorldCoordinate(new BasicPoint(offEdge.X, offEdge.Y)).y < 100);
+            view.Down(offEdge);
+            view.Up(offEdge);
+            Assert.Same(outline, Assert.Single(slab.ContourList));
+            PointF onSlab = view.GetScreenCoordinate(new BasicPoint(2000, 1200));
+            view.Down(onSlab);
+            view.Up(onSlab);
+            Assert.Same(outline, Assert.Single(slab.ContourList));
+        }
+
+        [Fact]
+        public void APressOnAPlacedReservedAreaSelectsItWithTheSelectTool()
+        {
+            NestSlab slab = new NestSlab();
+            Rectangle(new SlabNestContour(), slab, 0, 0, 3000, 1800);
+            HandDrivenView view = ViewOf(slab);
+            ReservedArea area = new ReservedArea(new BasicPoint(2000, 1000), new BasicPoint(2400, 1300));
+            form.generatedReservedAreas.Add(area);
+
+            SelectReservedAreaPickHandler select = form.PickHandlers.OfType<SelectReservedAreaPickHandler>().Single();
+            PickToolRegistry.ActivateHandler(select);
+            PointF inArea = view.GetScreenCoordinate(new BasicPoint(2200, 1150));
+            view.Down(inArea);
+            view.Up(inArea);
+            Assert.Same(area, select.SelectedReservedArea);
+        }
+
+        [Fact]
+        public void WithNoToolADragOnASlabMovesItWithItsParts()
+        {
+            NestSlab slab = new NestSlab();
+            NestContour outline = Rectangle(new SlabNestContour(), slab, 0, 0, 3000, 1800);
+            NestContour part = Rectangle(new NestContour(), slab, 100, 100, 1100, 700);
+            HandDrivenView view = ViewOf(slab);
+
+            Assert.Null(form.CurrentHandler);
+            PointF from = System.Drawing.Point.Round(view.GetScreenCoordinate(new BasicPoint(1500, 900)));
+            PointF to = new PointF(from.X + 20, from.Y);
+            view.Down(from);
+            view.Move(to, MouseButtons.Left);
+            view.Up(to);
+            double moved = view.GetWorldCoordinate(new BasicPoint(to.X, to.Y)).x - view.GetWorldCoordinate(new BasicPoint(from.X, from.Y)).x;
+            Assert.True(moved > 0);
+            Assert.Equal(moved, outline.WorkingBounds.MinX, 6);
+            Assert.Equal(100 + moved, part.WorkingBounds.MinX, 6);
         }
     }
 }

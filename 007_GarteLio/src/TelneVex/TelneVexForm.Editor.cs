@@ -41,6 +41,7 @@ namespace TelneVex
     private Action<Keys> movementHotkeys;
     private PickList picks = new PickList();
     private AbstractPickHandler picksHandler;
+    private AbstractPickHandler[] toollessHandlers;
     private BasicPoint lastMousePoint;
 
     public TelneVexForm()
@@ -225,8 +226,9 @@ namespace TelneVex
       this.AddCounterHandlerTools(keys, edgeTools, counterTools);
       PickToolRegistry.CollectHandlers(this, ref this.pickHandlers);
       // The handlers that work without a tool of their own: moving slabs, picking material and
-      // the plain pointer.
-      foreach (AbstractPickHandler handler in new AbstractPickHandler[] { new MoveSlabPickHandler(), new MaterialSelection.SelectMaterialPickHandler(), new TelneVexHandler.TelneVexPickHandler() })
+      // the plain pointer; with no tool current, a press in the view goes to the first that takes what it picks.
+      this.toollessHandlers = new AbstractPickHandler[] { new MoveSlabPickHandler(), new MaterialSelection.SelectMaterialPickHandler(), new TelneVexHandler.TelneVexPickHandler() };
+      foreach (AbstractPickHandler handler in this.toollessHandlers)
       {
         handler.PMForm = this;
         this.pickHandlers.Add(handler);
@@ -281,9 +283,11 @@ namespace TelneVex
     public AbstractPickHandler CurrentHandler => PickToolRegistry.GetCurrentHandler();
 
     /// <summary>
-    /// The view's mouse goes to the current tool: a left press picks what lies under the cursor
-    /// (picks left from another tool are dropped first), a move hands the tool how far the mouse
-    /// went on the layout, and a release ends what the tool was doing (such as a drag).
+    /// The view's mouse goes to the current tool, or with none to the first handler without a tool
+    /// of its own whose first step takes the pick (a slab or a part takes up the slab to drag; the
+    /// plain pointer takes the rest): a left press picks what lies under the cursor (picks left
+    /// from another tool are dropped first), a move hands the tool how far the mouse went on the
+    /// layout, and a release ends what the tool was doing (such as a drag).
     /// </summary>
     private void JoinViewToTools(D3DView view)
     {
@@ -292,39 +296,45 @@ namespace TelneVex
       view.MouseButtonDown += (sender, e) =>
       {
         this.lastMousePoint = view.GetWorldCoordinate(new BasicPoint(e.X, e.Y));
-        if (e.Button != MouseButtons.Left || this.CurrentHandler == null || this.lastMousePoint == null)
+        if (e.Button != MouseButtons.Left || this.lastMousePoint == null)
           return;
-        if (this.picksHandler != this.CurrentHandler)
+        AbstractPickHandler handler = this.CurrentHandler ?? this.toollessHandlers.First(h => { Pick pick = this.PickAt(view, this.lastMousePoint, h); return h.CheckPickConstraints(ref pick, 0); });
+        if (this.picksHandler != handler)
           this.picks.Clear();
-        this.picksHandler = this.CurrentHandler;
-        this.CurrentHandler.HandlePick(this.PickAt(view, this.lastMousePoint));
+        this.picksHandler = handler;
+        this.picks.AddPick(this.PickAt(view, this.lastMousePoint, handler));
+        handler.HandlePick(this.picks);
       };
       view.OnMouseMoved += (sender, e) =>
       {
         BasicPoint point = view.GetWorldCoordinate(new BasicPoint(e.X, e.Y));
-        if (this.CurrentHandler != null && this.lastMousePoint != null && point != null && this.CurrentHandler.MouseMove(this.picks, view, point - this.lastMousePoint))
+        AbstractPickHandler handler = this.CurrentHandler ?? this.picksHandler;
+        if (handler != null && this.lastMousePoint != null && point != null && handler.MouseMove(this.picks, view, point - this.lastMousePoint))
           view.Invalidate();
         this.lastMousePoint = point;
       };
       view.MouseButtonUp += (sender, e) =>
       {
-        if (this.CurrentHandler != null && this.CurrentHandler.MouseUp(this.picks, view, e.Button == MouseButtons.Right))
+        AbstractPickHandler handler = this.CurrentHandler ?? this.picksHandler;
+        if (handler != null && handler.MouseUp(this.picks, view, e.Button == MouseButtons.Right))
           view.Invalidate();
       };
     }
 
     /// <summary>
-    /// Adds the pick at a layout point to the form's picks: the element of the layout's contours
-    /// nearest the point, within the pick tolerance (a point inside a contour is on it; of contours
-    /// as near, the later one, a part over its slab, wins), at its parameter there, with its contour
-    /// as the picked object (for the tools that take a contour). The picks'
-    /// owner becomes the contour list of the picked contour's slab, which a tool that removes what
-    /// was picked removes it from. Away from every contour the pick holds only the point.
+    /// The pick at a layout point for a tool: the element of the layout's contours nearest the
+    /// point within the pick tolerance (never less than the pixel under the cursor; a point inside
+    /// a contour is on it; of contours as near, the later one, a part over its slab, wins), at its
+    /// parameter there, with its contour as the picked object (for the tools that take a contour);
+    /// over them, the geometry the tool makes pickable (the select tool's reserved areas) that
+    /// holds the point, as the picked object. The picks' owner becomes the contour list of the
+    /// picked part's slab, which a tool that removes what was picked removes it from; a slab's own
+    /// outline is in no such list. Away from every contour the pick holds only the point.
     /// </summary>
-    private PickList PickAt(D3DView view, BasicPoint point)
+    private Pick PickAt(D3DView view, BasicPoint point, AbstractPickHandler handler)
     {
       BasicPickVector ray = new BasicPickVector(point, point + view.GetPickLine().Direction);
-      double limit = PublicSettings.CurrentPickTolerance * this.CurrentHandler.PickToleranceMultiplier;
+      double limit = Math.Max(PublicSettings.CurrentPickTolerance, view.GetPixelSize()) * handler.PickToleranceMultiplier;
       Pick pick = new Pick(ray) { worldPosition = point };
       foreach (NestSlab slab in this.layout.slabs)
       {
@@ -334,14 +344,21 @@ namespace TelneVex
           bool inside = contour.Contains(point);
           if (entity == null || (!inside && distance > limit))
             continue;
-          limit = inside ? 0 : distance;
+          limit = Math.Min(limit, distance);
           BasicPoint at = point;
           pick = new Pick(entity, entity.GetParameter(ref at, true), null, ray, 0) { unknownObject = contour, worldPosition = point };
-          this.picks.Owner = slab.ContourList;
+          this.picks.Owner = contour.IsOuterContour ? null : slab.ContourList;
         }
       }
-      this.picks.AddPick(pick);
-      return this.picks;
+      if (handler is IInteractiveGeometryModel model && model.InteractiveGeometry != null)
+      {
+        foreach (IInteractiveGeometry geometry in model.InteractiveGeometry.AsReadOnly())
+        {
+          if (geometry.HitTest(ray).Valid)
+            pick = new Pick(geometry, -1, ray, 0) { worldPosition = point };
+        }
+      }
+      return pick;
     }
 
     /// <summary>
