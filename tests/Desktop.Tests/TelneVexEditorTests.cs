@@ -29,8 +29,8 @@ namespace Desktop.Tests
                 Assert.Equal(new[] { "&File", "&Tools" }, form.ProductMenu.Items.Cast<ToolStripItem>().Select(item => item.Text));
                 ToolStripMenuItem tools = (ToolStripMenuItem)form.ProductMenu.Items[1];
                 Assert.All(tools.DropDownItems.Cast<ToolStripItem>(), item => Assert.IsAssignableFrom<PMToolStripMenuItem>(item));
-                Assert.Equal(26, tools.DropDownItems.Count);
-                Assert.Equal(5, form.ToolStrip.Items.OfType<PMAnimatedToolstripButton>().Count());
+                Assert.Equal(19, tools.DropDownItems.Count);
+                Assert.Equal(4, form.ToolStrip.Items.OfType<PMAnimatedToolstripButton>().Count());
                 Assert.NotNull(form.Context3DControl.D3DView);
                 TreeView tree = form.Controls.OfType<SplitContainer>().Single().Panel1.Controls[0].Controls.OfType<TreeView>().Single();
                 Assert.Equal(new[] { "Notes", "Locked parts", "Mark-up", "Unusable areas", "Image enhancement" }, tree.Nodes.Cast<TreeNode>().Select(node => node.Text));
@@ -101,7 +101,7 @@ namespace Desktop.Tests
                 }
                 // the tool strip's fly-outs hold the edge and the counter tools on the same handlers
                 PMFlyoutToolstripButton edges = form.ToolStrip.Items.OfType<PMFlyoutToolstripButton>().First();
-                Assert.Equal(new[] { 10, 14 }, form.ToolStrip.Items.OfType<PMFlyoutToolstripButton>().Select(flyout => flyout.DropDownItems.Count));
+                Assert.Equal(new[] { 8, 9 }, form.ToolStrip.Items.OfType<PMFlyoutToolstripButton>().Select(flyout => flyout.DropDownItems.Count));
                 PMToolStripMenuItem parallel = (PMToolStripMenuItem)edges.DropDownItems[2];
                 parallel.PerformClick();
                 Assert.Same(parallel.PickHandler, form.CurrentHandler);

@@ -37,14 +37,14 @@ namespace Desktop.Tests
         }
 
         [Fact]
-        public void CtrlRPicksTheCounterFlyoutsResetPositionTool()
+        public void DelPicksTheCounterFlyoutsDeleteTool()
         {
             // an item without text of its own is labelled with its handler's public name
             ToolStripMenuItem tools = (ToolStripMenuItem)form.ProductMenu.Items[1];
             Assert.Contains(tools.DropDownItems.Cast<ToolStripItem>(), item => item.Text == ObtaNor.TelneVex.Properties.Resources.Assign_cutting_geometry_to_cou);
 
-            Assert.True(form.KeyCommand(Keys.Control | Keys.R));
-            Assert.Equal(ObtaNor.TelneVex.Properties.Resources.Reset_counter_position, form.CurrentHandler.CommandName);
+            Assert.True(form.KeyCommand(Keys.Delete));
+            Assert.Equal(ObtaNor.TelneVex.Properties.Resources.Delete_counter, form.CurrentHandler.CommandName);
             PMFlyoutToolstripButton counters = form.ToolStrip.Items.OfType<PMFlyoutToolstripButton>().Last();
             Assert.Contains(counters.DropDownItems.OfType<PMToolStripMenuItem>(), item => item.PickHandler == form.CurrentHandler && item.Checked);
         }

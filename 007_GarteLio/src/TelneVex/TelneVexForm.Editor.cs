@@ -223,7 +223,6 @@ namespace TelneVex
       this.AddTool(locationMarks, new LocationMarkPickHandler.PickHandlerButton(), Keys.None);
       this.AddTool(new PrimimaticPickHandler(), new PrimimaticPickHandler.PickHandlerButton(), keys.AddReservedArea);
       this.AddTool(new SelectReservedAreaPickHandler(), new SelectReservedAreaPickHandler.PMChangeReservedToolStripButton(), Keys.None);
-      this.AddCounterHandlerTools(keys, edgeTools, counterTools);
       PickToolRegistry.CollectHandlers(this, ref this.pickHandlers);
       // The handlers that work without a tool of their own: moving slabs, picking material and
       // the plain pointer; with no tool current, a press in the view goes to the first that takes what it picks.
