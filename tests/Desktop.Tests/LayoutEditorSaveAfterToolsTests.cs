@@ -19,20 +19,6 @@ namespace Desktop.Tests
     /// </summary>
     public class LayoutEditorSaveAfterToolsTests : OpenLayoutEditor
     {
-        static NestContour Rectangle(NestContour contour, NestSlab slab, double x0, double y0, double x1, double y1)
-        {
-            contour.Geometries.AddRange(new IBasicGeometry[]
-            {
-                new BasicLine(new BasicPoint(x0, y0), new BasicPoint(x1, y0)),
-                new BasicLine(new BasicPoint(x1, y0), new BasicPoint(x1, y1)),
-                new BasicLine(new BasicPoint(x1, y1), new BasicPoint(x0, y1)),
-                new BasicLine(new BasicPoint(x0, y1), new BasicPoint(x0, y0)),
-            });
-            contour.Owner = slab;
-            slab.ContourList.Add(contour);
-            return contour;
-        }
-
         static void Pick(AbstractPickHandler handler, PickList picks, object picked, double x, double y)
         {
             picks.AddPick(new Pick(picked, -1, new BasicPickVector(new BasicPoint(x, y, 10), new BasicPoint(x, y, 0)), 0) { worldPosition = new BasicPoint(x, y) });

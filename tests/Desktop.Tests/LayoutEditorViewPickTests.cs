@@ -25,20 +25,6 @@ namespace Desktop.Tests
             public void Up(PointF p) { OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, (int)p.X, (int)p.Y, 0)); }
         }
 
-        static NestContour Rectangle(NestContour contour, NestSlab slab, double x0, double y0, double x1, double y1)
-        {
-            contour.Geometries.AddRange(new IBasicGeometry[]
-            {
-                new BasicLine(new BasicPoint(x0, y0), new BasicPoint(x1, y0)),
-                new BasicLine(new BasicPoint(x1, y0), new BasicPoint(x1, y1)),
-                new BasicLine(new BasicPoint(x1, y1), new BasicPoint(x0, y1)),
-                new BasicLine(new BasicPoint(x0, y1), new BasicPoint(x0, y0)),
-            });
-            contour.Owner = slab;
-            slab.ContourList.Add(contour);
-            return contour;
-        }
-
         HandDrivenView ViewOf(NestSlab slab)
         {
             HandDrivenView view = new HandDrivenView { Size = new Size(400, 300) };

@@ -1,5 +1,8 @@
 using System;
 using FENDETOSecurity;
+using GarteLio;
+using GarviZo;
+using PririRen;
 using Gallevan;
 using TelneVex;
 using Xunit;
@@ -25,6 +28,23 @@ namespace Desktop.Tests
             mainForm = new MainForm();
             mainForm.OpenProduct(new TelneVexCreator());
             form = Assert.IsType<TelneVexForm>(mainForm.ProductControl);
+        }
+
+        /// <summary>
+        /// A rectangle contour on a slab, its owner.
+        /// </summary>
+        protected static NestContour Rectangle(NestContour contour, NestSlab slab, double x0, double y0, double x1, double y1)
+        {
+            contour.Geometries.AddRange(new IBasicGeometry[]
+            {
+                new BasicLine(new BasicPoint(x0, y0), new BasicPoint(x1, y0)),
+                new BasicLine(new BasicPoint(x1, y0), new BasicPoint(x1, y1)),
+                new BasicLine(new BasicPoint(x1, y1), new BasicPoint(x0, y1)),
+                new BasicLine(new BasicPoint(x0, y1), new BasicPoint(x0, y0)),
+            });
+            contour.Owner = slab;
+            slab.ContourList.Add(contour);
+            return contour;
         }
 
         public void Dispose()
