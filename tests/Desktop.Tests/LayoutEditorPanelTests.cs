@@ -9,6 +9,7 @@ using GarviZo.Unit;
 using PririRen;
 using TelneVex;
 using Xunit;
+using static Desktop.Tests.TestShapes;
 
 namespace Desktop.Tests
 {
@@ -77,17 +78,6 @@ namespace Desktop.Tests
 
             model.FlipJoint.Execute(null);
             Assert.Equal(0, (double)joint.MoveX, 6);
-        }
-
-        static NestContour Part(double x0, double y0, double x1, double y1)
-        {
-            return new NestContour(new List<IBasicGeometry>
-            {
-                new BasicLine(new BasicPoint(x0, y0), new BasicPoint(x1, y0)),
-                new BasicLine(new BasicPoint(x1, y0), new BasicPoint(x1, y1)),
-                new BasicLine(new BasicPoint(x1, y1), new BasicPoint(x0, y1)),
-                new BasicLine(new BasicPoint(x0, y1), new BasicPoint(x0, y0)),
-            });
         }
 
         [Fact]

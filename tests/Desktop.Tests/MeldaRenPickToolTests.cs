@@ -1,5 +1,4 @@
 using System.Collections.ObjectModel;
-using System.ComponentModel;
 using FenreLor;
 using GarviZo;
 using GarviZo.Unit;
@@ -27,19 +26,6 @@ namespace Desktop.Tests
             public override void ProcessPotentialInteractionChanges(string change) { }
             public override bool Contains(BasicPickVector pick, bool ignoreCoordinateSystem = false) { return true; }
             public override void Rotate(BasicPoint rotationCenter, BasicVector rotateOn, Degree angle) { TurnedAbout = rotationCenter; TurnedBy += (double)angle; }
-        }
-
-        class Drawing : IGeometricModel
-        {
-            readonly ObservableCollection<InputRequest> requests = new ObservableCollection<InputRequest>();
-            public event PropertyChangedEventHandler PropertyChanged;
-            public ReadOnlyCollection<AbstractInteractiveGeometryModel> Elements { get; set; }
-            public PickModel PickModel { get; set; } = new PickModel();
-            public void AddElement(AbstractInteractiveGeometryModel element) { }
-            public void ReplaceElement(AbstractInteractiveGeometryModel element, AbstractInteractiveGeometryModel replacement) { }
-            public void AddInputRequest(InputRequest request) { requests.Add(request); }
-            public void RemoveInputRequest(InputRequest request) { requests.Remove(request); }
-            public ReadOnlyObservableCollection<InputRequest> InputRequests => new ReadOnlyObservableCollection<InputRequest>(requests);
         }
 
         static BasicPickVector Ray(double x, double y)

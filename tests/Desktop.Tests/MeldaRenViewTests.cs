@@ -1,5 +1,3 @@
-using System.Collections.ObjectModel;
-using System.ComponentModel;
 using FenreLor;
 using MeldaRen;
 using Xunit;
@@ -11,18 +9,6 @@ namespace Desktop.Tests
     /// </summary>
     public class MeldaRenViewTests
     {
-        class Drawing : IGeometricModel
-        {
-            public event PropertyChangedEventHandler PropertyChanged;
-            public ReadOnlyCollection<AbstractInteractiveGeometryModel> Elements { get; set; }
-            public PickModel PickModel { get; set; } = new PickModel();
-            public void AddElement(AbstractInteractiveGeometryModel element) { }
-            public void ReplaceElement(AbstractInteractiveGeometryModel element, AbstractInteractiveGeometryModel replacement) { }
-            public void AddInputRequest(InputRequest request) { }
-            public void RemoveInputRequest(InputRequest request) { }
-            public ReadOnlyObservableCollection<InputRequest> InputRequests => new ReadOnlyObservableCollection<InputRequest>(new ObservableCollection<InputRequest>());
-        }
-
         [Fact]
         public void TheCameraSeesTheWholeViewAndAMinimisedViewKeepsOnePixel()
         {

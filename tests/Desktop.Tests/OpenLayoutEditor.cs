@@ -1,8 +1,6 @@
 using System;
 using FENDETOSecurity;
 using GarteLio;
-using GarviZo;
-using PririRen;
 using Gallevan;
 using TelneVex;
 using Xunit;
@@ -35,13 +33,7 @@ namespace Desktop.Tests
         /// </summary>
         protected static NestContour Rectangle(NestContour contour, NestSlab slab, double x0, double y0, double x1, double y1)
         {
-            contour.Geometries.AddRange(new IBasicGeometry[]
-            {
-                new BasicLine(new BasicPoint(x0, y0), new BasicPoint(x1, y0)),
-                new BasicLine(new BasicPoint(x1, y0), new BasicPoint(x1, y1)),
-                new BasicLine(new BasicPoint(x1, y1), new BasicPoint(x0, y1)),
-                new BasicLine(new BasicPoint(x0, y1), new BasicPoint(x0, y0)),
-            });
+            contour.Geometries.AddRange(TestShapes.Sides(x0, y0, x1, y1));
             contour.Owner = slab;
             slab.ContourList.Add(contour);
             return contour;

@@ -4,6 +4,7 @@ using GarviZo;
 using PririRen;
 using TelneVex;
 using Xunit;
+using static Desktop.Tests.TestShapes;
 
 namespace Desktop.Tests
 {
@@ -12,17 +13,6 @@ namespace Desktop.Tests
     /// </summary>
     public class TelneVexSnapTests
     {
-        static NestContour Part(double x0, double y0, double x1, double y1)
-        {
-            return new NestContour(new List<IBasicGeometry>
-            {
-                new BasicLine(new BasicPoint(x0, y0), new BasicPoint(x1, y0)),
-                new BasicLine(new BasicPoint(x1, y0), new BasicPoint(x1, y1)),
-                new BasicLine(new BasicPoint(x1, y1), new BasicPoint(x0, y1)),
-                new BasicLine(new BasicPoint(x0, y1), new BasicPoint(x0, y0)),
-            });
-        }
-
         [Fact]
         public void ASnappedPartLiesOnTheBaseEdgeAndSlidesAlongIt()
         {
