@@ -30,7 +30,7 @@ namespace JobManagement
             this.Controls.Add(openLayout);
             using (GallevanDBDataContext db = new GallevanDBDataContext(connection.ConnectionString))
             {
-                this.jobs.DataSource = db.Sent(db.Jobs.Select(job => new { job.JobID, job.ID, job.Description, job.CreationDate })).ToList();
+                this.jobs.DataSource = db.Jobs.Select(job => new { job.JobID, job.ID, job.Description, job.CreationDate }).ToList();
             }
             this.Load += (sender, e) =>
             {

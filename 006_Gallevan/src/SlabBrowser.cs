@@ -39,7 +39,7 @@ namespace Gallevan
             this.Controls.Add(buttons);
             using (GallevanDBDataContext db = new GallevanDBDataContext(connection.ConnectionString))
             {
-                this.slabs.DataSource = db.Sent(db.Slabs.Select(slab => new { slab.SlabID, slab.Name })).ToList();
+                this.slabs.DataSource = db.Slabs.Select(slab => new { slab.SlabID, slab.Name }).ToList();
             }
         }
 

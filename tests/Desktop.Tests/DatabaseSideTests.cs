@@ -52,14 +52,16 @@ namespace Desktop.Tests
         [Fact]
         public void ACreatedJobIsSentToTheServerAndItsFailureKeptForTheCaller()
         {
-            System.IO.StringWriter log = new System.IO.StringWriter();
-            using (Context db = new Context(Made.ConnectionString + ";Connect Timeout=2") { Log = log })
+            var made = new MadeConnection();
+            made.Db.Jobs.InsertOnSubmit(new Job { JobID = Guid.NewGuid(), ID = "J-1", Description = "Kitchen", CreationDate = DateTime.Today });
+            Assert.True(made.Db.StandardizedSubmitChanges());
+            Assert.StartsWith("INSERT INTO [dbo].[Jobs]", made.Sent.Single().CommandText);
+            using (Context db = new Context(Made.ConnectionString + ";Connect Timeout=2"))
             {
                 db.Jobs.InsertOnSubmit(new Job { JobID = Guid.NewGuid(), ID = "J-1", Description = "Kitchen", CreationDate = DateTime.Today });
                 Assert.False(db.StandardizedSubmitChanges());
                 Assert.NotNull(db.SQLResults);
             }
-            Assert.Contains("INSERT INTO dbo.Jobs (JobID, CustomerUID", log.ToString());
         }
 
         [Fact]

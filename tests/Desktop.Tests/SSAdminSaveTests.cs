@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
@@ -15,14 +14,14 @@ namespace Desktop.Tests
     /// </summary>
     public class SSAdminSaveTests
     {
-        static List<string> SaveShowing(SlabtributeDef custom, StringWriter log)
+        static List<string> SaveShowing(SlabtributeDef custom, MadeConnection made)
         {
             var set = (SlabtributeDefinitionSet)FormatterServices.GetUninitializedObject(typeof(SlabtributeDefinitionSet));
             set.SlabtributeDefinitions = new List<SlabtributeDef> { new SlabtributeDef("Inventory ID", true, true, false) { Heading = "Inventory ID" }, custom };
             var shown = new List<string>();
             using (var timer = new Timer { Interval = 200 })
             using (var tab = new SlabPropertiesTab { DefinitionSet = set })
-            using (NWDatabase.Database = new ServiceContracts.GallevanDBDataContext("Data Source=shopsql-absent.invalid;Initial Catalog=GallevanMDF;User ID=sa;Password=none;Connect Timeout=2") { Log = log })
+            using (NWDatabase.Database = made.Db)
             {
                 timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().ToList().ForEach(form => { shown.Add(form.Text); form.Close(); });
                 timer.Start();
@@ -34,18 +33,18 @@ namespace Desktop.Tests
         [Fact]
         public void ACustomNameThatIsNoColumnNameIsRefusedAndNothingIsSent()
         {
-            StringWriter log = new StringWriter();
-            List<string> shown = SaveShowing(new SlabtributeDef("red stone", false, false, true) { Heading = "Red stone" }, log);
+            var made = new MadeConnection();
+            List<string> shown = SaveShowing(new SlabtributeDef("red stone", false, false, true) { Heading = "Red stone" }, made);
             Assert.Equal(new[] { "Save Slabtribute Definition" }, shown);
-            Assert.Equal("", log.ToString());
+            Assert.Empty(made.Sent);
         }
 
         [Fact]
-        public void ValidNamesWithAnEmptyHeadingGoToTheServer()
+        public void ValidNamesWithAnEmptyHeadingAreInserted()
         {
-            StringWriter log = new StringWriter();
-            Assert.ThrowsAny<System.Data.SqlClient.SqlException>(() => SaveShowing(new SlabtributeDef("Lot_2", false, false, true) { Heading = "" }, log));
-            Assert.Contains("FROM [dbo].[SlabtributeDefinitions]", log.ToString());
+            var made = new MadeConnection();
+            SaveShowing(new SlabtributeDef("Lot_2", false, false, true) { Heading = "" }, made);
+            Assert.Contains(made.Sent.Select(MadeConnection.Text), statement => statement.StartsWith("INSERT INTO [dbo].[SlabtributeDefinitions]") && statement.Contains("=Lot_2 "));
         }
     }
 }

@@ -38,7 +38,7 @@ namespace SSAdmin.ViewModel
             DataLoadOptions options = new DataLoadOptions();
             options.LoadWith<CompanyAddress>(company => company.ContactInfo);
             database.LoadOptions = options;
-            _companies = System.Linq.Enumerable.ToList(database.Sent(database.CompanyAddresses));
+            _companies = System.Linq.Enumerable.ToList(database.CompanyAddresses);
             OnPropertyChanged("CompaniesAddresses");
         }
 

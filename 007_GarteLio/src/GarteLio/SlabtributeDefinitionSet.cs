@@ -361,7 +361,7 @@ public partial class SlabtributeDefinitionSet
     private void SaveDefinitions(GallevanDBDataContext database, IQueryable<SlabtributeDefinition> storedDefinitions)
     {
         // One read of the stored rows; a definition with no row gets a new one.
-        List<SlabtributeDefinition> stored = database.Sent(storedDefinitions).ToList();
+        List<SlabtributeDefinition> stored = storedDefinitions.ToList();
         foreach (SlabtributeDef source in SlabtributeDefinitions)
         {
             SlabtributeDefinition? target = stored.FirstOrDefault(definition => definition.DefinitionID == source.UniqueID);

@@ -348,7 +348,7 @@ namespace JobManagement
                 DataLoadOptions options = new DataLoadOptions();
                 options.LoadWith<Customer>(customer => customer.ContactInfo);
                 db.LoadOptions = options;
-                this.cmdListOfCustomers = db.Sent(db.Customers).ToList();
+                this.cmdListOfCustomers = db.Customers.ToList();
             }
             this.ShowCustomers(this.cmdListOfCustomers);
         }

@@ -80,7 +80,7 @@ namespace JobManagement
         public void SetDatabase(GallevanDBDataContext database)
         {
             // The grid lists the database's vendors.
-            SetVendorSource(new BindingSource { DataSource = database.Sent(database.Vendors).ToList() });
+            SetVendorSource(new BindingSource { DataSource = database.Vendors.ToList() });
         }
 
         public void StartAdd()

@@ -17,7 +17,7 @@ namespace ServiceContracts
         /// </summary>
         public List<SlabtributeDef> GetCachedSlabtributeDefs()
         {
-            return cachedSlabtributeDefs ??= Sent(SlabtributeDefinitions.OrderBy(definition => definition.Ordinal)).ToList().Select(definition => new SlabtributeDef(definition)).ToList();
+            return cachedSlabtributeDefs ??= SlabtributeDefinitions.OrderBy(definition => definition.Ordinal).ToList().Select(definition => new SlabtributeDef(definition)).ToList();
         }
 
         public void ClearCachedSlabtributeDefs()
@@ -43,7 +43,7 @@ namespace ServiceContracts
 
         public Dictionary<int, string> KeyExtendedPropertySetKeyMap()
         {
-            return Sent(slabtribute_property_names).ToDictionary(item => item.key, item => item.name);
+            return slabtribute_property_names.ToDictionary(item => item.key, item => item.name);
         }
     }
 

@@ -59,7 +59,7 @@ namespace ServiceContracts
 		/// <summary>
 		/// The stored templates, in their order.
 		/// </summary>
-		public List<Template> ListOfEditableTemplates => Sent(Templates.OrderBy(template => template.Template1)).ToList();
+		public List<Template> ListOfEditableTemplates => Templates.OrderBy(template => template.Template1).ToList();
 	}
 
 	/// <summary>
