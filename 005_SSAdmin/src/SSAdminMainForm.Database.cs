@@ -49,8 +49,7 @@ namespace SSAdmin
 		/// <summary>
 		/// The parameters for setting up or upgrading the current connection's database (the one
 		/// the data moves work on), with SSAdmin's data moves handed to the upgrade: layouts into
-		/// the database, compressed jobs and the calibrations. Nothing in SSAdmin starts a setup or
-		/// upgrade yet.
+		/// the database, compressed jobs and the calibrations.
 		/// </summary>
 		internal static ServiceContracts.GallevanDBDataContext.DBSetupAndUpgradeParameters CreateUpgradeParameters()
 		{

@@ -52,8 +52,8 @@ namespace Gallevan
             this.Controls.Add(this.status);
             this.AddProduct(new TelneVexCreator());
             this.AddProduct(new SlabMakerCreator(SaveSlabsToLayout));
-            // These host WPF pages (the machine configuration opens the WPF-hosting preferences),
-            // which Mono cannot load; there they have no button.
+            // These host WPF pages (the machine configuration opens the WPF-hosting preferences):
+            // where WPF does not load they have no button.
             if (WindowsHelper.WpfLoads)
             {
                 this.AddWpfProducts();

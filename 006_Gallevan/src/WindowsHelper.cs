@@ -14,7 +14,7 @@ namespace Gallevan
         public static Icon DefaultWindowIcon { get; set; }
 
         /// <summary>
-        /// True where WPF (PresentationFramework) loads: on Windows, not under Mono.
+        /// True where WPF (PresentationFramework) loads.
         /// </summary>
         public static readonly bool WpfLoads = PelleVio.WpfSupport.WpfLoads;
     }

@@ -1,7 +1,7 @@
 // Stands in for the NWD classlib, the inventory vendor's database library (installed with its own connection
 // configuration), not served here. Only the members the live scan's database manager calls. The query helper runs
 // its query with parameters on the given command; the vendor's own tables (user, software properties, PLU buckets)
-// are known to this build by name only: the user has no fields, the status options are empty and the buckets hold
+// are known by name only: the user has no fields, the status options are empty and the buckets hold
 // no tokens.
 using System.Collections.Generic;
 using System.Data.SqlClient;

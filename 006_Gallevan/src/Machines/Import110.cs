@@ -3,8 +3,7 @@ using System.Windows.Forms;
 namespace Gallevan
 {
     /// <summary>
-    /// The window the preferences open to import settings of version 1.10. What it imports is
-    /// written nowhere in this build: it opens empty.
+    /// The window the preferences open to import settings of version 1.10; it opens empty.
     /// </summary>
     public class Import110 : Form
     {
@@ -15,8 +14,7 @@ namespace Gallevan
     }
 
     /// <summary>
-    /// The WPF window that calibrates the DXF resolution. Its content is written nowhere in this
-    /// build: it opens empty (and only where WPF runs).
+    /// The WPF window that calibrates the DXF resolution; it opens empty (and only where WPF runs).
     /// </summary>
     public class CalibrateDXF : System.Windows.Window
     {

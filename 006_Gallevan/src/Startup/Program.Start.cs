@@ -108,8 +108,7 @@ namespace Startup
         /// Single-instance start. A launch while another runs leaves its arguments for the running
         /// one, sets instanceSignal and exits. The first launch records itself, and backgroundTimer
         /// looks for handed-over arguments twice a second and gives them to OnStartupNextInstance.
-        /// The signal is a named event, which reaches another process on Windows; under Mono named
-        /// events stay within their process, so the timer also looks for the argument files.
+        /// The timer reads the argument files whether or not the signal (a named event) reached it.
         /// </summary>
         private static void InitializeInstance(string[] args)
         {
@@ -211,9 +210,8 @@ namespace Startup
             currentMainForm?.OpenStartupLayout();
         }
         /// <summary>
-        /// GLBViewer is a WPF window. Mono has no WPF and cannot compile a method that names it,
-        /// so its two calls stand in methods of their own, which run (and are compiled) only
-        /// where WPF loads.
+        /// GLBViewer is a WPF window: its two calls stand in methods of their own, which run (and
+        /// are compiled) only where WPF loads.
         /// </summary>
         private static void CleanupOldSessions()
         {

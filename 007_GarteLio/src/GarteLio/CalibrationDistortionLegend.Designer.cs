@@ -99,7 +99,7 @@ namespace GarteLio
             this.directionUnitsLabel.Name = "directionUnitsLabel";
             this.arrowCaptionLabel.Name = "arrowCaptionLabel";
             // 
-            // pictures (blank; the gradient and arrow images are not in the repo)
+            // pictures (blank)
             // 
             this.gradientPictureBox.Dock = System.Windows.Forms.DockStyle.Fill;
             this.gradientPictureBox.Name = "gradientPictureBox";

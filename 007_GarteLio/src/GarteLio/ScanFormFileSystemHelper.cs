@@ -1,8 +1,8 @@
 namespace GallevanCommands
 {
     /// <summary>
-    /// The scan choices form hands this to its choice management; the choices of this version are
-    /// scanned from the database alone, so it holds nothing yet.
+    /// The scan choices form hands this to its choice management; the choices are scanned from
+    /// the database alone, so it holds nothing.
     /// </summary>
     public class ScanFormFileSystemHelper
     {

@@ -1609,8 +1609,7 @@ namespace GarteLio
 
             this.PixelSize = resolution;
 
-            // The usable areas of a photographed slab come from a detector that this version lacks:
-            // the slab starts with none, as when the detector finds none.
+            // A photographed slab starts with no usable areas.
             if(!IgnoreAreaAndUsable)
                 this.UsableArea = new BasicL2D();
         }

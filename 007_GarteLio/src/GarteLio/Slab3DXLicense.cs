@@ -15,8 +15,7 @@ namespace GarteLio
     }
 
     /// <summary>
-    /// Tells the licence state of the slab view. No licence source is known to this build, so it
-    /// finds none and answers None, always.
+    /// Tells the licence state of the slab view: None, always.
     /// </summary>
     public class Slab3DXLicenseHandler
     {

@@ -26,7 +26,7 @@ namespace SlabMaker {
 		private readonly SaveSlabsToLayout saveSlabsToLayout;
 		private readonly TraceToolsDialog traceTools = new TraceToolsDialog();
 		private readonly PictureBox picture = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom, BackColor = Color.White };
-		// Made with the first slab: the slab type carries a WPF thumbnail, which Mono cannot load.
+		// Made with the first slab, so the slab type (which carries a WPF thumbnail) loads only then.
 		private List<Slab> slabs;
 		private FENDETOCameraServiceController camera;
 

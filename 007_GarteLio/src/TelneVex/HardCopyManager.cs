@@ -59,8 +59,8 @@ namespace TelneVex
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OpenPrintSaveJPGForm(PMPrintForm.ExportMode eMode, ContourManager contourManager)
     {
-      // The contours go along with the print or export. No paper size cap and no slab list is
-      // known here (ContourManager names no slabs): the form gets none.
+      // The contours go along with the print or export. The form gets no paper size cap and no
+      // slab list (ContourManager names no slabs).
       Contours = contourManager;
       using (var form = new PMPrintForm(this, eMode, int.MaxValue, int.MaxValue, new List<string>()))
         form.ShowDialog();

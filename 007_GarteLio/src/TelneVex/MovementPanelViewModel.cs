@@ -162,8 +162,8 @@ namespace TelneVex
 
             // The panel follows its nest until it is disposed: its collision state, and a gnomon change
             // re-checks the lock commands and redraws.
-            // Nest_PropertyChanged2 (save on every nest change) stays unhooked: nothing sets inUpdate, so
-            // it would copy the nest's offsets over the panel's own on each change.
+            // Nest_PropertyChanged2 (save on every nest change) is not hooked: with inUpdate unset it
+            // would copy the nest's offsets over the panel's own on each change.
             Nest.PropertyChanged += Nest_PropertyChanged;
             Nest.PropertyChanged += OnCollisionChange;
         }

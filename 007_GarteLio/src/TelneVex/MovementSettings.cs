@@ -208,7 +208,7 @@ namespace TelneVex
         }
 
         /// <summary>
-        /// The movement panel's preview offsets are this version's preview transforms.
+        /// The preview transforms, under the movement panel's name.
         /// </summary>
         [JsonIgnore]
         public List<TransformData> PreviewOffsets

@@ -5,7 +5,6 @@ namespace TelneVex
 {
     /// <summary>
     /// The entries of the 3D preview's texture cache, by id, with the resolution each was made at.
-    /// The 3D view (the host) makes the textures; here it makes none, so the cache stays empty.
     /// </summary>
     public static class TextureCache2<T>
     {

@@ -112,7 +112,7 @@ namespace TelneVex
       GroupBox notesBox = new GroupBox { Text = "Notes", Dock = DockStyle.Bottom, Height = 200 };
       notesBox.Controls.Add(this.notesList);
       notesBox.Controls.Add(this.noteText);
-      // The reserved-area panel is WPF: where WPF does not load (Mono) the form has none.
+      // The reserved-area panel is WPF: where WPF does not load the form has none.
       GroupBox reservedAreasBox = new GroupBox { Text = "Reserved areas", Dock = DockStyle.Bottom, Height = 240, Visible = WpfSupport.WpfLoads };
       if (WpfSupport.WpfLoads)
         this.AddReservedAreaPanel(reservedAreasBox);
@@ -146,7 +146,7 @@ namespace TelneVex
     }
 
     /// <summary>
-    /// WPF types stay in a method of their own, which Mono never compiles.
+    /// WPF types stay in a method of their own, which runs (and is compiled) only where WPF loads.
     /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void AddReservedAreaPanel(Control host)

@@ -41,8 +41,8 @@ namespace GarviZo
         /// <summary>
         /// A WPF Matrix3D as a BasicMatrix: WPF writes points as rows (translation in the offset
         /// row), so it is transposed into this class's columns. The matrix is taken as a plain value
-        /// so that no signature of this class names a WPF type (XML serialization and Mono read them
-        /// all, and Mono has no WPF).
+        /// so that no signature of this class names a WPF type: XML serialization reads them all,
+        /// also where WPF does not load.
         /// </summary>
         public BasicMatrix(ValueType wpfMatrix) : this()
         {

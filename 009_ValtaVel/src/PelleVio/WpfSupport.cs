@@ -8,7 +8,7 @@ namespace PelleVio
     public static class WpfSupport
     {
         /// <summary>
-        /// True where WPF (PresentationFramework) loads: on Windows, not under Mono.
+        /// True where WPF (PresentationFramework) loads.
         /// </summary>
         public static readonly bool WpfLoads = Type.GetType("System.Windows.Window, PresentationFramework, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35") != null;
     }

@@ -7,7 +7,7 @@ namespace RenveNex
     {
         /// <summary>
         /// Brings stored unit selections up to the current form before they are saved. The
-        /// selections have had no other form yet, so they stay as they are.
+        /// selections have no older form, so they stay as they are.
         /// </summary>
         public static void Process(SerializableDictionary<string, UnitSelection> selections)
         {

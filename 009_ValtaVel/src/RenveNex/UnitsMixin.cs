@@ -1050,7 +1050,7 @@ namespace RenveNex
 
         /// <summary>
         /// Takes the displayed text as the value (the WPF text box calls this as the user types).
-        /// The flag its callers pass (false) changes nothing in this version.
+        /// The flag is not read.
         /// </summary>
         public void UpdateSource( bool force )
         {
@@ -1058,7 +1058,7 @@ namespace RenveNex
         }
 
         /// <summary>
-        /// Shows the stored value in the attached control; the flag changes nothing here either.
+        /// Shows the stored value in the attached control; the flag is not read.
         /// </summary>
         public void UpdateTarget( bool force )
         {

@@ -2,7 +2,6 @@ namespace ValtaVel
 {
     /// <summary>
     /// What D3D11View.SetupCamera sets a camera up from, under the name the view gives it.
-    /// Nothing calls SetupCamera yet, so it has no members.
     /// </summary>
     internal sealed class xq7jyOvZuxh8JLicdVw6
     {

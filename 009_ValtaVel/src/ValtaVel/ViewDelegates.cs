@@ -4,8 +4,8 @@ using System.Windows.Forms;
 
 namespace ValtaVel
 {
-    // Events of the 3D views (D3DView, D3D11View). Nothing subscribes to them yet, so the
-    // arguments are the plain ones each event's name calls for.
+    // Events of the 3D views (D3DView, D3D11View), with the plain arguments each event's name
+    // calls for.
 
     public delegate void OnMouseUpHandler(object sender, MouseEventArgs e);
 
@@ -42,7 +42,7 @@ namespace ValtaVel
     public delegate void SnapshotProgress(uint percent);
 
     /// <summary>
-    /// Which bunch of geometry D3DView.UpdateBunch rebuilds; no caller names a kind yet.
+    /// Which bunch of geometry D3DView.UpdateBunch rebuilds.
     /// </summary>
     public enum RenderType
     {

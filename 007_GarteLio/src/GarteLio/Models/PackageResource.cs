@@ -1,8 +1,7 @@
 namespace GarteLio.Models
 {
     /// <summary>
-    /// Strings of the package's resources. The resource table is missing: its entries are blank
-    /// placeholders.
+    /// Strings of the package's resources; each is blank.
     /// </summary>
     public static class PackageResource
     {

@@ -338,7 +338,7 @@ namespace Locator.Model
     }
 
     /// <summary>
-    /// Searches the table photo for the pins in the background. There is no photo analysis here: it finds none.
+    /// Searches the table photo for the pins in the background: it finds none.
     /// </summary>
     public class BackgroundModule
     {

@@ -52,9 +52,8 @@ namespace ObtaNor.LiveScan
             AllChanges.Where(c => c.WorkingView != null && string.Equals(c.OldLocation, c.WorkingView, StringComparison.OrdinalIgnoreCase));
 
         /// <summary>
-        /// Writes the unknown, unexpected and block-issue slabs for IntelliCAD. The IntelliCAD
-        /// layouts are shown nowhere; both IntelliCAD exports write one row a slab: barcode,
-        /// location, length and width in whole inches.
+        /// Writes the unknown, unexpected and block-issue slabs for IntelliCAD. Both IntelliCAD
+        /// exports write one row a slab: barcode, location, length and width in whole inches.
         /// </summary>
         public void ExportIntelliCADCSV(SlabSyncList unknown, SlabSyncList notExpected, SlabSyncList blockIssues, string fileName, IProgress<double> progress)
         {

@@ -4,9 +4,9 @@ using System.Threading.Tasks;
 namespace ObtaNor.LiveScan
 {
     /// <summary>
-    /// The client of the network scanner at the scanning resources' address. The scanner is a host
-    /// no protocol of which is known to this build: the client answers as a scanner that is not
-    /// there (it initializes and disconnects at once, and a synchronization brings back no scans).
+    /// The client of the network scanner at the scanning resources' address. It answers as a
+    /// scanner that is not there (it initializes and disconnects at once, and a synchronization
+    /// brings back no scans).
     /// </summary>
     public class ScannerModel
     {

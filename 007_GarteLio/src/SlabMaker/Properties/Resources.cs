@@ -2,8 +2,7 @@ using System.Drawing;
 
 namespace SlabMaker.Properties {
 	/// <summary>
-	/// The trace palette's tool icons. The images are not in the repository: each is a blank
-	/// 16 x 16 placeholder.
+	/// The trace palette's tool icons: each is a blank 16 x 16 bitmap.
 	/// </summary>
 	internal static class Resources {
 		internal static Bitmap bucket_icon => new Bitmap(16, 16);

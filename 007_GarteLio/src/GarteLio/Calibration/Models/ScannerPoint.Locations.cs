@@ -2,7 +2,7 @@ using SkiaSharp;
 
 namespace GarteLio.Calibration.Models;
 
-// The location half of ScannerPoint, which the first commit does not hold.
+// The location half of ScannerPoint.
 public partial struct ScannerPoint
 {
     /// <summary>
