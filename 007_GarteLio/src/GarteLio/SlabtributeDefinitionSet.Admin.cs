@@ -38,8 +38,8 @@ public partial class SlabtributeDefinitionSet
 
     /// <summary>
     /// A new list of the definitions staff may edit for that kind of slab: those that are not
-    /// system (internal) ones, in set order. This version keeps one set of definitions for every
-    /// kind of slab, read when the set was built, so neither the kind nor the database narrows it.
+    /// system (internal) ones, in set order. The set holds one list of definitions for every kind
+    /// of slab, read when the set was built, so neither the kind nor the database narrows it.
     /// </summary>
     public List<SlabtributeDef> nonSystemSlabtributeDefinitions(ServiceContracts.GallevanDBDataContext database, SystemKindOfSlab kind)
     {
