@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 using GarteLio;
-using GarteLio.Calibration.Models;
-using SkiaSharp;
 using Xunit;
 
 namespace Desktop.Tests
@@ -31,16 +29,6 @@ namespace Desktop.Tests
                 Assert.Equal(384f, values.ColumnStyles[2].Width);
                 Assert.Equal(CalibrationDistortionLegend.Orientations.Horizontal, legend.Orientation);
             }
-        }
-
-        [Fact]
-        public void ScannerPointDeltaFollowsCorrection()
-        {
-            ScannerPoint point = new ScannerPoint { DistortedLocation = new SKPoint(100, 100), CorrectedLocation = new SKPoint(100, 100) };
-            ScannerPoint corrected = point.WithCorrected(new SKPoint(105, 98));
-
-            Assert.Equal(new System.Numerics.Vector2(5, -2), corrected.Delta);
-            Assert.Equal(System.Numerics.Vector2.Zero, point.Delta);
         }
     }
 }

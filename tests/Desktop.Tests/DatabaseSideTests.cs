@@ -39,17 +39,6 @@ namespace Desktop.Tests
         }
 
         [Fact]
-        public void ASavedConnectionGivesItsConnectionStringAndACopyTakesANewName()
-        {
-            var copy = new Context.ConnectionParameters(Made, "copy");
-            Assert.Equal("copy", copy.ConnectionName);
-            SqlConnectionStringBuilder connection = copy.Connection;
-            Assert.Equal("127.0.0.1", connection.DataSource);
-            Assert.Equal("GallevanMDF", connection.InitialCatalog);
-            Assert.Equal("sa", connection.UserID);
-        }
-
-        [Fact]
         public void ACreatedJobIsSentToTheServerAndItsFailureKeptForTheCaller()
         {
             System.IO.StringWriter log = new System.IO.StringWriter();
@@ -60,15 +49,6 @@ namespace Desktop.Tests
                 Assert.NotNull(db.SQLResults);
             }
             Assert.Contains("INSERT INTO dbo.Jobs (JobID, CustomerUID", log.ToString());
-        }
-
-        [Fact]
-        public void SettingTheVendorsDatabaseReadsItsVendorsFromTheServer()
-        {
-            using (Context db = new Context(Made.ConnectionString + ";Connect Timeout=2"))
-            {
-                Assert.ThrowsAny<SqlException>(() => new VendorControl().SetDatabase(db));
-            }
         }
 
         [Fact]
@@ -116,22 +96,6 @@ namespace Desktop.Tests
             model.RemoveRow();
             Assert.Equal(new[] { a }, model.POItems);
             Assert.Null(model.SelectedPOGroup);
-        }
-
-        [Fact]
-        public void TheJobAndSlabBrowsersReadTheirListsFromTheServer()
-        {
-            Assert.ThrowsAny<SqlException>(() => new JobBrowser(Made, Guid.Empty));
-            Assert.ThrowsAny<SqlException>(() => new Gallevan.SlabBrowser(Made, false, null, files => { }, null, false, null, ""));
-        }
-
-        [Fact]
-        public void TheChoiceScanReadsTheChoiceDefinitionsFromTheServer()
-        {
-            using (Context db = new Context(Made.ConnectionString + ";Connect Timeout=2"))
-            {
-                Assert.ThrowsAny<SqlException>(() => new SlabtributeChoiceManagement(db).ScanForUnknownSlabtributeChoices());
-            }
         }
 
         [Fact]

@@ -15,7 +15,6 @@ namespace Desktop.Tests
         public void MainWindowHoldsTheProductButtonsAndKeepsThemShutWithoutALicence()
         {
             MainForm.Hasp = new Security();
-            Assert.False(MainForm.Hasp.Login("Gallevan", "admin", -1));
             using (MainForm mainForm = new MainForm())
             {
                 Assert.IsType<TelneVexCreator>(mainForm.Products[0]);

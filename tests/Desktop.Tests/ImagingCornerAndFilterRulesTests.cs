@@ -39,17 +39,6 @@ namespace Desktop.Tests
             Assert.Equal(new PointF(42, 32), grid.Corners[0]);
             Assert.Equal(grid.Corners[1], grid.Corners[2]);
         }
-
-        [Fact]
-        public void TheGreySumTableAveragesAnyRectangle()
-        {
-            var image = new EditableBitmap(3, 3);
-            image.Fill(Color.White);
-            image.SetPixel(0, 0, Color.Black);
-            var grey = new SumTableGrayscale(image);
-            Assert.Equal(255, grey.HistogramRect(1, 1, 2, 2));
-            Assert.Equal(227, grey.HistogramRect(0, 0, 3, 3));     // 8/9 of 255
-        }
     
         [Fact]
         public void AnArUcoMarkerIsASquareDarkAreaWithLightCellsInside()

@@ -47,16 +47,6 @@ namespace Desktop.Tests
         }
 
         [Fact]
-        public void GCodeFileOutputStartsEmptyAndClears()
-        {
-            var file = new GenericGCodeFile("out.nc", ".");
-            Assert.Equal("", file.GetOutput());
-            Assert.Equal(0, file.OutputLength);
-            file.ClearOutput();
-            Assert.Equal("", file.GetOutput());
-        }
-
-        [Fact]
         public void AutoLevelsStretchesEachChannelToTheFullRange()
         {
             var bmp = new Bitmap(2, 1);

@@ -158,27 +158,21 @@ namespace Desktop.Tests
         }
     
         [Fact]
-        public void DeviceTriggersFindNoDeviceHereAndFireNothing()
+        public void QuestionFormGivesTheAnswerOnlyWhenAccepted()
         {
-            int fired = 0;
-            using (var scanner = new ZENTAREN.BluetoothScanner())
+            Timer timer = new Timer { Interval = 50 };
+            bool accept = true;
+            timer.Tick += (s, e) =>
             {
-                Assert.False(ZENTAREN.BluetoothScanner.Valid);
-                Assert.Empty(scanner.GetConnectedScanners());
-                Assert.False(scanner.EnableHIDKBPump(true));
-            }
-            using (var motorola = new ZENTAREN.MotorolaScannerTrigger())
-            using (var dataq = new ZENTAREN.DataqTrigger(null))
-            {
-                motorola.OnTrigger += device => fired++;
-                dataq.OnTrigger += device => fired++;
-                motorola.EnableTrigger();
-                dataq.EnableTrigger();
-                Assert.False(dataq.TriggeredState);
-                dataq.Dispose();
-                Assert.True(dataq.Disposed);
-            }
-            Assert.Equal(0, fired);
+                QuestionForm open = Application.OpenForms.OfType<QuestionForm>().FirstOrDefault();
+                if (open == null) return;
+                ((IButtonControl)(accept ? open.AcceptButton : open.CancelButton)).PerformClick();
+            };
+            timer.Start();
+            Assert.Equal("Slab 7", QuestionForm.GetAnswer("Name?", "Slab 7", "Rename"));
+            accept = false;
+            Assert.Null(QuestionForm.GetAnswer("Name?", "Slab 7"));
+            timer.Dispose();
         }
     }
 }

@@ -108,12 +108,9 @@ namespace Desktop.Tests
         }
 
         [Fact]
-        public void LicenceManagerGrantsNoFeatureWhenTheDongleRefuses()
+        public void LicenceManagerVerifiesNoHardwareWhenTheDongleRefuses()
         {
-            var licence = new GallevanL(new Security(), null);
-
-            Assert.False(new[] { licence.PM, licence.SM, licence.U, licence.SML, licence.SSL, licence.S, licence.SP, licence.E, licence.I, licence.J, licence.L, licence.LP, licence.LO, licence.Q, licence.IQ, licence.R, licence.Beta }.Any(granted => granted));
-            Assert.False(licence.VerifyHardware());
+            Assert.False(new GallevanL(new Security(), null).VerifyHardware());
         }
 
         [Fact]

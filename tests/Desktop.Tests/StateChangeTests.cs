@@ -47,6 +47,24 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void StateTrackingListSetToItsOwnValueRecordsNoStep()
+        {
+            History history = new History();
+            StateTrackingList<int> list = new StateTrackingList<int>(history);
+            list.Add(4);
+
+            list.StartTransaction();
+            list[0] = 4;
+            list.EndTransaction();
+            Assert.Equal(1, history.HistoryPosition);
+
+            list.StartTransaction();
+            list[0] = 5;
+            list.EndTransaction();
+            Assert.Equal(2, history.HistoryPosition);
+        }
+
+        [Fact]
         public void StateTrackingListAddRemoveUndo()
         {
             History history = new History();

@@ -35,5 +35,15 @@ namespace Desktop.Tests
             template.GetAllContours().Clear();
             Assert.Single(template.GetAllContours());
         }
+
+        [Fact]
+        public void TemplateColoringDictionaryGivesEachNameTheNextTintAndKeepsIt()
+        {
+            System.Drawing.Color first = GarteLio.TemplateColoringDictionary.GetColor("tint test A");
+            System.Drawing.Color second = GarteLio.TemplateColoringDictionary.GetColor("tint test B");
+            Assert.NotEqual(first, second);
+            Assert.Equal(first, GarteLio.TemplateColoringDictionary.GetColor("tint test A"));
+            Assert.Equal(255, second.A);
+        }
     }
 }
