@@ -114,13 +114,25 @@ namespace SSAdmin
 				{
 					foreach (SlabtributeChoice choice in definition.Designs)
 					{
-						TreeNode node = new TreeNode(choice.Heading) { Tag = choice };
-						this.treeChoices.Nodes.Add(node);
+						this.treeChoices.Nodes.Add(this.ChoiceNode(choice));
 					}
 				}
 			}
 			this.panelEditor.BackColor = (definition == null) ? this.attributeLightColor : (definition.ListProperties != null ? this.list_LightColor : this.data_LightColor);
 			this.SetControlsEnabled();
+		}
+
+		/// <summary>
+		/// A choice's node, with its children's nodes under it.
+		/// </summary>
+		private TreeNode ChoiceNode(SlabtributeChoice choice)
+		{
+			TreeNode node = new TreeNode(choice.Heading) { Tag = choice };
+			foreach (SlabtributeChoice child in choice.Children ?? new SlabtributeChoices())
+			{
+				node.Nodes.Add(this.ChoiceNode(child));
+			}
+			return node;
 		}
 
 		private void InitializeComponent()

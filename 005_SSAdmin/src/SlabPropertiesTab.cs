@@ -658,9 +658,16 @@ namespace SSAdmin
 			{
 				return;
 			}
-			SlabtributeDef copy = new SlabtributeDef(source.Name + "_copy", source.OimUse, source.ReadOnly, true) { Heading = source.Heading + " copy", Type = source.Type, Ordinal = source.Ordinal + 1, NumericUnit = source.NumericUnit, NumericType = source.NumericType, NumericUnitString = source.NumericUnitString, MetricsUnitString = source.MetricsUnitString, ComputedDef = source.ComputedDef };
+			SlabtributeDef copy = new SlabtributeDef(source.Name + "_copy", source.OimUse, source.ReadOnly, true) { Heading = source.Heading + " copy", Type = source.Type, TypeString = source.TypeString, Ordinal = source.Ordinal + 1, NumericUnit = source.NumericUnit, NumericType = source.NumericType, NumericUnitString = source.NumericUnitString, MetricsUnitString = source.MetricsUnitString, ComputedDef = source.ComputedDef };
 			copy.Data = SlabtributeDefinitionSet.ConvertToData(copy);
-			copy.Choices = (source.Choices ?? new List<SlabtributeChoice>()).Select(choice => new SlabtributeChoice(Guid.NewGuid(), choice.Choice, choice.Ordinal, copy) { DefaultHeading = choice.Heading }).ToList();
+			Dictionary<SlabtributeChoice, SlabtributeChoice> copies = (source.Choices ?? new List<SlabtributeChoice>()).ToDictionary(choice => choice, choice => new SlabtributeChoice(Guid.NewGuid(), choice.Choice, choice.Ordinal, copy) { DefaultHeading = choice.Heading });
+			// A copied child hangs under its parent's copy.
+			foreach (SlabtributeChoice choice in copies.Keys.Where(choice => choice.ParentChoice != null))
+			{
+				copies[choice].ParentChoice = copies[choice.ParentChoice];
+				this.AddChildChoice(copies[choice], copies[choice.ParentChoice]);
+			}
+			copy.Choices = copies.Values.ToList();
 			this.DefinitionSet.BuildSlabtributeChoices(copy, null);
 			int index = this.DefinitionEntries.IndexOf(source) + 1;
 			this.DefinitionEntries.Insert(index, copy);

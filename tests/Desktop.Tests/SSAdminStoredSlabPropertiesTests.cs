@@ -24,7 +24,7 @@ namespace Desktop.Tests
 
         static Row Definition(string name, string type, string units = "varchar", string numericType = "string") => new Row { DefinitionID = name == "Colour" ? Colour : Guid.NewGuid(), Name = name, Type = type, Custom = true, NumericUnits = units, NumericType = numericType };
 
-        static ChoiceRow Choice(string choice, int ordinal) => new ChoiceRow { SlabtributeChoiceID = Guid.NewGuid(), SlabtributeDefinitionUID = Colour, Choice = choice, Ordinal = ordinal };
+        static ChoiceRow Choice(string choice, int ordinal, ChoiceRow parent = null) => new ChoiceRow { SlabtributeChoiceID = Guid.NewGuid(), SlabtributeDefinitionUID = Colour, Choice = choice, Ordinal = ordinal, ParentChoiceUID = parent?.SlabtributeChoiceID };
 
         static T Field<T>(object target, string name) => (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 
@@ -52,10 +52,13 @@ namespace Desktop.Tests
         public void AStoredDefinitionAndItsChoicesShowTheirNamesAndTheDefinitionOpensInEdit()
         {
             var shown = new List<string>();
-            Run(new MadeConnection(Definition("Colour", "Choice"), Choice("Red", 0), Choice("Blue", 1)), tab =>
+            ChoiceRow red = Choice("Red", 0);
+            Run(new MadeConnection(Definition("Colour", "Choice"), red, Choice("Blue", 1), Choice("Dark red", 0, red)), tab =>
             {
                 Assert.Equal("Colour", Field<TreeView>(tab, "treeDefinitions").Nodes[0].Text);
-                Assert.Equal(new[] { "Red", "Blue" }, Field<TreeView>(tab, "treeChoices").Nodes.Cast<TreeNode>().Select(node => node.Text));
+                TreeNodeCollection choices = Field<TreeView>(tab, "treeChoices").Nodes;
+                Assert.Equal(new[] { "Red", "Blue" }, choices.Cast<TreeNode>().Select(node => node.Text));
+                Assert.Equal("Dark red", choices[0].Nodes.Cast<TreeNode>().Single().Text);
                 Field<Button>(tab, "butDefinitionEdit").PerformClick();
             }, shown);
             Assert.Equal(new[] { "Slabtribute Mod: Colour" }, shown);
@@ -64,10 +67,10 @@ namespace Desktop.Tests
         [Fact]
         public void AStoredDefinitionKeepsItsTypeAndASaveWithoutChangesSendsNothing()
         {
-            var made = new MadeConnection(Definition("Colour", "Choice"));
+            var made = new MadeConnection(Definition("Colour", "Choice"), Definition("Lot", "nvarchar(64)"));
             Run(made, tab =>
             {
-                Assert.Equal(Slabtribute.FieldTypes.Choice, tab.DefinitionSet.definitions.Single().Type);
+                Assert.Equal(Slabtribute.FieldTypes.Choice, tab.DefinitionSet.definitions.First().Type);
                 tab.Save();
             });
             Assert.Empty(made.Sent);
@@ -89,17 +92,20 @@ namespace Desktop.Tests
         }
 
         [Fact]
-        public void ACopyIsInsertedWithItsSourcesUnitsAndType()
+        public void ACopyIsInsertedWithItsSourcesUnitsAndTypeAndItsChildChoiceUnderItsParentsCopy()
         {
-            var made = new MadeConnection(Definition("Thickness", "Numeric", "mm", "decimal"));
+            ChoiceRow red = Choice("Red", 0);
+            var made = new MadeConnection(Definition("Colour", "nvarchar(64)"), red, Choice("Dark red", 0, red));
             Run(made, tab =>
             {
                 Field<Button>(tab, "butDefinitionDuplicate").PerformClick();
                 tab.Save();
             });
-            DbCommand insert = made.Sent.Single();
-            Assert.StartsWith("INSERT INTO [dbo].[SlabtributeDefinitions]", insert.CommandText);
-            Assert.Equal(new object[] { "Thickness_copy", "Numeric", "mm", "decimal" }, insert.Parameters.Cast<DbParameter>().Select(parameter => parameter.Value).Where(value => value is string));
+            object[][] inserts = made.Sent.Select(insert => insert.Parameters.Cast<DbParameter>().Select(parameter => parameter.Value).ToArray()).ToArray();
+            Assert.StartsWith("INSERT INTO [dbo].[SlabtributeDefinitions]", made.Sent[0].CommandText);
+            Assert.Equal(new object[] { "Colour_copy", "nvarchar(64)", "varchar", "string" }, inserts[0].Where(value => value is string));
+            // A choice insert: @p0 its key, @p3 its name, @p4 its parent's key.
+            Assert.Equal(inserts.Single(values => Equals(values[3], "Red"))[0], inserts.Single(values => Equals(values[3], "Dark red"))[4]);
         }
 
         [Fact]

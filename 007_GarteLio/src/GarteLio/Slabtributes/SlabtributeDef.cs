@@ -250,6 +250,11 @@ namespace GarteLio.Slabtributes {
         public string MetricsUnitString { get; set; }
 
         /// <summary>
+        /// A stored definition's Type as its row holds it.
+        /// </summary>
+        public string TypeString { get; set; }
+
+        /// <summary>
         /// Whether the definition's unit is its own rather than its parent category's.
         /// </summary>
         public bool IndependentUnit { get; set; }
@@ -610,6 +615,7 @@ namespace GarteLio.Slabtributes {
             UniqueID = definition.DefinitionID;
             Heading = definition.DisplayName;
             Type = Enum.TryParse(definition.Type, out FieldTypes type) ? type : FieldTypes.Unknown;
+            TypeString = definition.Type;
             Ordinal = definition.Ordinal;
             NumericUnit = definition.NumericUnit;
             NumericType = definition.MeasurementType;
