@@ -689,13 +689,21 @@ namespace SSAdmin
 			{
 				return;
 			}
-			SlabtributeChoice choice = (SlabtributeChoice)node.Tag;
-			definition.RemoveChoice(choice);
-			definition.Designs?.Remove(choice);
-			choice.ParentChoice?.Children?.Remove(choice);
+			this.RemoveChoice(definition, (SlabtributeChoice)node.Tag);
 			node.Remove();
 			this.SetControlsEnabled();
 			this.butCancel.Enabled = (this.butSave.Enabled = true);
+		}
+
+		private void RemoveChoice(SlabtributeDef definition, SlabtributeChoice choice)
+		{
+			foreach (SlabtributeChoice child in (choice.Children ?? new SlabtributeChoices()).ToList())
+			{
+				this.RemoveChoice(definition, child);
+			}
+			definition.RemoveChoice(choice);
+			definition.Designs?.Remove(choice);
+			choice.ParentChoice?.Children?.Remove(choice);
 		}
 
 		private void UpdateDefinitionNodeText(TreeNode node)

@@ -92,6 +92,22 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void RemovingAStoredChoiceDeletesTheChoicesUnderIt()
+        {
+            ChoiceRow red = Choice("Red", 0);
+            var made = new MadeConnection(Definition("Colour", "Choice"), red, Choice("Dark red", 0, red));
+            Run(made, tab =>
+            {
+                TreeView choices = Field<TreeView>(tab, "treeChoices");
+                choices.SelectedNode = choices.Nodes[0];
+                Field<Button>(tab, "butRemove").PerformClick();
+                tab.Save();
+            });
+            Assert.All(made.Sent, delete => Assert.StartsWith("DELETE FROM [dbo].[SlabtributeChoices]", delete.CommandText));
+            Assert.Equal(new[] { "Dark red", "Red" }, made.Sent.Select(delete => delete.Parameters.Cast<DbParameter>().ElementAt(3).Value).OrderBy(name => name));
+        }
+
+        [Fact]
         public void ACopyIsInsertedWithItsSourcesUnitsAndTypeAndItsChildChoiceUnderItsParentsCopy()
         {
             ChoiceRow red = Choice("Red", 0);

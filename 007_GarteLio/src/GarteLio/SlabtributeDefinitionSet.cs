@@ -382,7 +382,7 @@ public partial class SlabtributeDefinitionSet
     private void CopyToDefinition(SlabtributeDef source, SlabtributeDefinition target)
     {
         target.Name = source.Name;
-        target.Type = source.TypeString ?? source.Type.ToString();
+        target.Type = source.Type == Slabtribute.FieldTypes.Unknown && source.TypeString != null ? source.TypeString : source.Type.ToString();
         target.FieldType = source.Type;
         target.Internal = source.OimUse;
         target.ReadOnly = source.ReadOnly;
