@@ -1,4 +1,7 @@
 using System.Drawing;
+using System.Reflection;
+using System.Runtime.Serialization;
+using Calibration;
 using Calibration.Models;
 using Calibration.ViewModel;
 using Imaging;
@@ -49,6 +52,21 @@ namespace Desktop.Tests
                 Assert.False(results.HasCalibrated);
                 Assert.Equal(Rating.Unknown, results.DistortionRating);
             }
+        }
+
+        [Fact]
+        public void AutoCalibrateWithoutAPictureLeavesThePageNotBusy()
+        {
+            // the page with what Auto Calibrate touches: no picture, the busy indicator, the help line and its box
+            var page = (CalibrationPage)FormatterServices.GetUninitializedObject(typeof(CalibrationPage));
+            var busy = new Telerik.Windows.Controls.RadBusyIndicator();
+            var help = new GarteLio.Models.HelpModel();
+            foreach (var (name, value) in new (string, object)[] { ("calibrationModel", new CalibrationModel()), ("busyIndicator", busy), ("helpModel", help), ("focusWizardHelp", new System.Windows.Controls.RichTextBox()) })
+                typeof(CalibrationPage).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, value);
+            foreach (string step in new[] { "SetupBusyAutoCalibrating", "BOKRun_Click" })
+                typeof(CalibrationPage).GetMethod(step, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, null);
+            Assert.False(busy.IsBusy);
+            Assert.Equal("Take a picture of the calibration dot grid.", help.Help);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using FENDETOSecurity;
 using Gallevan;
@@ -19,12 +20,22 @@ namespace Desktop.Tests
             {
                 Assert.IsType<TelneVexCreator>(mainForm.Products[0]);
                 Assert.IsType<SlabMakerCreator>(mainForm.Products[1]);
-                // the preferences' button stands with the WPF-hosting products, where WPF loads
-                Assert.Equal(WindowsHelper.WpfLoads, mainForm.Products.OfType<MachineConfigFactory>().Any());
                 ProductButton[] buttons = mainForm.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<ProductButton>().ToArray();
                 Assert.Equal(new[] { "TelneVex", "Slab Maker" }, buttons.Select(button => button.Text).Take(2));
                 Assert.All(buttons, button => Assert.False(button.Enabled));
                 Assert.Contains(mainForm.Controls.OfType<Label>(), label => label.Text == "No licensed Gallevan modules.");
+            }
+        }
+
+        [Fact]
+        public void TheWpfHostingProductsEndWithTheMachineConfiguration()
+        {
+            MainForm.Hasp = new Security();
+            using (MainForm mainForm = new MainForm())
+            {
+                // the buttons added where WPF loads
+                typeof(MainForm).GetMethod("AddWpfProducts", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mainForm, null);
+                Assert.IsType<MachineConfigFactory>(mainForm.Products.Last());
             }
         }
 

@@ -1,7 +1,7 @@
 namespace System.Windows
 {
     // Test-only: the WPF element types that RenveNex's UnitsMixin holds fields of and reads.
-    public class FrameworkElement
+    public class FrameworkElement : DependencyObject
     {
         public string Name { get; set; }
     }
@@ -22,4 +22,47 @@ namespace System.Windows.Controls
     public class Separator { }
 
     public class ContextMenu { }
+
+    // Test-only: the controls the Calibrate page holds fields of, and its help line's box.
+    public class ContentControl : FrameworkElement { }
+
+    public class Button { }
+
+    public class Label { }
+
+    public class Menu { }
+
+    public class Grid { }
+
+    public class DockPanel { }
+
+    public class TextBox { }
+
+    public class RichTextBox
+    {
+        public Documents.FlowDocument Document { get; set; }
+    }
+}
+
+namespace System.Windows.Controls.Primitives
+{
+    public class ToggleButton { }
+}
+
+namespace System.Windows.Shapes
+{
+    public class Rectangle { }
+}
+
+namespace System.Windows.Documents
+{
+    public class Block { }
+
+    public class Inline { }
+
+    public class Run : Inline { public Run(string text) { } }
+
+    public class Paragraph : Block { public Paragraph(Inline inline) { } }
+
+    public class FlowDocument { public FlowDocument(Block block) { } }
 }
