@@ -36,7 +36,7 @@ namespace GarteLio
         public SlabtributeChoice ParentChoice { get; set; }
 
         /// <summary>
-        /// The other version's names for Choice and Owner.
+        /// Choice and Owner, as Value and ParentField.
         /// </summary>
         public string Value { get => Choice; set => Choice = value; }
 

@@ -36,7 +36,7 @@ namespace GarteLio {
         }
 
         /// <summary>
-        /// The other version's names: the slabtribute a query reads, the value it compares and how.
+        /// The query by SlabtributeName, Value and Op: the slabtribute it reads, the value it compares and how.
         /// </summary>
         public enum Operator { Equal, NotEqual, Less, LessOrEqual, Greater, GreaterOrEqual, Contains, EndsWith, StartsWith }
 

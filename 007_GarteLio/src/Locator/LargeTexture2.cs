@@ -11,8 +11,8 @@ using Texture = SlimDX.Direct3D9.Texture;
 namespace Locator
 {
     /// <summary>
-    /// A texture that can hold its image as several textures, one per area: another version of
-    /// 009's LargeTexture, whose tiling, textures and drawing it uses.
+    /// A LargeTexture (009) that can hold its image as several textures, one per area; it uses
+    /// its base's tiling, textures and drawing.
     /// </summary>
     public sealed class LargeTexture2 : LargeTexture
     {

@@ -458,7 +458,7 @@ namespace GarteLio.GallevanDatabase
         public ICollection<VendorProductSlabtribute> Slabtributes { get; set; } = new List<VendorProductSlabtribute>();
 
         /// <summary>
-        /// The default values of this version.
+        /// The default values of this definition.
         /// </summary>
         [NotMapped]
         public VendorProductSlabtribute Repository { get; set; }

@@ -72,8 +72,7 @@ namespace GarteLio.Slabtributes
             /// Currency data - the data is a decimal with fixed decimal places, based upon the choice list settings.
             /// </summary>
             Currency = 512,
-            // The names the other version of the slabtribute model uses (SlabtributeDef, the
-            // database definitions).
+            // The types as SlabtributeDef and the database definitions name them.
             Enum = 1024,
             Domain = 2048,
             Text = 4096,
@@ -196,7 +195,7 @@ namespace GarteLio.Slabtributes
 
         }
         /// <summary>
-        /// The other version's names for Name, OimInternal and FieldType.
+        /// Name, OimInternal and FieldType, as FieldName, OimUse and Type.
         /// </summary>
         [XmlIgnore]
         public string FieldName { get => Name; set => Name = value; }

@@ -195,7 +195,7 @@ namespace GarteLio.ViewModels
 
             Database.Photostations.InsertOnSubmit(photostation);
 
-            // Adding it to the context already lists it under its machine (relationship fix-up), as the entity set did.
+            // The machine lists it once, whether or not adding it to the context listed it already.
             if (!photostation.MachineConfig.Photostations.Contains(photostation))
                 photostation.MachineConfig.Photostations.Add(photostation);
         }
