@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using FenreLor;
 using GarteLio;
@@ -61,6 +62,20 @@ namespace Desktop.Tests
             Assert.Equal(4, back[1].Geometries.Count);
             Assert.Equal(310, back[1].WorkingBounds.MinX, 6);
             Assert.Equal(920, back[1].WorkingBounds.MaxY, 6);
+        }
+
+        [Fact]
+        public void CtrlSInTheMainWindowSavesTheLayoutToItsFile()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "LayoutEditorCtrlS.nest");
+            Assert.True(form.SaveLayout(file));
+            form.Layout.notes.Add(new GartelioNote { Text = "saved by key" });
+            // Ctrl+S as a key press (WM_KEYDOWN) reaches the main window's command keys
+            object[] key = { Message.Create(form.Handle, 0x100, (IntPtr)Keys.S, IntPtr.Zero), Keys.Control | Keys.S };
+            Assert.True((bool)typeof(Form).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mainForm, key));
+            Assert.True(form.OpenLayout(file));
+            File.Delete(file);
+            Assert.Equal("saved by key", Assert.Single(form.Layout.notes).Text);
         }
 
         [Fact]

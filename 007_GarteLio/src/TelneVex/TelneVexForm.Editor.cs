@@ -83,11 +83,11 @@ namespace TelneVex
       this.productMenu = new MenuStrip { Dock = DockStyle.Top };
       ToolStripMenuItem fileMenu = new ToolStripMenuItem("&File");
       fileMenu.DropDownItems.Add(new ToolStripMenuItem(TelneVexResources.New_Layout, null, (sender, e) => this.NewLayout()));
-      fileMenu.DropDownItems.Add(new ToolStripMenuItem("&Open...", null, (sender, e) => this.OpenLayoutDialog(), Keys.Control | Keys.O));
-      fileMenu.DropDownItems.Add(new ToolStripMenuItem("&Save", null, (sender, e) => this.SaveLayoutDialog(false), Keys.Control | Keys.S));
+      fileMenu.DropDownItems.Add(new ToolStripMenuItem("&Open...", null, (sender, e) => this.OpenLayoutDialog()) { ShortcutKeys = Keys.Control | Keys.O });
+      fileMenu.DropDownItems.Add(new ToolStripMenuItem("&Save", null, (sender, e) => this.SaveLayoutDialog(false)) { ShortcutKeys = Keys.Control | Keys.S });
       fileMenu.DropDownItems.Add(new ToolStripMenuItem("Save &as...", null, (sender, e) => this.SaveLayoutDialog(true)));
       fileMenu.DropDownItems.Add(new ToolStripSeparator());
-      fileMenu.DropDownItems.Add(new ToolStripMenuItem("&Print...", null, (sender, e) => this.hardCopyManager.Print(HardCopyManager.PrintAreaTypes.Both, 1), Keys.Control | Keys.P));
+      fileMenu.DropDownItems.Add(new ToolStripMenuItem("&Print...", null, (sender, e) => this.hardCopyManager.Print(HardCopyManager.PrintAreaTypes.Both, 1)) { ShortcutKeys = Keys.Control | Keys.P });
       fileMenu.DropDownItems.Add(new ToolStripMenuItem(TelneVexResources.Gallevan_mail, null, (sender, e) => this.hardCopyManager.EMail(HardCopyManager.PrintAreaTypes.Both, 1, null)));
       this.toolsMenu = new ToolStripMenuItem("&Tools");
       this.productMenu.Items.Add(fileMenu);
