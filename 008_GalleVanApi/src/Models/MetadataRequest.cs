@@ -15,7 +15,7 @@ public record SlabQueryRequest
     /// <summary>
     /// Gets the fields to sort by.
     /// </summary>
-    public List<SortDescriptor> SortBy { get; init; } = [];
+    public List<SortDescriptor>? SortBy { get; init; } = [];
 
     /// <summary>
     /// Gets the number of records to skip.
@@ -30,12 +30,12 @@ public record SlabQueryRequest
     /// <summary>
     /// Gets the ranking terms.
     /// </summary>
-    public List<string> RankingTerms { get; init; } = [];
+    public List<string>? RankingTerms { get; init; } = [];
 
     /// <summary>
     /// Gets the ranking fields.
     /// </summary>
-    public List<string> RankingFields { get; init; } = [];
+    public List<string>? RankingFields { get; init; } = [];
 }
 
 /// <summary>

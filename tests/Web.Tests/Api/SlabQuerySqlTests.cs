@@ -6,6 +6,11 @@ using GalleVan.Api.Controllers;
 using GalleVan.Api.Models;
 using GalleVan.Data.Common;
 using GalleVan.Data.Slab;
+using GalleVan.SlabManager.Models;
+using GalleVan.SlabManager.Services;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.AspNetCore.TestHost;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace Web.Tests.Api;
@@ -63,6 +68,18 @@ public class SlabQuerySqlTests
         Assert.StartsWith(
             "SELECT * FROM [dbo].[Slabs] ORDER BY CASE WHEN [InventoryID] IN (@r0) OR [Name] IN (@r0) OR [Material] IN (@r0) THEN 0 ELSE 1 END OFFSET",
             Builder.BuildSelect("dbo.Slabs", query: ((QueryCapture)(object)service).Query).Sql);
+    }
+
+    [Fact]
+    public async Task The_slab_managers_search_without_sort_reaches_the_query_through_the_api()
+    {
+        var service = DispatchProxy.Create<ISlabService, QueryCapture>();
+        using var api = new WebApplicationFactory<ConnectionController>().WithWebHostBuilder(b => b
+            .UseSetting("ConnectionsFile", Path.Combine(Path.GetTempPath(), $"{Guid.NewGuid()}.json"))
+            .ConfigureTestServices(s => s.AddSingleton(service)));
+        // the grid sends SortBy and RankingFields as null
+        await new SlabApiClient(api.CreateClient()).QuerySlabsAsync(new SlabQueryRequestDto { RankingTerms = ["A-1"] });
+        Assert.StartsWith("SELECT * FROM [dbo].[Slabs] ORDER BY CASE WHEN [InventoryID] IN (@r0)", Builder.BuildSelect("dbo.Slabs", query: ((QueryCapture)(object)service).Query).Sql);
     }
 
     [Fact]
