@@ -112,7 +112,7 @@ namespace SSAdmin
 				this.treeChoices.Nodes.Clear();
 				if (definition.Designs != null)
 				{
-					foreach (SlabtributeChoice choice in definition.Designs)
+					foreach (SlabtributeChoice choice in definition.Designs.OrderBy(design => design.Ordinal))
 					{
 						this.treeChoices.Nodes.Add(this.ChoiceNode(choice));
 					}
@@ -128,7 +128,7 @@ namespace SSAdmin
 		private TreeNode ChoiceNode(SlabtributeChoice choice)
 		{
 			TreeNode node = new TreeNode(choice.Heading) { Tag = choice };
-			foreach (SlabtributeChoice child in choice.Children ?? new SlabtributeChoices())
+			foreach (SlabtributeChoice child in (choice.Children ?? new SlabtributeChoices()).OrderBy(design => design.Ordinal))
 			{
 				node.Nodes.Add(this.ChoiceNode(child));
 			}

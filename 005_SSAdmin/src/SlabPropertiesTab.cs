@@ -323,10 +323,10 @@ namespace SSAdmin
 
 		private void SelectNewChoice_Click(object sender, EventArgs e)
 		{
-			// A choice typed for the active definition is added to it (not when it already has
-			// one of that value) and shown in its tree; the editor is then cleared for the next.
+			// A choice typed for the active definition is added to it last (not when it already
+			// has one of that value) and shown in its tree; the editor is then cleared for the next.
 			string typed = this.txtCode.Text.Trim();
-			if (this.ActiveDefinition != null && typed.Length > 0 && this.DefinitionSet.BuildSlabtributeChoices(this.ActiveDefinition, new SlabtributeChoice(Guid.NewGuid(), typed, this.ActiveDefinition.Designs?.Count ?? 0, this.ActiveDefinition) { DefaultHeading = typed }))
+			if (this.ActiveDefinition != null && typed.Length > 0 && this.DefinitionSet.BuildSlabtributeChoices(this.ActiveDefinition, new SlabtributeChoice(Guid.NewGuid(), typed, this.ActiveDefinition.Designs?.Select(design => design.Ordinal + 1).DefaultIfEmpty().Max() ?? 0, this.ActiveDefinition) { DefaultHeading = typed }))
 			{
 				this.treeChoices.Tag = null;
 				this.UpdateDefinitionEditor();
@@ -525,7 +525,7 @@ namespace SSAdmin
 			if (this.treeDefinitions.Nodes.Count == 0 || this.treeDefinitions.Nodes[0].Tag != this.DefinitionEntries.First<SlabtributeDef>())
 			{
 				this.treeDefinitions.Nodes.Clear();
-				foreach (SlabtributeDef definition in this.DefinitionEntries)
+				foreach (SlabtributeDef definition in this.DefinitionEntries.OrderBy(entry => entry.Ordinal))
 				{
 					this.treeDefinitions.Nodes.Add(new TreeNode(definition.Heading)
 					{
@@ -627,7 +627,7 @@ namespace SSAdmin
 		}
 
 		/// <summary>
-		/// A choice dropped on another choice becomes its child.
+		/// A choice dropped on another choice becomes its last child.
 		/// </summary>
 		private void treeChoices_DragDrop(object sender, DragEventArgs e)
 		{
@@ -645,6 +645,7 @@ namespace SSAdmin
 			choice.ParentChoice = parent;
 			dragged.Remove();
 			target.Nodes.Add(dragged);
+			this.ReorderSiblings(dragged);
 			this.butCancel.Enabled = (this.butSave.Enabled = true);
 		}
 

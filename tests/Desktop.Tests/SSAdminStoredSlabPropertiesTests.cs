@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
 using System.Reflection;
+using System.Drawing;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using GarteLio;
@@ -122,6 +123,37 @@ namespace Desktop.Tests
             Assert.Equal(new object[] { "Colour_copy", "nvarchar(64)", "varchar", "string" }, inserts[0].Where(value => value is string));
             // A choice insert: @p0 its key, @p3 its name, @p4 its parent's key.
             Assert.Equal(inserts.Single(values => Equals(values[3], "Red"))[0], inserts.Single(values => Equals(values[3], "Dark red"))[4]);
+        }
+
+        [Fact]
+        public void TheChoicesAndDefinitionsShownAfterAnotherDefinitionOrASaveAreInTheOrderSaved()
+        {
+            ChoiceRow red = Choice("Red", 0);
+            var made = new MadeConnection(Definition("Colour", "Choice"), Definition("Finish", "Text32"), red, Choice("Blue", 1), Choice("Green", 2), Choice("Dark red", 3, red));
+            Run(made, tab =>
+            {
+                TreeView definitions = Field<TreeView>(tab, "treeDefinitions"), choices = Field<TreeView>(tab, "treeChoices");
+                void Click(TreeView tree, string text) => tree.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(item => item.Text == text).PerformClick();
+                string Shown(TreeNodeCollection nodes) => string.Join(",", nodes.Cast<TreeNode>().Select(node => node.Text + ((SlabtributeChoice)node.Tag).Ordinal + (node.Nodes.Count > 0 ? "(" + Shown(node.Nodes) + ")" : "")));
+                choices.SelectedNode = choices.Nodes[1];
+                Field<Button>(tab, "butRemove").PerformClick();
+                Field<TextBox>(tab, "txtCode").Text = "Yellow";
+                Field<Button>(tab, "butAdd").PerformClick();
+                Assert.Equal("Red0(Dark red3),Green2,Yellow3", Shown(choices.Nodes));
+                Point red0 = choices.PointToScreen(choices.Nodes[0].Bounds.Location + new Size(2, 2));
+                typeof(SlabPropertiesTab).GetMethod("treeChoices_DragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tab, new object[] { choices, new DragEventArgs(new DataObject(choices.Nodes[1]), 0, red0.X, red0.Y, DragDropEffects.Move, DragDropEffects.Move) });
+                Assert.Equal("Red0(Dark red0,Green1),Yellow3", Shown(choices.Nodes));
+                choices.SelectedNode = choices.Nodes[0].Nodes[1];
+                Click(choices, "Move up");
+                choices.SelectedNode = choices.Nodes[1];
+                Click(choices, "Move up");
+                definitions.SelectedNode = definitions.Nodes[1];
+                Click(definitions, "Move up");
+                definitions.SelectedNode = definitions.Nodes[1];
+                Assert.Equal("Yellow0,Red1(Green0,Dark red1)", Shown(choices.Nodes));
+                tab.Save();
+                Assert.Equal(new[] { "Finish", "Colour" }, definitions.Nodes.Cast<TreeNode>().Select(node => node.Text));
+            });
         }
 
         [Fact]
