@@ -42,8 +42,8 @@ namespace SSAdmin
 		private ContextMenuStrip menuDefinitions;
 
 		/// <summary>
-		/// Drops the edits not yet saved: the definition tree is built again from the set and
-		/// Save and Cancel are disabled.
+		/// Shows the set afresh: the definition tree is built again from it and Save and Cancel
+		/// are disabled.
 		/// </summary>
 		private void CancelChanges()
 		{

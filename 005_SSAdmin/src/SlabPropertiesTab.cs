@@ -185,6 +185,8 @@ namespace SSAdmin
 
 		private void btnCancel_Click(object sender, EventArgs e)
 		{
+			// The set is read again from the database, so the edits not yet saved are dropped.
+			this.DefinitionSet = new SlabtributeDefinitionSet(this.DefinitionSet.Database);
 			this.CancelChanges();
 		}
 

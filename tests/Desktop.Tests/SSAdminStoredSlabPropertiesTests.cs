@@ -126,6 +126,24 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void CancelDropsACopyAndARemovalNotYetSaved()
+        {
+            var made = new MadeConnection(Definition("Colour", "Choice"), Choice("Red", 0));
+            Run(made, tab =>
+            {
+                TreeView choices = Field<TreeView>(tab, "treeChoices");
+                choices.SelectedNode = choices.Nodes[0];
+                Field<Button>(tab, "butRemove").PerformClick();
+                Field<Button>(tab, "butDefinitionDuplicate").PerformClick();
+                Field<Button>(tab, "butCancel").PerformClick();
+                Assert.Equal(new[] { "Colour" }, Field<TreeView>(tab, "treeDefinitions").Nodes.Cast<TreeNode>().Select(node => node.Text));
+                Assert.Equal("Red", choices.Nodes.Cast<TreeNode>().Single().Text);
+                tab.Save();
+            });
+            Assert.Empty(made.Sent);
+        }
+
+        [Fact]
         public void TheChoicesAndDefinitionsShownAfterAnotherDefinitionOrASaveAreInTheOrderSaved()
         {
             ChoiceRow red = Choice("Red", 0);
