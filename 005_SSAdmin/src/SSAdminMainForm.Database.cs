@@ -47,21 +47,6 @@ namespace SSAdmin
 		}
 
 		/// <summary>
-		/// The parameters for setting up or upgrading the current connection's database (the one
-		/// the data moves work on), with SSAdmin's data moves handed to the upgrade: layouts into
-		/// the database, compressed jobs and the calibrations.
-		/// </summary>
-		internal static ServiceContracts.GallevanDBDataContext.DBSetupAndUpgradeParameters CreateUpgradeParameters()
-		{
-			ServiceContracts.GallevanDBDataContext.ConnectionParameters connection = PublicSettings.CurrentConnection;
-			ServiceContracts.GallevanDBDataContext.DBSetupAndUpgradeParameters parameters = new ServiceContracts.GallevanDBDataContext.DBSetupAndUpgradeParameters(connection.ConnectionString, null, connection.CreateFileHelper(), connection.SlabDataDir);
-			parameters.UpgradeLayoutsToDatabase = UpgradeDatabaseJobs.UpgradeMoveLayoutsToDatabase;
-			parameters.UpgradeToCompressed = UpgradeDatabaseJobs.UpgradeToCompressed;
-			parameters.UpgradeDatabaseCalibrations = UpgradeDatabaseCalibrations.Upgrade;
-			return parameters;
-		}
-
-		/// <summary>
 		/// The permissions the chosen role has on each view: a view's operation the role was
 		/// neither granted nor denied shows as the default.
 		/// </summary>

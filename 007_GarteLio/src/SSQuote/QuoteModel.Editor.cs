@@ -23,8 +23,7 @@ namespace SSQuote
         private const int WM_KEYDOWN = 0x0100;
 
         /// <summary>
-        /// The window the model prompts over, kept as a DependencyObject so the model loads where
-        /// WPF's windows are not to be had.
+        /// The window the model prompts over, kept as a DependencyObject.
         /// </summary>
         private readonly DependencyObject window;
         private readonly Task<Dictionary<string, string>> que = Task.FromResult(new Dictionary<string, string>());

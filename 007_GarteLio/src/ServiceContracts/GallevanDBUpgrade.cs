@@ -145,7 +145,7 @@ namespace ServiceContracts
 
         /// <summary>
         /// Runs a step's script, as one batch, on the upgrade's connection. A step whose script is
-        /// not in the build stops the upgrade: the database cannot be brought up to date without it.
+        /// not embedded stops the upgrade: the database cannot be brought up to date without it.
         /// </summary>
         private static void RunScript(GallevanDBDataContext.DBSetupAndUpgradeParameters upgradeParameters, string step)
         {

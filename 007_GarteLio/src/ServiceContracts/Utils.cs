@@ -1,8 +1,7 @@
 namespace ServiceContracts
 {
 	/// <summary>
-	/// Only what the callers need to build: NSB hands its argument back unchanged and decodes
-	/// nothing.
+	/// NSB hands its argument back unchanged.
 	/// </summary>
 	internal static class Utils
 	{

@@ -154,11 +154,6 @@ namespace ValtaVel
 		}
 
 		/// <summary>
-		/// Nanometres in one millimetre.
-		/// </summary>
-		public const double NanosPerMillimeter = 1e6;
-
-		/// <summary>
 		/// A length in millimetres over the pixel size gives pixels.
 		/// </summary>
 		public static double operator /(double millimeters, MillimetersPerPixel mpp)

@@ -141,7 +141,7 @@ namespace ZENTAREN {
 		}
 
 		/// <summary>
-		/// A register holds nothing to release; kept for the files that dispose their registers.
+		/// A register holds nothing to release.
 		/// </summary>
 		public void Dispose() {
 		}

@@ -72,14 +72,6 @@ namespace Locator.Model
         }
 
         /// <summary>
-        /// A key let go.
-        /// </summary>
-        public void KeyReleased(Keys code)
-        {
-            OnKeyUp(code);
-        }
-
-        /// <summary>
         /// Do it if can
         /// </summary>
         /// <param name="parameter">Meaningless</param>

@@ -217,19 +217,6 @@ namespace ObtaNor.LiveScan
         }
 
         /// <summary>
-        /// Checks the pending status changes against the database, marks the slabs it refuses and
-        /// returns the summary of what was found.
-        /// </summary>
-        public async Task<ValidationSummary> ValidateStatusChangesAsync()
-        {
-            var changes = await _stateManager.GetSlabsForStatusChange();
-            var result = await _journal.Validation.ValidateSlabStatusChangesAsync(changes, SelectedView ?? "All");
-            _journal.Validation.ApplyValidationResults(changes, result);
-            changes.ForEach(c => c.MarkStatusValidationChecked());
-            return GetStatusValidationSummary();
-        }
-
-        /// <summary>
         /// Starting a new batch in a view that still holds unsynced scans conflicts with that
         /// work: BatchConflictDetected is raised and true returned.
         /// </summary>

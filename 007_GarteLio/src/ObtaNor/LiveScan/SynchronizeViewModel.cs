@@ -176,8 +176,8 @@ namespace ObtaNor.LiveScan
         }
 
         /// <summary>
-        /// The block the export names its files and print page after; no block is chosen on this
-        /// version's screens, so it stays null and the export is named after its date.
+        /// The block the export names its files and print page after; while it is null the export
+        /// is named after its date.
         /// </summary>
         public BlockSelection SelectedBlock { get; set; }
 
