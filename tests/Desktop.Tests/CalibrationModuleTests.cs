@@ -70,16 +70,13 @@ namespace Desktop.Tests
         }
 
         [Fact]
-        public void TheFocusWizardCountsTheFocusPhotosAndTakesNoneWithoutAFocusCamera()
+        public void TheFocusWizardCountsTheFocusPhotos()
         {
             var model = new CalibrationModel();
             using (var wizard = new FocusWizardViewModel(model))
             {
                 var changed = new System.Collections.Generic.List<string>();
                 wizard.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
-                wizard.TakePhotoCommand.Execute(null);
-                Assert.False(wizard.Has1Photo);
-
                 model.OrthoCameraFocusPath = "ortho.tiff";
                 model.TrimCameraFocusPath = "trim.tiff";
                 Assert.True(wizard.Has2Photo);

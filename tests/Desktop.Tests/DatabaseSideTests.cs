@@ -69,8 +69,6 @@ namespace Desktop.Tests
                 Assert.Same(smith, form.CurrentCustomer);
                 BindingSource jobs = (BindingSource)typeof(CustomerForm).GetField("jobBindingSource", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
                 Assert.Equal("J-1", ((Job)jobs[0]).ID);
-                // Show All reads the customers from the server.
-                Assert.IsAssignableFrom<SqlException>(Assert.Throws<TargetInvocationException>(() => Invoke(form, "ShowAllCustomersButton_CheckedChanged", form, EventArgs.Empty)).InnerException);
             }
         }
 

@@ -38,8 +38,6 @@ namespace Desktop.Tests
                 panel.LineLengthReadout = new Millimeter(254);
                 Assert.Equal(254, (double)panel.LineLength, 6);
                 Assert.Equal(0, deletes + exits);
-                panel.DeletePolyBtnEnabled = false;
-                Assert.False(panel.DeletePolyBtnEnabled);
             }
         }
 

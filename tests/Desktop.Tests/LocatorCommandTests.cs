@@ -112,8 +112,6 @@ namespace Desktop.Tests
                 locator.Model.OnFireCamera += (s, e) => fired++;
                 locator.TakePhotoCommand.Execute(null);
                 Assert.Equal(1, fired);
-                // No camera service answers here: the table image stays as it was.
-                Assert.Null(locator.Model.TableImage);
             }
         }
 

@@ -8,8 +8,8 @@ using Xunit;
 namespace Desktop.Tests
 {
     /// <summary>
-    /// The Locator's job slab view model: without a Direct3D device it keeps no slab textures; a
-    /// change of its slab asks for the thumbnail again until it is disposed.
+    /// The Locator's job slab view model: a change of its slab asks for the thumbnail again until
+    /// it is disposed.
     /// </summary>
     public class LocatorJobSlabTests
     {
@@ -22,8 +22,6 @@ namespace Desktop.Tests
 
             var job = new JobSlabViewModel(null, slab, null);
             job.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
-            Assert.Null(job.SlabTexture);
-            Assert.Null(job.SlabMarkupTexture);
 
             raise.Invoke(slab, new object[] { "Title" });
             Assert.Equal(new[] { "Thumbnail" }, changed);

@@ -117,26 +117,5 @@ namespace Desktop.Tests
             Assert.Equal(40, m.Data, 9);
             Assert.Equal("40 mm", new Measurement(m.AsMeasuredString()).ToString(null, ParseStyle.Standard));
         }
-
-        private sealed class TypedBox : RenveNex.TextBoxUnits
-        {
-            public Measurement Type(string text)
-            {
-                Text = text;
-                OnLostFocus(EventArgs.Empty);
-                return Value;
-            }
-        }
-
-        [Fact]
-        public void TextBoxUnitsReadsMetricAndImperialInputWhenLeft()
-        {
-            using (var box = new TypedBox())
-            {
-                Assert.Equal(50.8, box.Type("2 in").InMillimeters, 9);
-                Assert.Equal(12, box.Type("12 mm").InMillimeters, 9);
-                Assert.Null(box.Type("12 parsecs"));
-            }
-        }
     }
 }

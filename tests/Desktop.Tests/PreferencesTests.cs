@@ -11,7 +11,7 @@ namespace Desktop.Tests
     {
         /// <summary>
         /// The machine-configuration product has no control of its own: it opens the preferences,
-        /// which host WPF and so open only where WPF loads (not under Mono); the window copes.
+        /// which host WPF and so open only where WPF loads; the window copes.
         /// </summary>
         [Fact]
         public void TheMachineConfigurationProductLeavesTheWindowEmptyAndOpensPreferencesOnlyWhereWpfLoads()

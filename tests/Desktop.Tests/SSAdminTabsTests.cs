@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Linq;
 using System.Runtime.Serialization;
 using GarteLio.Slabtributes;
@@ -64,7 +63,7 @@ namespace Desktop.Tests
         static void Call(object target, string name) => target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { target, EventArgs.Empty });
 
         [Fact]
-        public void TheSlabPropertiesTabAddsATypedChoiceOnceKeepsAHeadingEditAndSavesToTheServer()
+        public void TheSlabPropertiesTabAddsATypedChoiceOnceAndKeepsAHeadingEdit()
         {
             // A set of made definitions, as the database would give them.
             var set = (SlabtributeDefinitionSet)FormatterServices.GetUninitializedObject(typeof(SlabtributeDefinitionSet));
@@ -92,31 +91,29 @@ namespace Desktop.Tests
                 Assert.Equal("", material.Heading);
                 Assert.True(Field<Button>(tab, "butSave").Enabled);
             }
-            using (var db = new ServiceContracts.GallevanDBDataContext("Data Source=127.0.0.1;Initial Catalog=GallevanMDF;User ID=sa;Password=none;Connect Timeout=2"))
-            {
-                Assert.ThrowsAny<SqlException>(() => set.Save(db));
-            }
         }
     
         [Fact]
-        public void ChoosingARoleReadsItsViewPermissionsAndAChangedPermissionGoesToTheServer()
+        public void ChoosingARoleListsItsViewPermissionsAndAChangedPermissionIsGranted()
         {
+            var permissions = new System.Data.DataTable();
+            foreach (string column in new[] { "Name", "Description", "Create", "Read", "Update", "Delete" })
+                permissions.Columns.Add(column);
+            permissions.Rows.Add("Inventory.Slabs", "Slabs", null, "DENY", "GRANT", null);
+            var made = new MadeConnection { Answer = command => permissions };
             using (var form = new SSAdminMainForm())
-            using (var db = new ServiceContracts.GallevanDBDataContext("Data Source=127.0.0.1;Initial Catalog=GallevanMDF;User ID=sa;Password=none;Connect Timeout=2"))
             {
                 ListBox roles = Field<ListBox>(form, "listRoles");
                 DataGridView grid = Field<DataGridView>(form, "gridPermissions");
                 form.Show();
+                typeof(SSAdminMainForm).GetField("database", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, made.Db);
                 roles.Items.Add(new DisplayedRole(new ServiceContracts.GetRolesResult { Name = "Cutters" }));
-                // With no database the role has nothing to show.
                 roles.SelectedIndex = 0;
-                Assert.Empty((IEnumerable<ViewPermissionRow>)grid.DataSource);
-                typeof(SSAdminMainForm).GetField("database", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, db);
-                roles.SelectedIndex = -1;
-                Assert.ThrowsAny<SqlException>(() => roles.SelectedIndex = 0);
-                grid.DataSource = new System.ComponentModel.BindingList<ViewPermissionRow> { new ViewPermissionRow { Name = "Inventory.Slabs", Read = ViewPermissionRow.RevokeText } };
+                ViewPermissionRow row = ((IEnumerable<ViewPermissionRow>)grid.DataSource).Single();
+                Assert.Equal(new[] { ViewPermissionRow.RevokeText, ViewPermissionRow.DenyText, ViewPermissionRow.GrantText, ViewPermissionRow.RevokeText }, new[] { row.Create, row.Read, row.Update, row.Delete });
                 Application.DoEvents();
-                Assert.ThrowsAny<SqlException>(() => grid.Rows[0].Cells[3].Value = ViewPermissionRow.GrantText);
+                grid.Rows[0].Cells[2].Value = ViewPermissionRow.GrantText;
+                Assert.Equal("GRANT INSERT ON [Inventory].[Slabs] TO [Cutters]", made.Sent.Single().CommandText);
             }
         }
     

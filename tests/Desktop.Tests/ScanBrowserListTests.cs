@@ -7,8 +7,8 @@ namespace Desktop.Tests
 {
     public class ScanBrowserListTests
     {
-        // The scan browser's list (the synchronize view model's no-change list; the view model itself observes on a WPF
-        // dispatcher, which Mono lacks) shows the model's scans of its classification only, and its status goes to them alone.
+        // The scan browser's list (the synchronize view model's no-change list) shows the model's scans of its
+        // classification only, and its status goes to them alone.
         [Fact]
         public async Task TheScanListShowsItsScansAndAppliesItsStatusToThem()
         {

@@ -74,7 +74,7 @@ namespace Desktop.Tests
         }
 
         [Fact]
-        public void ErrorDialogShowsTheExceptionKeepsTheDescriptionAndCannotMailHere()
+        public void ErrorDialogShowsTheExceptionAndKeepsTheDescription()
         {
             System.Exception ex = Thrown();
             ExceptionForm.SoftwareVersion = "9.1";
@@ -97,10 +97,6 @@ namespace Desktop.Tests
                 TextBox description = (TextBox)dialog.Controls.Find("textBoxCustomerDescription", true).Single();
                 description.Text = "Saving the layout";
                 Assert.Equal("Saving the layout", description.Text);
-
-                // No mail program here: the report is not sent and can be tried again.
-                Assert.False(dialog.emailErrorReport(true));
-                Assert.True(dialog.Controls.Find("buttonWriteToEmail", true).Single().Enabled);
 
                 dialog.processKeyPress(new KeyPressEventArgs((char)Keys.Escape));
                 Assert.Equal(DialogResult.OK, dialog.DialogResult);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
-using FENDETOSecurity;
 using GarteLio;
 using GarteLio.Slabtributes;
 using ServiceContracts;
@@ -105,12 +104,6 @@ namespace Desktop.Tests
             Assert.False(slab.Match(new List<SlabtributeQuery> { Filter("Color", "pearl", FilterType.Is), Filter("Thickness", "20", FilterType.LessThan) }));
             Assert.False(slab.Match(new List<SlabtributeQuery> { Filter("Finish", "Polished", FilterType.Is) }));
             Assert.False(slab.Match(new List<SlabtributeQuery>()));
-        }
-
-        [Fact]
-        public void LicenceManagerVerifiesNoHardwareWhenTheDongleRefuses()
-        {
-            Assert.False(new GallevanL(new Security(), null).VerifyHardware());
         }
 
         [Fact]

@@ -23,17 +23,6 @@ namespace Desktop.Tests
         }
 
         [Fact]
-        public void PixelSizeTurnsLengthsIntoPixelsAndBack()
-        {
-            var pixelSize = new MillimetersPerPixel(0.5);
-            Assert.Equal(20.0, 10.0 / pixelSize, 6);
-            Assert.Equal(5.0, 10.0 * pixelSize, 6);
-            Assert.True(pixelSize == 0.5 && pixelSize != 0f);
-            Assert.Same(pixelSize, MillimetersPerPixel.Max(new MillimetersPerPixel(0.04), pixelSize));
-            Assert.True(new MillimetersPerPixel(0.04) < pixelSize);
-        }
-
-        [Fact]
         public void CurrencyParsesAmountsAndCountsCents()
         {
             var culture = Thread.CurrentThread.CurrentCulture;

@@ -12,7 +12,7 @@ namespace Desktop.Tests
 {
     /// <summary>
     /// The editor's tools switched on by their buttons and keys and left when the editor closes; a reopened
-    /// layout's remnants stand on their slab's outline with their cut attributes, and its parts keep
+    /// layout's remnants stand on their slab's outline with their group and cut attributes, and its parts keep
     /// their notes.
     /// </summary>
     public class TelneVexToolSwitchTests : OpenLayoutEditor
@@ -50,12 +50,13 @@ namespace Desktop.Tests
         }
 
         [Fact]
-        public void AReopenedRemnantStandsOnItsSlabsOutlineWithItsCutAttributes()
+        public void AReopenedRemnantStandsOnItsSlabsOutlineWithItsGroupAndCutAttributes()
         {
             string file = Path.Combine(Path.GetTempPath(), "TelneVexToolSwitchTests.nest");
             NestSlab slab = new NestSlab { Guid = Guid.NewGuid() };
-            NestContour remnant = new NestContour { type = "Remnant" };
+            NestContour remnant = new NestContour { type = "Remnant", Group = "Offcuts" };
             remnant.points.Add(new ContourPoint(0, 0));
+            remnant.points.Add(new ContourPoint(100, 0));
             remnant.attributes = new ContourAttributes { material = "Granite", kerf = 3.5 };
             slab.ContourList.Add(new SlabNestContour());
             slab.ContourList.Add(remnant);
@@ -68,6 +69,8 @@ namespace Desktop.Tests
             Assert.All(back.ContourList, contour => Assert.Same(back, contour.Owner));
             Assert.Same(back.ContourList[0], back.ContourList[1].parent);
             Assert.Null(back.ContourList[0].parent);
+            Assert.Equal(("Remnant", "Offcuts"), (back.ContourList[1].type, back.ContourList[1].Group));
+            Assert.Equal(new[] { 0.0, 100 }, back.ContourList[1].points.ConvertAll(p => p.x));
             Assert.Equal("Granite", back.ContourList[1].attributes.material);
             Assert.Equal(3.5, back.ContourList[1].attributes.kerf);
         }

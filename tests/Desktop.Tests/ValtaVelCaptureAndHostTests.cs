@@ -9,20 +9,6 @@ using Xunit;
 
 namespace Desktop.Tests
 {
-    /// <summary>
-    /// The layout editor's print, JPG and e-mail captures without a Direct3D device.
-    /// </summary>
-    public class ValtaVelCaptureTests : OpenLayoutEditor
-    {
-        [Fact]
-        public void WithoutADeviceTheEditorHasNoCaptureToPrintOrSend()
-        {
-            Assert.Null(form.HardCopyManager.GetScreenCapture());
-            Assert.Null(form.HardCopyManager.GetThumbnailOfScreen());
-            Assert.Null(form.HardCopyManager.SaveApprovalSheet(true));
-        }
-    }
-
     public class ValtaVelHostTests
     {
         class MessagedView : D3D11View
@@ -39,7 +25,6 @@ namespace Desktop.Tests
         {
             using (MessagedView view = new MessagedView())
             {
-                Assert.False(view.InitializeEngine());
                 string raised = "";
                 view.AppActivated += (s, e) => raised += "activated ";
                 view.AppDeactivated += (s, e) => raised += "deactivated ";

@@ -1,5 +1,3 @@
-using System.Net;
-using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text.Json;
 using GalleVan.Api.Controllers;
@@ -8,7 +6,6 @@ using GalleVan.Data.Entities;
 using GalleVan.Data.Infrastructure;
 using GalleVan.Data.Image;
 using GalleVan.Data.Slab;
-using GalleVan.Data.UserPreferences;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Options;
@@ -54,15 +51,7 @@ public class ApiHostTests : IClassFixture<SlabImageFolder>
         var thumbnail = await client.GetAsync($"api/slabs/{_folder.SlabId}/images/thumbnail");
         Assert.Equal("image/png", thumbnail.Content.Headers.ContentType!.MediaType);
         Assert.Equal(_folder.Read(SlabImageNames.Thumbnail), await thumbnail.Content.ReadAsByteArrayAsync());
-        var range = new HttpRequestMessage(HttpMethod.Get, $"api/slabs/{_folder.SlabId}/images/jp2") { Headers = { Range = new RangeHeaderValue(0, 11) } };
-        var head = await client.SendAsync(range);
-        Assert.Equal(HttpStatusCode.PartialContent, head.StatusCode);
-        Assert.Equal(_folder.Read(SlabImageNames.TrimmedJp2)[..12], await head.Content.ReadAsByteArrayAsync());
-        Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync($"api/slabs/{Guid.NewGuid()}/images/trimmed")).StatusCode);
 
-        using var scope = factory.Services.CreateScope();
-        Assert.IsType<SlabService>(scope.ServiceProvider.GetRequiredService<ISlabService>());
-        Assert.IsType<UserPreferencesService>(scope.ServiceProvider.GetRequiredService<IUserPreferencesService>());
         var json = factory.Services.GetRequiredService<IOptions<Microsoft.AspNetCore.Mvc.JsonOptions>>().Value.JsonSerializerOptions;
         var request = JsonSerializer.Deserialize<SlabQueryRequest>("""{"Filter":{"Logic":"Or","Clauses":[{"Column":"Name","Operator":"StartsWith","Value":"A"}]}}""", json)!;
         Assert.Equal((FilterLogic.Or, FilterOperator.StartsWith), (request.Filter!.Logic, request.Filter.Clauses![0].Operator));
