@@ -68,7 +68,7 @@ namespace Desktop.Tests
         [Fact]
         public void AStoredDefinitionKeepsItsTypeAndASaveWithoutChangesSendsNothing()
         {
-            var made = new MadeConnection(Definition("Colour", "Choice"), Definition("Lot", "nvarchar(64)"));
+            var made = new MadeConnection(Definition("Colour", "Choice"), Definition("Lot", "nvarchar(64)", units: null, numericType: null));
             Run(made, tab =>
             {
                 Assert.Equal(Slabtribute.FieldTypes.Choice, tab.DefinitionSet.definitions.First().Type);

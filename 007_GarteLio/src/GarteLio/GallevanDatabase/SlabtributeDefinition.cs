@@ -275,7 +275,7 @@ namespace GarteLio.GallevanDatabase
                             // With no type match, columns named after a TargetGeometry member, or
                             // "SlabLines", become decimals, and names containing "date" in any
                             // case become dates.
-                            if (Enum.GetNames(typeof(TargetGeometry)).Contains(tempColumn) || tempColumn == "SlabLines")
+                            if ((typeof(TargetGeometry).IsEnum && Enum.GetNames(typeof(TargetGeometry)).Contains(tempColumn)) || tempColumn == "SlabLines")
                                 return typeof(decimal?);
 
                             if (!string.IsNullOrWhiteSpace(tempColumn) && tempColumn.ToLower().Contains("date"))
