@@ -501,7 +501,7 @@ namespace SSAdmin
 			if (this.treeDefinitions.SelectedNode != null)
 			{
 				this.treeDefinitions.SelectedNode.Text = this.txtHeading.Text;
-				// The definition takes the heading too, so the edit is saved with it.
+				// The definition takes the heading too, so the tree shows it when rebuilt.
 				if (this.ActiveDefinition != null && this.ActiveDefinition.Heading != this.txtHeading.Text)
 				{
 					this.ActiveDefinition.Heading = this.txtHeading.Text;

@@ -86,7 +86,7 @@ namespace Desktop.Tests
                 Assert.Equal(new[] { "Black" }, Field<TreeView>(tab, "treeChoices").Nodes.Cast<TreeNode>().Select(node => node.Text));
                 Assert.Equal("", code.Text);
 
-                // A heading left empty is a harmless mistake: the definition keeps it, to be saved.
+                // A heading left empty is a harmless mistake: the definition keeps it.
                 Field<TextBox>(tab, "txtHeading").Text = "";
                 Assert.Equal("", material.Heading);
                 Assert.True(Field<Button>(tab, "butSave").Enabled);
