@@ -86,6 +86,22 @@ public class SlabGridTests : BunitContext
     }
 
     [Fact]
+    public void A_filter_on_a_unit_column_is_sent_in_storage_units()
+    {
+        var page = Render<SlabGrid>();
+        page.WaitForAssertion(() => Assert.Single(_api.Queries), Wait);
+
+        // Length$Actual is stored in metres and shown in inches: 100 in is 2.54 m.
+        page.FindAll(".grid-filter-btn")[2].Click();
+        page.Find(".grid-filter-menu select").Change("IsGreaterThanOrEqualTo");
+        page.Find(".grid-filter-menu input").Change("100");
+        page.Find(".grid-filter-menu button").Click();
+        page.WaitForAssertion(() => Assert.Equal(2, _api.Queries.Count), Wait);
+        var clause = _api.Queries[1].GetProperty("Filter").GetProperty("Clauses")[0];
+        Assert.Equal(2.54, clause.GetProperty("Value").GetDouble(), 6);
+    }
+
+    [Fact]
     public async Task Grid_state_is_kept_across_navigation_for_its_own_view()
     {
         var state = Services.GetRequiredService<GridStateService>();
@@ -116,7 +132,7 @@ public class SlabGridTests : BunitContext
         .Select(c => $"{c.GetProperty("Column")} {c.GetProperty("Operator")} {c.GetProperty("Value")}").ToArray();
 
     /// <summary>
-    /// The API as the grid page uses it: one view with two text columns and 120 slabs; it keeps the preferences
+    /// The API as the grid page uses it: one view with two text columns and a length in inches, and 120 slabs; it keeps the preferences
     /// written and records each query.
     /// </summary>
     private sealed class FakeSlabApi : HttpMessageHandler
@@ -143,7 +159,7 @@ public class SlabGridTests : BunitContext
             return path switch
             {
                 "/api/schema/views" => Json("""["dbo.Slabs"]"""),
-                "/api/schema/views/dbo.Slabs/properties/expanded" => Json("""[{"Name":"InventoryID","Type":"Text"},{"Name":"Name","Type":"Text"}]"""),
+                "/api/schema/views/dbo.Slabs/properties/expanded" => Json("""[{"Name":"InventoryID","Type":"Text"},{"Name":"Name","Type":"Text"},{"Name":"Length$Actual","Type":"Numeric","NumericType":"Linear","NumericUnits":"Inch"}]"""),
                 _ => new HttpResponseMessage(HttpStatusCode.NotFound)
             };
         }

@@ -857,7 +857,7 @@ public class SlabGrid : ComponentBase, IDisposable
         };
     }
 
-    private static CompositeFilterDto? TranslateFilterDescriptor(IFilterDescriptor descriptor)
+    private CompositeFilterDto? TranslateFilterDescriptor(IFilterDescriptor descriptor)
     {
         if (descriptor is FilterDescriptor fd)
         {
@@ -865,9 +865,14 @@ public class SlabGrid : ComponentBase, IDisposable
             // Operators with no API equivalent drop the descriptor, so that column filter is
             // ignored rather than failing the request.
             if (op is null) return null;
+            // A unit column is filtered in display units; the API compares storage units.
+            var col = _columns?.FirstOrDefault(c => c.Name == fd.Member);
+            var value = col is { HasUnits: true } && fd.Value is not null
+                ? UnitConverter.ToStorage(Convert.ToDouble(fd.Value), col.Name, col.NumericType, col.NumericUnits)
+                : fd.Value;
             return new CompositeFilterDto
             {
-                Clauses = [new FilterClauseDto(fd.Member, op, fd.Value, null)]
+                Clauses = [new FilterClauseDto(fd.Member, op, value, null)]
             };
         }
 
