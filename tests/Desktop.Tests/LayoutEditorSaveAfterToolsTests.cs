@@ -93,5 +93,16 @@ namespace Desktop.Tests
             Assert.Same(notes, form.CurrentHandler);
             Assert.Equal("no", Assert.Single(part.GetNotes()).Text);
         }
+
+        [Fact]
+        public void KeysTypedInTheNotesPanelSwitchNoTool()
+        {
+            mainForm.Show();
+            TextBox noteText = form.Controls.OfType<SplitContainer>().Single().Panel1.Controls.OfType<GroupBox>().Single(box => box.Text == "Notes").Controls.OfType<TextBox>().Single();
+            Assert.True(noteText.Focus());
+            foreach (Keys key in new[] { Keys.R, Keys.N, Keys.Delete })
+                Assert.False(form.KeyCommand(key));
+            Assert.Null(form.CurrentHandler);
+        }
     }
 }
