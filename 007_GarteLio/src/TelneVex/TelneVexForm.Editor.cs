@@ -368,7 +368,7 @@ namespace TelneVex
     /// </summary>
     public bool KeyCommand(Keys key)
     {
-      // a key typed in the notes panel is the note's text only
+      // A key typed in the notes panel is the note's text only.
       if (this.noteText.Focused)
         return false;
       if (key == Keys.Escape && this.CurrentHandler != null)
