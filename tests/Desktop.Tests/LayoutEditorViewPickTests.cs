@@ -107,6 +107,27 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void AToolWithNoPickToleranceTakesThePartAPixelOffItsEdge()
+        {
+            NestSlab slab = new NestSlab();
+            NestContour outline = Rectangle(new SlabNestContour(), slab, 0, 0, 3000, 1800);
+            NestContour part = TestShapes.Part(100, 100, 1100, 700);
+            part.Owner = slab;
+            slab.ContourList.Add(part);
+            HandDrivenView view = ViewOf(slab);
+
+            // orient lays the part of the picked edge along the x axis: the left edge turns it upright
+            PickToolRegistry.ActivateHandler(form.PickHandlers.OfType<OrientEdgeHandlers.OrientEdgePickHandler>().Single());
+            PointF edge = view.GetScreenCoordinate(new BasicPoint(100, 400));
+            PointF offEdge = new PointF((float)System.Math.Ceiling(edge.X) - 1, edge.Y);
+            Assert.True(view.GetWorldCoordinate(new BasicPoint(offEdge.X, offEdge.Y)).x < 100);
+            view.Down(offEdge);
+            view.Up(offEdge);
+            Assert.Equal(1000, part.WorkingBounds.MaxY - part.WorkingBounds.MinY, 6);
+            Assert.Equal(3000, outline.WorkingBounds.MaxX - outline.WorkingBounds.MinX, 6);
+        }
+
+        [Fact]
         public void APressOnAPlacedReservedAreaSelectsItWithTheSelectTool()
         {
             NestSlab slab = new NestSlab();

@@ -333,7 +333,7 @@ namespace TelneVex
     private Pick PickAt(D3DView view, BasicPoint point, AbstractPickHandler handler)
     {
       BasicPickVector ray = new BasicPickVector(point, point + view.GetPickLine().Direction);
-      double limit = Math.Max(PublicSettings.CurrentPickTolerance, view.GetPixelSize()) * handler.PickToleranceMultiplier;
+      double limit = Math.Max(PublicSettings.CurrentPickTolerance * handler.PickToleranceMultiplier, view.GetPixelSize());
       Pick pick = new Pick(ray) { worldPosition = point };
       foreach (NestSlab slab in this.layout.slabs)
       {
