@@ -86,11 +86,6 @@ namespace Gallevan
         /// </summary>
         public IProductCreator[] Products => this.productButtons.Controls.Cast<ProductButton>().Select(button => button.ProductCreator).ToArray();
 
-        /// <summary>
-        /// The control of the open module, or null.
-        /// </summary>
-        public Control ProductControl => this.clientArea.Controls.Count > 0 ? this.clientArea.Controls[0] : null;
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddWpfProducts()
         {

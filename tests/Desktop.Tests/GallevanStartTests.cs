@@ -46,11 +46,11 @@ namespace Desktop.Tests
             using (MainForm mainForm = new MainForm())
             {
                 mainForm.OpenProduct(new SlabMakerCreator(MainForm.SaveSlabsToLayout));
-                Assert.IsType<SlabMakerForm>(mainForm.ProductControl);
+                Assert.IsType<SlabMakerForm>(mainForm.ProductControl());
                 Assert.Equal("Gallevan - Slab Maker", mainForm.Text);
 
                 mainForm.CloseProduct();
-                Assert.Null(mainForm.ProductControl);
+                Assert.Null(mainForm.ProductControl());
                 Assert.Equal("Gallevan", mainForm.Text);
             }
         }

@@ -15,7 +15,7 @@ namespace Desktop.Tests
         [Fact]
         public void TheEditorOffersNoSolidModelCounterToolOnAMenuButtonOrKey()
         {
-            Assert.DoesNotContain(form.PickHandlers, handler => handler.GetType().Namespace == "ObtaNor.TelneVex");
+            Assert.DoesNotContain(form.PickHandlers(), handler => handler.GetType().Namespace == "ObtaNor.TelneVex");
             Assert.False(form.KeyCommand(TelneVex.Resources.accelerators.Default.ResetCounters));
             Assert.Null(form.CurrentHandler);
         }

@@ -20,9 +20,9 @@ namespace Desktop.Tests
         [Fact]
         public void EveryHandlerTheFormRegistersNamesItsCommandAndItsPickSteps()
         {
-            Assert.NotEmpty(form.PickHandlers);
+            Assert.NotEmpty(form.PickHandlers());
             var unnamed = new List<string>();
-            foreach (AbstractPickHandler handler in form.PickHandlers)
+            foreach (AbstractPickHandler handler in form.PickHandlers())
             {
                 if (string.IsNullOrEmpty(handler.CommandName) || handler.Constraints == null)
                     unnamed.Add(handler.GetType().FullName);
@@ -44,7 +44,7 @@ namespace Desktop.Tests
                 new BasicLine(new BasicPoint(10, 0), new BasicPoint(10, 10)),
                 new BasicLine(new BasicPoint(10, 10), new BasicPoint(0, 0)),
             });
-            foreach (AbstractPickHandler handler in form.PickHandlers.Where(h =>
+            foreach (AbstractPickHandler handler in form.PickHandlers().Where(h =>
                 h is AlignColinearHandlers.AlignColinearPickHandler || h is MoveEdgeHandlers.MoveEdgePickHandler || h is OrientEdgeHandlers.OrientEdgePickHandler))
             {
                 var picks = new PickList();

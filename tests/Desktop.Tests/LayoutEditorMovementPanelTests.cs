@@ -22,7 +22,7 @@ namespace Desktop.Tests
             Assert.Equal(105, joint.RotateZ.Datum, 6);
 
             panel.CapCommand.Execute(null);
-            Assert.Equal(MaterialOutlineLayout.Cap, MaterialHelpers.GetOutlineLayout(joint.AppearanceLayout));
+            Assert.Equal(MaterialOutlineLayout.Cap, (MaterialOutlineLayout)(joint.AppearanceLayout & 7));
 
             panel.SawCheckVisible = true;
             Assert.True(form.SawCheckVisible);

@@ -33,23 +33,23 @@ namespace Desktop.Tests
             NestSlab slab = new NestSlab { Guid = Guid.NewGuid() };
             NestContour outline = Rectangle(new SlabNestContour(), slab, 0, 0, 3000, 1800);
             NestContour part = Rectangle(new NestContour(), slab, 100, 100, 1100, 700);
-            form.Layout.slabs.Add(slab);
+            form.Nest().slabs.Add(slab);
             Assert.True(form.SaveLayout(file));
 
-            AbstractPickHandler move = form.PickHandlers.OfType<MoveSlabPickHandler>().Single();
+            AbstractPickHandler move = form.PickHandlers().OfType<MoveSlabPickHandler>().Single();
             PickToolRegistry.ActivateHandler(move);
             var picks = new PickList();
             Pick(move, picks, outline, 10, 10);
             move.MouseMove(picks, null, new BasicVector(10, 20));
             move.MouseUp(picks, null, false);
-            AbstractPickHandler turn = form.PickHandlers.OfType<RotateConterClockWisePickHandler>().Single();
+            AbstractPickHandler turn = form.PickHandlers().OfType<RotateConterClockWisePickHandler>().Single();
             PickToolRegistry.ActivateHandler(turn);
             Pick(turn, picks, part, 150, 150);
             Assert.True(form.SaveLayout(file));
 
             Assert.True(form.OpenLayout(file));
             File.Delete(file);
-            List<NestContour> back = Assert.Single(form.Layout.slabs).ContourList;
+            List<NestContour> back = Assert.Single(form.Nest().slabs).ContourList;
             BoundingBox slabBox = new BoundingBox(back[0].points);
             Assert.Equal(10, slabBox.MinX, 6);
             Assert.Equal(20, slabBox.MinY, 6);
@@ -69,13 +69,13 @@ namespace Desktop.Tests
         {
             string file = Path.Combine(Path.GetTempPath(), "LayoutEditorCtrlS.nest");
             Assert.True(form.SaveLayout(file));
-            form.Layout.notes.Add(new GartelioNote { Text = "saved by key" });
+            form.Nest().notes.Add(new GartelioNote { Text = "saved by key" });
             // Ctrl+S as a key press (WM_KEYDOWN) reaches the main window's command keys
             object[] key = { Message.Create(form.Handle, 0x100, (IntPtr)Keys.S, IntPtr.Zero), Keys.Control | Keys.S };
             Assert.True((bool)typeof(Form).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mainForm, key));
             Assert.True(form.OpenLayout(file));
             File.Delete(file);
-            Assert.Equal("saved by key", Assert.Single(form.Layout.notes).Text);
+            Assert.Equal("saved by key", Assert.Single(form.Nest().notes).Text);
         }
 
         [Fact]

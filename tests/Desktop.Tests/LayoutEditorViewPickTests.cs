@@ -31,7 +31,7 @@ namespace Desktop.Tests
             form.Context3DControl = new Context3DControl { D3DView = view, Dock = DockStyle.Fill };
             form.Context3DControl.Controls.Add(view);
             form.Controls.Add(form.Context3DControl);
-            form.Layout.slabs.Add(slab);
+            form.Nest().slabs.Add(slab);
             view.FitNestView(new BoundingBox(0, 0, 3000, 1800));
             return view;
         }
@@ -44,13 +44,13 @@ namespace Desktop.Tests
             NestContour part = Rectangle(new NestContour(), slab, 100, 100, 1100, 700);
             HandDrivenView view = ViewOf(slab);
 
-            PickToolRegistry.ActivateHandler(form.PickHandlers.OfType<CounterPickHandler>().Single());
+            PickToolRegistry.ActivateHandler(form.PickHandlers().OfType<CounterPickHandler>().Single());
             PointF overPart = view.GetScreenCoordinate(new BasicPoint(600, 400));
             view.Down(overPart);
             view.Up(overPart);
             Assert.Same(outline, Assert.Single(slab.ContourList));
 
-            PickToolRegistry.ActivateHandler(form.PickHandlers.OfType<MoveSlabPickHandler>().Single());
+            PickToolRegistry.ActivateHandler(form.PickHandlers().OfType<MoveSlabPickHandler>().Single());
             PointF from = System.Drawing.Point.Round(view.GetScreenCoordinate(new BasicPoint(1500, 900)));
             PointF to = new PointF(from.X + 20, from.Y);
             view.Down(from);
@@ -72,11 +72,11 @@ namespace Desktop.Tests
             HandDrivenView view = ViewOf(slab);
 
             // the parallel tool takes one edge of the first part and waits for the second edge
-            PickToolRegistry.ActivateHandler(form.PickHandlers.OfType<ParallelTool.ParallelPickHandler>().Single());
+            PickToolRegistry.ActivateHandler(form.PickHandlers().OfType<ParallelTool.ParallelPickHandler>().Single());
             PointF onFirst = view.GetScreenCoordinate(new BasicPoint(600, 110));
             view.Down(onFirst);
             view.Up(onFirst);
-            PickToolRegistry.ActivateHandler(form.PickHandlers.OfType<CounterPickHandler>().Single());
+            PickToolRegistry.ActivateHandler(form.PickHandlers().OfType<CounterPickHandler>().Single());
             PointF onSecond = view.GetScreenCoordinate(new BasicPoint(2000, 400));
             view.Down(onSecond);
             view.Up(onSecond);
@@ -92,7 +92,7 @@ namespace Desktop.Tests
             Rectangle(new NestContour(), slab, 100, 100, 1100, 700);
             HandDrivenView view = ViewOf(slab);
 
-            PickToolRegistry.ActivateHandler(form.PickHandlers.OfType<CounterPickHandler>().Single());
+            PickToolRegistry.ActivateHandler(form.PickHandlers().OfType<CounterPickHandler>().Single());
             PointF edge = view.GetScreenCoordinate(new BasicPoint(600, 100));
             // the pixel under the part's lower edge, on the slab
             PointF offEdge = new PointF(edge.X, (float)System.Math.Floor(edge.Y) + 1);
@@ -115,7 +115,7 @@ namespace Desktop.Tests
             ReservedArea area = new ReservedArea(new BasicPoint(2000, 1000), new BasicPoint(2400, 1300));
             form.generatedReservedAreas.Add(area);
 
-            SelectReservedAreaPickHandler select = form.PickHandlers.OfType<SelectReservedAreaPickHandler>().Single();
+            SelectReservedAreaPickHandler select = form.PickHandlers().OfType<SelectReservedAreaPickHandler>().Single();
             PickToolRegistry.ActivateHandler(select);
             PointF inArea = view.GetScreenCoordinate(new BasicPoint(2200, 1150));
             view.Down(inArea);

@@ -34,7 +34,7 @@ namespace Desktop.Tests
             using (MainForm mainForm = new MainForm())
             {
                 mainForm.OpenProduct(new TelneVexCreator());
-                var form = Assert.IsType<TelneVexForm>(mainForm.ProductControl);
+                var form = Assert.IsType<TelneVexForm>(mainForm.ProductControl());
                 form.resAreaPatterns.Add(new BasicPoint(300, 200));
                 form.resAreaPatterns.Add(new BasicPoint(500, 400));
                 form.ExecuteGenerateReservedAreas();
@@ -190,7 +190,7 @@ namespace Desktop.Tests
             using (MainForm mainForm = new MainForm())
             {
                 mainForm.OpenProduct(new TelneVexCreator());
-                var form = (TelneVexForm)mainForm.ProductControl;
+                var form = (TelneVexForm)mainForm.ProductControl();
                 form.resAreaPatterns.Add(new BasicPoint(300, 200));
                 form.ExecuteGenerateReservedAreas();
                 layout.AddRange(form.generatedReservedAreas[0].Geometries);

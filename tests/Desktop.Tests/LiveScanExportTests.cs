@@ -17,7 +17,7 @@ namespace Desktop.Tests
         public void ViewCountHoldsTheSlabsTheViewHeld()
         {
             var model = new LiveScanModel(new LiveScanJournalConfig { ConnectionString = string.Empty }) { SelectedView = "Rack 1", Username = "op" };
-            model.LoadSlabsInView(new[] { Change("S1", "Rack 1", "Rack 1"), Change("S2", "Rack 1", "Rack 1"), Change("S3", "Rack 1", "Rack 4") });
+            LiveScanTests.Load(model, Change("S1", "Rack 1", "Rack 1"), Change("S2", "Rack 1", "Rack 1"), Change("S3", "Rack 1", "Rack 4"));
             model.AllChanges.Single(c => c.Barcode == "S2").NewLocation = "Rack 9";
 
             Assert.Equal(new[] { "S1", "S2" }, model.SlabsInView.Select(c => c.Barcode));

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using ObtaNor.LiveScan;
 using Xunit;
@@ -16,6 +17,19 @@ namespace Desktop.Tests
         private static SlabChangeViewModel InView(string barcode, string view) =>
             new SlabChangeViewModel(Guid.NewGuid(), Guid.NewGuid(), DateTime.Now, barcode, view, "Available", ChangeType.NotScanned,
                 "op", view, view, "Available", DateTime.Now, "Granite", barcode, "30", DateTime.Now);
+
+        // The slabs the view holds, put into the model as its state manager holds them.
+        internal static void Load(LiveScanModel model, params SlabChangeViewModel[] slabs)
+        {
+            var state = (StateManager)typeof(LiveScanModel).GetField("_stateManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(model);
+            model.InLoad = true;
+            foreach (var slab in slabs)
+            {
+                state.AddItemDirect(slab);
+                model.AllChanges.Add(slab);
+            }
+            model.InLoad = false;
+        }
 
         private static async Task Accept(LiveScanModel model, string barcode)
         {
@@ -52,7 +66,7 @@ namespace Desktop.Tests
         public async Task ScanOfASlabInViewIsClassifiedAgainstTheView(string scanLocation, ChangeType expected)
         {
             var model = Model("Rack 1", scanLocation);
-            model.LoadSlabsInView(new[] { InView("S1", "Rack 1"), InView("S2", "Rack 1") });
+            Load(model, InView("S1", "Rack 1"), InView("S2", "Rack 1"));
 
             await Accept(model, "S1");
 
@@ -136,7 +150,7 @@ namespace Desktop.Tests
         {
             var model = Model("Rack 1", "Rack 1");
             var slab = InView("S1", "Rack 1");
-            model.LoadSlabsInView(new[] { slab });
+            Load(model, slab);
             await Accept(model, "S1");
             var errors = new TaskCompletionSource<ErrorCollectionChangedEvent>();
             model.ErrorCollectionChanged += e => errors.TrySetResult(e);
@@ -155,7 +169,7 @@ namespace Desktop.Tests
         {
             var model = Model("Rack 1");
             var slab = InView("S1", "Rack 1");
-            model.LoadSlabsInView(new[] { slab });
+            Load(model, slab);
             slab.SetStatusValidationError("locked");
             Assert.True(model.HasUnresolvedStatusValidationErrors());
 
@@ -166,52 +180,6 @@ namespace Desktop.Tests
 
             Assert.Equal(("Available", false), (slab.NewStatus, slab.HasStatusValidationError));
             Assert.Equal(0, model.GetStatusValidationSummary().TotalErrors);
-        }
-
-        // A new batch in a view holding unsynced scans is a conflict; committed scans are not, and become the last batch.
-        [Fact]
-        public async Task UnsyncedScansMakeABatchConflict()
-        {
-            var model = Model("Rack 1");
-            var conflicts = new List<LiveScanModel.BatchConflictEvent>();
-            model.BatchConflictDetected += conflicts.Add;
-            await Accept(model, "S1");
-            await Accept(model, "S2");
-
-            Assert.True(model.DetectBatchConflict("Rack 1"));
-            Assert.False(model.DetectBatchConflict("Rack 5"));
-            var conflict = Assert.Single(conflicts);
-            var dialogModel = new BatchConflictViewModel(conflict);
-            Assert.Equal(new[] { "S1", "S2" }, dialogModel.UnsyncedScansList.Select(s => s.Barcode));
-            Assert.Null(dialogModel.CommittedTimeRange);
-
-            var batch = model.CommitBatch("Rack 1");
-            await Accept(model, "S3");
-            Assert.True(model.DetectBatchConflict("Rack 1"));
-
-            Assert.Equal(2, batch.ScanCount);
-            Assert.Same(batch, conflicts.Last().LastCommittedBatch);
-            Assert.Equal(new[] { "S3" }, conflicts.Last().UnsyncedEntries.Select(e => e.Barcode));
-        }
-
-        // A fresh batch drops the view's unsynced scans only; clearing all drops every view's.
-        [Theory]
-        [InlineData(false, true)]
-        [InlineData(true, false)]
-        public async Task ResolvingABatchConflictClearsUnsyncedScans(bool clearAll, bool otherViewStillConflicts)
-        {
-            var model = Model("Rack 1");
-            await Accept(model, "S1");
-            model.SelectedView = "Rack 2";
-            await Accept(model, "S2");
-            LiveScanModel.BatchConflictEvent conflict = null;
-            model.BatchConflictDetected += e => conflict = e;
-            model.DetectBatchConflict("Rack 1");
-
-            model.ResolveBatchConflict(conflict, clearAll);
-
-            Assert.False(model.DetectBatchConflict("Rack 1"));
-            Assert.Equal(otherViewStillConflicts, model.DetectBatchConflict("Rack 2"));
         }
 
         // The server check answers connected while detection is off; on, an unreachable server is reported only as a change.
@@ -235,7 +203,7 @@ namespace Desktop.Tests
         {
             var model = Model("Rack 1", "Rack 1");
             var slab = InView("S1", "Rack 1");
-            model.LoadSlabsInView(new[] { slab });
+            Load(model, slab);
             await Accept(model, "S1");
             model.InLoad = true;
             slab.NewStatus = "Sold";
@@ -247,7 +215,6 @@ namespace Desktop.Tests
             await model.CommitChangesAsync();
 
             Assert.Equal(("Sold", false, true), (slab.OldStatus, slab.IsStatusChanged, slab.IsSynchronized));
-            Assert.False(model.DetectBatchConflict("Rack 1"));
         }
 
         // Clearing my data drops the changes this user made and keeps the others'.

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
 using FENDETOSecurity;
 using GarteLio;
 using Gallevan;
@@ -25,7 +28,7 @@ namespace Desktop.Tests
             MainForm.Hasp = new Security();
             mainForm = new MainForm();
             mainForm.OpenProduct(new TelneVexCreator());
-            form = Assert.IsType<TelneVexForm>(mainForm.ProductControl);
+            form = Assert.IsType<TelneVexForm>(mainForm.ProductControl());
         }
 
         /// <summary>
@@ -43,5 +46,29 @@ namespace Desktop.Tests
         {
             mainForm.Dispose();
         }
+    }
+
+    /// <summary>
+    /// The main window's open module and the editor form's parts, read from their fields.
+    /// </summary>
+    internal static class Fields
+    {
+        static T Field<T>(object target, string name) => (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+
+        public static Control ProductControl(this MainForm main)
+        {
+            Panel area = Field<Panel>(main, "clientArea");
+            return area.Controls.Count > 0 ? area.Controls[0] : null;
+        }
+
+        public static NestFile Nest(this TelneVexForm form) => Field<NestFile>(form, "layout");
+
+        public static string LayoutFilename(this TelneVexForm form) => Field<string>(form, "layoutFilename");
+
+        public static ToolStrip ToolStrip(this TelneVexForm form) => Field<ToolStrip>(form, "toolStrip");
+
+        public static TelneVexLayerManager LayerManager(this TelneVexForm form) => Field<TelneVexLayerManager>(form, "layerManager");
+
+        public static List<AbstractPickHandler> PickHandlers(this TelneVexForm form) => Field<List<AbstractPickHandler>>(form, "pickHandlers");
     }
 }

@@ -33,7 +33,7 @@ namespace Desktop.Tests
                 {
                     mainForm.OpenProduct(new SlabMaker.SlabMakerCreator(MainForm.SaveSlabsToLayout));
                     mainForm.OpenProduct(new MachineConfigFactory());
-                    Assert.Null(mainForm.ProductControl);
+                    Assert.Null(mainForm.ProductControl());
                     Assert.Equal("Gallevan - Machine Configuration", mainForm.Text);
                     Assert.Equal(WindowsHelper.WpfLoads, preferencesShown);
                 }

@@ -37,7 +37,7 @@ namespace Desktop.Tests
         {
             MainForm.Hasp = new Security();
             mainForm.OpenProduct(new SlabMakerCreator(files => handed.AddRange(files)));
-            return (SlabMakerForm)mainForm.ProductControl;
+            return (SlabMakerForm)mainForm.ProductControl();
         }
 
         [Fact]

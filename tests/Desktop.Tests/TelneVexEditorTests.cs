@@ -14,7 +14,7 @@ namespace Desktop.Tests
         private static TelneVexForm OpenEditor(MainForm mainForm, TelneVexCreator creator)
         {
             mainForm.OpenProduct(creator);
-            return Assert.IsType<TelneVexForm>(mainForm.ProductControl);
+            return Assert.IsType<TelneVexForm>(mainForm.ProductControl());
         }
 
         [Fact]
@@ -30,18 +30,18 @@ namespace Desktop.Tests
                 ToolStripMenuItem tools = (ToolStripMenuItem)form.ProductMenu.Items[1];
                 Assert.All(tools.DropDownItems.Cast<ToolStripItem>(), item => Assert.IsAssignableFrom<PMToolStripMenuItem>(item));
                 Assert.Equal(19, tools.DropDownItems.Count);
-                Assert.Equal(4, form.ToolStrip.Items.OfType<PMAnimatedToolstripButton>().Count());
+                Assert.Equal(4, form.ToolStrip().Items.OfType<PMAnimatedToolstripButton>().Count());
                 Assert.NotNull(form.Context3DControl.D3DView);
                 TreeView tree = form.Controls.OfType<SplitContainer>().Single().Panel1.Controls[0].Controls.OfType<TreeView>().Single();
                 Assert.Equal(new[] { "Notes", "Locked parts", "Mark-up", "Unusable areas", "Image enhancement" }, tree.Nodes.Cast<TreeNode>().Select(node => node.Text));
                 Assert.All(tree.Nodes.Cast<TreeNode>(), node => Assert.True(node.Checked));
 
                 // hiding a layer clears its check; showing it sets the check again
-                form.LayerManager.MarkupVisible = false;
-                Assert.False(form.LayerManager.MarkupVisible);
+                form.LayerManager().MarkupVisible = false;
+                Assert.False(form.LayerManager().MarkupVisible);
                 Assert.False(tree.Nodes[2].Checked);
                 Assert.True(tree.Nodes[0].Checked);
-                form.LayerManager.MarkupVisible = true;
+                form.LayerManager().MarkupVisible = true;
                 Assert.True(tree.Nodes[2].Checked);
             }
         }
@@ -55,31 +55,31 @@ namespace Desktop.Tests
             {
                 TelneVexCreator creator = new TelneVexCreator();
                 TelneVexForm form = OpenEditor(mainForm, creator);
-                form.Layout.slabs.Add(new NestSlab());
-                form.Layout.slabs.Add(new NestSlab());
-                form.Layout.notes.Add(new GartelioNote { Text = "Seam here", TextAnchor = new GarviZo.BasicPoint(0, 250), LeaderAnchor = new GarviZo.BasicPoint(40, 30) });
-                form.Layout.properties["Customer"] = "Rossi";
-                form.Layout.DXFPath = "job1/counters.dxf";
-                form.Layout.SawParameters = new SawParameters("Blade", 350, 3.2, 5);
+                form.Nest().slabs.Add(new NestSlab());
+                form.Nest().slabs.Add(new NestSlab());
+                form.Nest().notes.Add(new GartelioNote { Text = "Seam here", TextAnchor = new GarviZo.BasicPoint(0, 250), LeaderAnchor = new GarviZo.BasicPoint(40, 30) });
+                form.Nest().properties["Customer"] = "Rossi";
+                form.Nest().DXFPath = "job1/counters.dxf";
+                form.Nest().SawParameters = new SawParameters("Blade", 350, 3.2, 5);
                 Assert.True(form.SaveLayout(file));
                 mainForm.CloseProduct();
 
                 TelneVexForm reopened = Assert.IsType<TelneVexForm>(creator.RestoreModelState(file, mainForm, MainForm.Hasp));
-                Assert.Equal(2, reopened.Layout.slabs.Count);
-                GartelioNote note = Assert.Single(reopened.Layout.notes);
+                Assert.Equal(2, reopened.Nest().slabs.Count);
+                GartelioNote note = Assert.Single(reopened.Nest().notes);
                 Assert.Equal("Seam here", note.Text);
                 Assert.Equal(250, note.TextAnchor.Y);
                 Assert.Equal(40, note.LeaderAnchor.X);
-                Assert.Equal("Rossi", reopened.Layout.properties["Customer"]);
-                Assert.Equal("job1/counters.dxf", reopened.Layout.DXFPath);
-                Assert.Equal(new SawParameters("Blade", 350, 3.2, 5), reopened.Layout.SawParameters);
-                Assert.Equal(file, reopened.LayoutFilename);
+                Assert.Equal("Rossi", reopened.Nest().properties["Customer"]);
+                Assert.Equal("job1/counters.dxf", reopened.Nest().DXFPath);
+                Assert.Equal(new SawParameters("Blade", 350, 3.2, 5), reopened.Nest().SawParameters);
+                Assert.Equal(file, reopened.LayoutFilename());
 
                 // a missing file or one that is no layout opens nothing and keeps the open layout
                 Assert.Null(creator.RestoreModelState(file + ".missing", mainForm, MainForm.Hasp));
                 File.WriteAllText(file + ".bad", "no zip");
                 Assert.Null(creator.RestoreModelState(file + ".bad", mainForm, MainForm.Hasp));
-                Assert.Equal(2, reopened.Layout.slabs.Count);
+                Assert.Equal(2, reopened.Nest().slabs.Count);
                 reopened.Dispose(); // closed, it is in no window that would dispose it
             }
             File.Delete(file);
@@ -103,8 +103,8 @@ namespace Desktop.Tests
                     Assert.True(item.Checked);
                 }
                 // the tool strip's fly-outs hold the edge and the counter tools on the same handlers
-                PMFlyoutToolstripButton edges = form.ToolStrip.Items.OfType<PMFlyoutToolstripButton>().First();
-                Assert.Equal(new[] { 8, 9 }, form.ToolStrip.Items.OfType<PMFlyoutToolstripButton>().Select(flyout => flyout.DropDownItems.Count));
+                PMFlyoutToolstripButton edges = form.ToolStrip().Items.OfType<PMFlyoutToolstripButton>().First();
+                Assert.Equal(new[] { 8, 9 }, form.ToolStrip().Items.OfType<PMFlyoutToolstripButton>().Select(flyout => flyout.DropDownItems.Count));
                 PMToolStripMenuItem parallel = (PMToolStripMenuItem)edges.DropDownItems[2];
                 parallel.PerformClick();
                 Assert.Same(parallel.PickHandler, form.CurrentHandler);
@@ -120,7 +120,7 @@ namespace Desktop.Tests
                 // Ctrl+Shift+C turns a hole into a part, Escape leaves the tool
                 creator.KeyCommand(Keys.N);
                 PMToolStripMenuItem notes = tools.DropDownItems.OfType<PMToolStripMenuItem>().Single(item => item.PickHandler == form.CurrentHandler);
-                Assert.Contains(form.ToolStrip.Items.OfType<PMAnimatedToolstripButton>(), button => button.PickHandler == notes.PickHandler && button.Checked);
+                Assert.Contains(form.ToolStrip().Items.OfType<PMAnimatedToolstripButton>(), button => button.PickHandler == notes.PickHandler && button.Checked);
                 creator.KeyCommand(Keys.Control | Keys.Shift | Keys.C);
                 Assert.False(notes.PickHandler.IsActive);
                 Assert.Equal(Keys.Control | Keys.Shift | Keys.C, form.CurrentHandler.Shortcut);

@@ -55,8 +55,8 @@ namespace Desktop.Tests
                 Guid jobId = Guid.NewGuid();
                 MainForm.StartupLayoutJob = jobId;
                 mainForm.OpenStartupLayout();
-                TelneVexForm form = Assert.IsType<TelneVexForm>(mainForm.ProductControl);
-                Assert.Empty(form.Layout.slabs);
+                TelneVexForm form = Assert.IsType<TelneVexForm>(mainForm.ProductControl());
+                Assert.Empty(form.Nest().slabs);
                 Assert.EndsWith("/job:" + jobId, mainForm.Controls.OfType<System.Windows.Forms.Label>().Last().Text);
             }
         }

@@ -20,14 +20,14 @@ namespace Desktop.Tests
         [Fact]
         public void AToolButtonSwitchesItsToolOnAndClosingTheEditorLeavesIt()
         {
-            PMAnimatedToolstripButton notes = form.ToolStrip.Items.OfType<EditNotesPickHandler.NotesButton>().Single();
+            PMAnimatedToolstripButton notes = form.ToolStrip().Items.OfType<EditNotesPickHandler.NotesButton>().Single();
             Assert.NotNull(notes.BeforeImage);
             notes.PerformClick();
             Assert.Same(notes.PickHandler, PickToolRegistry.GetCurrentHandler());
             Assert.Same(notes.AfterImage, notes.Image);
 
             // a tool's items stay enabled when checked against their handler (as hovering does)
-            PMFlyoutToolstripButton flyout = form.ToolStrip.Items.OfType<PMFlyoutToolstripButton>().First();
+            PMFlyoutToolstripButton flyout = form.ToolStrip().Items.OfType<PMFlyoutToolstripButton>().First();
             flyout.ShowDropDown();
             Assert.All(flyout.DropDownItems.OfType<PMToolStripMenuItem>(), item => Assert.True(item.Enabled));
 
@@ -45,7 +45,7 @@ namespace Desktop.Tests
 
             Assert.True(form.KeyCommand(Keys.Delete));
             Assert.Equal(ObtaNor.TelneVex.Properties.Resources.Delete_counter, form.CurrentHandler.CommandName);
-            PMFlyoutToolstripButton counters = form.ToolStrip.Items.OfType<PMFlyoutToolstripButton>().Last();
+            PMFlyoutToolstripButton counters = form.ToolStrip().Items.OfType<PMFlyoutToolstripButton>().Last();
             Assert.Contains(counters.DropDownItems.OfType<PMToolStripMenuItem>(), item => item.PickHandler == form.CurrentHandler && item.Checked);
         }
 
@@ -60,12 +60,12 @@ namespace Desktop.Tests
             remnant.attributes = new ContourAttributes { material = "Granite", kerf = 3.5 };
             slab.ContourList.Add(new SlabNestContour());
             slab.ContourList.Add(remnant);
-            form.Layout.slabs.Add(slab);
+            form.Nest().slabs.Add(slab);
             Assert.True(form.SaveLayout(file));
 
             Assert.True(form.OpenLayout(file));
             File.Delete(file);
-            NestSlab back = Assert.Single(form.Layout.slabs);
+            NestSlab back = Assert.Single(form.Nest().slabs);
             Assert.All(back.ContourList, contour => Assert.Same(back, contour.Owner));
             Assert.Same(back.ContourList[0], back.ContourList[1].parent);
             Assert.Null(back.ContourList[0].parent);
@@ -85,15 +85,15 @@ namespace Desktop.Tests
             part.AddNote(new GartelioNote { Text = "edge polish" });
             slab.ContourList.Add(new SlabNestContour());
             slab.ContourList.Add(part);
-            form.Layout.slabs.Add(slab);
-            form.Layout.notes.Add(new GartelioNote { Text = "layout" });
-            form.Layout.notes.Add(new GartelioNote { Text = "typing", Editing = true });
+            form.Nest().slabs.Add(slab);
+            form.Nest().notes.Add(new GartelioNote { Text = "layout" });
+            form.Nest().notes.Add(new GartelioNote { Text = "typing", Editing = true });
             Assert.True(form.SaveLayout(file));
 
             Assert.True(form.OpenLayout(file));
             File.Delete(file);
-            Assert.Equal("layout", Assert.Single(form.Layout.notes).Text);
-            NestSlab back = Assert.Single(form.Layout.slabs);
+            Assert.Equal("layout", Assert.Single(form.Nest().notes).Text);
+            NestSlab back = Assert.Single(form.Nest().slabs);
             Assert.Empty(back.ContourList[0].GetNotes());
             Assert.Equal("edge polish", Assert.Single(back.ContourList[1].GetNotes()).Text);
         }

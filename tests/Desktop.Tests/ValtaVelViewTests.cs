@@ -98,7 +98,7 @@ namespace Desktop.Tests
             using (MainForm mainForm = new MainForm())
             {
                 mainForm.OpenProduct(new TelneVexCreator());
-                TelneVexForm editor = Assert.IsType<TelneVexForm>(mainForm.ProductControl);
+                TelneVexForm editor = Assert.IsType<TelneVexForm>(mainForm.ProductControl());
                 HandDrivenView view = new HandDrivenView { Size = new Size(400, 300) };
                 editor.Context3DControl = new Context3DControl { D3DView = view, Dock = DockStyle.Fill };
                 editor.Context3DControl.Controls.Add(view);

@@ -47,10 +47,5 @@ namespace TelneVex
         {
             return (MaterialLayoutMode)(appearance & ModeBits);
         }
-
-        public static MaterialOutlineLayout GetOutlineLayout(byte appearance)
-        {
-            return (MaterialOutlineLayout)(appearance & OutlineBits);
-        }
     }
 }

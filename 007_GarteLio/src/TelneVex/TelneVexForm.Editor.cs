@@ -60,24 +60,6 @@ namespace TelneVex
     /// </summary>
     public MenuStrip ProductMenu => this.productMenu;
 
-    public ToolStrip ToolStrip => this.toolStrip;
-
-    public TelneVexLayerManager LayerManager => this.layerManager;
-
-    public HardCopyManager HardCopyManager => this.hardCopyManager;
-
-    /// <summary>
-    /// The pick handlers of the form's tools, as the tool registry collected them.
-    /// </summary>
-    public IList<AbstractPickHandler> PickHandlers => this.pickHandlers;
-
-    /// <summary>
-    /// The open layout, and the file it was read from or last saved to (null for a new one).
-    /// </summary>
-    public NestFile Layout => this.layout;
-
-    public string LayoutFilename => this.layoutFilename;
-
     private void InitializeComponent()
     {
       this.productMenu = new MenuStrip { Dock = DockStyle.Top };

@@ -35,7 +35,6 @@ namespace ObtaNor.LiveScan
         }
 
         private readonly List<JournalEntry> _entries = new List<JournalEntry>();
-        private readonly List<LiveScanModel.BatchInfo> _committedBatches = new List<LiveScanModel.BatchInfo>();
         private readonly Func<IEnumerable<SlabChangeViewModel>> _changes;
 
         public LiveScanJournal(LiveScanJournalConfig config, Func<IEnumerable<SlabChangeViewModel>> changes)
@@ -69,30 +68,11 @@ namespace ObtaNor.LiveScan
         }
 
         /// <summary>
-        /// Marks the view's unsynced scans committed and keeps them as the view's last batch; null
-        /// when there was nothing to commit.
+        /// Marks the view's unsynced scans committed.
         /// </summary>
-        public LiveScanModel.BatchInfo Commit(string viewName)
+        public void Commit(string viewName)
         {
-            var batch = GetUnsyncedEntries(viewName);
-            if (batch.Count == 0) return null;
-            batch.ForEach(e => e.IsSynced = true);
-            var info = new LiveScanModel.BatchInfo
-            {
-                StartTime = batch.Min(e => e.Timestamp),
-                EndTime = batch.Max(e => e.Timestamp),
-                Username = batch.Last().Username,
-                ScanCount = batch.Count,
-                LocationCount = batch.Select(e => e.Location).Distinct().Count(),
-                ViewName = viewName
-            };
-            _committedBatches.Add(info);
-            return info;
-        }
-
-        public LiveScanModel.BatchInfo GetLastCommittedBatch(string viewName)
-        {
-            return _committedBatches.LastOrDefault(b => b.ViewName == viewName);
+            GetUnsyncedEntries(viewName).ForEach(e => e.IsSynced = true);
         }
 
         /// <summary>

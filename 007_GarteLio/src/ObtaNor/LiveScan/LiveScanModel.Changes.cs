@@ -10,7 +10,7 @@ namespace ObtaNor.LiveScan
 {
     /// <summary>
     /// The live-scan model's changes: the scans accepted into the state manager and the journal,
-    /// the list the screens show, the status validation and the batch-conflict check.
+    /// the list the screens show and the status validation.
     /// </summary>
     public partial class LiveScanModel
     {
@@ -174,20 +174,6 @@ namespace ObtaNor.LiveScan
         }
 
         /// <summary>
-        /// Loads the slabs the selected view holds, as not yet scanned.
-        /// </summary>
-        public void LoadSlabsInView(IEnumerable<SlabChangeViewModel> slabs)
-        {
-            InLoad = true;
-            foreach (var slab in slabs)
-            {
-                _stateManager.AddItemDirect(slab);
-                AllChanges.Add(slab);
-            }
-            InLoad = false;
-        }
-
-        /// <summary>
         /// Journals the barcode; a slab already in the list is moved to the scan location and
         /// classified again, any other becomes a new change. Then BarcodeAccepted is raised.
         /// </summary>
@@ -217,40 +203,13 @@ namespace ObtaNor.LiveScan
         }
 
         /// <summary>
-        /// Starting a new batch in a view that still holds unsynced scans conflicts with that
-        /// work: BatchConflictDetected is raised and true returned.
-        /// </summary>
-        public bool DetectBatchConflict(string viewName)
-        {
-            var unsynced = _journal.GetUnsyncedEntries(viewName);
-            if (unsynced.Count == 0) return false;
-            BatchConflictDetected?.Invoke(new BatchConflictEvent
-            {
-                ViewName = viewName,
-                LastCommittedBatch = _journal.GetLastCommittedBatch(viewName) ?? new BatchInfo(),
-                UnsyncedEntries = unsynced,
-                DetectedAt = DateTime.Now
-            });
-            return true;
-        }
-
-        /// <summary>
         /// The scans of the view are synchronized: its journal batch is committed.
         /// </summary>
-        public BatchInfo CommitBatch(string viewName)
+        public void CommitBatch(string viewName)
         {
             foreach (var change in AllChanges.Where(c => c.NewLocation != null && c.WorkingView == viewName))
                 change.IsSynchronized = true;
-            return _journal.Commit(viewName);
-        }
-
-        /// <summary>
-        /// Applies the batch-conflict dialog's choice: a fresh batch drops this view's unsynced
-        /// scans, clear-all those of every view.
-        /// </summary>
-        public void ResolveBatchConflict(BatchConflictEvent conflict, bool clearAll)
-        {
-            _journal.ClearUnsynced(clearAll ? null : conflict.ViewName);
+            _journal.Commit(viewName);
         }
     }
 

@@ -59,18 +59,7 @@ namespace ObtaNor.LiveScan
             grid_FavList.Children.Add(new ScanSlabDataGrid { DataContext = ScanList });
             ViewModel.synchronizeViewModel.GoLive(true);
 
-            Model.BatchConflictDetected += OnBatchConflictDetected;
             Model.ModelPropertyChanged += OnModelPropertyChanged;
-        }
-
-        /// <summary>
-        /// Asks how to go on when a new batch meets unsynced scans, and applies the answer.
-        /// </summary>
-        private void OnBatchConflictDetected(LiveScanModel.BatchConflictEvent conflict)
-        {
-            var resolution = BatchConflictDialog.ShowConflictDialog(conflict);
-            if (resolution == BatchConflictDialog.ConflictResolution.StartFreshBatch || resolution == BatchConflictDialog.ConflictResolution.ClearAll)
-                Model.ResolveBatchConflict(conflict, resolution == BatchConflictDialog.ConflictResolution.ClearAll);
         }
 
         /// <summary>
