@@ -117,7 +117,7 @@ namespace Desktop.Tests
             HandDrivenView view = ViewOf(slab);
 
             // orient lays the part of the picked edge along the x axis: the left edge turns it upright
-            PickToolRegistry.ActivateHandler(form.PickHandlers.OfType<OrientEdgeHandlers.OrientEdgePickHandler>().Single());
+            PickToolRegistry.ActivateHandler(form.PickHandlers().OfType<OrientEdgeHandlers.OrientEdgePickHandler>().Single());
             PointF edge = view.GetScreenCoordinate(new BasicPoint(100, 400));
             PointF offEdge = new PointF((float)System.Math.Ceiling(edge.X) - 1, edge.Y);
             Assert.True(view.GetWorldCoordinate(new BasicPoint(offEdge.X, offEdge.Y)).x < 100);
