@@ -98,9 +98,10 @@ namespace SSAdmin
 			// 
 			this.gridPermissions.Dock = DockStyle.Fill;
 			this.gridPermissions.AutoGenerateColumns = false;
+			this.gridPermissions.AllowUserToAddRows = false;
 			this.gridPermissions.BackgroundColor = SlabTheme.White;
-			this.gridPermissions.Columns.Add(new DataGridViewTextBoxColumn() { DataPropertyName = "Name", HeaderText = "Name" });
-			this.gridPermissions.Columns.Add(new DataGridViewTextBoxColumn() { DataPropertyName = "Description", HeaderText = "Description" });
+			this.gridPermissions.Columns.Add(new DataGridViewTextBoxColumn() { DataPropertyName = "Name", HeaderText = "Name", ReadOnly = true });
+			this.gridPermissions.Columns.Add(new DataGridViewTextBoxColumn() { DataPropertyName = "Description", HeaderText = "Description", ReadOnly = true });
 			this.gridPermissions.Columns.Add(this.PermissionColumn("Create"));
 			this.gridPermissions.Columns.Add(this.PermissionColumn("Read"));
 			this.gridPermissions.Columns.Add(this.PermissionColumn("Update"));

@@ -112,6 +112,10 @@ namespace Desktop.Tests
                 ViewPermissionRow row = ((IEnumerable<ViewPermissionRow>)grid.DataSource).Single();
                 Assert.Equal(new[] { ViewPermissionRow.RevokeText, ViewPermissionRow.DenyText, ViewPermissionRow.GrantText, ViewPermissionRow.RevokeText }, new[] { row.Create, row.Read, row.Update, row.Delete });
                 Application.DoEvents();
+                // The view's name cannot be typed over, and the grid lists the views only.
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                if (grid.BeginEdit(true)) { grid.EditingControl.Text = "Jobs"; grid.EndEdit(); }
+                Assert.Equal(1, grid.Rows.Count);
                 grid.Rows[0].Cells[2].Value = ViewPermissionRow.GrantText;
                 Assert.Equal("GRANT INSERT ON [Inventory].[Slabs] TO [Cutters]", made.Sent.Single().CommandText);
             }
