@@ -12,8 +12,8 @@ namespace Desktop.Tests
 {
     /// <summary>
     /// The editor's tools switched on by their buttons and keys and left when the editor closes; a reopened
-    /// layout's remnants stand on their slab's outline with their group and cut attributes, and its parts keep
-    /// their notes.
+    /// layout's remnants stand on their slab's outline with their group and cut attributes, its parts keep
+    /// their notes, and the layout its settings.
     /// </summary>
     public class TelneVexToolSwitchTests : OpenLayoutEditor
     {
@@ -73,6 +73,23 @@ namespace Desktop.Tests
             Assert.Equal(new[] { 0.0, 100 }, back.ContourList[1].points.ConvertAll(p => p.x));
             Assert.Equal("Granite", back.ContourList[1].attributes.material);
             Assert.Equal(3.5, back.ContourList[1].attributes.kerf);
+        }
+
+        [Fact]
+        public void AReopenedLayoutHasItsImageEnhancementSawAndDrawing()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "TelneVexToolSwitchTests.settings.nest");
+            form.Nest().ImageEnhancement = new Imaging.Filter(null, 3, 20, 5, 7);
+            form.Nest().SawParameters = new SawParameters("Blade A", 14.5, 0.15, 0.25);
+            form.Nest().DXFPath = "kitchen.dxf";
+            Assert.True(form.SaveLayout(file));
+
+            Assert.True(form.OpenLayout(file));
+            File.Delete(file);
+            Imaging.Filter filter = form.Nest().ImageEnhancement;
+            Assert.Equal((3, 20, 5, 7), (filter.Sharpness, filter.Contrast, filter.Brightness, filter.Presence));
+            Assert.Equal(new SawParameters("Blade A", 14.5, 0.15, 0.25), form.Nest().SawParameters);
+            Assert.Equal("kitchen.dxf", form.Nest().DXFPath);
         }
 
         [Fact]

@@ -274,6 +274,16 @@ namespace Imaging
 
         public void ReadXml(XmlReader reader)
         {
+            // The element WriteXml writes holds the values as its attributes.
+            if (reader.GetAttribute("brightness") != null)
+            {
+                Brightness = int.Parse(reader.GetAttribute("brightness"));
+                Contrast = int.Parse(reader.GetAttribute("contrast"));
+                Presence = int.Parse(reader.GetAttribute("presence"));
+                Sharpness = int.Parse(reader.GetAttribute("sharpness"));
+                reader.Skip();
+                return;
+            }
             // Reads until any node named "filter", whether start or end tag. Each value is taken
             // from the text node after a named element, and int.Parse throws on empty or
             // non-numeric text.
@@ -312,8 +322,7 @@ namespace Imaging
 
         public void WriteXml(XmlWriter writer)
         {
-            // Values are written as attributes, while ReadXml looks for child elements with text
-            // content, so this output is not read back by ReadXml.
+            // Values are written as attributes of the element.
             writer.WriteAttributeString("brightness", Brightness.ToString());
             writer.WriteAttributeString("contrast", Contrast.ToString());
             writer.WriteAttributeString("presence", Presence.ToString());
