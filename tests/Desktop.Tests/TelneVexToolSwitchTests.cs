@@ -13,7 +13,7 @@ namespace Desktop.Tests
     /// <summary>
     /// The editor's tools switched on by their buttons and keys and left when the editor closes; a reopened
     /// layout's remnants stand on their slab's outline with their group and cut attributes, its parts keep
-    /// their notes, and the layout its settings.
+    /// their holes and notes, and the layout its settings.
     /// </summary>
     public class TelneVexToolSwitchTests : OpenLayoutEditor
     {
@@ -73,6 +73,27 @@ namespace Desktop.Tests
             Assert.Equal(new[] { 0.0, 100 }, back.ContourList[1].points.ConvertAll(p => p.x));
             Assert.Equal("Granite", back.ContourList[1].attributes.material);
             Assert.Equal(3.5, back.ContourList[1].attributes.kerf);
+        }
+
+        [Fact]
+        public void AReopenedPartHasItsHolesAndTheHoleMadeAPart()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "TelneVexToolSwitchTests.holes.nest");
+            NestSlab slab = new NestSlab { Guid = Guid.NewGuid() };
+            NestContour part = new NestContour();
+            part.points.Add(new ContourPoint(0, 0));
+            part.holes = new System.Collections.Generic.List<Contour> { new Contour { points = { new ContourPoint(300, 200), new ContourPoint(700, 200) } } };
+            part.subs.Add(new Contour { points = { new ContourPoint(800, 100) } });
+            slab.ContourList.Add(new SlabNestContour());
+            slab.ContourList.Add(part);
+            form.Nest().slabs.Add(slab);
+            Assert.True(form.SaveLayout(file));
+
+            Assert.True(form.OpenLayout(file));
+            File.Delete(file);
+            NestContour back = Assert.Single(form.Nest().slabs).ContourList[1];
+            Assert.Equal(new[] { 300.0, 700 }, Assert.Single(back.holes).points.ConvertAll(p => p.x));
+            Assert.Equal(800, Assert.Single(Assert.Single(back.subs).points).x);
         }
 
         [Fact]

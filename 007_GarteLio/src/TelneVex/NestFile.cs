@@ -86,7 +86,8 @@ namespace TelneVex
 		const string HintmarksEntry = "Hintmarks.txt";
 		/// <summary>
 		/// Each contour of a slab is kept under Remnants/{slab}/{n}: its outline points, group,
-		/// tag (its kind: the slab's own outline or a remnant drawn on it) and cut attributes.
+		/// tag (its kind: the slab's own outline or a remnant drawn on it), cut attributes, holes
+		/// and sub-contours.
 		/// </summary>
 		const string RemnantsFolder = "Remnants/";
 		const string OutlineEntry = ".outline.xml";
@@ -96,8 +97,14 @@ namespace TelneVex
 		/// The contour's cut attributes (material, kerf and row ID) as XML.
 		/// </summary>
 		const string PropertyGroupEntry = ".properties.xml";
+		/// <summary>
+		/// The outline points of the contour's holes, and of the parts made of its holes.
+		/// </summary>
+		const string HolesEntry = ".holes.xml";
+		const string SubsEntry = ".subs.xml";
 		[NonSerialized] static XmlSerializer attributesSerializer;
 		[NonSerialized] static XmlSerializer outlineSerializer;
+		[NonSerialized] static XmlSerializer outlinesSerializer;
 
 		public NestFile()
 		{
@@ -256,6 +263,9 @@ namespace TelneVex
 					WriteText(zip, prefix + GroupEntry, contour.Group);
 					WriteText(zip, prefix + TagEntry, contour.type);
 					WriteEntry(zip, prefix + PropertyGroupEntry, attributesSerializer, contour.attributes);
+					if (contour.holes != null)
+						WriteEntry(zip, prefix + HolesEntry, outlinesSerializer, contour.holes.ConvertAll(hole => hole.points));
+					WriteEntry(zip, prefix + SubsEntry, outlinesSerializer, contour.subs.ConvertAll(sub => sub.points));
 				}
 			}
 			return true;
@@ -319,11 +329,21 @@ namespace TelneVex
 					RestoreTag(ReadEntryBytes(source, prefix + i + TagEntry), ref c);
 				if (names.Contains(prefix + i + PropertyGroupEntry))
 					RestorePropertyGroup(ReadEntryBytes(source, prefix + i + PropertyGroupEntry), ref c);
+				if (names.Contains(prefix + i + HolesEntry))
+					c.holes = RestoreOutlines(source, prefix + i + HolesEntry);
+				if (names.Contains(prefix + i + SubsEntry))
+					c.subs = RestoreOutlines(source, prefix + i + SubsEntry);
 				KeepRemnantOutlineInformation(owner, c);
 			}
 			foreach (NestContour c in owner.ContourList)
 				CheckJoinOutlineRestoration(c);
 			return owner.ContourList.FirstOrDefault(contour => contour.IsOuterContour);
+		}
+
+		static List<FenreLor.Contour> RestoreOutlines(AbstractFolder source, string name)
+		{
+			using (Stream stream = source.GetFile(name).OpenRead())
+				return ((List<List<FenreLor.ContourPoint>>)outlinesSerializer.Deserialize(stream)).ConvertAll(points => new FenreLor.Contour { points = points });
 		}
 
 		static MemoryStream ReadEntryBytes(AbstractFolder source, string name)
@@ -348,6 +368,7 @@ namespace TelneVex
 		{
 			outlineSerializer = outlineSerializer ?? new XmlSerializer(typeof(List<FenreLor.ContourPoint>));
 			attributesSerializer = attributesSerializer ?? new XmlSerializer(typeof(FenreLor.ContourAttributes));
+			outlinesSerializer = outlinesSerializer ?? new XmlSerializer(typeof(List<List<FenreLor.ContourPoint>>));
 		}
 
 		void RestoreSlabs(ZipArchive zip)
