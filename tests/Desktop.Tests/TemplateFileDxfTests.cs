@@ -38,5 +38,43 @@ namespace Desktop.Tests
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void ANoteOfTwoLinesIsSavedSoThatTheTemplateReadsBack()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "template-" + System.Guid.NewGuid().ToString("N") + ".dxf");
+            try
+            {
+                var written = new TemplateFile(path, new History());
+                written.AddContour(new NestContour(new List<IBasicGeometry> { new BasicLine(new BasicPoint(0, 0, 0), new BasicPoint(600, 0, 0)) }));
+                written.AddNote(new GartelioNote { Text = "Front\nedge", TextAnchor = new BasicPoint(100, 100, 0) });
+                Assert.True(written.Save());
+
+                Assert.Single(new TemplateFile(path, new History()).GetAllContours());
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void AClockwiseArcIsSavedAsTheSameArc()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "template-" + System.Guid.NewGuid().ToString("N") + ".dxf");
+            try
+            {
+                var written = new TemplateFile(path, new History());
+                written.AddContour(new NestContour(new List<IBasicGeometry> { new BasicArc(new BasicPoint(0, 0, 0), new BasicPoint(0, 10, 0), new BasicPoint(10, 0, 0), ArcDirection.Clockwise) }));
+                Assert.True(written.Save());
+
+                IBasicGeometry arc = Assert.Single(Assert.Single(new TemplateFile(path, new History()).GetAllContours()).Geometries);
+                Assert.Equal(5 * System.Math.PI, arc.Length, 6);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }

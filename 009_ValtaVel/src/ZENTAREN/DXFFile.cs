@@ -344,10 +344,10 @@ namespace ZENTAREN
 			}
 			if (geometry is IBasicArc arc && !_flattenOnWrite)
 			{
-				// DXF arcs run counterclockwise from their start angle; a clockwise arc is written
-				// from its end.
+				// DXF arcs run counterclockwise from their start angle; a clockwise arc, whose angles
+				// run clockwise about its normal, is written from its end, each angle taken from 360.
 				bool ccw = arc.Normal.z >= 0;
-				double start = (ccw ? arc.StartAngle() : arc.EndAngle()).DoubleValue, end = (ccw ? arc.EndAngle() : arc.StartAngle()).DoubleValue;
+				double start = ccw ? arc.StartAngle().DoubleValue : 360 - arc.EndAngle().DoubleValue, end = ccw ? arc.EndAngle().DoubleValue : 360 - arc.StartAngle().DoubleValue;
 				entity = arc.IsCircle ? (DxfEntity)new DxfCircle(new WW.Math.Point3D(arc.Center.x, arc.Center.y, arc.Center.z), arc.Radius)
 					: new DxfArc(new WW.Math.Point3D(arc.Center.x, arc.Center.y, arc.Center.z), arc.Radius, start, end);
 			}
@@ -460,7 +460,8 @@ namespace ZENTAREN
 				return false;
 			DxfText text = new DxfText(note.Text, ToPoint3D(note.TextAnchor), note.Font == null ? 2.5 : note.Font.Size) { Layer = _layer };
 			text.Rotation = note.Rotation == null ? 0 : note.Rotation.DoubleValue;
-			_model.Entities.Add(text);
+			// A note of several lines goes out as a multi-line text, its line breaks written \P.
+			_model.Entities.Add(note.Text?.Contains("\n") == true ? new DxfMText { Text = note.Text.Replace("\n", "\\P"), InsertionPoint = text.AlignmentPoint1, Height = text.Height, Layer = _layer } : (DxfEntity)text);
 			return true;
 		}
 
