@@ -107,15 +107,16 @@ namespace PrideTra
         }
 
         /// <summary>
-        /// Deletes the files of the folder whose names start with no slab's id.
+        /// Deletes the files of the folder whose names start with no slab's id, written with or
+        /// without hyphens.
         /// </summary>
         private void RemoveFilesOfNoSlab(string dir)
         {
-            HashSet<string> slabIDs = new HashSet<string>(database.Slabs.Select(slab => slab.SlabID).ToList().Select(id => id.ToString()), StringComparer.OrdinalIgnoreCase);
+            HashSet<Guid> slabIDs = new HashSet<Guid>(database.Slabs.Select(slab => slab.SlabID).ToList());
             List<string> files = GetFileNames(dir);
             List<string> ids = GetSlabIDs(files);
             for (int i = 0; i < files.Count; i++)
-                if (!slabIDs.Contains(ids[i]))
+                if (!Guid.TryParse(ids[i], out Guid id) || !slabIDs.Contains(id))
                     System.IO.File.Delete(System.IO.Path.Combine(dir, files[i]));
         }
 
