@@ -62,6 +62,21 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void APictureWithNothingOnItMakesNoSlab()
+        {
+            var handed = new List<string>();
+            using (var mainForm = new MainForm())
+            {
+                SlabMakerForm form = OpenSlabMaker(mainForm, handed);
+                var blank = new EditableBitmap(400, 300);
+                blank.Fill(Color.White);
+                Assert.Null(form.MakeSlab(blank, true));
+                Assert.Null(form.CurrentSlab);
+                Assert.Empty(handed);
+            }
+        }
+
+        [Fact]
         public void APhotoIsCalibratedToOneHundredDotsPerInchBeforeItIsTraced()
         {
             using (var mainForm = new MainForm())

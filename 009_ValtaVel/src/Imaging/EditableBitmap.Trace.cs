@@ -23,10 +23,13 @@ namespace Imaging
 		/// <summary>
 		/// Cuts the image to the bounds of the traced outlines, grown by margin pixels on each
 		/// side; where that area reaches past the image it is filled with the background colour.
+		/// Without outlines the image stays whole.
 		/// </summary>
 		public void TrimByBounds(List<List<Point>> trace, Color background, int margin)
 		{
 			var points = trace.SelectMany(contour => contour).ToList();
+			if (points.Count == 0)
+				return;
 			int minX = points.Min(p => p.X) - margin, maxX = points.Max(p => p.X) + margin;
 			int minY = points.Min(p => p.Y) - margin, maxY = points.Max(p => p.Y) + margin;
 			var trimmed = new EditableBitmap(maxX - minX + 1, maxY - minY + 1, PixelFormat);
