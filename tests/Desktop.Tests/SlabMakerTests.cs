@@ -77,6 +77,21 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void ABitmapFileIsTracedAtItsNinetySixDotsPerInch()
+        {
+            using (var mainForm = new MainForm())
+            using (var file = new System.IO.MemoryStream())
+            {
+                SlabMakerForm form = OpenSlabMaker(mainForm, new List<string>());
+                Picture(800, 500, 96, Triangle(1)).Bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Bmp);
+                Slab slab = form.MakeSlab(new EditableBitmap(file.ToArray()), true);
+
+                // legs of 300 pixels at 25.4 / 96 mm
+                Assert.InRange(slab.Area.Datum, 0.0031, 0.0032);
+            }
+        }
+
+        [Fact]
         public void APhotoIsCalibratedToOneHundredDotsPerInchBeforeItIsTraced()
         {
             using (var mainForm = new MainForm())

@@ -125,6 +125,8 @@ namespace Imaging
 			bits = new byte[stride * height];
 			handle = GCHandle.Alloc(bits, GCHandleType.Pinned);
 			bitmap = new Bitmap(width, height, stride, format, handle.AddrOfPinnedObject());
+			// 96 dots per inch until a resolution is given
+			bitmap.SetResolution(96, 96);
 		}
 
 		private void Load(Image source)
