@@ -174,6 +174,31 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void ThePaletteSettingsChangeTheFillTolerance()
+        {
+            int tolerance = SlabMaker.Properties.Settings.Default.PaintFillTolerance;
+            using (var palette = new TraceToolsDialog())
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    Form dialog = Application.OpenForms.OfType<SlabMakerWorkDialog>().SingleOrDefault();
+                    if (null == dialog)
+                        return;
+                    timer.Stop();
+                    dialog.Controls.OfType<TableLayoutPanel>().Single().Controls.OfType<NumericUpDown>().ElementAt(2).Value = tolerance + 1;
+                    ((Button)dialog.AcceptButton).PerformClick();
+                };
+                timer.Start();
+                palette.Show();
+                palette.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Single(item => item.Text == "Settings").PerformClick();
+            }
+            Assert.Equal(tolerance + 1, SlabMaker.Properties.Settings.Default.PaintFillTolerance);
+            SlabMaker.Properties.Settings.Default.PaintFillTolerance = tolerance;
+            SlabMaker.Properties.Settings.Default.Save();
+        }
+
+        [Fact]
         public void OpenPictureRecordsTheSourceChosen()
         {
             using (var dialog = new OpenPicture())
