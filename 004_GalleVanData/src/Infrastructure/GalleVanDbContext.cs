@@ -44,5 +44,8 @@ public class GalleVanDbContext : DbContext
         // One visibility row per definition and view.
         modelBuilder.Entity<SlabtributeViewVisibility>()
             .HasKey(v => new { v.SlabtributeDefinitionUid, v.ViewName });
+        // A choice's parent is a choice, so children are deleted before their parent.
+        modelBuilder.Entity<SlabtributeChoice>()
+            .HasOne<SlabtributeChoice>().WithMany().HasForeignKey(c => c.ParentChoiceId);
     }
 }
