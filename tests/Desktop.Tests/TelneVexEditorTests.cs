@@ -43,6 +43,9 @@ namespace Desktop.Tests
                 Assert.True(tree.Nodes[0].Checked);
                 form.LayerManager().MarkupVisible = true;
                 Assert.True(tree.Nodes[2].Checked);
+                // a check the user turns (the space key, a click) shows or hides its layer
+                tree.Nodes[1].Checked = false;
+                Assert.False(form.LayerManager().LockedPartsVisible);
             }
         }
 

@@ -98,6 +98,7 @@ namespace TelneVex
       tree.CheckBoxes = true;
       tree.ShowNodeToolTips = true;
       tree.NodeMouseClick += this.Tree_NodeMouseClick;
+      tree.AfterCheck += this.Tree_AfterCheck;
       tree.NodeMouseHover += this.Tree_NodeMouseHover;
       this.BuildTree();
     }
@@ -160,10 +161,17 @@ namespace TelneVex
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void Tree_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
     {
-      // The tree's own check follows the layer, whichever of the two the click changed first.
-      if (e.Node.Tag is Layer layer)
-        this.SetLayerVisible(layer, !layer.Visible);
-      this.UpdateTreeChecks();
+      // A click on a node's text turns its check; one on the check box the tree turns itself.
+      if (e.Node.Tag is Layer && e.X >= e.Node.Bounds.Left)
+        e.Node.Checked = !e.Node.Checked;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void Tree_AfterCheck(object sender, TreeViewEventArgs e)
+    {
+      // The layer follows its node's check, by mouse or by the space key.
+      if (e.Node.Tag is Layer layer && layer.Visible != e.Node.Checked)
+        this.SetLayerVisible(layer, e.Node.Checked);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -210,6 +218,7 @@ namespace TelneVex
       if (disposing && this.tree != null)
       {
         this.tree.NodeMouseClick -= this.Tree_NodeMouseClick;
+        this.tree.AfterCheck -= this.Tree_AfterCheck;
         this.tree.NodeMouseHover -= this.Tree_NodeMouseHover;
         this.tree = null;
       }
