@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.Threading;
 using System.Drawing;
 using System.Reflection;
 using System.Runtime.Serialization;
@@ -199,6 +201,25 @@ namespace Desktop.Tests
                 Assert.Equal("-10", results.WhiteBalanceRedOffset);
                 Assert.Equal("+0", results.WhiteBalanceGreenOffset);
                 Assert.Equal("+10", results.WhiteBalanceBlueOffset);
+            }
+        }
+
+        [Fact]
+        public void TheDotPitchSettingReadsTheSameInACommaDecimalCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            string saved = Calibration.Properties.Settings.Default.CalibDotDistance;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                Calibration.Properties.Settings.Default.CalibDotDistance = "10.16 cm";
+                using (var parameters = new AutoCalibrationParameters())
+                    Assert.Equal(101.6, parameters.DotPitch.Datum, 6);
+            }
+            finally
+            {
+                Calibration.Properties.Settings.Default.CalibDotDistance = saved;
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
     }

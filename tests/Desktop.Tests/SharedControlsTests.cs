@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -169,6 +170,27 @@ namespace Desktop.Tests
             accept = false;
             Assert.Null(QuestionForm.GetAnswer("Name?", "Slab 7"));
             timer.Dispose();
+        }
+
+        [Fact]
+        public void AUnitsBoxKeepsItsValueThroughFocusInACommaDecimalCulture()
+        {
+            CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                using (Form form = new Form())
+                {
+                    TextBoxUnits box = new TextBoxUnits { Name = "gapBox", Value = new Measurement(20.5, UnitSelection.Millimeter) };
+                    TextBox other = new TextBox();
+                    form.Controls.AddRange(new Control[] { box, other });
+                    form.Show();
+                    box.Focus();
+                    other.Focus();
+                    Assert.Equal(20.5, box.Value.Value.Datum, 6);
+                }
+            }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
         }
     }
 }

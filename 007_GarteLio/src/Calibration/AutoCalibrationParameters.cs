@@ -35,7 +35,7 @@ namespace Calibration
         public AutoCalibrationParameters()
         {
             InitializeComponent();
-            textBoxDotPitch.Value = new Measurement(Properties.Settings.Default.CalibDotDistance);
+            textBoxDotPitch.Value = new Measurement(Properties.Settings.Default.CalibDotDistance, ParseStyle.EuropeanUnits);
         }
 
         protected override void Dispose(bool disposing)

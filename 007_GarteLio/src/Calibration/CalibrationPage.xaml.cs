@@ -539,7 +539,7 @@ namespace Calibration
         {
             get
             {
-                return (Millimeter)new Measurement(Properties.Settings.Default.CalibDotDistance);
+                return (Millimeter)new Measurement(Properties.Settings.Default.CalibDotDistance, ParseStyle.EuropeanUnits);
             }
         }
 

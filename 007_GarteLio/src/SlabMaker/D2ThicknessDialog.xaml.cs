@@ -19,7 +19,7 @@ namespace SlabMaker
         {
             InitializeComponent();
             if (null != current)
-                txtSlabThickness.Text = current.ToString();
+                txtSlabThickness.Text = Unit.UnitsExtensions.ToString(current);
             txtSlabThickness.Focus();
         }
 

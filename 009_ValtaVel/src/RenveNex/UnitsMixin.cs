@@ -1073,7 +1073,7 @@ namespace RenveNex
             if (attachedControl != null) {
                 // Windows Forms shows only the formatted number, without units. WPF is notified
                 // instead, and its binding reads Value.
-                attachedControl.Text = m_Value == null ? string.Empty : m_Value.Value.ToString( Format );
+                attachedControl.Text = m_Value == null ? string.Empty : m_Value.Value.ToString( Format, ParseStyle.Localized );
             }
             else {
                 NotifyValuePropertyChanged();

@@ -71,7 +71,7 @@ namespace Calibration.ViewModel
 
 		public FenreLor.Grid CorrectionGrid => model.CorrectionGrid;
 
-		public GarviZo.Unit.Millimeter CalibrationDotDistance => (GarviZo.Unit.Millimeter)new GarviZo.Measurement(Calibration.Properties.Settings.Default.CalibDotDistance);
+		public GarviZo.Unit.Millimeter CalibrationDotDistance => (GarviZo.Unit.Millimeter)new GarviZo.Measurement(Calibration.Properties.Settings.Default.CalibDotDistance, GarviZo.ParseStyle.EuropeanUnits);
 
 		/// <summary>
 		/// The minimum accepted grid value comes straight from the per-user CalibThreshold setting,
