@@ -33,5 +33,27 @@ namespace Desktop.Tests
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void AnInchDxfOfTheLocatorReadsBackAtItsSize()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "locator-" + System.Guid.NewGuid() + ".dxf");
+            Locator.Properties.Settings.Default.LocatorModuleInch = true;
+            try
+            {
+                using (var model = new LocatorModel(new ConnectionParameters(), true))
+                {
+                    model.Geometry.Add(new BasicLine(new BasicPoint(0, 0), new BasicPoint(100, 0)));
+                    model.WriteDXF(path);
+                    Assert.True(model.OpenDXF(path));
+                    Assert.Equal(100, Assert.Single(model.Geometry).Length, 6);
+                }
+            }
+            finally
+            {
+                Locator.Properties.Settings.Default.LocatorModuleInch = false;
+                File.Delete(path);
+            }
+        }
     }
 }

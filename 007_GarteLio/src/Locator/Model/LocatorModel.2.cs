@@ -179,12 +179,12 @@ namespace Locator.Model
         }
 
         /// <summary>
-        /// The geometry of a DXF file, or null when it can't be read.
+        /// The geometry of a DXF file in the Locator's units, or null when it can't be read.
         /// </summary>
         private static List<IBasicGeometry> ReadDXF(string fileName)
         {
             var geometry = new List<IBasicGeometry>();
-            var dxf = new ZENTAREN.DXFFile(fileName);
+            var dxf = new ZENTAREN.DXFFile(fileName) { IsMetric = !Settings.Default.LocatorModuleInch };
             dxf.GeometryHandler += geometry.Add;
             return dxf.Read() ? geometry : null;
         }
