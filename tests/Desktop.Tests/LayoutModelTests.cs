@@ -246,5 +246,28 @@ namespace Desktop.Tests
                 System.IO.File.Delete(path);
             }
         }
+
+        [Fact]
+        public void ANoteOfAnInchDxfReadsBackWhereItWasWritten()
+        {
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "note-" + System.Guid.NewGuid() + ".dxf");
+            try
+            {
+                var writer = new ZENTAREN.DXFFile(path) { IsMetric = false };
+                Assert.True(writer.InitWrite());
+                Assert.True(writer.WriteNote(new Note { Text = "Sink", TextAnchor = new BasicPoint(254, 0) }));
+                Assert.True(writer.FinishWrite());
+
+                var notes = new List<Note>();
+                var reader = new ZENTAREN.DXFFile(path) { IsMetric = false };
+                reader.DataHandler += data => notes.AddRange(data.OfType<Note>());
+                Assert.True(reader.Read());
+                Assert.Equal(254, Assert.Single(notes).TextAnchor.x, 9);
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+            }
+        }
     }
 }

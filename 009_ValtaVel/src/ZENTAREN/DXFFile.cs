@@ -113,8 +113,13 @@ namespace ZENTAREN
 			return layer;
 		}
 
-		private static WW.Math.Point3D ToPoint3D(Point p)
+		/// <summary>
+		/// A point as written to the file: through the write transform, as the geometry is.
+		/// </summary>
+		private WW.Math.Point3D ToPoint3D(Point p)
 		{
+			if (_writeTransform != null)
+				p = _writeTransform.Transform(p);
 			return new WW.Math.Point3D(p.x, p.y, p.z);
 		}
 
