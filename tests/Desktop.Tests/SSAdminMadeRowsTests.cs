@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Text.RegularExpressions;
 using SSAdmin.ViewModel;
 using Xunit;
 
@@ -66,6 +67,36 @@ namespace Desktop.Tests
             string[] Keys(string statement) => statement.Split(' ').Where(part => part.StartsWith("@p0=") || part.StartsWith("@p1=")).Select(part => part.Substring(4)).ToArray();
             Assert.Equal(4, companies.SelectMany(Keys).Where(key => key != Guid.Empty.ToString()).Distinct().Count());
             Assert.Equal(contacts.Select(contact => Keys(contact)[0]), companies.Select(company => Keys(company)[1]));
+        }
+
+        [Fact]
+        public void TheCompaniesAreListedWithTheirAddressesOnTheContextTheSlabPropertiesWereReadThrough()
+        {
+            Guid contact = Guid.NewGuid();
+            var values = new Dictionary<string, object> { { "CompanyAddressID", Guid.NewGuid() }, { "ContactInfoUID", contact }, { "ContactInfoID", contact }, { "ID", "ACME" }, { "BillToCity", "Leeds" } };
+            var made = new MadeConnection(new GarteLio.GallevanDatabase.SlabtributeDefinition { DefinitionID = Guid.NewGuid(), Name = "Colour", Type = "Choice" });
+            Func<System.Data.Common.DbCommand, DataTable> stored = made.Answer;
+            made.Answer = command =>
+            {
+                if (!command.CommandText.Contains("[dbo].[CompanyAddresses]"))
+                    return stored(command);
+                // The company's columns, then its contact's, in the order selected.
+                string[] columns = Regex.Matches(command.CommandText.Substring(0, command.CommandText.IndexOf("FROM")), @"\]\.\[(\w+)\]").Cast<Match>().Select(match => match.Groups[1].Value).ToArray();
+                var companies = new DataTable();
+                foreach (string column in columns)
+                    companies.Columns.Add(column, column.EndsWith("ID") && column != "ID" ? typeof(Guid) : typeof(string));
+                companies.Rows.Add(columns.Select(column => values.TryGetValue(column, out object value) ? value : DBNull.Value).ToArray());
+                return companies;
+            };
+            using (var db = made.Db)
+            {
+                // The main form reads the slab properties through the context first.
+                new GarteLio.SlabtributeDefinitionSet(db);
+                var model = new CompanyAddressViewModel();
+                model.SetDatabase(db);
+                model.SelectedCompany = model.CompaniesAddresses.Single();
+                Assert.Equal("Leeds", model.BillTo.City);
+            }
         }
     }
 }

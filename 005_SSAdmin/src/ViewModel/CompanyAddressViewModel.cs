@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.Linq;
+using System.Linq;
 using GarteLio.GallevanDatabase;
 using GarteLio;
 using System.Windows;
@@ -34,11 +35,14 @@ namespace SSAdmin.ViewModel
         public void SetDatabase(ServiceContracts.GallevanDBDataContext database)
         {
             this.db = database;
-            // The companies are read with their contact info, which holds their addresses.
-            DataLoadOptions options = new DataLoadOptions();
-            options.LoadWith<CompanyAddress>(company => company.ContactInfo);
-            database.LoadOptions = options;
-            _companies = System.Linq.Enumerable.ToList(database.CompanyAddresses);
+            // The companies are read with their contact info, which holds their addresses, by a
+            // join: the context may have returned rows already, and then takes no load options.
+            _companies = new List<CompanyAddress>();
+            foreach (var row in from company in database.CompanyAddresses join contact in database.ContactInfos on company.ContactInfoUID equals contact.ContactInfoID select new { company, contact })
+            {
+                row.company.ContactInfo = row.contact;
+                _companies.Add(row.company);
+            }
             OnPropertyChanged("CompaniesAddresses");
         }
 
