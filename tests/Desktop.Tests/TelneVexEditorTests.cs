@@ -63,7 +63,7 @@ namespace Desktop.Tests
                 form.Nest().notes.Add(new GartelioNote { Text = "Seam here", TextAnchor = new GarviZo.BasicPoint(0, 250), LeaderAnchor = new GarviZo.BasicPoint(40, 30) });
                 form.Nest().properties["Customer"] = "Rossi";
                 form.Nest().DXFPath = "job1/counters.dxf";
-                form.Nest().SawParameters = new SawParameters("Blade", 350, 3.2, 5);
+                form.Nest.SawType = new SawParameters("Blade", 350, 3.2, 5);
                 Assert.True(form.SaveLayout(file));
                 mainForm.CloseProduct();
 

@@ -101,15 +101,17 @@ namespace Desktop.Tests
         {
             string file = Path.Combine(Path.GetTempPath(), "TelneVexToolSwitchTests.settings.nest");
             form.Nest().ImageEnhancement = new Imaging.Filter(null, 3, 20, 5, 7);
-            form.Nest().SawParameters = new SawParameters("Blade A", 14.5, 0.15, 0.25);
+            form.Nest.SawType = new SawParameters("Blade A", 14.5, 0.15, 0.25); // the saw the movement panel chose
             form.Nest().DXFPath = "kitchen.dxf";
             Assert.True(form.SaveLayout(file));
 
+            form.Nest.SawType = SawParameters.CreateNestSaw();
             Assert.True(form.OpenLayout(file));
             File.Delete(file);
             Imaging.Filter filter = form.Nest().ImageEnhancement;
             Assert.Equal((3, 20, 5, 7), (filter.Sharpness, filter.Contrast, filter.Brightness, filter.Presence));
             Assert.Equal(new SawParameters("Blade A", 14.5, 0.15, 0.25), form.Nest().SawParameters);
+            Assert.Equal(new SawParameters("Blade A", 14.5, 0.15, 0.25), form.Nest.SawType);
             Assert.Equal("kitchen.dxf", form.Nest().DXFPath);
         }
 

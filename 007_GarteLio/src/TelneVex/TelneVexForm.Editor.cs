@@ -433,6 +433,9 @@ namespace TelneVex
       this.layout.Dispose();
       this.layout = restored;
       this.layoutFilename = filename;
+      // the layout's saw becomes the nest's (the saw the movement panel chooses)
+      if (restored.SawParameters != null)
+        this.Nest.SawType = restored.SawParameters;
       this.RefreshNotes();
       this.SetStatusText(Path.GetFileName(filename));
       return true;
@@ -469,10 +472,11 @@ namespace TelneVex
     }
 
     /// <summary>
-    /// Writes the layout, slabs included, to the given file.
+    /// Writes the layout, slabs included and the nest's saw as its saw, to the given file.
     /// </summary>
     public bool SaveLayout(string filename)
     {
+      this.layout.SawParameters = this.Nest.SawType;
       using (FileHelper fileHelper = new FileHelper())
       {
         if (!this.layout.Save(fileHelper, filename, this, true))
