@@ -86,6 +86,18 @@ public class SlabGridTests : BunitContext
     }
 
     [Fact]
+    public void A_chip_renamed_by_typing_and_enter_keeps_the_typed_name()
+    {
+        _api.Preferences["SlabGrid.FilterChips"] = """[{"Label":"Granite","IsActive":false,"Filter":{}}]""";
+        var page = Render<SlabGrid>();
+        page.WaitForAssertion(() => page.Find(".filter-chips .filter-chip").DoubleClick(), Wait);
+        // A browser sends the keystrokes as input events, then the Enter key before any change event.
+        page.Find(".chip-rename-input").Input("Mine");
+        page.Find(".chip-rename-input").KeyDown(new Microsoft.AspNetCore.Components.Web.KeyboardEventArgs { Key = "Enter" });
+        Assert.Equal("Mine", JsonDocument.Parse(_api.Preferences["SlabGrid.FilterChips"]).RootElement[0].GetProperty("Label").GetString());
+    }
+
+    [Fact]
     public void A_filter_on_a_unit_column_is_sent_in_storage_units()
     {
         var page = Render<SlabGrid>();
@@ -128,17 +140,44 @@ public class SlabGridTests : BunitContext
         Assert.NotNull(state.SavedState);
     }
 
+    [Fact]
+    public void A_view_change_drops_the_filters_on_the_old_views_columns()
+    {
+        var page = Render<SlabGrid>();
+        page.WaitForAssertion(() => Assert.Single(_api.Queries), Wait);
+        page.FindAll(".grid-filter-btn")[1].Click();
+        page.Find(".grid-filter-menu input").Change("Slab");
+        page.Find(".grid-filter-menu button").Click();
+        page.WaitForAssertion(() => Assert.Equal(2, _api.Queries.Count), Wait);
+
+        // Processing has no Name column.
+        page.Find(".view-selector select").Change("Processing");
+        page.WaitForAssertion(() => Assert.Equal(3, _api.Queries.Count), Wait);
+        Assert.Equal(JsonValueKind.Null, _api.Queries[2].GetProperty("Filter").ValueKind);
+    }
+
+    [Fact]
+    public void The_detail_page_reads_the_slab_from_the_view_the_grid_falls_back_to()
+    {
+        _api.Views = ["Processing", "dbo.Slabs"];
+        var page = Render<SlabDetail>(p => p.Add(d => d.SlabId, Guid.Parse("6f1e2a3b-0000-0000-0000-000000000001")));
+        page.WaitForAssertion(() => Assert.Equal("INV001 · Slab 1", page.Find("h1").TextContent), Wait);
+        Assert.Equal("?view=Processing", _api.SlabReads.Single());
+    }
+
     private static string[] Clauses(JsonElement group) => group.GetProperty("Clauses").EnumerateArray()
         .Select(c => $"{c.GetProperty("Column")} {c.GetProperty("Operator")} {c.GetProperty("Value")}").ToArray();
 
     /// <summary>
-    /// The API as the grid page uses it: one view with two text columns and a length in inches, and 120 slabs; it keeps the preferences
-    /// written and records each query.
+    /// The API as the grid page uses it: a view with two text columns and a length in inches, a view of InventoryID alone, and 120
+    /// slabs; it keeps the preferences written and records each query and slab read.
     /// </summary>
     private sealed class FakeSlabApi : HttpMessageHandler
     {
         public readonly Dictionary<string, string> Preferences = new();
         public readonly List<JsonElement> Queries = new();
+        public readonly List<string> SlabReads = new();
+        public string[] Views = ["dbo.Slabs", "Processing"];
 
         protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken ct)
         {
@@ -156,9 +195,15 @@ public class SlabGridTests : BunitContext
                 Queries.Add(JsonDocument.Parse(body!).RootElement);
                 return Json("""{"data":[{"SlabID":"6f1e2a3b-0000-0000-0000-000000000001","InventoryID":"INV001","Name":"Slab 1"}],"total":120}""");
             }
+            if (path == "/api/slabs/6f1e2a3b-0000-0000-0000-000000000001")
+            {
+                SlabReads.Add(request.RequestUri.Query);
+                return Json("""{"SlabID":"6f1e2a3b-0000-0000-0000-000000000001","InventoryID":"INV001","Name":"Slab 1"}""");
+            }
             return path switch
             {
-                "/api/schema/views" => Json("""["dbo.Slabs"]"""),
+                "/api/schema/views" => Json(JsonSerializer.Serialize(Views)),
+                "/api/schema/views/Processing/properties/expanded" => Json("""[{"Name":"InventoryID","Type":"Text"}]"""),
                 "/api/schema/views/dbo.Slabs/properties/expanded" => Json("""[{"Name":"InventoryID","Type":"Text"},{"Name":"Name","Type":"Text"},{"Name":"Length$Actual","Type":"Numeric","NumericType":"Linear","NumericUnits":"Inch"}]"""),
                 _ => new HttpResponseMessage(HttpStatusCode.NotFound)
             };

@@ -38,7 +38,7 @@ public class FilterChips : ComponentBase
                 builder.AddAttribute(7, "onfocusout", EventCallback.Factory.Create<FocusEventArgs>(this, ConfirmRename));
                 builder.AddAttribute(8, "class", "chip-rename-input");
                 builder.AddAttribute(9, "value", BindConverter.FormatValue(_renameText));
-                builder.AddAttribute(10, "onchange", EventCallback.Factory.CreateBinder(this, (string value) => _renameText = value, _renameText));
+                builder.AddAttribute(10, "oninput", EventCallback.Factory.CreateBinder(this, (string value) => _renameText = value, _renameText));
                 builder.SetUpdatesAttributeName("value");
                 builder.CloseElement();
                 builder.CloseElement();

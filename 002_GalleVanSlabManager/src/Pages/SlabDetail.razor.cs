@@ -138,11 +138,12 @@ public class SlabDetail : ComponentBase
             // Clearing _loaded makes a retry show the loading text instead of stale fields.
             _loaded = false;
 
-            // Resolve the active view: the preferred view if one is stored, otherwise Slabs.
+            // Resolve the active view as the grid does: the preferred view while it is listed,
+            // otherwise the first listed view.
             var preferred = await Api.GetPreferenceAsync("SlabGrid.SelectedView");
             // The view selected in the grid decides both which columns appear here and which view
             // the slab is read from and saved to.
-            _currentView = preferred ?? "dbo.Slabs";
+            _currentView = await Schema.ResolveViewAsync(preferred);
 
             var defs = await Schema.GetViewPropertiesAsync(_currentView);
             _columns = defs.Where(p => !p.IsInternal).Select(ColumnDef.FromDefinition).ToList();

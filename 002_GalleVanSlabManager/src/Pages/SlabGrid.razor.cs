@@ -356,13 +356,10 @@ public class SlabGrid : ComponentBase, IDisposable
             // A view forced by picker mode wins over the user's saved preference.
             var savedView = PickerMode.ForcedView
                 ?? await Api.GetPreferenceAsync("SlabGrid.SelectedView");
-            var views = await Schema.GetViewsAsync();
 
             // A missing or no-longer-available view falls back to the first listed view, then to
             // "dbo.Slabs" when there are none.
-            _selectedView = string.IsNullOrEmpty(savedView) || !views.Contains(savedView)
-                ? views.FirstOrDefault() ?? "dbo.Slabs"
-                : savedView;
+            _selectedView = await Schema.ResolveViewAsync(savedView);
 
             await LoadColumnsForView(_selectedView);
 
@@ -568,7 +565,9 @@ public class SlabGrid : ComponentBase, IDisposable
         _selectedView = newView;
         await Api.SetPreferenceAsync("SlabGrid.SelectedView", newView);
         await LoadColumnsForView(newView);
-        _grid?.Rebind();
+        // Filters and sorts name the old view's columns, so the grid starts over.
+        _hasActiveGridFilters = false;
+        if (_grid is not null) await _grid.SetStateAsync(null);
     }
 
     private void OnSearchChanged(string newSearch)

@@ -30,6 +30,15 @@ public class SchemaCache
         return _views;
     }
 
+    /// <summary>The saved view while it is listed, otherwise the first listed view or "dbo.Slabs".</summary>
+    public async Task<string> ResolveViewAsync(string? savedView)
+    {
+        var views = await GetViewsAsync();
+        return string.IsNullOrEmpty(savedView) || !views.Contains(savedView)
+            ? views.FirstOrDefault() ?? "dbo.Slabs"
+            : savedView;
+    }
+
     public async Task<List<PropertyDefinitionDto>> GetAllPropertiesAsync()
     {
         _allProperties ??= await _api.GetPropertiesAsync();
