@@ -96,6 +96,9 @@ namespace Desktop.Tests
             Measurement back = (Measurement)serializer.Deserialize(new StringReader(writer.ToString()));
             Assert.IsType<Foot>(back.Value);
             Assert.Equal(12.3456, back.Data);
+            writer = new StringWriter();
+            serializer.Serialize(writer, new Measurement(2.5, UnitSelection.Meter));
+            Assert.Equal("2.5 m", ((Measurement)serializer.Deserialize(new StringReader(writer.ToString()))).ToString(null, ParseStyle.Standard));
         }
 
         [Fact]

@@ -383,7 +383,7 @@ namespace GarviZo
             get { return DisplayUnits; }
             set
             {
-                // Meter, Angle, Currency and Unitless match no case, so setting them leaves Value
+                // Angle, Currency and Unitless match no case, so setting them leaves Value
                 // unchanged.
                 switch (value)
                 {
@@ -391,6 +391,7 @@ namespace GarviZo
                     case UnitSelection.Millimeter: Value = new UnitDimension<Millimeter>(this); break;
                     case UnitSelection.Centimeter: Value = new UnitDimension<Centimeter>(this); break;
                     case UnitSelection.Foot: Value = new UnitDimension<Foot>(this); break;
+                    case UnitSelection.Meter: Value = new UnitDimension<Meter>(this); break;
                 }
             }
         }
@@ -414,11 +415,12 @@ namespace GarviZo
         {
             get
             {
-                // Only these types are read; any other value, including area, volume and meter,
-                // gives NaN.
+                // Only these types are read; any other value, including area and volume, gives
+                // NaN.
                 if (value is Inch inch) return inch;
                 if (value is Millimeter mm) return mm;
                 if (value is Centimeter cm) return cm;
+                if (value is Meter meter) return meter;
                 if (value is Foot foot) return foot;
                 if (value is Angle angle) return angle;
                 if (value is Currency currency) return currency;
@@ -431,6 +433,7 @@ namespace GarviZo
                 if (this.value is Inch inch) inch.value = value;
                 if (this.value is Millimeter mm) mm.value = value;
                 if (this.value is Centimeter cm) cm.value = value;
+                if (this.value is Meter meter) meter.value = value;
                 if (this.value is Foot foot) foot.value = value;
                 if (this.value is Angle angle) angle.value = value;
                 if (this.value is Currency currency) currency.value = value;
