@@ -107,6 +107,30 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void ASavedSlabsSlabtributesAreReadBackFromTheDataFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "slabs" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                PublicSettings.SavedConnections = new List<GallevanDBDataContext.ConnectionParameters>();
+                PublicSettings.CurrentConnection = new GallevanDBDataContext.ConnectionParameters { SlabDataDir = folder };
+                var slab = new GarteLio.GallevanDatabase.Slab { SlabID = Guid.NewGuid(), TrimmedBitmap = new Imaging.EditableBitmap(new System.Drawing.Bitmap(40, 30)) };
+                Assert.Null(slab.GetSlabtribute("Color"));
+                slab.AttributeDictionary["Color"] = "Blue";
+
+                Assert.True(slab.Save(false, null), slab.SaveErrors);
+                Assert.Equal("Blue", new GarteLio.GallevanDatabase.Slab { SlabID = slab.SlabID }.GetSlabtribute("Color"));
+            }
+            finally
+            {
+                PublicSettings.SavedConnections = null;
+                PublicSettings.CurrentConnection = null;
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void PublicSettingsSavesTheCurrentConnectionAndReadsItBack()
         {
             // TestSettings points the settings folder at a temporary one for the whole test run.

@@ -1078,9 +1078,8 @@ namespace GarteLio.GallevanDatabase
                 if(!Directory.Exists(directory))
                     Directory.CreateDirectory(directory);
 
-                // PartialRes must be set. A null value throws, the exception is recorded in
-                // SaveErrors, and the method returns false.
-                this.PartialRes.Save(partialResFilename);
+                // A slab without a partial-res image has none to save.
+                this.PartialRes?.Save(partialResFilename);
 
 				return true;
             }
@@ -1134,7 +1133,7 @@ namespace GarteLio.GallevanDatabase
 				// The digest is taken from the file already stored under StoragePath, before the
 				// new slabtributes stream is written.
 				this.UpdateChecksum (StoragePath, out ulong digest);
-				StorageProvider.Write (StoragePath, ".slabtributes", digest, result);
+				StorageProvider.Write (StoragePath + StoragePathExtraData, ".slabtributes", digest, result);
 				return true;
 			}
 		}
@@ -1371,9 +1370,8 @@ namespace GarteLio.GallevanDatabase
 
 		protected void UpdateChecksum (string target, out ulong checksum)
 		{
-			// Selector takes everything from the last '.' on. A target with no '.' makes
-			// LastIndexOf return -1, and Substring then throws.
-			this.Checksum.Selector = target.Substring (target.LastIndexOf ("."));
+			// Selector is the target's extension; a folder has none.
+			this.Checksum.Selector = Path.GetExtension (target);
 			this.Checksum.Generate = true;
 
 			string fileToHash = StorageProvider.GetResourcePath (target, this.StoragePathExtraData);
