@@ -90,6 +90,23 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void TheStatusLineNamesTheSavedLayoutAndNoneAfterNew()
+        {
+            MainForm.Hasp = new Security();
+            string file = Path.Combine(Path.GetTempPath(), "TelneVexStatusTests.nest");
+            using (MainForm mainForm = new MainForm())
+            {
+                TelneVexForm form = OpenEditor(mainForm, new TelneVexCreator());
+                Assert.True(form.SaveLayout(file));
+                Assert.Equal("TelneVexStatusTests.nest", form.ErrorTextString);
+                ((ToolStripMenuItem)form.ProductMenu.Items[0]).DropDownItems[0].PerformClick();
+                Assert.Null(form.LayoutFilename());
+                Assert.Equal(string.Empty, form.ErrorTextString);
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
         public void MenuCommandsAndAcceleratorsReachTheirHandlers()
         {
             MainForm.Hasp = new Security();

@@ -377,6 +377,7 @@ namespace TelneVex
       this.layout = new NestFile();
       this.layoutFilename = null;
       this.RefreshNotes();
+      this.SetStatusText(string.Empty);
     }
 
     private string LayoutFilter => "TelneVex nest files (*" + TelneVexCreator.Extension + ")|*" + TelneVexCreator.Extension;
@@ -479,6 +480,7 @@ namespace TelneVex
           return false;
       }
       this.layoutFilename = filename;
+      this.SetStatusText(Path.GetFileName(filename));
       return true;
     }
 
