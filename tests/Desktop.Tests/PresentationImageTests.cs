@@ -45,6 +45,33 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void AJpegSlabIsDrawnOverTheBackgroundPicture()
+        {
+            Directory.CreateDirectory(folder);
+            string slabImage = Path.Combine(folder, "Image.jpg"), picture = Path.Combine(folder, "background.png");
+            foreach (var (file, colour, format) in new[] { (slabImage, Color.Red, ImageFormat.Jpeg), (picture, Color.Lime, ImageFormat.Png) })
+                using (var bitmap = new Bitmap(40, 20))
+                {
+                    using (var graphics = Graphics.FromImage(bitmap))
+                        graphics.Clear(colour);
+                    bitmap.Save(file, format);
+                }
+            var presentation = new PresentationDirectory(Path.Combine(folder, "Presentation"));
+            var slabEntry = new PresentationDirectory.PresentationSlab(Guid.NewGuid(), slabImage);
+            PresentationOptions options = Options();
+            options.BackgroundIsImage = true;
+            options.BackgroundImage = picture;
+
+            Assert.True(presentation.Update(slabEntry, options));
+
+            using (var written = new Bitmap(presentation.GetImagePath(slabEntry, options)))
+            {
+                Assert.True(written.GetPixel(50, 50).R > 200 && written.GetPixel(50, 50).G < 60);
+                Assert.True(written.GetPixel(50, 20).G > 200 && written.GetPixel(50, 20).R < 60);
+            }
+        }
+
+        [Fact]
         public void ASlabWithoutAnImageIsNotWritten()
         {
             var presentation = new PresentationDirectory(folder);

@@ -131,6 +131,24 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void TheThumbnailOfAJpegSlabImageShowsTheSlab()
+        {
+            using (var photo = new System.Drawing.Bitmap(256, 128))
+            using (var jpeg = new MemoryStream())
+            {
+                using (var graphics = System.Drawing.Graphics.FromImage(photo))
+                    graphics.Clear(System.Drawing.Color.Red);
+                photo.Save(jpeg, System.Drawing.Imaging.ImageFormat.Jpeg);
+                var slab = new GarteLio.GallevanDatabase.Slab { TrimmedBitmap = new Imaging.EditableBitmap(jpeg.ToArray()) };
+                using (var thumbnail = slab.BuildThumbnail())
+                {
+                    Assert.Equal(new System.Drawing.Size(128, 64), thumbnail.Size);
+                    Assert.True(thumbnail.GetPixel(64, 32).R > 200 && thumbnail.GetPixel(64, 32).A == 255);
+                }
+            }
+        }
+
+        [Fact]
         public void PublicSettingsSavesTheCurrentConnectionAndReadsItBack()
         {
             // TestSettings points the settings folder at a temporary one for the whole test run.

@@ -76,13 +76,16 @@ namespace GarteLio
             if (null == options || width <= 0 || height <= 0)
                 return null;
 
-            var background = new EditableBitmap(width, height);
+            EditableBitmap background;
             if (options.BackgroundIsImage && File.Exists(options.BackgroundImage ?? string.Empty))
                 using (var source = new EditableBitmap(options.BackgroundImage))
-                using (var graphics = Graphics.FromImage(background))
-                    graphics.DrawImage(source, 0, 0, width, height);
+                using (var scaled = source.ToBitmap(width, height))
+                    background = new EditableBitmap(scaled);
             else
+            {
+                background = new EditableBitmap(width, height);
                 background.Fill(options.CurrentColor);
+            }
 
             EditableBitmap slabImage = null;
             if (null != slab && File.Exists(slab.ImageFile ?? string.Empty))
@@ -164,7 +167,8 @@ namespace GarteLio
                         using (var shadow = new SolidBrush(Color.FromArgb(Math.Max(0, Math.Min(255, options.Opacity * 255 / 100)), Color.Black)))
                             graphics.FillRectangle(shadow, x + options.Offset, y + options.Offset, w, h);
 
-                    graphics.DrawImage(Slab, x, y, w, h);
+                    using (var slab = Slab.ToBitmap())
+                        graphics.DrawImage(slab, x, y, w, h);
 
                     if (options.OverlayEnabled && null != options.OverlayImage)
                         graphics.DrawImage(options.OverlayImage, 0, 0, result.Width, result.Height);

@@ -253,8 +253,9 @@ namespace GarteLio.GallevanDatabase
             double scale = 128.0 / Math.Max (this.TrimmedBitmap.Width, this.TrimmedBitmap.Height);
             var thumbnail = new Bitmap (Math.Max (1, (int)(this.TrimmedBitmap.Width * scale)), Math.Max (1, (int)(this.TrimmedBitmap.Height * scale)));
             using (var graphics = Graphics.FromImage (thumbnail))
+            using (var trimmed = this.TrimmedBitmap.ToBitmap ())
             {
-                graphics.DrawImage (this.TrimmedBitmap, 0, 0, thumbnail.Width, thumbnail.Height);
+                graphics.DrawImage (trimmed, 0, 0, thumbnail.Width, thumbnail.Height);
                 if (withMarkup && null != this.MarkupBitmap)
                     graphics.DrawImage (this.MarkupBitmap, 0, 0, thumbnail.Width, thumbnail.Height);
             }
