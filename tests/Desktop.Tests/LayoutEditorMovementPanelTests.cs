@@ -1,3 +1,4 @@
+using GarteLio;
 using GarviZo;
 using TelneVex;
 using TelneVex2;
@@ -30,6 +31,14 @@ namespace Desktop.Tests
             panel.CollisionFlag = CollisionLevel.Cut;
             Assert.True(panel.CollisionErrorKerf);
             Assert.False(panel.CollisionSlabError);
+        }
+
+        [Fact]
+        public void ThePanelListsTheSawOfItsOwnAssembly()
+        {
+            var panel = new MovementPanelViewModel(form);
+
+            Assert.IsType<SawParameters>(Assert.Single(panel.Saws));
         }
 
         [Fact]

@@ -146,13 +146,13 @@ namespace TelneVex
             parent.GnomonRotation = movementSettings.PreviewTopMode;
 
             // The saw list is built by reflection. Only the first type named "sawparameters" in
-            // each loaded assembly named GarteLio is used, and the name match ignores case. The
+            // each loaded assembly named ObtaNor is used, and the name match ignores case. The
             // instance comes from its parameterless constructor, so the list usually holds one
-            // entry. If GarteLio is loaded but has no such type, First throws.
+            // entry. If ObtaNor is loaded but has no such type, GetType throws.
             Saws = new BindingList<SawParameters>(
                 AppDomain.CurrentDomain.GetAssemblies()
-                    .Where(assembly => assembly.GetName().Name == "GarteLio")
-                    .Select(assembly => assembly.GetTypes()
+                    .Where(assembly => assembly.GetName().Name == "ObtaNor")
+                    .Select(assembly => new[] { assembly.GetType("GarteLio.SawParameters", true, true) }
                         .Where(type => type.Name.ToLower() == "sawparameters"))
                     .Select(type => (SawParameters)Activator.CreateInstance(type.First()))
                     .ToList());
