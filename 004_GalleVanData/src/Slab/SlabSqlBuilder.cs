@@ -796,8 +796,8 @@ internal class SlabSqlBuilder
             JsonValueKind.Undefined or JsonValueKind.Null => null,
             JsonValueKind.String => element.TryGetGuid(out var guid) ? guid : element.GetString(),
             JsonValueKind.Number => element.TryGetInt32(out var i)
-                ? i
-                : (element.TryGetInt64(out var l) ? l : element.GetDouble()),
+                ? (object)i
+                : (element.TryGetInt64(out var l) ? (object)l : element.GetDouble()),
             JsonValueKind.True => true,
             JsonValueKind.False => false,
             JsonValueKind.Array => element.EnumerateArray().Select(e => UnwrapJsonElement(e)).ToList(),

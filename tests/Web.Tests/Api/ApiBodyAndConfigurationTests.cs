@@ -1,3 +1,4 @@
+using System.Data;
 using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json;
@@ -48,6 +49,16 @@ public class ApiBodyAndConfigurationTests : IDisposable
         Assert.Equal(id, slabId);
         Assert.Equal("INSERT INTO [dbo].[Slabs] ([SlabID], [Length], [Material], [Note]) VALUES (@p0, @p1, @p2, @p3)", sql);
         Assert.Equal([id, 120.0, "Granite", DBNull.Value], parameters.Select(p => p.Value));
+    }
+
+    [Fact]
+    public void A_json_integer_reaches_the_update_as_an_exact_integer()
+    {
+        var body = JsonSerializer.Deserialize<Dictionary<string, object?>>("""{"AuthenticDigitalSlab":9007199254740993}""", BodyJson)!;
+
+        var (_, parameters) = Builder.BuildUpdate("dbo.Slabs", Guid.NewGuid(), new SlabWriteRequest { Properties = body });
+
+        Assert.Equal((SqlDbType.BigInt, (object)9007199254740993L), (parameters[0].SqlDbType, parameters[0].Value));
     }
 
     [Fact]
