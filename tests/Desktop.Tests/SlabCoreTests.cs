@@ -131,6 +131,29 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void DeletingASlabsFilesRemovesTheImageAndThumbnailItsSaveWrote()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "slabs" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                PublicSettings.SetSingleConnection(new GallevanDBDataContext.ConnectionParameters { SlabDataDir = folder });
+                var slab = new GarteLio.GallevanDatabase.Slab { SlabID = Guid.NewGuid(), TrimmedBitmap = new Imaging.EditableBitmap(new System.Drawing.Bitmap(40, 30)) };
+                Assert.True(slab.Save(false, null), slab.SaveErrors);
+                Assert.True(File.Exists(Path.Combine(folder, slab.SlabID + ".jpg.thumbnail.jpg")));
+
+                typeof(GarteLio.GallevanDatabase.Slab).GetMethod("RemoveDataFiles", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(slab, null);
+                Assert.Empty(Directory.GetFiles(folder, "*.jpg"));
+            }
+            finally
+            {
+                PublicSettings.SavedConnections = null;
+                PublicSettings.CurrentConnection = null;
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void PublicSettingsSavesTheCurrentConnectionAndReadsItBack()
         {
             // TestSettings points the settings folder at a temporary one for the whole test run.

@@ -62,6 +62,32 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void AMadeSlabIsSavedWithItsTraceIntoTheDataFolder()
+        {
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "slabs" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            try
+            {
+                PublicSettings.SetSingleConnection(new ServiceContracts.GallevanDBDataContext.ConnectionParameters { SlabDataDir = folder });
+                using (var mainForm = new MainForm())
+                {
+                    Slab slab = OpenSlabMaker(mainForm, new List<string>()).MakeSlab(Picture(800, 500, 100, Triangle(1)), true);
+                    Assert.True(slab.Save(false, null), slab.SaveErrors);
+
+                    string trace = System.IO.Path.Combine(folder, slab.SlabID + ".trace");
+                    Assert.StartsWith("Boundary:\"", System.IO.File.ReadAllLines(trace).Single());
+                    Assert.True(System.IO.File.Exists(System.IO.Path.Combine(folder, slab.StoragePathExtraData + ".slabtributes")));
+                }
+            }
+            finally
+            {
+                PublicSettings.SavedConnections = null;
+                PublicSettings.CurrentConnection = null;
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void APictureWithNothingOnItMakesNoSlab()
         {
             var handed = new List<string>();

@@ -28,10 +28,10 @@ namespace GarteLio.GallevanDatabase
         private readonly HashSet<string> watchedProperties = new HashSet<string> ();
 
         /// <summary>
-        /// The outline traced from the slab's image.
+        /// The outline traced from the slab's image: its Trace, which the save writes.
         /// </summary>
         [NotMapped]
-        public SlabBoundary Boundary { get; set; }
+        public SlabBoundary Boundary { get => this.Trace; set => this.Trace = value?.Polygons; }
 
         /// <summary>
         /// The box around the traced outline; while there is none, a box of no size at the origin,

@@ -851,14 +851,14 @@ namespace GarteLio.GallevanDatabase
 
 		protected virtual void RemoveDataFiles()
         {
-            // The file names use the "N" form of the Guid, 32 hex digits without hyphens. These
+            // The file names are those the save writes, the Guid with hyphens. These
             // must match the names DeleteRemnants removes.
-            string sid = this.SlabID.ToString("N");
+            string sid = this.SlabID.ToString();
             string path = StorageProvider.GetResourcePath(sid + ".jpg");
             if(File.Exists(path))
                 File.Delete(path);
 
-			path = StorageProvider.GetResourcePath(sid + ".thumbnail.jpg");
+			path = StorageProvider.GetResourcePath(sid + ".jpg.thumbnail.jpg");
             if(File.Exists(path))
                 File.Delete(path);
             path = StorageProvider.GetResourcePath(sid + ".mark.jpg");
@@ -885,10 +885,10 @@ namespace GarteLio.GallevanDatabase
             {
                 // The files are deleted before the rows, so the remnant ids can still be queried
                 // by ParentSlabUID.
-                StorageProvider.DeleteResource(id.ToString("N") + ".jpg");
-                StorageProvider.DeleteResource(id.ToString("N") + ".thumbnail.jpg");
-                StorageProvider.DeleteResource(id.ToString("N") + ".mark.jpg");
-                StorageProvider.DeleteResource(id.ToString("N") + ".mark");
+                StorageProvider.DeleteResource(id.ToString() + ".jpg");
+                StorageProvider.DeleteResource(id.ToString() + ".jpg.thumbnail.jpg");
+                StorageProvider.DeleteResource(id.ToString() + ".mark.jpg");
+                StorageProvider.DeleteResource(id.ToString() + ".mark");
             }
 
             dbase.Slabs.RemoveWhere(r => r.ParentSlabUID == this.SlabID);
@@ -1122,6 +1122,8 @@ namespace GarteLio.GallevanDatabase
 
         protected internal bool SaveSlabtributes ()
 		{
+			if (null == this.AttributeDictionary)
+				this.LoadAttributeDictionary ();
 			using (var result = new MemoryStream())
 			{
 				using (var sw = new StreamWriter(result))
