@@ -107,6 +107,25 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void TheProgressBarEndsFullAndHiddenAfterASaveAndAnOpen()
+        {
+            MainForm.Hasp = new Security();
+            string file = Path.Combine(Path.GetTempPath(), "TelneVexProgressTests.nest");
+            using (MainForm mainForm = new MainForm())
+            {
+                TelneVexForm form = OpenEditor(mainForm, new TelneVexCreator());
+                var progressBar = (ToolStripProgressBar)typeof(TelneVexForm).GetField("progressBar", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
+                Assert.True(form.SaveLayout(file));
+                Assert.Equal(100, progressBar.Value);
+                Assert.False(progressBar.Available);
+                Assert.True(form.OpenLayout(file));
+                Assert.Equal(100, progressBar.Value);
+                Assert.False(progressBar.Available);
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
         public void MenuCommandsAndAcceleratorsReachTheirHandlers()
         {
             MainForm.Hasp = new Security();

@@ -149,7 +149,7 @@ namespace TelneVex
 				percentDone.IncrementStep(status);
 				if (!WriteRemnantOutlines(zip, status))
 					return false;
-				percentDone.IncrementStep(status);
+				status?.Report(percentDone.GetActualPercentageDone(100));
 				return fileHelper.SaveFile(File.ReadAllBytes(temporary), filename);
 			}
 			finally
@@ -502,7 +502,7 @@ namespace TelneVex
 				percentDone.IncrementStep(status);
 				RestoreRemnantOutlines(zip, device, usePartialResolution, disableHighResolutionFiltering, status);
 				TransferHintmarksToOwners(restoredNoteCount);
-				percentDone.IncrementStep(status);
+				status?.Report(percentDone.GetActualPercentageDone(100));
 				return true;
 			}
 			finally
