@@ -163,5 +163,47 @@ namespace Desktop.Tests
             Assert.Equal(moved, outline.WorkingBounds.MinX, 6);
             Assert.Equal(100 + moved, part.WorkingBounds.MinX, 6);
         }
+
+        [Fact]
+        public void FileNewDropsThePlacedReservedAreasTheToolsPicksAndTheNoteShown()
+        {
+            NestSlab slab = new NestSlab();
+            Rectangle(new SlabNestContour(), slab, 0, 0, 3000, 1800);
+            NestContour before = Rectangle(new NestContour(), slab, 100, 100, 1100, 700);
+            HandDrivenView view = ViewOf(slab);
+            ToolStripItem newLayout = ((ToolStripMenuItem)form.ProductMenu.Items[0]).DropDownItems[0];
+            form.Nest().notes.Add(new GartelioNote { Text = "Seam here" });
+            form.RefreshNotes();
+            ListBox notes = form.Controls.OfType<SplitContainer>().Single().Panel1.Controls[1].Controls.OfType<ListBox>().Single();
+            notes.SelectedIndex = 0;
+            // the parallel tool takes the left edge of the part and waits for the stationary edge
+            PickToolRegistry.ActivateHandler(form.PickHandlers().OfType<ParallelTool.ParallelPickHandler>().Single());
+            PointF left = view.GetScreenCoordinate(new BasicPoint(100, 400));
+            view.Down(left);
+            view.Up(left);
+
+            newLayout.PerformClick();
+            Assert.Equal(string.Empty, notes.Parent.Controls.OfType<TextBox>().Single().Text);
+            NestSlab next = new NestSlab();
+            Rectangle(new SlabNestContour(), next, 0, 0, 3000, 1800);
+            NestContour after = Rectangle(new NestContour(), next, 100, 100, 1100, 700);
+            form.Nest().slabs.Add(next);
+            // the new layout's lower edge is the tool's first pick: no part of either layout turns
+            PointF lower = view.GetScreenCoordinate(new BasicPoint(600, 100));
+            view.Down(lower);
+            view.Up(lower);
+            Assert.Equal(1000, before.WorkingBounds.MaxX - before.WorkingBounds.MinX, 6);
+            Assert.Equal(1000, after.WorkingBounds.MaxX - after.WorkingBounds.MinX, 6);
+
+            // the select tool, current through New, finds no area placed on the layout before
+            form.generatedReservedAreas.Add(new ReservedArea(new BasicPoint(2000, 1000), new BasicPoint(2400, 1300)));
+            SelectReservedAreaPickHandler select = form.PickHandlers().OfType<SelectReservedAreaPickHandler>().Single();
+            PickToolRegistry.ActivateHandler(select);
+            newLayout.PerformClick();
+            PointF inArea = view.GetScreenCoordinate(new BasicPoint(2200, 1150));
+            view.Down(inArea);
+            view.Up(inArea);
+            Assert.Null(select.SelectedReservedArea);
+        }
     }
 }

@@ -376,6 +376,9 @@ namespace TelneVex
       this.layout.Dispose();
       this.layout = new NestFile();
       this.layoutFilename = null;
+      this.generatedReservedAreas.Clear();
+      this.picks.Clear();
+      this.CurrentHandler?.EnterToolMode();
       this.RefreshNotes();
       this.SetStatusText(string.Empty);
     }
@@ -434,6 +437,9 @@ namespace TelneVex
       this.layout.Dispose();
       this.layout = restored;
       this.layoutFilename = filename;
+      this.generatedReservedAreas.Clear();
+      this.picks.Clear();
+      this.CurrentHandler?.EnterToolMode();
       // the layout's saw becomes the nest's (the saw the movement panel chooses)
       if (restored.SawParameters != null)
         this.Nest.SawType = restored.SawParameters;
@@ -498,6 +504,7 @@ namespace TelneVex
       foreach (GartelioNote note in this.layout.notes)
         this.notesList.Items.Add(note);
       this.notesList.EndUpdate();
+      this.noteText.Text = string.Empty;
     }
 
     private void EditSelectedNote(string text)
