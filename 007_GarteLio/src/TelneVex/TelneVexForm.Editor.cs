@@ -373,14 +373,23 @@ namespace TelneVex
 
     private void NewLayout()
     {
+      this.ShowLayout(new NestFile(), null);
+    }
+
+    /// <summary>
+    /// Puts the given layout in place of the current one; the placed reserved areas, the picks
+    /// and the notes shown are those of the new layout.
+    /// </summary>
+    private void ShowLayout(NestFile next, string filename)
+    {
       this.layout.Dispose();
-      this.layout = new NestFile();
-      this.layoutFilename = null;
+      this.layout = next;
+      this.layoutFilename = filename;
       this.generatedReservedAreas.Clear();
       this.picks.Clear();
       this.CurrentHandler?.EnterToolMode();
       this.RefreshNotes();
-      this.SetStatusText(string.Empty);
+      this.SetStatusText(Path.GetFileName(filename) ?? string.Empty);
     }
 
     private string LayoutFilter => "TelneVex nest files (*" + TelneVexCreator.Extension + ")|*" + TelneVexCreator.Extension;
@@ -434,17 +443,10 @@ namespace TelneVex
         this.SetStatusText(string.Empty);
         return false;
       }
-      this.layout.Dispose();
-      this.layout = restored;
-      this.layoutFilename = filename;
-      this.generatedReservedAreas.Clear();
-      this.picks.Clear();
-      this.CurrentHandler?.EnterToolMode();
       // the layout's saw becomes the nest's (the saw the movement panel chooses)
       if (restored.SawParameters != null)
         this.Nest.SawType = restored.SawParameters;
-      this.RefreshNotes();
-      this.SetStatusText(Path.GetFileName(filename));
+      this.ShowLayout(restored, filename);
       return true;
     }
 
