@@ -167,6 +167,19 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void ThePaletteHidesWhenTheLayoutEditorTakesTheWindow()
+        {
+            using (var mainForm = new MainForm())
+            using (SlabMakerForm form = OpenSlabMaker(mainForm, new List<string>()))
+            {
+                form.Controls.OfType<ToolStrip>().Single().Items[1].PerformClick();
+                Assert.True(Application.OpenForms.OfType<TraceToolsDialog>().Single().Visible);
+                mainForm.OpenProduct(mainForm.Products[0]);
+                Assert.False(Application.OpenForms.OfType<TraceToolsDialog>().Any(palette => palette.Visible));
+            }
+        }
+
+        [Fact]
         public void TheTraceToolsEditTheTrace()
         {
             using (var mainForm = new MainForm())

@@ -39,6 +39,8 @@ namespace SlabMaker {
 			Controls.Add(picture);
 			Controls.Add(tools);
 			traceTools.TraceToolChanged += TraceToolChanged;
+			// the palette goes with the form when another product takes the window
+			ParentChanged += (sender, e) => traceTools.IsVisible &= null != Parent;
 		}
 
 		/// <summary>
