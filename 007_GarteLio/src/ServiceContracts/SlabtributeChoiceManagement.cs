@@ -75,7 +75,7 @@ namespace ServiceContracts
                 int ordinal = dataContext.SlabtributeChoices.Where(choice => choice.SlabtributeDefinitionUID == definition.DefinitionID).Max(choice => choice.Ordinal) ?? 0;
                 foreach (string choice in item.choices.Where(choice => !known.Contains(choice.Trim().ToUpperInvariant())))
                 {
-                    dataContext.SlabtributeChoices.InsertOnSubmit(new SlabtributeChoice { SlabtributeChoiceID = Guid.NewGuid(), SlabtributeDefinitionUID = definition.DefinitionID, Choice = choice.Trim(), Ordinal = ++ordinal });
+                    dataContext.SlabtributeChoices.InsertOnSubmit(new SlabtributeChoice { SlabtributeChoiceID = Guid.NewGuid(), SlabtributeDefinitionUID = definition.DefinitionID, SlabtributeDefinition = definition, Choice = choice.Trim(), Ordinal = ++ordinal });
                 }
             }
             dataContext.StandardizedSubmitChanges();
