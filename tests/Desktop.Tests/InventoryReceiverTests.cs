@@ -55,5 +55,17 @@ namespace Desktop.Tests
             Assert.Equal(new[] { b2 }, model.POItems[1].Slabids);
             Assert.Equal(new[] { reviewed }, model.POItems[2].Slabids);
         }
+
+        [Fact]
+        public void ExportWritesOneRowPerSlabWithCommasAndQuotesKeptInTheirColumn()
+        {
+            var line = Line(2, "A", "Marble, \"honed\"", Guid.NewGuid());
+            line.PurchaseOrderLineItemSlabs.Single().Slab = new Slab { InventoryID = "INV-1", BarcodeText = "B1" };
+            var model = (InventoryReceiverViewModel)FormatterServices.GetUninitializedObject(typeof(InventoryReceiverViewModel));
+            model.ExportPOItemListForLabelling(new PurchaseOrder { Number = "PO-export", PurchaseOrderLineItems = new[] { line } });
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "PO-export.csv");
+            Assert.Equal("\"PO-export\",\"2\",\"Marble, \"\"honed\"\"\",\"INV-1\",\"B1\"", System.IO.File.ReadAllLines(file)[1]);
+            System.IO.File.Delete(file);
+        }
     }
 }

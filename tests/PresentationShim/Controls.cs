@@ -66,3 +66,20 @@ namespace System.Windows.Documents
 
     public class FlowDocument { public FlowDocument(Block block) { } }
 }
+
+namespace Microsoft.Win32
+{
+    // Test-only: the file dialogs, accepted at once with their file name in the temporary folder.
+    public abstract class CommonDialog
+    {
+        public virtual bool? ShowDialog() { ((FileDialog)this).FileName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), ((FileDialog)this).FileName); return true; }
+    }
+
+    public abstract class FileDialog : CommonDialog
+    {
+        public string FileName { get; set; }
+        public string Filter { get; set; }
+    }
+
+    public sealed class SaveFileDialog : FileDialog { }
+}

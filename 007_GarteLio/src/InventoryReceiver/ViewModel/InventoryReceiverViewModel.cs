@@ -288,7 +288,7 @@ namespace InventoryReceiver.ViewModel
 
         /// <summary>
         /// Writes one row per slab of the order (order number, line, product, inventory id and
-        /// barcode) to a CSV file the user picks, for printing the slabs' labels.
+        /// barcode, each quoted) to a CSV file the user picks, for printing the slabs' labels.
         /// </summary>
         public void ExportPOItemListForLabelling(PurchaseOrder purchaseOrder)
         {
@@ -296,7 +296,7 @@ namespace InventoryReceiver.ViewModel
             if (dlg.ShowDialog() != true)
                 return;
             var rows = purchaseOrder.PurchaseOrderLineItems.OrderBy(l => l.LineIndex).SelectMany(l => l.PurchaseOrderLineItemSlabs
-                .Select(s => string.Join(",", purchaseOrder.Number, l.LineIndex, l.VendorProduct?.Name, s.Slab?.InventoryID, s.Slab?.BarcodeText)));
+                .Select(s => string.Join(",", new object[] { purchaseOrder.Number, l.LineIndex, l.VendorProduct?.Name, s.Slab?.InventoryID, s.Slab?.BarcodeText }.Select(v => "\"" + (v + "").Replace("\"", "\"\"") + "\""))));
             System.IO.File.WriteAllLines(dlg.FileName, new[] { "PurchaseOrder,Line,Product,InventoryID,Barcode" }.Concat(rows));
         }
 
