@@ -6,7 +6,7 @@ namespace SlabMaker {
 	/// <summary>
 	/// The modal trace settings dialog that the trace palette opens: the large and small brush
 	/// sizes and which one the pencil and eraser use, the paint bucket's tolerance and whether it
-	/// fills non-contiguous areas, the trace garbage area tolerance and keep all traces. OK saves them.
+	/// fills non-contiguous areas. OK saves them.
 	/// </summary>
 	public class SlabMakerWorkDialog : Form {
 		private readonly RadioButton rbtnLargeBrush = new RadioButton { Text = "Large brush", AutoSize = true, Checked = Settings.Default.rbtnLargeBrushChecked };
@@ -15,8 +15,6 @@ namespace SlabMaker {
 		private readonly NumericUpDown nudBrushSizeSmall = new NumericUpDown { Minimum = 1, Maximum = 10000, Value = Settings.Default.BrushSizeSmall };
 		private readonly NumericUpDown nudPaintFillTolerance = new NumericUpDown { Maximum = 255, Value = Settings.Default.PaintFillTolerance };
 		private readonly CheckBox chkNonContiguousFill = new CheckBox { Text = "Non-contiguous fill", AutoSize = true, Checked = Settings.Default.NonContiguousFill };
-		private readonly NumericUpDown nudTraceGarbageAreaTolerance = new NumericUpDown { Maximum = int.MaxValue, Value = Settings.Default.TraceGarbageAreaTolerance };
-		private readonly CheckBox chkKeepAllTraces = new CheckBox { Text = "Keep all traces", AutoSize = true, Checked = Settings.Default.KeepAllTraces };
 
 		public SlabMakerWorkDialog() {
 			Text = "Trace Settings";
@@ -30,16 +28,12 @@ namespace SlabMaker {
 			btnOK.Click += btnOK_Click;
 			AcceptButton = btnOK;
 			CancelButton = btnCancel;
-			Label lblTraceGarbageAreaTolerance = new Label { Text = "Trace garbage area tolerance", AutoSize = true };
-			new ToolTip().SetToolTip(lblTraceGarbageAreaTolerance, Settings.Default.TraceGarbageToleranceToolTip);
 			TableLayoutPanel table = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, Padding = new Padding(8) };
 			table.Controls.AddRange(new Control[] {
 				rbtnLargeBrush, nudBrushSize,
 				rbtnSmallBrush, nudBrushSizeSmall,
 				new Label { Text = "Fill tolerance", AutoSize = true }, nudPaintFillTolerance,
 				chkNonContiguousFill, new Label(),
-				lblTraceGarbageAreaTolerance, nudTraceGarbageAreaTolerance,
-				chkKeepAllTraces, new Label(),
 				btnOK, btnCancel });
 			Controls.Add(table);
 		}
@@ -50,8 +44,6 @@ namespace SlabMaker {
 			Settings.Default.BrushSizeSmall = (int)nudBrushSizeSmall.Value;
 			Settings.Default.PaintFillTolerance = (int)nudPaintFillTolerance.Value;
 			Settings.Default.NonContiguousFill = chkNonContiguousFill.Checked;
-			Settings.Default.TraceGarbageAreaTolerance = (int)nudTraceGarbageAreaTolerance.Value;
-			Settings.Default.KeepAllTraces = chkKeepAllTraces.Checked;
 			Settings.Default.Save();
 		}
 	}
