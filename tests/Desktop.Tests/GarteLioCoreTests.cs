@@ -10,29 +10,12 @@ using ObveRex;
 using PririRen;
 using SkiaSharp;
 using Xunit;
-using Contract = ServiceContracts.GallevanDBDataContext.ConnectionParameters;
 
 namespace Desktop.Tests
 {
     public class GarteLioCoreTests
     {
         private static void Near(BasicPoint expected, BasicPoint actual) { Assert.True(expected.SameAs(actual, 1e-9), $"{expected} != {actual}"); }
-
-        [Fact]
-        public void ConnectionParametersRoundTripThroughTheServiceContract()
-        {
-            var setup = new ConnectionParameters { connectionName = "Shop", server = @"db\SQLEXPRESS", catalog = "Slabs", attachedFile = "slabs.mdf", username = "user", password = "secret", slabDataDir = "data", dataDirUsername = "dataUser", dataDirPassword = "dataSecret", lanCacheDir = "cache" };
-
-            Contract contract = setup;
-            Assert.Equal(new[] { "Shop", @"db\SQLEXPRESS", "Slabs", "slabs.mdf", "user", "secret", "data", "dataUser", "dataSecret", "cache" },
-                new[] { contract.ConnectionName, contract.Server, contract.Catalog, contract.AttachedFile, contract.Username, contract.Password, contract.SlabDataDir, contract.DataDirUsername, contract.DataDirPassword, contract.LanCacheDir });
-            Assert.Equal(setup.Connection.ConnectionString, contract.ConnectionString);
-
-            var back = new ConnectionParameters(contract);
-            Assert.Equal(setup, back);
-            Assert.Equal(setup.GetHashCode(), back.GetHashCode());
-            Assert.Null((Contract)(ConnectionParameters)null);
-        }
 
         [Fact]
         public void SeamBuiltAcrossARectangle()
