@@ -186,9 +186,6 @@ namespace ValtaVel
         /// </summary>
         private Color fillColor = Color.Black;
         private Color penColor = Color.Black;
-        private float penWidth = 1;
-        private System.Drawing.Drawing2D.HatchStyle strokeHatch;
-        private Color strokeBackColor = Color.Transparent;
 
         private static Color Opaque(Color c) { return Color.FromArgb(255, c); }
 
@@ -199,9 +196,7 @@ namespace ValtaVel
 
         public void SetStrokeBrush(System.Drawing.Drawing2D.HatchStyle style, Color foreColor, Color backColor)
         {
-            strokeHatch = style;
             penColor = foreColor;
-            strokeBackColor = backColor;
         }
 
         public void SetOpaqueStrokeBrush(System.Drawing.Drawing2D.HatchStyle style, Color foreColor, Color backColor)
@@ -212,7 +207,6 @@ namespace ValtaVel
         public void SetStrokePen(Color c, float width)
         {
             penColor = c;
-            penWidth = width;
         }
 
         /// <summary>

@@ -12,8 +12,6 @@ namespace ZENTAREN
     /// </summary>
     public partial class BluetoothScanner
     {
-        private bool bluetoothServiceRunning;
-
         public DigitizerSetup Digitizer { get; set; }
 
         public event EventHandler<EditableBitmap> ScannedPhoto;
@@ -21,16 +19,14 @@ namespace ZENTAREN
         public event EventHandler<ConnectionStatus> ConnectionStatusChanged;
 
         /// <summary>
-        /// Asks the scanner for photos (or stops asking); the service runs while it asks.
+        /// Asks the scanner for photos (or stops asking).
         /// </summary>
         public void ScanPhotoRequest(bool request)
         {
-            bluetoothServiceRunning = request;
         }
 
         public void EndBluetoothService()
         {
-            bluetoothServiceRunning = false;
         }
     }
 }
