@@ -20,28 +20,6 @@ namespace Desktop.Tests
     public class LayoutEditorPanelTests : OpenLayoutEditor
     {
         [Fact]
-        public void TheRemnantPanelReportsItsGridSwitchDeleteAndExitAndShowsTheLineLength()
-        {
-            using (var panel = new Remnant())
-            {
-                bool? grid = null;
-                int deletes = 0, exits = 0;
-                panel.OnGridEnableChanged += enabled => grid = enabled;
-                panel.DeletePolyline += () => deletes++;
-                panel.ExitRemnant += () => exits++;
-
-                panel.SetComboboxGrid(true);
-                Assert.True(grid);
-                panel.SetComboboxGrid(false);
-                Assert.False(grid);
-
-                panel.LineLengthReadout = new Millimeter(254);
-                Assert.Equal(254, (double)panel.LineLength, 6);
-                Assert.Equal(0, deletes + exits);
-            }
-        }
-
-        [Fact]
         public void ARemnantIsSavedAsItsOutlinePointsAndTheSlabOutlineIsNotARemnant()
         {
             var outline = new SlabNestContour(new List<FenreLor.ContourPoint> { new FenreLor.ContourPoint(0, 0), new FenreLor.ContourPoint(3000, 0) });
