@@ -27,12 +27,9 @@ namespace ServiceContracts
         /// </summary>
         public SlabtributeChoiceManagement(GallevanDBDataContext dataContext, GallevanCommands.ScanFormFileSystemHelper fileSystemHelper) : this(dataContext)
         {
-            this.fileSystemHelper = fileSystemHelper;
         }
 
         private readonly GallevanDBDataContext dataContext;
-
-        private readonly GallevanCommands.ScanFormFileSystemHelper fileSystemHelper;
 
         // What the last All() found: each definition followed by its scanned choices.
         private List<ChoiceListItem> scanned = new List<ChoiceListItem>();

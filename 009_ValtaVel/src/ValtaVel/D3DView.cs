@@ -883,7 +883,7 @@ namespace ValtaVel
         void SetupLights()
         {
             // A key light from above left, a weaker fill light from the other side, and a light
-            // from below so undersides are not black; lighting is on unless turned off for now.
+            // from below so undersides are not black; lighting follows LightingEnabled unless it is held off.
             lightCount = 0;
             AddLight(CreateDirectionalLight(new Vector3(-1, -1, 1), Color.White));
             AddLight(RotateLight(CreateDirectionalLight(new Vector3(-1, -1, 1), Color.White, 0.5f), Math.PI, 0));
