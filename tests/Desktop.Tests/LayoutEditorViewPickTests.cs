@@ -85,6 +85,31 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void AToolLeftWithEscapeAndChosenAgainStartsOver()
+        {
+            NestSlab slab = new NestSlab();
+            Rectangle(new SlabNestContour(), slab, 0, 0, 3000, 1800);
+            NestContour first = Rectangle(new NestContour(), slab, 100, 100, 1100, 700);
+            NestContour second = Rectangle(new NestContour(), slab, 1500, 100, 2500, 700);
+            HandDrivenView view = ViewOf(slab);
+            ToolStripItem parallel = ((ToolStripMenuItem)form.ProductMenu.Items[1]).DropDownItems.OfType<PMToolStripMenuItem>().First(item => item.PickHandler is ParallelTool.ParallelPickHandler);
+
+            // the first part's lower edge is taken, then the tool is left and chosen again
+            parallel.PerformClick();
+            PointF lower = view.GetScreenCoordinate(new BasicPoint(600, 100));
+            view.Down(lower);
+            view.Up(lower);
+            Assert.True(form.KeyCommand(Keys.Escape));
+            parallel.PerformClick();
+            // the second part's left edge is the edge to move: no part turns yet
+            PointF left = view.GetScreenCoordinate(new BasicPoint(1500, 400));
+            view.Down(left);
+            view.Up(left);
+            Assert.Equal(1000, first.WorkingBounds.MaxX - first.WorkingBounds.MinX, 6);
+            Assert.Equal(1000, second.WorkingBounds.MaxX - second.WorkingBounds.MinX, 6);
+        }
+
+        [Fact]
         public void APressJustOffAPartsEdgeGivesTheToolThePartAndOneOnTheSlabLeavesItsOutline()
         {
             NestSlab slab = new NestSlab();

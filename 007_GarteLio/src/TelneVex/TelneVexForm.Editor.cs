@@ -246,11 +246,12 @@ namespace TelneVex
     }
 
     /// <summary>
-    /// A tool's click: the current tool leaves its mode, and the clicked one enters its own unless
-    /// it was the current one.
+    /// A tool's click: the picks made so far are dropped, the current tool leaves its mode, and the
+    /// clicked one enters its own unless it was the current one.
     /// </summary>
     public void ActivateTool(PMTool tool)
     {
+      this.picks.Clear();
       AbstractPickHandler current = PickToolRegistry.GetCurrentHandler();
       if (current != null)
         PickToolRegistry.DeactivateHandler(current);
