@@ -25,7 +25,8 @@ namespace JobManagement
             this.Text = "Gallevan - Jobs";
             this.Icon = WindowsHelper.DefaultWindowIcon;
             Button openLayout = new Button { Text = "Open layout", Dock = DockStyle.Bottom };
-            openLayout.Click += (sender, e) => this.OnOpenLayout?.Invoke((Guid)this.jobs.CurrentRow.Cells[0].Value);
+            // The selected job's layout opens; with no job selected none does.
+            openLayout.Click += (sender, e) => this.jobs.SelectedRows.Cast<DataGridViewRow>().ToList().ForEach(row => this.OnOpenLayout?.Invoke((Guid)row.Cells[0].Value));
             this.Controls.Add(this.jobs);
             this.Controls.Add(openLayout);
             using (GallevanDBDataContext db = new GallevanDBDataContext(connection.ConnectionString))

@@ -44,23 +44,47 @@ namespace Desktop.Tests
             typeof(DataContext).GetMethod("Init", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Db, new object[] { this, typeof(Context).GetField("mappingSource", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null) });
         }
 
+        static readonly Dictionary<string, MadeConnection> served = new Dictionary<string, MadeConnection>();
+
+        /// <summary>
+        /// Contexts built from the given connection string (as the forms build theirs) read through
+        /// this connection: DataContext.Init takes it in place of that string.
+        /// </summary>
+        public void Serve(string connectionString)
+        {
+            lock (served)
+            {
+                if (served.Count == 0)
+                    new HarmonyLib.Harmony("Desktop.Tests").Patch(typeof(DataContext).GetMethod("Init", BindingFlags.Instance | BindingFlags.NonPublic), new HarmonyLib.HarmonyMethod(typeof(MadeConnection).GetMethod(nameof(InitOver), BindingFlags.Static | BindingFlags.NonPublic)));
+                served[connectionString] = this;
+            }
+        }
+
+        static void InitOver(ref object connection)
+        {
+            lock (served)
+                if (connection is string text && served.TryGetValue(text, out MadeConnection made))
+                    connection = made;
+        }
+
         /// <summary>
         /// A statement sent, with its parameters' values.
         /// </summary>
         public static string Text(DbCommand command) => command.CommandText + string.Concat(command.Parameters.Cast<DbParameter>().Select(p => " " + p.ParameterName + "=" + p.Value));
 
         /// <summary>
-        /// The made rows of the table a query reads, in the order of its columns; one
+        /// The made rows of the table a query reads, the columns it selects in their order; one
         /// "WHERE [t0].[column] = @p0" is kept to.
         /// </summary>
         DataTable FromRows(DbCommand command)
         {
             MetaType type = Db.Mapping.GetTables().Single(table => command.CommandText.Contains("FROM [dbo].[" + table.TableName.Substring(4) + "]")).RowType;
-            List<MetaDataMember> columns = type.PersistentDataMembers.Where(member => !member.IsAssociation).ToList();
+            List<MetaDataMember> members = type.PersistentDataMembers.Where(member => !member.IsAssociation).ToList();
+            List<MetaDataMember> columns = Regex.Matches(command.CommandText.Substring(0, command.CommandText.IndexOf("FROM")), @"\[t0\]\.\[(\w+)\]").Cast<Match>().Select(name => members.Single(member => member.MappedName == name.Groups[1].Value)).ToList();
             var answer = new DataTable();
             columns.ForEach(column => answer.Columns.Add(column.MappedName, Nullable.GetUnderlyingType(column.Type) ?? column.Type));
             Match where = Regex.Match(command.CommandText, @"WHERE \[t0\]\.\[(\w+)\] = @p0");
-            foreach (object row in Rows.Where(row => row.GetType() == type.Type && (!where.Success || Equals(columns.Single(column => column.MappedName == where.Groups[1].Value).MemberAccessor.GetBoxedValue(row), command.Parameters[0].Value))))
+            foreach (object row in Rows.Where(row => row.GetType() == type.Type && (!where.Success || Equals(members.Single(column => column.MappedName == where.Groups[1].Value).MemberAccessor.GetBoxedValue(row), command.Parameters[0].Value))))
                 answer.Rows.Add(columns.Select(column => column.MemberAccessor.GetBoxedValue(row) ?? DBNull.Value).ToArray());
             return answer;
         }
