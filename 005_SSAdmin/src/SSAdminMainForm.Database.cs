@@ -86,9 +86,9 @@ namespace SSAdmin
 			int index = e.ColumnIndex - 2;
 			string[] operations = { "INSERT", "SELECT", "UPDATE", "DELETE" };
 			string action = row[index] == ViewPermissionRow.GrantText ? "GRANT" : row[index] == ViewPermissionRow.DenyText ? "DENY" : "REVOKE";
-			// Names of views and roles cannot be parameters: they are quoted as identifiers.
-			string Quote(string name) => string.Join(".", name.Split('.').Select(part => "[" + part.Replace("]", "]]") + "]"));
-			this.database.ExecuteCommand(action + " " + operations[index] + " ON " + Quote(row.Name) + (action == "REVOKE" ? " FROM " : " TO ") + Quote(role.Name));
+			// Names of views and roles cannot be parameters: they are quoted as identifiers, a view's part by part.
+			string Quote(string name) => "[" + name.Replace("]", "]]") + "]";
+			this.database.ExecuteCommand(action + " " + operations[index] + " ON " + string.Join(".", row.Name.Split('.').Select(Quote)) + (action == "REVOKE" ? " FROM " : " TO ") + Quote(role.Name));
 			row.SetDefault(index, action == "REVOKE");
 		}
 

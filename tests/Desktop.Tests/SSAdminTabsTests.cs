@@ -107,7 +107,8 @@ namespace Desktop.Tests
                 DataGridView grid = Field<DataGridView>(form, "gridPermissions");
                 form.Show();
                 typeof(SSAdminMainForm).GetField("database", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, made.Db);
-                roles.Items.Add(new DisplayedRole(new ServiceContracts.GetRolesResult { Name = "Cutters" }));
+                // A role's name is one identifier, a dot in it too.
+                roles.Items.Add(new DisplayedRole(new ServiceContracts.GetRolesResult { Name = "Shop.Cutters" }));
                 roles.SelectedIndex = 0;
                 ViewPermissionRow row = ((IEnumerable<ViewPermissionRow>)grid.DataSource).Single();
                 Assert.Equal(new[] { ViewPermissionRow.RevokeText, ViewPermissionRow.DenyText, ViewPermissionRow.GrantText, ViewPermissionRow.RevokeText }, new[] { row.Create, row.Read, row.Update, row.Delete });
@@ -117,7 +118,7 @@ namespace Desktop.Tests
                 if (grid.BeginEdit(true)) { grid.EditingControl.Text = "Jobs"; grid.EndEdit(); }
                 Assert.Equal(1, grid.Rows.Count);
                 grid.Rows[0].Cells[2].Value = ViewPermissionRow.GrantText;
-                Assert.Equal("GRANT INSERT ON [Inventory].[Slabs] TO [Cutters]", made.Sent.Single().CommandText);
+                Assert.Equal("GRANT INSERT ON [Inventory].[Slabs] TO [Shop.Cutters]", made.Sent.Single().CommandText);
             }
         }
     
