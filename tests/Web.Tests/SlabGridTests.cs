@@ -58,6 +58,15 @@ public class SlabGridTests : BunitContext
     }
 
     [Fact]
+    public void Saved_chips_that_come_in_after_the_first_read_filter_the_grid()
+    {
+        _api.Preferences["SlabGrid.FilterChips"] = """[{"Label":"Granite","IsActive":true,"Filter":{"Clauses":[{"Column":"Material","Operator":"Equals","Value":"Granite"}]}}]""";
+        _api.ChipsDelay = TimeSpan.FromMilliseconds(300);
+        var page = Render<SlabGrid>();
+        page.WaitForAssertion(() => Assert.Equal(["Material Equals Granite"], Clauses(_api.Queries[^1].GetProperty("Filter"))), Wait);
+    }
+
+    [Fact]
     public void Pinning_grid_filters_saves_a_chip_that_takes_over_the_filter()
     {
         var page = Render<SlabGrid>();
@@ -178,6 +187,7 @@ public class SlabGridTests : BunitContext
         public readonly List<JsonElement> Queries = new();
         public readonly List<string> SlabReads = new();
         public string[] Views = ["dbo.Slabs", "Processing"];
+        public TimeSpan ChipsDelay;
 
         protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken ct)
         {
@@ -186,6 +196,7 @@ public class SlabGridTests : BunitContext
             if (path.StartsWith("/api/preferences/"))
             {
                 var key = path["/api/preferences/".Length..];
+                if (key == "SlabGrid.FilterChips") await Task.Delay(ChipsDelay, ct);
                 if (request.Method == HttpMethod.Put) Preferences[key] = JsonSerializer.Deserialize<string>(body!)!;
                 else if (!Preferences.ContainsKey(key)) return new HttpResponseMessage(HttpStatusCode.NotFound);
                 return Json(JsonSerializer.Serialize(new { key, value = Preferences[key] }));

@@ -68,7 +68,8 @@ public class FilterChips : ComponentBase
         builder.CloseElement();
     }
 
-    protected override async Task OnInitializedAsync() { await LoadChips(); }
+    // The grid may have read before the saved chips came in; active ones make it read again.
+    protected override async Task OnInitializedAsync() { await LoadChips(); if (_chips.Any(c => c.IsActive)) await OnFiltersChanged.InvokeAsync(); }
     /// <summary>
     /// Returns the filters of active chips in the order they were added; an empty list when none
     /// are active.
