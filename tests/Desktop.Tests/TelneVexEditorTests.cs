@@ -121,8 +121,14 @@ namespace Desktop.Tests
                 Assert.True(form.OpenLayout(file));
                 Assert.Equal(100, progressBar.Value);
                 Assert.False(progressBar.Available);
+                // a file that is no layout leaves the bar hidden and the open layout named
+                File.WriteAllText(file + ".bad", "no zip");
+                Assert.False(form.OpenLayout(file + ".bad"));
+                Assert.False(progressBar.Available);
+                Assert.Equal("TelneVexProgressTests.nest", form.ErrorTextString);
             }
             File.Delete(file);
+            File.Delete(file + ".bad");
         }
 
         [Fact]

@@ -441,7 +441,8 @@ namespace TelneVex
       catch (Exception ex) when (ex is IOException || ex is InvalidOperationException || ex is InvalidDataException || ex is UnauthorizedAccessException)
       {
         Trace.WriteLine(ex);
-        this.SetStatusText(string.Empty);
+        this.SetStatusText(Path.GetFileName(this.layoutFilename) ?? string.Empty);
+        this.Report(100);
         return false;
       }
       // the layout's saw becomes the nest's (the saw the movement panel chooses)
