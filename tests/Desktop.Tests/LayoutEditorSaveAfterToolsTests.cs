@@ -65,6 +65,34 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void AHoleTurnedIntoAPartMovesWithItsSlabAndIsSavedThere()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "LayoutEditorHoleToPart.nest");
+            NestSlab slab = new NestSlab { Guid = Guid.NewGuid() };
+            NestContour outline = Rectangle(new SlabNestContour(), slab, 0, 0, 3000, 1800);
+            NestContour part = Rectangle(new NestContour(), slab, 100, 100, 1100, 700);
+            part.holes = new List<Contour> { new Contour { points = new[] { new ContourPoint(400, 300), new ContourPoint(700, 300), new ContourPoint(700, 500), new ContourPoint(400, 500) }.ToList() } };
+            form.Nest().slabs.Add(slab);
+
+            var picks = new PickList();
+            AbstractPickHandler fill = form.PickHandlers().OfType<FillHoleHandler>().Single();
+            PickToolRegistry.ActivateHandler(fill);
+            Pick(fill, picks, part, 550, 400);
+            AbstractPickHandler move = form.PickHandlers().OfType<MoveSlabPickHandler>().Single();
+            PickToolRegistry.ActivateHandler(move);
+            Pick(move, picks, outline, 10, 10);
+            move.MouseMove(picks, null, new BasicVector(10, 20));
+            move.MouseUp(picks, null, false);
+            Assert.True(form.SaveLayout(file));
+
+            Assert.True(form.OpenLayout(file));
+            File.Delete(file);
+            Contour sub = Assert.Single(form.Nest().slabs.Single().ContourList[1].subs);
+            Assert.Equal(410, sub.GetBoundingBox().MinX, 6);
+            Assert.Equal(320, sub.GetBoundingBox().MinY, 6);
+        }
+
+        [Fact]
         public void CtrlSInTheMainWindowSavesTheLayoutToItsFile()
         {
             string file = Path.Combine(Path.GetTempPath(), "LayoutEditorCtrlS.nest");

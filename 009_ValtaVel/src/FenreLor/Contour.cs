@@ -152,7 +152,7 @@ namespace FenreLor
 
 		/// <summary>
 		/// The elements move, and with them the outline vertices (once read, or restored without
-		/// elements) and the holes, so that what is saved and hit-tested stands where the part does.
+		/// elements), the holes and the sub-contours, so that what is saved and hit-tested stands where the part does.
 		/// </summary>
 		public virtual void Transform(BasicMatrix xform)
 		{
@@ -161,6 +161,7 @@ namespace FenreLor
 			if (outline != null)
 				outline = outline.ConvertAll<BasicPoint>(p => xform.Transform(p)).BuildPointList();
 			holes?.ForEach(hole => hole.Transform(xform));
+			subs?.ForEach(sub => sub.Transform(xform));
 			ResetBoundingBox();
 		}
 
