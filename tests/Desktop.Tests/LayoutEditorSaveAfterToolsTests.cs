@@ -93,6 +93,26 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void ANotePickedToChangeIsSavedWithItsPart()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "LayoutEditorNotePicked.nest");
+            NestSlab slab = new NestSlab { Guid = Guid.NewGuid() };
+            Rectangle(new SlabNestContour(), slab, 0, 0, 3000, 1800);
+            NestContour part = Rectangle(new NestContour(), slab, 100, 100, 1100, 700);
+            GartelioNote note = new GartelioNote { Text = "ab", TextAnchor = new BasicPoint(500, 500), LeaderAnchor = new BasicPoint(300, 300) };
+            part.AddNote(note);
+            form.Nest().slabs.Add(slab);
+            Assert.True(form.KeyCommand(Keys.N));
+            Pick(form.CurrentHandler, new PickList(), note, 500, 500);
+            Assert.Same(note, ((EditNotesPickHandler)form.CurrentHandler).Note);
+            Assert.True(form.SaveLayout(file));
+
+            Assert.True(form.OpenLayout(file));
+            File.Delete(file);
+            Assert.Equal("ab", Assert.Single(form.Nest().slabs.Single().ContourList[1].GetNotes()).Text);
+        }
+
+        [Fact]
         public void CtrlSInTheMainWindowSavesTheLayoutToItsFile()
         {
             string file = Path.Combine(Path.GetTempPath(), "LayoutEditorCtrlS.nest");

@@ -34,7 +34,8 @@ namespace TelneVex
         public override Type[][] Constraints => unconstrained;
         public EditNotesPickHandler() { }
         /// <summary>
-        /// Picking the note being edited again finishes it; another note becomes the one edited.
+        /// Picking the note being edited again finishes it; another note becomes the one edited
+        /// (a placed note, which stays a real note, saved with the layout).
         /// </summary>
         public void ToggleNote(GartelioNote note)
         {
@@ -47,7 +48,7 @@ namespace TelneVex
             SetEditing(false);
             activeNote = note;
             isAnchored = true;
-            SetEditing(true);
+            isEditing = true;
         }
         public GartelioNote Note
         {
