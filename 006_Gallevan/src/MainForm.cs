@@ -223,7 +223,7 @@ namespace Gallevan
         }
 
         /// <summary>
-        /// The slab browser opens a slab's job in the job browser, whose layouts open in the program.
+        /// The slab browser's Open layout: the job browser on all jobs, whose layouts open in the program.
         /// </summary>
         public static void ShowJobBrowser(Guid jobId)
         {
