@@ -48,6 +48,15 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void WithNoConnectionTheCompanyAddressesPageListsNoCompanies()
+        {
+            // The page loads its model on the main form's database, which is null with no connection.
+            var model = new CompanyAddressViewModel();
+            model.SetDatabase(null);
+            Assert.Null(model.CompaniesAddresses);
+        }
+
+        [Fact]
         public void ContactDetailsCopyTheChosenSideAndCompareFieldByField()
         {
             var info = new ContactInfo { BillToFirst = "Ann", BillToLast = "Smith", ShipToFirst = "Bob", ShipToCity = "York" };

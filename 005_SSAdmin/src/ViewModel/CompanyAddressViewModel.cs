@@ -35,6 +35,9 @@ namespace SSAdmin.ViewModel
         public void SetDatabase(ServiceContracts.GallevanDBDataContext database)
         {
             this.db = database;
+            // A null database is stored but nothing is loaded.
+            if (database == null)
+                return;
             // The companies are read with their contact info, which holds their addresses, by a
             // join: the context may have returned rows already, and then takes no load options.
             _companies = new List<CompanyAddress>();
