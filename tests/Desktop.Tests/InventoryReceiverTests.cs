@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Data.Entity;
+using System.Data.Entity.Core.Objects;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization;
 using GarteLio.GallevanDatabase;
 using InventoryReceiver.ViewModel;
@@ -54,6 +58,42 @@ namespace Desktop.Tests
             Assert.Equal(new[] { a1, a3 }, a.Slabids);
             Assert.Equal(new[] { b2 }, model.POItems[1].Slabids);
             Assert.Equal(new[] { reviewed }, model.POItems[2].Slabids);
+        }
+
+        // Mono cannot list this assembly's WPF types, nor is a server here to name its version: the
+        // entity model builds from the types that load, for SQL Server 2008.
+        static bool LoadableTypes(Assembly assembly, ref IEnumerable<Type> __result)
+        {
+            try { __result = assembly.GetTypes(); } catch (ReflectionTypeLoadException e) { __result = e.Types; }
+            __result = __result.Where(type => { try { return type != null && !typeof(System.Data.Entity.Spatial.DbGeometry).IsAssignableFrom(type); } catch (TypeLoadException) { return false; } }).ToList();
+            return false;
+        }
+        static bool NoConfiguration(ref Type __result) => (__result = null) != null;
+        static bool Sql2008(ref string __result) => (__result = "2008") == null;
+
+        [Fact]
+        public void TheOrdersTheReceiverReadsBringTheirLinesProductsAndSlabsByTheirStoredKeys()
+        {
+            var harmony = new HarmonyLib.Harmony("Desktop.Tests.EntityModel");
+            Assembly ef = typeof(DbContext).Assembly;
+            foreach (MethodInfo find in ef.GetType("System.Data.Entity.Infrastructure.DependencyResolution.DbConfigurationFinder").GetMethods().Where(m => m.Name == "TryFindConfigurationType"))
+                harmony.Patch(find, new HarmonyLib.HarmonyMethod(typeof(InventoryReceiverTests).GetMethod(nameof(NoConfiguration), BindingFlags.Static | BindingFlags.NonPublic)));
+            harmony.Patch(ef.GetType("System.Data.Entity.Utilities.AssemblyExtensions").GetMethod("GetAccessibleTypes"), new HarmonyLib.HarmonyMethod(typeof(InventoryReceiverTests).GetMethod(nameof(LoadableTypes), BindingFlags.Static | BindingFlags.NonPublic)));
+            harmony.Patch(typeof(System.Data.Entity.Infrastructure.DefaultManifestTokenResolver).GetMethod("ResolveManifestToken"), new HarmonyLib.HarmonyMethod(typeof(InventoryReceiverTests).GetMethod(nameof(Sql2008), BindingFlags.Static | BindingFlags.NonPublic)));
+            Database.SetInitializer<GallevanDBDataContext>(null);
+
+            using (var db = new GallevanDBDataContext("Data Source=127.0.0.1;Initial Catalog=GallevanMDF;User ID=sa;Password=none"))
+            {
+                var order = db.PurchaseOrders.Attach(new PurchaseOrder { PurchaseOrderID = Guid.NewGuid() });
+                var line = db.PurchaseOrderLineItems.Attach(new LineItem { PurchaseOrderLineItemID = Guid.NewGuid() });
+                var link = db.PurchaseOrderLineItemSlabs.Attach(new PurchaseOrderLineItemSlab { PurchaseOrderLineItemSlabID = Guid.NewGuid() });
+                string Where(IQueryable load) { string sql = ((ObjectQuery)load).ToTraceString(); return sql.Substring(sql.IndexOf("WHERE")); }
+                Assert.Equal("WHERE [Extent1].[PurchaseOrderUID] = @EntityKeyValue1", Where(db.Entry(order).Collection(o => o.PurchaseOrderLineItems).Query()));
+                Assert.Equal("WHERE [Extent1].[ProductID] = @EntityKeyValue1", Where(db.Entry(line).Reference(l => l.VendorProduct).Query()));
+                Assert.Equal("WHERE [Extent1].[PurchaseOrderLineItemUID] = @EntityKeyValue1", Where(db.Entry(line).Collection(l => l.PurchaseOrderLineItemSlabs).Query()));
+                Assert.Equal("WHERE [Extent1].[SlabID] = @EntityKeyValue1", Where(db.Entry(link).Reference(l => l.Slab).Query()));
+                Assert.DoesNotContain("_", db.PurchaseOrders.ToString() + db.Slabs.ToString());
+            }
         }
 
         [Fact]

@@ -97,9 +97,11 @@ namespace GarteLio.GallevanDatabase
 		[Linq.Column]
 		public System.Boolean Complete { get => this._Complete; set => this._Complete = value; }
 
+		[ForeignKey("BillTo"), InverseProperty("PurchaseOrders")]
 		public virtual GarteLio.GallevanDatabase.CompanyAddress CompanyAddressBillTo
 		{ get => this._CompanyAddressBillTo; set => this._CompanyAddressBillTo = value; }
 
+		[ForeignKey("ShipTo"), InverseProperty("PurchaseOrders1")]
 		public virtual GarteLio.GallevanDatabase.CompanyAddress CompanyAddressShipTo
 		{ get => this._CompanyAddressShipTo; set => this._CompanyAddressShipTo = value; }
 

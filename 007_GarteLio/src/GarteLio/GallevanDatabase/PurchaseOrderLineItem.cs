@@ -73,12 +73,14 @@ namespace GarteLio.GallevanDatabase
 		[Linq.Column]
 		public System.Int32 Quantity { get => this._Quantity; set => this._Quantity = value; }
 
+		[ForeignKey("PurchaseOrderUID")]
 		public virtual GarteLio.GallevanDatabase.PurchaseOrder PurchaseOrder
 		{ get => this._PurchaseOrder; set => this._PurchaseOrder = value; }
 
 		/// <summary>
 		/// Auto-property with no backing field, unlike the other members of this class.
 		/// </summary>
+		[ForeignKey("ProductUID")]
 		public virtual GarteLio.GallevanDatabase.VendorProduct VendorProduct { get; set; }
 		[Linq.Column]
 		public System.Int32 LineIndex { get => this._LineIndex; set => this._LineIndex = value; }

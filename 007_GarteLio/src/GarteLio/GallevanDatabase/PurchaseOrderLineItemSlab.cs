@@ -22,7 +22,9 @@ namespace GarteLio.GallevanDatabase
         public bool Received { get; set; } = false;
 
 
+        [ForeignKey("PurchaseOrderLineItemUID")]
         public virtual PurchaseOrderLineItem PurchaseOrderLineItem { get; set; }
+        [ForeignKey("SlabUID")]
         public virtual Slab Slab { get; set; }
 
         /// <summary>

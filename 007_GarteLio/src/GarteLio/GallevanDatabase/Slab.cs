@@ -433,6 +433,7 @@ namespace GarteLio.GallevanDatabase
         [NotMapped]
         public string BarcodeText { get; set; }
 
+        [ForeignKey("CalibrationUID")]
         public virtual Calibration Calibration { get; set; }
 
         public virtual ICollection<JobItemContour> JobItemContours { get; set; }
@@ -447,6 +448,7 @@ namespace GarteLio.GallevanDatabase
 
         public virtual ICollection<PurchaseOrderLineItemSlab> PurchaseOrderLineItemSlabs { get; set; }
 
+        [ForeignKey("ParentSlabUID")]
         public virtual Slab ParentSlab { get; set; }
 
         [NotMapped]
