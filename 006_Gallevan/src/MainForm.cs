@@ -124,6 +124,12 @@ namespace Gallevan
                 control.Dock = DockStyle.Fill;
                 this.clientArea.Controls.Add(control);
             }
+            // A module's menu that its control does not hold itself stands above the control.
+            if (this.currentProduct.ProductMenu is Control menu && menu.Parent == null)
+            {
+                menu.Dock = DockStyle.Top;
+                this.clientArea.Controls.Add(menu);
+            }
             this.UpdateTitle();
         }
 

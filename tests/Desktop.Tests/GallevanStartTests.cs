@@ -55,6 +55,37 @@ namespace Desktop.Tests
             }
         }
 
+        // A module whose control leaves its menu to the main window, as the inventory receiver's and
+        // the calibration page's WPF controls do.
+        class MenuModule : GarteLio.IProductCreator
+        {
+            public Control ProductMenu { get; } = new MenuStrip();
+            public Control GetUserInterface(GarteLio.IProductCreatorManager manager, Security hasp) => new Panel();
+            public Control RestoreModelState(string filename, GarteLio.IProductCreatorManager manager, Security hasp) => new Panel();
+            public string Title => "Menu module";
+            public string FileExtension => null;
+            public string ButtonName { get; set; }
+            public void KeyCommand(Keys code) { }
+            public void KeyCommand(string barcode) { }
+            public bool Shutdown() => true;
+        }
+
+        [Fact]
+        public void AModulesMenuStandsInTheMainWindowWhileItIsOpen()
+        {
+            MainForm.Hasp = new Security();
+            using (MainForm mainForm = new MainForm())
+            {
+                var module = new MenuModule();
+                mainForm.OpenProduct(module);
+                Assert.Same(mainForm, module.ProductMenu.FindForm());
+                Assert.Equal(DockStyle.Top, module.ProductMenu.Dock);
+
+                mainForm.OpenProduct(new SlabMakerCreator(MainForm.SaveSlabsToLayout));
+                Assert.Null(module.ProductMenu.Parent);
+            }
+        }
+
         [Fact]
         public void BrowserLaunchesAreAskedForAsOptions()
         {
