@@ -57,6 +57,23 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void APictureOfBarsWithNoGridDotsCalibratesToNoGrid()
+        {
+            // colour bars: dark areas all taller than wide, none the size of a grid dot
+            var bitmap = new Bitmap(480, 400);
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.Clear(Color.White);
+                graphics.FillRectangle(Brushes.Blue, 160, 0, 80, 400);
+                graphics.FillRectangle(Brushes.Black, 400, 0, 80, 400);
+            }
+            var model = new CalibrationModel { Image = new EditableBitmap(bitmap) };
+            model.CalibrateAsync().Wait();
+            Assert.False(model.HasGrid);
+            Assert.False(model.IsCalibrating);
+        }
+
+        [Fact]
         public void AutoCalibrateWithoutAPictureLeavesThePageNotBusy()
         {
             // the page with what Auto Calibrate touches: no picture, the busy indicator, the help line and its box
