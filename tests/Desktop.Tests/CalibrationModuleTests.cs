@@ -74,6 +74,28 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void ASpeckNearerTheCornerThanTheGridLeavesNoGridToMeasure()
+        {
+            // a dot-sized speck in the corner is taken as the start dot, and no row or column
+            // follows from it: one dot, no pitch
+            var bitmap = new Bitmap(200, 200);
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.Clear(Color.White);
+                graphics.FillEllipse(Brushes.Black, 3, 3, 11, 11);
+                graphics.FillEllipse(Brushes.Black, 95, 95, 11, 11);
+            }
+            var model = new CalibrationModel { Image = new EditableBitmap(bitmap) };
+            using (var results = new CalibrationResultsViewModel(model, false))
+            {
+                model.CalibrateAsync().Wait();
+                Assert.Single(model.Detector.CalibrationDots);
+                Assert.False(results.HasCalibratedSuccessfully);
+                Assert.True(results.HasGridErrors);
+            }
+        }
+
+        [Fact]
         public void AutoCalibrateWithoutAPictureLeavesThePageNotBusy()
         {
             // the page with what Auto Calibrate touches: no picture, the busy indicator, the help line and its box

@@ -54,7 +54,10 @@ namespace Calibration.Models
             }
         }
 
-        public bool HasGrid => detector?.CalibrationDots?.Count > 0;
+        /// <summary>
+        /// A grid has two dots at least: the first two give its pitch.
+        /// </summary>
+        public bool HasGrid => detector?.CalibrationDots?.Count > 1;
 
         /// <summary>
         /// The dots found as a correction grid: each point where the camera saw it, corrected onto
