@@ -244,6 +244,18 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void AnAutoCalibratePitchThatIsNoLengthKeepsTheDotDistanceSetting()
+        {
+            using (var parameters = new AutoCalibrationParameters())
+            {
+                var box = parameters.Controls.Find("textBoxDotPitch", true)[0];
+                box.Text = "abc";
+                typeof(System.Windows.Forms.Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { System.EventArgs.Empty });
+                Assert.Equal(((GarviZo.Unit.Millimeter)new GarviZo.Measurement(Calibration.Properties.Settings.Default.CalibDotDistance, GarviZo.ParseStyle.EuropeanUnits)).Datum, parameters.DotPitch.Datum, 6);
+            }
+        }
+
+        [Fact]
         public void TheDotPitchSettingReadsTheSameInACommaDecimalCulture()
         {
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;

@@ -19,13 +19,13 @@ namespace Calibration
 
         /// <summary>
         /// The pitch is exposed as a Millimeter, so callers get a unit-typed value rather than a
-        /// raw number.
+        /// raw number. An entry that is no length keeps the dot distance setting.
         /// </summary>
         public Millimeter DotPitch
         {
             get
             {
-                return (Millimeter)textBoxDotPitch.Value;
+                return (Millimeter)(textBoxDotPitch.Value ?? new Measurement(Properties.Settings.Default.CalibDotDistance, ParseStyle.EuropeanUnits));
             }
         }
 
