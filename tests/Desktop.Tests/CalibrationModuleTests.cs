@@ -57,6 +57,45 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void APictureOfBarsWithNoGridDotsCalibratesToNoGrid()
+        {
+            // colour bars: dark areas all taller than wide, none the size of a grid dot
+            var bitmap = new Bitmap(480, 400);
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.Clear(Color.White);
+                graphics.FillRectangle(Brushes.Blue, 160, 0, 80, 400);
+                graphics.FillRectangle(Brushes.Black, 400, 0, 80, 400);
+            }
+            var model = new CalibrationModel { Image = new EditableBitmap(bitmap) };
+            model.CalibrateAsync().Wait();
+            Assert.False(model.HasGrid);
+            Assert.False(model.IsCalibrating);
+        }
+
+        [Fact]
+        public void ASpeckNearerTheCornerThanTheGridLeavesNoGridToMeasure()
+        {
+            // a dot-sized speck in the corner is taken as the start dot, and no row or column
+            // follows from it: one dot, no pitch
+            var bitmap = new Bitmap(200, 200);
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.Clear(Color.White);
+                graphics.FillEllipse(Brushes.Black, 3, 3, 11, 11);
+                graphics.FillEllipse(Brushes.Black, 95, 95, 11, 11);
+            }
+            var model = new CalibrationModel { Image = new EditableBitmap(bitmap) };
+            using (var results = new CalibrationResultsViewModel(model, false))
+            {
+                model.CalibrateAsync().Wait();
+                Assert.Single(model.Detector.CalibrationDots);
+                Assert.False(results.HasCalibratedSuccessfully);
+                Assert.True(results.HasGridErrors);
+            }
+        }
+
+        [Fact]
         public void AutoCalibrateWithoutAPictureLeavesThePageNotBusy()
         {
             // the page with what Auto Calibrate touches: no picture, the busy indicator, the help line and its box
@@ -201,6 +240,18 @@ namespace Desktop.Tests
                 Assert.Equal("-10", results.WhiteBalanceRedOffset);
                 Assert.Equal("+0", results.WhiteBalanceGreenOffset);
                 Assert.Equal("+10", results.WhiteBalanceBlueOffset);
+            }
+        }
+
+        [Fact]
+        public void AnAutoCalibratePitchThatIsNoLengthKeepsTheDotDistanceSetting()
+        {
+            using (var parameters = new AutoCalibrationParameters())
+            {
+                var box = parameters.Controls.Find("textBoxDotPitch", true)[0];
+                box.Text = "abc";
+                typeof(System.Windows.Forms.Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { System.EventArgs.Empty });
+                Assert.Equal(((GarviZo.Unit.Millimeter)new GarviZo.Measurement(Calibration.Properties.Settings.Default.CalibDotDistance, GarviZo.ParseStyle.EuropeanUnits)).Datum, parameters.DotPitch.Datum, 6);
             }
         }
 
