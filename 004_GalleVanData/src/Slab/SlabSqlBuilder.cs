@@ -662,7 +662,7 @@ internal class SlabSqlBuilder
         {
             // Returns the casing stored in the schema, because the lookup ignores case.
             // "englishtitle" therefore comes back as "EnglishTitle".
-            return property.Name;
+            return property.Name.Replace("]", "]]");
         }
 
         // Escape brackets for safety

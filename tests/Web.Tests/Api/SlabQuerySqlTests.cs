@@ -91,6 +91,14 @@ public class SlabQuerySqlTests
         Assert.Throws<ArgumentException>(() => Builder.BuildSelect("Inventory]; DROP TABLE Slabs;--"));
     }
 
+    [Fact]
+    public void A_property_named_with_a_bracket_stays_one_quoted_column()
+    {
+        var builder = new SlabSqlBuilder([new SlabPropertyDefinition { Name = "Size [in]", Type = SlabPropertyType.Numeric }], []);
+        var query = new SlabQuery { Filter = CompositeFilter.Equals("size [in]", 2.5), SortBy = [new SortDescriptor("Size [in]")] };
+        Assert.Equal("SELECT * FROM [dbo].[Slabs] WHERE [Size [in]]] = @p0 ORDER BY [Size [in]]]", builder.BuildSelect("dbo.Slabs", query: query).Sql);
+    }
+
     /// <summary>Stands in for the slab service: keeps the query the controller builds and returns no rows.</summary>
     public class QueryCapture : DispatchProxy
     {
