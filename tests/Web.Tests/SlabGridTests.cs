@@ -150,6 +150,22 @@ public class SlabGridTests : BunitContext
     }
 
     [Fact]
+    public async Task Grid_filters_kept_across_navigation_can_still_be_pinned()
+    {
+        var page = Render<SlabGrid>();
+        page.WaitForAssertion(() => Assert.Single(_api.Queries), Wait);
+        page.FindAll(".grid-filter-btn")[1].Click();
+        page.Find(".grid-filter-menu input").Change("Slab");
+        page.Find(".grid-filter-menu button").Click();
+        page.WaitForAssertion(() => Assert.Single(page.FindAll(".pin-chip")), Wait);
+
+        await DisposeComponentsAsync();
+        page = Render<SlabGrid>();
+        page.WaitForAssertion(() => Assert.Equal(["Name Contains Slab"], Clauses(_api.Queries[^1].GetProperty("Filter"))), Wait);
+        Assert.Single(page.FindAll(".pin-chip"));
+    }
+
+    [Fact]
     public void A_view_change_drops_the_filters_on_the_old_views_columns()
     {
         var page = Render<SlabGrid>();

@@ -366,7 +366,11 @@ public class SlabGrid : ComponentBase, IDisposable
             // Saved state is restored only for the view it was taken from, because another view
             // has different columns.
             if (GridState.SavedState is not null && string.Equals(GridState.SavedView, _selectedView, StringComparison.Ordinal))
+            {
                 _restoreGridState = true;
+                // Restored filters can be pinned, as ones set in the grid can.
+                _hasActiveGridFilters = HasActiveFilters(GridState.SavedState.FilterDescriptors);
+            }
 
             _initialized = true;
         }
