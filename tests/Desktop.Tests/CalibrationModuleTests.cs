@@ -256,6 +256,24 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void ADotPitchInFeetAndInchesReadsWhereTheFootMarkIsTheGroupSeparator()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-CH");
+                using (var parameters = new AutoCalibrationParameters())
+                {
+                    var box = parameters.Controls.Find("textBoxDotPitch", true)[0];
+                    box.Text = "1' 6\"";
+                    typeof(System.Windows.Forms.Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { System.EventArgs.Empty });
+                    Assert.Equal(457.2, parameters.DotPitch.Datum, 6);
+                }
+            }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
+        }
+
+        [Fact]
         public void TheDotPitchSettingReadsTheSameInACommaDecimalCulture()
         {
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;

@@ -105,7 +105,8 @@ namespace GarviZo
                 return ParseResult.Success;
             }
             NumberFormatInfo format = NWNumber.Culture(parseStyle).NumberFormat;
-            if (!string.IsNullOrWhiteSpace(format.NumberGroupSeparator)) s = s.Replace(format.NumberGroupSeparator, "");
+            // A group separator counts only between digits, so a foot mark that is also the separator (de-CH's ') stays a unit.
+            if (!string.IsNullOrWhiteSpace(format.NumberGroupSeparator)) s = Regex.Replace(s, @"(?<=\d)" + Regex.Escape(format.NumberGroupSeparator) + @"(?=\d)", "");
             s = s.Replace(format.NumberDecimalSeparator, ".");
 
             List<UnitOfMeasurement> parts = new List<UnitOfMeasurement>();
