@@ -213,6 +213,22 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void TracingAgainKeepsTheSlabRectangleAroundItsPicture()
+        {
+            using (var mainForm = new MainForm())
+            {
+                SlabMakerForm form = OpenSlabMaker(mainForm, new List<string>());
+                Slab slab = form.MakeSlab(Picture(800, 500, 100, Triangle(1)), true);
+                double a = slab.A.Datum, b = slab.B.Datum;
+                form.Controls.OfType<ToolStrip>().Single().Items[1].PerformClick();
+                Application.OpenForms.OfType<TraceToolsDialog>().Single().Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Single(item => item.Text == "Trace").PerformClick();
+                form.ApplyTraceTool(new Point(10, 10));
+                Assert.Equal(a, slab.A.Datum, 1);
+                Assert.Equal(b, slab.B.Datum, 1);
+            }
+        }
+
+        [Fact]
         public void ThePaletteSettingsChangeTheFillTolerance()
         {
             int tolerance = SlabMaker.Properties.Settings.Default.PaintFillTolerance;

@@ -175,7 +175,8 @@ namespace SlabMaker {
 					return;
 			}
 
-			slab.Boundary = null;	// a new trace, not shifted by the old one
+			slab.Boundary = null;	// a new trace and rectangle, not shifted by the old ones
+			slab.TrimmedBitmap = null;
 			slab.SetBitmapAndTrace(image, image.DefaultBackgroundColor, slab.PixelSize, image.CreateEdgeTrace(image.DefaultBackgroundColor, 4), new PointF(0, 0));
 			ShowSlab();
 		}
