@@ -629,7 +629,8 @@ namespace SSAdmin
 		}
 
 		/// <summary>
-		/// A choice dropped on another choice becomes its last child.
+		/// A choice dropped on another choice becomes its last child; one dropped on a choice under
+		/// it stays where it was.
 		/// </summary>
 		private void treeChoices_DragDrop(object sender, DragEventArgs e)
 		{
@@ -638,6 +639,13 @@ namespace SSAdmin
 			if (dragged == null || target == null || target == dragged)
 			{
 				return;
+			}
+			for (TreeNode above = target.Parent; above != null; above = above.Parent)
+			{
+				if (above == dragged)
+				{
+					return;
+				}
 			}
 			SlabtributeChoice choice = (SlabtributeChoice)dragged.Tag;
 			SlabtributeChoice parent = (SlabtributeChoice)target.Tag;
