@@ -30,12 +30,12 @@ namespace PririRen
 
         /// <summary>
         /// The arc moved dist to its right (seen along its travel with zView at the viewer): the
-        /// radius grows when the arc turns clockwise in that view. Throws ArithmeticException
-        /// when the radius would vanish.
+        /// radius grows when the arc turns counterclockwise in that view, whose right side lies
+        /// outside it. Throws ArithmeticException when the radius would vanish.
         /// </summary>
         public IBasicGeometry GetOffset(double dist, ref BasicVector zView)
         {
-            double newRadius = Normal.Dot(zView) >= 0 ? Radius - dist : Radius + dist;
+            double newRadius = Normal.Dot(zView) >= 0 ? Radius + dist : Radius - dist;
             if (newRadius <= 0) throw new ArithmeticException("Offset arc has no radius");
             double f = newRadius / Radius;
             return new BasicArc(Center.Clone(), Center + (Start - Center) * f, Center + (End - Center) * f, Normal.Clone());
