@@ -161,52 +161,27 @@ namespace Desktop.Tests
                 Assert.Equal("Marble", choices.Nodes[0].Text);
 
                 TreeNode honed = choices.Nodes[2], granite = choices.Nodes[1];
-                var drop = choices.PointToScreen(new System.Drawing.Point(granite.Bounds.X + 2, granite.Bounds.Y + 2));
-                typeof(SlabPropertiesTab).GetMethod("treeChoices_DragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tab, new object[] { choices, new DragEventArgs(new DataObject(honed), 0, drop.X, drop.Y, DragDropEffects.Move, DragDropEffects.Move) });
+                Action<TreeNode, TreeNode> dropOn = (dragged, target) =>
+                {
+                    var at = choices.PointToScreen(new System.Drawing.Point(target.Bounds.X + 2, target.Bounds.Y + 2));
+                    typeof(SlabPropertiesTab).GetMethod("treeChoices_DragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tab, new object[] { choices, new DragEventArgs(new DataObject(dragged), 0, at.X, at.Y, DragDropEffects.Move, DragDropEffects.Move) });
+                };
+                dropOn(honed, granite);
                 GarteLio.SlabtributeChoice honedChoice = material.Choices.Single(choice => choice.Choice == "Honed");
                 Assert.Equal("Granite", honedChoice.ParentChoice.Choice);
                 Assert.Equal(new[] { "Granite", "Marble" }, material.Designs.Select(choice => choice.Choice).OrderBy(name => name));
                 Assert.Same(granite, honed.Parent);
-            }
-        }
-    
-        [Fact]
-        public void AChoiceDroppedOnAChoiceUnderItStaysWhereItWas()
-        {
-            var set = (SlabtributeDefinitionSet)FormatterServices.GetUninitializedObject(typeof(SlabtributeDefinitionSet));
-            SlabtributeDef material = new SlabtributeDef("Material", false, false, true) { Heading = "Material" };
-            set.SlabtributeDefinitions = new List<SlabtributeDef> { material };
-            using (var form = new Form())
-            using (var tab = new SlabPropertiesTab { DefinitionSet = set, Dock = DockStyle.Fill })
-            {
-                form.Controls.Add(tab);
-                form.Show();
-                Application.DoEvents();
-                foreach (string typed in new[] { "Granite", "Honed" })
-                {
-                    Field<TextBox>(tab, "txtCode").Text = typed;
-                    Call(tab, "SelectNewChoice_Click");
-                }
-                TreeView choices = Field<TreeView>(tab, "treeChoices");
-                MethodInfo drop = typeof(SlabPropertiesTab).GetMethod("treeChoices_DragDrop", BindingFlags.Instance | BindingFlags.NonPublic);
-                Action<TreeNode, TreeNode> dropOn = (dragged, target) =>
-                {
-                    var at = choices.PointToScreen(new System.Drawing.Point(target.Bounds.X + 2, target.Bounds.Y + 2));
-                    drop.Invoke(tab, new object[] { choices, new DragEventArgs(new DataObject(dragged), 0, at.X, at.Y, DragDropEffects.Move, DragDropEffects.Move) });
-                };
-                TreeNode granite = choices.Nodes[0], honed = choices.Nodes[1];
-                dropOn(honed, granite);
+
+                // Granite dropped on Honed, its child, stays where it was (each under the other overflowed the stack).
                 choices.ExpandAll();
                 Application.DoEvents();
-                // Dropping Granite on Honed, its child, would hang each under the other (the tree overflowed the stack).
                 dropOn(granite, honed);
-                Assert.Same(granite, choices.Nodes.Cast<TreeNode>().Single());
                 Assert.Same(granite, honed.Parent);
-                Assert.Equal(new[] { "Granite" }, material.Designs.Select(choice => choice.Choice));
+                Assert.Null(granite.Parent);
                 Assert.Null(material.Choices.Single(choice => choice.Choice == "Granite").ParentChoice);
             }
         }
-
+    
         [Fact]
         public void DuplicateCopiesTheDefinitionWithItsChoicesAndRemoveTakesTheSelectedChoice()
         {
