@@ -186,6 +186,21 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void TheLayoutWindowReadsPhotostationsAndCalibrationsByTheirStoredKeys()
+        {
+            InventoryReceiverTests.ModelWithoutServer();
+            using (var db = new GarteLio.GallevanDatabase.GallevanDBDataContext("Data Source=127.0.0.1;Initial Catalog=GallevanMDF;User ID=sa;Password=none"))
+            {
+                var machine = db.MachineConfigs.Attach(new GarteLio.GallevanDatabase.MachineConfig());
+                var station = db.Photostations.Attach(new GarteLio.GallevanDatabase.Photostation { PhotostationID = System.Guid.NewGuid() });
+                string Where(System.Linq.IQueryable load) { string sql = ((System.Data.Entity.Core.Objects.ObjectQuery)load).ToTraceString(); return sql.Substring(sql.IndexOf("WHERE")); }
+                Assert.Equal("WHERE [Extent1].[MachineConfigUID] = @EntityKeyValue1", Where(db.Entry(machine).Collection(m => m.Photostations).Query()));
+                Assert.Equal("WHERE [Extent1].[PhotostationUID] = @EntityKeyValue1", Where(db.Entry(station).Collection(p => p.Calibrations).Query()));
+                Assert.DoesNotContain("_", db.Calibrations.ToString());
+            }
+        }
+
+        [Fact]
         public void TheCalibrationPanelShowsRatedValuesOfAWholeGridAndOnlyTheLineCountsOfABrokenOne()
         {
             var data = new GarteLio.CalibrationData2(null, GarteLio.CalibrationData2.Stages.Stage0) { RedLuminance = 180, RedRating = GarteLio.CalibrationData2.CalibrationComponentRating.Red, VerticalGridLineMinimum = 11.7, HorizontalGridLines = 12 };

@@ -71,8 +71,7 @@ namespace Desktop.Tests
         static bool NoConfiguration(ref Type __result) => (__result = null) != null;
         static bool Sql2008(ref string __result) => (__result = "2008") == null;
 
-        [Fact]
-        public void TheOrdersTheReceiverReadsBringTheirLinesProductsAndSlabsByTheirStoredKeys()
+        internal static void ModelWithoutServer()
         {
             var harmony = new HarmonyLib.Harmony("Desktop.Tests.EntityModel");
             Assembly ef = typeof(DbContext).Assembly;
@@ -81,6 +80,12 @@ namespace Desktop.Tests
             harmony.Patch(ef.GetType("System.Data.Entity.Utilities.AssemblyExtensions").GetMethod("GetAccessibleTypes"), new HarmonyLib.HarmonyMethod(typeof(InventoryReceiverTests).GetMethod(nameof(LoadableTypes), BindingFlags.Static | BindingFlags.NonPublic)));
             harmony.Patch(typeof(System.Data.Entity.Infrastructure.DefaultManifestTokenResolver).GetMethod("ResolveManifestToken"), new HarmonyLib.HarmonyMethod(typeof(InventoryReceiverTests).GetMethod(nameof(Sql2008), BindingFlags.Static | BindingFlags.NonPublic)));
             Database.SetInitializer<GallevanDBDataContext>(null);
+        }
+
+        [Fact]
+        public void TheOrdersTheReceiverReadsBringTheirLinesProductsAndSlabsByTheirStoredKeys()
+        {
+            ModelWithoutServer();
 
             using (var db = new GallevanDBDataContext("Data Source=127.0.0.1;Initial Catalog=GallevanMDF;User ID=sa;Password=none"))
             {

@@ -49,8 +49,10 @@ namespace GarteLio.GallevanDatabase
         [NotMapped]
         public PointF LocalOrigin { get; set; }
 
+        [ForeignKey("PhotostationUID")]
         public virtual Photostation? Photostation { get; set; }
 
+        [ForeignKey("CalibrationID")]
         public virtual CalibrationData CalibrationData { get; set; }
 
         /// <summary>

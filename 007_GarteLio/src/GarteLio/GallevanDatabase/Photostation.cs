@@ -191,6 +191,7 @@ namespace GarteLio.GallevanDatabase
         /// <summary>
         /// Gets or sets the associated machine configuration object.
         /// </summary>
+        [ForeignKey("MachineConfigUID")]
         public virtual MachineConfig MachineConfig { get; set; }
     }
 }
