@@ -201,6 +201,22 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void AnAddedPhotostationOrCalibrationIsListedOnce()
+        {
+            InventoryReceiverTests.ModelWithoutServer();
+            var machine = new GarteLio.GallevanDatabase.MachineConfig { Photostations = new System.Collections.ObjectModel.ObservableCollection<GarteLio.GallevanDatabase.Photostation>() };
+            machine.Photostations.Add(new GarteLio.GallevanDatabase.Photostation { PhotostationID = System.Guid.NewGuid(), MachineConfigUID = machine.MachineConfigID, Calibrations = new System.Collections.ObjectModel.ObservableCollection<GarteLio.GallevanDatabase.Calibration>() });
+            using (var db = new GarteLio.GallevanDatabase.GallevanDBDataContext("Data Source=127.0.0.1;Initial Catalog=GallevanMDF;User ID=sa;Password=none"))
+            using (var layout = new LayoutPhotostationViewModel(db, db.MachineConfigs.Attach(machine)))
+            {
+                layout.AddPhotostation();
+                layout.AddCalibration();
+                Assert.Equal(2, layout.Photostations.Count);
+                Assert.Single(layout.OrderedCalibrations);
+            }
+        }
+
+        [Fact]
         public void TheCalibrationPanelShowsRatedValuesOfAWholeGridAndOnlyTheLineCountsOfABrokenOne()
         {
             var data = new GarteLio.CalibrationData2(null, GarteLio.CalibrationData2.Stages.Stage0) { RedLuminance = 180, RedRating = GarteLio.CalibrationData2.CalibrationComponentRating.Red, VerticalGridLineMinimum = 11.7, HorizontalGridLines = 12 };

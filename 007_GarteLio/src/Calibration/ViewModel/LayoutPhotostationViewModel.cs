@@ -133,7 +133,6 @@ namespace Calibration.ViewModel
 			};
 
 			database.Photostations.Add(wholeNew);
-			Photostations.Add(wholeNew);
 		}
 
 		/// <summary>
@@ -152,7 +151,6 @@ namespace Calibration.ViewModel
 			};
 
 			database.Calibrations.Add(wholeNew);
-			SelectedPhotostation.Calibrations.Add(wholeNew);
 			RaisePropertyChanged(nameof(OrderedCalibrations));
 		}
 
