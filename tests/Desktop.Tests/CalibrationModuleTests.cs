@@ -217,6 +217,16 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void ACalibrationSelectedOnThePageTellsTheActivateItem()
+        {
+            var page = new GarteLio.ViewModels.CalibrationViewModel(new System.Collections.Generic.List<GarteLio.GallevanDatabase.Calibration> { new GarteLio.GallevanDatabase.Calibration() }, null);
+            var changed = new System.Collections.Generic.List<string>();
+            page.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+            page.SelectedCalibration = page.Calibrations[0];
+            Assert.Contains("Calibration", changed);
+        }
+
+        [Fact]
         public void TheCalibrationPanelShowsRatedValuesOfAWholeGridAndOnlyTheLineCountsOfABrokenOne()
         {
             var data = new GarteLio.CalibrationData2(null, GarteLio.CalibrationData2.Stages.Stage0) { RedLuminance = 180, RedRating = GarteLio.CalibrationData2.CalibrationComponentRating.Red, VerticalGridLineMinimum = 11.7, HorizontalGridLines = 12 };

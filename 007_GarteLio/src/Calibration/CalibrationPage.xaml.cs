@@ -322,7 +322,7 @@ namespace Calibration
             productMenu.Items.Add(new MenuItem { Header = "Calibrate Dot Grid", Command = new Prism.Commands.DelegateCommand(BOKRun_Click) });
             productMenu.Items.Add(new MenuItem { Header = "Auto Calibrate...", Command = new Prism.Commands.DelegateCommand(AutoCalibrate) });
             productMenu.Items.Add(new MenuItem { Header = "Shift Origin", Command = new Prism.Commands.DelegateCommand(() => ShowPhotostationLayout(selectedMachine)), IsEnabled = null != database });
-            productMenu.Items.Add(new MenuItem { Header = "Activate Calibration", Command = viewModel.ActivateSelectedCommand });
+            productMenu.Items.Add(new MenuItem { Header = "Activate Calibration", Command = viewModel.ActivateSelectedCommand, IsEnabled = false });
             cSFMenu = new ElementHost { Child = productMenu, Height = 24 };
             init = true;
             UpdateMessage();

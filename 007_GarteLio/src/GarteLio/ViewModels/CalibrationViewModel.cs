@@ -159,6 +159,7 @@ namespace GarteLio.ViewModels
                 ClearItems();
                 // The measurement properties read from Calibration, so they are re-raised after it
                 // changes.
+                RaisePropertyChanged("Calibration");
                 RaiseMeasurementsChanged();
             }
         }
