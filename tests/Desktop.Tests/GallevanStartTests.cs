@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -83,6 +85,23 @@ namespace Desktop.Tests
 
                 mainForm.OpenProduct(new SlabMakerCreator(MainForm.SaveSlabsToLayout));
                 Assert.Null(module.ProductMenu.Parent);
+            }
+        }
+
+        [Fact]
+        public void AFileNamedFromTheFolderTheProgramStartedInKeepsItsPlace()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "GallevanStartFolder")).FullName;
+            File.WriteAllText(Path.Combine(folder, "start.nest"), string.Empty);
+            string before = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = folder;
+            try
+            {
+                Assert.Equal(new[] { Path.Combine(folder, "start.nest"), "/nosplash" }, Program.InitializeEnvironment(new[] { "start.nest", "/nosplash" }));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = before;
             }
         }
 

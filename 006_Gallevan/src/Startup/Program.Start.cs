@@ -45,11 +45,15 @@ namespace Startup
         /// <summary>
         /// Routes exceptions of the user interface thread to OnThreadException and makes the
         /// program's folder the working folder, so relative paths resolve beside Gallevan.exe.
+        /// Files named on the command line are returned with their full paths from the folder
+        /// the program started in.
         /// </summary>
-        private static void InitializeEnvironment()
+        internal static string[] InitializeEnvironment(string[] args)
         {
             Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+            string[] fullArgs = args.Select(arg => File.Exists(arg) ? Path.GetFullPath(arg) : arg).ToArray();
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            return fullArgs;
         }
 
         /// <summary>

@@ -25,7 +25,7 @@ namespace Startup
             // connection or licensing setup still reaches them.
             AppDomain.CurrentDomain.UnhandledException += OnUnhandledException;
             Application.ThreadException += OnThreadException;
-            InitializeEnvironment();
+            args = InitializeEnvironment(args);
             Application.EnableVisualStyles();
 
             // A 4-byte pointer means the process runs as 32-bit, so the icon follows the bitness
