@@ -37,7 +37,9 @@ namespace SSAdmin
 			this.gridPermissions.CellValueChanged += new DataGridViewCellEventHandler(this.gridPermissions_CellValueChanged);
 			this.slabPropertiesTab.Database = this.database;
 			NWDatabase.Database = this.database;
-			this.actionTab.SetDatabase(this.database);
+			// The triggered procedures have their own context, so Apply and the slab properties' Save
+			// each submit only their own edits.
+			this.actionTab.SetDatabase(connection == null ? null : new ServiceContracts.GallevanDBDataContext(connection.ConnectionString));
 			this.ShowActions();
 			if (this.database != null)
 			{

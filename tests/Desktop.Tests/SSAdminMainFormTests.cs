@@ -1,7 +1,12 @@
+using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using GarteLio;
 using SSAdmin;
+using SSAdmin.ViewModel;
 using Xunit;
 
 namespace Desktop.Tests
@@ -36,6 +41,38 @@ namespace Desktop.Tests
                 Assert.Equal(new object[] { "Grant", "Deny", "(Default)" }, create.Items.Cast<object>().ToArray());
             }
         }
+
+        [Fact]
+        public void ApplyingTriggeredProceduresLeavesTheUnsavedSlabPropertiesUnsent()
+        {
+            Guid colour = Guid.NewGuid();
+            var made = new MadeConnection(new GarteLio.GallevanDatabase.SlabtributeDefinition { DefinitionID = colour, Name = "Colour", Type = "Choice", Custom = true, NumericUnits = "varchar", NumericType = "string" },
+                new GarteLio.GallevanDatabase.SlabtributeChoice { SlabtributeChoiceID = Guid.NewGuid(), SlabtributeDefinitionUID = colour, Choice = "Red" });
+            Func<System.Data.Common.DbCommand, DataTable> rows = made.Answer;
+            made.Answer = command => command.CommandText.Contains("INFORMATION_SCHEMA") || command.CommandText.Contains("GetRoles") ? new DataTable { Columns = { "TABLE_NAME" }, Rows = { { "JobItems" } } } : rows(command);
+            var connection = new ServiceContracts.GallevanDBDataContext.ConnectionParameters { Server = "made", Catalog = "admin", Username = "sa", Password = "none" };
+            made.Serve(connection.ConnectionString);
+            PublicSettings.SetSingleConnection(connection);
+            using (SSAdminMainForm form = new SSAdminMainForm())
+            {
+                // The form has its contexts; the other tests start with no connection.
+                PublicSettings.CurrentConnection = null;
+                form.Show();
+                Application.DoEvents();
+                SlabPropertiesTab tab = Field<SlabPropertiesTab>(form, "slabPropertiesTab");
+                TreeView definitions = Field<TreeView>(tab, "treeDefinitions");
+                definitions.SelectedNode = definitions.Nodes[0];
+                Field<TextBox>(tab, "txtCode").Text = "Green";
+                typeof(SlabPropertiesTab).GetMethod("SelectNewChoice_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tab, new object[] { tab, EventArgs.Empty });
+                Assert.True(Field<Button>(tab, "butSave").Enabled);
+
+                // Apply with no triggered procedure edited sends nothing: the pending choice stays with its tab.
+                Field<ActionTabViewModel>(form, "actionTab").ApplyChanges();
+                Assert.Empty(made.Sent);
+            }
+        }
+
+        static T Field<T>(object target, string name) => (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 
         private static IEnumerable<Control> Descendants(Control control)
         {
