@@ -201,7 +201,7 @@ namespace Desktop.Tests
         }
 
         [Fact]
-        public void AnAddedPhotostationOrCalibrationIsListedOnce()
+        public void AnAddedPhotostationOrCalibrationIsListedOnceUnderItsLabel()
         {
             InventoryReceiverTests.ModelWithoutServer();
             var machine = new GarteLio.GallevanDatabase.MachineConfig { Photostations = new System.Collections.ObjectModel.ObservableCollection<GarteLio.GallevanDatabase.Photostation>() };
@@ -212,7 +212,7 @@ namespace Desktop.Tests
                 layout.AddPhotostation();
                 layout.AddCalibration();
                 Assert.Equal(2, layout.Photostations.Count);
-                Assert.Single(layout.OrderedCalibrations);
+                Assert.EndsWith("0 images", Assert.Single(layout.OrderedCalibrations).ToString());
             }
         }
 

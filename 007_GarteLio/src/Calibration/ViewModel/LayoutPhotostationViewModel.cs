@@ -136,15 +136,17 @@ namespace Calibration.ViewModel
 		}
 
 		/// <summary>
-		/// A new calibration of the selected photostation, dated now.
+		/// A new calibration of the selected photostation, dated now, with no pictures yet.
 		/// </summary>
 		public void AddCalibration()
 		{
 			if(SelectedPhotostation == null)
 				return;
+			Guid id = Guid.NewGuid();
 			GarteLio.GallevanDatabase.Calibration wholeNew = new GarteLio.GallevanDatabase.Calibration
 			{
-				CalibrationID = Guid.NewGuid(),
+				CalibrationID = id,
+				CalibrationData = new GarteLio.GallevanDatabase.CalibrationData { CalibrationID = id },
 				Photostation = SelectedPhotostation,
 				PhotostationUID = SelectedPhotostation.PhotostationID,
 				Timestamp = DateTime.Now
