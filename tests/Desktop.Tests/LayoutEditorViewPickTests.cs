@@ -170,6 +170,23 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void APressOnTheLabelOfAPartsNoteOffThePartPicksTheNoteToChange()
+        {
+            NestSlab slab = new NestSlab();
+            Rectangle(new SlabNestContour(), slab, 0, 0, 3000, 1800);
+            NestContour part = Rectangle(new NestContour(), slab, 100, 100, 1100, 700);
+            GartelioNote note = new GartelioNote { Text = "Polish edge", TextAnchor = new BasicPoint(600, 1000), LeaderAnchor = new BasicPoint(600, 700) };
+            part.AddNote(note);
+            HandDrivenView view = ViewOf(slab);
+
+            Assert.True(form.KeyCommand(Keys.N));
+            PointF onLabel = System.Drawing.Point.Round(view.GetScreenCoordinate(new BasicPoint(600, 1000)));
+            view.Down(onLabel);
+            view.Up(onLabel);
+            Assert.Same(note, ((EditNotesPickHandler)form.CurrentHandler).Note);
+        }
+
+        [Fact]
         public void WithNoToolADragOnASlabMovesItWithItsParts()
         {
             NestSlab slab = new NestSlab();

@@ -183,14 +183,27 @@ namespace TelneVex
                 activeNote.Editing = editing;
         }
         /// <summary>
-        /// The note the pick is on: the picked note itself, else the note of the picked contour
-        /// nearest the pick.
+        /// The note the pick is on: the picked note itself, else of the notes of the contours on the
+        /// picked contour's slab (a label stands off its part), the one nearest the pick.
         /// </summary>
         private GartelioNote FindNote(PickList pickList, Pick pick)
         {
             if (pick.unknownObject is GartelioNote note)
                 return note;
-            return (PickedContour(pick) as NestContour)?.PickNote(pick.pickVector, out double distance);
+            if (!(PickedContour(pick) is NestContour picked))
+                return null;
+            GartelioNote nearest = null;
+            double nearestDistance = double.MaxValue;
+            foreach (NestContour contour in picked.Owner?.ContourList ?? new System.Collections.Generic.List<NestContour> { picked })
+            {
+                GartelioNote near = contour.PickNote(pick.pickVector, out double distance);
+                if (near != null && distance < nearestDistance)
+                {
+                    nearest = near;
+                    nearestDistance = distance;
+                }
+            }
+            return nearest;
         }
         static EditNotesPickHandler() {
             // Three steps in order: anchor the note, anchor its label, then type the text.
