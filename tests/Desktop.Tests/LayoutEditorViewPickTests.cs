@@ -153,6 +153,33 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void AToolThatTurnsOrMovesPartsLeavesASlabsOutlineAndTurnsAPart()
+        {
+            NestSlab slab = new NestSlab();
+            NestContour outline = Rectangle(new SlabNestContour(), slab, 0, 0, 3000, 1800);
+            NestContour part = Rectangle(new NestContour(), slab, 100, 100, 1100, 700);
+            HandDrivenView view = ViewOf(slab);
+            var tools = ((ToolStripMenuItem)form.ProductMenu.Items[1]).DropDownItems.OfType<PMToolStripMenuItem>();
+
+            // a press on the slab's background, nearest its right edge
+            PointF onSlab = view.GetScreenCoordinate(new BasicPoint(2800, 900));
+            foreach (ToolStripItem tool in tools.Where(item => item.PickHandler is RotateCounterHandlers.RotateCounterPickHandler || item.PickHandler is HorizontalTool.HorizontalPickHandler))
+            {
+                tool.PerformClick();
+                view.Down(onSlab);
+                view.Up(onSlab);
+                Assert.Equal(3000, outline.WorkingBounds.MaxX, 6);
+                Assert.Equal(1800, outline.WorkingBounds.MaxY, 6);
+            }
+            tools.First(item => item.PickHandler is RotateConterClockWisePickHandler).PerformClick();
+            PointF onPart = view.GetScreenCoordinate(new BasicPoint(600, 400));
+            view.Down(onPart);
+            view.Up(onPart);
+            Assert.Equal(600, part.WorkingBounds.MaxX - part.WorkingBounds.MinX, 6);
+            Assert.Equal(3000, outline.WorkingBounds.MaxX, 6);
+        }
+
+        [Fact]
         public void APressOnAPlacedReservedAreaSelectsItWithTheSelectTool()
         {
             NestSlab slab = new NestSlab();

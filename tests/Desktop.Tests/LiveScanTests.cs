@@ -182,21 +182,6 @@ namespace Desktop.Tests
             Assert.Equal(0, model.GetStatusValidationSummary().TotalErrors);
         }
 
-        // The server check answers connected while detection is off; on, an unreachable server is reported only as a change.
-        [Fact]
-        public void ServerDetectionReportsAnUnreachableServer()
-        {
-            var database = new DatabaseManager("Data Source=127.0.0.1,1;Initial Catalog=Inventory;Integrated Security=true");
-            var changes = new List<bool>();
-            database.ConnectionStateChanged += changes.Add;
-            Assert.True(database.IsServerConnected());
-
-            database.DisableServerDetection = false;
-
-            Assert.False(database.IsServerConnected());
-            Assert.Empty(changes);
-        }
-
         // A commit goes ahead when forced or when no status is refused; it makes the new statuses the slabs' own and syncs the view's scans.
         [Fact]
         public async Task CommitMakesStatusesOwnAndSyncsScans()

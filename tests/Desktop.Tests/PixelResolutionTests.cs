@@ -1,3 +1,6 @@
+using System.IO;
+using System.Xml.Serialization;
+using GarviZo;
 using GarviZo.Unit;
 using ValtaVel;
 using Xunit;
@@ -17,6 +20,23 @@ namespace Desktop.Tests
             PixelsPerMillimeter pixelsPerMm = new PixelsPerMillimeter(10.0, new Millimeter(5.0));
             Assert.Equal(20.0, pixelsPerMm.GetPixels(new Millimeter(10.0)), 6);
             Assert.Equal(5.0, pixelsPerMm.GetMM(10.0).value, 6);
+
+            // A square metre is a million square millimetres: 8 million pixels of 0.5 by 0.25 mm.
+            Assert.Equal(8e6, new MillimetersPerPixel(0.5, 0.25).GetPixels(new UnitArea<Meter>(1)), 3);
+
+            // Through XML each keeps its size, a pixel's width and height their own.
+            MillimetersPerPixel read = ThroughXml(new MillimetersPerPixel(0.5, 0.25));
+            Assert.Equal(0.5, read.MillimetersPerPixelX, 9);
+            Assert.Equal(0.25, read.MillimetersPerPixelY, 9);
+            Assert.Equal(20.0, ThroughXml(pixelsPerMm).GetPixels(new Millimeter(10.0)), 6);
+        }
+
+        static T ThroughXml<T>(T value)
+        {
+            XmlSerializer serializer = new XmlSerializer(typeof(T));
+            StringWriter text = new StringWriter();
+            serializer.Serialize(text, value);
+            return (T)serializer.Deserialize(new StringReader(text.ToString()));
         }
     }
 }

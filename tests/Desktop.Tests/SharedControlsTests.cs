@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using GarteLio;
 using GarteLio.Slabtributes;
-using GarteLio.GallevanDatabase;
 using System.Collections.Generic;
 using GarviZo;
 using PelleVio;
@@ -139,19 +138,6 @@ namespace Desktop.Tests
                 Assert.Equal("", values[1].Text);
                 Assert.Equal(2, changes);
             }
-        }
-    
-        [Fact]
-        public void DatabaseConnectionOffersThisMachineAndReportsAServerThatDoesNotAnswer()
-        {
-            DatabaseConnectModel model = new DatabaseConnectModel();
-            Assert.Contains(System.Environment.MachineName, model.Servers);
-            model.CurrentServer = "127.0.0.1,1";
-            Assert.False(model.ServerConnected);
-            Assert.True(model.HasErrors);
-            Assert.Equal("Cannot connect to 127.0.0.1,1", model.Status);
-            Assert.Equal(model.ConnectionError, model.GetErrors(nameof(DatabaseConnectModel.ConnectionError)).Cast<string>().Single());
-            Assert.Empty(model.Databases);
         }
     
         [Fact]

@@ -311,20 +311,23 @@ namespace TelneVex
     /// over them, the geometry the tool makes pickable (the select tool's reserved areas) that
     /// holds the point, as the picked object. The picks' owner becomes the contour list of the
     /// picked part's slab, which a tool that removes what was picked removes it from; a slab's own
-    /// outline is in no such list. Away from every contour the pick holds only the point.
+    /// outline is in no such list. A tool on parts (its pick a contour or a line: it turns, moves
+    /// or marks a part) never takes a slab's outline, which moves with its parts by a drag with no
+    /// tool. Away from every contour the pick holds only the point.
     /// </summary>
     private Pick PickAt(D3DView view, BasicPoint point, AbstractPickHandler handler)
     {
       BasicPickVector ray = new BasicPickVector(point, point + view.GetPickLine().Direction);
       double limit = Math.Max(PublicSettings.CurrentPickTolerance * handler.PickToleranceMultiplier, view.GetPixelSize());
       Pick pick = new Pick(ray) { worldPosition = point };
+      bool partsOnly = !this.toollessHandlers.Contains(handler) && handler.Constraints?.FirstOrDefault()?.Any(type => type == typeof(Contour) || type == typeof(BasicLine)) == true;
       foreach (NestSlab slab in this.layout.slabs)
       {
         foreach (NestContour contour in slab.ContourList)
         {
           IBasicGeometry entity = contour.PickEntity(ray, false, out double distance);
           bool inside = contour.Contains(point);
-          if (entity == null || (!inside && distance > limit))
+          if (entity == null || (partsOnly && contour.IsOuterContour) || (!inside && distance > limit))
             continue;
           limit = Math.Min(limit, distance);
           BasicPoint at = point;
