@@ -60,11 +60,14 @@ namespace Desktop.Tests
             Near(0.5, arc.GetParameter(new BasicPoint(2, 2), true));
             Near(new BasicPoint(0, 1), new BasicPoint(arc.StartVector));
 
-            // Offsetting to the right grows a counterclockwise arc and shrinks a clockwise one, as for a line.
+            // Offsetting to the right grows a counterclockwise arc or circle and shrinks a clockwise one, as for a line.
             var z = BasicVector.UnitZ;
             Near(1.5, ((IBasicArc)arc.GetOffset(0.5, ref z)).Radius);
             IBasicGeometry cw = new BasicArc(BasicPoint.ORIGIN, new BasicPoint(1, 0), new BasicPoint(0, -1), ArcDirection.Clockwise);
             Near(0.5, ((IBasicArc)cw.GetOffset(0.5, ref z)).Radius);
+            var circle = new BasicCircle(new BasicPoint(2, 2), 5);
+            Near(6, ((BasicCircle)circle.GetOffset(1, ref z)).Radius);
+            Near(4, ((BasicCircle)circle.BuildReversed().GetOffset(1, ref z)).Radius);
 
             Near(new BasicPoint(-1, 0), arc.BuildWithLength(Math.PI, PtToMove.EndPt).EndPoint);
             var halves = arc.Break(Ts(0.5));
