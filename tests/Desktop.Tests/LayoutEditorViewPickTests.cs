@@ -234,6 +234,37 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void OrientLeftAtItsSecondStepByFileNewLaysThePartOfTheNewLayoutAlongX()
+        {
+            NestSlab slab = new NestSlab();
+            Rectangle(new SlabNestContour(), slab, 0, 0, 3000, 1800);
+            NestContour before = TestShapes.Part(100, 100, 1100, 700);
+            before.Owner = slab;
+            slab.ContourList.Add(before);
+            HandDrivenView view = ViewOf(slab);
+
+            // orient lays the part of the picked left edge along x and waits for a second edge
+            PickToolRegistry.ActivateHandler(form.PickHandlers().OfType<OrientEdgeHandlers.OrientEdgePickHandler>().Single());
+            PointF left = view.GetScreenCoordinate(new BasicPoint(100, 400));
+            view.Down(left);
+            view.Up(left);
+            Assert.Equal(600, before.WorkingBounds.MaxX - before.WorkingBounds.MinX, 6);
+
+            ((ToolStripMenuItem)form.ProductMenu.Items[0]).DropDownItems[0].PerformClick();
+            NestSlab next = new NestSlab();
+            Rectangle(new SlabNestContour(), next, 0, 0, 3000, 1800);
+            NestContour after = TestShapes.Part(100, 100, 1100, 700);
+            after.Owner = next;
+            next.ContourList.Add(after);
+            form.Nest().slabs.Add(next);
+            // the new layout's left edge is the first step again: its part turns, the old one stays
+            view.Down(left);
+            view.Up(left);
+            Assert.Equal(600, after.WorkingBounds.MaxX - after.WorkingBounds.MinX, 6);
+            Assert.Equal(600, before.WorkingBounds.MaxX - before.WorkingBounds.MinX, 6);
+        }
+
+        [Fact]
         public void FileNewDropsThePlacedReservedAreasTheToolsPicksAndTheNoteShown()
         {
             NestSlab slab = new NestSlab();

@@ -138,6 +138,16 @@ namespace OrientEdgeHandlers
 		}
 
 		/// <summary>
+		/// Entering the tool (again for a new or opened layout) starts at the first step.
+		/// </summary>
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public override void EnterToolMode(bool softEnter = false)
+		{
+			stepIndex = 0;
+			base.EnterToolMode(softEnter);
+		}
+
+		/// <summary>
 		/// Leaving the tool starts the next use at the first step.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
