@@ -35,9 +35,7 @@ namespace PririRen
 
         public IBasicGeometry GetOffset(double dist, ref BasicVector zView)
         {
-            double newRadius = Normal.Dot(zView) >= 0 ? Radius + dist : Radius - dist;
-            if (newRadius <= 0) throw new ArithmeticException("Offset circle has no radius");
-            return new BasicCircle(Center.Clone(), newRadius, Normal.Clone());
+            return new BasicCircle(Center.Clone(), ((BasicArc)ToArc().GetOffset(dist, ref zView)).Radius, Normal.Clone());
         }
 
         public void AddToBounds(BoundingBox b) { ToArc().AddToBounds(b); }
