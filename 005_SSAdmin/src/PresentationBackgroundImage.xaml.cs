@@ -35,6 +35,7 @@ public partial class PresentationBackgroundImage : Window
 
         // Any property change on the directory redraws the preview.
         this.directory.PropertyChanged += DirectoryOnPropertyChanged;
+        Closed += (s, e) => this.directory.PropertyChanged -= DirectoryOnPropertyChanged;
     }
 
     private void DirectoryOnPropertyChanged(object? sender, PropertyChangedEventArgs e)
@@ -47,6 +48,7 @@ public partial class PresentationBackgroundImage : Window
         // ActualWidth and ActualHeight can be NaN before layout has run, so rendering waits for
         // the next size change.
         if (double.IsNaN(ActualHeight) || double.IsNaN(ActualWidth)) return;
+        if ((int)ActualHeight <= 0 || (int)ActualWidth <= 0 || (int)image.ActualHeight <= 0 || (int)image.ActualWidth <= 0) return;
 
         // Renders the slab presentation at the window's whole-pixel size; the casts truncate, so a
         // 799.6 wide window asks for 799 pixels.
@@ -68,8 +70,7 @@ public partial class PresentationBackgroundImage : Window
                     if (!double.IsNaN(image.ActualWidth) && image1 != null && (int)image.ActualWidth != image1.PixelWidth)
                         image1 = null;
 
-                    // Pixels are copied only when a new bitmap is made, so a directory change at
-                    // an unchanged size leaves the old picture showing.
+                    // A new bitmap is made only when needed; pixels are copied on every call.
                     if (null == image1)
                     {
                         image1 = new WriteableBitmap(
@@ -80,20 +81,20 @@ public partial class PresentationBackgroundImage : Window
                                    null); // palette (not needed)
 
                         image.Source = image1;
-
-                        // The buffer size handed over is PixelHeight times BackBufferStride; for
-                        // Bgra32 the stride is at least four bytes per pixel, so a 400 wide bitmap
-                        // has a stride of at least 1600.
-                        bmp.CopyPixels(new Int32Rect(0, 0, (int)image.ActualWidth, (int)image.ActualHeight), image1.BackBuffer, image1.PixelHeight * image1.BackBufferStride, image1.BackBufferStride);
-
-                        image1.Lock();
-
-                        // The dirty rectangle covers the whole bitmap so WPF redraws all of it
-                        // from the back buffer.
-                        image1.AddDirtyRect(new Int32Rect(0, 0, (int)image.ActualWidth, (int)image.ActualHeight));
-
-                        image1.Unlock();
                     }
+
+                    image1.Lock();
+
+                    // The buffer size handed over is PixelHeight times BackBufferStride; for
+                    // Bgra32 the stride is at least four bytes per pixel, so a 400 wide bitmap
+                    // has a stride of at least 1600.
+                    bmp.CopyPixels(new Int32Rect(0, 0, image1.PixelWidth, image1.PixelHeight), image1.BackBuffer, image1.PixelHeight * image1.BackBufferStride, image1.BackBufferStride);
+
+                    // The dirty rectangle covers the whole bitmap so WPF redraws all of it
+                    // from the back buffer.
+                    image1.AddDirtyRect(new Int32Rect(0, 0, image1.PixelWidth, image1.PixelHeight));
+
+                    image1.Unlock();
                 }
                 else
                 {
