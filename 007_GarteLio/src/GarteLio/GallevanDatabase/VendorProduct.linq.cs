@@ -226,7 +226,7 @@ namespace GarteLio.GallevanDatabase
             // This falls back to the newest vendor-independent attribute data for the same Type
             // and Name when no stored slabtribute matched.
             if (name == "Slabtributes")
-                return (slabtribute?.Data ?? Database.VendorSlabtributes.Where(d => d.BaseType == null && d.Type == Type && d.Name == Name && d.Versions.Any(v => v.Vendor == null)).SelectMany(d => d.Slabtributes).Where(s => s.Vendor == null).OrderByDescending(s => s.StorageDate ?? s.TimeStamp)?.SelectMany(s => s.Data.ToDictionary(kvp => kvp.Key, kvp => kvp.Value))?.ToDictionary(kvp => kvp.Key, kvp => kvp.Value)) is T slabtributeData ? slabtributeData : default(T);
+                return (slabtribute?.Data ?? Database.VendorSlabtributes.Where(d => d.BaseType == null && d.Type == Type && d.Name == Name && d.Versions.Any(v => v.Vendor == null)).SelectMany(d => d.Slabtributes).Where(s => s.Vendor == null).OrderByDescending(s => s.StorageDate ?? s.TimeStamp)?.SelectMany(s => s.Data)?.GroupBy(kvp => kvp.Key)?.ToDictionary(g => g.Key, g => g.First().Value)) is T slabtributeData ? slabtributeData : default(T);
 
             // When a slabtribute was found, its own Data dictionary is used and the merge below
             // writes into it directly.
@@ -328,7 +328,7 @@ namespace GarteLio.GallevanDatabase
             // Keys are the first space-separated token of the column name with brackets trimmed,
             // so "[Color] nvarchar" becomes "Color". Attrs columns, listed fields, non-lowercase
             // variants of the slabtribute columns and empty values are skipped.
-            datum = dream.Table.Columns.Cast<System.Data.DataColumn>().Where(f => f.ColumnName != "Attrs" && f.ColumnName != "Attrs_Ext" && !fields.Contains(f.ColumnName.Split(' ')[0].Trim(new[] { '[', ']' }).ToLower()) && !fields.Contains(f.ColumnName.Split(' ')[0].Trim(new[] { '[', ']' })) && !(f.ColumnName.Equals("slabtributes", StringComparison.OrdinalIgnoreCase) && f.ColumnName != "slabtributes") && !(f.ColumnName.Equals("slabtribute_json", StringComparison.OrdinalIgnoreCase) && f.ColumnName != "slabtribute_json") && !string.IsNullOrEmpty(dream[f.ColumnName.Split(' ')[0].Trim(new[] { '[', ']' })]?.ToString())).ToDictionary(f => f.ColumnName.Split(' ')[0].Trim(new[] { '[', ']' }), f => dream[f.ColumnName.Split(' ')[0].Trim(new[] { '[', ']' })]);
+            datum = dream.Table.Columns.Cast<System.Data.DataColumn>().Where(f => f.ColumnName != "Attrs" && f.ColumnName != "Attrs_Ext" && !fields.Contains(f.ColumnName.Split(' ')[0].Trim(new[] { '[', ']' }).ToLower()) && !fields.Contains(f.ColumnName.Split(' ')[0].Trim(new[] { '[', ']' })) && !(f.ColumnName.Equals("slabtributes", StringComparison.OrdinalIgnoreCase) && f.ColumnName != "slabtributes") && !(f.ColumnName.Equals("slabtribute_json", StringComparison.OrdinalIgnoreCase) && f.ColumnName != "slabtribute_json") && !string.IsNullOrEmpty(dream[f]?.ToString())).ToDictionary(f => f.ColumnName.Split(' ')[0].Trim(new[] { '[', ']' }), f => dream[f]);
         }
 
         protected bool RestoreSlabtributes()
@@ -362,7 +362,7 @@ namespace GarteLio.GallevanDatabase
             // type-based one.
             if (e.PropertyName == "Thumbnail" && LoadSlabtributeThumbnail() is Bitmap bitmap)
                 Database.SaveThumbnail(this, bitmap);
-            else Database.SaveThumbnail(this, LoadThumbnail(e.PropertyName.ToLower() == "slabtributes" ? Type : "invalid", true));
+            else Database.SaveThumbnail(this, LoadThumbnail(e.PropertyName == "Thumbnail" || e.PropertyName.ToLower() == "slabtributes" ? Type : "invalid", true));
         }
         #endregion
 
