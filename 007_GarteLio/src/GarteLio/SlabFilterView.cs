@@ -53,8 +53,7 @@ namespace GarteLio
             _SqlConnection = sqlConnection;
 
             var view = database.defs_SlabtributesFilters.FirstOrDefault(c => c.name == _Name);
-            // Without a matching filter row _schema stays null, and LoadViewEnabledFields then
-            // throws NullReferenceException.
+            // Without a matching filter row _schema stays null, and the view loads no fields.
             if (view != default)
             {
                 _schema = view.schema;
@@ -65,7 +64,14 @@ namespace GarteLio
 
             _selectedQueryParts = new List<SlabtributeQuery>();
 
-            LoadViewEnabledFields();
+            if (_schema != null)
+            {
+                LoadViewEnabledFields();
+            }
+            else
+            {
+                _enabledSlabtributes = new List<SlabtributeDef>();
+            }
         }
 
         public override string ToString()
