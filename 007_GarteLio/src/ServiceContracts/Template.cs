@@ -97,7 +97,7 @@ namespace ServiceContracts
 		{
 		}
 		
-		[Column(Storage="_SlabID", DbType="UniqueIdentifier NOT NULL")]
+		[Column(Storage="_SlabID", DbType="UniqueIdentifier NOT NULL", IsPrimaryKey=true)]
 		public Guid SlabID
 		{
 			// NoInlining keeps every accessor in this class a real method call, so the JIT never
