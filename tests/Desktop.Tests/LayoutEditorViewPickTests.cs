@@ -36,6 +36,15 @@ namespace Desktop.Tests
             return view;
         }
 
+        // a part from (100, 100) to (1100, 700), owned by the slab and in its list
+        static NestContour PartOn(NestSlab slab)
+        {
+            NestContour part = TestShapes.Part(100, 100, 1100, 700);
+            part.Owner = slab;
+            slab.ContourList.Add(part);
+            return part;
+        }
+
         [Fact]
         public void APressOnAPartDeletesItWithTheCounterToolAndADragOnTheSlabMovesIt()
         {
@@ -136,9 +145,7 @@ namespace Desktop.Tests
         {
             NestSlab slab = new NestSlab();
             NestContour outline = Rectangle(new SlabNestContour(), slab, 0, 0, 3000, 1800);
-            NestContour part = TestShapes.Part(100, 100, 1100, 700);
-            part.Owner = slab;
-            slab.ContourList.Add(part);
+            NestContour part = PartOn(slab);
             HandDrivenView view = ViewOf(slab);
 
             // orient lays the part of the picked edge along the x axis: the left edge turns it upright
@@ -238,9 +245,7 @@ namespace Desktop.Tests
         {
             NestSlab slab = new NestSlab();
             Rectangle(new SlabNestContour(), slab, 0, 0, 3000, 1800);
-            NestContour before = TestShapes.Part(100, 100, 1100, 700);
-            before.Owner = slab;
-            slab.ContourList.Add(before);
+            NestContour before = PartOn(slab);
             HandDrivenView view = ViewOf(slab);
 
             // orient lays the part of the picked left edge along x and waits for a second edge
@@ -253,9 +258,7 @@ namespace Desktop.Tests
             ((ToolStripMenuItem)form.ProductMenu.Items[0]).DropDownItems[0].PerformClick();
             NestSlab next = new NestSlab();
             Rectangle(new SlabNestContour(), next, 0, 0, 3000, 1800);
-            NestContour after = TestShapes.Part(100, 100, 1100, 700);
-            after.Owner = next;
-            next.ContourList.Add(after);
+            NestContour after = PartOn(next);
             form.Nest().slabs.Add(next);
             // the new layout's left edge is the first step again: its part turns, the old one stays
             view.Down(left);
