@@ -45,5 +45,14 @@ namespace Desktop.Tests
             Assert.True(slab.Contains(new BoundingBox(10, 10, 500, 500)));
             Assert.False(slab.Contains(new BoundingBox(2900, 10, 3100, 500)));
         }
+
+        [Fact]
+        public void AVendorProductReadsTheStateStoredOnIt()
+        {
+            var product = new VendorProduct();
+            // The setter's own store: its dispatcher call needs WPF.
+            typeof(CalvoTia.ExpandingStateChangeOriginator).GetMethod("CreateOrUpdateProperty", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(string), typeof(object) }, null).Invoke(product, new object[] { "SlabtributeState", VendorProduct.SlabtributeStates.NeedSave });
+            Assert.Equal(VendorProduct.SlabtributeStates.NeedSave, product.SlabtributeState);
+        }
     }
 }

@@ -253,6 +253,10 @@ namespace GarteLio.GallevanDatabase
                 }
             }
 
+            // Other names read their stored value.
+            if (name != "SlabtributesJSON")
+                return base.GetProperty<T>(name);
+
             // JSON is produced only when a Dispatcher is present; otherwise the raw dictionary is
             // returned.
             if (name == "SlabtributesJSON" && Dispatcher != null)
