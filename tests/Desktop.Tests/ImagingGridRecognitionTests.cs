@@ -56,5 +56,15 @@ namespace Desktop.Tests
             grid.ScanDotsOnLine(new BasicLine(new BasicPoint(0, 5), new BasicPoint(115, 5)), points, rects, addLineStartEnd: true);
             Assert.Equal(new[] { new PointF(0, 5), new PointF(115, 5) }, points);
         }
+
+        [Fact]
+        public void WarpWithoutATargetHandsBackTheImageItMakes()
+        {
+            var source = new EditableBitmap(10, 10);
+            source.Fill(Color.Red);
+            var identity = new FenreLor.Homography(new double[,] { { 1, 0, 0 }, { 0, 1, 0 }, { 0, 0, 1 } });
+            var warped = HomographyFilter.HomographyTransform(null, identity, source);
+            Assert.Equal(Color.Red.ToArgb(), warped.GetPixel(5, 5).ToArgb());
+        }
     }
 }

@@ -562,6 +562,8 @@ namespace Imaging
 		// Call HomographyTransform(homography, editableBitmapTarget, editableBitmapSource) to transform the source editableBitmapSource
 		//   into target editableBitmapTarget, using a resize origin so that all of the warped image is visible.
 		//   This allows source and target to be different sizes.
+		// Each returns the warped image: target itself, or, when target is null or not of the size the
+		//   warp needs, a new bitmap made in its place (the given target is then disposed).
 
 		// resizeOriginX : virtual origin for the resulting image when source is not null.  Specify in source pixels.
 		//              Set to -1 for "automatic"
@@ -580,8 +582,9 @@ namespace Imaging
 		/// <param name="resizeOriginX">The resize origin x.</param>
 		/// <param name="resizeOriginY">The resize origin y.</param>
 		/// <param name="scopes">The scopes.</param>
+		/// <returns>The warped image: target, or the bitmap made in its place.</returns>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static void HomographyTransform(this EditableBitmap target,
+		public static EditableBitmap HomographyTransform(this EditableBitmap target,
 											   Homography h,
 											   EditableBitmap source = null,
 										       UpdateStatus statusFunc = null,
@@ -638,7 +641,7 @@ namespace Imaging
 			bmh.Add(1, 2, -resizeOriginY);
 
 			if (bmh.Determinant <= 0.0)
-				return;
+				return target;
 
 
             // Currently only allocating target if the function call
@@ -740,6 +743,8 @@ namespace Imaging
                     }
 				}
 			}
+
+			return target;
 		}
 
         #endregion -------------- Public API --------------
