@@ -47,6 +47,14 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void GCodeRegisterGivenZeroWritesTheZero()
+        {
+            var x = new GCodeRegister("X", modal: false);
+            x.Value = 0;
+            Assert.Equal("X0", x.ToString());
+        }
+
+        [Fact]
         public void AutoLevelsStretchesEachChannelToTheFullRange()
         {
             var bmp = new Bitmap(2, 1);

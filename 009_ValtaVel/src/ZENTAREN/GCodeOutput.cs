@@ -67,9 +67,9 @@ namespace ZENTAREN {
 		public double Value {
 			get { return value; }
 			set {
-				// Assigning a value equal to the stored one does not change Output, so a never-set
-				// register given 0 stays Raw because the field already holds 0.
-				if (this.value != value) Output = OutputTypes.Metric;
+				// Assigning a value equal to the stored one does not change Output, except that a
+				// never-set (Raw) register given 0 becomes Metric like any other set value.
+				if (this.value != value || output == OutputTypes.Raw) Output = OutputTypes.Metric;
 				this.value = value;
 			}
 		}
