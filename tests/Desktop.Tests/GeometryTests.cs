@@ -216,5 +216,14 @@ namespace Desktop.Tests
             Assert.Equal(new[] { 50.0, 50.0, 60.0, 70.0 }, new[] { rectangle.MinX, rectangle.MinY, rectangle.MaxX, rectangle.MaxY });
             Assert.Equal(new[] { 0.0, 0.0, 23.0, 10.0 }, new[] { areas.BoundingBox.MinX, areas.BoundingBox.MinY, areas.BoundingBox.MaxX, areas.BoundingBox.MaxY });
         }
+
+        [Fact]
+        public void SpiralGridStartsAtItsStartingPoint()
+        {
+            var points = ValbeRen.SpiralGridFill.GridFiller(3, 10, 20).ToList();
+            Assert.Equal(new System.Drawing.Point(10, 20), points[0]);
+            Assert.Equal(new System.Drawing.Point(10, 19), points[1]);
+            Assert.Equal(9, points.Count);
+        }
     }
 }

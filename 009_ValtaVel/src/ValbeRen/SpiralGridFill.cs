@@ -10,7 +10,7 @@ namespace ValbeRen
     public class SpiralGridFill : IEnumerable<Point>
     {
         /// <summary>
-        /// Used as a grid size; the centre and the number of rings are derived from it.
+        /// Used as a grid size; the number of rings is derived from it.
         /// </summary>
         private int width;
         private int startX;
@@ -75,12 +75,12 @@ namespace ValbeRen
             int x; int y;
 
             //Spiral.
-            x = (windowSize - 1) / 2;
-            y = (windowSize - 1) / 2;
+            x = startX;
+            y = startY;
             yield return new Point(x, y);
             // Ring r adds 8r points over top, right, bottom and left sides of 2r each. For odd
-            // sizes the rings exactly cover the grid; for even sizes the last ring runs one cell
-            // outside it, e.g. size 4 centre (1, 1) reaches -1 and 3.
+            // sizes the rings exactly cover the grid around the start; for even sizes the last ring
+            // runs one cell outside it, e.g. size 4 from start (1, 1) reaches -1 and 3.
             for (int radius = 1; radius <= windowSize / 2; radius++)
             {
 
