@@ -24,7 +24,7 @@ namespace PelleVio
 		private string m_sProductDir;
 		private static Process m_hDocProcess = null;
 		private bool m_bPDFViewable = false;
-		private Dictionary<string, string> m_oIDToChmTargetMap = new Dictionary<string, string>();
+		private static Dictionary<string, string> m_oIDToChmTargetMap = new Dictionary<string, string>();
 
 
 		// a static dictionary of quick help display controls
@@ -114,8 +114,8 @@ namespace PelleVio
 				// "Editor.chm" looks up id "Editor".
 				if (target.EndsWith(".chm"))
 					target = target.Substring(0, target.Length - 4);
-				// The id lookup runs on a fresh instance whose map is empty, since nothing here
-				// calls AddProduct on it.
+				// The id lookup runs on a fresh instance, which shares the map that AddProduct fills
+				// on any instance.
 				hs.StartHelpFromID(target);
 			}
 		}
