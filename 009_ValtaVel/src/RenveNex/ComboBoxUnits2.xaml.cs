@@ -68,14 +68,16 @@ namespace RenveNex
         }
 
         /// <summary>
-        /// Every change to the Value dependency property raises ValueChanged for WinForms-style
-        /// listeners.
+        /// Every change to the Value dependency property (a binding's included) goes to
+        /// unitsSupport and raises ValueChanged for WinForms-style listeners.
         /// </summary>
         protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
         {
             base.OnPropertyChanged(e);
             if (e.Property == ValueProperty)
             {
+                if (unitsSupport != null && !ReferenceEquals(unitsSupport.Value, e.NewValue))
+                    unitsSupport.Value = (Measurement)e.NewValue;
                 EventHandler valueChangedDelegate = this.ValueChanged;
                 if (valueChangedDelegate != null)
                     valueChangedDelegate(this, System.EventArgs.Empty);
@@ -212,7 +214,9 @@ namespace RenveNex
         /// </summary>
         void OnUnitsValueChanged(object sender, EventArgs args)
         {
-            // issue a events - one for the WPF world, one for the winforms world
+            // issue a events - one for the WPF world, one for the winforms world; the Value
+            // dependency property takes the new value, so a binding's source follows it
+            SetCurrentValue(ValueProperty, unitsSupport.Value);
             if (PropertyChanged != null)
                 MoreComplete.Instance.Post((state) => PropertyChanged(this, new PropertyChangedEventArgs("Text")), null);
             if (ValueChanged != null)
