@@ -93,8 +93,7 @@ namespace PelleVio
             if (instance != null)
             {
                 Debug.WriteLine("Shared Pinned Byte Array Instance Changing (" + changedParam + ") :" + EnumerateBytesStreamsPtr() + " " + instance.ToString());
-                // Throws when the count is zero, which includes the constructor call made before
-                // _refCount is set.
+                // Throws when the count is zero, i.e. on use after the last release or Dispose.
                 if ((instance._refCount == 0) || ((instance.Length > 0) && (instance._cHandle.IsAllocated == false)))
                 {
                     throw new InvalidOperationException("Missing reference assiciated to Shared Pinned Byte Array");
@@ -111,13 +110,13 @@ namespace PelleVio
         /// </summary>
         private SharedPinnedByteArray(int length)
         {
-            LogInstanceEvent(this, "Constructor");
             _valueArray = new byte[length];
             // Pinning stops the GC moving the array, so the raw address stays valid.
             _cHandle = GCHandle.Alloc(_valueArray, GCHandleType.Pinned);
             _bitPtr = Marshal.UnsafeAddrOfPinnedArrayElement(_valueArray, 0);
             _length = length;
             _refCount = 1;
+            LogInstanceEvent(this, "Constructor");
         }
 
         #endregion
@@ -145,12 +144,15 @@ namespace PelleVio
         public void ReleaseReference()
         {
             LogInstanceEvent(this, "ReleaseReference");
-            _refCount--;
-            // The last release disposes, so no further use is allowed after the count reaches
-            // zero.
-            if (_refCount == 0)
+            // The last release disposes, which sets the count to zero, so no further use is
+            // allowed after that.
+            if (_refCount == 1)
             {
                 Dispose(true);
+            }
+            else
+            {
+                _refCount--;
             }
         }
 
