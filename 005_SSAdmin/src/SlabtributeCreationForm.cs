@@ -140,10 +140,40 @@ namespace SSAdmin
             // left as it was.
             var parent = defList.FirstOrDefault(q => q.Heading == cbCategorySelect.Text);
 
-            // In edit mode only the propagation choice is applied here; the label, unit and hidden
-            // edits are not copied back onto the def.
+            // In edit mode the label, hidden flag and the units the dialog restored for the def's
+            // type are copied back onto the def before the propagation choice is applied.
             if (slabtribute != null)
             {
+                slabtribute.Heading = tbLabel.Text;
+                slabtribute.Hidden = cbHidden.Checked;
+
+                switch (slabtribute.Type)
+                {
+                    case Slabtribute.FieldTypes.Numeric:
+                        {
+                            slabtribute.NumericUnit = cbUnit.SelectedItem == null ? UnitSelection.Unsupported : ParseUnit(cbUnit.SelectedItem.ToString());
+
+                            if (slabtribute.NumericUnit == UnitSelection.Unsupported)
+                            {
+                                slabtribute.NumericUnitString = tbUnit.Text;
+                            }
+                        }
+                        break;
+
+                    case Slabtribute.FieldTypes.Measurement:
+                        {
+                            slabtribute.NumericType = cbMetricsType.SelectedItem == null ? MeasurementType.Unknown : ParseMeasurementType(cbMetricsType.SelectedItem.ToString());
+
+                            if (slabtribute.NumericType == MeasurementType.Unknown)
+                            {
+                                slabtribute.MetricsUnitString = tbUnit.Text;
+                            }
+
+                            slabtribute.NumericUnit = cbUnit.SelectedItem == null ? UnitSelection.Unsupported : ParseUnit(cbUnit.SelectedItem.ToString());
+                        }
+                        break;
+                }
+
                 var propagationList = GetPropagationLevels();
 
                 var usePropagation = false;
@@ -175,6 +205,7 @@ namespace SSAdmin
                 slabtribute = new SlabtributeDef
                 {
                     Heading = tbLabel.Text,
+                    Hidden = cbHidden.Checked,
                     IndependentUnit = cbCategorySelect.Text != "Leaf"
                 };
 

@@ -58,6 +58,22 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void EditingADefinitionKeepsTheNewLabelAndHiddenFlag()
+        {
+            var definitions = Definitions(out _, out var type);
+            using (var form = new SlabtributeCreationForm(definitions, type))
+            {
+                form.Controls.Find("tbLabel", true).Single().Text = "Kind";
+                ((CheckBox)form.Controls.Find("cbHidden", true).Single()).Checked = true;
+                ClickOk(form);
+
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
+
+            Assert.Equal(("Kind", (bool?)true), (type.Heading, type.Hidden));
+        }
+
+        [Fact]
         public void ANewDefinitionTakesItsLabelAndTheChosenParent()
         {
             var definitions = Definitions(out var grade, out _);
