@@ -20,5 +20,17 @@ namespace Desktop.Tests
             Assert.True(raised);
             Assert.True(options.DeleteSelectedConfiguration.CanExecute(null));
         }
+
+        // A delete that cannot reach the database is reported, not passed off as done.
+        [Fact]
+        public void AFailedDeleteIsReported()
+        {
+            var options = new DXFOptionViewModel("Server=127.0.0.1,1;Database=none;User Id=sa;Password=none;Connect Timeout=1");
+            options.PreventRemoteUpdate = true;
+            options.MachineConfigurations.Add(new DXFOutputSettings { Name = "Saw1" });
+            options.PreventRemoteUpdate = false;
+
+            Assert.ThrowsAny<System.Data.Common.DbException>(() => options.DeleteSelectedConfiguration.Execute(null));
+        }
     }
 }

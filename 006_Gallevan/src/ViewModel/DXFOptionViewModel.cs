@@ -193,9 +193,10 @@ namespace Gallevan.ViewModel
         public bool ConfigurationSelected => SelectedConfiguration != null;
 
         /// <summary>
-        /// Opens a new data context for each action and disposes it afterwards. Every exception is
-        /// swallowed, and only database errors wrapped as the inner exception are written to debug
-        /// output.
+        /// Opens a new data context for each action and disposes it afterwards. Only database errors
+        /// wrapped as the inner exception are written to debug output. A failure is passed on to
+        /// the caller, except while PreventRemoteUpdate is set for the initial load, whose failure
+        /// is swallowed.
         /// </summary>
         private void RunSql(System.Action<GallevanDBDataContext> databaseAction)
         {
@@ -211,6 +212,10 @@ namespace Gallevan.ViewModel
                 {
                     System.Diagnostics.Debug.WriteLine(ex.InnerException.Message + "\r\n");
                     System.Diagnostics.Debug.WriteLine(ex.InnerException.Data);
+                }
+                if (!PreventRemoteUpdate)
+                {
+                    throw;
                 }
             }
         }
