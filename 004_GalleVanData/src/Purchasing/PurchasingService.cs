@@ -514,13 +514,17 @@ namespace GalleVan.Data.Purchasing
             if (existing.Status == 0)
             {
                 // While the status is 0, line items are replaced wholesale. Stored items and their
-                // loaded slabs are removed and the incoming items are added as new rows. When the
-                // status is not 0, line items are left as stored.
+                // loaded slabs are removed and the incoming items are added as new rows of this
+                // order under new keys; only the items themselves are inserted, not the order,
+                // product or slabs they still point to. When the status is not 0, line items are
+                // left as stored.
                 context.PurchaseOrderLineItems.RemoveRange(existing.LineItems);
 
                 foreach (var lineItem in order.LineItems)
                 {
-                    context.PurchaseOrderLineItems.Add(lineItem);
+                    lineItem.LineItemId = 0;
+                    lineItem.PurchaseOrderId = existing.PurchaseOrderId;
+                    context.Entry(lineItem).State = EntityState.Added;
                 }
             }
 
