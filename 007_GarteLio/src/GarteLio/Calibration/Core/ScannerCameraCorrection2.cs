@@ -197,7 +197,7 @@ namespace GarteLio.Calibration.Core
             }
             else
             {
-                var zProvider = new SurfacePlaneProvider2((float)_topPlane.PlaneZ, (float)_bottomPlane.PlaneZ);
+                var zProvider = new SurfacePlaneProvider2(processingDto.TopPlaneZ, processingDto.BottomPlaneZ);
                 _log.LogError("No linear transform matrix loaded. Faking input from planes.");
                 _correct = new DistortionCorrector2(_log, zProvider, _pixelScaleFactor);
             }
