@@ -43,7 +43,7 @@ namespace GarteLio.Calibration.Models
 
         /// <summary>
         /// Reset runs here, so a brand's defaults are only applied when this constructor is used;
-        /// object initializers in FromDto then overwrite all but KnownGray.
+        /// object initializers in FromDto then overwrite them.
         /// </summary>
         public KnownCalibrationColors(Brand brand = Brand.Neutral)
         {
@@ -110,6 +110,7 @@ namespace GarteLio.Calibration.Models
             {
                 AbsoluteBlack = this.AbsoluteBlack.ToSystemColor(),
                 KnownBlack = this.KnownBlack.ToSystemColor(),
+                KnownGray = this.KnownGray.ToSystemColor(),
                 KnownWhite = this.KnownWhite.ToSystemColor(),
                 AbsoluteWhite = this.AbsoluteWhite.ToSystemColor(),
                 ExtrapolationMethod = this.Method.ToString()
@@ -127,6 +128,7 @@ namespace GarteLio.Calibration.Models
             {
                 AbsoluteBlack = dto.AbsoluteBlack.ToSKColorF(),
                 KnownBlack = dto.KnownBlack.ToSKColorF(),
+                KnownGray = dto.KnownGray.ToSKColorF(),
                 KnownWhite = dto.KnownWhite.ToSKColorF(),
                 AbsoluteWhite = dto.AbsoluteWhite.ToSKColorF(),
                 Method = method
