@@ -249,6 +249,17 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void TheGreenMaxDistortionKeepsItsOwnRatingColour()
+        {
+            var data = new GarteLio.CalibrationData2(null, GarteLio.CalibrationData2.Stages.Stage0) { GreenDistortionMaxRating = GarteLio.CalibrationData2.CalibrationComponentRating.Red };
+            using (var info = new GarteLio.CalibrationInfo())
+            {
+                info.SetMapData(false, data);
+                Assert.Equal(Color.Red.ToArgb(), info.Controls.Find("greenMaxPanel", true)[0].BackColor.ToArgb());
+            }
+        }
+
+        [Fact]
         public void ThePicturesLightingTablesBringEveryBandUpToTheBrightestWhiteAndItsWhiteBalanceToGray()
         {
             // a white card lit less towards the bottom: band b (10 rows) gets 1 - b/20 of the light

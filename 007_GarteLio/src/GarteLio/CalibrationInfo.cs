@@ -220,9 +220,7 @@ public partial class CalibrationInfo : UserControl
                 resizing = true;
                 blueMinRatingPanel.BackColor = GarviZo.Measurement.RatingToColor(data.BlueDistortionMinRating);
                 blueMaxLabel.Text = "Max: " + data.BlueDistortionMax.ToString();
-                // This sets greenMaxPanel from the blue max rating, replacing the green colour set
-                // a few lines above.
-                greenMaxPanel.BackColor = GarviZo.Measurement.RatingToColor(data.BlueDistortionMaxRating);
+                blueMaxLabel.BackColor = GarviZo.Measurement.RatingToColor(data.BlueDistortionMaxRating);
                 // Restores the captured width, then widens it by half the margin with AutoSize off
                 // so the text is not re-measured. With a width of 80 and margin of 20 it becomes
                 // 90.
@@ -303,7 +301,7 @@ public partial class CalibrationInfo : UserControl
         resultsPanel.Visible = true;
         missingGrayCardTable.Visible = false;
         blueMinRatingPanel.BackColor = Color.Transparent;
-        greenMaxPanel.BackColor = Color.Transparent;
+        blueMaxLabel.BackColor = Color.Transparent;
     }
 
     public void ClearResultsForm()
