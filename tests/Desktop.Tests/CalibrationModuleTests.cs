@@ -227,6 +227,15 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void ACalibrationSelectionClearedOnThePageLeavesNoCalibration()
+        {
+            var page = new GarteLio.ViewModels.CalibrationViewModel(new System.Collections.Generic.List<GarteLio.GallevanDatabase.Calibration> { new GarteLio.GallevanDatabase.Calibration() }, null);
+            page.SelectedCalibration = page.Calibrations[0];
+            page.SelectedCalibration = null;
+            Assert.Null(page.Calibration);
+        }
+
+        [Fact]
         public void TheCalibrationPanelShowsRatedValuesOfAWholeGridAndOnlyTheLineCountsOfABrokenOne()
         {
             var data = new GarteLio.CalibrationData2(null, GarteLio.CalibrationData2.Stages.Stage0) { RedLuminance = 180, RedRating = GarteLio.CalibrationData2.CalibrationComponentRating.Red, VerticalGridLineMinimum = 11.7, HorizontalGridLines = 12 };

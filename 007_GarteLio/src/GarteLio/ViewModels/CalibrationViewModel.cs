@@ -115,8 +115,8 @@ namespace GarteLio.ViewModels
         public List<INamedCollection> Calibrations => this._calibrations;
 
         /// <summary>
-        /// Setting a single CalibrationViewModel adopts its calibration; any other value is cast to
-        /// a list of calibrations, and a value of neither kind makes that cast throw.
+        /// Setting a single CalibrationViewModel adopts its calibration and null clears it; any other
+        /// node offers the calibrations of its CalibrationViewModel items.
         /// </summary>
         public INamedCollection SelectedCalibration
         {
@@ -124,9 +124,9 @@ namespace GarteLio.ViewModels
             set
             {
                 _selectedCalibration = value;
-                if (value is CalibrationViewModel)
+                if (value is CalibrationViewModel || null == value)
                 {
-                    this.Calibration = ((CalibrationViewModel)value).Calibration;
+                    this.Calibration = ((CalibrationViewModel)value)?.Calibration;
                 }
                 else
                 {
@@ -138,7 +138,7 @@ namespace GarteLio.ViewModels
 
                     // Only calibrations whose stored row is marked Active are kept; each lookup is
                     // a Single query, so a missing ID throws here.
-                    foreach (var calibration in ((List<GallevanDatabase.Calibration>)value).Where(X => _database.Calibrations.Single(Y => Y.CalibrationID == X.CalibrationID).Inactive == false).ToList())
+                    foreach (var calibration in value.Items.OfType<CalibrationViewModel>().Select(item => item.Calibration).Where(X => _database.Calibrations.Single(Y => Y.CalibrationID == X.CalibrationID).Inactive == false).ToList())
                     {
                         if (calibration != null)
                         {
