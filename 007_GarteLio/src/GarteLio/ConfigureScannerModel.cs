@@ -64,7 +64,7 @@ public class ConfigureScannerModel : BindableBase, IDisposable
             DrawCachedEditableImage();
         };
         _scanner.ConnectionStatusChanged += (sender, connectionStatus) =>
-            ScanToConnect = ReferenceResource.DigitizerConnected;
+            ScanToConnect = connectionStatus == ConnectionStatus.Connected ? ReferenceResource.DigitizerConnected : null;
 
         // Requested only after both handlers are attached, so a photo arriving at once is not
         // missed.
