@@ -387,7 +387,7 @@ namespace GarteLio
                         break;
 
                     case "1/m":
-                        xScale *= 0.0254;
+                        xScale *= 1000.0;
                         break;
 
                     case "1/in":
