@@ -48,6 +48,19 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void SeamWithATargetAcrossTheRectangleEndsAtTheTarget()
+        {
+            // Seam on the bottom edge, target on the top edge of the same 50 x 30 rectangle.
+            var corners = new[] { new BasicPoint(0, 0), new BasicPoint(50, 0), new BasicPoint(50, 30), new BasicPoint(0, 30) };
+            var contour = new SeamNestContour { Geometries = Enumerable.Range(0, 4).Select(i => (IBasicGeometry)new BasicLine(corners[i], corners[(i + 1) % 4])).ToList() };
+            var parameters = new DynamicSeamParameters();
+            parameters.SetSeamLocation(contour.Geometries[0], new TParameter(0.4));
+            parameters.SetTargetLocation(contour.Geometries[2], new TParameter(0.5));
+            Assert.Equal(DynamicSeamParameters.TerminatorType.Target, parameters.Terminator);
+            Near(new BasicPoint(45, 30), parameters.TerminationTarget);
+        }
+
+        [Fact]
         public void LightingReportListsThePoorLines()
         {
             var analyzer = new LightingQualityAnalyzer();

@@ -267,8 +267,9 @@ namespace GarteLio
         /// <summary>
         /// Natural is the default. Target applies only when a target geometry exists, it shares a
         /// parent contour with the seam source, and one of the ContourIndex conditions below holds.
-        /// Even then it applies only if TerminationTarget gives no intersection parameter on the
-        /// seam source. A null seam source with a non-null target throws.
+        /// Even then it applies only if the target point (the target geometry at TargetLocationT)
+        /// gives no intersection parameter on the seam source. A null seam source with a non-null
+        /// target throws.
         /// </summary>
         public TerminatorType Terminator 
         { 
@@ -282,7 +283,7 @@ namespace GarteLio
                         if (_seamSourceGeometry.ContourIndex == _targetSourceGeometry.ContourIndex)
                         {
                             Unit.TParameter intersectionT = null;
-                            TerminationTarget.IntersectsWithPoint(_seamSourceGeometry, out intersectionT);
+                            _targetSourceGeometry.ParametricPoint(TargetLocationT).IntersectsWithPoint(_seamSourceGeometry, out intersectionT);
                             if (intersectionT == null)
                             {
                                 terminator = TerminatorType.Target;
@@ -293,7 +294,7 @@ namespace GarteLio
                             (_seamSourceGeometry.ContourIndex != 0 && _targetSourceGeometry.ContourIndex == 0 && _targetSourceGeometry.ContourIndex <= _seamSourceGeometry.ContourIndex))
                         {
                             Unit.TParameter intersectionT = null;
-                            TerminationTarget.IntersectsWithPoint(_seamSourceGeometry, out intersectionT);
+                            _targetSourceGeometry.ParametricPoint(TargetLocationT).IntersectsWithPoint(_seamSourceGeometry, out intersectionT);
                             if (intersectionT == null)
                             {
                                 terminator = TerminatorType.Target;
