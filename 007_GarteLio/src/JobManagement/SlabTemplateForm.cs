@@ -85,8 +85,9 @@ namespace JobManagement
 
             templateControl.GetTemplate(templateName, out newTemplate, out newBitmap);
 
-            // remember the selected template as the preferred one
-            Config.GallevanProfile.Settings.PreferredSlabTemplate = templateControl.Database.ListOfEditableTemplates[comboBoxTemplateNames.SelectedIndex].TemplateID.ToString();
+            // remember the selected template as the preferred one (a typed name selects none)
+            if (comboBoxTemplateNames.SelectedIndex >= 0)
+                Config.GallevanProfile.Settings.PreferredSlabTemplate = templateControl.Database.ListOfEditableTemplates[comboBoxTemplateNames.SelectedIndex].TemplateID.ToString();
         }
 
         /// <summary>
