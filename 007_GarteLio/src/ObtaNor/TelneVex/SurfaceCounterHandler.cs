@@ -45,6 +45,7 @@ namespace ObtaNor.TelneVex {
                                         var union = model.CopyElement(Guid.Empty, new UndoArgs(), copyArgs) as SolidModel;
                                         if(union != null) {
                                             counter = (Counter)union.Parts[0];
+                                            model = union;
                                             // Records the copy's surface, not the original's. A
                                             // later pick on the original surface therefore still
                                             // differs and copies again.
@@ -53,8 +54,8 @@ namespace ObtaNor.TelneVex {
                                         }
                                     }
                                     UndoableTransaction trans = new UndoableTransaction();
-                                    // The copy branch changes only counter, so the toggle hits the
-                                    // copied counter while model below is still the original.
+                                    // After a copy, counter and model are the copy's, so the toggle
+                                    // and the regeneration below both act on the copy.
                                     counter.TogglePolish(trans, new UndoArgs());
                                     // The counter is regenerated before the parts of the whole
                                     // model, so the model picks up the counter's changed faces.
