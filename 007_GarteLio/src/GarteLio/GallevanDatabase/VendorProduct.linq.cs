@@ -228,6 +228,10 @@ namespace GarteLio.GallevanDatabase
             if (name == "Slabtributes")
                 return (slabtribute?.Data ?? Database.VendorSlabtributes.Where(d => d.BaseType == null && d.Type == Type && d.Name == Name && d.Versions.Any(v => v.Vendor == null)).SelectMany(d => d.Slabtributes).Where(s => s.Vendor == null).OrderByDescending(s => s.StorageDate ?? s.TimeStamp)?.SelectMany(s => s.Data)?.GroupBy(kvp => kvp.Key)?.ToDictionary(g => g.Key, g => g.First().Value)) is T slabtributeData ? slabtributeData : default(T);
 
+            // Other names read their stored value.
+            if (name != "SlabtributesJSON")
+                return base.GetProperty<T>(name);
+
             // When a slabtribute was found, its own Data dictionary is used and the merge below
             // writes into it directly.
             Dictionary<string, object> data = slabtribute?.Data ?? new Dictionary<string, object>();
@@ -252,10 +256,6 @@ namespace GarteLio.GallevanDatabase
                     baseDefinition = Database.VendorSlabtributes.Where(candidate => candidate.BaseType == baseDefinition.BaseType && candidate.Type == baseDefinition.Type && candidate.Name == baseDefinition.Name && candidate.VersionDate < baseDefinition.VersionDate && candidate.Root == null && candidate.Versions.Any(v => v.Vendor == null) && !candidate.SlabtributeProperyDefinitions.Any(spd => spd.Property.WizardOptions == SlabtributeProperty.AttributeWizardOptions.Baked && string.IsNullOrEmpty(spd.DefaultValue))).OrderBy(candidate => candidate.Slabtributes?.Count() ?? 0).FirstOrDefault();
                 }
             }
-
-            // Other names read their stored value.
-            if (name != "SlabtributesJSON")
-                return base.GetProperty<T>(name);
 
             // JSON is produced only when a Dispatcher is present; otherwise the raw dictionary is
             // returned.
