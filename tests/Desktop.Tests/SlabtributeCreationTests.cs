@@ -74,19 +74,21 @@ namespace Desktop.Tests
         }
 
         [Fact]
-        public void ANewDefinitionTakesItsLabelAndTheChosenParent()
+        public void ANewDefinitionTakesItsLabelHiddenFlagAndTheChosenParent()
         {
             var definitions = Definitions(out var grade, out _);
             using (var form = new SlabtributeCreationForm(definitions))
             {
                 form.Controls.Find("tbLabel", true).Single().Text = "Body";
                 ((ComboBox)form.Controls.Find("cbCategorySelect", true).Single()).SelectedItem = "Grade";
+                ((CheckBox)form.Controls.Find("cbHidden", true).Single()).Checked = true;
                 ClickOk(form);
 
                 Assert.Equal(DialogResult.OK, form.DialogResult);
                 Assert.Equal("Body", form.NewSlabtribute.Heading);
                 Assert.Same(grade, form.NewSlabtribute.Parent);
                 Assert.True(form.NewSlabtribute.IndependentUnit);
+                Assert.True(form.NewSlabtribute.Hidden);
             }
         }
     }
