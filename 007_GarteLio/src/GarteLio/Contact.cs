@@ -27,8 +27,8 @@ namespace GarteLio
             get
             {
                 // Billing falls back to Shipping when no separate billing exists, and it is null
-                // whenever Shipping is null, even if TrueBilling is set.
-                if (TrueBilling != null && Shipping != null)
+                // only when neither is set.
+                if (TrueBilling != null)
                     return this.TrueBilling;
                 else if (Shipping != null)
                     return this.Shipping;
