@@ -34,5 +34,12 @@ namespace Desktop.Tests
             Assert.Empty(new RemnantSlabtributeAction { Name = "Status" }.BuildSlabtributeList());
             Assert.Equal("Shipped", new RemnantSlabtributeAction { Name = "Status", NewValue = "Shipped" }.BuildSlabtributeList().Single().DataAsText());
         }
+
+        [Fact]
+        public void ASavedRemnantSettingIsStoredUnderItsOwnName()
+        {
+            RemnantSlabtributeAction.Save(new MadeConnection().Db, new List<RemnantSlabtributeProperty> { new RemnantSlabtributeProperty { Name = "Finish", Properties = { new RemnantSlabtributeAction { Name = "Set To", NewValue = "Honed" } } } });
+            Assert.Equal("Honed", SlabtributeDefinitionSet.StoredRemnantSettings().Single(def => def.KeyName == "Finish").Data.DataAsText());
+        }
     }
 }

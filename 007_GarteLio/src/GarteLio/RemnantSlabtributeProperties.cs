@@ -155,20 +155,19 @@ namespace GarteLio
 
                 var item0 = item.Properties.First();
 
-                // NewValue is matched against existing definitions by the action's Name, not by
-                // the setting's Name.
+                // NewValue is stored under the setting's Name.
                 if (string.IsNullOrEmpty(item0.Name) || string.IsNullOrEmpty(item0.NewValue))
                     continue;
 
-                if (definitions.ExistsName(item0.Name))
+                if (definitions.ExistsName(item.Name))
                 {
-                    var def = definitions.FindFirst(item0.Name);
+                    var def = definitions.FindFirst(item.Name);
 
                     // An existing definition is re-enabled on every save, whatever its earlier
                     // disabled state.
                     def.IsDisabled = false;
                     def.IsActive = item.Active;
-                    def.Data = new SlabtributeText(item0.Name, item0.NewValue, false, false);
+                    def.Data = new SlabtributeText(item.Name, item0.NewValue, false, false);
                     def.ValueChanged = true;
 
                     def.Save();
@@ -177,9 +176,9 @@ namespace GarteLio
 
                 var def0 = new SlabtributeDef();
 
-                def0.KeyName = item0.Name;
+                def0.KeyName = item.Name;
                 def0.IsActive = item.Active;
-                def0.Data = new SlabtributeText(item0.Name, item0.NewValue, false, false);
+                def0.Data = new SlabtributeText(item.Name, item0.NewValue, false, false);
                 def0.ValueChanged = true;
 
                 def0.Save();
