@@ -51,7 +51,7 @@ namespace GarteLio
                         if (local_f.SelectedProperty == null) continue;
 
                         i++;
-                        q += i == 1 ? $" ({raw})" : $" AND ({raw})";
+                        q += i == 1 ? $" ({string.Join(" ", local_f.QueryString)})" : $" AND ({string.Join(" ", local_f.QueryString)})";
 
                         local = filters.Where(filter => !filter.RawQuery).ToList();
                         break;
@@ -69,7 +69,7 @@ namespace GarteLio
                         if (local_f.SelectedProperty == null ) continue;
 
                         i++;
-                        q += i == 1 ? $" (NOT {raw})" : $" AND (NOT {raw})";
+                        q += i == 1 ? $" (NOT {string.Join(" ", local_f.QueryString)})" : $" AND (NOT {string.Join(" ", local_f.QueryString)})";
 
                         local = filters.Where(filter => !filter.RawQuery).ToList();
                         break;
