@@ -36,6 +36,7 @@ namespace GarteLio
             else queryString += $" {order}";
 
             queryString += $" FROM {schema}.{table}";
+            int joinAt = queryString.Length; // os JOINs entram logo após o FROM, antes de qualquer WHERE
 
             void RawQueryConstructor(List<SlabtributeQuery> filters, ref string q, ref int i, int zp, string raw)
             {
@@ -269,7 +270,7 @@ namespace GarteLio
                                     break;
                             }
 
-                            queryString += $" INNER JOIN {schema}.DimNatureza ON DimNatureza.CodDimNatureza = {table}.{currentFilter.SelectedProperty}";
+                            queryString = queryString.Insert(joinAt, $" INNER JOIN {schema}.DimNatureza ON DimNatureza.CodDimNatureza = {table}.{currentFilter.SelectedProperty}");
                             queryStringList = String.Join(",", (from st in queryStringList.Split(',').ToList()
                                                                 select $"{nature}{NatureCode(st.TrimStart())}"));
                             currentFilter.SelectedProperty = natureProperty;
