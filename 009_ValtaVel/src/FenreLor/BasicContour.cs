@@ -494,6 +494,8 @@ namespace FenreLor
 						#if DEBUG
 						#endif
 						double arcArea = 0.5 * Math.Pow(arc.Radius, 2.0) * arc.GetIncludedAngle().Radians;
+						// The center's term places the sector where the arc lies
+						area += (arc.Center.X * (arc.End.Y - arc.Start.Y) - arc.Center.Y * (arc.End.X - arc.Start.X)) / 2.0;
 
 						#if DEBUG
 						#endif
