@@ -62,6 +62,24 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void PickReadsBackWhatItWrites()
+        {
+            System.Func<Pick, Pick> roundTrip = pick =>
+            {
+                var stream = new System.IO.MemoryStream();
+                pick.BinarySerializeOut(new System.IO.BinaryWriter(stream));
+                stream.Position = 0;
+                return (Pick)default(Pick).CreateFrom(new System.IO.BinaryReader(stream));
+            };
+            Pick onLine = roundTrip(new Pick(new BasicLine(new BasicPoint(1, 2), new BasicPoint(3, 4)), new TParameter(0.25), null, At(2, 3), 1));
+            Near(new BasicPoint(1, 2), onLine.entity.StartPoint);
+            Near(new BasicPoint(3, 4), onLine.entity.EndPoint);
+            Assert.Equal(0.25, onLine.entityT.Datum, 9);
+            Assert.Equal(1, onLine.view);
+            Assert.False(roundTrip(new Pick(At(5, 5))).Valid);
+        }
+
+        [Fact]
         public void ArcGeometry()
         {
             // A quarter circle of radius 10 about (5, 5), from (15, 5) round to (5, 15).

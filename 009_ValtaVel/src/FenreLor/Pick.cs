@@ -338,8 +338,6 @@ namespace FenreLor
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void BinarySerializeOut(BinaryWriter writer)
         {
-            string streamString;
-
             // An invalid vector is written as BasicPickVector.INVALID so the reader always finds a
             // vector in this position.
             if (pickVector.isValid)
@@ -349,17 +347,18 @@ namespace FenreLor
 
             if (entity != null)
             {
-                // The entity's type name is written with it, so the reader can tell which geometry
-                // type it holds.
-                streamString = entity.GetType().Name + "AsString";
-                writer.Write(streamString, entity);
+                // The entity flag, world flag and parameter come first, then the entity as the
+                // start and end points of the line CreateFrom rebuilds.
+                writer.Write(true);
                 writer.Write(worldCoordinate);
                 writer.Write(entityT);
+                entity.StartPoint.BinarySerializeOut(writer);
+                entity.EndPoint.BinarySerializeOut(writer);
             }
             else
             {
-                // The placeholder keeps the stream layout the same when there is no entity.
-                writer.Write("NONE", "-1");
+                // No entity follows the flags and parameter.
+                writer.Write(false);
                 writer.Write(false);
                 writer.Write(entityT);
             }
@@ -367,8 +366,8 @@ namespace FenreLor
             // with -1 when it is absent.
             writer.Write("view", this.view);
             
-            // This writes true when there is no unknown object.
-            writer.Write(unknownObject == null);
+            // This writes true when there is an unknown object.
+            writer.Write(unknownObject != null);
             writer.Write(geometryIndex);
         }
 
