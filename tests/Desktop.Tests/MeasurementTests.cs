@@ -85,6 +85,8 @@ namespace Desktop.Tests
             Assert.Equal("3 ft²", new Measurement(3, UnitSelection.Foot, Measurement.MeasurementType.Area).ToString(null, ParseStyle.Standard));
             Measurement side = new Measurement(2, UnitSelection.Meter);
             Assert.Equal("4 m²", (side * side).ToString(null, ParseStyle.Standard));
+            Assert.Equal("2 m", (side * side / side).ToString(null, ParseStyle.Standard));
+            Assert.Equal("8 m³", (side * side * side).ToString(null, ParseStyle.Standard));
         }
 
         [Fact]

@@ -255,10 +255,11 @@ namespace GarviZo
         public static Measurement operator *(Measurement l, Measurement r)
         {
             Measurement answer = new Measurement(l);
-            // Multiplying always marks the result as Area, even when an operand is already an
-            // Area.
+            // The operands' dimensions add up: a length by a length is an Area, an area by a
+            // length a Volume; any other pair is marked Area.
             answer.Value *= r.Value;
-            answer.type = MeasurementType.Area;
+            answer.type = l.type <= MeasurementType.Volume && r.type <= MeasurementType.Volume && l.type + (int)r.type < MeasurementType.Volume
+                ? l.type + (int)r.type + 1 : MeasurementType.Area;
             return answer;
         }
 
@@ -270,8 +271,10 @@ namespace GarviZo
             {
                 Measurement answer = new Measurement(l);
                 answer.Value /= r.Value;
-                // Division also sets the type to Area, whatever the operands were.
-                answer.type = MeasurementType.Area;
+                // The divisor's dimensions come off the dividend's: an area over a length is a
+                // Dimension, and a length over a length has none; other types keep l's type.
+                answer.type = l.type <= MeasurementType.Volume && r.type <= MeasurementType.Volume
+                    ? (l.type > r.type ? l.type - (int)r.type - 1 : MeasurementType.None) : l.type;
                 return answer;
             }
             catch { return new Measurement(l); }
