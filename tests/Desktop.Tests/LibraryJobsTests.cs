@@ -44,6 +44,9 @@ namespace Desktop.Tests
             var f = new GCodeRegister("F", modal: false, format: "0.0");
             f.Value = 1234.56;
             Assert.Equal("F1234.6", f.ToString());
+            var inch = new GCodeRegister("X", modal: false, inch: true);
+            inch.Value = 50.8;
+            Assert.Equal("X2", inch.ToString());            // an inch register prints inches
         }
 
         [Fact]

@@ -13,9 +13,8 @@ namespace ZENTAREN {
 			force = false;
 			this.word = word;
 			modalOutput = modal;
-			// The inch flag only picks defaultOutput, which ToString reaches solely when output is
-			// Raw and then returns before converting, so set values print in millimetres unless
-			// Output is set to Inch.
+			// The inch flag picks defaultOutput, the units a value prints in once it is set, until
+			// Output is set otherwise.
 			defaultOutput = (inch ? OutputTypes.Inch : OutputTypes.Metric);
 			this.format = format;
 		}
@@ -68,8 +67,8 @@ namespace ZENTAREN {
 			get { return value; }
 			set {
 				// Assigning a value equal to the stored one does not change Output, except that a
-				// never-set (Raw) register given 0 becomes Metric like any other set value.
-				if (this.value != value || output == OutputTypes.Raw) Output = OutputTypes.Metric;
+				// never-set (Raw) register given 0 takes the default units like any other set value.
+				if (this.value != value || output == OutputTypes.Raw) Output = defaultOutput;
 				this.value = value;
 			}
 		}
