@@ -77,6 +77,7 @@ namespace GarteLio.Calibration.Correction
 			scanX = dto.scanX;
 			linScaleX = dto.linScaleX;
 			rawHeightPixels = dto.sensorHeight;
+			zTop = dto.TopPlaneZ;
 
 			// With no logger, the DTO path writes no messages. The (short) casts below truncate
 			// fractional column positions before the spacing analysis.
