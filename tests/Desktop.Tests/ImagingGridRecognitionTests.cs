@@ -66,5 +66,16 @@ namespace Desktop.Tests
             var warped = HomographyFilter.HomographyTransform(null, identity, source);
             Assert.Equal(Color.Red.ToArgb(), warped.GetPixel(5, 5).ToArgb());
         }
+
+        [Fact]
+        public void InPlaceWarpWritesAScopeAtItsOwnColumns()
+        {
+            // the shift sends every scope pixel off the image, so the scope's pixels turn blue
+            var image = new EditableBitmap(10, 2);
+            var shift = new FenreLor.Homography(new double[,] { { 1, 0, 100 }, { 0, 1, 0 }, { 0, 0, 1 } });
+            image.HomographyTransform(shift, scopes: new List<Rectangle> { new Rectangle(5, 0, 3, 1) });
+            Assert.Equal(Color.Blue.ToArgb(), image.GetPixel(5, 0).ToArgb());
+            Assert.Equal(Color.White.ToArgb(), image.GetPixel(0, 0).ToArgb());
+        }
     }
 }

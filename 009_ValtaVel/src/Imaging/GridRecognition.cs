@@ -696,7 +696,7 @@ namespace Imaging
 					{
 						for (y = (uint)Math.Max(0, scope.Top); y < (uint)Math.Min(target.Height, scope.Bottom); y++)
 						{
-							var b = (byte*)bd.Scan0 + (y * bd.Stride);
+							var b = (byte*)bd.Scan0 + (y * bd.Stride) + Math.Max(0, scope.Left) * target.BytesPerPixel;
 							for (x = (uint)Math.Max(0, scope.Left); x < (uint)Math.Min(target.Width, scope.Right);
 							x++, b += target.BytesPerPixel)
 							{
