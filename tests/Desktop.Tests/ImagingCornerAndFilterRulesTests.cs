@@ -139,5 +139,33 @@ namespace Desktop.Tests
                 GarteLio.CalibrationData2.RangeOutsideSlabConditioningTarget = whole;
             }
         }
+
+        [Fact]
+        public void APreconditioningPhotoIgnoringItsCropMaskIsCroppedToItsFourTargetPointsOnEveryRun()
+        {
+            var targets = GarteLio.CalibrationData2.AddTargetPoints;
+            try
+            {
+                GarteLio.CalibrationData2.AddTargetPoints = new System.Collections.Generic.List<GarviZo.BasicPointSerialized>
+                {
+                    new GarviZo.BasicPoint(0.25, 0.75), new GarviZo.BasicPoint(0.75, 0.25), new GarviZo.BasicPoint(0.25, 0.25), new GarviZo.BasicPoint(0.75, 0.75)
+                };
+                for (int run = 0; run < 3; ++run)
+                {
+                    var photo = new Bitmap(400, 200);
+                    photo.SetResolution(200, 200);
+                    var calibration = new GarteLio.CalibrationData2(null, GarteLio.CalibrationData2.Stages.Stage0) { FileType = GarteLio.SlabFileType.Preconditioning, IgnoreCropPhotoMask = true };
+                    using (var engine = new GarteLio.EngineModels.ImageCorrectionEngine(new EditableBitmap(photo), calibration, false, false))
+                    {
+                        var cropped = engine.StartCorrection().Result;
+                        Assert.Equal(new Size(100, 50), new Size(cropped.Width, cropped.Height));
+                    }
+                }
+            }
+            finally
+            {
+                GarteLio.CalibrationData2.AddTargetPoints = targets;
+            }
+        }
     }
 }

@@ -199,12 +199,13 @@ namespace GarteLio.EngineModels
                             // Works on a copy so the shared static list is not reordered.
                             var bp = new List<BasicPointSerialized>(CalibrationData2.AddTargetPoints.Clone() as List<BasicPointSerialized>);
 
-                            // The comparer returns random differences, so which four points are
-                            // taken below changes from run to run; at least four points are
-                            // required.
+                            // Sorted by angle about their centre, four corner points come top-left,
+                            // top-right, bottom-right, bottom-left, as in the masked branch; at least
+                            // four points are required.
+                            double cx = bp.Average(p => p.x), cy = bp.Average(p => p.y);
                             bp.Sort((a, b) =>
                             {
-                                return FENDETONumberHelper.RandomNumber(0, 1000) - FENDETONumberHelper.RandomNumber(0, 1000);
+                                return Math.Atan2(a.y - cy, a.x - cx).CompareTo(Math.Atan2(b.y - cy, b.x - cx));
                             });
 
                             var matrix = new BasicMatrix(new BasicPoint[]
