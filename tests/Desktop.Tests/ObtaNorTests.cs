@@ -23,6 +23,7 @@ namespace Desktop.Tests
             Assert.Equal(66, r.DeclaredThicknessMm, 9);
             Assert.Equal(5000 * (20 - 66), r.DeclaredPlaneScaleMmPerPx, 6);
             Assert.Equal(20.0 / 66 * (0.20 - 0.30), r.BarDeltaMmSigned, 9);
+            Assert.Equal(25, D2Calibration.InferFromAruco(dto, 125).BarDeltaPxSigned, 9);
             Assert.Equal("aruco_was_found", r.Method);
 
             Assert.Equal(0.225, D2Calibration.PixelScaleAt(dto, 10, 5, 0.30), 9);

@@ -60,7 +60,7 @@ namespace ObtaNor.GarteLio.Calibration
            return new D2InferenceResult(
            tDeclaredMm: tTmmEff,
            sDeclaredMmPerPx: sEff,
-           barDeltaPxSigned: dto.KRefDeclaredMm,
+           barDeltaPxSigned: measuredArucoSeparationPx - dto.K_mm2 / dto.ArucoMm, //measured minus reference separation (px)
            barDeltaMmSigned: (dto.TBarMm/tTmmEff) * (dto.STopY_MmPerPx - dto.SBottomY_MmPerPx),
            method: "aruco_was_found"
            );

@@ -17,7 +17,7 @@ namespace ObtaNor.GarteLio.Calibration.Models
         /// </summary>
         public double DeclaredPlaneScaleMmPerPx { get; private set; }
         /// <summary>
-        /// InferFromAruco stores dto.KRefDeclaredMm here, not a pixel delta.
+        /// InferFromAruco stores the measured aruco separation minus the reference one, in pixels.
         /// </summary>
         public double BarDeltaPxSigned { get; private set; }
         public double BarDeltaMmSigned { get; private set; }
