@@ -1,3 +1,5 @@
+using FenreLor;
+using NWDSolid;
 using ObtaNor.TelneVex;
 using TelneVex;
 using TelneVexTools;
@@ -33,6 +35,25 @@ namespace Desktop.Tests
             TelneVexTool.CleanUpOldTools(null);
             Assert.Null(TelneVexTool.FetchToolForHandler(handler));
             PickToolRegistry.RemoveHandler(handler);
+        }
+
+        [Fact]
+        public void PolishWithCopyTogglesTheCopyOfThePickedCounter()
+        {
+            NWDSolidModel layout = new NWDSolidModel();
+            SolidModel model = new SolidModel();
+            layout.Add(model);
+            Surface surface = new Surface { ParentSolidModel = model };
+            Counter first = new Counter { ParentSurface = surface }, second = new Counter { ParentSurface = surface };
+            model.Add(first);
+            model.Add(second);
+            PickList picks = new PickList();
+            picks.AddPick(new Pick(second, -1, default, 0));
+
+            new SurfaceCounterHandler().HandlePick(picks, true);
+            SolidModel copy = (SolidModel)layout.Parts[1];
+            Assert.False(((Counter)copy.Parts[0]).Polished);
+            Assert.True(((Counter)copy.Parts[1]).Polished);
         }
     }
 }

@@ -44,7 +44,7 @@ namespace ObtaNor.TelneVex {
                                     if(doCopy && surface != prevSurface) {
                                         var union = model.CopyElement(Guid.Empty, new UndoArgs(), copyArgs) as SolidModel;
                                         if(union != null) {
-                                            counter = (Counter)union.Parts[0];
+                                            counter = (Counter)union.Parts[model.Parts.IndexOf(counter)];
                                             model = union;
                                             // Records the copy's surface, not the original's. A
                                             // later pick on the original surface therefore still
