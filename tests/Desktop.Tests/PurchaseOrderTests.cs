@@ -31,6 +31,12 @@ namespace Desktop.Tests
             order.RemoveProduct(first);
             Assert.Equal(50M, order.SubTotal);
             Assert.Equal(60.3M, order.Total);
+
+            // A changed tax reaches the shown total at once.
+            changed.Clear();
+            order.Tax = 5;
+            Assert.Contains(nameof(POViewModel.TotalText), changed);
+            Assert.Contains(nameof(POViewModel.Total), changed);
         }
     }
 }

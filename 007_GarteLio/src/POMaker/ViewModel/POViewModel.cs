@@ -184,7 +184,7 @@ namespace POMaker.ViewModel
         public double Tax
         {
             get { return _Tax; }
-            set { SetProperty(ref _Tax, value); }
+            set { SetProperty(ref _Tax, value, () => { RaisePropertyChanged(nameof(TotalText)); RaisePropertyChanged(nameof(Total)); }); }
         }
         public string TaxDisplay
         {
