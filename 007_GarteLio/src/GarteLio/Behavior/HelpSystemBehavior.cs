@@ -15,8 +15,8 @@ namespace GarteLio.Behavior
     /// </summary>
     public static class HelpSystemBehavior
     {
-        // Session-level store used when ScopeName is specified.
-        // Keyed by status-bar name; persists across all windows of this type.
+        // Session-level store used when ScopeName is specified; a StatusBar that gets a ScopeName
+        // is stored under it. Keyed by status-bar name; persists across all windows of this type.
         private static Dictionary<string, WeakReference<StatusBar>> _globalStatusBars = new();
 
         /// <summary>
@@ -31,11 +31,13 @@ namespace GarteLio.Behavior
 
         // Declare as an attached property so it can be set centrally in XAML on the Window:
         //   <myBehaviors:HelpSystemBehavior.ScopeName>Window.Name</myBehaviors:HelpSystemBehavior.ScopeName>
+        // It is inherited, so the window's elements and its status bar all get it.
         public static readonly DependencyProperty ScopeNameProperty =
             DependencyProperty.RegisterAttached(
                 "ScopeName",
                 typeof(string),
-                typeof(HelpSystemBehavior));
+                typeof(HelpSystemBehavior),
+                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits, OnScopeNameChanged));
 
         public static string GetHelpStatus(DependencyObject obj)
         {
@@ -64,6 +66,14 @@ namespace GarteLio.Behavior
         }
         public static string GetScopeName(DependencyObject obj) => (string)obj.GetValue(ScopeNameProperty);
         public static void SetScopeName(DependencyObject obj, string value) => obj.SetValue(ScopeNameProperty, value);
+
+        // A status bar is stored under the ScopeName it gets, for that scope's elements and
+        // ForceStatus.
+        private static void OnScopeNameChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            if (d is StatusBar statusBar && e.NewValue is string scopeName)
+                _globalStatusBars[scopeName] = new WeakReference<StatusBar>(statusBar);
+        }
 
         private static void Element_MouseEnter(object? sender, MouseEventArgs e)
         {
