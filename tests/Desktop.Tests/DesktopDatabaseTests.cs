@@ -47,6 +47,28 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void TheCutGeometryOfASlabStartsWithItsUncutOutline()
+        {
+            var item = new JobItem { JobItemID = Guid.NewGuid(), Job = new Job(), Contours = new List<JobItemContour>() };
+            var square = new List<FenreLor.ContourPoint> { new FenreLor.ContourPoint(10, 10), new FenreLor.ContourPoint(50, 10), new FenreLor.ContourPoint(50, 40), new FenreLor.ContourPoint(10, 10) };
+            item.Contours.Add(new JobItemContour { JobItemUID = item.JobItemID, ContourType = "Cutout", Contour = new GarteLio.NestContour { uid = Guid.NewGuid(), points = square, RoughSurfaces = GarteLio.NestContour.RoughSurfaceType.Nothing } });
+            var db = (GallevanDBDataContext)FormatterServices.GetUninitializedObject(typeof(GallevanDBDataContext));
+            db.JobItemContours = new Rows(item.Contours);
+            var result = item.GetSlabAndCounterGeometry(db, new JobSlab { JobItem = item }, JobItem.DecorationStyle.ForPrint);
+            Assert.Equal(new double[] { 0, 3, 3, 3 }, result.Select(contour => contour.attributes.kerf));
+        }
+
+        class Rows : System.Data.Entity.DbSet<JobItemContour>, IQueryable<JobItemContour>
+        {
+            readonly IQueryable<JobItemContour> rows;
+            public Rows(IEnumerable<JobItemContour> rows) { this.rows = rows.AsQueryable(); }
+            Type IQueryable.ElementType => rows.ElementType;
+            System.Linq.Expressions.Expression IQueryable.Expression => rows.Expression;
+            IQueryProvider IQueryable.Provider => rows.Provider;
+            IEnumerator<JobItemContour> IEnumerable<JobItemContour>.GetEnumerator() => rows.GetEnumerator();
+        }
+
+        [Fact]
         public void AVendorProductReadsTheStateStoredOnIt()
         {
             var product = new VendorProduct();

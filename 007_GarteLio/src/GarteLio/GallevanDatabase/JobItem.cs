@@ -409,7 +409,7 @@ namespace GarteLio.GallevanDatabase
             if (jobSlab.JobItem.Job.GetFacet() != null)
                 slab = database.GetMillService().SlabByUID(new System.Threading.CancellationToken(), jobSlab.JobItem.Job.GetFacet().MillUID, jobSlab.SlabUID).Result;
 
-            contourList.Skip(1).ToList().ForEach(contour =>
+            contourList.ForEach(contour =>
             {
                 FenreLor.Contour saveContour = contour.ToContour();
 
@@ -517,7 +517,9 @@ namespace GarteLio.GallevanDatabase
 
             result.ForEach(contour =>
             {
-                g.DrawLines(p, contour.points.Select(c => new System.Drawing.PointF((float)c.X, (float)c.Y)).ToArray());
+                // A holes entry has no outline of its own, so only its holes are drawn.
+                if (contour.points.Count > 1)
+                    g.DrawLines(p, contour.points.Select(c => new System.Drawing.PointF((float)c.X, (float)c.Y)).ToArray());
                 if(contour == result.First())
                 {
                     g.DrawLines(profilePen, contour.points.Select(c => new System.Drawing.PointF((float)c.X, (float)c.Y)).ToArray());
@@ -565,7 +567,8 @@ namespace GarteLio.GallevanDatabase
 
                 contour.holes?.ForEach(item => { item.points.ForEach(point => { point.Y += 10; point.X += 10; }); });
 
-                g.DrawLines(p, contour.points.Select(c => new System.Drawing.PointF((float)c.X, (float)c.Y)).ToArray().Select(point => { return new System.Drawing.PointF(point.X - pointMins.X < 0 ? point.X - pointMins.X : point.X - pointMins.X, point.Y - pointMins.Y < 0 ? point.Y - pointMins.Y: point.Y - pointMins.Y); }).ToArray());
+                if (contour.points.Count > 1)
+                    g.DrawLines(p, contour.points.Select(c => new System.Drawing.PointF((float)c.X, (float)c.Y)).ToArray().Select(point => { return new System.Drawing.PointF(point.X - pointMins.X < 0 ? point.X - pointMins.X : point.X - pointMins.X, point.Y - pointMins.Y < 0 ? point.Y - pointMins.Y: point.Y - pointMins.Y); }).ToArray());
 
                 contour.holes?.ForEach(hole =>
                 {
