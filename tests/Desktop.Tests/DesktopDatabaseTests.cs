@@ -69,6 +69,27 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void AnIndicatorBarTurnedAlongTheSlabSideKeepsItsShape()
+        {
+            var slab = (DBSlab)FormatterServices.GetUninitializedObject(typeof(DBSlab));
+            typeof(DBSlab).GetField("usableRotation", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(slab, new Angle(0));
+            var outline = new FenreLor.Contour { points = new List<FenreLor.ContourPoint> { new FenreLor.ContourPoint(0, 0), new FenreLor.ContourPoint(100, 0), new FenreLor.ContourPoint(100, 50), new FenreLor.ContourPoint(0, 50) } };
+            var bar = new FenreLor.Contour { points = new List<FenreLor.ContourPoint> { new FenreLor.ContourPoint(10, 10), new FenreLor.ContourPoint(30, 10), new FenreLor.ContourPoint(30, 12), new FenreLor.ContourPoint(10, 12) } };
+            MethodInfo fit = typeof(JobItem).GetMethod("FitIndicatorBar", BindingFlags.Static | BindingFlags.NonPublic);
+            JobItem.indicatorBarLocation = 1;
+            try
+            {
+                Assert.True((bool)fit.Invoke(null, new object[] { slab, new List<FenreLor.Contour> { outline }, BasicMatrix.MakeTranslation(0, 0, 0), BasicMatrix.MakeTranslation(0, 0, 0), bar }));
+            }
+            finally
+            {
+                JobItem.indicatorBarLocation = -1;
+            }
+            Assert.Equal(2, bar.GetBoundingBox().Width, 6);
+            Assert.Equal(20, bar.GetBoundingBox().Height, 6);
+        }
+
+        [Fact]
         public void AVendorProductReadsTheStateStoredOnIt()
         {
             var product = new VendorProduct();

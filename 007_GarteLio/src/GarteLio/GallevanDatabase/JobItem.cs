@@ -641,7 +641,7 @@ namespace GarteLio.GallevanDatabase
                         {
                             // Swaps axes to turn the bar alongside the side edge; only done when
                             // the bar's X lies roughly within the slab's X range.
-                            contour.points.ForEach(point => { point.Y = newTopY + point.X; point.X = spacerBarMaxX + (bbox.Height) + 0.25 - point.Y; });
+                            contour.points.ForEach(point => { double y = point.Y; point.Y = newTopY + point.X; point.X = spacerBarMaxX + (bbox.Height) + 0.25 - y; });
                             
                             return true;
                         }
@@ -663,7 +663,7 @@ namespace GarteLio.GallevanDatabase
                     case 3:
                         if (!(bbox.min.X + 1.125 < spacerBarMinX || bbox.max.X - 0.25 > spacerBarMaxX))
                         {
-                            contour.points.ForEach(point => { point.Y = spacerBarMaxX - (bbox.Height) + 0.25 + point.X; point.X = spacerBarMaxX + (bbox.Height) + 0.25 - point.Y; });
+                            contour.points.ForEach(point => { double y = point.Y; point.Y = spacerBarMaxX - (bbox.Height) + 0.25 + point.X; point.X = spacerBarMaxX + (bbox.Height) + 0.25 - y; });
                          
                             return true;
                         }
