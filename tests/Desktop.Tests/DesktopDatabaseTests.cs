@@ -47,15 +47,17 @@ namespace Desktop.Tests
         }
 
         [Fact]
-        public void TheCutGeometryOfASlabStartsWithItsUncutOutline()
+        public void TheCutGeometryStartsWithTheUncutSlabAndKeepsHolesInTheirPieces()
         {
             var item = new JobItem { JobItemID = Guid.NewGuid(), Job = new Job(), Contours = new List<JobItemContour>() };
-            var square = new List<FenreLor.ContourPoint> { new FenreLor.ContourPoint(10, 10), new FenreLor.ContourPoint(50, 10), new FenreLor.ContourPoint(50, 40), new FenreLor.ContourPoint(10, 10) };
-            item.Contours.Add(new JobItemContour { JobItemUID = item.JobItemID, ContourType = "Cutout", Contour = new GarteLio.NestContour { uid = Guid.NewGuid(), points = square, RoughSurfaces = GarteLio.NestContour.RoughSurfaceType.Nothing } });
+            var piece = new List<FenreLor.ContourPoint> { new FenreLor.ContourPoint(10, 10), new FenreLor.ContourPoint(50, 10), new FenreLor.ContourPoint(50, 40), new FenreLor.ContourPoint(10, 10) };
+            var hole = new List<FenreLor.ContourPoint> { new FenreLor.ContourPoint(20, 15), new FenreLor.ContourPoint(30, 15), new FenreLor.ContourPoint(30, 20), new FenreLor.ContourPoint(20, 15) };
+            item.Contours.Add(new JobItemContour { JobItemUID = item.JobItemID, ContourType = "Cutout", Contour = new GarteLio.NestContour { uid = Guid.NewGuid(), points = piece, RoughSurfaces = GarteLio.NestContour.RoughSurfaceType.Nothing, holes = new List<FenreLor.Contour> { new FenreLor.Contour { points = hole } } } });
             var db = (GallevanDBDataContext)FormatterServices.GetUninitializedObject(typeof(GallevanDBDataContext));
             db.JobItemContours = new Rows(item.Contours);
             var result = item.GetSlabAndCounterGeometry(db, new JobSlab { JobItem = item }, JobItem.DecorationStyle.ForPrint);
             Assert.Equal(new double[] { 0, 3, 3, 3 }, result.Select(contour => contour.attributes.kerf));
+            Assert.All(result[3].subs[0].points, point => Assert.True(result[2].GetBoundingBox().ContainsPoint(point)));
         }
 
         class Rows : System.Data.Entity.DbSet<JobItemContour>, IQueryable<JobItemContour>

@@ -479,7 +479,8 @@ namespace GarteLio.GallevanDatabase
             System.Drawing.Pen p = new System.Drawing.Pen(System.Drawing.Color.Black, 1.0f);
 
 
-            result.ForEach(contour => contour.points.ForEach(point =>
+            // Holes, and the holes an entry holds as subs, move with the outlines.
+            result.ForEach(contour => contour.points.Concat((contour.holes ?? new List<FenreLor.Contour>()).Concat(contour.subs).SelectMany(item => item.points)).ToList().ForEach(point =>
             {
                 point.Y += -(bboxAll.min.Y) + jobSlab.Y;
                 point.X -= bboxAll.min.X - jobSlab.X;
@@ -566,6 +567,7 @@ namespace GarteLio.GallevanDatabase
                 contour.points.ForEach(item => { item.Y += 10; item.X += 10; });
 
                 contour.holes?.ForEach(item => { item.points.ForEach(point => { point.Y += 10; point.X += 10; }); });
+                contour.subs.ForEach(item => { item.points.ForEach(point => { point.Y += 10; point.X += 10; }); });
 
                 if (contour.points.Count > 1)
                     g.DrawLines(p, contour.points.Select(c => new System.Drawing.PointF((float)c.X, (float)c.Y)).ToArray().Select(point => { return new System.Drawing.PointF(point.X - pointMins.X < 0 ? point.X - pointMins.X : point.X - pointMins.X, point.Y - pointMins.Y < 0 ? point.Y - pointMins.Y: point.Y - pointMins.Y); }).ToArray());
