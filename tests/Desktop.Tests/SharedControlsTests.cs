@@ -159,6 +159,17 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void TheEnhancementPreviewReportsOkWhenAccepted()
+        {
+            using (var form = new ImageEnhancementWithPreviewForm(null, 1, 2, 3, 4, true, null))
+            {
+                form.Show();
+                ((IButtonControl)form.AcceptButton).PerformClick();
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
+        }
+
+        [Fact]
         public void AUnitsBoxKeepsItsValueThroughFocusInACommaDecimalCulture()
         {
             CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;

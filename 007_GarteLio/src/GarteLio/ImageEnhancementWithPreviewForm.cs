@@ -89,10 +89,9 @@ namespace GarteLio
 
         private void Okb_Click(object sender, EventArgs e)
         {
-            // The OK button has no DialogResult of its own, so closing this way leaves the form's
-            // DialogResult at its default; callers should look at okPressed rather than
-            // ShowDialog's result.
+            // Accepting closes the dialog with DialogResult.OK, which ShowDialog returns.
             okPressed = true;
+            DialogResult = DialogResult.OK;
             Close();
         }
 
