@@ -62,7 +62,7 @@ namespace Desktop.Tests
         }
 
         [Fact]
-        public void AMadeSlabIsSavedWithItsTraceIntoTheDataFolder()
+        public void AMadeSlabIsSavedWithItsTraceIntoTheDataFolderAndReadsItBack()
         {
             string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "slabs" + Guid.NewGuid().ToString("N"));
             System.IO.Directory.CreateDirectory(folder);
@@ -77,6 +77,12 @@ namespace Desktop.Tests
                     string trace = System.IO.Path.Combine(folder, slab.SlabID + ".trace");
                     Assert.StartsWith("Boundary:\"", System.IO.File.ReadAllLines(trace).Single());
                     Assert.True(System.IO.File.Exists(System.IO.Path.Combine(folder, slab.StoragePathExtraData + ".slabtributes")));
+
+                    var saved = slab.Trace.Single();
+                    slab.Trace = null;
+                    Assert.True((bool)typeof(Slab).GetMethod("RestoreTrace", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(slab, null));
+                    Assert.Equal(saved.Count, slab.Trace.Single().Count);
+                    Assert.All(saved.Zip(slab.Trace.Single(), (a, b) => a.DistanceTo(b)), distance => Assert.InRange(distance, 0, 1e-6));
                 }
             }
             finally

@@ -1269,12 +1269,12 @@ namespace GarteLio.GallevanDatabase
 					while (!reader.EndOfStream)
 					{
 						var line = reader.ReadLine ();
-						var p = line.Split ('|');
-						// Only lines with exactly one '|' are read. Points are ';'-separated "x,y"
-						// pairs, and each such line becomes one polygon.
+						var p = line.Split (':');
+						// Only lines with exactly one ':' are read, as SaveTrace writes them. Points are
+						// ';'-separated "x,y" pairs inside quotes, and each such line becomes one polygon.
 						if (p.Length == 2)
 						{
-							var points = p[1].Split (';');
+							var points = p[1].Trim ('"').Split (';');
 
 							foreach (var item in points)
 							{
@@ -1357,7 +1357,7 @@ namespace GarteLio.GallevanDatabase
 
         protected bool RestoreTrace ()
         {
-            List<List<BasicPoint>> t = this.ReadTraceFile(this.StoragePath + this.StoragePathExtraData + ".trace");
+            List<List<BasicPoint>> t = this.ReadTraceFile(Path.ChangeExtension(this.StoragePath + this.StoragePathExtraData, ".trace"));
             if(t != null)
                 this.Trace = t;
             // On a missing file Trace keeps its earlier value, and false is returned.
@@ -1638,8 +1638,7 @@ namespace GarteLio.GallevanDatabase
 			{
 				for (int i = 0; i < pointLists.Count; ++i)
 				{
-					// Each polygon line is Boundary:"x,y;x,y;...". ReadTraceFile splits on '|', so
-					// it finds no pairs in these lines.
+					// Each polygon line is Boundary:"x,y;x,y;...", as ReadTraceFile reads it.
 					var sb = new System.Text.StringBuilder("Boundary:\"");
 
 					foreach (var item in pointLists[i])
