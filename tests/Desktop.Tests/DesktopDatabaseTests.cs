@@ -54,20 +54,20 @@ namespace Desktop.Tests
             var hole = new List<FenreLor.ContourPoint> { new FenreLor.ContourPoint(20, 15), new FenreLor.ContourPoint(30, 15), new FenreLor.ContourPoint(30, 20), new FenreLor.ContourPoint(20, 15) };
             item.Contours.Add(new JobItemContour { JobItemUID = item.JobItemID, ContourType = "Cutout", Contour = new GarteLio.NestContour { uid = Guid.NewGuid(), points = piece, RoughSurfaces = GarteLio.NestContour.RoughSurfaceType.Nothing, holes = new List<FenreLor.Contour> { new FenreLor.Contour { points = hole } } } });
             var db = (GallevanDBDataContext)FormatterServices.GetUninitializedObject(typeof(GallevanDBDataContext));
-            db.JobItemContours = new Rows(item.Contours);
+            db.JobItemContours = new Rows<JobItemContour>(item.Contours);
             var result = item.GetSlabAndCounterGeometry(db, new JobSlab { JobItem = item }, JobItem.DecorationStyle.ForPrint);
             Assert.Equal(new double[] { 0, 3, 3, 3 }, result.Select(contour => contour.attributes.kerf));
             Assert.All(result[3].subs[0].points, point => Assert.True(result[2].GetBoundingBox().ContainsPoint(point)));
         }
 
-        class Rows : System.Data.Entity.DbSet<JobItemContour>, IQueryable<JobItemContour>
+        class Rows<T> : System.Data.Entity.DbSet<T>, IQueryable<T> where T : class
         {
-            readonly IQueryable<JobItemContour> rows;
-            public Rows(IEnumerable<JobItemContour> rows) { this.rows = rows.AsQueryable(); }
+            readonly IQueryable<T> rows;
+            public Rows(IEnumerable<T> rows) { this.rows = rows.AsQueryable(); }
             Type IQueryable.ElementType => rows.ElementType;
             System.Linq.Expressions.Expression IQueryable.Expression => rows.Expression;
             IQueryProvider IQueryable.Provider => rows.Provider;
-            IEnumerator<JobItemContour> IEnumerable<JobItemContour>.GetEnumerator() => rows.GetEnumerator();
+            IEnumerator<T> IEnumerable<T>.GetEnumerator() => rows.GetEnumerator();
         }
 
         [Fact]
@@ -98,6 +98,25 @@ namespace Desktop.Tests
             // The setter's own store: its dispatcher call needs WPF.
             typeof(CalvoTia.ExpandingStateChangeOriginator).GetMethod("CreateOrUpdateProperty", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(string), typeof(object) }, null).Invoke(product, new object[] { "SlabtributeState", VendorProduct.SlabtributeStates.NeedSave });
             Assert.Equal(VendorProduct.SlabtributeStates.NeedSave, product.SlabtributeState);
+        }
+
+        class StoredProduct : VendorProduct
+        {
+            protected override string GetStoragePathExtraData() => "Products.Slabtributes.version.values";
+            public Dictionary<string, object> Json => GetProperty<Dictionary<string, object>>("SlabtributesJSON");
+        }
+
+        [Fact]
+        public void AVendorProductKeepsItsOwnSlabtributeValuesOverTheDefaults()
+        {
+            var stored = new VendorProductSlabtribute { StorageGUID = "version.values", Data = new Dictionary<string, object> { { "Colour", "Blue" } } };
+            var definition = new SlabtributeDefinition { Name = "Granite", Type = "Stone", DefinitionVersionStorageGUID = "[\"version\",\"values\"]", Slabtributes = { stored }, Versions = { new VendorProductSlabtribute() }, Repository = new VendorProductSlabtribute { Data = new Dictionary<string, object> { { "Colour", "White" }, { "Finish", "Polished" } } } };
+            var db = (GallevanDBDataContext)FormatterServices.GetUninitializedObject(typeof(GallevanDBDataContext));
+            db.SlabtributeDefinitions = new Rows<SlabtributeDefinition>(new[] { definition });
+            var data = new StoredProduct { Database = db }.Json;
+            Assert.Equal("Blue", data["Colour"]);
+            Assert.Equal("Polished", data["Finish"]);
+            Assert.Equal(new[] { "Colour" }, stored.Data.Keys);
         }
     }
 }

@@ -232,9 +232,9 @@ namespace GarteLio.GallevanDatabase
             if (name != "SlabtributesJSON")
                 return base.GetProperty<T>(name);
 
-            // When a slabtribute was found, its own Data dictionary is used and the merge below
-            // writes into it directly.
-            Dictionary<string, object> data = slabtribute?.Data ?? new Dictionary<string, object>();
+            // The defaults are merged into a new dictionary, and a found slabtribute's own values
+            // are laid over them after, so its stored Data is left as it is.
+            Dictionary<string, object> data = new Dictionary<string, object>();
 
             if (definition != null)
             {
@@ -256,6 +256,7 @@ namespace GarteLio.GallevanDatabase
                     baseDefinition = Database.VendorSlabtributes.Where(candidate => candidate.BaseType == baseDefinition.BaseType && candidate.Type == baseDefinition.Type && candidate.Name == baseDefinition.Name && candidate.VersionDate < baseDefinition.VersionDate && candidate.Root == null && candidate.Versions.Any(v => v.Vendor == null) && !candidate.SlabtributeProperyDefinitions.Any(spd => spd.Property.WizardOptions == SlabtributeProperty.AttributeWizardOptions.Baked && string.IsNullOrEmpty(spd.DefaultValue))).OrderBy(candidate => candidate.Slabtributes?.Count() ?? 0).FirstOrDefault();
                 }
             }
+            slabtribute?.Data?.ToList().ForEach(s => data[s.Key] = s.Value);
 
             // JSON is produced only when a Dispatcher is present; otherwise the raw dictionary is
             // returned.
