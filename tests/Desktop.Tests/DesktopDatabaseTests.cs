@@ -70,25 +70,45 @@ namespace Desktop.Tests
             IEnumerator<T> IEnumerable<T>.GetEnumerator() => rows.GetEnumerator();
         }
 
-        [Fact]
-        public void AnIndicatorBarTurnedAlongTheSlabSideKeepsItsShape()
+        // Fits a 20 by 2 bar whose lower edge is at y on a 100 by 50 slab at the given location and slab rotation.
+        static bool FitIndicatorBar(int location, double rotation, double y, out FenreLor.Contour bar)
         {
             var slab = (DBSlab)FormatterServices.GetUninitializedObject(typeof(DBSlab));
-            typeof(DBSlab).GetField("usableRotation", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(slab, new Angle(0));
+            typeof(DBSlab).GetField("usableRotation", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(slab, new Angle(rotation));
             var outline = new FenreLor.Contour { points = new List<FenreLor.ContourPoint> { new FenreLor.ContourPoint(0, 0), new FenreLor.ContourPoint(100, 0), new FenreLor.ContourPoint(100, 50), new FenreLor.ContourPoint(0, 50) } };
-            var bar = new FenreLor.Contour { points = new List<FenreLor.ContourPoint> { new FenreLor.ContourPoint(10, 10), new FenreLor.ContourPoint(30, 10), new FenreLor.ContourPoint(30, 12), new FenreLor.ContourPoint(10, 12) } };
+            bar = new FenreLor.Contour { points = new List<FenreLor.ContourPoint> { new FenreLor.ContourPoint(10, y), new FenreLor.ContourPoint(30, y), new FenreLor.ContourPoint(30, y + 2), new FenreLor.ContourPoint(10, y + 2) } };
             MethodInfo fit = typeof(JobItem).GetMethod("FitIndicatorBar", BindingFlags.Static | BindingFlags.NonPublic);
-            JobItem.indicatorBarLocation = 1;
+            JobItem.indicatorBarLocation = location;
             try
             {
-                Assert.True((bool)fit.Invoke(null, new object[] { slab, new List<FenreLor.Contour> { outline }, BasicMatrix.MakeTranslation(0, 0, 0), BasicMatrix.MakeTranslation(0, 0, 0), bar }));
+                return (bool)fit.Invoke(null, new object[] { slab, new List<FenreLor.Contour> { outline }, BasicMatrix.MakeTranslation(0, 0, 0), BasicMatrix.MakeTranslation(0, 0, 0), bar });
             }
             finally
             {
                 JobItem.indicatorBarLocation = -1;
             }
+        }
+
+        [Fact]
+        public void AnIndicatorBarTurnedAlongTheSlabSideKeepsItsShape()
+        {
+            Assert.True(FitIndicatorBar(1, 0, 10, out FenreLor.Contour bar));
             Assert.Equal(2, bar.GetBoundingBox().Width, 6);
             Assert.Equal(20, bar.GetBoundingBox().Height, 6);
+
+            Assert.False(FitIndicatorBar(5, 90, 10, out bar));
+            Assert.Equal(2, bar.GetBoundingBox().Width, 6);
+            Assert.Equal(20, bar.GetBoundingBox().Height, 6);
+        }
+
+        [Fact]
+        public void AHoleFarFromTheBarEdgeIsNoIndicatorBarAndStaysPut()
+        {
+            Assert.False(FitIndicatorBar(0, 0, 30, out FenreLor.Contour bar));
+            Assert.Equal(30, bar.GetBoundingBox().min.Y, 6);
+
+            Assert.False(FitIndicatorBar(2, 0, 10, out bar));
+            Assert.Equal(10, bar.GetBoundingBox().min.Y, 6);
         }
 
         [Fact]

@@ -630,7 +630,7 @@ namespace GarteLio.GallevanDatabase
                         if (Math.Abs(bbox.min.Y - spacerBarMinY) < 0.5 || bbox.min.Y - 0.25 < spacerBarMinY)
                         {
                             return true;
-                        } else if (bbox.min.Y + 1.125 < spacerBarMinY)
+                        } else if (bbox.min.Y - 1.125 > spacerBarMinY)
                         {
                             return false;
                         }
@@ -653,7 +653,7 @@ namespace GarteLio.GallevanDatabase
                         {
                             return true;
                         }
-                        else if (bbox.max.Y - 1.125 > spacerBarMaxY)
+                        else if (bbox.max.Y + 1.125 < spacerBarMaxY)
                         {
                             return false;
                         }
@@ -686,8 +686,7 @@ namespace GarteLio.GallevanDatabase
                         contour.points.ForEach(point => point.X += newMinX - bbox.max.X);
                         break;
                     case 5:
-                        contour.points.ForEach(point => point.Y = newMinY + (newTopX - point.X));
-                        contour.points.ForEach(point => point.X = spacerBarMaxX + (bbox.Height));
+                        contour.points.ForEach(point => { double y = point.Y; point.Y = newMinY + (newTopX - point.X); point.X = spacerBarMaxX + (bbox.Height) - y; });
                         break;
     
                     case 6:
