@@ -75,7 +75,8 @@ namespace ObtaNor.GarteLio.Calibration.UI
 
             buttons.Children.Add(ok);
             buttons.Children.Add(cancel);
-            root.Children.Add(buttons);
+            // Docked ahead of the list, so the list, as the last child, fills what is left.
+            root.Children.Insert(1, buttons);
 
             Content = root;
         }
