@@ -78,7 +78,7 @@ namespace POMaker.ViewModel
         }
 
         //date of PO creation
-        public DateTime Date { get; }
+        public DateTime Date { get; } = DateTime.Now;
 
         public DateTime DeliveryDate
         {
