@@ -7,9 +7,12 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using GarteLio.GallevanDatabase;
+using GarviZo;
+using GarviZo.Unit;
 using InventoryReceiver.ViewModel;
 using Xunit;
 using LineItem = GarteLio.GallevanDatabase.PurchaseOrderLineItem;
+using PurchaseOrderLineItem = InventoryReceiver.ViewModel.PurchaseOrderLineItem;
 
 namespace Desktop.Tests
 {
@@ -58,6 +61,28 @@ namespace Desktop.Tests
             Assert.Equal(new[] { a1, a3 }, a.Slabids);
             Assert.Equal(new[] { b2 }, model.POItems[1].Slabids);
             Assert.Equal(new[] { reviewed }, model.POItems[2].Slabids);
+        }
+
+        [Fact]
+        public void AGroupResizedAndRedescribedLeavesItsCanceledSlabsAsTheyWere()
+        {
+            PurchaseOrderLineItemSlab Link(string status) => new PurchaseOrderLineItemSlab { Status = status, Slab = new Slab { Length = new Meter(3), Width = new Meter(2), SSDescription = "Polished" } };
+            PurchaseOrderLineItemSlab open = Link("Window Opened"), canceled = Link("Canceled"), canceledAlone = Link("Canceled");
+            var products = new List<VendorProduct> { new VendorProduct(), new VendorProduct() };
+            var lines = new[] { new LineItem { PurchaseOrderLineItemSlabs = new List<PurchaseOrderLineItemSlab> { open, canceled } }, new LineItem { PurchaseOrderLineItemSlabs = new List<PurchaseOrderLineItemSlab> { canceledAlone } } };
+            var group = new PurchaseOrderLineItemGroup(lines.Select(l => new PurchaseOrderLineItem(l, new List<string>(), products)).ToList(), new List<string>(), products, null);
+
+            group.Length = new Measurement(new Meter(3.2));
+            group.Width = new Measurement(new Meter(1.6));
+            group.Description = "Honed";
+
+            Assert.Equal(new[] { 3200.0, 1600.0 }, new[] { open.Slab.Length.Millimeters, open.Slab.Width.Millimeters });
+            Assert.Equal("Honed", open.Slab.SSDescription);
+            foreach (PurchaseOrderLineItemSlab kept in new[] { canceled, canceledAlone })
+            {
+                Assert.Equal(new[] { 3000.0, 2000.0 }, new[] { kept.Slab.Length.Millimeters, kept.Slab.Width.Millimeters });
+                Assert.Equal("Polished", kept.Slab.SSDescription);
+            }
         }
 
         // Mono cannot list this assembly's WPF types, nor is a server here to name its version: the

@@ -10,7 +10,7 @@ namespace InventoryReceiver.ViewModel
 {
     /// <summary>
     /// Wraps one database order line. Length, Width and Description read and write the slabs linked
-    /// to that line.
+    /// to that line; a canceled slab keeps its own.
     /// </summary>
     public class PurchaseOrderLineItem : BindableBase
     {
@@ -35,7 +35,7 @@ namespace InventoryReceiver.ViewModel
         }
 
         public List<Slab> Slabs =>
-            lineItem.PurchaseOrderLineItemSlabs.Select(x => x.Slab).ToList();
+            lineItem.PurchaseOrderLineItemSlabs.Where(x => x.Status != "Canceled").Select(x => x.Slab).ToList();
 
         /// <summary>
         /// Returns a fresh list each call, so adding or removing from it does not change the line's
@@ -94,7 +94,7 @@ namespace InventoryReceiver.ViewModel
                 if (Products.Count == 1)
                     _selectedProduct.Length = Meter.Feet((Meter)value);
 
-                if (lineItem.PurchaseOrderLineItemSlabs.Count == 1)
+                if (lineItem.PurchaseOrderLineItemSlabs.Count == 1 && lineItem.PurchaseOrderLineItemSlabs.First().Status != "Canceled")
                 {
                     lineItem.PurchaseOrderLineItemSlabs.First().Slab.Length = (Meter)value;
                     // The single-slab case also stores the length on the link record itself. Width
@@ -106,9 +106,9 @@ namespace InventoryReceiver.ViewModel
                 else foreach (Slab slab in Slabs)
                         slab.Length = (Meter)value;
 
-                // Writes every slab again whatever the count, so all slabs of the line end up with
-                // the same length.
-                foreach (PurchaseOrderLineItemSlab lineItemSlab in lineItem.PurchaseOrderLineItemSlabs)
+                // Writes every slab that is not canceled again whatever the count, so they all end up
+                // with the same length.
+                foreach (PurchaseOrderLineItemSlab lineItemSlab in lineItem.PurchaseOrderLineItemSlabs.Where(x => x.Status != "Canceled"))
                     lineItemSlab.Slab.Length = (Meter)value;
 
                 OnPropertyChanged();
@@ -125,7 +125,7 @@ namespace InventoryReceiver.ViewModel
                 if (Products.Count == 1)
                     _selectedProduct.Width = Meter.Feet((Meter)value);
 
-                if (lineItem.PurchaseOrderLineItemSlabs.Count == 1)
+                if (lineItem.PurchaseOrderLineItemSlabs.Count == 1 && lineItem.PurchaseOrderLineItemSlabs.First().Status != "Canceled")
                 {
                     lineItem.PurchaseOrderLineItemSlabs.First().Slab.Width = (Meter)value;
                 }
@@ -145,7 +145,7 @@ namespace InventoryReceiver.ViewModel
                 if (Products.Count == 1)
                     _selectedProduct.Description = value;
 
-                if (lineItem.PurchaseOrderLineItemSlabs.Count == 1)
+                if (lineItem.PurchaseOrderLineItemSlabs.Count == 1 && lineItem.PurchaseOrderLineItemSlabs.First().Status != "Canceled")
                 {
                     lineItem.PurchaseOrderLineItemSlabs.First().Slab.SSDescription = value;
                 }

@@ -143,8 +143,8 @@ namespace InventoryReceiver.ViewModel
         public Measurement Length
         {
             get => Items[0].Length;
-            // Slabs with status "Canceled" are skipped here, but each line's own setter then
-            // writes every slab it holds, canceled ones included.
+            // Slabs with status "Canceled" are skipped here, and each line's own setter skips them
+            // as well.
             set
             {
                 foreach (PurchaseOrderLineItemSlab lineItemSlab in Items.SelectMany(item => item.DBItem.PurchaseOrderLineItemSlabs
