@@ -56,8 +56,9 @@ namespace Desktop.Tests
             var parameters = new DynamicSeamParameters();
             parameters.SetSeamLocation(contour.Geometries[0], new TParameter(0.4));
             parameters.SetTargetLocation(contour.Geometries[2], new TParameter(0.5));
+            Assert.Equal(0.4, (double)parameters.SeamLocationT, 9);
             Assert.Equal(DynamicSeamParameters.TerminatorType.Target, parameters.Terminator);
-            Near(new BasicPoint(45, 30), parameters.TerminationTarget);
+            Near(new BasicPoint(25, 30), parameters.TerminationTarget);
         }
 
         [Fact]

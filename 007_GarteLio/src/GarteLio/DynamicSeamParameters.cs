@@ -229,7 +229,7 @@ namespace GarteLio
         {
             get
             {
-                return SeamParameterMath.GetT(OwnerContour, SeamSourceGeometry, snapPointDistance);
+                return PickedSeamLocationT;
             }
 
             set
@@ -246,7 +246,7 @@ namespace GarteLio
         {
             get
             {
-                return SeamParameterMath.GetT(OwnerContour, TargetSourceGeometry, snapPointDistance);
+                return PickedTargetLocationT;
             }
             set
             {
