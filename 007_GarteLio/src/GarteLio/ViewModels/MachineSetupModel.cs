@@ -66,7 +66,7 @@ namespace GarteLio.ViewModels
             Machines.Remove(machine);
 
             if (machine == (MachineConfig)SelectedItem)
-                SelectedItem = Machines.First();
+                SelectedItem = Machines.FirstOrDefault();
         }
 
         public void RemovePhotostation(Photostation photostation)
@@ -243,9 +243,8 @@ namespace GarteLio.ViewModels
             Machines = new ObservableCollection<MachineConfig>(Database.MachineConfigs);
 
 
-            // Reads the previous selection. If nothing was selected, this throws a
-            // NullReferenceException.
-            var selected = Machines.FirstOrDefault(item => ((MachineConfig)SelectedItem).UID == item.UID);
+            // Keeps the previous selection; with nothing selected the first machine is selected.
+            var selected = Machines.FirstOrDefault(item => ((MachineConfig)SelectedItem)?.UID == item.UID);
             SelectedItem = selected ?? Machines.FirstOrDefault();
 
             return true;
@@ -258,7 +257,7 @@ namespace GarteLio.ViewModels
             Database.Load();
             Machines = new ObservableCollection<MachineConfig>(Database.MachineConfigs);
 
-            var selected = Machines.FirstOrDefault(item => ((MachineConfig)SelectedItem).UID == item.UID);
+            var selected = Machines.FirstOrDefault(item => ((MachineConfig)SelectedItem)?.UID == item.UID);
             SelectedItem = selected ?? Machines.FirstOrDefault();
         }
 
