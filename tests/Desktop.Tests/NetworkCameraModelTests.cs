@@ -37,6 +37,29 @@ namespace Desktop.Tests
             }
         }
 
+        [Fact]
+        public void ACameraRemovedAndAddedAgainIsShownAndChosenAgain()
+        {
+            string saved = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "GarteLio", "NetworkCameras.xml");
+            try
+            {
+                var model = new NetworkCameraModel();
+                model.AddCameraCommand.Execute(new NetworkCamera { GID = "cam-2", IPAddress = "10.0.0.8:8080" });
+                Assert.True(SpinWait.SpinUntil(SavedOne, 5000));
+                model.RemoveCameraCommand.Execute(null);
+                File.Delete(saved);
+                model.AddCameraCommand.Execute(new NetworkCamera { GID = "cam-2", IPAddress = "10.0.0.8:8080" });
+                Assert.True(SpinWait.SpinUntil(SavedOne, 5000));
+
+                var camera = Assert.Single(model.Cameras);
+                Assert.True(camera.IsVisible && camera.IsChecked);
+            }
+            finally
+            {
+                File.Delete(saved);
+            }
+        }
+
         /// <summary>The background save has written one camera (a file being written reads as not yet saved).</summary>
         private static bool SavedOne()
         {

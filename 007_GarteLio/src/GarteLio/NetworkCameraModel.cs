@@ -572,12 +572,14 @@ namespace GarteLio
         {
             if (parameter is NetworkCamera networkCam)
             {
-                // Duplicates are detected by GID. An already chosen camera is still marked
-                // checked, but it is not added a second time.
-                bool alreadyAdded = Cameras.Any(ncam => ncam.GID == networkCam.GID);
+                // Duplicates are detected by GID. An already chosen camera is not added a second
+                // time; its stored copy is checked and shown again, so a removed camera comes back.
+                var stored = Cameras.FirstOrDefault(ncam => ncam.GID == networkCam.GID);
                 networkCam.IsChecked = true;
-                if (!alreadyAdded)
+                if (stored == null)
                     AddCamera(networkCam);
+                else
+                    stored.IsChecked = stored.IsVisible = true;
             }
 
             // The save runs even when the parameter is not a NetworkCamera, so the current
