@@ -16,7 +16,7 @@ namespace Desktop.Tests
         static T Call<T>(object target, string name, params object[] args) => (T)target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
 
         [Fact]
-        public void SelectedRowsAreTickedAndOkTakesFourRowsOnly()
+        public void SelectedRowsAreTickedAndOkTakesASelection()
         {
             var form = (TemplateFilterForm)FormatterServices.GetUninitializedObject(typeof(TemplateFilterForm));
             typeof(Form).GetConstructor(Type.EmptyTypes).Invoke(form, null);
@@ -32,10 +32,10 @@ namespace Desktop.Tests
                 Assert.Equal(new object[] { false, true, false }, new[] { grid.Rows[0].Cells["Selected"].Value, grid.Rows[1].Cells["Selected"].Value, grid.Rows[2].Cells["Selected"].Value });
 
                 Call<object>(form, "OK_Click", form, EventArgs.Empty);
-                Assert.Equal(DialogResult.None, form.DialogResult);
-                grid.Rows.Add(false, "Marble", "Maker 3", "", "", "", "", "Alt 1");
-                Call<object>(form, "OK_Click", form, EventArgs.Empty);
                 Assert.Equal(DialogResult.OK, form.DialogResult);
+                grid.ClearSelection();
+                Call<object>(form, "OK_Click", form, EventArgs.Empty);
+                Assert.Equal(DialogResult.None, form.DialogResult);
             }
         }
     }

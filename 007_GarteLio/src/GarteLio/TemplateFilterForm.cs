@@ -289,9 +289,9 @@ namespace GarteLio
         private void OK_Click(object sender, EventArgs e)
         {
        
-            // The dialog is accepted only when the grid holds exactly 4 rows. With None the form
-            // stays open.
-            if (dataGridView1.Rows.Count == 4)
+            // The dialog is accepted only when at least one template is selected. With None the
+            // form stays open.
+            if (dataGridView1.SelectedRows.Count > 0)
             {
                 DialogResult = DialogResult.OK;
             }
