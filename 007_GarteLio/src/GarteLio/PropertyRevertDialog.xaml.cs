@@ -25,8 +25,8 @@ namespace GarteLio
         private readonly SqlConnection _connection;
         private readonly ObservableCollection<PropertyRevertItem> _allProperties;
         /// <summary>
-        /// Set only after RevertOperation returns without throwing, so the caller can tell whether
-        /// any database writes may have happened.
+        /// Set once RevertOperation has run, also when it reports properties it could not restore,
+        /// so the caller can tell whether any database writes may have happened.
         /// </summary>
         private bool _slabsModified = false;
 
@@ -483,6 +483,9 @@ namespace GarteLio
             }
             catch (Exception ex)
             {
+                // Properties before a failed one may already be restored.
+                _slabsModified = true;
+
                 System.Windows.MessageBox.Show(
                     $"Error reverting properties:\n\n{ex.Message}",
                     "Restore Error",
@@ -492,13 +495,14 @@ namespace GarteLio
         }
 
         /// <summary>
-        /// Per-property failures are swallowed after a debug line, so one failed property does not
-        /// stop the others. revertedCount is never incremented, so the success message always
-        /// reports 0.
+        /// A failed property does not stop the others; the failures are thrown together once all
+        /// have run, so the caller reports them. revertedCount is never incremented, so the
+        /// success message always reports 0.
         /// </summary>
         private int RevertOperation(List<PropertyRevertItem> properties, DateTime cutoffDate, IProgress<string> progress)
         {
             int revertedCount = 0;
+            var failures = new List<string>();
 
             using (var cmd = new SqlCommand())
             {
@@ -679,9 +683,13 @@ namespace GarteLio
                     catch (Exception ex)
                     {
                         System.Diagnostics.Debug.WriteLine($"Error reverting {propertyName}: {ex.Message}");
+                        failures.Add($"{propertyName}: {ex.Message}");
                     }
                 }
             }
+
+            if (failures.Count > 0)
+                throw new InvalidOperationException(string.Join("\n", failures));
 
             return revertedCount;
         }
