@@ -488,6 +488,16 @@ namespace FenreLor
 					}
 					#endregion
 
+					#region BasicEllipse
+					case BasicEllipse ellipse:
+					{
+						// A whole ellipse runs counterclockwise about a normal toward +Z
+						double ellipseArea = Math.PI * Math.Pow(ellipse.MajorAxis.Length, 2.0) * ellipse.Ratio;
+						area += ellipse.Normal.z > 0 ? ellipseArea : -ellipseArea;
+						break;
+					}
+					#endregion
+
 					#region BasicArc
 					case BasicArc arc:
 					{
