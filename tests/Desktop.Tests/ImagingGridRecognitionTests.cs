@@ -67,6 +67,32 @@ namespace Desktop.Tests
             Assert.Equal(Color.Red.ToArgb(), warped.GetPixel(5, 5).ToArgb());
         }
 
+        private static FenreLor.Homography Shift(double x, double y) => new FenreLor.Homography(new double[,] { { 1, 0, x }, { 0, 1, y }, { 0, 0, 1 } });
+
+        [Fact]
+        public void WarpMovesTheImageByTheHomography()
+        {
+            var source = new EditableBitmap(10, 10);
+            source.Fill(Color.Red);
+
+            // moved down and right: the image made starts at (4, 4), so source (0, 0) lands on (1, 1)
+            var right = HomographyFilter.HomographyTransform(null, Shift(5, 5), source);
+            Assert.Equal(Color.Red.ToArgb(), right.GetPixel(1, 1).ToArgb());
+
+            // moved up and left: the image made starts at (-4, -4) and holds the source's far corner
+            var left = HomographyFilter.HomographyTransform(null, Shift(-3, -3), source);
+            Assert.Equal(14, left.Width);
+            Assert.Equal(Color.Red.ToArgb(), left.GetPixel(10, 10).ToArgb());
+            Assert.Equal(Color.Red.ToArgb(), left.GetPixel(1, 1).ToArgb());
+
+            // in place: a red pixel at column 5 moves 3 to the left
+            var row = new EditableBitmap(10, 1);
+            row.Fill(Color.White);
+            row.SetPixel(5, 0, Color.Red);
+            row.HomographyTransform(Shift(-3, 0));
+            Assert.Equal(Color.Red.ToArgb(), row.GetPixel(2, 0).ToArgb());
+        }
+
         [Fact]
         public void InPlaceWarpWritesAScopeAtItsOwnColumns()
         {

@@ -68,11 +68,12 @@ namespace FenreLor
 
 		/// <summary>
 		/// The source pixel that lands on target pixel (x, y), rounded; a point left of or above
-		/// the source wraps to a large value, so it fails a bounds test.
+		/// the source wraps to a large value, so it fails a bounds test. A target pixel that wrapped
+		/// the same way counts as the negative it stands for.
 		/// </summary>
 		public void ToSrc(uint x, uint y, out uint srcX, out uint srcY)
 		{
-			Inverse.Map(x, y, out double sx, out double sy);
+			Inverse.Map(unchecked((int)x), unchecked((int)y), out double sx, out double sy);
 			srcX = unchecked((uint)(int)System.Math.Round(sx));
 			srcY = unchecked((uint)(int)System.Math.Round(sy));
 		}

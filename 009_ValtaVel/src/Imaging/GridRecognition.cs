@@ -640,7 +640,8 @@ namespace Imaging
 			bmh.Add(0, 2, -resizeOriginX);
 			bmh.Add(1, 2, -resizeOriginY);
 
-			if (bmh.Determinant <= 0.0)
+			// A shift by the origin leaves the determinant as it is, so h's own decides
+			if (h.Determinant <= 0.0)
 				return target;
 
 
@@ -648,7 +649,8 @@ namespace Imaging
 			// has only a source specified.  Default all other cases
 			// to no warp until the image size is confirmed
 
-			bmh = h.Inverse;
+			// ToSrc maps back through the inverse itself, so the in-place warp takes h as the source warp does
+			bmh = h;
 
             // Allocate only in case where no target is already supplied
             // with size matching source.
@@ -667,10 +669,10 @@ namespace Imaging
             // requested transform (given the origin).
             if (source != null)
             {
-                if (target.Width > resizeOriginX + source.Width)
-                    target.Crop(0, 0, (int)(resizeOriginX + source.Width), (int)target.Height);
-                if (target.Height > resizeOriginY + source.Height)
-                    target.Crop(0, 0, (int)target.Width, (int)(resizeOriginY + source.Height));
+                if (target.Width > source.Width - resizeOriginX)
+                    target.Crop(0, 0, (int)(source.Width - resizeOriginX), (int)target.Height);
+                if (target.Height > source.Height - resizeOriginY)
+                    target.Crop(0, 0, (int)target.Width, (int)(source.Height - resizeOriginY));
             }
 
             if (scopes != null && scopes.Count > 0)
