@@ -202,10 +202,11 @@ namespace RenveNex
         void OnComboSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             int index = this.combobox.SelectedIndex;
-            // The combo index is used directly as an index into ListItems, so the two must stay in
-            // the same order.
-            if (index >= 0 && index < this.ListItems.Count)
-                this.Value = _listItems[index];
+            // The combo lists, in their order, only the ListItems whose units compare with the value
+            // (see FillItems), so its index counts those alone.
+            List<Measurement> listed = this.ListItems.Where(item => Measurement.AreUnitsComparable(item, this.Value)).ToList();
+            if (index >= 0 && index < listed.Count)
+                this.Value = listed[index];
         }
 
         /// <summary>
@@ -237,7 +238,7 @@ namespace RenveNex
                     {
                       this.combobox.Items.Add(this.ListItems[i].ToString());
                       if (this.ListItems[i].Equals(m))
-                        this.combobox.SelectedIndex = i;
+                        this.combobox.SelectedIndex = this.combobox.Items.Count - 1;
                     }
             }
             finally
