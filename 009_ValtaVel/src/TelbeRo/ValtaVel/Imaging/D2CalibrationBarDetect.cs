@@ -216,7 +216,7 @@ namespace TelbeRo.ValtaVel.Imaging
 
                         for (int x2 = fragments.Left; x2 <= fragments.Right; x2++)
                         {
-                            if (TryGetLineMean(sumTable, fragments, out double mean5))
+                            if (TryGetLineMean(sumTable, new LineFragment { Left = x2, Right = x2, Top = fragments.Top, Bottom = fragments.Bottom }, out double mean5))
                             {
 
                                
@@ -244,7 +244,7 @@ namespace TelbeRo.ValtaVel.Imaging
 
                         for (int x2 = fragments.Right; x2 >= fragments.Left; x2--)
                         {
-                            if (TryGetLineMean(sumTable, fragments, out double mean6))
+                            if (TryGetLineMean(sumTable, new LineFragment { Left = x2, Right = x2, Top = fragments.Top, Bottom = fragments.Bottom }, out double mean6))
                             {
 
                                 if (fragments.Bottom - mean6 <= 0.0)
@@ -269,7 +269,7 @@ namespace TelbeRo.ValtaVel.Imaging
 
                         for (int y2 = fragments.Top; y2 <= fragments.Bottom; y2++)
                         {
-                            if (TryGetLineMean(sumTable, fragments, out double mean7))
+                            if (TryGetLineMean(sumTable, new LineFragment { Left = fragments.Left, Right = fragments.Right, Top = y2, Bottom = y2 }, out double mean7))
                             {
 
                                 if (fragments.Right - mean7 <= 0.0)
@@ -293,7 +293,7 @@ namespace TelbeRo.ValtaVel.Imaging
 
                         for (int y2 = fragments.Bottom; y2 >= fragments.Top; y2--)
                         {
-                            if (TryGetLineMean(sumTable, fragments, out double mean9))
+                            if (TryGetLineMean(sumTable, new LineFragment { Left = fragments.Left, Right = fragments.Right, Top = y2, Bottom = y2 }, out double mean9))
                             {
 
                                 if (fragments.Right - mean9 <= 0.0)
