@@ -76,6 +76,7 @@ namespace Desktop.Tests
             Near(new BasicPoint(3, 4), onLine.entity.EndPoint);
             Assert.Equal(0.25, onLine.entityT.Datum, 9);
             Assert.Equal(1, onLine.view);
+            Assert.False(roundTrip(new Pick(new BasicLine(new BasicPoint(1, 2), new BasicPoint(3, 4)), new TParameter(0.25), null, At(2, 3), 1) { worldCoordinate = false }).worldCoordinate);
             Assert.False(roundTrip(new Pick(At(5, 5))).Valid);
         }
 

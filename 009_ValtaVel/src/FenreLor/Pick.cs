@@ -294,8 +294,8 @@ namespace FenreLor
 
             if (en)
             { 
-                // Only this path carries the stored worldCoordinate onto the result; the other
-                // paths keep the constructor default of true.
+                // A pick with an entity carries the stored worldCoordinate onto the result; one
+                // without keeps the constructor default of true.
                 if (wo)
                 {
                     p = new Pick((IBasicGeometry)BasicLine.CreateFrom(reader) as IBasicGeometry, ep, null,
@@ -313,7 +313,10 @@ namespace FenreLor
                 p = new Pick((IBasicGeometry)BasicLine.CreateFrom(reader) as IBasicGeometry, ep, null,
                              pickVector,
                              (reader.Open_Field("view")
-                             ? reader.ReadInt32() : -1));
+                             ? reader.ReadInt32() : -1))
+                {
+                    worldCoordinate = wo
+                };
             }
             else
             {
