@@ -419,7 +419,8 @@ namespace GalviNia
 
         /// <summary>
         /// async void: an exception after the first await cannot be caught by the caller and is
-        /// raised on the captured synchronization context, if one is present.
+        /// raised on the captured synchronization context, if one is present; a failed file write
+        /// is caught here and ends the capture as failed.
         /// </summary>
         private async void GetPhoto(System.IO.Stream lastShot, ForcedEXIFData forced, string camera, int temperature, int tint)
         {
@@ -437,11 +438,25 @@ namespace GalviNia
             lastShot.Read(buf, 0, (int)lastShot.Length);
 
             // A non-null result counts as a successful save; string.Empty is non-null, so every
-            // save that returns normally goes on to raise OnPhotoAvailable, and only an exception
-            // thrown by SavePhotoAsync stops it.
-            captureOK = await SavePhotoAsync(buf, forced, temperature, tint, false) != null;
+            // save that returns normally goes on to raise OnPhotoAvailable. A write that fails
+            // (a missing folder, a full disk) is a failed capture: nothing is raised, and the shot
+            // is over, so another may be taken.
+            try
+            {
+                captureOK = await SavePhotoAsync(buf, forced, temperature, tint, false) != null;
+            }
+            catch (IOException)
+            {
+                captureOK = false;
+            }
+            catch (UnauthorizedAccessException)
+            {
+                captureOK = false;
+            }
             if (captureOK)
                 GetPhotoAvailable(null, forced, camera, ref captureOK);
+            else
+                photoInProgress = false;
         }
 
         public PhotoshopStatus PhotoshopResult { get; private set; } = PhotoshopStatus.None;
