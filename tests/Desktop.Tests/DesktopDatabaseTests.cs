@@ -133,7 +133,11 @@ namespace Desktop.Tests
             var definition = new SlabtributeDefinition { Name = "Granite", Type = "Stone", DefinitionVersionStorageGUID = "[\"version\",\"values\"]", Slabtributes = { stored }, Versions = { new VendorProductSlabtribute() }, Repository = new VendorProductSlabtribute { Data = new Dictionary<string, object> { { "Colour", "White" }, { "Finish", "Polished" } } } };
             var db = (GallevanDBDataContext)FormatterServices.GetUninitializedObject(typeof(GallevanDBDataContext));
             db.SlabtributeDefinitions = new Rows<SlabtributeDefinition>(new[] { definition });
-            var data = new StoredProduct { Database = db }.Json;
+            // Made on a thread without a dispatcher, the product hands back the dictionary itself.
+            Dictionary<string, object> data = null;
+            var reader = new System.Threading.Thread(() => data = new StoredProduct { Database = db }.Json);
+            reader.Start();
+            reader.Join();
             Assert.Equal("Blue", data["Colour"]);
             Assert.Equal("Polished", data["Finish"]);
             Assert.Equal(new[] { "Colour" }, stored.Data.Keys);
