@@ -60,7 +60,7 @@ namespace Desktop.Tests
             Assert.All(result[3].subs[0].points, point => Assert.True(result[2].GetBoundingBox().ContainsPoint(point)));
         }
 
-        class Rows<T> : System.Data.Entity.DbSet<T>, IQueryable<T> where T : class
+        internal class Rows<T> : System.Data.Entity.DbSet<T>, IQueryable<T> where T : class
         {
             readonly IQueryable<T> rows;
             public Rows(IEnumerable<T> rows) { this.rows = rows.AsQueryable(); }

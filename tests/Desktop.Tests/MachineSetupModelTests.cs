@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using GarteLio.GallevanDatabase;
@@ -43,23 +41,13 @@ namespace Desktop.Tests
             // No SQL Server here: the context is built without one and lists made machines.
             InventoryReceiverTests.ModelWithoutServer();
             var saw = new MachineConfig { Name = "Saw" };
-            using (var db = new GallevanDBDataContext("Data Source=127.0.0.1;Initial Catalog=GallevanMDF;User ID=sa;Password=none") { MachineConfigs = new Machines(saw, new MachineConfig { Name = "Router" }) })
+            using (var db = new GallevanDBDataContext("Data Source=127.0.0.1;Initial Catalog=GallevanMDF;User ID=sa;Password=none") { MachineConfigs = new DesktopDatabaseTests.Rows<MachineConfig>(new[] { saw, new MachineConfig { Name = "Router" } }) })
             {
                 var model = (MachineSetupModel)FormatterServices.GetUninitializedObject(typeof(MachineSetupModel));
                 typeof(MachineSetupModel).GetField("<Database>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(model, db);
                 model.Cancel();
                 Assert.Same(saw, model.SelectedItem);
             }
-        }
-
-        class Machines : System.Data.Entity.DbSet<MachineConfig>, IQueryable<MachineConfig>
-        {
-            readonly IQueryable<MachineConfig> rows;
-            public Machines(params MachineConfig[] rows) { this.rows = rows.AsQueryable(); }
-            Type IQueryable.ElementType => rows.ElementType;
-            System.Linq.Expressions.Expression IQueryable.Expression => rows.Expression;
-            IQueryProvider IQueryable.Provider => rows.Provider;
-            IEnumerator<MachineConfig> IEnumerable<MachineConfig>.GetEnumerator() => rows.GetEnumerator();
         }
     }
 }
