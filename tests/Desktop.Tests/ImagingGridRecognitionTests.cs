@@ -62,7 +62,7 @@ namespace Desktop.Tests
         {
             var source = new EditableBitmap(10, 10);
             source.Fill(Color.Red);
-            var identity = new FenreLor.Homography(new double[,] { { 1, 0, 0 }, { 0, 1, 0 }, { 0, 0, 1 } });
+            var identity = Shift(0, 0);
             var warped = HomographyFilter.HomographyTransform(null, identity, source);
             Assert.Equal(Color.Red.ToArgb(), warped.GetPixel(5, 5).ToArgb());
         }
@@ -98,7 +98,7 @@ namespace Desktop.Tests
         {
             // the shift sends every scope pixel off the image, so the scope's pixels turn blue
             var image = new EditableBitmap(10, 2);
-            var shift = new FenreLor.Homography(new double[,] { { 1, 0, 100 }, { 0, 1, 0 }, { 0, 0, 1 } });
+            var shift = Shift(100, 0);
             image.HomographyTransform(shift, scopes: new List<Rectangle> { new Rectangle(5, 0, 3, 1) });
             Assert.Equal(Color.Blue.ToArgb(), image.GetPixel(5, 0).ToArgb());
             Assert.Equal(Color.White.ToArgb(), image.GetPixel(0, 0).ToArgb());
