@@ -45,22 +45,24 @@ namespace GarteLio
 
 
 
-                // Rotation stays 0 unless some Unit.Degree value brings the summed squared corner
-                // distances under 0.001; when several match, the last one in enum order wins.
+                // Each Unit.Degree value turns a rectangle of these sides about the centre, and its
+                // corners are measured against the area's own. Rotation stays 0 unless some value
+                // brings the summed squared corner distances under 0.001; when several match, the
+                // last one in enum order wins.
                 _Rotation = 0;
                 foreach (Unit.Degree d in Enum.GetValues(typeof(Unit.Degree)))
                 {
-                    BasicL2D r = (BasicL2D)bp.Rotate((BasicAngle)d);
+                    BasicL2D r = (BasicL2D)new MeasuredArea(bp, _A, _B, _C, _D, d);
 
                     // Squaring each distance keeps the sum non-negative, so only a near-zero total
                     // passes the threshold.
-                    double distA = r[StoneSlabReference.Area.A].DistanceFrom(A);
+                    double distA = r[StoneSlabReference.Area.A].DistanceFrom(area[StoneSlabReference.Area.A]);
                     distA *= distA;
-                    double distB = r[StoneSlabReference.Area.B].DistanceFrom(B);
+                    double distB = r[StoneSlabReference.Area.B].DistanceFrom(area[StoneSlabReference.Area.B]);
                     distB *= distB;
-                    double distC = r[StoneSlabReference.Area.C].DistanceFrom(C);
+                    double distC = r[StoneSlabReference.Area.C].DistanceFrom(area[StoneSlabReference.Area.C]);
                     distC *= distC;
-                    double distD = r[StoneSlabReference.Area.D].DistanceFrom(D);
+                    double distD = r[StoneSlabReference.Area.D].DistanceFrom(area[StoneSlabReference.Area.D]);
                     distD *= distD;
 
                     double distE = distA + distB + distC + distD;
@@ -172,21 +174,23 @@ namespace GarteLio
             public static explicit operator BasicL2D(MeasuredArea ma)
             {
                 BasicPoint A = new BasicPoint();
-                // Degrees are converted to radians with PI/180, after the rotation is cast to int.
-                A.x = ma.Center.x + (ma.Center.x - ma.A.mm) * ((Math.Cos((Math.PI / 180) * (int)ma.Rotation)) - (Math.Sin((Math.PI / 180) * (int)ma.Rotation)));
-                A.y = ma.Center.y + (ma.Center.y - ma.A.mm) * ((Math.Sin((Math.PI / 180) * (int)ma.Rotation)) + (Math.Cos((Math.PI / 180) * (int)ma.Rotation)));
+                // Side A is the width and side B the height; each corner is its half-width and
+                // half-height offset from the centre, turned by the rotation. Degrees are converted
+                // to radians with PI/180, after the rotation is cast to int.
+                A.x = ma.Center.x - ma.A.mm / 2 * Math.Cos((Math.PI / 180) * (int)ma.Rotation) + ma.B.mm / 2 * Math.Sin((Math.PI / 180) * (int)ma.Rotation);
+                A.y = ma.Center.y - ma.A.mm / 2 * Math.Sin((Math.PI / 180) * (int)ma.Rotation) - ma.B.mm / 2 * Math.Cos((Math.PI / 180) * (int)ma.Rotation);
 
                 BasicPoint B = new BasicPoint();
-                B.x = ma.Center.x + (ma.Center.x - ma.B.mm) * ((Math.Cos((Math.PI / 180) * (int)ma.Rotation)) - (Math.Sin((Math.PI / 180) * (int)ma.Rotation)));
-                B.y = ma.Center.y + (ma.Center.y - ma.B.mm) * ((Math.Sin((Math.PI / 180) * (int)ma.Rotation)) + (Math.Cos((Math.PI / 180) * (int)ma.Rotation)));
+                B.x = ma.Center.x + ma.A.mm / 2 * Math.Cos((Math.PI / 180) * (int)ma.Rotation) + ma.B.mm / 2 * Math.Sin((Math.PI / 180) * (int)ma.Rotation);
+                B.y = ma.Center.y + ma.A.mm / 2 * Math.Sin((Math.PI / 180) * (int)ma.Rotation) - ma.B.mm / 2 * Math.Cos((Math.PI / 180) * (int)ma.Rotation);
 
                 BasicPoint C = new BasicPoint();
-                C.x = ma.Center.x + (ma.Center.x - ma.C.mm) * ((Math.Cos((Math.PI / 180) * (int)ma.Rotation)) - (Math.Sin((Math.PI / 180) * (int)ma.Rotation)));
-                C.y = ma.Center.y + (ma.Center.y - ma.C.mm) * ((Math.Sin((Math.PI / 180) * (int)ma.Rotation)) + (Math.Cos((Math.PI / 180) * (int)ma.Rotation)));
+                C.x = ma.Center.x + ma.A.mm / 2 * Math.Cos((Math.PI / 180) * (int)ma.Rotation) - ma.B.mm / 2 * Math.Sin((Math.PI / 180) * (int)ma.Rotation);
+                C.y = ma.Center.y + ma.A.mm / 2 * Math.Sin((Math.PI / 180) * (int)ma.Rotation) + ma.B.mm / 2 * Math.Cos((Math.PI / 180) * (int)ma.Rotation);
 
                 BasicPoint D = new BasicPoint();
-                D.x = ma.Center.x + (ma.Center.x - ma.D.mm) * ((Math.Cos((Math.PI / 180) * (int)ma.Rotation)) - (Math.Sin((Math.PI / 180) * (int)ma.Rotation)));
-                D.y = ma.Center.y + (ma.Center.y - ma.D.mm) * ((Math.Sin((Math.PI / 180) * (int)ma.Rotation)) + (Math.Cos((Math.PI / 180) * (int)ma.Rotation)));
+                D.x = ma.Center.x - ma.A.mm / 2 * Math.Cos((Math.PI / 180) * (int)ma.Rotation) - ma.B.mm / 2 * Math.Sin((Math.PI / 180) * (int)ma.Rotation);
+                D.y = ma.Center.y - ma.A.mm / 2 * Math.Sin((Math.PI / 180) * (int)ma.Rotation) + ma.B.mm / 2 * Math.Cos((Math.PI / 180) * (int)ma.Rotation);
 
                 BasicL2D result = new BasicL2D();
                 result[StoneSlabReference.Area.A] = A;
@@ -199,25 +203,14 @@ namespace GarteLio
 
             public BasicL2D GetBasicL2DInPixels(ValtaVel.MillimetersPerPixel mpp, int ySize)
             {
-                // The centre is converted from millimetres to pixel coordinates; mpp and ySize are
-                // passed to UsableAreaCoordinate.
-                BasicPoint cp = (BasicPoint)new GarviZo.Coordinate.UsableAreaCoordinate(mpp, ySize) { LocationMillimeter = Center };
+                // The corners are the area's own in millimetres, each converted to pixel
+                // coordinates; mpp and ySize are passed to UsableAreaCoordinate.
+                BasicL2D corners = (BasicL2D)this;
 
-                BasicPoint A = new BasicPoint();
-                A.x = cp.x + (cp.x - A.x) * ((Math.Cos((Math.PI / 180) * (int)Rotation)) - (Math.Sin((Math.PI / 180) * (int)Rotation)));
-                A.y = cp.y + (cp.y - A.y) * ((Math.Sin((Math.PI / 180) * (int)Rotation)) + (Math.Cos((Math.PI / 180) * (int)Rotation)));
-
-                BasicPoint B = new BasicPoint();
-                B.x = cp.x + (cp.x - B.x) * ((Math.Cos((Math.PI / 180) * (int)Rotation)) - (Math.Sin((Math.PI / 180) * (int)Rotation)));
-                B.y = cp.y + (cp.y - B.y) * ((Math.Sin((Math.PI / 180) * (int)Rotation)) + (Math.Cos((Math.PI / 180) * (int)Rotation)));
-
-                BasicPoint C = new BasicPoint();
-                C.x = cp.x + (cp.x - C.x) * ((Math.Cos((Math.PI / 180) * (int)Rotation)) - (Math.Sin((Math.PI / 180) * (int)Rotation)));
-                C.y = cp.y + (cp.y - C.y) * ((Math.Sin((Math.PI / 180) * (int)Rotation)) + (Math.Cos((Math.PI / 180) * (int)Rotation)));
-
-                BasicPoint D = new BasicPoint();
-                D.x = cp.x + (cp.x - D.x) * ((Math.Cos((Math.PI / 180) * (int)Rotation)) - (Math.Sin((Math.PI / 180) * (int)Rotation)));
-                D.y = cp.y + (cp.y - D.y) * ((Math.Sin((Math.PI / 180) * (int)Rotation)) + (Math.Cos((Math.PI / 180) * (int)Rotation)));
+                BasicPoint A = (BasicPoint)new GarviZo.Coordinate.UsableAreaCoordinate(mpp, ySize) { LocationMillimeter = corners[StoneSlabReference.Area.A] };
+                BasicPoint B = (BasicPoint)new GarviZo.Coordinate.UsableAreaCoordinate(mpp, ySize) { LocationMillimeter = corners[StoneSlabReference.Area.B] };
+                BasicPoint C = (BasicPoint)new GarviZo.Coordinate.UsableAreaCoordinate(mpp, ySize) { LocationMillimeter = corners[StoneSlabReference.Area.C] };
+                BasicPoint D = (BasicPoint)new GarviZo.Coordinate.UsableAreaCoordinate(mpp, ySize) { LocationMillimeter = corners[StoneSlabReference.Area.D] };
 
                 BasicL2D result = new BasicL2D();
                 result[StoneSlabReference.Area.A] = A;
