@@ -199,13 +199,12 @@ namespace GarteLio
             foreach (var superBundleCacher in slab.GetAllImageCachers())
                 superBundleCacher.Image.CopyFileMap(superBundleCacher.Image.GenerateFileMap(), CacheList);
 
-            // When any image cacher has file-map entries, only the picture cache files are copied.
-            // The slab file is not written, and its status stays unchanged.
+            // When any image cacher has file-map entries, the picture cache files are copied
+            // first; the slab file is written in either case.
             if (CacheList.Count > 0)
             {
                 PictureCache.CopyCacheFile(CacheList);
             }
-            else
             {
                 // The file name comes from Label alone and goes straight under Location, not under
                 // a subfolder. Two slabs with the same label write to the same file.
@@ -220,9 +219,9 @@ namespace GarteLio
                 {
                     Debug.Print(string.Format("DiskSlabDirectory.SaveSlab file in use exception on file {0}. Exception {1}", slab.Path, ex.Message));
                     Console.WriteLine($@"Error saving {ex.Message}");
+                    return false;
                 }
-                // These fields are updated even when SaveSlabFile threw, and the method still
-                // returns true.
+                // These fields are updated only once the slab file is written.
                 slab.Origin = SlabOrigin.Local;
                 slab.SlabOperationStatus = SlabOperationStatus.None;
                 slab.SaveDateTime = DateTime.Now;
