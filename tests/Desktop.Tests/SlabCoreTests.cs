@@ -76,6 +76,13 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void OnlyAQueryForTheAllMatchTextMatchesAll()
+        {
+            Assert.True(Filter("Color", SlabtributeQuery.AllMatchText, FilterType.Is).AllMatch());
+            Assert.False(Filter("Color", "Blue", FilterType.Is).AllMatch());
+        }
+
+        [Fact]
         public void DecomposeSplitsADefaultQueryPerTextAndCombineFoldsPartsBack()
         {
             var custom = Filter("Color", "Blue", FilterType.Is);

@@ -531,11 +531,11 @@ namespace GarteLio
         }
 
         /// <summary>
-        /// True only when the display text equals AllMatchText exactly.
+        /// True only when one of the texts is AllMatchText exactly.
         /// </summary>
         public bool AllMatch()
         {
-            return QueryAsText == AllMatchText;
+            return Texts?.Contains(AllMatchText) == true;
         }
         public override string ToString()
         {
