@@ -29,6 +29,18 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void AnEditorAddedLaterTakesTheWidthTheManagerHasWorkedOut()
+        {
+            using (var manager = new SlabtributeControlManager(new List<SlabtributeDef> { new SlabtributeDef("Material", false, false, false) }, false))
+            {
+                manager.SetControlLabelWidth(120);
+                manager.SetSlabtributes(new List<SlabtributeDef> { new SlabtributeDef("Material", false, false, false), new SlabtributeDef("Lot", false, false, false) }, false);
+                SlabtributeControl lot = manager.Controls[0].Controls.OfType<SlabtributeControl>().Single(c => c.HeaderName == "Lot");
+                Assert.Equal(120, lot.UserInputControl.Width);
+            }
+        }
+
+        [Fact]
         public void ARemnantSettingWithoutValueBuildsNoSlabtribute()
         {
             Assert.Empty(new RemnantSlabtributeAction { Name = "Status" }.BuildSlabtributeList());

@@ -32,7 +32,7 @@ namespace GarteLio.Slabtributes
         /// <summary>
         /// Width of list control in pixels when fully expanded
         /// </summary>
-         public int CurrentWidth { get; private set; }
+         public int CurrentWidth { get { return currentWidth; } private set { currentWidth = value; } }
 
         /// <summary>
         /// Keeps currentWidth in step with the header widths after an editor reports a change.
@@ -332,7 +332,7 @@ namespace GarteLio.Slabtributes
                     DebugTesting.Recording.StopAndPrint("ControlType_" + def.ControlType.ToString());
                     temp.SetHeader(def);
                     temp.ValueChanged += Ctrl_ValueChangedEvent;
-                    // New editors start at the CurrentWidth property, not the currentWidth field.
+                    // New editors start at the width the manager has worked out so far.
                     temp.UserInputControl.Width = CurrentWidth;
                     temp.OnSlabtributeChanged += OnSlabtributeChanged;
                     temp.OnSlabtributeChanging += OnSlabtributeChanging;
