@@ -1,5 +1,9 @@
 using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using System.Windows.Forms;
+using PelleVio;
 using ValtaVel;
 using Xunit;
 
@@ -37,6 +41,31 @@ namespace Desktop.Tests
                 view.Send(0x007E, 0);
                 view.Send(0x0112, 0xF140);
                 Assert.Equal("activated deactivated pause resume suspend monitor screensaver ", raised);
+            }
+        }
+
+        [Fact]
+        public async Task AMailKeepsItsInlineImagesAttachmentRecipientAndBody()
+        {
+            string image = Path.Combine(Path.GetTempPath(), "MailImage" + Guid.NewGuid().ToString("N") + ".jpg");
+            File.WriteAllBytes(image, new byte[] { 1, 2, 3 });
+            try
+            {
+                MAPI mail = new MAPI();
+                Assert.True(mail.AddInlineImage(image));
+                Assert.True(mail.AddInlineImage(image));
+                mail.AddAttachment(image);
+                mail.AddRecipientTo("shop@mail.example");
+                await mail.SendMailDirect("Layout", "See the layout.");
+                Assert.Equal(2, mail.ToSend.Attachments.Count);
+                Assert.Equal(new[] { image }, mail.ToSend.Files);
+                Assert.Equal(new[] { "shop@mail.example" }, mail.ToSend.To);
+                Assert.StartsWith("See the layout.<img src=\"cid:", mail.ToSend.Message.Text);
+                Assert.Equal(2, Regex.Matches(mail.ToSend.Message.Text, "<img ").Count);
+            }
+            finally
+            {
+                File.Delete(image);
             }
         }
     }

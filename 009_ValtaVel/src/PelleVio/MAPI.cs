@@ -26,25 +26,25 @@ public class MAPI
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void AddRecipientTo(string email)
 	{
-		_ = _toSend.To;
+		ToSend.To.Add(email);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void AddRecipientCC(string email)
 	{
-		_ = _toSend.Cc;
+		ToSend.Cc.Add(email);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void AddRecipientBCC(string email)
 	{
-		_ = _toSend.Bcc;
+		ToSend.Bcc.Add(email);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void AddAttachment(string strAttachmentFileName)
 	{
-		_ = _toSend.Files;
+		ToSend.Files.Add(strAttachmentFileName);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -57,6 +57,8 @@ public class MAPI
 			// ToSend creates the Email on first use, so this never sees null.
 			Email emailObject = ToSend;
 			emailObject.Message.Subject = strSubject;
+			// The body goes before the inline image tags AddInlineImage has put in the text.
+			emailObject.Message.Text = strBody + emailObject.Message.Text;
 			return new SimpleMapi().SetLogonPopup().SetRecipient(emailObject).Send(emailObject);
 		}, TaskCreationOptions.PreferFairness);
 		return result;
@@ -69,6 +71,7 @@ public class MAPI
 		{
 			Email emailObject2 = ToSend;
 			emailObject2.Message.Subject = strSubject;
+			emailObject2.Message.Text = strBody + emailObject2.Message.Text;
 			return new SimpleMapi().SetLogonDirect().SetRecipient(emailObject2).Send(emailObject2);
 		}, TaskCreationOptions.PreferFairness);
 	}
@@ -144,7 +147,7 @@ public class MAPI
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void ReplaceImagePlaceholders()
 	{
-		if (ToSend.Attachments.Count <= 0)
+		if (ToSend.Files.Count <= 0)
 		{
 			return;
 		}
@@ -156,7 +159,7 @@ public class MAPI
 		{
 			item = "<#" + key + "#>";
 			string newValue = text2.Substring(text2.IndexOf("\r\n\r\n") + 4);
-			_toSend.Files[_toSend.Files.IndexOf(text)] = text.Replace(item, newValue);
+			_toSend.Files[_toSend.Files.IndexOf(text)] = text = text.Replace(item, newValue);
 		}
 	}
 
