@@ -193,7 +193,7 @@ namespace PelleVio
                                                     {
                                                         //Clean Destination Files
                                                         int projectPrefixLength = newFolderInfo.FullName.Length;
-                                                        string oldFileName = oldFolderInfo.FullName;
+                                                        string oldFileName = oldFolderInfo.Name;
                                                         var matchingFolder = new List<DirectoryInfo>();
                                                         //Remove old setting files in DESTINATION folder to allow load current settings
                                                         foreach (DirectoryInfo dir in new DirectoryInfo(newFolderInfo.FullName).EnumerateDirectories("*", SearchOption.AllDirectories).Where(dir => (dir.Attributes & FileAttributes.ReparsePoint) != FileAttributes.ReparsePoint))
@@ -206,11 +206,10 @@ namespace PelleVio
                                                                 }
                                                             }
                                                         }
-                                                        // Folder names are compared against the full old
-                                                        // path, so a match needs a folder name containing
-                                                        // that path.
+                                                        // Folders whose name holds the old folder's name
+                                                        // (the group name) are removed.
                                                         matchingFolder.ForEach(dir => { if (dir.Exists) dir.Delete(true); });
-                                                        oldFolderPrefix = oldFolderInfo.FullName;
+                                                        oldFolderPrefix = matchingPreviousFolderData.FullName;
                                                         if (oldFolderPrefix != null)
                                                         {
                                                             string oldFileName2 = System.IO.Path.Combine(oldFolderPrefix, settings.Context["GroupName"] as string);
