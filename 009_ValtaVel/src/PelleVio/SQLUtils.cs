@@ -704,9 +704,8 @@ namespace PelleVio
                 SqlCommand sqlCmd = sqlCon.CreateCommand();
                 if (sqlCommand != null)
                     sqlCmd = sqlCommand;
-                // The property name is passed as the item and an empty string as the property, so
-                // the generated text ends in the empty string.
-                sqlCmd.CommandText = RunScalarScript(dbObject, dbObjectType, property, "");
+                // The object is the item whose property is read.
+                sqlCmd.CommandText = RunScalarScript(dbObject, dbObjectType, dbObject, property);
                 // Convert.ToString never returns null here, so a missing value comes back as an
                 // empty string rather than through the null branch.
                 object o = Convert.ToString(sqlCmd.ExecuteScalar());
@@ -775,7 +774,7 @@ namespace PelleVio
         /// <param name="view"></param>        
         public static string GetViewDescription(string view, SqlConnection sqlCon, SqlCommand sqlCommand = null)
         {
-            return SQLUtils.GetExtendedProperty(DBObjectString(SQLUtils.DBObjectType.View, view, SQLViewUtils.DescriptionProperty), SQLUtils.DBObjectType.View, SQLViewUtils.DescriptionProperty, sqlCon, sqlCommand);
+            return SQLUtils.GetExtendedProperty(view, SQLUtils.DBObjectType.View, SQLViewUtils.DescriptionProperty, sqlCon, sqlCommand);
         }        
 
         /// <summary>
