@@ -102,9 +102,10 @@ namespace GalviNia
         {
             ImageUtility.AutoLevels(bitmap);
 
-            // With forced.Shot "A1" and camera "Left", the file name is "Left A1 _enh.jpg", with
-            // spaces on both sides of the shot. A null forced throws here.
-            string path = Path.Combine("e:\\Progs\\Debug copy\\Enhanced", camera + ' ' + forced.Shot + ' ' + "_enh.jpg");
+            // With forced.Shot "A1" and camera "Left", the enhanced photo is saved beside the RAW
+            // files as "Left A1_enh.jpg", and handlers get that path. A null forced throws here.
+            string path = Path.Combine(Here.PathFactory.Rgb, camera + ' ' + forced.Shot + "_enh.jpg");
+            bitmap.Save(path, System.Drawing.Imaging.ImageFormat.Jpeg);
 
             if (OnEnhancedAvailable != null)
             {

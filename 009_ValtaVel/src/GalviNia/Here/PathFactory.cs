@@ -1,8 +1,8 @@
 namespace Here
 {
     /// <summary>
-    /// Where the camera service controller writes photos: .RAW files to Rgb and jumbo (.JMB)
-    /// copies to Jmb, the latter only for the jumbo modes the station has turned on.
+    /// Where the camera service controller writes photos: .RAW files and enhanced JPGs to Rgb and
+    /// jumbo (.JMB) copies to Jmb, the latter only for the jumbo modes the station has turned on.
     /// </summary>
     public static class PathFactory
     {
