@@ -139,9 +139,9 @@ namespace Imaging.Helper {
 				scan0 = bitmapData.Scan0;
 				pixelData = source.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb).Scan0.Copy();
 			} catch {
-				// On failure the image is replaced by a copy cropped one pixel in each direction,
+				// On failure the image is replaced by a full-size copy in the requested format,
 				// and the caller's reference is updated through ref.
-				source = source.Clone(new Rectangle(0, 0, source.Width - 1, source.Height - 1), pixelFormat);
+				source = source.Clone(rect, pixelFormat);
 				pixelData = source.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb).Scan0.Copy();
 			}
 		}
@@ -157,7 +157,7 @@ namespace Imaging.Helper {
 				scan0 = bitmapData.Scan0;
 				pixelData = source.LockBits(new Rectangle(0, 0, source.Width, source.Height), ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb).Scan0.Copy();
 			} catch {
-				source = source.Clone(new Rectangle(0, 0, source.Width - 1, source.Height - 1), source.PixelFormat);
+				source = source.Clone(new Rectangle(0, 0, source.Width, source.Height), source.PixelFormat);
 				pixelData = source.LockBits(new Rectangle(0, 0, source.Width, source.Height), ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb).Scan0.Copy();
 			}
 		}
