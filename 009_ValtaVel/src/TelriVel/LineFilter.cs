@@ -9,7 +9,8 @@ using Unit = GarviZo.Unit;
 namespace TelriVel
 {
 	/// <summary>
-	/// Walks a contour pairwise and keeps the end point of each segment IsSegmentKept accepts.
+	/// Walks a contour pairwise and keeps its first point and the end point of each segment
+	/// IsSegmentKept accepts.
 	/// </summary>
 	public class LineFilter
 	{
@@ -61,7 +62,7 @@ namespace TelriVel
 
 			this.fitTolerance = fitTolerance;
 			this.relaxAmount = relaxAmount;
-			this.filteredPoints = new List<BasicPoint>();
+			this.filteredPoints = new List<BasicPoint> { contour[0] };
 			int j, i = 0;
 			do
 			{
@@ -77,7 +78,7 @@ namespace TelriVel
 				BasicLine segment = new BasicLine(contour[j], contour[i]);
 				if (this.IsSegmentKept(ref segment, j, i))
 				{
-					// The first contour point is never added; each kept segment adds its end
+					// The first contour point is added up front; each kept segment adds its end
 					// point.
 					this.filteredPoints.Add(contour[i]);
 				}
@@ -87,13 +88,13 @@ namespace TelriVel
 
 			filteredPoints = this.PostProcess(filteredPoints);
 
-			if (filteredPoints.Count == 0)
+			if (filteredPoints.Count < 2 || filteredPoints[filteredPoints.Count - 1] != filteredPoints[0])
 				return;
 
 			// filteredPoints potentially still contains some closure
 			i = filteredPoints.Count - 1;
-			// Drops the last kept point, meant to remove a repeated closing point; with a
-			// three-point contour, two points are kept and one remains.
+			// Drops the last kept point, as it repeats the first, closing point; an open contour
+			// keeps both its ends.
 			filteredPoints.RemoveAt(i);
 		}
 
