@@ -73,7 +73,8 @@ namespace Imaging
         /// <summary>
         /// Builds one local min/max filter job per distinct expanded cell area, runs the jobs in
         /// parallel and writes the last finished image back into the ref image. Exceptions are
-        /// collected into a list, not rethrown, and the final status message is always sent.
+        /// collected into a list, not rethrown, and the final status message names the first of
+        /// them in place of the success message.
         /// </summary>
         public static void CorrectGridLighting(ref EditableBitmap image, Grid grid, MillimetersPerPixel pixelScale, Calibration.UpdateStatus statusFunc, bool inDistortedSpace, List<Rectangle> scopes = null)
         {
@@ -190,7 +191,7 @@ namespace Imaging
                 }
             }
 
-            statusFunc($"Lighting Corrected in {(DateTime.Now - StartTime).Duration().TotalSeconds.ToString("N2")}s", false);
+            statusFunc(ErrorExceptionList.Count == 0 ? $"Lighting Corrected in {(DateTime.Now - StartTime).Duration().TotalSeconds.ToString("N2")}s" : $"Lighting Correction Failed: {ErrorExceptionList[0].Message}", false);
         }
         #endregion
     }
