@@ -25,6 +25,7 @@ namespace Desktop.Tests
             Assert.NotNull(D2CalibrationBarDetect.GetBarScale(WhiteWithDarkBlock(200, 80, 120)));
             Assert.Null(D2CalibrationBarDetect.GetBarScale(WhiteWithDarkBlock(200, 0, 0)));   // no line pixel
             Assert.Null(D2CalibrationBarDetect.GetBarScale(WhiteWithDarkBlock(200, 150, 190))); // buffer leaves the image
+            Assert.NotNull(D2CalibrationBarDetect.GetBarScale(WhiteWithDarkBlock(200, 120, 160))); // a line right of the middle
             Assert.NotNull(await D2CalibrationBarDetect.GetCalibrationWithTimeout(WhiteWithDarkBlock(200, 80, 120), TimeSpan.FromMinutes(1)));
         }
 

@@ -344,10 +344,10 @@ namespace TelbeRo.ValtaVel.Imaging
             // die Randabschnitte zu vererrngern um die markanten
             // stumpfere Ecken der Linie im Bild auf den erweiterten Bereich zu projezieren
             fragments.Left = (int)(fragments.Left * 0.8);
-            fragments.Right = (int)(fragments.Right * 1.2);
+            fragments.Right = (int)(fragments.Right + (sumTable.getWidthPixel() - 1 - fragments.Right) * 0.2);
 
             fragments.Top = (int)(fragments.Top * 0.8);
-            fragments.Bottom = (int)(fragments.Bottom * 1.2);
+            fragments.Bottom = (int)(fragments.Bottom + (sumTable.getHeightPixel() - 1 - fragments.Bottom) * 0.2);
 
             // This picks the first size below the box width, so any width over 20 gives 20. The 50
             // is used only when the width is 20 or less, including zero or negative widths. For
