@@ -137,5 +137,15 @@ namespace Desktop.Tests
             Assert.Equal("\"PO-export\",\"2\",\"Marble, \"\"honed\"\"\",\"INV-1\",\"B1\"", System.IO.File.ReadAllLines(file)[1]);
             System.IO.File.Delete(file);
         }
+
+        [Fact]
+        public void AGroupWithOneSlabReceivedLeavesTheOthersAsTheyWere()
+        {
+            PurchaseOrderLineItemSlab received = new PurchaseOrderLineItemSlab { Status = "Received" }, open = new PurchaseOrderLineItemSlab { Status = "Window Opened" }, other = new PurchaseOrderLineItemSlab { Status = "Not Opened" };
+            var products = new List<VendorProduct> { new VendorProduct(), new VendorProduct() };
+            var lines = new[] { new LineItem { PurchaseOrderLineItemSlabs = new List<PurchaseOrderLineItemSlab> { received, open } }, new LineItem { PurchaseOrderLineItemSlabs = new List<PurchaseOrderLineItemSlab> { other } } };
+            new PurchaseOrderLineItemGroup(lines.Select(l => new PurchaseOrderLineItem(l, new List<string>(), products)).ToList(), new List<string>(), products, null);
+            Assert.Equal(new[] { "Received", "Window Opened", "Not Opened" }, new[] { received.Status, open.Status, other.Status });
+        }
     }
 }

@@ -33,10 +33,10 @@ namespace InventoryReceiver.ViewModel
             StatusChoices = statusChoices;
             Products = products;
 
-            // Received is always null here, so if any slab in the group is already "Received",
-            // every slab in every line is marked "Received" as well.
+            // Received is always null here; slabs are marked "Received" only when every slab in the
+            // group already is, so a partly received group keeps each slab's own status.
             if (Received == null)
-                if (Items.SelectMany(x => x.LineItemSlabs).Where(x => x.Status == "Received").Count() > 0)
+                if (Items.SelectMany(x => x.LineItemSlabs).All(x => x.Status == "Received"))
                     foreach (PurchaseOrderLineItem item in Items)
                         item.LineItemSlabs.ForEach(x => x.Status = "Received");
         }
