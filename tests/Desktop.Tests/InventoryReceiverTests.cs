@@ -147,5 +147,28 @@ namespace Desktop.Tests
             new PurchaseOrderLineItemGroup(lines.Select(l => new PurchaseOrderLineItem(l, new List<string>(), products)).ToList(), new List<string>(), products, null);
             Assert.Equal(new[] { "Received", "Window Opened", "Not Opened" }, new[] { received.Status, open.Status, other.Status });
         }
+
+        [Fact]
+        public void AScannedSlabIsRecordedOnceInItsGroup()
+        {
+            var line = Line(1, "A", "Marble");
+            line.PurchaseOrderLineItemID = Guid.NewGuid();
+            Slab first = new Slab { SlabID = Guid.NewGuid(), BarcodeText = "B1" }, second = new Slab { SlabID = Guid.NewGuid(), BarcodeText = "B2" };
+            foreach (Slab slab in new[] { first, second })
+            {
+                var link = new PurchaseOrderLineItemSlab { SlabUID = slab.SlabID, Slab = slab, PurchaseOrderLineItemUID = line.PurchaseOrderLineItemID };
+                slab.PurchaseOrderLineItemSlabs = new List<PurchaseOrderLineItemSlab> { link };
+                line.PurchaseOrderLineItemSlabs.Add(link);
+            }
+            var model = (InventoryReceiverViewModel)FormatterServices.GetUninitializedObject(typeof(InventoryReceiverViewModel));
+            model.SelectedPOGroup = new PurchaseOrderLineItemGroup("A", "Marble", new List<LineItem> { line });
+
+            model.HandleBarcode("B1");
+            model.HandleBarcode("B2");
+            model.HandleBarcode("B1");
+
+            Assert.Equal(new[] { first, second }, Assert.Single(model.SelectedPOGroup.part.Values));
+            Assert.Empty(model.SelectedPOGroup.Slabids);
+        }
     }
 }

@@ -6,6 +6,16 @@ namespace System.Windows
         public string Name { get; set; }
     }
 
+    // Test-only: the message box the Inventory Receiver's scan reports its errors in; it answers OK at once.
+    public enum MessageBoxButton { OK = 0, OKCancel = 1, YesNoCancel = 3, YesNo = 4 }
+
+    public enum MessageBoxResult { None = 0, OK = 1, Cancel = 2, Yes = 6, No = 7 }
+
+    public static class MessageBox
+    {
+        public static MessageBoxResult Show(string messageBoxText, string caption, MessageBoxButton button) => MessageBoxResult.OK;
+    }
+
     // Test-only: the screen height the preferences view model sizes its window from.
     public static class SystemParameters
     {

@@ -335,6 +335,11 @@ namespace InventoryReceiver.ViewModel
                     selectedPOGroup.part.Add(source, new List<Slab>());
                 }
 
+                // The slab goes, once, into the list of the key that holds its source.
+                List<Slab> slabs = selectedPOGroup.part.First(series => series.Key.Contains(source)).Value;
+                if (!slabs.Contains(block))
+                    slabs.Add(block);
+
                 block.LeathRecipeRecordId = (int?)lookupLineItem.ItemGroupId;
                 block.LeathSerialFormat = source;
             }
