@@ -44,7 +44,7 @@ namespace CalvoTia
             {
                 // The old value is read from the list at construction, so the command must be
                 // built before the item is replaced.
-                before = (T)list.XMLElements[itemIndex];
+                before = list.XMLElements[itemIndex];
                 after = value;
                 index = itemIndex;
             }
@@ -108,7 +108,7 @@ namespace CalvoTia
             {
                 // The value is captured from the list, so this must run before the element is
                 // removed.
-                value = (T)list.XMLElements[itemIndex];
+                value = list.XMLElements[itemIndex];
                 index = itemIndex;
             }
             public RemoveOneElementCommand(StateTrackingList<T> list, int itemIndex, T removedValue)
@@ -204,7 +204,7 @@ namespace CalvoTia
 
         public T Read(int index)
         {
-            return (T)internalElements[index];
+            return internalElements[index];
         }
         public int Count { get { return internalElements.Count; } }
         public int IndexOf(T t)
@@ -264,7 +264,7 @@ namespace CalvoTia
             {
                 if (index < Count && index >= 0)
                 {
-                    return (T)internalElements[index];
+                    return internalElements[index];
                 }
                 throw new System.IndexOutOfRangeException();
             }

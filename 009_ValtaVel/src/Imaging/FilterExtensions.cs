@@ -64,8 +64,8 @@ namespace Imaging
             {
                 // Recovers coordinates from the linear index; for example, with width 10, index 23
                 // gives x 3, y 2.
-                int x = (int)(i % width);
-                int y = (int)(i / width);
+                int x = i % width;
+                int y = i / width;
                 // Border pixels lack a full 3x3 neighbourhood and are skipped.
                 if(x == 0 || x == width - 1 || y == 0 || y == height - 1)
                 {

@@ -625,8 +625,8 @@ namespace Imaging
                 }
                 else
                 {
-                    resizeOriginX = (int)leftmost.RoundToInt() - 1;
-                    resizeOriginY = (int)topmost.RoundToInt() - 1;
+                    resizeOriginX = leftmost.RoundToInt() - 1;
+                    resizeOriginY = topmost.RoundToInt() - 1;
                 }
             }
 
@@ -670,9 +670,9 @@ namespace Imaging
             if (source != null)
             {
                 if (target.Width > source.Width - resizeOriginX)
-                    target.Crop(0, 0, (int)(source.Width - resizeOriginX), (int)target.Height);
+                    target.Crop(0, 0, source.Width - resizeOriginX, target.Height);
                 if (target.Height > source.Height - resizeOriginY)
-                    target.Crop(0, 0, (int)target.Width, (int)(source.Height - resizeOriginY));
+                    target.Crop(0, 0, target.Width, source.Height - resizeOriginY);
             }
 
             if (scopes != null && scopes.Count > 0)
@@ -733,7 +733,7 @@ namespace Imaging
 
 							if (source.ContainsPoint(srcx, srcy))
 							{
-                                TranBpp((uint)srcx, (uint)srcy, x, y, srccol, targetcol);
+                                TranBpp(srcx, srcy, x, y, srccol, targetcol);
 							}
 						}
 					}

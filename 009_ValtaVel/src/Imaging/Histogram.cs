@@ -406,7 +406,7 @@ namespace Imaging
                 case 1: //perceived
                     return BrightnessAJHolder.PerceivedDarkest(this);
                 case 2: //black
-                    return (int)(this.MinGray90Percent);
+                    return this.MinGray90Percent;
                 case 3:
                     return BrightnessAJHolder.PerceivedMid(this);
                 case 4:

@@ -463,7 +463,7 @@ namespace ValtaVel
             // does not shift the camera.
             newCoord += new Vector3((float)worldCoord.X, (float)worldCoord.Y, (float)worldCoord.Z) - GetWorldCoordinate( (float)worldCoord.X, (float)worldCoord.Y, (float)worldCoord.Z );
 
-            SetCameraPosition((float)newCoord.X, (float)newCoord.Y, (float)newCoord.Z);
+            SetCameraPosition(newCoord.X, newCoord.Y, newCoord.Z);
         }
     }
 }

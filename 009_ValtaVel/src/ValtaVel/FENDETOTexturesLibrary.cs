@@ -194,7 +194,7 @@ namespace ValtaVel
             // Wrap an E-Bitmap writable pointer around it
             IntPtr textureData = s.GetDC();
             // The copy from target goes into a bitmap created from the surface's DC handle.
-            Imaging.EditableBitmap targetEBitmap = new Imaging.EditableBitmap((Bitmap)System.Drawing.Bitmap.FromHbitmap(textureData));
+            Imaging.EditableBitmap targetEBitmap = new Imaging.EditableBitmap(System.Drawing.Bitmap.FromHbitmap(textureData));
             // copy our PNG texture onto Mip level 0
             target.CopyTo(targetEBitmap);
             s.ReleaseDC(textureData);
@@ -450,7 +450,7 @@ namespace ValtaVel
             SlimDX.Matrix xform = d3d.GetTransform(TransformState.World);
 
             // Apply our transform.
-            BasicMatrix t2w = (BasicMatrix)t.TextureToWorld;
+            BasicMatrix t2w = t.TextureToWorld;
             // The triangle's texture-to-world matrix is applied before the current world
             // transform. The previous transform is not restored afterward.
             d3d.SetTransform(TransformState.World, D3DView.GetSlimDXMatrix(ref t2w) * xform); // flipped texture space to flipped world space (relative to game world).

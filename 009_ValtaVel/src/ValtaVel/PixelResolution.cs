@@ -32,13 +32,13 @@ namespace ValtaVel
 		public MillimetersPerPixel(Millimeter mm, double pixels)
 			: base(mm.value, pixels)
 		{
-			yValue = (double)value;
+			yValue = value;
 		}
 
 		public MillimetersPerPixel(Millimeter mm, Pixel pixels)
 			: base(mm.value, pixels.value)
 		{
-			yValue = (double)value;
+			yValue = value;
 		}
 
 		public MillimetersPerPixel(double millimetersPerPixel)
