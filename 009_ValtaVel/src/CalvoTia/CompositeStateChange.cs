@@ -142,9 +142,9 @@ namespace CalvoTia
 		{
 			// Reverts from last to first, so each change is undone against the state that the
 			// later changes left behind.
-			for (int num = changes.Count - 1; num >= 0; num--)
+			for (int i = changes.Count - 1; i >= 0; i--)
 			{
-				changes[num].Revert();
+				changes[i].Revert();
 			}
 			return true;
 		}
@@ -193,16 +193,16 @@ namespace CalvoTia
 			{
 				// Scans backwards so the newest compatible entry merges first; Replaced entries
 				// are removed and the scan goes on.
-				for (int num = changes.Count - 1; num >= 0; num--)
+				for (int i = changes.Count - 1; i >= 0; i--)
 				{
-					AbstractStateChange abstractStateChange = changes[num];
+					AbstractStateChange abstractStateChange = changes[i];
 					switch (((AbstractPropertyStateChange)singleChange).Combine(abstractStateChange))
 					{
 					case CombineResult.Merged:
-						changes[num] = singleChange;
+						changes[i] = singleChange;
 						return true;
 					case CombineResult.Replaced:
-						changes.RemoveAt(num);
+						changes.RemoveAt(i);
 						break;
 					case CombineResult.Incompatible:
 						// An incompatible entry stops the merge and leaves this composite
@@ -220,9 +220,9 @@ namespace CalvoTia
 			if (changeTarget is CompositeStateChange)
 			{
 				CompositeStateChange compositeStateChange = (CompositeStateChange)changeTarget;
-				for (int num = compositeStateChange.changes.Count - 1; num >= 0; num--)
+				for (int i = compositeStateChange.changes.Count - 1; i >= 0; i--)
 				{
-					AbstractStateChange abstractStateChange = compositeStateChange.changes[num];
+					AbstractStateChange abstractStateChange = compositeStateChange.changes[i];
 					// Nested composites are pruned first, so one emptied by pruning then reports
 					// NoChange and is removed too.
 					if (abstractStateChange is CompositeStateChange)
@@ -231,7 +231,7 @@ namespace CalvoTia
 					}
 					if (abstractStateChange.NoChange)
 					{
-						compositeStateChange.changes.RemoveAt(num);
+						compositeStateChange.changes.RemoveAt(i);
 					}
 				}
 			}

@@ -131,9 +131,9 @@ namespace CalvoTia
 			// HistoryPosition is read before HistoryCount, which is the same order WriteXml writes
 			// them.
 			int historyPosition = XmlConvert.ToInt32(reader.ReadElementString("HistoryPosition"));
-			int num = reader.ReadElementString("HistoryCount", "").ToInteger();
+			int historyCount = reader.ReadElementString("HistoryCount", "").ToInteger();
 			states.Clear();
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < historyCount; i++)
 			{
 				HistoryState historyState = new HistoryState();
 				((IXmlSerializable)historyState).ReadXml(reader);

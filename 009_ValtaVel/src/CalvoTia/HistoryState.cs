@@ -84,8 +84,8 @@ namespace CalvoTia
 			if (!stateChanges.NoChange)
 			{
 				AbstractStateChange abstractStateChange = stateChanges[stateChanges.Count - 1];
-				bool flag = change.GetType() == abstractStateChange.GetType();
-				if (flag && abstractStateChange.Combine(change))
+				bool sameType = change.GetType() == abstractStateChange.GetType();
+				if (sameType && abstractStateChange.Combine(change))
 				{
 					// Returns false when the change was merged into an existing one, and true when
 					// it was appended as a new entry.
@@ -173,11 +173,11 @@ namespace CalvoTia
 			settings.XmlResolver = null;
 			using (TextReader input = new StringReader(text))
 			{
-				using (XmlReader reader2 = XmlReader.Create(input, settings))
+				using (XmlReader stateChangesReader = XmlReader.Create(input, settings))
 				{
-					reader2.MoveToContent();
+					stateChangesReader.MoveToContent();
 					CompositeStateChange compositeStateChange = new CompositeStateChange();
-					((IXmlSerializable)compositeStateChange).ReadXml(reader2);
+					((IXmlSerializable)compositeStateChange).ReadXml(stateChangesReader);
 					stateChanges = compositeStateChange;
 				}
 			}
@@ -205,7 +205,7 @@ namespace CalvoTia
 					// an empty wrapper element.
 					if (typeof(ChangeCollectionStateChanges<>) == genericTypeDefinition)
 					{
-						Type type2 = type.GetGenericArguments()[0];
+						Type itemType = type.GetGenericArguments()[0];
 						object list = type.GetProperty("List").GetValue(stateChanges[i], null);
 						AbstractStateChange ordinalItem = (AbstractStateChange)type.GetField("OrdinalItem").GetValue(stateChanges[i]);
 						// Only the first change in the list is written with HistoryOwner set to
@@ -214,7 +214,7 @@ namespace CalvoTia
 						XmlAttributeOverrides overrides = new XmlAttributeOverrides();
 						writer.WriteStartElement("List");
 						writer.WriteAttributeString("Count", ((ICollection)list).Count.ToString());
-						writer.WriteAttributeString("GenericType", ChilkatHelper.GetTypeName(type2));
+						writer.WriteAttributeString("GenericType", ChilkatHelper.GetTypeName(itemType));
 						ChilkatHelper.XmlSerializeValue(writer, list, "m_items", overrides);
 						writer.WriteEndElement();
 						writer.WriteStartElement("OrdinalItem");
