@@ -8,9 +8,9 @@ namespace Imaging
         /// Three parallel seven-entry tables of values in 0..1, each increasing. The arrays must
         /// keep equal lengths for index-matched use.
         /// </summary>
-        static double[] offArr = new double[] { .03921568627, .2039215686, .3411764706, .6901960784000001, .8352941176, .9490196077999999, .9921568627 };
-        static double[] hivwArr = new double[] { .02352941176, .1176470588, .1882352941, .3764705882, .5058823529, .7058823529, .9176470588 };
-        static double[] offArr2 = new double[] { .07450980392, .3803921569, .6274509804, .9411764706, .9803921569, .9960784314, 1 };
+        static double[] curveLevels = new double[] { .03921568627, .2039215686, .3411764706, .6901960784000001, .8352941176, .9490196077999999, .9921568627 };
+        static double[] darkestLevels = new double[] { .02352941176, .1176470588, .1882352941, .3764705882, .5058823529, .7058823529, .9176470588 };
+        static double[] brightestLevels = new double[] { .07450980392, .3803921569, .6274509804, .9411764706, .9803921569, .9960784314, 1 };
 
         /// <summary>
         /// splined defaults to false. Changes are made in place on bmp.
@@ -18,17 +18,17 @@ namespace Imaging
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Brightness(this EditableBitmap bmp, int amount, bool splined = false)
         {
-            // amount runs from -100 to 100. The tone curve passes through the points offArr maps
-            // to: at -100 the darker hivwArr, at 100 the brighter offArr2, between them mixed by
+            // amount runs from -100 to 100. The tone curve passes through the points curveLevels maps
+            // to: at -100 the darker darkestLevels, at 100 the brighter brightestLevels, between them mixed by
             // the amount, with black and white kept; splined rounds the corners (Catmull-Rom).
             double t = System.Math.Max(-100, System.Math.Min(100, amount)) / 100.0;
-            var xs = new double[offArr.Length + 2];
-            var ys = new double[offArr.Length + 2];
+            var xs = new double[curveLevels.Length + 2];
+            var ys = new double[curveLevels.Length + 2];
             xs[xs.Length - 1] = ys[ys.Length - 1] = 1;
-            for (int i = 0; i < offArr.Length; i++)
+            for (int i = 0; i < curveLevels.Length; i++)
             {
-                xs[i + 1] = offArr[i];
-                ys[i + 1] = offArr[i] + t * ((t < 0 ? offArr[i] - hivwArr[i] : offArr2[i] - offArr[i]));
+                xs[i + 1] = curveLevels[i];
+                ys[i + 1] = curveLevels[i] + t * ((t < 0 ? curveLevels[i] - darkestLevels[i] : brightestLevels[i] - curveLevels[i]));
             }
             var table = new int[256];
             for (int v = 0; v < 256; v++)

@@ -53,14 +53,14 @@ namespace Imaging
         /// The mean grey level (0..255) of the rectangle whose top-left pixel is (x, y).
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public int HistogramRect(uint x, uint y, in PrecalculatedRectParams precalculatedRectParams1)
+        public int HistogramRect(uint x, uint y, in PrecalculatedRectParams rectParams)
         {
-            uint right = x + precalculatedRectParams1.width - 1, bottom = y + precalculatedRectParams1.height - 1;
+            uint right = x + rectParams.width - 1, bottom = y + rectParams.height - 1;
             double sum = sums[GetPosition(bottom, right)]
                 - (x == 0 ? 0 : sums[GetPosition(bottom, x - 1)])
                 - (y == 0 ? 0 : sums[GetPosition(y - 1, right)])
                 + (x == 0 || y == 0 ? 0 : sums[GetPosition(y - 1, x - 1)]);
-            return (int)(sum * precalculatedRectParams1.inverseArea * 255 + 0.5);
+            return (int)(sum * rectParams.inverseArea * 255 + 0.5);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
