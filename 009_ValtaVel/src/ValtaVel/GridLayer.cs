@@ -36,7 +36,7 @@ public class GridLayer : DrawnLayer
     private float layerHeight;
 
     private Font font;
-    private Font smallFons;
+    private Font smallFont;
 
     private bool disableGridDrawing;
 
@@ -127,9 +127,9 @@ public class GridLayer : DrawnLayer
         set
         {
             font?.Dispose();
-            smallFons?.Dispose();
+            smallFont?.Dispose();
             font = new Font(FontFamily.GenericSansSerif, value);
-            smallFons = new Font(FontFamily.GenericSansSerif, System.Math.Max(1, value * 0.75f));
+            smallFont = new Font(FontFamily.GenericSansSerif, System.Math.Max(1, value * 0.75f));
         }
     }
 
@@ -213,7 +213,7 @@ public class GridLayer : DrawnLayer
         if (font != null && mGridInterval != null)
         {
             using (Brush brush = new SolidBrush(Color.White))
-                g.DrawString(mGridInterval.ToString(), smallFons ?? font, brush, mGridZeroOrigin.X + 4, mGridZeroOrigin.Y + 4);
+                g.DrawString(mGridInterval.ToString(), smallFont ?? font, brush, mGridZeroOrigin.X + 4, mGridZeroOrigin.Y + 4);
         }
     }
     private void DrawDottedLine(RenderLayerTarget pt, Pen currentPen, Pen backgroundPen, Pen manualGridPen)
