@@ -71,10 +71,7 @@ namespace CalvoTia
             {
                 // Argument order is value then current, so after stays after and before stays
                 // before in the copy.
-                ModifyOneSubItemCommand copy = new ModifyOneSubItemCommand((StateTrackingList<T>)target, index, after, before);
-
-
-                return copy;
+                return new ModifyOneSubItemCommand((StateTrackingList<T>)target, index, after, before);
             }
 
             /// <summary>
@@ -127,8 +124,7 @@ namespace CalvoTia
 
             public override object Clone()
             {
-                RemoveOneElementCommand copy = new RemoveOneElementCommand((StateTrackingList<T>)target, index, value);
-                return copy;
+                return new RemoveOneElementCommand((StateTrackingList<T>)target, index, value);
             }
 
             public override string ToString()
@@ -159,8 +155,7 @@ namespace CalvoTia
 
             public override object Clone()
             {
-                InsertNewElementCommand copy = new InsertNewElementCommand((StateTrackingList<T>)target, index, value);
-                return copy;
+                return new InsertNewElementCommand((StateTrackingList<T>)target, index, value);
             }
 
             public override string ToString()
@@ -500,8 +495,7 @@ namespace CalvoTia
 
         public override object Clone()
         {
-            SimplePropertyStateChangeT<T> copy = new SimplePropertyStateChangeT<T>(target, beforeState, afterState);
-            return copy;
+            return new SimplePropertyStateChangeT<T>(target, beforeState, afterState);
         }
 
         /// <summary>
