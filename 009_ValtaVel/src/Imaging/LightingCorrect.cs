@@ -63,10 +63,10 @@ namespace Imaging
         /// </summary>
         private static Rectangle OffsetScope(Rectangle rect, int dx, int dy)
         {
-            int i = rect.X + dx;
-            int i2 = rect.Y - dy;
-            int i3 = (rect.Right - i) + 1;
-            return new Rectangle(i, i2, i3, ((rect.Bottom - i2) - dy) + 1);
+            int left = rect.X + dx;
+            int top = rect.Y - dy;
+            int width = (rect.Right - left) + 1;
+            return new Rectangle(left, top, width, ((rect.Bottom - top) - dy) + 1);
         }
         #region Static Methods        
 
@@ -164,15 +164,15 @@ namespace Imaging
                     cd.Add(0, new OpenCL.Net.Wrapper.ConvolutionDefinition(-1, offset, offset, OpenCL.Net.Wrapper.ConvolutionOperations.Minimum));
                     cd.Add(1, new OpenCL.Net.Wrapper.ConvolutionDefinition(-1, offset, offset, OpenCL.Net.Wrapper.ConvolutionOperations.Maximum));
                     var input = new LightingConvolutionInput(workImage, new Grid(grid, k.Value.Item2), offset, bkVal);
-                    var image1 = new EditableBitmap(input.Image);
+                    var corrected = new EditableBitmap(input.Image);
                     unsafe
                     {
-                        ImageConvolution.Convolve(cd, Grid.CorrectLargeLighting, input, ref image1);
+                        ImageConvolution.Convolve(cd, Grid.CorrectLargeLighting, input, ref corrected);
                     }
 
                     lock (EditImageLock)
                     {
-                        workImage = image1;
+                        workImage = corrected;
                     }
 
                     Interlocked.Increment(ref doneConvolutions);
