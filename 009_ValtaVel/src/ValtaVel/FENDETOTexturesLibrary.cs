@@ -463,15 +463,15 @@ namespace ValtaVel
         {
             int tindex = index;
 
-            Bitmap bm2 = new Bitmap(textureSize, textureSize,
+            Bitmap subtexture = new Bitmap(textureSize, textureSize,
                                     System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
-            Graphics g = Graphics.FromImage(bm2);
+            Graphics g = Graphics.FromImage(subtexture);
             g.Clear(Color.Transparent);
             Surface s = d3dTexture[tindex].GetSurfaceLevel(0);
             IntPtr textureData = s.GetDC();
             g.DrawImage(Bitmap.FromHbitmap(textureData), 0, 0);
             s.ReleaseDC(textureData);
-            return new Imaging.EditableBitmap(bm2);
+            return new Imaging.EditableBitmap(subtexture);
         }
         #endregion end Sub Texture accessors
 
