@@ -489,9 +489,9 @@ namespace GarteLio
 			// Example: C:\data\Machines gives dbName "Machines". With no backslash LastIndexOf
 			// returns -1 and the whole string becomes the name; a trailing backslash gives an
 			// empty name.
-			int num = fileName.LastIndexOf('\\');
-			int num2 = OpenDbFilePath.Length - num - 1;
-			dbName = OpenDbFilePath.Substring(num + 1, num2);
+			int lastBackslash = fileName.LastIndexOf('\\');
+			int nameLength = OpenDbFilePath.Length - lastBackslash - 1;
+			dbName = OpenDbFilePath.Substring(lastBackslash + 1, nameLength);
 			return true;
 		}
 		/// <summary>

@@ -58,16 +58,16 @@ public partial class CalibrationDistortionLegend : UserControl
             orientation = value;
             // Width and height pairs for the direction label, arrow and caption in horizontal
             // layout; list4 holds the vertical ones in the same order.
-            List<Point> list = new List<Point>();
-            list.Add(new Point(4, 6));
-            list.Add(new Point(1, 36));
-            list.Add(new Point(121, 29));
-            List<Point> list2 = list;
-            List<Point> list3 = new List<Point>();
-            list3.Add(new Point(386, 7));
-            list3.Add(new Point(36, 38));
-            list3.Add(new Point(6, 2));
-            List<Point> list4 = list3;
+            List<Point> horizontalSizes = new List<Point>();
+            horizontalSizes.Add(new Point(4, 6));
+            horizontalSizes.Add(new Point(1, 36));
+            horizontalSizes.Add(new Point(121, 29));
+            List<Point> list2 = horizontalSizes;
+            List<Point> verticalSizes = new List<Point>();
+            verticalSizes.Add(new Point(386, 7));
+            verticalSizes.Add(new Point(36, 38));
+            verticalSizes.Add(new Point(6, 2));
+            List<Point> list4 = verticalSizes;
             if (value == Orientations.Horizontal)
             {
                 base.Width = 694;
@@ -116,8 +116,8 @@ public partial class CalibrationDistortionLegend : UserControl
             valuesTable.SetRowSpan(maximumLabel, 1);
             minimumCaptionLabel.Text = "Grid\r\nLine\r\nMin";
             maximumCaptionLabel.Text = "Grid\r\nLine\r\nMax";
-            TableLayoutColumnStyleCollection columnStyles2 = directionTable.ColumnStyles;
-            TableLayoutColumnStyleCollection tableLayoutColumnStyleCollection2 = columnStyles2;
+            TableLayoutColumnStyleCollection verticalColumnStyles = directionTable.ColumnStyles;
+            TableLayoutColumnStyleCollection tableLayoutColumnStyleCollection2 = verticalColumnStyles;
             tableLayoutColumnStyleCollection2.Clear();
             tableLayoutColumnStyleCollection2.Add(new ColumnStyle(SizeType.Absolute, 110f));
             directionTable.RowStyles[0].Height = 371f;

@@ -48,13 +48,13 @@ public partial class CalibrationMismatchForm : Form
         mismatchLabel.Text = "Mismatch found between image and camera:\n(refspec: " + calibration.RefSpec.DisplayAs() + ")";
         // Shutter mode is compared as text, so the enum name must match the photo's string
         // exactly.
-        bool flag = calibration.RefSpec.Width != photo.ImageWidth || calibration.RefSpec.Height != photo.ImageHeight || calibration.RefSpec.BitDepth != photo.BitsPerSample || calibration.RefSpec.ShutterMode.ToString() != photo.ShutterMode;
+        bool specMismatch = calibration.RefSpec.Width != photo.ImageWidth || calibration.RefSpec.Height != photo.ImageHeight || calibration.RefSpec.BitDepth != photo.BitsPerSample || calibration.RefSpec.ShutterMode.ToString() != photo.ShutterMode;
         if (aspectRatioChanged)
         {
             aspectRatioLabel.Text = $"Camera recalculated: aspect ratio changed from {calibration.RefSpec.AspectRatio} to {photoAspectRatio}.";
             aspectRatioLabel.Visible = true;
         }
-        if (flag)
+        if (specMismatch)
         {
             // The first column has an empty header and holds the property names; the other two
             // show the calibration and image values.

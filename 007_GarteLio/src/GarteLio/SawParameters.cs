@@ -166,14 +166,14 @@ namespace GarteLio
             // type, and null, returns false.
             if (obj is SawParameters)
             {
-                SawParameters obj2 = (SawParameters)obj;
+                SawParameters other = (SawParameters)obj;
                 bool correctness = true;
-                correctness &= (Name == obj2.Name);
+                correctness &= (Name == other.Name);
                 // Uses object.Equals on boxed doubles, which treats NaN as equal to NaN, unlike
                 // the == operator. 0.0 and -0.0 are also equal here.
-                correctness &= Equals(Diameter, obj2.Diameter);
-                correctness &= Equals(Kerf, obj2.Kerf);
-                correctness &= Equals(FixedOvertravel, obj2.FixedOvertravel);
+                correctness &= Equals(Diameter, other.Diameter);
+                correctness &= Equals(Kerf, other.Kerf);
+                correctness &= Equals(FixedOvertravel, other.FixedOvertravel);
                 return correctness;
             }
             return false;

@@ -115,19 +115,19 @@ namespace GarteLio
             get
             {
                 StringBuilder stringBuilder = new StringBuilder();
-                bool flag = false;
+                bool anySkewed = false;
                 foreach (BackgroundTargetGeometry target in FoundTargets)
                 {
                     // Same 25.4 threshold as HasErrors, so the text is non-empty exactly when
                     // HasErrors is true.
                     if (target.Center.DistanceTo(target.ExpectedPosition) > 25.4)
                     {
-                        flag = true;
+                        anySkewed = true;
                         stringBuilder.AppendLine("Skewed target." + GetLocation(target) + " is skewed.");
                     }
                 }
                 // With a skewed target the missing count is reported even if it is zero.
-                if (flag || MissingTargets.Count > 3)
+                if (anySkewed || MissingTargets.Count > 3)
                 {
                     stringBuilder.AppendLine("There were " + MissingTargets.Count + " targets that were missing.");
                 }
@@ -168,16 +168,16 @@ namespace GarteLio
             get
             {
                 StringBuilder stringBuilder = new StringBuilder();
-                bool flag = false;
+                bool anySkewed = false;
                 foreach (BackgroundTargetGeometry target in FoundTargets)
                 {
                     if (target.Center.DistanceTo(target.ExpectedPosition) > 25.4)
                     {
-                        flag = true;
+                        anySkewed = true;
                         stringBuilder.AppendLine("Skewed target." + GetLocation(target) + " is skewed.");
                     }
                 }
-                if (flag || MissingTargets.Count > 3)
+                if (anySkewed || MissingTargets.Count > 3)
                 {
                     stringBuilder.AppendLine("There were " + MissingTargets.Count + " targets that were missing.");
                 }
