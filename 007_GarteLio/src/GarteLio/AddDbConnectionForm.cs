@@ -449,8 +449,7 @@ namespace GarteLio
 				}
 				catch (Exception ex2)
 				{
-					var str2 = str + "%r    " + ex2.Message + "%r" + ex2.StackTrace;
-					rtcMssqlWinBd.Text += str2;
+					rtcMssqlWinBd.Text += str + "%r    " + ex2.Message + "%r" + ex2.StackTrace;
 					rtcMssqlWinBd.Text = rtcMssqlWinBd.Text.Replace("%r", "\n");
 				}
 			}

@@ -29,8 +29,7 @@ namespace GarteLio {
 			// Only the file name part of identifier is kept, so any directory stored in it is
 			// ignored and the image always resolves inside the given directory.
 			string bName = Path.GetFileName(identifier);
-			string cPath = Path.Combine(a, bName);
-			return cPath;
+			return Path.Combine(a, bName);
 		}
 	
 		// You're going to want this image to determine how to transform from the calibration

@@ -57,17 +57,15 @@ public partial class CalibrationDistortionLegend : UserControl
         {
             orientation = value;
             // Width and height pairs for the direction label, arrow and caption in horizontal
-            // layout; list4 holds the vertical ones in the same order.
+            // layout; verticalSizes holds the vertical ones in the same order.
             List<Point> horizontalSizes = new List<Point>();
             horizontalSizes.Add(new Point(4, 6));
             horizontalSizes.Add(new Point(1, 36));
             horizontalSizes.Add(new Point(121, 29));
-            List<Point> list2 = horizontalSizes;
             List<Point> verticalSizes = new List<Point>();
             verticalSizes.Add(new Point(386, 7));
             verticalSizes.Add(new Point(36, 38));
             verticalSizes.Add(new Point(6, 2));
-            List<Point> list4 = verticalSizes;
             if (value == Orientations.Horizontal)
             {
                 base.Width = 694;
@@ -79,9 +77,8 @@ public partial class CalibrationDistortionLegend : UserControl
                 minimumCaptionLabel.Text = "Grid\r\nLine\r\nMin";
                 maximumCaptionLabel.Text = "Grid\r\nLine\r\nMax";
                 TableLayoutColumnStyleCollection columnStyles = directionTable.ColumnStyles;
-                TableLayoutColumnStyleCollection tableLayoutColumnStyleCollection = columnStyles;
-                tableLayoutColumnStyleCollection.Clear();
-                tableLayoutColumnStyleCollection.Add(new ColumnStyle(SizeType.Absolute, 683f));
+                columnStyles.Clear();
+                columnStyles.Add(new ColumnStyle(SizeType.Absolute, 683f));
                 directionTable.RowStyles[0].Height = 46f;
                 directionTable.RowStyles[1].Height = 39f;
                 valuesTable.ColumnStyles[0].Width = 150f;
@@ -89,16 +86,16 @@ public partial class CalibrationDistortionLegend : UserControl
                 valuesTable.ColumnStyles[2].Width = 384f;
                 layoutTable.RowStyles[0].Height = 15f;
                 layoutTable.RowStyles[1].Height = 85f;
-                directionValueLabel.Width = list2[0].X;
-                directionValueLabel.Height = list2[0].Y;
+                directionValueLabel.Width = horizontalSizes[0].X;
+                directionValueLabel.Height = horizontalSizes[0].Y;
                 directionValueLabel.Location = new Point(529, 0);
-                arrowPictureBox.Width = list2[1].X;
-                arrowPictureBox.Height = list2[1].Y;
+                arrowPictureBox.Width = horizontalSizes[1].X;
+                arrowPictureBox.Height = horizontalSizes[1].Y;
                 // The arrow sits just under the value label, 2 pixels in, and the caption under
                 // the arrow.
                 arrowPictureBox.Location = new Point(directionValueLabel.Location.X + 0 + 2, directionValueLabel.Location.Y + directionValueLabel.Height);
-                arrowCaptionLabel.Width = list2[2].X;
-                arrowCaptionLabel.Height = list2[2].Y;
+                arrowCaptionLabel.Width = horizontalSizes[2].X;
+                arrowCaptionLabel.Height = horizontalSizes[2].Y;
                 arrowCaptionLabel.Location = new Point(directionValueLabel.Location.X + 0 + 2, arrowPictureBox.Location.Y + arrowPictureBox.Height);
                 directionLabel.Text = "Calibration\r\nIndicates\r\nDistortion\r\nIn This\r\nDirection";
                 directionLabel.Size = new Size(121, 60);
@@ -117,9 +114,8 @@ public partial class CalibrationDistortionLegend : UserControl
             minimumCaptionLabel.Text = "Grid\r\nLine\r\nMin";
             maximumCaptionLabel.Text = "Grid\r\nLine\r\nMax";
             TableLayoutColumnStyleCollection verticalColumnStyles = directionTable.ColumnStyles;
-            TableLayoutColumnStyleCollection tableLayoutColumnStyleCollection2 = verticalColumnStyles;
-            tableLayoutColumnStyleCollection2.Clear();
-            tableLayoutColumnStyleCollection2.Add(new ColumnStyle(SizeType.Absolute, 110f));
+            verticalColumnStyles.Clear();
+            verticalColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 110f));
             directionTable.RowStyles[0].Height = 371f;
             directionTable.RowStyles[1].Height = 49f;
             valuesTable.ColumnStyles[0].Width = 60f;
@@ -127,15 +123,15 @@ public partial class CalibrationDistortionLegend : UserControl
             valuesTable.ColumnStyles[2].Width = 0f;
             layoutTable.RowStyles[0].Height = 83f;
             layoutTable.RowStyles[1].Height = 17f;
-            directionValueLabel.Width = list4[0].X;
-            directionValueLabel.Height = list4[0].Y;
+            directionValueLabel.Width = verticalSizes[0].X;
+            directionValueLabel.Height = verticalSizes[0].Y;
             directionValueLabel.Location = new Point(2, 340);
-            arrowPictureBox.Width = list4[1].X;
-            arrowPictureBox.Height = list4[1].Y;
+            arrowPictureBox.Width = verticalSizes[1].X;
+            arrowPictureBox.Height = verticalSizes[1].Y;
             // Bottom-aligned with the value label, placed 62 pixels to its right.
             arrowPictureBox.Location = new Point(directionValueLabel.Location.X + 60 + 2, directionValueLabel.Location.Y + (directionValueLabel.Height - arrowPictureBox.Height));
-            arrowCaptionLabel.Width = list4[2].X;
-            arrowCaptionLabel.Height = list4[2].Y;
+            arrowCaptionLabel.Width = verticalSizes[2].X;
+            arrowCaptionLabel.Height = verticalSizes[2].Y;
             arrowCaptionLabel.Location = new Point(directionValueLabel.Location.X + 33 + 2, arrowPictureBox.Location.Y);
             directionLabel.Text = "Calibration\r\nIndicates\r\nDistortion\r\nIn This\r\nDirection";
             directionLabel.Size = new Size(121, 60);

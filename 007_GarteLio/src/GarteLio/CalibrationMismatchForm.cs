@@ -62,59 +62,54 @@ public partial class CalibrationMismatchForm : Form
             dataTable.Columns.Add("", typeof(string));
             dataTable.Columns.Add("Cal", typeof(string));
             dataTable.Columns.Add("Img", typeof(string));
-            DataTable dataTable2 = dataTable;
-            string[] values = new string[] { "Width" };
-            dataTable2.Rows.Add(values);
-            string[] values2 = new string[] { "Height" };
-            dataTable2.Rows.Add(values2);
-            string[] values3 = new string[] { "Bit Depth" };
-            dataTable2.Rows.Add(values3);
-            string[] values4 = new string[] { "Shutter Mode" };
-            dataTable2.Rows.Add(values4);
+            dataTable.Rows.Add(new string[] { "Width" });
+            dataTable.Rows.Add(new string[] { "Height" });
+            dataTable.Rows.Add(new string[] { "Bit Depth" });
+            dataTable.Rows.Add(new string[] { "Shutter Mode" });
             // Bound before the cells are filled, which works because DataTable edits reach the
             // bound grid.
-            mismatchGrid.DataSource = dataTable2;
+            mismatchGrid.DataSource = dataTable;
             // All four rows show both values whether or not that property differs, so matching
             // rows appear beside the mismatched ones.
             if (calibration.RefSpec.Width != photo.ImageWidth)
             {
-                dataTable2.Rows[0][1] = calibration.RefSpec.Width;
-                dataTable2.Rows[0][2] = photo.ImageWidth;
+                dataTable.Rows[0][1] = calibration.RefSpec.Width;
+                dataTable.Rows[0][2] = photo.ImageWidth;
             }
             else
             {
-                dataTable2.Rows[0][1] = calibration.RefSpec.Width;
-                dataTable2.Rows[0][2] = photo.ImageWidth;
+                dataTable.Rows[0][1] = calibration.RefSpec.Width;
+                dataTable.Rows[0][2] = photo.ImageWidth;
             }
             if (calibration.RefSpec.Height != photo.ImageHeight)
             {
-                dataTable2.Rows[1][1] = calibration.RefSpec.Height;
-                dataTable2.Rows[1][2] = photo.ImageHeight;
+                dataTable.Rows[1][1] = calibration.RefSpec.Height;
+                dataTable.Rows[1][2] = photo.ImageHeight;
             }
             else
             {
-                dataTable2.Rows[1][1] = calibration.RefSpec.Height;
-                dataTable2.Rows[1][2] = photo.ImageHeight;
+                dataTable.Rows[1][1] = calibration.RefSpec.Height;
+                dataTable.Rows[1][2] = photo.ImageHeight;
             }
             if (calibration.RefSpec.BitDepth != photo.BitsPerSample)
             {
-                dataTable2.Rows[2][1] = calibration.RefSpec.BitDepth;
-                dataTable2.Rows[2][2] = photo.BitsPerSample;
+                dataTable.Rows[2][1] = calibration.RefSpec.BitDepth;
+                dataTable.Rows[2][2] = photo.BitsPerSample;
             }
             else
             {
-                dataTable2.Rows[2][1] = calibration.RefSpec.BitDepth;
-                dataTable2.Rows[2][2] = photo.BitsPerSample;
+                dataTable.Rows[2][1] = calibration.RefSpec.BitDepth;
+                dataTable.Rows[2][2] = photo.BitsPerSample;
             }
             if (calibration.RefSpec.ShutterMode.ToString() != photo.ShutterMode)
             {
-                dataTable2.Rows[3][1] = calibration.RefSpec.ShutterMode.ToString();
-                dataTable2.Rows[3][2] = photo.ShutterMode;
+                dataTable.Rows[3][1] = calibration.RefSpec.ShutterMode.ToString();
+                dataTable.Rows[3][2] = photo.ShutterMode;
             }
             else
             {
-                dataTable2.Rows[3][1] = calibration.RefSpec.ShutterMode.ToString();
-                dataTable2.Rows[3][2] = photo.ShutterMode;
+                dataTable.Rows[3][1] = calibration.RefSpec.ShutterMode.ToString();
+                dataTable.Rows[3][2] = photo.ShutterMode;
             }
         }
     }

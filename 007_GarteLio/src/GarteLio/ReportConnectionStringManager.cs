@@ -26,8 +26,7 @@ namespace GarteLio
             if (sourceReportSource != null)
             {
                 IReportDocument reportDocument = (sourceReportSource as InstanceReportSource)?.ReportDocument;
-                var tempReportSource = ApplyReportConnectionString(reportDocument, sourceReportSource);
-                return tempReportSource;
+                return ApplyReportConnectionString(reportDocument, sourceReportSource);
             }
             else
             {
@@ -119,8 +118,7 @@ namespace GarteLio
             var reportPackager = new ReportPackager();
             using (var stream = File.OpenRead(uriReportSource.Uri))
             {
-                var report = (Telerik.Reporting.Report)reportPackager.UnpackageDocument(stream);
-                return report;
+                return (Telerik.Reporting.Report)reportPackager.UnpackageDocument(stream);
             }
         }
 
@@ -129,8 +127,7 @@ namespace GarteLio
             var xmlSerializer = new ReportXmlSerializer();
             using (var xmlReader = XmlReader.Create(uriReportSource.Uri))
             {
-                var report = (Telerik.Reporting.Report)xmlSerializer.Deserialize(xmlReader);
-                return report;
+                return (Telerik.Reporting.Report)xmlSerializer.Deserialize(xmlReader);
             }
         }
 
@@ -142,8 +139,7 @@ namespace GarteLio
             var xmlSerializer = new ReportXmlSerializer();
             using (var xmlReader = XmlReader.Create(sr))
             {
-                var report = (Telerik.Reporting.Report)xmlSerializer.Deserialize(xmlReader);
-                return report;
+                return (Telerik.Reporting.Report)xmlSerializer.Deserialize(xmlReader);
             }
         }
     }
