@@ -166,7 +166,7 @@ namespace GarteLio
 						}
 
 						if(parameters.ExtensionVector != null && parameters.ExtensionVector.magnitude > 0.000001)
-							tangentDisplacement = ((BasicVector)parameters.ExtensionVector).GetUnit()*(endPoint - TParameter.Zero).arc;
+							tangentDisplacement = parameters.ExtensionVector.GetUnit()*(endPoint - TParameter.Zero).arc;
 
 						// The mirrored half is reversed so that it runs in the same direction as
 						// the first half. With a tangent displacement it is moved by that vector

@@ -1917,7 +1917,7 @@ namespace GarteLio
             if(this.ImageBounds == null || this.ImageBounds.MaxY == this.ImageBounds.MinY)
                 return 0;
 
-            return ((double)this.ImageBounds.MaxX - this.ImageBounds.MinX) / ((double)this.ImageBounds.MaxY - this.ImageBounds.MinY);
+            return (this.ImageBounds.MaxX - this.ImageBounds.MinX) / (this.ImageBounds.MaxY - this.ImageBounds.MinY);
         }
         #endregion
 
