@@ -375,7 +375,7 @@ namespace GarteLio
 		{
             if (updating || txtSize.Value == null)
                 return;
-            fontSize = (float)Math.Max(minFontSize, Math.Min(maxFontSize, txtSize.Value.InMillimeters / 25.4));
+            fontSize = (float)Math.Max(minFontSize, Math.Min(maxFontSize, txtSize.Value.InMillimeters / GarviZo.Unit.Units.inchtomm));
             UpdateFont();
             ApplyChanges();
         }

@@ -22,7 +22,7 @@ namespace GarteLio
         /// </summary>
         public static CompositeGeometry CreateSeam(double studCount, double plateThickness, TParameter toothSize, double plateWidth, OrdinateConvention convention, double extent, bool closed, double tangentialLambda)
         {
-            double scale = convention == OrdinateConvention.EnglishDeprecated ? 25.4 : 1;
+            double scale = convention == OrdinateConvention.EnglishDeprecated ? Units.inchtomm : 1;
             double length = extent * plateWidth * scale, tooth = toothSize * scale, setBack = plateThickness * scale / 2;
             CompositeGeometry seam = new CompositeGeometry();
             seam.Add(new RationalBezierCurve(new List<BasicPoint>
