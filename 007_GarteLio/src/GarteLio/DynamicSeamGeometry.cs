@@ -173,7 +173,7 @@ namespace GarteLio
 						// and inserted at index 0 instead of being appended.
 						if(HasMirroredHalf())
 						{
-							if(CreateSeamGeometry(parameters, (TParameter)endPoint.Reciprocal(), withSnap) is CompositeGeometry g2)
+							if(CreateSeamGeometry(parameters, endPoint.Reciprocal(), withSnap) is CompositeGeometry g2)
 							{
 								g2.Reverse();
 								if(tangentDisplacement == null)
@@ -215,13 +215,13 @@ namespace GarteLio
 			RationalBezierCurve2D	dp;
 			int		i;
 			double	d;
-			TParameter	uStart = g[0].DisplacementPath?.TzGet((TParameter)g[0].DisplacementPath.find_Closest_T(rbc.Lo.Yx)) ?? TParameter.Zero;
+			TParameter	uStart = g[0].DisplacementPath?.TzGet(g[0].DisplacementPath.find_Closest_T(rbc.Lo.Yx)) ?? TParameter.Zero;
 			double	totalArc = ((TParameter)(rbc.Hi - rbc.Lo)).arc;
 
 			if(g[0].DisplacementPath == null)
 				g[0].DisplacementPath = new RationalBezierCurve2D(rbc.Degree, null);
 
-			dp = (RationalBezierCurve2D)g[0].DisplacementPath;
+			dp = g[0].DisplacementPath;
 			// One vertex is written per control point (Degree+1 in total). For degree 1, d is 0
 			// then 1; otherwise it follows sin(i/Degree·π/2), so a cubic gives 0, 0.5, 0.866 and 1
 			// times totalArc.
