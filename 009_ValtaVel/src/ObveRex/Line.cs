@@ -117,8 +117,8 @@ namespace ObveRex
                 // geometry.StartPoint == ((Line)extendWith).geometry.StartPoint
                 if (l1.SameAs(l3,1e-6))
                 {
-                    l5 = (BasicPoint)l2.Clone();
-                    l6 = (BasicPoint)l4.Clone();
+                    l5 = l2.Clone();
+                    l6 = l4.Clone();
                     // The shared start is dropped, and the new line runs from the other line's end
                     // to this line's end.
                     return new Line(new BasicLine(l6, l5), Attributes);
@@ -127,8 +127,8 @@ namespace ObveRex
                 // geometry.EndPoint == ((Line)extendWith).geometry.EndPoint
                 if (l2.SameAs(l4, 1e-6))
                 {
-                    l5 = (BasicPoint)l1.Clone();
-                    l6 = (BasicPoint)l3.Clone();
+                    l5 = l1.Clone();
+                    l6 = l3.Clone();
                     // The shared end is dropped. This start goes to the other line's start, so the
                     // direction of this line is not kept in this case.
                     return new Line(new BasicLine(l5, l6), Attributes);
@@ -137,16 +137,16 @@ namespace ObveRex
                 // geometry.EndPoint == ((Line)extendWith).geometry.StartPoint
                 if (l2.SameAs(l3, 1e-6))
                 {
-                    l5 = (BasicPoint)l1.Clone();
-                    l6 = (BasicPoint)l4.Clone();
+                    l5 = l1.Clone();
+                    l6 = l4.Clone();
                     return new Line(new BasicLine(l5, l6), Attributes);
                 }
 
                 // geometry.StartPoint == ((Line)extendWith).geometry.EndPoint
                 if (l1.SameAs(l4, 1e-6))
                 {
-                    l5 = (BasicPoint)l2.Clone();
-                    l6 = (BasicPoint)l3.Clone();
+                    l5 = l2.Clone();
+                    l6 = l3.Clone();
                     // Runs from the other line's start to this line's end, which keeps the
                     // direction of both lines.
                     return new Line(new BasicLine(l6, l5), Attributes);

@@ -176,7 +176,7 @@ namespace PelleVio
                                     settings.Providers["LocalFileSettingsProvider"].GetType().GetProperty("_isolatedStorageSettings").SetValue(localFileSettingsProvider, (object)null); // reset
                                     if (settings is System.Configuration.ApplicationSettingsBase)
                                     {
-                                        if ((settings as ApplicationSettingsBase).Context["GroupName"] is string groupName)
+                                        if (settings.Context["GroupName"] is string groupName)
                                         {
                                             DirectoryInfo oldFolderInfo = new DirectoryInfo(Path.Combine(matchingPreviousFolderData.FullName, groupName));
                                             if (oldFolderInfo.Exists)

@@ -166,12 +166,12 @@ namespace PelleVio
             }
 
             // Check whether writing has ceased
-            System.Threading.Thread.Sleep((int) (300));
+            System.Threading.Thread.Sleep(300);
             // Keeps polling every 300 ms until the write time stays the same between two reads.
             while (File.GetLastWriteTime(e.FullPath)
                    != this._lastChange) {
                 this._lastChange = File.GetLastWriteTime(e.FullPath);
-                System.Threading.Thread.Sleep((int) (300));
+                System.Threading.Thread.Sleep(300);
             }
 
             // Check if file is still open by another application
@@ -191,7 +191,7 @@ namespace PelleVio
                 } catch {
                     // Exception thrown -> file is still open 
                     // -> wait and check again
-                    System.Threading.Thread.Sleep((int) (300));
+                    System.Threading.Thread.Sleep(300);
                 }
             }
         }

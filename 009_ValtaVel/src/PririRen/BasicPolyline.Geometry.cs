@@ -83,7 +83,7 @@ namespace PririRen
                 case PtToMove.EndPt:
                     return WithEndAt(finalLength);
                 case PtToMove.StartPt:
-                    return ((BasicPolyline)((BasicPolyline)BuildReversed()).WithEndAt(finalLength)).BuildReversed();
+                    return ((BasicPolyline)BuildReversed()).WithEndAt(finalLength).BuildReversed();
                 default:
                     double g = growFrom;
                     BasicPolyline head = (BasicPolyline)((BasicPolyline)BuildReversed()).WithEndAt(length * (1 - g) + finalLength * g).BuildReversed();
@@ -190,7 +190,7 @@ namespace PririRen
             {
                 double cut = d * length - done;
                 pieces.Add(rest.WithEndAt(cut));
-                rest = (BasicPolyline)((BasicPolyline)((BasicPolyline)rest.BuildReversed()).WithEndAt(rest.Length - cut)).BuildReversed();
+                rest = (BasicPolyline)((BasicPolyline)rest.BuildReversed()).WithEndAt(rest.Length - cut).BuildReversed();
                 done = d * length;
             }
             pieces.Add(rest);
