@@ -419,8 +419,7 @@ namespace FenreLor
             {
                 // CreateFrom does not use the instance it is called on; default(Pick) is there
                 // only to reach it.
-                Pick pickObject = (Pick)default(Pick).CreateFrom(sr);
-                return pickObject;
+                return (Pick)default(Pick).CreateFrom(sr);
             }
         }
 

@@ -195,8 +195,7 @@ namespace GarviZo
             get 
             { 
                 // False for NaN and for both infinities, such as the result of dividing by zero.
-                bool valid = !(double.IsNaN(datum) || double.IsInfinity(datum));
-                return valid; 
+                return !(double.IsNaN(datum) || double.IsInfinity(datum)); 
             }
         }
 

@@ -234,8 +234,7 @@ namespace ObveRex
             // TParam is measured from the start of the chosen interval and Length is its upper
             // running total. With the lengths above and a = 7 the result is index 1, TParam 2 and
             // Length 25.
-            TBreakStruct bStructRet = new TBreakStruct(toRet,new TParameter(a-isoLength),gLength);
-            return bStructRet;
+            return new TBreakStruct(toRet,new TParameter(a-isoLength),gLength);
         }
 
         public BasicPoint StartPoint

@@ -11,8 +11,7 @@ namespace PelleVio
         private static ModelViewTestHelper helperFor(INotifyPropertyChanged model)
         {
             // Matching is by reference, so each model instance has its own helper.
-            var item = registry.FirstOrDefault(a => a.Model == model);
-            return item;
+            return registry.FirstOrDefault(a => a.Model == model);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -35,8 +34,7 @@ namespace PelleVio
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetTestScript(INotifyPropertyChanged model)
         {
-            var script = helperFor(model)?.Script ?? string.Empty;
-            return script;
+            return helperFor(model)?.Script ?? string.Empty;
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]

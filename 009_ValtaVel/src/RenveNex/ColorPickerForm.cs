@@ -358,8 +358,7 @@ namespace RenveNex
             num1 = 0;
           if (num1 > 360)
             num1 = 0;
-          int hue = num1;
-          this.SetHue(hue);
+          this.SetHue(num1);
         }
 
         private bool textIntIsValid(string value)

@@ -57,8 +57,7 @@ namespace ValbeRen
         public static SpiralGridFill GridFiller(int windowSize, int startX, int startY)
         {
             //Defining parameters for a spiral grid.
-            var grid = new SpiralGridFill(windowSize,startX,startY);
-            return grid;
+            return new SpiralGridFill(windowSize,startX,startY);
         }
 
 
