@@ -26,19 +26,19 @@ public class Curve
     /// </summary>
     public bool IsNullCurve()
     {
-        if (points[0].Input != -32768)
+        if (points[0].Input != short.MinValue)
         {
             return false;
         }
-        if (points[0].Output != -32768)
+        if (points[0].Output != short.MinValue)
         {
             return false;
         }
-        if (points[1].Input != (short)32767)
+        if (points[1].Input != short.MaxValue)
         {
             return false;
         }
-        if (points[1].Output != (short)32767)
+        if (points[1].Output != short.MaxValue)
         {
             return false;
         }
