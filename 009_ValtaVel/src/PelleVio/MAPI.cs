@@ -86,27 +86,27 @@ public class MAPI
 		FileInfo fileInfo = new FileInfo(sourceFile);
 		// The GUID is both the cid in the body tag and the Content-ID header, which is how the
 		// mail client links the part to its tag.
-		string value = Guid.NewGuid().ToString();
-		byte[] array = new byte[fileInfo.Length];
+		string contentId = Guid.NewGuid().ToString();
+		byte[] imageBytes = new byte[fileInfo.Length];
 		using (FileStream fileStream = fileInfo.OpenRead())
 		{
-			fileStream.Read(array, 0, (int)fileInfo.Length);
+			fileStream.Read(imageBytes, 0, (int)fileInfo.Length);
 		}
-		_imageAttachments[value] = fileInfo.Name;
+		_imageAttachments[contentId] = fileInfo.Name;
 		Email toSend = ToSend;
-		string text = toSend.Message.Text;
-		int num = text.IndexOf("</imageSource>");
-		int num2 = text.IndexOf("</imageDestination>");
-		RemoveLastInlineImage(ref text);
+		string body = toSend.Message.Text;
+		int sourceCloserIndex = body.IndexOf("</imageSource>");
+		int destinationCloserIndex = body.IndexOf("</imageDestination>");
+		RemoveLastInlineImage(ref body);
 		// GetLengthDifference gives 14 - 19 = -5 for these two closers, so the tag with a line
 		// break is appended to the end of the text.
-		text = ((num < 0 || num2 < 0 || GetLengthDifference("</imageSource>", "</imageDestination>") <= 0) ? (text + "<img src=\"cid:" + value + "\" ><br>\r\n") : (text.Substring(0, num + "</imageSource>".Length) + "<img src=\"cid:" + value + "\" >" + text.Substring(num2, text.Length - num2)));
-		toSend.Message.Text = text;
-		string value2 = Convert.ToBase64String(array);
+		body = ((sourceCloserIndex < 0 || destinationCloserIndex < 0 || GetLengthDifference("</imageSource>", "</imageDestination>") <= 0) ? (body + "<img src=\"cid:" + contentId + "\" ><br>\r\n") : (body.Substring(0, sourceCloserIndex + "</imageSource>".Length) + "<img src=\"cid:" + contentId + "\" >" + body.Substring(destinationCloserIndex, body.Length - destinationCloserIndex)));
+		toSend.Message.Text = body;
+		string base64Image = Convert.ToBase64String(imageBytes);
 		// Same layout as ImageAttachmentFormat with "--" as the first field; the part is always
 		// labelled image/jpeg whatever the file type.
-		string item = string.Format("{0}\r\nContent-Type: image/jpeg;\r\n name=\"{1}\"\r\nContent-Transfer-Encoding: base64\r\nContent-ID: <{2}>\r\nContent-Disposition: inline;\r\n filename=\"{1}\"\r\n\r\n{3}", "--", fileInfo.Name, value, value2);
-		toSend.Attachments.Add(item);
+		string attachment = string.Format("{0}\r\nContent-Type: image/jpeg;\r\n name=\"{1}\"\r\nContent-Transfer-Encoding: base64\r\nContent-ID: <{2}>\r\nContent-Disposition: inline;\r\n filename=\"{1}\"\r\n\r\n{3}", "--", fileInfo.Name, contentId, base64Image);
+		toSend.Attachments.Add(attachment);
 		ReplaceImagePlaceholders();
 		return true;
 	}
@@ -151,15 +151,15 @@ public class MAPI
 		{
 			return;
 		}
-		string item = "<#" + _imageAttachments.Keys.LastItem() + "#>";
-		string text = _toSend.Files.LastItem();
+		string placeholder = "<#" + _imageAttachments.Keys.LastItem() + "#>";
+		string lastFile = _toSend.Files.LastItem();
 		// If there is no blank line, LastIndexOf gives -1 and the cut starts at index 3.
-		string text2 = text.Substring(text.LastIndexOf("\r\n\r\n") + 4);
+		string lastFileBody = lastFile.Substring(lastFile.LastIndexOf("\r\n\r\n") + 4);
 		foreach (string key in _imageAttachments.Keys)
 		{
-			item = "<#" + key + "#>";
-			string newValue = text2.Substring(text2.IndexOf("\r\n\r\n") + 4);
-			_toSend.Files[_toSend.Files.IndexOf(text)] = text = text.Replace(item, newValue);
+			placeholder = "<#" + key + "#>";
+			string newValue = lastFileBody.Substring(lastFileBody.IndexOf("\r\n\r\n") + 4);
+			_toSend.Files[_toSend.Files.IndexOf(lastFile)] = lastFile = lastFile.Replace(placeholder, newValue);
 		}
 	}
 

@@ -277,16 +277,16 @@ namespace RenveNex
           {
             // value is a percentage of the panel height, so 50 on a 320-pixel panel fills 160
             // pixels from the bottom.
-            int num = (int) Math.Round((double) p.Height * value / 100.0);
+            int fillHeight = (int) Math.Round((double) p.Height * value / 100.0);
             Graphics graphics = e.Graphics;
             Color color2 = Color.FromArgb(22, (int) byte.MaxValue, 22);
             Point point1 = new Point(0, p.Height - 1);
-            Point point2 = new Point(0, p.Height - 1 - num);
+            Point point2 = new Point(0, p.Height - 1 - fillHeight);
             Color color3 = color2;
             Color color4 = color1;
             LinearGradientBrush linearGradientBrush = new LinearGradientBrush(point1, point2, color3, color4);
             graphics.FillRectangle((Brush) linearGradientBrush, new Rectangle(0, p.Height - 1, p.Width, p.Height - 1));
-            e.Graphics.DrawImage(p.BackgroundImage, new Rectangle(0, p.Height - 1 - num, p.Width, p.Height - 1), new Rectangle(0, p.Height - 1 - num, p.Width, p.Height - 1), GraphicsUnit.Pixel);
+            e.Graphics.DrawImage(p.BackgroundImage, new Rectangle(0, p.Height - 1 - fillHeight, p.Width, p.Height - 1), new Rectangle(0, p.Height - 1 - fillHeight, p.Width, p.Height - 1), GraphicsUnit.Pixel);
           }
         }
 
@@ -351,14 +351,14 @@ namespace RenveNex
         {
           if (this.bypassColorChanges)
             return;
-          int num1;
-          if (!int.TryParse(this.txtH.Text, out num1))
+          int hue;
+          if (!int.TryParse(this.txtH.Text, out hue))
             return;
-          if (num1 < 0)
-            num1 = 0;
-          if (num1 > 360)
-            num1 = 0;
-          this.SetHue(num1);
+          if (hue < 0)
+            hue = 0;
+          if (hue > 360)
+            hue = 0;
+          this.SetHue(hue);
         }
 
         private bool textIntIsValid(string value)

@@ -211,26 +211,26 @@ namespace ZENTAREN.Capture
             grabberFilter = new SampleGrabber() as IBaseFilter;
             // The grabber's media type must be set before the graph is connected, so that the
             // capture pin is converted to RGB24.
-            int num = filterGraph.AddFilter(grabberFilter, "FILTER_GRABBER");
-            DsError.ThrowExceptionForHR(num);
+            int hr = filterGraph.AddFilter(grabberFilter, "FILTER_GRABBER");
+            DsError.ThrowExceptionForHR(hr);
             ISampleGrabber sampleGrabber = grabberFilter as ISampleGrabber;
             ConfigureMediaType(sampleGrabber);
             ConfigureBuffering(sampleGrabber);
             ICaptureGraphBuilder2 captureGraphBuilder = new CaptureGraphBuilder2() as ICaptureGraphBuilder2;
             try
             {
-                num = captureGraphBuilder.SetFiltergraph(filterGraph);
-                DsError.ThrowExceptionForHR(num);
+                hr = captureGraphBuilder.SetFiltergraph(filterGraph);
+                DsError.ThrowExceptionForHR(hr);
                 IBaseFilter baseFilter;
-                num = filterGraph.AddSourceFilterForMoniker(dsDev.Mon, null, "Video Capture", out baseFilter);
-                DsError.ThrowExceptionForHR(num);
+                hr = filterGraph.AddSourceFilterForMoniker(dsDev.Mon, null, "Video Capture", out baseFilter);
+                DsError.ThrowExceptionForHR(hr);
                 SetStreamFormat(captureGraphBuilder, baseFilter, fps, width, height);
                 // Preview is rendered first, then capture is routed through the grabber into the
                 // default renderer.
-                num = captureGraphBuilder.RenderStream(PinCategory.Preview, MediaType.Video, baseFilter, null, null);
-                DsError.ThrowExceptionForHR(num);
-                num = captureGraphBuilder.RenderStream(PinCategory.Capture, MediaType.Video, baseFilter, null, grabberFilter);
-                DsError.ThrowExceptionForHR(num);
+                hr = captureGraphBuilder.RenderStream(PinCategory.Preview, MediaType.Video, baseFilter, null, null);
+                DsError.ThrowExceptionForHR(hr);
+                hr = captureGraphBuilder.RenderStream(PinCategory.Capture, MediaType.Video, baseFilter, null, grabberFilter);
+                DsError.ThrowExceptionForHR(hr);
             }
             finally
             {
@@ -240,8 +240,8 @@ namespace ZENTAREN.Capture
             }
             // The actual size and depth come from the negotiated connection, not from the request.
             AMMediaType aMMediaType = new AMMediaType();
-            num = sampleGrabber.GetConnectedMediaType(aMMediaType);
-            DsError.ThrowExceptionForHR(num);
+            hr = sampleGrabber.GetConnectedMediaType(aMMediaType);
+            DsError.ThrowExceptionForHR(hr);
             if (aMMediaType.formatType != FormatType.VideoInfo || aMMediaType.formatPtr == IntPtr.Zero)
             {
                 throw new NotSupportedException("Unknown Grabber Media Format");
@@ -257,8 +257,8 @@ namespace ZENTAREN.Capture
             aMMediaType = null;
             // Mode 1 selects BufferCB, which receives a copy of the sample buffer rather than the
             // IMediaSample itself.
-            num = sampleGrabber.SetCallback(this, 1);
-            DsError.ThrowExceptionForHR(num);
+            hr = sampleGrabber.SetCallback(this, 1);
+            DsError.ThrowExceptionForHR(hr);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -270,8 +270,8 @@ namespace ZENTAREN.Capture
                 subType = DirectShowLib.MediaSubType.RGB24,
                 formatType = FormatType.VideoInfo
             };
-            int num = sGrabber.SetMediaType(aMMediaType);
-            DsError.ThrowExceptionForHR(num);
+            int hr = sGrabber.SetMediaType(aMMediaType);
+            DsError.ThrowExceptionForHR(hr);
             DsUtils.FreeAMMediaType(aMMediaType);
             aMMediaType = null;
         }
@@ -279,10 +279,10 @@ namespace ZENTAREN.Capture
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ConfigureBuffering(ISampleGrabber sGrabber)
         {
-            int num = sGrabber.SetBufferSamples(BufferThem: false);
-            DsError.ThrowExceptionForHR(num);
-            num = sGrabber.SetOneShot(OneShot: false);
-            DsError.ThrowExceptionForHR(num);
+            int hr = sGrabber.SetBufferSamples(BufferThem: false);
+            DsError.ThrowExceptionForHR(hr);
+            hr = sGrabber.SetOneShot(OneShot: false);
+            DsError.ThrowExceptionForHR(hr);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -304,8 +304,8 @@ namespace ZENTAREN.Capture
             Guid category = PinCategory.Capture;
             Guid majorType = MediaType.Video;
             object ppint;
-            int num = capGraph.FindInterface(category, majorType, baseFilt, typeof(IAMStreamConfig).GUID, out ppint);
-            DsError.ThrowExceptionForHR(num);
+            int hr = capGraph.FindInterface(category, majorType, baseFilt, typeof(IAMStreamConfig).GUID, out ppint);
+            DsError.ThrowExceptionForHR(hr);
             if (ppint == null)
             {
                 return;
@@ -313,8 +313,8 @@ namespace ZENTAREN.Capture
             IAMStreamConfig iAMStreamConfig = (IAMStreamConfig)ppint;
             int capabilityCount;
             int piSize;
-            num = iAMStreamConfig.GetNumberOfCapabilities(out capabilityCount, out piSize);
-            DsError.ThrowExceptionForHR(num);
+            hr = iAMStreamConfig.GetNumberOfCapabilities(out capabilityCount, out piSize);
+            DsError.ThrowExceptionForHR(hr);
             if (capabilityCount <= 0)
             {
                 throw new NotSupportedException("This device does not support VIDEOINFOHEADER");
@@ -331,8 +331,8 @@ namespace ZENTAREN.Capture
                 for (int i = 0; i < capabilityCount; i++)
                 {
                     AMMediaType mediaType;
-                    num = iAMStreamConfig.GetStreamCaps(i, out mediaType, capsPointer);
-                    DsError.ThrowExceptionForHR(num);
+                    hr = iAMStreamConfig.GetStreamCaps(i, out mediaType, capsPointer);
+                    DsError.ThrowExceptionForHR(hr);
                     VideoStreamConfigCaps piObj = (VideoStreamConfigCaps)Marshal.PtrToStructure(capsPointer, typeof(VideoStreamConfigCaps));
                     // Frame intervals are in 100 ns units, e.g. 30 fps gives 10000000/30 = 333333.
                     // Modes that cannot run at that interval are skipped.
@@ -368,8 +368,8 @@ namespace ZENTAREN.Capture
             // If no mode fits, the device keeps its current format.
             if (bestType != null)
             {
-                num = iAMStreamConfig.SetFormat(bestType);
-                DsError.ThrowExceptionForHR(num);
+                hr = iAMStreamConfig.SetFormat(bestType);
+                DsError.ThrowExceptionForHR(hr);
                 DsUtils.FreeAMMediaType(bestType);
             }
             iAMStreamConfig = null;
