@@ -1,3 +1,5 @@
+#pragma warning disable 1591
+
 namespace Gallevan.ml_resources {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
@@ -1469,3 +1471,5 @@ namespace Gallevan.ml_resources {
         }
     }
 }
+
+#pragma warning restore 1591
