@@ -231,16 +231,16 @@ namespace SSAdmin
 		private TreeNode GetNodeAtPoint(TreeView treeView, Point point)
 		{
 			TreeNode result = null;
-			Point point2 = treeView.PointToClient(point);
-			TreeNode nodeAt = treeView.GetNodeAt(point2);
+			Point clientPoint = treeView.PointToClient(point);
+			TreeNode nodeAt = treeView.GetNodeAt(clientPoint);
 			if (nodeAt == null)
 			{
 				// A drop point with no node under it resolves to the last root node only when it
 				// lies within the tree's horizontal span (measured from the right edge, minus a 20
 				// pixel margin), so dropping in the empty area below the nodes targets the end of
 				// the list.
-				int num = treeView.Bounds.Right - point2.X;
-				if (num >= 0 && num < treeView.Bounds.Right - 20 && treeView.Nodes.Count > 0)
+				int distanceFromRight = treeView.Bounds.Right - clientPoint.X;
+				if (distanceFromRight >= 0 && distanceFromRight < treeView.Bounds.Right - 20 && treeView.Nodes.Count > 0)
 				{
 					result = treeView.Nodes[treeView.Nodes.Count - 1];
 				}
@@ -403,15 +403,15 @@ namespace SSAdmin
 						break;
 					case 145:
 					{
-						int num = 0;
+						int designIndex = 0;
 						if (def.ListProperties != null)
 						{
-							num = VaryingListPropertiesContainer.FromString(def.ListProperties).ItemsCount;
+							designIndex = VaryingListPropertiesContainer.FromString(def.ListProperties).ItemsCount;
 						}
 						// For type 145 the design checked for children is the one at index
 						// ItemsCount from the list properties, or index 0 when there are none;
 						// Designs must hold at least that many entries or the indexer throws.
-						result = (value || (def.Designs != null && def.Designs[num].Children != null && def.Designs[num].Children.Count > 0));
+						result = (value || (def.Designs != null && def.Designs[designIndex].Children != null && def.Designs[designIndex].Children.Count > 0));
 						break;
 					}
 					case 125:
