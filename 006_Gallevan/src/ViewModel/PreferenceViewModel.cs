@@ -214,7 +214,7 @@ namespace Gallevan.ViewModel
                 var ofd = new Microsoft.Win32.OpenFileDialog
                 {
 					Filter = FilterDb.ProgramFileFilter,
-					FilterIndex = (int)FilterDb.ProgramFileFilterDefaultSelection
+					FilterIndex = FilterDb.ProgramFileFilterDefaultSelection
                 };
 
 				// Only a true result updates the path. Cancel (false) or null leaves

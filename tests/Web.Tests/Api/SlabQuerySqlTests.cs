@@ -41,7 +41,7 @@ public class SlabQuerySqlTests
         var json = new JsonSerializerOptions(JsonSerializerDefaults.Web) { Converters = { new JsonStringEnumConverter() } };
         var service = DispatchProxy.Create<ISlabService, QueryCapture>();
         await new SlabsController(service).Query(JsonSerializer.Deserialize<SlabQueryRequest>(body, json)!, "Inventory");
-        var query = ((QueryCapture)(object)service).Query!;
+        var query = ((QueryCapture)service).Query!;
 
         var (sql, parameters) = Builder.BuildSelect("Inventory", query: query);
         Assert.Equal(
@@ -67,7 +67,7 @@ public class SlabQuerySqlTests
         await new SlabsController(service).Query(JsonSerializer.Deserialize<SlabQueryRequest>("""{"rankingTerms":["A-1"]}""", JsonSerializerOptions.Web)!);
         Assert.StartsWith(
             "SELECT * FROM [dbo].[Slabs] ORDER BY CASE WHEN [InventoryID] IN (@r0) OR [Name] IN (@r0) OR [Material] IN (@r0) THEN 0 ELSE 1 END OFFSET",
-            Builder.BuildSelect("dbo.Slabs", query: ((QueryCapture)(object)service).Query).Sql);
+            Builder.BuildSelect("dbo.Slabs", query: ((QueryCapture)service).Query).Sql);
     }
 
     [Fact]
@@ -79,7 +79,7 @@ public class SlabQuerySqlTests
             .ConfigureTestServices(s => s.AddSingleton(service)));
         // the grid sends SortBy and RankingFields as null
         await new SlabApiClient(api.CreateClient()).QuerySlabsAsync(new SlabQueryRequestDto { RankingTerms = ["A-1"] });
-        Assert.StartsWith("SELECT * FROM [dbo].[Slabs] ORDER BY CASE WHEN [InventoryID] IN (@r0)", Builder.BuildSelect("dbo.Slabs", query: ((QueryCapture)(object)service).Query).Sql);
+        Assert.StartsWith("SELECT * FROM [dbo].[Slabs] ORDER BY CASE WHEN [InventoryID] IN (@r0)", Builder.BuildSelect("dbo.Slabs", query: ((QueryCapture)service).Query).Sql);
     }
 
     [Fact]
