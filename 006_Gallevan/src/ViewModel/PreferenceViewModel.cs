@@ -95,7 +95,7 @@ namespace Gallevan.ViewModel
         /// </summary>
         private void SetupHotkeys()
         {
-            // 1. Initialize the controls here
+            // Default suffix hotkey is F3 with no modifier.
             Suffix = new HotkeyControl
             {
                 Hotkey = System.Windows.Forms.Keys.F3
