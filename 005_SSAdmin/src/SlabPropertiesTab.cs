@@ -361,8 +361,7 @@ namespace SSAdmin
 			{
 				// Assumes a node with a parent also has a grandparent whose Tag wraps the choice
 				// collection; a second-level node would make node.Parent.Parent null and throw.
-				MWTreeNodeWrapper mwtreeNodeWrapper = (MWTreeNodeWrapper)node.Parent.Parent.Tag;
-				SlabtributeChoices slabtributeChoices = (SlabtributeChoices)mwtreeNodeWrapper.CoreObject;
+				SlabtributeChoices slabtributeChoices = (SlabtributeChoices)((MWTreeNodeWrapper)node.Parent.Parent.Tag).CoreObject;
 				if (slabtributeChoices.Any<SlabtributeChoice>())
 				{
 					SlabtributeChoice slabtributeChoice = (SlabtributeChoice)((MWTreeNodeWrapper)node.Parent.Tag).CoreObject;

@@ -375,13 +375,10 @@ namespace Gallevan
         private void btnUpdateLibraryPath_Click(object sender, EventArgs e)
         {
             var f = new FolderBrowserDialog();
-            var result = f.ShowDialog();
-            if (result != DialogResult.OK)
+            if (f.ShowDialog() != DialogResult.OK)
                 return;
 
-            var path = f.SelectedPath;
-
-            this.txtSlabPath.Text = path;
+            this.txtSlabPath.Text = f.SelectedPath;
         }
 
         private void btnSaveServerChanges_Click(object sender, EventArgs e)
@@ -457,8 +454,7 @@ namespace Gallevan
 
         private void button15_Click(object sender, EventArgs e)
         {
-            var tfw = new Import110();
-            tfw.Show();
+            new Import110().Show();
         }
 
         private void txtDxfDpi_ValueChanged(object sender, EventArgs e)
@@ -468,8 +464,7 @@ namespace Gallevan
 
         private void btnDpiCalibration_Click(object sender, EventArgs e)
         {
-            var calibrateDxfWpf = new CalibrateDXF();
-            calibrateDxfWpf.Show();
+            new CalibrateDXF().Show();
 
         }
 
@@ -588,12 +583,10 @@ namespace Gallevan
         {
             // Does nothing unless the form closed with OK, so nothing is saved when the dialog is
             // cancelled.
-            var t = this.DialogResult;
-            if (t != DialogResult.OK)
+            if (this.DialogResult != DialogResult.OK)
                 return;
 
-            var contentsPolicy = (InvalidShapeContentsPolicy[])Enum.GetValues(typeof(InvalidShapeContentsPolicy));
-            var contentsPolicy1 = ((IEnumerable<InvalidShapeContentsPolicy>)contentsPolicy).ToList();
+            var contentsPolicy1 = ((IEnumerable<InvalidShapeContentsPolicy>)(InvalidShapeContentsPolicy[])Enum.GetValues(typeof(InvalidShapeContentsPolicy))).ToList();
 
             // For example, SelectedIndex -1 yields null and falls back to
             // ShapeLayout.ContentsPolicy; index 0 yields the first declared enum value.

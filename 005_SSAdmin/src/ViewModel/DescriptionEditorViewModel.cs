@@ -93,8 +93,7 @@ namespace SSAdmin.ViewModel
                 // group levels.
                 Migrations.GroupDescriptions.Clear();
                 Migrations.GroupDescriptions.Add(grp);
-                ICollectionView dataView = Migrations.View;
-                dataView?.Refresh();
+                Migrations.View?.Refresh();
             }
         }
 
