@@ -586,7 +586,7 @@ namespace Gallevan
             if (this.DialogResult != DialogResult.OK)
                 return;
 
-            var contentsPolicy1 = ((IEnumerable<InvalidShapeContentsPolicy>)(InvalidShapeContentsPolicy[])Enum.GetValues(typeof(InvalidShapeContentsPolicy))).ToList();
+            var contentsPolicy1 = ((InvalidShapeContentsPolicy[])Enum.GetValues(typeof(InvalidShapeContentsPolicy))).ToList();
 
             // For example, SelectedIndex -1 yields null and falls back to
             // ShapeLayout.ContentsPolicy; index 0 yields the first declared enum value.
