@@ -501,9 +501,9 @@ namespace Gallevan
             // null result throws.
             if (mtu.SelectedIndex >= 0)
             {
-                var machulan = this.GetMachineToUse();
+                var machineToUse = this.GetMachineToUse();
 
-                Settings.Default.LinkedMachineConfigID = machulan ?? throw new SlabMachineException("Machine to use should not be null.");
+                Settings.Default.LinkedMachineConfigID = machineToUse ?? throw new SlabMachineException("Machine to use should not be null.");
             }
 
             CoreSettings.PreventCorruptionReMappings = this.chkConserveInvalidShapes.Checked;
@@ -586,11 +586,11 @@ namespace Gallevan
             if (this.DialogResult != DialogResult.OK)
                 return;
 
-            var contentsPolicy1 = ((InvalidShapeContentsPolicy[])Enum.GetValues(typeof(InvalidShapeContentsPolicy))).ToList();
+            var contentsPolicies = ((InvalidShapeContentsPolicy[])Enum.GetValues(typeof(InvalidShapeContentsPolicy))).ToList();
 
             // For example, SelectedIndex -1 yields null and falls back to
             // ShapeLayout.ContentsPolicy; index 0 yields the first declared enum value.
-            Settings.Default.InvalidShapeContentsPolicy = contentsPolicy1.Cast<InvalidShapeContentsPolicy?>().ElementAtOrDefault(this.cmbInvalidShapeContentsPolicy.SelectedIndex) ?? ShapeLayout.ContentsPolicy;
+            Settings.Default.InvalidShapeContentsPolicy = contentsPolicies.Cast<InvalidShapeContentsPolicy?>().ElementAtOrDefault(this.cmbInvalidShapeContentsPolicy.SelectedIndex) ?? ShapeLayout.ContentsPolicy;
 
             // Throws before anything is written to LinkedMachineConfigID, but the contents policy
             // above has already been set.
