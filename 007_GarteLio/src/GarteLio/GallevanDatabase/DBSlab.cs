@@ -1061,13 +1061,13 @@ namespace GarteLio.GallevanDatabase
             foreach (JToken o in result["Definitions"])
             {
                 //pretty sure we only need to check on count, but this is better
-                SlabtributeDefinition temp = slabtributeDefs.Where(a => a.Name == o["Name"].Value<string>()).FirstOrDefault();
-                if (temp == null)
+                SlabtributeDefinition definition = slabtributeDefs.Where(a => a.Name == o["Name"].Value<string>()).FirstOrDefault();
+                if (definition == null)
                 {
                     RemoveInvalidSlabtributesFile();
                     return;
                 }
-                if (temp.Author != (string)o["Author"] || temp.Mode != (string)o["Mode"] || temp.MinVersion != (string)o["MinVersion"] || temp.SDK != (string)o["SDK"] || temp.TypeName != (string)o["TypeName"])
+                if (definition.Author != (string)o["Author"] || definition.Mode != (string)o["Mode"] || definition.MinVersion != (string)o["MinVersion"] || definition.SDK != (string)o["SDK"] || definition.TypeName != (string)o["TypeName"])
                 {
                         RemoveInvalidSlabtributesFile();
                         return;

@@ -111,15 +111,15 @@ namespace GarteLio.GallevanDatabase
             }
             set
             {
-                // Throws if Settings is null or unparsable, since obj is used without a null
+                // Throws if Settings is null or unparsable, since parameters is used without a null
                 // check.
-                var obj = Newtonsoft.Json.JsonConvert.DeserializeObject<PhotostationParameters>(Settings);
+                var parameters = Newtonsoft.Json.JsonConvert.DeserializeObject<PhotostationParameters>(Settings);
                 // The spacing is stored in millimetres, narrowed to float.
-                obj.DotSpacing = (float)(double)(GarviZo.Unit.Millimeter)value;
+                parameters.DotSpacing = (float)(double)(GarviZo.Unit.Millimeter)value;
 
                 // Rewrites the whole Settings string from the decoded object; Parameters is left
                 // unchanged and may differ from Settings afterwards.
-                Settings = Newtonsoft.Json.JsonConvert.SerializeObject(obj);
+                Settings = Newtonsoft.Json.JsonConvert.SerializeObject(parameters);
             }
         }
 

@@ -79,15 +79,15 @@ namespace GarteLio.Slabtributes
 
             foreach (SlabtributeDef def in defs)
             {
-                SlabtributeControl temp = new SlabtributeControlStringList(readOnly);
+                SlabtributeControl editor = new SlabtributeControlStringList(readOnly);
 
-                temp.SetHeader(def);
-                temp.ValueChanged += Ctrl_ValueChangedEvent;
+                editor.SetHeader(def);
+                editor.ValueChanged += Ctrl_ValueChangedEvent;
     
-                temp.OnSlabtributeChanged += OnSlabtributeChanged;
-                temp.OnSlabtributeChanging += OnSlabtributeChanging;
+                editor.OnSlabtributeChanged += OnSlabtributeChanged;
+                editor.OnSlabtributeChanging += OnSlabtributeChanging;
 
-                this.SlabtributeControls.Add(temp);
+                this.SlabtributeControls.Add(editor);
             }
 
             // Suspending layout stops the panel from laying out again for each editor added.
@@ -325,20 +325,20 @@ namespace GarteLio.Slabtributes
                 SlabtributeControl existing = SlabtributeControls.FirstOrDefault(c => c.HeaderName == def.Name);
                 if (existing is null)
                 {
-                    SlabtributeControl temp;
+                    SlabtributeControl editor;
                     DebugTesting.Recording.StartTime("ControlType_" + def.ControlType.ToString());
-                    temp = SlabtributeControl.ControlConstructor(def.ControlType, readOnly);
+                    editor = SlabtributeControl.ControlConstructor(def.ControlType, readOnly);
 
                     DebugTesting.Recording.StopAndPrint("ControlType_" + def.ControlType.ToString());
-                    temp.SetHeader(def);
-                    temp.ValueChanged += Ctrl_ValueChangedEvent;
+                    editor.SetHeader(def);
+                    editor.ValueChanged += Ctrl_ValueChangedEvent;
                     // New editors start at the width the manager has worked out so far.
-                    temp.UserInputControl.Width = CurrentWidth;
-                    temp.OnSlabtributeChanged += OnSlabtributeChanged;
-                    temp.OnSlabtributeChanging += OnSlabtributeChanging;
-                    temp.SetLabelWidth(labelWidth);
+                    editor.UserInputControl.Width = CurrentWidth;
+                    editor.OnSlabtributeChanged += OnSlabtributeChanged;
+                    editor.OnSlabtributeChanging += OnSlabtributeChanging;
+                    editor.SetLabelWidth(labelWidth);
 
-                    this.SlabtributeControls.Add(temp);
+                    this.SlabtributeControls.Add(editor);
                 }
 
                 existing?.SetHeader(def);

@@ -202,18 +202,18 @@ namespace GarteLio.ViewModels
 
         private void UpdateSelectedMachine()
         {
-            var temp = ((MachineConfig)SelectedItem);
+            var machine = ((MachineConfig)SelectedItem);
 
-            if (temp == null)
+            if (machine == null)
             {
                 return;
             }
 
-            Database.MachineConfigs.Attach(temp);
+            Database.MachineConfigs.Attach(machine);
 
             // Drops children that no longer exist in the database, for example after a delete.
-            temp.Photostations = new ObservableCollection<Photostation>(temp.Photostations.Where(photostation => Database.Photostations.Any(testPhotostation => testPhotostation.PhotostationID == photostation.UID)).ToList());
-            temp.Calibrations = new ObservableCollection<Calibration>(temp.Calibrations.Where(calibration => Database.Calibrations.Any(testCalibration => testCalibration.CalibrationID == calibration.UID)).ToList());
+            machine.Photostations = new ObservableCollection<Photostation>(machine.Photostations.Where(photostation => Database.Photostations.Any(testPhotostation => testPhotostation.PhotostationID == photostation.UID)).ToList());
+            machine.Calibrations = new ObservableCollection<Calibration>(machine.Calibrations.Where(calibration => Database.Calibrations.Any(testCalibration => testCalibration.CalibrationID == calibration.UID)).ToList());
         }
 
         private void Machines_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)

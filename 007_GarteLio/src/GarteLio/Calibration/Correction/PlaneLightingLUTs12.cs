@@ -116,9 +116,9 @@ public sealed class PlaneLightingLUTs12
         // Example: if a row holds three channels of 65 knots, then row 2, channel 1 starts at
         // 2*195 + 65 = 455. The row and channel are not bounds-checked here; AsSpan throws when
         // the range falls outside the buffer.
-        int num = row * RowStride + channel * ChannelStride;
+        int start = row * RowStride + channel * ChannelStride;
         // The span is read-only, so callers need SetRowChannelKnots to change knots.
-        return _knotData.AsSpan(num, _knotCount);
+        return _knotData.AsSpan(start, _knotCount);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
