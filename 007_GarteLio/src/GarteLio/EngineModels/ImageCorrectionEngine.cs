@@ -197,7 +197,7 @@ namespace GarteLio.EngineModels
 
 
                             // Works on a copy so the shared static list is not reordered.
-                            var bp = new List<BasicPointSerialized>(CalibrationData2.AddTargetPoints.Clone() as List<BasicPointSerialized>);
+                            var bp = new List<BasicPointSerialized>(CalibrationData2.AddTargetPoints.Clone());
 
                             // Sorted by angle about their centre, four corner points come top-left,
                             // top-right, bottom-right, bottom-left, as in the masked branch; at least

@@ -97,7 +97,7 @@ namespace GarteLio.GallevanDatabase
 
         public override string ToString()
         {
-            var date = (DateTime)this.Timestamp;
+            var date = this.Timestamp;
             var photostation = this.Photostation;
             
 

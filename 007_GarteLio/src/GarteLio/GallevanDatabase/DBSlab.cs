@@ -1541,7 +1541,7 @@ namespace GarteLio.GallevanDatabase
         [MethodImpl(MethodImplOptions.NoInlining)]
         public BasicL2D GetUsableAreasInPixels()
         {
-            return ((BasicL2D)UsableAreaL);
+            return UsableAreaL;
         }
         #region "slab support"
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -2311,14 +2311,14 @@ namespace GarteLio.GallevanDatabase
                 {
                     // A stale order ID removes the slabtributes file but keeps reading. A stale
                     // inventory ID removes the image files and stops before Trace is touched.
-                    if (container.ManufacturingOrderID != null && container.ManufacturingOrderID != (string)row["SourceID"].ToString())
+                    if (container.ManufacturingOrderID != null && container.ManufacturingOrderID != row["SourceID"].ToString())
                     {
                         GarteLio.Control.MainWindow.logMessage("Removing old file because of stale ManufacturingOrderID.");
                         RemoveInvalidSlabtributesFile();
                         // We must not return here as we need Slabtributes.json valid for the ensuing paths
                     }
 
-                    if (container.InventoryID != null && container.InventoryID != (string)row["InventoryID"].ToString())
+                    if (container.InventoryID != null && container.InventoryID != row["InventoryID"].ToString())
                     {
                         GarteLio.Control.MainWindow.logMessage("Removing old file because of stale InventoryID.");
                         RemoveInvalidInventoryImageFiles();

@@ -609,7 +609,7 @@ namespace GarteLio.GallevanDatabase
             }
 
 			if (null != binder && null != binder.Name)
-				DoPropertyDependencyLookup (typeof (Slab), (string)binder.Name); // Let the subclass initialize-on-demand...
+				DoPropertyDependencyLookup (typeof (Slab), binder.Name); // Let the subclass initialize-on-demand...
 
 			return null != result;
 		}

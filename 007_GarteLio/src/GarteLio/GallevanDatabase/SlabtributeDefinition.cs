@@ -358,7 +358,7 @@ namespace GarteLio.GallevanDatabase
             // below are not reached.
             if(storedType.Equals(typeof(Measurement)) || dataType.Equals(typeof(Measurement)))
             {
-                var createMeasurement = new Tuple<string, MeasurementType>((string)measurement, MeasurementType);
+                var createMeasurement = new Tuple<string, MeasurementType>(measurement, MeasurementType);
                 return Measurement.Parse(new[] { createMeasurement }.FirstOrDefault(n => n.Item2 == MeasurementType).Item1);
             }
 
@@ -367,15 +367,15 @@ namespace GarteLio.GallevanDatabase
             if (typeof(decimal?).Equals(storedType))
             {
                 // "Infinity" maps to 1e21 and "NaN" to 0 so parsing gives a number, not null.
-                if (((string)measurement).Equals("Infinity"))
+                if (measurement.Equals("Infinity"))
                     measurement = "1e21 ";
-                if (((string)measurement).Equals("NaN"))
+                if (measurement.Equals("NaN"))
                     measurement = "0"; // Computes to null and 0, we want 0.
 
                 if (typeof(Decimal).Equals(data))
                     return data;
 
-                return Measurement.Parse((string)measurement).Value;
+                return Measurement.Parse(measurement).Value;
             }
             if (typeof(DateTime?).Equals(storedType))
             {
@@ -394,8 +394,8 @@ namespace GarteLio.GallevanDatabase
             }
             if (typeof(Measurement).Equals(storedType))
             {
-                var rebuildMeasurement = new Tuple<string, MeasurementType>((string)measurement, MeasurementType);
-                var createUnit = Measurement.Parse((string)measurement);
+                var rebuildMeasurement = new Tuple<string, MeasurementType>(measurement, MeasurementType);
+                var createUnit = Measurement.Parse(measurement);
                 var parseType = Measurement.Parse(new[] { rebuildMeasurement }.FirstOrDefault(n => n.Item2 == createUnit.Type).Item1);
                 return parseType;
             }

@@ -416,7 +416,7 @@ namespace GarteLio.Slabtributes
 
                 // The number of passes is one per 120 characters, rounded up. A width of 119 gives
                 // 1 pass, and 250 gives 250/120 + 1 = 3.
-                for(int i =0; i < ((width < 120)? 1 : ((int)(width / 120)) + 1); i++)
+                for(int i =0; i < ((width < 120)? 1 : (width / 120) + 1); i++)
                 {
                     string str = key;
                     if (i != 0)
