@@ -367,8 +367,7 @@ namespace GarteLio.GallevanDatabase
 
         public List<List<BasicPoint>> BuildTrace(int ysize, MillimetersPerPixel pixelSize, List<List<System.Drawing.Point>> bitmapTrace, System.Drawing.PointF bitmapOrigin)
         {
-            List<List<BasicPoint>> trace = Contour.ConvertMilHor.ConvertToMillimeters(bitmapTrace, pixelSize, bitmapOrigin);
-            return trace;
+            return Contour.ConvertMilHor.ConvertToMillimeters(bitmapTrace, pixelSize, bitmapOrigin);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApplyBitmapDimensions(EditableBitmap bitmap, Unit.Millimeter width, Unit.Millimeter length)
@@ -1613,8 +1612,7 @@ namespace GarteLio.GallevanDatabase
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DBSlab CreateRemnantBase(int remnantIndex)
         {
-            DBSlab s = new DBSlab(Database, new Slab());
-            return s;
+            return new DBSlab(Database, new Slab());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -277,8 +277,7 @@ namespace GarteLio.GallevanDatabase
             // is never executed.
             int end = commandText.LastIndexOf(';');
             c.CommandText = end >= 0 ? commandText.Substring(0, end) : commandText;
-            int result = c.ExecuteNonQuery();
-            return result;
+            return c.ExecuteNonQuery();
         }
 
         /// <summary>

@@ -396,8 +396,7 @@ namespace GarteLio.GallevanDatabase
             {
                 var rebuildMeasurement = new Tuple<string, MeasurementType>(measurement, MeasurementType);
                 var createUnit = Measurement.Parse(measurement);
-                var parseType = Measurement.Parse(new[] { rebuildMeasurement }.FirstOrDefault(n => n.Item2 == createUnit.Type).Item1);
-                return parseType;
+                return Measurement.Parse(new[] { rebuildMeasurement }.FirstOrDefault(n => n.Item2 == createUnit.Type).Item1);
             }
             else if (string.IsNullOrEmpty(data.ToString()))
             {
