@@ -35,7 +35,7 @@ namespace GarteLio.EngineModels
         /// </summary>
         public void SearchBackgroundTargets(List<BackgroundTargetGeometry> targets)
         {
-            int window = (int)(2 * 25.4 / PixelScale.MillimetersPerPixelScalar);
+            int window = (int)(2 * GarviZo.Unit.Units.inchtomm / PixelScale.MillimetersPerPixelScalar);
             foreach (BackgroundTargetGeometry target in targets)
             {
                 PointF expected = target.ReferenceLocation.ToPointF();

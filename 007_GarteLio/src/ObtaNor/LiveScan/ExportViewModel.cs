@@ -442,8 +442,8 @@ namespace ObtaNor.LiveScan
                 worksheet.Cells[rows, 1].Value = significantSlab.NewLocation;
                 // The slab sizes are divided by 25.4 and rounded to whole numbers. For example a
                 // Length of 3048 gives 120.
-                worksheet.Cells[rows, 1 + 1].Value = (int)Math.Round(significantSlab.Slab.Length / 25.4);
-                worksheet.Cells[rows, 1 + 2].Value = (int)Math.Round(significantSlab.Slab.Width / 25.4);
+                worksheet.Cells[rows, 1 + 1].Value = (int)Math.Round(significantSlab.Slab.Length / GarviZo.Unit.Units.inchtomm);
+                worksheet.Cells[rows, 1 + 2].Value = (int)Math.Round(significantSlab.Slab.Width / GarviZo.Unit.Units.inchtomm);
 
                 rows++;
             }
@@ -487,7 +487,7 @@ namespace ObtaNor.LiveScan
             }
             foreach (SlabChangeViewModel significantSlab in slabs)
             {
-                writer.WriteLine($"{significantSlab.NewLocation},{(int)Math.Round(significantSlab.Slab.Length / 25.4)},{(int)Math.Round(significantSlab.Slab.Width / 25.4)}");
+                writer.WriteLine($"{significantSlab.NewLocation},{(int)Math.Round(significantSlab.Slab.Length / GarviZo.Unit.Units.inchtomm)},{(int)Math.Round(significantSlab.Slab.Width / GarviZo.Unit.Units.inchtomm)}");
             }
 
             // Add an empty line to separate the tables
@@ -520,7 +520,7 @@ namespace ObtaNor.LiveScan
                 }
                 foreach (SlabChangeViewModel significantSlab in slabs)
                 {
-                    writer.WriteLine($"{significantSlab.NewLocation},{(int)Math.Round(significantSlab.Slab.Length / 25.4)},{(int)Math.Round(significantSlab.Slab.Width / 25.4)}");
+                    writer.WriteLine($"{significantSlab.NewLocation},{(int)Math.Round(significantSlab.Slab.Length / GarviZo.Unit.Units.inchtomm)},{(int)Math.Round(significantSlab.Slab.Width / GarviZo.Unit.Units.inchtomm)}");
                 }
             }   
             // Add an empty line to separate the tables
@@ -546,7 +546,7 @@ namespace ObtaNor.LiveScan
             foreach (SlabChangeViewModel slab in slabs)
             {
                 html.Append($"<tr><td>{System.Net.WebUtility.HtmlEncode(slab.NewLocation)}</td><td>{System.Net.WebUtility.HtmlEncode(slab.Barcode)}</td>" +
-                    $"<td>{(int)Math.Round(slab.Slab.Length / 25.4)}</td><td>{(int)Math.Round(slab.Slab.Width / 25.4)}</td></tr>");
+                    $"<td>{(int)Math.Round(slab.Slab.Length / GarviZo.Unit.Units.inchtomm)}</td><td>{(int)Math.Round(slab.Slab.Width / GarviZo.Unit.Units.inchtomm)}</td></tr>");
             }
             return html.Append("</table>").ToString();
         }

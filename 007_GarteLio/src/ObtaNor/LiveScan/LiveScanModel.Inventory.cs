@@ -74,7 +74,7 @@ namespace ObtaNor.LiveScan
                 for (int i = 0; i < rows.Count; i++)
                 {
                     var slab = rows[i];
-                    writer.WriteLine($"{slab.Barcode},{slab.NewLocation},{(int)Math.Round(slab.Slab.Length / 25.4)},{(int)Math.Round(slab.Slab.Width / 25.4)}");
+                    writer.WriteLine($"{slab.Barcode},{slab.NewLocation},{(int)Math.Round(slab.Slab.Length / GarviZo.Unit.Units.inchtomm)},{(int)Math.Round(slab.Slab.Width / GarviZo.Unit.Units.inchtomm)}");
                     progress?.Report((i + 1) / (double)rows.Count);
                 }
             }
