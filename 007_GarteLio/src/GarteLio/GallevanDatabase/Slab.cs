@@ -1189,8 +1189,8 @@ namespace GarteLio.GallevanDatabase
 
 					foreach (var line in fileLines)
 					{
-						var a = line.Split ('|');
-						if (a.Length != 2)
+						var keyAndValue = line.Split ('|');
+						if (keyAndValue.Length != 2)
 						{
 							newText.Add (line);
 							continue;
@@ -1199,7 +1199,7 @@ namespace GarteLio.GallevanDatabase
 						// Lines are "key|value" pairs. Only the exact pair
 						// CalibrationStatus|Uncalibrated is dropped, and the file is rewritten
 						// only when one was found.
-						var skipLine = a[1] == invalidUncalibrationKeyValue && a[0] == invalidUncalibrationKeyName;
+						var skipLine = keyAndValue[1] == invalidUncalibrationKeyValue && keyAndValue[0] == invalidUncalibrationKeyName;
 						if (!skipLine)
 							newText.Add (line);
 						else
@@ -1231,10 +1231,10 @@ namespace GarteLio.GallevanDatabase
 				{
 					// Boundary text is '!' between polygons, '>' between points, and ',' between x
 					// and y. Empty pieces are skipped.
-					var s = tempValue.Split ('!');
+					var polygons = tempValue.Split ('!');
 					var outer = new List<List<BasicPoint>> ();
 
-					foreach (var item in s.Where(c => c.Length > 0))
+					foreach (var item in polygons.Where(c => c.Length > 0))
 					{
 						var inner = new List<BasicPoint> ();
 						var values = item.Split ('>');
