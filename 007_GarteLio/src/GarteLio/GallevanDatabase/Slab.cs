@@ -1493,8 +1493,7 @@ namespace GarteLio.GallevanDatabase
 			// dictionary's enumeration order. Each key and value is followed by a NUL.
 			foreach (var i in this.AttributeDictionary.OrderBy (d => d.Key))
 			{
-				var c = i.Key + cra + i.Value + cra;
-				pxa.Append (c);
+				pxa.Append (i.Key + cra + i.Value + cra);
 			}
 
 			var attributes = pxa.ToString ();
