@@ -128,13 +128,13 @@ namespace SSQuote
             }
 
             Window window = e.NewValue as Window;
-            Window window2 = e.OldValue as Window;
+            Window oldWindow = e.OldValue as Window;
             // Handlers are detached from the old window first. Otherwise a replaced window would
             // keep moving this popup and keep it alive.
-            if (window2 != null)
+            if (oldWindow != null)
             {
-                window2.LocationChanged -= popup.ParentWindow_LocationChanged;
-                window2.SizeChanged -= popup.ParentWindow_SizeChanged;
+                oldWindow.LocationChanged -= popup.ParentWindow_LocationChanged;
+                oldWindow.SizeChanged -= popup.ParentWindow_SizeChanged;
             }
 
             // A null new window leaves the popup with no move or resize tracking.

@@ -1678,12 +1678,12 @@ namespace ServiceContracts
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetDBVersion(string sqlConnection, int currentDBVersion)
 		{
-			using (SqlConnection sqlConnection2 = new SqlConnection(sqlConnection))
+			using (SqlConnection connection = new SqlConnection(sqlConnection))
 			{
-				sqlConnection2.Open();
+				connection.Open();
 				// The version number is formatted straight into the statement. This is acceptable
 				// only because currentDBVersion is an int and the property name is a constant.
-				new SqlCommand(string.Format("exec dbo.SetExtendedProperty '{0}', {1}", "DBVersion", currentDBVersion), sqlConnection2)
+				new SqlCommand(string.Format("exec dbo.SetExtendedProperty '{0}', {1}", "DBVersion", currentDBVersion), connection)
 				{
 					// Uses the configured low timeout value for this one short statement.
 					CommandTimeout = Settings.Default.SSLowDBTimeout

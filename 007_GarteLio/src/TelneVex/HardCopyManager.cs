@@ -200,35 +200,35 @@ namespace TelneVex
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private void PrepareCapture(bool flag, int value)
+    private void PrepareCapture(bool generatingPages, int quality)
     {
-      this.Quality = value;
-      this.GeneratingPages = flag;
+      this.Quality = quality;
+      this.GeneratingPages = generatingPages;
     }
 
     /// <summary>
     /// The pages of a print are the capture of the whole view.
     /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private void CapturePages(bool flag, int value, bool option = false)
+    private void CapturePages(bool generatingPages, int quality, bool option = false)
     {
-      this.PreparePages(flag, value);
-      this.CaptureScreen(value, option);
+      this.PreparePages(generatingPages, quality);
+      this.CaptureScreen(quality, option);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private void StoreCapture(bool flag, Bitmap image)
+    private void StoreCapture(bool captureDone, Bitmap image)
     {
       if (image != this.capture)
         this.capture?.Dispose();
       this.capture = image;
-      this.GeneratingPages = !flag;
+      this.GeneratingPages = !captureDone;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private void PreparePages(bool flag, int value)
+    private void PreparePages(bool generatingPages, int quality)
     {
-      this.PrepareCapture(flag, value);
+      this.PrepareCapture(generatingPages, quality);
     }
 
     /// <summary>

@@ -292,11 +292,11 @@ namespace TelneVex
 
 
         private double SnapFraction(
-            double num3,
+            double value,
             bool SnapValue)
         {
             // Snapping takes the value to the nearest whole step.
-            return SnapValue ? System.Math.Round(num3) : num3;
+            return SnapValue ? System.Math.Round(value) : value;
         }
 
         public void ForceAbsoluteTransform(

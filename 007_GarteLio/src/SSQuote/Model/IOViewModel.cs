@@ -113,7 +113,7 @@ public sealed class IOViewModel : BindableBase, IDisposable
         // They are only scanned when at least one template exists.
         FileObjectWithThumbnailCollection libraryFiles = FileObjectWithThumbnailCollection.CreateFromFilePathAndThumbnails(this.model.LibraryInstallDirectory, "*.dwg|*.dxf");
         FileObjectWithThumbnailCollection featureFiles = new FileObjectWithThumbnailCollection();
-        bool flag = false;
+        bool featureFound = false;
         if (libraryFiles != null && libraryFiles.Count > 0)
         {
           foreach (FileObjectWithThumbnail fileObjectWithThumbnail in libraryFiles)
@@ -122,7 +122,7 @@ public sealed class IOViewModel : BindableBase, IDisposable
             if (fileObjectWithThumbnail.FileName.IndexOf("Cutout", StringComparison.InvariantCultureIgnoreCase) < 0)
             {
               featureFiles.Add(fileObjectWithThumbnail);
-              flag = true;
+              featureFound = true;
             }
           }
           this.LibraryFeatureCollection = new ObservableCollection<FileObjectWithThumbnail>(featureFiles.Select<FileObjectWithThumbnail, FileObjectWithThumbnail>(r =>
@@ -137,19 +137,19 @@ public sealed class IOViewModel : BindableBase, IDisposable
         }
         // When nothing passed the filter, the method returns here, so the two change notifications
         // below are skipped.
-        if (!flag)
+        if (!featureFound)
           return;
         // Thickness falls back to 3.0 when it is zero, negative or double.MinValue. For example, a
         // thickness of 0 gives 3.0, and 1.25 stays 1.25.
-        double num = this.model.Thickness <= 0.0 || this.model.Thickness == double.MinValue ? 3.0 : this.model.Thickness;
+        double thickness = this.model.Thickness <= 0.0 || this.model.Thickness == double.MinValue ? 3.0 : this.model.Thickness;
         foreach (FileObjectWithThumbnail fileObjectWithThumbnail in this.LibraryFeatureCollection)
         {
           // Radius and chamfer profiles are tagged with the thickness instead of the slab info,
           // which replaces the tag set just above.
           if (fileObjectWithThumbnail.FileName.CaseInsensitiveContains("radius"))
-            fileObjectWithThumbnail.Tag = (object) num;
+            fileObjectWithThumbnail.Tag = (object) thickness;
           else if (fileObjectWithThumbnail.FileName.CaseInsensitiveContains("chamfer"))
-            fileObjectWithThumbnail.Tag = (object) num;
+            fileObjectWithThumbnail.Tag = (object) thickness;
           else
             fileObjectWithThumbnail.Tag = (object) this.model.SlabInfo;
           fileObjectWithThumbnail.IsProcessed = false;
