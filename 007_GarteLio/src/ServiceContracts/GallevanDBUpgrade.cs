@@ -107,7 +107,7 @@ namespace ServiceContracts
                 // already present in the app config. Otherwise the flag is left as it was.
                 if (gallevanDbDataContext.ExecuteQuery<NWAppConfigGetResult>("{0} '{1}'", (object)Constants.kNWDDBAppConfigGetName, (object)Constants.kDownLevelVersion).Any<NWAppConfigGetResult>())
                 {
-                    result1 = (IEnumerable<string>)gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", (object)Constants.kFENDETOAppConfigSetName, (object)Constants.kUpOneLevelVersion, (object)bool.TrueString);
+                    result1 = gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", (object)Constants.kFENDETOAppConfigSetName, (object)Constants.kUpOneLevelVersion, (object)bool.TrueString);
                     // ExecuteQuery runs lazily. Materialising the result with ToList is what
                     // actually sends the command to the server, so removing it would skip the
                     // write.
@@ -115,11 +115,11 @@ namespace ServiceContracts
                 }
                 // The minor version is written before the upgrading flag is cleared. If a later
                 // step throws, the database is still marked as upgrading.
-                result1 = (IEnumerable<string>)gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", (object)Constants.kFENDETOAppConfigSetName, (object)Constants.kModelMinorVersion, (object)Constants.kModelMinorVersionValue);
+                result1 = gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", (object)Constants.kFENDETOAppConfigSetName, (object)Constants.kModelMinorVersion, (object)Constants.kModelMinorVersionValue);
                 int count2 = result1.ToList<string>().Count;
                 // Clearing the upgrading flag comes last. It marks the minor version update as
                 // finished.
-                IEnumerable<string> result2 = (IEnumerable<string>)gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", (object)Constants.kFENDETOAppConfigSetName, (object)Constants.kModelMinorVersionUpgrading, (object)bool.FalseString);
+                IEnumerable<string> result2 = gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", (object)Constants.kFENDETOAppConfigSetName, (object)Constants.kModelMinorVersionUpgrading, (object)bool.FalseString);
                 int count3 = result2.ToList<string>().Count;
                 // Success means each of the two set calls returned exactly one row. Any other
                 // count, zero or several, is reported as failure even though the writes may have

@@ -106,7 +106,7 @@ public sealed class IOViewModel : BindableBase, IDisposable
         {
           r.IsProcessed = false;
           r.CanGenerateThumbnail = true;
-          r.Tag = (object) this.model.SlabInfo;
+          r.Tag = this.model.SlabInfo;
           return r;
         }));
         // Feature drawings come from the library install directory, not the template directory.
@@ -129,7 +129,7 @@ public sealed class IOViewModel : BindableBase, IDisposable
           {
             r.IsProcessed = false;
             r.CanGenerateThumbnail = true;
-            r.Tag = (object) this.model.SlabInfo;
+            r.Tag = this.model.SlabInfo;
             return r;
           }));
           libraryFiles.Clear();
@@ -151,7 +151,7 @@ public sealed class IOViewModel : BindableBase, IDisposable
           else if (fileObjectWithThumbnail.FileName.CaseInsensitiveContains("chamfer"))
             fileObjectWithThumbnail.Tag = (object) thickness;
           else
-            fileObjectWithThumbnail.Tag = (object) this.model.SlabInfo;
+            fileObjectWithThumbnail.Tag = this.model.SlabInfo;
           fileObjectWithThumbnail.IsProcessed = false;
         }
       }
