@@ -2109,9 +2109,7 @@ namespace ServiceContracts
 			{
 				// The hash is the base object hash, which depends on the instance and not on its
 				// field values.
-				int num = default(int);
-				num = base.GetHashCode();
-				return num;
+				return base.GetHashCode();
 			}
 
 			/// <summary>

@@ -535,8 +535,7 @@ namespace TelneVex
                     // The negated recursion result is returned here. Because RecursiveCheck always
                     // returns false, contours with nested polygons that reach this branch always
                     // count as intruding.
-                    bool recursiveResult = !this.RecursiveCheck(a, b, intersections, hasNestedPolies, out retVal);
-                    return recursiveResult;
+                    return !this.RecursiveCheck(a, b, intersections, hasNestedPolies, out retVal);
                 }
                 else
                 {

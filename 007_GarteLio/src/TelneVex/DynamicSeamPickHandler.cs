@@ -170,8 +170,7 @@ namespace TelneVex
                 return null; 
             }
 
-            DynamicSeamGeometry curve = new DynamicSeamGeometry(this.ActiveSeamGeometry);
-            return curve;
+            return new DynamicSeamGeometry(this.ActiveSeamGeometry);
         }
 
         private void SnapToClosestPoint(PickList pickList)

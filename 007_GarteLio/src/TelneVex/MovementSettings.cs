@@ -177,8 +177,7 @@ namespace TelneVex
                 // range.
                 if (LayoutOffsets != null && SelectedOffsetIndex >= 0 && SelectedOffsetIndex < LayoutOffsets.Count)
                 {
-                    TransformData selected = LayoutOffsets[SelectedOffsetIndex];
-                    return selected;
+                    return LayoutOffsets[SelectedOffsetIndex];
                 }
                 return null;
             }
@@ -192,8 +191,7 @@ namespace TelneVex
                 // Returns null when the index is -1 or otherwise outside PreviewTransforms.
                 if (PreviewTransforms != null && SelectedTransformIndex >= 0 && SelectedTransformIndex < PreviewTransforms.Count)
                 {
-                    TransformData selected = PreviewTransforms[SelectedTransformIndex];
-                    return selected;
+                    return PreviewTransforms[SelectedTransformIndex];
                 }
                 return null;
             }

@@ -106,8 +106,7 @@ namespace Calibration.Models
         {
             // This returns the stored _dto as it stands; nothing here builds or assigns it, so
             // callers can receive null.
-            var dto = _dto;
-            return dto;
+            return _dto;
         }
 
         /// <summary>
