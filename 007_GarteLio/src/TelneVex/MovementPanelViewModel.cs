@@ -368,9 +368,9 @@ namespace TelneVex
                     // inches (68.58 mm) and maximum 4 inches (101.6 mm). The notifications cover
                     // only the properties that the binding shows.
                     movementSettings.CalibrationQualityOpacity = 1.0;
-                    movementSettings.ColorSampleMaxDiameter = 25.4 * 4.0;
-                    movementSettings.ColorSampleMinDiameter = 25.4 * 1;
-                    movementSettings.ColorSampleDiameter = 25.4 * 2.7;
+                    movementSettings.ColorSampleMaxDiameter = Units.inchtomm * 4.0;
+                    movementSettings.ColorSampleMinDiameter = Units.inchtomm * 1;
+                    movementSettings.ColorSampleDiameter = Units.inchtomm * 2.7;
 
                     ColorMatchingEnabled = value;
                     movementSettingsManager.Save();

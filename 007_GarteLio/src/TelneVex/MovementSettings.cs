@@ -285,11 +285,11 @@ namespace TelneVex
         /// <summary>
         /// Colour sample diameter and its slider range, in millimetres.
         /// </summary>
-        public double ColorSampleDiameter { get; set; } = 25.4 * 2.7;
+        public double ColorSampleDiameter { get; set; } = GarviZo.Unit.Units.inchtomm * 2.7;
 
-        public double ColorSampleMinDiameter { get; set; } = 25.4;
+        public double ColorSampleMinDiameter { get; set; } = GarviZo.Unit.Units.inchtomm;
 
-        public double ColorSampleMaxDiameter { get; set; } = 25.4 * 4.0;
+        public double ColorSampleMaxDiameter { get; set; } = GarviZo.Unit.Units.inchtomm * 4.0;
     }
 
     /// <summary>
