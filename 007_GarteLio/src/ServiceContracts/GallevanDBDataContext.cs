@@ -1518,9 +1518,9 @@ namespace ServiceContracts
 					}
 				}
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				Logger.Log(ex2, "UpdateSpecialDatabasePermissions", LogEntryType.Error, false, null);
+				Logger.Log(ex, "UpdateSpecialDatabasePermissions", LogEntryType.Error, false, null);
 				return false;
 			}
 			return true;
@@ -1796,17 +1796,17 @@ namespace ServiceContracts
 					sqlConnection.Open();
 					// TOP 1 makes a duplicate name yield a single value. The name is passed as a
 					// parameter, never pasted into the SQL text.
-					string text = "Select TOP 1 [Value] from [ExtendedProperties] where [Name] = @name";
-					SqlCommand sqlCommand = new SqlCommand(text, sqlConnection);
+					string query = "Select TOP 1 [Value] from [ExtendedProperties] where [Name] = @name";
+					SqlCommand sqlCommand = new SqlCommand(query, sqlConnection);
 					// A null property name is sent as DBNull, so the WHERE clause matches no row
 					// and the miss branch below runs.
 					sqlCommand.Parameters.AddWithValue("@name", (object)property ?? DBNull.Value);
-					object obj = sqlCommand.ExecuteScalar();
+					object value = sqlCommand.ExecuteScalar();
 					// ExecuteScalar returns null when no row matches. A row whose Value is SQL
 					// NULL returns DBNull, which is not null and becomes its string form.
-					if (obj != null)
+					if (value != null)
 					{
-						data = obj.ToString();
+						data = value.ToString();
 					}
 					else
 					{
@@ -1835,12 +1835,12 @@ namespace ServiceContracts
 			int result = default(int);
 			try
 			{
-				object obj = CompatibleGetExtendedProperty(connectionString, "DBVersion");
+				object storedVersion = CompatibleGetExtendedProperty(connectionString, "DBVersion");
 				// A null result means the DBVersion row was not found or the lookup failed and
 				// logged its error. Either way it is treated as version 50, which CheckVersion
 				// reports as too low. A value that does not parse as an integer throws and falls
 				// to the catch below.
-				result = ((obj == null) ? 50 : Convert.ToInt32(obj.ToString()));
+				result = ((storedVersion == null) ? 50 : Convert.ToInt32(storedVersion.ToString()));
 			}
 			catch (Exception ex)
 			{

@@ -85,12 +85,12 @@ namespace Locator.Model
         private void RenumberProgram ()
         {
             char[] space = new char[] { ' ' };
-            var text = File.ReadAllLines(sourceFilename);
+            var lines = File.ReadAllLines(sourceFilename);
             int r = 0;
             int n = 0;
-            for (int i = 0; i < text.Length; i++)
+            for (int i = 0; i < lines.Length; i++)
             {
-                var line = text[i];
+                var line = lines[i];
                 var line0 = line.TrimStart(space);
                 if (string.IsNullOrWhiteSpace(line0))
                     continue;
@@ -129,9 +129,9 @@ namespace Locator.Model
             using (var stream = File.CreateText(sourceFilename))
             {
                 bool first = true;
-                for (int i = 0; i < text.Length; i++)
+                for (int i = 0; i < lines.Length; i++)
                 {
-                    var line = text[i];
+                    var line = lines[i];
                     // The first non-blank line is copied unchanged and never gets an N number.
                     if (first && !string.IsNullOrWhiteSpace(line))
                     {
