@@ -62,7 +62,7 @@ public class SelectedItemsBehavior : Behavior<RadComboBox>
     // Selection events are detached during the copy, so the combo's change does not echo back into
     // the source.
     associatedObject.SelectionChanged -= new SelectionChangedEventHandler(this.OnComboSelectionChanged);
-    Transfer((System.Collections.IList) source, (System.Collections.IList) associatedObject.SelectedItems);
+    Transfer((System.Collections.IList) source, associatedObject.SelectedItems);
     associatedObject.SelectionChanged += new SelectionChangedEventHandler(this.OnComboSelectionChanged);
   }
 
@@ -75,7 +75,7 @@ public class SelectedItemsBehavior : Behavior<RadComboBox>
     // Collection events are detached during the copy, so the target's own change does not rerun
     // the reverse copy.
     selectedItems.CollectionChanged -= new NotifyCollectionChangedEventHandler(this.OnSourceCollectionChanged);
-    Transfer((System.Collections.IList) this.AssociatedObject.SelectedItems, (System.Collections.IList) selectedItems);
+    Transfer(this.AssociatedObject.SelectedItems, (System.Collections.IList) selectedItems);
     selectedItems.CollectionChanged += new NotifyCollectionChangedEventHandler(this.OnSourceCollectionChanged);
   }
 
@@ -87,7 +87,7 @@ public class SelectedItemsBehavior : Behavior<RadComboBox>
   private void DetachHandlers()
   {
     // Setting this to null runs the change callback, which unhooks the old collection.
-    this.SelectedItems = (INotifyCollectionChanged) null;
+    this.SelectedItems = null;
     this.AssociatedObject.SelectionChanged -= new SelectionChangedEventHandler(this.OnComboSelectionChanged);
   }
 

@@ -95,7 +95,7 @@ namespace TelneVex
     {
       Bitmap view = this.GetScreenCapture();
       if (view == null)
-        return (string) null;
+        return null;
       const int header = 40;
       string date = useIso ? DateTime.Now.ToString("yyyy-MM-dd") : DateTime.Now.ToShortDateString();
       string path = Path.Combine(Path.GetTempPath(), "ApprovalSheet " + DateTime.Now.ToString("yyyyMMddHHmmss") + ".png");
@@ -157,7 +157,7 @@ namespace TelneVex
     {
       Bitmap view = this.GetScreenCapture();
       if (view == null)
-        return (Bitmap) null;
+        return null;
       Rectangle size = FitInto(view.Size, new Rectangle(0, 0, ThumbnailSize, ThumbnailSize));
       return new Bitmap(view, size.Size);
     }

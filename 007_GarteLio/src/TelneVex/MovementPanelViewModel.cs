@@ -94,7 +94,7 @@ namespace TelneVex
             transformsModel = ((TelneVex2.JointViewModel)parent.cutLayout.DataContext).TransformsModel;
             joint = parent.cutLayout.Joint;
 
-            switch ((byte)joint.AppearanceLayout)
+            switch (joint.AppearanceLayout)
             {
                 case (byte)MaterialOutlineLayout.Waterfall | (byte)MaterialLayoutMode.FaceOut:
 

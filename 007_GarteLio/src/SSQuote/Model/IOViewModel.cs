@@ -91,7 +91,7 @@ public sealed class IOViewModel : BindableBase, IDisposable
         fileObjectWithThumbnail.Dispose();
       }
       this.LibraryFeatureCollection.Clear();
-      this.LibraryFeatureCollection = (ObservableCollection<FileObjectWithThumbnail>) null;
+      this.LibraryFeatureCollection = null;
     }
     // If the directory is empty or missing, neither list is rebuilt. The change notifications at
     // the end still fire, so the feature list shows as null.
