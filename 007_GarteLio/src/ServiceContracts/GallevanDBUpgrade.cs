@@ -102,29 +102,29 @@ namespace ServiceContracts
             try
             {
                 GallevanDBDataContext gallevanDbDataContext = new GallevanDBDataContext(upgradeParameters.GetConnectionString());
-                IEnumerable<string> result1;
+                IEnumerable<string> setResult;
                 // The up-one-level flag is set to true only when a down-level version entry is
                 // already present in the app config. Otherwise the flag is left as it was.
                 if (gallevanDbDataContext.ExecuteQuery<NWAppConfigGetResult>("{0} '{1}'", (object)Constants.kNWDDBAppConfigGetName, (object)Constants.kDownLevelVersion).Any<NWAppConfigGetResult>())
                 {
-                    result1 = gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", (object)Constants.kFENDETOAppConfigSetName, (object)Constants.kUpOneLevelVersion, (object)bool.TrueString);
+                    setResult = gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", (object)Constants.kFENDETOAppConfigSetName, (object)Constants.kUpOneLevelVersion, (object)bool.TrueString);
                     // ExecuteQuery runs lazily. Materialising the result with ToList is what
                     // actually sends the command to the server, so removing it would skip the
                     // write.
-                    int count1 = result1.ToList<string>().Count;
+                    int upOneLevelRows = setResult.ToList<string>().Count;
                 }
                 // The minor version is written before the upgrading flag is cleared. If a later
                 // step throws, the database is still marked as upgrading.
-                result1 = gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", (object)Constants.kFENDETOAppConfigSetName, (object)Constants.kModelMinorVersion, (object)Constants.kModelMinorVersionValue);
-                int count2 = result1.ToList<string>().Count;
+                setResult = gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", (object)Constants.kFENDETOAppConfigSetName, (object)Constants.kModelMinorVersion, (object)Constants.kModelMinorVersionValue);
+                int minorVersionRows = setResult.ToList<string>().Count;
                 // Clearing the upgrading flag comes last. It marks the minor version update as
                 // finished.
-                IEnumerable<string> result2 = gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", (object)Constants.kFENDETOAppConfigSetName, (object)Constants.kModelMinorVersionUpgrading, (object)bool.FalseString);
-                int count3 = result2.ToList<string>().Count;
+                IEnumerable<string> upgradingResult = gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", (object)Constants.kFENDETOAppConfigSetName, (object)Constants.kModelMinorVersionUpgrading, (object)bool.FalseString);
+                int upgradingRows = upgradingResult.ToList<string>().Count;
                 // Success means each of the two set calls returned exactly one row. Any other
                 // count, zero or several, is reported as failure even though the writes may have
                 // gone through.
-                return count2 == 1 && count3 == 1;
+                return minorVersionRows == 1 && upgradingRows == 1;
             }
             catch (Exception ex)
             {
