@@ -455,7 +455,7 @@ namespace GarteLio
                 return;
             foreach (Object networkCamera in changedProperty as IEnumerable<NetworkCameraHelper>)
             {
-                if (NetworkCameraHelper.IgnoreProperty(args.PropertyName as String))
+                if (NetworkCameraHelper.IgnoreProperty(args.PropertyName))
                     continue;
 
                 var self = networkCamera as NetworkCameraHelper;

@@ -61,9 +61,9 @@ namespace GarteLio
                         return 0;
                     }
 
-                    ServiceContracts.SlabtributeChoiceManagement.ChoiceListItem f = i as ServiceContracts.SlabtributeChoiceManagement.ChoiceListItem;
+                    ServiceContracts.SlabtributeChoiceManagement.ChoiceListItem f = i;
                     int depthF = f.Depth;
-                    ServiceContracts.SlabtributeChoiceManagement.ChoiceListItem s = j as ServiceContracts.SlabtributeChoiceManagement.ChoiceListItem;
+                    ServiceContracts.SlabtributeChoiceManagement.ChoiceListItem s = j;
                     int depthS = s.Depth;
 
                     if (depthF == depthS)
@@ -117,7 +117,7 @@ namespace GarteLio
                     }
                     else if (entry.GetType() == typeof(ServiceContracts.SlabtributeChoiceManagement.ChoiceListItem))
                     {
-                        ServiceContracts.SlabtributeChoiceManagement.ChoiceListItem props = (entry as ServiceContracts.SlabtributeChoiceManagement.ChoiceListItem);
+                        ServiceContracts.SlabtributeChoiceManagement.ChoiceListItem props = entry;
                         treeNodes[index] = new TreeNode() { Text = props.Choice.Choice, Tag = props.Choice };
                     }
 

@@ -251,7 +251,7 @@ namespace GarteLio
             get { return this.SlabtributeList == null ? null : new Millimeter(this.GetSlabtributeAsDouble("Nominal Thickness")); }
             set
             {
-                this.SetSlabtributeAsDouble("Nominal Thickness", (value as Millimeter).Datum, false);
+                this.SetSlabtributeAsDouble("Nominal Thickness", value.Datum, false);
             }
         }
 
@@ -864,19 +864,19 @@ namespace GarteLio
                 this.SetSlabtributeAsDate("Date Stamp", DateTime.Now, true, false);
 
             if(s.trimmedBitmap != null)
-                this.trimmedBitmap = s.trimmedBitmap.Clone() as Imaging.EditableBitmap;
+                this.trimmedBitmap = s.trimmedBitmap.Clone();
 
             if(s.partialResBitmap != null)
-                this.partialResBitmap = s.partialResBitmap.Clone() as Imaging.EditableBitmap;
+                this.partialResBitmap = s.partialResBitmap.Clone();
 
             if(s.partialResEnhancedBitmap != null)
-                this.partialResEnhancedBitmap = s.partialResEnhancedBitmap.Clone() as Imaging.EditableBitmap;
+                this.partialResEnhancedBitmap = s.partialResEnhancedBitmap.Clone();
 
             if(s.enhancedBitmap != null)
-                this.enhancedBitmap = s.enhancedBitmap.Clone() as Imaging.EditableBitmap;
+                this.enhancedBitmap = s.enhancedBitmap.Clone();
 
             if(s.markupBitmap != null)
-                this.markupBitmap = s.markupBitmap.Clone() as Imaging.EditableBitmap;
+                this.markupBitmap = s.markupBitmap.Clone();
 
             if(s.thumbnailBitmap != null)
                 this.thumbnailBitmap = s.thumbnailBitmap.Clone() as Bitmap;
@@ -1605,7 +1605,7 @@ namespace GarteLio
 
             this.Trace = this.DetectTrace(this.trimmedBitmap);
 
-            this.trimmedBitmap = calibrated.Clone() as Imaging.EditableBitmap;
+            this.trimmedBitmap = calibrated.Clone();
 
             this.PixelSize = resolution;
 
@@ -1663,7 +1663,7 @@ namespace GarteLio
             this.PixelSize = pixelSize;
             this.Trace = this.BuildTrace(bitmapTrimmed.PixelHeight, pixelSize, bitmapTrace, bitmapOrigin);
 
-            this.TrimmedBitmap = bitmapTrimmed.Clone() as Imaging.EditableBitmap;
+            this.TrimmedBitmap = bitmapTrimmed.Clone();
         }
 
         public int TrimmedMinx { get { return this.displayBounds != null ? this.displayBounds.MinXInteger : 0; } }

@@ -552,7 +552,7 @@ namespace TelneVex
             }
             set
             {
-                (parent as TelneVexForm).SlabMargin = value.InMillimeters;
+                parent.SlabMargin = value.InMillimeters;
             }
         }
 
@@ -568,7 +568,7 @@ namespace TelneVex
             }
             set
             {
-                (parent as TelneVexForm).PartMargin = value.InMillimeters;
+                parent.PartMargin = value.InMillimeters;
             }
         }
 
