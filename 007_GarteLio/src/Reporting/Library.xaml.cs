@@ -21,7 +21,7 @@ public class SelectedItemsBehavior : Behavior<RadComboBox>
   public INotifyCollectionChanged SelectedItems
   {
     get => (INotifyCollectionChanged) this.GetValue(SelectedItemsProperty);
-    set => this.SetValue(SelectedItemsProperty, (object) value);
+    set => this.SetValue(SelectedItemsProperty, value);
   }
 
   private static void OnSelectedItemsChanged(

@@ -105,9 +105,9 @@ namespace ServiceContracts
                 IEnumerable<string> setResult;
                 // The up-one-level flag is set to true only when a down-level version entry is
                 // already present in the app config. Otherwise the flag is left as it was.
-                if (gallevanDbDataContext.ExecuteQuery<NWAppConfigGetResult>("{0} '{1}'", (object)Constants.kNWDDBAppConfigGetName, (object)Constants.kDownLevelVersion).Any<NWAppConfigGetResult>())
+                if (gallevanDbDataContext.ExecuteQuery<NWAppConfigGetResult>("{0} '{1}'", Constants.kNWDDBAppConfigGetName, Constants.kDownLevelVersion).Any<NWAppConfigGetResult>())
                 {
-                    setResult = gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", (object)Constants.kFENDETOAppConfigSetName, (object)Constants.kUpOneLevelVersion, (object)bool.TrueString);
+                    setResult = gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", Constants.kFENDETOAppConfigSetName, Constants.kUpOneLevelVersion, bool.TrueString);
                     // ExecuteQuery runs lazily. Materialising the result with ToList is what
                     // actually sends the command to the server, so removing it would skip the
                     // write.
@@ -115,11 +115,11 @@ namespace ServiceContracts
                 }
                 // The minor version is written before the upgrading flag is cleared. If a later
                 // step throws, the database is still marked as upgrading.
-                setResult = gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", (object)Constants.kFENDETOAppConfigSetName, (object)Constants.kModelMinorVersion, (object)Constants.kModelMinorVersionValue);
+                setResult = gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", Constants.kFENDETOAppConfigSetName, Constants.kModelMinorVersion, Constants.kModelMinorVersionValue);
                 int minorVersionRows = setResult.ToList<string>().Count;
                 // Clearing the upgrading flag comes last. It marks the minor version update as
                 // finished.
-                IEnumerable<string> upgradingResult = gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", (object)Constants.kFENDETOAppConfigSetName, (object)Constants.kModelMinorVersionUpgrading, (object)bool.FalseString);
+                IEnumerable<string> upgradingResult = gallevanDbDataContext.ExecuteQuery<string>("{0} {1}, '{2}'", Constants.kFENDETOAppConfigSetName, Constants.kModelMinorVersionUpgrading, bool.FalseString);
                 int upgradingRows = upgradingResult.ToList<string>().Count;
                 // Success means each of the two set calls returned exactly one row. Any other
                 // count, zero or several, is reported as failure even though the writes may have

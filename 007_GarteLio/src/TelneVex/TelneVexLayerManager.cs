@@ -53,31 +53,31 @@ namespace TelneVex
     {
       // A layer shows while the manager is not disposed and the layer itself is visible.
       [MethodImpl(MethodImplOptions.NoInlining)] get => !this.disposedValue && this.NotesLayer.Visible;
-      [MethodImpl(MethodImplOptions.NoInlining)] set => this.SetLayerVisible((Layer) this.NotesLayer, value);
+      [MethodImpl(MethodImplOptions.NoInlining)] set => this.SetLayerVisible(this.NotesLayer, value);
     }
 
     public bool LockedPartsVisible
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get => !this.disposedValue && this.LockedPartsLayer.Visible;
-      [MethodImpl(MethodImplOptions.NoInlining)] set => this.SetLayerVisible((Layer) this.LockedPartsLayer, value);
+      [MethodImpl(MethodImplOptions.NoInlining)] set => this.SetLayerVisible(this.LockedPartsLayer, value);
     }
 
     public bool MarkupVisible
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get => !this.disposedValue && this.MarkupLayer.Visible;
-      [MethodImpl(MethodImplOptions.NoInlining)] set => this.SetLayerVisible((Layer) this.MarkupLayer, value);
+      [MethodImpl(MethodImplOptions.NoInlining)] set => this.SetLayerVisible(this.MarkupLayer, value);
     }
 
     public bool UnusableAreasVisible
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get => !this.disposedValue && this.UnusableAreasLayer.Visible;
-      [MethodImpl(MethodImplOptions.NoInlining)] set => this.SetLayerVisible((Layer) this.UnusableAreasLayer, value);
+      [MethodImpl(MethodImplOptions.NoInlining)] set => this.SetLayerVisible(this.UnusableAreasLayer, value);
     }
 
     public bool EnhancementVisible
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get => !this.disposedValue && this.EnhancementLayer.Visible;
-      [MethodImpl(MethodImplOptions.NoInlining)] set => this.SetLayerVisible((Layer) this.EnhancementLayer, value);
+      [MethodImpl(MethodImplOptions.NoInlining)] set => this.SetLayerVisible(this.EnhancementLayer, value);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -129,11 +129,11 @@ namespace TelneVex
       this.disposedValue = false;
       // All five layers are built with the same flags and differ only in colour: yellow notes, red
       // locked parts, orange markup, black unusable areas, white enhancement.
-      this.notesLayer = new SimpleVisibilityLayer((IVision) new LayerVision(false, Color.Yellow, true));
-      this.lockedPartsLayer = new SimpleVisibilityLayer((IVision) new LayerVision(false, Color.Red, true));
-      this.markupLayer = new SimpleVisibilityLayer((IVision) new LayerVision(false, Color.Orange, true));
-      this.unusableAreasLayer = new SimpleVisibilityLayer((IVision) new LayerVision(false, Color.Black, true));
-      this.enhancementLayer = new SimpleVisibilityLayer((IVision) new LayerVision(false, Color.White, true));
+      this.notesLayer = new SimpleVisibilityLayer(new LayerVision(false, Color.Yellow, true));
+      this.lockedPartsLayer = new SimpleVisibilityLayer(new LayerVision(false, Color.Red, true));
+      this.markupLayer = new SimpleVisibilityLayer(new LayerVision(false, Color.Orange, true));
+      this.unusableAreasLayer = new SimpleVisibilityLayer(new LayerVision(false, Color.Black, true));
+      this.enhancementLayer = new SimpleVisibilityLayer(new LayerVision(false, Color.White, true));
       SetLayerText(this.notesLayer, "Notes", ObtaNor.TelneVex.Properties.Resources.Toggle_note_visibility, ObtaNor.TelneVex.Properties.Resources.Notes_The_notes_layer_is_only_);
       SetLayerText(this.lockedPartsLayer, "Locked parts", ObtaNor.TelneVex.Properties.Resources.Toggle_bump_margin_visibility, ObtaNor.TelneVex.Properties.Resources.Bump_Margin_When_visible_allow);
       SetLayerText(this.markupLayer, "Mark-up", ObtaNor.TelneVex.Properties.Resources.Toggle_mark_up_layer_visibilit, ObtaNor.TelneVex.Properties.Resources.Mark_up_The_mark_up_layer_is_o);

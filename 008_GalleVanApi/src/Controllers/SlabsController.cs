@@ -73,7 +73,7 @@ public class SlabsController : ControllerBase
         var results = await _slabService.SearchSlabsByInventoryIdAsync(q, view, max, ct);
         
         // Return just the dynamic properties for autocomplete display
-        var slabs = results.Select(r => (IReadOnlyDictionary<string, object>)r.AllProperties);
+        var slabs = results.Select(r => r.AllProperties);
         return Ok(slabs);
     }
 

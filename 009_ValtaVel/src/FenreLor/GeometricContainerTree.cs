@@ -164,7 +164,7 @@ namespace FenreLor
         IEnumerator IEnumerable.GetEnumerator()
         {
             // The generic enumerator already implements IEnumerator, so this cast cannot fail.
-            return (IEnumerator)GetEnumerator();
+            return GetEnumerator();
         }
 
         public void Add(T item)

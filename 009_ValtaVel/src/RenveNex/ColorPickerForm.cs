@@ -255,7 +255,7 @@ namespace RenveNex
           int width = this.VSpect.Width;
           int height = this.VSpect.Height;
           Bitmap image = new Bitmap(width, height);
-          Graphics graphics = Graphics.FromImage((Image) image);
+          Graphics graphics = Graphics.FromImage(image);
           HSLColor hslColor = new HSLColor(Color.Red);
           for (int x = 0; x < width - 2; ++x)
           {
@@ -265,7 +265,7 @@ namespace RenveNex
           }
           graphics.Flush();
           graphics.Dispose();
-          this.VSpect.BackgroundImage = (Image) image;
+          this.VSpect.BackgroundImage = image;
         }
 
         private void RenderGradient(PaintEventArgs e, Panel p, double value)
@@ -273,7 +273,7 @@ namespace RenveNex
           Color color1 = new Color();
           // Nothing is drawn once the panel is disposed, because paint can arrive while the form
           // is closing.
-          if (!Utils.IsDisposed <Control>((Control) p))
+          if (!Utils.IsDisposed <Control>(p))
           {
             // value is a percentage of the panel height, so 50 on a 320-pixel panel fills 160
             // pixels from the bottom.
@@ -285,14 +285,14 @@ namespace RenveNex
             Color color3 = color2;
             Color color4 = color1;
             LinearGradientBrush linearGradientBrush = new LinearGradientBrush(point1, point2, color3, color4);
-            graphics.FillRectangle((Brush) linearGradientBrush, new Rectangle(0, p.Height - 1, p.Width, p.Height - 1));
+            graphics.FillRectangle(linearGradientBrush, new Rectangle(0, p.Height - 1, p.Width, p.Height - 1));
             e.Graphics.DrawImage(p.BackgroundImage, new Rectangle(0, p.Height - 1 - fillHeight, p.Width, p.Height - 1), new Rectangle(0, p.Height - 1 - fillHeight, p.Width, p.Height - 1), GraphicsUnit.Pixel);
           }
         }
 
         private void RenderGradient(PaintEventArgs e, Panel p, string start)
         {
-          if (!Utils.IsDisposed <Control>((Control) p))
+          if (!Utils.IsDisposed <Control>(p))
           {
             Graphics graphics = e.Graphics;
             Color lightGreen = Color.LightGreen;
@@ -301,7 +301,7 @@ namespace RenveNex
             Color color1 = lightGreen;
             Color transparent = Color.Transparent;
             LinearGradientBrush linearGradientBrush = new LinearGradientBrush(point1, point2, color1, transparent);
-            graphics.FillRectangle((Brush) linearGradientBrush, new Rectangle(0, p.Height - 1, p.Width, p.Height - 1));
+            graphics.FillRectangle(linearGradientBrush, new Rectangle(0, p.Height - 1, p.Width, p.Height - 1));
             int num = 10;
             Rectangle rectangle1 = new Rectangle(num, (num-1)*2, num*2, num*2);
             Rectangle rectangle2 = new Rectangle( num, num-1, num*2, num*2);
@@ -309,7 +309,7 @@ namespace RenveNex
             Rectangle rectangle4 = new Rectangle(rectangle3.Location, rectangle3.Size);
             rectangle4.Offset(num, num);
             LinearGradientBrush linearGradientBrush1 = new LinearGradientBrush(rectangle1, Color.FromArgb(51, 51, 51), Color.FromArgb(68, 68, 68), 45.0f);
-            e.Graphics.FillRectangle((Brush) linearGradientBrush1, rectangle1);
+            e.Graphics.FillRectangle(linearGradientBrush1, rectangle1);
             e.Graphics.FillRectangle(Brushes.WhiteSmoke, rectangle2);
             e.Graphics.FillRectangle(Brushes.WhiteSmoke, rectangle3);
             e.Graphics.FillRectangle(Brushes.WhiteSmoke, rectangle4);
@@ -409,7 +409,7 @@ namespace RenveNex
 
         private void InitializeComponent()
         {
-          this.components = (IContainer) new Container();
+          this.components = new Container();
           this.pnlHueInner = new Panel();
           this.pnlSaturation = new Panel();
           this.layout = new TableLayoutPanel();
@@ -449,18 +449,18 @@ namespace RenveNex
           this.pnlSaturation.Name = "pnlSaturation";
           this.pnlSaturation.Size = new Size(320, 320);
           this.pnlSaturation.TabIndex = 1;
-          this.pnlSaturation.Tag = (object) "Y";
+          this.pnlSaturation.Tag = "Y";
           this.pnlSaturation.MouseDown += new MouseEventHandler(this.pnlSaturation_MouseDown);
           this.pnlSaturation.MouseUp += new MouseEventHandler(this.Combos_ColorChanged);
           this.pnlSaturation.Paint += new PaintEventHandler(this.Panel1_Paint);
           this.layout.AutoSize = true;
           this.layout.ColumnCount = 1;
           this.layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
-          this.layout.Controls.Add((Control) this.VSpect, 0, 4);
-          this.layout.Controls.Add((Control) this.pnlHueInner, 0, 5);
-          this.layout.Controls.Add((Control) this.pnlSaturation, 0, 6);
-          this.layout.Controls.Add((Control) this.grpRGB, 0, 1);
-          this.layout.Controls.Add((Control) this.vybor, 0, 7);
+          this.layout.Controls.Add(this.VSpect, 0, 4);
+          this.layout.Controls.Add(this.pnlHueInner, 0, 5);
+          this.layout.Controls.Add(this.pnlSaturation, 0, 6);
+          this.layout.Controls.Add(this.grpRGB, 0, 1);
+          this.layout.Controls.Add(this.vybor, 0, 7);
           this.layout.Dock = DockStyle.Fill;
           this.layout.Location = new Point(0, 0);
           this.layout.Name = "layout";
@@ -480,7 +480,7 @@ namespace RenveNex
           this.VSpect.Name = "VSpect";
           this.VSpect.Size = new Size(321, 30);
           this.VSpect.TabIndex = 1;
-          this.VSpect.Tag = (object) "XY";
+          this.VSpect.Tag = "XY";
           this.VSpect.MouseDown += new MouseEventHandler(this.VSpect_MouseDown);
           this.VSpect.MouseMove += new MouseEventHandler(this.VSpect_MouseMove);
           this.VSpect.MouseUp += new MouseEventHandler(this.Combos_ColorChanged);
@@ -493,7 +493,7 @@ namespace RenveNex
           this.txtHex.Size = new Size(58, 20);
           this.txtHex.TabIndex = 23;
           this.txtHex.TabStop = true;
-          this.txtHex.Tag = (object) "HTML";
+          this.txtHex.Tag = "HTML";
           this.txtHex.TextChanged += new EventHandler(this.txtHex_TextChanged);
             //texte blue
           this.txtB.Font = new Font("Courier New", 9.75f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
@@ -503,7 +503,7 @@ namespace RenveNex
           this.txtB.Size = new Size(39, 20);
           this.txtB.TabIndex = 0;
           this.txtB.TabStop = true;
-          this.txtB.Tag = (object) "HTML";
+          this.txtB.Tag = "HTML";
             //texte grenn
           this.txtG.Font = new Font("Courier New", 9.75f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
           this.txtG.Location = new Point(74, 19);
@@ -512,25 +512,25 @@ namespace RenveNex
           this.txtG.Size = new Size(36, 20);
           this.txtG.TabIndex = 3;
           this.txtG.TabStop = true;
-          this.txtG.Tag = (object) "HTML";
+          this.txtG.Tag = "HTML";
             //couleurs
           this.grpRGB.BackColor = Color.WhiteSmoke;
-          this.layout.SetColumnSpan((Control) this.grpRGB, 1);
-          this.grpRGB.Controls.Add((Control) this.groupBox3);
-          this.grpRGB.Controls.Add((Control) this.label1);
-          this.grpRGB.Controls.Add((Control) this.label10);
-          this.grpRGB.Controls.Add((Control) this.label5);
-          this.grpRGB.Controls.Add((Control) this.label6);
-          this.grpRGB.Controls.Add((Control) this.label7);
-          this.grpRGB.Controls.Add((Control) this.txtH);
-          this.grpRGB.Controls.Add((Control) this.txtS);
-          this.grpRGB.Controls.Add((Control) this.txtV);
-          this.grpRGB.Controls.Add((Control) this.label9);
-          this.grpRGB.Controls.Add((Control) this.txtB);
-          this.grpRGB.Controls.Add((Control) this.txtG);
-          this.grpRGB.Controls.Add((Control) this.label3);
-          this.grpRGB.Controls.Add((Control) this.label4);
-          this.grpRGB.Controls.Add((Control) this.label2);
+          this.layout.SetColumnSpan(this.grpRGB, 1);
+          this.grpRGB.Controls.Add(this.groupBox3);
+          this.grpRGB.Controls.Add(this.label1);
+          this.grpRGB.Controls.Add(this.label10);
+          this.grpRGB.Controls.Add(this.label5);
+          this.grpRGB.Controls.Add(this.label6);
+          this.grpRGB.Controls.Add(this.label7);
+          this.grpRGB.Controls.Add(this.txtH);
+          this.grpRGB.Controls.Add(this.txtS);
+          this.grpRGB.Controls.Add(this.txtV);
+          this.grpRGB.Controls.Add(this.label9);
+          this.grpRGB.Controls.Add(this.txtB);
+          this.grpRGB.Controls.Add(this.txtG);
+          this.grpRGB.Controls.Add(this.label3);
+          this.grpRGB.Controls.Add(this.label4);
+          this.grpRGB.Controls.Add(this.label2);
           this.grpRGB.Dock = DockStyle.Fill;
           this.grpRGB.FlatStyle = FlatStyle.Popup;
           this.grpRGB.Font = new Font("Microsoft Sans Serif", 9.75f);
@@ -550,8 +550,8 @@ namespace RenveNex
           this.label10.Size = new Size(37, 16);
           this.label10.TabIndex = 2;
           this.label10.Text = "Blue:";
-          this.groupBox3.Controls.Add((Control) this.txtHTML);
-          this.groupBox3.Controls.Add((Control) this.txtHex);
+          this.groupBox3.Controls.Add(this.txtHTML);
+          this.groupBox3.Controls.Add(this.txtHex);
           this.groupBox3.Location = new Point(193, 19);
           this.groupBox3.Name = "groupBox3";
           this.groupBox3.Size = new Size(220, 45);
@@ -645,12 +645,12 @@ namespace RenveNex
           this.vybor.Name = "vybor";
           this.vybor.Size = new Size(428, 20);
           this.vybor.TabIndex = 17;
-          this.vybor.Tag = (object) "XY";
+          this.vybor.Tag = "XY";
 
           this.AutoScaleDimensions = new SizeF(6f, 13f);
           this.AutoScaleMode = AutoScaleMode.Font;
           this.ClientSize = new Size(434, 480);
-          this.Controls.Add((Control) this.layout);
+          this.Controls.Add(this.layout);
           this.Font = new Font("Microsoft Sans Serif", 9.75f, FontStyle.Regular, GraphicsUnit.Point, (byte) 204);
           this.FormBorderStyle = FormBorderStyle.FixedSingle;
           this.MaximizeBox = false;

@@ -31,7 +31,7 @@ internal class HtmlViewModel
     {
       // Only items priced above zero become rows, and each row keeps the count of its parent
       // group. Rows are ordered by category descending, with no secondary key.
-      IEnumerable<QuoteLine> list = ((IEnumerable<IInjectable>) ((QuoteModel) sender).Items).SelectMany<IInjectable, QuoteLine>((Func<IInjectable, IEnumerable<QuoteLine>>) (r => r.Items.Where<IGallevanItem>((Func<IGallevanItem, bool>) (i => i.Price > 0M)).Select<IGallevanItem, QuoteLine>((Func<IGallevanItem, QuoteLine>) (o => new QuoteLine { Category = r.Category, Cost = o.Price, Count = (decimal) r.Count })))).Where<QuoteLine>((Func<QuoteLine, bool>) (o => o.Cost > 0M)).OrderByDescending<QuoteLine, string>((Func<QuoteLine, string>) (o => o.Category));
+      IEnumerable<QuoteLine> list = ((QuoteModel) sender).Items.SelectMany<IInjectable, QuoteLine>((Func<IInjectable, IEnumerable<QuoteLine>>) (r => r.Items.Where<IGallevanItem>((Func<IGallevanItem, bool>) (i => i.Price > 0M)).Select<IGallevanItem, QuoteLine>((Func<IGallevanItem, QuoteLine>) (o => new QuoteLine { Category = r.Category, Cost = o.Price, Count = (decimal) r.Count })))).Where<QuoteLine>((Func<QuoteLine, bool>) (o => o.Cost > 0M)).OrderByDescending<QuoteLine, string>((Func<QuoteLine, string>) (o => o.Category));
       this.Items.Clear();
       foreach (QuoteLine quoteLine in list)
         this.Items.Add(quoteLine);

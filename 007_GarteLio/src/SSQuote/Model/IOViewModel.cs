@@ -147,9 +147,9 @@ public sealed class IOViewModel : BindableBase, IDisposable
           // Radius and chamfer profiles are tagged with the thickness instead of the slab info,
           // which replaces the tag set just above.
           if (fileObjectWithThumbnail.FileName.CaseInsensitiveContains("radius"))
-            fileObjectWithThumbnail.Tag = (object) thickness;
+            fileObjectWithThumbnail.Tag = thickness;
           else if (fileObjectWithThumbnail.FileName.CaseInsensitiveContains("chamfer"))
-            fileObjectWithThumbnail.Tag = (object) thickness;
+            fileObjectWithThumbnail.Tag = thickness;
           else
             fileObjectWithThumbnail.Tag = this.model.SlabInfo;
           fileObjectWithThumbnail.IsProcessed = false;
@@ -188,7 +188,7 @@ public sealed class IOViewModel : BindableBase, IDisposable
   /// <summary>
   /// Nothing is released here apart from suppressing finalization.
   /// </summary>
-  private void Dispose(bool disposing) => GC.SuppressFinalize((object) this);
+  private void Dispose(bool disposing) => GC.SuppressFinalize(this);
 
   private void Close() => this.Dispose();
 
@@ -199,7 +199,7 @@ public sealed class IOViewModel : BindableBase, IDisposable
     // see the item kind before the command.
     this.model.PerformCommand = Commands.OpenDXFCommand;
     this.model.PerformNewItem = NewItem.SlabPart;
-    XamlExtensions.RaisePropertyChanged((DependencyObject) this.model, "PerformNewItem");
-    XamlExtensions.RaisePropertyChanged((DependencyObject) this.model, "PerformCommand");
+    XamlExtensions.RaisePropertyChanged(this.model, "PerformNewItem");
+    XamlExtensions.RaisePropertyChanged(this.model, "PerformCommand");
   }
 }
