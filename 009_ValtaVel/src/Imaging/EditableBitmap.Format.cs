@@ -69,7 +69,7 @@ namespace Imaging
         /// </summary>
         public MillimetersPerPixel DeterminePixelSize()
         {
-            return new MillimetersPerPixel(25.4 / DpiX, 25.4 / DpiY);
+            return new MillimetersPerPixel(GarviZo.Unit.Units.inchtomm / DpiX, GarviZo.Unit.Units.inchtomm / DpiY);
         }
 
         private static ImagePixelFormat ToImagePixelFormat(PixelFormat format)

@@ -192,7 +192,7 @@ namespace Imaging
 		/// </summary>
 		public void SetResolution(ValtaVel.MillimetersPerPixel pixelSize)
 		{
-			bitmap.SetResolution((float)(25.4 / pixelSize.MillimetersPerPixelX), (float)(25.4 / pixelSize.MillimetersPerPixelY));
+			bitmap.SetResolution((float)(GarviZo.Unit.Units.inchtomm / pixelSize.MillimetersPerPixelX), (float)(GarviZo.Unit.Units.inchtomm / pixelSize.MillimetersPerPixelY));
 		}
 
 		public int WidthPixels => bitmap.Width;

@@ -65,7 +65,7 @@ namespace ValtaVel
 		/// gives 0.254 mm.
 		/// </summary>
 		public MillimetersPerPixel(int widthPixels, int heightPixels, double widthInch, double heightInch)
-			: this(widthInch * 25.4 / widthPixels, heightInch * 25.4 / heightPixels)
+			: this(widthInch * GarviZo.Unit.Units.inchtomm / widthPixels, heightInch * GarviZo.Unit.Units.inchtomm / heightPixels)
 		{
 		}
 
