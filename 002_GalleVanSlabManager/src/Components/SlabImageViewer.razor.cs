@@ -92,10 +92,10 @@ public class SlabImageViewer : ComponentBase, IAsyncDisposable
 
     protected override async Task OnAfterRenderAsync(bool firstRender)
     {
-        if (firstRender && !_metadataLoaded)
+        if (!_metadataLoaded)
         {
             // Set before the await so a second render during the metadata call cannot start
-            // another fetch; OnParametersSet resets it, but the check here also needs firstRender.
+            // another fetch; OnParametersSet resets it so a new slab is fetched again.
             _metadataLoaded = true;
             try
             {
