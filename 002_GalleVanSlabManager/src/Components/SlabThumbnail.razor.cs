@@ -18,14 +18,25 @@ public class SlabThumbnail : ComponentBase
 
     private bool _hasError;
 
+    private Guid _lastSlabId;
+
+    protected override void OnParametersSet()
+    {
+        if (SlabId != _lastSlabId)
+        {
+            _lastSlabId = SlabId;
+            _hasError = false;
+        }
+    }
+
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         builder.OpenElement(0, "div");
         builder.AddAttribute(1, "class", "slab-thumbnail");
 
         builder.OpenElement(2, "img");
-        // The URL is rebuilt on every render, so a new SlabId is used at once, but _hasError is
-        // never reset.
+        // The URL is rebuilt on every render, so a new SlabId is used at once, and _hasError is
+        // reset in OnParametersSet when SlabId changes.
         builder.AddAttribute(3, "src", Api.GetThumbnailUrl(SlabId));
         builder.AddAttribute(4, "alt", "Slab thumbnail");
         builder.AddAttribute(5, "loading", "lazy");
