@@ -368,7 +368,8 @@ public class SlabDetail : ComponentBase
                 await Api.UpdateSlabAsync(SlabId, changed, _currentView);
                 // The baseline moves only after a successful update. On failure _original keeps
                 // its old values, so the edits stay dirty and can be saved again.
-                _original = new Dictionary<string, object?>(_current);
+                foreach (var kv in changed)
+                    _original[kv.Key] = kv.Value;
                 // The title is rebuilt because InventoryID, Material or Name may have been among
                 // the saved fields.
                 _identity = BuildIdentity();
