@@ -536,6 +536,8 @@ public class SlabGrid : ComponentBase, IDisposable
         }
         catch (Exception ex)
         {
+            // A failed save replaces the page with the error box on the next render.
+            _error = $"Update failed: {ex.Message}";
             Console.WriteLine($"Update failed: {ex.Message}");
         }
     }
