@@ -94,12 +94,11 @@ internal class SlabSqlBuilder
         if (query?.Offset is not null || query?.Limit is not null)
         {
             // Only add default ORDER BY if we don't already have one from SortBy or Ranking
-            if (query?.Ranking == null && (query?.SortBy == null || query.SortBy.Count == 0))
+            if (query?.Ranking is not { Terms.Count: > 0, Fields.Count: > 0 } && (query?.SortBy == null || query.SortBy.Count == 0))
             {
                 // OFFSET/FETCH requires an ORDER BY. When no ranking or sort was requested, SlabID
-                // gives paging a stable order. The condition mirrors AppendOrderBy only loosely: a
-                // Ranking with no terms or no fields counts as present here, yet it emits no ORDER
-                // BY there.
+                // gives paging a stable order. The condition mirrors AppendOrderBy: a Ranking with
+                // no terms or no fields emits no ORDER BY there, so it counts as absent here.
                 sql.Append(" ORDER BY [SlabID]");
             }
 
