@@ -32,7 +32,7 @@ namespace SSAdmin
 
                     // Walks backward from index 180 and breaks at each space; after a break it
                     // jumps forward by the width so a later space can split the next line.
-                    for (int i = label1.MaximumSize.Width; i > 0; i--)
+                    for (int i = label1.MaximumSize.Width; i > 0 && currentLetter < frc.Length; i--)
                     {
                         var checkChar = frc[currentLetter];
 
