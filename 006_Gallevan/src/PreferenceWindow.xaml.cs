@@ -35,10 +35,10 @@ namespace Gallevan
 
         private void FinishedWizard(object sender, WizardCompletedEventArgs e)
         {
-            // Throws InvalidOperationException if the wizard completes without DialogResult being
-            // true; settings are saved only after a true result.
+            // Sets DialogResult to true when the wizard completes without it being
+            // true; settings are saved after a true result.
             if (this.DialogResult != true)
-                throw new InvalidOperationException();
+                this.DialogResult = true;
 
 
             Settings.Default.SaveGlobalInstance();
