@@ -299,13 +299,13 @@ namespace GarteLio.Calibration.Analysis
             var sb = new StringBuilder();
 
             // The first column tags each row as Ref or Data so the two kinds can be filtered
-            // apart. Values use the current culture's number format.
+            // apart. Values use the invariant culture's number format.
             sb.AppendLine("DetailedLightingQuality,Camera,Plane,Line,G_B,W_G,W_B,ΔG/B%,ΔW/G%,ΔW/B%,Conf%,Status");
-            sb.AppendLine($"Ref,{cameraIndex},{planeName},REF,{analysis.ReferenceGrayToBlackRatio:F4},{analysis.ReferenceWhiteToGrayRatio:F4},{analysis.ReferenceWhiteToBlackRatio:F4},0,0,0,100,Ref");
+            sb.AppendLine(FormattableString.Invariant($"Ref,{cameraIndex},{planeName},REF,{analysis.ReferenceGrayToBlackRatio:F4},{analysis.ReferenceWhiteToGrayRatio:F4},{analysis.ReferenceWhiteToBlackRatio:F4},0,0,0,100,Ref"));
 
             foreach (var line in analysis.Lines)
             {
-                sb.AppendLine($"Data,{cameraIndex},{planeName},{line.Y + 1},{line.GrayToBlackRatio:F4},{line.WhiteToGrayRatio:F4},{line.WhiteToBlackRatio:F4},{line.GrayToBlackDeviation:F2},{line.WhiteToGrayDeviation:F2},{line.WhiteToBlackDeviation:F2},{line.LightingQualityConfidence:F1},{(line.IsLightingGood ? "GOOD" : "POOR")}");
+                sb.AppendLine(FormattableString.Invariant($"Data,{cameraIndex},{planeName},{line.Y + 1},{line.GrayToBlackRatio:F4},{line.WhiteToGrayRatio:F4},{line.WhiteToBlackRatio:F4},{line.GrayToBlackDeviation:F2},{line.WhiteToGrayDeviation:F2},{line.WhiteToBlackDeviation:F2},{line.LightingQualityConfidence:F1},{(line.IsLightingGood ? "GOOD" : "POOR")}"));
             }
 
             return sb.ToString();
