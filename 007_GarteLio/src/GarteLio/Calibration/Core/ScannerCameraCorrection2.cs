@@ -24,7 +24,7 @@ namespace GarteLio.Calibration.Core
     {
         #region Private data
 
-        private readonly BlockBasedImage2 _rawImage;
+        private BlockBasedImage2 _rawImage;
         private int _sensorHeight;
         private CalibrationPlane2 _topPlane;
         private CalibrationPlane2 _bottomPlane;
@@ -711,10 +711,10 @@ namespace GarteLio.Calibration.Core
         {
             if (resetCalibration)
             {
-                // Only a full reset disposes the raw image and corrector; the fields still point
-                // to the disposed objects afterwards.
+                // Only a full reset replaces the raw image with a fresh one; the corrector, built
+                // only by the constructor, is kept for the next image and released in Dispose.
                 _rawImage.Dispose();
-                _correct?.Dispose();
+                _rawImage = new BlockBasedImage2(_log, _cameraIndex);
                 _processingError = null;
                 _calibrationComplete = false;
                 _lutsNeedUpdating = true;
