@@ -48,9 +48,19 @@ namespace GarteLio.Calibration.Correction
 		public ColorCorrector(float[] sensorCorrectionMatrix, float correlatedColorTempK)
 		{
 			
-			// The array is kept by reference and the correlatedColorTempK argument is not read
-			// here.
-			correctedSourceWhiteRGB = sensorCorrectionMatrix;
+			// The daylight white for correlatedColorTempK (Y = 1) is mapped through the
+			// row-major 3x3 sensorCorrectionMatrix.
+			float wx, wy;
+			CCTToChromaticity(correlatedColorTempK, out wx, out wy);
+			float wX = wx / wy;
+			float wY = 1.0f;
+			float wZ = (1.0f - wx - wy) / wy;
+			correctedSourceWhiteRGB = new float[]
+			{
+				sensorCorrectionMatrix[0] * wX + sensorCorrectionMatrix[1] * wY + sensorCorrectionMatrix[2] * wZ,
+				sensorCorrectionMatrix[3] * wX + sensorCorrectionMatrix[4] * wY + sensorCorrectionMatrix[5] * wZ,
+				sensorCorrectionMatrix[6] * wX + sensorCorrectionMatrix[7] * wY + sensorCorrectionMatrix[8] * wZ
+			};
 			correctedSourceWhiteXYZ = ColorMath.RGBtoXYZ(correctedSourceWhiteRGB);
 
 			// Calculate source-to-target transform
