@@ -15,7 +15,7 @@ namespace GarteLio.Calibration.Correction;
 /// </summary>
 public class ColorLUT3D
 {
-    private readonly float[] _coefficients;
+    private float[] _coefficients;
     [MethodImpl(MethodImplOptions.NoInlining)]
     public ColorLUT3D(BlockBasedImage2 source, SKPoint ul, SKPoint lr)
     {
@@ -64,6 +64,7 @@ public class ColorLUT3D
                 ClearPatchRows(Matrix, vector, i);
             }
         }
+        _coefficients = Matrix.Solve(vector).ToArray();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
