@@ -73,9 +73,6 @@ namespace GarteLio.Calibration.Models
                     Method = ExtrapolationMethod.Linear;
                     break;
             }
-            // The brand drops back to Neutral after one use, so a later Reset call loads the
-            // neutral defaults, not the brand's.
-            _brand = Brand.Neutral;
         }
 
         /// <summary>
