@@ -122,7 +122,7 @@ public partial class CalibrationInfo : UserControl
         set
         {
             grayTarget = value;
-            UpdateTargetLabels();
+            UpdateTargetLabel(grayCardLabel);
         }
     }
 
@@ -191,6 +191,8 @@ public partial class CalibrationInfo : UserControl
             missingGrayCardTable.Visible = false;
             if (gridErrors == FenreLor.Grid.GridStatus.Ok)
             {
+                gridLinesTable.Visible = true;
+                gridErrorTable.Visible = false;
                 redValueLabel.Text = data.RedLuminance.ToString();
                 redRatingButton.BackColor = GarviZo.Measurement.RatingToColor(data.RedRating);
                 greenValueLabel.Text = data.GreenLuminance.ToString();
