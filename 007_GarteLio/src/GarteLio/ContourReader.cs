@@ -462,9 +462,9 @@ namespace GarteLio
                 double minDistance = tempThisContour.Item2;
 
                 // When several contours are equally near, the one chosen is the one whose point
-                // average equals a point of the contour just placed. If there is a single
-                // candidate, it is taken directly.
-                thisContour = GetNestContourForTheLastPoint(newFinalList[newFinalList.Count - 1], nearestLocations);
+                // average equals a point of the contour just placed, or the first one if none
+                // matches. If there is a single candidate, it is taken directly.
+                thisContour = GetNestContourForTheLastPoint(newFinalList[newFinalList.Count - 1], nearestLocations) ?? nearestLocations[0];
 
                 // The chosen contour is removed by matching UniqueIDs, which keeps the loop
                 // shrinking so it ends once every contour has been placed.
