@@ -241,7 +241,10 @@ namespace GarteLio
             }
 
             // Copy slabt data.
-            SetSlabtributeFilename($"{fileName}.DIarpies");
+            if (ClonedID != Guid.Empty)
+                SetSlabtributeFilename($"{cloneFileName}.DIarpies");
+            else
+                SetSlabtributeFilename($"{fileName}.DIarpies");
 
             if (source.slabData != null)
             {
