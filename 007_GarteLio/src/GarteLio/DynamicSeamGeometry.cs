@@ -155,11 +155,10 @@ namespace GarteLio
 					{
 						if(parameters.EndPoint != null)
 						{
-							// endPoint is forced to null here, so the clip always runs with a null
-							// end and the displacement below multiplies by a null-based
-							// difference.
-							endPoint = null;
-							if(endPoint == null)
+							// endPoint is taken from the parameters and the first half is clipped
+							// to it.
+							endPoint = parameters.EndPoint;
+							if(endPoint != null)
 							{
 								g[0] = g[0].Clip(TParameter.Zero, endPoint);
 							}
@@ -242,9 +241,8 @@ namespace GarteLio
 		{
 			int	i;
 			// The children are shared with the source rather than deep-copied. The constructor
-			// used here also rebuilds from the parameters, and the items it adds stay in front of
-			// the copied ones.
-			var s = new DynamicSeamGeometry(CreationParameters != null ? CreationParameters : parameters);
+			// used here does not rebuild, so only the copied items are held.
+			var s = new DynamicSeamGeometry(CreationParameters != null ? CreationParameters : parameters, (IBasicGeometry)null);
 			
 			s.Capacity = Count;
 			for(i = 0; i < Count; i++)
