@@ -209,12 +209,13 @@ namespace GarteLio.GallevanDatabase
             get
             {
                 System.Data.SqlClient.SqlConnectionStringBuilder connection;
-                // An attached file is used as the data source in place of the server. The catalog
+                // An attached file is attached to the database on the server. The catalog
                 // and credentials are the same in both branches.
                 if (!string.IsNullOrEmpty(attachedFile))
                 {
                     connection = new System.Data.SqlClient.SqlConnectionStringBuilder();
-                    connection.DataSource = attachedFile;
+                    connection.DataSource = server;
+                    connection.AttachDBFilename = attachedFile;
                     connection.InitialCatalog = catalog;
                     connection.UserID = username;
                     connection.Password = password;
