@@ -272,11 +272,10 @@ namespace GarteLio.GallevanDatabase
         {
             SqlCommand c = sqlCon.CreateCommand();
             c.CommandTimeout = 15;
-            // Cuts the text at its last semicolon and drops everything after it. "DELETE X; " runs
-            // as "DELETE X", but "A; B" runs only "A", so any statement after the last semicolon
-            // is never executed.
-            int end = commandText.LastIndexOf(';');
-            c.CommandText = end >= 0 ? commandText.Substring(0, end) : commandText;
+            // Drops a trailing semicolon and any whitespace after it. "DELETE X; " runs as
+            // "DELETE X", and "A; B" runs both statements.
+            int end = commandText.TrimEnd().Length - 1;
+            c.CommandText = end >= 0 && commandText[end] == ';' ? commandText.Substring(0, end) : commandText;
             return c.ExecuteNonQuery();
         }
 
