@@ -14,6 +14,8 @@ namespace GarteLio.GallevanDatabase
     {
         public Job()
         {
+            AttachmentJob = new HashSet<AttachmentJob>();
+            JobItems = new HashSet<JobItem>();
         }
         [Key]
         [Linq.Column(IsPrimaryKey = true)]
