@@ -38,7 +38,16 @@ namespace GarteLio.GallevanDatabase
         public DXFOutputSettings DXFSettings
         {
             get => _DXFSettings;
-            set => SetProperty(ref _DXFSettings, value);
+            set
+            {
+                if (_DXFSettings != null) _DXFSettings.PropertyChanged -= DXFSettings_PropertyChanged;
+                SetProperty(ref _DXFSettings, value);
+                if (_DXFSettings != null)
+                {
+                    _DXFSettings.PropertyChanged += DXFSettings_PropertyChanged;
+                    DXFConfig = JsonConvert.SerializeObject(_DXFSettings);
+                }
+            }
         }
         private DXFOutputSettings _DXFSettings;
         /// <summary>
@@ -63,7 +72,16 @@ namespace GarteLio.GallevanDatabase
         public MachineControlSettings ControlSettings
         {
             get => _ControlSettings;
-            set => SetProperty(ref _ControlSettings, value);
+            set
+            {
+                if (_ControlSettings != null) _ControlSettings.PropertyChanged -= ControlSettings_PropertyChanged;
+                SetProperty(ref _ControlSettings, value);
+                if (_ControlSettings != null)
+                {
+                    _ControlSettings.PropertyChanged += ControlSettings_PropertyChanged;
+                    ControlConfig = _ControlSettings.XML;
+                }
+            }
         }
         private MachineControlSettings _ControlSettings;
 
