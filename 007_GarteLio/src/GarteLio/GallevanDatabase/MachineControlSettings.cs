@@ -102,6 +102,7 @@ namespace GarteLio.GallevanDatabase
 
         private void ControlSettings_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
+            if (e.PropertyName == "Options" || e.PropertyName == "XML") return;
             RaisePropertyChanged("Options");
             RaisePropertyChanged("XML");
         }
