@@ -216,6 +216,10 @@ namespace GarteLio
                         attribute == "StreetPosition"
                         )
                     {
+                        if (from == to)
+                        {
+                            continue;
+                        }
                         // Any exception while slicing the value drops this column for this row and
                         // moves to the next column.
                         try
@@ -230,7 +234,7 @@ namespace GarteLio
                                 activity.Add(new Activity()
                                 {
                                     Timestamp = DateChanged,
-                                    Property = "Range",
+                                    Property = attribute,
                                     From = from,
                                     To = val,
                                     User = ChangedBy
@@ -241,7 +245,7 @@ namespace GarteLio
                                 activity.Add(new Activity()
                                 {
                                     Timestamp = DateChanged,
-                                    Property = "Range",
+                                    Property = attribute,
                                     From = from,
                                     To = to,
                                     User = ChangedBy
@@ -254,7 +258,7 @@ namespace GarteLio
                                 activity.Add(new Activity()
                                 {
                                     Timestamp = DateChanged,
-                                    Property = "Range",
+                                    Property = attribute,
                                     From = from,
                                     To = val,
                                     User = ChangedBy
@@ -319,7 +323,7 @@ namespace GarteLio
                             }
                         }
                         // Only values that differ from the previous row are recorded.
-                        if (from != tothis)
+                        if (from != to)
                         {
                             activity.Add(new Activity()
                             {
