@@ -56,6 +56,11 @@ namespace GarteLio
 
         private void btnOk_Click(object sender, RoutedEventArgs e)
         {
+            if (this.timerDelay.IsEnabled)
+            {
+                this.timerDelay.Stop();
+                this.model.LoadFromText(this.ids.Text);
+            }
             this.DialogResult = true;
             this.Close();
         }
