@@ -300,14 +300,14 @@ public override ProcessResult PerformProcess(GarteLio.Device.Data.WeldResult res
     {
         // Expunge the match output lines from diagnostic.
         result.ImageA = result.ImageA.Reverse().SkipWhile(l => !l.ToLower().StartsWith(CapVoltLabel)).Reverse().TakeWhile(l => !l.Contains(""Lift time""));
-        return new ProcessResult(ProcessResult.Result.Negative, string.Format(""KP1 value of ({0} out of range --> {1} and {2}).\n"", record.DistOfPartAtK1Peak, "">= "" + firstPart.KP1_6Wt - 50, ""to <= "" + firstPart.KP1_6Wt + 50) + ""Interpretation of Diagnostic: \n"" + string.Join(""\n"", result.ImageA), -1.0, result.WeldID);
+        return new ProcessResult(ProcessResult.Result.Negative, string.Format(""KP1 value of ({0} out of range --> {1} and {2}).\n"", record.DistOfPartAtK1Peak, "">= "" + (firstPart.KP1_6Wt - 50), ""to <= "" + (firstPart.KP1_6Wt + 50)) + ""Interpretation of Diagnostic: \n"" + string.Join(""\n"", result.ImageA), -1.0, result.WeldID);
     }
 
     if (!KP1UpperLimit)
     {
         // Expunge the match output lines from diagnostic.
         result.ImageA = result.ImageA.Reverse().SkipWhile(l => !l.ToLower().StartsWith(CapVoltLabel)).Reverse().TakeWhile(l => !l.Contains(""Lift time""));
-        return new ProcessResult(ProcessResult.Result.Negative, string.Format(""KP1 value of ({0} out of range --> {1} and {2}).\n"", record.DistOfPartAtK1Peak, "">= "" + firstPart.KP1_6Wt - 50, ""to <= "" + firstPart.KP1_6Wt + 50) + ""Interpretation of Diagnostic: \n"" + string.Join(""\n"", result.ImageA), -1.0, result.WeldID);
+        return new ProcessResult(ProcessResult.Result.Negative, string.Format(""KP1 value of ({0} out of range --> {1} and {2}).\n"", record.DistOfPartAtK1Peak, "">= "" + (firstPart.KP1_6Wt - 50), ""to <= "" + (firstPart.KP1_6Wt + 50)) + ""Interpretation of Diagnostic: \n"" + string.Join(""\n"", result.ImageA), -1.0, result.WeldID);
     }
 
     if (!validateHeight)
@@ -328,7 +328,7 @@ public override ProcessResult PerformProcess(GarteLio.Device.Data.WeldResult res
     {
         // Expunge the match output lines from diagnostic.
         result.ImageA = result.ImageA.Reverse().SkipWhile(l => !l.ToLower().StartsWith(CapVoltLabel)).Reverse().TakeWhile(l => !l.Contains(""Lift time""));
-        return new ProcessResult(ProcessResult.Result.Negative, string.Format(""RETRACE Board Knock Down detected--> Retrace Distance is: {0}\n) + ""Interpretation of Diagnostic: \n"" + string.Join(""\n"", result.ImageA), -1.0, result.WeldID);
+        return new ProcessResult(ProcessResult.Result.Negative, string.Format(""RETRACE Board Knock Down detected--> Retrace Distance is: {0}\n"", record.RetracePartDist) + ""Interpretation of Diagnostic: \n"" + string.Join(""\n"", result.ImageA), -1.0, result.WeldID);
     }
 
 
