@@ -557,6 +557,7 @@ namespace GarteLio
                             // text, so only the three literals here may ever reach it.
                             string columnName = propertyName == "Image width" ? "width_pixels" :
                                                propertyName == "Image height" ? "height_pixels" : "dpi";
+                            var slabIdParams = string.Join(",", _slabIds.Select((id, index) => $"@id{index}"));
 
                             // Delete set of properties greater than or equal to cutoff
                             cmd.CommandText = @"
@@ -565,13 +566,15 @@ namespace GarteLio
                                                     (SELECT [key] FROM [dbo].[GALLEVAN_PROPERTY_NAMES] WHERE [value] = @name) 
                                                 AND [sp_id] IN
                                                     (SELECT [guid] FROM [dbo].[GALLEVAN_PROPERTY_SETS] WHERE [slab_id] IN
-                                                        (SELECT [id] from [Gallevan_Extended_Properties_View] WHERE [" + columnName + @"] IS NOT NULL AND TRY_CAST([" + columnName + @"] AS FLOAT) IS NOT NULL)
+                                                        (SELECT [id] from [Gallevan_Extended_Properties_View] WHERE [" + columnName + @"] IS NOT NULL AND TRY_CAST([" + columnName + @"] AS FLOAT) IS NOT NULL AND [id] IN (" + slabIdParams + @"))
                                                 AND [extended_properties_change_date] >= @toc)";
 
                             cmd.CommandType = System.Data.CommandType.Text;
                             cmd.Parameters.Clear();
                             cmd.Parameters.AddWithValue("@name", propertyName);
                             cmd.Parameters.AddWithValue("@toc", cutoffDate);
+                            for (int i = 0; i < _slabIds.Count; i++)
+                                cmd.Parameters.AddWithValue($"@id{i}", _slabIds[i]);
                             cmd.ExecuteNonQuery();
 
                             // Image properties stop here and skip the slabtribute deletion path
@@ -607,6 +610,7 @@ namespace GarteLio
                                 // If the slabtribute is NOT a required or tagged tribute, remove it
                                 if (CanDeleteSlabtribute(cmd, tp) || isIdealDeletion)
                                 {
+                                    var slabIdParams = string.Join(",", _slabIds.Select((id, index) => $"@id{index}"));
                                     // Delete set of properties greater than or equal to cutoff
                                     cmd.CommandText = @"
                                                         DELETE FROM [dbo].[GALLEVAN_EXTENDED_PROPERTIES] 
@@ -614,13 +618,15 @@ namespace GarteLio
                                                             (SELECT [key] FROM [dbo].[GALLEVAN_PROPERTY_NAMES] WHERE [value] = @name) 
                                                         AND [sp_id] IN
                                                             (SELECT [guid] FROM [dbo].[GALLEVAN_PROPERTY_SETS] WHERE [slab_id] IN
-                                                                (SELECT [id] from [dbo].[GALLEVAN])
+                                                                (SELECT [id] from [dbo].[GALLEVAN] WHERE [id] IN (" + slabIdParams + @"))
                                                         AND [extended_properties_change_date] >= @toc)";
 
                                     cmd.CommandType = System.Data.CommandType.Text;
                                     cmd.Parameters.Clear();
                                     cmd.Parameters.AddWithValue("@name", propertyName);
                                     cmd.Parameters.AddWithValue("@toc", cutoffDate);
+                                    for (int i = 0; i < _slabIds.Count; i++)
+                                        cmd.Parameters.AddWithValue($"@id{i}", _slabIds[i]);
                                     cmd.ExecuteNonQuery();
 
                                     cmd.CommandText = "";
@@ -659,6 +665,7 @@ namespace GarteLio
                                 }
                                 else
                                 {
+                                    var slabIdParams = string.Join(",", _slabIds.Select((id, index) => $"@id{index}"));
                                     // Delete set of properties not for required or tagged tributes greater than or equal to cutoff
                                     cmd.CommandText = @"
                                                         DELETE FROM [dbo].[GALLEVAN_EXTENDED_PROPERTIES] 
@@ -668,13 +675,15 @@ namespace GarteLio
                                                             (SELECT [epk] FROM [dbo].[vw_Authorization_TagEpk])
                                                         AND [sp_id] IN
                                                             (SELECT [guid] FROM [dbo].[GALLEVAN_PROPERTY_SETS] WHERE [slab_id] IN
-                                                                (SELECT [id] from [dbo].[GALLEVAN])
+                                                                (SELECT [id] from [dbo].[GALLEVAN] WHERE [id] IN (" + slabIdParams + @"))
                                                         AND [extended_properties_change_date] >= @toc)";
 
                                     cmd.CommandType = System.Data.CommandType.Text;
                                     cmd.Parameters.Clear();
                                     cmd.Parameters.AddWithValue("@name", propertyName);
                                     cmd.Parameters.AddWithValue("@toc", cutoffDate);
+                                    for (int i = 0; i < _slabIds.Count; i++)
+                                        cmd.Parameters.AddWithValue($"@id{i}", _slabIds[i]);
                                     cmd.ExecuteNonQuery();
                                 }
                             }
