@@ -37,6 +37,8 @@ namespace GarteLio
         #region [IDisposable]
         public void Dispose()
         {
+            Dispose(true);
+            GC.SuppressFinalize(this);
         }
 
         /// <summary>
@@ -45,6 +47,11 @@ namespace GarteLio
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                deactivateCamera();
+                ReleaseBitmap();
+            }
         }
 
         #endregion [IDisposable]
