@@ -99,7 +99,7 @@ namespace GarteLio
 
                     // The value is tried as a JSON action list. If parsing fails, returns null or
                     // returns an empty list, the raw text becomes a single "Set To" action below.
-                    rv.Properties = Newtonsoft.Json.JsonConvert.DeserializeObject<List<RemnantSlabtributeAction>>(xws);
+                    rv.Properties = Newtonsoft.Json.JsonConvert.DeserializeObject<List<RemnantSlabtributeAction>>(xws) ?? new List<RemnantSlabtributeAction>();
                 }
                 catch
                 {
@@ -108,8 +108,8 @@ namespace GarteLio
 
                 if (0 == rv.Properties.Count)
                 {
-                    // Only reachable when Properties is not null. A JSON "null" value makes Count
-                    // throw here.
+                    // A JSON "null" value has already been replaced by an empty list, so it also
+                    // lands here.
                     rv.Properties.Add(new RemnantSlabtributeAction() { Name = "Set To", NewValue = def.Value.ToString() });
                 }
 
