@@ -47,6 +47,10 @@ namespace GarteLio
                         var reportSource = new Telerik.Reporting.XmlReportSource { Xml = layout.Layout };
                         ReportViewer1.ReportSource = reportSource;
                     }
+                    else
+                    {
+                        ReportViewer1.ReportSource = LoadDefaultReport(name);
+                    }
                 }
                 else
                 {
