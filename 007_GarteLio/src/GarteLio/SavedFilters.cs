@@ -84,21 +84,12 @@ namespace GarteLio
 
         public void Save()
         {
-            try
-            {
-                // Uses the same serializer choice as the constructor.
-                string xmlString = fileHelper != null ? fileHelper.SerializeXML(typeof(List<SavedFilterSet>), FilterList)
-                    : userDataStorage.StoreXmlSerializeString(FilterList, FilterList.GetType());
+            // Uses the same serializer choice as the constructor. If serializing or storing fails,
+            // the error reaches the caller and the stored value is left as it was.
+            string xmlString = fileHelper != null ? fileHelper.SerializeXML(typeof(List<SavedFilterSet>), FilterList)
+                : userDataStorage.StoreXmlSerializeString(FilterList, FilterList.GetType());
 
-                userDataStorage.AssertByKey(GetKey(), xmlString);
-            }
-            catch (Exception e)
-            {
-                // If serializing or storing fails, the stored value is overwritten with an empty
-                // string.
-                userDataStorage.AssertByKey(GetKey(), "");
-            }
-            
+            userDataStorage.AssertByKey(GetKey(), xmlString);
         }
 
 
@@ -151,8 +142,9 @@ namespace GarteLio
                 Operator = "{",
                 Parenthesis = ""
             });
-            // Only the rebuilt "Last filter" is appended here, always at the end. The method
+            // The filter is appended, then the rebuilt "Last filter", always at the end. The method
             // returns true for a name not already in the list.
+            FilterList.Add(filter);
             FilterList.Add(lastFilter);
 
             return true;
