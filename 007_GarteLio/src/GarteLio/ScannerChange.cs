@@ -22,6 +22,7 @@ namespace GarteLio
         public string status;
         private bool _isMissing;
         private bool _applied;
+        private bool _applyWithoutChange;
         private string _material;
         private string _name;
 
@@ -99,8 +100,8 @@ namespace GarteLio
         }
         public bool ApplyWithoutChange
         {
-            get { return _applied; }
-            set { _applied = value; }
+            get { return _applyWithoutChange; }
+            set { _applyWithoutChange = value; }
         }
         public string Material
         {
