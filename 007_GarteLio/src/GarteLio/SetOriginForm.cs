@@ -59,6 +59,11 @@ namespace GarteLio
 		protected override void 
 		Dispose (Boolean disposing)
 		{
+			if (disposing && components != null)
+			{
+				components.Dispose ();
+			}
+			base.Dispose (disposing);
 		}
 
 		#region Windows Form Designer generated code
