@@ -454,9 +454,8 @@ namespace GarteLio.Slabtributes {
                     ignoreedProperty = false;
                     continue;
                 }
-                // The child's read-only flag is the inverse of this definition's, not a copy of
-                // it.
-                var child = new SlabtributeDef(subProperty, OimUse, ReadOnly == false, Custom);
+                // The child's read-only flag is a copy of this definition's.
+                var child = new SlabtributeDef(subProperty, OimUse, ReadOnly, Custom);
                 // Unknown type names, including an empty one, become Enum with an empty choice
                 // list. "blob" maps to Text just like "text".
                 switch (subType.ToLower()) {
