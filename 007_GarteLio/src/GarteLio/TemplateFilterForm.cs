@@ -61,8 +61,8 @@ namespace GarteLio
         private DatabaseSlab _selectedSlab;
 
         /// <summary>
-        /// Expects every row's Selected cell to hold a bool and its Template cell's Tag to hold the
-        /// ServiceContracts.Template set in the constructor.
+        /// The templates of the ticked rows. A row with no Selected value or no Template tag (a
+        /// template with no database id) is left out.
         /// </summary>
         public List<DatabaseSlab> SelectedTemplates
         {
@@ -71,9 +71,9 @@ namespace GarteLio
                 List<DatabaseSlab> templates = new List<DatabaseSlab>();
                 foreach (DataGridViewRow row in dataGridView1.Rows)
                 {
-                    if ((bool)row.Cells["Selected"].Value)
+                    if (row.Cells["Selected"].Value is bool selected && selected && row.Cells["Template"].Tag is ServiceContracts.Template template)
                     {
-                        templates.Add(((ServiceContracts.Template)(row.Cells["Template"].Tag)).Slab);
+                        templates.Add(template.Slab);
                     }
                 }
                 return templates;
