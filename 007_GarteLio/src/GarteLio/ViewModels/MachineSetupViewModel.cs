@@ -40,6 +40,11 @@ namespace GarteLio.ViewModels
         private object _selectedItem;
 
         /// <summary>
+        /// Last item selected in the view, kept after the selection refresh.
+        /// </summary>
+        private object _lastSelectedItem;
+
+        /// <summary>
         /// Currently selected machine view model.
         /// </summary>
         private MachineOptionsViewModel _selectedMachine;
@@ -155,6 +160,7 @@ namespace GarteLio.ViewModels
                 // objects (MachineConfig, Photostation, Calibration) against it by reference, not
                 // the view models.
                 _selectedItem = value;
+                _lastSelectedItem = value;
 
                 // Each lookup falls back to the first item when nothing matches, so selecting a
                 // photostation also resets the machine selection to the first machine unless the
@@ -328,12 +334,14 @@ namespace GarteLio.ViewModels
         /// </summary>
         public void Remove()
         {
-            // All three removals run in turn, so one call removes the selected machine, the
-            // selected photostation and the selected calibration together; each step returns early
-            // when its selection is null.
-            RemoveMachine();
-            RemovePhotostation();
-            RemoveCalibration();
+            // Only the item last selected in the view is removed; selections that merely fell back
+            // to the first item are left alone.
+            if (SelectedMachine != null && SelectedMachine.Machine == _lastSelectedItem)
+                RemoveMachine();
+            else if (SelectedPhotostation != null && SelectedPhotostation.Photostation == _lastSelectedItem)
+                RemovePhotostation();
+            else if (SelectedCalibration != null && SelectedCalibration.Calibration == _lastSelectedItem)
+                RemoveCalibration();
         }
 
         /// <summary>
