@@ -117,9 +117,10 @@ namespace JobManagement
                     // bitmap's lifetime, so closing it straight after relies on the copy below.
                     MemoryStream ms = new MemoryStream(loadedTemplate.TemplateImage.ToArray());
                     loadedImage = new Bitmap(ms);
-                    // The picture box gets its own copy, so later reference comparisons against
-                    // loadedImage see a difference only once a new image is assigned.
+                    // The picture box gets its own copy and loadedImage refers to that copy, so later
+                    // reference comparisons see a difference only once a new image is assigned.
                     pictureBoxImage.Image = new Bitmap(loadedImage);
+                    loadedImage = (Bitmap)pictureBoxImage.Image;
 
                     ms.Close();
                 }
