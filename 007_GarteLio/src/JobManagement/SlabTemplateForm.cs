@@ -110,7 +110,7 @@ namespace JobManagement
                     templateControl.Database
                       .ListOfEditableTemplates
                       .Where(template => template.TemplateID == new Guid(Config.GallevanProfile.Settings.PreferredSlabTemplate))
-                      .First());
+                      .FirstOrDefault() ?? templateControl.Database.ListOfEditableTemplates[0]);
 
                 // Clear the icon
                 templateControl.LoadedImage = null;
