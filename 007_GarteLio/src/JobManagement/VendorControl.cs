@@ -149,7 +149,7 @@ namespace JobManagement
         private void removeLine(object sender, EventArgs e)
         {
             // Nothing is removed when no row is current.
-            if (dataGridViewVendors.CurrentRow != null)
+            if (dataGridViewVendors.CurrentRow != null && !dataGridViewVendors.CurrentRow.IsNewRow)
                 dataGridViewVendors.Rows.RemoveAt(dataGridViewVendors.CurrentRow.Index);
         }
 
