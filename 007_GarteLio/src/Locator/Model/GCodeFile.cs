@@ -280,7 +280,6 @@ namespace Locator.Model
                     R200.Value = (control.ToolType == 0) ? 0 : 2, control.RecordForce, R200.Value = (control.ToolType == 0) ? 1 : 2);
             sb.Append("C4\r\n");
             var vector = GCodeRegister.VZero;
-            var v = vector;
             // The first direction line number follows the header line count. Splitting on '\n'
             // counts one more than the number of complete lines, and 1 is added on top.
             int start = 1 + sb.ToString().Split('\n').Length;
@@ -288,10 +287,10 @@ namespace Locator.Model
             {   var update = false;
                 // Only lines longer than 1e-5 can start a new direction record, and arcs and other
                 // shapes never do. A new record is written only when any component of the
-                // direction differs from v by 1e-5 or more.
+                // direction differs from the last recorded one by 1e-5 or more.
                 if ((geometry[i] is Line3D l) && (l.Length > 0.00001))
                 {   var d = l.DrawingDirection;
-                    if (!((Math.Abs(v.x - d.x) < 0.00001) && ((Math.Abs(v.y - d.y) < 0.00001)) && ((Math.Abs(v.z - d.z) < 0.00001))))
+                    if (!((Math.Abs(vector.x - d.x) < 0.00001) && ((Math.Abs(vector.y - d.y) < 0.00001)) && ((Math.Abs(vector.z - d.z) < 0.00001))))
                     {
                         vector = d;
                         update = true;
@@ -321,7 +320,7 @@ namespace Locator.Model
 
             // Removes every 'ø', turns "deg" into '°' and drops empty entries, which also drops
             // the final empty split after "%\r\n".
-            var gcode = sb.ToString().Replace("ø", "").Replace("deg", "°").Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries) ;
+            var gcode = sb.ToString().Replace("ø", "").Replace("deg", "°").Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries) ;
             // On a string array, Contains compares whole elements, so this is true only when some
             // line equals "R112=89" exactly. The loop then replaces the last line containing that
             // text with the configured polishing speed.
