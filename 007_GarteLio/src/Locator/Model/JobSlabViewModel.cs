@@ -21,6 +21,8 @@ namespace Locator.Model {
         private bool _thumbnailPending;
         private EditableBitmap _slabImage;
         private EditableBitmap _slabMarkupImage;
+        private LargeTexture2 _slabTexture;
+        private LargeTexture2 _slabMarkupTexture;
 
         /// <summary>
         /// Binding Guid for visual feedback 
@@ -121,8 +123,10 @@ namespace Locator.Model {
             {
                 if (_device == null || _slabImage == null)
                     return null;
-                // Each read constructs a new LargeTexture2 from the device and image.
-                return new LargeTexture2(_device, _slabImage);
+                // The first read constructs a LargeTexture2 from the device and image; later reads reuse it.
+                if (_slabTexture == null)
+                    _slabTexture = new LargeTexture2(_device, _slabImage);
+                return _slabTexture;
             }
         }
 
@@ -132,7 +136,9 @@ namespace Locator.Model {
             {
                 if (_device == null || _slabMarkupImage == null)
                     return null;
-                return new LargeTexture2(_device, _slabMarkupImage);
+                if (_slabMarkupTexture == null)
+                    _slabMarkupTexture = new LargeTexture2(_device, _slabMarkupImage);
+                return _slabMarkupTexture;
             }
         }
 
@@ -147,6 +153,14 @@ namespace Locator.Model {
 
             if (disposing && Slab != null)
                 Slab.PropertyChanged -= Slab_PropertyChanged;
+
+            if (disposing)
+            {
+                _slabTexture?.Dispose();
+                _slabMarkupTexture?.Dispose();
+                _slabTexture = null;
+                _slabMarkupTexture = null;
+            }
 
             _disposed = true;
         }
