@@ -53,9 +53,9 @@ namespace ObtaNor.GarteLio.Calibration
            double sTopEff    = dto.K_mm2 * (tTmmEff - dto.TTopMm);
            double sBottomEff = dto.K_mm2 * (dto.TBottomMm - tTmmEff);
 
-           // Takes the smaller of the two products; with the example above, TTopMm 0 and TBottomMm
-           // 20, sTopEff = 5000*22 and sBottomEff = 5000*(-2), so sEff is negative.
-           double sEff =  Math.Min(sTopEff, sBottomEff);                                   //transition from s_bar(measured) to s_max(effective)
+           // Takes the larger of the two products; with the example above, TTopMm 0 and TBottomMm
+           // 20, sTopEff = 5000*22 and sBottomEff = 5000*(-2), so sEff is sTopEff.
+           double sEff =  Math.Max(sTopEff, sBottomEff);                                   //transition from s_bar(measured) to s_max(effective)
 
            return new D2InferenceResult(
            tDeclaredMm: tTmmEff,
