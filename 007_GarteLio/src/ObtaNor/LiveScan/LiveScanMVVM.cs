@@ -143,6 +143,7 @@ namespace ObtaNor.LiveScan
 
         private void Cleanup()
         {
+            if (model != null) model.ServerConnectionChanged -= OnServerConnectionChanged;
             configureScannerModel = null; //Stops memory leak during garbage collection.
             errorViewModel = null;
             // The journal, summary and export view models let go of the model's events before
