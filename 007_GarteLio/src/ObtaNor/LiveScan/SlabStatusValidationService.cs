@@ -425,17 +425,17 @@ namespace ObtaNor.LiveScan
 
             foreach (var error in validationResult.Errors)
             {
-                // Matching is by SlabUID, and the first slab found wins.
-                var matchingSlab = slabChanges.FirstOrDefault(s => s.SlabUID == error.SlabUID);
+                // Matching is by SlabUID, or by InventoryID when the error has no SlabUID, and the first slab found wins.
+                var matchingSlab = slabChanges.FirstOrDefault(s => error.SlabUID != Guid.Empty ? s.SlabUID == error.SlabUID : s.Barcode == error.InventoryID);
                 if (matchingSlab != null)
                 {
                     // Mark the slab change as problematic and store error details
                     matchingSlab.HasStatusValidationError = true;
                     matchingSlab.ValidationErrorType = error.ErrorType;
                     matchingSlab.StatusValidationError = error.ErrorMessage;
-                    // NewStatus is overwritten with the error's ProblematicStatus, which may be
-                    // null. CreateValidationSummary later reads it back as the problematic status.
-                    matchingSlab.NewStatus = error.ProblematicStatus; // Store the problematic status
+                    // NewStatus is overwritten with the error's ProblematicStatus only when one is
+                    // given. CreateValidationSummary later reads it back as the problematic status.
+                    matchingSlab.NewStatus = error.ProblematicStatus ?? matchingSlab.NewStatus; // Store the problematic status
                 }
             }
         }
