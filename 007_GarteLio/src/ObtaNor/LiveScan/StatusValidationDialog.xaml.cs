@@ -72,7 +72,7 @@ namespace ObtaNor.LiveScan
     /// </summary>
     public partial class StatusValidationDialog : RadWindow
     {
-        private StatusValidationResolution _resolution;
+        private StatusValidationResolution _resolution = StatusValidationResolution.Cancel;
         private readonly ValidationSummary _validation;
 
         /// <summary>
