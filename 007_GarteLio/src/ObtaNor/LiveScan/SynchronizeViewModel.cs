@@ -253,7 +253,17 @@ namespace ObtaNor.LiveScan
         public bool IsProcessingLargeOperation
         {
             get { return isProcessingLargeOperation; }
-            private set { SetProperty(ref isProcessingLargeOperation, value); }
+            private set
+            {
+                if (SetProperty(ref isProcessingLargeOperation, value))
+                {
+                    // The command guards read this flag, so they are re-evaluated whenever it changes.
+                    CommitCommand?.RaiseCanExecuteChanged();
+                    SaveDataCommand?.RaiseCanExecuteChanged();
+                    ClearAllDataCommand?.RaiseCanExecuteChanged();
+                    ClearMyDataCommand?.RaiseCanExecuteChanged();
+                }
+            }
         }
 
         public double OperationProgress
@@ -467,12 +477,23 @@ namespace ObtaNor.LiveScan
                 IsProcessingLargeOperation = true;
                 // ConfigureAwait(true) resumes on the captured UI context, so the bound properties
                 // set after the await change on the dispatcher thread.
-                await model.CommitChangesAsync().ConfigureAwait(true);
-                // The scan start date is updated and counts are raised while the processing flags
-                // are still set. The lists are rebuilt only after both flags are cleared.
-                Model_ScanModeTypeChanged();
-                IsProcessingLargeOperation = false;
-                SlabSyncHelpers.IsProcessingLargeOperation = false;
+                try
+                {
+                    await model.CommitChangesAsync().ConfigureAwait(true);
+                    // The scan start date is updated and counts are raised while the processing flags
+                    // are still set. The lists are rebuilt only after both flags are cleared.
+                    Model_ScanModeTypeChanged();
+                }
+                catch (Exception ex)
+                {
+                    errors.Add(new ErrorInfo($"[SynchronizeViewModel.CommitChanges] {ex.Message}", DateTime.Now, ex));
+                    return false;
+                }
+                finally
+                {
+                    IsProcessingLargeOperation = false;
+                    SlabSyncHelpers.IsProcessingLargeOperation = false;
+                }
                 RefreshAllSyncLists();
                 return true;
             }
