@@ -67,10 +67,10 @@ namespace ObtaNor.TelneVex {
                                 emptyEvent
                                 );
 
-                            a2.ReplacePart(0,  // ListIndex
+                            a1.ReplacePart(1,  // ListIndex
                                 new Edge(point2, // ListVertex
-                                    ((Vertex)a2.Parts[0]).RadiusMode, ((Vertex)a2.Parts[0]).Radius, ((Vertex)a2.Parts[0]).RadiusSample,
-                                    ((Vertex)a2.Parts[0]).ChamferMode, ((Vertex)a2.Parts[0]).ChamferAngle, ((Vertex)a2.Parts[0]).ChamferSample),
+                                    ((Vertex)a1.Parts[1]).RadiusMode, ((Vertex)a1.Parts[1]).Radius, ((Vertex)a1.Parts[1]).RadiusSample,
+                                    ((Vertex)a1.Parts[1]).ChamferMode, ((Vertex)a1.Parts[1]).ChamferAngle, ((Vertex)a1.Parts[1]).ChamferSample),
                                 Edge.InvisibleVertexInsert(point2, end2), // ListVertexList
                                 Edge.InvisibleVertexInsert(point2, end2), // ReplaceVertexList
                                 false,  // IsCopy
