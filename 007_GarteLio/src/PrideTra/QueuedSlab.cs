@@ -73,8 +73,8 @@ namespace PrideTra
             }
             // The usable region covers the whole image in pixels, scaled by mmPixelScale. For
             // example, a 4000 by 2000 image at 0.8 gives a polygon from (0,0) to (4000,2000) at
-            // origin with scale 0.8000. Values are formatted with F2/F4 in the current culture.
-            DefinedRegion usable = DefinedRegion.Parse($"<DefinedRegion><RegionType>Usable</RegionType><Location><X>{origin.X:F2}</X><Y>{origin.Y:F2}</Y></Location><Scalex>{mmPixelScale:F4}</Scalex><Scaley>{mmPixelScale:F4}</Scaley><Rotation>0</Rotation><Path><PolygonPoint><X>0</X><Y>0</Y></PolygonPoint><PolygonPoint><X>0</X><Y>{image.Height }</Y></PolygonPoint><PolygonPoint><X>{image.Width}</X><Y>{image.Height}</Y></PolygonPoint><PolygonPoint><X>{image.Width}</X><Y>0</Y></PolygonPoint></Path><Enabled>true</Enabled></DefinedRegion>");
+            // origin with scale 0.8000. Values are formatted with F2/F4 in the invariant culture.
+            DefinedRegion usable = DefinedRegion.Parse(FormattableString.Invariant($"<DefinedRegion><RegionType>Usable</RegionType><Location><X>{origin.X:F2}</X><Y>{origin.Y:F2}</Y></Location><Scalex>{mmPixelScale:F4}</Scalex><Scaley>{mmPixelScale:F4}</Scaley><Rotation>0</Rotation><Path><PolygonPoint><X>0</X><Y>0</Y></PolygonPoint><PolygonPoint><X>0</X><Y>{image.Height }</Y></PolygonPoint><PolygonPoint><X>{image.Width}</X><Y>{image.Height}</Y></PolygonPoint><PolygonPoint><X>{image.Width}</X><Y>0</Y></PolygonPoint></Path><Enabled>true</Enabled></DefinedRegion>"));
             slab.DefinedRegions = new[] { usable };
             slab.SetImage(image);
         }
