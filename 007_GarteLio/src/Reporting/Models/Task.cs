@@ -178,7 +178,7 @@ namespace Reporting.Models
             if (error == null && (program == null || program.Length == 0))
                 error = "Please select a report.";
 
-            if (error == null && (startTime == null))
+            if (error == null && (startTime == default(DateTime)))
                 error = "Please select a start time.";
 
             return error;
