@@ -1576,7 +1576,7 @@ namespace ServiceContracts
 
 		/// <summary>
 		/// Returns true only if the Slab query succeeds. On failure, error holds the exception
-		/// message and existsButEmpty marks the specific missing-ID case.
+		/// message and existsButEmpty marks the missing-table or missing-ID case.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool TestConnection(string connectionString, out string error, out bool existsButEmpty)
@@ -1600,10 +1600,10 @@ namespace ServiceContracts
 			}
 			catch (Exception ex)
 			{
-				// This message is taken to mean the database exists but is empty. The test depends
+				// These messages are taken to mean the database exists but is empty. The test depends
 				// on SQL Server's English error text, so localized server messages would not set
 				// the flag.
-				if (ex.Message.Contains("Invalid column name 'ID'"))
+				if (ex.Message.Contains("Invalid column name 'ID'") || ex.Message.Contains("Invalid object name 'Slab'"))
 				{
 					existsButEmpty = true;
 				}
