@@ -78,6 +78,7 @@ namespace TelneVex
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected AbstractInteractiveGeometryViewModel(IInteractiveGeometryModel source, Dispatcher dispatcher)
         {
+            this.source = source;
             // Picks must exist before ClearPicks is built, because its can-execute delegate reads
             // Picks.Count.
             Picks = new List<Pick>();
