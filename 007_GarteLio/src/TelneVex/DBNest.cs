@@ -76,6 +76,7 @@ namespace TelneVex
             // Every import gets a fresh layout id, even when the same nest file was imported
             // before.
             LayoutID = Guid.NewGuid();
+            layout.ItemId = LayoutID;
             source.TTVComputedTime = DateTime.Now;
 
             layout.Name = source.Filename;
@@ -296,7 +297,7 @@ namespace TelneVex
             _outline = _outline.RemoveDuplicateEndVertex();
             // RemoveDuplicateEndVertex drops a vertex only when the last vertex repeats the first.
             // One vertex fewer therefore means the polyline formed a closed loop.
-            if (_outline.Length != _totalVertCount - 1)
+            if (_outline.Length == _totalVertCount - 1)
                 contour.Closed = true;
 
             // Build the notch clockwise
@@ -517,8 +518,9 @@ namespace TelneVex
                     return false;
 
                 #region Save Layout
-                // Every call adds all contours again. Nothing already present in layout.Contours
-                // is removed.
+                // Every call replaces the contours already present in layout.Contours with the
+                // current ones.
+                layout.Contours.Clear();
                 foreach (NestContour _c in Contours)
                     layout.Contours.Add(NestContour.ToOrmType(_c));
 
