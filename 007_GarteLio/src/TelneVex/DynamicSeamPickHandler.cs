@@ -298,9 +298,14 @@ namespace TelneVex
                 }
             }
 
-            // Taken from the pick list whatever the branch above did. The calls below rely on the
-            // list's current item being a NestSlab.
+            // Taken from the pick list whatever the branch above did; a current item that is not a
+            // NestSlab ends the drag step here.
             nestSlab = pickList.Current as NestSlab;
+            if (nestSlab == null)
+            {
+                return;
+            }
+
             if (!nestSlab.ContainsPickWithPickType(PickType.red))
             {
                 this.VttK4GCYJg(nestSlab);
