@@ -585,12 +585,19 @@ namespace TelneVex
             get => partArrowVisible;
             set
             {
-                // The value is assigned without a change check, so every set toggles the arrows on
-                // the parent. Assigning the same value twice therefore leaves the parent's state
-                // inverted.
+                // Assigning the current value does nothing, and the arrows on the parent are
+                // toggled only when they differ from the new value.
+                if (partArrowVisible == value)
+                {
+                    return;
+                }
+
                 partArrowVisible = value;
 
-                parent.ToggleShowArrows();
+                if (parent.ShowArrows != value)
+                {
+                    parent.ToggleShowArrows();
+                }
                 movementSettings.AppearDefinition.ShowPartArrows = partArrowVisible;
 
                 ((TelneVex2.JointViewModel)parent.cutLayout.DataContext).DefineOptions();
