@@ -200,7 +200,7 @@ namespace TelneVex
             // list throws here. No match leaves slab null.
             NestSlab slab = (NestSlab)LayoutOp.Remnants.shapeList.Find (delegate (IBoundingBox i){ return ((NestSlab)i).Guid ==slabID;});
 
-            if (slab.ContourList.Find(delegate (NestContour contour) { return !contour.IsOuterContour; })!=default(NestContour))
+            if (slab != null && targetLayout != null && slab.ContourList.Find(delegate (NestContour contour) { return !contour.IsOuterContour; })!=default(NestContour))
             {
                 // Only the first inner contour is stored, so a slab with several remnant contours
                 // saves just one.
