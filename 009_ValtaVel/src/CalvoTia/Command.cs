@@ -75,12 +75,12 @@ namespace CalvoTia
             }
 
             /// <summary>
-            /// Merges a later change of the same kind on the same target by taking its after value;
-            /// the index is not compared, and this command's before value is kept.
+            /// Merges a later change of the same kind on the same target and index by taking its
+            /// after value; this command's before value is kept.
             /// </summary>
             public override bool Combine(AbstractStateChange change)
             {
-                if (this.GetType() == change.GetType() && target == change.target)
+                if (this.GetType() == change.GetType() && target == change.target && index == ((ModifyOneSubItemCommand)change).index)
                 {
                     after = ((ModifyOneSubItemCommand)change).after;
                     // if add a->b,c->d => a->d, if add a->b, b->a => nothing
