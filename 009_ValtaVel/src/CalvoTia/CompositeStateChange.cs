@@ -274,8 +274,14 @@ namespace CalvoTia
 
 		void IXmlSerializable.ReadXml(XmlReader reader)
 		{
+			reader.MoveToContent();
+			bool isEmptyElement = reader.IsEmptyElement;
 			reader.ReadStartElement("StateChanges");
 			changes.Clear();
+			if (isEmptyElement)
+			{
+				return;
+			}
 			// Reads each child element until the closing tag. Elements whose name does not resolve
 			// to an AbstractStateChange type are skipped.
 			while (reader.MoveToContent() == XmlNodeType.Element)
