@@ -731,7 +731,7 @@ namespace FenreLor
 					previous = contour[contour.Count - 1];
 					#if DEBUG
 					#endif
-					next = contour[i + 1];
+					next = contour[(i + 1) % contour.Count];
 					#if DEBUG
 					#endif
 					return true;
@@ -1167,7 +1167,8 @@ namespace FenreLor
 			#if DEBUG
 			#endif
 
-			double closestDist = edges.Min(action);
+			IEnumerable<IBasicGeometry> candidates = excludeHoles ? edges : edges.Concat(holes.SelectMany(h => h));
+			double closestDist = candidates.Min(action);
 
 			#if DEBUG
 			#endif
@@ -1179,7 +1180,7 @@ namespace FenreLor
 			{
 				#if DEBUG
 				#endif
-				IBasicGeometry toReturn = edges.FirstOrDefault(geometry => KMath.IsEqual(action(geometry), closestDist));
+				IBasicGeometry toReturn = candidates.FirstOrDefault(geometry => KMath.IsEqual(action(geometry), closestDist));
 				#if DEBUG
 				#endif
 
@@ -2103,6 +2104,7 @@ namespace FenreLor
 							XmlSerializer deserializeMe = new XmlSerializer(typeof(BasicLine));
 							#if DEBUG
 							#endif
+							reader.ReadStartElement();
 							readedEdges.Add((BasicLine) deserializeMe.Deserialize(reader));
 							#if DEBUG
 							#endif
@@ -2119,6 +2121,7 @@ namespace FenreLor
 							XmlSerializer deserializeMe = new XmlSerializer(typeof(BasicArc));
 							#if DEBUG
 							#endif
+							reader.ReadStartElement();
 							readedEdges.Add((BasicArc) deserializeMe.Deserialize(reader));
 							#if DEBUG
 							#endif
@@ -2135,6 +2138,7 @@ namespace FenreLor
 							XmlSerializer deserializeMe = new XmlSerializer(typeof(BasicCircle));
 							#if DEBUG
 							#endif
+							reader.ReadStartElement();
 							readedEdges.Add((BasicCircle) deserializeMe.Deserialize(reader));
 							#if DEBUG
 							#endif
@@ -2151,6 +2155,7 @@ namespace FenreLor
 							XmlSerializer deserializeMe = new XmlSerializer(typeof(BasicEllipse));
 							#if DEBUG
 							#endif
+							reader.ReadStartElement();
 							readedEdges.Add((BasicEllipse) deserializeMe.Deserialize(reader));
 							#if DEBUG
 							#endif
@@ -2167,6 +2172,7 @@ namespace FenreLor
 							XmlSerializer deserializeMe = new XmlSerializer(typeof(BasicPolyline));
 							#if DEBUG
 							#endif
+							reader.ReadStartElement();
 							readedEdges.Add((BasicPolyline) deserializeMe.Deserialize(reader));
 							#if DEBUG
 							#endif
@@ -2292,6 +2298,7 @@ namespace FenreLor
 								XmlSerializer deserializeMe = new XmlSerializer(typeof(BasicLine));
 								#if DEBUG
 								#endif
+								reader.ReadStartElement();
 								theHole.Add(
 									(BasicLine) deserializeMe.Deserialize(reader)
 								);
@@ -2310,6 +2317,7 @@ namespace FenreLor
 								XmlSerializer deserializeMe = new XmlSerializer(typeof(BasicArc));
 								#if DEBUG
 								#endif
+								reader.ReadStartElement();
 								theHole.Add(
 									(BasicArc) deserializeMe.Deserialize(reader)
 								);
@@ -2328,6 +2336,7 @@ namespace FenreLor
 								XmlSerializer deserializeMe = new XmlSerializer(typeof(BasicCircle));
 								#if DEBUG
 								#endif
+								reader.ReadStartElement();
 								theHole.Add(
 									(BasicCircle) deserializeMe.Deserialize(reader)
 								);
@@ -2346,6 +2355,7 @@ namespace FenreLor
 								XmlSerializer deserializeMe = new XmlSerializer(typeof(BasicEllipse));
 								#if DEBUG
 								#endif
+								reader.ReadStartElement();
 								theHole.Add(
 									(BasicEllipse) deserializeMe.Deserialize(reader)
 								);
@@ -2364,6 +2374,7 @@ namespace FenreLor
 								XmlSerializer deserializeMe = new XmlSerializer(typeof(BasicPolyline));
 								#if DEBUG
 								#endif
+								reader.ReadStartElement();
 								theHole.Add(
 									(BasicPolyline) deserializeMe.Deserialize(reader)
 								);
