@@ -150,8 +150,8 @@ namespace FenreLor
                     return false;
                 }
 
-                // The node's Data must not be null, since Equals is called on it.
-                if (node != null && node.Data.Equals(t))
+                // Nodes whose Data is null are skipped, since Equals is called on it.
+                if (node != null && node.Data != null && node.Data.Equals(t))
                 {
                     find = node;
                     return false;
