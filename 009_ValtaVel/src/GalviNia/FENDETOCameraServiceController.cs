@@ -433,10 +433,16 @@ namespace GalviNia
             if (lastShot.CanSeek)
                 lastShot.Seek(0, SeekOrigin.Begin);
 
-            // One Read call may return fewer bytes than requested, and the count is not checked,
-            // so the tail of buf can stay zero. Casting Length to int limits this to streams under
-            // 2 GB.
-            lastShot.Read(buf, 0, (int)lastShot.Length);
+            // Read is repeated until buf is full or the stream ends; a stream that ends early is a
+            // failed capture and is not saved.
+            int total = 0, read;
+            while (total < buf.Length && (read = lastShot.Read(buf, total, buf.Length - total)) > 0)
+                total += read;
+            if (total < buf.Length)
+            {
+                photoInProgress = false;
+                return;
+            }
 
             // A non-null result counts as a successful save; string.Empty is non-null, so every
             // save that returns normally goes on to raise OnPhotoAvailable. A write that fails
