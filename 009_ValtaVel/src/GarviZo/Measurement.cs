@@ -265,19 +265,13 @@ namespace GarviZo
 
         public static Measurement operator /(Measurement l, Measurement r)
         {
-            // Any exception during division, such as a unit mismatch, gives back an unchanged copy
-            // of l, so callers cannot tell the division failed.
-            try
-            {
-                Measurement answer = new Measurement(l);
-                answer.Value /= r.Value;
-                // The divisor's dimensions come off the dividend's: an area over a length is a
-                // Dimension, and a length over a length has none; other types keep l's type.
-                answer.type = l.type <= MeasurementType.Volume && r.type <= MeasurementType.Volume
-                    ? (l.type > r.type ? l.type - (int)r.type - 1 : MeasurementType.None) : l.type;
-                return answer;
-            }
-            catch { return new Measurement(l); }
+            Measurement answer = new Measurement(l);
+            answer.Value /= r.Value;
+            // The divisor's dimensions come off the dividend's: an area over a length is a
+            // Dimension, and a length over a length has none; other types keep l's type.
+            answer.type = l.type <= MeasurementType.Volume && r.type <= MeasurementType.Volume
+                ? (l.type > r.type ? l.type - (int)r.type - 1 : MeasurementType.None) : l.type;
+            return answer;
         }
 
         private bool EqualsOrMismatch<U>(object a, out bool b) where U : GarviZo.UnitOfMeasurement, new()
