@@ -271,8 +271,7 @@ namespace GarviZo
             bool b;
             if (s1 is null || s2 is null)
             {
-                // Comparing with null throws instead of returning false, which also applies to !=
-                // and to Equals.
+                // Comparing with null throws instead of returning false, which also applies to !=.
                 throw new ArgumentException("null arg");
             }
 
@@ -317,9 +316,12 @@ namespace GarviZo
         /// <returns><c>true</c> if the specified object is equal to the current set; otherwise, <c>false</c>.</returns>
         public override bool Equals(object obj)
         {
-            // Any object that is not a Set of the same T makes this cast throw, and a null
-            // argument reaches == and throws there.
-            Set<T> c = (Set<T>)obj;
+            // Any object that is not a Set of the same T, or a null argument, is not equal.
+            Set<T> c = obj as Set<T>;
+            if (c is null)
+            {
+                return false;
+            }
             return c == this;
         }
 
@@ -329,9 +331,14 @@ namespace GarviZo
         /// <returns>A hash code for the current <see cref="Set{T}"/>.</returns>
         public override int GetHashCode()
         {
-            // This is the reference hash, so two sets that compare equal can hash differently;
-            // keyed collections will not treat them as the same key.
-            return base.GetHashCode();
+            // Combines element hashes without regard to order, so sets that compare equal hash
+            // the same.
+            int hash = 0;
+            foreach (T item in m_list)
+            {
+                hash = unchecked(hash + EqualityComparer<T>.Default.GetHashCode(item));
+            }
+            return hash;
         }
 
         /// <summary>
