@@ -135,11 +135,11 @@ namespace GarviZo
 
         public override string ToString(string format, ParseStyle style = ParseStyle.Standard, bool withoutUnits = false)
         {
-            // A format of three characters or fewer is padded so that the Substring below has
+            // A format of five characters or fewer is padded to six so that the Substring below has
             // characters to take.
-            if (!(format.Length > 3))
+            if (!(format.Length > 5))
             {
-                format += "  ";
+                format = format.PadRight(6);
             }
 
             // Converting to decimal throws for NaN, infinity or values beyond the decimal range.
@@ -282,9 +282,9 @@ namespace GarviZo
         }
         public override string AsTestConstructor()
         {
-            // The R format with the invariant culture writes a decimal point and enough digits to
-            // get the same double back, for example new Currency(12.5).
-            return $"new Currency({datum.ToString("R", CultureInfo.InvariantCulture)})";
+            // The R format with the invariant culture writes enough digits to get the same double
+            // back, and the d suffix makes it a double literal, for example new Currency(12.5d).
+            return $"new Currency({datum.ToString("R", CultureInfo.InvariantCulture)}d)";
         }
         #endregion
     }
