@@ -100,19 +100,24 @@ namespace Imaging
                     + (mr.MiddleLeftColor.B - center.B) + (mr.MiddleRightColor.B - center.B)
                     + (mr.TopLeftColor.B - center.B) + (mr.TopMiddleColor.B - center.B)
                     + (mr.TopRightColor.B - center.B)));
-                // Pixels over the threshold are only logged; the target is never written.
+                // Channels over the threshold take the enhanced value; the others keep the original.
+                int r = center.R, g = center.G, b = center.B;
                 if(dR > nThreshold)
                 {
                     Debug.WriteLine($"({x}, {y}) dR: {dR}");
+                    r = target.CapRGB(dR);
                 }
                 if (dB > nThreshold)
                 {
                     Debug.WriteLine($"({x}, {y}) dB: {dB}");
+                    b = target.CapRGB(dB);
                 }
                 if (dG > nThreshold)
                 {
                     Debug.WriteLine($"({x}, {y}) dG: {dG}");
+                    g = target.CapRGB(dG);
                 }
+                target.SetPixel(i, Color.FromArgb(center.A, r, g, b));
             });
         }
     }
