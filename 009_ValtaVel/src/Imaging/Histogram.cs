@@ -267,10 +267,10 @@ namespace Imaging
         private int GetGraySplit(double fraction)
         {
             // Walks the cumulative grey counts to the first bin whose running total passes
-            // fraction * total. It then adds (split - prev) / (total / 255) as a fractional step;
-            // that step scales by the whole image count, not by the bin count. For example, with
+            // fraction * total. It then adds (split - prev) divided by that bin's count as a
+            // fractional step within the bin. For example, with
             // total 1000 and fraction 0.5, split is 500. If bins 0 to 99 hold 490 and bin 100
-            // holds 20, the result is 100 + 10/3.92, which truncates to 102.
+            // holds 20, the result is 100 + 10/20, which truncates to 100.
             int total = 0;
             foreach (int i in this._greyHistrogram)
             {
@@ -288,7 +288,7 @@ namespace Imaging
 
                 if (sum > split)
                 {
-                    ratio = (split - prev) / ((float)total / 255.0f);
+                    ratio = (split - prev) / this._greyHistrogram[i];
                     return (int)(i + ratio);
                 }
 
@@ -357,7 +357,7 @@ namespace Imaging
                     int count = last + this._greenHistrogram[i];
                     if (count > total * 0.1)
                     {
-                        float tv = total / 255f;
+                        float tv = this._greenHistrogram[i];
                         float ratio = (((float)total * 0.1f) - last) / tv;
                         g = (int)(i + ratio);
                         break;
