@@ -163,10 +163,10 @@ namespace Imaging
                 return;
             }
             // Both sliders share this handler; which optimizer property receives the value depends
-            // only on InitDependency, not on which slider raised the event.
+            // on which slider raised the event.
             VerifyFlag(() =>
             {
-                switch (Optimizer.InitDependency)
+                switch (sender == ImageOptimizerMaxSizeSlider ? ImageOptimizer.Dependency.MaxDiskSize : ImageOptimizer.Dependency.Quality)
                 {
                     case ImageOptimizer.Dependency.MaxDiskSize:
                         // The slider works in kilobytes and the optimizer in bytes; for example,
