@@ -90,7 +90,7 @@ namespace Imaging
                     // The PNG round trip gives a bitmap with no ties to the source's locked
                     // memory. The source is unlocked in the finally block whether or not this
                     // succeeds.
-                    image = new Bitmap(ms);
+                    image = new Bitmap(new MemoryStream(ms.ToArray()));
                 }
             }
             catch (SystemException)
