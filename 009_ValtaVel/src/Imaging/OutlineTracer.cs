@@ -93,9 +93,8 @@ namespace Imaging {
 			bmpSrc.FillHoles(95, Color.Transparent, statusFunc);
 			this.blobColor = Color.Transparent;
 
-			// Stored as the full ARGB value, while FindLeftEdge compares it against a single red
-			// byte.
-			this.background = ((int?)background.ToArgb()) ?? 0;
+			// Stored as the red byte, which FindLeftEdge compares against each pixel's red byte.
+			this.background = background.R;
 
 			ToggleDirection();
 			LockForRead();
