@@ -82,7 +82,8 @@ namespace ObveRex
 		/// </summary>
 		public void ResetFrame()
         {
-            // Only raises the event. The frame of this node is not modified here.
+            // Resets the frame of this node to identity, then raises the event.
+            Frame = BasicMatrix.CreateIdentity();
             OnResetFrame?.Invoke();
 		}
 		
@@ -151,7 +152,8 @@ namespace ObveRex
 		public void Transform(BasicMatrix xform, bool ignoreGroup = false)
         {
 			Frame = Frame.Multiply(xform);
-			OnTransform?.Invoke(xform);
+			if (!ignoreGroup)
+				OnTransform?.Invoke(xform);
 		}
 
 		/// <summary>
@@ -184,7 +186,7 @@ namespace ObveRex
 		/// <param name="ignoreGroup">Let child coordinate systems in the same location relative to their parent coordinate system</param>
 		public void Translate(double x, double y, double z, bool ignoreGroup = false)
         {
-			// Same matrix build as the overload above. The ignoreGroup argument is not read here.
+			// Same matrix build as the overload above; with ignoreGroup the children stay put.
 			BasicMatrix T = BasicMatrix.CreateIdentity();
 
 			T[0, 3] = x;
@@ -192,7 +194,8 @@ namespace ObveRex
 			T[2, 3] = z;
 
 			Frame = Frame.Multiply(T);
-			OnTranslation?.Invoke(new BasicVector(new BasicPoint(0, 0, 0), new BasicPoint(x, y, z)));
+			if (!ignoreGroup)
+				OnTranslation?.Invoke(new BasicVector(new BasicPoint(0, 0, 0), new BasicPoint(x, y, z)));
 		}
 
 		/// <summary>
@@ -207,7 +210,8 @@ namespace ObveRex
 			Frame[0, 3] += vector.X;
 			Frame[1, 3] += vector.Y;
 			Frame[2, 3] += vector.Z;
-			OnTranslation?.Invoke(vector);
+			if (!ignoreGroup)
+				OnTranslation?.Invoke(vector);
 		}
 
 		/// <summary>
@@ -228,9 +232,9 @@ namespace ObveRex
 			Frame = Frame.Multiply(translateTo);
 
 			BasicMatrix rotation = BasicMatrix.CreateAngleAxis(angle, rotateOn.X, rotateOn.Y, rotateOn.Z);
-			// Passing false explicitly selects the two-parameter Transform, which raises
-			// OnTransform with the rotation matrix only.
-			Transform(rotation, false);
+			// The two-parameter Transform raises OnTransform with the rotation matrix only, unless
+			// ignoreGroup is set.
+			Transform(rotation, ignoreGroup);
 
 			BasicMatrix translateBack = BasicMatrix.CreateIdentity();
 			translateBack[0, 3] = rotationCenter.X;
@@ -355,7 +359,6 @@ namespace ObveRex
 
 		private void worldTransform_OnResetFrame()
 		{
-			Frame = BasicMatrix.CreateIdentity();
 			ResetFrame();
 		}
 	}
