@@ -198,8 +198,8 @@ namespace ObveRex
                 sColor = FENDETOAppServices.Colors.GetColorDefinition(ct.CstringValue).SkiaColorTinyHex;
             }
             retVal += sColor;
-            retVal += "\n210\n" + StartPoint.X.ToString("F6") + "\n220\n" + StartPoint.Y.ToString("F6") + "\n230\n" + StartPoint.Z.ToString("F6");
-            retVal += "\n210\n" + EndPoint.X.ToString("F6") + "\n220\n" + EndPoint.Y.ToString("F6") + "\n230\n" + EndPoint.Z.ToString("F6");
+            retVal += "\n10\n" + StartPoint.X.ToString("F6") + "\n20\n" + StartPoint.Y.ToString("F6") + "\n30\n" + StartPoint.Z.ToString("F6");
+            retVal += "\n11\n" + EndPoint.X.ToString("F6") + "\n21\n" + EndPoint.Y.ToString("F6") + "\n31\n" + EndPoint.Z.ToString("F6");
             return retVal;
         }
 
