@@ -30,6 +30,7 @@ namespace PelleVio
         static private List<FileCache> g_caches; // Just so we can call save as we exit.
         private bool isCacheDirty = false;
         private bool isCacheEntriesDirty = false;
+        private bool isValidatingEntries = false;
 
         private volatile bool isDisposed = false;
 
@@ -297,9 +298,17 @@ namespace PelleVio
                     }
                     catch (Exception e1)
                     {
-                        System.Diagnostics.Debug.WriteLine("Deserialize failed on {0} {1}.", this.getCacheFilename(), e.Message);
+                        System.Diagnostics.Debug.WriteLine("Deserialize failed on {0} {1}.", this.getCacheFilename(), e1.Message);
                         Thread.Sleep(100); // let other thread save...
-                        this.loadCacheEntries();
+                        try
+                        {
+                            this.loadCacheEntries();
+                        }
+                        catch (Exception e2)
+                        {
+                            System.Diagnostics.Debug.WriteLine("Deserialize failed on {0} {1}.", this.getCacheFilename(), e2.Message);
+                            this.cacheEntries = new List<FileCache.CacheEntry>();
+                        }
                     }
                 }
             }
@@ -452,6 +461,7 @@ namespace PelleVio
                         if (targetFile.ToLower() != entry.LocalFileName && entry.LocalFileName != null)
                         {
                             file.MoveTo($"{localCacheDir()}/{entry.LocalFileName.ToLower()}");
+                            targetFile = entry.LocalFileName.ToLower();
                         }
 
                         // Only added once a file exists on disk. A new entry whose download left
@@ -514,9 +524,9 @@ namespace PelleVio
         // Determines whether a file is present in the cache
         private bool isFileLocal(string relativePath)
         {
-            // In the Develop environment every lookup revalidates the whole cache first.
+            // In the Develop environment every lookup outside a validation pass revalidates the whole cache first.
             bool fromNetwork = FENDETOAppConfiguration.SharedInstance().SelectedEnvironment() == NWEnvEnvironment.Develop;
-            if(fromNetwork)
+            if(fromNetwork && !this.isValidatingEntries)
             {
                 // Lazily validate our file database on each access.
                 this.ValidateCacheOnNextAccess = true;
@@ -556,6 +566,7 @@ namespace PelleVio
             if (!this.ValidateCacheOnNextAccess)
                 return;
 
+            this.isValidatingEntries = true;
             try
             {
                 this.addLocalQueue();
@@ -563,6 +574,10 @@ namespace PelleVio
             catch(Exception e)
             {
                 Logs.Warning($"Failed to add all packages from {this.cacheDir} loader!");
+            }
+            finally
+            {
+                this.isValidatingEntries = false;
             }
 
             // Validate everything
