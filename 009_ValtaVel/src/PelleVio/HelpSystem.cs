@@ -39,12 +39,15 @@ namespace PelleVio
 		private void InitHelp()
 		{
 			// Falls back to the program directory lookup only when either folder is missing or
-			// blank, so a caller-forced application folder is kept unless the product folder is
-			// also unknown; the lookup then overwrites both.
+			// blank; a caller-forced application folder is kept even when the lookup runs to
+			// resolve the product folder.
 			if (string.IsNullOrWhiteSpace(m_sAppDir) || string.IsNullOrWhiteSpace(m_sProductDir))
 			{
+				string sForcedAppDir = m_sAppDir;
 				// hopefully we can get the correct root directory
 				FENDETO.GetProgramDir(out m_sAppDir, out m_sProductDir);
+				if (!string.IsNullOrWhiteSpace(sForcedAppDir))
+					m_sAppDir = sForcedAppDir;
 			}
 		}
 		//
