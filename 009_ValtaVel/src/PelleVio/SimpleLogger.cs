@@ -33,7 +33,7 @@ namespace PelleVio
                 _logFilePath = logFilePath;
             }
 
-            // Static lock, shared by all instances that create log folders.
+            // Static lock, shared by all instances that create log folders or write log files.
             lock (_dirLock) // To handle concurrency directory creation
             {
                 var dir = Path.GetDirectoryName(_logFilePath);
@@ -70,9 +70,12 @@ namespace PelleVio
                 _lastLogs.AppendLine(logMessage);
             }
 
-            // Writing the file is outside the lock; concurrent writers can collide on the file,
-            // and the exception reaches the caller.
-            File.AppendAllText(_logFilePath, logMessage + Environment.NewLine);
+            // Writing the file is under the shared static lock, so writers in this process do not
+            // collide on the file; other I/O exceptions still reach the caller.
+            lock (_dirLock)
+            {
+                File.AppendAllText(_logFilePath, logMessage + Environment.NewLine);
+            }
 
             // Compares the numeric values of the enum, so higher values must mean more severe.
             if ((int)level > (int)_maxLogIssue)
