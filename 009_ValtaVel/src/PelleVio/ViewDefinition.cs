@@ -1,6 +1,7 @@
 using System;
 using System.Data.SqlClient;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace PelleVio
 {
@@ -20,6 +21,12 @@ namespace PelleVio
             this.connectionString = source.ConnectionString;
             this.permissions = new ViewPermissions(source, schema, view); 
         }    
+
+        private static string TextAfterKeywords(string text, string pattern)
+        {
+            Match m = Regex.Match(text, pattern, RegexOptions.IgnoreCase);
+            return text.Substring(m.Index + m.Length);
+        }
 
         /// <summary>
         /// Get view creation script
@@ -58,9 +65,9 @@ namespace PelleVio
                         string terse1 = create.ToLower().Replace(" ", "").Replace("\r", "").Replace("\n", "");
                         string index1 = "createview";
                         string terse2 = create.ToLower().Replace(" ", "").Replace("\r", "").Replace("\n", "");
-                        // "createorview" only matches text that literally contains "create or
+                        // "createoralterview" matches text that contains "create or alter
                         // view" with spaces removed.
-                        string index2 = "createorview";
+                        string index2 = "createoralterview";
                         if (terse1.Contains(index1) == false)
                         {
                             if (terse2.Contains(index2) == false)
@@ -68,15 +75,13 @@ namespace PelleVio
                                 new MessageForm(null, "Error: ViewUtils.BuildCreationScript - failed to find source creation template: " + terse1, "Error!", MessageForm.mftMessageBoxType.OK);
                                 return false;
                             }
-                            // Uses the index found in the lower-cased, space-stripped text to cut
-                            // the original text, which still has its spaces. For "CREATE VIEW
-                            // dbo.v" the index lands on the wrong character, so the cut point is
-                            // offset by the removed whitespace.
-                            sb.AppendLine("CREATE VIEW " + alternateSchema + create.Substring(create.ToLower().IndexOf(index2) + index2.Length));//This is sanitary as needed for alter schema commands            
+                            // Cuts the original text just after the keywords, allowing any
+                            // whitespace between them.
+                            sb.AppendLine("CREATE VIEW " + alternateSchema + TextAfterKeywords(create, @"create\s+or\s+alter\s+view"));//This is sanitary as needed for alter schema commands            
                         }
                         else
                         {
-                            sb.AppendLine("CREATE VIEW " + alternateSchema + create.Substring(create.ToLower().IndexOf(index1) + index1.Length));//This is sanitary as needed for alter schema commands
+                            sb.AppendLine("CREATE VIEW " + alternateSchema + TextAfterKeywords(create, @"create\s+view"));//This is sanitary as needed for alter schema commands
                         }
                         return true;
                     }
