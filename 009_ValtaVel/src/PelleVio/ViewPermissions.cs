@@ -33,7 +33,7 @@ namespace PelleVio
                 this.name = view;
                 string command =
                 $@"Use {sqlCon.Database.MakeSqlBrackets()}; 
-                    SELECT replace(pr.type_desc,'_',' ') + ' ' 
+                    SELECT CASE WHEN perm.state = 'W' THEN 'GRANT' ELSE perm.state_desc END + ' ' 
                      + replace (perm.permission_name, '_',' ')  COLLATE SQL_Latin1_General_CP1_CI_AI  + ' ON OBJECT::[' + s.name + '].[' 
                      + o.name + '] TO [' + u.name COLLATE SQL_Latin1_General_CP1_CI_AI   + '] ' COLLATE SQL_Latin1_General_CP1_CI_AI
                      + CASE WHEN class_desc = 'COLUMN' THEN '([' + col.Name COLLATE SQL_Latin1_General_CP1_CI_AI   + ']) ' ELSE ' ' END 
@@ -48,7 +48,7 @@ namespace PelleVio
                      INNER JOIN sys.schemas s
                      ON o.schema_id = s.schema_id
                      INNER JOIN sys.database_principals u
-                     ON perm.grantor_principal_id = u.principal_id
+                     ON perm.grantee_principal_id = u.principal_id
                      LEFT join sys.columns col
                      on col.object_id = perm.major_id
                      AND col.column_id = perm.minor_id
