@@ -154,7 +154,7 @@ namespace ROOT.CIMV2.Win32
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return PrivateLateBoundObject;
+                return curObj;
             }
         }
         
