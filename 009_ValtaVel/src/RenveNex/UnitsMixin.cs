@@ -234,6 +234,7 @@ namespace RenveNex
             insertCurrentValueToolStripMenuItem.Click                       += OnInsertCurrentValueMenuItemClick;
             runtimeForcedDisplayUnits.Click                                 += OnRuntimeForcedDisplayUnitsClick;
             _uiContextMenuStrip.Opening                                     += OnContextMenuStripOpening;
+            _uiContextMenuStrip.Closed                                      += OnContextMenuStripClosed;
             // The mixin's menu replaces any context menu strip the control already had.
             attachedControl.ContextMenuStrip                                =  _uiContextMenuStrip;
             attachedControl.ContextMenuStrip.Name                           += " (w/ Units Mixin)";
@@ -252,7 +253,7 @@ namespace RenveNex
         }
 
         /// <summary>
-        /// Event handler that is fired when the owner control is disposed or unloaded.
+        /// Event handler that is fired when the owner control is disposed.
         /// </summary>
         /// <param name="sender">The object that fired the event.</param>
         /// <param name="e">The event arguments.</param>
@@ -303,7 +304,6 @@ namespace RenveNex
         {
             {
                 // Add WPF event handlers
-                attachedControlWPF.Unloaded            += OnDisposed;
                 attachedControlWPF.Loaded              += OnLoaded;
                 attachedControlWPF.GotKeyboardFocus    += OnGotFocus;
                 attachedControlWPF.LostKeyboardFocus   += OnLostFocus;
@@ -378,7 +378,6 @@ namespace RenveNex
         {
             if (attachedControlWPF == null)
                 return;
-            attachedControlWPF.Unloaded            -= OnDisposed;
             attachedControlWPF.Loaded              -= OnLoaded;
             attachedControlWPF.GotKeyboardFocus    -= OnGotFocus;
             attachedControlWPF.LostKeyboardFocus   -= OnLostFocus;
@@ -825,10 +824,10 @@ namespace RenveNex
                 return;
             SerializableDictionary<string, List<Measurement>> defaults = DefaultValues;
             if (defaults.ContainsKey( Name )) {
-                AddUnique( m_Value, defaults[Name] );
+                AddUnique( new Measurement( m_Value ), defaults[Name] );
             }
             else {
-                defaults.Add( Name, new List<Measurement> { m_Value } );
+                defaults.Add( Name, new List<Measurement> { new Measurement( m_Value ) } );
             }
         }
 
@@ -1045,7 +1044,7 @@ namespace RenveNex
             // Only the first successfully parsed value for a control name seeds its remembered
             // list; later values are added only through AddDefaultValue.
             if (temp != null && !dic.ContainsKey( Name ))
-                dic.Add( Name, new List<Measurement> { temp } );
+                dic.Add( Name, new List<Measurement> { new Measurement( temp ) } );
         }
 
         /// <summary>
@@ -1317,8 +1316,8 @@ namespace RenveNex
         private void OnLostFocus( object sender, EventArgs e )
         {
             // While a context menu is open, focus loss is expected; committing here would
-            // overwrite the text captured when the menu opened. The flag is cleared again only
-            // when forced units are applied on the next focus gain.
+            // overwrite the text captured when the menu opened. The flag is cleared again when
+            // the menu closes or when forced units are applied on the next focus gain.
             if (processingContextMenu)
                 return;
             suppressCellEditorValueChangedUntilLostFocus = false;
@@ -1335,6 +1334,11 @@ namespace RenveNex
         {
             processingContextMenu = true;
             UpdateContextMenu();
+        }
+
+        private void OnContextMenuStripClosed( object sender, ToolStripDropDownClosedEventArgs e )
+        {
+            processingContextMenu = false;
         }
 
         private void SetToDefaultValue()
