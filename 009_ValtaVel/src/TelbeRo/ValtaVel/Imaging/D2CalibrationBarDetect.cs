@@ -55,9 +55,17 @@ namespace TelbeRo.ValtaVel.Imaging
         public static async void StartBackgroundCalibration(EditableBitmap image, Action<D2CalibrationBar> onComplete)
         {
             // Because this is async void, the caller cannot await it or catch its exceptions. A
-            // failure in GetBarScaleAsync is raised on the captured context, and onComplete is
-            // then not called.
-            D2CalibrationBar result = await GetBarScaleAsync(image);
+            // failure in GetBarScaleAsync is treated like "no line found", and onComplete then
+            // receives null.
+            D2CalibrationBar result;
+            try
+            {
+                result = await GetBarScaleAsync(image);
+            }
+            catch (Exception)
+            {
+                result = null;
+            }
             // Runs on the captured synchronization context, so a UI caller gets the callback on
             // its UI thread. It receives null when no line was found.
             onComplete?.Invoke(result);
@@ -87,13 +95,15 @@ namespace TelbeRo.ValtaVel.Imaging
         public static async Task<D2CalibrationBar> GetCalibrationWithTimeout(EditableBitmap image, TimeSpan timeout)
         {
             // The timer starts when the source is created, so the timeout includes the time spent
-            // waiting for a thread-pool slot. The source is disposed only after the await
-            // completes.
+            // waiting for a thread-pool slot. The source is disposed when this method returns.
             using (var cts = new CancellationTokenSource(timeout))
             {
                 try
                 {
-                    return await GetBarScaleAsync(image, cts.Token);
+                    var task = GetBarScaleAsync(image, cts.Token);
+                    if (await Task.WhenAny(task, Task.Delay(timeout)) != task)
+                        return null; // Timeout
+                    return await task;
                 }
                 catch (OperationCanceledException)
                 {
@@ -156,10 +166,10 @@ namespace TelbeRo.ValtaVel.Imaging
             int? minRowDiag = null;
             int? maxColDiag = null;
             int? maxRowDiag = null;
-            // Columns are scanned in parallel, and every iteration reads and writes the same
-            // fragments object. The Left/Top/Right/Bottom values seen by one column can be changed
-            // by another at any time.
-            Parallel.For(0, sumTable.getWidthPixel(), (x, loopState) =>
+            // Columns are scanned one at a time, and every iteration reads and writes the same
+            // fragments object. The Left/Top/Right/Bottom values seen by one column are those left
+            // by the columns before it.
+            Parallel.For(0, sumTable.getWidthPixel(), new ParallelOptions { MaxDegreeOfParallelism = 1 }, (x, loopState) =>
             {
 
                 lock (lockObject)
