@@ -38,12 +38,17 @@ namespace TelriVel
 		/// <param name="contour">the source line to be filtered</param>
 		public static void FilterRectilinear(List<BasicPoint> contour)
 		{
-			// The filtered result stays local, so the caller's list is not changed.
+			// The filtered result replaces the contents of the caller's list.
 			List<BasicPoint> contourFiltered;
 
 			LineFilter lf = new LineFilter(contour, 0.0, 1, 0.0);
 
 			contourFiltered = lf.Filtered;
+			if (contourFiltered != null)
+			{
+				contour.Clear();
+				contour.AddRange(contourFiltered);
+			}
 		}
 
 
