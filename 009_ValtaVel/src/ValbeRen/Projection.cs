@@ -45,7 +45,7 @@ namespace ValbeRen
             // plane; callers must check for null.
             if (trimmedPlanes.Count > 0)
             {
-                BasicVector trimDirection = surfaceSweep.Direction;
+                BasicVector trimDirection = entityProjection.Direction;
                 List<IBasicLine> result = new List<IBasicLine>();
                 foreach (IBasicLine entity in entities)
                 {
