@@ -32,8 +32,8 @@ namespace ValbeRen
             {
                 IBasicLine intersected = plane.GetProjected(line, projection);
                 IBasicLine originalGeometry = BasicLine.CreateFromStartEnd(line.Start, line.End);
-                // The cast throws when XᐧY_Dir is null.
-                if (!(bool)originalGeometry.XᐧY_Dir?.IsProportionnalOrParallel(projection))
+                // A line with no XY direction is also rotated.
+                if (originalGeometry.XᐧY_Dir?.IsProportionnalOrParallel(projection) != true)
                 {
                     originalGeometry.RotateTowards(intersected);
                 }
@@ -45,7 +45,7 @@ namespace ValbeRen
                 }
                 // The result is flipped when its direction differs from the reference line's XY
                 // direction.
-                if (!originalGeometry.XᐧY_Dir.IsProportionnalOrParallel(trimmed.Direction))
+                if (originalGeometry.XᐧY_Dir?.IsProportionnalOrParallel(trimmed.Direction) == false)
                 {
                     trimmed.Invert();
                 }
