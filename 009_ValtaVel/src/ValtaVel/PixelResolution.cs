@@ -492,11 +492,11 @@ namespace ValtaVel
         }
 
         /// <summary>
-        /// Gives a C# expression that builds this value, with the value passed as a quoted string.
+        /// Gives a C# expression that builds this value, with the value passed as a double literal.
         /// </summary>
         override public string AsTestConstructor()
         {
-            return "new ValtaVel.Pixel(" + BinarySerializeOut() + ")";
+            return "new ValtaVel.Pixel(" + value.ToString("R", System.Globalization.CultureInfo.InvariantCulture) + ")";
         }
 
         #endregion
