@@ -15,6 +15,8 @@ namespace ZENTAREN {
 			public string FileName { get { return m_dataFileName; } private set { m_dataFileName = value; } }
 			int m_read_index;
 			public int ReadIndex { get { return m_read_index; } private set { m_read_index = value; } }
+			string m_folder = "";
+			public string Folder { get { return m_folder; } set { m_folder = value; } }
 
 			public DataFile(string dataFileName) {
 				FileName = dataFileName;
@@ -30,7 +32,7 @@ namespace ZENTAREN {
 			}
 
 			public string DataPath {
-				get { return FileName + ".dat"; }
+				get { return Path.Combine(Folder, FileName + ".dat"); }
 			}
 
 			public void Append(byte[] data) {
@@ -120,7 +122,7 @@ namespace ZENTAREN {
 			
 			//Tell or otherwise add a flag so that each is identified.
 			targets[0] = "__PLAY__" + targets[0];
-			FilesInUse = targets.Select(target => new DataFile(target)).ToList();
+			FilesInUse = targets.Select(target => new DataFile(target.Replace("__PLAY__", "")) { Folder = playbackDirectory }).ToList();
 			
 			OperatingMode = OperatingModes.Play;
 		}
