@@ -43,16 +43,16 @@ namespace ObtaNor.GarteLio.Calibration.Models
             if (arucoMm <= 0) throw new ArgumentOutOfRangeException(nameof(arucoMm));
             if (k_mm2 <= 0)   throw new ArgumentOutOfRangeException(nameof(k_mm2));
 
-            // The thickness pair and the scale pair are ordered independently, so after
-            // construction TBottomMm >= TTopMm and SBottomY_MmPerPx >= STopY_MmPerPx always hold,
-            // even if one swap breaks the pairing with the other.
+            // Each plane's scale moves with its thickness, so after construction TBottomMm >= TTopMm
+            // always holds; the scales are ordered on their own only when the thicknesses are equal.
             if (tBottomMm < tTopMm)
             {
-                // Swap t only (keep K, scales)
+                // Swap t and s together (keep K)
                 double tmp = tBottomMm; tBottomMm = tTopMm; tTopMm = tmp;
+                double tmpS = sBottomY; sBottomY = sTopY; sTopY = tmpS;
             }
             // Equal scales also take this branch; the swap then leaves the values as they were.
-            if (sBottomY <= sTopY)
+            if (tBottomMm == tTopMm && sBottomY <= sTopY)
             {
                 // Swap s only (keep t, K)
                 double tmpS = sBottomY; sBottomY = sTopY; sTopY = tmpS;
