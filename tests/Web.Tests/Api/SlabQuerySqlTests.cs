@@ -92,6 +92,15 @@ public class SlabQuerySqlTests
     }
 
     [Fact]
+    public void Paging_with_a_ranking_without_terms_still_orders_by_slab()
+    {
+        var query = new SlabQuery { Limit = 10, Ranking = new SearchRanking([], ["Name"]) };
+        Assert.Equal(
+            "SELECT * FROM [dbo].[Slabs] ORDER BY [SlabID] OFFSET @offset ROWS FETCH NEXT @limit ROWS ONLY",
+            Builder.BuildSelect("dbo.Slabs", query: query).Sql);
+    }
+
+    [Fact]
     public void A_property_named_with_a_bracket_stays_one_quoted_column()
     {
         var builder = new SlabSqlBuilder([new SlabPropertyDefinition { Name = "Size [in]", Type = SlabPropertyType.Numeric }], []);
