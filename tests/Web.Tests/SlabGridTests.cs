@@ -190,12 +190,37 @@ public class SlabGridTests : BunitContext
         Assert.Equal("?view=Processing", _api.SlabReads.Single());
     }
 
+    [Fact]
+    public void A_cell_edit_the_server_refuses_shows_the_error()
+    {
+        _api.SaveStatus = HttpStatusCode.InternalServerError;
+        var page = Render<SlabGrid>();
+        page.WaitForAssertion(() => Assert.Single(_api.Queries), Wait);
+        page.FindAll("tbody td")[2].Click();
+        page.Find("td.editing input").Change("Slab 2");
+        page.Find("td.editing").FocusOut();
+        page.WaitForAssertion(() => Assert.Contains("Update failed", page.Markup), Wait);
+    }
+
+    [Fact]
+    public void An_edit_made_while_the_detail_page_saves_stays_unsaved()
+    {
+        _api.SaveDelay = TimeSpan.FromMilliseconds(300);
+        var page = Render<SlabDetail>(p => p.Add(d => d.SlabId, Guid.Parse("6f1e2a3b-0000-0000-0000-000000000001")));
+        page.WaitForAssertion(() => page.FindAll(".fields input")[0].Change("INV002"), Wait);
+        page.Find(".detail-actions button").Click();
+        page.FindAll(".fields input")[1].Change("Slab 2");
+        page.WaitForAssertion(() => Assert.Equal("Saved.", page.Find(".save-message").TextContent), Wait);
+        Assert.False(page.Find(".detail-actions button").HasAttribute("disabled"));
+    }
+
     private static string[] Clauses(JsonElement group) => group.GetProperty("Clauses").EnumerateArray()
         .Select(c => $"{c.GetProperty("Column")} {c.GetProperty("Operator")} {c.GetProperty("Value")}").ToArray();
 
     /// <summary>
     /// The API as the grid page uses it: a view with two text columns and a length in inches, a view of InventoryID alone, and 120
-    /// slabs; it keeps the preferences written and records each query and slab read.
+    /// slabs; it keeps the preferences written, records each query and slab read,
+    /// and answers a slab save with SaveStatus after SaveDelay.
     /// </summary>
     private sealed class FakeSlabApi : HttpMessageHandler
     {
@@ -204,6 +229,8 @@ public class SlabGridTests : BunitContext
         public readonly List<string> SlabReads = new();
         public string[] Views = ["dbo.Slabs", "Processing"];
         public TimeSpan ChipsDelay;
+        public TimeSpan SaveDelay;
+        public HttpStatusCode SaveStatus = HttpStatusCode.OK;
 
         protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken ct)
         {
@@ -221,6 +248,11 @@ public class SlabGridTests : BunitContext
             {
                 Queries.Add(JsonDocument.Parse(body!).RootElement);
                 return Json("""{"data":[{"SlabID":"6f1e2a3b-0000-0000-0000-000000000001","InventoryID":"INV001","Name":"Slab 1"}],"total":120}""");
+            }
+            if (path == "/api/slabs/6f1e2a3b-0000-0000-0000-000000000001" && request.Method == HttpMethod.Put)
+            {
+                await Task.Delay(SaveDelay, ct);
+                return new HttpResponseMessage(SaveStatus);
             }
             if (path == "/api/slabs/6f1e2a3b-0000-0000-0000-000000000001")
             {
