@@ -258,6 +258,19 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void AWholeGridAfterABrokenOneShowsItsLinesAgain()
+        {
+            var data = new GarteLio.CalibrationData2(null, GarteLio.CalibrationData2.Stages.Stage0) { HorizontalGridLines = 12 };
+            using (var info = new GarteLio.CalibrationInfo())
+            {
+                info.SetMapData(false, data, FenreLor.Grid.GridStatus.InconsistentRowsAndColums);
+                info.SetMapData(false, data);
+                Assert.True(info.Controls.Find("gridLinesTable", true)[0].Visible);
+                Assert.False(info.Controls.Find("gridErrorTable", true)[0].Visible);
+            }
+        }
+
+        [Fact]
         public void TheGreenMaxDistortionKeepsItsOwnRatingColour()
         {
             var data = new GarteLio.CalibrationData2(null, GarteLio.CalibrationData2.Stages.Stage0) { GreenDistortionMaxRating = GarteLio.CalibrationData2.CalibrationComponentRating.Red };
