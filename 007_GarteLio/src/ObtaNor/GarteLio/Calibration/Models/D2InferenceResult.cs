@@ -12,8 +12,8 @@ namespace ObtaNor.GarteLio.Calibration.Models
         // Keep fields to avoid binding/ctor churn
         public double DeclaredThicknessMm { get; private set; }
         /// <summary>
-        /// Holds the sEff value computed in InferFromAruco, which is the smaller of the two
-        /// effective plane values, not their maximum.
+        /// Holds the sEff value computed in InferFromAruco, the larger of the two effective plane
+        /// values.
         /// </summary>
         public double DeclaredPlaneScaleMmPerPx { get; private set; }
         /// <summary>
