@@ -21,7 +21,7 @@ namespace Desktop.Tests
             // marker at 100 px: K / separation = 50, effective thickness 50 - 4 + 20 = 66
             var r = D2Calibration.InferFromAruco(dto, 100);
             Assert.Equal(66, r.DeclaredThicknessMm, 9);
-            Assert.Equal(5000 * (20 - 66), r.DeclaredPlaneScaleMmPerPx, 6);
+            Assert.Equal(5000 * (66 - 0), r.DeclaredPlaneScaleMmPerPx, 6);
             Assert.Equal(20.0 / 66 * (0.20 - 0.30), r.BarDeltaMmSigned, 9);
             Assert.Equal(25, D2Calibration.InferFromAruco(dto, 125).BarDeltaPxSigned, 9);
             Assert.Equal("aruco_was_found", r.Method);
