@@ -49,5 +49,32 @@ namespace Desktop.Tests
                 Assert.Same(saw, model.SelectedItem);
             }
         }
+
+        // The set-up's Remove takes only the item picked in the view, not the machine selected by default beside it.
+        [Fact]
+        public void RemovingAPickedPhotostationKeepsTheDefaultSelectedMachine()
+        {
+            var model = (MachineSetupModel)FormatterServices.GetUninitializedObject(typeof(MachineSetupModel));
+            foreach (FieldInfo deleted in typeof(MachineSetupModel).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+                if (deleted.Name.StartsWith("<Deleted"))
+                    deleted.SetValue(model, Activator.CreateInstance(deleted.FieldType));
+            var saw = new MachineConfig { Name = "Saw" };
+            var station = new Photostation { Name = "A" };
+            model.Machines = new ObservableCollection<MachineConfig> { saw };
+            typeof(MachineSetupModel).GetProperty(nameof(MachineSetupModel.Photostations)).SetValue(model, new ObservableCollection<Photostation> { station });
+            var setup = (MachineSetupViewModel)FormatterServices.GetUninitializedObject(typeof(MachineSetupViewModel));
+            typeof(MachineSetupViewModel).GetField("model", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(setup, model);
+            var group = new MachineOptionsViewModel(null, saw);
+            group.Items.Add(new PhotostationViewModel(null, station));
+            setup.Machines = new ObservableCollection<MachineOptionsViewModel> { new MachineOptionsViewModel(null, saw) };
+            setup.Photostations = new ObservableCollection<MachineOptionsViewModel> { group };
+
+            setup.SelectedItem = station;
+            setup.Remove();
+
+            Assert.Same(saw, Assert.Single(model.Machines));
+            Assert.Empty(model.DeletedMachines);
+            Assert.Same(station, Assert.Single(model.DeletedPhotostations));
+        }
     }
 }
