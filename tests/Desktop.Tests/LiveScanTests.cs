@@ -144,6 +144,19 @@ namespace Desktop.Tests
             Assert.Equal("2 of 3 slabs cannot take their new status: 1 remnant conflict(s), 1 locked slab(s).", summary.GetErrorSummaryText());
         }
 
+        // The database's validation rows name a slab by its inventory id only: they mark that slab and leave its new status.
+        [Fact]
+        public void AValidationRowMarksTheSlabOfItsInventoryId()
+        {
+            var slabs = new[] { InView("S1", "Rack 1"), InView("S2", "Rack 1") };
+            var result = new ValidationResult { Errors = new List<ValidationErrorInfo> { new ValidationErrorInfo { InventoryID = "S2", ErrorType = "LOCK", ErrorMessage = "slab is locked" } } };
+
+            new SlabStatusValidationService(string.Empty).ApplyValidationResults(slabs, result);
+
+            Assert.Equal(new[] { false, true }, slabs.Select(s => s.HasStatusValidationError));
+            Assert.Equal("Available", slabs[1].NewStatus);
+        }
+
         // A new status is validated at once; with no database the failure is kept as an error of the model.
         [Fact]
         public async Task StatusChangeIsValidatedAndAFailureRecorded()
