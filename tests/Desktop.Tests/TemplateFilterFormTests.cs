@@ -38,5 +38,21 @@ namespace Desktop.Tests
                 Assert.Equal(DialogResult.None, form.DialogResult);
             }
         }
+
+        // Rows of templates with no database id have no template and may have no tick: reading the selection leaves them out.
+        [Fact]
+        public void RowsWithoutATemplateAreLeftOutOfTheSelection()
+        {
+            var form = (TemplateFilterForm)FormatterServices.GetUninitializedObject(typeof(TemplateFilterForm));
+            typeof(Form).GetConstructor(Type.EmptyTypes).Invoke(form, null);
+            Call<object>(form, "InitializeComponent");
+            using (form)
+            {
+                var grid = (DataGridView)form.Controls.Find("dataGridView1", true)[0];
+                grid.Rows.Add();
+                grid.Rows.Add(true, "Granite");
+                Assert.Empty(form.SelectedTemplates);
+            }
+        }
     }
 }
