@@ -42,5 +42,23 @@ namespace Desktop.Tests
                 Assert.Equal(64, new Bitmap(new System.IO.MemoryStream(template.TemplateImage.ToArray())).Width);
             }
         }
+
+        // A template loaded with its icon and saved unchanged does not give the icon to save again.
+        [Fact]
+        public void AnUnchangedIconIsNotSavedAgain()
+        {
+            var set = (SlabtributeDefinitionSet)FormatterServices.GetUninitializedObject(typeof(SlabtributeDefinitionSet));
+            set.SlabtributeDefinitions = new List<SlabtributeDef>();
+            var icon = new System.IO.MemoryStream();
+            new Bitmap(8, 8).Save(icon, System.Drawing.Imaging.ImageFormat.Png);
+            using (var control = new SlabTemplateControl())
+            {
+                control.SetDatabase(null, set);
+                control.SetTemplate(new ServiceContracts.Template { Name = "Kitchen", TemplateImage = new System.Data.Linq.Binary(icon.ToArray()) }, new DatabaseSlab());
+                control.GetTemplate("Kitchen", out ServiceContracts.Template template, out Bitmap image);
+                Assert.False(control.ImageChanged);
+                Assert.Null(image);
+            }
+        }
     }
 }
