@@ -31,6 +31,12 @@ namespace Desktop.Tests
             Assert.Equal(20.0, ThroughXml(pixelsPerMm).GetPixels(new Millimeter(10.0)), 6);
         }
 
+        [Fact]
+        public void PixelTestConstructorPassesTheValueAsANumber()
+        {
+            Assert.Equal("new ValtaVel.Pixel(2.5)", new Pixel(2.5).AsTestConstructor());
+        }
+
         static T ThroughXml<T>(T value)
         {
             XmlSerializer serializer = new XmlSerializer(typeof(T));
