@@ -30,6 +30,13 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task BarScaleOutlastingItsTimeoutGivesNull()
+        {
+            // detecting the line of a 1000 px image takes far longer than 50 ms
+            Assert.Null(await D2CalibrationBarDetect.GetCalibrationWithTimeout(WhiteWithDarkBlock(1000, 400, 600), TimeSpan.FromMilliseconds(50)));
+        }
+
+        [Fact]
         public void GCodeRegisterWritesWordAndValueInItsUnits()
         {
             var x = new GCodeRegister("X", modal: true);
