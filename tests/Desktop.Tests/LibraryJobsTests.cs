@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using Imaging;
 using TelbeRo.ValtaVel.Imaging;
 using Xunit;
@@ -34,6 +36,22 @@ namespace Desktop.Tests
         {
             // detecting the line of a 1000 px image takes far longer than 50 ms
             Assert.Null(await D2CalibrationBarDetect.GetCalibrationWithTimeout(WhiteWithDarkBlock(1000, 400, 600), TimeSpan.FromMilliseconds(50)));
+        }
+
+        [Fact]
+        public void PlaybackReadsEachRecordedStreamByItsName()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dvr-" + Guid.NewGuid().ToString("N"))).FullName;
+            var recorder = new DataStreamDVR(new List<string> { Path.Combine(dir, "left"), Path.Combine(dir, "right") }) { OperatingMode = DataStreamDVR.OperatingModes.Record };
+            recorder.Write(Path.Combine(dir, "left"), new byte[] { 1 });
+            recorder.Write(Path.Combine(dir, "right"), new byte[] { 2 });
+            recorder.PackageRecordedStreams(Path.Combine(dir, "streams"));
+
+            var player = new DataStreamDVR(new List<string> { "left", "right" });
+            player.PlaybackStreams(Path.Combine(dir, "streams"));
+            Assert.Equal(new byte[] { 1 }, player.Read("left"));
+            Assert.Equal(new byte[] { 2 }, player.Read("right"));
+            Directory.Delete(dir, true);
         }
 
         [Fact]
