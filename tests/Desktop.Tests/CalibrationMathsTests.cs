@@ -108,9 +108,13 @@ namespace Desktop.Tests
             Assert.Equal(new[] { 1.0925f, 0.0461f, -0.0193f }, output);
 
             var destination = new float[4];
-            new ColorCorrector(new[] { 0.5f, 0.5f, 0.5f }, 5000).TransformPixel(new[] { 0.2f, 0.2f, 0.2f, 0.7f }, destination);
+            var sensor = new[] { 0.5f, 0f, 0f, 0f, 0.5f, 0f, 0f, 0f, 0.5f };
+            new ColorCorrector(sensor, 5000).TransformPixel(new[] { 0.2f, 0.2f, 0.2f, 0.7f }, destination);
             Assert.Equal(0.7f, destination[3]);
             Assert.True(destination[0] > 0.2f && destination[1] > 0.2f);
+            var warmer = new float[4];
+            new ColorCorrector(sensor, 3000).TransformPixel(new[] { 0.2f, 0.2f, 0.2f, 0.7f }, warmer);
+            Assert.NotEqual(destination[2], warmer[2]);
 
             var merged = new Run(10, 5, 2).MergeWith(new Run(40, 7, 6));
             Assert.Equal(5, merged.Start);
