@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Xml;
 using System.Xml.Serialization;
 using CalvoTia;
 using Xunit;
@@ -138,6 +139,20 @@ namespace Desktop.Tests
 
             Assert.Equal(new[] { 4, 7 }, loaded.GetGroup(7));
             Assert.True(loaded.IsUngroupAvailable(new List<int> { 4, 5 }));
+        }
+
+        [Fact]
+        public void AHistoryStateWithoutChangesReadsBackFromItsXml()
+        {
+            StringWriter text = new StringWriter();
+            using (XmlWriter writer = XmlWriter.Create(text))
+                ((IXmlSerializable)new HistoryState()).WriteXml(writer);
+
+            HistoryState loaded = new HistoryState(new PropertyStateChange(new Entity(), "Name", null, "a"));
+            using (XmlReader reader = XmlReader.Create(new StringReader(text.ToString())))
+                ((IXmlSerializable)loaded).ReadXml(reader);
+
+            Assert.Equal(0, loaded.StateChangeCount);
         }
     }
 }
