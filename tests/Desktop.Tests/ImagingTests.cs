@@ -76,6 +76,15 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void HistogramSplitsFallWithinTheBinThatHoldsThem()
+        {
+            var histogram = new Histogram();
+            histogram.SetBin(100, 50);
+            Assert.Equal(100, histogram.MedianGray);
+            Assert.Equal(100, histogram.MinGreen90Percent);
+        }
+
+        [Fact]
         public void BitImageAndSumTableGiveTheBarDetectionItsColumns()
         {
             var bmp = Grey(3, 4, 200);                         // light background
