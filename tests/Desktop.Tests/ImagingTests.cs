@@ -76,6 +76,15 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void EdgeEnhanceWritesTheChannelsOverItsThreshold()
+        {
+            var bmp = Grey(3, 3, 0);
+            bmp.SetPixel(1, 1, Color.FromArgb(10, 10, 10));
+            bmp.EdgeEnhance(50);
+            Assert.Equal(Color.FromArgb(90, 90, 90), bmp.GetPixel(1, 1));
+        }
+
+        [Fact]
         public void HistogramSplitsFallWithinTheBinThatHoldsThem()
         {
             var histogram = new Histogram();
