@@ -40,5 +40,20 @@ namespace Desktop.Tests
                 Assert.Equal(2048, dialog.Optimizer.MaxDiskSize);
             }
         }
+
+        [Fact]
+        public void WithASizeLimitTheQualitySliderSetsTheQuality()
+        {
+            using (var source = new Bitmap(64, 48))
+            using (var dialog = new JPGSaverDialog(ImageOptimizer.FromBitmap(new EditableBitmap(source), 80, 300 * 1024)))
+            {
+                var quality = (RenveNex.Slider)dialog.Controls.Find("ImageOptimizerQualitySlider", true).Single();
+
+                quality.Value = 10;
+
+                Assert.Equal(10, dialog.Optimizer.Quality);
+                Assert.Equal(300 * 1024, dialog.Optimizer.MaxDiskSize);
+            }
+        }
     }
 }
