@@ -90,6 +90,25 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void AFrameMovedWithoutItsGroupLeavesTheChildrenAndResetsToIdentity()
+        {
+            var tree = new CoordinateSystemTree();
+            var parent = new HistoryCoordinateSystem();
+            var child = new HistoryCoordinateSystem();
+            Assert.True(tree.AddChild(parent, child));
+
+            parent.Transform(BasicMatrix.MakeTranslation(new BasicVector(5, 0, 0)), true);
+            parent.Translate(0, 3, 0, true);
+            Assert.Equal(5, parent.Frame[0, 3], 9);
+            Assert.Equal(3, parent.Frame[1, 3], 9);
+            Assert.Equal(0, child.Frame[0, 3], 9);
+            Assert.Equal(0, child.Frame[1, 3], 9);
+
+            parent.ResetFrame();
+            Assert.Equal(0, parent.Frame[0, 3], 9);
+        }
+
+        [Fact]
         public void AGroupOfTextsIsBoundedAndHitThroughItsMembers()
         {
             using (var font = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 20))
