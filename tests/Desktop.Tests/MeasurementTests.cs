@@ -32,6 +32,13 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void ACurrencyPrintsWithAFormatOfFewerThanSixCharacters()
+        {
+            Assert.Contains("12", new Currency(12.5).ToString());
+            Assert.Contains("12", new Currency(12.5).ToString("C"));
+        }
+
+        [Fact]
         public void ParsesImperialText()
         {
             Measurement.ParseResult result;
