@@ -25,7 +25,7 @@ namespace Reporting.Models
         {
             get
             {
-                return base.IsValid && StartTime != null;
+                return base.IsValid && StartTime != default;
             }
         }
 
