@@ -110,7 +110,7 @@ namespace Reporting.Models
             get
             {
                 return base.IsValid &&
-                    StartTime != null &&
+                    StartTime != default &&
                     ((SelectingDays && _numericDaysOfMonth.Count > 0) || (!SelectingDays && _daysOfWeek.Count > 0)) &&
                     _months.Count > 0;
             }
