@@ -1,3 +1,4 @@
+using System;
 using Reporting.Models;
 using Xunit;
 
@@ -13,6 +14,10 @@ namespace Desktop.Tests
             Assert.Equal("Please select a report.", task.GetError());
 
             task.Program = "Inventory.trdx";
+            Assert.False(task.IsValid);
+            Assert.Equal("Please select a start time.", task.GetError());
+
+            task.StartTime = DateTime.Now.AddDays(1);
             Assert.True(task.IsValid);
             Assert.Null(task.GetError());
         }
@@ -20,7 +25,7 @@ namespace Desktop.Tests
         [Fact]
         public void MonthlyTaskNeedsAMonthAndADayOfTheModeItIsIn()
         {
-            var task = new MonthlyTask { Program = "Inventory.trdx" };
+            var task = new MonthlyTask { Program = "Inventory.trdx", StartTime = DateTime.Now.AddDays(1) };
             Assert.Equal("Please select a month to schedule.", task.GetError());
 
             task.AddMonth("March");
