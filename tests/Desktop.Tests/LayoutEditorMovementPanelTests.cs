@@ -34,6 +34,16 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void ANewPanelLeavesTheFormsPartArrowsAsSavedAndItsToggleTurnsThem()
+        {
+            var panel = new MovementPanelViewModel(form);
+            Assert.Equal(panel.PartArrowVisible, form.ShowArrows);
+
+            panel.TogglePartArrowCommand.Execute(null);
+            Assert.Equal(panel.PartArrowVisible, form.ShowArrows);
+        }
+
+        [Fact]
         public void ThePanelListsTheSawOfItsOwnAssembly()
         {
             var panel = new MovementPanelViewModel(form);
