@@ -9,6 +9,15 @@ namespace Desktop.Tests
     public class ObtaNorTests
     {
         [Fact]
+        public void D2CalibrationKeepsEachPlanesScaleWithItsThickness()
+        {
+            // top plane declared thicker: bottom 0.30 mm/px at 0 mm, top 0.20 mm/px at 20 mm
+            var dto = D2Calibration.Calibrate(0.30, 0, 0.20, 20, 0.25, 50, 100);
+            Assert.Equal((20.0, 0.20), (dto.TBottomMm, dto.SBottomY_MmPerPx));
+            Assert.Equal((0.0, 0.30), (dto.TTopMm, dto.STopY_MmPerPx));
+        }
+
+        [Fact]
         public void D2CalibrationTwoPlaneScale()
         {
             // bottom plane 0.30 mm/px at 20 mm, top plane 0.20 mm/px at 0 mm, 50 mm marker 100 px apart
