@@ -55,5 +55,19 @@ namespace Desktop.Tests
             Assert.False(((Counter)copy.Parts[0]).Polished);
             Assert.True(((Counter)copy.Parts[1]).Polished);
         }
+
+        [Fact]
+        public void AligningMovesTheFirstEdgesEndsAndLeavesTheStationaryEdge()
+        {
+            Edge moving = new Edge(new Vector3D(0, 0, 0), new Vector3D(10, 2, 0));
+            Edge stationary = new Edge(new Vector3D(0, 5, 0), new Vector3D(10, 5, 0));
+            PickList picks = new PickList();
+            picks.AddPick(new Pick(moving, -1, default, 0));
+            picks.AddPick(new Pick(stationary, -1, default, 0));
+
+            new AlignHandler().HandlePick(picks);
+            Assert.Equal((new Vector3D(0, 5, 0), new Vector3D(10, 5, 0)), (stationary.GlobalStart, stationary.GlobalEnd));
+            Assert.NotEqual(new Vector3D(10, 2, 0), moving.GlobalEnd);
+        }
     }
 }
