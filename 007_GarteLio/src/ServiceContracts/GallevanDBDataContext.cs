@@ -2160,7 +2160,7 @@ namespace ServiceContracts
 			public string LanCacheDir { get; set; }
 
 			/// <summary>
-			/// An attached file, when there is one, stands in for the server as the data source.
+			/// An attached file, when there is one, is attached to the database on the server.
 			/// </summary>
 			[XmlIgnore]
 			public string ConnectionString
@@ -2168,7 +2168,9 @@ namespace ServiceContracts
 				get
 				{
 					SqlConnectionStringBuilder connection = new SqlConnectionStringBuilder();
-					connection.DataSource = string.IsNullOrEmpty(AttachedFile) ? Server : AttachedFile;
+					connection.DataSource = Server;
+					if (!string.IsNullOrEmpty(AttachedFile))
+						connection.AttachDBFilename = AttachedFile;
 					connection.InitialCatalog = Catalog;
 					connection.UserID = Username;
 					connection.Password = Password;
