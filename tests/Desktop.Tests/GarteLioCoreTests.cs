@@ -48,6 +48,26 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void SeamWithAnEndPointIsClippedToItAndMirrored()
+        {
+            // The centre line (30 long) is clipped halfway; the mirrored half runs back to its start.
+            var parameters = new DynamicSeamParameters { PlateWidth = 60, PlateThickness = 4, StudCount = 2, Size = new TParameter(5), Language = "de-DE", EndPoint = new TParameter(0.5) };
+            var built = (CompositeGeometry)new DynamicSeamGeometry(parameters)[0];
+            Assert.Equal(4, built.Count);
+            Near(new BasicPoint(15, 0), built[0].EndPoint);
+            Near(new BasicPoint(0, 0), built[3].EndPoint);
+        }
+
+        [Fact]
+        public void ACloneHoldsTheSeamsGeometryOnce()
+        {
+            var seam = new DynamicSeamGeometry(new DynamicSeamParameters { PlateWidth = 60, PlateThickness = 4, StudCount = 2, Size = new TParameter(5), Language = "de-DE" });
+            var clone = (DynamicSeamGeometry)seam.Clone();
+            Assert.Equal(1, clone.Count);
+            Assert.Same(seam[0], clone[0]);
+        }
+
+        [Fact]
         public void SeamWithATargetAcrossTheRectangleEndsAtTheTarget()
         {
             // Seam on the bottom edge, target on the top edge of the same 50 x 30 rectangle.
