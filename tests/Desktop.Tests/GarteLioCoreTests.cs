@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using GarteLio;
 using GarteLio.Calibration.Analysis;
 using GarteLio.Calibration.Models;
@@ -65,6 +67,19 @@ namespace Desktop.Tests
             var clone = (DynamicSeamGeometry)seam.Clone();
             Assert.Equal(1, clone.Count);
             Assert.Same(seam[0], clone[0]);
+        }
+
+        [Fact]
+        public void HistoryListsEachChangedColumnUnderItsOwnNameOnce()
+        {
+            var records = new List<List<object>>
+            {
+                new List<object> { "Entry #", "DateChanged", "ChangedBy", "Last command", "FlooringWaste", "JobStatus" },
+                new List<object> { "1", "2024-03-01", "ann", "", "Flooring, 5", "1" },
+                new List<object> { "2", "2024-03-02", "bob", "", "Flooring, 5", "1" }
+            };
+            var history = (List<HistoryLog.Activity>)typeof(HistoryLog).GetMethod("ProcessRecords", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(new HistoryLog(null, "Jobs", Guid.Empty), new object[] { records });
+            Assert.Equal(new[] { "FlooringWaste ann", "JobStatus ann" }, history.Select(a => a.Property + " " + a.User));
         }
 
         [Fact]
