@@ -76,5 +76,13 @@ namespace Desktop.Tests
             Assert.Empty(model.DeletedMachines);
             Assert.Same(station, Assert.Single(model.DeletedPhotostations));
         }
+
+        [Fact]
+        public void AChangedControlSettingIsKeptInTheMachinesConfigText()
+        {
+            var saw = new MachineConfig { Name = "Saw", ControlSettings = new MachineControlSettings() };
+            saw.ControlSettings.Units = GarviZo.Unit.UnitsType.Imperial;
+            Assert.Equal(GarviZo.Unit.UnitsType.Imperial, MachineControlSettings.FromXML(saw.ControlConfig).Units);
+        }
     }
 }
