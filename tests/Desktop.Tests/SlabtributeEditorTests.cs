@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Serialization;
 using GarteLio;
 using GarteLio.Slabtributes;
 using Xunit;
@@ -52,6 +53,15 @@ namespace Desktop.Tests
         {
             RemnantSlabtributeAction.Save(new MadeConnection().Db, new List<RemnantSlabtributeProperty> { new RemnantSlabtributeProperty { Name = "Finish", Properties = { new RemnantSlabtributeAction { Name = "Set To", NewValue = "Honed" } } } });
             Assert.Equal("Honed", SlabtributeDefinitionSet.StoredRemnantSettings().Single(def => def.KeyName == "Finish").Data.DataAsText());
+        }
+
+        [Fact]
+        public void ARemnantSettingOfTheTextNullIsRestoredAsItsSetToAction()
+        {
+            var made = new MadeConnection();
+            RemnantSlabtributeAction.Save(made.Db, new List<RemnantSlabtributeProperty> { new RemnantSlabtributeProperty { Name = "Edge", Properties = { new RemnantSlabtributeAction { Name = "Set To", NewValue = "null" } } } });
+            var set = (SlabtributeDefinitionSet)FormatterServices.GetUninitializedObject(typeof(SlabtributeDefinitionSet));
+            Assert.Equal("null", RemnantSlabtributeAction.Restore(made.Db, set).Single(p => p.Name == "Edge").Properties.Single().NewValue);
         }
     }
 }
