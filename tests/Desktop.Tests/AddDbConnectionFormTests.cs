@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.IO;
 using System.Windows.Forms;
 using GarteLio;
@@ -36,6 +37,14 @@ namespace Desktop.Tests
                 PublicSettings.CurrentConnection = null;
                 Directory.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "GarteLio"), true);
             }
+        }
+
+        [Fact]
+        public void ASavedSetupWithAFileAttachesTheFileOnItsServer()
+        {
+            var saved = new GallevanDBDataContext.ConnectionParameters { Server = "SHOP", Catalog = "Slabs", AttachedFile = "Slabs.mdf", Username = "sa", Password = "none" };
+            var built = new[] { new SqlConnectionStringBuilder(saved.ConnectionString), new GarteLio.GallevanDatabase.ConnectionParameters(saved).Connection };
+            Assert.All(built, connection => Assert.Equal(new[] { "SHOP", "Slabs.mdf" }, new[] { connection.DataSource, connection.AttachDBFilename }));
         }
     }
 }
