@@ -55,7 +55,7 @@ namespace Desktop.Tests
             {
                 control.SetDatabase(null, set);
                 control.SetTemplate(new ServiceContracts.Template { Name = "Kitchen", TemplateImage = new System.Data.Linq.Binary(icon.ToArray()) }, new DatabaseSlab());
-                control.GetTemplate("Kitchen", out ServiceContracts.Template template, out Bitmap image);
+                control.GetTemplate("Kitchen", out _, out Bitmap image);
                 Assert.False(control.ImageChanged);
                 Assert.Null(image);
             }

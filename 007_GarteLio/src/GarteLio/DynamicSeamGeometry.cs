@@ -242,7 +242,7 @@ namespace GarteLio
 			int	i;
 			// The children are shared with the source rather than deep-copied. The constructor
 			// used here does not rebuild, so only the copied items are held.
-			var s = new DynamicSeamGeometry(CreationParameters != null ? CreationParameters : parameters, (IBasicGeometry)null);
+			var s = new DynamicSeamGeometry(CreationParameters != null ? CreationParameters : parameters, null);
 			
 			s.Capacity = Count;
 			for(i = 0; i < Count; i++)
