@@ -15,12 +15,18 @@ namespace Desktop.Tests
     {
         static T Call<T>(object target, string name, params object[] args) => (T)target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
 
-        [Fact]
-        public void SelectedRowsAreTickedAndOkTakesASelection()
+        static TemplateFilterForm LaidOut()
         {
             var form = (TemplateFilterForm)FormatterServices.GetUninitializedObject(typeof(TemplateFilterForm));
             typeof(Form).GetConstructor(Type.EmptyTypes).Invoke(form, null);
             Call<object>(form, "InitializeComponent");
+            return form;
+        }
+
+        [Fact]
+        public void SelectedRowsAreTickedAndOkTakesASelection()
+        {
+            var form = LaidOut();
             using (form)
             {
                 var grid = (DataGridView)form.Controls.Find("dataGridView1", true)[0];
@@ -43,9 +49,7 @@ namespace Desktop.Tests
         [Fact]
         public void RowsWithoutATemplateAreLeftOutOfTheSelection()
         {
-            var form = (TemplateFilterForm)FormatterServices.GetUninitializedObject(typeof(TemplateFilterForm));
-            typeof(Form).GetConstructor(Type.EmptyTypes).Invoke(form, null);
-            Call<object>(form, "InitializeComponent");
+            var form = LaidOut();
             using (form)
             {
                 var grid = (DataGridView)form.Controls.Find("dataGridView1", true)[0];
