@@ -23,6 +23,7 @@ public class SlabImageViewer : ComponentBase, IAsyncDisposable
     private bool _viewerOpen;
     private bool _osdInitialized;
     private bool _metadataLoaded;
+    private Guid _metadataSlabId;
     private DotNetObjectReference<SlabImageViewer>? _dotNetRef;
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
@@ -87,7 +88,8 @@ public class SlabImageViewer : ComponentBase, IAsyncDisposable
         _thumbnailUrl = Api.GetThumbnailUrl(SlabId);
         _fullResUrl = Api.GetFullResUrl(SlabId);
         _hasImage = true;
-        _metadataLoaded = false;
+        if (SlabId != _metadataSlabId)
+            _metadataLoaded = false;
     }
 
     protected override async Task OnAfterRenderAsync(bool firstRender)
@@ -95,8 +97,10 @@ public class SlabImageViewer : ComponentBase, IAsyncDisposable
         if (!_metadataLoaded)
         {
             // Set before the await so a second render during the metadata call cannot start
-            // another fetch; OnParametersSet resets it so a new slab is fetched again.
+            // another fetch; OnParametersSet resets it when SlabId changes, so a new slab is
+            // fetched again.
             _metadataLoaded = true;
+            _metadataSlabId = SlabId;
             try
             {
                 var metadata = await Api.GetImageMetadataAsync(SlabId);
