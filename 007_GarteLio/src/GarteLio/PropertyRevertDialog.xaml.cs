@@ -507,6 +507,8 @@ namespace GarteLio
             using (var cmd = new SqlCommand())
             {
                 cmd.Connection = _connection;
+                // Get all slab IDs: each IN list below names them as the parameters @id0, @id1, ...
+                var slabIdParams = string.Join(",", _slabIds.Select((id, index) => $"@id{index}"));
 
                 foreach (var property in properties)
                 {
@@ -534,9 +536,6 @@ namespace GarteLio
                             string columnName = propertyName == "process time" ? "process_time" : "[seconds per sq m]";
                             progress?.Report($"Recalculating {propertyName}...");
 
-                            // Get all slab IDs that need recalculation
-                            var slabIdParams = string.Join(",", _slabIds.Select((id, index) => $"@id{index}"));
-
                             // Reset to -1 and mark as dirty (force recalculation)
                             cmd.CommandText = $@"
                                 UPDATE [dbo].[GALLEVAN]
@@ -557,7 +556,6 @@ namespace GarteLio
                             // text, so only the three literals here may ever reach it.
                             string columnName = propertyName == "Image width" ? "width_pixels" :
                                                propertyName == "Image height" ? "height_pixels" : "dpi";
-                            var slabIdParams = string.Join(",", _slabIds.Select((id, index) => $"@id{index}"));
 
                             // Delete set of properties greater than or equal to cutoff
                             cmd.CommandText = @"
@@ -610,7 +608,6 @@ namespace GarteLio
                                 // If the slabtribute is NOT a required or tagged tribute, remove it
                                 if (CanDeleteSlabtribute(cmd, tp) || isIdealDeletion)
                                 {
-                                    var slabIdParams = string.Join(",", _slabIds.Select((id, index) => $"@id{index}"));
                                     // Delete set of properties greater than or equal to cutoff
                                     cmd.CommandText = @"
                                                         DELETE FROM [dbo].[GALLEVAN_EXTENDED_PROPERTIES] 
@@ -665,7 +662,6 @@ namespace GarteLio
                                 }
                                 else
                                 {
-                                    var slabIdParams = string.Join(",", _slabIds.Select((id, index) => $"@id{index}"));
                                     // Delete set of properties not for required or tagged tributes greater than or equal to cutoff
                                     cmd.CommandText = @"
                                                         DELETE FROM [dbo].[GALLEVAN_EXTENDED_PROPERTIES] 
